@@ -1,0 +1,37 @@
+using System;
+using System.Web.Routing;
+
+namespace ZenlaDex.Framework.Web.Rest {
+
+	/// <summary>
+	/// REST Attribute.
+	/// Attribute designed to configure REST style resources.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class RestResourceAttribute : RestBaseAttribute {
+	}
+
+	/// <summary>
+	/// REST Method Attribute .
+	/// Attribute designed to configure REST style resources.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
+	public sealed class RestInfoAttribute : RestBaseAttribute{
+
+		/// <summary>
+		/// Default ctor .
+		/// </summary>
+		public RestInfoAttribute() {
+		}
+
+		/// <summary>
+		/// Constructor that takes route data .
+		/// </summary>
+		/// <param name="route">Route information</param>
+		public RestInfoAttribute(string route) {
+			// Route is declared on RestBaseAttribute; this overload only sets it, so the
+			// parameterless form leaves it at that base default.
+			Route = route;
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace ZenlaDex
+{
+    /// <summary>
+    /// Succeeded is the default value.
+    /// </summary>
+    public enum HealthCheckResult
+    {
+        Succeeded,
+        Failed,
+        Warned
+    }
+}

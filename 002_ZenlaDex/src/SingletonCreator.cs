@@ -1,0 +1,9 @@
+namespace ZenlaDex
+{
+    using System;
+
+    /// <summary>
+    /// Creates the instance held by a Singleton.
+    /// </summary>
+    public delegate Object SingletonCreator();
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace ZenlaDex.DirectoryServices.Linq
+{
+    public class LinqLdapBaseAttribute : Attribute
+    {
+    }
+}

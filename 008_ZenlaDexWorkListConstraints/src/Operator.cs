@@ -1,0 +1,4 @@
+namespace ZenlaDex.WorkListConstraints
+{
+    
+}

@@ -1,0 +1,4 @@
+namespace ZenlaDex.Messaging.Client
+{
+	public delegate void MessagingExceptionHandler(AbstractMessageReceiver client);
+}

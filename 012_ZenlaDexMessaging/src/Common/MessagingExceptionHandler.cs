@@ -1,0 +1,4 @@
+namespace ZenlaDex.Messaging.Common
+{
+	public delegate void MessagingExceptionHandler(IMessagingService messagingService);
+}

@@ -1,0 +1,8 @@
+namespace ZenlaDex.Security.AccessControl.DataAccess
+{
+    public interface IRuleEvaluator
+    {
+
+        bool EvaluateRule(string studyParam, string ruleParam);
+    }
+}

@@ -1,0 +1,733 @@
+using ZenlaDex;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.ContextServer;
+using ZenlaDex.Framework;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Pacs.ImageDisplay;
+using ZenlaDex.Scripting;
+using log4net;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace ZenlaDex.Pacs.Application
+{
+  internal sealed class ContextServerActions : BaseController
+  {
+    private static readonly ILog log = LogManager.GetLogger(typeof (ContextServerActions));
+    private static readonly string[] additionalStudyAttributes = new string[3]
+    {
+      "patient.patient_id",
+      "study.accession_number",
+      "study.status"
+    };
+    public const string AddToDisplayListAction = "ADD_TO_DISPLAY_LIST";
+    public const string AddToDisplayListWithPriorsAction = "ADD_TO_DISPLAY_LIST_WITH_PRIORS";
+    public const string AddToDisplayListWithPriorsAndDisplayAction = "ADD_TO_DISPLAY_LIST_WITH_PRIORS_AND_DISPLAY";
+    private readonly IDisplayController displayController;
+    private readonly IContextServerController contextServerController;
+    private readonly IContextServerAsyncWrapper contextServerAsyncWrapper;
+    private readonly IApplicationModel applicationModel;
+
+    public ContextServerActions(IDisplayController displayController, IContextServerController contextServerController, IContextServerAsyncWrapper asyncWrapper, IApplicationModel model, IEventAggregator eventAggregator)
+      : base(eventAggregator)
+    {
+      this.displayController = displayController;
+      this.contextServerController = contextServerController;
+      this.contextServerAsyncWrapper = asyncWrapper;
+      this.applicationModel = model;
+    }
+
+    public PacsStudy SyncDisplay(string patientId, string accessionNumber, string studyUid, out string result)
+    {
+      if (this.displayController == null)
+      {
+        ContextServerActions.log.Error((object) "SyncDisplay: could not add sync display");
+        result = "-1";
+        return (PacsStudy) null;
+      }
+      PacsStudy pacsStudy = (PacsStudy) null;
+      if (string.IsNullOrEmpty(patientId) && string.IsNullOrEmpty(accessionNumber) && string.IsNullOrEmpty(studyUid))
+      {
+        studyUid = this.contextServerController.GetContextServerValue("StudyId");
+        if (string.IsNullOrEmpty(studyUid))
+        {
+          ContextServerActions.log.ErrorFormat("{0}Tried to sync display but no valid data to sync", (object) "SyncDisplay: ");
+          result = "-1";
+          return (PacsStudy) null;
+        }
+        int num = studyUid.IndexOf("\\", System.StringComparison.Ordinal);
+        if (num > 0)
+          studyUid = studyUid.Remove(num, studyUid.Length - num);
+        GlobalStudyId globalStudyId = this.applicationModel.GetGlobalStudyId(new PacsStudy() { GlobalStudyId = { StudyUid = studyUid } });
+        if (globalStudyId != null && globalStudyId.StudyUid != null)
+          pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, ContextServerActions.additionalStudyAttributes);
+      }
+      if (string.IsNullOrEmpty(studyUid))
+      {
+        if (!string.IsNullOrEmpty(patientId))
+        {
+          if (!string.IsNullOrEmpty(accessionNumber))
+          {
+            string selectQuery = "patient.patient_id = \"" + patientId + "\" AND study.accession_number = \"" + accessionNumber + "\"";
+            IList<PacsStudy> pacsStudies = PacsStudyCache.GetInstance().GetPacsStudies(selectQuery, ContextServerActions.additionalStudyAttributes);
+            if (pacsStudies != null && pacsStudies.Count > 0)
+              pacsStudy = pacsStudies[0];
+            ContextServerActions.log.Debug((object) ("SyncDisplay: syncing display with patient id: " + patientId + " and accession number: " + accessionNumber));
+          }
+          else
+          {
+            ContextServerActions.log.Error((object) "SyncDisplay: could not sync on just patient id");
+            result = "-1";
+            return (PacsStudy) null;
+          }
+        }
+        else if (!string.IsNullOrEmpty(accessionNumber))
+        {
+          ContextServerActions.log.Debug((object) ("SyncDisplay: syncing display with accession number: " + accessionNumber));
+          pacsStudy = this.GetStudyWithAccessionNumber(accessionNumber);
+        }
+        else
+        {
+          ContextServerActions.log.Error((object) "SyncDisplay: no study uid, no patient id and no accession number");
+          result = "-1";
+          return (PacsStudy) null;
+        }
+      }
+      else
+      {
+        GlobalStudyId globalStudyId = this.applicationModel.GetGlobalStudyId(new PacsStudy() { GlobalStudyId = { StudyUid = studyUid } });
+        if (globalStudyId != null && globalStudyId.StudyUid != null)
+          pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, ContextServerActions.additionalStudyAttributes);
+      }
+      if (pacsStudy != null)
+      {
+        EventContext eventContext = (EventContext) new SyncStudyContextClass((object) this);
+        int num = this.displayController.ActivateStudyInDisplayWithStudyUid(pacsStudy.GlobalStudyId.StudyUid, 0, eventContext) ? 1 : 0;
+        result = num != 0 ? "0" : "1";
+      }
+      else
+        result = "-1";
+      return pacsStudy;
+    }
+
+    public void BlankDisplay()
+    {
+      ContextServerActions.log.Debug((object) "BlankDisplay: blanking display");
+      if (this.displayController != null)
+        this.displayController.BlankDisplay();
+      string[] strArray = new string[4]{ "STATUS", "BLANK_DISPLAY", "", "0" };
+      this.contextServerController.CallContextServer("DoAction", (object) strArray);
+    }
+
+    public void StartDictation(string actionParam2)
+    {
+      string str = actionParam2;
+      if (string.IsNullOrEmpty(str))
+      {
+        str = this.contextServerController.GetContextServerValue("StudyId");
+        if (string.IsNullOrEmpty(str))
+        {
+          ContextServerActions.log.ErrorFormat("{0}Tried to start dictation but study uid was missing", (object) "StartDictation: ");
+          str = "";
+        }
+      }
+      if (str.Length == 0)
+        return;
+      string[] strArray = str.Split('\\');
+      List<PacsStudy> pacsStudyList = new List<PacsStudy>();
+      foreach (string uid in strArray)
+      {
+        ContextServerActions.log.Debug((object) ("StartDictation: starting dictation for study with uid: " + uid));
+        PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(new GlobalStudyId() { StudyUid = uid }, ContextServerActions.additionalStudyAttributes);
+        if (pacsStudy != null)
+        {
+          if (pacsStudy.Status == PacsStudyStatus.e_DictationStarted)
+          {
+            ContextServerActions.log.Debug((object) ("StartDictation: status is: " + pacsStudy.Status.ToString() + ", stopping here"));
+            return;
+          }
+          pacsStudy.Status = PacsStudyStatus.e_ReadyForDictation;
+          pacsStudyList.Add(pacsStudy);
+        }
+        else
+          ContextServerActions.log.Error((object) ("StartDictation: couldn't find study with uid: " + uid));
+      }
+      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs((IList<PacsStudy>) pacsStudyList));
+    }
+
+    public void CompleteDictation(string actionParam2)
+    {
+      string str = actionParam2;
+      if (string.IsNullOrEmpty(str))
+      {
+        str = this.contextServerController.GetContextServerValue("StudyId");
+        if (string.IsNullOrEmpty(str))
+        {
+          ContextServerActions.log.ErrorFormat("{0}Tried to complete dictation but study uid was missing", (object) "CompleteDictation: ");
+          str = "";
+        }
+      }
+      if (str.Length == 0)
+        return;
+      string[] strArray = str.Split('\\');
+      List<PacsStudy> pacsStudyList = new List<PacsStudy>();
+      foreach (string uid in strArray)
+      {
+        PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(new GlobalStudyId() { StudyUid = uid }, ContextServerActions.additionalStudyAttributes);
+        if (pacsStudy != null)
+        {
+          if (pacsStudy.Status == PacsStudyStatus.e_ReadyForDictation)
+            ContextServerActions.log.Debug((object) ("CompleteDictation: study with uid: " + uid + " hasn't been dictated, so cannot fire CompleteDictation event"));
+          else if (pacsStudy.Status == PacsStudyStatus.e_Dictated)
+            ContextServerActions.log.Debug((object) ("CompleteDictation: study with uid: " + uid + " is already dictated, so cannot fire CompleteDictation event"));
+          else
+          {
+            ContextServerActions.log.Debug((object) ("CompleteDictation: completing dictation for study with uid: " + uid));
+            pacsStudyList.Add(pacsStudy);
+          }
+        }
+      }
+      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs((IList<PacsStudy>) pacsStudyList));
+    }
+
+    public void SCompleteDictation(string studyUid, string accessionNumber)
+    {
+      List<PacsStudy> pacsStudyList = new List<PacsStudy>();
+      if (string.IsNullOrEmpty(studyUid))
+      {
+        if (string.IsNullOrEmpty(accessionNumber))
+        {
+          ContextServerActions.log.ErrorFormat("{0}Tried to call S_COMPLETE_DICTATION, but there was no study uid or accession number", (object) "SCompleteDictation: ");
+        }
+        else
+        {
+          ContextServerActions.log.Debug((object) ("SCompleteDictation: completing dictation for studies: " + accessionNumber));
+          string[] strArray = accessionNumber.Split('\\');
+          StringBuilder stringBuilder = new StringBuilder();
+          foreach (string str in strArray)
+          {
+            if (stringBuilder.Length > 0)
+              stringBuilder.Append(",");
+            stringBuilder.Append("\"");
+            stringBuilder.Append(str);
+            stringBuilder.Append("\"");
+          }
+          string selectQuery = "study.accession_number in (" + (object) stringBuilder + ")";
+          pacsStudyList = PacsStudyCache.GetInstance().GetPacsStudies(selectQuery, new string[1]{ "study.accession_number" });
+        }
+      }
+      else
+      {
+        ContextServerActions.log.Debug((object) ("SCompleteDictation: completing dictation for studies: " + studyUid));
+        string[] strArray = studyUid.Split('\\');
+        GlobalStudyId[] globalStudyIdArray = new GlobalStudyId[strArray.Length];
+        for (int index = 0; index < strArray.Length; ++index)
+        {
+          globalStudyIdArray[index] = new GlobalStudyId();
+          globalStudyIdArray[index].StudyUid = strArray[index];
+        }
+        pacsStudyList = PacsStudyCache.GetInstance().GetPacsStudies(globalStudyIdArray, new string[1]{ "study.accession_number" });
+      }
+      List<PacsStudy> pacsStudyList1 = new List<PacsStudy>();
+      foreach (PacsStudy pacsStudy in pacsStudyList)
+      {
+        if (pacsStudy.Status == PacsStudyStatus.e_ReadyForDictation)
+          ContextServerActions.log.Debug((object) ("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + "hasn't been dictated, so cannot fire CompleteDictation event"));
+        else if (pacsStudy.Status == PacsStudyStatus.e_Dictated)
+          ContextServerActions.log.Debug((object) ("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + " is already dictated, so cannot fire CompleteDictation event"));
+        else
+          pacsStudyList1.Add(pacsStudy);
+      }
+      if (pacsStudyList1.Count <= 0)
+        return;
+      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs((IList<PacsStudy>) pacsStudyList1));
+    }
+
+    public void UpdateStudyStatus(string studyUid, string accessionNumber, string status)
+    {
+      if (string.IsNullOrEmpty(status))
+        ContextServerActions.log.ErrorFormat("{0}Tried to update status, but status was missing", (object) "UpdateStudyStatus: ");
+      if (studyUid == null)
+        studyUid = "";
+      string message = "-1";
+      try
+      {
+        IList<PacsStudy> studies;
+        if (studyUid.Length == 0)
+        {
+          studies = PacsStudyCache.GetInstance().GetPacsStudies("study.accession_number = \"" + accessionNumber + "\"", (string[]) null);
+        }
+        else
+        {
+          PacsStudy patientsStudy = new PacsStudy();
+          patientsStudy.GlobalStudyId.StudyUid = studyUid;
+          patientsStudy.GlobalStudyId = this.applicationModel.GetGlobalStudyId(patientsStudy);
+          studies = PacsStudyCache.GetInstance().GetPacsStudies(new GlobalStudyId[1]
+          {
+            patientsStudy.GlobalStudyId
+          });
+        }
+        PACSStudyStatusElement element = PACSStudyStatusElement.GetElement(status);
+        message = "1";
+        foreach (PacsStudy pacsStudy in (IEnumerable<PacsStudy>) studies)
+        {
+          if (pacsStudy != null)
+          {
+            ContextServerActions.log.Debug((object) ("UpdateStudyStatus: updating status: " + status + " for study uid: " + pacsStudy.GlobalStudyId.StudyUid + ", acn: " + accessionNumber));
+            if (!this.applicationModel.UpdateStudyStatus(pacsStudy, element.Status))
+            {
+              message = "-1";
+              break;
+            }
+            message = "0";
+          }
+          else
+            break;
+        }
+        if (message == "0")
+          this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, studies, element.Status));
+      }
+      catch (System.Exception ex)
+      {
+        ExceptionLogger.LogException(ex, "UpdateStudyStatus: Error processing context server update study status action: ", true, true);
+      }
+      string[] strArray = new string[4]
+      {
+        "STATUS",
+        "UPDATE_STUDY_STATUS",
+        message,
+        ""
+      };
+      this.contextServerController.CallContextServer("DoAction", (object) strArray);
+    }
+
+        /// <summary>
+        /// Adds study uid to display list
+        /// If no study uid given, tries to get one with patient id and accession number
+        /// </summary>
+        /// <param name="action">Name of the context server action used to invoke the method</param>
+        /// <param name="patientId">ID of the patient</param>
+        /// <param name="accessionNumber">The accession number of the patient study</param>
+        /// <param name="studyUid">Unique id of the study</param>
+        public void AddToDisplayList(string action, string patientId, string accessionNumber, string studyUid)
+        {
+            var openAction = GetStudyOpenAction(action);
+
+            var addWithPriors = GetFetchPriors(action);
+            var uids = new ArrayList();
+            var responses = new ArrayList();
+
+            if (string.IsNullOrEmpty(studyUid))
+            {
+                // no uid, so look by [or] pid + acn
+                if (!string.IsNullOrEmpty(patientId))
+                {
+                    if (!string.IsNullOrEmpty(accessionNumber))
+                    {
+                        log.Debug("AddToDisplayList: adding to display list with pid: " + patientId + " and acn: " + accessionNumber);
+                        var pids = patientId.Split(new[]{'\\'});
+                        var acns = accessionNumber.Split(new[]{'\\'});
+                        if (pids.Length != acns.Length)
+                        {
+                            log.ErrorFormat("{0}patient id and accession number counts don't match", "AddToDisplayList: ");
+                            SendContextServerError(patientId, accessionNumber, studyUid, action);
+                            return;
+                        }
+                        for (var i = 0; i < acns.Length; i++)
+                        {
+                            var acn = acns[i];
+                            var pid = pids[i];
+                            var selectQuery = "patient.patient_id = \"" + pid + "\" AND study.accession_number = \"" + acn + "\"";
+                            var pacsStudies = PacsStudyCache.GetInstance().GetPacsStudies(selectQuery, additionalStudyAttributes);
+                            PacsStudy pacsStudy = null;
+                            if (pacsStudies != null && pacsStudies.Count > 0) pacsStudy = pacsStudies[0];
+                            if (pacsStudy != null)
+                            {
+                                uids.Add(pacsStudy.GlobalStudyId.StudyUid);
+                                responses.Add(new ContextServerResponse(pacsStudy));
+                            }
+                            else responses.Add(new ContextServerResponse(pid, acn, ""));
+                        }
+                    }
+                    else
+                    {
+                        log.ErrorFormat("{0}Only received patient id", "AddToDisplayList: ");
+                        SendContextServerError(patientId, accessionNumber, studyUid, action);
+                        return;
+                    }
+                }
+                else if (!string.IsNullOrEmpty(accessionNumber))
+                {
+                    // get by accession num
+                    log.Debug("AddToDisplayList: adding to display list with acn: " + accessionNumber);
+                    var acns = accessionNumber.Split(new[] { '\\' });
+                    foreach (var acn in acns)
+                    {
+                        var studyWithAccessionNumber = GetStudyWithAccessionNumber(acn);
+                        if (studyWithAccessionNumber != null)
+                        {
+                            uids.Add(studyWithAccessionNumber.GlobalStudyId.StudyUid);
+                            responses.Add(new ContextServerResponse(studyWithAccessionNumber));
+                        }
+                        else responses.Add(new ContextServerResponse("",acn, ""));
+                    }
+                }
+                else
+                {
+                    log.ErrorFormat("{0}no study uid, no patient id and no accession number", "AddToDisplayList: ");
+                    SendContextServerError(patientId, accessionNumber, studyUid, action);
+                    return;
+                }
+            }
+            else
+            {
+                log.Debug("AddToDisplayList: adding to display list with uid: " + studyUid);
+                var studyUids = studyUid.Split(new[] {'\\'});
+                foreach (var uid in studyUids)
+                {
+                    var study = new PacsStudy();
+                    study.GlobalStudyId = new GlobalStudyId();
+                    study.GlobalStudyId.StudyUid = uid;
+                    var globalStudyId = applicationModel.GetGlobalStudyId(study);
+                    if (globalStudyId != null && globalStudyId.StudyUid != null)
+                    {
+                        try
+                        {
+                            var pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, additionalStudyAttributes);
+                            if (pacsStudy != null)
+                            {
+                                uids.Add(pacsStudy.GlobalStudyId.StudyUid);
+                                responses.Add(new ContextServerResponse(pacsStudy));
+                            }
+                            else responses.Add(new ContextServerResponse("","",uid));
+                        }
+                        catch (System.Exception ex)
+                        {
+                            log.Error("AddToDisplayList: could not find study", ex);
+                        }
+                    }
+                    else responses.Add(new ContextServerResponse("","",uid));
+                }
+            }
+
+            var result = ContextServerResponse.Results.Bad;
+            if (uids.Count > 0)
+            {
+                if (addWithPriors)
+                {
+                    List<PacsStudy> addedStudies;
+                    if (displayController.AddStudyUidsAndPriorsToDisplayList(uids, openAction, out addedStudies))
+                        result = ContextServerResponse.Results.Good;
+                    responses.AddRange(addedStudies.Select(s => new ContextServerResponse(s)).ToList());
+                }
+                else if (displayController.AddToDisplayListWithStudyUids(uids, openAction)) result = ContextServerResponse.Results.Good;
+            }
+            foreach (ContextServerResponse response in responses)
+            {
+
+                response.SetResult(result);
+            }
+
+            SendContextServerResponse(responses, action);
+        }
+
+        private static bool GetFetchPriors(string action)
+        {
+            return (action == ContextServerActions.AddToDisplayListWithPriorsAndDisplayAction ||
+                    action == ContextServerActions.AddToDisplayListWithPriorsAction);
+        }
+
+        private static StudyOpenActions GetStudyOpenAction(string action)
+        {
+            bool viewerMode = ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ViewerMode;
+
+            if (action == AddToDisplayListWithPriorsAndDisplayAction)
+            { return viewerMode ? StudyOpenActions.OpenInDisplayVMode : StudyOpenActions.OpenInDisplay; }
+            else
+            { return viewerMode ? StudyOpenActions.DoNothingVMode : StudyOpenActions.DoNothing; }
+        }
+
+    private PacsStudy GetStudyWithAccessionNumber(string accessionNumber)
+    {
+      PacsStudy pacsStudy = new PacsStudy();
+      pacsStudy.ColumnData.Add("study.accession_number", (object) accessionNumber);
+      GlobalStudyId globalStudyId = this.applicationModel.GetGlobalStudyId(pacsStudy);
+      if (globalStudyId != null && globalStudyId.StudyUid != null)
+        return PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, ContextServerActions.additionalStudyAttributes);
+      return (PacsStudy) null;
+    }
+
+    private void SendContextServerResponse(ArrayList responses, string message)
+    {
+      ContextServerActions.log.Debug((object) "SendContextServerResponse: sending a response to a context server call");
+      StringBuilder stringBuilder1 = new StringBuilder("patient_id=");
+      StringBuilder stringBuilder2 = new StringBuilder("&accession_number=");
+      StringBuilder stringBuilder3 = new StringBuilder("&study_uid=");
+      StringBuilder stringBuilder4 = new StringBuilder("&status=");
+      StringBuilder stringBuilder5 = new StringBuilder();
+      bool flag = true;
+      foreach (ContextServerActions.ContextServerResponse response in responses)
+      {
+        if (!flag)
+        {
+          stringBuilder1.Append("\\");
+          stringBuilder2.Append("\\");
+          stringBuilder3.Append("\\");
+          stringBuilder4.Append("\\");
+          stringBuilder5.Append("\\");
+        }
+        stringBuilder1.Append(response.PatientId);
+        stringBuilder2.Append(response.AccessionNumber);
+        stringBuilder3.Append(response.StudyUid);
+        stringBuilder4.Append(response.Status);
+        stringBuilder5.Append(response.GetResult());
+        flag = false;
+      }
+      string[] strArray = new string[4]
+      {
+        "STATUS",
+        message,
+        stringBuilder1.ToString() + stringBuilder2.ToString() + stringBuilder3.ToString() + stringBuilder4.ToString(),
+        stringBuilder5.ToString()
+      };
+      this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+    }
+
+    private void SendContextServerError(string patientId, string accessionNumber, string studyUid, string message)
+    {
+      ContextServerActions.log.Debug((object) "SendContextServerError: reporting an error with a context server call");
+      string[] strArray = new string[4]{ "STATUS", message, "patient_id=" + patientId + "&accession_number=" + accessionNumber + "&study_uid=" + studyUid + "&status=", "-1" };
+      this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+    }
+
+    public void AddToWorkListWithPriors()
+    {
+      if (this.displayController == null)
+      {
+        ContextServerActions.log.ErrorFormat("{0}Could not add studies with priors - can't get to image area", (object) "AddToWorkListWithPriors: ");
+      }
+      else
+      {
+        string str = this.contextServerController.GetContextServerValue("StudyId");
+        if (string.IsNullOrEmpty(str))
+        {
+          ContextServerActions.log.ErrorFormat("{0}tried to add to worklist but study uid was missing", (object) "AddToWorkListWithPriors: ");
+          str = "";
+        }
+        if (str.Length == 0)
+          return;
+        string[] strArray = str.Split('\\');
+        ContextServerActions.log.Debug((object) ("AddToWorkListWithPriors: adding studies: " + str));
+        ArrayList arrayList = new ArrayList();
+        foreach (string uid in strArray)
+        {
+          PacsStudy study = new PacsStudy();
+          study.GlobalStudyId.StudyUid = uid;
+          try
+          {
+            study.GlobalStudyId = this.applicationModel.GetGlobalStudyId(study);
+          }
+          catch
+          {
+            ContextServerActions.log.ErrorFormat("{0}Unable to get study with UID {1}. Study UID will not be added to display list.", (object) "AddToWorkListWithPriors: ", (object) uid);
+            continue;
+          }
+          arrayList.Add((object) study.GlobalStudyId.StudyUid);
+        }
+        StudyOpenActions openAction = StudyOpenActions.DoNothing;
+        if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ViewerMode)
+          openAction = StudyOpenActions.DoNothingVMode;
+        List<PacsStudy> zmSorted;
+        this.displayController.AddStudyUidsAndPriorsToDisplayList(arrayList, openAction, out zmSorted);
+      }
+    }
+
+    public void RollbackInProgressStudy(string studyUid)
+    {
+      if (string.IsNullOrEmpty(studyUid))
+      {
+        ContextServerActions.log.ErrorFormat("{0}Tried to rollback a study in progress but study UID was missing", (object) "RollbackInProgressStudy: ");
+      }
+      else
+      {
+        string[] strArray = studyUid.Split('\\');
+        ContextServerActions.log.Debug((object) ("RollbackInProgressStudy: rolling back studies: " + studyUid));
+        List<PacsStudy> pacsStudyList = new List<PacsStudy>();
+        foreach (string uid in strArray)
+        {
+          StudyInfo studyByUid = this.applicationModel.GetStudyByUid(uid);
+          if (studyByUid != null)
+          {
+            if (studyByUid.PacsStatus == PacsStudyStatus.e_DictationStarted || studyByUid.PacsStatus == PacsStudyStatus.e_Approved)
+            {
+              PacsStudy pacsStudy = new PacsStudy();
+              pacsStudy.GlobalStudyId = studyByUid.GlobalStudyId;
+              PacsStudy patientsStudy = pacsStudy;
+              pacsStudyList.Add(patientsStudy);
+            }
+            else
+              ContextServerActions.log.Debug((object) "RollbackInProgressStudy: study status is not dictation started");
+          }
+          else
+            ContextServerActions.log.Debug((object) ("RollbackInProgressStudy: could not find study with UID: " + uid));
+        }
+        if (!pacsStudyList.Any<PacsStudy>())
+          return;
+        this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, (IList<PacsStudy>) pacsStudyList, PacsStudyStatus.e_ReadyForDictation));
+      }
+    }
+
+    public void GetUidsByPid(string patientId)
+    {
+      if (string.IsNullOrEmpty(patientId))
+      {
+        ContextServerActions.log.ErrorFormat("{0}Tried to get a list of study UIDs by patient ID, but the patient ID was missing", (object) "GetUidsByPid: ");
+      }
+      else
+      {
+        StringBuilder stringBuilder1 = new StringBuilder();
+        StringBuilder stringBuilder2 = new StringBuilder();
+        ContextServerActions.log.Debug((object) ("GetUidsByPid: fetching studies for patient ID: " + patientId));
+        StudyInfo[] studiesForPatient = this.applicationModel.GetStudiesForPatient(patientId);
+        if (studiesForPatient != null)
+        {
+          foreach (StudyInfo studyInfo in studiesForPatient)
+          {
+            if (stringBuilder2.Length > 0)
+            {
+              stringBuilder2.Append("\\");
+              stringBuilder1.Append("\\");
+            }
+            if (studyInfo != null)
+            {
+              if (studyInfo.GlobalStudyId != null && studyInfo.GlobalStudyId.StudyUid != null)
+                stringBuilder2.Append(studyInfo.GlobalStudyId.StudyUid);
+              else
+                stringBuilder2.Append("");
+              if (studyInfo.Order != null && studyInfo.Order.AccessionNumber != null)
+                stringBuilder1.Append(studyInfo.Order.AccessionNumber);
+              else
+                stringBuilder1.Append("");
+            }
+            else
+            {
+              stringBuilder2.Append("");
+              stringBuilder1.Append("");
+            }
+          }
+        }
+        string[] strArray = new string[4]
+        {
+          "GETUIDSBYPIDRESULT",
+          patientId,
+          stringBuilder1.ToString(),
+          stringBuilder2.ToString()
+        };
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+      }
+    }
+
+    public void GetUidByAcn(string accessionNumber)
+    {
+      if (string.IsNullOrEmpty(accessionNumber))
+      {
+        ContextServerActions.log.ErrorFormat("{0}Tried to get uid by acn, but it was missing", (object) "GetUidByAcn: ");
+      }
+      else
+      {
+        ContextServerActions.log.Debug((object) ("GetUidByAcn: fetching study for acn: " + accessionNumber));
+        PacsStudy studyWithAccessionNumber = this.GetStudyWithAccessionNumber(accessionNumber);
+        string str1 = "";
+        string str2 = "";
+        if (studyWithAccessionNumber != null)
+        {
+          str1 = studyWithAccessionNumber.GlobalStudyId.StudyUid ?? "";
+          str2 = studyWithAccessionNumber.PatientId.PatientId ?? "";
+        }
+        else
+          ContextServerActions.log.Debug((object) ("GetUidByAcn: could not find a study for acn: " + accessionNumber));
+        string[] strArray = new string[4]
+        {
+          "GETUIDBYACNRESULT",
+          str2,
+          accessionNumber,
+          str1
+        };
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+      }
+    }
+
+    public void GetUidsByPidAcn(string patientId, string accessionNumber)
+    {
+      if (string.IsNullOrEmpty(patientId) || string.IsNullOrEmpty(accessionNumber))
+      {
+        ContextServerActions.log.ErrorFormat("{0}Tried to get study UID by patient ID and accession number, but one or both were missing", (object) "GetUidsByPidAcn: ");
+      }
+      else
+      {
+        ContextServerActions.log.Debug((object) ("GetUidsByPidAcn: fetching study for patient ID: " + patientId + ", accession number: " + accessionNumber));
+        StudyInfo patientIdAndAccessionNumber = this.applicationModel.GetStudyByPatientIdAndAccessionNumber(patientId, accessionNumber);
+        string str = "";
+        if (patientIdAndAccessionNumber != null)
+          str = patientIdAndAccessionNumber.GlobalStudyId.StudyUid;
+        else
+          ContextServerActions.log.Debug((object) ("GetUidsByPidAcn: could not find a study for patient ID: " + patientId + ", accession number: " + accessionNumber));
+        string[] strArray = new string[4]
+        {
+          "GETUIDBYPIDACNRESULT",
+          patientId,
+          accessionNumber,
+          str
+        };
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+      }
+    }
+
+    private class ContextServerResponse
+    {
+      private ContextServerActions.ContextServerResponse.Results result;
+
+      public string PatientId { get; private set; }
+
+      public string AccessionNumber { get; private set; }
+
+      public string StudyUid { get; private set; }
+
+      public string Status { get; private set; }
+
+      public ContextServerResponse(PacsStudy study)
+      {
+        this.StudyUid = study.GlobalStudyId.StudyUid;
+        this.PatientId = study.PatientId.PatientId;
+        this.AccessionNumber = study.ColumnData["study.accession_number"] as string;
+        this.Status = PACSStudyStatusElement.GetElement(study.Status).DatabaseValue;
+      }
+
+      public ContextServerResponse(string patientId, string accessionNumber, string studyUid)
+      {
+        this.StudyUid = studyUid;
+        this.PatientId = patientId;
+        this.AccessionNumber = accessionNumber;
+        this.Status = PACSStudyStatusElement.GetElement(PacsStudyStatus.e_UnknownStatus).DatabaseValue;
+      }
+
+      public void SetResult(ContextServerActions.ContextServerResponse.Results value)
+      {
+        this.result = value;
+      }
+
+      public int GetResult()
+      {
+        return (int) this.result;
+      }
+
+      public enum Results
+      {
+        Good,
+        Bad,
+      }
+    }
+  }
+}

@@ -1,0 +1,3 @@
+namespace Quatenex.FentaRa.UI.WPF
+{
+}

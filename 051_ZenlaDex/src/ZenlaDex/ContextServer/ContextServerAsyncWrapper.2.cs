@@ -1,0 +1,5 @@
+using ZenlaDex.Framework;
+
+namespace ZenlaDex.ContextServer
+{
+}

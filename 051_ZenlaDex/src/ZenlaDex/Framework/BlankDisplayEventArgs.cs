@@ -1,0 +1,10 @@
+namespace ZenlaDex.Framework
+{
+    public class BlankDisplayEventArgs : ApplicationEventArgs
+	{
+        public BlankDisplayEventArgs()
+            : base("BlankDisplay")
+        {
+        }
+    }
+}

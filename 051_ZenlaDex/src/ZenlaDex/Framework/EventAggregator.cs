@@ -1,0 +1,5 @@
+using ZenlaDex.Instrumentation;
+
+namespace ZenlaDex.Framework
+{
+}

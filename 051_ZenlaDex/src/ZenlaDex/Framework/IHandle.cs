@@ -1,0 +1,16 @@
+namespace ZenlaDex.Framework
+{
+	/// <summary>
+	/// Event handler interface must be derived from this interface.
+	/// Handler will perform a synchronous call from the quiet disposable guaranteed in an other thread,
+	/// Publication of the event will not block.
+	/// When no other thread is active, it will take a new thread created from the thread pool.
+	/// </summary>
+	public interface IHandle<in TEvent>
+	{
+		/// <summary>
+		/// Called on another thread, so the handler must not touch UI controls directly.
+		/// </summary>
+		void HandleEvent(TEvent e);
+	}
+}

@@ -1,0 +1,10 @@
+namespace ZenlaDex.Framework
+{
+    public class ImpersonateEndedEventArgs : ApplicationEventArgs
+    {
+        public ImpersonateEndedEventArgs()
+            : base("ImpersonateEnded")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenlaDex.Framework
+{
+    public class LoadTeachingFileDataEventArgs : ApplicationEventArgs
+    {
+        public LoadTeachingFileDataEventArgs()
+            : base("LoadTeachingFileData")
+        {
+        }
+    }
+}

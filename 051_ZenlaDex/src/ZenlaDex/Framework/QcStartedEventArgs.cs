@@ -1,0 +1,10 @@
+namespace ZenlaDex.Framework
+{
+	public class QcStartedEventArgs : ApplicationEventArgs
+	{
+		public QcStartedEventArgs()
+			: base("QcStarted")
+		{
+		}
+	}
+}

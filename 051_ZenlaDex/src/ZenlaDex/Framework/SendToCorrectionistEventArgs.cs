@@ -1,0 +1,10 @@
+namespace ZenlaDex.Framework
+{
+    public class SendToCorrectionistEventArgs : ApplicationEventArgs
+    {
+        public SendToCorrectionistEventArgs()
+            : base("SendToCorrectionist")
+        {
+        }
+    }
+}

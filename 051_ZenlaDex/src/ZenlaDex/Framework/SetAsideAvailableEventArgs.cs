@@ -1,0 +1,10 @@
+namespace ZenlaDex.Framework
+{
+    public class SetAsideAvailableEventArgs : ApplicationEventArgs
+    {
+        public SetAsideAvailableEventArgs()
+            : base("SetAsideAvailable")
+        {
+        }
+    }
+}

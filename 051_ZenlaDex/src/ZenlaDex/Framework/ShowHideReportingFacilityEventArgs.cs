@@ -1,0 +1,10 @@
+namespace ZenlaDex.Framework
+{
+    public class ShowHideReportingFacilityEventArgs : ApplicationEventArgs
+    {
+        public ShowHideReportingFacilityEventArgs()
+            : base("ShowHideReportingFacility")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ZenlaDex.Framework
+{
+    public class ShowImageAreaEventArgs : ApplicationEventArgs
+    {
+        public ShowImageAreaEventArgs()
+            : base("ShowImageArea")
+        {
+        }
+    }
+}

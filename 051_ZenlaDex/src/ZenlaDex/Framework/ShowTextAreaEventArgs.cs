@@ -1,0 +1,10 @@
+namespace ZenlaDex.Framework
+{
+    public class ShowTextAreaEventArgs : ApplicationEventArgs
+    {
+        public ShowTextAreaEventArgs()
+            : base("ShowTextArea")
+        {
+        }
+    }
+}

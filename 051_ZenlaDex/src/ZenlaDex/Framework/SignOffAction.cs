@@ -1,0 +1,13 @@
+namespace ZenlaDex.Framework
+{
+    /// <summary>
+    /// Specifies how the report should be opened (after it's been signed off)
+    /// </summary>
+    public enum SignOffAction
+    {
+        /// <summary>
+        /// Opens the report in read only mode
+        /// </summary>
+        OpenReport,
+    }
+}

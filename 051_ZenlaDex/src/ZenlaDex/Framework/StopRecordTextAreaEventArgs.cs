@@ -1,0 +1,10 @@
+namespace ZenlaDex.Framework
+{
+    public class StopRecordTextAreaEventArgs : ApplicationEventArgs
+    {
+        public StopRecordTextAreaEventArgs()
+            : base ( "StopRecordTextArea" )
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace ZenlaDex.Framework
+{
+    public enum ToolTipType
+    {
+        /// <summary>
+        /// Normal or balloon style tooltip.
+        /// </summary>
+        Normal,
+        Balloon
+    }
+}

@@ -1,0 +1,18 @@
+namespace ZenlaDex.Pacs.Framework
+{
+	/// <summary>
+	/// Unknown is 0, so an unset field reads as Unknown; add new members at the end.
+	/// </summary>
+	public enum ReportingMethod
+	{
+		Unknown,
+		Analog,
+		TalkStation,
+		QdSpeech,
+		WordIntegration,
+		SpeechInterActive,
+		SerialDictation,
+		RisThirdPartyAnalog,
+		RisThirdPartySerial
+	}
+}

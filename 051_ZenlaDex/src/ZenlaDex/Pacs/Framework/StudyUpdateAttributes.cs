@@ -1,0 +1,16 @@
+using ZenlaDex.Clinical.Data;
+
+namespace ZenlaDex.Pacs.Framework
+{
+    /// <summary>
+    /// Status is 0; IWorkList.UpdateStudyAttribute pairs one of these with an untyped value.
+    /// </summary>
+    public enum StudyUpdateAttributes
+    {
+        Status,
+        NumImages,
+        Priority,
+        Availability,
+        PhysicianReadingStudy
+    }
+}

@@ -1,0 +1,13 @@
+namespace ZenlaDex.Pacs.Framework
+{
+	/// <summary>
+	/// Unknown (0) is the unset default and differs from Nothing, an explicit state.
+	/// </summary>
+	public enum WhatHasFocusEnum
+	{
+		Unknown, 
+		Nothing, 
+		Display, 
+		Text
+	}
+}

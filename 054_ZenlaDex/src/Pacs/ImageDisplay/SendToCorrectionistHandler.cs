@@ -1,0 +1,7 @@
+using ZenlaDex.Framework.Clinical.UI.Windows.Toolbars;
+
+namespace ZenlaDex.Pacs.ImageDisplay
+{
+
+
+}

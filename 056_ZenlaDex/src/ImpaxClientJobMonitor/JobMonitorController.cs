@@ -1,0 +1,95 @@
+using ZenlaDex.Framework;
+
+namespace ZenlaDex.ImpaxClientJobMonitor
+{
+	/// <summary>
+	/// Controller class for the ImpaxClient JobMonitor MenuItem.
+	/// </summary>
+	public class JobMonitorController : BaseController
+	{
+		private JobMonitorView jobMonitorView;
+		private JobMonitorModel jobMonitorModel;
+
+		/// <summary>
+		/// Gets the JobMonitorView
+		/// </summary>
+		public JobMonitorView View
+		{
+			get { return jobMonitorView; }
+		}
+
+		public override bool Initialize()
+		{
+			jobMonitorView = new JobMonitorView();
+			jobMonitorView.Name = "jobMonitorView";
+			// The handler is attached before Initialize, which starts the update timer, so no tick
+			// is missed.
+			jobMonitorView.getCurrentCountsEvent += new ZenlaDex.ImpaxClientJobMonitor.JobMonitorView.GetCurrentCounts(jobMonitorView_getCurrentCounts);
+			jobMonitorView.Initialize();
+
+			jobMonitorModel = new JobMonitorModel();
+			jobMonitorModel.updateHappyCounts += new JobMonitorModel.UpdateJobCounts(jobMonitorModel_updateHappyCounts);
+			jobMonitorModel.updateSadCounts += new JobMonitorModel.UpdateJobCounts(jobMonitorModel_updateSadCounts);
+			jobMonitorModel.Initialize();
+			return true;
+		}
+
+		/// <summary>
+		/// The view is shut down before the model so the timer stops before the model is shut down.
+		/// </summary>
+		public override void ShutDown()
+		{
+			if (jobMonitorView != null)
+			{
+				jobMonitorView.ShutDown(); 
+				jobMonitorView.Dispose();
+			}
+			if (jobMonitorModel != null)
+			{
+				jobMonitorModel.ShutDown();
+			}
+		}
+		public void Refresh()
+		{
+			if (jobMonitorModel != null)
+			{
+				jobMonitorModel.GetCurrentCounts();
+			}
+		}
+
+		private void jobMonitorModel_updateHappyCounts(int happyCount)
+		{
+			// Model callbacks may arrive on a worker thread; BeginInvoke marshals the update to
+			// the UI thread without blocking the caller.
+			if (jobMonitorView.InvokeRequired)
+			{
+				object[] oa = new object[] {happyCount};
+				JobMonitorView.UpdateCountDelegate d = jobMonitorView.UpdateForHappyCounts;
+				jobMonitorView.BeginInvoke(d, oa);
+			}
+			else
+			{
+				jobMonitorView.UpdateForHappyCounts(happyCount);
+			}
+		}
+
+		private void jobMonitorModel_updateSadCounts(int sadCount)
+		{
+			if (jobMonitorView.InvokeRequired)
+			{
+				object[] oa = new object[] {sadCount};
+				JobMonitorView.UpdateCountDelegate d = jobMonitorView.UpdateForSadCounts;
+				jobMonitorView.BeginInvoke(d, oa);
+			}
+			else
+			{
+				jobMonitorView.UpdateForSadCounts(sadCount);
+			}
+		}
+
+		private void jobMonitorView_getCurrentCounts()
+		{
+			jobMonitorModel.GetCurrentCounts();
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using ZenlaDex.Framework;
+
+namespace ZenlaDex.WorkList
+{
+    public class StandardInterpretationWorkList : WorkListContentController
+    {
+        // CONSTRUCTOR ------------------------------------------
+        // ------------------------------------------------------
+        public StandardInterpretationWorkList(WorkListMetaData metaData,
+                                              IEventAggregator eventAggregator,
+                                              IWorkListModel workListModel,
+                                              WorkListContentModel model,
+                                              WorkListContentView view)
+        : base(metaData, eventAggregator, workListModel, model as IWorkListContentModel, view as IWorkListContentView)
+        {
+            this.WorkListControllerType = WorkListControllerTypes.StandardInterpretationWorkList;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace ZenlaDex.PACS.Client.Setup
+{
+    /// <summary>
+    /// Any value other than Windows or SmartCard is written as "Basic".
+    /// </summary>
+    public enum AuthenticationType
+    {
+        Impax,
+        Windows,
+        SmartCard
+    }
+}

@@ -1,0 +1,35 @@
+using System.ServiceModel;
+
+namespace ZenlaDex.TextArea.Services.BackgroundService
+{
+    public enum BackgroundReportingServiceStatus
+    {
+        Idle,
+        Busy,
+        NotResponding,
+        TotalFailure
+    }
+
+    [ServiceContract]
+    public interface IBackgroundReportingService
+    {
+        [OperationContract]
+        void UploadOnly(BackgroundReportingServiceItem serviceItem);
+
+        [OperationContract]
+        void UploadAndSign(BackgroundReportingServiceItem serviceItem);
+
+
+        [OperationContract]
+        void ProcessUploads();
+
+        [OperationContract]
+        void ClearUploads();
+
+        [OperationContract]
+        BackgroundReportingServiceStatus GetRunningState();
+
+        [OperationContract(IsOneWay = true)]
+        void ShutDown(bool forceImmediate);
+    }
+}
