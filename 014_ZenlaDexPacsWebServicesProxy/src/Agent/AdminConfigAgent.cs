@@ -5,8 +5,6 @@ using log4net;
 
 using ZenlaDex.Cache;
 using ZenlaDex.Security;
-using ZenlaDex.Core;
-using ZenlaDex.Faults;
 using ZenlaDex.Web;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.Pacs.Data;

@@ -6,7 +6,6 @@ using log4net;
 using ZenlaDex.Cache;
 using ZenlaDex.Security;
 using ZenlaDex.Web;
-using ZenlaDex.Core;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.User.Security.Web.Services.Proxy;
 

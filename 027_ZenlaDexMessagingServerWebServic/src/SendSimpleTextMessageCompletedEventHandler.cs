@@ -1,0 +1,6 @@
+namespace ZenlaDex.Messaging.Server.WebServices.Proxy {
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.3038")]
+    public delegate void SendSimpleTextMessageCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
+}
