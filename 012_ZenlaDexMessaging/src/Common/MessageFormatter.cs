@@ -42,10 +42,13 @@ namespace ZenlaDex.Messaging.Common
         }
 
         /// <summary>
-        /// Formats one object (null included) into bytes for a DTO field.
+        /// Formats one object into bytes for a DTO field; a null object gives null.
         /// </summary>
         public byte[] Serialize(object graph)
         {
+            if (graph == null)
+                return null;
+
             using (MemoryStream stream = new MemoryStream())
             {
                 Serialize(stream, graph);
@@ -54,10 +57,13 @@ namespace ZenlaDex.Messaging.Common
         }
 
         /// <summary>
-        /// Reads back an object that Serialize(object) formatted.
+        /// Reads back an object that Serialize(object) formatted; null gives null.
         /// </summary>
         public object Deserialize(byte[] data)
         {
+            if (data == null)
+                return null;
+
             using (MemoryStream stream = new MemoryStream(data))
             {
                 return Deserialize(stream);
