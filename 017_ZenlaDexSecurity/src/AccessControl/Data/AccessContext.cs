@@ -1,7 +1,6 @@
 using log4net;
 
 using ZenlaDex.Data;
-using ZenlaDex.Data.Utility;
 
 namespace ZenlaDex.Security.AccessControl.Data
 {

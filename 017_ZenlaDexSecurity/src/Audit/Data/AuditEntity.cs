@@ -5,7 +5,6 @@ using System.Reflection;
 using System.IO;
 
 using ZenlaDex.Data;
-using ZenlaDex.Data.Utility;
 
 namespace ZenlaDex.Security.Audit.Data
 {

@@ -1,4 +1,3 @@
-using ZenlaDex.Utility;
 
 namespace ZenlaDex.Security.Authorization.Data
 {
