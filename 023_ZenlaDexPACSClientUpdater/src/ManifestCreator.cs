@@ -20,7 +20,7 @@ namespace ZenlaDex.PACS.Client.Updater
 		private const bool UsePostProcessor = true;
 		private const string PostProcessorFile = "PostProcessor.exe";
 		private const string OldPostProcessorFile = "Quatenex.Client.Updater.PostProcessor.dll";
-		private const string PostProcessorClass = "ZenlaDex.PACS.Client.Updater.PostProcessor";
+		private const string PostProcessorClass = "PostProcessorLauncher.PostProcessor"; // the class in the post-processor assembly (001)
 
         private const string ModuleRetargetableFolder = "Module Retargetable Folder";
 
