@@ -15,12 +15,13 @@ namespace ZenlaDex.PACS.Client.Updater
         private const string RegisterArgsBase = "/s \"{0}\"";
         private const string UnregisterArgsBase = "/s /u \"{0}\"";
 
-        private ILogHelper logger;
+        // Static so the static AppServerDocConverterIsRegistered logs where the last constructed helper logs.
+        private static ILogHelper logger;
 
         private COMRegistrationHelper() { }
 
         public COMRegistrationHelper( ILogHelper logger ) {
-            this.logger = logger;
+            COMRegistrationHelper.logger = logger;
         }
 
         private static string asmLocation;
@@ -99,7 +100,7 @@ namespace ZenlaDex.PACS.Client.Updater
         /// True only when the ProgID's CLSID leads to an InprocServer32 path containing
         /// "Web.Services"; every missing key, empty value or registry error yields false.
         /// </summary>
-        public bool AppServerDocConverterIsRegistered() {
+        public static bool AppServerDocConverterIsRegistered() {
             logger.LogMessageDebug("AppServerDocConverterIsRegistered: About to check if the QuadratMSDocConverter DLL is registered by the App Server");
             try {
                 using (RegistryKey root = Registry.ClassesRoot) {

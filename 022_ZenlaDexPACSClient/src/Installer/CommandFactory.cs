@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ZenlaDex.PACS.Client.Setup;
 using ZenlaDex.PACS.Client.Setup.Commands;
+using ZenlaDex.PACS.Client.Updater;
 
 namespace ZenlaDex.PACS.Client.Installer
 {
@@ -53,7 +54,7 @@ namespace ZenlaDex.PACS.Client.Installer
                     new CreateUrlProtocol(CommandLineWrapper.RootRegistry, CommandLineWrapper.VersionPath),
                     new GDIRegistrySetter(),
                     new RegisterTypeLib(CommandLineWrapper.VersionPath, "impax-client-integrated-viewer.dll"),
-                    new RegisterDllServer(CommandLineWrapper.VersionPath, "QuadratMSDocConverter.dll", COMRegistrationHelper.AppServerDocConverterIsRegistered),
+                    new RegisterDllServer(CommandLineWrapper.VersionPath, "QuadratMSDocConverter.dll", () => !COMRegistrationHelper.AppServerDocConverterIsRegistered()),
                     new RegisterDllServer(CommandLineWrapper.VersionPath, "htmlcontextserverwrap.dll", () => { return true; }), 
                     new ExecutableCopier(CommandLineWrapper.VersionPath),
                     new RegistryVersionSetter(CommandLineWrapper.VersionPath),
@@ -72,7 +73,7 @@ namespace ZenlaDex.PACS.Client.Installer
                 {
                     new RemoveUrlProtocolHandler(CommandLineWrapper.RootRegistry),
                     new UnregisterTypeLib(CommandLineWrapper.VersionPath, "impax-client-integrated-viewer.dll"),
-                    new UnregisterDllServer(CommandLineWrapper.VersionPath, "QuadratMSDocConverter.dll", COMRegistrationHelper.AppServerDocConverterIsRegistered),
+                    new UnregisterDllServer(CommandLineWrapper.VersionPath, "QuadratMSDocConverter.dll", () => !COMRegistrationHelper.AppServerDocConverterIsRegistered()),
                     new UnregisterDllServer(CommandLineWrapper.VersionPath, "htmlcontextserverwrap.dll", () => { return true; })
                 };
             }

@@ -256,7 +256,7 @@ namespace ZenlaDex.PACS.Client.Installer {
         COMRegistrationHelper comSaw = new COMRegistrationHelper(new InstallerLogHelper());
         // The doc converter is registered only when the app server's copy is not already
         // registered on this machine.
-        if (!comSaw.AppServerDocConverterIsRegistered()) {
+        if (!COMRegistrationHelper.AppServerDocConverterIsRegistered()) {
           FileInfo docConverterDll = new FileInfo(Path.Combine(Path.Combine(this.TargetDir, this.Version), "QuadratMSDocConverter.dll"));
           comSaw.RegisterDLLServer(docConverterDll);
         }

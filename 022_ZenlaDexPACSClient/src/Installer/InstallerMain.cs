@@ -48,6 +48,27 @@ namespace ZenlaDex.PACS.Client.Installer
             }
         }
 
+        // Used by InstallerLogHelper, which routes the updater helpers' logging into this log.
+        internal static void logDebug(string message)
+        {
+            log.Debug(message);
+        }
+
+        internal static void logInfo(string message)
+        {
+            log.Info(message);
+        }
+
+        internal static void logError(string message)
+        {
+            log.Error(message);
+        }
+
+        internal static void logError(string message, Exception ex)
+        {
+            log.Error(message, ex);
+        }
+
         [STAThread]
         public static int Main()
         {

@@ -2,13 +2,27 @@ namespace ZenlaDex.PACS.Client.Updater {
 
   using System;
   using Microsoft.Win32;
+  using ZenlaDex.PACS.Client.Installer;
+  using ZenlaDex.PACS.Client.Setup.Commands;
 
   /// <summary>
   /// The purpose of this class is to manage Registry keys associated
   /// with COM GDI counters. Default values are not suitible
   /// when more than 10,000 GDI objects are being used.
   /// </summary>
-  public class GDIRegistrySetter {
+  public class GDIRegistrySetter : IInstallerAction {
+    public string Name {
+      get { return "Set GDI and USER handle quotas"; }
+    }
+
+    /// <summary>
+    /// Installer step: failures are only logged, as in SetRegGDICounters.
+    /// </summary>
+    public bool Execute() {
+      SetRegGDICounters(new InstallerLogHelper());
+      return true;
+    }
+
     /// <summary>
     /// Sets the process and user handle quotas to the appropriate values
     /// for Win2000 or greater since these are the only values supported

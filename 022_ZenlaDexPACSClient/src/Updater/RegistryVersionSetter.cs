@@ -1,9 +1,32 @@
 namespace ZenlaDex.PACS.Client.Updater {
   using System.Diagnostics;
 
+  using System.IO;
   using Microsoft.Win32;
+  using ZenlaDex.PACS.Client.Installer;
+  using ZenlaDex.PACS.Client.Setup;
+  using ZenlaDex.PACS.Client.Setup.Commands;
 
-  internal class RegistryVersionSetter {
+  internal class RegistryVersionSetter : IInstallerAction {
+    private readonly string versionPath;
+
+    public RegistryVersionSetter(string versionPath) {
+      this.versionPath = versionPath;
+    }
+
+    public string Name {
+      get { return "Set the product version in the registry"; }
+    }
+
+    /// <summary>
+    /// Installer step: takes the version of the main client exe in the version folder; failures
+    /// are only logged, as in SetRegistryVersion.
+    /// </summary>
+    public bool Execute() {
+      SetRegistryVersion(new InstallerLogHelper(), Path.Combine(versionPath, Files.MainClientExeFile));
+      return true;
+    }
+
     public static void SetRegistryVersion(ILogHelper logger, string mainExe) {
       RegistryKey HKLM = Registry.LocalMachine;
       RegistryKey HKCR = Registry.ClassesRoot;
