@@ -13,7 +13,7 @@ namespace Quatenex.FentaRa.FormGenerator.Data.Interfaces
     /// </summary>
     public interface IAreaDataProvider 
     {
-        XmlFormDefinition FormDefinitionDocument();
+        XmlFormDefinitionSection FormDefinitionDocument();
         IMessageBodyPart AttachObjectModelSection(IAreaDataSection section);
         IAreaDataSection AttachObjectModelSection(Type type, XmlNode definitionNode, XmlNode dataNode);
         IAreaDataSection CreateAreaDataSection(Type type, XmlNode definitionNode, XmlNode dataNode);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Quatenex.FentaRa.Services.Xml.Serializer;
 using System.Xml;
-using Quatenex.FentaRa.Services.Logging;
 
 namespace Quatenex.FentaRa.FormGenerator.Xml.Dependencies
 {

@@ -43,7 +43,7 @@ namespace Quatenex.FentaRa.FormGenerator.Xml.FormMessage
 
             foreach (XmlDataRoot dataRoot in InnerList)
             {           
-                if (dataRoot.GetType().Equals(type))
+                if (dataRoot.Type.Equals(type))
                     listDataRoots.Add(dataRoot);
             }
 

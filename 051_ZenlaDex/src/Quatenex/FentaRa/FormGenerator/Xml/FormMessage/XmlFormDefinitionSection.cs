@@ -4,13 +4,9 @@ namespace Quatenex.FentaRa.FormGenerator.Xml.FormMessage
     using System.Xml;
     using Quatenex.FentaRa.Services.Xml.Serializer;
     using Quatenex.FentaRa.Services.Xml;
-    using Quatenex.FentaRa.Services.IO;
     using Quatenex.FentaRa.FormGenerator.Xml.AreaDefinition;
     using Quatenex.FentaRa.Data.Model.Interfaces;
-    using Quatenex.FentaRa.Data.Framework.Services;
     using Quatenex.FentaRa.FormGenerator.Data;
-    using Quatenex.FentaRa.FormGenerator.Exceptions;
-    using Quatenex.FentaRa.FormGenerator.Data.AreaDataSection;
     using log4net;
 
     public class XmlFormDefinitionSection : XmlFormMessageBodyPart, IPropertyReaderCollection, IPropertyWriterCollection, IFormDefinitionSection 

@@ -1,6 +1,5 @@
 using Quatenex.FentaRa.Services.Xml.Serializer;
 using System.Xml;
-using Quatenex.FentaRa.Services.Logging;
 
 namespace Quatenex.FentaRa.FormGenerator.Xml.FormMessage
 {

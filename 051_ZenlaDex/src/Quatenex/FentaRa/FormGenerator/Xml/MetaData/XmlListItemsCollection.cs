@@ -3,8 +3,6 @@
 using System.Collections.Generic;
 using System.Xml;
 using Quatenex.FentaRa.Services.Xml.Serializer;
-using Quatenex.FentaRa.Services.Xml.Serializer.Attributes;
-using Quatenex.FentaRa.Services.Xml.Serializer.Advanced.Methods;
 
 #endregion
 

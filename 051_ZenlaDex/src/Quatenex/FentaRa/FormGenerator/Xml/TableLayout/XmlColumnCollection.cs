@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Quatenex.FentaRa.Services.Xml.Serializer;
 using System.Xml;
-using Quatenex.FentaRa.Services.Logging;
 
 namespace Quatenex.FentaRa.FormGenerator.Xml.TableLayout
 {

@@ -11,6 +11,8 @@ namespace Quatenex.FentaRa.Services.Xml.Serializer
 	{
 		internal XmlCollectionMapper _collectionMapper;
 
+		public event XmlMappingHandler EnsureAtMapping;
+
 		protected override void Initialize()
 		{
 		}
@@ -66,6 +68,7 @@ namespace Quatenex.FentaRa.Services.Xml.Serializer
 
 		protected int Add(XmlBaseNode xmlBaseNode)
 		{
+			if (EnsureAtMapping != null) EnsureAtMapping(this, System.EventArgs.Empty);
 			return _collectionMapper.Add(_xmlMappedDocument, xmlBaseNode);
 		}
 

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-using Quatenex.FentaRa.UI.WinForms.Configurator;
 using ZenlaDex.Framework;
 
 namespace Quatenex.FentaRa.UI.WinForms.CooperControls
