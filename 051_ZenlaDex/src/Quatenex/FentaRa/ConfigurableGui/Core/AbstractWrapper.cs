@@ -7,7 +7,6 @@ using Quatenex.FentaRa.ConfigurableGui.View.Interfaces;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
 using Quatenex.FentaRa.ConfigurableGui.LayoutManager;
 using Quatenex.FentaRa.ConfigurableGui.View.Controls;
-using Quatenex.FentaRa.ConfigurableGui.MemberHandler.Generic;
 
 namespace Quatenex.FentaRa.ConfigurableGui.Core
 {
@@ -219,7 +218,7 @@ namespace Quatenex.FentaRa.ConfigurableGui.Core
 
             // Events raised during the layout manager's own Initialize, if any, happen before the
             // forwarding handlers are attached, so they reach no consumer.
-            this._layoutManager.Initialize();
+            this._layoutManager.InitializeLayoutManager();
             AttachLayoutManagerHandlers();
 
             foreach (AbstractPlugin plugin in _plugins)
@@ -259,7 +258,7 @@ namespace Quatenex.FentaRa.ConfigurableGui.Core
             EventHandlerManager.RemoveEventHandlers(this.PreferredYPositionChanged,
                 new DelegateRemover(RemovePreferredYPositionChangedHandler));
             DetachLayoutManagerHandlers();
-            this.LayoutManager.Reset();
+            this.LayoutManager.ResetLayoutManager();
 
             // Disposal is optional. The field and the child collection still refer to the disposed
             // control afterwards.
@@ -272,7 +271,7 @@ namespace Quatenex.FentaRa.ConfigurableGui.Core
         public virtual void SetProperties()
         {
             // Defaults are applied first, so configured property values override them.
-            _layoutManager.SetDefaultValues();
+            _layoutManager.SetLayoutDefaultValues();
             foreach (IControlProperty property in _controlDefinition.ControlProperties)
             {
                 SetProperty(property.Name, property.Type, property.Value);
@@ -437,7 +436,7 @@ namespace Quatenex.FentaRa.ConfigurableGui.Core
 
         public void RecalculateLayout()
         {
-            _layoutManager.RecalculateLayout();
+            _layoutManager.RecalculateLayoutOfWrapper();
         }
 
         public void CancelLayouting()

@@ -1,0 +1,61 @@
+using System;
+using System.Windows.Forms;
+using Quatenex.FentaRa.ConfigurableGui.Core;
+using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
+using Quatenex.FentaRa.ConfigurableGui.View.Interfaces;
+
+namespace Quatenex.FentaRa.ConfigurableGui.UI
+{
+    /// <summary>
+    /// Shows a view as a form: builds the wrappers of the view, sets their properties and lays
+    /// them out. Subclasses hook in before and after the first layout and give the context that the
+    /// component factories receive.
+    /// </summary>
+    public class ConfigurableGuiControl : UserControl
+    {
+        protected IComposedWrapper _outerWrapper;
+        protected IView _view;
+        protected string _id;
+
+        public ConfigurableGuiControl()
+        {
+            _id = Guid.NewGuid().ToString();
+        }
+
+        /// <summary>
+        /// Handed to every component factory of the form.
+        /// </summary>
+        protected virtual object Context
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// Replaces the form shown by the form of the view.
+        /// </summary>
+        protected void ShowForm(IView view)
+        {
+            if (_outerWrapper != null)
+            {
+                Controls.Remove(_outerWrapper.WrapperControl);
+            }
+            _view = view;
+            _outerWrapper = (IComposedWrapper)WrapperFactory.Create(view, null, _id, Context);
+            _outerWrapper.SetProperties();
+            _outerWrapper.CancelLayouting();
+            Controls.Add(_outerWrapper.WrapperControl);
+            OnBeforeFormLayouting();
+            _outerWrapper.RecalculateLayout();
+            _outerWrapper.ContinueLayouting();
+            OnAfterFormLayouting();
+        }
+
+        protected virtual void OnBeforeFormLayouting()
+        {
+        }
+
+        protected virtual void OnAfterFormLayouting()
+        {
+        }
+    }
+}
