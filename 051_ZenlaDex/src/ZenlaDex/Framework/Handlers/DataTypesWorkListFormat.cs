@@ -3,12 +3,7 @@ using System.Text;
 using System.Data;
 
 using ZenlaDex.Framework.Handlers;
-using Quatenex.FentaRa.ConfigurableWorkList.Core;
-using Quatenex.FentaRa.ConfigurableWorkList.View;
-using Quatenex.FentaRa.ConfigurableWorkList.Controls;
-using Quatenex.FentaRa.ConfigurableWorkList.Core.Sort;
 
-using Quatenex.FentaRa.ConfigurableControls.QueryProvider;
 using ZenlaDex.Instrumentation;
 using Quatenex.FentaRa.ConfigurableGui.Core;
 using Quatenex.FentaRa.ConfigurableGui.View;
