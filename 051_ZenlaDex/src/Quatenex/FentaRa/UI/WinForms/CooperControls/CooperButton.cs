@@ -35,6 +35,11 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls
 
         [DefaultValue(false)]
         internal bool ShowDropDownButton { get; set; }
+
+        /// <summary>
+        /// The button's Image under the name some callers use.
+        /// </summary>
+        public Image TheImage { get { return Image; } set { Image = value; } }
         #endregion
         #endregion
 
