@@ -1,0 +1,11 @@
+using System;
+
+namespace ZenlaDex.Data
+{
+    /// <summary>
+    /// Event data of RecordReadEventHandler.
+    /// </summary>
+    public class RecordReadEventArgs : EventArgs
+    {
+    }
+}

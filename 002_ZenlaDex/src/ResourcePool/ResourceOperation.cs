@@ -1,0 +1,7 @@
+namespace ZenlaDex.ResourcePool
+{
+	/// <summary>
+	/// Work run on a pooled resource.
+	/// </summary>
+	public delegate void ResourceOperation(IPooledResource resource);
+}
