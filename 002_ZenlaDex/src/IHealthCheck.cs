@@ -1,4 +1,3 @@
-using ZenlaDex.Framework.Common;
 
 namespace ZenlaDex
 {

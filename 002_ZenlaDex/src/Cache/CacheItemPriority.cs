@@ -8,6 +8,10 @@ namespace ZenlaDex.Cache
         Low = 0,
         Normal = 1,
         High = 2,
-        NotRemovable = 3
+        NotRemovable = 3,
+        /// <summary>
+        /// Same as Normal.
+        /// </summary>
+        Default = Normal
     }
 }

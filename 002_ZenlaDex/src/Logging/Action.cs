@@ -1,0 +1,16 @@
+namespace ZenlaDex.Logging
+{
+	/// <summary>
+	/// The step of a timed action that a PerformanceLogger entry records.
+	/// </summary>
+	public enum Action
+	{
+		Begin,
+		Step,
+		End,
+		/// <summary>
+		/// Same as Begin.
+		/// </summary>
+		Start = Begin
+	}
+}
