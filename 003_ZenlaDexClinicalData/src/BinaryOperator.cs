@@ -1,4 +1,3 @@
-using ZenlaDex.Clinical.Forms;
 using ZenlaDex.Data;
 using log4net;
 

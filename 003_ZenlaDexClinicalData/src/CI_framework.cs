@@ -8,10 +8,8 @@ using System.Xml.XPath;
 using System.Xml.Serialization;
 using System.ComponentModel;
 
-using ZenlaDex.Framework.Data;
 using ZenlaDex.Security;
 using ZenlaDex.Clinical.Data.Report;
-using ZenlaDex.Clinical.Data.Exceptions;
 using ZenlaDex.Xml.Serialization;
 
 namespace ZenlaDex.Clinical.Data

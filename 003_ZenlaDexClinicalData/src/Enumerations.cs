@@ -389,7 +389,13 @@ namespace ZenlaDex.Clinical.Data
         LocalCache = 33,
         RisStandardInterpretation = 34,
         RisScheduled = 35,
-        RisUser = 36
+        RisUser = 36,
+        // Kinds the client names that the server's list did not have.
+        None = 0,
+        Report = 37,
+        Study = 38,
+        Imported = 39,
+        STORED_WORKLIST = 40
     }
 
     /// <summary>
