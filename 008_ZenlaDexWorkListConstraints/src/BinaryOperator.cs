@@ -20,5 +20,15 @@ namespace ZenlaDex.WorkListConstraints
         NOT_LIKE,// "not like"
         IS,      // "is", eg "is null"
         IN,      // "in", eg "in ()"
+        // The same operators under the names the clinical data types use.
+        LessThan = LT,
+        LessEqual = LE,
+        GreaterThan = GT,
+        GreaterEqual = GE,
+        Equal = EQ,
+        NotEqual = NE,
+        Like = LIKE,
+        NotLike = NOT_LIKE,
+        Is = IS,
     };
 }

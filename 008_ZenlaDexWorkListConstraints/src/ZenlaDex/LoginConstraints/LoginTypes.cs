@@ -15,6 +15,9 @@ namespace ZenlaDex.LoginConstraints {
         Lab,
         
         Service,
+        
+        /// <summary>Same as Demo.</summary>
+        DEMO = Demo,
     }
     
     /// <summary>
@@ -50,5 +53,11 @@ namespace ZenlaDex.LoginConstraints {
         
         HwKeyNotPresent,
         NotValidRecently,
+        
+        // Names the client uses for LicenseObtained.
+        Success = LicenseObtained,
+        LicenseValid = LicenseObtained,
+        Ok = LicenseObtained,
+        NoProblemsNoWarnings = LicenseObtained,
     }
 }
