@@ -7,10 +7,12 @@ namespace ZenlaDex.Data
     /// <summary>
     /// Base of the entities: a component that tracks whether it has unsaved changes, raises
     /// MadeDirty and MadeClean when that changes, and holds the rule manager its validators are
-    /// registered with.
+    /// registered with. It implements IComponent itself rather than deriving from Component,
+    /// because entities travel as XML and the XmlSerializer cannot handle Component's Site.
     /// </summary>
-    public class EntityBase : Component
+    public class EntityBase : IComponent
     {
+        private ISite site;
         private bool isDirty;
         private RuleManager rules = new RuleManager();
         private bool enforceValidations = true;
@@ -22,16 +24,41 @@ namespace ZenlaDex.Data
         public event EventHandler MadeDirty;
         public event EventHandler MadeClean;
         public event EventHandler InValidated;
+        public event EventHandler Disposed;
 
         /// <summary>
-        /// Entities travel as XML; the designer site is not part of them.
+        /// The designer site is not part of the entity's XML.
         /// </summary>
         [XmlIgnore]
         [Browsable(false)]
-        public override ISite Site
+        public ISite Site
         {
-            get { return base.Site; }
-            set { base.Site = value; }
+            get { return site; }
+            set { site = value; }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Leaves the container the entity was added to and raises Disposed.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (site != null && site.Container != null)
+                {
+                    site.Container.Remove(this);
+                }
+                if (Disposed != null)
+                {
+                    Disposed(this, EventArgs.Empty);
+                }
+            }
         }
 
         [Browsable(false)]
