@@ -1,0 +1,465 @@
+// Stand-in for ComponentOne C1FlexGrid (C1.Win.C1FlexGrid.C1FlexGridBase / C1FlexGrid): a WinForms grid that
+// keeps rows, columns and cells itself, binds to a DataTable/DataView, sorts, selects and draws its cells.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace C1.Win.C1FlexGrid
+{
+    public class C1FlexGridBase : ScrollableControl, ISupportInitialize
+    {
+        private readonly Dictionary<Tuple<Row, Column>, object> data = new Dictionary<Tuple<Row, Column>, object>();
+        private readonly Dictionary<Tuple<Row, Column>, CellStyle> cellStyles = new Dictionary<Tuple<Row, Column>, CellStyle>();
+        private readonly Dictionary<Tuple<Row, Column>, Image> cellImages = new Dictionary<Tuple<Row, Column>, Image>();
+        private readonly Dictionary<Tuple<Row, Column>, CheckEnum> cellChecks = new Dictionary<Tuple<Row, Column>, CheckEnum>();
+        private readonly HashSet<Row> selectedRows = new HashSet<Row>();
+        private object dataSource;
+        private int row = -1, col = -1, rowSel = -1, colSel = -1;
+        private int topRow;
+
+        public C1FlexGridBase()
+        {
+            Styles = new CellStyleCollection();
+            Rows = new RowCollection(this);
+            Cols = new ColumnCollection(this);
+            Rows.Count = 50; Cols.Count = 10;
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.Selectable, true);
+            BackColor = SystemColors.Window;
+        }
+
+        public RowCollection Rows { get; }
+        public ColumnCollection Cols { get; }
+        public CellStyleCollection Styles { get; }
+        public GridTree Tree { get; } = new GridTree();
+        public C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum BorderStyle { get; set; }
+        public SelectionModeEnum SelectionMode { get; set; }
+        public FocusRectEnum FocusRect { get; set; } = FocusRectEnum.Light;
+        public AllowDraggingEnum AllowDragging { get; set; }
+        public AllowResizingEnum AllowResizing { get; set; }
+        public AllowSortingEnum AllowSorting { get; set; } = AllowSortingEnum.SingleColumn;
+        public KeyActionEnum KeyActionEnter { get; set; }
+        public KeyActionEnum KeyActionTab { get; set; }
+        public HighLightEnum HighLight { get; set; } = HighLightEnum.Always;
+        public EditFlags EditOptions { get; set; }
+        public DragModeEnum DragMode { get; set; }
+        public DropModeEnum DropMode { get; set; }
+        public DrawModeEnum DrawMode { get; set; }
+        public AutoSearchEnum AutoSearch { get; set; }
+        public ScrollBarsEnum ScrollBars { get; set; } = ScrollBarsEnum.Both;
+        public bool AllowEditing { get; set; } = true;
+        public bool AllowAddNew { get; set; }
+        public bool AllowDelete { get; set; }
+        public bool AutoResize { get; set; }
+        public bool AutoGenerateColumns { get; set; } = true;
+        public bool ExtendLastCol { get; set; }
+        public bool ShowCursor { get; set; }
+        public bool ShowSort { get; set; } = true;
+        public bool ShowCellLabels { get; set; }
+        public bool ShowButtons { get; set; }
+        public bool Redraw { get; set; } = true;
+        public bool AutoClipboard { get; set; }
+        public string DataMember { get; set; }
+        public string StyleInfo { get; set; }
+        public string ColumnInfo { get; set; }
+        public ToolTip ToolTip { get; set; }
+        public Control Editor { get { return null; } set { } }
+        public int SortColumn { get; private set; } = -1;
+
+        public virtual object DataSource
+        {
+            get { return dataSource; }
+            set { dataSource = value; Bind(); }
+        }
+
+        public int Row { get { return row; } set { Select(value, col < 0 ? Cols.Fixed : col, value, col < 0 ? Cols.Fixed : col); } }
+        public int Col { get { return col; } set { Select(row, value, row, value); } }
+        public int RowSel { get { return rowSel; } set { Select(row, col, value, colSel); } }
+        public int ColSel { get { return colSel; } set { Select(row, col, rowSel, value); } }
+        public CellRange Selection { get { return new CellRange(this, row, col, rowSel, colSel); } }
+        public int TopRow { get { return Math.Max(topRow, Rows.Fixed); } set { topRow = Math.Max(Rows.Fixed, Math.Min(value, Rows.Count - 1)); Invalidate(); } }
+        public int BottomRow { get { int y = FixedHeight(), r = TopRow; while (r < Rows.Count && y + Rows[r].HeightDisplay <= ClientSize.Height) { y += Rows[r].HeightDisplay; r++; } return Math.Max(TopRow, r - 1); } }
+        public int LeftCol { get { return Cols.Fixed; } set { } }
+        public int RightCol { get { return Cols.Count - 1; } }
+        public int MouseRow { get { return HitTest(PointToClient(Control.MousePosition)).Row; } }
+        public int MouseCol { get { return HitTest(PointToClient(Control.MousePosition)).Column; } }
+        public Point ScrollPosition { get { return new Point(0, -TopRow); } set { TopRow = -value.Y; } }
+
+        public object this[int r, int c]
+        {
+            get { return GetData(r, c); }
+            set { SetData(r, c, value); }
+        }
+        public object this[int r, string colName]
+        {
+            get { return GetData(r, Cols.IndexOf(colName)); }
+            set { SetData(r, Cols.IndexOf(colName), value); }
+        }
+
+        public event RowColEventHandler BeforeRowColChange;
+        public event RowColEventHandler AfterRowColChange;
+        public event RangeEventHandler BeforeSelChange;
+        public event RangeEventHandler AfterSelChange;
+        public event SortColEventHandler BeforeSort;
+        public event SortColEventHandler AfterSort;
+        public event RowColEventHandler BeforeEdit;
+        public event RowColEventHandler StartEdit;
+        public event RowColEventHandler AfterEdit;
+        public event RowColEventHandler CellChanged;
+        public event RowColEventHandler CellButtonClick;
+        public event RowColEventHandler BeforeResizeColumn;
+        public event RowColEventHandler AfterResizeColumn;
+        public event RowColEventHandler AfterResizeRow;
+        public event RowColEventHandler BeforeDragColumn;
+        public event DragRowColEventHandler AfterDragColumn;
+        public event DragRowColEventHandler AfterDragRow;
+        public event RowColEventHandler BeforeScroll;
+        public event RangeEventHandler AfterScroll;
+        public event RowColEventHandler SetupEditor;
+        public event RowColEventHandler ChangeEdit;
+        public event RowColEventHandler ComboCloseUp;
+        public event RowColEventHandler AfterDataRefresh;
+        public event OwnerDrawCellEventHandler OwnerDrawCell;
+        public event ValidateEditEventHandler ValidateEdit;
+        public event KeyEditEventHandler KeyDownEdit;
+        public event KeyPressEditEventHandler KeyPressEdit;
+        public event BeforeMouseDownEventHandler BeforeMouseDown;
+        public event EventHandler SelChange;
+
+        public void BeginInit() { }
+        public void EndInit() { }
+        public void BeginUpdate() { Redraw = false; }
+        public void EndUpdate() { Redraw = true; Invalidate(); }
+
+        // ---- data ----
+        private Tuple<Row, Column> Key(int r, int c) { return Tuple.Create(Rows[r], Cols[c]); }
+        private bool InRange(int r, int c) { return r >= 0 && c >= 0 && r < Rows.Count && c < Cols.Count; }
+
+        public object GetData(int r, int c)
+        {
+            if (!InRange(r, c)) return null;
+            Row rw = Rows[r]; Column cl = Cols[c];
+            if (r < Rows.Fixed && dataSource != null && c >= Cols.Fixed) return cl.Caption;
+            DataRowView drv = rw.DataSource as DataRowView;
+            if (drv != null && cl.Name != null && drv.Row.Table.Columns.Contains(cl.Name)) return drv[cl.Name];
+            object v; return data.TryGetValue(Key(r, c), out v) ? v : null;
+        }
+        public object GetData(int r, string colName) { return GetData(r, Cols.IndexOf(colName)); }
+        public bool SetData(int r, int c, object value) { return SetData(r, c, value, true); }
+        public bool SetData(int r, int c, object value, bool coerce)
+        {
+            if (!InRange(r, c)) return false;
+            Row rw = Rows[r]; Column cl = Cols[c];
+            if (r < Rows.Fixed && dataSource != null && c >= Cols.Fixed) { cl.Caption = value == null ? null : value.ToString(); return true; }
+            DataRowView drv = rw.DataSource as DataRowView;
+            if (drv != null && cl.Name != null && drv.Row.Table.Columns.Contains(cl.Name)) drv[cl.Name] = value ?? DBNull.Value;
+            else data[Key(r, c)] = value;
+            CellChanged?.Invoke(this, new RowColEventArgs(r, c));
+            if (Redraw) Invalidate();
+            return true;
+        }
+        public bool SetData(int r, string colName, object value) { return SetData(r, Cols.IndexOf(colName), value); }
+        public string GetDataDisplay(int r, int c)
+        {
+            object v = GetData(r, c);
+            if (v == null || v is DBNull) return string.Empty;
+            string fmt = InRange(r, c) ? Cols[c].Format : null;
+            if (!string.IsNullOrEmpty(fmt) && v is IFormattable) return ((IFormattable)v).ToString(fmt, null);
+            IDictionary map = InRange(r, c) ? Cols[c].DataMap : null;
+            if (map != null && map.Contains(v)) return Convert.ToString(map[v]);
+            return v.ToString();
+        }
+        public string GetDataDisplay(int r, string colName) { return GetDataDisplay(r, Cols.IndexOf(colName)); }
+        public CellRange GetCellRange(int r, int c) { return new CellRange(this, r, c, r, c); }
+        public CellRange GetCellRange(int r1, int c1, int r2, int c2) { return new CellRange(this, r1, c1, r2, c2); }
+        public CellStyle GetCellStyle(int r, int c) { CellStyle s; return InRange(r, c) && cellStyles.TryGetValue(Key(r, c), out s) ? s : null; }
+        public CellStyle GetCellStyleDisplay(int r, int c) { return GetCellStyle(r, c) ?? (InRange(r, c) ? (Rows[r].Style ?? Cols[c].Style) : null) ?? (r < Rows.Fixed || c < Cols.Fixed ? Styles.Fixed : Styles.Normal); }
+        public void SetCellStyle(int r, int c, CellStyle s) { if (!InRange(r, c)) return; if (s == null) cellStyles.Remove(Key(r, c)); else cellStyles[Key(r, c)] = s; Invalidate(); }
+        public void SetCellStyle(int r, int c, string styleName) { SetCellStyle(r, c, Styles[styleName]); }
+        public Image GetCellImage(int r, int c) { Image i; return InRange(r, c) && cellImages.TryGetValue(Key(r, c), out i) ? i : null; }
+        public void SetCellImage(int r, int c, Image image) { if (!InRange(r, c)) return; if (image == null) cellImages.Remove(Key(r, c)); else cellImages[Key(r, c)] = image; Invalidate(); }
+        public CheckEnum GetCellCheck(int r, int c) { CheckEnum v; return InRange(r, c) && cellChecks.TryGetValue(Key(r, c), out v) ? v : CheckEnum.None; }
+        public void SetCellCheck(int r, int c, CheckEnum check) { if (InRange(r, c)) { cellChecks[Key(r, c)] = check; Invalidate(); } }
+        public void Clear() { data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); Invalidate(); }
+        public void Clear(ClearFlags flags) { Clear(); }
+        public int FindRow(string text, int rowStart, int col, bool caseSensitive, bool fullMatch, bool wrap)
+        {
+            for (int r = Math.Max(rowStart, 0); r < Rows.Count; r++)
+            {
+                string s = GetDataDisplay(r, col);
+                bool hit = fullMatch ? string.Equals(s, text, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase)
+                                     : s.StartsWith(text ?? string.Empty, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
+                if (hit) return r;
+            }
+            return wrap && rowStart > Rows.Fixed ? FindRow(text, Rows.Fixed, col, caseSensitive, fullMatch, false) : -1;
+        }
+        public int FindRow(object data, int rowStart, int col, bool wrap)
+        {
+            for (int r = Math.Max(rowStart, 0); r < Rows.Count; r++) if (Equals(GetData(r, col), data)) return r;
+            return -1;
+        }
+        internal int DataIndexOf(Row r)
+        {
+            DataRowView drv = r.DataSource as DataRowView;
+            if (drv == null) return -1;
+            DataView dv = drv.DataView;
+            for (int i = 0; i < dv.Count; i++) if (dv[i].Row == drv.Row) return i;
+            return -1;
+        }
+
+        private void Bind()
+        {
+            DataView view = dataSource as DataView;
+            if (view == null && dataSource is DataTable) view = ((DataTable)dataSource).DefaultView;
+            if (view == null && dataSource is DataSet && DataMember != null) view = ((DataSet)dataSource).Tables[DataMember].DefaultView;
+            data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); selectedRows.Clear();
+            if (view == null) { Rows.Count = Rows.Fixed; Invalidate(); return; }
+            if (AutoGenerateColumns)
+            {
+                Cols.Count = Cols.Fixed;
+                foreach (DataColumn dc in view.Table.Columns) { Column c = Cols.Add(); c.Name = dc.ColumnName; c.Caption = dc.Caption; c.DataType = dc.DataType; }
+            }
+            Rows.Count = Rows.Fixed;
+            foreach (DataRowView drv in view) { Row r = Rows.Add(); r.DataSource = drv; }
+            row = Rows.Count > Rows.Fixed ? Rows.Fixed : -1; rowSel = row;
+            col = Cols.Count > Cols.Fixed ? Cols.Fixed : -1; colSel = col;
+            AfterDataRefresh?.Invoke(this, new RowColEventArgs(-1, -1));
+            Invalidate();
+        }
+        internal void RowsChanged() { if (row >= Rows.Count) { row = Rows.Count - 1; rowSel = row; } }
+
+        // ---- sorting ----
+        public void Sort(SortFlags order, int c) { Sort(order, c, c); }
+        public void Sort(SortFlags order, int c1, int c2) { SortRows(order, c1, c2, null); }
+        public void Sort(SortFlags order, string colName) { Sort(order, Cols.IndexOf(colName)); }
+        public void Sort(IComparer comparer) { SortRows(SortFlags.Ascending, -1, -1, comparer); }
+        public void Sort(int rowStart, int count, IComparer comparer)
+        {
+            List<Row> part = Rows.items.GetRange(rowStart, count);
+            part.Sort((a, b) => comparer.Compare(a, b));
+            for (int i = 0; i < count; i++) Rows.items[rowStart + i] = part[i];
+            Invalidate();
+        }
+        private void SortRows(SortFlags order, int c1, int c2, IComparer comparer)
+        {
+            var e = new SortColEventArgs(c1, order);
+            BeforeSort?.Invoke(this, e);
+            if (e.Cancel) return;
+            int start = Rows.Fixed;
+            List<Row> body = Rows.items.GetRange(start, Rows.Count - start);
+            Comparison<Row> cmp;
+            if (comparer != null) cmp = (a, b) => comparer.Compare(a, b);
+            else
+            {
+                int sign = (order & SortFlags.Descending) != 0 ? -1 : 1;
+                cmp = (a, b) =>
+                {
+                    for (int c = c1; c <= c2; c++)
+                    {
+                        object x = GetData(Rows.items.IndexOf(a), c), y = GetData(Rows.items.IndexOf(b), c);
+                        int r = CompareValues(x, y, (order & SortFlags.IgnoreCase) != 0);
+                        if (r != 0) return sign * r;
+                    }
+                    return 0;
+                };
+            }
+            // stable sort on a snapshot of the values
+            var indexed = new List<KeyValuePair<int, Row>>();
+            for (int i = 0; i < body.Count; i++) indexed.Add(new KeyValuePair<int, Row>(i, body[i]));
+            indexed.Sort((a, b) => { int r = cmp(a.Value, b.Value); return r != 0 ? r : a.Key.CompareTo(b.Key); });
+            for (int i = 0; i < indexed.Count; i++) Rows.items[start + i] = indexed[i].Value;
+            if (c1 >= 0 && c1 < Cols.Count) { foreach (Column c in Cols) c.Sort = SortFlags.None; Cols[c1].Sort = order; SortColumn = c1; }
+            AfterSort?.Invoke(this, e);
+            Invalidate();
+        }
+        private static int CompareValues(object x, object y, bool ignoreCase)
+        {
+            bool xn = x == null || x is DBNull, yn = y == null || y is DBNull;
+            if (xn || yn) return xn == yn ? 0 : (xn ? -1 : 1);
+            if (x is string || y is string) return string.Compare(x.ToString(), y.ToString(), ignoreCase ? StringComparison.CurrentCultureIgnoreCase : StringComparison.CurrentCulture);
+            IComparable cx = x as IComparable;
+            if (cx != null && x.GetType() == y.GetType()) return cx.CompareTo(y);
+            return string.Compare(x.ToString(), y.ToString(), StringComparison.CurrentCulture);
+        }
+
+        // ---- selection ----
+        public void Select(int r, int c) { Select(r, c, r, c); }
+        public void Select(int r1, int c1, int r2, int c2) { Select(r1, c1, r2, c2, true); }
+        public void Select(CellRange rg) { Select(rg.r1, rg.c1, rg.r2, rg.c2); }
+        public void Select(CellRange rg, bool show) { Select(rg.r1, rg.c1, rg.r2, rg.c2, show); }
+        public virtual void Select(int r1, int c1, int r2, int c2, bool show)
+        {
+            CellRange old = Selection;
+            CellRange nw = new CellRange(this, r1, c1, r2, c2);
+            var re = new RangeEventArgs(old, nw);
+            BeforeSelChange?.Invoke(this, re);
+            if (re.Cancel) return;
+            bool cellChange = r1 != row || c1 != col;
+            if (cellChange)
+            {
+                var rc = new RowColEventArgs(r1, c1);
+                BeforeRowColChange?.Invoke(this, rc);
+                if (rc.Cancel) return;
+            }
+            row = r1; col = c1; rowSel = r2; colSel = c2;
+            if (SelectionMode != SelectionModeEnum.ListBox) selectedRows.Clear();
+            if (show && row >= 0) ShowCell(row, col);
+            if (cellChange) AfterRowColChange?.Invoke(this, new RowColEventArgs(r1, c1));
+            AfterSelChange?.Invoke(this, re);
+            SelChange?.Invoke(this, EventArgs.Empty);
+            Invalidate();
+        }
+        internal bool IsRowSelected(int r)
+        {
+            if (r < 0 || r >= Rows.Count) return false;
+            if (selectedRows.Contains(Rows[r])) return true;
+            return SelectionMode != SelectionModeEnum.ListBox && row >= 0 && r >= Math.Min(row, rowSel) && r <= Math.Max(row, rowSel);
+        }
+        internal void SetRowSelected(int r, bool value) { if (value) selectedRows.Add(Rows[r]); else selectedRows.Remove(Rows[r]); Invalidate(); }
+        internal IEnumerable SelectedRowList() { var l = new ArrayList(); for (int r = Rows.Fixed; r < Rows.Count; r++) if (IsRowSelected(r)) l.Add(Rows[r]); return l; }
+        public void ShowCell(int r, int c)
+        {
+            if (r < Rows.Fixed || r >= Rows.Count) return;
+            if (r < TopRow) TopRow = r; else if (r > BottomRow) TopRow = TopRow + (r - BottomRow);
+        }
+
+        // ---- geometry and drawing ----
+        private int FixedHeight() { int h = 0; for (int r = 0; r < Rows.Fixed && r < Rows.Count; r++) if (Rows[r].Visible) h += Rows[r].HeightDisplay; return h; }
+        internal int ColLeft(int c) { int x = 0; for (int i = 0; i < c && i < Cols.Count; i++) if (Cols[i].Visible) x += Cols[i].WidthDisplay; return x; }
+        private int RowTop(int r)
+        {
+            if (r < Rows.Fixed) { int y0 = 0; for (int i = 0; i < r; i++) if (Rows[i].Visible) y0 += Rows[i].HeightDisplay; return y0; }
+            int y = FixedHeight();
+            if (r >= TopRow) { for (int i = TopRow; i < r; i++) if (Rows[i].Visible) y += Rows[i].HeightDisplay; }
+            else { for (int i = r; i < TopRow; i++) if (Rows[i].Visible) y -= Rows[i].HeightDisplay; }
+            return y;
+        }
+        public Rectangle GetCellRect(int r, int c) { return GetCellRect(r, c, false); }
+        public Rectangle GetCellRect(int r, int c, bool show)
+        {
+            if (!InRange(r, c)) return Rectangle.Empty;
+            if (show) ShowCell(r, c);
+            return new Rectangle(ColLeft(c), RowTop(r), Cols[c].WidthDisplay, Rows[r].HeightDisplay);
+        }
+        public HitTestInfo HitTest() { return HitTest(PointToClient(Control.MousePosition)); }
+        public HitTestInfo HitTest(int x, int y) { return HitTest(new Point(x, y)); }
+        public HitTestInfo HitTest(Point pt)
+        {
+            int c = -1, x = 0;
+            for (int i = 0; i < Cols.Count; i++) { if (!Cols[i].Visible) continue; int w = Cols[i].WidthDisplay; if (pt.X >= x && pt.X < x + w) { c = i; break; } x += w; }
+            int r = -1, y = 0;
+            for (int i = 0; i < Rows.Fixed && i < Rows.Count; i++) { if (!Rows[i].Visible) continue; int h = Rows[i].HeightDisplay; if (pt.Y >= y && pt.Y < y + h) { r = i; break; } y += h; }
+            if (r < 0) for (int i = TopRow; i < Rows.Count; i++) { if (!Rows[i].Visible) continue; int h = Rows[i].HeightDisplay; if (pt.Y >= y && pt.Y < y + h) { r = i; break; } y += h; }
+            HitTestTypeEnum t = HitTestTypeEnum.None;
+            if (r >= 0 && c >= 0) t = r < Rows.Fixed ? (c < Cols.Fixed ? HitTestTypeEnum.TopLeftCell : HitTestTypeEnum.ColumnHeader) : (c < Cols.Fixed ? HitTestTypeEnum.RowHeader : HitTestTypeEnum.Cell);
+            return new HitTestInfo(r, c, t, pt);
+        }
+        public void AutoSizeCols() { }
+        public void AutoSizeCol(int c) { }
+        public void AutoSizeRows() { }
+        public void AutoSizeRow(int r) { }
+        public void Invalidate(int r, int c) { Invalidate(GetCellRect(r, c)); }
+        public void Invalidate(CellRange rg) { Invalidate(); }
+        public void StartEditing() { }
+        public void StartEditing(int r, int c) { }
+        public bool FinishEditing() { return true; }
+        public bool FinishEditing(bool cancel) { return true; }
+
+        internal static TextFormatFlags ToFormatFlags(TextAlignEnum align)
+        {
+            TextFormatFlags f = TextFormatFlags.EndEllipsis | TextFormatFlags.SingleLine | TextFormatFlags.NoPrefix;
+            string n = align.ToString();
+            if (n.StartsWith("Center")) f |= TextFormatFlags.HorizontalCenter; else if (n.StartsWith("Right")) f |= TextFormatFlags.Right;
+            if (n.EndsWith("Top")) f |= TextFormatFlags.Top; else if (n.EndsWith("Bottom")) f |= TextFormatFlags.Bottom; else f |= TextFormatFlags.VerticalCenter;
+            return f;
+        }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (!Redraw) return;
+            Graphics g = e.Graphics;
+            g.Clear(Styles.EmptyArea.BackColor);
+            int fixedH = FixedHeight();
+            for (int pass = 0; pass < 2; pass++)
+            {
+                int first = pass == 0 ? TopRow : 0, last = pass == 0 ? Rows.Count : Math.Min(Rows.Fixed, Rows.Count);
+                for (int r = first; r < last; r++)
+                {
+                    if (!Rows[r].Visible) continue;
+                    int y = RowTop(r);
+                    if (y > ClientSize.Height) break;
+                    for (int c = 0; c < Cols.Count; c++)
+                    {
+                        if (!Cols[c].Visible) continue;
+                        Rectangle rc = GetCellRect(r, c);
+                        if (rc.Left > ClientSize.Width) break;
+                        CellStyle s = GetCellStyleDisplay(r, c);
+                        if (r >= Rows.Fixed && c >= Cols.Fixed && HighLight != HighLightEnum.Never && IsRowSelected(r) && (SelectionMode == SelectionModeEnum.Row || SelectionMode == SelectionModeEnum.RowRange || SelectionMode == SelectionModeEnum.ListBox || SelectionMode == SelectionModeEnum.MultiRowRange || Selection.Contains(r, c)))
+                            s = Styles.Highlight;
+                        string text = GetDataDisplay(r, c);
+                        if (r < Rows.Fixed && c < Cols.Count && string.IsNullOrEmpty(text) && c >= Cols.Fixed) text = Cols[c].Caption;
+                        Image img = GetCellImage(r, c);
+                        if (DrawMode == DrawModeEnum.OwnerDraw && OwnerDrawCell != null)
+                        {
+                            var oe = new OwnerDrawCellEventArgs(this, g, r, c, s, rc, text, img);
+                            OwnerDrawCell(this, oe);
+                            if (oe.Handled) continue;
+                            s = oe.Style ?? s; text = oe.Text; img = oe.Image;
+                        }
+                        PaintCell(g, r, c, s, rc, text, img, DrawCellFlags.All);
+                    }
+                }
+            }
+            base.OnPaint(e);
+        }
+        internal void PaintCell(Graphics g, int r, int c, CellStyle s, Rectangle rc, string text, Image img, DrawCellFlags flags)
+        {
+            s = s ?? Styles.Normal;
+            if ((flags & DrawCellFlags.Background) != 0) using (var b = new SolidBrush(s.BackColor)) g.FillRectangle(b, rc);
+            if ((flags & DrawCellFlags.Content) != 0)
+            {
+                Rectangle tr = rc;
+                if (img != null) { g.DrawImage(img, rc.Left + 1, rc.Top + (rc.Height - img.Height) / 2, img.Width, img.Height); tr.X += img.Width + 2; tr.Width -= img.Width + 2; }
+                TextRenderer.DrawText(g, text ?? string.Empty, s.Font, tr, s.ForeColor, ToFormatFlags(s.TextAlign));
+            }
+            if ((flags & DrawCellFlags.Border) != 0) using (var p = new Pen(s.Border.Color)) { g.DrawLine(p, rc.Left, rc.Bottom - 1, rc.Right - 1, rc.Bottom - 1); g.DrawLine(p, rc.Right - 1, rc.Top, rc.Right - 1, rc.Bottom - 1); }
+        }
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            var be = new BeforeMouseDownEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
+            BeforeMouseDown?.Invoke(this, be);
+            if (!be.Cancel)
+            {
+                Focus();
+                HitTestInfo h = HitTest(e.Location);
+                if (h.Type == HitTestTypeEnum.Cell)
+                {
+                    if (SelectionMode == SelectionModeEnum.ListBox && (ModifierKeys & Keys.Control) != 0) SetRowSelected(h.Row, !IsRowSelected(h.Row));
+                    else if ((ModifierKeys & Keys.Shift) != 0 && row >= 0) Select(row, col, h.Row, h.Column);
+                    else { if (SelectionMode == SelectionModeEnum.ListBox) selectedRows.Clear(); Select(h.Row, h.Column); if (SelectionMode == SelectionModeEnum.ListBox) SetRowSelected(h.Row, true); }
+                }
+                else if (h.Type == HitTestTypeEnum.ColumnHeader && e.Button == MouseButtons.Left && AllowSorting != AllowSortingEnum.None && Cols[h.Column].AllowSorting)
+                    Sort(Cols[h.Column].Sort == SortFlags.Ascending ? SortFlags.Descending : SortFlags.Ascending, h.Column);
+            }
+            base.OnMouseDown(e);
+        }
+        protected override void OnMouseWheel(MouseEventArgs e) { TopRow = TopRow - Math.Sign(e.Delta) * 3; base.OnMouseWheel(e); }
+        protected override bool IsInputKey(Keys keyData) { return (keyData & Keys.KeyCode) == Keys.Up || (keyData & Keys.KeyCode) == Keys.Down || base.IsInputKey(keyData); }
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            if (row >= 0)
+            {
+                if (e.KeyCode == Keys.Down && row < Rows.Count - 1) Select(row + 1, col);
+                else if (e.KeyCode == Keys.Up && row > Rows.Fixed) Select(row - 1, col);
+            }
+            base.OnKeyDown(e);
+        }
+        protected override void OnResize(EventArgs e) { Invalidate(); base.OnResize(e); }
+    }
+
+    public class C1FlexGrid : C1FlexGridBase
+    {
+    }
+}

@@ -1,0 +1,166 @@
+// Stand-in for ComponentOne C1FlexGrid (C1.Win.C1FlexGrid): rows, columns and their collections.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace C1.Win.C1FlexGrid
+{
+    public abstract class RowCol
+    {
+        internal C1FlexGridBase grid;
+        internal int size = -1;
+        private bool visible = true;
+        public object UserData { get; set; }
+        public CellStyle Style { get; set; }
+        public CellStyle StyleNew { get { if (Style == null && grid != null) Style = grid.Styles.Add("rc" + GetHashCode(), grid.Styles.Normal); return Style; } }
+        public CellStyle StyleDisplay { get { return Style ?? (grid != null ? grid.Styles.Normal : null); } }
+        public CellStyle StyleFixed { get { return grid != null ? grid.Styles.Fixed : null; } }
+        public CellStyle StyleFixedNew { get { return StyleNew; } }
+        public bool Visible { get { return visible; } set { visible = value; grid?.Invalidate(); } }
+        public bool AllowEditing { get; set; } = true;
+        public bool AllowDragging { get; set; } = true;
+        public bool AllowResizing { get; set; } = true;
+        public bool AllowMerging { get; set; }
+        public string Format { get; set; }
+        public string ComboList { get; set; }
+        public string EditMask { get; set; }
+        public IDictionary DataMap { get; set; }
+        public IDictionary ImageMap { get; set; }
+        public bool ImageAndText { get; set; } = true;
+        public Type DataType { get; set; }
+        public TextAlignEnum TextAlign { get { return StyleDisplay != null ? StyleDisplay.TextAlign : TextAlignEnum.LeftCenter; } set { StyleNew.TextAlign = value; } }
+        public TextAlignEnum TextAlignFixed { get; set; } = TextAlignEnum.LeftCenter;
+        public ImageAlignEnum ImageAlign { get; set; }
+        public abstract int Index { get; }
+        public bool Selected { get { return grid != null && IsSelected(); } set { if (grid != null) SetSelected(value); } }
+        internal abstract bool IsSelected();
+        internal abstract void SetSelected(bool value);
+        public object this[int index] { get { return GetCell(index); } set { SetCell(index, value); } }
+        internal abstract object GetCell(int index);
+        internal abstract void SetCell(int index, object value);
+        public void Clear(ClearFlags flags) { }
+    }
+
+    [Flags]
+    public enum ClearFlags { Content = 1, Style = 2, UserData = 4, All = 7 }
+
+    public class Row : RowCol
+    {
+        internal object dataSource;
+        internal readonly Hashtable cells = new Hashtable();
+        public Row() { }
+        public override int Index { get { return grid != null ? grid.Rows.IndexOf(this) : -1; } }
+        public int SafeIndex { get { return Index; } }
+        public int DataIndex { get { return grid != null ? grid.DataIndexOf(this) : -1; } }
+        public object DataSource { get { return dataSource; } set { dataSource = value; } }
+        public int Height { get { return size; } set { size = value; grid?.Invalidate(); } }
+        public int HeightDisplay { get { return size >= 0 ? size : (grid != null ? grid.Rows.DefaultSize : 18); } set { Height = value; } }
+        public bool IsNode { get; set; }
+        public Node Node { get { return new Node(this); } }
+        internal override object GetCell(int col) { return grid != null ? grid[Index, col] : cells[col]; }
+        internal override void SetCell(int col, object value) { if (grid != null) grid[Index, col] = value; else cells[col] = value; }
+        public object this[string colName] { get { return grid[Index, colName]; } set { grid[Index, colName] = value; } }
+        internal override bool IsSelected() { return grid.IsRowSelected(Index); }
+        internal override void SetSelected(bool value) { grid.SetRowSelected(Index, value); }
+    }
+
+    public class Column : RowCol
+    {
+        private string name;
+        private string caption;
+        private SortFlags sort;
+        public Column() { }
+        public override int Index { get { return grid != null ? grid.Cols.IndexOf(this) : -1; } }
+        public int SafeIndex { get { return Index; } }
+        public string Name { get { return name; } set { name = value; } }
+        public string Caption { get { return caption ?? name; } set { caption = value; grid?.Invalidate(); } }
+        public int Width { get { return size; } set { size = value; grid?.Invalidate(); } }
+        public int WidthDisplay { get { return size >= 0 ? size : (grid != null ? grid.Cols.DefaultSize : 80); } set { Width = value; } }
+        public int Left { get { return grid != null ? grid.ColLeft(Index) : 0; } }
+        public int Right { get { return Left + WidthDisplay; } }
+        public SortFlags Sort { get { return sort; } set { sort = value; } }
+        public bool AllowSorting { get; set; } = true;
+        public bool AllowFiltering { get; set; }
+        public IComparer Comparer { get; set; }
+        public Type DataTypeDisplay { get { return DataType ?? typeof(string); } }
+        internal override object GetCell(int row) { return grid[row, Index]; }
+        internal override void SetCell(int row, object value) { grid[row, Index] = value; }
+        internal override bool IsSelected() { return grid.Col == Index; }
+        internal override void SetSelected(bool value) { if (value) grid.Col = Index; }
+        public void Move(int indexNew) { grid.Cols.Move(Index, indexNew); }
+    }
+
+    public abstract class RowColCollection<T> : IEnumerable where T : RowCol, new()
+    {
+        internal readonly List<T> items = new List<T>();
+        internal readonly C1FlexGridBase grid;
+        private int fixedCount;
+        internal RowColCollection(C1FlexGridBase grid, int fixedCount) { this.grid = grid; this.fixedCount = fixedCount; }
+        public int Count { get { return items.Count; } set { SetCount(value); } }
+        public int Fixed { get { return fixedCount; } set { fixedCount = value; if (items.Count < value) SetCount(value); grid.Invalidate(); } }
+        public int Frozen { get; set; }
+        public int DefaultSize { get; set; }
+        public int MinSize { get; set; }
+        public int MaxSize { get; set; }
+        public T this[int index] { get { return items[index]; } }
+        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        public int IndexOf(RowCol item) { return items.IndexOf((T)item); }
+        public bool Contains(RowCol item) { return items.Contains((T)item); }
+        internal void SetCount(int count)
+        {
+            while (items.Count > count) RemoveAtCore(items.Count - 1);
+            while (items.Count < count) InsertCore(items.Count, new T());
+            grid.Invalidate();
+        }
+        internal virtual void InsertCore(int index, T item) { item.grid = grid; items.Insert(index, item); }
+        internal virtual void RemoveAtCore(int index) { items[index].grid = null; items.RemoveAt(index); }
+        public T Add() { T t = new T(); InsertCore(items.Count, t); grid.Invalidate(); return t; }
+        public T Insert(int index) { T t = new T(); InsertCore(index, t); grid.Invalidate(); return t; }
+        public void Remove(int index) { RemoveAtCore(index); grid.Invalidate(); }
+        public void Remove(T item) { int i = items.IndexOf(item); if (i >= 0) Remove(i); }
+        public void RemoveRange(int index, int count) { for (int i = 0; i < count; i++) RemoveAtCore(index); grid.Invalidate(); }
+        public void InsertRange(int index, int count) { for (int i = 0; i < count; i++) InsertCore(index, new T()); grid.Invalidate(); }
+        public void Move(int oldIndex, int newIndex) { T t = items[oldIndex]; items.RemoveAt(oldIndex); items.Insert(newIndex, t); grid.Invalidate(); }
+        public void Clear() { SetCount(fixedCount); }
+    }
+
+    public class RowCollection : RowColCollection<Row>
+    {
+        internal RowCollection(C1FlexGridBase grid) : base(grid, 1) { DefaultSize = 18; }
+        public Row AddNode(int level) { Row r = Add(); r.IsNode = true; return r; }
+        public Row InsertNode(int index, int level) { Row r = Insert(index); r.IsNode = true; return r; }
+        internal override void InsertCore(int index, Row item) { base.InsertCore(index, item); grid.RowsChanged(); }
+        internal override void RemoveAtCore(int index) { base.RemoveAtCore(index); grid.RowsChanged(); }
+        public IEnumerable Selected { get { return grid.SelectedRowList(); } }
+    }
+
+    public class ColumnCollection : RowColCollection<Column>
+    {
+        internal ColumnCollection(C1FlexGridBase grid) : base(grid, 1) { DefaultSize = 80; }
+        public Column this[string name]
+        {
+            get { foreach (Column c in items) if (string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase)) return c; return null; }
+        }
+        public bool Contains(string name) { return this[name] != null; }
+        public int IndexOf(string name) { Column c = this[name]; return c == null ? -1 : items.IndexOf(c); }
+        public Column Add(string name) { Column c = Add(); c.Name = name; return c; }
+    }
+
+    public class Node
+    {
+        private readonly Row row;
+        internal Node(Row row) { this.row = row; }
+        public Row Row { get { return row; } }
+        public int Level { get; set; }
+        public bool Expanded { get; set; } = true;
+        public bool Collapsed { get { return !Expanded; } set { Expanded = !value; } }
+        public object Data { get { return row.grid[row.Index, row.grid.Tree.Column]; } set { row.grid[row.Index, row.grid.Tree.Column] = value; } }
+    }
+
+    public class GridTree
+    {
+        public int Column { get; set; }
+        public int Indent { get; set; } = 16;
+    }
+}
