@@ -24,6 +24,7 @@ namespace C1.Win.C1FlexGrid
         public C1FlexGridBase()
         {
             Styles = new CellStyleCollection();
+            Tree = new GridTree(this);
             Rows = new RowCollection(this);
             Cols = new ColumnCollection(this);
             Rows.Count = 50; Cols.Count = 10;
@@ -33,8 +34,10 @@ namespace C1.Win.C1FlexGrid
 
         public RowCollection Rows { get; }
         public ColumnCollection Cols { get; }
-        public CellStyleCollection Styles { get; }
-        public GridTree Tree { get; } = new GridTree();
+        public CellStyleCollection Styles { get; set; }
+        public GridTree Tree { get; }
+        public GridGlyphs Glyphs { get; } = new GridGlyphs();
+        public bool DoubleBuffer { get { return DoubleBuffered; } set { DoubleBuffered = value; } }
         public C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum BorderStyle { get; set; }
         public SelectionModeEnum SelectionMode { get; set; }
         public FocusRectEnum FocusRect { get; set; } = FocusRectEnum.Light;
@@ -119,9 +122,11 @@ namespace C1.Win.C1FlexGrid
         public event RowColEventHandler BeforeScroll;
         public event RangeEventHandler AfterScroll;
         public event RowColEventHandler SetupEditor;
-        public event RowColEventHandler ChangeEdit;
+        public event EventHandler ChangeEdit;
+        public event EventHandler EnterCell;
+        public event RowColEventHandler AfterCollapse;
         public event RowColEventHandler ComboCloseUp;
-        public event RowColEventHandler AfterDataRefresh;
+        public event ListChangedEventHandler AfterDataRefresh;
         public event OwnerDrawCellEventHandler OwnerDrawCell;
         public event ValidateEditEventHandler ValidateEdit;
         public event KeyEditEventHandler KeyDownEdit;
@@ -226,7 +231,7 @@ namespace C1.Win.C1FlexGrid
             foreach (DataRowView drv in view) { Row r = Rows.Add(); r.DataSource = drv; }
             row = Rows.Count > Rows.Fixed ? Rows.Fixed : -1; rowSel = row;
             col = Cols.Count > Cols.Fixed ? Cols.Fixed : -1; colSel = col;
-            AfterDataRefresh?.Invoke(this, new RowColEventArgs(-1, -1));
+            AfterDataRefresh?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
             Invalidate();
         }
         internal void RowsChanged() { if (row >= Rows.Count) { row = Rows.Count - 1; rowSel = row; } }
@@ -307,7 +312,7 @@ namespace C1.Win.C1FlexGrid
             row = r1; col = c1; rowSel = r2; colSel = c2;
             if (SelectionMode != SelectionModeEnum.ListBox) selectedRows.Clear();
             if (show && row >= 0) ShowCell(row, col);
-            if (cellChange) AfterRowColChange?.Invoke(this, new RowColEventArgs(r1, c1));
+            if (cellChange) { AfterRowColChange?.Invoke(this, new RowColEventArgs(r1, c1)); EnterCell?.Invoke(this, EventArgs.Empty); }
             AfterSelChange?.Invoke(this, re);
             SelChange?.Invoke(this, EventArgs.Empty);
             Invalidate();
@@ -319,7 +324,7 @@ namespace C1.Win.C1FlexGrid
             return SelectionMode != SelectionModeEnum.ListBox && row >= 0 && r >= Math.Min(row, rowSel) && r <= Math.Max(row, rowSel);
         }
         internal void SetRowSelected(int r, bool value) { if (value) selectedRows.Add(Rows[r]); else selectedRows.Remove(Rows[r]); Invalidate(); }
-        internal IEnumerable SelectedRowList() { var l = new ArrayList(); for (int r = Rows.Fixed; r < Rows.Count; r++) if (IsRowSelected(r)) l.Add(Rows[r]); return l; }
+        internal List<Row> SelectedRowList() { var l = new List<Row>(); for (int r = Rows.Fixed; r < Rows.Count; r++) if (IsRowSelected(r)) l.Add(Rows[r]); return l; }
         public void ShowCell(int r, int c)
         {
             if (r < Rows.Fixed || r >= Rows.Count) return;
@@ -357,6 +362,131 @@ namespace C1.Win.C1FlexGrid
             if (r >= 0 && c >= 0) t = r < Rows.Fixed ? (c < Cols.Fixed ? HitTestTypeEnum.TopLeftCell : HitTestTypeEnum.ColumnHeader) : (c < Cols.Fixed ? HitTestTypeEnum.RowHeader : HitTestTypeEnum.Cell);
             return new HitTestInfo(r, c, t, pt);
         }
+        public void RemoveItem(int r) { Rows.Remove(r); }
+        public void RemoveItem() { if (Rows.Count > Rows.Fixed) Rows.Remove(Rows.Count - 1); }
+
+        // Writes the grid as tab-separated text, which spreadsheet programs open.
+        public void SaveExcel(string fileName) { SaveExcel(fileName, null); }
+        public void SaveExcel(string fileName, string sheetName)
+        {
+            using (var w = new System.IO.StreamWriter(fileName, false, System.Text.Encoding.UTF8))
+            {
+                for (int r = 0; r < Rows.Count; r++)
+                {
+                    if (!Rows[r].Visible) continue;
+                    var cells = new List<string>();
+                    for (int c = 0; c < Cols.Count; c++) if (Cols[c].Visible) cells.Add(GetDataDisplay(r, c).Replace('\t', ' ').Replace('\n', ' '));
+                    w.WriteLine(string.Join("\t", cells));
+                }
+            }
+        }
+
+        // ---- outline tree ----
+        private static bool IsUnder(Row candidate, Row parent) { return !candidate.IsNode || candidate.level > parent.level; }
+        internal int DescendantCount(Row row)
+        {
+            int i = Rows.IndexOf(row), n = 0;
+            if (!row.IsNode) return 0;
+            for (int r = i + 1; r < Rows.Count && IsUnder(Rows[r], row); r++) n++;
+            return n;
+        }
+        internal List<Row> ChildRows(Row row)
+        {
+            var l = new List<Row>();
+            if (!row.IsNode) return l;
+            int i = Rows.IndexOf(row), end = i + DescendantCount(row);
+            for (int r = i + 1; r <= end; r++)
+            {
+                Row c = Rows[r];
+                l.Add(c);
+                if (c.IsNode) r += DescendantCount(c);
+            }
+            return l;
+        }
+        internal Node GetNode(Row row, NodeTypeEnum type)
+        {
+            int i = Rows.IndexOf(row);
+            switch (type)
+            {
+                case NodeTypeEnum.FirstChild: { var l = ChildRows(row); return l.Count > 0 && l[0].IsNode ? l[0].Node : null; }
+                case NodeTypeEnum.LastChild: { var l = ChildRows(row); return l.Count > 0 && l[l.Count - 1].IsNode ? l[l.Count - 1].Node : null; }
+                case NodeTypeEnum.Parent:
+                    for (int r = i - 1; r >= Rows.Fixed; r--) if (Rows[r].IsNode && Rows[r].level < row.level) return Rows[r].Node;
+                    return null;
+                case NodeTypeEnum.Root:
+                    { Node n = row.Node, p; while (n != null && (p = n.GetNode(NodeTypeEnum.Parent)) != null) n = p; return n; }
+                case NodeTypeEnum.NextSibling:
+                    {
+                        int r = i + 1 + DescendantCount(row);
+                        return r < Rows.Count && Rows[r].IsNode && Rows[r].level == row.level ? Rows[r].Node : null;
+                    }
+                case NodeTypeEnum.PreviousSibling:
+                    for (int r = i - 1; r >= Rows.Fixed; r--)
+                    {
+                        if (!Rows[r].IsNode || Rows[r].level > row.level) continue;
+                        return Rows[r].level == row.level ? Rows[r].Node : null;
+                    }
+                    return null;
+                case NodeTypeEnum.FirstSibling:
+                    { Node n = row.Node, p; while ((p = n.GetNode(NodeTypeEnum.PreviousSibling)) != null) n = p; return n; }
+                case NodeTypeEnum.LastSibling:
+                    { Node n = row.Node, p; while ((p = n.GetNode(NodeTypeEnum.NextSibling)) != null) n = p; return n; }
+            }
+            return null;
+        }
+        internal void SetNodeCollapsed(Row row, bool collapsed)
+        {
+            if (!row.IsNode || row.collapsed == collapsed) return;
+            row.collapsed = collapsed;
+            UpdateTreeVisibility();
+            if (collapsed) AfterCollapse?.Invoke(this, new RowColEventArgs(Rows.IndexOf(row), Tree.Column));
+            Invalidate();
+        }
+        private void UpdateTreeVisibility()
+        {
+            var hiddenBelow = new Stack<int>();
+            for (int r = Rows.Fixed; r < Rows.Count; r++)
+            {
+                Row row = Rows[r];
+                int level = row.IsNode ? row.level : int.MaxValue;
+                while (hiddenBelow.Count > 0 && level <= hiddenBelow.Peek()) hiddenBelow.Pop();
+                row.Visible = hiddenBelow.Count == 0;
+                if (row.IsNode && row.collapsed && hiddenBelow.Count == 0) hiddenBelow.Push(row.level);
+            }
+        }
+        internal void SortTreeLevel(int level, SortFlags order, int c1, int c2)
+        {
+            int sign = (order & SortFlags.Descending) != 0 ? -1 : 1;
+            int r = Rows.Fixed;
+            while (r < Rows.Count)
+            {
+                if (!(Rows[r].IsNode && Rows[r].level == level)) { r++; continue; }
+                // a run of siblings at this level, each taken with its descendants
+                var blocks = new List<List<Row>>();
+                int start = r;
+                while (r < Rows.Count && Rows[r].IsNode && Rows[r].level == level)
+                {
+                    int n = DescendantCount(Rows[r]);
+                    blocks.Add(Rows.items.GetRange(r, n + 1));
+                    r += n + 1;
+                }
+                var keyed = new List<KeyValuePair<int, List<Row>>>();
+                for (int i = 0; i < blocks.Count; i++) keyed.Add(new KeyValuePair<int, List<Row>>(i, blocks[i]));
+                keyed.Sort((a, b) =>
+                {
+                    for (int c = c1; c <= c2; c++)
+                    {
+                        int x = CompareValues(GetData(Rows.items.IndexOf(a.Value[0]), c), GetData(Rows.items.IndexOf(b.Value[0]), c), (order & SortFlags.IgnoreCase) != 0);
+                        if (x != 0) return sign * x;
+                    }
+                    return a.Key.CompareTo(b.Key);
+                });
+                int k = start;
+                foreach (var kv in keyed) foreach (Row row in kv.Value) Rows.items[k++] = row;
+            }
+            Invalidate();
+        }
+
         public void AutoSizeCols() { }
         public void AutoSizeCol(int c) { }
         public void AutoSizeRows() { }
@@ -457,6 +587,12 @@ namespace C1.Win.C1FlexGrid
             base.OnKeyDown(e);
         }
         protected override void OnResize(EventArgs e) { Invalidate(); base.OnResize(e); }
+    }
+
+    public class GridGlyphs
+    {
+        private readonly Dictionary<GlyphEnum, Image> images = new Dictionary<GlyphEnum, Image>();
+        public Image this[GlyphEnum glyph] { get { Image i; return images.TryGetValue(glyph, out i) ? i : null; } set { images[glyph] = value; } }
     }
 
     public class C1FlexGrid : C1FlexGridBase

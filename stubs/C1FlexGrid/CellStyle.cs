@@ -29,7 +29,7 @@ namespace C1.Win.C1FlexGrid
         public ImageAlignEnum ImageAlign { get; set; } = ImageAlignEnum.LeftCenter;
         public TextEffectEnum TextEffect { get; set; }
         public bool WordWrap { get; set; }
-        public bool Trimming { get; set; }
+        public StringTrimming Trimming { get; set; } = StringTrimming.EllipsisCharacter;
         public System.Drawing.Printing.Margins Margins { get; set; } = new System.Drawing.Printing.Margins(1, 1, 1, 1);
         public string Format { get; set; }
         public Type DataType { get; set; }
@@ -59,6 +59,7 @@ namespace C1.Win.C1FlexGrid
     {
         private readonly Hashtable styles = new Hashtable(StringComparer.OrdinalIgnoreCase);
         private readonly ArrayList order = new ArrayList();
+        public CellStyleCollection(string styleInfo) : this() { Parse(styleInfo); }
         internal CellStyleCollection()
         {
             Normal = Add("Normal", null);
@@ -88,6 +89,7 @@ namespace C1.Win.C1FlexGrid
         public CellStyle SelectedColumnHeader { get; }
         public CellStyle SelectedRowHeader { get; }
         public int Count { get { return order.Count; } }
+        public CellStyle this[CellStyleEnum style] { get { return Add(style.ToString(), style == CellStyleEnum.Normal ? null : Normal); } }
         public CellStyle this[string name] { get { return (CellStyle)styles[name]; } }
         public CellStyle this[int index] { get { return (CellStyle)order[index]; } }
         public CellStyle Add(string name) { return Add(name, Normal); }
@@ -103,5 +105,30 @@ namespace C1.Win.C1FlexGrid
         public void Remove(string name) { object s = styles[name]; styles.Remove(name); order.Remove(s); }
         public void Remove(CellStyle style) { if (style != null) Remove(style.Name); }
         public IEnumerator GetEnumerator() { return order.GetEnumerator(); }
+
+        // Reads the style text the designer writes: Name{Property:Value;...} entries separated by tabs.
+        private void Parse(string styleInfo)
+        {
+            foreach (string entry in (styleInfo ?? string.Empty).Split('\t'))
+            {
+                int open = entry.IndexOf('{'), close = entry.LastIndexOf('}');
+                if (open <= 0 || close < open) continue;
+                CellStyle style = Add(entry.Substring(0, open).Trim());
+                foreach (string item in entry.Substring(open + 1, close - open - 1).Split(';'))
+                {
+                    int colon = item.IndexOf(':');
+                    if (colon <= 0) continue;
+                    string name = item.Substring(0, colon).Trim(), value = item.Substring(colon + 1).Trim();
+                    try
+                    {
+                        if (name == "BackColor") style.BackColor = (Color)new ColorConverter().ConvertFromInvariantString(value);
+                        else if (name == "ForeColor") style.ForeColor = (Color)new ColorConverter().ConvertFromInvariantString(value);
+                        else if (name == "Font") style.Font = (Font)new FontConverter().ConvertFromInvariantString(value);
+                        else if (name == "TextAlign") style.TextAlign = (TextAlignEnum)Enum.Parse(typeof(TextAlignEnum), value);
+                    }
+                    catch (Exception) { }
+                }
+            }
+        }
     }
 }

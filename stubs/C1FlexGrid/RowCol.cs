@@ -17,6 +17,7 @@ namespace C1.Win.C1FlexGrid
         public CellStyle StyleDisplay { get { return Style ?? (grid != null ? grid.Styles.Normal : null); } }
         public CellStyle StyleFixed { get { return grid != null ? grid.Styles.Fixed : null; } }
         public CellStyle StyleFixedNew { get { return StyleNew; } }
+        public CellStyle StyleFixedDisplay { get { return Style ?? StyleFixed; } }
         public bool Visible { get { return visible; } set { visible = value; grid?.Invalidate(); } }
         public bool AllowEditing { get; set; } = true;
         public bool AllowDragging { get; set; } = true;
@@ -56,8 +57,13 @@ namespace C1.Win.C1FlexGrid
         public object DataSource { get { return dataSource; } set { dataSource = value; } }
         public int Height { get { return size; } set { size = value; grid?.Invalidate(); } }
         public int HeightDisplay { get { return size >= 0 ? size : (grid != null ? grid.Rows.DefaultSize : 18); } set { Height = value; } }
+        internal int level;
+        internal bool collapsed;
         public bool IsNode { get; set; }
-        public Node Node { get { return new Node(this); } }
+        public Node Node { get { return IsNode ? new Node(this) : null; } }
+        public int Top { get { return grid != null ? grid.GetCellRect(Index, 0).Top : 0; } }
+        public int Bottom { get { return Top + HeightDisplay; } }
+        public void Move(int indexNew) { grid.Rows.Move(Index, indexNew); }
         internal override object GetCell(int col) { return grid != null ? grid[Index, col] : cells[col]; }
         internal override void SetCell(int col, object value) { if (grid != null) grid[Index, col] = value; else cells[col] = value; }
         public object this[string colName] { get { return grid[Index, colName]; } set { grid[Index, colName] = value; } }
@@ -128,11 +134,11 @@ namespace C1.Win.C1FlexGrid
     public class RowCollection : RowColCollection<Row>
     {
         internal RowCollection(C1FlexGridBase grid) : base(grid, 1) { DefaultSize = 18; }
-        public Row AddNode(int level) { Row r = Add(); r.IsNode = true; return r; }
-        public Row InsertNode(int index, int level) { Row r = Insert(index); r.IsNode = true; return r; }
+        public Node AddNode(int level) { Row r = Add(); r.IsNode = true; r.level = level; return r.Node; }
+        public Node InsertNode(int index, int level) { Row r = Insert(index); r.IsNode = true; r.level = level; return r.Node; }
         internal override void InsertCore(int index, Row item) { base.InsertCore(index, item); grid.RowsChanged(); }
         internal override void RemoveAtCore(int index) { base.RemoveAtCore(index); grid.RowsChanged(); }
-        public IEnumerable Selected { get { return grid.SelectedRowList(); } }
+        public List<Row> Selected { get { return grid.SelectedRowList(); } }
     }
 
     public class ColumnCollection : RowColCollection<Column>
@@ -151,16 +157,39 @@ namespace C1.Win.C1FlexGrid
     {
         private readonly Row row;
         internal Node(Row row) { this.row = row; }
+        private C1FlexGridBase Grid { get { return row.grid; } }
         public Row Row { get { return row; } }
-        public int Level { get; set; }
-        public bool Expanded { get; set; } = true;
-        public bool Collapsed { get { return !Expanded; } set { Expanded = !value; } }
-        public object Data { get { return row.grid[row.Index, row.grid.Tree.Column]; } set { row.grid[row.Index, row.grid.Tree.Column] = value; } }
+        public int Level { get { return row.level; } set { row.level = value; Grid?.Invalidate(); } }
+        public bool Expanded { get { return !row.collapsed; } set { Grid.SetNodeCollapsed(row, !value); } }
+        public bool Collapsed { get { return row.collapsed; } set { Grid.SetNodeCollapsed(row, value); } }
+        public object Data { get { return Grid[row.Index, Grid.Tree.Column]; } set { Grid[row.Index, Grid.Tree.Column] = value; } }
+        public string Key { get { return Convert.ToString(Data); } }
+        public int Children { get { return Grid.ChildRows(row).Count; } }
+        public Node GetNode(NodeTypeEnum type) { return Grid.GetNode(row, type); }
+        public CellRange GetCellRange() { int r = row.Index; return Grid.GetCellRange(r, 0, r + Grid.DescendantCount(row), Grid.Cols.Count - 1); }
+        public void EnsureVisible()
+        {
+            for (Node p = GetNode(NodeTypeEnum.Parent); p != null; p = p.GetNode(NodeTypeEnum.Parent)) p.Expanded = true;
+            Grid.ShowCell(row.Index, Grid.Tree.Column);
+        }
+        public void Select() { Grid.Row = row.Index; }
     }
 
     public class GridTree
     {
+        private readonly C1FlexGridBase grid;
+        internal GridTree(C1FlexGridBase grid) { this.grid = grid; }
         public int Column { get; set; }
         public int Indent { get; set; } = 16;
+        public TreeStyleFlags Style { get; set; } = TreeStyleFlags.Complete;
+        public System.Drawing.Drawing2D.DashStyle LineStyle { get; set; } = System.Drawing.Drawing2D.DashStyle.Dot;
+        public Color LineColor { get; set; } = SystemColors.ControlDark;
+        // Collapses nodes deeper than the given level and expands the others.
+        public void Show(int level)
+        {
+            foreach (Row r in grid.Rows.items.ToArray()) if (r.IsNode) grid.SetNodeCollapsed(r, r.level >= level);
+        }
+        // Sorts the sibling nodes of one level (each with its descendants) on the values of the given columns.
+        public void Sort(int level, SortFlags order, int col1, int col2) { grid.SortTreeLevel(level, order, col1, col2); }
     }
 }

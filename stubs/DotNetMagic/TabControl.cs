@@ -25,6 +25,13 @@ namespace Crownwood.DotNetMagic.Controls
             get { return Controls.Count > 0 ? Controls[0] : null; }
             set { Controls.Clear(); if (value != null) { value.Dock = DockStyle.Fill; Controls.Add(value); } }
         }
+        public string ToolTip { get { return ToolTipText; } set { ToolTipText = value; } }
+        public System.Drawing.Color SelectBackColor { get; set; }
+        public System.Drawing.Color SelectTextColor { get; set; }
+        public System.Drawing.Color SelectTextBackColor { get; set; }
+        public System.Drawing.Color InactiveBackColor { get; set; }
+        public System.Drawing.Color InactiveTextColor { get; set; }
+        public System.Drawing.Color InactiveTextBackColor { get; set; }
         public bool Selected
         {
             get { TabControl tc = Parent as TabControl; return tc != null && tc.SelectedTab == this; }
@@ -53,8 +60,8 @@ namespace Crownwood.DotNetMagic.Controls
     public class TabControl : System.Windows.Forms.TabControl
     {
         private TabPage lastSelected;
-        public TabControl() { TabPages = new TabPageCollection(this); }
-        public new TabPageCollection TabPages { get; }
+        public TabControl() { TabPages = new Crownwood.DotNetMagic.Controls.TabPageCollection(this); }
+        public new Crownwood.DotNetMagic.Controls.TabPageCollection TabPages { get; }
         public new TabPage SelectedTab { get { return (TabPage)base.SelectedTab; } set { base.SelectedTab = value; } }
         public Crownwood.DotNetMagic.Common.VisualStyle Style { get; set; }
         public HideTabsModes HideTabsMode { get; set; }
@@ -64,6 +71,12 @@ namespace Crownwood.DotNetMagic.Controls
         public bool ShowArrows { get; set; }
         public bool IDEPixelBorder { get; set; }
         public bool IDEPixelArea { get; set; }
+        public bool InsetPlain { get; set; }
+        public bool InsetBorderPagesOnly { get; set; }
+        public bool OfficeDockSides { get; set; }
+        public bool TextTips { get { return ShowToolTips; } set { ShowToolTips = value; } }
+        public System.Drawing.Color TextColor { get; set; }
+        public System.Drawing.Color TextInactiveColor { get; set; }
         public event SelectTabHandler SelectionChanged;
         protected override void OnSelectedIndexChanged(EventArgs e)
         {

@@ -8,6 +8,7 @@ namespace Crownwood.DotNetMagic.Controls
 {
     public enum DrawStyle { Plain, Themed, CheckBoxDrawStyle, Gradient }
     public enum SelectMode { None, Single, Multiple }
+    public enum CheckStates { TwoStateCheck, ThreeStateCheck, Multiple, SingleRecursive }
 
     public class NodeEventArgs : EventArgs
     {
@@ -71,6 +72,10 @@ namespace Crownwood.DotNetMagic.Controls
         public new Node GetNodeAt(int x, int y) { return base.GetNodeAt(x, y) as Node; }
         public DrawStyle CheckDrawStyle { get { return CheckBoxes ? DrawStyle.CheckBoxDrawStyle : DrawStyle.Plain; } set { CheckBoxes = value == DrawStyle.CheckBoxDrawStyle; } }
         public SelectMode SelectMode { get; set; } = SelectMode.Single;
+        public CheckStates CheckStates { get; set; } = CheckStates.Multiple;
+        public bool AutoEdit { get { return LabelEdit; } set { LabelEdit = value; } }
+        public System.Drawing.Color SelectedBackColor { get; set; } = System.Drawing.SystemColors.Highlight;
+        public System.Drawing.Color SelectedNoFocusBackColor { get; set; } = System.Drawing.SystemColors.Control;
         public bool Tooltips { get { return ShowNodeToolTips; } set { ShowNodeToolTips = value; } }
         public new event CancelNodeEventHandler BeforeCheck;
         public new event NodeEventHandler AfterCheck;

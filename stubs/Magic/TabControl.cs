@@ -1,6 +1,8 @@
 // Stand-in for Crownwood Magic (Crownwood.Magic.Controls.TabControl / TabPage): tabs on WinForms' TabControl.
 using System;
 using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Crownwood.Magic.Common
@@ -46,12 +48,100 @@ namespace Crownwood.Magic.Controls
         public IEnumerator GetEnumerator() { return Pages.GetEnumerator(); }
     }
 
+    public class TabClickEventArgs : MouseEventArgs
+    {
+        public TabClickEventArgs(TabPage clickPage, MouseEventArgs e) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { ClickPage = clickPage; }
+        public TabPage ClickPage { get; }
+    }
+    public delegate void TabClickedHandler(object sender, TabClickEventArgs e);
+
+    public class TabDropEventArgs : EventArgs
+    {
+        public TabDropEventArgs(TabPage page) { Page = page; }
+        public TabPage Page { get; }
+    }
+    public delegate void PageDropHandler(object sender, TabDropEventArgs e);
+
     public class TabControl : System.Windows.Forms.TabControl
     {
         public enum HideTabsModes { ShowAlways, HideAlways, HideUsingLogic, HideWithoutMouse }
+        public delegate void DoubleClickTabHandler(TabControl sender, TabPage page);
 
-        public TabControl() { TabPages = new TabPageCollection(this); }
-        public new TabPageCollection TabPages { get; }
+        // The edge padding of the page area, as WinForms' ScrollableControl.DockPadding gives it.
+        public class DockPaddingEdges
+        {
+            private readonly Control owner;
+            internal DockPaddingEdges(Control owner) { this.owner = owner; }
+            public int All { get { return owner.Padding.All; } set { owner.Padding = new Padding(value); } }
+            public int Left { get { return owner.Padding.Left; } set { Padding p = owner.Padding; p.Left = value; owner.Padding = p; } }
+            public int Right { get { return owner.Padding.Right; } set { Padding p = owner.Padding; p.Right = value; owner.Padding = p; } }
+            public int Top { get { return owner.Padding.Top; } set { Padding p = owner.Padding; p.Top = value; owner.Padding = p; } }
+            public int Bottom { get { return owner.Padding.Bottom; } set { Padding p = owner.Padding; p.Bottom = value; owner.Padding = p; } }
+        }
+
+        private readonly Button newButton = new Button(), maximizeButton = new Button(), restoreButton = new Button(), leftButton = new Button(), rightButton = new Button();
+        private bool maximized;
+
+        public TabControl() { TabPages = new Crownwood.Magic.Controls.TabPageCollection(this); DockPadding = new DockPaddingEdges(this); }
+        public new Crownwood.Magic.Controls.TabPageCollection TabPages { get; }
+        public DockPaddingEdges DockPadding { get; }
+        public Color TextColor { get; set; }
+        public Color TextInactiveColor { get; set; }
+        public Color HotTextColor { get; set; }
+        public bool InsetPlain { get; set; }
+        public bool InsetBorderPagesOnly { get; set; }
+        public bool ShrinkPagesToFit { get; set; }
+        public bool ShowNewButton { get; set; }
+        public bool ShowMaximizeRestore { get; set; }
+        public bool HandleTabKeys { get; set; }
+        public bool AllowDragReorder { get; set; }
+        public bool AutoScroll { get; set; }
+        public Control NewButton { get { return newButton; } }
+        public Control MaximizeButton { get { return maximizeButton; } }
+        public Control RestoreButton { get { return restoreButton; } }
+        public Control LeftButton { get { return leftButton; } }
+        public Control RightButton { get { return rightButton; } }
+        public bool Maximized
+        {
+            get { return maximized; }
+            set { if (maximized == value) return; maximized = value; if (value) MaximizedPressed?.Invoke(this, EventArgs.Empty); else RestorePressed?.Invoke(this, EventArgs.Empty); }
+        }
+        public event EventHandler PageGotFocus;
+        public event EventHandler NewPressed;
+        public event EventHandler MaximizedPressed;
+        public event EventHandler RestorePressed;
+        public event CancelEventHandler PopupMenuDisplay;
+        public event DoubleClickTabHandler DoubleClickTab;
+        public event PageDropHandler PageDragEnd;
+        public event TabClickedHandler OnTabClicked;
+        protected override void OnControlAdded(ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            e.Control.GotFocus += (s, a) => PageGotFocus?.Invoke(s, a);
+        }
+        private TabPage PageAt(Point pt)
+        {
+            for (int i = 0; i < TabCount; i++) if (GetTabRect(i).Contains(pt)) return TabPages[i];
+            return null;
+        }
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            TabPage page = PageAt(e.Location);
+            if (page == null) return;
+            if (e.Button == MouseButtons.Right)
+            {
+                var ce = new CancelEventArgs();
+                PopupMenuDisplay?.Invoke(this, ce);
+            }
+            OnTabClicked?.Invoke(this, new TabClickEventArgs(page, e));
+        }
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            TabPage page = PageAt(e.Location);
+            if (page != null) DoubleClickTab?.Invoke(this, page);
+        }
         public new TabPage SelectedTab { get { return (TabPage)base.SelectedTab; } set { base.SelectedTab = value; } }
         public Crownwood.Magic.Common.VisualStyle Style { get; set; }
         public HideTabsModes HideTabsMode { get; set; }

@@ -31,6 +31,7 @@ namespace Crownwood.Magic.Controls
         public new Node Parent { get { return base.Parent as Node; } }
         public object Key { get; set; }
         public void Select() { if (TreeView != null) TreeView.SelectedNode = this; }
+        public void Deselect() { if (TreeView != null && TreeView.SelectedNode == this) TreeView.SelectedNode = null; }
         public override object Clone()
         {
             Node n = (Node)Activator.CreateInstance(GetType());
