@@ -52,7 +52,7 @@ namespace C1.Win.C1FlexGrid
         public DropModeEnum DropMode { get; set; }
         public DrawModeEnum DrawMode { get; set; }
         public AutoSearchEnum AutoSearch { get; set; }
-        public ScrollBarsEnum ScrollBars { get; set; } = ScrollBarsEnum.Both;
+        public ScrollBars ScrollBars { get; set; } = ScrollBars.Both;
         public bool AllowEditing { get; set; } = true;
         public bool AllowAddNew { get; set; }
         public bool AllowDelete { get; set; }

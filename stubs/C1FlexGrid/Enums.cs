@@ -28,7 +28,6 @@ namespace C1.Win.C1FlexGrid
     public enum TextEffectEnum { Flat, Raised, Inset }
     [Flags]
     public enum DrawCellFlags { Background = 1, Border = 2, Content = 4, All = 7 }
-    public enum ScrollBarsEnum { None, Horizontal, Vertical, Both }
     public enum CellStyleEnum { Normal, Alternate, Fixed, Highlight, Focus, Editor, Search, Frozen, EmptyArea, GrandTotal, Subtotal0, Subtotal1, Subtotal2, Subtotal3, Subtotal4, Subtotal5 }
     public enum NodeTypeEnum { Root, Parent, FirstChild, LastChild, FirstSibling, LastSibling, NextSibling, PreviousSibling }
     [Flags]

@@ -134,11 +134,14 @@ namespace C1.Win.C1FlexGrid
     public class RowCollection : RowColCollection<Row>
     {
         internal RowCollection(C1FlexGridBase grid) : base(grid, 1) { DefaultSize = 18; }
+        private RowCollection(C1FlexGridBase grid, List<Row> rows) : base(grid, 0) { items.AddRange(rows); snapshot = true; }
+        private readonly bool snapshot;
         public Node AddNode(int level) { Row r = Add(); r.IsNode = true; r.level = level; return r.Node; }
         public Node InsertNode(int index, int level) { Row r = Insert(index); r.IsNode = true; r.level = level; return r.Node; }
-        internal override void InsertCore(int index, Row item) { base.InsertCore(index, item); grid.RowsChanged(); }
-        internal override void RemoveAtCore(int index) { base.RemoveAtCore(index); grid.RowsChanged(); }
-        public List<Row> Selected { get { return grid.SelectedRowList(); } }
+        internal override void InsertCore(int index, Row item) { if (snapshot) { items.Insert(index, item); return; } base.InsertCore(index, item); grid.RowsChanged(); }
+        internal override void RemoveAtCore(int index) { if (snapshot) { items.RemoveAt(index); return; } base.RemoveAtCore(index); grid.RowsChanged(); }
+        // The selected rows, as a list apart from the grid's own rows.
+        public RowCollection Selected { get { return new RowCollection(grid, grid.SelectedRowList()); } }
     }
 
     public class ColumnCollection : RowColCollection<Column>

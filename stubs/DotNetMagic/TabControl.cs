@@ -39,12 +39,15 @@ namespace Crownwood.DotNetMagic.Controls
         }
     }
 
-    public class TabPageCollection : IEnumerable
+    public class TabPageCollection : ICollection
     {
         private readonly TabControl owner;
         internal TabPageCollection(TabControl owner) { this.owner = owner; }
         private System.Windows.Forms.TabControl.TabPageCollection Pages { get { return ((System.Windows.Forms.TabControl)owner).TabPages; } }
         public int Count { get { return Pages.Count; } }
+        object ICollection.SyncRoot { get { return this; } }
+        bool ICollection.IsSynchronized { get { return false; } }
+        public void CopyTo(Array array, int index) { ((ICollection)Pages).CopyTo(array, index); }
         public TabPage this[int index] { get { return (TabPage)Pages[index]; } }
         public TabPage Add(TabPage page) { Pages.Add(page); return page; }
         public void AddRange(TabPage[] pages) { foreach (TabPage p in pages) Pages.Add(p); }

@@ -30,12 +30,15 @@ namespace Crownwood.Magic.Controls
         }
     }
 
-    public class TabPageCollection : IEnumerable
+    public class TabPageCollection : ICollection
     {
         private readonly TabControl owner;
         internal TabPageCollection(TabControl owner) { this.owner = owner; }
         private System.Windows.Forms.TabControl.TabPageCollection Pages { get { return ((System.Windows.Forms.TabControl)owner).TabPages; } }
         public int Count { get { return Pages.Count; } }
+        object ICollection.SyncRoot { get { return this; } }
+        bool ICollection.IsSynchronized { get { return false; } }
+        public void CopyTo(Array array, int index) { ((ICollection)Pages).CopyTo(array, index); }
         public TabPage this[int index] { get { return (TabPage)Pages[index]; } }
         public TabPage Add(TabPage page) { Pages.Add(page); return page; }
         public void AddRange(TabPage[] pages) { foreach (TabPage p in pages) Pages.Add(p); }
@@ -46,6 +49,17 @@ namespace Crownwood.Magic.Controls
         public bool Contains(TabPage page) { return Pages.Contains(page); }
         public int IndexOf(TabPage page) { return Pages.IndexOf(page); }
         public IEnumerator GetEnumerator() { return Pages.GetEnumerator(); }
+        public void Sort(IComparer comparer)
+        {
+            var pages = new ArrayList(Pages);
+            pages.Sort(comparer);
+            System.Windows.Forms.TabPage selected = owner.SelectedTab;
+            owner.SuspendLayout();
+            Pages.Clear();
+            foreach (TabPage p in pages) Pages.Add(p);
+            if (selected != null) owner.SelectedTab = (TabPage)selected;
+            owner.ResumeLayout();
+        }
     }
 
     public class TabClickEventArgs : MouseEventArgs

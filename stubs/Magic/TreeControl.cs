@@ -80,6 +80,17 @@ namespace Crownwood.Magic.Controls
         public new NodeCollection Nodes { get; }
         public new Node SelectedNode { get { return base.SelectedNode as Node; } set { base.SelectedNode = value; } }
         public new Node GetNodeAt(int x, int y) { return base.GetNodeAt(x, y) as Node; }
+        public Node GetNodeFromKey(object key) { return FindByKey(Nodes, key); }
+        private static Node FindByKey(NodeCollection nodes, object key)
+        {
+            foreach (Node n in nodes)
+            {
+                if (Equals(n.Key, key)) return n;
+                Node found = FindByKey(n.Nodes, key);
+                if (found != null) return found;
+            }
+            return null;
+        }
         public bool ExtendToRight { get { return FullRowSelect; } set { FullRowSelect = value; } }
         public bool Tooltips { get { return ShowNodeToolTips; } set { ShowNodeToolTips = value; } }
         public new event LabelEditEventHandler BeforeLabelEdit;
