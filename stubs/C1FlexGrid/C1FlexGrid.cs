@@ -20,6 +20,9 @@ namespace C1.Win.C1FlexGrid
         private object dataSource;
         private int row = -1, col = -1, rowSel = -1, colSel = -1;
         private int topRow;
+        private readonly VScrollBar vbar = new VScrollBar { Dock = DockStyle.Right, Visible = false };
+        private TextBox editor;
+        private int editRow = -1, editCol = -1;
 
         public C1FlexGridBase()
         {
@@ -30,6 +33,8 @@ namespace C1.Win.C1FlexGrid
             Rows.Count = 50; Cols.Count = 10;
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint | ControlStyles.Selectable, true);
             BackColor = SystemColors.Window;
+            vbar.Scroll += (s, e) => TopRow = vbar.Value;
+            Controls.Add(vbar);
         }
 
         public RowCollection Rows { get; }
@@ -69,7 +74,7 @@ namespace C1.Win.C1FlexGrid
         public string StyleInfo { get; set; }
         public string ColumnInfo { get; set; }
         public ToolTip ToolTip { get; set; }
-        public Control Editor { get { return null; } set { } }
+        public Control Editor { get { return editRow >= 0 ? editor : null; } set { } }
         public int SortColumn { get; private set; } = -1;
 
         public virtual object DataSource
@@ -83,7 +88,28 @@ namespace C1.Win.C1FlexGrid
         public int RowSel { get { return rowSel; } set { Select(row, col, value, colSel); } }
         public int ColSel { get { return colSel; } set { Select(row, col, rowSel, value); } }
         public CellRange Selection { get { return new CellRange(this, row, col, rowSel, colSel); } }
-        public int TopRow { get { return Math.Max(topRow, Rows.Fixed); } set { topRow = Math.Max(Rows.Fixed, Math.Min(value, Rows.Count - 1)); Invalidate(); } }
+        public int TopRow
+        {
+            get { return Math.Max(topRow, Rows.Fixed); }
+            set
+            {
+                topRow = Math.Max(Rows.Fixed, Math.Min(value, Rows.Count - 1));
+                Invalidate();
+            }
+        }
+        private void UpdateScrollBar()
+        {
+            int body = Math.Max(0, Rows.Count - Rows.Fixed);
+            int visible = Math.Max(1, BottomRow - TopRow + 1);
+            bool show = body > visible || TopRow > Rows.Fixed;
+            if (vbar.Visible != show) vbar.Visible = show;
+            if (!show) return;
+            vbar.Minimum = Rows.Fixed;
+            vbar.Maximum = Math.Max(Rows.Fixed, Rows.Count - 1);
+            vbar.LargeChange = visible;
+            vbar.SmallChange = 1;
+            vbar.Value = Math.Min(Math.Max(TopRow, vbar.Minimum), vbar.Maximum);
+        }
         public int BottomRow { get { int y = FixedHeight(), r = TopRow; while (r < Rows.Count && y + Rows[r].HeightDisplay <= ClientSize.Height) { y += Rows[r].HeightDisplay; r++; } return Math.Max(TopRow, r - 1); } }
         public int LeftCol { get { return Cols.Fixed; } set { } }
         public int RightCol { get { return Cols.Count - 1; } }
@@ -147,7 +173,7 @@ namespace C1.Win.C1FlexGrid
         {
             if (!InRange(r, c)) return null;
             Row rw = Rows[r]; Column cl = Cols[c];
-            if (r < Rows.Fixed && dataSource != null && c >= Cols.Fixed) return cl.Caption;
+            if (r == 0 && Rows.Fixed > 0) return cl.Caption;
             DataRowView drv = rw.DataSource as DataRowView;
             if (drv != null && cl.Name != null && drv.Row.Table.Columns.Contains(cl.Name)) return drv[cl.Name];
             object v; return data.TryGetValue(Key(r, c), out v) ? v : null;
@@ -158,7 +184,7 @@ namespace C1.Win.C1FlexGrid
         {
             if (!InRange(r, c)) return false;
             Row rw = Rows[r]; Column cl = Cols[c];
-            if (r < Rows.Fixed && dataSource != null && c >= Cols.Fixed) { cl.Caption = value == null ? null : value.ToString(); return true; }
+            if (r == 0 && Rows.Fixed > 0) { cl.Caption = value == null ? null : value.ToString(); return true; }
             DataRowView drv = rw.DataSource as DataRowView;
             if (drv != null && cl.Name != null && drv.Row.Table.Columns.Contains(cl.Name)) drv[cl.Name] = value ?? DBNull.Value;
             else data[Key(r, c)] = value;
@@ -250,9 +276,6 @@ namespace C1.Win.C1FlexGrid
         }
         private void SortRows(SortFlags order, int c1, int c2, IComparer comparer)
         {
-            var e = new SortColEventArgs(c1, order);
-            BeforeSort?.Invoke(this, e);
-            if (e.Cancel) return;
             int start = Rows.Fixed;
             List<Row> body = Rows.items.GetRange(start, Rows.Count - start);
             Comparison<Row> cmp;
@@ -277,8 +300,16 @@ namespace C1.Win.C1FlexGrid
             indexed.Sort((a, b) => { int r = cmp(a.Value, b.Value); return r != 0 ? r : a.Key.CompareTo(b.Key); });
             for (int i = 0; i < indexed.Count; i++) Rows.items[start + i] = indexed[i].Value;
             if (c1 >= 0 && c1 < Cols.Count) { foreach (Column c in Cols) c.Sort = SortFlags.None; Cols[c1].Sort = order; SortColumn = c1; }
-            AfterSort?.Invoke(this, e);
             Invalidate();
+        }
+        // A click on a column header sorts on that column, between the BeforeSort and AfterSort events.
+        private void SortFromHeader(int c)
+        {
+            var e = new SortColEventArgs(c, Cols[c].Sort == SortFlags.Ascending ? SortFlags.Descending : SortFlags.Ascending);
+            BeforeSort?.Invoke(this, e);
+            if (e.Cancel) return;
+            if (!e.Handled) Sort(e.Order, c);
+            AfterSort?.Invoke(this, e);
         }
         private static int CompareValues(object x, object y, bool ignoreCase)
         {
@@ -493,10 +524,77 @@ namespace C1.Win.C1FlexGrid
         public void AutoSizeRow(int r) { }
         public void Invalidate(int r, int c) { Invalidate(GetCellRect(r, c)); }
         public void Invalidate(CellRange rg) { Invalidate(); }
-        public void StartEditing() { }
-        public void StartEditing(int r, int c) { }
-        public bool FinishEditing() { return true; }
-        public bool FinishEditing(bool cancel) { return true; }
+        // ---- editing: a text box over the cell; boolean cells toggle ----
+        public void StartEditing() { StartEditing(row, col); }
+        public void StartEditing(int r, int c)
+        {
+            if (!InRange(r, c) || r < Rows.Fixed || c < Cols.Fixed || !AllowEditing || !Cols[c].AllowEditing || !Rows[r].AllowEditing) return;
+            FinishEditing(false);
+            var be = new RowColEventArgs(r, c);
+            BeforeEdit?.Invoke(this, be);
+            if (be.Cancel) return;
+            object v = GetData(r, c);
+            if (v is bool || Cols[c].DataType == typeof(bool))
+            {
+                SetData(r, c, !(v is bool && (bool)v));
+                AfterEdit?.Invoke(this, new RowColEventArgs(r, c));
+                return;
+            }
+            StartEdit?.Invoke(this, be);
+            if (be.Cancel) return;
+            if (editor == null)
+            {
+                editor = new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.None, Visible = false };
+                editor.KeyDown += (s, e) =>
+                {
+                    KeyDownEdit?.Invoke(this, new KeyEditEventArgs(editRow, editCol, e.KeyData));
+                    if (e.KeyCode == Keys.Enter) { FinishEditing(false); e.Handled = true; }
+                    else if (e.KeyCode == Keys.Escape) { FinishEditing(true); e.Handled = true; }
+                };
+                editor.KeyPress += (s, e) => KeyPressEdit?.Invoke(this, new KeyPressEditEventArgs(editRow, editCol, e.KeyChar));
+                editor.TextChanged += (s, e) => { if (editRow >= 0) ChangeEdit?.Invoke(this, EventArgs.Empty); };
+                editor.Leave += (s, e) => FinishEditing(false);
+                Controls.Add(editor);
+            }
+            editRow = r; editCol = c;
+            editor.Text = GetDataDisplay(r, c);
+            editor.Bounds = GetCellRect(r, c);
+            SetupEditor?.Invoke(this, new RowColEventArgs(r, c));
+            editor.Visible = true;
+            editor.Focus();
+            editor.SelectAll();
+        }
+        public bool FinishEditing() { return FinishEditing(false); }
+        public bool FinishEditing(bool cancel)
+        {
+            if (editRow < 0) return true;
+            int r = editRow, c = editCol;
+            if (!cancel)
+            {
+                var ve = new ValidateEditEventArgs(r, c, Cols[c].DataType);
+                ValidateEdit?.Invoke(this, ve);
+                if (ve.Cancel) return false;
+                object value = editor.Text;
+                Type t = Cols[c].DataType;
+                if (t != null && t != typeof(string) && t != typeof(object))
+                {
+                    try { value = editor.Text.Length == 0 ? null : Convert.ChangeType(editor.Text, t); }
+                    catch (Exception) { return false; }
+                }
+                editRow = editCol = -1;
+                SetData(r, c, value);
+            }
+            editRow = editCol = -1;
+            editor.Visible = false;
+            if (!cancel) AfterEdit?.Invoke(this, new RowColEventArgs(r, c));
+            return true;
+        }
+        protected override void OnDoubleClick(EventArgs e)
+        {
+            base.OnDoubleClick(e);
+            HitTestInfo h = HitTest();
+            if (h.Type == HitTestTypeEnum.Cell) StartEditing(h.Row, h.Column);
+        }
 
         internal static TextFormatFlags ToFormatFlags(TextAlignEnum align)
         {
@@ -509,6 +607,7 @@ namespace C1.Win.C1FlexGrid
         protected override void OnPaint(PaintEventArgs e)
         {
             if (!Redraw) return;
+            UpdateScrollBar();
             Graphics g = e.Graphics;
             g.Clear(Styles.EmptyArea.BackColor);
             int fixedH = FixedHeight();
@@ -529,8 +628,11 @@ namespace C1.Win.C1FlexGrid
                         if (r >= Rows.Fixed && c >= Cols.Fixed && HighLight != HighLightEnum.Never && IsRowSelected(r) && (SelectionMode == SelectionModeEnum.Row || SelectionMode == SelectionModeEnum.RowRange || SelectionMode == SelectionModeEnum.ListBox || SelectionMode == SelectionModeEnum.MultiRowRange || Selection.Contains(r, c)))
                             s = Styles.Highlight;
                         string text = GetDataDisplay(r, c);
-                        if (r < Rows.Fixed && c < Cols.Count && string.IsNullOrEmpty(text) && c >= Cols.Fixed) text = Cols[c].Caption;
                         Image img = GetCellImage(r, c);
+                        object value = r >= Rows.Fixed ? GetData(r, c) : null;
+                        if (value is bool) text = string.Empty;
+                        IDictionary imageMap = Cols[c].ImageMap;
+                        if (img == null && imageMap != null && value != null && imageMap.Contains(value)) { img = imageMap[value] as Image; if (!Cols[c].ImageAndText) text = string.Empty; }
                         if (DrawMode == DrawModeEnum.OwnerDraw && OwnerDrawCell != null)
                         {
                             var oe = new OwnerDrawCellEventArgs(this, g, r, c, s, rc, text, img);
@@ -550,6 +652,17 @@ namespace C1.Win.C1FlexGrid
             if ((flags & DrawCellFlags.Background) != 0) using (var b = new SolidBrush(s.BackColor)) g.FillRectangle(b, rc);
             if ((flags & DrawCellFlags.Content) != 0)
             {
+                CheckEnum check = GetCellCheck(r, c);
+                object value = r >= Rows.Fixed ? GetData(r, c) : null;
+                if (check == CheckEnum.None && value is bool) check = (bool)value ? CheckEnum.Checked : CheckEnum.Unchecked;
+                if (check != CheckEnum.None)
+                {
+                    ButtonState state = check == CheckEnum.Checked || check == CheckEnum.TSChecked ? ButtonState.Checked : check == CheckEnum.Grayed || check == CheckEnum.TSGrayed ? ButtonState.Inactive : ButtonState.Normal;
+                    int size = Math.Min(13, rc.Height - 2);
+                    int x = value is bool ? rc.Left + (rc.Width - size) / 2 : rc.Left + 2;
+                    ControlPaint.DrawCheckBox(g, x, rc.Top + (rc.Height - size) / 2, size, size, state | ButtonState.Flat);
+                    if (value is bool) text = string.Empty; else { rc.X += size + 4; rc.Width -= size + 4; }
+                }
                 Rectangle tr = rc;
                 if (img != null) { g.DrawImage(img, rc.Left + 1, rc.Top + (rc.Height - img.Height) / 2, img.Width, img.Height); tr.X += img.Width + 2; tr.Width -= img.Width + 2; }
                 TextRenderer.DrawText(g, text ?? string.Empty, s.Font, tr, s.ForeColor, ToFormatFlags(s.TextAlign));
@@ -569,9 +682,10 @@ namespace C1.Win.C1FlexGrid
                     if (SelectionMode == SelectionModeEnum.ListBox && (ModifierKeys & Keys.Control) != 0) SetRowSelected(h.Row, !IsRowSelected(h.Row));
                     else if ((ModifierKeys & Keys.Shift) != 0 && row >= 0) Select(row, col, h.Row, h.Column);
                     else { if (SelectionMode == SelectionModeEnum.ListBox) selectedRows.Clear(); Select(h.Row, h.Column); if (SelectionMode == SelectionModeEnum.ListBox) SetRowSelected(h.Row, true); }
+                    if (e.Button == MouseButtons.Left && GetData(h.Row, h.Column) is bool) StartEditing(h.Row, h.Column);
                 }
                 else if (h.Type == HitTestTypeEnum.ColumnHeader && e.Button == MouseButtons.Left && AllowSorting != AllowSortingEnum.None && Cols[h.Column].AllowSorting)
-                    Sort(Cols[h.Column].Sort == SortFlags.Ascending ? SortFlags.Descending : SortFlags.Ascending, h.Column);
+                    SortFromHeader(h.Column);
             }
             base.OnMouseDown(e);
         }
@@ -583,8 +697,18 @@ namespace C1.Win.C1FlexGrid
             {
                 if (e.KeyCode == Keys.Down && row < Rows.Count - 1) Select(row + 1, col);
                 else if (e.KeyCode == Keys.Up && row > Rows.Fixed) Select(row - 1, col);
+                else if (e.KeyCode == Keys.F2) StartEditing(row, col);
             }
             base.OnKeyDown(e);
+        }
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            base.OnKeyPress(e);
+            if (!e.Handled && !char.IsControl(e.KeyChar) && row >= Rows.Fixed && col >= Cols.Fixed && AllowEditing)
+            {
+                StartEditing(row, col);
+                if (editRow >= 0) { editor.Text = e.KeyChar.ToString(); editor.SelectionStart = 1; e.Handled = true; }
+            }
         }
         protected override void OnResize(EventArgs e) { Invalidate(); base.OnResize(e); }
     }

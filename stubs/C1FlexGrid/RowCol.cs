@@ -80,7 +80,7 @@ namespace C1.Win.C1FlexGrid
         public override int Index { get { return grid != null ? grid.Cols.IndexOf(this) : -1; } }
         public int SafeIndex { get { return Index; } }
         public string Name { get { return name; } set { name = value; } }
-        public string Caption { get { return caption ?? name; } set { caption = value; grid?.Invalidate(); } }
+        public string Caption { get { return caption ?? string.Empty; } set { caption = value; grid?.Invalidate(); } }
         public int Width { get { return size; } set { size = value; grid?.Invalidate(); } }
         public int WidthDisplay { get { return size >= 0 ? size : (grid != null ? grid.Cols.DefaultSize : 80); } set { Width = value; } }
         public int Left { get { return grid != null ? grid.ColLeft(Index) : 0; } }
