@@ -66,16 +66,19 @@ namespace Crownwood.Magic.Controls
         public TreeControl()
         {
             Nodes = new NodeCollection(base.Nodes);
-            base.BeforeLabelEdit += (s, e) => RaiseLabelEdit(BeforeLabelEdit, e);
-            base.AfterLabelEdit += (s, e) => RaiseLabelEdit(AfterLabelEdit, e);
+            base.BeforeLabelEdit += (s, e) => RaiseLabelEdit(BeforeLabelEdit, e, false);
+            base.AfterLabelEdit += (s, e) => RaiseLabelEdit(AfterLabelEdit, e, true);
         }
-        private void RaiseLabelEdit(LabelEditEventHandler handler, NodeLabelEditEventArgs e)
+        // The handlers may change the label: before editing it becomes the text being edited, after editing the node's text.
+        private void RaiseLabelEdit(LabelEditEventHandler handler, NodeLabelEditEventArgs e, bool after)
         {
             if (handler == null) return;
-            var le = new LabelEditEventArgs(e.Node as Node, e.Label ?? e.Node.Text);
+            string label = e.Label ?? e.Node.Text;
+            var le = new LabelEditEventArgs(e.Node as Node, label);
             handler(this, le);
-            e.CancelEdit = le.Cancel;
-            if (e.Label != null && le.Label != e.Label && !le.Cancel) { e.CancelEdit = true; e.Node.Text = le.Label; }
+            if (le.Cancel) { e.CancelEdit = true; return; }
+            if (!after) { if (le.Label != e.Node.Text) e.Node.Text = le.Label; }
+            else if (le.Label != label || e.Label == null) { e.CancelEdit = true; e.Node.Text = le.Label; }
         }
         public new NodeCollection Nodes { get; }
         public new Node SelectedNode { get { return base.SelectedNode as Node; } set { base.SelectedNode = value; } }
