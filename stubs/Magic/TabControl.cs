@@ -33,32 +33,33 @@ namespace Crownwood.Magic.Controls
     public class TabPageCollection : ICollection
     {
         private readonly TabControl owner;
-        internal TabPageCollection(TabControl owner) { this.owner = owner; }
-        private System.Windows.Forms.TabControl.TabPageCollection Pages { get { return ((System.Windows.Forms.TabControl)owner).TabPages; } }
-        public int Count { get { return Pages.Count; } }
+        private readonly IList pages;
+        public TabPageCollection() { pages = new ArrayList(); }
+        internal TabPageCollection(TabControl owner) { this.owner = owner; pages = ((System.Windows.Forms.TabControl)owner).TabPages; }
+        public int Count { get { return pages.Count; } }
         object ICollection.SyncRoot { get { return this; } }
         bool ICollection.IsSynchronized { get { return false; } }
-        public void CopyTo(Array array, int index) { ((ICollection)Pages).CopyTo(array, index); }
-        public TabPage this[int index] { get { return (TabPage)Pages[index]; } }
-        public TabPage Add(TabPage page) { Pages.Add(page); return page; }
-        public void AddRange(TabPage[] pages) { foreach (TabPage p in pages) Pages.Add(p); }
-        public void Insert(int index, TabPage page) { Pages.Insert(index, page); }
-        public void Remove(TabPage page) { Pages.Remove(page); }
-        public void RemoveAt(int index) { Pages.RemoveAt(index); }
-        public void Clear() { Pages.Clear(); }
-        public bool Contains(TabPage page) { return Pages.Contains(page); }
-        public int IndexOf(TabPage page) { return Pages.IndexOf(page); }
-        public IEnumerator GetEnumerator() { return Pages.GetEnumerator(); }
+        public void CopyTo(Array array, int index) { pages.CopyTo(array, index); }
+        public TabPage this[int index] { get { return (TabPage)pages[index]; } }
+        public TabPage Add(TabPage page) { pages.Add(page); return page; }
+        public void AddRange(TabPage[] pageArray) { foreach (TabPage p in pageArray) pages.Add(p); }
+        public void Insert(int index, TabPage page) { pages.Insert(index, page); }
+        public void Remove(TabPage page) { pages.Remove(page); }
+        public void RemoveAt(int index) { pages.RemoveAt(index); }
+        public void Clear() { pages.Clear(); }
+        public bool Contains(TabPage page) { return pages.Contains(page); }
+        public int IndexOf(TabPage page) { return pages.IndexOf(page); }
+        public IEnumerator GetEnumerator() { return pages.GetEnumerator(); }
         public void Sort(IComparer comparer)
         {
-            var pages = new ArrayList(Pages);
-            pages.Sort(comparer);
-            System.Windows.Forms.TabPage selected = owner.SelectedTab;
-            owner.SuspendLayout();
-            Pages.Clear();
-            foreach (TabPage p in pages) Pages.Add(p);
+            var sorted = new ArrayList(pages);
+            sorted.Sort(comparer);
+            System.Windows.Forms.TabPage selected = owner != null ? owner.SelectedTab : null;
+            owner?.SuspendLayout();
+            pages.Clear();
+            foreach (TabPage p in sorted) pages.Add(p);
             if (selected != null) owner.SelectedTab = (TabPage)selected;
-            owner.ResumeLayout();
+            owner?.ResumeLayout();
         }
     }
 
