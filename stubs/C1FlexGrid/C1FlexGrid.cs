@@ -71,8 +71,50 @@ namespace C1.Win.C1FlexGrid
         public bool Redraw { get; set; } = true;
         public bool AutoClipboard { get; set; }
         public string DataMember { get; set; }
-        public string StyleInfo { get; set; }
-        public string ColumnInfo { get; set; }
+        private string styleInfo, columnInfo;
+        public string StyleInfo { get { return styleInfo; } set { styleInfo = value; Styles.Parse(value); Invalidate(); } }
+        // The designer's column text: "count,fixed,...,Columns:index{Name:...;Caption:...;Width:...;...}" entries separated by tabs.
+        public string ColumnInfo
+        {
+            get { return columnInfo; }
+            set
+            {
+                columnInfo = value;
+                if (string.IsNullOrEmpty(value)) return;
+                int at = value.IndexOf("Columns:", StringComparison.Ordinal);
+                string[] head = (at >= 0 ? value.Substring(0, at) : value).Split(',');
+                int n;
+                if (head.Length > 0 && int.TryParse(head[0], out n)) Cols.Count = n;
+                if (head.Length > 1 && int.TryParse(head[1], out n)) Cols.Fixed = n;
+                if (at < 0) return;
+                foreach (string entry in value.Substring(at + 8).Split('\t'))
+                {
+                    int open = entry.IndexOf('{'), close = entry.LastIndexOf('}');
+                    if (open <= 0 || close < open || !int.TryParse(entry.Substring(0, open), out n) || n >= Cols.Count) continue;
+                    Column c = Cols[n];
+                    foreach (string item in entry.Substring(open + 1, close - open - 1).Split(';'))
+                    {
+                        int colon = item.IndexOf(':');
+                        if (colon <= 0) continue;
+                        string name = item.Substring(0, colon).Trim(), v = item.Substring(colon + 1).Trim().Trim('"');
+                        int i; bool b;
+                        switch (name)
+                        {
+                            case "Name": c.Name = v; break;
+                            case "Caption": c.Caption = v; break;
+                            case "Width": if (int.TryParse(v, out i)) c.Width = i; break;
+                            case "Visible": if (bool.TryParse(v, out b)) c.Visible = b; break;
+                            case "AllowEditing": if (bool.TryParse(v, out b)) c.AllowEditing = b; break;
+                            case "AllowSorting": if (bool.TryParse(v, out b)) c.AllowSorting = b; break;
+                            case "Format": c.Format = v; break;
+                            case "DataType": c.DataType = Type.GetType(v); break;
+                            case "TextAlign": try { c.TextAlign = (TextAlignEnum)Enum.Parse(typeof(TextAlignEnum), v); } catch (ArgumentException) { } break;
+                            case "TextAlignFixed": try { c.TextAlignFixed = (TextAlignEnum)Enum.Parse(typeof(TextAlignEnum), v); } catch (ArgumentException) { } break;
+                        }
+                    }
+                }
+            }
+        }
         public ToolTip ToolTip { get; set; }
         public Control Editor { get { return editRow >= 0 ? editor : null; } set { } }
         public int SortColumn { get; private set; } = -1;
@@ -625,7 +667,7 @@ namespace C1.Win.C1FlexGrid
                         Rectangle rc = GetCellRect(r, c);
                         if (rc.Left > ClientSize.Width) break;
                         CellStyle s = GetCellStyleDisplay(r, c);
-                        if (r >= Rows.Fixed && c >= Cols.Fixed && HighLight != HighLightEnum.Never && IsRowSelected(r) && (SelectionMode == SelectionModeEnum.Row || SelectionMode == SelectionModeEnum.RowRange || SelectionMode == SelectionModeEnum.ListBox || SelectionMode == SelectionModeEnum.MultiRowRange || Selection.Contains(r, c)))
+                        if (r >= Rows.Fixed && c >= Cols.Fixed && (HighLight == HighLightEnum.Always || (HighLight == HighLightEnum.WithFocus && ContainsFocus)) && IsRowSelected(r) && (SelectionMode == SelectionModeEnum.Row || SelectionMode == SelectionModeEnum.RowRange || SelectionMode == SelectionModeEnum.ListBox || SelectionMode == SelectionModeEnum.MultiRowRange || Selection.Contains(r, c)))
                             s = Styles.Highlight;
                         string text = GetDataDisplay(r, c);
                         Image img = GetCellImage(r, c);
@@ -710,6 +752,8 @@ namespace C1.Win.C1FlexGrid
                 if (editRow >= 0) { editor.Text = e.KeyChar.ToString(); editor.SelectionStart = 1; e.Handled = true; }
             }
         }
+        protected override void OnGotFocus(EventArgs e) { Invalidate(); base.OnGotFocus(e); }
+        protected override void OnLostFocus(EventArgs e) { Invalidate(); base.OnLostFocus(e); }
         protected override void OnResize(EventArgs e) { Invalidate(); base.OnResize(e); }
     }
 

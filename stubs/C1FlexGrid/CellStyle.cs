@@ -107,7 +107,7 @@ namespace C1.Win.C1FlexGrid
         public IEnumerator GetEnumerator() { return order.GetEnumerator(); }
 
         // Reads the style text the designer writes: Name{Property:Value;...} entries separated by tabs.
-        private void Parse(string styleInfo)
+        internal void Parse(string styleInfo)
         {
             foreach (string entry in (styleInfo ?? string.Empty).Split('\t'))
             {
