@@ -64,15 +64,11 @@ namespace C1.Win.C1FlexGrid
         public bool AutoResize { get; set; }
         public bool AutoGenerateColumns { get; set; } = true;
         public bool ExtendLastCol { get; set; }
-        public bool ShowCursor { get; set; }
         public bool ShowSort { get; set; } = true;
-        public bool ShowCellLabels { get; set; }
-        public bool ShowButtons { get; set; }
         public bool Redraw { get; set; } = true;
         public bool AutoClipboard { get; set; }
         public string DataMember { get; set; }
-        private string styleInfo, columnInfo;
-        public string StyleInfo { get { return styleInfo; } set { styleInfo = value; Styles.Parse(value); Invalidate(); } }
+        private string columnInfo;
         // The designer's column text: "count,fixed,...,Columns:index{Name:...;Caption:...;Width:...;...}" entries separated by tabs.
         public string ColumnInfo
         {
@@ -115,9 +111,7 @@ namespace C1.Win.C1FlexGrid
                 }
             }
         }
-        public ToolTip ToolTip { get; set; }
         public Control Editor { get { return editRow >= 0 ? editor : null; } set { } }
-        public int SortColumn { get; private set; } = -1;
 
         public virtual object DataSource
         {
@@ -130,7 +124,7 @@ namespace C1.Win.C1FlexGrid
         public int RowSel { get { return rowSel; } set { Select(row, col, value, colSel); } }
         public int ColSel { get { return colSel; } set { Select(row, col, rowSel, value); } }
         public CellRange Selection { get { return new CellRange(this, row, col, rowSel, colSel); } }
-        public int TopRow
+        internal int TopRow
         {
             get { return Math.Max(topRow, Rows.Fixed); }
             set
@@ -152,9 +146,7 @@ namespace C1.Win.C1FlexGrid
             vbar.SmallChange = 1;
             vbar.Value = Math.Min(Math.Max(TopRow, vbar.Minimum), vbar.Maximum);
         }
-        public int BottomRow { get { int y = FixedHeight(), r = TopRow; while (r < Rows.Count && y + Rows[r].HeightDisplay <= ClientSize.Height) { y += Rows[r].HeightDisplay; r++; } return Math.Max(TopRow, r - 1); } }
-        public int LeftCol { get { return Cols.Fixed; } set { } }
-        public int RightCol { get { return Cols.Count - 1; } }
+        internal int BottomRow { get { int y = FixedHeight(), r = TopRow; while (r < Rows.Count && y + Rows[r].HeightDisplay <= ClientSize.Height) { y += Rows[r].HeightDisplay; r++; } return Math.Max(TopRow, r - 1); } }
         public int MouseRow { get { return HitTest(PointToClient(Control.MousePosition)).Row; } }
         public int MouseCol { get { return HitTest(PointToClient(Control.MousePosition)).Column; } }
         public Point ScrollPosition { get { return new Point(0, -TopRow); } set { TopRow = -value.Y; } }
@@ -171,7 +163,6 @@ namespace C1.Win.C1FlexGrid
         }
 
         public event RowColEventHandler BeforeRowColChange;
-        public event RowColEventHandler AfterRowColChange;
         public event RangeEventHandler BeforeSelChange;
         public event RangeEventHandler AfterSelChange;
         public event SortColEventHandler BeforeSort;
@@ -180,20 +171,14 @@ namespace C1.Win.C1FlexGrid
         public event RowColEventHandler StartEdit;
         public event RowColEventHandler AfterEdit;
         public event RowColEventHandler CellChanged;
-        public event RowColEventHandler CellButtonClick;
         public event RowColEventHandler BeforeResizeColumn;
         public event RowColEventHandler AfterResizeColumn;
-        public event RowColEventHandler AfterResizeRow;
-        public event RowColEventHandler BeforeDragColumn;
         public event DragRowColEventHandler AfterDragColumn;
-        public event DragRowColEventHandler AfterDragRow;
-        public event RowColEventHandler BeforeScroll;
         public event RangeEventHandler AfterScroll;
         public event RowColEventHandler SetupEditor;
         public event EventHandler ChangeEdit;
         public event EventHandler EnterCell;
         public event RowColEventHandler AfterCollapse;
-        public event RowColEventHandler ComboCloseUp;
         public event ListChangedEventHandler AfterDataRefresh;
         public event OwnerDrawCellEventHandler OwnerDrawCell;
         public event ValidateEditEventHandler ValidateEdit;
@@ -204,8 +189,6 @@ namespace C1.Win.C1FlexGrid
 
         public void BeginInit() { }
         public void EndInit() { }
-        public void BeginUpdate() { Redraw = false; }
-        public void EndUpdate() { Redraw = true; Invalidate(); }
 
         // ---- data ----
         private Tuple<Row, Column> Key(int r, int c) { return Tuple.Create(Rows[r], Cols[c]); }
@@ -241,34 +224,19 @@ namespace C1.Win.C1FlexGrid
             if (v == null || v is DBNull) return string.Empty;
             string fmt = InRange(r, c) ? Cols[c].Format : null;
             if (!string.IsNullOrEmpty(fmt) && v is IFormattable) return ((IFormattable)v).ToString(fmt, null);
-            IDictionary map = InRange(r, c) ? Cols[c].DataMap : null;
-            if (map != null && map.Contains(v)) return Convert.ToString(map[v]);
             return v.ToString();
         }
-        public string GetDataDisplay(int r, string colName) { return GetDataDisplay(r, Cols.IndexOf(colName)); }
         public CellRange GetCellRange(int r, int c) { return new CellRange(this, r, c, r, c); }
         public CellRange GetCellRange(int r1, int c1, int r2, int c2) { return new CellRange(this, r1, c1, r2, c2); }
-        public CellStyle GetCellStyle(int r, int c) { CellStyle s; return InRange(r, c) && cellStyles.TryGetValue(Key(r, c), out s) ? s : null; }
-        public CellStyle GetCellStyleDisplay(int r, int c) { return GetCellStyle(r, c) ?? (InRange(r, c) ? (Rows[r].Style ?? Cols[c].Style) : null) ?? (r < Rows.Fixed || c < Cols.Fixed ? Styles.Fixed : Styles.Normal); }
+        internal CellStyle GetCellStyle(int r, int c) { CellStyle s; return InRange(r, c) && cellStyles.TryGetValue(Key(r, c), out s) ? s : null; }
+        internal CellStyle GetCellStyleDisplay(int r, int c) { return GetCellStyle(r, c) ?? (InRange(r, c) ? (Rows[r].Style ?? Cols[c].Style) : null) ?? (r < Rows.Fixed || c < Cols.Fixed ? Styles.Fixed : Styles.Normal); }
         public void SetCellStyle(int r, int c, CellStyle s) { if (!InRange(r, c)) return; if (s == null) cellStyles.Remove(Key(r, c)); else cellStyles[Key(r, c)] = s; Invalidate(); }
-        public void SetCellStyle(int r, int c, string styleName) { SetCellStyle(r, c, Styles[styleName]); }
         public Image GetCellImage(int r, int c) { Image i; return InRange(r, c) && cellImages.TryGetValue(Key(r, c), out i) ? i : null; }
         public void SetCellImage(int r, int c, Image image) { if (!InRange(r, c)) return; if (image == null) cellImages.Remove(Key(r, c)); else cellImages[Key(r, c)] = image; Invalidate(); }
         public CheckEnum GetCellCheck(int r, int c) { CheckEnum v; return InRange(r, c) && cellChecks.TryGetValue(Key(r, c), out v) ? v : CheckEnum.None; }
         public void SetCellCheck(int r, int c, CheckEnum check) { if (InRange(r, c)) { cellChecks[Key(r, c)] = check; Invalidate(); } }
         public void Clear() { data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); Invalidate(); }
         public void Clear(ClearFlags flags) { Clear(); }
-        public int FindRow(string text, int rowStart, int col, bool caseSensitive, bool fullMatch, bool wrap)
-        {
-            for (int r = Math.Max(rowStart, 0); r < Rows.Count; r++)
-            {
-                string s = GetDataDisplay(r, col);
-                bool hit = fullMatch ? string.Equals(s, text, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase)
-                                     : s.StartsWith(text ?? string.Empty, caseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
-                if (hit) return r;
-            }
-            return wrap && rowStart > Rows.Fixed ? FindRow(text, Rows.Fixed, col, caseSensitive, fullMatch, false) : -1;
-        }
         public int FindRow(object data, int rowStart, int col, bool wrap)
         {
             for (int r = Math.Max(rowStart, 0); r < Rows.Count; r++) if (Equals(GetData(r, col), data)) return r;
@@ -341,7 +309,7 @@ namespace C1.Win.C1FlexGrid
             for (int i = 0; i < body.Count; i++) indexed.Add(new KeyValuePair<int, Row>(i, body[i]));
             indexed.Sort((a, b) => { int r = cmp(a.Value, b.Value); return r != 0 ? r : a.Key.CompareTo(b.Key); });
             for (int i = 0; i < indexed.Count; i++) Rows.items[start + i] = indexed[i].Value;
-            if (c1 >= 0 && c1 < Cols.Count) { foreach (Column c in Cols) c.Sort = SortFlags.None; Cols[c1].Sort = order; SortColumn = c1; }
+            if (c1 >= 0 && c1 < Cols.Count) { foreach (Column c in Cols) c.Sort = SortFlags.None; Cols[c1].Sort = order; }
             Invalidate();
         }
         // A click on a column header sorts on that column, between the BeforeSort and AfterSort events.
@@ -366,9 +334,7 @@ namespace C1.Win.C1FlexGrid
         // ---- selection ----
         public void Select(int r, int c) { Select(r, c, r, c); }
         public void Select(int r1, int c1, int r2, int c2) { Select(r1, c1, r2, c2, true); }
-        public void Select(CellRange rg) { Select(rg.r1, rg.c1, rg.r2, rg.c2); }
-        public void Select(CellRange rg, bool show) { Select(rg.r1, rg.c1, rg.r2, rg.c2, show); }
-        public virtual void Select(int r1, int c1, int r2, int c2, bool show)
+        private void Select(int r1, int c1, int r2, int c2, bool show)
         {
             CellRange old = Selection;
             CellRange nw = new CellRange(this, r1, c1, r2, c2);
@@ -385,7 +351,7 @@ namespace C1.Win.C1FlexGrid
             row = r1; col = c1; rowSel = r2; colSel = c2;
             if (SelectionMode != SelectionModeEnum.ListBox) selectedRows.Clear();
             if (show && row >= 0) ShowCell(row, col);
-            if (cellChange) { AfterRowColChange?.Invoke(this, new RowColEventArgs(r1, c1)); EnterCell?.Invoke(this, EventArgs.Empty); }
+            if (cellChange) EnterCell?.Invoke(this, EventArgs.Empty);
             AfterSelChange?.Invoke(this, re);
             SelChange?.Invoke(this, EventArgs.Empty);
             Invalidate();
@@ -415,16 +381,16 @@ namespace C1.Win.C1FlexGrid
             else { for (int i = r; i < TopRow; i++) if (Rows[i].Visible) y -= Rows[i].HeightDisplay; }
             return y;
         }
-        public Rectangle GetCellRect(int r, int c) { return GetCellRect(r, c, false); }
+        internal Rectangle GetCellRect(int r, int c) { return GetCellRect(r, c, false); }
         public Rectangle GetCellRect(int r, int c, bool show)
         {
             if (!InRange(r, c)) return Rectangle.Empty;
             if (show) ShowCell(r, c);
             return new Rectangle(ColLeft(c), RowTop(r), Cols[c].WidthDisplay, Rows[r].HeightDisplay);
         }
-        public HitTestInfo HitTest() { return HitTest(PointToClient(Control.MousePosition)); }
+        internal HitTestInfo HitTest() { return HitTest(PointToClient(Control.MousePosition)); }
         public HitTestInfo HitTest(int x, int y) { return HitTest(new Point(x, y)); }
-        public HitTestInfo HitTest(Point pt)
+        internal HitTestInfo HitTest(Point pt)
         {
             int c = -1, x = 0;
             for (int i = 0; i < Cols.Count; i++) { if (!Cols[i].Visible) continue; int w = Cols[i].WidthDisplay; if (pt.X >= x && pt.X < x + w) { c = i; break; } x += w; }
@@ -436,7 +402,6 @@ namespace C1.Win.C1FlexGrid
             return new HitTestInfo(r, c, t, pt);
         }
         public void RemoveItem(int r) { Rows.Remove(r); }
-        public void RemoveItem() { if (Rows.Count > Rows.Fixed) Rows.Remove(Rows.Count - 1); }
 
         // Writes the grid as tab-separated text, which spreadsheet programs open.
         public void SaveExcel(string fileName) { SaveExcel(fileName, null); }
@@ -564,8 +529,6 @@ namespace C1.Win.C1FlexGrid
         public void AutoSizeCol(int c) { }
         public void AutoSizeRows() { }
         public void AutoSizeRow(int r) { }
-        public void Invalidate(int r, int c) { Invalidate(GetCellRect(r, c)); }
-        public void Invalidate(CellRange rg) { Invalidate(); }
         // ---- editing: a text box over the cell; boolean cells toggle ----
         public void StartEditing() { StartEditing(row, col); }
         public void StartEditing(int r, int c)
@@ -607,7 +570,7 @@ namespace C1.Win.C1FlexGrid
             editor.SelectAll();
         }
         public bool FinishEditing() { return FinishEditing(false); }
-        public bool FinishEditing(bool cancel)
+        internal bool FinishEditing(bool cancel)
         {
             if (editRow < 0) return true;
             int r = editRow, c = editCol;
@@ -673,8 +636,6 @@ namespace C1.Win.C1FlexGrid
                         Image img = GetCellImage(r, c);
                         object value = r >= Rows.Fixed ? GetData(r, c) : null;
                         if (value is bool) text = string.Empty;
-                        IDictionary imageMap = Cols[c].ImageMap;
-                        if (img == null && imageMap != null && value != null && imageMap.Contains(value)) { img = imageMap[value] as Image; if (!Cols[c].ImageAndText) text = string.Empty; }
                         if (DrawMode == DrawModeEnum.OwnerDraw && OwnerDrawCell != null)
                         {
                             var oe = new OwnerDrawCellEventArgs(this, g, r, c, s, rc, text, img);

@@ -27,32 +27,9 @@ namespace C1.Win.C1FlexGrid
         public TextAlignEnum TextAlign { get { return textAlign ?? (parent != null ? parent.TextAlign : TextAlignEnum.LeftCenter); } set { textAlign = value; } }
         public CellBorder Border { get; } = new CellBorder();
         public ImageAlignEnum ImageAlign { get; set; } = ImageAlignEnum.LeftCenter;
-        public TextEffectEnum TextEffect { get; set; }
         public bool WordWrap { get; set; }
         public StringTrimming Trimming { get; set; } = StringTrimming.EllipsisCharacter;
-        public System.Drawing.Printing.Margins Margins { get; set; } = new System.Drawing.Printing.Margins(1, 1, 1, 1);
-        public string Format { get; set; }
-        public Type DataType { get; set; }
-        public IDictionary DataMap { get; set; }
-        public IDictionary ImageMap { get; set; }
-        public bool ImageAndText { get; set; } = true;
-        public string EditMask { get; set; }
-        public string ComboList { get; set; }
-        public Image BackgroundImage { get; set; }
         public void Clear() { backColor = null; foreColor = null; font = null; textAlign = null; }
-        public void MergeWith(CellStyle other)
-        {
-            if (other == null) return;
-            if (other.backColor.HasValue) backColor = other.backColor;
-            if (other.foreColor.HasValue) foreColor = other.foreColor;
-            if (other.font != null) font = other.font;
-            if (other.textAlign.HasValue) textAlign = other.textAlign;
-        }
-        public void Render(Graphics g, Rectangle rc, string text)
-        {
-            using (var b = new SolidBrush(BackColor)) g.FillRectangle(b, rc);
-            System.Windows.Forms.TextRenderer.DrawText(g, text ?? string.Empty, Font, rc, ForeColor, C1FlexGridBase.ToFormatFlags(TextAlign));
-        }
     }
 
     public class CellStyleCollection : IEnumerable
@@ -73,8 +50,6 @@ namespace C1.Win.C1FlexGrid
             Frozen = Add("Frozen");
             EmptyArea = Add("EmptyArea"); EmptyArea.BackColor = SystemColors.AppWorkspace;
             GrandTotal = Add("GrandTotal");
-            SelectedColumnHeader = Add("SelectedColumnHeader", Fixed);
-            SelectedRowHeader = Add("SelectedRowHeader", Fixed);
         }
         public CellStyle Normal { get; }
         public CellStyle Alternate { get; }
@@ -86,8 +61,6 @@ namespace C1.Win.C1FlexGrid
         public CellStyle Frozen { get; }
         public CellStyle EmptyArea { get; }
         public CellStyle GrandTotal { get; }
-        public CellStyle SelectedColumnHeader { get; }
-        public CellStyle SelectedRowHeader { get; }
         public int Count { get { return order.Count; } }
         public CellStyle this[CellStyleEnum style] { get { return Add(style.ToString(), style == CellStyleEnum.Normal ? null : Normal); } }
         public CellStyle this[string name] { get { return (CellStyle)styles[name]; } }

@@ -25,7 +25,6 @@ namespace C1.Win.C1FlexGrid
     public enum BorderStyleEnum { None, Flat, Double, Raised, Inset, Groove, Fillet, Dotted }
     public enum BorderDirEnum { Both, Horizontal, Vertical }
     public enum ImageAlignEnum { LeftTop, LeftCenter, LeftBottom, CenterTop, CenterCenter, CenterBottom, RightTop, RightCenter, RightBottom, Scale, Stretch, Tile, Hide, TileStretch }
-    public enum TextEffectEnum { Flat, Raised, Inset }
     [Flags]
     public enum DrawCellFlags { Background = 1, Border = 2, Content = 4, All = 7 }
     public enum CellStyleEnum { Normal, Alternate, Fixed, Highlight, Focus, Editor, Search, Frozen, EmptyArea, GrandTotal, Subtotal0, Subtotal1, Subtotal2, Subtotal3, Subtotal4, Subtotal5 }

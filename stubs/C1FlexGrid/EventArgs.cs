@@ -48,7 +48,6 @@ namespace C1.Win.C1FlexGrid
         public string Text;
         public Image Image;
         public bool Handled;
-        public bool Measuring { get { return false; } }
         public void DrawCell() { DrawCell(DrawCellFlags.All); }
         public void DrawCell(DrawCellFlags flags) { grid.PaintCell(Graphics, Row, Col, Style, Bounds, Text, Image, flags); Handled = true; }
     }
@@ -96,6 +95,4 @@ namespace C1.Win.C1FlexGrid
     }
     public delegate void BeforeMouseDownEventHandler(object sender, BeforeMouseDownEventArgs e);
 
-    public class GridChangedEventArgs : EventArgs { }
-    public delegate void GridChangedEventHandler(object sender, GridChangedEventArgs e);
 }

@@ -14,21 +14,15 @@ namespace C1.Win.C1FlexGrid
         public object UserData { get; set; }
         public CellStyle Style { get; set; }
         public CellStyle StyleNew { get { if (Style == null && grid != null) Style = grid.Styles.Add("rc" + GetHashCode(), grid.Styles.Normal); return Style; } }
-        public CellStyle StyleDisplay { get { return Style ?? (grid != null ? grid.Styles.Normal : null); } }
+        internal CellStyle StyleDisplay { get { return Style ?? (grid != null ? grid.Styles.Normal : null); } }
         public CellStyle StyleFixed { get { return grid != null ? grid.Styles.Fixed : null; } }
-        public CellStyle StyleFixedNew { get { return StyleNew; } }
         public CellStyle StyleFixedDisplay { get { return Style ?? StyleFixed; } }
         public bool Visible { get { return visible; } set { visible = value; grid?.Invalidate(); } }
         public bool AllowEditing { get; set; } = true;
-        public bool AllowDragging { get; set; } = true;
         public bool AllowResizing { get; set; } = true;
-        public bool AllowMerging { get; set; }
         public string Format { get; set; }
         public string ComboList { get; set; }
         public string EditMask { get; set; }
-        public IDictionary DataMap { get; set; }
-        public IDictionary ImageMap { get; set; }
-        public bool ImageAndText { get; set; } = true;
         public Type DataType { get; set; }
         public TextAlignEnum TextAlign { get { return StyleDisplay != null ? StyleDisplay.TextAlign : TextAlignEnum.LeftCenter; } set { StyleNew.TextAlign = value; } }
         public TextAlignEnum TextAlignFixed { get; set; } = TextAlignEnum.LeftCenter;
@@ -52,7 +46,6 @@ namespace C1.Win.C1FlexGrid
         internal readonly Hashtable cells = new Hashtable();
         public Row() { }
         public override int Index { get { return grid != null ? grid.Rows.IndexOf(this) : -1; } }
-        public int SafeIndex { get { return Index; } }
         public int DataIndex { get { return grid != null ? grid.DataIndexOf(this) : -1; } }
         public object DataSource { get { return dataSource; } set { dataSource = value; } }
         public int Height { get { return size; } set { size = value; grid?.Invalidate(); } }
@@ -78,18 +71,12 @@ namespace C1.Win.C1FlexGrid
         private SortFlags sort;
         public Column() { }
         public override int Index { get { return grid != null ? grid.Cols.IndexOf(this) : -1; } }
-        public int SafeIndex { get { return Index; } }
         public string Name { get { return name; } set { name = value; } }
         public string Caption { get { return caption ?? string.Empty; } set { caption = value; grid?.Invalidate(); } }
         public int Width { get { return size; } set { size = value; grid?.Invalidate(); } }
         public int WidthDisplay { get { return size >= 0 ? size : (grid != null ? grid.Cols.DefaultSize : 80); } set { Width = value; } }
-        public int Left { get { return grid != null ? grid.ColLeft(Index) : 0; } }
-        public int Right { get { return Left + WidthDisplay; } }
         public SortFlags Sort { get { return sort; } set { sort = value; } }
         public bool AllowSorting { get; set; } = true;
-        public bool AllowFiltering { get; set; }
-        public IComparer Comparer { get; set; }
-        public Type DataTypeDisplay { get { return DataType ?? typeof(string); } }
         internal override object GetCell(int row) { return grid[row, Index]; }
         internal override void SetCell(int row, object value) { grid[row, Index] = value; }
         internal override bool IsSelected() { return grid.Col == Index; }
@@ -108,7 +95,6 @@ namespace C1.Win.C1FlexGrid
         public int Frozen { get; set; }
         public int DefaultSize { get; set; }
         public int MinSize { get; set; }
-        public int MaxSize { get; set; }
         public T this[int index] { get { return items[index]; } }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
         public int IndexOf(RowCol item) { return items.IndexOf((T)item); }
@@ -126,7 +112,6 @@ namespace C1.Win.C1FlexGrid
         public void Remove(int index) { RemoveAtCore(index); grid.Invalidate(); }
         public void Remove(T item) { int i = items.IndexOf(item); if (i >= 0) Remove(i); }
         public void RemoveRange(int index, int count) { for (int i = 0; i < count; i++) RemoveAtCore(index); grid.Invalidate(); }
-        public void InsertRange(int index, int count) { for (int i = 0; i < count; i++) InsertCore(index, new T()); grid.Invalidate(); }
         public void Move(int oldIndex, int newIndex) { T t = items[oldIndex]; items.RemoveAt(oldIndex); items.Insert(newIndex, t); grid.Invalidate(); }
         public void Clear() { SetCount(fixedCount); }
     }
@@ -137,7 +122,6 @@ namespace C1.Win.C1FlexGrid
         private RowCollection(C1FlexGridBase grid, List<Row> rows) : base(grid, 0) { items.AddRange(rows); snapshot = true; }
         private readonly bool snapshot;
         public Node AddNode(int level) { Row r = Add(); r.IsNode = true; r.level = level; return r.Node; }
-        public Node InsertNode(int index, int level) { Row r = Insert(index); r.IsNode = true; r.level = level; return r.Node; }
         internal override void InsertCore(int index, Row item) { if (snapshot) { items.Insert(index, item); return; } base.InsertCore(index, item); grid.RowsChanged(); }
         internal override void RemoveAtCore(int index) { if (snapshot) { items.RemoveAt(index); return; } base.RemoveAtCore(index); grid.RowsChanged(); }
         // The selected rows, as a list apart from the grid's own rows.
@@ -183,7 +167,6 @@ namespace C1.Win.C1FlexGrid
         private readonly C1FlexGridBase grid;
         internal GridTree(C1FlexGridBase grid) { this.grid = grid; }
         public int Column { get; set; }
-        public int Indent { get; set; } = 16;
         public TreeStyleFlags Style { get; set; } = TreeStyleFlags.Complete;
         public System.Drawing.Drawing2D.DashStyle LineStyle { get; set; } = System.Drawing.Drawing2D.DashStyle.Dot;
         public Color LineColor { get; set; } = SystemColors.ControlDark;

@@ -70,10 +70,6 @@ namespace Crownwood.DotNetMagic.Controls
         public HideTabsModes HideTabsMode { get; set; }
         public bool PositionTop { get { return Alignment == TabAlignment.Top; } set { Alignment = value ? TabAlignment.Top : TabAlignment.Bottom; } }
         public bool BoldSelectedPage { get; set; }
-        public bool ShowClose { get; set; }
-        public bool ShowArrows { get; set; }
-        public bool IDEPixelBorder { get; set; }
-        public bool IDEPixelArea { get; set; }
         public bool InsetPlain { get; set; }
         public bool InsetBorderPagesOnly { get; set; }
         public bool OfficeDockSides { get; set; }

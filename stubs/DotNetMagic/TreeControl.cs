@@ -65,7 +65,6 @@ namespace Crownwood.DotNetMagic.Controls
             Nodes = new NodeCollection(base.Nodes);
             base.BeforeCheck += (s, e) => { var ce = new CancelNodeEventArgs(e.Node as Node); BeforeCheck?.Invoke(this, ce); e.Cancel = ce.Cancel; };
             base.AfterCheck += (s, e) => AfterCheck?.Invoke(this, new NodeEventArgs(e.Node as Node));
-            base.AfterSelect += (s, e) => AfterSelect?.Invoke(this, new NodeEventArgs(e.Node as Node));
         }
         public new NodeCollection Nodes { get; }
         public new Node SelectedNode { get { return base.SelectedNode as Node; } set { base.SelectedNode = value; } }
@@ -79,6 +78,5 @@ namespace Crownwood.DotNetMagic.Controls
         public bool Tooltips { get { return ShowNodeToolTips; } set { ShowNodeToolTips = value; } }
         public new event CancelNodeEventHandler BeforeCheck;
         public new event NodeEventHandler AfterCheck;
-        public new event NodeEventHandler AfterSelect;
     }
 }

@@ -164,8 +164,6 @@ namespace Crownwood.Magic.Controls
         public bool BoldSelectedPage { get; set; }
         public bool ShowClose { get; set; }
         public bool ShowArrows { get; set; }
-        public bool IDEPixelBorder { get; set; }
-        public bool IDEPixelArea { get; set; }
         public event EventHandler SelectionChanged;
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
