@@ -129,8 +129,10 @@ namespace C1.Win.C1FlexGrid
             get { return Math.Max(topRow, Rows.Fixed); }
             set
             {
+                int old = TopRow;
                 topRow = Math.Max(Rows.Fixed, Math.Min(value, Rows.Count - 1));
                 Invalidate();
+                if (TopRow != old) AfterScroll?.Invoke(this, new RangeEventArgs(new CellRange(this, old, 0, old, 0), new CellRange(this, TopRow, 0, TopRow, 0)));
             }
         }
         private void UpdateScrollBar()
@@ -235,6 +237,13 @@ namespace C1.Win.C1FlexGrid
         public void SetCellImage(int r, int c, Image image) { if (!InRange(r, c)) return; if (image == null) cellImages.Remove(Key(r, c)); else cellImages[Key(r, c)] = image; Invalidate(); }
         public CheckEnum GetCellCheck(int r, int c) { CheckEnum v; return InRange(r, c) && cellChecks.TryGetValue(Key(r, c), out v) ? v : CheckEnum.None; }
         public void SetCellCheck(int r, int c, CheckEnum check) { if (InRange(r, c)) { cellChecks[Key(r, c)] = check; Invalidate(); } }
+        internal void ClearContent(RowCol rc)
+        {
+            var keys = new List<Tuple<Row, Column>>();
+            foreach (var k in data.Keys) if (k.Item1 == rc || k.Item2 == rc) keys.Add(k);
+            foreach (var k in keys) data.Remove(k);
+            Invalidate();
+        }
         public void Clear() { data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); Invalidate(); }
         public void Clear(ClearFlags flags) { Clear(); }
         public int FindRow(object data, int rowStart, int col, bool wrap)
@@ -286,29 +295,29 @@ namespace C1.Win.C1FlexGrid
         }
         private void SortRows(SortFlags order, int c1, int c2, IComparer comparer)
         {
-            int start = Rows.Fixed;
-            List<Row> body = Rows.items.GetRange(start, Rows.Count - start);
-            Comparison<Row> cmp;
-            if (comparer != null) cmp = (a, b) => comparer.Compare(a, b);
-            else
+            int start = Rows.Fixed, count = Rows.Count - start;
+            int sign = (order & SortFlags.Descending) != 0 ? -1 : 1;
+            bool ignoreCase = (order & SortFlags.IgnoreCase) != 0;
+            // the values are read once per row; equal rows keep their order
+            var keyed = new List<Tuple<int, Row, object[]>>();
+            for (int i = 0; i < count; i++)
             {
-                int sign = (order & SortFlags.Descending) != 0 ? -1 : 1;
-                cmp = (a, b) =>
+                object[] values = null;
+                if (comparer == null)
                 {
-                    for (int c = c1; c <= c2; c++)
-                    {
-                        object x = GetData(Rows.items.IndexOf(a), c), y = GetData(Rows.items.IndexOf(b), c);
-                        int r = CompareValues(x, y, (order & SortFlags.IgnoreCase) != 0);
-                        if (r != 0) return sign * r;
-                    }
-                    return 0;
-                };
+                    values = new object[Math.Max(0, c2 - c1 + 1)];
+                    for (int c = c1; c <= c2; c++) values[c - c1] = GetData(start + i, c);
+                }
+                keyed.Add(Tuple.Create(i, Rows.items[start + i], values));
             }
-            // stable sort on a snapshot of the values
-            var indexed = new List<KeyValuePair<int, Row>>();
-            for (int i = 0; i < body.Count; i++) indexed.Add(new KeyValuePair<int, Row>(i, body[i]));
-            indexed.Sort((a, b) => { int r = cmp(a.Value, b.Value); return r != 0 ? r : a.Key.CompareTo(b.Key); });
-            for (int i = 0; i < indexed.Count; i++) Rows.items[start + i] = indexed[i].Value;
+            keyed.Sort((a, b) =>
+            {
+                int r = 0;
+                if (comparer != null) r = comparer.Compare(a.Item2, b.Item2);
+                else for (int k = 0; k < a.Item3.Length && r == 0; k++) r = sign * CompareValues(a.Item3[k], b.Item3[k], ignoreCase);
+                return r != 0 ? r : a.Item1.CompareTo(b.Item1);
+            });
+            for (int i = 0; i < count; i++) Rows.items[start + i] = keyed[i].Item2;
             if (c1 >= 0 && c1 < Cols.Count) { foreach (Column c in Cols) c.Sort = SortFlags.None; Cols[c1].Sort = order; }
             Invalidate();
         }
@@ -373,7 +382,7 @@ namespace C1.Win.C1FlexGrid
         // ---- geometry and drawing ----
         private int FixedHeight() { int h = 0; for (int r = 0; r < Rows.Fixed && r < Rows.Count; r++) if (Rows[r].Visible) h += Rows[r].HeightDisplay; return h; }
         internal int ColLeft(int c) { int x = 0; for (int i = 0; i < c && i < Cols.Count; i++) if (Cols[i].Visible) x += Cols[i].WidthDisplay; return x; }
-        private int RowTop(int r)
+        internal int RowTop(int r)
         {
             if (r < Rows.Fixed) { int y0 = 0; for (int i = 0; i < r; i++) if (Rows[i].Visible) y0 += Rows[i].HeightDisplay; return y0; }
             int y = FixedHeight();

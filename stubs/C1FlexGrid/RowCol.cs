@@ -34,7 +34,12 @@ namespace C1.Win.C1FlexGrid
         public object this[int index] { get { return GetCell(index); } set { SetCell(index, value); } }
         internal abstract object GetCell(int index);
         internal abstract void SetCell(int index, object value);
-        public void Clear(ClearFlags flags) { }
+        public void Clear(ClearFlags flags)
+        {
+            if ((flags & ClearFlags.Style) != 0) Style = null;
+            if ((flags & ClearFlags.UserData) != 0) UserData = null;
+            if ((flags & ClearFlags.Content) != 0 && grid != null) grid.ClearContent(this);
+        }
     }
 
     [Flags]
@@ -54,7 +59,7 @@ namespace C1.Win.C1FlexGrid
         internal bool collapsed;
         public bool IsNode { get; set; }
         public Node Node { get { return IsNode ? new Node(this) : null; } }
-        public int Top { get { return grid != null ? grid.GetCellRect(Index, 0).Top : 0; } }
+        public int Top { get { return grid != null ? grid.RowTop(Index) : 0; } }
         public int Bottom { get { return Top + HeightDisplay; } }
         public void Move(int indexNew) { grid.Rows.Move(Index, indexNew); }
         internal override object GetCell(int col) { return grid != null ? grid[Index, col] : cells[col]; }
