@@ -17,13 +17,12 @@ namespace C1.Win.C1FlexGrid
 
     public class HitTestInfo
     {
-        internal HitTestInfo(int row, int col, HitTestTypeEnum type, Point pt) { Row = row; Column = col; Type = type; X = pt.X; Y = pt.Y; Point = pt; }
+        internal HitTestInfo(int row, int col, HitTestTypeEnum type, Point pt) { Row = row; Column = col; Type = type; X = pt.X; Y = pt.Y; }
         public int Row { get; }
         public int Column { get; }
         public int Col { get { return Column; } }
         public HitTestTypeEnum Type { get; }
         public int X { get; }
         public int Y { get; }
-        public Point Point { get; }
     }
 }

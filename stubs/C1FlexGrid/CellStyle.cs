@@ -41,27 +41,20 @@ namespace C1.Win.C1FlexGrid
         {
             Normal = Add("Normal", null);
             Normal.Font = System.Windows.Forms.Control.DefaultFont;
-            Alternate = Add("Alternate");
             Fixed = Add("Fixed"); Fixed.BackColor = SystemColors.Control; Fixed.ForeColor = SystemColors.ControlText;
             Highlight = Add("Highlight"); Highlight.BackColor = SystemColors.Highlight; Highlight.ForeColor = SystemColors.HighlightText;
             Focus = Add("Focus");
             Editor = Add("Editor");
-            Search = Add("Search");
             Frozen = Add("Frozen");
             EmptyArea = Add("EmptyArea"); EmptyArea.BackColor = SystemColors.AppWorkspace;
-            GrandTotal = Add("GrandTotal");
         }
         public CellStyle Normal { get; }
-        public CellStyle Alternate { get; }
         public CellStyle Fixed { get; }
         public CellStyle Highlight { get; }
         public CellStyle Focus { get; }
         public CellStyle Editor { get; }
-        public CellStyle Search { get; }
         public CellStyle Frozen { get; }
         public CellStyle EmptyArea { get; }
-        public CellStyle GrandTotal { get; }
-        public int Count { get { return order.Count; } }
         public CellStyle this[CellStyleEnum style] { get { return Add(style.ToString(), style == CellStyleEnum.Normal ? null : Normal); } }
         public CellStyle this[string name] { get { return (CellStyle)styles[name]; } }
         public CellStyle this[int index] { get { return (CellStyle)order[index]; } }
@@ -74,9 +67,6 @@ namespace C1.Win.C1FlexGrid
             styles[name] = s; order.Add(s);
             return s;
         }
-        public bool Contains(string name) { return styles.ContainsKey(name); }
-        public void Remove(string name) { object s = styles[name]; styles.Remove(name); order.Remove(s); }
-        public void Remove(CellStyle style) { if (style != null) Remove(style.Name); }
         public IEnumerator GetEnumerator() { return order.GetEnumerator(); }
 
         // Reads the style text the designer writes: Name{Property:Value;...} entries separated by tabs.

@@ -15,7 +15,7 @@ namespace C1.Win.C1FlexGrid
         public CellStyle Style { get; set; }
         public CellStyle StyleNew { get { if (Style == null && grid != null) Style = grid.Styles.Add("rc" + GetHashCode(), grid.Styles.Normal); return Style; } }
         internal CellStyle StyleDisplay { get { return Style ?? (grid != null ? grid.Styles.Normal : null); } }
-        public CellStyle StyleFixed { get { return grid != null ? grid.Styles.Fixed : null; } }
+        internal CellStyle StyleFixed { get { return grid != null ? grid.Styles.Fixed : null; } }
         public CellStyle StyleFixedDisplay { get { return Style ?? StyleFixed; } }
         public bool Visible { get { return visible; } set { visible = value; grid?.Invalidate(); } }
         public bool AllowEditing { get; set; } = true;
@@ -59,7 +59,7 @@ namespace C1.Win.C1FlexGrid
         internal bool collapsed;
         public bool IsNode { get; set; }
         public Node Node { get { return IsNode ? new Node(this) : null; } }
-        public int Top { get { return grid != null ? grid.RowTop(Index) : 0; } }
+        internal int Top { get { return grid != null ? grid.RowTop(Index) : 0; } }
         public int Bottom { get { return Top + HeightDisplay; } }
         public void Move(int indexNew) { grid.Rows.Move(Index, indexNew); }
         internal override object GetCell(int col) { return grid != null ? grid[Index, col] : cells[col]; }
@@ -99,11 +99,9 @@ namespace C1.Win.C1FlexGrid
         public int Fixed { get { return fixedCount; } set { fixedCount = value; if (items.Count < value) SetCount(value); grid.Invalidate(); } }
         public int Frozen { get; set; }
         public int DefaultSize { get; set; }
-        public int MinSize { get; set; }
         public T this[int index] { get { return items[index]; } }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
         public int IndexOf(RowCol item) { return items.IndexOf((T)item); }
-        public bool Contains(RowCol item) { return items.Contains((T)item); }
         internal void SetCount(int count)
         {
             while (items.Count > count) RemoveAtCore(items.Count - 1);
@@ -142,7 +140,6 @@ namespace C1.Win.C1FlexGrid
         }
         public bool Contains(string name) { return this[name] != null; }
         public int IndexOf(string name) { Column c = this[name]; return c == null ? -1 : items.IndexOf(c); }
-        public Column Add(string name) { Column c = Add(); c.Name = name; return c; }
     }
 
     public class Node

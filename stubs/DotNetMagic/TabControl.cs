@@ -18,13 +18,7 @@ namespace Crownwood.DotNetMagic.Controls
     {
         public TabPage() { }
         public TabPage(string title) : base(title) { }
-        public TabPage(string title, Control control) : base(title) { Control = control; }
         public string Title { get { return Text; } set { Text = value; } }
-        public Control Control
-        {
-            get { return Controls.Count > 0 ? Controls[0] : null; }
-            set { Controls.Clear(); if (value != null) { value.Dock = DockStyle.Fill; Controls.Add(value); } }
-        }
         public string ToolTip { get { return ToolTipText; } set { ToolTipText = value; } }
         public System.Drawing.Color SelectBackColor { get; set; }
         public System.Drawing.Color SelectTextColor { get; set; }
@@ -39,21 +33,16 @@ namespace Crownwood.DotNetMagic.Controls
         }
     }
 
-    public class TabPageCollection : ICollection
+    public class TabPageCollection : IEnumerable
     {
         private readonly TabControl owner;
         internal TabPageCollection(TabControl owner) { this.owner = owner; }
         private System.Windows.Forms.TabControl.TabPageCollection Pages { get { return ((System.Windows.Forms.TabControl)owner).TabPages; } }
         public int Count { get { return Pages.Count; } }
-        object ICollection.SyncRoot { get { return this; } }
-        bool ICollection.IsSynchronized { get { return false; } }
-        public void CopyTo(Array array, int index) { ((ICollection)Pages).CopyTo(array, index); }
         public TabPage this[int index] { get { return (TabPage)Pages[index]; } }
         public TabPage Add(TabPage page) { Pages.Add(page); return page; }
-        public void AddRange(TabPage[] pages) { foreach (TabPage p in pages) Pages.Add(p); }
         public void Insert(int index, TabPage page) { Pages.Insert(index, page); }
         public void Remove(TabPage page) { Pages.Remove(page); }
-        public void RemoveAt(int index) { Pages.RemoveAt(index); }
         public void Clear() { Pages.Clear(); }
         public bool Contains(TabPage page) { return Pages.Contains(page); }
         public int IndexOf(TabPage page) { return Pages.IndexOf(page); }

@@ -27,15 +27,12 @@ namespace Crownwood.DotNetMagic.Controls
     public class Node : TreeNode
     {
         public Node() { Nodes = new NodeCollection(base.Nodes); }
-        public Node(string text) : this() { Text = text; }
         public new NodeCollection Nodes { get; }
-        public new Node Parent { get { return base.Parent as Node; } }
-        public object Key { get; set; }
         public void Select() { if (TreeView != null) TreeView.SelectedNode = this; }
         public override object Clone()
         {
             Node n = (Node)Activator.CreateInstance(GetType());
-            n.Text = Text; n.Tag = Tag; n.Key = Key; n.Checked = Checked; n.ImageIndex = ImageIndex; n.SelectedImageIndex = SelectedImageIndex;
+            n.Text = Text; n.Tag = Tag; n.Checked = Checked; n.ImageIndex = ImageIndex; n.SelectedImageIndex = SelectedImageIndex;
             foreach (Node child in Nodes) n.Nodes.Add((Node)child.Clone());
             return n;
         }
@@ -50,11 +47,7 @@ namespace Crownwood.DotNetMagic.Controls
         public Node this[int index] { get { return (Node)items[index]; } }
         public Node Add(Node node) { items.Add(node); return node; }
         public void Insert(int index, Node node) { items.Insert(index, node); }
-        public void Remove(Node node) { items.Remove(node); }
-        public void RemoveAt(int index) { items.RemoveAt(index); }
         public void Clear() { items.Clear(); }
-        public bool Contains(Node node) { return items.Contains(node); }
-        public int IndexOf(Node node) { return items.IndexOf(node); }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
 

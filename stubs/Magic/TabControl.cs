@@ -16,13 +16,7 @@ namespace Crownwood.Magic.Controls
     {
         public TabPage() { }
         public TabPage(string title) : base(title) { }
-        public TabPage(string title, Control control) : base(title) { Control = control; }
         public string Title { get { return Text; } set { Text = value; } }
-        public Control Control
-        {
-            get { return Controls.Count > 0 ? Controls[0] : null; }
-            set { Controls.Clear(); if (value != null) { value.Dock = DockStyle.Fill; Controls.Add(value); } }
-        }
         public bool Selected
         {
             get { TabControl tc = Parent as TabControl; return tc != null && tc.SelectedTab == this; }
@@ -45,7 +39,6 @@ namespace Crownwood.Magic.Controls
         public void AddRange(TabPage[] pageArray) { foreach (TabPage p in pageArray) pages.Add(p); }
         public void Insert(int index, TabPage page) { pages.Insert(index, page); }
         public void Remove(TabPage page) { pages.Remove(page); }
-        public void RemoveAt(int index) { pages.RemoveAt(index); }
         public void Clear() { pages.Clear(); }
         public bool Contains(TabPage page) { return pages.Contains(page); }
         public int IndexOf(TabPage page) { return pages.IndexOf(page); }
@@ -72,8 +65,7 @@ namespace Crownwood.Magic.Controls
 
     public class TabDropEventArgs : EventArgs
     {
-        public TabDropEventArgs(TabPage page) { Page = page; }
-        public TabPage Page { get; }
+        public TabDropEventArgs(TabPage page) { }
     }
     public delegate void PageDropHandler(object sender, TabDropEventArgs e);
 
@@ -88,10 +80,6 @@ namespace Crownwood.Magic.Controls
             private readonly Control owner;
             internal DockPaddingEdges(Control owner) { this.owner = owner; }
             public int All { get { return owner.Padding.All; } set { owner.Padding = new Padding(value); } }
-            public int Left { get { return owner.Padding.Left; } set { Padding p = owner.Padding; p.Left = value; owner.Padding = p; } }
-            public int Right { get { return owner.Padding.Right; } set { Padding p = owner.Padding; p.Right = value; owner.Padding = p; } }
-            public int Top { get { return owner.Padding.Top; } set { Padding p = owner.Padding; p.Top = value; owner.Padding = p; } }
-            public int Bottom { get { return owner.Padding.Bottom; } set { Padding p = owner.Padding; p.Bottom = value; owner.Padding = p; } }
         }
 
         private readonly Button newButton = new Button(), maximizeButton = new Button(), restoreButton = new Button(), leftButton = new Button(), rightButton = new Button();

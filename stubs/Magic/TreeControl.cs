@@ -26,7 +26,6 @@ namespace Crownwood.Magic.Controls
     public class Node : TreeNode
     {
         public Node() { Nodes = new NodeCollection(base.Nodes); }
-        public Node(string text) : this() { Text = text; }
         public new NodeCollection Nodes { get; }
         public new Node Parent { get { return base.Parent as Node; } }
         public object Key { get; set; }
@@ -52,11 +51,8 @@ namespace Crownwood.Magic.Controls
         public Node this[int index] { get { return (Node)items[index]; } }
         public Node Add(Node node) { items.Add(node); Inserted?.Invoke(items.IndexOf(node), node); return node; }
         public void Insert(int index, Node node) { items.Insert(index, node); Inserted?.Invoke(index, node); }
-        public void Remove(Node node) { int i = items.IndexOf(node); if (i >= 0) RemoveAt(i); }
         public void RemoveAt(int index) { object n = items[index]; items.RemoveAt(index); Removed?.Invoke(index, n); }
         public void Clear() { while (items.Count > 0) RemoveAt(items.Count - 1); }
-        public bool Contains(Node node) { return items.Contains(node); }
-        public int IndexOf(Node node) { return items.IndexOf(node); }
         public Node GetFirstNode() { return items.Count > 0 ? (Node)items[0] : null; }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
