@@ -30,7 +30,6 @@ namespace Microsoft.DirectX.DirectInput
     public class DeviceList : IEnumerable
     {
         private readonly ArrayList items = new ArrayList();
-        public int Count { get { return items.Count; } }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
     }
 
