@@ -8,316 +8,316 @@ namespace ZenlaDex.Pacs.Data {
         /// <summary>
         ///Represents strongly named DataRow class.
         ///</summary>
-        public partial class MITRA_FOLDER_ITEMRow : global::System.Data.DataRow {
+        public partial class DALTALIA_FOLDER_ITEMRow : global::System.Data.DataRow {
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsSTUDY_DESCRIPTIONNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.STUDY_DESCRIPTIONColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.STUDY_DESCRIPTIONColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetSTUDY_DESCRIPTIONNull() {
-                this[this.tableMITRA_FOLDER_ITEM.STUDY_DESCRIPTIONColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.STUDY_DESCRIPTIONColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsSPECIALTYNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.SPECIALTYColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.SPECIALTYColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetSPECIALTYNull() {
-                this[this.tableMITRA_FOLDER_ITEM.SPECIALTYColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.SPECIALTYColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsBODY_PARTNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.BODY_PARTColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.BODY_PARTColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetBODY_PARTNull() {
-                this[this.tableMITRA_FOLDER_ITEM.BODY_PARTColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.BODY_PARTColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsPATIENT_AGENull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.PATIENT_AGEColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.PATIENT_AGEColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetPATIENT_AGENull() {
-                this[this.tableMITRA_FOLDER_ITEM.PATIENT_AGEColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.PATIENT_AGEColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsSTUDY_COMMENTSNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.STUDY_COMMENTSColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.STUDY_COMMENTSColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetSTUDY_COMMENTSNull() {
-                this[this.tableMITRA_FOLDER_ITEM.STUDY_COMMENTSColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.STUDY_COMMENTSColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREASON_FOR_STUDYNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REASON_FOR_STUDYColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REASON_FOR_STUDYColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREASON_FOR_STUDYNull() {
-                this[this.tableMITRA_FOLDER_ITEM.REASON_FOR_STUDYColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REASON_FOR_STUDYColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsSTATION_NAMENull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.STATION_NAMEColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.STATION_NAMEColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetSTATION_NAMENull() {
-                this[this.tableMITRA_FOLDER_ITEM.STATION_NAMEColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.STATION_NAMEColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsMODALITYNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.MODALITYColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.MODALITYColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetMODALITYNull() {
-                this[this.tableMITRA_FOLDER_ITEM.MODALITYColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.MODALITYColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsPATIENT_NAME_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.PATIENT_NAME_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.PATIENT_NAME_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetPATIENT_NAME_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.PATIENT_NAME_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.PATIENT_NAME_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsSTUDY_DESCRIPTION_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.STUDY_DESCRIPTION_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.STUDY_DESCRIPTION_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetSTUDY_DESCRIPTION_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.STUDY_DESCRIPTION_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.STUDY_DESCRIPTION_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREASON_FOR_STUDY_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REASON_FOR_STUDY_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REASON_FOR_STUDY_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREASON_FOR_STUDY_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.REASON_FOR_STUDY_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REASON_FOR_STUDY_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsSTUDY_COMMENTS_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.STUDY_COMMENTS_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.STUDY_COMMENTS_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetSTUDY_COMMENTS_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.STUDY_COMMENTS_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.STUDY_COMMENTS_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsTEACHING_FILENull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.TEACHING_FILEColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.TEACHING_FILEColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetTEACHING_FILENull() {
-                this[this.tableMITRA_FOLDER_ITEM.TEACHING_FILEColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.TEACHING_FILEColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsPATIENT_HISTORYNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.PATIENT_HISTORYColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.PATIENT_HISTORYColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetPATIENT_HISTORYNull() {
-                this[this.tableMITRA_FOLDER_ITEM.PATIENT_HISTORYColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.PATIENT_HISTORYColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsORIGINAL_STUDY_UIDNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.ORIGINAL_STUDY_UIDColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.ORIGINAL_STUDY_UIDColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetORIGINAL_STUDY_UIDNull() {
-                this[this.tableMITRA_FOLDER_ITEM.ORIGINAL_STUDY_UIDColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.ORIGINAL_STUDY_UIDColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsCONFIDENTIALITY_CODENull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.CONFIDENTIALITY_CODEColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.CONFIDENTIALITY_CODEColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetCONFIDENTIALITY_CODENull() {
-                this[this.tableMITRA_FOLDER_ITEM.CONFIDENTIALITY_CODEColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.CONFIDENTIALITY_CODEColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsINSTITUTION_NAMENull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.INSTITUTION_NAMEColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.INSTITUTION_NAMEColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetINSTITUTION_NAMENull() {
-                this[this.tableMITRA_FOLDER_ITEM.INSTITUTION_NAMEColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.INSTITUTION_NAMEColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsINSTITUTIONAL_DEPARTMENT_NAMENull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.INSTITUTIONAL_DEPARTMENT_NAMEColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.INSTITUTIONAL_DEPARTMENT_NAMEColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetINSTITUTIONAL_DEPARTMENT_NAMENull() {
-                this[this.tableMITRA_FOLDER_ITEM.INSTITUTIONAL_DEPARTMENT_NAMEColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.INSTITUTIONAL_DEPARTMENT_NAMEColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREFERRING_PHYSICIANNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REFERRING_PHYSICIANColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REFERRING_PHYSICIANColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREFERRING_PHYSICIANNull() {
-                this[this.tableMITRA_FOLDER_ITEM.REFERRING_PHYSICIANColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REFERRING_PHYSICIANColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREFERRING_PHYSICIAN_SB_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REFERRING_PHYSICIAN_SB_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REFERRING_PHYSICIAN_SB_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREFERRING_PHYSICIAN_SB_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.REFERRING_PHYSICIAN_SB_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REFERRING_PHYSICIAN_SB_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREFERRING_PHYSICIAN_ID_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REFERRING_PHYSICIAN_ID_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REFERRING_PHYSICIAN_ID_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREFERRING_PHYSICIAN_ID_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.REFERRING_PHYSICIAN_ID_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REFERRING_PHYSICIAN_ID_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREFERRING_PHYSICIAN_PH_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REFERRING_PHYSICIAN_PH_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REFERRING_PHYSICIAN_PH_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREFERRING_PHYSICIAN_PH_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.REFERRING_PHYSICIAN_PH_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REFERRING_PHYSICIAN_PH_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREFERRING_PHYSICIAN_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REFERRING_PHYSICIAN_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REFERRING_PHYSICIAN_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREFERRING_PHYSICIAN_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.REFERRING_PHYSICIAN_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REFERRING_PHYSICIAN_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREQUESTING_PHYSICIANNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REQUESTING_PHYSICIANColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REQUESTING_PHYSICIANColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREQUESTING_PHYSICIANNull() {
-                this[this.tableMITRA_FOLDER_ITEM.REQUESTING_PHYSICIANColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REQUESTING_PHYSICIANColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREQUESTING_PHYSICIAN_SB_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REQUESTING_PHYSICIAN_SB_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REQUESTING_PHYSICIAN_SB_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREQUESTING_PHYSICIAN_SB_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.REQUESTING_PHYSICIAN_SB_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REQUESTING_PHYSICIAN_SB_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREQUESTING_PHYSICIAN_ID_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REQUESTING_PHYSICIAN_ID_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REQUESTING_PHYSICIAN_ID_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREQUESTING_PHYSICIAN_ID_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.REQUESTING_PHYSICIAN_ID_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REQUESTING_PHYSICIAN_ID_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREQUESTING_PHYSICIAN_PH_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REQUESTING_PHYSICIAN_PH_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REQUESTING_PHYSICIAN_PH_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREQUESTING_PHYSICIAN_PH_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.REQUESTING_PHYSICIAN_PH_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REQUESTING_PHYSICIAN_PH_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsREQUESTING_PHYSICIAN_UTF8Null() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.REQUESTING_PHYSICIAN_UTF8Column);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.REQUESTING_PHYSICIAN_UTF8Column);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetREQUESTING_PHYSICIAN_UTF8Null() {
-                this[this.tableMITRA_FOLDER_ITEM.REQUESTING_PHYSICIAN_UTF8Column] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.REQUESTING_PHYSICIAN_UTF8Column] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsCURRENT_PATIENT_LOCATIONNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.CURRENT_PATIENT_LOCATIONColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.CURRENT_PATIENT_LOCATIONColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetCURRENT_PATIENT_LOCATIONNull() {
-                this[this.tableMITRA_FOLDER_ITEM.CURRENT_PATIENT_LOCATIONColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.CURRENT_PATIENT_LOCATIONColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsDATE_TIME_VERIFIEDNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.DATE_TIME_VERIFIEDColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.DATE_TIME_VERIFIEDColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetDATE_TIME_VERIFIEDNull() {
-                this[this.tableMITRA_FOLDER_ITEM.DATE_TIME_VERIFIEDColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.DATE_TIME_VERIFIEDColumn] = global::System.Convert.DBNull;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public bool IsGSIDNull() {
-                return this.IsNull(this.tableMITRA_FOLDER_ITEM.GSIDColumn);
+                return this.IsNull(this.tableDALTALIA_FOLDER_ITEM.GSIDColumn);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetGSIDNull() {
-                this[this.tableMITRA_FOLDER_ITEM.GSIDColumn] = global::System.Convert.DBNull;
+                this[this.tableDALTALIA_FOLDER_ITEM.GSIDColumn] = global::System.Convert.DBNull;
             }
         }
         
@@ -590,20 +590,20 @@ namespace ZenlaDex.Pacs.Data {
         ///Row event argument class
         ///</summary>
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "2.0.0.0")]
-        public class MITRA_FOLDERRowChangeEvent : global::System.EventArgs {
+        public class DALTALIA_FOLDERRowChangeEvent : global::System.EventArgs {
             
-            private MITRA_FOLDERRow eventRow;
+            private DALTALIA_FOLDERRow eventRow;
             
             private global::System.Data.DataRowAction eventAction;
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public MITRA_FOLDERRowChangeEvent(MITRA_FOLDERRow row, global::System.Data.DataRowAction action) {
+            public DALTALIA_FOLDERRowChangeEvent(DALTALIA_FOLDERRow row, global::System.Data.DataRowAction action) {
                 this.eventRow = row;
                 this.eventAction = action;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public MITRA_FOLDERRow Row {
+            public DALTALIA_FOLDERRow Row {
                 get {
                     return this.eventRow;
                 }
@@ -621,20 +621,20 @@ namespace ZenlaDex.Pacs.Data {
         ///Row event argument class
         ///</summary>
         [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Data.Design.TypedDataSetGenerator", "2.0.0.0")]
-        public class MITRA_FOLDER_ITEMRowChangeEvent : global::System.EventArgs {
+        public class DALTALIA_FOLDER_ITEMRowChangeEvent : global::System.EventArgs {
             
-            private MITRA_FOLDER_ITEMRow eventRow;
+            private DALTALIA_FOLDER_ITEMRow eventRow;
             
             private global::System.Data.DataRowAction eventAction;
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public MITRA_FOLDER_ITEMRowChangeEvent(MITRA_FOLDER_ITEMRow row, global::System.Data.DataRowAction action) {
+            public DALTALIA_FOLDER_ITEMRowChangeEvent(DALTALIA_FOLDER_ITEMRow row, global::System.Data.DataRowAction action) {
                 this.eventRow = row;
                 this.eventAction = action;
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public MITRA_FOLDER_ITEMRow Row {
+            public DALTALIA_FOLDER_ITEMRow Row {
                 get {
                     return this.eventRow;
                 }
@@ -747,9 +747,9 @@ namespace ZenlaDex.Pacs.Data {
         
         public delegate void DOSR_STUDYRowChangeEventHandler(object sender, DOSR_STUDYRowChangeEvent e);
         
-        public delegate void MITRA_FOLDERRowChangeEventHandler(object sender, MITRA_FOLDERRowChangeEvent e);
+        public delegate void DALTALIA_FOLDERRowChangeEventHandler(object sender, DALTALIA_FOLDERRowChangeEvent e);
         
-        public delegate void MITRA_FOLDER_ITEMRowChangeEventHandler(object sender, MITRA_FOLDER_ITEMRowChangeEvent e);
+        public delegate void DALTALIA_FOLDER_ITEMRowChangeEventHandler(object sender, DALTALIA_FOLDER_ITEMRowChangeEvent e);
     }
 }
 

@@ -394,13 +394,13 @@ namespace ZenlaDex.Pacs.Data {
 
             private global::System.Data.DataColumn columnIS_BANNED;
 
-            private BANNED_STATION_DATARowChangeEventHandler BANNED_STATION_DATARowChanging;
+            private BANNED_STATION_DATARowChangeEventHandler dp;
             
-            private BANNED_STATION_DATARowChangeEventHandler BANNED_STATION_DATARowChanged;
+            private BANNED_STATION_DATARowChangeEventHandler dq;
             
-            private BANNED_STATION_DATARowChangeEventHandler BANNED_STATION_DATARowDeleting;
+            private BANNED_STATION_DATARowChangeEventHandler dr;
             
-            private BANNED_STATION_DATARowChangeEventHandler BANNED_STATION_DATARowDeleted;
+            private BANNED_STATION_DATARowChangeEventHandler ds;
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public BANNED_STATION_DATADataTable() {
