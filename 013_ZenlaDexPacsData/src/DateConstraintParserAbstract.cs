@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using log4net;
 using System.Text.RegularExpressions;
-using ZenlaDex.Framework.Data.Utilities;
 using ZenlaDex.Data;
 
 

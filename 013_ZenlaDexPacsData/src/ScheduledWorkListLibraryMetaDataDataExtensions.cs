@@ -1,7 +1,6 @@
 using ZenlaDex;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Data;
-using ZenlaDex.Error;
 using System.Data.Common;
 using System.Data.Sql;
 using System.Data.SqlClient;
