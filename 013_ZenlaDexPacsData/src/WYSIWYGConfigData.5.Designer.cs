@@ -3,12 +3,7 @@
 namespace ZenlaDex.Pacs.Data {
     
     
-
-    /// <summary>
-    ///Represents a strongly typed in-memory cache of data.
-    ///</summary>
-    public partial class WYSIWYGConfigData : global::System.Data.DataSet {
-
+    public partial class WYSIWYGConfigData {
         private DOSR_STUDYDataTable tableDOSR_STUDY;
 
         private FilmSizesDataTable tableFilmSizes;
@@ -206,11 +201,7 @@ namespace ZenlaDex.Pacs.Data {
             base.Tables.Add(this.tableTextAreaAttribues);
         }
 
-        /// <summary>
-        ///Represents the strongly named DataTable class (the members its other parts lack).
-        ///</summary>
         public partial class DOSR_STUDYDataTable {
-
             private global::System.Data.DataColumn columnSTUDY_REF;
 
             private global::System.Data.DataColumn columnDATE_TIME_CREATED;
@@ -422,7 +413,23 @@ namespace ZenlaDex.Pacs.Data {
                 this.InitClass();
                 this.EndInit();
             }
-            
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            internal DOSR_STUDYDataTable(global::System.Data.DataTable table) {
+                this.TableName = table.TableName;
+                if ((table.CaseSensitive != table.DataSet.CaseSensitive)) {
+                    this.CaseSensitive = table.CaseSensitive;
+                }
+                if ((table.Locale.ToString() != table.DataSet.Locale.ToString())) {
+                    this.Locale = table.Locale;
+                }
+                if ((table.Namespace != table.DataSet.Namespace)) {
+                    this.Namespace = table.Namespace;
+                }
+                this.Prefix = table.Prefix;
+                this.MinimumCapacity = table.MinimumCapacity;
+            }
+
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             protected DOSR_STUDYDataTable(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : 
                     base(info, context) {
@@ -1150,13 +1157,14 @@ namespace ZenlaDex.Pacs.Data {
                     return this.Rows.Count;
                 }
             }
-            
+
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public DOSR_STUDYRow this[int index] {
                 get {
                     return ((DOSR_STUDYRow)(this.Rows[index]));
                 }
             }
+
         }
 
         /// <summary>
@@ -2198,6 +2206,17 @@ namespace ZenlaDex.Pacs.Data {
             }
         }
 
+        public partial class DOSR_STUDYRow {
+            private DOSR_STUDYDataTable tableDOSR_STUDY;
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            internal DOSR_STUDYRow(global::System.Data.DataRowBuilder rb) : 
+                    base(rb) {
+                this.tableDOSR_STUDY = ((DOSR_STUDYDataTable)(this.Table));
+            }
+
+        }
+
         /// <summary>
         ///Represents strongly named DataRow class.
         ///</summary>
@@ -2589,6 +2608,7 @@ namespace ZenlaDex.Pacs.Data {
         }
 
     }
+
 }
 
 #pragma warning restore 1591
