@@ -102,7 +102,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "AssocKeywordsData";
-            this.Namespace = "http://tempuri.org/AssocKeywordsData.xsd";
+            this.Namespace = "http://www.tempuri.org/AssocKeywordsData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableAssocKeywords = new AssocKeywordsDataTable();

@@ -102,7 +102,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "AvailableColumnsData";
-            this.Namespace = "http://tempuri.org/AvailableColumnsData.xsd";
+            this.Namespace = "http://www.tempuri.org/AvailableColumnsData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableAvailableColumns = new AvailableColumnsDataTable();

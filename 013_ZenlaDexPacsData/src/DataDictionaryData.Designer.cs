@@ -102,7 +102,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "DataDictionaryData";
-            this.Namespace = "http://tempuri.org/DataDictionaryData.xsd";
+            this.Namespace = "http://www.tempuri.org/DataDictionaryData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableDataDictionary = new DataDictionaryDataTable();

@@ -87,7 +87,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "DataLabelsData";
-            this.Namespace = "http://tempuri.org/DataLabelsData.xsd";
+            this.Namespace = "http://www.tempuri.org/DataLabelsData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
         }

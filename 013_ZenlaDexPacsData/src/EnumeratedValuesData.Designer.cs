@@ -117,7 +117,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "EnumeratedValuesData";
-            this.Namespace = "http://tempuri.org/EnumeratedValuesData.xsd";
+            this.Namespace = "http://www.tempuri.org/EnumeratedValuesData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableEnumeratedValues = new EnumeratedValuesDataTable();

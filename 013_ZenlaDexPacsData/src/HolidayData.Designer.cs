@@ -102,7 +102,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "HolidayData";
-            this.Namespace = "http://tempuri.org/HolidayData.xsd";
+            this.Namespace = "http://www.tempuri.org/HolidayData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableAGFAHCE_HOLIDAY = new AGFAHCE_HOLIDAYDataTable();

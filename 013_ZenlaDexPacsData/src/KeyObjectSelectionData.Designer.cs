@@ -87,7 +87,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "KeyObjectSelectionData";
-            this.Namespace = "http://tempuri.org/KeyObjectSelectionData.xsd";
+            this.Namespace = "http://www.tempuri.org/KeyObjectSelectionData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
         }

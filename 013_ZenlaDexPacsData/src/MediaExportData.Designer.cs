@@ -120,7 +120,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "MediaExportData";
-            this.Namespace = "http://tempuri.org/MediaExportData.xsd";
+            this.Namespace = "http://www.tempuri.org/MediaExportData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableZENLADEX_BURN_JOB = new ZENLADEX_BURN_JOBDataTable();

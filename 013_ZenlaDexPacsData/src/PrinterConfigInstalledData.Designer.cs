@@ -267,7 +267,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "PrinterConfigInstalledData";
-            this.Namespace = "http://tempuri.org/PrinterConfigInstalledData.xsd";
+            this.Namespace = "http://www.tempuri.org/PrinterConfigInstalledData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableInstalledPrinterConfig = new InstalledPrinterConfigDataTable();

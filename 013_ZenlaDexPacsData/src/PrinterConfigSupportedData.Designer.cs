@@ -222,7 +222,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "PrinterConfigSupportedData";
-            this.Namespace = "http://tempuri.org/PrinterConfigSupportedData.xsd";
+            this.Namespace = "http://www.tempuri.org/PrinterConfigSupportedData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableAvailablePrinterData = new AvailablePrinterDataDataTable();

@@ -87,7 +87,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "PrinterGeneralData";
-            this.Namespace = "http://tempuri.org/PrinterGeneralData.xsd";
+            this.Namespace = "http://www.tempuri.org/PrinterGeneralData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
         }

@@ -344,7 +344,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "ScheduledWorkListLibraryMetaDataData";
-            this.Namespace = "http://tempuri.org/ScheduledWorkListLibraryMetaDataData.xsd";
+            this.Namespace = "http://www.tempuri.org/ScheduledWorkListLibraryMetaDataData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableScheduledList = new ScheduledListDataTable();

@@ -87,7 +87,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "SeriesData";
-            this.Namespace = "http://tempuri.org/SeriesData.xsd";
+            this.Namespace = "http://www.tempuri.org/SeriesData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
         }

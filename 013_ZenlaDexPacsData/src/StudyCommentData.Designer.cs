@@ -102,7 +102,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "StudyCommentData";
-            this.Namespace = "http://tempuri.org/StudyCommentData.xsd";
+            this.Namespace = "http://www.tempuri.org/StudyCommentData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableStudyComment = new StudyCommentDataTable();

@@ -87,7 +87,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "StudySnapshotData";
-            this.Namespace = "http://tempuri.org/StudySnapshotData.xsd";
+            this.Namespace = "http://www.tempuri.org/StudySnapshotData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
         }

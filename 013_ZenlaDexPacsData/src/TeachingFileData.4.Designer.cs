@@ -152,7 +152,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "TeachingFileData";
-            this.Namespace = "http://tempuri.org/TeachingFileData.xsd";
+            this.Namespace = "http://www.tempuri.org/TeachingFileData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableDALTALIA_FOLDER = new DALTALIA_FOLDERDataTable();

@@ -182,7 +182,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "WYSIWYGConfigData";
-            this.Namespace = "http://tempuri.org/WYSIWYGConfigData.xsd";
+            this.Namespace = "http://www.tempuri.org/WYSIWYGConfigData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableDOSR_STUDY = new DOSR_STUDYDataTable();

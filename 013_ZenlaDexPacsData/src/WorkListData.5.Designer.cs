@@ -146,7 +146,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "WorkListData";
-            this.Namespace = "http://tempuri.org/WorkListData.xsd";
+            this.Namespace = "http://www.tempuri.org/WorkListData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableWorkList = new WorkListDataTable();

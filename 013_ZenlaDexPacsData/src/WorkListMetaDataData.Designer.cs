@@ -204,7 +204,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "WorkListMetaDataData";
-            this.Namespace = "http://tempuri.org/WorkListMetaDataData.xsd";
+            this.Namespace = "http://www.tempuri.org/WorkListMetaDataData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableWorkListMetaData = new WorkListMetaDataDataTable();

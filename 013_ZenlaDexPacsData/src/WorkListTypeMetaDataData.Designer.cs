@@ -120,7 +120,7 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void InitClass() {
             this.DataSetName = "WorkListTypeMetaDataData";
-            this.Namespace = "http://tempuri.org/WorkListTypeMetaDataData.xsd";
+            this.Namespace = "http://www.tempuri.org/WorkListTypeMetaDataData.xsd";
             this.EnforceConstraints = true;
             this.SchemaSerializationMode = global::System.Data.SchemaSerializationMode.IncludeSchema;
             this.tableListType = new ListTypeDataTable();
