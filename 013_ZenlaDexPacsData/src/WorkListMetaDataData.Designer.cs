@@ -282,10 +282,6 @@ namespace ZenlaDex.Pacs.Data {
 
             private global::System.Data.DataColumn columnExpireDate;
 
-            private global::System.Data.DataColumn columnExpireInterval;
-
-            private global::System.Data.DataColumn columnExpireTime;
-
             private global::System.Data.DataColumn columnScheduledListRef;
 
             private global::System.Data.DataColumn columnScheduledListUid;
@@ -406,20 +402,6 @@ namespace ZenlaDex.Pacs.Data {
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public global::System.Data.DataColumn ExpireIntervalColumn {
-                get {
-                    return this.columnExpireInterval;
-                }
-            }
-
-            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public global::System.Data.DataColumn ExpireTimeColumn {
-                get {
-                    return this.columnExpireTime;
-                }
-            }
-
-            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public global::System.Data.DataColumn ScheduledListRefColumn {
                 get {
                     return this.columnScheduledListRef;
@@ -490,7 +472,7 @@ namespace ZenlaDex.Pacs.Data {
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public WorkListMetaDataRow AddWorkListMetaDataRow(string ListUid, int ListType, string Caption, string Criteria, bool ActiveSort, long AeRef, int SourceType, global::System.DateTime CreatedDate, string DefaultSortColumnsXml, global::System.DateTime ExpireDate, string ExpireInterval, int ExpireTime, long ScheduledListRef, string ScheduledListUid, global::System.DateTime ScheduledDate, string ListPropertiesXml, global::System.DateTime LastUpdated, string LastUpdatedUser) {
+            public WorkListMetaDataRow AddWorkListMetaDataRow(string ListUid, int ListType, string Caption, string Criteria, bool ActiveSort, long AeRef, int SourceType, global::System.DateTime CreatedDate, string DefaultSortColumnsXml, global::System.DateTime ExpireDate, long ScheduledListRef, string ScheduledListUid, global::System.DateTime ScheduledDate, string ListPropertiesXml, global::System.DateTime LastUpdated, string LastUpdatedUser) {
                 WorkListMetaDataRow rowWorkListMetaDataRow = ((WorkListMetaDataRow)(this.NewRow()));
                 object[] columnValuesArray = new object[] {
                         null,
@@ -504,8 +486,6 @@ namespace ZenlaDex.Pacs.Data {
                         CreatedDate,
                         DefaultSortColumnsXml,
                         ExpireDate,
-                        ExpireInterval,
-                        ExpireTime,
                         ScheduledListRef,
                         ScheduledListUid,
                         ScheduledDate,
@@ -548,8 +528,6 @@ namespace ZenlaDex.Pacs.Data {
                 this.columnCreatedDate = base.Columns["CreatedDate"];
                 this.columnDefaultSortColumnsXml = base.Columns["DefaultSortColumnsXml"];
                 this.columnExpireDate = base.Columns["ExpireDate"];
-                this.columnExpireInterval = base.Columns["ExpireInterval"];
-                this.columnExpireTime = base.Columns["ExpireTime"];
                 this.columnScheduledListRef = base.Columns["ScheduledListRef"];
                 this.columnScheduledListUid = base.Columns["ScheduledListUid"];
                 this.columnScheduledDate = base.Columns["ScheduledDate"];
@@ -582,10 +560,6 @@ namespace ZenlaDex.Pacs.Data {
                 base.Columns.Add(this.columnDefaultSortColumnsXml);
                 this.columnExpireDate = new global::System.Data.DataColumn("ExpireDate", typeof(global::System.DateTime), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnExpireDate);
-                this.columnExpireInterval = new global::System.Data.DataColumn("ExpireInterval", typeof(string), null, global::System.Data.MappingType.Element);
-                base.Columns.Add(this.columnExpireInterval);
-                this.columnExpireTime = new global::System.Data.DataColumn("ExpireTime", typeof(int), null, global::System.Data.MappingType.Element);
-                base.Columns.Add(this.columnExpireTime);
                 this.columnScheduledListRef = new global::System.Data.DataColumn("ScheduledListRef", typeof(long), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnScheduledListRef);
                 this.columnScheduledListUid = new global::System.Data.DataColumn("ScheduledListUid", typeof(string), null, global::System.Data.MappingType.Element);
@@ -2156,36 +2130,6 @@ namespace ZenlaDex.Pacs.Data {
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public string ExpireInterval {
-                get {
-                    try {
-                        return ((string)(this[this.tableWorkListMetaData.ExpireIntervalColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'ExpireInterval\' in table \'WorkListMetaData\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableWorkListMetaData.ExpireIntervalColumn] = value;
-                }
-            }
-
-            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public int ExpireTime {
-                get {
-                    try {
-                        return ((int)(this[this.tableWorkListMetaData.ExpireTimeColumn]));
-                    }
-                    catch (global::System.InvalidCastException e) {
-                        throw new global::System.Data.StrongTypingException("The value for column \'ExpireTime\' in table \'WorkListMetaData\' is DBNull.", e);
-                    }
-                }
-                set {
-                    this[this.tableWorkListMetaData.ExpireTimeColumn] = value;
-                }
-            }
-
-            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public long ScheduledListRef {
                 get {
                     try {
@@ -2363,26 +2307,6 @@ namespace ZenlaDex.Pacs.Data {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public void SetExpireDateNull() {
                 this[this.tableWorkListMetaData.ExpireDateColumn] = global::System.Convert.DBNull;
-            }
-
-            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public bool IsExpireIntervalNull() {
-                return this.IsNull(this.tableWorkListMetaData.ExpireIntervalColumn);
-            }
-
-            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public void SetExpireIntervalNull() {
-                this[this.tableWorkListMetaData.ExpireIntervalColumn] = global::System.Convert.DBNull;
-            }
-
-            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public bool IsExpireTimeNull() {
-                return this.IsNull(this.tableWorkListMetaData.ExpireTimeColumn);
-            }
-
-            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public void SetExpireTimeNull() {
-                this[this.tableWorkListMetaData.ExpireTimeColumn] = global::System.Convert.DBNull;
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
