@@ -48,7 +48,63 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         protected PrinterConfigInstalledData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : 
                 base(info, context, false) {
-            this.InitVars();
+            if ((this.IsBinarySerialized(info, context) == true)) {
+                this.InitVars();
+                return;
+            }
+            string strSchema = ((string)(info.GetValue("XmlSchema", typeof(string))));
+            if ((this.DetermineSchemaSerializationMode(info, context) == global::System.Data.SchemaSerializationMode.IncludeSchema)) {
+                global::System.Data.DataSet ds = new global::System.Data.DataSet();
+                ds.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+                if ((ds.Tables["InstalledPrinterConfig"] != null)) {
+                    base.Tables.Add(new InstalledPrinterConfigDataTable(ds.Tables["InstalledPrinterConfig"]));
+                }
+                if ((ds.Tables["AcceptsColour"] != null)) {
+                    base.Tables.Add(new AcceptsColourDataTable(ds.Tables["AcceptsColour"]));
+                }
+                if ((ds.Tables["InstalledSimplificationData"] != null)) {
+                    base.Tables.Add(new InstalledSimplificationDataDataTable(ds.Tables["InstalledSimplificationData"]));
+                }
+                if ((ds.Tables["SelectedMagnifications"] != null)) {
+                    base.Tables.Add(new SelectedMagnificationsDataTable(ds.Tables["SelectedMagnifications"]));
+                }
+                if ((ds.Tables["SelectedFilmDestinations"] != null)) {
+                    base.Tables.Add(new SelectedFilmDestinationsDataTable(ds.Tables["SelectedFilmDestinations"]));
+                }
+                if ((ds.Tables["SelectedTasteLuts"] != null)) {
+                    base.Tables.Add(new SelectedTasteLutsDataTable(ds.Tables["SelectedTasteLuts"]));
+                }
+                if ((ds.Tables["SelectedFilmSize"] != null)) {
+                    base.Tables.Add(new SelectedFilmSizeDataTable(ds.Tables["SelectedFilmSize"]));
+                }
+                if ((ds.Tables["SelectedFormatsAndModalities"] != null)) {
+                    base.Tables.Add(new SelectedFormatsAndModalitiesDataTable(ds.Tables["SelectedFormatsAndModalities"]));
+                }
+                if ((ds.Tables["InstalledLogos"] != null)) {
+                    base.Tables.Add(new InstalledLogosDataTable(ds.Tables["InstalledLogos"]));
+                }
+                if ((ds.Tables["InstalledWYSIWYGFilmBorders"] != null)) {
+                    base.Tables.Add(new InstalledWYSIWYGFilmBordersDataTable(ds.Tables["InstalledWYSIWYGFilmBorders"]));
+                }
+                if ((ds.Tables["Presets"] != null)) {
+                    base.Tables.Add(new PresetsDataTable(ds.Tables["Presets"]));
+                }
+                if ((ds.Tables["PrinterDefaults"] != null)) {
+                    base.Tables.Add(new PrinterDefaultsDataTable(ds.Tables["PrinterDefaults"]));
+                }
+                this.DataSetName = ds.DataSetName;
+                this.Prefix = ds.Prefix;
+                this.Namespace = ds.Namespace;
+                this.Locale = ds.Locale;
+                this.CaseSensitive = ds.CaseSensitive;
+                this.EnforceConstraints = ds.EnforceConstraints;
+                this.Merge(ds, false, global::System.Data.MissingSchemaAction.Add);
+                this.InitVars();
+            }
+            else {
+                this.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+            }
+            this.GetSerializationData(info, context);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

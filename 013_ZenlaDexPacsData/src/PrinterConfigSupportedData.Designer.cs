@@ -42,7 +42,54 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         protected PrinterConfigSupportedData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : 
                 base(info, context, false) {
-            this.InitVars();
+            if ((this.IsBinarySerialized(info, context) == true)) {
+                this.InitVars();
+                return;
+            }
+            string strSchema = ((string)(info.GetValue("XmlSchema", typeof(string))));
+            if ((this.DetermineSchemaSerializationMode(info, context) == global::System.Data.SchemaSerializationMode.IncludeSchema)) {
+                global::System.Data.DataSet ds = new global::System.Data.DataSet();
+                ds.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+                if ((ds.Tables["AvailablePrinterData"] != null)) {
+                    base.Tables.Add(new AvailablePrinterDataDataTable(ds.Tables["AvailablePrinterData"]));
+                }
+                if ((ds.Tables["AvailableModalitiesAndStations"] != null)) {
+                    base.Tables.Add(new AvailableModalitiesAndStationsDataTable(ds.Tables["AvailableModalitiesAndStations"]));
+                }
+                if ((ds.Tables["SupportedMagnifications"] != null)) {
+                    base.Tables.Add(new SupportedMagnificationsDataTable(ds.Tables["SupportedMagnifications"]));
+                }
+                if ((ds.Tables["SupportedFilmDestinations"] != null)) {
+                    base.Tables.Add(new SupportedFilmDestinationsDataTable(ds.Tables["SupportedFilmDestinations"]));
+                }
+                if ((ds.Tables["SupportedTasteLuts"] != null)) {
+                    base.Tables.Add(new SupportedTasteLutsDataTable(ds.Tables["SupportedTasteLuts"]));
+                }
+                if ((ds.Tables["SupportedMediumAndFilmSize"] != null)) {
+                    base.Tables.Add(new SupportedMediumAndFilmSizeDataTable(ds.Tables["SupportedMediumAndFilmSize"]));
+                }
+                if ((ds.Tables["SupportedMediumAndCSTable"] != null)) {
+                    base.Tables.Add(new SupportedMediumAndCSTableDataTable(ds.Tables["SupportedMediumAndCSTable"]));
+                }
+                if ((ds.Tables["SupportedFormatsAndModalities"] != null)) {
+                    base.Tables.Add(new SupportedFormatsAndModalitiesDataTable(ds.Tables["SupportedFormatsAndModalities"]));
+                }
+                if ((ds.Tables["SupportedFormatsForFilmSizes"] != null)) {
+                    base.Tables.Add(new SupportedFormatsForFilmSizesDataTable(ds.Tables["SupportedFormatsForFilmSizes"]));
+                }
+                this.DataSetName = ds.DataSetName;
+                this.Prefix = ds.Prefix;
+                this.Namespace = ds.Namespace;
+                this.Locale = ds.Locale;
+                this.CaseSensitive = ds.CaseSensitive;
+                this.EnforceConstraints = ds.EnforceConstraints;
+                this.Merge(ds, false, global::System.Data.MissingSchemaAction.Add);
+                this.InitVars();
+            }
+            else {
+                this.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+            }
+            this.GetSerializationData(info, context);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

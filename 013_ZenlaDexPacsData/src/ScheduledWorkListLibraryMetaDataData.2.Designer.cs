@@ -46,6 +46,22 @@ namespace ZenlaDex.Pacs.Data {
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            internal ScheduledListColumnDataTable(global::System.Data.DataTable table) {
+                this.TableName = table.TableName;
+                if ((table.CaseSensitive != table.DataSet.CaseSensitive)) {
+                    this.CaseSensitive = table.CaseSensitive;
+                }
+                if ((table.Locale.ToString() != table.DataSet.Locale.ToString())) {
+                    this.Locale = table.Locale;
+                }
+                if ((table.Namespace != table.DataSet.Namespace)) {
+                    this.Namespace = table.Namespace;
+                }
+                this.Prefix = table.Prefix;
+                this.MinimumCapacity = table.MinimumCapacity;
+            }
+            
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             protected ScheduledListColumnDataTable(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : 
                     base(info, context) {
                 this.InitVars();
@@ -187,7 +203,48 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         protected ScheduledWorkListLibraryMetaDataData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : 
                 base(info, context, false) {
-            this.InitVars();
+            if ((this.IsBinarySerialized(info, context) == true)) {
+                this.InitVars();
+                return;
+            }
+            string strSchema = ((string)(info.GetValue("XmlSchema", typeof(string))));
+            if ((this.DetermineSchemaSerializationMode(info, context) == global::System.Data.SchemaSerializationMode.IncludeSchema)) {
+                global::System.Data.DataSet ds = new global::System.Data.DataSet();
+                ds.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+                if ((ds.Tables["ScheduledList"] != null)) {
+                    base.Tables.Add(new ScheduledListDataTable(ds.Tables["ScheduledList"]));
+                }
+                if ((ds.Tables["ScheduledListColumn"] != null)) {
+                    base.Tables.Add(new ScheduledListColumnDataTable(ds.Tables["ScheduledListColumn"]));
+                }
+                if ((ds.Tables["ScheduledListGroup"] != null)) {
+                    base.Tables.Add(new ScheduledListGroupDataTable(ds.Tables["ScheduledListGroup"]));
+                }
+                if ((ds.Tables["ScheduledDay"] != null)) {
+                    base.Tables.Add(new ScheduledDayDataTable(ds.Tables["ScheduledDay"]));
+                }
+                if ((ds.Tables["HOLIDAYS"] != null)) {
+                    base.Tables.Add(new HOLIDAYSDataTable(ds.Tables["HOLIDAYS"]));
+                }
+                if ((ds.Tables["PriorityRuleSet"] != null)) {
+                    base.Tables.Add(new PriorityRuleSetDataTable(ds.Tables["PriorityRuleSet"]));
+                }
+                if ((ds.Tables["PriorityRules"] != null)) {
+                    base.Tables.Add(new PriorityRulesDataTable(ds.Tables["PriorityRules"]));
+                }
+                this.DataSetName = ds.DataSetName;
+                this.Prefix = ds.Prefix;
+                this.Namespace = ds.Namespace;
+                this.Locale = ds.Locale;
+                this.CaseSensitive = ds.CaseSensitive;
+                this.EnforceConstraints = ds.EnforceConstraints;
+                this.Merge(ds, false, global::System.Data.MissingSchemaAction.Add);
+                this.InitVars();
+            }
+            else {
+                this.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+            }
+            this.GetSerializationData(info, context);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -24,7 +24,42 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         protected TeachingFileData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : 
                 base(info, context, false) {
-            this.InitVars();
+            if ((this.IsBinarySerialized(info, context) == true)) {
+                this.InitVars();
+                return;
+            }
+            string strSchema = ((string)(info.GetValue("XmlSchema", typeof(string))));
+            if ((this.DetermineSchemaSerializationMode(info, context) == global::System.Data.SchemaSerializationMode.IncludeSchema)) {
+                global::System.Data.DataSet ds = new global::System.Data.DataSet();
+                ds.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+                if ((ds.Tables["DALTALIA_FOLDER"] != null)) {
+                    base.Tables.Add(new DALTALIA_FOLDERDataTable(ds.Tables["DALTALIA_FOLDER"]));
+                }
+                if ((ds.Tables["DALTALIA_FOLDER_ITEM"] != null)) {
+                    base.Tables.Add(new DALTALIA_FOLDER_ITEMDataTable(ds.Tables["DALTALIA_FOLDER_ITEM"]));
+                }
+                if ((ds.Tables["BANNED_STATION_DATA"] != null)) {
+                    base.Tables.Add(new BANNED_STATION_DATADataTable(ds.Tables["BANNED_STATION_DATA"]));
+                }
+                if ((ds.Tables["DOSR_OBJECT"] != null)) {
+                    base.Tables.Add(new DOSR_OBJECTDataTable(ds.Tables["DOSR_OBJECT"]));
+                }
+                if ((ds.Tables["DOSR_STUDY"] != null)) {
+                    base.Tables.Add(new DOSR_STUDYDataTable(ds.Tables["DOSR_STUDY"]));
+                }
+                this.DataSetName = ds.DataSetName;
+                this.Prefix = ds.Prefix;
+                this.Namespace = ds.Namespace;
+                this.Locale = ds.Locale;
+                this.CaseSensitive = ds.CaseSensitive;
+                this.EnforceConstraints = ds.EnforceConstraints;
+                this.Merge(ds, false, global::System.Data.MissingSchemaAction.Add);
+                this.InitVars();
+            }
+            else {
+                this.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+            }
+            this.GetSerializationData(info, context);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

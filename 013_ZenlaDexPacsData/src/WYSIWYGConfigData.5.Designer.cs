@@ -28,7 +28,48 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         protected WYSIWYGConfigData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : 
                 base(info, context, false) {
-            this.InitVars();
+            if ((this.IsBinarySerialized(info, context) == true)) {
+                this.InitVars();
+                return;
+            }
+            string strSchema = ((string)(info.GetValue("XmlSchema", typeof(string))));
+            if ((this.DetermineSchemaSerializationMode(info, context) == global::System.Data.SchemaSerializationMode.IncludeSchema)) {
+                global::System.Data.DataSet ds = new global::System.Data.DataSet();
+                ds.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+                if ((ds.Tables["DOSR_STUDY"] != null)) {
+                    base.Tables.Add(new DOSR_STUDYDataTable(ds.Tables["DOSR_STUDY"]));
+                }
+                if ((ds.Tables["FilmSizes"] != null)) {
+                    base.Tables.Add(new FilmSizesDataTable(ds.Tables["FilmSizes"]));
+                }
+                if ((ds.Tables["Orientation"] != null)) {
+                    base.Tables.Add(new OrientationDataTable(ds.Tables["Orientation"]));
+                }
+                if ((ds.Tables["TemplateMatrix"] != null)) {
+                    base.Tables.Add(new TemplateMatrixDataTable(ds.Tables["TemplateMatrix"]));
+                }
+                if ((ds.Tables["TemplatePrinters"] != null)) {
+                    base.Tables.Add(new TemplatePrintersDataTable(ds.Tables["TemplatePrinters"]));
+                }
+                if ((ds.Tables["Templates"] != null)) {
+                    base.Tables.Add(new TemplatesDataTable(ds.Tables["Templates"]));
+                }
+                if ((ds.Tables["TextAreaAttribues"] != null)) {
+                    base.Tables.Add(new TextAreaAttribuesDataTable(ds.Tables["TextAreaAttribues"]));
+                }
+                this.DataSetName = ds.DataSetName;
+                this.Prefix = ds.Prefix;
+                this.Namespace = ds.Namespace;
+                this.Locale = ds.Locale;
+                this.CaseSensitive = ds.CaseSensitive;
+                this.EnforceConstraints = ds.EnforceConstraints;
+                this.Merge(ds, false, global::System.Data.MissingSchemaAction.Add);
+                this.InitVars();
+            }
+            else {
+                this.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+            }
+            this.GetSerializationData(info, context);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

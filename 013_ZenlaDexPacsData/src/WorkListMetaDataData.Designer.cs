@@ -46,7 +46,48 @@ namespace ZenlaDex.Pacs.Data {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         protected WorkListMetaDataData(global::System.Runtime.Serialization.SerializationInfo info, global::System.Runtime.Serialization.StreamingContext context) : 
                 base(info, context, false) {
-            this.InitVars();
+            if ((this.IsBinarySerialized(info, context) == true)) {
+                this.InitVars();
+                return;
+            }
+            string strSchema = ((string)(info.GetValue("XmlSchema", typeof(string))));
+            if ((this.DetermineSchemaSerializationMode(info, context) == global::System.Data.SchemaSerializationMode.IncludeSchema)) {
+                global::System.Data.DataSet ds = new global::System.Data.DataSet();
+                ds.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+                if ((ds.Tables["WorkListMetaData"] != null)) {
+                    base.Tables.Add(new WorkListMetaDataDataTable(ds.Tables["WorkListMetaData"]));
+                }
+                if ((ds.Tables["UserListColumn"] != null)) {
+                    base.Tables.Add(new UserListColumnDataTable(ds.Tables["UserListColumn"]));
+                }
+                if ((ds.Tables["UserList"] != null)) {
+                    base.Tables.Add(new UserListDataTable(ds.Tables["UserList"]));
+                }
+                if ((ds.Tables["ListGroup"] != null)) {
+                    base.Tables.Add(new ListGroupDataTable(ds.Tables["ListGroup"]));
+                }
+                if ((ds.Tables["ListOrdinals"] != null)) {
+                    base.Tables.Add(new ListOrdinalsDataTable(ds.Tables["ListOrdinals"]));
+                }
+                if ((ds.Tables["PriorityRuleSet"] != null)) {
+                    base.Tables.Add(new PriorityRuleSetDataTable(ds.Tables["PriorityRuleSet"]));
+                }
+                if ((ds.Tables["PriorityRules"] != null)) {
+                    base.Tables.Add(new PriorityRulesDataTable(ds.Tables["PriorityRules"]));
+                }
+                this.DataSetName = ds.DataSetName;
+                this.Prefix = ds.Prefix;
+                this.Namespace = ds.Namespace;
+                this.Locale = ds.Locale;
+                this.CaseSensitive = ds.CaseSensitive;
+                this.EnforceConstraints = ds.EnforceConstraints;
+                this.Merge(ds, false, global::System.Data.MissingSchemaAction.Add);
+                this.InitVars();
+            }
+            else {
+                this.ReadXmlSchema(new global::System.Xml.XmlTextReader(new global::System.IO.StringReader(strSchema)));
+            }
+            this.GetSerializationData(info, context);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
