@@ -100,7 +100,12 @@ namespace ZenlaDex.Clinical.Data
         Dictated,
         Reported,
         Approved,
-        Unknown
+        Unknown,
+        /// <summary>
+        /// No status: what PacsStudyStatusLibrary returns for a string it does not know. Not sent.
+        /// </summary>
+        [XmlIgnore]
+        None = -1
     }
 
     // applicable to types - PersonNameType, Patient
@@ -395,7 +400,8 @@ namespace ZenlaDex.Clinical.Data
         Report = 37,
         Study = 38,
         Imported = 39,
-        STORED_WORKLIST = 40
+        STORED_WORKLIST = 40,
+        ScheduledProcedureSteps = Scheduled
     }
 
     /// <summary>
@@ -434,7 +440,12 @@ namespace ZenlaDex.Clinical.Data
         FullyRis, 
         FullyCachedFullyWeb,
         PartiallyCachedFullyWeb,
-        WebAvailableDicomObject
+        WebAvailableDicomObject,
+        // The names the messaging and application code use for the unknown location.
+        [XmlIgnore]
+        Unknown = UnknownBestLocation,
+        [XmlIgnore]
+        Site = UnknownBestLocation
     }
 
     [XmlTypeAttribute(Namespace = "http://www.quatenex.example/hc")]

@@ -13,6 +13,11 @@ namespace ZenlaDex.Pacs.Data
         /// <summary>
         /// Addition Prior &quot;relevant&quot;, from PACS
         /// </summary>
-        RemainingRelevant = 1
+        RemainingRelevant = 1,
+
+        // The names other parts use for the same two kinds.
+        Priority = PriorityRelevant,
+        SameUnit = PriorityRelevant,
+        Remaining = RemainingRelevant
     }
 }

@@ -39,7 +39,7 @@ namespace ZenlaDex.Xml.Serialization
 			}
 		}
 
-		public static T FromXml<T>(string xml)
+		public static T FromXml<T>(this string xml)
 		{
 			return (T)FromXml(typeof(T), xml);
 		}

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using ZenlaDex.Pacs.Web.Services.Proxy;
+using ZenlaDex.User.Security.Web.Services.Proxy;
+using Xunit;
+
+namespace Client.Tests.Base
+{
+    public class SoapTicketHeaderTests
+    {
+        private class Tickets : ITicketSource
+        {
+            public string Current;
+
+            public string GetAuthenticationTicket()
+            {
+                return Current;
+            }
+        }
+
+        [Fact]
+        public void EachRequestCarriesTheTicketCurrentWhenItIsMade()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            var http = new HttpListener();
+            http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            http.Start();
+            var headers = new List<string>();
+            var server = Task.Run(() =>
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    HttpListenerContext context = http.GetContext();
+                    headers.Add(context.Request.Headers["ZenlaDex"]);
+                    byte[] fault = Encoding.UTF8.GetBytes(
+                        "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><soap:Fault>" +
+                        "<faultcode>soap:Server</faultcode><faultstring>no holidays</faultstring></soap:Fault></soap:Body></soap:Envelope>");
+                    context.Response.StatusCode = 500;
+                    context.Response.ContentType = "text/xml; charset=utf-8";
+                    context.Response.OutputStream.Write(fault, 0, fault.Length);
+                    context.Response.Close();
+                }
+            });
+
+            var tickets = new Tickets { Current = "<Ticket>first</Ticket>" };
+            var service = new HolidayMaintenanceWebService(tickets) { Url = "http://127.0.0.1:" + port + "/HolidayMaintenance.asmx" };
+            Assert.ThrowsAny<System.Exception>(() => service.GetAllHolidays());
+            tickets.Current = "<Ticket>second</Ticket>";
+            Assert.ThrowsAny<System.Exception>(() => service.GetAllHolidays());
+            server.Wait(10000);
+            http.Stop();
+
+            Assert.Equal(new[] { "<Ticket>first</Ticket>", "<Ticket>second</Ticket>" }, headers);
+        }
+    }
+}
