@@ -7,7 +7,7 @@ namespace ZenlaDex.Pacs.Sound
     /// Mirrors the Win32 mixer and waveOut calls; the Int32 results are MMRESULT codes, where 0
     /// means success.
     /// </summary>
-    public interface IWindowsMultimedia
+    public partial interface IWindowsMultimedia
     {
         /// <summary>
         /// The A suffix marks the ANSI entry points, matching the default ANSI marshalling of the

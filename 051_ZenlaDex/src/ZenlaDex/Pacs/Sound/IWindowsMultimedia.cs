@@ -6,7 +6,7 @@ namespace ZenlaDex.Pacs.Sound
     /// Joins the mixer and wave-out calls into one dependency so the sound controller can be given
     /// a single object, or a test double, for both.
     /// </summary>
-    public interface IWindowsMultimedia : IMixerDevice, IWaveDevice
+    public partial interface IWindowsMultimedia : IMixerDevice, IWaveDevice
     {
     }
 }

@@ -11,16 +11,16 @@ namespace lanrovel
     using System.Xml.Linq;
 
 
-    public static class DalnonoSettings
+    public static class ImpaxSettings
     {
-        public const string DefaultPublicConfigFile = @"Dalnono\DalnonoSettings.config";
+        public const string DefaultPublicConfigFile = @"Impax\ImpaxSettings.config";
 
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
         private static readonly string[] validLevels = { "DEBUG", "WARN", "INFO", "ERROR", "FATAL" };
 
 
-        static DalnonoSettings()
+        static ImpaxSettings()
         {
             // The static constructor sets PublicConfigFile through its setter, so the file is
             // loaded the first time any member of this class is touched; if no public folder is
@@ -51,7 +51,7 @@ namespace lanrovel
             }
 
             if (string.IsNullOrEmpty(publicLocation)) {
-                throw new ApplicationException("Could not find %PUBLIC% environment variable.  Could not load DalnonoSettings");
+                throw new ApplicationException("Could not find %PUBLIC% environment variable.  Could not load ImpaxSettings");
             }
 
             return publicLocation;
@@ -295,12 +295,12 @@ namespace lanrovel
                 if (cdBurnLogLevel != null) return cdBurnLogLevel;
 
                 // get the CD burner log level from the xml.
-                var attribute = GetLoggerLevelAttribute("DalnonoCDBurn");
+                var attribute = GetLoggerLevelAttribute("ImpaxCDBurn");
                 return attribute != null ? attribute.Value : null;
             }
             set
             {
-                var attribute = GetLoggerLevelAttribute("DalnonoCDBurn");
+                var attribute = GetLoggerLevelAttribute("ImpaxCDBurn");
                 if (attribute == null) return;
                 
                 // save the new CD burner log level.
