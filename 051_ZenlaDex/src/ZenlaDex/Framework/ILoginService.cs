@@ -47,8 +47,9 @@ namespace ZenlaDex.Framework
 		IAsyncResult BeginRenew(string Domain, string TicketID, AsyncCallback cb, object state);
 		LoginResult EndRenew(IAsyncResult asyncResult);
 		/// <summary>
-		/// Renewal with a licence is also offered only as a Begin/End pair.
+		/// Renewal with a licence: the blocking form (used by LoginModuleBase.Renew) and a Begin/End pair.
 		/// </summary>
+		LoginResult RenewWithLicense(string Domain, string TicketID, LicenseInfo License);
 		IAsyncResult BeginRenewWithLicense(string Domain, string TicketID, LicenseInfo  License, AsyncCallback cb, object state);
 		LoginResult EndRenewWithLicense(IAsyncResult asyncResult);
 		/// <summary>
@@ -219,6 +220,11 @@ namespace ZenlaDex.Framework
 		LoginResult ILoginService.EndRenew(IAsyncResult asyncResult)
 		{
 			return base.EndRenew(asyncResult);
+		}
+
+		LoginResult ILoginService.RenewWithLicense(string Domain, string TicketID, LicenseInfo License)
+		{
+			return base.RenewWithLicense(Domain, TicketID, License);
 		}
 
 		IAsyncResult ILoginService.BeginRenewWithLicense(string Domain, string TicketID, LicenseInfo License, AsyncCallback cb, object state)
