@@ -6,6 +6,7 @@ using ZenlaDex.Framework;
 
 namespace ZenlaDex.Pacs.Framework
 {
+#if OLDER_PATIENT_LINK_MANAGER_INTERFACE // older copy of IPatientLinkManager; IPatientLinkManager.cs (with the events and Cleanup its callers use) is built
     /// <summary>
     /// Contract for grouping patient ids under a positive link id; a patient id belongs to at most
     /// one link at a time.
@@ -84,6 +85,8 @@ namespace ZenlaDex.Pacs.Framework
         /// </summary> 
         IEnumerable<LinkedPatientGroup> GetPatientGroups();
     }
+
+#endif
 
     /// <summary>
     /// Singleton that keeps links in memory only, as a map from patient id to link id; a patient

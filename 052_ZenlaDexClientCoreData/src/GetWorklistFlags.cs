@@ -1,4 +1,4 @@
-namespace ZenlaDex.WorkList
+namespace ZenlaDex.Client.Core.Data
 {
   /// <summary>
   /// Selects which items a worklist request returns.

@@ -1,0 +1,32 @@
+namespace ZenlaDex.Framework
+{
+	/// <summary>
+	/// The commands of a work list's context menu.
+	/// </summary>
+	public enum WorkListMenuItemSelections
+	{
+		OpenImages,
+		OpenText,
+		OpenCurrentVersion,
+		OpenLastPreviousVersion,
+		OpenConsolidatedOneViewer,
+		OpenConsolidatedTwoViewers,
+		SelectAll,
+		InvertSelections,
+		Remove,
+		RemoveAll,
+		Retrieve,
+		Import,
+		AddToCycleList,
+		Cycle,
+		Assign,
+		AssignOne,
+		Claim,
+		Unclaim,
+		Keyword,
+		KeywordEdit,
+		EditFavoriteKeywords,
+		EditPatient,
+		Share
+	}
+}
