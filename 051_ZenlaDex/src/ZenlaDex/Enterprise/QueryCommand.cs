@@ -4,13 +4,8 @@ using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.Security.Client;
-using ZenlaDex.Clinical.Client;
 using log4net;
-using ZenlaDex.Clinical.Client.ProxyEntities;
-using ZenlaDex.Security.Client.TicketSource;
 using System.Data;
-using IcoEx;
-using Containers.Logger;
 
 namespace ZenlaDex.Enterprise
 {

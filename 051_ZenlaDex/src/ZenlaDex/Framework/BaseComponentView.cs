@@ -17,7 +17,7 @@ namespace ZenlaDex.Framework {
 	/// </summary>
 	[Serializable]
 	[DesignerCategory("UserControl")]
-	public class BaseComponentView : System.Windows.Forms.UserControl, ZenlaDex.Pacs.Framework.IView, IControllerUser {
+	public class BaseComponentView : System.Windows.Forms.UserControl, IView, IControllerUser {
 		private static readonly log4net.ILog log = log4net.LogManager.GetLogger("ZenlaDex.Framework.BaseComponentView");
 
 		// nonpublic constants

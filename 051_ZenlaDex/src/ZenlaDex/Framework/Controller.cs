@@ -4,8 +4,6 @@ using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Sound;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Web.Services.Proxy;
-using ZenlaDex.Pacs.Messaging.Events;
-using ZenlaDex.Pacs.Messaging.Activities;
 using ZenlaDex.Security;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Messaging;

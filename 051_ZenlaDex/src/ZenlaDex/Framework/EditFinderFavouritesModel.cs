@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using ZenlaDex.WorkListConstraints;
-using ZenlaDex.Client.Core.WorkListConstraints;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Client.Core.Resources;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Client.Core.Data;
 

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using ZenlaDex.WpfHostControl;
 
 namespace ZenlaDex.Framework 
 {

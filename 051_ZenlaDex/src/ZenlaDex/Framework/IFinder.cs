@@ -2,7 +2,6 @@ using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Scripting;
 using ZenlaDex.WorkListConstraints;
-using ZenlaDex.Client.WorkListCore.Framework;
 
 namespace ZenlaDex.Framework
 {

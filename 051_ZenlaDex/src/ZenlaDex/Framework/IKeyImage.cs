@@ -6,7 +6,6 @@ using ZenlaDex;
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Client.Core.Framework;
 
 namespace ZenlaDex.Framework
 {

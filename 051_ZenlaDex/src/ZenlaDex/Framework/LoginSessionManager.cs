@@ -1,13 +1,9 @@
 using System;
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Patient.Types;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Security.Client;
 using ZenlaDex.User.Security.Data;
-using ZenlaDex.Security.Data;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Widgets.SearchControl;
-using ZenlaDex.ApplicationFramework;
 using System.Linq;
 using ZenlaDex.Clinical.Data.Report;
 

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using ZenlaDex.Instrumentation;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.GraphicsResources;
-using ZenlaDex.Security.Data;
 
 namespace ZenlaDex.Framework
 {

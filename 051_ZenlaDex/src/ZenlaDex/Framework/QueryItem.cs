@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using ZenlaDex;
-using ZenlaDex.DataProvider;
 using ZenlaDex.GraphicsResources;
 using ZenlaDex.WorkListConstraints;
 using LR = ZenlaDex.LanguageResources.LR;

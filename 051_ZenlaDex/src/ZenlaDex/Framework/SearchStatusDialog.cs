@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using ZenlaDex;
 using ZenlaDex.Enterprise;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.Pacs.Client;
 using ZenlaDex.Pacs.Framework;
 using C1.Win.C1FlexGrid;
 using log4net;

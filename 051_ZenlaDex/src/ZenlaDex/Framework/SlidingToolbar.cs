@@ -5,10 +5,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using ZenlaDex.DataAccess;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.GraphicsResources;
-using ZenlaDex.ImageResources;
 
 namespace ZenlaDex.Framework 
 {

@@ -9,7 +9,6 @@ using System.Xml;
 using log4net;
 
 using ZenlaDex.Client.Core.Data;
-using ZenlaDex.Client.Core.Exceptions;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Data;

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using ZenlaDex.Framework;
-using ZenlaDex.Threading;
 
 using ZenlaDex.LanguageResources;
 

@@ -17,7 +17,6 @@ using Quatenex.FentaRa.ConfigurableGui.View.Interfaces;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
 using Quatenex.FentaRa.ConfigurableGui.View.Controls;
 
-using ZenlaDex.Pacs.BLL.PacsCore.Entities;
 using ZenlaDex.Framework;
 
 namespace ZenlaDex.Framework.Handlers

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ZenlaDex.Framework.Localization;
 using System.Web.Services;
 using ZenlaDex.Framework;
 using System.Collections;
@@ -9,7 +8,6 @@ using ZenlaDex.Security.Client;
 using ZenlaDex.User.Security.Web.Services.Proxy;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Clinical.Client;
 using System.Data;
 using System.Collections.Generic;
 

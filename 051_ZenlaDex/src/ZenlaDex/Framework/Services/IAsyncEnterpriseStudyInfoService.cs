@@ -17,7 +17,7 @@ namespace ZenlaDex.Framework.Services
   {
     // retrieves all studies of a patient from a selected location
     IAsyncResult BeginGetStudiesForPatientFromLocation(
-      Patient patient,
+      ZenlaDex.Clinical.Data.Patient patient,
       GlobalAeId location,
       AsyncCallback callback, object asyncState
     );
@@ -47,7 +47,7 @@ namespace ZenlaDex.Framework.Services
 
 
     IAsyncResult BeginGetStudiesForPatient(
-      Patient patient,
+      ZenlaDex.Clinical.Data.Patient patient,
       AsyncCallback callback, object asyncState
     );
 
@@ -55,7 +55,7 @@ namespace ZenlaDex.Framework.Services
 
 
     IAsyncResult BeginGetStudiesForPatientPartially(
-      Patient patient,
+      ZenlaDex.Clinical.Data.Patient patient,
       StudyProperty[] requestedProperties,
       AsyncCallback callback, object asyncState
     );

@@ -1,4 +1,3 @@
-using ZenlaDex.Security.Data;
 using log4net;
 using System;
 

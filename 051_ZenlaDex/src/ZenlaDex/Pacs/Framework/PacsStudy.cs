@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
-using ZenlaDex.Pacs.Grid.Shared;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Clinical.Data;
 

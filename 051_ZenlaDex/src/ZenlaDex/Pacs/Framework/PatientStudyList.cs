@@ -7,7 +7,6 @@ using System.Xml;
 using ZenlaDex;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Data;
 using log4net;
 
 #endregion
@@ -47,7 +46,7 @@ namespace ZenlaDex.Pacs.Framework
             }
         }
 
-        public Patient ThisPatient { get; set; }
+        public ZenlaDex.Framework.Patient ThisPatient { get; set; }
 
         private string currentSnapshot = "";
         public String CurrentSnapshot

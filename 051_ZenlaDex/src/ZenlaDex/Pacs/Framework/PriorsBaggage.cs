@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ZenlaDex.Framework.Services;
-using ZenlaDex.Framework.Events;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Framework;
 

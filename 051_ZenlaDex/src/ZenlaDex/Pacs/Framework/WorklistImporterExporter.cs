@@ -11,11 +11,9 @@ using LR = ZenlaDex.LanguageResources.LR;
 
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Client.Core.Data;
-using ZenlaDex.Client.Core.Exceptions;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Data;
 using ZenlaDex.WorkList;
 
 
