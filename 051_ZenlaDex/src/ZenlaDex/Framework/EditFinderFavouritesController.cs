@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
-using EnumeratedValueAttribute=ZenlaDex.Pacs.Framework.EnumeratedValueAttribute;
+using EnumeratedValueAttribute=ZenlaDex.Framework.EnumeratedValueAttribute;
 
 namespace ZenlaDex.Framework
 {

@@ -14,7 +14,6 @@ using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.Web.Services.Proxy;
 using ZenlaDex.User.Security.Web.Services.Proxy;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.Framework.Shell;
 using ZenlaDex.Pacs.Framework;
 
 namespace ZenlaDex.Framework
