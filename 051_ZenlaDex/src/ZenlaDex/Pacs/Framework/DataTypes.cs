@@ -21,6 +21,20 @@ namespace ZenlaDex.Pacs.Framework
         UnixDateTime,
         LossyCompressedStatus,
         DateTimeVerified,
-        Priority
+        Priority,
+
+        // Other names the parts use for the same data types.
+        date = Date,
+        DateOnly = Date,
+        time = Time,
+        TimeOnly = Time,
+        DICOM_PN = Name,
+        PersonName = Name,
+        PATIENT_NAME = Name,
+        AGE = Age,
+        GENDER = Sex,
+        PRIORITY = Priority,
+        STUDY_PRIORITY_IDENTIFIER = Priority,
+        STUDY_STATUS = PacsStatusCode
     }
 }

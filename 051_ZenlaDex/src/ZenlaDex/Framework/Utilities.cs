@@ -1,0 +1,526 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Text;
+using System.Windows.Forms;
+using log4net;
+using ZenlaDex.Framework.Formatting;
+using ZenlaDex.LanguageResources;
+using ZenlaDex.Pacs.Framework;
+
+namespace ZenlaDex.Framework
+{
+	/// <summary>
+	/// Helpers the client's parts share: the platform check at start, the display formats of DICOM
+	/// data (dates, times, names, ages...), and small conversions.
+	/// </summary>
+	public static class Utilities
+	{
+		private static readonly ILog log = LogManager.GetLogger(typeof(Utilities));
+
+		/// <summary>
+		/// What a work list asks of the cycle button.
+		/// </summary>
+		public enum CycleButtonRequestTypes
+		{
+			ClearCycleWorklist
+		}
+
+		/// <summary>
+		/// How a DICOM person name (Last^First^Middle^Prefix^Suffix) is shown.
+		/// </summary>
+		public enum FormatNameOption
+		{
+			/// <summary>Every part, last name first: "Last, First, Middle, Prefix, Suffix".</summary>
+			Complete,
+			/// <summary>Every part, first name first: "Prefix First Middle Last Suffix".</summary>
+			CompleteFirstToLast,
+			/// <summary>"First Last".</summary>
+			FirstLast,
+			/// <summary>"First M. Last".</summary>
+			FirstMiddleInitialLast,
+			/// <summary>"First Middle Last".</summary>
+			FirstMiddleLast,
+			/// <summary>"Last First".</summary>
+			LastFirst,
+			/// <summary>"Last, First".</summary>
+			LastComma
+		}
+
+		#region Platform
+
+		/// <summary>
+		/// True on the platforms the client runs on: Windows NT 6.1 (Windows 7) or later, and Unix
+		/// under Mono, where the Windows calls the client makes go to the build's stand-ins.
+		/// </summary>
+		public static bool CanIRunOnThisOs()
+		{
+			OperatingSystem os = Environment.OSVersion;
+			switch (os.Platform)
+			{
+				case PlatformID.Win32NT:
+					return os.Version >= new Version(6, 1);
+				case PlatformID.Unix:
+					return Type.GetType("Mono.Runtime") != null;
+				default:
+					return false;
+			}
+		}
+
+		/// <summary>
+		/// Tells the user the operating system is not supported.
+		/// </summary>
+		public static void DisplayUnsupportedOsMessageBox()
+		{
+			log.Error("DisplayUnsupportedOsMessageBox: unsupported operating system " + Environment.OSVersion);
+			MessageBox.Show(LR.GetString("LR_UNSUPPORTED_OS"), LR.GetString("LR_ERROR_OCCURRED"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+		}
+
+		#endregion
+
+		#region Display formats
+
+		/// <summary>
+		/// A DICOM date (yyyyMMdd) as a short date of the current culture; other text unchanged.
+		/// </summary>
+		public static string FormatDate(string dicomDate)
+		{
+			if (string.IsNullOrEmpty(dicomDate))
+				return string.Empty;
+
+			DateTime date;
+			string trimmed = dicomDate.Trim();
+			if (trimmed.Length >= 8 && DateTime.TryParseExact(trimmed.Substring(0, 8), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+				return date.ToShortDateString();
+			return dicomDate;
+		}
+
+		/// <summary>
+		/// A DICOM time (HHmm, HHmmss or HHmmss.ffffff) as a short time of the current culture;
+		/// other text unchanged.
+		/// </summary>
+		public static string FormatTime(string dicomTime)
+		{
+			if (string.IsNullOrEmpty(dicomTime))
+				return string.Empty;
+
+			TimeSpan time;
+			if (TryParseDicomTime(dicomTime, out time))
+				return FormatTime(DateTime.Today.Add(time));
+			return dicomTime;
+		}
+
+		/// <summary>
+		/// The time of day as a short time of the current culture.
+		/// </summary>
+		public static string FormatTime(DateTime dateTime)
+		{
+			return dateTime.ToShortTimeString();
+		}
+
+		/// <summary>
+		/// A DICOM person name shown complete, last name first.
+		/// </summary>
+		public static string FormatName(string dicomName)
+		{
+			if (string.IsNullOrEmpty(dicomName))
+				return string.Empty;
+			return new DicomNameFormatter().Format(dicomName);
+		}
+
+		/// <summary>
+		/// A DICOM person name shown as the option says.
+		/// </summary>
+		public static string FormatName(string dicomName, FormatNameOption option)
+		{
+			if (string.IsNullOrEmpty(dicomName))
+				return string.Empty;
+
+			// Only the single byte group of the name is shown.
+			string name = dicomName.Split('=')[0];
+			string[] parts = name.Split('^');
+			string last = Part(parts, 0), first = Part(parts, 1), middle = Part(parts, 2), prefix = Part(parts, 3), suffix = Part(parts, 4);
+
+			switch (option)
+			{
+				case FormatNameOption.CompleteFirstToLast:
+					return Join(" ", prefix, first, middle, last, suffix);
+				case FormatNameOption.FirstLast:
+					return Join(" ", first, last);
+				case FormatNameOption.FirstMiddleInitialLast:
+					return Join(" ", first, middle.Length > 0 ? middle.Substring(0, 1) + "." : string.Empty, last);
+				case FormatNameOption.FirstMiddleLast:
+					return Join(" ", first, middle, last);
+				case FormatNameOption.LastFirst:
+					return Join(" ", last, first);
+				case FormatNameOption.LastComma:
+					return Join(", ", last, first);
+				default:
+					return FormatName(dicomName);
+			}
+		}
+
+		/// <summary>
+		/// The raw value shown in the format of its data type.
+		/// </summary>
+		public static string FormatData(DataTypes dataType, string rawData)
+		{
+			return FormatData(dataType, string.Empty, rawData);
+		}
+
+		/// <summary>
+		/// The raw value of the attribute shown in the format of its data type.
+		/// </summary>
+		public static string FormatData(DataTypes dataType, string attributeName, string rawData)
+		{
+			if (rawData == null)
+				return string.Empty;
+
+			switch (dataType)
+			{
+				case DataTypes.Name:
+					return FormatName(rawData);
+				case DataTypes.Date:
+					return FormatDate(rawData);
+				case DataTypes.Time:
+					return FormatTime(rawData);
+				case DataTypes.Sex:
+					return new DicomSexFormatter().Format(rawData);
+				case DataTypes.Age:
+					return new AgeFormatter().Format(rawData);
+				case DataTypes.DicomAge:
+					return new DicomAgeFormatter().Format(rawData);
+				case DataTypes.PacsStatusCode:
+					return new PacsStudyStatusFormatter().Format(rawData);
+				case DataTypes.UnixDateTime:
+					return new UnixTimestampFormatter().Format(rawData);
+				case DataTypes.LossyCompressedStatus:
+					return new LossyCompressedFormatter().Format(rawData);
+				case DataTypes.Priority:
+					return new StudyPriorityFormatter().Format(rawData);
+				case DataTypes.DateTimeVerified:
+					return FormatDateTime(rawData);
+				default:
+					return rawData;
+			}
+		}
+
+		/// <summary>
+		/// A DICOM date time (yyyyMMddHHmmss...) as short date and short time.
+		/// </summary>
+		private static string FormatDateTime(string dicomDateTime)
+		{
+			string trimmed = dicomDateTime.Trim();
+			if (trimmed.Length <= 8)
+				return FormatDate(trimmed);
+			return FormatDate(trimmed.Substring(0, 8)) + " " + FormatTime(trimmed.Substring(8));
+		}
+
+		/// <summary>
+		/// An age in days as the largest whole unit (years, months, weeks or days).
+		/// </summary>
+		public static string ConvertAgeForDisplay(int days)
+		{
+			return new AgeFormatter().Format(days.ToString(CultureInfo.InvariantCulture));
+		}
+
+		/// <summary>
+		/// An age in the unit (D days, W weeks, M months, Y years) in days.
+		/// </summary>
+		public static int ConvertAgeToDays(string unit, int value)
+		{
+			switch ((unit ?? string.Empty).Trim().ToUpperInvariant())
+			{
+				case "W": return value * 7;
+				case "M": return value * 30;
+				case "Y": return value * 365;
+				default: return value;
+			}
+		}
+
+		/// <summary>
+		/// True when the age range in days is exactly one whole unit (for example 5 years is
+		/// 1825 to 2189 days).
+		/// </summary>
+		public static bool IsThisAnExactAgeMatch(int ageMin, int ageMax, int unitInDays)
+		{
+			return unitInDays > 0 && ageMin % unitInDays == 0 && ageMax == ageMin + unitInDays - 1;
+		}
+
+		/// <summary>
+		/// The text cut to at most maxLines lines and maxLength characters, "..." marking a cut.
+		/// </summary>
+		public static string ConstrainString(string text, int maxLines, int maxLength)
+		{
+			if (string.IsNullOrEmpty(text))
+				return text ?? string.Empty;
+
+			bool cut = false;
+			string[] lines = text.Replace("\r\n", "\n").Split('\n');
+			if (lines.Length > maxLines)
+			{
+				Array.Resize(ref lines, maxLines);
+				cut = true;
+			}
+			string result = string.Join(Environment.NewLine, lines);
+			if (result.Length > maxLength)
+			{
+				result = result.Substring(0, maxLength);
+				cut = true;
+			}
+			return cut ? result + "..." : result;
+		}
+
+		/// <summary>
+		/// A size in bytes in megabytes with the given number of decimals, "MB" appended.
+		/// </summary>
+		public static string FormatBytesToMB(long bytes, int decimals)
+		{
+			double megabytes = bytes / (1024.0 * 1024.0);
+			return Math.Round(megabytes, decimals).ToString("N" + decimals, CultureInfo.CurrentCulture) + " MB";
+		}
+
+		/// <summary>
+		/// The list item with its commas turned into DICOM name separators (carets), in the casing given.
+		/// </summary>
+		public static string ReplaceCommasWithCarets(string text, CharacterCasing casing)
+		{
+			if (text == null)
+				return null;
+
+			string result = text.Replace(",", "^").Replace(" ", string.Empty);
+			switch (casing)
+			{
+				case CharacterCasing.Upper: return result.ToUpper(CultureInfo.CurrentCulture);
+				case CharacterCasing.Lower: return result.ToLower(CultureInfo.CurrentCulture);
+				default: return result;
+			}
+		}
+
+		#endregion
+
+		#region DICOM dates and times
+
+		/// <summary>
+		/// The date as a DICOM date (yyyyMMdd).
+		/// </summary>
+		public static string ConvertDateToDicom(DateTime date)
+		{
+			return date.ToString("yyyyMMdd", CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>
+		/// The DICOM date and time as one DateTime: an empty date gives the time on
+		/// DateTime.MinValue, an empty time midnight.
+		/// </summary>
+		public static DateTime GetDateTimeFromDicom(string dicomDate, string dicomTime)
+		{
+			DateTime result = DateTime.MinValue;
+			if (!string.IsNullOrEmpty(dicomDate) && dicomDate.Trim().Length >= 8)
+			{
+				DateTime.TryParseExact(dicomDate.Trim().Substring(0, 8), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out result);
+			}
+			TimeSpan time;
+			if (!string.IsNullOrEmpty(dicomTime) && TryParseDicomTime(dicomTime, out time))
+			{
+				result = result.Add(time);
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Year, month and day of a DICOM date; they stay unchanged when the date cannot be read.
+		/// </summary>
+		public static void GetYearMonthDayFromDicomDate(string dicomDate, ref int year, ref int month, ref int day)
+		{
+			DateTime date;
+			if (!string.IsNullOrEmpty(dicomDate) && dicomDate.Trim().Length >= 8
+				&& DateTime.TryParseExact(dicomDate.Trim().Substring(0, 8), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
+			{
+				year = date.Year;
+				month = date.Month;
+				day = date.Day;
+			}
+		}
+
+		/// <summary>
+		/// A date and time written by the server (round trip or invariant format).
+		/// </summary>
+		public static DateTime GetDateTimeFromString(string text)
+		{
+			DateTime result;
+			if (DateTime.TryParse(text, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out result))
+				return result;
+			return DateTime.Parse(text, CultureInfo.CurrentCulture);
+		}
+
+		/// <summary>
+		/// The client time moved to the application server's clock (by the offset the last login measured).
+		/// </summary>
+		public static DateTime GetServerOffsetDateTime(DateTime dateTime)
+		{
+			LoginSession session = LoginSessionManager.GetDefaultSession();
+			return session != null ? dateTime.Subtract(session.ClientTimeOffset) : dateTime;
+		}
+
+		/// <summary>
+		/// True when both are the same calendar day.
+		/// </summary>
+		public static bool CompareDays(DateTime first, DateTime second)
+		{
+			return first.Date == second.Date;
+		}
+
+		private static bool TryParseDicomTime(string dicomTime, out TimeSpan time)
+		{
+			time = TimeSpan.Zero;
+			string text = dicomTime.Trim().Replace(":", string.Empty);
+			int dot = text.IndexOf('.');
+			string fraction = dot >= 0 ? text.Substring(dot + 1) : string.Empty;
+			if (dot >= 0)
+				text = text.Substring(0, dot);
+			if (text.Length < 2 || text.Length > 6 || text.Length % 2 != 0)
+				return false;
+
+			int hours, minutes = 0, seconds = 0;
+			if (!int.TryParse(text.Substring(0, 2), NumberStyles.None, CultureInfo.InvariantCulture, out hours)
+				|| (text.Length >= 4 && !int.TryParse(text.Substring(2, 2), NumberStyles.None, CultureInfo.InvariantCulture, out minutes))
+				|| (text.Length == 6 && !int.TryParse(text.Substring(4, 2), NumberStyles.None, CultureInfo.InvariantCulture, out seconds)))
+				return false;
+			if (hours > 23 || minutes > 59 || seconds > 60)
+				return false;
+
+			int milliseconds = 0;
+			if (fraction.Length > 0)
+			{
+				int.TryParse((fraction + "000").Substring(0, 3), NumberStyles.None, CultureInfo.InvariantCulture, out milliseconds);
+			}
+			time = new TimeSpan(0, hours, minutes, Math.Min(seconds, 59), milliseconds);
+			return true;
+		}
+
+		#endregion
+
+		#region Small conversions and checks
+
+		/// <summary>
+		/// Reads a setting's true or false (also 1/0 and yes/no); false when it cannot be read.
+		/// </summary>
+		public static bool BooleanTryParse(string text, out bool value)
+		{
+			value = false;
+			if (text == null)
+				return false;
+
+			switch (text.Trim().ToLowerInvariant())
+			{
+				case "true":
+				case "1":
+				case "yes":
+					value = true;
+					return true;
+				case "false":
+				case "0":
+				case "no":
+					value = false;
+					return true;
+				default:
+					return false;
+			}
+		}
+
+		public static bool IsStringNullOrEmpty(string text)
+		{
+			return text == null || text.Trim().Length == 0;
+		}
+
+		/// <summary>
+		/// True when the text is a number.
+		/// </summary>
+		public static bool IsNumeric(string text)
+		{
+			double number;
+			return !string.IsNullOrEmpty(text) && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number);
+		}
+
+		/// <summary>
+		/// True for a TCP port number (1 to 65535).
+		/// </summary>
+		public static bool IsValidPort(string text)
+		{
+			int port;
+			return int.TryParse(text, NumberStyles.None, CultureInfo.InvariantCulture, out port) && port > 0 && port <= 65535;
+		}
+
+		/// <summary>
+		/// True when a process of that name runs on this machine.
+		/// </summary>
+		public static bool IsProcessRunning(string processName)
+		{
+			Process[] processes = Process.GetProcessesByName(processName);
+			foreach (Process process in processes)
+			{
+				process.Dispose();
+			}
+			return processes.Length > 0;
+		}
+
+		/// <summary>
+		/// Opens the address in the user's web browser.
+		/// </summary>
+		public static void LaunchBrowser(string url)
+		{
+			if (string.IsNullOrEmpty(url))
+				return;
+
+			try
+			{
+				Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
+			}
+			catch (Exception ex)
+			{
+				log.Error("LaunchBrowser: could not open " + url, ex);
+			}
+		}
+
+		/// <summary>
+		/// A deep copy of a serializable object.
+		/// </summary>
+		public static T DeepClone<T>(T source)
+		{
+			if (ReferenceEquals(source, null))
+				return source;
+
+			using (MemoryStream stream = new MemoryStream())
+			{
+				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Serialize(stream, source);
+				stream.Position = 0;
+				return (T)formatter.Deserialize(stream);
+			}
+		}
+
+		#endregion
+
+		private static string Part(string[] parts, int index)
+		{
+			return index < parts.Length ? parts[index].Trim() : string.Empty;
+		}
+
+		private static string Join(string separator, params string[] parts)
+		{
+			StringBuilder result = new StringBuilder();
+			foreach (string part in parts)
+			{
+				if (string.IsNullOrEmpty(part))
+					continue;
+				if (result.Length > 0)
+					result.Append(separator);
+				result.Append(part);
+			}
+			return result.ToString();
+		}
+	}
+}
