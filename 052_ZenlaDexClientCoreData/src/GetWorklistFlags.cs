@@ -12,6 +12,19 @@ namespace ZenlaDex.Client.Core.Data
     AllSelected = 1,
     PassedPriorityGroupingRules = 2,
     PassedPriorityGroupingRulesIncludeNonGrouped = 3,
-    GlobalStudyIDs = 4
+    GlobalStudyIDs = 4,
+    /// <summary>
+    /// The items the priority grouping rules pass, in the order of the rules' priority or of
+    /// their ordinals.
+    /// </summary>
+    PriorityGroupingRulePriorityFunction = 5,
+    PriorityGroupingRuleOrdinalFunction = 6,
+
+    // Other names the parts use for the values above.
+    All = AllItems,
+    SelectedOnly = AllSelected,
+    CycleAllRecords = AllItems,
+    CycleSelectedGroups = PassedPriorityGroupingRules,
+    CycleRecordsWithoutGroup = PassedPriorityGroupingRulesIncludeNonGrouped
   }
 }

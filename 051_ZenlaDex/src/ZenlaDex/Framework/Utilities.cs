@@ -468,6 +468,31 @@ namespace ZenlaDex.Framework
 		}
 
 		/// <summary>
+		/// True when the status change came from the user of this session (user@domain) on this
+		/// station (its host name or one of its addresses).
+		/// </summary>
+		public static bool SameUser(ZenlaDex.Messaging.PacsClient.StudyStatusChangedMessage message)
+		{
+			LoginSession session = LoginSessionManager.GetDefaultSession();
+			if (message == null || session == null)
+				return false;
+
+			string user = session.UserId + "@" + session.Domain;
+			if (!string.Equals(user, message.UserNameOfChangeInitiator, StringComparison.OrdinalIgnoreCase))
+				return false;
+
+			string host = message.HostnameOfChangeInitiator;
+			if (string.Equals(host, System.Net.Dns.GetHostName(), StringComparison.OrdinalIgnoreCase))
+				return true;
+			foreach (System.Net.IPAddress address in System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName()))
+			{
+				if (string.Equals(host, address.ToString(), StringComparison.OrdinalIgnoreCase))
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// Opens the address in the user's web browser.
 		/// </summary>
 		public static void LaunchBrowser(string url)
