@@ -29,7 +29,7 @@ namespace ZenlaDex.Framework.Services
         public AsyncWorkListService()
             : base(LoginSessionManager.GetDefaultSession())
         {
-            Uri urlobj = ApplicationConfiguration.GetServiceUri("WorkListWebService");
+            Uri urlobj = ZenlaDex.Pacs.Framework.ApplicationConfiguration.GetServiceUri("WorkListWebService");
             Url = urlobj.ToString(); 
         }
 

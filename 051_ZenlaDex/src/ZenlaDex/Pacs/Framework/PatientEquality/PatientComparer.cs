@@ -60,7 +60,7 @@ namespace ZenlaDex.Pacs.Framework.PatientEquality
         	if (returnResult != 0)
         	{
         		IPatientLinkManager linkManager;
-        		linkManager = ZenlaDex.Pacs.Framework.PatientEquality.PatientLinkManager.Instance;
+        		linkManager = ZenlaDex.Pacs.Framework.PatientLinkManager.Instance;
         		
         		// Linked patients compare as 0, so sorting or searching treats them as the same
         		// patient even though their identifiers differ.
