@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ZenlaDex.Framework.Localization;
 using System.Web.Services;
 using ZenlaDex.Framework;
 using System.Collections;
@@ -9,7 +8,6 @@ using ZenlaDex.Security.Client;
 using ZenlaDex.User.Security.Web.Services.Proxy;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Clinical.Client;
 using System.Data;
 using System.Collections.Generic;
 
@@ -31,7 +29,7 @@ namespace ZenlaDex.Framework.Services
         public AsyncWorkListService()
             : base(LoginSessionManager.GetDefaultSession())
         {
-            Uri urlobj = ApplicationConfiguration.GetServiceUri("WorkListWebService");
+            Uri urlobj = ZenlaDex.Pacs.Framework.ApplicationConfiguration.GetServiceUri("WorkListWebService");
             Url = urlobj.ToString(); 
         }
 
