@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using ZenlaDex.Framework.Data;
 
 namespace ZenlaDex.Pacs.Data
 {
