@@ -34,8 +34,11 @@ namespace ZenlaDex.Authentication.SmartCard
         internal const uint CKS_RW_SO_FUNCTIONS = 4;
         #endregion States
         #region User types
+        internal static class CK_USERTYPE
+        {
         internal const uint CKU_SO = 0;
         internal const uint CKU_USER = 1;
+        }
         #endregion User types
         #region Flags
         internal const uint CKF_BLOCK = 0x00000000;

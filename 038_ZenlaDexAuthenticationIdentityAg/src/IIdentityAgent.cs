@@ -24,7 +24,11 @@ namespace ZenlaDex.Authentication.IdentityAgent
         /// <summary>
         /// Operation failed
         /// </summary>
-        FAILED
+        FAILED,
+        // The names the token factory (071) uses for the same results.
+        SUCCEED = SUCCESS,
+        NOT_AUTHENTICATED = SELF_SIGNED,
+        TID_NOT_FOUND = FAILED
     }
 
     /// <summary>
@@ -39,7 +43,9 @@ namespace ZenlaDex.Authentication.IdentityAgent
         /// <summary>
         /// Identity Agent new ticket to include in request header
         /// </summary>
-        NEW_TICKET
+        NEW_TICKET,
+        // The name the token factory (071) uses for a ticket for the card's credentials.
+        CERT_CREDENTIALS = TICKET
     };
     
     /// <summary>

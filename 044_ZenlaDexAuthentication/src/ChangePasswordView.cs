@@ -8,7 +8,6 @@ using System.Drawing;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.GraphicsResources;
-using ZenlaDex.Role;
 using log4net;
 
 namespace ZenlaDex.Authentication

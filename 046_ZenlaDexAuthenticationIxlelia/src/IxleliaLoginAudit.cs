@@ -27,7 +27,7 @@ namespace ZenlaDex.Authentication.Ixlelia
 
             entityList[0].EVENT_CLASS = MapClassType.SecurityAlert;
 
-            LoginSessionManager session = LoginSessionManager.GetDefaultSession();
+            LoginSession session = LoginSessionManager.GetDefaultSession();
             // USER_ID and DATA_ID both carry the default session's user id.
             entityList[0].USER_ID = session.UserId;
 

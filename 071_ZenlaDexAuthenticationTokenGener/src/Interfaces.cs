@@ -26,6 +26,12 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
         FAILED,
         SELF_SIGNED,
         INVALID_PIN,
-        NO_CARD
+        NO_CARD,
+        // The names the login module (046) uses for the same results.
+        Success = SUCCESS,
+        Failure = FAILED,
+        NoSmartCard = SELF_SIGNED,
+        BadPIN = INVALID_PIN,
+        NoCardInReader = NO_CARD
     }
 }

@@ -12,7 +12,10 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
     public enum AuthenticateTypeEnum
     {
         NHS,
-        SMART_CARD
+        SMART_CARD,
+        // The names the login module (046) uses for the same types.
+        IA = NHS,
+        SmartCard = SMART_CARD
     }
 
     public class TokenGenerator
