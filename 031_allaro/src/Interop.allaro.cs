@@ -219,9 +219,10 @@ namespace allaro
         /// getter, so LastAction cannot be assigned. Its four slots line up with the four
         /// parameters of DoAction.
         /// </summary>
-        [System.Runtime.CompilerServices.IndexerName("LastAction")]
+        // LastAction getter: C# allows no ref parameters on an indexer, so it is declared as the get_LastAction method an indexer compiles to (same slot).
         [System.Runtime.InteropServices.DispIdAttribute(1745027093)]
-        bool this[[System.Runtime.InteropServices.InAttribute()]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        bool get_LastAction([System.Runtime.InteropServices.InAttribute()]
         [System.Runtime.InteropServices.OutAttribute()]
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         ref string prm1, [System.Runtime.InteropServices.InAttribute()]
@@ -233,9 +234,7 @@ namespace allaro
         ref string prm3, [System.Runtime.InteropServices.InAttribute()]
         [System.Runtime.InteropServices.OutAttribute()]
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        ref string prm4] { [System.Runtime.InteropServices.DispIdAttribute(1745027093)]
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        get; }
+        ref string prm4);
         
         /// <summary>
         /// AccessionNumber and BrokerDSN come after the LastAction indexer in slot order. Moving
@@ -449,9 +448,10 @@ namespace allaro
         /// Same in/out behaviour as the LastAction indexer in context_server___v0: values in the
         /// caller's variables go in, and the server's values are copied back.
         /// </summary>
-        [System.Runtime.CompilerServices.IndexerName("LastAction")]
+        // LastAction getter: C# allows no ref parameters on an indexer, so it is declared as the get_LastAction method an indexer compiles to (same slot).
         [System.Runtime.InteropServices.DispIdAttribute(1745027093)]
-        bool this[[System.Runtime.InteropServices.InAttribute()]
+        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        bool get_LastAction([System.Runtime.InteropServices.InAttribute()]
         [System.Runtime.InteropServices.OutAttribute()]
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
         ref string prm1, [System.Runtime.InteropServices.InAttribute()]
@@ -463,9 +463,7 @@ namespace allaro
         ref string prm3, [System.Runtime.InteropServices.InAttribute()]
         [System.Runtime.InteropServices.OutAttribute()]
         [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.BStr)]
-        ref string prm4] { [System.Runtime.InteropServices.DispIdAttribute(1745027093)]
-        [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        get; }
+        ref string prm4);
         
         [System.Runtime.InteropServices.DispIdAttribute(1745027092)]
         string AccessionNumber { [System.Runtime.InteropServices.DispIdAttribute(1745027092)]

@@ -107,64 +107,50 @@ namespace Interop.TalkStation
     /// Each delegate must keep exactly the parameter list and ref modifiers of the matching
     /// interface member, or binding the handler fails at runtime.
     /// </summary>
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    // (The TypeLibType(FHidden) the type library gives the delegates is left off: C# takes it only on classes, structs, enums and interfaces.)
     [ComVisible(false)]
     public delegate void __CApplication_ActionIssuedEventHandler([In] short nAction);
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void __CApplication_AppStateChangedEventHandler([In][Out] ref int qAppState);
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void __CApplication_DictationModeEventHandler([In][Out] ref bool bMode);
 
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void __CApplication_HasFocusOccurrenceEventHandler();
 
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void __CApplication_KeyDownEventHandler([In][Out] ref short KeyCode, [In][Out] ref short Shift);
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void __CApplication_KeyPressEventHandler([In][Out] ref short KeyAscii);
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void __CApplication_KeyUpEventHandler([In][Out] ref short KeyCode, [In][Out] ref short Shift);
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void __CApplication_LostFocusOccurrenceEventHandler();
 
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void __CApplication_ReportStateChangedEventHandler([In][Out] ref int qReportState);
 
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void __CApplication_SignOffOccurrenceEventHandler();
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void __CApplication_SpeechMicButtonDownEventHandler([In] short buttonCode, [In] short Shift);
 
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     [ComVisible(false)]
     public delegate void __CApplication_SpeechMicButtonUpEventHandler([In] short buttonCode, [In] short Shift);
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void __CApplication_StartDictationOccurrenceEventHandler();
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void __CApplication_StopDictationOccurrenceEventHandler();
 
     [ComVisible(false)]
-    [TypeLibType(TypeLibTypeFlags.FHidden)]
     public delegate void __CApplication_WindowStateChangedEventHandler([In][Out] ref short WindowState);
 
     /// <summary>

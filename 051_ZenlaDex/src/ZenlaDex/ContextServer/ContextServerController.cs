@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using ZenlaDex.Framework;
 using ZenlaDex.ContextServer;
-using TalkStation;
+using Interop.TalkStation;
 using System.Runtime.InteropServices;
 
 
