@@ -124,6 +124,33 @@ namespace ZenlaDex.ContextServer
         private context_server contextServer;
 
         /// <summary>
+        /// Connects to the context server and forwards its events to this wrapper's events through
+        /// the callbacks below.
+        /// </summary>
+        public ContextServerWrapper()
+        {
+            contextServer = new context_server();
+            contextServer.ScreenAttributeChange += new __context_server_ScreenAttributeChangeEventHandler(contextServer_ScreenAttributeChange);
+            contextServer.FontChange += new __context_server_FontChangeEventHandler(contextServer_FontChange);
+            contextServer.IconSizeChange += new __context_server_IconSizeChangeEventHandler(contextServer_IconSizeChange);
+            contextServer.StudyIdentifierChange += new __context_server_StudyIdentifierChangeEventHandler(contextServer_StudyIdentifierChange);
+            contextServer.PatientIdentifierChange += new __context_server_PatientIdentifierChangeEventHandler(contextServer_PatientIdentifierChange);
+            contextServer.AccessionNumberChange += new __context_server_AccessionNumberChangeEventHandler(contextServer_AccessionNumberChange);
+            contextServer.ApplicationNameChange += new __context_server_ApplicationNameChangeEventHandler(contextServer_ApplicationNameChange);
+            contextServer.UserNameChange += new __context_server_UserNameChangeEventHandler(contextServer_UserNameChange);
+            contextServer.PasswordChange += new __context_server_PasswordChangeEventHandler(contextServer_PasswordChange);
+            contextServer.AlwaysOnTopChange += new __context_server_AlwaysOnTopChangeEventHandler(contextServer_AlwaysOnTopChange);
+            contextServer.PerformUserValidationTrigger += new __context_server_PerformUserValidationTriggerEventHandler(contextServer_PerformUserValidationTrigger);
+            contextServer.LaunchApplicationTrigger += new __context_server_LaunchApplicationTriggerEventHandler(contextServer_LaunchApplicationTrigger);
+            contextServer.ResetDisplayListTrigger += new __context_server_ResetDisplayListTriggerEventHandler(contextServer_ResetDisplayListTrigger);
+            contextServer.AddToDisplayListTrigger += new __context_server_AddToDisplayListTriggerEventHandler(contextServer_AddToDisplayListTrigger);
+            contextServer.StudyReadTrigger += new __context_server_StudyReadTriggerEventHandler(contextServer_StudyReadTrigger);
+            contextServer.ShowDisplayListTrigger += new __context_server_ShowDisplayListTriggerEventHandler(contextServer_ShowDisplayListTrigger);
+            contextServer.StudyStatusChange += new __context_server_StudyStatusChangeEventHandler(contextServer_StudyStatusChange);
+            contextServer.action += new __context_server_actionEventHandler(contextServer_action);
+        }
+
+        /// <summary>
         /// Callback for ScreenAttributeChange
         /// </summary>
         private void contextServer_ScreenAttributeChange(int Number_of_x_monitors, int number_of_y_screens,

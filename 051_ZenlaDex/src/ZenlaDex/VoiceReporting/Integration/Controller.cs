@@ -1545,6 +1545,32 @@ namespace ZenlaDex.VoiceReporting.Integration
 		#region Private Section
 
 		/// <summary>
+		/// Hooks the TalkStation application's events to the handlers above. Does nothing while there
+		/// is no application object.
+		/// </summary>
+		private static void SetEvents()
+		{
+			if (tsApplication == null)
+			{
+				return;
+			}
+
+			tsApplication.AppStateChanged += new __CApplication_AppStateChangedEventHandler(tsApplication_AppStateChanged);
+			tsApplication.ClearOccurrence += new __CApplication_ClearOccurrenceEventHandler(tsApplication_ClearOccurence);
+			tsApplication.DiscardOccurrence += new __CApplication_DiscardOccurrenceEventHandler(tsApplication_DiscardOccurence);
+			tsApplication.HasFocusOccurrence += new __CApplication_HasFocusOccurrenceEventHandler(tsApplication_HasFocusOccurence);
+			tsApplication.LostFocusOccurrence += new __CApplication_LostFocusOccurrenceEventHandler(tsApplication_LostFocusOccurence);
+			tsApplication.StartDictationOccurrence += new __CApplication_StartDictationOccurrenceEventHandler(tsApplication_StartDictationOccurence);
+			tsApplication.StopDictationOccurrence += new __CApplication_StopDictationOccurrenceEventHandler(tsApplication_StopDictationOccurence);
+			tsApplication.SendToCorrectionistOccurrence += new __CApplication_SendToCorrectionistOccurrenceEventHandler(tsApplication_SendToCorrectionistOccurance);
+			tsApplication.SignOffOccurrence += new __CApplication_SignOffOccurrenceEventHandler(tsApplication_SignOffOccurence);
+			tsApplication.SpeechMicButtonUp += new __CApplication_SpeechMicButtonUpEventHandler(tsApplication_SpeechMicButtonUp);
+			tsApplication.ReportStateChangedEx += new __CApplication_ReportStateChangedExEventHandler(tsApplication_ReportStateChangedEx);
+			tsApplication.__CApplication_Event_DictationMode += new __CApplication_DictationModeEventHandler(tsApplication___CApplication_Event_DictationMode);
+			tsApplication.ActionIssued += new __CApplication_ActionIssuedEventHandler(tsApplication_ActionIssued);
+		}
+
+		/// <summary>
 		/// This method will init the logon thread.  This will prevent .Net
 		/// from blowing its cache when talkstation dialog windows are being opened
 		/// closed and thrown around.
