@@ -535,6 +535,17 @@ namespace C1.Win.C1FlexGrid
         }
 
         public void AutoSizeCols() { }
+        // widths of columns col1..col2 set to their widest cell text, in the cell's font, plus extraSpace pixels
+        public void AutoSizeCols(int col1, int col2, int extraSpace)
+        {
+            for (int c = Math.Max(col1, 0); c <= col2 && c < Cols.Count; c++)
+            {
+                int w = 0;
+                for (int r = 0; r < Rows.Count; r++)
+                    if (Rows[r].Visible) w = Math.Max(w, TextRenderer.MeasureText(GetDataDisplay(r, c), GetCellStyleDisplay(r, c).Font).Width);
+                Cols[c].Width = w + extraSpace;
+            }
+        }
         public void AutoSizeCol(int c) { }
         public void AutoSizeRows() { }
         public void AutoSizeRow(int r) { }

@@ -222,7 +222,7 @@ namespace ZenlaDex.Pacs.Framework
 		private char barcodePostfix;
 		private string barcodeAttributeName = null;
 		[NonSerialized]
-		private BarCodeActions barcodeAction = null;
+		private BarCodeActions barcodeAction;
 		/// <summary>
 		/// LoadConfiguration sets this to Simple again, whatever value was assigned before loading.
 		/// </summary>

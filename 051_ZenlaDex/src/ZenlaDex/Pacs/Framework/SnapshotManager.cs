@@ -798,7 +798,7 @@ namespace ZenlaDex.Pacs.Framework
                     string creator = LoginSessionManager.GetDefaultSession().UserName;
 
                     // The whole document is stored, not just the SNAPSHOT element.
-                    ZenlaDex.Pacs.Data.SnapshotInfo info = new ZenlaDex.Pacs.Data.SnapshotInfo(name, creator, doc.OuterXml);
+                    SnapshotInfo info = new SnapshotInfo(name, creator, doc.OuterXml);
                     // The result is returned only when SnapshotInfo reports itself valid;
                     // otherwise null.
                     if (info.Valid)

@@ -41,7 +41,7 @@ namespace ZenlaDex.Pacs.Framework
 
                     if (studyInfo.Order.Patient.Name != null)
                     {
-                        patientName = Utilities.FormatName(studyInfo.Order.Patient.Name.SingleByteName);
+                        patientName = Utilities.FormatName(ZenlaDex.Pacs.Data.MvfUtils.ConcatenateNameType(studyInfo.Order.Patient.Name.SingleByteName));
                     }
                 }
             }

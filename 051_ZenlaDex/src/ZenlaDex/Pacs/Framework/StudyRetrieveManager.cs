@@ -331,7 +331,7 @@ namespace ZenlaDex.Pacs.Framework
             // The study leaves the pending set only when its best location is fully web or
             // compression is off. In any other case it stays tracked and blocks later retrieve
             // requests.
-            if (study.BestLocation.IsFullyWeb() || (UserPreferences.CompressionType == ImageCompressType.None))
+            if (study.BestLocation.IsFullyWeb() || (UserPreferences.CompressionType == CompressionTypes.Original))
             {
                 lock (studiesBeingRetrieved)
                 {

@@ -2,6 +2,7 @@
 
 using System;
 using System.Drawing.Drawing2D;
+using System.IO;
 using System.Timers;
 using System.Windows.Forms;
 using log4net;
@@ -46,11 +47,22 @@ namespace ZenlaDex.Pacs.Sound
             progressUpdateTimer.Interval = 10;
         }
 
+        // Use this constructor when the wave data comes as a stream instead of a file.
+        protected BaseWaveController(Stream dataStream) : this((string)null)
+        {
+            DataStream = dataStream;
+        }
+
         #endregion Constructors
 
         #region Public Properties
 
         public string Filename { get; set; }
+
+        /// <summary>
+        /// The wave data when the controller was made from a stream; null when made from a file.
+        /// </summary>
+        public Stream DataStream { get; set; }
 
         /// <summary>
         /// Property to check if we are at the beginning of the file
