@@ -125,7 +125,8 @@ namespace lanrovel
                 // Order matters: the typed sections are written first, then the file is reread and
                 // its log4net element is replaced with the in-memory copy, so edits on both sides
                 // end up in the file.
-                configuration.Save();
+                // Full: under Mono a plain Save() leaves out the appServer entries when only other settings changed.
+                configuration.Save(ConfigurationSaveMode.Full);
                 var xdoc = XElement.Load(PublicConfigFile);
                 var log4net = xdoc.Element("log4net");
                 // If the file has no log4net element, the in-memory one is not added, and the
@@ -190,8 +191,8 @@ namespace lanrovel
 
         public static void ClearAppServers()
         {
-            // This removes entries while enumerating the same collection.
-            foreach (AppServerElement appServer in appServers) {
+            // Enumerates a copy: removing from the collection being enumerated throws.
+            foreach (AppServerElement appServer in appServers.Cast<AppServerElement>().ToList()) {
                 appServers.Remove(appServer.Name);
             }
 
