@@ -233,7 +233,12 @@ namespace AppServer
 				response.StatusCode = status;
 				response.ContentType = contentType;
 				response.AddHeader("ZenlaDex-AppServer", Environment.MachineName);
-				response.ContentLength64 = bytes.Length;
+				// A compressed answer goes without a length: under Mono the client's asynchronous calls would read
+				// only as many decompressed bytes as the compressed length says.
+				if (response.Headers["Content-Encoding"] == null)
+					response.ContentLength64 = bytes.Length;
+				else
+					response.SendChunked = true;
 				response.OutputStream.Write(bytes, 0, bytes.Length);
 				response.Close();
 			}
