@@ -4,6 +4,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Threading;
 using ZenlaDex.User.Security.Web.Services.Proxy;
 
 namespace AppServer
@@ -15,15 +16,25 @@ namespace AppServer
 			string address = ConfigurationManager.AppSettings["Address"];
 			string port = ConfigurationManager.AppSettings["Port"];
 			string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["DataFolder"]);
-			var data = new DataStore(folder);
 
-			var server = new SoapServer("http://" + address + ":" + port + "/");
+			SoapServer server = CreateServer("http://" + address + ":" + port + "/", folder);
+			server.Start();
+			Console.WriteLine("Stand-in application server on http://{0}:{1}/, data in {2}", address, port, folder);
+			Thread.Sleep(Timeout.Infinite);
+		}
+
+		/// <summary>
+		/// The server with every service it answers, on the given listener prefix (http://address:port/),
+		/// with the data of the given folder; not started.
+		/// </summary>
+		public static SoapServer CreateServer(string prefix, string dataFolder)
+		{
+			var data = new DataStore(dataFolder);
+			var server = new SoapServer(prefix);
 			var login = new LoginServiceHandler(data);
 			server.Register("LoginService", typeof(LoginService), login);
 			server.Register("RoleSelectionWebService", typeof(RoleSelectionService), login);
-
-			Console.WriteLine("Stand-in application server on http://{0}:{1}/, data in {2}", address, port, folder);
-			server.Run();
+			return server;
 		}
 	}
 }

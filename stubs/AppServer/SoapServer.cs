@@ -88,12 +88,34 @@ namespace AppServer
 			services[serviceName] = operations;
 		}
 
-		public void Run()
+		/// <summary>
+		/// Starts answering on a background thread, until Stop.
+		/// </summary>
+		public void Start()
 		{
 			listener.Start();
+			new Thread(Listen) { IsBackground = true, Name = "AppServer" }.Start();
+		}
+
+		public void Stop()
+		{
+			listener.Close();
+		}
+
+		private void Listen()
+		{
 			while (listener.IsListening)
 			{
-				HttpListenerContext context = listener.GetContext();
+				HttpListenerContext context;
+				try
+				{
+					context = listener.GetContext();
+				}
+				catch (Exception)
+				{
+					// Stopped.
+					return;
+				}
 				ThreadPool.QueueUserWorkItem(state => Handle(context));
 			}
 		}
