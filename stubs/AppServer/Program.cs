@@ -1,0 +1,40 @@
+// Stand-in for the application server the client talks to: a console program answering the client's SOAP
+// services on the address and port of its App.config, from the data files beside the exe. Start it before
+// the client: mono AppServer.exe
+using System;
+using System.Configuration;
+using System.IO;
+using System.Threading;
+using ZenlaDex.User.Security.Web.Services.Proxy;
+
+namespace AppServer
+{
+	public static class Program
+	{
+		public static void Main(string[] args)
+		{
+			string address = ConfigurationManager.AppSettings["Address"];
+			string port = ConfigurationManager.AppSettings["Port"];
+			string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ConfigurationManager.AppSettings["DataFolder"]);
+
+			SoapServer server = CreateServer("http://" + address + ":" + port + "/", folder);
+			server.Start();
+			Console.WriteLine("Stand-in application server on http://{0}:{1}/, data in {2}", address, port, folder);
+			Thread.Sleep(Timeout.Infinite);
+		}
+
+		/// <summary>
+		/// The server with every service it answers, on the given listener prefix (http://address:port/),
+		/// with the data of the given folder; not started.
+		/// </summary>
+		public static SoapServer CreateServer(string prefix, string dataFolder)
+		{
+			var data = new DataStore(dataFolder);
+			var server = new SoapServer(prefix);
+			var login = new LoginServiceHandler(data);
+			server.Register("LoginService", typeof(LoginService), login);
+			server.Register("RoleSelectionWebService", typeof(RoleSelectionService), login);
+			return server;
+		}
+	}
+}
