@@ -105,23 +105,16 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The caller's credentials carry the current password. Of the two passwords sent, one must be the
-		/// current one and the other becomes the new one: the client's login session passes (user, new, old)
-		/// through its ILoginService adapter into the proxy's (domain, currentPassword, newPassword), while the
-		/// proxy's own names say (domain, current, new). The new password is kept in the data folder.
+		/// The caller's credentials and currentPassword carry the current password; the new password is kept
+		/// in the data folder.
 		/// </summary>
 		public bool ChangePassword(string domain, string currentPassword, string newPassword)
 		{
 			XElement user = Authenticate(null);
 			if (user == null)
 				return false;
-			string current = RequestContext.Current.Password;
-			string changed;
-			if (newPassword != current)
-				changed = newPassword;
-			else
-				changed = currentPassword;
-			if (currentPassword != current && newPassword != current || string.IsNullOrEmpty(changed))
+			string changed = newPassword;
+			if (currentPassword != RequestContext.Current.Password || string.IsNullOrEmpty(changed))
 				return false;
 			lock (data.SyncRoot)
 			{

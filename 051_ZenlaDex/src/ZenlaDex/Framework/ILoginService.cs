@@ -139,12 +139,12 @@ namespace ZenlaDex.Framework
 
 		bool ILoginService.ChangePassword(string Id, string NewPwd, string OldPwd)
 		{
-			return base.ChangePassword(Id, NewPwd, OldPwd);
+			return base.ChangePassword(Id, OldPwd, NewPwd);
 		}
 
 		IAsyncResult ILoginService.BeginChangePassword(string Id, string NewPwd, string OldPwd, AsyncCallback cb, object state)
 		{
-			return base.BeginChangePassword(Id, NewPwd, OldPwd, cb, state);
+			return base.BeginChangePassword(Id, OldPwd, NewPwd, cb, state);
 		}
 
 		bool ILoginService.EndChangePassword(IAsyncResult asyncResult)
