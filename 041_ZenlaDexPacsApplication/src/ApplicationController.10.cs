@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.ContextServer;
 using ZenlaDex.Pacs.Framework;

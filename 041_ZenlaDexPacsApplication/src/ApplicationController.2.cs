@@ -2,21 +2,15 @@ namespace ZenlaDex.Pacs.Application
 {
 using ZenlaDex.ContextServer;
 using ZenlaDex.CycleControl;
-using ZenlaDex.CycleControl.Services;
 using ZenlaDex.Framework;
-using ZenlaDex.MessageCollector;
 using ZenlaDex.Messaging;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
-using ZenlaDex.Pacs.ImageDisplay.Services;
 using ZenlaDex.Scripting;
 using ZenlaDex.TextArea;
-using ZenlaDex.UserAdministration.Authorization;
 using ZenlaDex.VoiceReporting.Integration;
-using ZenlaDex.WorkListLib;
 using ZenlaDex.WorkListSelector;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.Pacs.Framework.DomainChooser;
 using System;
 using System.Diagnostics;
 using System.Linq;
@@ -35,8 +29,6 @@ using log4net;
 using session = ZenlaDex.Framework.LoginSessionManager;
 using ImageDisplay = ZenlaDex.Pacs.ImageDisplay;
 using listArea = ZenlaDex.ListArea;
-using ZenlaDex.CWIClientDesktop;
-using ZenlaDex.Pacs.Application.CrossApplication;
 
 public partial class ApplicationController : BaseController, IScriptApplication,
     IHandle<PasswordChangeRequestedEvent>, IHandle<RunScriptEvent>, IHandle<ShowWorkListsDialogEvent>,

@@ -13,54 +13,30 @@ using System.Windows.Forms;
 using System.Web.Services;
 
 using ZenlaDex.ContextServer;
-using ZenlaDex.ContextServer.Data;
 
 using ZenlaDex.Pacs.Web.Services;
-using ZenlaDex.UserAdmin.Web.Services;
 using ZenlaDex.Ris.Web.Services;
-using ZenlaDex.User.Consolidation.Web.Services;
 
 using log4net;
-using LinqToVisualTree;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Data;
 using ZenlaDex.Framework.Services;
 using ZenlaDex.Instrumentation;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Scripting;
-using ZenlaDex.User.Data.SupportingData;
 using ZenlaDex.User.Security.Data;
-using ZenlaDex.Userid_And_Password_Input_Controller;
-using ZenlaDex.WindowsTools;
-using ZenlaDex.Pacs.UserPreferences.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Ris.Framework;
-using ZenlaDex.Security.Web.Services;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Instrumentation;
 using ZenlaDex.Pacs.ImageDisplay;
-using ZenlaDex.Pacs.ImageViewer.Frames;
-using ZenlaDex.Messaging.Messages;
-using ZenlaDex.ModalityWorklist.Web.Services;
 using ZenlaDex.User.Web.Services;
-using ZenlaDex.ConditionalReadSupport;
-using ZenlaDex.KeyObject.Data;
-using ZenlaDex.Screenings.Data;
-using ZenlaDex.Screenings.Web.Services;
 using ZenlaDex.ListArea;
-using ZenlaDex.ListArea.Logic;
-using ZenlaDex.ImageOverlay.ResourceLoading;
-using ZenlaDex.IsolationBackPack;
 using System.Text;
 using ZenlaDex.Configuration;
-using ZenlaDex.Configuration.ApplicationSettings;
-using ZenlaDex.Configuration.Defaults;
-using ZenlaDex.TextArea.EmbeddedReporting.VoiceMarkers;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.EndSessionDialog;
 using ZenlaDex.TextArea;
-using ZenlaDex.MeasurementActions;
 
 namespace ZenlaDex.Pacs.Application
 {

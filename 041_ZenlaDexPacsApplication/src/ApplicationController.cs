@@ -9,24 +9,17 @@ using ZenlaDex.Framework.Services;
 using ZenlaDex.Framework.Utilities;
 using ZenlaDex.ImpaxClientJobMonitor;
 using ZenlaDex.MessengerUI;
-using ZenlaDex.Pacs.Core;
 using ZenlaDex.Pacs.Data.UserData;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Framework.StatusUpdate;
 using ZenlaDex.Pacs.ImageDisplay;
-using ZenlaDex.Pacs.Utilities;
 using ZenlaDex.WorkList;
 using ZenlaDex.User.Security.Data;
 using ZenlaDex.User.Security.Web.Services.Proxy;
-using ZenlaDex.WorkListLibrary.Presentation.ViewModel;
 
 using ZenlaDex.Logging;
 using log4net;
-using impax.client.worklist.selector;
-using impax.client.create.worklists;
 using lanrovel;
 using ZenlaDex.Pacs.Web.Services.Proxy;
-using Quatenex.PACS.Definitions;
 
 
 namespace ZenlaDex.Pacs.Application

@@ -18,7 +18,6 @@ namespace ZenlaDex.Pacs.Application
     using ZenlaDex.Clinical.Data;
     using ZenlaDex.ConfigArea;
     using ZenlaDex.Framework;
-    using ZenlaDex.Framework.Data;
     using ZenlaDex.LanguageResources;
     using ZenlaDex.ListArea;
     using ZenlaDex.Messaging;

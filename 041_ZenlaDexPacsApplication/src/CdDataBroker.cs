@@ -6,6 +6,7 @@ using System;
 using System.Collections;
 using ZenlaDex.LoginConstraints;
 using System.Globalization;
+using Patient = ZenlaDex.Clinical.Data.Patient;
 
 namespace ZenlaDex.Pacs.Application
 {

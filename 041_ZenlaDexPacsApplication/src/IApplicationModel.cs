@@ -1,26 +1,14 @@
 using System;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Application;
-using ZenlaDex.Pacs.Application.ApplicationServices;
-using ZenlaDex.Pacs.Application.DictationPluginControllers;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Pacs.MessageData;
 using ZenlaDex.Pacs.Framework;
 using System.Collections.Generic;
 using ZenlaDex.Pacs.Application.DictationControllers;
-using ZenlaDex.Pacs.Application.CoreRules;
 using ZenlaDex.Logging;
 using System.Collections;
-using ZenlaDex.Components;
-using ZenlaDex.Components.Generic;
-using ZenlaDex.Pacs.Application.Controllers;
-using ZenlaDex.Pacs.Framework.Controllers.RootWorkspace;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.User.Data;
-using ZenlaDex.Framework.Messaging;
-using ZenlaDex.Pacs.Framework.Controllers.ListView;
-using ZenlaDex.Pacs.Framework.Controllers.WorkList;
-using ConfigUtils = ZenlaDex.Framework.ConfigUtils;
 
 namespace ZenlaDex.Pacs.Application {
 

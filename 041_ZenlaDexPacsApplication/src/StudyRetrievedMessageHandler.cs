@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using ZenlaDex.Framework;
-using ZenlaDex.Log;
 using ZenlaDex.Messaging.PacsClient;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;

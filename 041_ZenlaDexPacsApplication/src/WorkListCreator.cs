@@ -4,7 +4,6 @@ using System;
 using ZenlaDex.CreateWorklists;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.WorkListSelector;
-using ZenlaDex.Extensions;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using log4net;

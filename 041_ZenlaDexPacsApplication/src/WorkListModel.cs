@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 using ZenlaDex.ConfigArea;
-using ZenlaDex.ConfigArea.Controller;
 using ZenlaDex.CreateWorklists;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.DialogManagement;
 using ZenlaDex.Framework.Services;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;

@@ -5,7 +5,6 @@ using System.Xml;
 using ZenlaDex.Pacs.Framework;
 using System.Threading;
 using System.Windows.Forms;
-using ZenlaDex.Pacs.Framework.ApplicationConfiguration;
 
 namespace ZenlaDex.Pacs.Application
 {

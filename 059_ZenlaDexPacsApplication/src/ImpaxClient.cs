@@ -11,17 +11,9 @@ using System.Net;
 using System.Runtime.InteropServices;
 
 using ZenlaDex;
-using ZenlaDex.SystemFramework;
-using ZenlaDex.Application;
-using ZenlaDex.ImageManagement;
-using ZenlaDex.ImageUserInterface.ImageViewer;
-using ZenlaDex.ImageUserInterface.ImageViewer.VolumeRendering;
 using ZenlaDex.Configuration.Manager;
 using ZenlaDex.Pacs.Instrumentation;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.UserInterface;
-using ZenlaDex.UserInterface.MPR;
-using ZenlaDex.DataManagement.Repository;
 
 using ZenlaDex.Pacs.Framework;
 using LR = ZenlaDex.LanguageResources.LR;

@@ -12,13 +12,9 @@ using System.Windows.Forms;
 using System.Diagnostics;
 
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Web.Services.Proxy;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Application.Shell;
-using ZenlaDex.Pacs.WorkListLibrary;
-using ZenlaDex.Pacs.BaseComponents.Configuration;
 #endregion
 
 namespace ZenlaDex.Pacs.Application.DictationControllers

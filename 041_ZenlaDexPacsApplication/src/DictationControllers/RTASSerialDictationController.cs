@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ZenlaDex.Log;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 using log4net;

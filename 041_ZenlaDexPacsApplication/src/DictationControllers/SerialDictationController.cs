@@ -10,14 +10,9 @@ using ZenlaDex.Messaging;
 
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.Framework.Data;
-using ZenlaDex.License;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Web.Services.Proxy;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Application.Shell;
-using ZenlaDex.Pacs.WorkListLibrary;
-using ZenlaDex.Pacs.BaseComponents.Configuration;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 #endregion

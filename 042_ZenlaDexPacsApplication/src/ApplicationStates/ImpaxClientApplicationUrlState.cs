@@ -7,13 +7,10 @@ using System.Windows.Forms;
 using log4net;
 
 using ZenlaDex.Framework;
-using ZenlaDex.FrameworkUtility;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Licensing.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
-using ZenlaDex.Pacs.Studies;
-using ZenlaDex.Pacs.StudyBrowser;
 using ZenlaDex.Security.Client;
 using ZenlaDex.User.Security.Data;
 

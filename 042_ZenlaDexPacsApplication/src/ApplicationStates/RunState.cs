@@ -9,6 +9,8 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
       LoginFailed = 1,
       ProgramException = 2,
       InvalidLicense = 3,
-      NotInitialized = 4
+      NotInitialized = 4,
+      // 057 names a started application Running: the run succeeded
+      Running = Success
    }
 }
