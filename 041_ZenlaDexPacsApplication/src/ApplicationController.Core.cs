@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
@@ -31,6 +32,7 @@ namespace ZenlaDex.Pacs.Application
         private ExceptionLogger logger;
         private RestartDialog restartDialog;
 
+        private ArrayList allowedModalities;
         private object openModalWindow;
         private string studyChangeInitiator = IMPAX_INITIATED;
         private string lastStudyChangedContextValue = "";
@@ -103,9 +105,9 @@ namespace ZenlaDex.Pacs.Application
         public bool SurpressContextServerShutDown { get; set; }
 
         /// <summary>
-        /// The licence the login checked out, as the licence menu and about box show it.
+        /// Full name of the licence the login checked out, as the about box shows it.
         /// </summary>
-        public LicenseManager.LicenseInfo CurrentLicenseInfo { get; private set; }
+        public string LicenseFullName { get; private set; }
 
         #endregion
 
@@ -142,11 +144,12 @@ namespace ZenlaDex.Pacs.Application
             LoginSession session = LoginSessionManager.GetDefaultSession();
             if (session == null || session.LoginResult == null || session.LoginResult.LicenseTicket == null)
             {
-                CurrentLicenseInfo = null;
+                LicenseFullName = "";
                 return;
             }
 
-            CurrentLicenseInfo = LicenseManager.GetSpecificLicenseInfo(session.LicenseId, LicenseManager.GetConfiguredLicenses(), LicenseManager.LicenseNameType.Lwsid);
+            LicenseManager.LicenseInfo info = LicenseManager.GetSpecificLicenseInfo(session.LicenseId, LicenseManager.GetConfiguredLicenses(), LicenseManager.LicenseNameType.Lwsid);
+            LicenseFullName = info != null ? info.FullName : "";
         }
 
         /// <summary>

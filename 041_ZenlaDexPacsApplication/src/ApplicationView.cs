@@ -17,7 +17,7 @@ namespace ZenlaDex.Pacs.Application
     /// </summary>
     public class ApplicationView : BaseFormView
     {
-        public enum HelpActions { Contents, GettingStarted, KeyboardShortcuts, ToolsIndex, ViewLogFiles, SendLogFiles }
+        public enum HelpActions { Contents, GettingStarted, KeyboardShortcuts, ToolsIndex, ViewLogFiles, SendLogFiles, About }
 
         public delegate void HandleModalDialog(object windowInfo, bool shown);
         public delegate void WhatHasFocusChangedHandler(object sender);
@@ -69,14 +69,15 @@ namespace ZenlaDex.Pacs.Application
 
         private readonly IEventAggregator eventAggregator;
 
-        private readonly MenuStrip menuStrip = new MenuStrip();
-        private readonly ToolStripMenuItem fileMenu = new ToolStripMenuItem();
-        private readonly ToolStripMenuItem areaMenu = new ToolStripMenuItem();
-        private readonly ToolStripMenuItem configMenu = new ToolStripMenuItem();
-        private readonly ToolStripMenuItem helpMenu = new ToolStripMenuItem();
-        private readonly ToolStripMenuItem switchRoleMenuItem = new ToolStripMenuItem();
-        private readonly ToolStripMenuItem textAreaMenuItem = new ToolStripMenuItem();
-        private readonly ToolStripMenuItem configAreaMenuItem = new ToolStripMenuItem();
+        private readonly MainMenu mainMenu = new MainMenu();
+        private readonly MenuItem fileMenu = new MenuItem();
+        private readonly MenuItem areaMenu = new MenuItem();
+        private readonly MenuItem configMenu = new MenuItem();
+        private readonly MenuItem licenseMenu = new MenuItem();
+        private readonly MenuItem helpMenu = new MenuItem();
+        private readonly MenuItem switchRoleMenuItem = new MenuItem();
+        private readonly MenuItem textAreaMenuItem = new MenuItem();
+        private readonly MenuItem configAreaMenuItem = new MenuItem();
         private readonly StatusStrip statusStrip = new StatusStrip();
         private readonly ToolStripStatusLabel userLabel = new ToolStripStatusLabel();
         private readonly ToolStripStatusLabel compressionLabel = new ToolStripStatusLabel();
@@ -191,42 +192,53 @@ namespace ZenlaDex.Pacs.Application
             switchRoleMenuItem.Text = LR.GetString("LR_SWITCH_ROLE");
             switchRoleMenuItem.Visible = RoleSwitchingEnabled;
             switchRoleMenuItem.Click += delegate { if (OnSwitchRoleRequested != null) OnSwitchRoleRequested(this); };
-            ToolStripMenuItem changePassword = new ToolStripMenuItem(LR.GetString("LR_CHANGE_PASSWORD"));
+            MenuItem changePassword = new MenuItem(LR.GetString("LR_CHANGE_PASSWORD"));
             changePassword.Click += delegate { if (passwordChangeRequestedEvent != null) passwordChangeRequestedEvent(this); };
-            ToolStripMenuItem exit = new ToolStripMenuItem(LR.GetString("LR_EXIT"));
+            MenuItem exit = new MenuItem(LR.GetString("LR_EXIT"));
             exit.Click += delegate { if (closeMe != null) closeMe(); else Close(); };
-            fileMenu.DropDownItems.AddRange(new ToolStripItem[] { switchRoleMenuItem, changePassword, exit });
+            fileMenu.MenuItems.AddRange(new MenuItem[] { switchRoleMenuItem, changePassword, exit });
 
             areaMenu.Text = LR.GetString("LR_VIEW");
-            ToolStripMenuItem listAreaMenuItem = new ToolStripMenuItem(LR.GetString("LR_LIST_AREA"));
+            MenuItem listAreaMenuItem = new MenuItem(LR.GetString("LR_LIST_AREA"));
             listAreaMenuItem.Click += delegate { ShowListArea(); };
             textAreaMenuItem.Text = LR.GetString("LR_TEXT_AREA");
             textAreaMenuItem.Visible = IncludeTextArea;
             textAreaMenuItem.Click += delegate { if (showTextAreaEvent != null) showTextAreaEvent(this); ShowTextArea(); };
-            ToolStripMenuItem displayMenuItem = new ToolStripMenuItem(LR.GetString("LR_IMAGE_AREA"));
+            MenuItem displayMenuItem = new MenuItem(LR.GetString("LR_IMAGE_AREA"));
             displayMenuItem.Click += delegate { ShowDisplayArea(); };
             configAreaMenuItem.Text = LR.GetString("LR_CONFIG_AREA");
             configAreaMenuItem.Visible = IncludeConfigArea;
             configAreaMenuItem.Click += delegate { ShowConfigArea(); };
-            areaMenu.DropDownItems.AddRange(new ToolStripItem[] { listAreaMenuItem, textAreaMenuItem, displayMenuItem, configAreaMenuItem });
+            areaMenu.MenuItems.AddRange(new MenuItem[] { listAreaMenuItem, textAreaMenuItem, displayMenuItem, configAreaMenuItem });
 
             configMenu.Text = LR.GetString("LR_CONFIGURE");
-            ToolStripMenuItem station = new ToolStripMenuItem(LR.GetString("LR_STATION_CONFIGURATION"));
+            MenuItem station = new MenuItem(LR.GetString("LR_STATION_CONFIGURATION"));
             station.Click += delegate { if (OnStationConfigurationRequested != null) OnStationConfigurationRequested(this); };
-            ToolStripMenuItem preferences = new ToolStripMenuItem(LR.GetString("LR_PREFERENCES"));
+            MenuItem preferences = new MenuItem(LR.GetString("LR_PREFERENCES"));
             preferences.Click += delegate { if (OnPreferencesConfigurationRequested != null) OnPreferencesConfigurationRequested(this); };
-            configMenu.DropDownItems.AddRange(new ToolStripItem[] { station, preferences });
+            configMenu.MenuItems.AddRange(new MenuItem[] { station, preferences });
+
+            // One item per licence the server offers this station; choosing one requests it.
+            licenseMenu.Text = LR.GetString("LR_LICENSE");
+            foreach (LicenseManager.LicenseInfo license in LicenseManager.GetConfiguredLicenses())
+            {
+                SwitchLicenseMenuItem item = new SwitchLicenseMenuItem(license.LocalizeName, license.AdminName, license.Lwsid, OnSwitchLicense);
+                item.Enabled = license.Available;
+                licenseMenu.MenuItems.Add(item);
+            }
+            licenseMenu.Visible = licenseMenu.MenuItems.Count > 1;
 
             helpMenu.Text = LR.GetString("LR_HELP");
             foreach (HelpActions action in Enum.GetValues(typeof(HelpActions)))
             {
                 HelpActions helpAction = action;
-                ToolStripMenuItem item = new ToolStripMenuItem(LR.GetString("LR_HELP_" + action.ToString().ToUpperInvariant()));
+                MenuItem item = new MenuItem(LR.GetString("LR_HELP_" + action.ToString().ToUpperInvariant()));
                 item.Click += delegate { if (helpActionEvent != null) helpActionEvent(this, helpAction); };
-                helpMenu.DropDownItems.Add(item);
+                helpMenu.MenuItems.Add(item);
             }
 
-            menuStrip.Items.AddRange(new ToolStripItem[] { fileMenu, areaMenu, configMenu, helpMenu });
+            mainMenu.MenuItems.AddRange(new MenuItem[] { fileMenu, areaMenu, configMenu, licenseMenu, helpMenu });
+            Menu = mainMenu;
 
             brsErrorButton.Text = LR.GetString("LR_BRS_ERROR");
             brsErrorButton.Visible = false;
@@ -245,8 +257,6 @@ namespace ZenlaDex.Pacs.Application
 
             Controls.Add(areaPanel);
             Controls.Add(statusStrip);
-            Controls.Add(menuStrip);
-            MainMenuStrip = menuStrip;
 
             ResumeLayout(true);
             UpdateUserLabel();
@@ -341,6 +351,12 @@ namespace ZenlaDex.Pacs.Application
         public void ApplicationForcedLockout(LockOutType typeIn, int timeOut)
         {
             Visible = false;
+        }
+
+        private void OnSwitchLicense(string licenseType, string licenseKey)
+        {
+            if (switchLicenseEvent != null)
+                switchLicenseEvent(licenseType, licenseKey);
         }
 
         private void ShowConfigArea()

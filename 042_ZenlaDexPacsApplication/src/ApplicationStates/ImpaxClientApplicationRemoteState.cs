@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 namespace ZenlaDex.Pacs.Application.ApplicationStates
 {
+    using Framework = ZenlaDex.Framework;
     /// <summary>
     /// Application state used when another copy is already running: it optionally signs in, then
     /// forwards a shutdown request or the studies to show to that copy instead of showing its own
