@@ -38,6 +38,24 @@ namespace ZenlaDex.Framework
 		}
 
 		/// <summary>
+		/// Replaces the caption and the message of the open box.
+		/// </summary>
+		public void Update(string caption, string message)
+		{
+			Text = caption;
+			messageLabel.Text = message;
+		}
+
+		/// <summary>
+		/// Ends the open box with the given answer.
+		/// </summary>
+		public void Close(DialogResult result)
+		{
+			DialogResult = result;
+			Close();
+		}
+
+		/// <summary>
 		/// The exception shown, when there is one.
 		/// </summary>
 		public Exception Exception { get; private set; }

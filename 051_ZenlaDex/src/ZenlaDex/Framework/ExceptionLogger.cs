@@ -100,6 +100,14 @@ namespace ZenlaDex.Framework
         #region Public
 
         #region LogException
+        /// <summary>
+        /// Logs an exception the caller has handled, with its message.
+        /// </summary>
+        public static void LogException(Exception exception, string message)
+        {
+            LogException(exception, message, true);
+        }
+
         public static void LogException(Exception exception, bool handled)
         {
             LogException(exception, "", handled);
