@@ -44,9 +44,7 @@ namespace ZenlaDex.Pacs.Application
     {
         #region delegate
 
-        private delegate void UpdateOnImagesArrivedDelegate(string StudyUid, long StudyRef, long NumberOfImages, long NumberOfObjects, StudyLocation BestStudyLocation, long objectTypes);
-
-        public delegate void ImpersonationEvent();
+        // UpdateOnImagesArrivedDelegate and ImpersonationEvent: declared once, in ApplicationController.11.cs.
 
         #endregion
 
