@@ -15,7 +15,7 @@ namespace ZenlaDex.Pacs.Application
     /// panel of its own (or, with more monitors, in the display window of the image area), the
     /// menus and the status of the logged-in user. The ApplicationController handles its events.
     /// </summary>
-    public class ApplicationView : BaseFormView
+    public class ApplicationView : BaseFormView, ISynchronizerWithHandle
     {
         public enum HelpActions { Contents, GettingStarted, KeyboardShortcuts, ToolsIndex, ViewLogFiles, SendLogFiles, About }
 
