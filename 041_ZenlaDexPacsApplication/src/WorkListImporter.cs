@@ -200,7 +200,7 @@ namespace ZenlaDex.Pacs.Application
                 }
 
                 // find studies and only add ones that are available
-                var pacsStudies = pacsStudyCache.GetPacsStudies(studies)
+                var pacsStudies = pacsStudyCache.GetPacsStudies(studies.ToArray())
                                                 .Where(s => s.IsAvailable)
                                                 .ToList();
 
