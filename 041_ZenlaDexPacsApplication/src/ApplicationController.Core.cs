@@ -207,6 +207,15 @@ namespace ZenlaDex.Pacs.Application
 
         #region Setup of the areas
 
+        /// <summary>
+        /// Loads the colours of the theme the station configuration chose.
+        /// </summary>
+        private void SetupColors()
+        {
+            GuiColors.Reset();
+            GuiColors.Instance(new ThemeSerializer().LoadNamedTheme(ApplicationConfiguration.Current.Theme));
+        }
+
         private void SetupListArea()
         {
             // The list area (058/072/073, WorkListContainerController) joins here.
