@@ -10,18 +10,13 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Config;
 using ZenlaDex.ConfigArea;
-using ZenlaDex.Display;
 using ZenlaDex.Framework;
-using ZenlaDex.ImportExport;
 using ZenlaDex.Licensing.Data;
 using ZenlaDex.Messaging;
 using ZenlaDex.Messaging.PacsClient;
-using ZenlaDex.Pacs.Cache;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
-using ZenlaDex.Pacs.Layout;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.Ris.Framework;
 using ZenlaDex.Scripting;
@@ -33,9 +28,6 @@ using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.User.Data;
 using ZenlaDex.User.Security;
 using ZenlaDex.WorkList;
-using ZenlaDex.WorkListContainer;
-using ZenlaDex.WorkListCreation.Common;
-using ZenlaDex.WorkListLibrary;
 using ZenlaDex.WorkListSelector;
 using log4net;
 
@@ -52,9 +44,7 @@ namespace ZenlaDex.Pacs.Application
     {
         #region delegate
 
-        private delegate void UpdateOnImagesArrivedDelegate(string StudyUid, long StudyRef, long NumberOfImages, long NumberOfObjects, StudyLocation BestStudyLocation, long objectTypes);
-
-        public delegate void ImpersonationEvent();
+        // UpdateOnImagesArrivedDelegate and ImpersonationEvent: declared once, in ApplicationController.11.cs.
 
         #endregion
 
