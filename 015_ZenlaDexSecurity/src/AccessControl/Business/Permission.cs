@@ -23,7 +23,7 @@ namespace ZenlaDex.Security.AccessControl.Business
         /// Backing row for the Rules property; stays null until Load is called, so Rules throws
         /// before then.
         /// </summary>
-        private AccessAuthorityDacCacheData.PermissionRow permissionRow = null;		
+        private AccessAuthorityData.PermissionRow permissionRow = null;		
 		private FunctionType functionType;
 		private PermissionType type;
 	    private ZenlaDex.Security.AccessControl.Data.Capability capability;		
@@ -39,7 +39,7 @@ namespace ZenlaDex.Security.AccessControl.Business
 		#endregion
 
 		#region Public Properties
-		private AccessAuthorityDacCacheData.RuleRow[] Rules
+		private AccessAuthorityData.RuleRow[] Rules
 		{
 			get { return this.permissionRow.GetRuleRows(); }
 		}
@@ -85,7 +85,7 @@ namespace ZenlaDex.Security.AccessControl.Business
         /// Must run before any evaluation or modification, since ruleObjects is only filled by
         /// LoadRules.
         /// </summary>
-        public void Load(AccessAuthorityDacCacheData.PermissionRow permissionData, Capability empty)
+        public void Load(AccessAuthorityData.PermissionRow permissionData, Capability empty)
 		{
             this.emptyCapability = empty;
             permissionRow = permissionData;
@@ -155,7 +155,7 @@ namespace ZenlaDex.Security.AccessControl.Business
 		    UTF8XmlSerializer deserializer = new UTF8XmlSerializer(typeof(RuleConfig));
 		    try
 		    {
-                foreach (AccessAuthorityDacCacheData.RuleRow row in Rules)
+                foreach (AccessAuthorityData.RuleRow row in Rules)
                     {
                         // An empty configuration counts as invalid, not as a rule that always
                         // matches.
