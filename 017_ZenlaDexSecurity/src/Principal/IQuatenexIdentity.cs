@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Security.Principal;
 using ZenlaDex.Security.TicketMgt;
 
@@ -17,5 +18,18 @@ namespace ZenlaDex.Security.Principal
 		/// The ticket issued at login, or null when there is none.
 		/// </summary>
 		ITicket AuthenticationTicket { get; }
+
+		/// <summary>
+		/// Account name and domain of the user, and the host and address the user works from.
+		/// </summary>
+		string UserAccount { get; }
+		string Domain { get; }
+		string UserHostName { get; }
+		string UserHostAddress { get; }
+
+		/// <summary>
+		/// Extended attributes of the user, keyed by upper-case name.
+		/// </summary>
+		IDictionary<string, object> Extended { get; }
 	}
 }

@@ -145,6 +145,35 @@ namespace ZenlaDex.Data.Common
             return text.ToString();
         }
 
+        /// <summary>
+        /// A text value bound as its UTF-8 bytes (binary parameter); null becomes DBNull.
+        /// </summary>
+        public static object CreateParameterValueToInsertUtf8(string value)
+        {
+            return value == null ? (object) DBNull.Value : Encoding.UTF8.GetBytes(value);
+        }
+
+        /// <summary>
+        /// The SQL expression that stores a parameter bound by CreateParameterValueToInsertUtf8 as
+        /// column text.
+        /// </summary>
+        public static string CreateColumnNameToInsertUtf8(string parameterName, string value)
+        {
+            return ProviderType == ProviderTypes.Oracle
+                ? "UTL_RAW.CAST_TO_VARCHAR2(" + parameterName + ")"
+                : "CAST(" + parameterName + " AS VARCHAR(MAX))";
+        }
+
+        /// <summary>
+        /// The SQL select expression that reads a text column back as its bytes, under its own name.
+        /// </summary>
+        public static string CreateColumnNameToSelectUtf8(string columnName)
+        {
+            return ProviderType == ProviderTypes.Oracle
+                ? "UTL_RAW.CAST_TO_RAW(" + columnName + ") " + columnName
+                : "CAST(" + columnName + " AS VARBINARY(MAX)) AS " + columnName;
+        }
+
         private static bool OpenIfClosed(IDbConnection connection)
         {
             if (connection.State == ConnectionState.Open) return false;
