@@ -1,11 +1,10 @@
 using System;
-using ZenlaDex.Data;
 using ZenlaDex.Security.AccessControl;
 using ZenlaDex.Security.AccessControl.DataAccess;
 using ZenlaDex.Security.Audit;
 using Quatenex.Healthcare.AuditEventLogger;
 
-// Looks up permission names in the function catalogues (their index is the bit of the capability mask) and sends a
+// Looks up a permission name in the function catalogues and sends a
 // login audit event through the handler the audit factory configures.
 class Program
 {
@@ -16,7 +15,7 @@ class Program
             FunctionNameList.ForType(FunctionType.User).Count, FunctionNameList.ForType(FunctionType.Study).Count,
             FunctionNameList.ForType(FunctionType.Teaching).Count);
         int index = FunctionNameMap.IndexOf(FunctionType.User, name);
-        Console.WriteLine("{0}: index {1} = UserFunction.{2}", name, index, (UserFunction) index);
+        Console.WriteLine("{0}: index {1} in the user catalogue", name, index);
 
         var audit = new UserAuthenticationEvent { initiator = new Initiator { userId = "demo" }, timeStamp = DateTime.UtcNow };
         audit.setDetails(UserAuthenticationEventAction.Login, "example login", OutCome.Success);
