@@ -67,7 +67,7 @@ namespace ZenlaDex.Framework
             if (pacsStudy == null)
             {
                 PacsStudyCache cache = PacsStudyCache.GetInstance();
-                ArrayList pacsStudies = cache.GetPacsStudies("study.study_ref = " + globalStudyId.StudyRef, null);
+                System.Collections.Generic.List<PacsStudy> pacsStudies = cache.GetPacsStudies("study.study_ref = " + globalStudyId.StudyRef, null);
                 if ((pacsStudies == null) || (pacsStudies.Count == 0))
                 {
                     log.Error("Update(): could not find study with ref: " + globalStudyId.StudyRef);
