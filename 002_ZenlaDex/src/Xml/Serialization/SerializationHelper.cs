@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Xml;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 
 namespace ZenlaDex.Xml.Serialization
@@ -42,6 +43,14 @@ namespace ZenlaDex.Xml.Serialization
 		public static T FromXml<T>(this string xml)
 		{
 			return (T)FromXml(typeof(T), xml);
+		}
+
+		public static T FromXml<T>(this XElement element)
+		{
+			using (XmlReader reader = element.CreateReader())
+			{
+				return (T)SerializerFactory.Create(typeof(T)).Deserialize(reader);
+			}
 		}
 
 		/// <summary>

@@ -312,7 +312,7 @@ namespace ZenlaDex.Framework
 					if (cmd != null)
 					{
                         // Local searches show a localized system label instead of an AE title.
-                        if (cmd.Type == Constants.qteLOCAL)
+                        if (cmd.Type == CommandType.SYSTEM)
                         {
                             aeTitle = LR.GetString("LR_SYSTEM");
                         }

@@ -845,6 +845,14 @@ namespace ZenlaDex.Framework
         #region Set preferences
 
         /// <summary>
+        /// Set a preferences node value that is not station specific
+        /// </summary>
+        public static void Set(string preferenceGroup, string preferenceKey, string preferenceValue)
+        {
+            Set(preferenceGroup, preferenceKey, preferenceValue, false);
+        }
+
+        /// <summary>
         /// Set a preferences node value
         /// </summary>
         /// <param name="preferenceGroup">Preferences group</param>
@@ -910,6 +918,15 @@ namespace ZenlaDex.Framework
             // list.
             string listAsString = list == null ? string.Empty : string.Join("~", list.Cast<object>().Select(v => v.ToString()).ToArray());
             Set(preferenceGroup, preferenceKey, listAsString, stationSpecific, mergedGroup);
+        }
+
+        /// <summary>
+        /// Set a preference node from an XML element, not station specific and not merged (the
+        /// node Get(preferenceGroup, preferenceKey) reads)
+        /// </summary>
+        public static void Set(string preferenceGroup, string preferenceKey, XElement xElement)
+        {
+            Set(preferenceGroup, preferenceKey, xElement, false, false);
         }
 
         /// <summary>
