@@ -1,14 +1,22 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 using log4net;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Framework.Formatting;
+using ZenlaDex.GraphicsResources;
 using ZenlaDex.LanguageResources;
+using ZenlaDex.Licensing.DistributedLMServer.Core;
+using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
+using ZenlaDex.WorkListConstraints;
 
 namespace ZenlaDex.Framework
 {
@@ -241,12 +249,39 @@ namespace ZenlaDex.Framework
 		}
 
 		/// <summary>
-		/// True when the age range in days is exactly one whole unit (for example 5 years is
-		/// 1825 to 2189 days).
+		/// True when the age range in days is exactly one whole unit, as ConstraintUtilities
+		/// writes an "age is" range (for example 5 years is 1825 to 2190 days).
 		/// </summary>
 		public static bool IsThisAnExactAgeMatch(int ageMin, int ageMax, int unitInDays)
 		{
-			return unitInDays > 0 && ageMin % unitInDays == 0 && ageMax == ageMin + unitInDays - 1;
+			return unitInDays > 0 && ageMin % unitInDays == 0 && ageMax == ageMin + unitInDays;
+		}
+
+		/// <summary>
+		/// The age part of an age constraint shown in words. A range ("col >= min AND col &lt;= max")
+		/// shows its single whole unit when exact (for example "5 years"), else "min - max"; a
+		/// single value is a number of days.
+		/// </summary>
+		public static string FormatAgeConstraint(string constraint, bool isRange, bool isExactAge)
+		{
+			if (!isRange)
+				return ConvertAgeForDisplay(Convert.ToInt32(constraint.Trim(), CultureInfo.InvariantCulture));
+
+			int posMin = constraint.IndexOf(">=", StringComparison.Ordinal);
+			int posAnd = constraint.IndexOf(" AND ", StringComparison.Ordinal);
+			int posMax = constraint.IndexOf("<=", StringComparison.Ordinal);
+			int ageMin = Convert.ToInt32(constraint.Substring(posMin + 2, posAnd - posMin - 2).Trim(), CultureInfo.InvariantCulture);
+			int ageMax = Convert.ToInt32(constraint.Substring(posMax + 2).Trim(), CultureInfo.InvariantCulture);
+			if (isExactAge)
+			{
+				if (IsThisAnExactAgeMatch(ageMin, ageMax, 365))
+					return (ageMin / 365) + " " + LR.GetString("LR_YEARS");
+				if (IsThisAnExactAgeMatch(ageMin, ageMax, 30))
+					return (ageMin / 30) + " " + LR.GetString("LR_MONTHS");
+				if (IsThisAnExactAgeMatch(ageMin, ageMax, 7))
+					return (ageMin / 7) + " " + LR.GetString("LR_WEEKS");
+			}
+			return ConvertAgeForDisplay(ageMin) + " - " + ConvertAgeForDisplay(ageMax);
 		}
 
 		/// <summary>
@@ -525,6 +560,239 @@ namespace ZenlaDex.Framework
 				stream.Position = 0;
 				return (T)formatter.Deserialize(stream);
 			}
+		}
+
+		/// <summary>
+		/// Reads a whole number in the given format; false when it cannot be read.
+		/// </summary>
+		public static bool Int64TryParse(string text, out long value, IFormatProvider provider)
+		{
+			return long.TryParse(text, NumberStyles.Integer, provider, out value);
+		}
+
+		#endregion
+
+		#region Studies and work lists
+
+		/// <summary>
+		/// The study's id from a STUDY element of the viewer's XML (study_ref, study_uid, cluster_id,
+		/// capability and signature attributes), as SnapshotUtility reads it.
+		/// </summary>
+		public static GlobalStudyId GSidFromXML(XmlElement studyElement)
+		{
+			return new GlobalStudyId
+			{
+				StudyRef = Int64.Parse(studyElement.GetAttribute("study_ref"), CultureInfo.InvariantCulture),
+				StudyUid = studyElement.GetAttribute("study_uid"),
+				ClusterId = studyElement.GetAttribute("cluster_id"),
+				Capability = studyElement.GetAttribute("capability"),
+				Signature = studyElement.GetAttribute("signature")
+			};
+		}
+
+		/// <summary>
+		/// The priority code stored in study.study_priority_id: HIGH, SLA, MED or LOW.
+		/// </summary>
+		public static string MapStudyPriorityToString(StudyPriority priority)
+		{
+			return priority.ToString().ToUpperInvariant();
+		}
+
+		/// <summary>
+		/// The priority of a study.study_priority_id code; an empty or unknown code is medium, the
+		/// priority an empty code is written as.
+		/// </summary>
+		public static StudyPriority MapStringToStudyPriority(string priorityId)
+		{
+			StudyPriority priority;
+			if (!string.IsNullOrEmpty(priorityId) && Enum.TryParse(priorityId.Trim(), true, out priority))
+				return priority;
+			return StudyPriority.Med;
+		}
+
+		/// <summary>
+		/// The search a work list type runs: RIS lists search the RIS, teaching file lists the
+		/// teaching files, secondary capture lists by UID; every other list searches the PACS.
+		/// </summary>
+		public static SearchTypes GetSearchType(WorkListTypes workListType)
+		{
+			switch (workListType)
+			{
+				case WorkListTypes.ImpaxRis:
+				case WorkListTypes.ImpaxRisLocalSearch:
+				case WorkListTypes.ImpaxRisUserSearch:
+				case WorkListTypes.RisStandardInterpretation:
+				case WorkListTypes.RisScheduled:
+				case WorkListTypes.RisUser:
+					return SearchTypes.Ris;
+				case WorkListTypes.TeachingFile:
+					return SearchTypes.TeachingFiles;
+				case WorkListTypes.SecondaryCaptureSearch:
+					return SearchTypes.ByUID;
+				default:
+					return SearchTypes.Pacs;
+			}
+		}
+
+		/// <summary>
+		/// The study comments as one text in the site's study comments format (private comments
+		/// marked %PRIVATE%).
+		/// </summary>
+		public static string MakeStudyCommentsString(ZenlaDex.Clinical.Data.Comment[] comments)
+		{
+			return new CommentSerializerBasic(ApplicationConfiguration.Current.StudyCommentsFormat).Serialize(comments);
+		}
+
+		/// <summary>
+		/// A priority grouping filter made fit for the grid's study table, where
+		/// study.date_time_verified holds the verification time in Unix seconds as text (empty when
+		/// not verified): the column is compared as a number, empty text counting as 0.
+		/// </summary>
+		public static string FormatDateTimeVerifiedConstraint(string constraint)
+		{
+			if (string.IsNullOrEmpty(constraint))
+				return constraint;
+			return constraint.Replace(PacsStudy.DateTimeVerifiedAttribute,
+				"Convert(IIF(LEN(" + PacsStudy.DateTimeVerifiedAttribute + ") = 0, '0', " + PacsStudy.DateTimeVerifiedAttribute + "), 'System.Int64')");
+		}
+
+		/// <summary>
+		/// Fills a finder combo with "any", the current user (and unclaimed for the reading
+		/// physician) on name columns, the user's finder favourites of the attribute, and "Edit...",
+		/// then selects "any".
+		/// </summary>
+		public static void FillInAFavouriteCombo(ComboBox combo, string attributeClass, string attributeName, string anyValue)
+		{
+			string column = attributeClass + "." + attributeName;
+			combo.BeginUpdate();
+			combo.Items.Clear();
+			combo.DisplayMember = "DisplayValue";
+			combo.ValueMember = "Value";
+			combo.Items.Add(anyValue);
+			if (column == "study.operator_name" || column == "study.name_of_physicians_reading_study"
+				|| column.StartsWith("study.performing_physician_name") || column.StartsWith("study.requesting_physician")
+				|| column.StartsWith("study.referring_physician_name"))
+			{
+				combo.Items.Add(new NameValueComboItem(ConstraintTokens.CurrentUserToken, LR.GetString("LR_CURRENT_USER")));
+				if (column == "study.name_of_physicians_reading_study")
+					combo.Items.Add(new NameValueComboItem("[UNCLAIMED]", LR.GetString("LR_UNCLAIMED")));
+			}
+			foreach (IFavouriteItemValue favourite in FinderFavourites.Instance.GetFinderFavouriteValuesForAttribute(attributeClass, attributeName))
+			{
+				if (favourite.Value.Length > 0)
+					combo.Items.Add(favourite);
+			}
+			combo.Items.Add(new NameValueComboItem(LR.GetString("LR_EDIT") + "...", LR.GetString("LR_EDIT") + "..."));
+			combo.SelectedIndex = 0;
+			combo.EndUpdate();
+		}
+
+		#endregion
+
+		#region Station, licences and reports
+
+		/// <summary>
+		/// The splash picture of the login window (small) or of the start-up progress window
+		/// (large).
+		/// </summary>
+		public static Bitmap GetLoginBitmap(bool loginWindow)
+		{
+			return ImpaxGraphics.GetBitmap(loginWindow ? ImpaxGraphics.JPEG_SPLASH_BLUE_SMALL : ImpaxGraphics.JPEG_SPLASH_BLUE_LARGE);
+		}
+
+		/// <summary>
+		/// A station log level name (Error, Info, Debug, None) as the image viewer's level number;
+		/// any other name is Error, the station's default.
+		/// </summary>
+		public static int ConvertMtkLogLevel(string logLevel)
+		{
+			switch ((logLevel ?? string.Empty).Trim().ToUpperInvariant())
+			{
+				case "NONE": return 0;
+				case "INFO": return 6;
+				case "DEBUG": return 7;
+				default: return 3;
+			}
+		}
+
+		/// <summary>
+		/// The licence name in the user's language: a localizable name ("en-US,en-GB:Name^fr-FR:Nom")
+		/// gives the text of the UI culture, else of en-US; any other name is shown as it is.
+		/// </summary>
+		public static string LocalizeLicenseName(string licenseName)
+		{
+			try
+			{
+				string localized = LicenseLocalizer.Localize(licenseName, CultureInfo.CurrentUICulture.Name)
+					?? LicenseLocalizer.Localize(licenseName, "en-US");
+				if (localized != null)
+					return localized;
+			}
+			catch (Exception)
+			{
+				// not a localizable name
+			}
+			return licenseName;
+		}
+
+		/// <summary>
+		/// The base station type of a licence name: the text before its first option delimiter.
+		/// </summary>
+		public static string GetBaseStationType(string licenseName)
+		{
+			int index = licenseName.IndexOf(LicenseLocalizer.optionDelimiter, StringComparison.Ordinal);
+			return index >= 0 ? licenseName.Substring(0, index).Trim() : licenseName;
+		}
+
+		/// <summary>
+		/// A Word (.doc) report body, base64 encoded, converted to RTF; the converter works on a
+		/// temporary file in the given folder.
+		/// </summary>
+		public static string ConvertDocToRtf(string base64Doc, string tempFolder)
+		{
+			return new ZenlaDex.DocConverter.DocToRtfConverter().ConvertDocToRtf(base64Doc, tempFolder);
+		}
+
+		/// <summary>
+		/// The report body with its conclusions added at the end, each on a paragraph of its own.
+		/// </summary>
+		public static string GetReportWithConclusions(string reportBody, ReportBodyFormat format, string[] conclusions)
+		{
+			if (conclusions == null || conclusions.Length == 0)
+				return reportBody;
+
+			StringBuilder text = new StringBuilder();
+			foreach (string conclusion in conclusions)
+			{
+				if (format == ReportBodyFormat.RTF)
+					text.Append(@"\par ").Append(EscapeRtf(conclusion));
+				else
+					text.Append("\r\n").Append(conclusion);
+			}
+			if (format != ReportBodyFormat.RTF)
+				return reportBody + text;
+
+			int end = reportBody.LastIndexOf('}');
+			return end < 0 ? reportBody + text : reportBody.Insert(end, text.ToString());
+		}
+
+		private static string EscapeRtf(string text)
+		{
+			StringBuilder rtf = new StringBuilder();
+			foreach (char c in text ?? string.Empty)
+			{
+				if (c == '\\' || c == '{' || c == '}')
+					rtf.Append('\\').Append(c);
+				else if (c == '\n')
+					rtf.Append(@"\line ");
+				else if (c == '\r')
+					continue;
+				else if (c > 127)
+					rtf.Append(@"\u").Append((int)(short)c).Append('?');
+				else
+					rtf.Append(c);
+			}
+			return rtf.ToString();
 		}
 
 		#endregion
