@@ -187,6 +187,15 @@ namespace ZenlaDex.Framework
         }
 
         /// <summary>
+        /// Fills the state from the preferences of the current cluster (see
+        /// GetGroupingPreferencesForCurrentCluster).
+        /// </summary>
+        public static void GetGroupingUserPreferences(ref PriorityGroupingState state)
+        {
+            GetGroupingPreferencesForCurrentCluster(state);
+        }
+
+        /// <summary>
         /// Used to reset the Cluster Id to say this cluster if it is empty
         /// This only should happen when the user upgrades
         /// </summary>
