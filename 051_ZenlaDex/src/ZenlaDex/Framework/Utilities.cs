@@ -203,27 +203,16 @@ namespace ZenlaDex.Framework
 				case DataTypes.PacsStatusCode:
 					return new PacsStudyStatusFormatter().Format(rawData);
 				case DataTypes.UnixDateTime:
+				case DataTypes.DateTimeVerified:
+					// study.date_time_verified holds the verification time in Unix seconds.
 					return new UnixTimestampFormatter().Format(rawData);
 				case DataTypes.LossyCompressedStatus:
 					return new LossyCompressedFormatter().Format(rawData);
 				case DataTypes.Priority:
 					return new StudyPriorityFormatter().Format(rawData);
-				case DataTypes.DateTimeVerified:
-					return FormatDateTime(rawData);
 				default:
 					return rawData;
 			}
-		}
-
-		/// <summary>
-		/// A DICOM date time (yyyyMMddHHmmss...) as short date and short time.
-		/// </summary>
-		private static string FormatDateTime(string dicomDateTime)
-		{
-			string trimmed = dicomDateTime.Trim();
-			if (trimmed.Length <= 8)
-				return FormatDate(trimmed);
-			return FormatDate(trimmed.Substring(0, 8)) + " " + FormatTime(trimmed.Substring(8));
 		}
 
 		/// <summary>
