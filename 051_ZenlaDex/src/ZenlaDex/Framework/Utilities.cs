@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 using log4net;
@@ -635,14 +636,17 @@ namespace ZenlaDex.Framework
 		/// <summary>
 		/// A priority grouping filter made fit for the grid's study table, where
 		/// study.date_time_verified holds the verification time in Unix seconds as text (empty when
-		/// not verified): the column is compared as a number, empty text counting as 0.
+		/// not verified): where the column is compared with a number or tested for null ("verified"
+		/// is "> 0", "not verified" is "is null or = 0"), it is read as a number, empty text
+		/// counting as 0. Comparisons with text stay as they are.
 		/// </summary>
 		public static string FormatDateTimeVerifiedConstraint(string constraint)
 		{
 			if (string.IsNullOrEmpty(constraint))
 				return constraint;
-			return constraint.Replace(PacsStudy.DateTimeVerifiedAttribute,
-				"Convert(IIF(LEN(" + PacsStudy.DateTimeVerifiedAttribute + ") = 0, '0', " + PacsStudy.DateTimeVerifiedAttribute + "), 'System.Int64')");
+			return Regex.Replace(constraint, Regex.Escape(PacsStudy.DateTimeVerifiedAttribute) + @"(?=\s*(?:[<>=!]+\s*-?\d|is\s+(?:not\s+)?null))",
+				"Convert(IIF(LEN(" + PacsStudy.DateTimeVerifiedAttribute + ") = 0, '0', " + PacsStudy.DateTimeVerifiedAttribute + "), 'System.Int64')",
+				RegexOptions.IgnoreCase);
 		}
 
 		/// <summary>
