@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 
+using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;

@@ -74,6 +74,14 @@ namespace ZenlaDex.Framework
             return ScaleFont(Fonts.NormalRegular, screenIndex);
         }
 
+        /// <summary>
+        /// The normal font of the first screen, for windows not yet placed on a screen.
+        /// </summary>
+        public static Font NormalRegular()
+        {
+            return NormalRegular(0);
+        }
+
         public static Font NormalBold(Control form)
         {
             return ScaleFont(Fonts.NormalBold, form);
