@@ -17,7 +17,35 @@ namespace ZenlaDex.WorkListConstraints
         Exists = 8,
         DocumentTitleComboBox = 9,
         KeywordsComboBox = 10,
-        FinderFavouriteEditableWithCurrentUser = 11
+        FinderFavouriteEditableWithCurrentUser = 11,
+
+        // Names other parts use for the same input types
+        TEXT = TextBox,
+        STRING = TextBox,
+        StringValue = TextBox,
+        Dropdown = ComboBox,
+        DropdownFreetext = TypeableComboBox,
+        FinderMandatory = FinderFavourite,
+        FinderFreetext = FinderFavouriteEditable,
+        DateValue = DateAge,
+        DO_NOT_SHOW_DROP_DOWN_LIST = Exists,
+
+        // Input types of the query line (QueryItem) and the rule dialog that no member above means
+        WIDE_TEXT = 12,
+        Age = 13,
+        AgeValue = Age,
+        START_DATE = 14,
+        END_DATE = 15,
+        BooleanSelection = 16,
+        StringSelection = 17,
+        NumberSelection = 18,
+        ValueListSelection = 19,
+        SelectOnNumber = 20,
+        SelectOnString = 21,
+        SelectOnStringDynamic = 22,
+        SelectOnNumberDynamic = 23,
+        PartialStringMatch = 24,
+        EnumeratedValueTextBox = 25
     }
 
 	/// <summary>
@@ -39,7 +67,27 @@ namespace ZenlaDex.WorkListConstraints
         ExactMatchContains = 11,
         UserContextContains = 12,
         YesNo = 13,
-        ExactMatchContainsIsEmpty = 14
+        ExactMatchContainsIsEmpty = 14,
+
+        // Server-side names other parts use for the same (case-sensitive) match types
+        EXACT_WORD_CASE_SENSITIVE = ExactMatch,
+        ExactCaseSensitive = ExactMatch,
+        PARTIAL_WORD_CASE_SENSITIVE = Contains,
+        TRUNC_WORD_CASE_SENSITIVE = StartsEnds,
+        TRUNCATED_PARTIAL_CASE_SENSITIVE = StartsContainsEnds,
+        DATE_TIME_INTERVAL = Date,
+
+        // Match types no member above means (access rule dialog, query line, finder, dictated criteria)
+        ANY_WORD_CASE_SENSITIVE = 15,
+        ALPHANUMERIC_MATCH = 16,
+        CODE_STRING_MATCH = 17,
+        WORKLIST_MATCH = 18,
+        ComboSingularDate = 19,
+        ComboRange = 20,
+        CaseSensitive = 21,
+        BinaryCaseSensitive = 22,
+        NonBinaryCaseSensitive = 23,
+        StringMatch = 24
 	}
 
 	public enum DateUnit
@@ -79,6 +127,50 @@ namespace ZenlaDex.WorkListConstraints
         isEmpty = 19,
         yes = 20,
         no = 21,
-        userContextContains = 22
+        userContextContains = 22,
+
+        // Names other parts (query line, rule evaluators, finder, access rule dialog) use for the same operators
+        Is = isOperator,
+        Equal = isOperator,
+        eq = isOperator,
+        IsNot = isNotOperator,
+        NotEqual = isNotOperator,
+        Contains = contains,
+        DoesNotContain = doesNotContain,
+        StartsWith = startsWith,
+        BeginsWith = startsWith,
+        EndsWith = endsWith,
+        AnyDate = anyDate,
+        DateAny = anyDate,
+        DateExactMatch = dateExactMatch,
+        DateIs = dateExactMatch,
+        DateToday = dateToday,
+        DateYesterday = dateYesterday,
+        DateWithinLast = dateWithinLast,
+        DateInTheLast = dateWithinLast,
+        DateOlderThan = dateOlderThan,
+        DateIsOlderThan = dateOlderThan,
+        DateBetween = dateBetween,
+        AnyAge = anyAge,
+        AgeAny = anyAge,
+        AgeIs = ageIs,
+        AgeAtMost = ageAtMost,
+        AgeAtLeast = ageAtLeast,
+        AgeBetween = ageBetween,
+        DoesNotExist = doesNotExist,
+        notExistsOperator = doesNotExist,
+        IsEmpty = isEmpty,
+        isEmptyOperator = isEmpty,
+        IsTrue = yes,
+        IsFalse = no,
+        UserContext = userContextContains,
+        IsSelectedUser = userContextContains,
+
+        // Operators no member above means: conflict tests of the access rules, the "and" joining
+        // of criteria, and equality against one entry of a delimited list (finder)
+        HasConflicts = 23,
+        DoesNotHaveConflicts = 24,
+        and = 25,
+        eq_delimited = 26
 	}
 }

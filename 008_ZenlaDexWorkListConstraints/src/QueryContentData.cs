@@ -517,6 +517,28 @@ namespace ZenlaDex.WorkListConstraints
         AgeIs,
         AgeRange,
         AgeAtLeast,
-        AgeAtMost
+        AgeAtMost,
+
+        // Names other parts (date control, finder, age dialogs) use for the same modes
+        Date = DateIs,
+        IsExactlyOn = AgeIs,
+        AGEIS = AgeIs,
+        Within = WithinTheLast,
+        DateIsBetween = DateRange,
+        Age = AgeRange,
+        AgeIsBetween = AgeRange,
+        IsBetween = AgeRange,
+        AGEBETWEEN = AgeRange,
+        IsOnOrAfter = AgeAtLeast,
+        AGEATLEAST = AgeAtLeast,
+        IsOnOrBefore = AgeAtMost,
+        AGEATMOST = AgeAtMost,
+
+        // Modes no member above means
+        AgeIsNot = 11,
+        AgeIsGreaterThan = 12,
+        AgeIsBefore = 13,
+        AgeIsAfter = 14,
+        Last = 15
     }
 }
