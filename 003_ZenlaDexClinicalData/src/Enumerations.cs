@@ -401,7 +401,181 @@ namespace ZenlaDex.Clinical.Data
         Study = 38,
         Imported = 39,
         STORED_WORKLIST = 40,
-        ScheduledProcedureSteps = Scheduled
+        [XmlIgnore]
+        ScheduledProcedureSteps = Scheduled,
+        // Names of the server's list kinds used by the metadata reader (WorkListMetaData)
+        [XmlIgnore]
+        ApplicationExams = StandardInterpretation,
+        [XmlIgnore]
+        ApplicationScheduled = Scheduled,
+        [XmlIgnore]
+        ApplicationTeaching = TeachingFile,
+        [XmlIgnore]
+        WorkListApplicationSignoff = StandardSignature,
+        [XmlIgnore]
+        WorkListApplicationPersonalCycle = PersonalCycle,
+        [XmlIgnore]
+        Undefined = None,
+        // Names the list area, selector, create-work-list dialog, finder and display use for the same kinds
+        [XmlIgnore]
+        StandardList = StandardInterpretation,
+        [XmlIgnore]
+        Standard = StandardInterpretation,
+        [XmlIgnore]
+        StandardView = StandardInterpretation,
+        [XmlIgnore]
+        StandardWorklists = StandardInterpretation,
+        [XmlIgnore]
+        ScheduledWorkList = Scheduled,
+        [XmlIgnore]
+        ScheduledSearchList = Scheduled,
+        [XmlIgnore]
+        InterpretationSchedule = Scheduled,
+        [XmlIgnore]
+        Orders = Order,
+        [XmlIgnore]
+        UserList = User,
+        [XmlIgnore]
+        Personal = User,
+        [XmlIgnore]
+        SignatureWorklist = StandardSignature,
+        [XmlIgnore]
+        SignatureQueue = StandardSignature,
+        [XmlIgnore]
+        Teaching = TeachingFile,
+        [XmlIgnore]
+        TeachingFiles = TeachingFile,
+        [XmlIgnore]
+        SimpleFinder = ConfigurableSimpleSearch,
+        [XmlIgnore]
+        Finder = ConfigurableSimpleSearch,
+        [XmlIgnore]
+        CycleList = PersonalCycle,
+        [XmlIgnore]
+        UserCyclingList = PersonalCycle,
+        [XmlIgnore]
+        PersonalCycleList = PersonalCycle,
+        [XmlIgnore]
+        PersonalCycleWorklist = PersonalCycle,
+        [XmlIgnore]
+        Cycle = PersonalCycle,
+        [XmlIgnore]
+        CYCLE = PersonalCycle,
+        [XmlIgnore]
+        CycleWorklist = PersonalCycle,
+        [XmlIgnore]
+        LocalCacheList = LocalCache,
+        [XmlIgnore]
+        LocalCacheSearchList = LocalCache,
+        [XmlIgnore]
+        WorkListCache = LocalCache,
+        [XmlIgnore]
+        ImpaxRisList = RisStandardInterpretation,
+        // List kinds of the metadata reader that no member above means
+        ApplicationUserCached = 41,
+        WorkListApplicationUser = 42,
+        WorkListApplicationScheduledUser = 43,
+        WorkListApplicationSignoffScheduled = 44,
+        Analysis = 45,
+        ExamList = 46,
+        CurrentQueuesWorklist = 47,
+        MasterWorklist = 48,
+        // List kinds of the selector and create-work-list dialog (073, 053) that no member above means
+        AdhocList = 49,
+        ScheduledSignoffList = 50,
+        StudyReminder = 51,
+        InformationToReview = 52,
+        PrefetchList = 53,
+        GroupStandard = 54,
+        GroupScheduled = 55,
+        GroupUser = 56,
+        ImpersonatedScheduled = 57,
+        ImpaxList = 58,
+        ImpaxSticky = 59,
+        Template = 60,
+        DictationSchedule = 61,
+        CustomView = 62,
+        UserCustom = 63,
+        UserStandard = 64,
+        UserView = 65,
+        DictationCustomView = 66,
+        EditableView = 67,
+        AnyProxyView = 68,
+        AdvancedStudySearch = 69,
+        SecondaryCaptureSearch = 70,
+        HL7 = 71,
+        EXAM_SEARCH_RESULTS = 72,
+        FAVORITES_SEARCH_RESULTS = 73,
+        MANUAL_SEARCH_RESULTS = 74,
+        PATIENT_MPPS_ARCHIVE_SEARCH_RESULTS = 75,
+        PATIENT_SEARCH_RESULTS = 76,
+        // List kinds of the application, advanced search, config, text and image areas that no member above means
+        AdHoc = 77,
+        CD = 78,
+        ImpaxRis = 79,
+        ImpaxRisLocalSearch = 80,
+        ImpaxRisUserSearch = 81,
+        Knowledge = 82,
+        Radiology = 83,
+        RadiologyStarred = 84,
+        StudyManagement = 85,
+        BackgroundReport = 86,
+        StudyEventHistoryComparison = 87,
+        Test = 88,
+        // List kinds of the work list engine (072) that no member above means
+        Appointment = 89,
+        DefaultWorklist = 90,
+        Desktop = 91,
+        Dialog = 92,
+        Encounter = 93,
+        Faxes = 94,
+        GlobalPacsSearch = 95,
+        History = 96,
+        Home = 97,
+        Inbox = 98,
+        IntegratedReports = 99,
+        Local = 100,
+        LocalHL7 = 101,
+        Merge = 102,
+        MultiSiteSearch = 103,
+        MyStudies = 104,
+        MyTemps = 105,
+        OthersTemps = 106,
+        PEdsWorkList = 107,
+        Patient = 108,
+        PatientStudyOnly = 109,
+        PendingReview = 110,
+        PreFetch = 111,
+        Prior = 112,
+        ProcedureTechnologist = 113,
+        QcSearchResults = 114,
+        Query = 115,
+        QueryNewerStudies = 116,
+        QueryOlderStudies = 117,
+        QueryReportsNotReviewed = 118,
+        QueryReportsReviewed = 119,
+        RESULT_WORKLIST = 120,
+        ReasonsFilter = 121,
+        RecentHistory = 122,
+        Redi = 123,
+        Remote = 124,
+        ReportingQueue = 125,
+        RisList = 126,
+        Search = 127,
+        Static = 128,
+        Studies = 129,
+        StudyFinder = 130,
+        TaskMonitor = 131,
+        TaskProgress = 132,
+        TimedAssessment = 133,
+        ToDictate = 134,
+        ToSign = 135,
+        Worklist = 136,
+        // Names the work list export (051 WorklistImporterExporter) uses
+        [XmlIgnore]
+        WorkList = Worklist,
+        Completed = 137,
+        Unread = 138
     }
 
     /// <summary>
