@@ -105,7 +105,139 @@ namespace ZenlaDex.Clinical.Data
         /// No status: what PacsStudyStatusLibrary returns for a string it does not know. Not sent.
         /// </summary>
         [XmlIgnore]
-        None = -1
+        None = -1,
+        // The server's string forms (PACSStudyStatusElement, screen configuration, study comments)
+        [XmlIgnore]
+        NEW = New,
+        [XmlIgnore]
+        new_study = New,
+        [XmlIgnore]
+        UNREAD = New,
+        [XmlIgnore]
+        TRAINEE_DICTATION_STARTED = TraineeDictationStarted,
+        [XmlIgnore]
+        TRAINEE_DICTATED = TraineeDictated,
+        [XmlIgnore]
+        DICTATION_STARTED = DictationStarted,
+        [XmlIgnore]
+        started = DictationStarted,
+        [XmlIgnore]
+        DICTATED = Dictated,
+        [XmlIgnore]
+        dictation = Dictated,
+        [XmlIgnore]
+        REPORTED = Reported,
+        [XmlIgnore]
+        waituntilsigned = Reported,
+        [XmlIgnore]
+        APPROVED = Approved,
+        [XmlIgnore]
+        approved = Approved,
+        [XmlIgnore]
+        UNKNOWN = Unknown,
+        // Names the dictation, context server, text area and login code use for the same states
+        [XmlIgnore]
+        Unread = New,
+        [XmlIgnore]
+        NoReport = New,
+        [XmlIgnore]
+        DICT_NOT_STARTED = New,
+        [XmlIgnore]
+        e_ReadyForDictation = New,
+        [XmlIgnore]
+        DictatingByResident = TraineeDictationStarted,
+        [XmlIgnore]
+        DictatedByResident = TraineeDictated,
+        [XmlIgnore]
+        Dictating = DictationStarted,
+        [XmlIgnore]
+        DictationInProgress = DictationStarted,
+        [XmlIgnore]
+        DICT_STARTED = DictationStarted,
+        [XmlIgnore]
+        e_DictationStarted = DictationStarted,
+        [XmlIgnore]
+        DictationCompleted = Dictated,
+        [XmlIgnore]
+        e_Dictated = Dictated,
+        [XmlIgnore]
+        Finalized = Reported,
+        [XmlIgnore]
+        Preliminaryreported = Reported,
+        [XmlIgnore]
+        Verified = Approved,
+        [XmlIgnore]
+        Final = Approved,
+        [XmlIgnore]
+        Finalreported = Approved,
+        [XmlIgnore]
+        e_Approved = Approved,
+        [XmlIgnore]
+        e_UnknownStatus = Unknown,
+        [XmlIgnore]
+        NoStatus = None,
+        // States of the dictation and speech-capture code (041) that no member above means
+        INPROCESS = 8,
+        DictatingSpeechCapture = 9,
+        DictatedSpeechCapture = 10,
+        ApprovedSpeechCapture = 11,
+        Dictation = 12,
+        Trainee = 13,
+        TraineeAndAttending = 14,
+        TraineeRead = 15,
+        NiceInProgress = 16,
+        NiceCompleted = 17,
+        // States of the framework (051) that no member above means
+        DictationSaved = 18,
+        Partial = 19,
+        Preliminary = 20,
+        DicomReceived = 21,
+        NoImages = 22,
+        // States of the image area (054) that no member above means
+        final = 23,
+        Draft = 24,
+        Completed = 25,
+        Open = 26,
+        Correcting = 27,
+        ReadyForApproval = 28,
+        PRELIM_REPORT = 29,
+        RADIOLOGISTREJECTED = 30,
+        MONTAGED_STUDY = 31,
+        SIGNEDOFF = 32,
+        // States of the text area (068) and work list engine (072) that no member above means
+        Arrived = 33,
+        ArrivedAndComplete = 34,
+        PartialReadyForViewing = 35,
+        PartialPreliminaryReported = 36,
+        PartialFinalReported = 37,
+        PreliminaryBefore = 38,
+        PreliminaryAfter = 39,
+        Revised = 40,
+        ReportComplete = 41,
+        Prebooked = 42,
+        Unchanged = 43,
+        Validated = 44,
+        PartialyValidated = 45,
+        InProgress = 46,
+        Rejected = 47,
+        Reading = 48,
+        ReadingAndDictating = 49,
+        SV = 50,
+        SE = 51,
+        Addendum = 52,
+        NotArchived = 53,
+        OnCdOnly = 54,
+        UNASSIGNED = 55,
+        IN_BAY_1 = 56,
+        NEEDS_SIGNED_REPORT = 57,
+        Unprocessed = 58,
+        // Other spellings of states above (study comments; screen configuration's "on hold")
+        [XmlIgnore]
+        preliminary = Preliminary,
+        [XmlIgnore]
+        ARRIVED = Arrived,
+        [XmlIgnore]
+        IN_PROGRESS = InProgress
     }
 
     // applicable to types - PersonNameType, Patient
