@@ -751,7 +751,63 @@ namespace ZenlaDex.Clinical.Data
         [XmlIgnore]
         Unknown = UnknownBestLocation,
         [XmlIgnore]
-        Site = UnknownBestLocation
+        Site = UnknownBestLocation,
+        // Names the framework, finder, local CD query and work list code use for the same locations
+        [XmlIgnore]
+        None = UnknownBestLocation,
+        [XmlIgnore]
+        Ris = FullyRis,
+        [XmlIgnore]
+        CurrentCD = FullyCd,
+        [XmlIgnore]
+        Cache = FullyCached,
+        [XmlIgnore]
+        Wado = FullyWeb,
+        [XmlIgnore]
+        WADO = FullyWeb,
+        [XmlIgnore]
+        CacheAndWado = FullyCachedFullyWeb,
+        // Locations of the framework's study availability rules (051) that no member above means
+        Worklist = 30,
+        Mitra = 31,
+        Mitra4 = 32,
+        ThinClient = 33,
+        ThinClient2 = 34,
+        Pacs = 35,
+        PacsRemote = 36,
+        StorageCommit = 37,
+        Online = 38,
+        OnlinePartially = 39,
+        RisStudyAvailable = 40,
+        Near = 41,
+        NearWeb = 42,
+        NearInProgress = 43,
+        Fragments = 44,
+        Stored = 45,
+        StoredHSM = 46,
+        WebCache = 47,
+        CacheAndRemote = 48,
+        // Locations of the image, text and work list areas (054, 068, 072) that no member above means
+        Archived = 49,
+        CDOnline = 50,
+        ARCHIVE_MOVED = 51,
+        LOCAL_MOVED = 52,
+        REMOTE_MOVED = 53,
+        Older = 54,
+        HSM1 = 55,
+        HSM2 = 56,
+        HSM3 = 57,
+        HSM4 = 58,
+        HSM5 = 59,
+        HSM6 = 60,
+        HSM7 = 61,
+        HSM8 = 62,
+        PACS1 = 63,
+        PACS2 = 64,
+        CICAHSM1 = 65,
+        CICAHSM2 = 66,
+        OFFLINE1 = 67,
+        OFFLINE2 = 68
     }
 
     [XmlTypeAttribute(Namespace = "http://www.quatenex.example/hc")]
