@@ -11,7 +11,12 @@ namespace ZenlaDex.Clinical.Data
         DalmeTro,
         MVF,
         CM,
-        RemoteDalmeTro
+        RemoteDalmeTro,
+        // The RIS work list service's name in the framework (RisUtilities)
+        [XmlIgnore]
+        DALMETRO_RIS_WORK_LIST_SERVICE = DalmeTro,
+        // A study service of the text area (TaskDataStore) that no member above means
+        QuadratClinical = 4
     }
 
     public enum ReportType

@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace ZenlaDex.Pacs.Data
 {
     /// <summary>
@@ -16,6 +18,21 @@ namespace ZenlaDex.Pacs.Data
         /// <summary>
         /// TeachingFiles options
         /// </summary>
-        TeachingFiles
+        TeachingFiles,
+
+        // Names the advanced search and priority grouping rules use for the same search kinds
+        [XmlIgnore]
+        RIS = Ris,
+        [XmlIgnore]
+        ImpaxRis = Ris,
+        [XmlIgnore]
+        TeachingFile = TeachingFiles,
+        [XmlIgnore]
+        QuatenexQueryConstraints = Pacs,
+
+        // Search kinds no member above means
+        None = 3,
+        QuatenexFreeTextSearch = 4,
+        ByUID = 5
     }
 }

@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace ZenlaDex.Pacs.Data
 {
     /// <summary>
@@ -23,6 +25,14 @@ namespace ZenlaDex.Pacs.Data
         /// <summary>
         /// Low priority
         /// </summary>
-        Low
+        Low,
+
+        // Upper-case names the priority menu (UpdateStudyPriority) uses for the same priorities
+        [XmlIgnore]
+        STAT = High,
+        [XmlIgnore]
+        MEDIUM = Med,
+        [XmlIgnore]
+        LOW = Low
     }
 }

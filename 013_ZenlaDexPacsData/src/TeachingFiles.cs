@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace ZenlaDex.Pacs.Data
 {
     /// <summary>
@@ -13,6 +15,21 @@ namespace ZenlaDex.Pacs.Data
         /// <summary>
         /// LANRATIX
         /// </summary>
-        LANRATIX
+        LANRATIX,
+
+        // Names the application, text and image areas use for the teaching files kept in the PACS
+        [XmlIgnore]
+        InAPacsDb = IMPAX,
+        [XmlIgnore]
+        Internal_TFS = IMPAX,
+        [XmlIgnore]
+        Quatenex = IMPAX,
+        [XmlIgnore]
+        On = IMPAX,
+
+        // No teaching files at the site: no member above means it
+        TeachingFilesNotEnabled = 2,
+        [XmlIgnore]
+        Off = TeachingFilesNotEnabled
     }
 }

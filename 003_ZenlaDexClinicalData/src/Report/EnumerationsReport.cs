@@ -32,7 +32,86 @@ namespace ZenlaDex.Clinical.Data.Report
         AddendumValidated,
         AddendumPartiallyValidated,
         AddendumStarted,
-        AddendumDictated
+        AddendumDictated,
+        // The server's upper-case forms (login session rights, report states)
+        [XmlIgnore]
+        ADDENDUM = Addendum,
+        [XmlIgnore]
+        COMPLETED = Completed,
+        [XmlIgnore]
+        DICTATION_SAVED = DictationSaved,
+        [XmlIgnore]
+        FINALIZED = Finalized,
+        [XmlIgnore]
+        FINAL = Finalized,
+        [XmlIgnore]
+        FINALED = Finalized,
+        [XmlIgnore]
+        LOCKED = Locked,
+        [XmlIgnore]
+        PARTIALLY_VALIDATED = PartiallyValidated,
+        [XmlIgnore]
+        PRELIMINARY = Preliminary,
+        [XmlIgnore]
+        STARTED = Started,
+        // Names the text area's reporting code uses for the same states
+        [XmlIgnore]
+        preliminary_report = Preliminary,
+        [XmlIgnore]
+        PreliminarilyValidated = Preliminary,
+        [XmlIgnore]
+        Validated = Finalized,
+        [XmlIgnore]
+        FinallyValidated = Finalized,
+        [XmlIgnore]
+        FullyValidated = Finalized,
+        [XmlIgnore]
+        FullyVerified = Finalized,
+        [XmlIgnore]
+        PartialyValidated = PartiallyValidated,
+        [XmlIgnore]
+        PartialValidation = PartiallyValidated,
+        [XmlIgnore]
+        ReportLocked = Locked,
+        [XmlIgnore]
+        DictationStarted = Started,
+        // Report states of the text area's reporting code (068) that no member above means
+        APPROVED = 14,
+        DISAPPROVED = 15,
+        NotValidated = 16,
+        Signed = 17,
+        TraineeApproved = 18,
+        UnapprovedAddendum = 19,
+        Completing = 20,
+        CompletingFinal = 21,
+        CompletingPrelim = 22,
+        PEComplete = 23,
+        Corrected = 24,
+        Created = 25,
+        New = 26,
+        NewReportLocked = 27,
+        LockedForReview = 28,
+        NoReport = 29,
+        NoText = 30,
+        None = 31,
+        OnHold = 32,
+        PendingCorrection = 33,
+        Printed = 34,
+        Reporting = 35,
+        InProgress = 36,
+        SentToDistributionService = 37,
+        Stored = 38,
+        Suspended = 39,
+        DictationSuspended = 40,
+        AV = 41,
+        DL = 42,
+        NW = 43,
+        Dictated = 44,
+        // Other spellings of states just above
+        [XmlIgnore]
+        Approved = APPROVED,
+        [XmlIgnore]
+        NewReport = New
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 namespace ZenlaDex.Messaging.Common
 {
 	using System;
+	using System.Xml.Serialization;
 
 	[Serializable]
 	public enum MessagingStatus
@@ -9,6 +10,19 @@ namespace ZenlaDex.Messaging.Common
 		Away = 1,
 		Busy = 2,
 		EmergencyOnly = 3,
-		Offline = 4
+		Offline = 4,
+
+		// Names the messenger UI uses for the same states
+		[XmlIgnore]
+		Online = Available,
+		[XmlIgnore]
+		DoNotDisturb = Busy,
+		[XmlIgnore]
+		SuperBusy = EmergencyOnly,
+
+		// States of the messenger UI that no member above means
+		InACall = 5,
+		Unavailable = 6,
+		Locked = 7
 	}
 }

@@ -6,6 +6,13 @@ namespace ZenlaDex.Pacs.Framework
     public enum CompressionTypes
     {
         Original = 0,
-        Web = 1
+        Web = 1,
+
+        // Names the preferences, application and display code use for the same two settings
+        None = Original,
+        NO_COMPRESSION = Original,
+        Lossy = Web,
+        WEB_COMPRESSION = Web,
+        OPTIMIZED = Web
     }
 }
