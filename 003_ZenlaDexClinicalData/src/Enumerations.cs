@@ -824,7 +824,9 @@ namespace ZenlaDex.Clinical.Data
         Started,
         Completed,
         Verified,
-        Read
+        Read,
+        // The open status the login session's rights check compares with (LoginSessionManager)
+        OPEN
     }
 
     /// <summary>
@@ -857,7 +859,11 @@ namespace ZenlaDex.Clinical.Data
     public enum CommentFormat
     {
         Text,
-        Voice
+        Voice,
+
+        // Name the text area uses for a voice comment
+        [XmlIgnore]
+        Audio = Voice
     }
     #endregion
 

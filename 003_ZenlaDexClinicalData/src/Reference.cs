@@ -107,6 +107,22 @@ namespace ZenlaDex.Clinical.Data
         ReportAndRelatedExamsUnlocked,
         UnlockedFailedUnknownReason,
         ReportWasChanged,
+
+        // Names the text area's addendum code uses for the same results
+        [XmlIgnore]
+        LockError = LockedFailedUnknownReason,
+        [XmlIgnore]
+        OneOrMoreExamsAreLocked = RelatedExamsAlreadyLocked,
+        [XmlIgnore]
+        ReportAlreadyEdited = ReportWasChanged,
+        [XmlIgnore]
+        OK = ReportAndRelatedExamsLocked,
+        // Results no member above means
+        AddendumNotSet = 7,
+        LOCKED_BY_LOCAL_USER = 8,
+        LOCK_LOST = 9,
+        LockUpdateError = 10,
+        ReportAlreadyValidated = 11
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.quatenex.example/hc")]

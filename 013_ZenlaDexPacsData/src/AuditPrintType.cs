@@ -13,6 +13,11 @@ namespace ZenlaDex.Pacs.Data
         /// <summary>
         /// Export JPEG
         /// </summary>
-        ExportToJPEG = 1
+        ExportToJPEG = 1,
+
+        // Name the image area uses for paper printing
+        Print = PaperPrint,
+        // Print kinds no member above means
+        Preview = 2
     }
 }

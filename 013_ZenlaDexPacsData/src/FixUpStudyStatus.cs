@@ -20,6 +20,14 @@ namespace ZenlaDex.Pacs.Data
         /// Not So good Results, since Roundtrip_Timeout_Exceeded, but validated Object Count retrieved.
         /// Acceptable for further processing
         /// </summary>
-        TimedOut = 2
+        TimedOut = 2,
+
+        // Names the QC fix-up uses for the same results
+        FixupFailed = Failed,
+        WebServiceFailed = Failed,
+        Timeout = TimedOut,
+        WebServiceTimedOut = TimedOut,
+        // Result no member above means
+        WebServiceInvalidInput = 3
     }
 }

@@ -14,7 +14,10 @@ namespace Quatenex.Healthcare.Impax.Integrations
         /// </summary>
         USE_IMPAX_SETTINGS = 0,
         BEST_AVAILABLE_ONLINE = 1,
-        ONLY_ORIGINALS = 2
+        ONLY_ORIGINALS = 2,
+
+        // Name the image area uses for the same quality
+        AnyAvailable = BEST_AVAILABLE_ONLINE
     };
 
     /// <summary>

@@ -33,7 +33,10 @@ namespace ZenlaDex.ConfigArea
     /// </summary>
     public enum CNStringState
     {
-        None = 0, Valid, InvalidCharacter, InvalidLength
+        None = 0, Valid, InvalidCharacter, InvalidLength,
+
+        // Name the config area uses for a valid string
+        OK = Valid
     };
 
     /// <summary>

@@ -9,6 +9,10 @@ namespace Interactive
         NamedFillInField = 0,
 
         /// <summary>Only a value is supplied for the form field.</summary>
-        NamelessFillInField = 1
+        NamelessFillInField = 1,
+
+        // Names the speech and text code use for the same field kind
+        TextField = NamedFillInField,
+        Default = NamedFillInField
     }
 }

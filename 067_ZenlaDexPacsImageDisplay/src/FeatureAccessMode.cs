@@ -6,6 +6,11 @@ namespace ZenlaDex.Pacs.ImageDisplay
     public enum FeatureAccessMode : int
     {
         USER = 1,
-        STUDY = 0
+        STUDY = 0,
+
+        // Access modes of the image area that no member above means
+        Allowed = 2,
+        ENABLED = Allowed,
+        Restricted = 3
     };
 }

@@ -12,7 +12,12 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
     public enum AuthenticateTypeEnum
     {
         NHS,
-        SMART_CARD
+        SMART_CARD,
+
+        // Name the smart-card login uses for the card kind
+        SmartCard = SMART_CARD,
+        // Kinds no member above means
+        IA = 2
     }
 
     public class TokenGenerator

@@ -8,5 +8,10 @@ namespace ZenlaDex.Data
         User = 296,
         Study = 168,
         Teaching = 8,
+
+        // Name the access rules use for teaching folders
+        TeachingFolder = Teaching,
+        // No count: no member above means it
+        None = 297
     }
 }

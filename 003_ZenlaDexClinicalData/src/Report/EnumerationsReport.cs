@@ -138,7 +138,22 @@ namespace ZenlaDex.Clinical.Data.Report
         Completed,
         Failed,
         Deleted,
-        Cancelled
+        Cancelled,
+
+        // Names the text area and BRS client use for the same progress states
+        [XmlIgnore]
+        InProgress = Executing,
+        [XmlIgnore]
+        Done = Completed,
+        [XmlIgnore]
+        ProcessingComplete = Completed,
+        [XmlIgnore]
+        Error = Failed,
+        // Progress states no member above means
+        NotInitiated = 8,
+        Unknown = 9,
+        UploadAndSign = 10,
+        ValidatingReport = 11
     }
 
     public enum ValidationMode

@@ -16,6 +16,11 @@ namespace ZenlaDex.TextArea
 		/// <summary>
 		/// the abnormal flag is hidden
 		/// </summary>
-		Disabled = 0
+		Disabled = 0,
+
+		// Names the text area uses for the same mode
+		Never = Disabled,
+		// Modes no member above means
+		NotAvailable = 3
 	}
 }

@@ -18,5 +18,15 @@ namespace ZenlaDex.SearchLocations
         /// an enterprise location.
         /// </summary>
         EnterpriseLocation = 1 | 4,
+
+        // Names the search location code uses for the same kinds
+        CDRom = LocalCDs,
+        Remote = RemotePacs,
+        // Kinds no member above means
+        All = 6,
+        AnyPacsService = 7,
+        GeneralPacsService = 8,
+        Local = 9,
+        MIMService = 10
     }
 }

@@ -10,6 +10,11 @@ namespace ZenlaDex.Framework
 		/// </summary>
 		none = 0,
 		all = 1,
-		linked = 2
+		linked = 2,
+
+		// Name the work list engine uses for no warnings
+		None = none,
+		// Setting no member above means
+		NoConnection = 3
 	}
 }

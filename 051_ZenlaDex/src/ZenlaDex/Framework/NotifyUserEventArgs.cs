@@ -34,7 +34,14 @@ namespace ZenlaDex.Framework
 			/// <summary>
 			/// There is some other error. 
 			/// </summary>
-			Other
+			Other,
+
+			// Kinds of message the text area reports that no member above means
+			Info = 4,
+			Warning = 5,
+			Fatal = 6,
+			FileNotFoundError = 7,
+			UnexpectedTextAreaError = 8
 		}
 
 		#endregion

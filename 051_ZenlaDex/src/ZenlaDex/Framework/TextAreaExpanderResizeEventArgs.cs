@@ -25,7 +25,12 @@ namespace ZenlaDex.Framework
             /// <summary>
             /// Restore the expander
             /// </summary>
-            Restore
+            Restore,
+
+            // Names the text area uses for the same actions
+            MinimizeOnly = Minimize,
+            ExpandOnly = Maximize,
+            RestoreSplit = Restore
         }
 
         /// <summary>

@@ -10,7 +10,10 @@ namespace ZenlaDex.Scripting
         AccessionNumber,
         StudyStatus,
         UserName,
-        Password
+        Password,
+
+        // Name the context server actions use for the password
+        UserPassword = Password
     }
 
     public interface IScriptApplication

@@ -6,6 +6,10 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         /// AddNewControl drops a new control in. Internal moves a control that is already shown.
         /// </summary>
         AddNewControl,
-        Internal
+        Internal,
+
+        // Kinds no member above means
+        External = 2,
+        Undefined = 3
     }
 }

@@ -5,6 +5,9 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         /// <summary>
         /// ColumnLayout is zero and so is the default.
         /// </summary>
-        ColumnLayout, SingleLine
+        ColumnLayout, SingleLine,
+
+        // Name the text area uses for the same layout
+        SingleColumn = ColumnLayout
     }
 }

@@ -30,7 +30,31 @@ namespace ZenlaDex.Pacs.Framework
 		public enum AvailableFinders { None, Simple, Advanced }
 		public enum AuthenticationMethods { UserIdAndPassword, OperatingSystem, Direct }
 
-		public enum ApplicationStates { ImpaxClientState, UrlEprIntegrationState, EmbeddedEprIntegrationState, RemoteState }
+		public enum ApplicationStates { ImpaxClientState, UrlEprIntegrationState, EmbeddedEprIntegrationState, RemoteState,
+		    // Names the start chain, main controller and display use for the same states
+		    ClientApplication = ImpaxClientState,
+		    Normal = ImpaxClientState,
+		    NormalState = ImpaxClientState,
+		    MainState = ImpaxClientState,
+		    SITE_NORMAL = ImpaxClientState,
+		    Url = UrlEprIntegrationState,
+		    EPR = UrlEprIntegrationState,
+		    Embedded = EmbeddedEprIntegrationState,
+		    EmbeddedEPR = EmbeddedEprIntegrationState,
+		    Remote = RemoteState,
+		    // States no member above means
+		    Stopped = 4,
+		    STAND_ALONE_VIEWER = 5,
+		    Standalone = STAND_ALONE_VIEWER,
+		    ScriptedState = 6,
+		    ViewerMode = 7,
+		    DesignMode = 8,
+		    ShortLayout = 9,
+		    LargeViewing = 10,
+		    Reading = 11,
+		    Context = 12,
+		    Connecting = 13
+		}
 
         // Services as defined in the Impax Security configuration (group: "Service")
         public const string WorkListWebService = "WorkListWebService";

@@ -10,6 +10,13 @@ namespace ZenlaDex.Pacs.Framework
 		QueryAndAddToWorklist,
 		QueryAndAddToWorklistWithPriors,
 		AddToWorklistAndDisplay,
-		AddToWorklistWithPriorsAndDisplay
+		AddToWorklistWithPriorsAndDisplay,
+
+		// What a bar code names (the application's bar code reader); no member above means these
+		AccessionNumber = 5,
+		OrderID = 6,
+		OrderReference = 7,
+		StudyID = 8,
+		StudyUid = 9
     }
 }

@@ -1128,7 +1128,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             /// <summary>
             /// Decrease the font size.
             /// </summary>
-            DecreaseFont
+            DecreaseFont,
+
+            // Name the text area uses for the same change
+            Increase = IncreseFont
         };
 
         /// <summary>

@@ -7,7 +7,13 @@ namespace ZenlaDex.TextArea.Services.BackgroundService
         Idle,
         Busy,
         NotResponding,
-        TotalFailure
+        TotalFailure,
+
+        // Names the text area uses for the same status
+        Processing = Busy,
+        // Statuses no member above means
+        Running = 4,
+        Stopping = 5
     }
 
     [ServiceContract]
