@@ -331,7 +331,12 @@ namespace ZenlaDex.Clinical.Data
         OrderExecutionDateTime,
         OrderExecutionDateTimeSpecified,
         AppointmentKey,
-        OrderKey
+        OrderKey,
+
+        // Name the text area uses for the same property
+        GENERIC_ATTACHMENTS = GenericAttachments,
+        // Property no member above means
+        STUDY_SET = 28
     }
 
     // applicable to types - StudyInfo, Series, Instance
@@ -423,7 +428,16 @@ namespace ZenlaDex.Clinical.Data
         RISExamPriority,
         OrderStatusComment,
         LocalPatientIdentifier,
-        InvoicingPhysician
+        InvoicingPhysician,
+
+        // Names the text area and work list use for the same properties
+        KEYWORDS = Keywords,
+        ORDER = Order,
+        Status = StatusID,
+        // Properties no member above means
+        PERFORMED_PROCEDURE_STEP_INFOS = 87,
+        IsInTempLocation = 88,
+        UpdateStudyKeywords = 89
     }
 
     // applicable to types - ReportInfo, ReportBodyItem,

@@ -75,6 +75,16 @@ namespace ZenlaDex.Clinical.Data
         Female,
         
         Other,
+
+        // Upper-case names the text area uses for the same codes
+        [XmlIgnore]
+        MALE = Male,
+        [XmlIgnore]
+        FEMALE = Female,
+        [XmlIgnore]
+        OTHER = Other,
+        [XmlIgnore]
+        NONE = Unknown
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.quatenex.example/hc")]

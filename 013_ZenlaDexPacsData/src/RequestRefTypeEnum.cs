@@ -16,6 +16,9 @@ namespace ZenlaDex.Pacs.Data
         /// <summary>
         /// Object level is requested.
         /// </summary>
-        Object
+        Object,
+
+        // No reference kind: no member above means it
+        None = 3
     }
 }

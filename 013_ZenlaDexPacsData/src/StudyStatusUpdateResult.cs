@@ -18,6 +18,11 @@ namespace ZenlaDex.Pacs.Data
         /// <summary>
         /// No need to modify the study status.
         /// </summary>
-        StatusNotChanged
+        StatusNotChanged,
+
+        // Upper-case names the main controller uses for the same results
+        SUCCESS = Success,
+        FAILURE = Failure,
+        UNCHANGED = StatusNotChanged
     }
 }

@@ -12,6 +12,11 @@ namespace ZenlaDex.Pacs.Data
         /// <summary>
         /// Failed to update the worklist meta data.
         /// </summary>
-        Failure
+        Failure,
+
+        // Name the work list library uses for the same failure
+        DbUpdateFailure = Failure,
+        // Result no member above means
+        WorkListNoLongerExists = 2
     }
 }

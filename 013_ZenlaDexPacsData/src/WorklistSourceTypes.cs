@@ -15,7 +15,10 @@ namespace ZenlaDex.Pacs.Data{
 		/// <summary>
 		/// Static worklist contents
 		/// </summary>
-        Static = 2, 
+        Static = 2,
+
+        // Source no member above means
+        Excel = 3 
 	}
 
 }

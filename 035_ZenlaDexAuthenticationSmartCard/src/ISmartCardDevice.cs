@@ -34,6 +34,11 @@ namespace ZenlaDex.Authentication.SmartCard
 		SUCCESS = 0,
 		FAILURE = 1,
 		NO_CARD_IN_SLOT = 2,
-		WRONG_PIN = 3
+		WRONG_PIN = 3,
+
+		// Names the token generator uses for the same codes
+		FAILED = FAILURE,
+		INVALID_PIN = WRONG_PIN,
+		NO_CARD = NO_CARD_IN_SLOT
 	}	// End enum SmartCardDeviceCode
 }

@@ -24,7 +24,13 @@ namespace ZenlaDex.Authentication.IdentityAgent
         /// <summary>
         /// Operation failed
         /// </summary>
-        FAILED
+        FAILED,
+
+        // Names the token generator uses for the same results
+        SUCCEED = SUCCESS,
+        NOT_AUTHENTICATED = FAILED,
+        // Result no member above means
+        TID_NOT_FOUND = 5
     }
 
     /// <summary>
@@ -39,7 +45,10 @@ namespace ZenlaDex.Authentication.IdentityAgent
         /// <summary>
         /// Identity Agent new ticket to include in request header
         /// </summary>
-        NEW_TICKET
+        NEW_TICKET,
+
+        // Ticket kind no member above means (token generator)
+        CERT_CREDENTIALS = 2
     };
     
     /// <summary>

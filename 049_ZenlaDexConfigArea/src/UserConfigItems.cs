@@ -267,7 +267,10 @@ namespace ZenlaDex.ConfigArea
 	public enum LRMapType
 	{
 		DisplayName,
-		Description
+		Description,
+
+		// Name the config area uses for the same mapping
+		AsDisplayName = DisplayName
 	}
 
 	public enum LocationType

@@ -11,7 +11,11 @@ namespace Interactive
         /// </summary>
         None,
         DictationRecognizer,
-        SpellingRecognizer
+        SpellingRecognizer,
+
+        // Names the speech layer uses for the same recognizers
+        Dictation = DictationRecognizer,
+        Spelling = SpellingRecognizer
     }
 
     public enum RecordMode
@@ -19,7 +23,16 @@ namespace Interactive
         /// <summary>
         /// None is the default value, 0, for an unassigned field.
         /// </summary>
-        None, Insert, Overwrite
+        None, Insert, Overwrite,
+
+        // Names the text area uses for the same modes
+        NoRecording = None,
+        InsertRecording = Insert,
+        OverwriteRecording = Overwrite,
+        // Modes no member above means
+        NewDictation = 3,
+        ReRecordBlock = 4,
+        DICTATE = 5
     }
 
     public enum InteractiveVersion
@@ -48,6 +61,15 @@ namespace Interactive
        /// Interactive 7
        /// </summary>
        IaSpeech7,
+
+       // Names the text area uses for the same states
+       Undefined = IaNotDetermined,
+       InitializationFailed = IaException,
+       NoInteractive = IaNone,
+       // Versions no member above means
+       EileenInteractive = 5,
+       SpIntEngine = 6,
+       InteractiveDummy = 7
     }
 
     public interface IPhilipsLayer

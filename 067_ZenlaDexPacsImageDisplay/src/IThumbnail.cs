@@ -39,7 +39,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
     public enum ImageCompressionTypeEnum
     {
         Web =1,
-        Original=2
+        Original=2,
+
+        // Names the display and the native viewer bridge use for the same kinds
+        WEB = Web,
+        ORIGINAL = Original,
+        IMAGE_COMPRESSION_JPEG_90_7 = Web
     }
 
     public enum StudySortOrder

@@ -26,6 +26,13 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
         FAILED,
         SELF_SIGNED,
         INVALID_PIN,
-        NO_CARD
+        NO_CARD,
+
+        // Names the smart-card login uses for the same results
+        Success = SUCCESS,
+        Failure = FAILED,
+        BadPIN = INVALID_PIN,
+        NoCardInReader = NO_CARD,
+        NoSmartCard = NO_CARD
     }
 }

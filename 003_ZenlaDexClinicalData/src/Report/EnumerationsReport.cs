@@ -124,6 +124,12 @@ namespace ZenlaDex.Clinical.Data.Report
         Report = 1,
         Addendum = 2,
         Lab = 4,
+
+        // Name the text area uses for the same template
+        [XmlIgnore]
+        extended_addendum = Addendum,
+        // Template no member above means
+        extended_dictation = 5
     }
 
     /// <summary>

@@ -9,6 +9,9 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
       LoginFailed = 1,
       ProgramException = 2,
       InvalidLicense = 3,
-      NotInitialized = 4
+      NotInitialized = 4,
+
+      // State no member above means (embeddable viewer)
+      Running = 5
    }
 }

@@ -18,7 +18,10 @@ using ZenlaDex.Pacs.Import_Export;
 
 namespace ZenlaDex.CDDlg
 {
-    public enum NodeSortPolicy { SplitPatient, MultiplePatient, MaximalSpace };
+    public enum NodeSortPolicy { SplitPatient, MultiplePatient, MaximalSpace,
+        // Policy no member above means
+        SinglePatient = 3
+    };
 
     /// <summary>
     /// This is a struct, so a copy shares the children array. Edits to array elements through a

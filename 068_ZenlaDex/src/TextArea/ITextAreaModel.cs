@@ -46,7 +46,10 @@ namespace ZenlaDex.TextArea
         /// <summary>
         /// Unknown
         /// </summary>
-        Unknown
+        Unknown,
+
+        // Name the text area uses for the unknown context
+        Undefined = Unknown
     }
 
     /// <summary>

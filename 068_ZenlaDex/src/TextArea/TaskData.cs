@@ -152,7 +152,13 @@ namespace ZenlaDex.TextArea
         {
             present,
             notPresent,
-            unknown
+            unknown,
+
+            // Names the main controller and display use for the same value
+            NotPresent = notPresent,
+            Absent = notPresent,
+            // Value no member above means
+            Off = 3
         }
 
         public enum GlobalPatientCompare

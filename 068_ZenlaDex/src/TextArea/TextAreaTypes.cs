@@ -88,7 +88,10 @@ namespace ZenlaDex.TextArea
         StudyToRead,
         StudyToReadFromCD,
         ReportToSignOff,
-        ViewOnly
+        ViewOnly,
+
+        // Name the text area uses for the same task
+        StudyToDictate = StudyToRead
     }
 
     /// <summary>
@@ -125,6 +128,14 @@ namespace ZenlaDex.TextArea
     {
         Empty,
         RegularStudy,
-        TeachingFile
+        TeachingFile,
+
+        // Names the main controller and text area use for the same schemas
+        TEACHING_FILE_SCHEMA = TeachingFile,
+        NormalView = RegularStudy,
+        Unknown = Empty,
+        // Schemas no member above means
+        Display = 3,
+        ReportListViewSchema = 4
     }
 }

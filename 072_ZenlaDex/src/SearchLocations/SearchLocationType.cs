@@ -8,6 +8,11 @@ namespace ZenlaDex.SearchLocations
     public enum SearchLocationType
     {
         CdQuery = 1,
-        PacsQuery = 2
+        PacsQuery = 2,
+
+        // Name the advanced search uses for the same kind
+        CD = CdQuery,
+        // Kind no member above means
+        LocalDrive = 3
     }
 }

@@ -179,5 +179,17 @@ namespace ZenlaDex.WorkList
     /// <summary>
     /// PGRCreate and PGREdit are the modes for creating and editing priority grouping rules.
     /// </summary>
-    public enum WorklistModes { Query, Create, Edit, PGRCreate, PGREdit };
+    public enum WorklistModes { Query, Create, Edit, PGRCreate, PGREdit,
+        // Names the search and create-work-list code use for the same modes
+        New = Create,
+        WorklistEdit = Edit,
+        WorklistSearch = Query,
+        // Modes no member above means
+        View = 5,
+        WorklistView = View,
+        AdvancedSearch = 6,
+        AllWorklists = 7,
+        DesktopList = 8,
+        RemoteSearch = 9
+    };
 }

@@ -43,7 +43,15 @@ namespace ZenlaDex.Security.AccessControl.Data
         /// <summary>This capability is designed to authorize access to a study in a normal mode</summary>
         Normal = 1,
         /// <summary>This capability is designed to authorize access to a study with an override of allow/deny study operation based on another rules</summary>
-        Emergency = 2
+        Emergency = 2,
+
+        // Name the access rules use for the same type
+        EMERGENCY = Emergency,
+        // Types of the access rules and the rule dialog that no member above means
+        STUDY = 3,
+        Include = 4,
+        Exclude = 5,
+        Recursive = 6
     }
 
     #endregion enum PermissionType

@@ -32,7 +32,18 @@ namespace ZenlaDex.Security.Audit.Data
         /// <summary>
         /// Value 3 is an error record.
         /// </summary>
-        ERROR = 3
+        ERROR = 3,
+
+        // Names the audit events and areas use for the same classes
+        MCLASS_FAILURE = ERROR,
+        Failure = ERROR,
+        ACC_EVENT = AUDIT,
+        // Classes no member above means
+        FUNCTIONDENIED = 4,
+        SecurityAlert = 5,
+        PATIENT = 6,
+        REPORT = 7,
+        STUDY = 8
     };
 
     #endregion enum MapClassType
@@ -773,7 +784,22 @@ namespace ZenlaDex.Security.Audit.Data
         /// Value 10021. This is the highest number in the enum. Code that checks the range of a
         /// cast integer should use it as the upper bound.
         /// </summary>
-        LICENSE_EXPIRED = 10021
+        LICENSE_EXPIRED = 10021,
+
+        // Name the access rules use for the same event
+        LoginFailed = USER_LOGIN_FAILED,
+        // Events of the areas and access rules that no member above means
+        CLR_CD_STUDY_DATA_RETRIEVED = 10022,
+        CardRemove = 10023,
+        F_APPLICATION_ENTITY_REMOVE_INSTANCES = 10024,
+        I2GenericImageImport = 10025,
+        PATIENT_LINK_REQUESTED = 10026,
+        QUERY_EXPORT = 10027,
+        REPORT_PRINTED = 10028,
+        RESERVE_DIAGNOSTIC = 10029,
+        SENT_TO_IMPAX = 10030,
+        SendSupportObjectData = 10031,
+        WIZARD_PUBLISHED = 10032
     };
 
     #endregion struct MapEventType

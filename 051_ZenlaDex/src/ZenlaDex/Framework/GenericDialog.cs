@@ -42,7 +42,18 @@ namespace ZenlaDex.Framework
             RetryCancel,
             YesNo,
             YesNoCancel,
-            SaveDiscard
+            SaveDiscard,
+
+            // Names the areas use for the same button sets
+            Ok = OK,
+            OKOnly = OK,
+            OkCancel = OKCancel,
+            YesCancelNo = YesNoCancel,
+            // Button sets no member above means
+            CancelRetryOk = 8,
+            Close = 9,
+            DeleteCancel = 10,
+            IGNORE_CANCEL = 11
         }
 
         /// <summary>
@@ -64,7 +75,12 @@ namespace ZenlaDex.Framework
             YesNoCancelNo,
             YesNoCancelCancel,
             SaveDiscardSave,
-            SaveDiscardDiscard
+            SaveDiscardDiscard,
+
+            // Name the study comments use for the same default
+            No = YesNoNo,
+            // Default no member above means
+            Button2 = 14
         }
 
         /// <summary>
@@ -82,7 +98,15 @@ namespace ZenlaDex.Framework
             Retry,
             Yes,
             Save,
-            Discard
+            Discard,
+
+            // Names the config and text areas use for the same results
+            Ok = OK,
+            CANCEL = Cancel,
+            NO = No,
+            // Results no member above means
+            Delete = 11,
+            YesToAll = 12
         }
 
         /// <summary>

@@ -686,7 +686,12 @@ namespace ZenlaDex.Framework
 			Odyssey,
 			Slate,
 			Rain,
-			Custom
+			Custom,
+
+			// Name the main controller uses for the default theme
+			Default = Odyssey,
+			// Theme no member above means
+			Green = 4
 		}
 		
 		/// <summary>

@@ -8,6 +8,17 @@ namespace ZenlaDex.Framework
     {
         None,
         Impersonating,
-        LoggedInAs
+        LoggedInAs,
+
+        // Names the main controller, display and library use for the same modes
+        NOT_IMPERSONATING = None,
+        NO_IMPERSONATION = None,
+        Normal = None,
+        Impersonation = Impersonating,
+        IMPERSONATE_WEAK = Impersonating,
+        IMPERSONATE_STRONG = LoggedInAs,
+        // Modes no member above means
+        ExactUser = 3,
+        Ad = 4
     }
 }

@@ -25,7 +25,14 @@ namespace ZenlaDex.Framework
             /// <summary>
             /// The Timing Log
             /// </summary>
-            TimingLog
+            TimingLog,
+
+            // Names the main controller uses for the same logs
+            SIV = ImageViewerLog,
+            Timing = TimingLog,
+            // Logs no member above means (config area)
+            dajilog = 3,
+            mtkJPIP = 4
         }
 
         #endregion

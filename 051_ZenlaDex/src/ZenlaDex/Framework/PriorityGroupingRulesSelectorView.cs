@@ -23,7 +23,10 @@ namespace ZenlaDex.Framework
         #endregion
 
         #region Control fields
-        public enum ListTypes { Checkbox, Listbox };
+        public enum ListTypes { Checkbox, Listbox,
+            // List kind no member above means
+            AllRules = 2
+        };
 
         private ListTypes listType = ListTypes.Listbox;
         #endregion

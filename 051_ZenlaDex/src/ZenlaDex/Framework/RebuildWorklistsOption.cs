@@ -6,6 +6,10 @@ namespace ZenlaDex.Framework
     public enum RebuildWorklistsOption
     {
         DoNotRebuildCycleList,
-        RebuildCycleList
+        RebuildCycleList,
+
+        // Options of the main controller that no member above means
+        SameThread = 2,
+        WorklistsOnly = 3
     }
 }

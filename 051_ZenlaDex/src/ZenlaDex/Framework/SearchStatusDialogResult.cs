@@ -8,6 +8,13 @@ namespace ZenlaDex.Framework
     {
         RetryFailed,
         RetryAll,
-        Close
+        Close,
+
+        // Name the text area uses for the same result
+        ReSyncAll = RetryAll,
+        // Results no member above means
+        FindPrior = 3,
+        Good = 4,
+        Bad = 5
     }
 }

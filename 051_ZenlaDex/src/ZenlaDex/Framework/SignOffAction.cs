@@ -9,5 +9,9 @@ namespace ZenlaDex.Framework
         /// Opens the report in read only mode
         /// </summary>
         OpenReport,
+
+        // Actions no member above means
+        Activate = 1,
+        Complete = 2
     }
 }

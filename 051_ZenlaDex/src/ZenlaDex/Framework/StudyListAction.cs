@@ -13,6 +13,21 @@ namespace ZenlaDex.Framework
         CloseImage,
         OpenReport,
         CloseStudy,
-        SelectStudy
+        SelectStudy,
+
+        // Names the areas use for the same actions
+        Add = AddImage,
+        RemoveFromDisplay = CloseImage,
+        Report = OpenReport,
+        // Actions no member above means
+        Open = 6,
+        OpenInContext = 7,
+        OpenInTextAreaContext = 8,
+        Reading = 9,
+        Remove = 10,
+        UpdatePreview = 11,
+        UpdateTextArea = 12,
+        ViewReport = 13,
+        Viewing = 14
     }
 }

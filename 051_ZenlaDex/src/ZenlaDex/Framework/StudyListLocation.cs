@@ -9,6 +9,12 @@ namespace ZenlaDex.Framework
         /// Records whether the study was selected from the text area or the image area.
         /// </summary>
         TextArea,
-        ImageArea
+        ImageArea,
+
+        // Locations no member above means
+        StudyAreaUICurrent = 2,
+        ExamList = 3,
+        Local = 4,
+        StudyList = 5
     }	
 }

@@ -10,6 +10,11 @@ namespace ZenlaDex.Framework
 		/// the end.
 		/// </summary>
 		CurrentAndPriorStudies,
-		TeachingFiles
+		TeachingFiles,
+
+		// Name the main controller uses for the same tab
+		Studies = CurrentAndPriorStudies,
+		// Tab no member above means
+		Radiology = 2
 	}
 }

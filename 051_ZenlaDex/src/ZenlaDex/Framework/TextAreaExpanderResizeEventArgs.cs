@@ -51,7 +51,10 @@ namespace ZenlaDex.Framework
             /// <summary>
             /// Study Expander
             /// </summary>
-            Study
+            Study,
+
+            // Expander no member above means
+            StudyComments = 3
         }
 
         #endregion

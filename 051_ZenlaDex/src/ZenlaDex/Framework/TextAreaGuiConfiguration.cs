@@ -62,7 +62,18 @@ namespace ZenlaDex.Framework
 			None    	= 0,
 			QdSpeech 	= 1,
 			Talk		= 2,
-			Serial 	= 3
+			Serial 	= 3,
+
+			// Names the main controller and display use for the same facilities
+			talk = Talk,
+			VoiceRecognition = QdSpeech,
+			ThirdPartySerial = Serial,
+			// Facilities no member above means
+			TextArea = 4,
+			text_area = TextArea,
+			Analog = 5,
+			ThirdPartyVA = 6,
+			ris = 7
 		};
 
 		/// <summary>
@@ -73,7 +84,17 @@ namespace ZenlaDex.Framework
 			SingleByte 	= 0, 
 			Phonetic 	= 1, 
 			Ideographic 	= 2,
-			Ascii 	= 3 
+			Ascii 	= 3,
+
+			// Names the areas use for the same scripts
+			SINGLE_BYTE = SingleByte,
+			singlebyte = SingleByte,
+			Alphabetic = SingleByte,
+			IDEOGRAPHIC = Ideographic,
+			ideographic = Ideographic,
+			phonetic = Phonetic,
+			// All scripts: no member above means it
+			all = 4 
 		}
 		
 		/// <summary>

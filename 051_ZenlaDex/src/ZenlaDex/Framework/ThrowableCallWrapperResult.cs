@@ -15,6 +15,11 @@ namespace ZenlaDex.Framework
         OK,
         Cancel,
         Retry,
-        Other
+        Other,
+
+        // Names the config area uses for success
+        SUCCESS = Success,
+        Sucess = Success,
+        NoExceptions = Success
     }
 }

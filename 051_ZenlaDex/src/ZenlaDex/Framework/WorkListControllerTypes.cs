@@ -17,6 +17,31 @@ namespace ZenlaDex.Framework
         RisStandardInterpretation,
         RisScheduled,
         RisUser,
-        LocalCache
+        LocalCache,
+
+        // Names the search, factory and engine use for the same controllers
+        Advanced = AdvancedFinder,
+        AdvancedSearchWorkList = AdvancedFinder,
+        Finder = SimpleFinder,
+        SimpleSearchWorkList = SimpleFinder,
+        ScheduledWorkList = Scheduled,
+        StandardInterpretationWorkList = StandardInterpretation,
+        StandardSignatureWorkList = StandardSignature,
+        TeachingFileWorkList = TeachingFile,
+        UserWorkList = User,
+        PersonalCycleWorkList = PersonalCycle,
+        RisStandardInterpretationWorkList = RisStandardInterpretation,
+        RisScheduledWorkList = RisScheduled,
+        RisUserWorkList = RisUser,
+        LocalCacheWorkList = LocalCache,
+        // Controllers no member above means
+        DEFAULT_WORKLIST_CONTROLLER = 12,
+        Normal = 13,
+        PatientCentricController = 14,
+        QC = 15,
+        Radiology = 16,
+        Remote = 17,
+        Research = 18,
+        Search = 19
     }
 }

@@ -24,6 +24,20 @@ namespace ZenlaDex.Framework
         /// <summary>
         /// Worklist stored on the client.
         /// </summary>
-        LocalCache
+        LocalCache,
+
+        // Names the create-work-list dialog uses for the same groups
+        ScheduledWorklists = Scheduled,
+        Schedule = Scheduled,
+        SignatureWorklists = Signature,
+        StandardWorklists = Standard,
+        PersonalWorklists = Personal,
+        LocalCacheWorklists = LocalCache,
+        // Groups no member above means
+        Custom = 5,
+        CdImport = 6,
+        CdPrepared = 7,
+        CdSearch = 8,
+        WorklistSearchResults = 9
     }
 }

@@ -27,6 +27,10 @@ namespace ZenlaDex.Framework
 		KeywordEdit,
 		EditFavoriteKeywords,
 		EditPatient,
-		Share
+		Share,
+
+		// Selections of the work list engine that no member above means
+		Claim2 = 23,
+		Unclaim2 = 24
 	}
 }

@@ -12,7 +12,16 @@ namespace ZenlaDex.Framework
         Unknown,
         Worklist,
         Prior,
-        SetAside
+        SetAside,
+
+        // Sources no member above means
+        StudyList = 4,
+        CycleOpen = 5,
+        ExportBatch = 6,
+        TEACHING_FILE = 7,
+        DisplayTeachingFile = 8,
+        Pacs = 9,
+        PrivateMessage = 10
     };
 
 }

@@ -23,7 +23,18 @@ namespace ZenlaDex.Reporting
             ShowOrder,
             ShowStudy,
             ShowSticky,
-            ShowStructuredReport
+            ShowStructuredReport,
+
+            // Names the config and text areas use for the same options
+            ShowStickyPanels = ShowSticky,
+            ShowOrderPanel = ShowOrder,
+            ShowStudyPanel = ShowStudy,
+            // Options no member above means
+            MaximizeScanRequest = 7,
+            MaximizeQandA = 8,
+            MaximizeOrder = 9,
+            MaximizeStudy = 10,
+            DisplayNothing = 11
         }
 
         public enum StudyHasNoReportOptions
@@ -33,14 +44,36 @@ namespace ZenlaDex.Reporting
             ShowOrder,
             ShowStudy,
             ShowSticky,
-            ShowComments
+            ShowComments,
+
+            // Names the config and text areas use for the same options
+            ShowStickyPanels = ShowSticky,
+            ShowOrderPanel = ShowOrder,
+            ShowStudyPanel = ShowStudy,
+            ShowStudyCommentsIfAvailable = ShowComments,
+            // Options no member above means
+            MaximizeScanRequest = 6,
+            MaximizeQandA = 7,
+            MaximizeOrder = 8,
+            MaximizeStudy = 9,
+            MaximizeReport = 10,
+            DisplayNothing = 11
         }
 
         public enum NoScanOrQandAOptions
         {
             ShowSticky,
             ShowOrder,
-            ShowStudy
+            ShowStudy,
+
+            // Names the config and text areas use for the same options
+            ShowStickyPanels = ShowSticky,
+            ShowOrderPanel = ShowOrder,
+            ShowStudyPanel = ShowStudy,
+            // Options no member above means
+            MaximizeOrder = 3,
+            MaximizeStudy = 4,
+            DisplayNothing = 5
         }
         #endregion
 

@@ -11,7 +11,11 @@ namespace ZenlaDex.Scripting
 	public enum NavigateDirections
 	{
 		Next,
-		Previous
+		Previous,
+
+		// Names the display uses for the same directions
+		Forward = Next,
+		Back = Previous
 	}
 
 	public enum ScriptCursorLocations
@@ -37,6 +41,12 @@ namespace ZenlaDex.Scripting
         AccessionOnly,
         PatientID,
         GlobalPatientID,
-        StudyUID
+        StudyUID,
+
+        // Names the display uses for the same kinds
+        StudyOpenByAccessionNumber = AccessionOnly,
+        StudyOpenByPatientID = PatientID,
+        StudyOpenByGlobalPatientID = GlobalPatientID,
+        StudyOpenByStudyUid = StudyUID
     }
 }

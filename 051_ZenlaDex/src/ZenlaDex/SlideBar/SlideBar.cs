@@ -18,14 +18,20 @@ namespace ZenlaDex.SlideBar
 			Slow,
 			Medium,
 			Fast,
-			VeryFast
+			VeryFast,
+
+			// Name the main controller uses for the same speed
+			SlideFast = Fast
 		}
 
 		public enum TextAlignment
 		{
 			left,
 			center,
-			right
+			right,
+
+			// Name the main controller uses for the same alignment
+			TextLeft = left
 		}
 
 		private enum TitleAlignment

@@ -30,7 +30,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
     public enum Popups
     {
         Show,
-        Hide
+        Hide,
+
+        // Settings of the main controller that no member above means
+        All = 2,
+        ALL = All,
+        None = 3,
+        NONE = None
     }
 
     public interface IDisplayController : IScriptDisplay, IController

@@ -10,6 +10,15 @@ namespace ZenlaDex.Pacs.ImageDisplay
         AddKeyImagesSet,
         RemoveKeyImagesSet,
         ViewKeyImageNoteDescription,
-        UpdateKeyImageNoteDescription
+        UpdateKeyImageNoteDescription,
+
+        // Names the display and main controller use for the same events
+        Add = AddKeyImage,
+        KeyImageAdded = AddKeyImage,
+        KeyImageRemoved = RemoveKeyImage,
+        KeyImageUpdated = UpdateKeyImageNoteDescription,
+        EditKeyImageNote = UpdateKeyImageNoteDescription,
+        KeyImageViewDescription = ViewKeyImageNoteDescription,
+        ViewKeyImageNote = ViewKeyImageNoteDescription
     }
 }

@@ -1317,7 +1317,13 @@ namespace ZenlaDex.Pacs.Framework
         public enum StudySortOrder
         {
             LeftToRight,
-            RightToLeft
+            RightToLeft,
+
+            // Orders of the display (study list by date and UID) that no member above means
+            DATE_AND_TIME_ASCENDING = 2,
+            DATE_AND_TIME_DESCENDING = 3,
+            LastUIDIsTop = 4,
+            LastUIDIsBottom = 5
         }
         // ReSharper restore InconsistentNaming
         #endregion

@@ -889,7 +889,11 @@ namespace ZenlaDex.Pacs.Framework
         public enum SnapshotNavigation
         {
             PreviousSnapshot,
-            NextSnapshot
+            NextSnapshot,
+
+            // Names the display uses for the same directions
+            Next = NextSnapshot,
+            Previous = PreviousSnapshot
         }
 
         /// <summary>

@@ -11,5 +11,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
     /// <summary>
     /// Determines validation results.
     /// </summary>
-    public enum SignResult { Validated, PartialyValidated, Preliminary, NoAction }
+    public enum SignResult { Validated, PartialyValidated, Preliminary, NoAction,
+        // Name the text area uses for the same result
+        FullyValidated = Validated
+    }
 }

@@ -1348,7 +1348,10 @@ namespace ZenlaDex.Pacs.Voice.Recorder
             Stopped,
             Rewinding,
             Fastforwarding,
-            Idle
+            Idle,
+
+            // State no member above means
+            Unavailable = 7
         }
     }
 }
