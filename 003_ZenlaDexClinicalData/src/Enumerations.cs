@@ -23,7 +23,14 @@ namespace ZenlaDex.Clinical.Data
     {
         IMPAX,
         DICOMSR,
-        DICOMPDF
+        DICOMPDF,
+
+        // Names the text area and export use for the same types
+        DICOM_SR = DICOMSR,
+        DICOM_PDF = DICOMPDF,
+        I = IMPAX,
+        // Type no member above means
+        DIAGRAD = 3
     }
 
     /// <summary>
@@ -88,7 +95,81 @@ namespace ZenlaDex.Clinical.Data
 
         Typed = 4,
 
-        Undefined = 5
+        Undefined = 5,
+
+        // Names the text area uses for the same modes
+        [XmlIgnore]
+        DIGITAL = Digital,
+        [XmlIgnore]
+        DigitalDictation = Digital,
+        [XmlIgnore]
+        DictationModeDigital = Digital,
+        [XmlIgnore]
+        ONLINE = Online,
+        [XmlIgnore]
+        OnlineDictation = Online,
+        [XmlIgnore]
+        OFFLINE = Offline,
+        [XmlIgnore]
+        OfflineDictation = Offline,
+        [XmlIgnore]
+        OfflineMode = Offline,
+        [XmlIgnore]
+        InteractiveMode = Interactive,
+        [XmlIgnore]
+        TYPED = Typed,
+        [XmlIgnore]
+        TypedOnly = Typed,
+        [XmlIgnore]
+        TypedReporting = Typed,
+        [XmlIgnore]
+        DictationModeTyped = Typed,
+        [XmlIgnore]
+        NOTDEFINED = Undefined,
+        [XmlIgnore]
+        DictationModeNotKnown = Undefined,
+        [XmlIgnore]
+        Unknown = Undefined,
+        // Modes of the text area's reporting settings that no member above means
+        None = 6,
+        No = 7,
+        NoDictation = 8,
+        NotApplicable = 9,
+        Normal = 10,
+        AutomaticallyAccept = 11,
+        Cancel = 12,
+        DIGITAL_OFFLINE = 13,
+        DIGITAL_ONLINE = 14,
+        Dictaphone = 15,
+        DictateAndTranscribe = 16,
+        Dictating = 17,
+        DictationPlusReportTypingMode = 18,
+        DictationPreview = 19,
+        DigitalCentralTypist = 20,
+        DigitalDictationWithSR = 21,
+        DigitalRecognition = 22,
+        OfflineEdit = 23,
+        OfflineEnabled = 24,
+        OfflineProof = 25,
+        OfflineRecognition = 26,
+        OnlineEnabled = 27,
+        OnlinePrelimProof = 28,
+        OnlineProof = 29,
+        POC = 30,
+        Pacs = 31,
+        Philips = 32,
+        QDS = 33,
+        ReadingMode = 34,
+        Recognition = 35,
+        Recording = 36,
+        ReportTyping = 37,
+        SpeechMicrophone = 38,
+        Transcribe = 39,
+        TranscribeOnly = 40,
+        Typing = 41,
+        VoiceMSWord = 42,
+        VoiceWP = 43,
+        noAudio = 44
     }
 
     /// <summary>
@@ -298,7 +379,24 @@ namespace ZenlaDex.Clinical.Data
         ReportRefSpecified, 
         ReportStatus, 
         ReportUID, 
-        Transcriber
+        Transcriber,
+
+        // Names the text area uses for the same properties
+        ApprovedOnDate = InterpretationApprovedDate,
+        ApprovedOnTime = InterpretationApprovedTime,
+        ApprovedOnIsDefinedDate = InterpretationApprovedDateSpecified,
+        ApprovedOnIsDefinedTime = InterpretationApprovedTimeSpecified,
+        DCOnDate = InterpretationRecordDate,
+        DCOnTime = InterpretationRecordTime,
+        DCOnIsDefinedDate = InterpretationRecordDateSpecified,
+        DCOnIsDefinedTime = InterpretationRecordTimeSpecified,
+        Author = ReportAuthor,
+        Verifier = InterpretationApprover,
+        ReportStatusCode = ReportStatus,
+        ReportUidString = ReportUID,
+        // Properties no member above means
+        DvC = 26,
+        IsReportPartiallyValidated = 27
     }
 
     // applicable to type - OrderInfo
@@ -523,7 +621,44 @@ namespace ZenlaDex.Clinical.Data
         /// The capitalisation of OutOFSync is the serialized name, so correcting it would change
         /// the wire format.
         /// </summary>
-        OutOFSync
+        OutOFSync,
+
+        // Names the text area uses for the same states
+        [XmlIgnore]
+        PndCorr = PendingCorrection,
+        [XmlIgnore]
+        Suspended = Suspend,
+        [XmlIgnore]
+        Undefined = None,
+        // States no member above means
+        New = 8,
+        Open = 9,
+        Active = 10,
+        InDict = 11,
+        InProgress = 12,
+        InProgressLocked = 13,
+        Interactive = 14,
+        Dictated = 15,
+        Dictated_Pending = 16,
+        Parked = 17,
+        Partial = 18,
+        PendingVerification = 19,
+        PreLoad = 20,
+        Recorded = 21,
+        [XmlIgnore]
+        RECORDED = Recorded,
+        [XmlIgnore]
+        RECORDING = InDict,
+        Transcribed = 22,
+        [XmlIgnore]
+        TRANSCRIBED = Transcribed,
+        TYPED = 23,
+        ReadyForExternalRecognition = 24,
+        LockedForTranscription = 25,
+        Rejected = 26,
+        Unlocked = 27,
+        Uploaded = 28,
+        Corrupted = 29
     }
 
     //new 6.1 WorkListType Enum, overall meaning of each enum
@@ -865,7 +1000,47 @@ namespace ZenlaDex.Clinical.Data
         HTML,
         JPG,
         TIFF,
-        Other
+        Other,
+
+        // Names the text area's attachment viewers use for the same formats
+        [XmlIgnore]
+        Pdf = PDF,
+        [XmlIgnore]
+        RichText = RTF,
+        [XmlIgnore]
+        Doc = DOC,
+        [XmlIgnore]
+        Text = TXT,
+        [XmlIgnore]
+        PlainText = TXT,
+        [XmlIgnore]
+        Html = HTML,
+        [XmlIgnore]
+        Jpg = JPG,
+        [XmlIgnore]
+        Jpeg = JPG,
+        [XmlIgnore]
+        JpgPicture = JPG,
+        [XmlIgnore]
+        Tif = TIFF,
+        [XmlIgnore]
+        Unknown = Other,
+        // Formats no member above means
+        BINARY = 8,
+        [XmlIgnore]
+        Binary = BINARY,
+        Bmp = 9,
+        [XmlIgnore]
+        BmpPicture = Bmp,
+        HL7 = 10,
+        Image = 11,
+        RawText = 12,
+        Vbscript = 13,
+        Video = 14,
+        Wav = 15,
+        [XmlIgnore]
+        Waveform = Wav,
+        Xml = 16
     }
 
 

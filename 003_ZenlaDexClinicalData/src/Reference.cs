@@ -99,6 +99,18 @@ namespace ZenlaDex.Clinical.Data
         Digital,
         
         OffLine,
+
+        // Names the text area uses for the same formats
+        [XmlIgnore]
+        DOC = WORD,
+        [XmlIgnore]
+        Word = WORD,
+        // Formats no member above means
+        Rtf = 5,
+        Text = 6,
+        IADoc = 7,
+        OffsetPen = 8,
+        StandaloneMP3 = 9
     }
 
 #region Enums
@@ -163,7 +175,67 @@ namespace ZenlaDex.Clinical.Data
         TryToDeleteValidatedReport,
         ReportSizeExceededLimitation,
         UnknownError,
-        DictationSaveToDiskError
+        DictationSaveToDiskError,
+
+        // Names the text area's reporting code uses for the same results
+        [XmlIgnore]
+        CreateOK = ReportCreatedSuccess,
+        [XmlIgnore]
+        EditOK = ReportEditedSuccess,
+        [XmlIgnore]
+        ReportDeleted = ReportDeletedSuccess,
+        [XmlIgnore]
+        DictationEdited = DictationEditedSuccess,
+        [XmlIgnore]
+        DictationDeleted = DictationDeletedSuccess,
+        [XmlIgnore]
+        DictationExistsForExam = DictationsExistForExam,
+        [XmlIgnore]
+        Busy = ExamsAreBusy,
+        [XmlIgnore]
+        CannotDeleteValidatedReport = TryToDeleteValidatedReport,
+        [XmlIgnore]
+        ReportSizeExceedMaximum = ReportSizeExceededLimitation,
+        [XmlIgnore]
+        TableSpaceError = TableSpaceFullError,
+        [XmlIgnore]
+        outOfSpace = TableSpaceFullError,
+        [XmlIgnore]
+        SaveDictationError = DictationSaveToDiskError,
+        [XmlIgnore]
+        ReportAlreadyEdited = ReportWasChanged,
+        [XmlIgnore]
+        report_edited_by_other_user = ReportWasChanged,
+        [XmlIgnore]
+        ReportModifiedAfterCheckout = ReportWasChanged,
+        [XmlIgnore]
+        DictationModifiedAfterCheckout = DictationWasChanged,
+        [XmlIgnore]
+        NOT_SUCCESSFUL = UnknownError,
+        // Results no member above means
+        OK = 26,
+        [XmlIgnore]
+        Success = OK,
+        [XmlIgnore]
+        success = OK,
+        New = 27,
+        Edited = 28,
+        ReportEdited = 29,
+        ReportAvailable = 30,
+        ReportLocked = 31,
+        Locked = 32,
+        ChangedStatus = 33,
+        DictationStatusUpdated = 34,
+        ExamInUseForReporting = 35,
+        ExamsLockedForDictation = 36,
+        ImportedForRecognition = 37,
+        BlobSizeExceededMaximum = 38,
+        ReportContentTooBigFailed = 39,
+        ReportDeletedOnServer = 40,
+        ReportOrDictationDeleted = 41,
+        SaveEmptyDictationBodyError = 42,
+        SaveLockExpired = 43,
+        finalAddendumEdited = 44
     }
 #endregion
 

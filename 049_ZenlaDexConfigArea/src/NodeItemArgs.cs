@@ -49,7 +49,12 @@ namespace ZenlaDex.ConfigArea
         {
             Container = 0,
             StationContainer,
-            Station
+            Station,
+
+            // Upper-case name the config area uses for the same kind
+            CONTAINER = Container,
+            // Kind no member above means
+            None = 3
         }
 
 

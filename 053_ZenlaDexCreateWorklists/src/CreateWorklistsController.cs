@@ -618,7 +618,10 @@ namespace ZenlaDex.CreateWorklists
     }
     #endregion
 
-    public enum Modes { Create, Edit };
+    public enum Modes { Create, Edit,
+        // Name the create-work-list dialog uses for the same mode
+        New = Create
+    };
 
     /// <summary>
     /// Persistence contract for plain and scheduled worklist metadata. listRef goes in as the

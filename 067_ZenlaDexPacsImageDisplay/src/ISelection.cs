@@ -20,7 +20,21 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// </summary>
         SELECTED_IMAGES,
         KEY_IMAGES,
-        KEY_IMAGES_LANRATIX
+        KEY_IMAGES_LANRATIX,
+
+        // Names the display uses for the same selections
+        Image = IMAGE,
+        ACTIVE_IMAGE = IMAGE,
+        Series = SERIES,
+        Study = STUDY,
+        ACTIVE_STUDY = STUDY,
+        SelectedImages = SELECTED_IMAGES,
+        KeyImages = KEY_IMAGES,
+        // Selections no member above means
+        SINGLE_IMAGE_SELECTED = 2407,
+        STUDY_SCOPE = 2408,
+        KEY_IMAGE_INFO = 2409,
+        SM_BY_CODE_TITLE_VALUE_OR_KOSD_REF = 2410
     }
 
     //

@@ -10,7 +10,39 @@ namespace ZenlaDex.Clinical.Data.Report
         Base64EncodedPDF,
         FileReference,
         DOC,
-        Base64EncodedDOC
+        Base64EncodedDOC,
+
+        // Names the text area, display and export use for the same formats
+        [XmlIgnore]
+        Text = PlainText,
+        [XmlIgnore]
+        TEXT = PlainText,
+        [XmlIgnore]
+        RichText = RTF,
+        [XmlIgnore]
+        Rtf = RTF,
+        [XmlIgnore]
+        PDF = Base64EncodedPDF,
+        [XmlIgnore]
+        Word = DOC,
+        [XmlIgnore]
+        WORD = DOC,
+        [XmlIgnore]
+        MsWord = DOC,
+        [XmlIgnore]
+        Base64OfDOC = Base64EncodedDOC,
+        [XmlIgnore]
+        MsWordBase64 = Base64EncodedDOC,
+        // Formats no member above means
+        DOCX = 6,
+        [XmlIgnore]
+        WORDDOCX = DOCX,
+        Base64OfDOCX = 7,
+        WordCompressedB64 = 8,
+        FT_DOCUMENT = 9,
+        FT_OLE = 10,
+        FT_OLE_XML = 11,
+        IADoc = 12
     }
 
     /// <summary>
@@ -168,7 +200,30 @@ namespace ZenlaDex.Clinical.Data.Report
         Partial,
         Full,
         Auto,
-        Save
+        Save,
+
+        // Names the text area uses for the same modes
+        PartialValidation = Partial,
+        FullValidation = Full,
+        AutoValidate = Auto,
+        Automatic = Auto,
+        // Modes no member above means
+        Default = 5,
+        Manual = 6,
+        SemiAutomatic = 7,
+        DirectValidation = 8,
+        FullAndPartialValidation = 9,
+        PreviewFull = 10,
+        Sign = 11,
+        SignAndVerify = 12,
+        Submitted = 13,
+        Temporarily = 14,
+        UploadOnly = 15,
+        Validate = 16,
+        ValidateAndVerify = 17,
+        ValidateOnly = 18,
+        Validation = 19,
+        Addendum = 20
     }    
 
     public enum ValidationRestrictionReason

@@ -80,6 +80,10 @@ namespace ZenlaDex.DataGrid
 			None = 0,
 			ContentsVisible = 1,
 			FillColumns = 2,
+
+			// Names the display and text area use for the same kinds
+			ResizeAll = FillColumns,
+			ResizeDataWidth = ContentsVisible
 		}
 
 		private enum GroupingStudyListItems

@@ -25,6 +25,10 @@ namespace ZenlaDex.DateChooserGui
             Between,
             SpecificDate,
             SpecificAge,
+
+            // Modes of the finder's date chooser that no member above means
+            BeforeToday = 6,
+            OlderToday = 7
         }
 
 		private System.Windows.Forms.Button okButton;

@@ -35,7 +35,16 @@ namespace ZenlaDex.Framework
             /// <summary>
             /// Open information with active study into reading list
             /// </summary>
-            Worklist
+            Worklist,
+
+            // Names the main controller and display use for the same actions
+            AddToTeachingFile = TeachingFiles,
+            AddImagesToTeachingFile = TeachingFiles,
+            ExportImages = Export,
+            AddToWorklist = Worklist,
+            ShowWorkListDialog = Worklist,
+            // Action no member above means
+            Print = 5
         }
 
         #endregion

@@ -24,7 +24,20 @@ namespace ZenlaDex.Scripting
 		TextAreaHighlights,
 		TextAreaOrder,
 		TextAreaStudy,
-		TextAreaReport
+		TextAreaReport,
+
+		// Names the text area uses for the same locations
+		StudyList = TextAreaStudyList,
+		Highlights = TextAreaHighlights,
+		Study = TextAreaStudy,
+		// Locations no member above means
+		PreStudy = 5,
+		PostStudy = 6,
+		ProtocolViewSchema = 7,
+		QueryViewSchema = 8,
+		RadReportViewSchema = 9,
+		TeachingFileViewSchema = 10,
+		TemplateViewSchema = 11
 	}
 
 	public enum WorkListSortDirections

@@ -35,6 +35,26 @@ namespace ZenlaDex.Pacs.Framework
         GENDER = Sex,
         PRIORITY = Priority,
         STUDY_PRIORITY_IDENTIFIER = Priority,
-        STUDY_STATUS = PacsStatusCode
+        STUDY_STATUS = PacsStatusCode,
+
+        // Names the work list engine and library use for the same data types
+        DATATYPE_STRING = String,
+        DicomString = String,
+        DATATYPE_TIME = Time,
+        DicomTime = Time,
+        DATATYPE_SEX = Sex,
+        DATATYPE_PRIORITYID = Priority,
+        DATE = Date,
+        DicomDate = Date,
+        DicomName = DICOM_PN,
+        Int = Integer,
+        Int32 = Integer,
+        DATATYPE_UINT = Integer,
+        Int64 = Long,
+        // Data types no member above means
+        DATATYPE_DATETIME = 15,
+        DATATYPE_YESNO = 16,
+        Enumerated = 17,
+        GlobalFolderId = 18
     }
 }

@@ -13,6 +13,12 @@ namespace ZenlaDex.Pacs.Framework
 		SpeechInterActive,
 		SerialDictation,
 		RisThirdPartyAnalog,
-		RisThirdPartySerial
+		RisThirdPartySerial,
+
+		// Methods of the text area that no member above means
+		EmbeddedSpeechApplication = 9,
+		SpeechAndOMS = 10,
+		SpeechIntegration = 11,
+		SpeechLight = 12
 	}
 }

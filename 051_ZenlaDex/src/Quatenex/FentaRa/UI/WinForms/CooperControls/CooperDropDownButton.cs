@@ -47,7 +47,13 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls
 		{
 			OK,
 			Abort,
-			Cancel
+			Cancel,
+
+			// Names the text area uses for the same results
+			CloseResultOk = OK,
+			CloseResultCancel = Cancel,
+			// Result no member above means
+			CloseResultApplyAndOk = 3
 		}
 
 		public delegate void DropDownClosedDelegate(object sender, DropDownClosedEventArgs ea);
