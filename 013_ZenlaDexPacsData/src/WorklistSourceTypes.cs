@@ -17,8 +17,8 @@ namespace ZenlaDex.Pacs.Data{
 		/// </summary>
         Static = 2,
 
-        // Source no member above means
-        Excel = 3 
+        // Source no member above means (flag bit)
+        Excel = 4 
 	}
 
 }

@@ -53,5 +53,8 @@ namespace SMXAUDWIZLib {
         smxaudwdNotPersistentInputChannel = -2147211250,
 
         smxaudwdNotPersistentRecordingDevice = -2147211249,
+
+        // Name the speech layer (061) uses for the same result
+        SmXaudWizardErrorSuccessful = smxaudwdOK
     }
 }

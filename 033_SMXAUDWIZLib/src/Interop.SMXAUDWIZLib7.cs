@@ -167,7 +167,10 @@ namespace SMXAUDWIZLib
         smxaudwdInternal = -2147209266,
         smxaudwdUnexpected = -2147209265,
         smxaudwdNotPersistentInputChannel = -2147211250,
-        smxaudwdNotPersistentRecordingDevice = -2147211249
+        smxaudwdNotPersistentRecordingDevice = -2147211249,
+
+        // Name the speech layer (061) uses for the same result
+        SmXaudWizardErrorSuccessful = smxaudwdOK
     }
 
     [Guid("B55AA14A-EF20-4BFB-9550-6051D317C0D6")]

@@ -170,7 +170,10 @@ namespace SMAUDIOLib
         smxIMAADPCM4Bit8kHzMono = 112,
         smxCCITTALaw8Bit8kHzMono = 113,
         smxCCITTuLaw8Bit8kHzMono = 114,
-        smxQUALITYPLAY = 115
+        smxQUALITYPLAY = 115,
+
+        // Name the text area uses for the same format
+        smAudioType16BitsPCM = smxPCM16Bit16kHzMono
     }
 
     [Guid("F7D5B25D-AE31-11D4-88B0-0008C7691C18")]
@@ -264,7 +267,15 @@ namespace SMAUDIOLib
         smxNoSoundFile = 6,
         smxVORStop = 7,
         smxRecordPause = 8,
-        smxRecordSpokenInstruction = 9
+        smxRecordSpokenInstruction = 9,
+
+        // Names the text area uses for the same audio states
+        stop = smxStop,
+        play = smxPlayback,
+        fast_forward = smxFastForward,
+        fast_rewind = smxFastRewind,
+        record = smxRecord,
+        record_standby = smxRecordPause
     }
 
     /// <summary>
@@ -425,7 +436,11 @@ namespace SMAUDIOLib
     {
         // Fields
         smxInsert = 1,
-        smxOverwrite = 2
+        smxOverwrite = 2,
+
+        // Names the text area uses for the same record modes
+        smRECORD_INSERT = smxInsert,
+        smRECORD_OVERWRITE = smxOverwrite
     }
 
     /// <summary>

@@ -365,7 +365,10 @@ namespace SMAUDIOLib
         smxIMAADPCM4Bit8kHzMono = 0x70,
         smxCCITTALaw8Bit8kHzMono = 0x71,
         smxCCITTuLaw8Bit8kHzMono = 0x72,
-        smxQUALITYPLAY = 0x73
+        smxQUALITYPLAY = 0x73,
+
+        // Name the text area uses for the same format
+        smAudioType16BitsPCM = smxPCM16Bit16kHzMono
     }
 
     [Guid("B55AA141-EF20-4BFB-9550-6051D317C0D6")]
@@ -416,7 +419,15 @@ namespace SMAUDIOLib
         smxNoSoundFile = 6,
         smxVORStop = 7,
         smxRecordPause = 8,
-        smxRecordSpokenInstruction = 9
+        smxRecordSpokenInstruction = 9,
+
+        // Names the text area uses for the same audio states
+        stop = smxStop,
+        play = smxPlayback,
+        fast_forward = smxFastForward,
+        fast_rewind = smxFastRewind,
+        record = smxRecord,
+        record_standby = smxRecordPause
     }
 
     /// <summary>

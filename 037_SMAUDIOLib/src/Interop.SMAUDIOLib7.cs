@@ -121,7 +121,11 @@ namespace SMAUDIOLib
         /// insert nor overwrite.
         /// </summary>
         smxInsert = 1,
-        smxOverwrite = 2
+        smxOverwrite = 2,
+
+        // Names the text area uses for the same record modes
+        smRECORD_INSERT = smxInsert,
+        smRECORD_OVERWRITE = smxOverwrite
     }
 
     // _DSmAudioEvents

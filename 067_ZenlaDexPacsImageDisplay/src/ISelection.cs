@@ -34,7 +34,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
         SINGLE_IMAGE_SELECTED = 2407,
         STUDY_SCOPE = 2408,
         KEY_IMAGE_INFO = 2409,
-        SM_BY_CODE_TITLE_VALUE_OR_KOSD_REF = 2410
+        SM_BY_CODE_TITLE_VALUE_OR_KOSD_REF = 2410,
+
+        // The native viewer bridge's (066) default mode: no member above means it
+        SequenceSelectionMode = 2411
     }
 
     //

@@ -22,7 +22,19 @@ namespace ZenlaDex.DataGrid
         /// </summary>
         public enum ViewAction
         {
-            NotViewing, Adding, Viewing
+            NotViewing, Adding, Viewing,
+
+            // Names the display and text area use for the same actions
+            AddStudy = Adding,
+            View = Viewing,
+            Undefined = NotViewing,
+            // Actions no member above means
+            ViewDouble = 3,
+            Edit = 4,
+            Remove = 5,
+            Review = 6,
+            StartViewer = 7,
+            CloseAll = 8
         }
 
         #endregion Public Enum ViewAction

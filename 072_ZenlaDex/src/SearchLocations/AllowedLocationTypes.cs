@@ -22,11 +22,12 @@ namespace ZenlaDex.SearchLocations
         // Names the search location code uses for the same kinds
         CDRom = LocalCDs,
         Remote = RemotePacs,
-        // Kinds no member above means
-        All = 6,
-        AnyPacsService = 7,
-        GeneralPacsService = 8,
-        Local = 9,
-        MIMService = 10
+        // Every kind above
+        All = SystemLocation | LocalCDs | RemotePacs,
+        // Kinds no member above means (flag bits)
+        AnyPacsService = 8,
+        GeneralPacsService = 16,
+        Local = 32,
+        MIMService = 64
     }
 }

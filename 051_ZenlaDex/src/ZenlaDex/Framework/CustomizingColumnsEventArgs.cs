@@ -5,7 +5,11 @@ namespace ZenlaDex.Framework
         public enum State
         {
             Started = 0,
-            Finished
+            Finished,
+
+            // Names the work list engine uses for the same states
+            Initializing = Started,
+            Completed = Finished
         };
 
         public CustomizingColumnsEventArgs(State state)

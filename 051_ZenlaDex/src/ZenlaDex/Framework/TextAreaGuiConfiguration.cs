@@ -68,12 +68,12 @@ namespace ZenlaDex.Framework
 			talk = Talk,
 			VoiceRecognition = QdSpeech,
 			ThirdPartySerial = Serial,
-			// Facilities no member above means
+			// Facilities no member above means (flag bits)
 			TextArea = 4,
 			text_area = TextArea,
-			Analog = 5,
-			ThirdPartyVA = 6,
-			ris = 7
+			Analog = 8,
+			ThirdPartyVA = 16,
+			ris = 32
 		};
 
 		/// <summary>

@@ -21,5 +21,48 @@ namespace ZenlaDex.Framework
         /// activated.
         /// </summary>
         TabFlash,			// open patient/study in new tab, but only the first one, only flash track tab
+
+        // Open actions of the main controller, display, text area and work list engine that no member above means
+        None = 8,
+        Default = 9,
+        Show = 10,
+        View = 11,
+        OpenStudy = 12,
+        OpenStudyImage = 13,
+        OpenStudyForComparison = 14,
+        OpenOriginal = 15,
+        OpenKeyImage = 16,
+        OpenInReportingView = 17,
+        OpenConsolidated = 18,
+        OpenContexts = 19,
+        OpenContextsSelectedPriors = 20,
+        OpenSelectedPriors = 21,
+        OpenCurrentVersion = 22,
+        OpenCurrentVersionDemographicsEdit = 23,
+        OpenCurrentVersionSeparateViewers = 24,
+        OpenLastPreviousVersion = 25,
+        OpenCycleViewer = 26,
+        OpenFinalTextReport = 27,
+        OpenPreselectWorkflow = 28,
+        OpenOtherPatientStudy = 29,
+        OpenInSeparateTabAndCycle = 30,
+        ForceOpenStudy = 31,
+        DisplayInStandardViewerAvailable = 32,
+        AddToDisplay = 33,
+        ReplaceDisplay = 34,
+        AddInAliases = 35,
+        NewAlias = 36,
+        LoadAndCycleStudy = 37,
+        LoadAndDoNOTCycleStudy = 38,
+        LoadAndDoNOTCycleStudyButMakeVisibleInPatientHPC = 39,
+        DONTLoadAndDoNOTCycleStudyAsItIsAnUnknownPatient = 40,
+        UpdateAndCycleStudy = 41,
+        AlwaysPhysicallyAddItemsToDisplayer = 42,
+        AlwaysPhysicallyAddTextItemsToDisplayer = 43,
+        LogicallyAddItemsToDisplayer = 44,
+        LogicallyAddTextItemsToDisplayer = 45,
+        UnspecifiedForLogicallyAddingToDisplayer = 46,
+        WorkListItemOpenCurrent = 47,
+        WorkListItemOpenCurrentAndMarkTabNotAccessed = 48
     }
 }

@@ -5,7 +5,23 @@ namespace ZenlaDex.Scripting
 		TabActivate,
 		TabNoActivate,
 		CycleList,
-		Cycle
+		Cycle,
+
+		// Actions of the main controller, display and text area that no member above means
+		None = 4,
+		DoNothing = 5,
+		DoNothingVMode = 6,
+		DoNotOverride = 7,
+		OpenInDisplay = 8,
+		OpenInDisplayVMode = 9,
+		OpenStudyAsCurrent = 10,
+		OpenStudyAsPriors = 11,
+		AddToDisplay = 12,
+		ReplaceDisplay = 13,
+		View = 14,
+		MakeCurrentOnly = 15,
+		Physician = 16,
+		PlaySilentIfSilencable = 17
 	}
 
 	public enum NavigateDirections
