@@ -26,8 +26,11 @@ namespace ZenlaDex.Clinical.Data
         DICOMPDF,
 
         // Names the text area and export use for the same types
+        [XmlIgnore]
         DICOM_SR = DICOMSR,
+        [XmlIgnore]
         DICOM_PDF = DICOMPDF,
+        [XmlIgnore]
         I = IMPAX,
         // Type no member above means
         DIAGRAD = 3
@@ -382,17 +385,29 @@ namespace ZenlaDex.Clinical.Data
         Transcriber,
 
         // Names the text area uses for the same properties
+        [XmlIgnore]
         ApprovedOnDate = InterpretationApprovedDate,
+        [XmlIgnore]
         ApprovedOnTime = InterpretationApprovedTime,
+        [XmlIgnore]
         ApprovedOnIsDefinedDate = InterpretationApprovedDateSpecified,
+        [XmlIgnore]
         ApprovedOnIsDefinedTime = InterpretationApprovedTimeSpecified,
+        [XmlIgnore]
         DCOnDate = InterpretationRecordDate,
+        [XmlIgnore]
         DCOnTime = InterpretationRecordTime,
+        [XmlIgnore]
         DCOnIsDefinedDate = InterpretationRecordDateSpecified,
+        [XmlIgnore]
         DCOnIsDefinedTime = InterpretationRecordTimeSpecified,
+        [XmlIgnore]
         Author = ReportAuthor,
+        [XmlIgnore]
         Verifier = InterpretationApprover,
+        [XmlIgnore]
         ReportStatusCode = ReportStatus,
+        [XmlIgnore]
         ReportUidString = ReportUID,
         // Properties no member above means
         DvC = 26,
@@ -432,6 +447,7 @@ namespace ZenlaDex.Clinical.Data
         OrderKey,
 
         // Name the text area uses for the same property
+        [XmlIgnore]
         GENERIC_ATTACHMENTS = GenericAttachments,
         // Property no member above means
         STUDY_SET = 28
@@ -529,9 +545,12 @@ namespace ZenlaDex.Clinical.Data
         InvoicingPhysician,
 
         // Names the text area and work list use for the same properties
+        [XmlIgnore]
         KEYWORDS = Keywords,
+        [XmlIgnore]
         ORDER = Order,
-        Status = StatusID,
+        [XmlIgnore]
+        Status = PacsStatus,
         // Properties no member above means
         PERFORMED_PROCEDURE_STEP_INFOS = 87,
         IsInTempLocation = 88,
