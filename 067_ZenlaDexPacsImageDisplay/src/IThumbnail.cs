@@ -50,7 +50,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
     public enum StudySortOrder
     {
         LeftToRight = 0,
-        RightToLeft = 1
+        RightToLeft = 1,
+
+        // Orders the display reads from the viewer (by date and UID) that no member above means; same numbers as PacsStudy.StudySortOrder
+        DATE_AND_TIME_ASCENDING = 2,
+        DATE_AND_TIME_DESCENDING = 3,
+        LastUIDIsTop = 4,
+        LastUIDIsBottom = 5
     }
 
 
