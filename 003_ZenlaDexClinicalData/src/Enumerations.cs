@@ -248,6 +248,8 @@ namespace ZenlaDex.Clinical.Data
         [XmlIgnore]
         DictationCompleted = Dictated,
         [XmlIgnore]
+        Dictation = Dictated,
+        [XmlIgnore]
         e_Dictated = Dictated,
         [XmlIgnore]
         Finalized = Reported,
@@ -270,56 +272,55 @@ namespace ZenlaDex.Clinical.Data
         DictatingSpeechCapture = 9,
         DictatedSpeechCapture = 10,
         ApprovedSpeechCapture = 11,
-        Dictation = 12,
-        Trainee = 13,
-        TraineeAndAttending = 14,
-        TraineeRead = 15,
-        NiceInProgress = 16,
-        NiceCompleted = 17,
+        Trainee = 12,
+        TraineeAndAttending = 13,
+        TraineeRead = 14,
+        NiceInProgress = 15,
+        NiceCompleted = 16,
         // States of the framework (051) that no member above means
-        DictationSaved = 18,
-        Partial = 19,
-        Preliminary = 20,
-        DicomReceived = 21,
-        NoImages = 22,
+        DictationSaved = 17,
+        Partial = 18,
+        Preliminary = 19,
+        DicomReceived = 20,
+        NoImages = 21,
         // States of the image area (054) that no member above means
-        final = 23,
-        Draft = 24,
-        Completed = 25,
-        Open = 26,
-        Correcting = 27,
-        ReadyForApproval = 28,
-        PRELIM_REPORT = 29,
-        RADIOLOGISTREJECTED = 30,
-        MONTAGED_STUDY = 31,
-        SIGNEDOFF = 32,
+        final = 22,
+        Draft = 23,
+        Completed = 24,
+        Open = 25,
+        Correcting = 26,
+        ReadyForApproval = 27,
+        PRELIM_REPORT = 28,
+        RADIOLOGISTREJECTED = 29,
+        MONTAGED_STUDY = 30,
+        SIGNEDOFF = 31,
         // States of the text area (068) and work list engine (072) that no member above means
-        Arrived = 33,
-        ArrivedAndComplete = 34,
-        PartialReadyForViewing = 35,
-        PartialPreliminaryReported = 36,
-        PartialFinalReported = 37,
-        PreliminaryBefore = 38,
-        PreliminaryAfter = 39,
-        Revised = 40,
-        ReportComplete = 41,
-        Prebooked = 42,
-        Unchanged = 43,
-        Validated = 44,
-        PartialyValidated = 45,
-        InProgress = 46,
-        Rejected = 47,
-        Reading = 48,
-        ReadingAndDictating = 49,
-        SV = 50,
-        SE = 51,
-        Addendum = 52,
-        NotArchived = 53,
-        OnCdOnly = 54,
-        UNASSIGNED = 55,
-        IN_BAY_1 = 56,
-        NEEDS_SIGNED_REPORT = 57,
-        Unprocessed = 58,
+        Arrived = 32,
+        ArrivedAndComplete = 33,
+        PartialReadyForViewing = 34,
+        PartialPreliminaryReported = 35,
+        PartialFinalReported = 36,
+        PreliminaryBefore = 37,
+        PreliminaryAfter = 38,
+        Revised = 39,
+        ReportComplete = 40,
+        Prebooked = 41,
+        Unchanged = 42,
+        Validated = 43,
+        PartialyValidated = 44,
+        InProgress = 45,
+        Rejected = 46,
+        Reading = 47,
+        ReadingAndDictating = 48,
+        SV = 49,
+        SE = 50,
+        Addendum = 51,
+        NotArchived = 52,
+        OnCdOnly = 53,
+        UNASSIGNED = 54,
+        IN_BAY_1 = 55,
+        NEEDS_SIGNED_REPORT = 56,
+        Unprocessed = 57,
         // Other spellings of states above (study comments; screen configuration's "on hold")
         [XmlIgnore]
         preliminary = Preliminary,
@@ -351,7 +352,12 @@ namespace ZenlaDex.Clinical.Data
         Sex,
         SexSpecified,
         FilterPriorStudies,
-        Info
+        Info,
+
+        // Member names are read as property paths (ToString, reflection), so other spellings the
+        // callers use get no alias here: an alias could change the name ToString gives.
+        // The text area's placeholder path (view configuration): no member above means it
+        Unknown = 20
     }
 
     // applicable to type - ReportInfo
@@ -384,31 +390,8 @@ namespace ZenlaDex.Clinical.Data
         ReportUID, 
         Transcriber,
 
-        // Names the text area uses for the same properties
-        [XmlIgnore]
-        ApprovedOnDate = InterpretationApprovedDate,
-        [XmlIgnore]
-        ApprovedOnTime = InterpretationApprovedTime,
-        [XmlIgnore]
-        ApprovedOnIsDefinedDate = InterpretationApprovedDateSpecified,
-        [XmlIgnore]
-        ApprovedOnIsDefinedTime = InterpretationApprovedTimeSpecified,
-        [XmlIgnore]
-        DCOnDate = InterpretationRecordDate,
-        [XmlIgnore]
-        DCOnTime = InterpretationRecordTime,
-        [XmlIgnore]
-        DCOnIsDefinedDate = InterpretationRecordDateSpecified,
-        [XmlIgnore]
-        DCOnIsDefinedTime = InterpretationRecordTimeSpecified,
-        [XmlIgnore]
-        Author = ReportAuthor,
-        [XmlIgnore]
-        Verifier = InterpretationApprover,
-        [XmlIgnore]
-        ReportStatusCode = ReportStatus,
-        [XmlIgnore]
-        ReportUidString = ReportUID,
+        // Member names are read as property paths (ToString, reflection), so other spellings the
+        // callers use get no alias here: an alias could change the name ToString gives.
         // Properties no member above means
         DvC = 26,
         IsReportPartiallyValidated = 27
@@ -446,11 +429,13 @@ namespace ZenlaDex.Clinical.Data
         AppointmentKey,
         OrderKey,
 
-        // Name the text area uses for the same property
-        [XmlIgnore]
-        GENERIC_ATTACHMENTS = GenericAttachments,
+        // Member names are read as property paths (ToString, reflection), so other spellings the
+        // callers use get no alias here: an alias could change the name ToString gives.
         // Property no member above means
-        STUDY_SET = 28
+        STUDY_SET = 28,
+
+        // Property of the text area's web search that no member above means
+        OrderingPhysicianFamilyName = 29
     }
 
     // applicable to types - StudyInfo, Series, Instance
@@ -544,17 +529,21 @@ namespace ZenlaDex.Clinical.Data
         LocalPatientIdentifier,
         InvoicingPhysician,
 
-        // Names the text area and work list use for the same properties
-        [XmlIgnore]
-        KEYWORDS = Keywords,
-        [XmlIgnore]
-        ORDER = Order,
-        [XmlIgnore]
-        Status = PacsStatus,
+        // Member names are read as property paths (ToString, reflection), so other spellings the
+        // callers use get no alias here: an alias could change the name ToString gives.
         // Properties no member above means
         PERFORMED_PROCEDURE_STEP_INFOS = 87,
         IsInTempLocation = 88,
-        UpdateStudyKeywords = 89
+        UpdateStudyKeywords = 89,
+
+        // Properties of the text area (web search keys, marked image key) that no member above means
+        MARKED_IMAGE_KEY = 90,
+        Accession = 91,
+        Modality = 92,
+        Region = 93,
+        Site = 94,
+        StudyDateTimeString = 95,
+        UID = 96
     }
 
     // applicable to types - ReportInfo, ReportBodyItem,
@@ -1072,7 +1061,11 @@ namespace ZenlaDex.Clinical.Data
 
         // Name the text area uses for a voice comment
         [XmlIgnore]
-        Audio = Voice
+        Audio = Voice,
+
+        // Name the study comments use for the default (text) format
+        [XmlIgnore]
+        General = Text
     }
     #endregion
 

@@ -691,7 +691,11 @@ namespace ZenlaDex.Framework
 			// Name the main controller uses for the default theme
 			Default = Odyssey,
 			// Theme no member above means
-			Green = 4
+			Green = 4,
+
+			// Themes of the config area that no member above means
+			Blue = 5,
+			Gray = 6
 		}
 		
 		/// <summary>

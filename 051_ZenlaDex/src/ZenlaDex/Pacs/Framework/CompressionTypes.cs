@@ -13,6 +13,9 @@ namespace ZenlaDex.Pacs.Framework
         NO_COMPRESSION = Original,
         Lossy = Web,
         WEB_COMPRESSION = Web,
-        OPTIMIZED = Web
+        OPTIMIZED = Web,
+
+        // Name the start code and embeddable viewer use for original images
+        UNCOMPRESSED = Original
     }
 }
