@@ -11,14 +11,29 @@ namespace ZenlaDex.Clinical.Data
         DalmeTro,
         MVF,
         CM,
-        RemoteDalmeTro
+        RemoteDalmeTro,
+        // The RIS work list service's name in the framework (RisUtilities)
+        [XmlIgnore]
+        DALMETRO_RIS_WORK_LIST_SERVICE = DalmeTro,
+        // A study service of the text area (TaskDataStore) that no member above means
+        QuadratClinical = 4
     }
 
     public enum ReportType
     {
         IMPAX,
         DICOMSR,
-        DICOMPDF
+        DICOMPDF,
+
+        // Names the text area and export use for the same types
+        [XmlIgnore]
+        DICOM_SR = DICOMSR,
+        [XmlIgnore]
+        DICOM_PDF = DICOMPDF,
+        [XmlIgnore]
+        I = IMPAX,
+        // Type no member above means
+        DIAGRAD = 3
     }
 
     /// <summary>
@@ -83,7 +98,81 @@ namespace ZenlaDex.Clinical.Data
 
         Typed = 4,
 
-        Undefined = 5
+        Undefined = 5,
+
+        // Names the text area uses for the same modes
+        [XmlIgnore]
+        DIGITAL = Digital,
+        [XmlIgnore]
+        DigitalDictation = Digital,
+        [XmlIgnore]
+        DictationModeDigital = Digital,
+        [XmlIgnore]
+        ONLINE = Online,
+        [XmlIgnore]
+        OnlineDictation = Online,
+        [XmlIgnore]
+        OFFLINE = Offline,
+        [XmlIgnore]
+        OfflineDictation = Offline,
+        [XmlIgnore]
+        OfflineMode = Offline,
+        [XmlIgnore]
+        InteractiveMode = Interactive,
+        [XmlIgnore]
+        TYPED = Typed,
+        [XmlIgnore]
+        TypedOnly = Typed,
+        [XmlIgnore]
+        TypedReporting = Typed,
+        [XmlIgnore]
+        DictationModeTyped = Typed,
+        [XmlIgnore]
+        NOTDEFINED = Undefined,
+        [XmlIgnore]
+        DictationModeNotKnown = Undefined,
+        [XmlIgnore]
+        Unknown = Undefined,
+        // Modes of the text area's reporting settings that no member above means
+        None = 6,
+        No = 7,
+        NoDictation = 8,
+        NotApplicable = 9,
+        Normal = 10,
+        AutomaticallyAccept = 11,
+        Cancel = 12,
+        DIGITAL_OFFLINE = 13,
+        DIGITAL_ONLINE = 14,
+        Dictaphone = 15,
+        DictateAndTranscribe = 16,
+        Dictating = 17,
+        DictationPlusReportTypingMode = 18,
+        DictationPreview = 19,
+        DigitalCentralTypist = 20,
+        DigitalDictationWithSR = 21,
+        DigitalRecognition = 22,
+        OfflineEdit = 23,
+        OfflineEnabled = 24,
+        OfflineProof = 25,
+        OfflineRecognition = 26,
+        OnlineEnabled = 27,
+        OnlinePrelimProof = 28,
+        OnlineProof = 29,
+        POC = 30,
+        Pacs = 31,
+        Philips = 32,
+        QDS = 33,
+        ReadingMode = 34,
+        Recognition = 35,
+        Recording = 36,
+        ReportTyping = 37,
+        SpeechMicrophone = 38,
+        Transcribe = 39,
+        TranscribeOnly = 40,
+        Typing = 41,
+        VoiceMSWord = 42,
+        VoiceWP = 43,
+        noAudio = 44
     }
 
     /// <summary>
@@ -105,7 +194,140 @@ namespace ZenlaDex.Clinical.Data
         /// No status: what PacsStudyStatusLibrary returns for a string it does not know. Not sent.
         /// </summary>
         [XmlIgnore]
-        None = -1
+        None = -1,
+        // The server's string forms (PACSStudyStatusElement, screen configuration, study comments)
+        [XmlIgnore]
+        NEW = New,
+        [XmlIgnore]
+        new_study = New,
+        [XmlIgnore]
+        UNREAD = New,
+        [XmlIgnore]
+        TRAINEE_DICTATION_STARTED = TraineeDictationStarted,
+        [XmlIgnore]
+        TRAINEE_DICTATED = TraineeDictated,
+        [XmlIgnore]
+        DICTATION_STARTED = DictationStarted,
+        [XmlIgnore]
+        started = DictationStarted,
+        [XmlIgnore]
+        DICTATED = Dictated,
+        [XmlIgnore]
+        dictation = Dictated,
+        [XmlIgnore]
+        REPORTED = Reported,
+        [XmlIgnore]
+        waituntilsigned = Reported,
+        [XmlIgnore]
+        APPROVED = Approved,
+        [XmlIgnore]
+        approved = Approved,
+        [XmlIgnore]
+        UNKNOWN = Unknown,
+        // Names the dictation, context server, text area and login code use for the same states
+        [XmlIgnore]
+        Unread = New,
+        [XmlIgnore]
+        NoReport = New,
+        [XmlIgnore]
+        DICT_NOT_STARTED = New,
+        [XmlIgnore]
+        e_ReadyForDictation = New,
+        [XmlIgnore]
+        DictatingByResident = TraineeDictationStarted,
+        [XmlIgnore]
+        DictatedByResident = TraineeDictated,
+        [XmlIgnore]
+        Dictating = DictationStarted,
+        [XmlIgnore]
+        DictationInProgress = DictationStarted,
+        [XmlIgnore]
+        DICT_STARTED = DictationStarted,
+        [XmlIgnore]
+        e_DictationStarted = DictationStarted,
+        [XmlIgnore]
+        DictationCompleted = Dictated,
+        [XmlIgnore]
+        Dictation = Dictated,
+        [XmlIgnore]
+        e_Dictated = Dictated,
+        [XmlIgnore]
+        Finalized = Reported,
+        [XmlIgnore]
+        Preliminaryreported = Reported,
+        [XmlIgnore]
+        Verified = Approved,
+        [XmlIgnore]
+        Final = Approved,
+        [XmlIgnore]
+        Finalreported = Approved,
+        [XmlIgnore]
+        e_Approved = Approved,
+        [XmlIgnore]
+        e_UnknownStatus = Unknown,
+        [XmlIgnore]
+        NoStatus = None,
+        // States of the dictation and speech-capture code (041) that no member above means
+        INPROCESS = 8,
+        DictatingSpeechCapture = 9,
+        DictatedSpeechCapture = 10,
+        ApprovedSpeechCapture = 11,
+        Trainee = 12,
+        TraineeAndAttending = 13,
+        TraineeRead = 14,
+        NiceInProgress = 15,
+        NiceCompleted = 16,
+        // States of the framework (051) that no member above means
+        DictationSaved = 17,
+        Partial = 18,
+        Preliminary = 19,
+        DicomReceived = 20,
+        NoImages = 21,
+        // States of the image area (054) that no member above means
+        final = 22,
+        Draft = 23,
+        Completed = 24,
+        Open = 25,
+        Correcting = 26,
+        ReadyForApproval = 27,
+        PRELIM_REPORT = 28,
+        RADIOLOGISTREJECTED = 29,
+        MONTAGED_STUDY = 30,
+        SIGNEDOFF = 31,
+        // States of the text area (068) and work list engine (072) that no member above means
+        Arrived = 32,
+        ArrivedAndComplete = 33,
+        PartialReadyForViewing = 34,
+        PartialPreliminaryReported = 35,
+        PartialFinalReported = 36,
+        PreliminaryBefore = 37,
+        PreliminaryAfter = 38,
+        Revised = 39,
+        ReportComplete = 40,
+        Prebooked = 41,
+        Unchanged = 42,
+        Validated = 43,
+        PartialyValidated = 44,
+        InProgress = 45,
+        Rejected = 46,
+        Reading = 47,
+        ReadingAndDictating = 48,
+        SV = 49,
+        SE = 50,
+        Addendum = 51,
+        NotArchived = 52,
+        OnCdOnly = 53,
+        UNASSIGNED = 54,
+        IN_BAY_1 = 55,
+        NEEDS_SIGNED_REPORT = 56,
+        Unprocessed = 57,
+        // Other spellings of states above (study comments; screen configuration's "on hold")
+        [XmlIgnore]
+        preliminary = Preliminary,
+        [XmlIgnore]
+        ARRIVED = Arrived,
+        [XmlIgnore]
+        IN_PROGRESS = InProgress
     }
 
     // applicable to types - PersonNameType, Patient
@@ -130,7 +352,12 @@ namespace ZenlaDex.Clinical.Data
         Sex,
         SexSpecified,
         FilterPriorStudies,
-        Info
+        Info,
+
+        // Member names are read as property paths (ToString, reflection), so other spellings the
+        // callers use get no alias here: an alias could change the name ToString gives.
+        // The text area's placeholder path (view configuration): no member above means it
+        Unknown = 20
     }
 
     // applicable to type - ReportInfo
@@ -161,7 +388,13 @@ namespace ZenlaDex.Clinical.Data
         ReportRefSpecified, 
         ReportStatus, 
         ReportUID, 
-        Transcriber
+        Transcriber,
+
+        // Member names are read as property paths (ToString, reflection), so other spellings the
+        // callers use get no alias here: an alias could change the name ToString gives.
+        // Properties no member above means
+        DvC = 26,
+        IsReportPartiallyValidated = 27
     }
 
     // applicable to type - OrderInfo
@@ -194,7 +427,15 @@ namespace ZenlaDex.Clinical.Data
         OrderExecutionDateTime,
         OrderExecutionDateTimeSpecified,
         AppointmentKey,
-        OrderKey
+        OrderKey,
+
+        // Member names are read as property paths (ToString, reflection), so other spellings the
+        // callers use get no alias here: an alias could change the name ToString gives.
+        // Property no member above means
+        STUDY_SET = 28,
+
+        // Property of the text area's web search that no member above means
+        OrderingPhysicianFamilyName = 29
     }
 
     // applicable to types - StudyInfo, Series, Instance
@@ -286,7 +527,23 @@ namespace ZenlaDex.Clinical.Data
         RISExamPriority,
         OrderStatusComment,
         LocalPatientIdentifier,
-        InvoicingPhysician
+        InvoicingPhysician,
+
+        // Member names are read as property paths (ToString, reflection), so other spellings the
+        // callers use get no alias here: an alias could change the name ToString gives.
+        // Properties no member above means
+        PERFORMED_PROCEDURE_STEP_INFOS = 87,
+        IsInTempLocation = 88,
+        UpdateStudyKeywords = 89,
+
+        // Properties of the text area (web search keys, marked image key) that no member above means
+        MARKED_IMAGE_KEY = 90,
+        Accession = 91,
+        Modality = 92,
+        Region = 93,
+        Site = 94,
+        StudyDateTimeString = 95,
+        UID = 96
     }
 
     // applicable to types - ReportInfo, ReportBodyItem,
@@ -372,7 +629,44 @@ namespace ZenlaDex.Clinical.Data
         /// The capitalisation of OutOFSync is the serialized name, so correcting it would change
         /// the wire format.
         /// </summary>
-        OutOFSync
+        OutOFSync,
+
+        // Names the text area uses for the same states
+        [XmlIgnore]
+        PndCorr = PendingCorrection,
+        [XmlIgnore]
+        Suspended = Suspend,
+        [XmlIgnore]
+        Undefined = None,
+        // States no member above means
+        New = 8,
+        Open = 9,
+        Active = 10,
+        InDict = 11,
+        InProgress = 12,
+        InProgressLocked = 13,
+        Interactive = 14,
+        Dictated = 15,
+        Dictated_Pending = 16,
+        Parked = 17,
+        Partial = 18,
+        PendingVerification = 19,
+        PreLoad = 20,
+        Recorded = 21,
+        [XmlIgnore]
+        RECORDED = Recorded,
+        [XmlIgnore]
+        RECORDING = InDict,
+        Transcribed = 22,
+        [XmlIgnore]
+        TRANSCRIBED = Transcribed,
+        TYPED = 23,
+        ReadyForExternalRecognition = 24,
+        LockedForTranscription = 25,
+        Rejected = 26,
+        Unlocked = 27,
+        Uploaded = 28,
+        Corrupted = 29
     }
 
     //new 6.1 WorkListType Enum, overall meaning of each enum
@@ -401,7 +695,182 @@ namespace ZenlaDex.Clinical.Data
         Study = 38,
         Imported = 39,
         STORED_WORKLIST = 40,
-        ScheduledProcedureSteps = Scheduled
+        [XmlIgnore]
+        ScheduledProcedureSteps = Scheduled,
+        // Names of the server's list kinds used by the metadata reader (WorkListMetaData)
+        [XmlIgnore]
+        ApplicationExams = StandardInterpretation,
+        [XmlIgnore]
+        ApplicationScheduled = Scheduled,
+        [XmlIgnore]
+        ApplicationTeaching = TeachingFile,
+        [XmlIgnore]
+        WorkListApplicationSignoff = StandardSignature,
+        [XmlIgnore]
+        WorkListApplicationPersonalCycle = PersonalCycle,
+        [XmlIgnore]
+        ApplicationUserCached = LocalCache,
+        [XmlIgnore]
+        Undefined = None,
+        // Names the list area, selector, create-work-list dialog, finder and display use for the same kinds
+        [XmlIgnore]
+        StandardList = StandardInterpretation,
+        [XmlIgnore]
+        Standard = StandardInterpretation,
+        [XmlIgnore]
+        StandardView = StandardInterpretation,
+        [XmlIgnore]
+        StandardWorklists = StandardInterpretation,
+        [XmlIgnore]
+        ScheduledWorkList = Scheduled,
+        [XmlIgnore]
+        ScheduledSearchList = Scheduled,
+        [XmlIgnore]
+        InterpretationSchedule = Scheduled,
+        [XmlIgnore]
+        Orders = Order,
+        [XmlIgnore]
+        UserList = User,
+        [XmlIgnore]
+        Personal = User,
+        [XmlIgnore]
+        SignatureWorklist = StandardSignature,
+        [XmlIgnore]
+        SignatureQueue = StandardSignature,
+        [XmlIgnore]
+        Teaching = TeachingFile,
+        [XmlIgnore]
+        TeachingFiles = TeachingFile,
+        [XmlIgnore]
+        SimpleFinder = ConfigurableSimpleSearch,
+        [XmlIgnore]
+        Finder = ConfigurableSimpleSearch,
+        [XmlIgnore]
+        CycleList = PersonalCycle,
+        [XmlIgnore]
+        UserCyclingList = PersonalCycle,
+        [XmlIgnore]
+        PersonalCycleList = PersonalCycle,
+        [XmlIgnore]
+        PersonalCycleWorklist = PersonalCycle,
+        [XmlIgnore]
+        Cycle = PersonalCycle,
+        [XmlIgnore]
+        CYCLE = PersonalCycle,
+        [XmlIgnore]
+        CycleWorklist = PersonalCycle,
+        [XmlIgnore]
+        LocalCacheList = LocalCache,
+        [XmlIgnore]
+        LocalCacheSearchList = LocalCache,
+        [XmlIgnore]
+        WorkListCache = LocalCache,
+        [XmlIgnore]
+        ImpaxRisList = RisStandardInterpretation,
+        // List kinds of the metadata reader that no member above means
+        WorkListApplicationUser = 41,
+        WorkListApplicationScheduledUser = 42,
+        WorkListApplicationSignoffScheduled = 43,
+        Analysis = 44,
+        ExamList = 45,
+        CurrentQueuesWorklist = 46,
+        MasterWorklist = 47,
+        // List kinds of the selector and create-work-list dialog (073, 053) that no member above means
+        AdhocList = 48,
+        ScheduledSignoffList = 49,
+        StudyReminder = 50,
+        InformationToReview = 51,
+        PrefetchList = 52,
+        GroupStandard = 53,
+        GroupScheduled = 54,
+        GroupUser = 55,
+        ImpersonatedScheduled = 56,
+        ImpaxList = 57,
+        ImpaxSticky = 58,
+        Template = 59,
+        DictationSchedule = 60,
+        CustomView = 61,
+        UserCustom = 62,
+        UserStandard = 63,
+        UserView = 64,
+        DictationCustomView = 65,
+        EditableView = 66,
+        AnyProxyView = 67,
+        AdvancedStudySearch = 68,
+        SecondaryCaptureSearch = 69,
+        HL7 = 70,
+        EXAM_SEARCH_RESULTS = 71,
+        FAVORITES_SEARCH_RESULTS = 72,
+        MANUAL_SEARCH_RESULTS = 73,
+        PATIENT_MPPS_ARCHIVE_SEARCH_RESULTS = 74,
+        PATIENT_SEARCH_RESULTS = 75,
+        // List kinds of the application, advanced search, config, text and image areas that no member above means
+        AdHoc = 76,
+        CD = 77,
+        ImpaxRis = 78,
+        ImpaxRisLocalSearch = 79,
+        ImpaxRisUserSearch = 80,
+        Knowledge = 81,
+        Radiology = 82,
+        RadiologyStarred = 83,
+        StudyManagement = 84,
+        BackgroundReport = 85,
+        StudyEventHistoryComparison = 86,
+        Test = 87,
+        // List kinds of the work list engine (072) that no member above means
+        Appointment = 88,
+        DefaultWorklist = 89,
+        Desktop = 90,
+        Dialog = 91,
+        Encounter = 92,
+        Faxes = 93,
+        GlobalPacsSearch = 94,
+        History = 95,
+        Home = 96,
+        Inbox = 97,
+        IntegratedReports = 98,
+        Local = 99,
+        LocalHL7 = 100,
+        Merge = 101,
+        MultiSiteSearch = 102,
+        MyStudies = 103,
+        MyTemps = 104,
+        OthersTemps = 105,
+        PEdsWorkList = 106,
+        Patient = 107,
+        PatientStudyOnly = 108,
+        PendingReview = 109,
+        PreFetch = 110,
+        Prior = 111,
+        ProcedureTechnologist = 112,
+        QcSearchResults = 113,
+        Query = 114,
+        QueryNewerStudies = 115,
+        QueryOlderStudies = 116,
+        QueryReportsNotReviewed = 117,
+        QueryReportsReviewed = 118,
+        RESULT_WORKLIST = 119,
+        ReasonsFilter = 120,
+        RecentHistory = 121,
+        Redi = 122,
+        Remote = 123,
+        ReportingQueue = 124,
+        RisList = 125,
+        Search = 126,
+        Static = 127,
+        Studies = 128,
+        StudyFinder = 129,
+        TaskMonitor = 130,
+        TaskProgress = 131,
+        TimedAssessment = 132,
+        ToDictate = 133,
+        ToSign = 134,
+        Worklist = 135,
+        // Names the work list export (051 WorklistImporterExporter) uses
+        [XmlIgnore]
+        WorkList = Worklist,
+        Completed = 136,
+        Unread = 137
     }
 
     /// <summary>
@@ -445,7 +914,63 @@ namespace ZenlaDex.Clinical.Data
         [XmlIgnore]
         Unknown = UnknownBestLocation,
         [XmlIgnore]
-        Site = UnknownBestLocation
+        Site = UnknownBestLocation,
+        // Names the framework, finder, local CD query and work list code use for the same locations
+        [XmlIgnore]
+        None = UnknownBestLocation,
+        [XmlIgnore]
+        Ris = FullyRis,
+        [XmlIgnore]
+        CurrentCD = FullyCd,
+        [XmlIgnore]
+        Cache = FullyCached,
+        [XmlIgnore]
+        Wado = FullyWeb,
+        [XmlIgnore]
+        WADO = FullyWeb,
+        [XmlIgnore]
+        CacheAndWado = FullyCachedFullyWeb,
+        // Locations of the framework's study availability rules (051) that no member above means
+        Worklist = 30,
+        Mitra = 31,
+        Mitra4 = 32,
+        ThinClient = 33,
+        ThinClient2 = 34,
+        Pacs = 35,
+        PacsRemote = 36,
+        StorageCommit = 37,
+        Online = 38,
+        OnlinePartially = 39,
+        RisStudyAvailable = 40,
+        Near = 41,
+        NearWeb = 42,
+        NearInProgress = 43,
+        Fragments = 44,
+        Stored = 45,
+        StoredHSM = 46,
+        WebCache = 47,
+        CacheAndRemote = 48,
+        // Locations of the image, text and work list areas (054, 068, 072) that no member above means
+        Archived = 49,
+        CDOnline = 50,
+        ARCHIVE_MOVED = 51,
+        LOCAL_MOVED = 52,
+        REMOTE_MOVED = 53,
+        Older = 54,
+        HSM1 = 55,
+        HSM2 = 56,
+        HSM3 = 57,
+        HSM4 = 58,
+        HSM5 = 59,
+        HSM6 = 60,
+        HSM7 = 61,
+        HSM8 = 62,
+        PACS1 = 63,
+        PACS2 = 64,
+        CICAHSM1 = 65,
+        CICAHSM2 = 66,
+        OFFLINE1 = 67,
+        OFFLINE2 = 68
     }
 
     [XmlTypeAttribute(Namespace = "http://www.quatenex.example/hc")]
@@ -457,7 +982,9 @@ namespace ZenlaDex.Clinical.Data
         Started,
         Completed,
         Verified,
-        Read
+        Read,
+        // The open status the login session's rights check compares with (LoginSessionManager)
+        OPEN
     }
 
     /// <summary>
@@ -482,7 +1009,47 @@ namespace ZenlaDex.Clinical.Data
         HTML,
         JPG,
         TIFF,
-        Other
+        Other,
+
+        // Names the text area's attachment viewers use for the same formats
+        [XmlIgnore]
+        Pdf = PDF,
+        [XmlIgnore]
+        RichText = RTF,
+        [XmlIgnore]
+        Doc = DOC,
+        [XmlIgnore]
+        Text = TXT,
+        [XmlIgnore]
+        PlainText = TXT,
+        [XmlIgnore]
+        Html = HTML,
+        [XmlIgnore]
+        Jpg = JPG,
+        [XmlIgnore]
+        Jpeg = JPG,
+        [XmlIgnore]
+        JpgPicture = JPG,
+        [XmlIgnore]
+        Tif = TIFF,
+        [XmlIgnore]
+        Unknown = Other,
+        // Formats no member above means
+        BINARY = 8,
+        [XmlIgnore]
+        Binary = BINARY,
+        Bmp = 9,
+        [XmlIgnore]
+        BmpPicture = Bmp,
+        HL7 = 10,
+        Image = 11,
+        RawText = 12,
+        Vbscript = 13,
+        Video = 14,
+        Wav = 15,
+        [XmlIgnore]
+        Waveform = Wav,
+        Xml = 16
     }
 
 
@@ -490,7 +1057,15 @@ namespace ZenlaDex.Clinical.Data
     public enum CommentFormat
     {
         Text,
-        Voice
+        Voice,
+
+        // Name the text area uses for a voice comment
+        [XmlIgnore]
+        Audio = Voice,
+
+        // Name the study comments use for the default (text) format
+        [XmlIgnore]
+        General = Text
     }
     #endregion
 

@@ -1,3 +1,5 @@
+using System.Xml.Serialization;
+
 namespace ZenlaDex.WorkListConstraints
 {
     /// <summary>
@@ -17,7 +19,45 @@ namespace ZenlaDex.WorkListConstraints
         Exists = 8,
         DocumentTitleComboBox = 9,
         KeywordsComboBox = 10,
-        FinderFavouriteEditableWithCurrentUser = 11
+        FinderFavouriteEditableWithCurrentUser = 11,
+
+        // Names other parts use for the same input types
+        [XmlIgnore]
+        TEXT = TextBox,
+        [XmlIgnore]
+        STRING = TextBox,
+        [XmlIgnore]
+        StringValue = TextBox,
+        [XmlIgnore]
+        Dropdown = ComboBox,
+        [XmlIgnore]
+        DropdownFreetext = TypeableComboBox,
+        [XmlIgnore]
+        FinderMandatory = FinderFavourite,
+        [XmlIgnore]
+        FinderFreetext = FinderFavouriteEditable,
+        [XmlIgnore]
+        DateValue = DateAge,
+        [XmlIgnore]
+        DO_NOT_SHOW_DROP_DOWN_LIST = Exists,
+
+        // Input types of the query line (QueryItem) and the rule dialog that no member above means
+        WIDE_TEXT = 12,
+        Age = 13,
+        [XmlIgnore]
+        AgeValue = Age,
+        START_DATE = 14,
+        END_DATE = 15,
+        BooleanSelection = 16,
+        StringSelection = 17,
+        NumberSelection = 18,
+        ValueListSelection = 19,
+        SelectOnNumber = 20,
+        SelectOnString = 21,
+        SelectOnStringDynamic = 22,
+        SelectOnNumberDynamic = 23,
+        PartialStringMatch = 24,
+        EnumeratedValueTextBox = 25
     }
 
 	/// <summary>
@@ -39,7 +79,33 @@ namespace ZenlaDex.WorkListConstraints
         ExactMatchContains = 11,
         UserContextContains = 12,
         YesNo = 13,
-        ExactMatchContainsIsEmpty = 14
+        ExactMatchContainsIsEmpty = 14,
+
+        // Server-side names other parts use for the same (case-sensitive) match types
+        [XmlIgnore]
+        EXACT_WORD_CASE_SENSITIVE = ExactMatch,
+        [XmlIgnore]
+        ExactCaseSensitive = ExactMatch,
+        [XmlIgnore]
+        PARTIAL_WORD_CASE_SENSITIVE = Contains,
+        [XmlIgnore]
+        TRUNC_WORD_CASE_SENSITIVE = StartsEnds,
+        [XmlIgnore]
+        TRUNCATED_PARTIAL_CASE_SENSITIVE = StartsContainsEnds,
+        [XmlIgnore]
+        DATE_TIME_INTERVAL = Date,
+
+        // Match types no member above means (access rule dialog, query line, finder, dictated criteria)
+        ANY_WORD_CASE_SENSITIVE = 15,
+        ALPHANUMERIC_MATCH = 16,
+        CODE_STRING_MATCH = 17,
+        WORKLIST_MATCH = 18,
+        ComboSingularDate = 19,
+        ComboRange = 20,
+        CaseSensitive = 21,
+        BinaryCaseSensitive = 22,
+        NonBinaryCaseSensitive = 23,
+        StringMatch = 24
 	}
 
 	public enum DateUnit
@@ -79,6 +145,85 @@ namespace ZenlaDex.WorkListConstraints
         isEmpty = 19,
         yes = 20,
         no = 21,
-        userContextContains = 22
+        userContextContains = 22,
+
+        // Names other parts (query line, rule evaluators, finder, access rule dialog) use for the same operators
+        [XmlIgnore]
+        Is = isOperator,
+        [XmlIgnore]
+        Equal = isOperator,
+        [XmlIgnore]
+        eq = isOperator,
+        [XmlIgnore]
+        IsNot = isNotOperator,
+        [XmlIgnore]
+        NotEqual = isNotOperator,
+        [XmlIgnore]
+        Contains = contains,
+        [XmlIgnore]
+        DoesNotContain = doesNotContain,
+        [XmlIgnore]
+        StartsWith = startsWith,
+        [XmlIgnore]
+        BeginsWith = startsWith,
+        [XmlIgnore]
+        EndsWith = endsWith,
+        [XmlIgnore]
+        AnyDate = anyDate,
+        [XmlIgnore]
+        DateAny = anyDate,
+        [XmlIgnore]
+        DateExactMatch = dateExactMatch,
+        [XmlIgnore]
+        DateIs = dateExactMatch,
+        [XmlIgnore]
+        DateToday = dateToday,
+        [XmlIgnore]
+        DateYesterday = dateYesterday,
+        [XmlIgnore]
+        DateWithinLast = dateWithinLast,
+        [XmlIgnore]
+        DateInTheLast = dateWithinLast,
+        [XmlIgnore]
+        DateOlderThan = dateOlderThan,
+        [XmlIgnore]
+        DateIsOlderThan = dateOlderThan,
+        [XmlIgnore]
+        DateBetween = dateBetween,
+        [XmlIgnore]
+        AnyAge = anyAge,
+        [XmlIgnore]
+        AgeAny = anyAge,
+        [XmlIgnore]
+        AgeIs = ageIs,
+        [XmlIgnore]
+        AgeAtMost = ageAtMost,
+        [XmlIgnore]
+        AgeAtLeast = ageAtLeast,
+        [XmlIgnore]
+        AgeBetween = ageBetween,
+        [XmlIgnore]
+        DoesNotExist = doesNotExist,
+        [XmlIgnore]
+        notExistsOperator = doesNotExist,
+        [XmlIgnore]
+        IsEmpty = isEmpty,
+        [XmlIgnore]
+        isEmptyOperator = isEmpty,
+        [XmlIgnore]
+        IsTrue = yes,
+        [XmlIgnore]
+        IsFalse = no,
+        [XmlIgnore]
+        UserContext = userContextContains,
+        [XmlIgnore]
+        IsSelectedUser = userContextContains,
+
+        // Operators no member above means: conflict tests of the access rules, the "and" joining
+        // of criteria, and equality against one entry of a delimited list (finder)
+        HasConflicts = 23,
+        DoesNotHaveConflicts = 24,
+        and = 25,
+        eq_delimited = 26
 	}
 }

@@ -39,13 +39,24 @@ namespace ZenlaDex.Pacs.ImageDisplay
     public enum ImageCompressionTypeEnum
     {
         Web =1,
-        Original=2
+        Original=2,
+
+        // Names the display and the native viewer bridge use for the same kinds
+        WEB = Web,
+        ORIGINAL = Original,
+        IMAGE_COMPRESSION_JPEG_90_7 = Web
     }
 
     public enum StudySortOrder
     {
         LeftToRight = 0,
-        RightToLeft = 1
+        RightToLeft = 1,
+
+        // Orders the display reads from the viewer (by date and UID) that no member above means; same numbers as PacsStudy.StudySortOrder
+        DATE_AND_TIME_ASCENDING = 2,
+        DATE_AND_TIME_DESCENDING = 3,
+        LastUIDIsTop = 4,
+        LastUIDIsBottom = 5
     }
 
 

@@ -10,7 +10,39 @@ namespace ZenlaDex.Clinical.Data.Report
         Base64EncodedPDF,
         FileReference,
         DOC,
-        Base64EncodedDOC
+        Base64EncodedDOC,
+
+        // Names the text area, display and export use for the same formats
+        [XmlIgnore]
+        Text = PlainText,
+        [XmlIgnore]
+        TEXT = PlainText,
+        [XmlIgnore]
+        RichText = RTF,
+        [XmlIgnore]
+        Rtf = RTF,
+        [XmlIgnore]
+        PDF = Base64EncodedPDF,
+        [XmlIgnore]
+        Word = DOC,
+        [XmlIgnore]
+        WORD = DOC,
+        [XmlIgnore]
+        MsWord = DOC,
+        [XmlIgnore]
+        Base64OfDOC = Base64EncodedDOC,
+        [XmlIgnore]
+        MsWordBase64 = Base64EncodedDOC,
+        // Formats no member above means
+        DOCX = 6,
+        [XmlIgnore]
+        WORDDOCX = DOCX,
+        Base64OfDOCX = 7,
+        WordCompressedB64 = 8,
+        FT_DOCUMENT = 9,
+        FT_OLE = 10,
+        FT_OLE_XML = 11,
+        IADoc = 12
     }
 
     /// <summary>
@@ -32,7 +64,86 @@ namespace ZenlaDex.Clinical.Data.Report
         AddendumValidated,
         AddendumPartiallyValidated,
         AddendumStarted,
-        AddendumDictated
+        AddendumDictated,
+        // The server's upper-case forms (login session rights, report states)
+        [XmlIgnore]
+        ADDENDUM = Addendum,
+        [XmlIgnore]
+        COMPLETED = Completed,
+        [XmlIgnore]
+        DICTATION_SAVED = DictationSaved,
+        [XmlIgnore]
+        FINALIZED = Finalized,
+        [XmlIgnore]
+        FINAL = Finalized,
+        [XmlIgnore]
+        FINALED = Finalized,
+        [XmlIgnore]
+        LOCKED = Locked,
+        [XmlIgnore]
+        PARTIALLY_VALIDATED = PartiallyValidated,
+        [XmlIgnore]
+        PRELIMINARY = Preliminary,
+        [XmlIgnore]
+        STARTED = Started,
+        // Names the text area's reporting code uses for the same states
+        [XmlIgnore]
+        preliminary_report = Preliminary,
+        [XmlIgnore]
+        PreliminarilyValidated = Preliminary,
+        [XmlIgnore]
+        Validated = Finalized,
+        [XmlIgnore]
+        FinallyValidated = Finalized,
+        [XmlIgnore]
+        FullyValidated = Finalized,
+        [XmlIgnore]
+        FullyVerified = Finalized,
+        [XmlIgnore]
+        PartialyValidated = PartiallyValidated,
+        [XmlIgnore]
+        PartialValidation = PartiallyValidated,
+        [XmlIgnore]
+        ReportLocked = Locked,
+        [XmlIgnore]
+        DictationStarted = Started,
+        // Report states of the text area's reporting code (068) that no member above means
+        APPROVED = 14,
+        DISAPPROVED = 15,
+        NotValidated = 16,
+        Signed = 17,
+        TraineeApproved = 18,
+        UnapprovedAddendum = 19,
+        Completing = 20,
+        CompletingFinal = 21,
+        CompletingPrelim = 22,
+        PEComplete = 23,
+        Corrected = 24,
+        Created = 25,
+        New = 26,
+        NewReportLocked = 27,
+        LockedForReview = 28,
+        NoReport = 29,
+        NoText = 30,
+        None = 31,
+        OnHold = 32,
+        PendingCorrection = 33,
+        Printed = 34,
+        Reporting = 35,
+        InProgress = 36,
+        SentToDistributionService = 37,
+        Stored = 38,
+        Suspended = 39,
+        DictationSuspended = 40,
+        AV = 41,
+        DL = 42,
+        NW = 43,
+        Dictated = 44,
+        // Other spellings of states just above
+        [XmlIgnore]
+        Approved = APPROVED,
+        [XmlIgnore]
+        NewReport = New
     }
 
     /// <summary>
@@ -45,6 +156,12 @@ namespace ZenlaDex.Clinical.Data.Report
         Report = 1,
         Addendum = 2,
         Lab = 4,
+
+        // Name the text area uses for the same template
+        [XmlIgnore]
+        extended_addendum = Addendum,
+        // Template no member above means
+        extended_dictation = 5
     }
 
     /// <summary>
@@ -59,7 +176,22 @@ namespace ZenlaDex.Clinical.Data.Report
         Completed,
         Failed,
         Deleted,
-        Cancelled
+        Cancelled,
+
+        // Names the text area and BRS client use for the same progress states
+        [XmlIgnore]
+        InProgress = Executing,
+        [XmlIgnore]
+        Done = Completed,
+        [XmlIgnore]
+        ProcessingComplete = Completed,
+        [XmlIgnore]
+        Error = Failed,
+        // Progress states no member above means
+        NotInitiated = 8,
+        Unknown = 9,
+        UploadAndSign = 10,
+        ValidatingReport = 11
     }
 
     public enum ValidationMode
@@ -68,7 +200,30 @@ namespace ZenlaDex.Clinical.Data.Report
         Partial,
         Full,
         Auto,
-        Save
+        Save,
+
+        // Names the text area uses for the same modes
+        PartialValidation = Partial,
+        FullValidation = Full,
+        AutoValidate = Auto,
+        Automatic = Auto,
+        // Modes no member above means
+        Default = 5,
+        Manual = 6,
+        SemiAutomatic = 7,
+        DirectValidation = 8,
+        FullAndPartialValidation = 9,
+        PreviewFull = 10,
+        Sign = 11,
+        SignAndVerify = 12,
+        Submitted = 13,
+        Temporarily = 14,
+        UploadOnly = 15,
+        Validate = 16,
+        ValidateAndVerify = 17,
+        ValidateOnly = 18,
+        Validation = 19,
+        Addendum = 20
     }    
 
     public enum ValidationRestrictionReason

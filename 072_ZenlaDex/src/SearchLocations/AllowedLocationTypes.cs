@@ -18,5 +18,16 @@ namespace ZenlaDex.SearchLocations
         /// an enterprise location.
         /// </summary>
         EnterpriseLocation = 1 | 4,
+
+        // Names the search location code uses for the same kinds
+        CDRom = LocalCDs,
+        Remote = RemotePacs,
+        // Every kind above
+        All = SystemLocation | LocalCDs | RemotePacs,
+        // Kinds no member above means (flag bits)
+        AnyPacsService = 8,
+        GeneralPacsService = 16,
+        Local = 32,
+        MIMService = 64
     }
 }

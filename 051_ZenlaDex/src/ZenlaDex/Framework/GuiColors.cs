@@ -686,7 +686,16 @@ namespace ZenlaDex.Framework
 			Odyssey,
 			Slate,
 			Rain,
-			Custom
+			Custom,
+
+			// Name the main controller uses for the default theme
+			Default = Odyssey,
+			// Theme no member above means
+			Green = 4,
+
+			// Themes of the config area that no member above means
+			Blue = 5,
+			Gray = 6
 		}
 		
 		/// <summary>

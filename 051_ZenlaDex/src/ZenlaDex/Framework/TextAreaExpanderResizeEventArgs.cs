@@ -25,7 +25,12 @@ namespace ZenlaDex.Framework
             /// <summary>
             /// Restore the expander
             /// </summary>
-            Restore
+            Restore,
+
+            // Names the text area uses for the same actions
+            MinimizeOnly = Minimize,
+            ExpandOnly = Maximize,
+            RestoreSplit = Restore
         }
 
         /// <summary>
@@ -46,7 +51,10 @@ namespace ZenlaDex.Framework
             /// <summary>
             /// Study Expander
             /// </summary>
-            Study
+            Study,
+
+            // Expander no member above means
+            StudyComments = 3
         }
 
         #endregion

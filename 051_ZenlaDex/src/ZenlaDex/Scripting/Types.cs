@@ -5,13 +5,33 @@ namespace ZenlaDex.Scripting
 		TabActivate,
 		TabNoActivate,
 		CycleList,
-		Cycle
+		Cycle,
+
+		// Actions of the main controller, display and text area that no member above means
+		None = 4,
+		DoNothing = 5,
+		DoNothingVMode = 6,
+		DoNotOverride = 7,
+		OpenInDisplay = 8,
+		OpenInDisplayVMode = 9,
+		OpenStudyAsCurrent = 10,
+		OpenStudyAsPriors = 11,
+		AddToDisplay = 12,
+		ReplaceDisplay = 13,
+		View = 14,
+		MakeCurrentOnly = 15,
+		Physician = 16,
+		PlaySilentIfSilencable = 17
 	}
 
 	public enum NavigateDirections
 	{
 		Next,
-		Previous
+		Previous,
+
+		// Names the display uses for the same directions
+		Forward = Next,
+		Back = Previous
 	}
 
 	public enum ScriptCursorLocations
@@ -20,7 +40,20 @@ namespace ZenlaDex.Scripting
 		TextAreaHighlights,
 		TextAreaOrder,
 		TextAreaStudy,
-		TextAreaReport
+		TextAreaReport,
+
+		// Names the text area uses for the same locations
+		StudyList = TextAreaStudyList,
+		Highlights = TextAreaHighlights,
+		Study = TextAreaStudy,
+		// Locations no member above means
+		PreStudy = 5,
+		PostStudy = 6,
+		ProtocolViewSchema = 7,
+		QueryViewSchema = 8,
+		RadReportViewSchema = 9,
+		TeachingFileViewSchema = 10,
+		TemplateViewSchema = 11
 	}
 
 	public enum WorkListSortDirections
@@ -37,6 +70,12 @@ namespace ZenlaDex.Scripting
         AccessionOnly,
         PatientID,
         GlobalPatientID,
-        StudyUID
+        StudyUID,
+
+        // Names the display uses for the same kinds
+        StudyOpenByAccessionNumber = AccessionOnly,
+        StudyOpenByPatientID = PatientID,
+        StudyOpenByGlobalPatientID = GlobalPatientID,
+        StudyOpenByStudyUid = StudyUID
     }
 }

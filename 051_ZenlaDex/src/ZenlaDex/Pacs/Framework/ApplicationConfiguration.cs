@@ -38,8 +38,8 @@ namespace ZenlaDex.Pacs.Framework
             Url = UrlEprIntegrationState, STAND_ALONE_VIEWER = UrlEprIntegrationState, Standalone = UrlEprIntegrationState, EPR = UrlEprIntegrationState, Context = UrlEprIntegrationState,
             Embedded = EmbeddedEprIntegrationState, EmbeddedEPR = EmbeddedEprIntegrationState,
             Remote = RemoteState,
-            // states of their own: not started yet (059), run by a script (041), connecting (054)
-            Stopped, ScriptedState, Connecting }
+            // states of their own: not started yet (059), run by a script (041), connecting (054), the display's modes (054)
+            Stopped, ScriptedState, Connecting, ViewerMode, DesignMode, ShortLayout, LargeViewing, Reading }
 
         // Services as defined in the Impax Security configuration (group: "Service")
         public const string WorkListWebService = "WorkListWebService";
