@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.Linq;
 using System.IO;
 using System.Collections;
-using ZenlaDex.Core;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,7 +1,5 @@
 using Quatenex.FentaRa.UI.WinForms.CooperControls.XPander;
-using ZenlaDex.ClientServices;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Multimonitor;
 using ZenlaDex.Pacs.Framework;
 using log4net;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using ZenlaDex.AdvancedSearch;
-using ZenlaDex.ClientRemoting;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.GraphicsResources;

@@ -1,24 +1,9 @@
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1FlexGrid.Util;
-using ZenlaDex.UI.ElementLibrary;
-using ZenlaDex.UI.ElementLibrary.ExtendedData;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework.Services;
-using ZenlaDex.Framework.ServiceProviderExtension;
-using ZenlaDex.Framework.Services.GridSetting;
-using ZenlaDex.Common;
-using ErrorManagement;
-using ZenlaDex.Common.Trace;
-using ZenlaDex.Utilities.Messenger;
-using ZenlaDex.Utilities.MachineSpecification;
 using ZenlaDex.WorkListSelector;
-using WorkListSelectionLib;
-using ZenlaDex.UI.Framework.Services;
-using ZenlaDex.Framework.Services.DataModel;
-using ZenlaDex.Utilities.UsageLogger;
-using ZenlaDex.UI.Controls.CustomControl;
-using ZenlaDex.Framework.Commands;
 
 namespace ZenlaDex.WorkListSelector
 {

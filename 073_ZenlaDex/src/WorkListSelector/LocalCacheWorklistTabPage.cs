@@ -8,7 +8,6 @@ using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Remoting;
 using C1.Win.C1FlexGrid;
 
 namespace ZenlaDex.WorkListSelector

@@ -7,7 +7,6 @@ using ZenlaDex.LanguageResources;
 using ZenlaDex.User.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.ScheduledWorklistHolidays;
-using ZenlaDex.WorklistFilterGroups;
 using ZenlaDex.WorkList;
 
 namespace ZenlaDex.WorkListSelector

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Quatenex.Library.User.UserInterface;
 using ZenlaDex.WorkListSelector;
 using ZenlaDex.Framework;
 using ZenlaDex;

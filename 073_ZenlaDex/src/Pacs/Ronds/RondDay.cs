@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
-using Quatenex.Library.User.UserInterface;
 using ZenlaDex;
 using ZenlaDex.WorkListSelector;
 using ZenlaDex.LanguageResources;
