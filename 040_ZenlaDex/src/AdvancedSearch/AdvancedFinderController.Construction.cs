@@ -117,11 +117,11 @@ namespace ZenlaDex.AdvancedSearch
             // or remote archives only.
             if (mode == WorklistModes.WorklistSearch)
             {
-                locationsController.AllowedLocations = SearchLocations.AllowedLocationTypes.CDRom | SearchLocations.AllowedLocationTypes.Local | SearchLocations.AllowedLocationTypes.Remote;
+                locationsController.AllowedLocations = ZenlaDex.SearchLocations.AllowedLocationTypes.CDRom | ZenlaDex.SearchLocations.AllowedLocationTypes.Local | ZenlaDex.SearchLocations.AllowedLocationTypes.Remote;
             }
             else
             {
-                locationsController.AllowedLocations = SearchLocations.AllowedLocationTypes.Local | SearchLocations.AllowedLocationTypes.Remote;
+                locationsController.AllowedLocations = ZenlaDex.SearchLocations.AllowedLocationTypes.Local | ZenlaDex.SearchLocations.AllowedLocationTypes.Remote;
             }
             
             locationsController.Initialize();
@@ -1021,7 +1021,7 @@ namespace ZenlaDex.AdvancedSearch
                     {
                         if (locationsController.SearchLocationResults.Locations.Count > 0)
                         {
-                            if (locationsController.SearchLocationResults.QueryType == SearchLocations.SearchLocationType.CD)
+                            if (locationsController.SearchLocationResults.QueryType == ZenlaDex.SearchLocations.SearchLocationType.CD)
                             {
                                 SearchLocations.SearchLocationKey cdLocation = locationsController.SearchLocationResults.Locations[0] as SearchLocations.SearchLocationKey;
                                 queryRefreshed = true;
@@ -1121,7 +1121,7 @@ namespace ZenlaDex.AdvancedSearch
 
             // Assumes the locations controller has results; this is not null-checked as it is in
             // RefreshQuery.
-            if (locationsController.SearchLocationResults.QueryType == SearchLocations.SearchLocationType.CD)
+            if (locationsController.SearchLocationResults.QueryType == ZenlaDex.SearchLocations.SearchLocationType.CD)
             {
                 SearchLocations.SearchLocationKey cdLocation = locationsController.SearchLocationResults.Locations[0] as SearchLocations.SearchLocationKey;
                 if (cdLocation != null)

@@ -65,7 +65,7 @@ namespace ZenlaDex.AdvancedSearch
 
         #region Delegates and events
         public delegate void QueryEventHandler(object sender, string query, ArrayList searchLocations, bool clearResults, string emergencyReason, bool waitForCompletion);
-        public delegate void StopQueryEventHandler();
+        public delegate bool StopQueryEventHandler();
         public delegate void LocalCDQueryHandler(string cdDriveLocation, bool clearResults);
         public delegate void AdvancedSearchQueryCDHandler(bool queryCd);
         public delegate void ConstraintChangedHandler();

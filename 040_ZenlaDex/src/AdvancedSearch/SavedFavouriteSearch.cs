@@ -36,6 +36,12 @@ namespace ZenlaDex.AdvancedSearch
 		/// <value>The query content data.</value>
 		public QueryContentData QueryContentData { get; set; }
 
+		/// <summary>
+		/// The search type (PACS, RIS, teaching file) the favourite was saved from; searching with
+		/// it switches the finder to that type first.
+		/// </summary>
+		public ZenlaDex.Pacs.Data.SearchTypes SearchType { get; set; }
+
 
 		/// <summary>
 		/// Determines whether the specified <see cref="T:System.Object"/> is equal to the current <see cref="T:System.Object"/>.

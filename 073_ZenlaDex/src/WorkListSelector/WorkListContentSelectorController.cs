@@ -77,6 +77,21 @@ namespace ZenlaDex.WorkListSelector
         {
         }
 
+        /// <summary>
+        /// Takes the model and view to use; they are registered for events in Initialize.
+        /// </summary>
+        public WorkListContentSelectorController(IEventAggregator eventAggregator,
+                                                 WorkListContentSelectorOptions options,
+                                                 IWorkListConfiguration workListConfig,
+                                                 WorkListContentSelectorModel model,
+                                                 WorkListContentSelectorView view)
+            : base(eventAggregator)
+        {
+            workListContentSelectorModel = model;
+            workListContentSelectorView = view;
+            SetOptions(options, workListConfig);
+        }
+
         private void SetOptions(WorkListContentSelectorOptions options, IWorkListConfiguration workListConfig)
         {
             ShowOnlyTagWorkLists = options.OnlyShowTaggableWorkLists;

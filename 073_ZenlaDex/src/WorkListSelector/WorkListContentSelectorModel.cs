@@ -17,6 +17,7 @@ using ZenlaDex.Pacs.Ronds;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using log4net;
 using ZenlaDex.Clinical.Data;
+using ZenlaDex.Extensions;
 
 namespace ZenlaDex.WorkListSelector
 {

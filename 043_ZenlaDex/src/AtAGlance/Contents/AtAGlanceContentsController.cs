@@ -27,6 +27,18 @@ namespace ZenlaDex.AtAGlance.Contents
             this.atAGlanceOptions = atAGlanceOptions;
         }
 
+        /// <summary>
+        /// Takes the model and view to use, which receive the controller's events.
+        /// </summary>
+        public AtAGlanceContentsController(AtAGlanceOptions atAGlanceOptions, IEventAggregator eventAggregator,
+                                           AtAGlanceContentsModel model, AtAGlanceContentsView view)
+            : base(eventAggregator, new IControllerUser[] { model, view })
+        {
+            this.atAGlanceOptions = atAGlanceOptions;
+            Model = model;
+            this.view = view;
+        }
+
         public String ContentsRtf
         {
             get
