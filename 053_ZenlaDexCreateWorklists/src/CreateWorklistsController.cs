@@ -618,7 +618,7 @@ namespace ZenlaDex.CreateWorklists
     }
     #endregion
 
-    public enum Modes { Create, Edit };
+    public enum Modes { Create, Edit, New = Create };
 
     /// <summary>
     /// Persistence contract for plain and scheduled worklist metadata. listRef goes in as the
