@@ -475,8 +475,8 @@ namespace ZenlaDex.AdvancedSearch
         {
             try
             {
-                XElement favourites = new XElement("FavouriteSearches",
-                    XElement.Parse(SerializationHelper.ToXml(favouriteSearches.SavedFavouriteSearches)));
+                // Stored as the preference's child element, the element DeserializeFavourites reads.
+                XElement favourites = XElement.Parse(SerializationHelper.ToXml(favouriteSearches.SavedFavouriteSearches));
                 UserPreferences.Set(StickyPreferencesArea, "FavouriteSearches", favourites, false, false);
             }
             catch (Exception ex)
