@@ -228,7 +228,7 @@ namespace ZenlaDex.AdvancedSearch
 
         public bool ContainsNegativeSearch()
         {
-            return queries.Any(q => q.ContainsNegativeSearch);
+            return queries.Any(q => q.QueryItems.Any(item => item.IsNegativeSearch));
         }
 
         /// <summary>
