@@ -618,10 +618,7 @@ namespace ZenlaDex.CreateWorklists
     }
     #endregion
 
-    public enum Modes { Create, Edit,
-        // Name the create-work-list dialog uses for the same mode
-        New = Create
-    };
+    public enum Modes { Create, Edit, New = Create };
 
     /// <summary>
     /// Persistence contract for plain and scheduled worklist metadata. listRef goes in as the

@@ -7,7 +7,6 @@ using System.Xml;
 using System.Xml.Linq;
 using System.IO;
 using System.Collections;
-using ZenlaDex.Core;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -36,6 +35,12 @@ namespace ZenlaDex.AdvancedSearch
 		/// </summary>
 		/// <value>The query content data.</value>
 		public QueryContentData QueryContentData { get; set; }
+
+		/// <summary>
+		/// The search type (PACS, RIS, teaching file) the favourite was saved from; searching with
+		/// it switches the finder to that type first.
+		/// </summary>
+		public ZenlaDex.Pacs.Data.SearchTypes SearchType { get; set; }
 
 
 		/// <summary>
