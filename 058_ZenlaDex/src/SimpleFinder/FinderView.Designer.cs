@@ -8,27 +8,19 @@ using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Instrumentation;
 using ZenlaDex.WorkList;
-using ZenlaDex.DataAccess;
 using ZenlaDex.DateChooserGui;
 using ZenlaDex.Licensing.Data;
 using ZenlaDex.WorkListConstraints;
-using ZenlaDex.WorkListDisplay;
-using ZenlaDex.WorkListQuery;
-using ZenlaDex.WorkListUtilities;
-using ZenlaDex.JobGroupData;
 using ZenlaDex.ColumnSelector;
-using ZenlaDex.Sorter;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Instrumentation;
 using ZenlaDex.User.Data;
-using ZenlaDex.TextUtilities;
 using ZenlaDex.SearchLocations;
 
 using log4net;
 using ZenlaDex.GraphicsResources;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.Config;
 
 namespace ZenlaDex.SimpleFinder
 {

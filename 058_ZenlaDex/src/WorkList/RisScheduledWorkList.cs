@@ -3,7 +3,6 @@ using System.Linq;
 
 using ZenlaDex;
 using ZenlaDex.Instrumentation;
-using ZenlaDex.Clinical.Data.Search;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using System.Globalization;
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.DataGrid.Utilities;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;

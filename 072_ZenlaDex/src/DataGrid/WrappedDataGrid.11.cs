@@ -9,17 +9,13 @@ using System.Windows.Forms;
 using System.Security.Permissions;
 using C1.Win.C1FlexGrid;
 using ZenlaDex.Client.Core.Data;
-using ZenlaDex.Framework.Data;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.WindowsServices.ProxyAgents.COLLAB;
 using ZenlaDex.WorkList;
 using ZenlaDex.Framework;
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Framework.ServiceInterfaces;
 using ZenlaDex.User.Security.Web.Services.Proxy;
-using ZenlaDex.Framework.Context;
 using ZenlaDex.User.Security.Data;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 

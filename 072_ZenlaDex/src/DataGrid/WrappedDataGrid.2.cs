@@ -10,7 +10,6 @@ using System.IO;
 using System.Timers;
 using System.Xml;
 using log4net;
-using ZenlaDex.DotNetToolkit;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Handlers;
 using ZenlaDex.GraphicsResources;
@@ -21,7 +20,6 @@ using ZenlaDex.WorkList;
 using ThreadState=System.Threading.ThreadState;
 
 using UserPreferences = ZenlaDex.Framework.UserPreferences;
-using PreferenceNames = ZenlaDex.Framework.PreferenceNames;
 using ZenlaDex.Client.Core.Data;
 using C1.Win.C1FlexGrid;
 

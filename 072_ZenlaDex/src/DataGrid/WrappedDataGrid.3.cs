@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using C1.Win.C1FlexGrid;
 
-using ZenlaDex.Client.Core.Application;
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;

@@ -12,13 +12,11 @@
 
 	using ZenlaDex;
 	using ZenlaDex.Client.Core.Data;
-	using ZenlaDex.Client.Core.Util;
 	using ZenlaDex.Clinical.Data;
 	using ZenlaDex.Pacs.Data;
 	using ZenlaDex.Pacs.Framework;
 	using ZenlaDex.Ris.Framework;
 	using ZenlaDex.Framework;
-	using ZenlaDex.Framework.Data;
 
 	using log4net;
 

@@ -11,7 +11,6 @@ using ZenlaDex.Framework.Handlers;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Web.Services.Proxy;
-using ZenlaDex.Security.Data;
 using ZenlaDex.Ris.Framework;
 using C1.Win.C1FlexGrid;
 using log4net;

@@ -6,27 +6,16 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Linq;
-using ZenlaDex.Clinical.Framework;
+using C1.Win.C1FlexGrid;
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Web.Services.Proxy;
 using ZenlaDex.ColumnSelector;
-using ZenlaDex.DataAccess;
 using ZenlaDex.DataGrid;
-using ZenlaDex.RoutingUI;
-using ZenlaDex.Client.Core.PatientCentric;
-using ZenlaDex.Client.Core.Events;
-using ZenlaDex.Client.Core.Diskwriter.Commands;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Collections;
 using ZenlaDex.MessengerUI;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.User.Framework;
-using ZenlaDex.AssignUI;
-using ZenlaDex.User.Security.Web.Services.BulkAssign;
-using ZenlaDex.User.Security.Web.Services.Proxy.Data;
-using ZenlaDex.WebServiceAccess.PacsWebServices;
 
 namespace ZenlaDex.DataGrid
 {

@@ -8,7 +8,6 @@ namespace ZenlaDex.DataGrid
 	using ZenlaDex.Framework;
 	using ZenlaDex.Pacs.Framework;
 	using ZenlaDex.Clinical.Data;
-	using ZenlaDex.Pacs.Framework.Data;
 
 	using C1.Win.C1FlexGrid;
 	

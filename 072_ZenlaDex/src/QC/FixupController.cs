@@ -12,9 +12,7 @@ using ZenlaDex.Clinical.Data;
 using ZenlaDex.WorkList;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.ImageDisplay;
-using ZenlaDex.Client.Core.Application;
 using ZenlaDex.Client.Core.Data;
-using ZenlaDex.Clinical.Data.WebServices.DataContracts;
 
 namespace ZenlaDex.QC
 {

@@ -5,18 +5,13 @@ using System.Drawing;
 using System.Collections;
 using System.Collections.Generic;
 using ZenlaDex.Client.Core.Data;
-using ZenlaDex.DataInterface;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Web.Services.Proxy;
-using ZenlaDex.WebServices;
-using ZenlaDex.WebServices.WorkListAdapter;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Framework.Data;
 using System.Linq;
-using ZenlaDex.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using log4net;
 

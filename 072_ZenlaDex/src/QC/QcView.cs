@@ -11,11 +11,7 @@ namespace ZenlaDex.QC
     using ZenlaDex.Clinical;
     using ZenlaDex.Framework;
     using ZenlaDex.Pacs.Framework;
-    using ZenlaDex.Framework.Data;
-    using ZenlaDex.Pacs.Framework.Data;
     using ZenlaDex.Pacs.Data.Web.GridInfoData;
-    using ZenlaDex.Clinical.Data.Web.GridInfoData;
-    using ZenlaDex.Web.Services.Proxy.UserSecurityService;
     using LanguageResources = ZenlaDex.LanguageResources.LR;
 
     [Serializable]

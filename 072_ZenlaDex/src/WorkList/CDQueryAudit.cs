@@ -4,8 +4,6 @@ using System.Globalization;
 
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Framework;
-using ZenlaDex.Security.Utility;
-using ZenlaDex.Security.Entries;
 using ZenlaDex.Security.Audit.Data;
 
 namespace ZenlaDex.WorkList

@@ -1,4 +1,3 @@
-using ZenlaDex.Pacs.Proxy;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Clinical.Data;
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
-using Res = ZenlaDex.Client.Core.Properties.Resources;
 
 /****************************************************
 <NA>

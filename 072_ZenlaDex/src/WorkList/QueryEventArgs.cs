@@ -3,6 +3,7 @@ using System.Collections;
 
 using ZenlaDex.Framework;
 using ZenlaDex.Clinical.Data;
+using ZenlaDex.Enterprise;
 
 
 

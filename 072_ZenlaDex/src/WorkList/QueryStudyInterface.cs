@@ -7,7 +7,6 @@ using log4net;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.Pacs.Data;
 using System.Collections.Specialized;
-using ZenlaDex.Client.Core.Diagnostics;
 using ZenlaDex.Clinical.Data;
 using System.Collections.Generic;
 
