@@ -142,9 +142,9 @@ namespace ZenlaDex.DataGrid
 							// Removing a column shifts the indexes of the columns to its right;
 							// the listener is told by mapping, not by index.
 							this.Cols.Remove(colIndex);
-                            if (ew != null)
+                            if (ColumnRemovedEvent != null)
                             {
-                                ew(this, mapping);
+                                ColumnRemovedEvent(this, mapping);
                                 // Sort images and sort order are rebuilt only when a listener
                                 // handled the removal.
                                 ClearAllSortImages();
@@ -510,8 +510,8 @@ namespace ZenlaDex.DataGrid
 			}               
 
 			// The count is reported to the listener, if there is one, even when it is zero.
-			if (em != null)
-				em(this, rowCount);
+			if (rowSelectionEvent != null)
+				rowSelectionEvent(this, rowCount);
 		}
 
 		/// <summary>
@@ -803,15 +803,15 @@ namespace ZenlaDex.DataGrid
                             WrappedDataGridButtonClickedEventArgs aEvent = new WrappedDataGridButtonClickedEventArgs(
                                 wlActionDataColumn.ActionId, item, WrappedDataGridButtonClickedEventArgs.ViewAction.Viewing);
 
-							if (es != null)
+							if (workListButtonClicked != null)
 							{
 								aEvent.DoubleClick = true;
-								es(this, aEvent);
+								workListButtonClicked(this, aEvent);
 							}
 						}
 						else
 						{
-							if (el != null)
+							if (workListItemDoubleClickEvent != null)
 							{
                                 if (WorkListTypes.Dialog == this.WorklistType)
                                 {
@@ -819,7 +819,7 @@ namespace ZenlaDex.DataGrid
                                     // standard viewer before the listener receives them.
                                     item.WorkListItemOpenAction = WorkListItemOpenActions.DisplayInStandardViewerAvailable;
                                 }
-								el(this, item);
+								workListItemDoubleClickEvent(this, item);
 							}
 						}
 					}

@@ -495,11 +495,11 @@ namespace ZenlaDex.DataGrid
 			if (result)
 			{
 				log.Debug("priorityUpdater_UpdateStudyPriorityResult: updated " + studies.Count + " to priority: " + priority);
-				if (ej != null)
+				if (studyUpdated != null)
 				{
 					foreach (PacsStudy study in studies)
 					{
-						ej(this, study);
+						studyUpdated(this, study);
 					}
 				}
 
@@ -720,7 +720,7 @@ namespace ZenlaDex.DataGrid
 				return; // only respond to the left button
 			}
 
-			if ((es != null) && (handlingDoubleClick == false))
+			if ((workListButtonClicked != null) && (handlingDoubleClick == false))
 			{
 				// Marshals onto the UI thread before raising the event to the desktop.
 				if (InvokeRequired)
@@ -731,7 +731,7 @@ namespace ZenlaDex.DataGrid
 				{
 					// Just raise the event, let the dekstop handle whether it can or not
 					buttonClickEventArgs.AccelerateViewing = AccelerateViewing;
-					es(this, buttonClickEventArgs);
+					workListButtonClicked(this, buttonClickEventArgs);
 				}
 			}
 		}

@@ -27,6 +27,10 @@ namespace ZenlaDex.DataGrid
 {
 	public partial class WrappedDataGrid : C1FlexGrid, IPriorityGroupingState, IHandle<MarkItemsInViewEvent>, IHandle<MarkItemsViewableEvent>, IHandle<ClearAllItemsViewStateEvent>
 	{
+		private RequestPersonalCycleWorklistUpdateDelegate fb;
+		private RequestPriorityGroupingCountStatesUpdateDelegate fc;
+		private RequestPriorityGroupingButtonStateUpdateDelegate fd;
+
 		public event RequestPersonalCycleWorklistUpdateDelegate RequestPersonalCycleWorklistUpdate
 		{
 			add { fb += value; }
@@ -422,21 +426,21 @@ namespace ZenlaDex.DataGrid
 
 			UserPreferences.CompressionTypeChange -= UserPreferences_CompressionTypeChange;
 
-			el = null;
-			em = null;
-			eo = null;
-			ep = null;
-			eq = null;
-			er = null;
-			es = null;
-			et = null;
-			eu = null;
-			ev = null;
-			ew = null;
+			workListItemDoubleClickEvent = null;
+			rowSelectionEvent = null;
+			workListPopupMenuSelected = null;
+			workListCellPaintQuery = null;
+			AfterDatabind = null;
+			workListItemClicked = null;
+			workListButtonClicked = null;
+			LaunchColumnSelectorEvent = null;
+			ColumnDroppedEvent = null;
+			ColumnMovedEvent = null;
+			ColumnRemovedEvent = null;
 
-			ej = null;
-			en = null;
-			fa = null;
+			studyUpdated = null;
+			RequestGridRefresh = null;
+			SortColumnsUpdated = null;
 			fb = null;
 			fc = null;
 			fd = null;

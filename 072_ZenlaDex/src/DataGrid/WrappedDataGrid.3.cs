@@ -89,7 +89,7 @@ namespace ZenlaDex.DataGrid
 
             // Only worklist mode offers expand all and collapse all; other modes get just the
             // counts and default-expanded options.
-            if (this.mode == DataGridMode.WorklistMode)
+            if (this.mode == WorklistModes.Query)
             {
                 popupGroupingMenu.MenuItems.Add("-");
                 popupGroupingMenu.MenuItems.Add(groupsShowCounts);
@@ -257,14 +257,14 @@ namespace ZenlaDex.DataGrid
             AutoSizeColumns();
 
             // Listeners are told only after the columns, essential columns and sizes are final.
-            if (ChangingColumns != null)
+            if (ColumnsChangedEvent != null)
             {
-                ChangingColumns(this, metaData);
+                ColumnsChangedEvent(this, metaData);
             }
 
-            if (GridChanged != null)
+            if (RequestGridRefresh != null)
             {
-                GridChanged(this, new EventArgs());
+                RequestGridRefresh(this, new EventArgs());
             }
 
             // Resume the selection handling
@@ -766,9 +766,9 @@ namespace ZenlaDex.DataGrid
             {
                 // Listeners are notified only when the ordinals actually differ from the last
                 // notified set, and never while updates are suppressed.
-                if ((OrdinalsChanged != null) && IsDirty(lastSavedActiveSortOrdinals, ActiveSortOrdinals)) // only do it on a 'true' change
+                if ((ActiveSortOrdinalsUpdate != null) && IsDirty(lastSavedActiveSortOrdinals, ActiveSortOrdinals)) // only do it on a 'true' change
                 {
-                    OrdinalsChanged(ActiveSortOrdinals);
+                    ActiveSortOrdinalsUpdate(ActiveSortOrdinals);
                     // A cloned table is kept so that clearing and refilling ActiveSortOrdinals
                     // does not change the saved comparison copy.
                     lastSavedActiveSortOrdinals = ActiveSortOrdinals.Clone() as Hashtable;

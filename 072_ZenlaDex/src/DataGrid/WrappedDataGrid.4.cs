@@ -30,7 +30,7 @@
 		#region WrappedDataGrid overiden methods
 		/// <summary>
 		/// Hides a column and marks it with the caption "-1", which is also how data columns are
-		/// recognised as hidden. The ey handler receives the column's Mapping or ActionId, and is
+		/// recognised as hidden. The ColumnHiddenEvent handler receives the column's Mapping or ActionId, and is
 		/// skipped when that value is empty. The sort images are then cleared and the grid is
 		/// sorted again.
 		/// </summary>
@@ -49,7 +49,7 @@
 			WorkListActionColumn actionColumn = gridCol as WorkListActionColumn;
 			WorkListDataColumn dataCol = gridCol as WorkListDataColumn;
 
-			if (ey != null)
+			if (ColumnHiddenEvent != null)
 			{
 				String ColumnMapping = "";
 				if (dataCol != null)
@@ -63,7 +63,7 @@
 
 				if (!String.IsNullOrEmpty(ColumnMapping))
 				{
-					ey(this, ColumnMapping);
+					ColumnHiddenEvent(this, ColumnMapping);
 				}
 			}
 
@@ -779,8 +779,8 @@
 
 			SendRowSelectionUpdate();
 
-			if (eq != null)
-				eq(this, new EventArgs());
+			if (AfterDatabind != null)
+				AfterDatabind(this, new EventArgs());
 		}
 
 		void SelectChildNodes(int parentIndex)

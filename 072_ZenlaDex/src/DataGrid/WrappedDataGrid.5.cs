@@ -295,9 +295,9 @@ namespace ZenlaDex.DataGrid
 			// selection and sort order.
 			SendRowSelectionUpdate();
 
-			if (eq != null)
+			if (AfterDatabind != null)
 			{
-				eq(this, new EventArgs());
+				AfterDatabind(this, new EventArgs());
 			}
 		}
 

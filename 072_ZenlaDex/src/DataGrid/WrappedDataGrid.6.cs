@@ -877,9 +877,9 @@ namespace ZenlaDex.DataGrid
 
         protected void OnStudyAttributeUpdated(StudyAttributeUpdatedEventArgs e)
         {
-            if (this.ek != null)
+            if (this.StudyAttributeUpdated != null)
             {
-                ek(this, e);
+                StudyAttributeUpdated(this, e);
             }
         }
     }

@@ -97,14 +97,14 @@ namespace ZenlaDex.DataGrid
                             return;
                         }
                     }
-                    else if (ButtonClicked != null && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.VIEW_STUDIES"))
+                    else if (workListItemClicked != null && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.VIEW_STUDIES"))
                     {
                         // Passing also in the Accelerated mouse flag.
                         buttonClickEventArgs = new WrappedDataGridButtonClickedEventArgs("View", wlItem, WrappedDataGridButtonClickedEventArgs.ViewAction.Viewing)
                                                        {
                                                            AccelerateViewing = AccelerateViewing
                                                        };
-                        ButtonClicked(this, wlItem, buttonClickEventArgs);
+                        workListItemClicked(this, wlItem, buttonClickEventArgs);
                         return;
                     }
                 }
@@ -320,9 +320,9 @@ namespace ZenlaDex.DataGrid
 
             // The collected list can be empty if no selected row holds an IWorkListItem. The event
             // is raised anyway.
-            if (WorklistMenuSelection != null)
+            if (workListPopupMenuSelected != null)
             {
-                WorklistMenuSelection(this,
+                workListPopupMenuSelected(this,
                                       new WorklistMenuSelectionEventArgs(selectedWorkListItems,
                                                                          menuItemSelection, data, AccelerateViewing));
             }
@@ -397,7 +397,7 @@ namespace ZenlaDex.DataGrid
                 currentPriorityGroupingState = value.Clone() as PriorityGroupingState;
                 // The delegate is copied to a local so an unsubscribe between the null check and
                 // the call cannot cause a null call.
-                Action<string, PriorityGroupingState> temp = RequestPriorityGroupingStateUpdate;
+                RequestPriorityGroupingButtonStateUpdateDelegate temp = fd;
                 if (temp != null)
                 {
                     temp(worklistUid, value);
@@ -483,9 +483,9 @@ namespace ZenlaDex.DataGrid
                     // A header click always turns off active sort in the working sort columns.
                     workingSortColumns.ActiveSortEnabled = false;
 
-                    if (SortApplied != null)
+                    if (SortColumnsUpdated != null)
                     {
-                        SortApplied(this, new EventArgs());
+                        SortColumnsUpdated(this, new EventArgs());
                     }
                 }
                 else if (allowGrouping && CurrentMouseInfo.Row == 0 && Cols[CurrentMouseInfo.Column].Name == "Group" && !resizingColumn)
@@ -502,9 +502,9 @@ namespace ZenlaDex.DataGrid
                         UpdatePatientGrouping(!groupingEnabled);
                         SortGrid();
 
-                        if (SortApplied != null)
+                        if (SortColumnsUpdated != null)
                         {
-                            SortApplied(this, new EventArgs());
+                            SortColumnsUpdated(this, new EventArgs());
                         }
                     }
                 }
@@ -531,9 +531,9 @@ namespace ZenlaDex.DataGrid
 
                     SortGrid();
 
-                    if (SortApplied != null)
+                    if (SortColumnsUpdated != null)
                     {
-                        SortApplied(this, new EventArgs());
+                        SortColumnsUpdated(this, new EventArgs());
                     }
 
                     // Ordinals are rebuilt after the sort, so they match the reverted row order.
@@ -595,9 +595,9 @@ namespace ZenlaDex.DataGrid
                 UpdatePatientGrouping(true);
             }
             SortGrid();
-            if (SortApplied != null)
+            if (SortColumnsUpdated != null)
             {
-                SortApplied(this, new EventArgs());
+                SortColumnsUpdated(this, new EventArgs());
             }
         }
 
@@ -607,9 +607,9 @@ namespace ZenlaDex.DataGrid
             UpdateGroupCountImages();
             UpdateRevertSortImage();
 
-            if (SortApplied != null)
+            if (SortColumnsUpdated != null)
             {
-                SortApplied(this, new EventArgs());
+                SortColumnsUpdated(this, new EventArgs());
             }
         }
 
@@ -650,9 +650,9 @@ namespace ZenlaDex.DataGrid
                 CollapseAll();
             }
 
-            if (SortApplied != null)
+            if (SortColumnsUpdated != null)
             {
-                SortApplied(this, new EventArgs());
+                SortColumnsUpdated(this, new EventArgs());
             }
         }
 
@@ -846,9 +846,9 @@ namespace ZenlaDex.DataGrid
         {
             // Only the Cycle worklist reports sort updates, and not while those updates are
             // suppressed.
-            if (SortUpdated != null && WorklistType == WorkListTypes.Cycle && !suppressPersonalCycleUpdates)
+            if (fb != null && WorklistType == WorkListTypes.Cycle && !suppressPersonalCycleUpdates)
             {
-                SortUpdated(this);
+                fb(this);
             }
         }
 
@@ -968,12 +968,12 @@ namespace ZenlaDex.DataGrid
             cStruct.ordinal = gridColumns.Count - 1;
 
             DataObject gridColumn = new DataObject(cStruct);
-            // CustomizingColumns is set only for the duration of the ColumnsAdded call.
+            // CustomizingColumns is set only for the duration of the ColumnDroppedEvent call.
             CustomizingColumns = true;
 
-            if (ColumnsAdded != null)
+            if (ColumnDroppedEvent != null)
             {
-                ColumnsAdded(this, cStruct.ordinal, gridColumn);
+                ColumnDroppedEvent(this, cStruct.ordinal, gridColumn);
             }
 
             CustomizingColumns = false;
@@ -1027,9 +1027,9 @@ namespace ZenlaDex.DataGrid
                 }
             }
             // Listeners are told once, after the loop, even if several columns were added.
-            if (columnDataAdded && GridColumnsConfigurationChanged != null)
+            if (columnDataAdded && RequestGridRefresh != null)
             {
-                GridColumnsConfigurationChanged(this, new EventArgs());
+                RequestGridRefresh(this, new EventArgs());
             }
             // Invalid columns are removed only after the enumeration, because removing them inside
             // the foreach would change the collection while it is being enumerated.

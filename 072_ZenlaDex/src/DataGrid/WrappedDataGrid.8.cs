@@ -84,10 +84,10 @@ namespace ZenlaDex.DataGrid
 
                 // The dataset is rebuilt and the change event raised only when a column was
                 // actually added and a handler is attached.
-                if (columnsChanged && this.en != null)
+                if (columnsChanged && this.RequestGridRefresh != null)
                 {
                     this.BuildPriorityGroupingDataset(this.LastItemList, false);
-                    this.en(this, new EventArgs());
+                    this.RequestGridRefresh(this, new EventArgs());
 
                 }
             }
@@ -605,9 +605,9 @@ namespace ZenlaDex.DataGrid
 
             // The paint-query handler can supply the caption, image, visibility, value and tooltip
             // for the cell.
-            if (this.ep != null)
+            if (this.workListCellPaintQuery != null)
             {
-                ep(this, queryInfo);
+                workListCellPaintQuery(this, queryInfo);
             }
 
             if (queryInfo.CellVisible)
@@ -730,9 +730,9 @@ namespace ZenlaDex.DataGrid
             WrappedDataGridCellPaintQueryEventArgs queryInfo = new WrappedDataGridCellPaintQueryEventArgs(mapping, dataToDraw, item, isCellSelected, null, ea, this.Font, textColor, rowStyleName);
             // The cell value is overwritten with the handler's value only when a handler is
             // attached.
-            if (ep != null)
+            if (workListCellPaintQuery != null)
             {
-                ep(this, queryInfo);
+                workListCellPaintQuery(this, queryInfo);
                 this[ea.Row, ea.Col] = queryInfo.CellValue;
             }
 

@@ -346,9 +346,9 @@ namespace ZenlaDex.DataGrid
                 {
                     Cols.Move(columnToDrag, targetColumn);
 
-                    if (ev != null)
+                    if (ColumnMovedEvent != null)
                     {
-                        ev(this, Cols[targetColumn].Name, afterIndexColName, toindxOffset);
+                        ColumnMovedEvent(this, Cols[targetColumn].Name, afterIndexColName, toindxOffset);
                     }
                 }
                 // A move can shift the Group column's index, so the frozen action column and the
@@ -365,10 +365,10 @@ namespace ZenlaDex.DataGrid
             else
             {
                 // A drop that is not an internal column drag, for example from the column
-                // selector, is passed to the eu handler.
-                if (eu != null)
+                // selector, is passed to the ColumnDroppedEvent handler.
+                if (ColumnDroppedEvent != null)
                 {
-                    eu(this, targetColumn, e.Data);
+                    ColumnDroppedEvent(this, targetColumn, e.Data);
                 }
             }
         }
@@ -817,9 +817,9 @@ namespace ZenlaDex.DataGrid
                     //only Column select from the header
                     if (ht.Row == 0 && allowColumnCustomize)
                     {
-                        if (et != null)
+                        if (LaunchColumnSelectorEvent != null)
                         {
-                            et(this);
+                            LaunchColumnSelectorEvent(this);
                         }
                     }
                     else

@@ -121,7 +121,7 @@ namespace ZenlaDex.WorkList
             grid.RequestPersonalCycleWorklistUpdate += sender => { if (RequestPersonalCycleWorklistUpdate != null) RequestPersonalCycleWorklistUpdate(this); };
             grid.RequestPriorityGroupingCountStatesUpdate += (sender, state) => { if (RequestPriorityGroupingCountStatesUpdate != null) RequestPriorityGroupingCountStatesUpdate(this, state); };
             grid.RequestPriorityGroupingButtonStateUpdate += (listUid, state) => { if (RequestPriorityGroupingButtonStateUpdate != null) RequestPriorityGroupingButtonStateUpdate(listUid, state); };
-            grid.WorklistMenuSelection += grid_WorklistMenuSelection;
+            grid.workListPopupMenuSelected += grid_WorklistMenuSelection;
         }
         #endregion
 
@@ -413,7 +413,7 @@ namespace ZenlaDex.WorkList
 
         public override void ShutDown()
         {
-            grid.WorklistMenuSelection -= grid_WorklistMenuSelection;
+            grid.workListPopupMenuSelected -= grid_WorklistMenuSelection;
             base.ShutDown();
         }
     }
