@@ -89,13 +89,14 @@ namespace ZenlaDex.WorkList
         private WorklistModes mode = WorklistModes.Query;
         private Control splitWindowControl;
         private bool allowColumnResize = true;
+        private string worklistUid;
         #endregion
 
         #region Construction
         public WorkListContentView()
             : base("WorkListContentView")
         {
-            grid = new WrappedDataGrid();
+            grid = new WrappedDataGrid(MainEventAggregator.Instance);
             grid.Dock = DockStyle.Fill;
             noResultsLabel = new Label();
             noResultsLabel.Dock = DockStyle.Top;
@@ -140,7 +141,7 @@ namespace ZenlaDex.WorkList
         public bool AccelerateViewing { set { grid.AccelerateViewing = value; } }
         public Hashtable ActiveSortOrdinals { get { return grid.ActiveSortOrdinals; } set { grid.ActiveSortOrdinals = value; } }
         public SortColumns DefaultSortColumns { get { return grid.DefaultSortColumns; } set { grid.DefaultSortColumns = value; } }
-        public string WorklistUid { get { return grid.WorklistUid; } set { grid.WorklistUid = value; } }
+        public string WorklistUid { get { return worklistUid; } set { worklistUid = value; grid.WorklistUid = value; } }
         public bool AllowColumnResize
         {
             get { return allowColumnResize; }

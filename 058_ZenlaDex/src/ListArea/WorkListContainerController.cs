@@ -1,0 +1,322 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+using log4net;
+
+using ZenlaDex.Framework;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Scripting;
+using ZenlaDex.WorkList;
+
+namespace ZenlaDex.ListArea
+{
+    /// <summary>
+    /// The list area: it holds the work list controllers the user has loaded (one per work list,
+    /// made by WorkListFactory), knows which one is expanded, and hands the main controller's
+    /// requests (fill, rebuild, refresh, study updates, barcode queries, cycling) on to them.
+    /// </summary>
+    public class WorkListContainerController : BaseController, IWorkListContainerController
+    {
+        private static readonly ILog log = LogManager.GetLogger(typeof(WorkListContainerController));
+
+        private readonly IWorkListModel workListModel;
+        private readonly List<IWorkList> workLists = new List<IWorkList>();
+        private IWorkList expandedWorkList;
+        private int lastPatientLinkId;
+
+        /// <summary>
+        /// Called before login so that the list area's code is loaded while the user types.
+        /// </summary>
+        public static void LoadThisDll()
+        {
+            log.Debug("LoadThisDll: list area loaded");
+        }
+
+        public WorkListContainerController(IEventAggregator eventAggregator, IWorkListModel workListModel)
+            : base(eventAggregator)
+        {
+            this.workListModel = workListModel;
+        }
+
+        #region Properties
+        /// <summary>
+        /// The work list the user has open.
+        /// </summary>
+        public IWorkList ExpandedWorkList
+        {
+            get { return expandedWorkList; }
+            set { expandedWorkList = value; }
+        }
+
+        public List<IWorkList> WorkLists
+        {
+            get { return workLists; }
+        }
+
+        /// <summary>
+        /// While the user customizes columns, the work lists keep their column layout.
+        /// </summary>
+        public bool ConfiguringColumns
+        {
+            set
+            {
+                foreach (IWorkList workList in workLists)
+                {
+                    workList.AllowColumnCustomize = !value || workList == expandedWorkList;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The script buttons of the list area's toolbar.
+        /// </summary>
+        public List<ScriptButton> ToolbarButtons { get; set; }
+
+        /// <summary>
+        /// The object that carries out the list area's part of the scripting API (IScriptListArea).
+        /// </summary>
+        public object ScriptImplementor { get; set; }
+        #endregion
+
+        #region Work lists
+        /// <summary>
+        /// Adds a work list of the given kind for the meta-data; the first one added is expanded.
+        /// </summary>
+        public IWorkList AddWorkList(WorkListControllerTypes type, WorkListMetaData metaData)
+        {
+            IWorkList workList = WorkListFactory.CreateWorkList(this, type, metaData, workListModel);
+            ((IController)workList).Initialize();
+            workLists.Add(workList);
+            if (expandedWorkList == null)
+            {
+                expandedWorkList = workList;
+            }
+            return workList;
+        }
+
+        public void RemoveWorkList(long listRef)
+        {
+            IWorkList workList = FindWorkList(listRef);
+            if (workList == null)
+            {
+                return;
+            }
+            workLists.Remove(workList);
+            if (expandedWorkList == workList)
+            {
+                expandedWorkList = workLists.FirstOrDefault();
+            }
+            workList.ShutDown();
+        }
+
+        private IWorkList FindWorkList(long listRef)
+        {
+            return workLists.FirstOrDefault(w => w.WorkListDefinition != null && w.WorkListDefinition.ListRef == listRef);
+        }
+
+        /// <summary>
+        /// Runs the query of every loaded work list (the cycle list only when asked for).
+        /// </summary>
+        public void FillWorkLists(FillWorkListsOption option)
+        {
+            foreach (IWorkList workList in workLists.ToList())
+            {
+                if (workList.WorkListControllerType == WorkListControllerTypes.PersonalCycle &&
+                    option == FillWorkListsOption.DoNotIncludeCycleList)
+                {
+                    continue;
+                }
+                workList.DoQuery(workList.WorkListDefinition);
+            }
+        }
+
+        /// <summary>
+        /// Reloads the work list definitions and runs their queries again.
+        /// </summary>
+        public void RebuildWorklists(RebuildWorklistsOption reBuildCycleList = RebuildWorklistsOption.DoNotRebuildCycleList)
+        {
+            FillWorkLists(reBuildCycleList == RebuildWorklistsOption.RebuildCycleList
+                              ? FillWorkListsOption.IncludeCycleList
+                              : FillWorkListsOption.DoNotIncludeCycleList);
+        }
+
+        public void RefreshWorkList(long listRef)
+        {
+            IWorkList workList = FindWorkList(listRef);
+            if (workList != null)
+            {
+                workList.DoQuery(workList.WorkListDefinition);
+            }
+        }
+
+        public void RefreshAllWorklists()
+        {
+            FillWorkLists(FillWorkListsOption.IncludeCycleList);
+        }
+
+        public int GetNextAvailablePatientLinkId()
+        {
+            return ++lastPatientLinkId;
+        }
+
+        public void StopQuery()
+        {
+            foreach (IWorkList workList in workLists)
+            {
+                workList.DiscardAsyncQueryResults();
+            }
+        }
+
+        public void ShowCycleList()
+        {
+            IWorkList cycleList = workLists.FirstOrDefault(w => w.WorkListControllerType == WorkListControllerTypes.PersonalCycle);
+            if (cycleList != null)
+            {
+                cycleList.Show(true);
+            }
+        }
+
+        public void UpdateView()
+        {
+            foreach (IWorkList workList in workLists)
+            {
+                workList.Show(workList == expandedWorkList);
+            }
+        }
+        #endregion
+
+        #region Studies
+        /// <summary>
+        /// Sets the new priority of the studies on every work list that shows them.
+        /// </summary>
+        public void RefreshPriorityConstrainedWorkListStudies(IEnumerable<string> studyUids, StudyUpdateAttributes attribute, object value)
+        {
+            HashSet<string> uids = new HashSet<string>(studyUids);
+            foreach (IWorkList workList in workLists)
+            {
+                List<IWorkListItem> items = workList.GetCurrentDataItems()
+                    .Where(i => i is PacsStudy && uids.Contains(((PacsStudy)i).GlobalStudyId.StudyUid)).ToList();
+                if (items.Count > 0)
+                {
+                    workList.RefreshPriorityConstrainedWorkListStudies(items, attribute, value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A study changed elsewhere (priority, status): every work list except the source updates its row.
+        /// </summary>
+        public void UpdateStudy(IWorkList source, PacsStudy study)
+        {
+            foreach (IWorkList workList in workLists)
+            {
+                if (workList == source)
+                {
+                    continue;
+                }
+                foreach (IWorkListItem item in workList.GetCurrentDataItems())
+                {
+                    PacsStudy shown = item as PacsStudy;
+                    if (shown != null && shown.GlobalStudyId.StudyUid == study.GlobalStudyId.StudyUid)
+                    {
+                        workList.UpdateStudyAttribute(shown, StudyUpdateAttributes.Priority, study.Attributes["study.study_priority_id"]);
+                    }
+                }
+            }
+        }
+
+        public void RemoveItem(PacsStudy study)
+        {
+            foreach (IWorkList workList in workLists)
+            {
+                WorkListContentController controller = workList as WorkListContentController;
+                if (controller != null && controller.WorkListContentView != null)
+                {
+                    controller.WorkListContentView.RemoveItem(study, false);
+                }
+            }
+        }
+
+        public void OnStudyRetrieved(PacsStudy study)
+        {
+            foreach (IWorkList workList in workLists)
+            {
+                workList.UpdateStudyAttribute(study, StudyUpdateAttributes.Availability, study.BestLocation);
+            }
+        }
+        #endregion
+
+        #region Cycling
+        public void TurnOffAutoCycleOnAllWorklists()
+        {
+            foreach (IWorkList workList in workLists)
+            {
+                workList.AutoCycled = false;
+            }
+        }
+
+        public void TurnOffSignatureWorklistCycling()
+        {
+            foreach (IWorkList workList in workLists.Where(w => w.WorkListControllerType == WorkListControllerTypes.StandardSignature))
+            {
+                workList.AutoCycled = false;
+            }
+        }
+
+        public void DisableCycle()
+        {
+            TurnOffAutoCycleOnAllWorklists();
+        }
+        #endregion
+
+        #region Keyboard and barcode
+        public void ProcessKeyUp(Keys keyCode)
+        {
+            if (expandedWorkList == null)
+            {
+                return;
+            }
+            if (keyCode == Keys.Enter)
+            {
+                expandedWorkList.OpenImage();
+            }
+        }
+
+        public void BarcodeStart()
+        {
+            if (expandedWorkList != null)
+            {
+                expandedWorkList.BarcodeStart();
+            }
+        }
+
+        /// <summary>
+        /// Runs the barcode's query on the simple finder, which becomes the expanded work list.
+        /// </summary>
+        public void BarcodeEnd(string query, BarCodeActions action)
+        {
+            IWorkList finder = workLists.FirstOrDefault(w => w.WorkListControllerType == WorkListControllerTypes.SimpleFinder);
+            if (finder == null)
+            {
+                return;
+            }
+            expandedWorkList = finder;
+            finder.DoQuery(query);
+        }
+        #endregion
+
+        public override void ShutDown()
+        {
+            foreach (IWorkList workList in workLists)
+            {
+                workList.ShutDown();
+            }
+            workLists.Clear();
+            expandedWorkList = null;
+            base.ShutDown();
+        }
+    }
+}
