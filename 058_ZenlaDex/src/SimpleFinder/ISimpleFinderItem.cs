@@ -8,6 +8,7 @@ namespace ZenlaDex.SimpleFinder
     string Constraint { get; }
     bool IsConstraintValid { get; }
     string AttributeIdentifier { get; set; }
+    string Text { get; }
     bool CaseSensitive { get; set; }
 
     void ApplyPreferences();

@@ -8,6 +8,9 @@ namespace ZenlaDex.SearchLocations
     public enum SearchLocationType
     {
         CdQuery = 1,
-        PacsQuery = 2
+        PacsQuery = 2,
+        // names other parts use for the CD / local drive query
+        CD = CdQuery,
+        LocalDrive = CdQuery
     }
 }
