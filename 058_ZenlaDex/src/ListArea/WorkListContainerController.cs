@@ -159,7 +159,9 @@ namespace ZenlaDex.ListArea
 
         public int GetNextAvailablePatientLinkId()
         {
-            return ++lastPatientLinkId;
+            // link ids run from 1 to 11 (each has its colour in the grid's link column), then start again
+            lastPatientLinkId = lastPatientLinkId % (int)DataGrid.PatientLinkStatus.PatientLinkID11 + 1;
+            return lastPatientLinkId;
         }
 
         public void StopQuery()

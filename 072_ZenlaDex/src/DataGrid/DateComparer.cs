@@ -14,7 +14,10 @@ namespace ZenlaDex.DataGrid
     {
         private static readonly ILog LOG = LogManager.GetLogger(typeof(DateComparer));
 
+        private readonly WrappedDataGrid grid;
+
         public DateComparer (WrappedDataGrid grid)
+            : base(grid)
         {
             this.grid = grid;
         }

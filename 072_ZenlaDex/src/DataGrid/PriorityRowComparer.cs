@@ -23,7 +23,10 @@ namespace ZenlaDex.DataGrid
         private const int EMPTY = 0;
         private const int INVALID = -1;
 
+        private readonly WrappedDataGrid grid;
+
         public PriorityRowComparer(WrappedDataGrid grid)
+            : base(grid)
         {
             this.grid = grid;
         }

@@ -10,7 +10,10 @@ namespace ZenlaDex.DataGrid
     /// </summary>
     public class TimeComparer : BaseComparer, IComparer
     {
+        private readonly WrappedDataGrid grid;
+
         public TimeComparer(WrappedDataGrid grid)
+            : base(grid)
         {
             this.grid = grid;
         }

@@ -12,6 +12,7 @@ using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Ris.Framework;
+using ZenlaDex.WorkList;
 
 namespace ZenlaDex.DataGrid
 {
