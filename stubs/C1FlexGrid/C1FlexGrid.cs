@@ -164,7 +164,7 @@ namespace C1.Win.C1FlexGrid
             set { SetData(r, Cols.IndexOf(colName), value); }
         }
 
-        public event RowColEventHandler BeforeRowColChange;
+        public event RangeEventHandler BeforeRowColChange;
         public event RangeEventHandler BeforeSelChange;
         public event RangeEventHandler AfterSelChange;
         public event SortColEventHandler BeforeSort;
@@ -353,7 +353,7 @@ namespace C1.Win.C1FlexGrid
             bool cellChange = r1 != row || c1 != col;
             if (cellChange)
             {
-                var rc = new RowColEventArgs(r1, c1);
+                var rc = new RangeEventArgs(GetCellRange(row, col), GetCellRange(r1, c1));
                 BeforeRowColChange?.Invoke(this, rc);
                 if (rc.Cancel) return;
             }
@@ -547,6 +547,10 @@ namespace C1.Win.C1FlexGrid
             }
         }
         public void AutoSizeCol(int c) { }
+        // one column sized to its widest cell text plus extraSpace pixels (room for a glyph)
+        public void AutoSizeCol(int c, int extraSpace) { AutoSizeCols(c, c, extraSpace); }
+        // every column from col on, sized to its widest cell text
+        public void AutoSizeCols(int col) { AutoSizeCols(col, Cols.Count - 1, 0); }
         public void AutoSizeRows() { }
         public void AutoSizeRow(int r) { }
         // ---- editing: a text box over the cell; boolean cells toggle ----

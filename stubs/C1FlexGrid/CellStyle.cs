@@ -20,7 +20,7 @@ namespace C1.Win.C1FlexGrid
         private Font font;
         private TextAlignEnum? textAlign;
         internal CellStyle(string name, CellStyle parent) { Name = name; this.parent = parent; }
-        public string Name { get; }
+        public string Name { get; set; }
         public Color BackColor { get { return backColor ?? (parent != null ? parent.BackColor : SystemColors.Window); } set { backColor = value; } }
         public Color ForeColor { get { return foreColor ?? (parent != null ? parent.ForeColor : SystemColors.WindowText); } set { foreColor = value; } }
         public Font Font { get { return font ?? (parent != null ? parent.Font : System.Windows.Forms.Control.DefaultFont); } set { font = value; } }

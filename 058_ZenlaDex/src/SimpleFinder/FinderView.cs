@@ -381,7 +381,7 @@ namespace ZenlaDex.SimpleFinder
         {
           if (row.AttributeClass == attributeClass && row.AttributeName == attributeName)
           {
-              string convertedValue = Utilities.FormatData(dataType, attributeName, row.AttributeValue);
+              string convertedValue = ZenlaDex.Framework.Utilities.FormatData(dataType, attributeName, row.AttributeValue);
               combo.Items.Add(new ComboItem(convertedValue, row.AttributeValue));
           }
         }
@@ -1127,7 +1127,7 @@ namespace ZenlaDex.SimpleFinder
 
     private void editFavControl_Closed(object sender, EventArgs e)
     {
-      Utilities.FillInAFavouriteCombo(favouriteCombo, favouriteClass, favouriteName, favouriteAnyValue);
+      ZenlaDex.Framework.Utilities.FillInAFavouriteCombo(favouriteCombo, favouriteClass, favouriteName, favouriteAnyValue);
     }
     private void patientLocationCombo_OnSelectionChangeCommitted(object sender, System.EventArgs e)
     {

@@ -27,7 +27,7 @@ namespace ZenlaDex.WorkList
 
         public override void AddStaticStudies(List<PacsStudy> studies)
         {
-            PublishEvent<CycleItemsEvent>(new CycleItemsEvent()
+            Publish<CycleItemsEvent>(new CycleItemsEvent()
             {
                 Studies = studies.Where(s => !s.IsRisOnly).ToList()
             });
@@ -35,7 +35,7 @@ namespace ZenlaDex.WorkList
 
         protected override void RaiseStudiesRemovedEvent(List<PacsStudy> studies)
         {
-            PublishEvent<StudiesRemovedFromWorkListEvent>(new StudiesRemovedFromWorkListEvent()
+            Publish<StudiesRemovedFromWorkListEvent>(new StudiesRemovedFromWorkListEvent()
             {
                 Studies = studies,
                 IsCycleList = true

@@ -413,7 +413,7 @@ namespace ZenlaDex.DataGrid
 		/// </summary>
 		private void ManagePatientLinks()
 		{
-			List<LinkedPatientGroup> links = PatientLinkManager.Instance.GetPatientGroups();
+			IEnumerable<LinkedPatientGroup> links = PatientLinkManager.Instance.GetPatientGroups();
 
 			foreach (LinkedPatientGroup group in links)
 			{

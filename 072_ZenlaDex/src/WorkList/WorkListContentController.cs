@@ -2140,7 +2140,7 @@ namespace ZenlaDex.WorkList
                             case WorkListTypes.Inbox:
                             case WorkListTypes.ToSign:
                                 PacsStudy study = new PacsStudy();
-                                Hashtable set = study.ColumnData;
+                                IDictionary set = study.ColumnData;
                                 Hashtable typeSet = new Hashtable();
                                 int counter = 0;
                                 foreach (object datum in row) {
