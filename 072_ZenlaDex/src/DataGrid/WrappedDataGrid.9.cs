@@ -723,7 +723,7 @@ namespace ZenlaDex.DataGrid
                                     {
                                         // A categorized node's children are selected as well as
                                         // the node's own children, so a group moves as one block.
-                                        Node node = row.Node.GetNode(NodeTypeEnum.Categorized);
+                                        Node node = row.Node.GetNode(NodeTypeEnum.Parent); // the category the row is in (the grid has no "Categorized" node kind)
 
                                         if (node != null)
                                         {
