@@ -56,6 +56,7 @@ namespace ZenlaDex.WorkList
         event WorkListContentView.ItemChangedEvent itemChangedEvent;
         event WorkListContentView.ClaimUnclaimEvent claimUnclaimEvent;
         event EventHandler AfterDataBind;
+        event WorkListContentView.ActivatePriorityGroupingDelegate ActivatePriorityGrouping;
 
         
         ArrayList WorkListColumns { get; set; }
@@ -173,6 +174,11 @@ namespace ZenlaDex.WorkList
         void ApplyLuckyCharmToSelectedRow(int luckyCharm);
         void SortWorkList(string attributeClass, string attributeName, WorkListSortDirections sortDirection);
         void HandleMenuItemSelection(WorkListMenuItemSelections menuItemSelection);
+        /// <summary>
+        /// Turns priority grouping on or off for the cycle list dialog and sorts when asked.
+        /// </summary>
+        void PrioritySortWorkList(bool isPriorityGroupingActive, bool executeSort);
+        bool CycleListInitialized { get; set; }
 
     }
 
