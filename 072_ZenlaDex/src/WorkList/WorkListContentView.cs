@@ -90,11 +90,12 @@ namespace ZenlaDex.WorkList
         private Control splitWindowControl;
         private bool allowColumnResize = true;
         private string worklistUid;
+        private readonly Dictionary<string, Panel> componentContainers = new Dictionary<string, Panel>();
         #endregion
 
         #region Construction
         public WorkListContentView()
-            : base("WorkListContentView")
+            : base()
         {
             grid = new WrappedDataGrid(MainEventAggregator.Instance);
             grid.Dock = DockStyle.Fill;
@@ -263,8 +264,35 @@ namespace ZenlaDex.WorkList
         public int SelectRows(GlobalStudyId[] gSIDs) { return grid.SelectRows(gSIDs); }
         public void RemoveItem(IWorkListItem item, bool SelectNextRow) { grid.RemoveDataItem(item, SelectNextRow); }
         public void ColumnInserted(WrappedDataGridColumn column, int ordinal) { grid.InsertColumn(column, ordinal); }
-        public void DisplayComponentContainer(string componentIdentifier) { ShowContainer(componentIdentifier); }
-        public void HideComponentContainer(string componentIdentifier) { HideContainer(componentIdentifier); }
+        /// <summary>
+        /// The panel a child component (column selector, keywords) is shown in, beside the grid;
+        /// made hidden on first use.
+        /// </summary>
+        public override Control GetContainer(string componentIdentifier)
+        {
+            Panel panel;
+            if (!componentContainers.TryGetValue(componentIdentifier, out panel))
+            {
+                panel = new Panel();
+                panel.Name = componentIdentifier;
+                panel.Dock = DockStyle.Right;
+                panel.Width = 250;
+                panel.Visible = false;
+                Controls.Add(panel);
+                componentContainers[componentIdentifier] = panel;
+            }
+            return panel;
+        }
+
+        public void DisplayComponentContainer(string componentIdentifier)
+        {
+            Control panel = GetContainer(componentIdentifier);
+            panel.Show();
+            panel.BringToFront();
+            grid.BringToFront();
+        }
+
+        public void HideComponentContainer(string componentIdentifier) { GetContainer(componentIdentifier).Hide(); }
         public void RemoveItems(IEnumerable<IWorkListItem> items, bool sortAfterRemove) { grid.RemoveDataItems(items, sortAfterRemove); }
         public List<IWorkListItem> GetWorklistDataItems() { return grid.GetDataItems(); }
         public void RemoveAllItems() { grid.ClearData(); }
