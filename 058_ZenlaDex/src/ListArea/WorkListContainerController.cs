@@ -118,10 +118,58 @@ namespace ZenlaDex.ListArea
         }
 
         /// <summary>
-        /// Runs the query of every loaded work list (the cycle list only when asked for).
+        /// Makes the work lists the user has loaded (per the work list model): the simple finder
+        /// first, which starts expanded, then the standard, user, scheduled, local cache and
+        /// personal cycle lists.
+        /// </summary>
+        private void LoadWorkLists()
+        {
+            AddWorkList(WorkListControllerTypes.SimpleFinder, new WorkListMetaData());
+            var toLoad = new List<WorkListMetaData>();
+            toLoad.AddRange(workListModel.StandardWorkListsToLoad ?? new List<WorkListMetaData>());
+            toLoad.AddRange(workListModel.UserWorkListsToLoad ?? new List<WorkListMetaData>());
+            toLoad.AddRange(workListModel.SelectedScheduledWorkListsToLoad ?? new List<WorkListMetaData>());
+            toLoad.AddRange(workListModel.LocalCacheWorkListsToLoad ?? new List<WorkListMetaData>());
+            if (workListModel.PersonalCycleListMetaData != null)
+            {
+                toLoad.Add(workListModel.PersonalCycleListMetaData);
+            }
+            foreach (WorkListMetaData metaData in toLoad)
+            {
+                AddWorkList(ControllerTypeFor(metaData.WorkListType), metaData);
+            }
+        }
+
+        /// <summary>
+        /// The work list controller that shows a work list of the given kind.
+        /// </summary>
+        private static WorkListControllerTypes ControllerTypeFor(Clinical.Data.WorkListTypes type)
+        {
+            switch (type)
+            {
+                case Clinical.Data.WorkListTypes.StandardSignature: return WorkListControllerTypes.StandardSignature;
+                case Clinical.Data.WorkListTypes.Scheduled: return WorkListControllerTypes.Scheduled;
+                case Clinical.Data.WorkListTypes.User: return WorkListControllerTypes.User;
+                case Clinical.Data.WorkListTypes.TeachingFile: return WorkListControllerTypes.TeachingFile;
+                case Clinical.Data.WorkListTypes.PersonalCycle: return WorkListControllerTypes.PersonalCycle;
+                case Clinical.Data.WorkListTypes.LocalCache: return WorkListControllerTypes.LocalCache;
+                case Clinical.Data.WorkListTypes.RisStandardInterpretation: return WorkListControllerTypes.RisStandardInterpretation;
+                case Clinical.Data.WorkListTypes.RisScheduled: return WorkListControllerTypes.RisScheduled;
+                case Clinical.Data.WorkListTypes.RisUser: return WorkListControllerTypes.RisUser;
+                default: return WorkListControllerTypes.StandardInterpretation;
+            }
+        }
+
+        /// <summary>
+        /// Runs the query of every loaded work list (the cycle list only when asked for); the first
+        /// fill after login makes the work lists.
         /// </summary>
         public void FillWorkLists(FillWorkListsOption option)
         {
+            if (workLists.Count == 0)
+            {
+                LoadWorkLists();
+            }
             foreach (IWorkList workList in workLists.ToList())
             {
                 if (workList.WorkListControllerType == WorkListControllerTypes.PersonalCycle &&
