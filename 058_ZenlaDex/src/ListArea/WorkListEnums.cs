@@ -7,10 +7,9 @@ namespace ZenlaDex.ListArea
     {
         DoNotIncludeCycleList = 0,
         IncludeCycleList = 1,
-
-        // Options of the main controller that no member above means
-        LoadingLogin = 2,
-        SameThread = 3,
+        // what the main controller asks for: fill on this thread, the first fill after login, add or update lists
+        SameThread = 2,
+        LoadingLogin = 3,
         UpdateorAdd = 4
     }
     /// <summary>

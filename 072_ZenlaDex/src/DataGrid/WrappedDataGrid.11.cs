@@ -9,17 +9,13 @@ using System.Windows.Forms;
 using System.Security.Permissions;
 using C1.Win.C1FlexGrid;
 using ZenlaDex.Client.Core.Data;
-using ZenlaDex.Framework.Data;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.WindowsServices.ProxyAgents.COLLAB;
 using ZenlaDex.WorkList;
 using ZenlaDex.Framework;
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Framework.ServiceInterfaces;
 using ZenlaDex.User.Security.Web.Services.Proxy;
-using ZenlaDex.Framework.Context;
 using ZenlaDex.User.Security.Data;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 
@@ -421,7 +417,7 @@ namespace ZenlaDex.DataGrid
 		/// </summary>
 		private void ManagePatientLinks()
 		{
-			List<LinkedPatientGroup> links = PatientLinkManager.Instance.GetPatientGroups();
+			IEnumerable<LinkedPatientGroup> links = PatientLinkManager.Instance.GetPatientGroups();
 
 			foreach (LinkedPatientGroup group in links)
 			{
@@ -503,11 +499,11 @@ namespace ZenlaDex.DataGrid
 			if (result)
 			{
 				log.Debug("priorityUpdater_UpdateStudyPriorityResult: updated " + studies.Count + " to priority: " + priority);
-				if (ej != null)
+				if (studyUpdated != null)
 				{
 					foreach (PacsStudy study in studies)
 					{
-						ej(this, study);
+						studyUpdated(this, study);
 					}
 				}
 
@@ -728,7 +724,7 @@ namespace ZenlaDex.DataGrid
 				return; // only respond to the left button
 			}
 
-			if ((es != null) && (handlingDoubleClick == false))
+			if ((workListButtonClicked != null) && (handlingDoubleClick == false))
 			{
 				// Marshals onto the UI thread before raising the event to the desktop.
 				if (InvokeRequired)
@@ -739,7 +735,7 @@ namespace ZenlaDex.DataGrid
 				{
 					// Just raise the event, let the dekstop handle whether it can or not
 					buttonClickEventArgs.AccelerateViewing = AccelerateViewing;
-					es(this, buttonClickEventArgs);
+					workListButtonClicked(this, buttonClickEventArgs);
 				}
 			}
 		}

@@ -10,7 +10,6 @@ using System.IO;
 using System.Timers;
 using System.Xml;
 using log4net;
-using ZenlaDex.DotNetToolkit;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Handlers;
 using ZenlaDex.GraphicsResources;
@@ -21,7 +20,6 @@ using ZenlaDex.WorkList;
 using ThreadState=System.Threading.ThreadState;
 
 using UserPreferences = ZenlaDex.Framework.UserPreferences;
-using PreferenceNames = ZenlaDex.Framework.PreferenceNames;
 using ZenlaDex.Client.Core.Data;
 using C1.Win.C1FlexGrid;
 
@@ -29,6 +27,10 @@ namespace ZenlaDex.DataGrid
 {
 	public partial class WrappedDataGrid : C1FlexGrid, IPriorityGroupingState, IHandle<MarkItemsInViewEvent>, IHandle<MarkItemsViewableEvent>, IHandle<ClearAllItemsViewStateEvent>
 	{
+		private RequestPersonalCycleWorklistUpdateDelegate fb;
+		private RequestPriorityGroupingCountStatesUpdateDelegate fc;
+		private RequestPriorityGroupingButtonStateUpdateDelegate fd;
+
 		public event RequestPersonalCycleWorklistUpdateDelegate RequestPersonalCycleWorklistUpdate
 		{
 			add { fb += value; }
@@ -424,21 +426,21 @@ namespace ZenlaDex.DataGrid
 
 			UserPreferences.CompressionTypeChange -= UserPreferences_CompressionTypeChange;
 
-			el = null;
-			em = null;
-			eo = null;
-			ep = null;
-			eq = null;
-			er = null;
-			es = null;
-			et = null;
-			eu = null;
-			ev = null;
-			ew = null;
+			workListItemDoubleClickEvent = null;
+			rowSelectionEvent = null;
+			workListPopupMenuSelected = null;
+			workListCellPaintQuery = null;
+			AfterDatabind = null;
+			workListItemClicked = null;
+			workListButtonClicked = null;
+			LaunchColumnSelectorEvent = null;
+			ColumnDroppedEvent = null;
+			ColumnMovedEvent = null;
+			ColumnRemovedEvent = null;
 
-			ej = null;
-			en = null;
-			fa = null;
+			studyUpdated = null;
+			RequestGridRefresh = null;
+			SortColumnsUpdated = null;
 			fb = null;
 			fc = null;
 			fd = null;

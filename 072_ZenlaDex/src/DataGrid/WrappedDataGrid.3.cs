@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using C1.Win.C1FlexGrid;
 
-using ZenlaDex.Client.Core.Application;
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
@@ -13,6 +12,7 @@ using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Ris.Framework;
+using ZenlaDex.WorkList;
 
 namespace ZenlaDex.DataGrid
 {
@@ -90,7 +90,7 @@ namespace ZenlaDex.DataGrid
 
             // Only worklist mode offers expand all and collapse all; other modes get just the
             // counts and default-expanded options.
-            if (this.mode == DataGridMode.WorklistMode)
+            if (this.mode == WorklistModes.Query)
             {
                 popupGroupingMenu.MenuItems.Add("-");
                 popupGroupingMenu.MenuItems.Add(groupsShowCounts);
@@ -258,14 +258,14 @@ namespace ZenlaDex.DataGrid
             AutoSizeColumns();
 
             // Listeners are told only after the columns, essential columns and sizes are final.
-            if (ChangingColumns != null)
+            if (ColumnsChangedEvent != null)
             {
-                ChangingColumns(this, metaData);
+                ColumnsChangedEvent(this, metaData);
             }
 
-            if (GridChanged != null)
+            if (RequestGridRefresh != null)
             {
-                GridChanged(this, new EventArgs());
+                RequestGridRefresh(this, new EventArgs());
             }
 
             // Resume the selection handling
@@ -767,9 +767,9 @@ namespace ZenlaDex.DataGrid
             {
                 // Listeners are notified only when the ordinals actually differ from the last
                 // notified set, and never while updates are suppressed.
-                if ((OrdinalsChanged != null) && IsDirty(lastSavedActiveSortOrdinals, ActiveSortOrdinals)) // only do it on a 'true' change
+                if ((ActiveSortOrdinalsUpdate != null) && IsDirty(lastSavedActiveSortOrdinals, ActiveSortOrdinals)) // only do it on a 'true' change
                 {
-                    OrdinalsChanged(ActiveSortOrdinals);
+                    ActiveSortOrdinalsUpdate(ActiveSortOrdinals);
                     // A cloned table is kept so that clearing and refilling ActiveSortOrdinals
                     // does not change the saved comparison copy.
                     lastSavedActiveSortOrdinals = ActiveSortOrdinals.Clone() as Hashtable;

@@ -18,16 +18,13 @@ namespace ZenlaDex.SearchLocations
         /// an enterprise location.
         /// </summary>
         EnterpriseLocation = 1 | 4,
-
-        // Names the search location code uses for the same kinds
+        // names other parts use for the same location types
+        Local = SystemLocation,
+        GeneralPacsService = SystemLocation,
         CDRom = LocalCDs,
         Remote = RemotePacs,
-        // Every kind above
+        AnyPacsService = RemotePacs,
+        MIMService = EnterpriseLocation,
         All = SystemLocation | LocalCDs | RemotePacs,
-        // Kinds no member above means (flag bits)
-        AnyPacsService = 8,
-        GeneralPacsService = 16,
-        Local = 32,
-        MIMService = 64
     }
 }

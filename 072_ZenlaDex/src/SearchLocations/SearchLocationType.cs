@@ -9,10 +9,8 @@ namespace ZenlaDex.SearchLocations
     {
         CdQuery = 1,
         PacsQuery = 2,
-
-        // Name the advanced search uses for the same kind
+        // names other parts use for the CD / local drive query
         CD = CdQuery,
-        // Kind no member above means
-        LocalDrive = 3
+        LocalDrive = CdQuery
     }
 }

@@ -56,6 +56,7 @@ namespace ZenlaDex.WorkList
         event WorkListContentView.ItemChangedEvent itemChangedEvent;
         event WorkListContentView.ClaimUnclaimEvent claimUnclaimEvent;
         event EventHandler AfterDataBind;
+        event WorkListContentView.ActivatePriorityGroupingDelegate ActivatePriorityGrouping;
 
         
         ArrayList WorkListColumns { get; set; }
@@ -173,23 +174,18 @@ namespace ZenlaDex.WorkList
         void ApplyLuckyCharmToSelectedRow(int luckyCharm);
         void SortWorkList(string attributeClass, string attributeName, WorkListSortDirections sortDirection);
         void HandleMenuItemSelection(WorkListMenuItemSelections menuItemSelection);
+        /// <summary>
+        /// Turns priority grouping on or off for the cycle list dialog and sorts when asked.
+        /// </summary>
+        void PrioritySortWorkList(bool isPriorityGroupingActive, bool executeSort);
+        bool CycleListInitialized { get; set; }
 
     }
 
     /// <summary>
     /// PGRCreate and PGREdit are the modes for creating and editing priority grouping rules.
     /// </summary>
-    public enum WorklistModes { Query, Create, Edit, PGRCreate, PGREdit,
-        // Names the search and create-work-list code use for the same modes
-        New = Create,
-        WorklistEdit = Edit,
-        WorklistSearch = Query,
-        // Modes no member above means
-        View = 5,
-        WorklistView = View,
-        AdvancedSearch = 6,
-        AllWorklists = 7,
-        DesktopList = 8,
-        RemoteSearch = 9
-    };
+    public enum WorklistModes { Query, Create, Edit, PGRCreate, PGREdit, View, RemoteSearch, AllWorklists, AdvancedSearch,
+        // names other parts use for the same modes
+        WorklistSearch = Query, New = Create, WorklistEdit = Edit, WorklistView = View, DesktopList = View };
 }

@@ -14,8 +14,6 @@ using ZenlaDex.DataGrid;
 using ZenlaDex.Enterprise;
 using ZenlaDex.Expander;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Settings;
-using ZenlaDex.Framework.UI.Dialog.Keyword;
 using ZenlaDex.Keywords;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.LocalCDImport;
@@ -28,7 +26,6 @@ using ZenlaDex.Ris.Framework;
 using ZenlaDex.Scripting;
 using ZenlaDex.SearchLocations;
 using ZenlaDex.TransmitStudy;
-using ZenlaDex.WorkList.MedicadPagesIntegration;
 using ZenlaDex.WorkListConstraints;
 using ZenlaDex.Xml.Serialization;
 using C1.Win.C1FlexGrid;
@@ -2143,7 +2140,7 @@ namespace ZenlaDex.WorkList
                             case WorkListTypes.Inbox:
                             case WorkListTypes.ToSign:
                                 PacsStudy study = new PacsStudy();
-                                Hashtable set = study.ColumnData;
+                                IDictionary set = study.ColumnData;
                                 Hashtable typeSet = new Hashtable();
                                 int counter = 0;
                                 foreach (object datum in row) {
