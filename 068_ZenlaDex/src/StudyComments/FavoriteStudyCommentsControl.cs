@@ -12,7 +12,6 @@ using ZenlaDex.GraphicsResources;
 using ZenlaDex.TextArea;
 using System.Collections;
 using LR = ZenlaDex.LanguageResources.LR;
-using ZenlaDex.Framework.Collections;
 
 #endregion
 

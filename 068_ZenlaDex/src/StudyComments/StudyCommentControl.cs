@@ -11,17 +11,8 @@ namespace ZenlaDex.StudyComments {
 	using ZenlaDex;
 	using ZenlaDex.Security;
 	using ZenlaDex.LanguageResources;
-	using ZenlaDex.ApplicationRoles;
 	using ZenlaDex.Framework;
     using ZenlaDex.Instrumentation;
-	using ZenlaDex.ExamList;
-	using ZenlaDex.AppContainer.ModuleInterface;
-	using ZenlaDex.StudyComments.ViewManagement;
-	using ZenlaDex.StudyComments.AppArea;
-    using ZenlaDex.Widget;
-    using ZenlaDex.Display;
-	using ZenlaDex.ResourceManagement;
-	using ZenlaDex.BusinessRules;
 	using ZenlaDex.Pacs.Voice.Recorder;
     using ZenlaDex.Pacs.Sound;
     using ZenlaDex.Pacs.Data;

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Xml;
 
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.WindowsStyle;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Data;

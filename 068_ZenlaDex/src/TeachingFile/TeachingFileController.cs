@@ -5,7 +5,6 @@ using ZenlaDex.Instrumentation;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.TextArea.EmbeddedReporting.Helpers;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -14,7 +14,6 @@ using log4net;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Ris.WebServices;
 using ZenlaDex.Instrumentation;
 using System.ComponentModel.Design;
 

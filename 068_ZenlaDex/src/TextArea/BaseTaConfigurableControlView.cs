@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using log4net;
 
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
-using Quatenex.FentaRa.ConfigurableGui.GuiHints;
 using Quatenex.FentaRa.ConfigurableGui.View.Interfaces;
-using Quatenex.FentaRa.Database.Shared;
 using Quatenex.FentaRa.UI.WinForms;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 

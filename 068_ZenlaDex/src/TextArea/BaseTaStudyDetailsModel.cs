@@ -5,7 +5,6 @@ using log4net;
 using Quatenex.FentaRa.ConfigurableGui.DataServices.Interfaces;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
-using ZenlaDex.Framework.Services.EnterpriseMessageService.Shared;
 
 namespace ZenlaDex.TextArea
 {

@@ -18,7 +18,6 @@ using ZenlaDex.DataGrid;
 using ZenlaDex.Enterprise;
 using ZenlaDex.Clinical.Data;
 using Crownwood.Magic.Win32;
-using ZenlaDex.TextArea.Controllers;
 using ZenlaDex.TextArea.Views;
 
 namespace ZenlaDex.TextArea

@@ -1,5 +1,4 @@
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Security.Data;
 
 using ZenlaDex.Framework;
 

@@ -1,8 +1,6 @@
 using System;
 
-using ZenlaDex.Bootstrapper;
 using ZenlaDex.Framework;
-using ZenlaDex.Client.Core.Configuration;
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Data;

@@ -6,7 +6,6 @@ using ZenlaDex.Scripting;
 using ZenlaDex.TextArea.TextAreaLayout;
 using ZenlaDex.TextArea.EmbeddedReporting;
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.TextArea.HangingText;
 
 namespace ZenlaDex.TextArea
 {

@@ -2,8 +2,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.BusinessComponent.RIS;
-using ZenlaDex.Pacs.BusinessComponent.Common;
 using ZenlaDex.Framework;
 
 namespace ZenlaDex.TextArea

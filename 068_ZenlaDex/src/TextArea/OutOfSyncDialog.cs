@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using ZenlaDex.TextArea.ReportTemplate;
 using ZenlaDex.TextArea.Views;
 using log4net;
 using ZenlaDex.Framework;

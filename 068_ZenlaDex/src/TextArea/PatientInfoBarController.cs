@@ -6,9 +6,7 @@ using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.FormViewer;
-using ZenlaDex.TextArea.History;
 using ZenlaDex.TextArea.Properties;
-using ZenlaDex.CollectionUtils;
 
 namespace ZenlaDex.TextArea
 {

@@ -1,15 +1,9 @@
 using System.Collections;
 using ZenlaDex.Pacs.Data.RIS;
-using ZenlaDex.Pacs.BusinessComponent.RIS;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Integration.Collector;
 using ZenlaDex.Instrumentation;
-using ZenlaDex.Pacs.BusinessComponent.Worklist;
 
-using ZenlaDex.Impax.DataModel.Sec;
-using ZenlaDex.Impax.Presentation.Infrastructure;
-using ZenlaDex.Impax.Presentation.Services;
 using ZenlaDex.TextArea.ConstantsAndTypes;
 using TextAreaConstantsAndTypes = ZenlaDex.TextArea.ConstantsAndTypes;
 using ZenlaDex.TextArea.ConstantsAndTypes.Security;

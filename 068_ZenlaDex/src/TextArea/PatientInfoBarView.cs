@@ -6,19 +6,14 @@ using System.Text;
 using System.Windows.Forms;
 using log4net;
 using Quatenex.FentaRa.ConfigurableGui.DataServices.Interfaces;
-using Quatenex.FentaRa.DataTypes;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.GraphicsResources;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.MagicLibrary;
-using ZenlaDex.MagicLibrary.Model;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Text.Framework;
 using ZenlaDex.TextArea.FormViewer;
 using ZenlaDex.TextArea.ViewConfiguration;
-using ZenlaDex.Worklist.Lib;
 
 #endregion
 

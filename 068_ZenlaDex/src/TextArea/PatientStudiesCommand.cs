@@ -3,12 +3,8 @@ using log4net;
 
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Enterprise;
-using ZenlaDex.Enterprise.Exceptions;
-using ZenlaDex.Enterprise.Util;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Pacs.DataModule;
 using ZenlaDex.Pacs.Web.Services.Proxy;
-using ZenlaDex.TextArea.EmbeddedReporting.Application;
 
 namespace ZenlaDex.TextArea
 {

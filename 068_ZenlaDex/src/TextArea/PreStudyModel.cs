@@ -2,16 +2,12 @@ using System.Collections;
 using System.Security.Cryptography;
 using ZenlaDex.Pacs.ImageDisplay;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.User.Framework;
-using ZenlaDex.Clinical.Framework;
 using ZenlaDex.Ris.Framework;
 using ZenlaDex.Framework;
 using ZenlaDex.Clinical.Data;
 using log4net;
 using System.Security.Principal;
-using ZenlaDex.Pacs.Document;
 using ZenlaDex.Pacs.Instrumentation;
-using ZenlaDex.Security.Framework;
 
 namespace ZenlaDex.TextArea
 {

@@ -9,7 +9,6 @@ using ZenlaDex.GraphicsResources;
 using ZenlaDex.Instrumentation;
 using ZenlaDex.TextArea;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.RIS.Client.Shared.Model;
 using ZenlaDex.TextArea.Views;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using ZenlaDex.Clinical.Web.Services.Proxy;

@@ -1,28 +1,14 @@
 using System;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Data.Report;
-using ZenlaDex.Clinical.Data.WorkList;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
-using ZenlaDex.TextArea.EmbeddedReporting.AutoCompletion;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.ControllerExtensions;
-using ZenlaDex.TextArea.EmbeddedReporting.Export.CompleteReport;
-using ZenlaDex.TextArea.EmbeddedReporting.Export.Dictation;
-using ZenlaDex.TextArea.EmbeddedReporting.Export.Report;
-using ZenlaDex.TextArea.EmbeddedReporting.Import.Dictation;
-using ZenlaDex.TextArea.EmbeddedReporting.Import.Report;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.SpecialFunctions;
-using ZenlaDex.TextArea.EmbeddedReporting.TextAutocompletion;
 using ZenlaDex.TextArea.Views;
-using ZenlaDex.TextAreaServicesShared.infocentral;
-using Quatenex.SM.SpeechKit.Automation;
 using ZenlaDex.Framework;
 using System.Windows.Forms;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.ControllerExtensions.Printing;
-using ZenlaDex.TextArea.EmbeddedReporting.Voicelink;
 
 namespace ZenlaDex.TextArea
 {

@@ -1,4 +1,3 @@
-using ZenlaDex.ImageViewer.StorageManager;
 
 namespace ZenlaDex.TextArea
 {

@@ -7,9 +7,7 @@ using Microsoft.Win32;
 
 using log4net;
 
-using ZenlaDex.BaseExceptions;
 using ZenlaDex.Framework;
-using ZenlaDex.User.Actor.Exceptions;
 
 namespace ZenlaDex.TextArea
 {

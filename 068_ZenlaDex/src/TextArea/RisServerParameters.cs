@@ -3,7 +3,6 @@ using System.Collections;
 
 using ZenlaDex.Clinical.Web.Services.Proxy;
 using ZenlaDex.Framework;
-using ZenlaDex.Ris.Data;
 
 namespace ZenlaDex.TextArea
 {

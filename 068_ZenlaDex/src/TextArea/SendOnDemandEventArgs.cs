@@ -1,8 +1,6 @@
 using System;
 
 using ZenlaDex.TextArea.EmbeddedReporting;
-using ZenlaDex.Pacs.Sharepoint;
-using ZenlaDex.Security.Data;
 
 namespace ZenlaDex.TextArea
 {

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 
-using ZenlaDex.Broadcasting;
 
 using ZenlaDex.Framework;
 using ZenlaDex.Clinical.Data;

@@ -11,10 +11,6 @@ using Crownwood.Magic.Docking;
 
 using log4net;
 
-using ZenlaDex.Clinical.Data.HandlerClasses;
-using ZenlaDex.Clinical.Data.ParameterClasses;
-using ZenlaDex.Clinical.Data.ValueObjects;
-using ZenlaDex.Clinical.Data.ValueObjects.Filters;
 
 using ZenlaDex.DataGrid;
 
@@ -25,16 +21,13 @@ using ZenlaDex.GraphicsResources;
 
 using ZenlaDex.LanguageResources;
 
-using ZenlaDex.MessageBox;
 
 using ZenlaDex.Pacs.Framework;
 
-using ZenlaDex.Pacs.TeachFiles;
 
 using ZenlaDex.Pacs.Web.Services.Proxy;
 
 using ZenlaDex.Ris.Framework;
-using ZenlaDex.Ris.WorkList;
 
 using ZenlaDex.Security;
 

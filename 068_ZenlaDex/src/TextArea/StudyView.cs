@@ -15,7 +15,6 @@ using Crownwood.Magic.Controls;
 using Crownwood.Magic.Collections;
 
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Common;
 using ZenlaDex.TextArea.Views;
 
 using ZenlaDex.Pacs.Framework;

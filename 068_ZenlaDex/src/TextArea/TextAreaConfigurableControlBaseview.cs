@@ -5,7 +5,6 @@ using log4net;
 
 using Quatenex.FentaRa.ConfigurableGui.View.Interfaces;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
-using Quatenex.FentaRa.Conf.Data.Core.Logging;
 
 using ZenlaDex.TextArea.FormViewer;
 using ZenlaDex.TextArea.ViewConfiguration;

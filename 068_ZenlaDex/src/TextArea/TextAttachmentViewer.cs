@@ -6,7 +6,6 @@ using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Rad;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using Quatenex.FentaRa.UI.WinForms.CooperControls.XPander;
 

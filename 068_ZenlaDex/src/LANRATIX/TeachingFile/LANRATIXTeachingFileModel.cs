@@ -1,8 +1,6 @@
 using System;
-using ZenlaDex.TextArea.Services.ReportingArea;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Framework;
-using ZenlaDex.Debugging.Tracing;
 using System.Collections.Generic;
 
 namespace ZenlaDex.LANRATIX.TeachingFile

@@ -8,7 +8,6 @@ using ZenlaDex.Framework;
 using C1.Win.C1FlexGrid;
 using ZenlaDex.TextArea.Services;
 using ZenlaDex.TextArea.Views;
-using ZenlaDex.TextArea.Services.Requests;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.TextArea;
 using log4net;

@@ -5,7 +5,6 @@ using log4net;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.User.Data;
-using ZenlaDex.Security.Data;
 
 namespace ZenlaDex.TeachingFile.AccessControl
 {

@@ -7,11 +7,7 @@ using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.Models;
-using ZenlaDex.TextArea.Pacs.Framework;
-using ZenlaDex.TextArea.Pacs.Web.Services.Proxy.Clinic.EmbeddedReporting;
 using ZenlaDex.TextArea.Views;
-using ZenlaDex.TextArea.Pacs.Web.Services.Proxy.EmbeddedReporting;
 
 namespace ZenlaDex.TextArea.Addendum
 {

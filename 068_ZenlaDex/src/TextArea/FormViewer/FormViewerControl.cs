@@ -11,14 +11,12 @@ using log4net;
 using Quatenex.FentaRa.Services.Xml.Serializer;
 using Quatenex.FentaRa.ConfigurableGui.UI;
 using Quatenex.FentaRa.ConfigurableGui.View;
-using Quatenex.FentaRa.ConfigurableGui.View.LayoutManager;
 using Quatenex.FentaRa.ConfigurableGui.View.Interfaces;
 using Quatenex.FentaRa.ConfigurableGui.Core;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
 using Quatenex.FentaRa.ConfigurableGui.DataServices.Interfaces;
 using Quatenex.FentaRa.FormGenerator.Xml.FormMessage;
 
-using ZenlaDex.TextArea.FormViewer.Plugins.AttributePlugin;
 using ZenlaDex.TextArea.FormViewer.LayoutManager;
 using ZenlaDex.TextArea.FormViewer.Controls;
 using ZenlaDex.TextArea.ViewConfiguration;

@@ -4,7 +4,6 @@ namespace ZenlaDex.TextArea.ReportRemark
     using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
     using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
     using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-    using ZenlaDex.TextArea.FormViewer.ModelInterface;
     using ZenlaDex.TextArea.ViewConfiguration;
     using ZenlaDex.TextArea.Views;
 

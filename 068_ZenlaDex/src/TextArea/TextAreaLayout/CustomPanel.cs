@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using ZenlaDex.Framework.Gui.Dialog;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 

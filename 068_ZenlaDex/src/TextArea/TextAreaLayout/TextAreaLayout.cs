@@ -1,18 +1,8 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using ZenlaDex.TextArea.VirtualKeyboard;
-using ZenlaDex.Framework.Gui.LineEditControl;
-using ZenlaDex.TextArea.TextAreaEngine.PhilipsCreator;
-using ZenlaDex.Framework.Gui;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.TextArea.WorkListStructuur;
-using ZenlaDex.TextArea.Api;
-using ZenlaDex.TextArea.DataInterface.Implementation.Ris;
-using ZenlaDex.TextArea.DataInterface.Description;
-using ZenlaDex.TextArea.Gui;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Gui.Dialog;
 using ZenlaDex.TextArea.TextAreaLayout;
 
 namespace ZenlaDex.TextArea.TextAreaLayout

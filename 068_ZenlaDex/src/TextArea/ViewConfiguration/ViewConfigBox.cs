@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Specialized;
 using System.Windows.Forms;
-using ZenlaDex.ImageViewer.StorageManager;
 
 #endregion 
 

@@ -1,5 +1,4 @@
 using Quatenex.FentaRa.ConfigurableGui.Core;
-using Quatenex.FentaRa.ConfigurableGui.Wrapper;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
 using ZenlaDex.TextArea.FormViewer.Plugins.Factories;
 using ZenlaDex.TextArea.FormViewer.Controls;

@@ -1,11 +1,8 @@
 using Quatenex.FentaRa.ConfigurableGui.Core;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
-using Quatenex.FentaRa.ConfigurableGui.Xml;
 
-using ZenlaDex.TextArea.FormViewer.Contexts;
 using ZenlaDex.TextArea.FormViewer.Controls;
 using ZenlaDex.TextArea.FormViewer.Plugins.Factories;
-using ZenlaDex.TextArea.FormViewer.Plugins.BindingPlugin;
 
 namespace ZenlaDex.TextArea.FormViewer.ComponentFactories {
 	/// <summary>

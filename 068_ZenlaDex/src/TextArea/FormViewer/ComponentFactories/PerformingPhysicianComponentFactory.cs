@@ -5,7 +5,6 @@ using System.Collections;
 using Quatenex.FentaRa.ConfigurableGui.Core;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
 using Quatenex.FentaRa.ConfigurableGui.View.Interfaces;
-using Quatenex.FentaRa.ConfigurableGui.Core.Plugins.Controllers;
 
 using ZenlaDex.TextArea.FormViewer.Plugins.Factories;
 using ZenlaDex.TextArea.FormViewer.Controls;

@@ -9,7 +9,6 @@ using ZenlaDex.Framework;
 
 using ZenlaDex.Pacs.Framework;
 
-using ZenlaDex.TextArea.FormViewer.Controls.CustomizedControls;
 
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
 

@@ -7,18 +7,14 @@ using System.Drawing;
 using System.Data;
 using log4net;
 using TaskData = ZenlaDex.Clinical.Data.Report.Workflow.Task;
-using ZenlaDex.TextArea.FormViewer.Forms;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Clinical.Data.Report.Workflow.Task;
-using ZenlaDex.Clinical.Data.SV;
 using System.Collections.Generic;
-using ZenlaDex.Ris.Data.SV;
 using ZenlaDex.Clinical.Data.Report;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
-using ZenlaDex.Clinical.Data.Report.An;
 
 
 namespace ZenlaDex.TextArea.FormViewer.Controls {

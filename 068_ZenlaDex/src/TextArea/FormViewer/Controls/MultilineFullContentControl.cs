@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using LRes = ZenlaDex.LanguageResources.LR;
-using Quatenex.FentaRa.UI.WinForms.Commands;
 using ZenlaDex.Framework;
-using Quatenex.FentaRa.UI.WinForms.CommandLibrary;
 using Quatenex.FentaRa.UI.WinForms;
 
 namespace ZenlaDex.TextArea.FormViewer.Controls

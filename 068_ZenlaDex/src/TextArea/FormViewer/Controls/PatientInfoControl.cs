@@ -5,10 +5,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 using Quatenex.FentaRa.ConfigurableGui.View.Interfaces;
-using Quatenex.FentaRa.ConfigurableGui.Controller.Interfaces;
-using Quatenex.FentaRa.ConfigurableGui.Controller;
-using Quatenex.FentaRa.ConfigurableGui.Core.Commands;
-using Quatenex.FentaRa.Log.NetLogger;
 
 using ZenlaDex.Framework;
 

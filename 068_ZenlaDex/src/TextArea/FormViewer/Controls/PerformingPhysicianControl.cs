@@ -3,7 +3,6 @@ using System.Collections;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.TaskData;
 
 namespace ZenlaDex.TextArea.FormViewer.Controls
 {

@@ -1,6 +1,5 @@
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.TaskData;
 
 
 namespace ZenlaDex.TextArea.FormViewer.Controls

@@ -6,12 +6,9 @@ using System.Data;
 using System.Windows.Forms;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using ZenlaDex.TextArea;
-using Quatenex.FentaRa.UI.WinForms.CooperControls.Buttons;
 using ZenlaDex.Framework;
 using ZenlaDex.User.Data;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.TextArea.FormViewer.Rendering.Style;
-using ZenlaDex.TextArea.FormViewer.DataAccessLayer;
 
 namespace ZenlaDex.TextArea.FormViewer.Controls
 {

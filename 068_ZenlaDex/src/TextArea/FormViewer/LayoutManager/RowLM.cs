@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
 using Quatenex.FentaRa.ConfigurableGui.LayoutManager;
 
-using ZenlaDex.TextArea.FormViewer.Controls.CustomizedControls;
 
 using ZenlaDex.TextArea.ViewConfiguration;
 

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
-using Quatenex.FentaRa.ConfigurableGui.Core.Plugins;
 using Quatenex.FentaRa.ConfigurableGui.LayoutManager;
-using Quatenex.FentaRa.ConfigurableGui.MemberHandler.Base;
 using System.Drawing;
 using ZenlaDex.TextArea.ViewConfiguration;
 using ZenlaDex.TextArea.FormViewer.LayoutManager;

@@ -1,15 +1,12 @@
 using Quatenex.FentaRa.ConfigurableGui.Core;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
 using ZenlaDex.TextArea.FormViewer.Plugins.LayoutProperties;
-using ZenlaDex.TextArea.FormViewer.Plugins.Eventing;
 using ZenlaDex.TextArea.FormViewer.Plugins;
 using ZenlaDex.TextArea.FormViewer.Plugins.SelectControl;
 using ZenlaDex.TextArea.FormViewer.Plugins.DragDrop;
 using ZenlaDex.TextArea.FormViewer.Plugins.LabelPlugins;
 using ZenlaDex.TextArea.FormViewer.Controls;
-using ZenlaDex.TextArea.FormViewer.Plugins.Factories.PluginInstallers;
 using ZenlaDex.TextArea.FormViewer.Plugins.HighlightPlugins;
-using ZenlaDex.TextArea.FormViewer.Plugins.Eventing;
 
 namespace ZenlaDex.TextArea.FormViewer.Plugins.Factories {
 	public class BaseLineItemPluginFactory : AbstractPluginFactory {

@@ -1,7 +1,5 @@
 using Quatenex.FentaRa.ConfigurableGui.Core;
-using Quatenex.FentaRa.ConfigurableGui.Wrapper;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
-using Quatenex.FentaRa.ConfigurableGui.StandardComponents;
 using System.Windows.Forms;
 using ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin;
 using ZenlaDex.TextArea.FormViewer.Plugins.StylePlugin;

@@ -5,7 +5,6 @@ using ZenlaDex.TextArea.FormViewer.Plugins.LayoutProperties;
 using ZenlaDex.TextArea.FormViewer.Plugins.SelectControl;
 using ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin;
 using System.Windows.Forms;
-using ZenlaDex.Pacs.Reporting.Forms.Controls.CombinedControls.TaTable;
 using ZenlaDex.TextArea.FormViewer.Controls;
 
 namespace ZenlaDex.TextArea.FormViewer.Plugins.Factories

@@ -11,10 +11,7 @@ using ZenlaDex.TextArea.FormViewer.Controls;
 using ZenlaDex.Framework;
 
 using StaticDataConstants = ZenlaDex.Clinical.Data.Constants;
-using ZenlaDex.Clinical.Data.Report.An;
 using ZenlaDex.TextArea.FormViewer.Plugins.HighlightPlugins;
-using ZenlaDex.TextArea.FormViewer.Plugins.Focusable;
-using ZenlaDex.TextArea.FormViewer.Forms;
 
 namespace ZenlaDex.TextArea.FormViewer.Plugins.SelectControl {
     /// <summary>

@@ -4,7 +4,6 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
     using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
     using ZenlaDex.Framework;
     using ZenlaDex.TextArea.FormViewer.Controls;
-    using Quatenex.FentaRa.Toolkit;
 	
 	/// <summary>
 	/// State plugin for the name/value control.

@@ -1,13 +1,8 @@
 using System;
 using Quatenex.FentaRa.ConfigurableGui.Core;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
-using Quatenex.FentaRa.UIFramework.Definitions;
 using System.Windows.Forms;
-using ZenlaDex.Pacs.Reporting.DataService;
 using ZenlaDex.TextArea.FormViewer.Controls;
-using ZenlaDex.Pacs.Framework.ContentControl.Tab;
-using ZenlaDex.Pacs.Reporting.UIFramework.Controls;
-using ZenlaDex.Clinical.Web.Services.Proxy.QuatenexClinicalService;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 

@@ -7,7 +7,6 @@ using log4net;
 using ZenlaDex.TextArea.FormViewer.Controls;
 using Quatenex.FentaRa.ConfigurableGui.Core;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
-using Quatenex.FentaRa.Framework.Utilities;
 using ZenlaDex.Framework;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.TextArea.FormViewer;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using log4net;
 
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
-using Quatenex.FentaRa.ConfigurableGui.Plugin.ValuePlugin;
 
 
 namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin

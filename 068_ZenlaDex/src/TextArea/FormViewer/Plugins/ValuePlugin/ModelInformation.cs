@@ -1,9 +1,6 @@
 using System;
 using log4net;
 using ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin;
-using ZenlaDex.Pacs.Reporting.ReportGeneratorInterface.Models;
-using ZenlaDex.Pacs.Reporting.ReportGeneratorInterface.Models.StudyDetails;
-using ZenlaDex.Pacs.Reporting.ReportGeneratorInterface.Models.BaseStudyDetails;
 
 namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin
 {
