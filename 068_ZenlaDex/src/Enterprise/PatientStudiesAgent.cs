@@ -5,6 +5,7 @@ using ZenlaDex.Pacs.Data;
 using ZenlaDex.TextArea;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
+using Patient = ZenlaDex.Clinical.Data.Patient;
 using log4net;
 
 namespace ZenlaDex.Enterprise {

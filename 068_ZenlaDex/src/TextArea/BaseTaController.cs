@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using Quatenex.FentaRa.UI;
 
 using ZenlaDex.Framework;
+using BaseController = ZenlaDex.Framework.BaseController;
+using IApplicationEventArgs = Quatenex.FentaRa.UI.IApplicationEventArgs;
 
 namespace ZenlaDex.TextArea
 {

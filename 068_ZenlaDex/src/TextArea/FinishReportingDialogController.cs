@@ -13,7 +13,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Log=ZenlaDex.Instrumentation.Logger;
-using Ports.Data;
 
 namespace ZenlaDex.TextArea
 {

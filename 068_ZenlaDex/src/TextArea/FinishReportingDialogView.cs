@@ -20,8 +20,6 @@ using System.Windows.Forms;
 using log4net;
 using Interactive;
 using Drawing = System.Drawing;
-using SpInterop;
-using Impax.Common.Trace.Domain.ServiceProxy.DataHandling;
 
 #endregion
 

@@ -8,7 +8,7 @@ using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Instrumentation;
 using ZenlaDex.Ris.Framework;
 using ZenlaDex.Client.Core;
-using ZenlaDex.Reporting.BehaviorConfiguration;
+using static ZenlaDex.Reporting.BehaviorConfiguration;
 
 namespace ZenlaDex.TextArea
 {

@@ -1,5 +1,7 @@
 using ZenlaDex.Framework;
 using Quatenex.FentaRa.UI;
+using ApplicationEventArgs = ZenlaDex.Framework.ApplicationEventArgs;
+using IApplicationEventArgs = Quatenex.FentaRa.UI.IApplicationEventArgs;
 
 namespace ZenlaDex.TextArea
 {

@@ -21,6 +21,7 @@ namespace ZenlaDex.TextArea
     using System.Linq;
     using System.Windows.Forms;
     using Report = ZenlaDex.Ris.Framework.Report;
+    using Patient = ZenlaDex.Clinical.Data.Patient;
 
     #endregion
 

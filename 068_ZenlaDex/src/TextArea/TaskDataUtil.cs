@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Reflection;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
+using Patient = ZenlaDex.Clinical.Data.Patient;
 using log4net;
 
 namespace ZenlaDex.TextArea {

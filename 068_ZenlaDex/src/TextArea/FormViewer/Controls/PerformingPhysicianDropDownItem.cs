@@ -1,5 +1,6 @@
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.LanguageResources;
+using PossibleNameTypes = ZenlaDex.TextArea.TaskData.PossibleNameTypes;
 
 
 namespace ZenlaDex.TextArea.FormViewer.Controls

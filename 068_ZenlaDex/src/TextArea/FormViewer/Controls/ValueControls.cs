@@ -12,16 +12,6 @@ using ZenlaDex.LanguageResources;
 
 namespace ZenlaDex.TextArea.FormViewer.Controls
 {
-    public interface ILabelText
-    {
-        string LabelText { get; set; }
-    }
-
-    public interface IHighlightable
-    {
-        bool Highlight { get; set; }
-    }
-
     #region Name-value control
     /// <summary>
     /// Shows a label followed by a value, which switches to a text box and Apply button in edit
