@@ -10,7 +10,6 @@ using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.SpeechControl;
-using ZenlaDex.TextArea.Properties;
 using ZenlaDex.TextArea.Views;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using System;

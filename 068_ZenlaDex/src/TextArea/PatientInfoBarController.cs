@@ -6,7 +6,6 @@ using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.FormViewer;
-using ZenlaDex.TextArea.Properties;
 
 namespace ZenlaDex.TextArea
 {

@@ -4,9 +4,6 @@ using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Instrumentation;
 
-using ZenlaDex.TextArea.ConstantsAndTypes;
-using TextAreaConstantsAndTypes = ZenlaDex.TextArea.ConstantsAndTypes;
-using ZenlaDex.TextArea.ConstantsAndTypes.Security;
 
 
 namespace ZenlaDex.TextArea

@@ -81,7 +81,7 @@ namespace ZenlaDex.TextArea
         /// Applies the dialog values to the model, saves the report properties, then saves the
         /// report or dictation body and updates study statuses.
         /// </summary>
-        private void ChangeOptions(ReportOptionsDialog.ReportOptionsDialogController reportOptionsDialogController)
+        private void ChangeOptions(EmbeddedReporting.ReportOptionsDialog.ReportOptionsDialogController reportOptionsDialogController)
         {
             // Lets pending window messages run, such as the closing dialog repainting, before the
             // save work starts.

@@ -4,7 +4,6 @@ using System.IO;
 using System.Net;
 using ZenlaDex.Framework;
 using ZenlaDex.IO;
-using ZenlaDex.TextArea.Properties;
 using log4net;
 
 using ZenlaDex.Pacs.Framework;

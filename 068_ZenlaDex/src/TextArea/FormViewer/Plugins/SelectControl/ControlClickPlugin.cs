@@ -10,7 +10,6 @@ using ZenlaDex.Instrumentation;
 using ZenlaDex.TextArea.FormViewer.Controls;
 using ZenlaDex.Framework;
 
-using StaticDataConstants = ZenlaDex.Clinical.Data.Constants;
 using ZenlaDex.TextArea.FormViewer.Plugins.HighlightPlugins;
 
 namespace ZenlaDex.TextArea.FormViewer.Plugins.SelectControl {

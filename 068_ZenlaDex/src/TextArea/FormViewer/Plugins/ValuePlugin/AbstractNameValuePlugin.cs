@@ -15,7 +15,6 @@ using ZenlaDex.TextArea.FormViewer.Plugins;
 using ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Clinical.Data.Report;
-using ZenlaDex.Clinical.Data.Report.Workflow.Task;
 
 namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin {
     /// <summary>
