@@ -19,6 +19,7 @@ using ZenlaDex.Framework;
 
 namespace ZenlaDex.TextArea
 {
+    using DataGrid = System.Windows.Forms.DataGrid;
     public class RISParameterView : BaseFormView
     {
         #region Private fields

@@ -3,6 +3,7 @@ using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
+using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
