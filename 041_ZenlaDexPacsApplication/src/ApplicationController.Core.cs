@@ -9,6 +9,9 @@ using ZenlaDex.MessengerUI;
 using ZenlaDex.Pacs.Application.DictationControllers;
 using ZenlaDex.Pacs.ClientMessaging;
 using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Pacs.ImageDisplay;
+using ZenlaDex.TeachingFile;
+using ZenlaDex.TextArea;
 using ZenlaDex.User.Security.Data;
 
 namespace ZenlaDex.Pacs.Application
@@ -231,14 +234,59 @@ namespace ZenlaDex.Pacs.Application
             // The image area (054, DisplayController) joins here.
         }
 
+        private TextAreaController textAreaController;
+        private TeachingFileController teachingFileController;
+        private KeyImageController keyImageController;
+
+        /// <summary>
+        /// Builds the text area in the main window's text area panel, with the key image view of
+        /// the displayed study and, when loaded, the teaching file views.
+        /// </summary>
         private void SetupTextArea()
         {
-            // The text area (068, TextAreaController) joins here.
+            keyImageController = new KeyImageController(displayController);
+            keyImageController.AddKeyImageToTeachingFileEvent += keyImageController_addToTeachingFileEvent;
+            keyImageController.ExportKeyImageEvent += keyImageController_exportKeyImageEvent;
+            keyImageController.Initialize();
+            if (displayController != null)
+            {
+                displayController.KeyImageController = keyImageController;
+            }
+
+            textAreaController = new TextAreaController(EventAggregator, new TextAreaModel(), new TextAreaView(), keyImageController);
+            textAreaController.Parent = this;
+            textAreaController.ComponentContainer = applicationView.TextAreaPanel;
+            textAreaController.ShowTextAreaCloseButton = ShowTextAreaButton;
+            textAreaController.LoggedInUserID = LoggedInUserId;
+            textAreaController.cycleComplete += textAreaController_cycleComplete;
+
+            bool initialized = teachingFileController != null
+                ? textAreaController.Initialize(teachingFileController.FoldersView, teachingFileController.SummaryView, teachingFileController.DetailsView, teachingFileController.CommentsView, keyImageController.KeyImageView, null, null)
+                : textAreaController.Initialize(null, null, null, null, keyImageController.KeyImageView, null, null);
+            if (!initialized)
+            {
+                log.Error("SetupTextArea: the text area did not initialize completely");
+            }
         }
 
+        /// <summary>
+        /// Creates the teaching file controller of the text area and hooks its requests to the
+        /// other areas.
+        /// </summary>
         private void SetupTeachingFileController()
         {
-            // The teaching files of the text area (068) join here.
+            teachingFileController = new TeachingFileController();
+            teachingFileController.Parent = this;
+            teachingFileController.openAsNewTeachingFileEvent += teachingFileController_openAsNewTeachingFileEvent;
+            teachingFileController.openInCurrentContextEvent += teachingFileController_openInCurrentContextEvent;
+            teachingFileController.openTextWithFoldersViewEvent += teachingFileController_openTextWithFoldersViewEvent;
+            teachingFileController.teachingFileClickedEvent += teachingFileController_teachingFileClickedEvent;
+            teachingFileController.removeItemsEvent += teachingFileController_removeItemsEvent;
+            teachingFileController.clearTeachingFileInfoEvent += teachingFileController_clearTeachingFileInfoEvent;
+            if (!teachingFileController.Initialize())
+            {
+                log.Error("SetupTeachingFileController: the teaching file controller did not initialize");
+            }
         }
 
         private void SetupScripting()
