@@ -85,14 +85,14 @@ namespace ZenlaDex.TeachingFile
         /// </summary>
         public void Remove(TreeNode treeNode)
         {
-             TeachingFileData.MITRA_FOLDERRow folderRow = treeNode.Tag as TeachingFileData.MITRA_FOLDERRow;
+             TeachingFileData.DALTALIA_FOLDERRow folderRow = treeNode.Tag as TeachingFileData.DALTALIA_FOLDERRow;
              if (folderRow != null)
              {
                  folders.Remove(folderRow.FOLDER_REF);
                  return;
              }
 
-             TeachingFileData.MITRA_FOLDER_ITEMRow itemRow = treeNode.Tag as TeachingFileData.MITRA_FOLDER_ITEMRow;
+             TeachingFileData.DALTALIA_FOLDER_ITEMRow itemRow = treeNode.Tag as TeachingFileData.DALTALIA_FOLDER_ITEMRow;
              if (itemRow != null)
              {
                  items.Remove(itemRow.ITEM_REF.ToString(CultureInfo.InvariantCulture));

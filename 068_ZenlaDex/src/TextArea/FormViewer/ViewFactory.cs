@@ -19,9 +19,9 @@ namespace ZenlaDex.TextArea.FormViewer
 	/// </summary>
 	public sealed class ViewFactory
 	{
-        private const string _chapterComponentFactory = "ZenlaDex.TextArea.FormViewer.ComponentFactories.ChapterComponentFactory, impax-client-text";
-        private const string _outerComponentFactory = "ZenlaDex.TextArea.FormViewer.ComponentFactories.OuterComponentFactory, impax-client-text";
-        private const string _patientInfoOuterComponentFactory = "ZenlaDex.TextArea.FormViewer.ComponentFactories.PatientInfoOuterComponentFactory, impax-client-text";
+        private const string _chapterComponentFactory = "ZenlaDex.TextArea.FormViewer.ComponentFactories.ChapterComponentFactory, impax-client-main";
+        private const string _outerComponentFactory = "ZenlaDex.TextArea.FormViewer.ComponentFactories.OuterComponentFactory, impax-client-main";
+        private const string _patientInfoOuterComponentFactory = "ZenlaDex.TextArea.FormViewer.ComponentFactories.PatientInfoOuterComponentFactory, impax-client-main";
 		private static readonly ILog log = LogManager.GetLogger(typeof (ZenlaDex.TextArea.FormViewer.ViewFactory));
 		
 		// prevent out of the box instantiation
