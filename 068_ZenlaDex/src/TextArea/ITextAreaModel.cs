@@ -44,7 +44,8 @@ namespace ZenlaDex.TextArea
         /// <summary>
         /// Unknown
         /// </summary>
-        Unknown
+        Unknown,
+        Undefined = Unknown
     }
 
     /// <summary>

@@ -86,6 +86,7 @@ namespace ZenlaDex.TextArea
     public enum TaskType
     {
         StudyToRead,
+        StudyToDictate = StudyToRead,
         StudyToReadFromCD,
         ReportToSignOff,
         ViewOnly
@@ -125,6 +126,7 @@ namespace ZenlaDex.TextArea
     {
         Empty,
         RegularStudy,
+        NormalView = RegularStudy,
         TeachingFile
     }
 }

@@ -6,6 +6,8 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         /// AddNewControl drops a new control in. Internal moves a control that is already shown.
         /// </summary>
         AddNewControl,
-        Internal
+        Internal,
+        External,
+        Undefined
     }
 }
