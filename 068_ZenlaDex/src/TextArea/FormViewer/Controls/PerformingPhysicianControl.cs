@@ -3,6 +3,7 @@ using System.Collections;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
+using PossibleNameTypes = ZenlaDex.TextArea.TaskData.PossibleNameTypes;
 
 namespace ZenlaDex.TextArea.FormViewer.Controls
 {

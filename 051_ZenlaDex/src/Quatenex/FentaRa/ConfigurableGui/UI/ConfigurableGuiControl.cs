@@ -33,7 +33,7 @@ namespace Quatenex.FentaRa.ConfigurableGui.UI
         /// <summary>
         /// Replaces the form shown by the form of the view.
         /// </summary>
-        protected void ShowForm(IView view)
+        public void ShowForm(IView view)
         {
             if (_outerWrapper != null)
             {
@@ -48,6 +48,19 @@ namespace Quatenex.FentaRa.ConfigurableGui.UI
             _outerWrapper.RecalculateLayout();
             _outerWrapper.ContinueLayouting();
             OnAfterFormLayouting();
+        }
+
+        /// <summary>
+        /// Removes the form shown, leaving the control empty.
+        /// </summary>
+        public void ClearForm()
+        {
+            if (_outerWrapper != null)
+            {
+                Controls.Remove(_outerWrapper.WrapperControl);
+            }
+            _outerWrapper = null;
+            _view = null;
         }
 
         protected virtual void OnBeforeFormLayouting()
