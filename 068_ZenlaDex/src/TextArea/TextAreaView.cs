@@ -306,7 +306,7 @@ namespace ZenlaDex.TextArea
                 {
                     _useContext = TaskData.GetDefaultUseContext();
                 }
-                model.GetLayoutDescr(_useContext, out layoutDescr);
+                model.GetLayoutDescr(_useContext, ref layoutDescr);
                 // The splitter is clamped to the screen before normalizing, so the clamped value
                 // is the one that gets normalized.
                 AdjustSplitterToScreenSize();
@@ -565,7 +565,7 @@ namespace ZenlaDex.TextArea
             if (model != null)
             {
                 _useContext = TaskData.GetDefaultUseContext();
-                model.GetLayoutDescr(_useContext, out layoutDescr);
+                model.GetLayoutDescr(_useContext, ref layoutDescr);
                 ApplyLayout(layoutDescr);
             }
         }
@@ -1002,7 +1002,7 @@ namespace ZenlaDex.TextArea
                     }
                 }
                 _useContext = model.UseContext;
-                model.GetLayoutDescr(_useContext, out layoutDescr);
+                model.GetLayoutDescr(_useContext, ref layoutDescr);
                 ApplyLayout(layoutDescr);
             }
             else // do not mistake usecontext for teachingfiles
@@ -1010,7 +1010,7 @@ namespace ZenlaDex.TextArea
                 // With no study loaded yet, model.UseContext cannot be used. The context is
                 // derived from the PACS status of the shown study instead.
                 _useContext = LoadCurrentContextWhenStudyIsNotYetLoaded();
-                model.GetLayoutDescr(_useContext, out layoutDescr);
+                model.GetLayoutDescr(_useContext, ref layoutDescr);
                 ApplyLayout(layoutDescr);
             }
         }
