@@ -13,6 +13,7 @@ using ZenlaDex.Pacs.Data;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Sound;
 using ZenlaDex.Pacs.Instrumentation;
+using Utilities = ZenlaDex.Framework.Utilities;
 
 namespace ZenlaDex.StudyComments
 {
@@ -419,7 +420,7 @@ namespace ZenlaDex.StudyComments
 
             if (theStudy != null)
             {
-                PatientIdentification id = theStudy.ID;
+                IdType id = theStudy.ID;
                 if (id != null)
                 {
                     string patientId = id.IdText;

@@ -633,7 +633,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
 
       // Attachment categories are offered only when QuadratRisIsPresent is false. In that case no
       // attachment bindings are added at all.
-      if (taskDataStore.QuadratRisIsPresent == false)
+      if (taskDataStore.QuadratRisIsPresent == TaskData.PresenceValues.notPresent)
       {
         // ===============================================================================
         // General
@@ -1363,7 +1363,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
       // ZenlaDex.Clinical.Data.StudyProperty.Attachments (    )
       //              --- {content:StudyInfo.Attachments}
       // -------------------------------------------------------------------------------
-      if (taskDataStore.QuadratRisIsPresent == false)
+      if (taskDataStore.QuadratRisIsPresent == TaskData.PresenceValues.notPresent)
       {
         // Same rule as for orders: study attachment categories are offered only when
         // QuadratRisIsPresent is false.

@@ -113,7 +113,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
         private bool IsRisAvailable()
         {
            // True only when task data is set and reports the RIS as present.
-           if (IsTaskDataSet && (TaskData.QuadratRisIsPresent == BooleanEnum.Value.True))
+           if (IsTaskDataSet && (TaskData.QuadratRisIsPresent == TaskData.PresenceValues.present))
             {
                 return true;
             }
