@@ -679,7 +679,7 @@ namespace ZenlaDex.TeachingFile
 
 			    if (gsid != null)
 				{
-					foundStudies = PacsStudyCache.GetInstance().GetPacsStudies(gsid);
+					foundStudies = PacsStudyCache.GetInstance().GetPacsStudies(new GlobalStudyId[] { gsid });
 
 					if (foundStudies.Count > 0)
 					{

@@ -493,7 +493,7 @@ namespace ZenlaDex.TextArea
 	                xml.XmlResolver = null;
 	                // The bytes are decoded with the system's default code page, not by any
 	                // encoding the XML itself declares.
-	                xml.Load(new StreamReader(new MemoryStream(a.Item),Encoding.Default));
+	                xml.Load(new StreamReader(new MemoryStream((byte[])a.Item),Encoding.Default));
 	                
 		            Assembly assembly = Assembly.GetExecutingAssembly();
 

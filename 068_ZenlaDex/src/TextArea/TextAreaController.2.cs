@@ -945,7 +945,7 @@ namespace ZenlaDex.TextArea
 				log.Debug("ActiveWorkListItem{set}: firing active item changed event");
 				// This event is fired for every change that gets past the early returns, including
 				// a clear to null.
-				FireApplicationEvent(this, new ActiveItemChangedEventArgs(value));
+				FireApplicationEvent(this, new ActiveItemChangedEventArgs(value, null));
 			    // Clearing the selection also closes an open report options dialog, which needs an
 			    // active item.
 			    if (value == null && ControllerRegistry.Instance.TypedOrOnlineController != null &&
@@ -1981,7 +1981,7 @@ namespace ZenlaDex.TextArea
 			catch ( Exception ex )
 			{
 				// A cache failure leaves pacsStudy null and takes the else branch below.
-				ExceptionLogger.LogException( ex, "_taskDataContainer_activateReport(): Unable to get PacsStudy from cache.", logToFile: true, notifyUserGui: true );
+				ExceptionLogger.LogException( ex, "_taskDataContainer_activateReport(): Unable to get PacsStudy from cache.", true, true );
 			}
 
 			studyListController.CurrentGlobalStudyId = gsi;
@@ -2186,7 +2186,7 @@ namespace ZenlaDex.TextArea
 				return;
 
 			this._taskDataContainer.TaskDataStore.RequestReportInfoStart(studyInfo, 
-				performTaskDoneUpdate: true);
+				true);
 		}
 	}
 	#endregion
