@@ -1271,7 +1271,7 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
             {
                 // In the prior-viewing state the prior report's status is shown instead of the
                 // current one.
-                Clinical.Data.ReportingStatusInfo reportingStatusInfo =
+                Clinical.Data.Report.ReportingStatusInfo reportingStatusInfo =
                     TextArea.EmbeddedReporting.ReportStates.EmbeddedReportingContext.Instance.CurrentState is
                     TextArea.EmbeddedReporting.ReportStates.ViewPriorState
                         ? TextArea.EmbeddedReporting.ReportStates.EmbeddedReportingContext.Instance.EmbeddedReportingModel.PriorReportingStatusInfo

@@ -1835,7 +1835,7 @@ namespace ZenlaDex.TextArea
                 {
                     // A teaching file has no study comments or scan request to show in these
                     // panes, so the panes are only restored.
-                    if (_viewSchema != TextAreaBaseView.ViewSchemas.TeachingFile)
+                    if (_viewSchema != ViewSchemas.TeachingFile)
                     {
                         if (textAreaModel.StudyHasStudyComments)
                         {
