@@ -7,7 +7,7 @@ namespace ZenlaDex.TextArea
     /// <summary>
     /// Base model for the text area components.
     /// </summary>
-    public class BaseTaModel : BaseModel
+    public class BaseTaModel : BaseModel, Quatenex.FentaRa.UI.IModel
     {
         /// <summary>
         /// Raised only after UpdateData is called.  Clients can use Clearing flag in ModelChangedEventArgs 
