@@ -27,6 +27,16 @@ namespace ZenlaDex.TextArea
 
         private SearchConfiguration  searchConfiguration;
 
+        /// <summary>
+        /// Identity of the web tab (the TabUid of its search configuration).
+        /// </summary>
+        public Guid Uid { get; set; }
+
+        /// <summary>
+        /// Whether the user may drag this tab to another position.
+        /// </summary>
+        public bool AllowDragReorder { get; set; }
+
         public SearchConfiguration SearchConfiguration
         {
             get { return searchConfiguration; }
