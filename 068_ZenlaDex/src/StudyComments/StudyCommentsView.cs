@@ -1256,7 +1256,7 @@ namespace ZenlaDex.StudyComments
             if (theStudy != null && theStudy.Order != null
                 && theStudy.Order.Patient != null  && theStudy.Order.Patient.Name != null)
             {
-                    patientName = Utilities.FormatName(theStudy.Order.Patient.Name.SingleByteName);
+                    patientName = Utilities.FormatName(MvfUtils.ConcatenateNameType(theStudy.Order.Patient.Name.SingleByteName));
             }
 
             return patientName;

@@ -1,5 +1,6 @@
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
+using ZenlaDex.Pacs.Data;
 
 namespace ZenlaDex.TextArea
 {
@@ -11,12 +12,7 @@ namespace ZenlaDex.TextArea
 	{
 		public static string FormatName(this NameType name)
 		{
-			if (name == null)
-			{
-				return string.Empty;
-			}
-			string dicomName = string.Join("^", new string[] { name.LastName, name.FirstName, name.MiddleName, name.Prefix, name.Suffix }).TrimEnd('^');
-			return Utilities.FormatName(dicomName);
+			return Utilities.FormatName(MvfUtils.ConcatenateNameType(name));
 		}
 	}
 }
