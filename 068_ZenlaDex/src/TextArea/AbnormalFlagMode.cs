@@ -16,6 +16,8 @@ namespace ZenlaDex.TextArea
 		/// <summary>
 		/// the abnormal flag is hidden
 		/// </summary>
-		Disabled = 0
+		Disabled = 0,
+		Never = Disabled,
+		NotAvailable = Disabled
 	}
 }

@@ -153,7 +153,10 @@ namespace ZenlaDex.TextArea
         {
             present,
             notPresent,
-            unknown
+            unknown,
+            NotPresent = notPresent,
+            Absent = notPresent,
+            Off = notPresent
         }
 
         public enum GlobalPatientCompare

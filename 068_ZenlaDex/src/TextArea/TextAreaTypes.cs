@@ -127,6 +127,10 @@ namespace ZenlaDex.TextArea
         Empty,
         RegularStudy,
         NormalView = RegularStudy,
-        TeachingFile
+        Display = RegularStudy,
+        TeachingFile,
+        Unknown = Empty,
+        TEACHING_FILE_SCHEMA = TeachingFile,
+        ReportListViewSchema = TeachingFile
     }
 }
