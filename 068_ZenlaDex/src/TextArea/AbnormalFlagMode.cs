@@ -17,10 +17,7 @@ namespace ZenlaDex.TextArea
 		/// the abnormal flag is hidden
 		/// </summary>
 		Disabled = 0,
-
-		// Names the text area uses for the same mode
 		Never = Disabled,
-		// Modes no member above means
-		NotAvailable = 3
+		NotAvailable = Disabled
 	}
 }

@@ -2,12 +2,10 @@ using ZenlaDex.Framework;
 using ZenlaDex.TextArea.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
-using ZenlaDex.TextArea.EmbeddedReporting.Common;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.SpeechReporting.Controllers;
 using ZenlaDex.TextArea.Views;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Data.Report;
@@ -15,7 +13,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Log=ZenlaDex.Instrumentation.Logger;
-using Ports.Data;
 
 namespace ZenlaDex.TextArea
 {

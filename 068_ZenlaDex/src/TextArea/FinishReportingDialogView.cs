@@ -5,19 +5,11 @@ using ZenlaDex.Framework;
 using ZenlaDex.GraphicsResources;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.TextArea.EmbeddedReporting.Actions;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
-using ZenlaDex.TextArea.EmbeddedReporting.Application;
-using ZenlaDex.TextArea.EmbeddedReporting.Communication;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.TextArea.EmbeddedReporting.Documents;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.EmbeddedReporting.Model;
-using ZenlaDex.TextArea.EmbeddedReporting.Reviewers;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.SpeechControl;
-using ZenlaDex.TextArea.Exceptions;
-using ZenlaDex.TextArea.Properties;
 using ZenlaDex.TextArea.Views;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using System;
@@ -26,10 +18,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using log4net;
 using Interactive;
-using Microsoft.Office.Interop.Word;
 using Drawing = System.Drawing;
-using SpInterop;
-using Impax.Common.Trace.Domain.ServiceProxy.DataHandling;
 
 #endregion
 

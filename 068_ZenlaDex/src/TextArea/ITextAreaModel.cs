@@ -1,8 +1,6 @@
 using System;
 
-using ZenlaDex.Bootstrapper;
 using ZenlaDex.Framework;
-using ZenlaDex.Client.Core.Configuration;
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Data;
@@ -10,7 +8,7 @@ using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Instrumentation;
 using ZenlaDex.Ris.Framework;
 using ZenlaDex.Client.Core;
-using ZenlaDex.Reporting.BehaviorConfiguration;
+using static ZenlaDex.Reporting.BehaviorConfiguration;
 
 namespace ZenlaDex.TextArea
 {
@@ -47,8 +45,6 @@ namespace ZenlaDex.TextArea
         /// Unknown
         /// </summary>
         Unknown,
-
-        // Name the text area uses for the unknown context
         Undefined = Unknown
     }
 

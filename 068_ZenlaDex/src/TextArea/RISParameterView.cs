@@ -9,7 +9,6 @@ using ZenlaDex.GraphicsResources;
 using ZenlaDex.Instrumentation;
 using ZenlaDex.TextArea;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.RIS.Client.Shared.Model;
 using ZenlaDex.TextArea.Views;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using ZenlaDex.Clinical.Web.Services.Proxy;
@@ -20,6 +19,7 @@ using ZenlaDex.Framework;
 
 namespace ZenlaDex.TextArea
 {
+    using DataGrid = System.Windows.Forms.DataGrid;
     public class RISParameterView : BaseFormView
     {
         #region Private fields

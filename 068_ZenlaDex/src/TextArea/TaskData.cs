@@ -21,6 +21,7 @@ namespace ZenlaDex.TextArea
     using System.Linq;
     using System.Windows.Forms;
     using Report = ZenlaDex.Ris.Framework.Report;
+    using Patient = ZenlaDex.Clinical.Data.Patient;
 
     #endregion
 
@@ -153,12 +154,9 @@ namespace ZenlaDex.TextArea
             present,
             notPresent,
             unknown,
-
-            // Names the main controller and display use for the same value
             NotPresent = notPresent,
             Absent = notPresent,
-            // Value no member above means
-            Off = 3
+            Off = notPresent
         }
 
         public enum GlobalPatientCompare

@@ -86,6 +86,7 @@ namespace ZenlaDex.TextArea
     public enum TaskType
     {
         StudyToRead,
+        StudyToDictate = StudyToRead,
         StudyToReadFromCD,
         ReportToSignOff,
         ViewOnly,
@@ -128,14 +129,11 @@ namespace ZenlaDex.TextArea
     {
         Empty,
         RegularStudy,
-        TeachingFile,
-
-        // Names the main controller and text area use for the same schemas
-        TEACHING_FILE_SCHEMA = TeachingFile,
         NormalView = RegularStudy,
+        Display = RegularStudy,
+        TeachingFile,
         Unknown = Empty,
-        // Schemas no member above means
-        Display = 3,
-        ReportListViewSchema = 4
+        TEACHING_FILE_SCHEMA = TeachingFile,
+        ReportListViewSchema = TeachingFile
     }
 }

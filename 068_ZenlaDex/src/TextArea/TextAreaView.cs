@@ -15,11 +15,8 @@ using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Models;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.FormViewer;
-using ZenlaDex.TextArea.Model;
-using ZenlaDex.TextArea.PreviousNextReport;
 using ZenlaDex.TextArea.TextAreaLayout;
 using ZenlaDex.TextArea.Views;
-using Quatenex.FentaRa.UI.WinForms.CooperControls.Actions;
 using System.Reflection;
 using ZenlaDex.Scripting;
 using System.Text;
@@ -309,7 +306,7 @@ namespace ZenlaDex.TextArea
                 {
                     _useContext = TaskData.GetDefaultUseContext();
                 }
-                model.GetLayoutDescr(_useContext, out layoutDescr);
+                model.GetLayoutDescr(_useContext, ref layoutDescr);
                 // The splitter is clamped to the screen before normalizing, so the clamped value
                 // is the one that gets normalized.
                 AdjustSplitterToScreenSize();
@@ -568,7 +565,7 @@ namespace ZenlaDex.TextArea
             if (model != null)
             {
                 _useContext = TaskData.GetDefaultUseContext();
-                model.GetLayoutDescr(_useContext, out layoutDescr);
+                model.GetLayoutDescr(_useContext, ref layoutDescr);
                 ApplyLayout(layoutDescr);
             }
         }
@@ -1005,7 +1002,7 @@ namespace ZenlaDex.TextArea
                     }
                 }
                 _useContext = model.UseContext;
-                model.GetLayoutDescr(_useContext, out layoutDescr);
+                model.GetLayoutDescr(_useContext, ref layoutDescr);
                 ApplyLayout(layoutDescr);
             }
             else // do not mistake usecontext for teachingfiles
@@ -1013,7 +1010,7 @@ namespace ZenlaDex.TextArea
                 // With no study loaded yet, model.UseContext cannot be used. The context is
                 // derived from the PACS status of the shown study instead.
                 _useContext = LoadCurrentContextWhenStudyIsNotYetLoaded();
-                model.GetLayoutDescr(_useContext, out layoutDescr);
+                model.GetLayoutDescr(_useContext, ref layoutDescr);
                 ApplyLayout(layoutDescr);
             }
         }
@@ -1838,7 +1835,7 @@ namespace ZenlaDex.TextArea
                 {
                     // A teaching file has no study comments or scan request to show in these
                     // panes, so the panes are only restored.
-                    if (_viewSchema != TextAreaBaseView.ViewSchemas.TeachingFile)
+                    if (_viewSchema != ViewSchemas.TeachingFile)
                     {
                         if (textAreaModel.StudyHasStudyComments)
                         {

@@ -7,9 +7,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         /// </summary>
         AddNewControl,
         Internal,
-
-        // Kinds no member above means
-        External = 2,
-        Undefined = 3
+        External,
+        Undefined
     }
 }

@@ -5,9 +5,6 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         /// <summary>
         /// ColumnLayout is zero and so is the default.
         /// </summary>
-        ColumnLayout, SingleLine,
-
-        // Name the text area uses for the same layout
-        SingleColumn = ColumnLayout
+        ColumnLayout, SingleLine, SingleColumn = ColumnLayout
     }
 }

@@ -1,6 +1,6 @@
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.TaskData;
+using PossibleNameTypes = ZenlaDex.TextArea.TaskData.PossibleNameTypes;
 
 
 namespace ZenlaDex.TextArea.FormViewer.Controls

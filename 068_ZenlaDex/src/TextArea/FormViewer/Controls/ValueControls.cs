@@ -6,25 +6,12 @@ using System.Data;
 using System.Windows.Forms;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using ZenlaDex.TextArea;
-using Quatenex.FentaRa.UI.WinForms.CooperControls.Buttons;
 using ZenlaDex.Framework;
 using ZenlaDex.User.Data;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.TextArea.FormViewer.Rendering.Style;
-using ZenlaDex.TextArea.FormViewer.DataAccessLayer;
 
 namespace ZenlaDex.TextArea.FormViewer.Controls
 {
-    public interface ILabelText
-    {
-        string LabelText { get; set; }
-    }
-
-    public interface IHighlightable
-    {
-        bool Highlight { get; set; }
-    }
-
     #region Name-value control
     /// <summary>
     /// Shows a label followed by a value, which switches to a text box and Apply button in edit

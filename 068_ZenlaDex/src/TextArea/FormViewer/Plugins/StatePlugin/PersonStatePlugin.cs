@@ -1,13 +1,8 @@
 using System;
 using Quatenex.FentaRa.ConfigurableGui.Core;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
-using Quatenex.FentaRa.UIFramework.Definitions;
 using System.Windows.Forms;
-using ZenlaDex.Pacs.Reporting.DataService;
 using ZenlaDex.TextArea.FormViewer.Controls;
-using ZenlaDex.Pacs.Framework.ContentControl.Tab;
-using ZenlaDex.Pacs.Reporting.UIFramework.Controls;
-using ZenlaDex.Clinical.Web.Services.Proxy.QuatenexClinicalService;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 
@@ -118,7 +113,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
         private bool IsRisAvailable()
         {
            // True only when task data is set and reports the RIS as present.
-           if (IsTaskDataSet && (TaskData.QuadratRisIsPresent == BooleanEnum.Value.True))
+           if (IsTaskDataSet && (TaskData.QuadratRisIsPresent == TaskData.PresenceValues.present))
             {
                 return true;
             }

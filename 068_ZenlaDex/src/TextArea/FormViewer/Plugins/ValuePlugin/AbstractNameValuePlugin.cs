@@ -7,7 +7,6 @@ using log4net;
 using ZenlaDex.TextArea.FormViewer.Controls;
 using Quatenex.FentaRa.ConfigurableGui.Core;
 using Quatenex.FentaRa.ConfigurableGui.Core.Interfaces;
-using Quatenex.FentaRa.Framework.Utilities;
 using ZenlaDex.Framework;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.TextArea.FormViewer;
@@ -16,7 +15,6 @@ using ZenlaDex.TextArea.FormViewer.Plugins;
 using ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Clinical.Data.Report;
-using ZenlaDex.Clinical.Data.Report.Workflow.Task;
 
 namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin {
     /// <summary>
