@@ -28,8 +28,8 @@ namespace ZenlaDex.Configuration
             // "type" attribute throws NullReferenceException one line earlier.
             Type t = Type.GetType(typeName);
 
-            // Get the serializer for the settings.
-            XmlSerializer s = SerializerFactory.Create(t);
+            // Get the serializer for the settings; their root element is the section's own element.
+            XmlSerializer s = new XmlSerializer(t, new XmlRootAttribute(section.Name));
 
             // Deserialize.
             return s.Deserialize(new XmlNodeReader(section));
