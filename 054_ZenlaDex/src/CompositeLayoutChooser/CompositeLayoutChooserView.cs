@@ -14,10 +14,8 @@ using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
-using ZenlaDex.Pacs.Utils;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Framework;
-using ZenlaDex.UserPreferenceManagement.Client;
 using log4net;
 
 namespace ZenlaDex.CompositeLayoutChooser

@@ -7,8 +7,6 @@ using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Resources.Generated;
-using ZenlaDex.CrossDomainResources.Health;
 using ZenlaDex.Scripting;
 using ZenlaDex.Instrumentation;
 using log4net;

@@ -1,4 +1,3 @@
-using ZenlaDex.CloseCommands;
 using System.Collections.Generic;
 using System.Collections;
 using ZenlaDex.Framework;

@@ -12,8 +12,6 @@ using ZenlaDex.Framework.Services;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.DataGrid;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Client.Core.Interfaces;
-using ZenlaDex.Clinical.Presentation;
 using log4net;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Client.Core;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using ZenlaDex.Scripting;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Scripting;
 
 
 namespace ZenlaDex.CycleControl

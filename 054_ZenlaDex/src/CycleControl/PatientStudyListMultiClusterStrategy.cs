@@ -6,7 +6,6 @@ using System.Linq;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Framework.Study;
 using System.Xml.Linq;
 
 namespace ZenlaDex.CycleControl

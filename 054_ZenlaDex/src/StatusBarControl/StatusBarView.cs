@@ -5,9 +5,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using ZenlaDex;
-using ZenlaDex.Pacs.Web.Services.Proxy.ImageDisplayServiceReference;
 using ZenlaDex.Pacs.ImageDisplay;
-using ZenlaDex.Pacs.Data_Interface;
 using ZenlaDex.Framework;
 using ZenlaDex.GraphicsResources;
 

@@ -11,14 +11,10 @@ using ZenlaDex.DataGrid;
 using System.Windows.Forms;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex;
-using ZenlaDex.ThreadHelper;
 using ZenlaDex.Framework.Services;
 using ZenlaDex.Priors;
 using log4net;
-using StudyApiEventEmitter = ZenlaDex.Pacs.Framework.StudyApiEventEmitter;
 using ZenlaDex.Scripting;
-using ZenlaDex.TaskManager;
-using ZenlaDex.WebClientEventLogger;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {

@@ -16,7 +16,7 @@ using GlobalStudyId = ZenlaDex.Clinical.Data.GlobalStudyId;
 using KeyImage = ZenlaDex.Clinical.Data.KeyImage;
 using KeyImageNote = ZenlaDex.Clinical.Data.KeyImageNote;
 
-using SelectionModeEnum = QUATENEX.IMPAX.STUDYIMAGEVIEWER.StudyImageViewer.SelectionModeEnum;
+using SelectionModeEnum = ZenlaDex.Pacs.ImageDisplay.SelectionModeEnum;
 
 using ZenlaDex.Framework;
 using ZenlaDex.CycleControl;
@@ -27,8 +27,6 @@ using ZenlaDex.Pacs.Instrumentation;
 using Quatenex.Healthcare.Impax.Integrations.ViewerPlugin;
 using Quatenex.Healthcare.Impax.Integrations.PluginFramework;
 using log4net;
-using Quatenex.Healthcare.Impax.Integrations.PluginFramework.LayerModels;
-using ZenlaDex.Pacs.ImageDisplay.RemoteCAD;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {

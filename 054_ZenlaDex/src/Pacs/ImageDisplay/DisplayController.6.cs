@@ -12,26 +12,17 @@ using System.Windows.Threading;
 using System.Windows.Interop;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.CycleControl;
-using ZenlaDex.EventServices;
 using ZenlaDex.Framework;
-using ZenlaDex.Pacs.Data.StudyInfo;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.Scripting;
 using ZenlaDex.WorkList;
 using log4net;
-using LR;
 using C1.Win.C1FlexGrid;
 
-using ZenlaDex.Pacs.Framework.Data.AttributeSetDefinition;
 
-using ZenlaDex.Pacs.Web.Services.Proxy.SecurityService;
-using ZenlaDex.License;
 using ZenlaDex.Instrumentation;
-using ZenlaDex.Pacs.Framework.Core;
-using ZenlaDex.Pacs.ImageViewer;
-using ZenlaDex.Pacs.ImageViewer.Framework;
 using ZenlaDex.Data;
 
 namespace ZenlaDex.Pacs.ImageDisplay

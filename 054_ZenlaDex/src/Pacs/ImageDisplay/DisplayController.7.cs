@@ -17,7 +17,6 @@ using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Instrumentation;
 using ZenlaDex.Instrumentation;
 
-using QuatenexPACS.VisusAPI;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {

@@ -11,20 +11,15 @@ using ZenlaDex.CycleControl;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.ImageDisplay.Handlers;
-using ZenlaDex.Pacs.ImageDisplay.SettingsService;
 using ZenlaDex.Priors;
 using ZenlaDex.Scripting;
 using ZenlaDex.Security;
-using ZenlaDex.Security.Data;
 using ZenlaDex.StatusBarControl;
 using ZenlaDex.WorkList;
 using log4net;
-using ZenlaDex.ImageArea;
 using ZenlaDex.Pacs.ImageDisplay.ContextMenu;
 using static ZenlaDex.Pacs.Framework.ApplicationConfiguration;
 
-using ZenlaDex.Pacs.Framework.Configuration.Applications;
 
 
 namespace ZenlaDex.Pacs.ImageDisplay

@@ -8,25 +8,19 @@ using System.Windows.Forms;
 using System.Xml;
 
 using ZenlaDex;
-using ZenlaDex.ApplicationController;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
 using ZenlaDex.ContextServer;
 using ZenlaDex.CycleControl;
-using ZenlaDex.HelpTool;
 using ZenlaDex.Licensing.Data;
 using ZenlaDex.Pacs;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Pacs.DataLabels;
 using ZenlaDex.Pacs.Instrumentation;
 using ZenlaDex.Pacs.Web.Services.Proxy;
-using ZenlaDex.Security.Data;
 using ZenlaDex.Scripting;
 using ZenlaDex.Priors;
-using ZenlaDex.RegionOfInterest;
-using ZenlaDex.RegionOfInterest.Fdc;
 using Quatenex.Healthcare.Impax.Integrations.GenericImaging;
 
 using DataLabelsData = ZenlaDex.Pacs.Data.DataLabelsData;
@@ -52,7 +46,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		#endregion
 
 		#region Events
-        public delegate void ShowConflictDialog(ZenlaDex.Pacs.Framework.PacsStudy pacsStudy);
+        // The event delegates (ShowConflictDialog, StudyHighlightedHandler, ImageViewerIsEnabled, ShowListEvent, HelpActionEvent)
+        // are those of DisplayController.8.cs, the ones 041's handlers fit.
         public event ShowConflictDialog OnShowConflictDialog;
         
         #endregion		
@@ -290,15 +285,11 @@ namespace ZenlaDex.Pacs.ImageDisplay
         #endregion
 
         #region Events
-        public delegate void StudyHighlightedHandler(int screenNumber);
 
         public event StudyHighlightedHandler OnStudyHighlighted;
-        public delegate void ImageViewerIsEnabled(bool isEnabled);
         public event ImageViewerIsEnabled OnImageViewerEnabled;
 
-        public delegate void ShowListEvent();
         public event ShowListEvent showListEvent;
-        public delegate void HelpActionEvent();
         public event HelpActionEvent helpActionEvent;
         
         #endregion
@@ -675,67 +666,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 		#region nested types
 
-		#region SelectionMapperToButton
-		/// <summary>
-		/// dangerous exposure of SPS data. not public!!!!
-		/// maps user controls to viewer's state.
-		/// </summary>
-		public class SelectionMapperToButton
-		{
-			#region Constructor
-
-			internal SelectionMapperToButton()
-			{
-				// init hash.
-				mHashButtonsToNamesToSelections = new Hashtable();
-			}
-
-			#endregion
-
-			#region Public Methods
-
-			/// <summary>
-			/// A button that already has a selection keeps the same object, which receives the new
-			/// values through transfer, so anyone holding the old reference sees the change.
-			/// </summary>
-			public static void SetSelection(int button, Selections selection)
-			{
-				// Uses the shared static instance; calling this before that instance is assigned
-				// throws NullReferenceException.
-				if (selectionMapperToButton.mHashButtonsToNamesToSelections.Contains(button))
-				{
-					Selections sel = (Selections)selectionMapperToButton.mHashButtonsToNamesToSelections[button];
-					sel.transfer(selection);
-				}
-				else
-				{
-					selectionMapperToButton.mHashButtonsToNamesToSelections[button] = selection;
-				}
-			}
-
-			public static Selections GetSelection(int button)
-			{
-				if (selectionMapperToButton.mHashButtonsToNamesToSelections.Contains(button))
-				{
-					return (Selections)selectionMapperToButton.mHashButtonsToNamesToSelections[button];
-				}
-
-				// Unknown buttons get a fresh default selection that is not stored, so changes
-				// made to it are lost.
-				Selections sel = new Selections();
-				sel.initDefaults();
-				return sel;
-			}
-			#endregion
-
-			#region Private Fields
-
-			private Hashtable mHashButtonsToNamesToSelections;
-
-			#endregion
-
-		}
-		#endregion
+		// SelectionMapperToButton: DisplayController.8.cs holds the copy its callers (.3.cs) fit; this older copy (static button-to-Selections map) is dropped.
 		#endregion
 
 		#region Private Constants / Fields

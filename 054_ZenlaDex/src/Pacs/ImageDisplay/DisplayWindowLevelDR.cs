@@ -6,7 +6,6 @@ using System.Data;
 using ZenlaDex.GraphicsResources;
 using ZenlaDex.LanguageResources;
 
-using StudyImageViewer;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {

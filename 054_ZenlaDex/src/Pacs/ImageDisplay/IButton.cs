@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using ZenlaDex.Framework.View.Toolbars;
 using System;
 
 namespace ZenlaDex.Pacs.ImageDisplay

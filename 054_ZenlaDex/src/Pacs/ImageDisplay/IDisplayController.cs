@@ -2,23 +2,13 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 using System.Collections.Generic;
-using Impax.Contract;
 
 using ZenlaDex;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Model;
-using ZenlaDex.Framework.Clinical.Worklist;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Scripting;
 
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Framework.Clinical.Security.UserRightsManagement;
-using ZenlaDex.Framework.Utils.UsageMonitoring;
-using ZenlaDex.Clinical.Security.UserRightsManagement;
-using ZenlaDex.WorklistLib;
-using ZenlaDex.Pacs.ClinicalData;
-using ZenlaDex.Framework.Security.License;
-using ZenlaDex.Framework.Clinical.Facade.Web;
 using System.Drawing;
 using ZenlaDex.CycleControl;
 

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZenlaDex.Scripting;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Scripting;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Clinical.Data;
 

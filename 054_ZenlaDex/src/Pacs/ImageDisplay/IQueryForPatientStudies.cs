@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using ZenlaDex.Framework;
 
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.ClientToolkit.Framework;
 using ZenlaDex.Pacs.Web;
 
 namespace ZenlaDex.Pacs.ImageDisplay

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml.Linq;
-using ZenlaDex.Extensions;
 using ZenlaDex.Framework;
 using log4net;
 

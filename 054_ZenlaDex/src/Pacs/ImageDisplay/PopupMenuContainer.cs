@@ -11,12 +11,8 @@ using ZenlaDex.Pacs.ImageDisplay.Menu;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {
-    public delegate void RenameSnapshot(PopupMenuContainer sender, SnapshotEventArgs snapshotDetail);
-    public delegate void DeleteSnapshot(PopupMenuContainer sender, SnapshotEventArgs snapshotDetail);
-    public delegate void CommentSnapshot(PopupMenuContainer sender, SnapshotEventArgs snapshotDetail);
-    public delegate void DisableMouseMoveEffect(PopupMenuContainer sender);
-    public delegate void EnableMouseMoveEffect(PopupMenuContainer sender);
-    public delegate void PopupMenuHideDelegate(object sender, PopupMenuHideEventArgs e);
+    // Its delegates (RenameSnapshot, DeleteSnapshot, CommentSnapshot, Disable/EnableMouseMoveEffect, PopupMenuHideDelegate)
+    // are the ones of SnapshotEvents.cs and Popups.cs (sender as object), which SnapshotController's handlers fit.
 
     /// <summary>
     /// Pop-up menu for one snapshot (ssi). Each click hides the menu first, then acts on ssi; if

@@ -1,4 +1,3 @@
-using ZenlaDex.Framework.Clinical.UI.Windows.Toolbars;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {

@@ -5,11 +5,9 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Modality;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Framework;
 using log4net;
-using ZenlaDex.Security.Services;
 using ZenlaDex.LanguageResources;
 
 namespace ZenlaDex.Pacs.ImageDisplay

@@ -6,7 +6,6 @@ using log4net;
 
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Security.Services;
 using ZenlaDex.LanguageResources;
 
 namespace ZenlaDex.Pacs.ImageDisplay

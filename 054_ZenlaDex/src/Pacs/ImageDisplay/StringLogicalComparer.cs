@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using System.Windows.Controls;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
 using log4net;
 using System.Runtime.InteropServices;
-using System.Windows.Controls.Primitives;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {

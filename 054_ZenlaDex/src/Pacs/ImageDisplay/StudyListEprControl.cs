@@ -8,7 +8,6 @@ using log4net;
 
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.DataGrid;
-using ZenlaDex.Custom;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
 using ZenlaDex.Pacs.Data;

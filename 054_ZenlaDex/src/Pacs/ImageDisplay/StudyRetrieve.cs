@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using log4net;
 
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Imaging.PresentationState.PresentationLUT;
-using ZenlaDex.Pacs.ImageDisplay.Domain;
 using ZenlaDex.Clinical.Data;
 
 namespace ZenlaDex.Pacs.ImageDisplay

@@ -5,7 +5,6 @@ using ZenlaDex.Pacs.ImageDisplay;
 using ZenlaDex.Framework;
 using PVVISUALLib;
 
-using ZenlaDex.Pacs.Web.Services.Proxies.Proxies.Classes;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;

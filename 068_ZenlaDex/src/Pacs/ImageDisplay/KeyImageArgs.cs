@@ -1,7 +1,6 @@
 using ZenlaDex.Framework;
 using ZenlaDex.Clinical.Data;
 using System.Drawing;
-using ZenlaDex.Sticky;
 namespace ZenlaDex.Pacs.ImageDisplay
 {
    /// <summary>

@@ -11,7 +11,6 @@ using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.ImageDisplay.MetaData;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.User.Data;
 using ZenlaDex.User.Security.Web.Services.Proxy;

@@ -14,8 +14,6 @@ using ZenlaDex.GraphicsResources;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.ImageDisplay.Framework;
-using ZenlaDex.Pacs.ImageDisplay.Utilities;
 
 #endregion
 

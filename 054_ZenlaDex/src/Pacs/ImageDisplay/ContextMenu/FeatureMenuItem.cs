@@ -1,4 +1,3 @@
-using ZenlaDex.Pacs.Framework.Helpers;
 using log4net;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,7 +1,6 @@
 using log4net;
 using Quatenex.Healthcare.Impax.Integrations;
 using Quatenex.Healthcare.Impax.Integrations.PluginFramework;
-using ZenlaDex.Extensions;
 
 namespace ZenlaDex.Pacs.ImageDisplay.GenericImagingIntegration
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using ZenlaDex;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Log;
 using ZenlaDex.GraphicsResources;
 using ZenlaDex.Pacs.Framework;
 

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using System.Drawing;
-using ZenlaDex.ImageViewerContract;
 using log4net;
 
 namespace ZenlaDex.Pacs.ImageDisplay.Menu

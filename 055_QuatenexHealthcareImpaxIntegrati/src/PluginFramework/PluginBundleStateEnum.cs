@@ -1,0 +1,14 @@
+namespace Quatenex.Healthcare.Impax.Integrations.PluginFramework
+{
+	/// <summary>
+	/// Life-cycle state of a plug-in bundle.
+	/// </summary>
+	public enum PluginBundleStateEnum
+	{
+		UNINITIALIZED,
+		INSTALLED,
+		Started,
+		INACTIVE,
+		ERROR
+	}
+}
