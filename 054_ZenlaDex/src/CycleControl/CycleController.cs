@@ -1044,6 +1044,7 @@ namespace ZenlaDex.CycleControl
 
          studyListDialog.ScreenNumber = screenNumber;
          studyListDialog.Text = GetStudyListTitleText(patient);
+         studyListDialog.UpdateStudyList(patient);
 
          ExceptionLogger el = new ExceptionLogger(studyListDialog);
          // ShowDialog blocks until the user closes the dialog. The field keeps pointing at the

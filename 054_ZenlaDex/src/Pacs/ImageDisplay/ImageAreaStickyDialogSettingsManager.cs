@@ -345,10 +345,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
         }
         #region Interface implementation
         /// <summary>
-        /// The interface uses ref parameters while the public methods use out, so these wrappers
+        /// The interface and the public methods both use out; these wrappers
         /// adapt one to the other.
         /// </summary>
-        bool IStickyDialogSettingsManager.GetWindowPosition(string windowName, int screen, ref System.Drawing.Rectangle windowPosition)
+        bool IStickyDialogSettingsManager.GetWindowPosition(string windowName, int screen, out System.Drawing.Rectangle windowPosition)
         {
             return GetWindowPosition(windowName, screen, out windowPosition);
         }
@@ -356,7 +356,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         {
             return SetWindowPosition(windowName, screen, windowPosition);
         }
-        bool IStickyDialogSettingsManager.GetSliderPosition(string windowName, ref int sliderPosition)
+        bool IStickyDialogSettingsManager.GetSliderPosition(string windowName, out int sliderPosition)
         {
             return GetSliderPosition(windowName, out sliderPosition);
         }
@@ -364,7 +364,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         {
             return SetSliderPosition(windowName, sliderPosition);
         }
-        bool IStickyDialogSettingsManager.GetReportState(string windowName, ref int reportState)
+        bool IStickyDialogSettingsManager.GetReportState(string windowName, out int reportState)
         {
             return GetReportState(windowName, out reportState);
         }

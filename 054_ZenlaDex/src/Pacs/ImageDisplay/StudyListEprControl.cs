@@ -11,6 +11,7 @@ using ZenlaDex.DataGrid;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
 using ZenlaDex.Pacs.Data;
+using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.LanguageResources;
 

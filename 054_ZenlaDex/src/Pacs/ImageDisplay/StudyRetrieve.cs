@@ -8,7 +8,7 @@ using ZenlaDex.Clinical.Data;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {
-    public class StudyRetrieve : ZenlaDex.Framework.IStudyRetrieve
+    public class StudyRetrieve : IStudyRetrieve
     {
         private static readonly log4net.ILog log =
         log4net.LogManager.GetLogger("ZenlaDex.Pacs.ImageDisplay.StudyRetrieve");

@@ -16,7 +16,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 	{
 		private const int BORDER = 17;
 		private readonly Hashtable keyImageList;
-		private readonly ContextMenu cm;
+		private readonly System.Windows.Forms.ContextMenu cm;
 		private readonly MenuItem removeImage;
 		private readonly MenuItem displayImage;
 		private readonly MenuItem editDescription;
@@ -73,7 +73,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 			removeImage = new MenuItem(LR.GetString("LR_DELETE_IMAGE")) {Index = 4};
 			removeImage.Click += new System.EventHandler(removeImage_Click);
-			cm = new ContextMenu();
+			cm = new System.Windows.Forms.ContextMenu();
 
 			Resize += new EventHandler(KINListView_Resize);
 			MouseEnter += new EventHandler(KINListView_MouseEnter);
