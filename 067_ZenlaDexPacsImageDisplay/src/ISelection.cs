@@ -20,7 +20,21 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// </summary>
         SELECTED_IMAGES,
         KEY_IMAGES,
-        KEY_IMAGES_LANRATIX
+        KEY_IMAGES_LANRATIX,
+        // Names the display (054) and the viewer (066) use: the same modes under their other names, and the modes
+        // of the viewer's own selections.
+        Image = IMAGE,
+        Series = SERIES,
+        Study = STUDY,
+        STUDY_SCOPE = STUDY,
+        SelectedImages = SELECTED_IMAGES,
+        KeyImages = KEY_IMAGES,
+        ACTIVE_IMAGE = 2410,
+        ACTIVE_STUDY,
+        SINGLE_IMAGE_SELECTED,
+        KEY_IMAGE_INFO,
+        SM_BY_CODE_TITLE_VALUE_OR_KOSD_REF,
+        SequenceSelectionMode
     }
 
     //

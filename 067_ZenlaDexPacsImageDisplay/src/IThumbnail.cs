@@ -39,13 +39,21 @@ namespace ZenlaDex.Pacs.ImageDisplay
     public enum ImageCompressionTypeEnum
     {
         Web =1,
-        Original=2
+        Original=2,
+        WEB = Web,
+        ORIGINAL = Original,
+        // The web transfer is the JPEG 90:7 compression.
+        IMAGE_COMPRESSION_JPEG_90_7 = Web
     }
 
     public enum StudySortOrder
     {
         LeftToRight = 0,
-        RightToLeft = 1
+        RightToLeft = 1,
+        LastUIDIsTop,
+        LastUIDIsBottom,
+        DATE_AND_TIME_ASCENDING,
+        DATE_AND_TIME_DESCENDING
     }
 
 

@@ -211,6 +211,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
         }
 
         /// <summary>
+        /// The display's names: SetState is set_state; state sets the enabled flag alone.
+        /// </summary>
+        public void SetState(bool enabled, bool visible) { set_state(enabled, visible); }
+        public bool state { set { Enabled = value; } }
+
+        /// <summary>
         /// Sets both flags with a single notification instead of one per property. Like the
         /// setters, it only stages the values while a batch is open.
         /// </summary>
