@@ -175,11 +175,11 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     return;
 
                 case ImageAreaFeature.DicomHelp:
-                    if (null == this.be)
+                    if (null == this.helpActionEvent)
                     {
                         return;
                     }
-                    this.be(this);
+                    this.helpActionEvent(this);
                     return;
                 case ImageAreaFeature.ResetTextSizeBars:
                     displayView.HideContextToolbars();
@@ -394,17 +394,17 @@ namespace ZenlaDex.Pacs.ImageDisplay
                                     // screen. The inconsistent warning below is offset by the
                                     // study's own screen.
                                     Screen scr = SortedScreen.AllScreens[displayModel.ShowImageDisplayOnWhichScreen];
-                                    // The ba callback brackets the modal dialog, with true before
+                                    // The OnShowConflictDialog callback brackets the modal dialog, with true before
                                     // it and false after it.
-                                    if (ba != null)
+                                    if (OnShowConflictDialog != null)
                                     {
-                                        ba(LR.GetString("LR_INFORMATION"), true);
+                                        OnShowConflictDialog(LR.GetString("LR_INFORMATION"), true);
                                     }
                                     GenericDialog.Show(null, LR.GetString("LR_DEMOGRAPHIC_INFO_NOT_VERIFIABLE"), LR.GetString("LR_INFORMATION"),
                                         GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation, true, scr);
-                                    if (ba != null)
+                                    if (OnShowConflictDialog != null)
                                     {
-                                        ba(LR.GetString("LR_INFORMATION"), false);
+                                        OnShowConflictDialog(LR.GetString("LR_INFORMATION"), false);
                                     }
                                 }
                                 else if (studiesInView[loop].inconsistent == true)
@@ -426,15 +426,15 @@ namespace ZenlaDex.Pacs.ImageDisplay
                                         }
                                         else
                                         {
-                                            if (ba != null)
+                                            if (OnShowConflictDialog != null)
                                             {
-                                                ba(LR.GetString("LR_INFORMATION"), true);
+                                                OnShowConflictDialog(LR.GetString("LR_INFORMATION"), true);
                                             }
                                             GenericDialog.Show(null, LR.GetString("LR_DEMOGRAPHIC_INFO_NOT_CONSISTENT"), LR.GetString("LR_INFORMATION"),
                                                 GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation, true, scr);
-                                            if (ba != null)
+                                            if (OnShowConflictDialog != null)
                                             {
-                                                ba(LR.GetString("LR_INFORMATION"), false);
+                                                OnShowConflictDialog(LR.GetString("LR_INFORMATION"), false);
                                             }
                                         }
                                     }
@@ -785,17 +785,17 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
         private void studyImageViewer_StudyHighlighted(int screenNumber, GlobalStudyId gsid)
         {
-            if (null != bb)
+            if (null != OnStudyHighlighted)
             {
-                bb(this, screenNumber, gsid);
+                OnStudyHighlighted(this, screenNumber, gsid);
             }
         }
 
         private void studyImageViewer_ImageViewerIsEnabled(bool imageViewerIsEnabled)
         {
-            if (null != bc)
+            if (null != OnImageViewerEnabled)
             {
-                bc(ImageViewer.Handle, imageViewerIsEnabled);
+                OnImageViewerEnabled(ImageViewer.Handle, imageViewerIsEnabled);
             }
         }
 

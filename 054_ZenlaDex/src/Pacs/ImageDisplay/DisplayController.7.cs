@@ -759,8 +759,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
         private void keystrokeMessageFilter_helpActionEvent(object sender)
         {
-            if (be != null)
-                be(this);
+            if (helpActionEvent != null)
+                helpActionEvent(this);
         }
 
         #region Display View

@@ -461,9 +461,9 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// </summary>
         private void mUidConflictController_OnShowConflictDialog(object windowInfo, bool show)
         {
-            if (ba != null)
+            if (OnShowConflictDialog != null)
             {
-                ba(windowInfo, show);
+                OnShowConflictDialog(windowInfo, show);
             }
         }
 

@@ -788,7 +788,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					DisplayToolbarButton button = controlObject as DisplayToolbarButton;
 					if (button != null &&
 						study != null &&
-						button.FeatureID == (int)Features.SnapshotEdit) //KeyImage
+						button.FeatureID == (int)ImageAreaFeature.SnapshotEdit) //KeyImage
 					{
                         // The key image (SnapshotEdit) button is enabled only for studies not on
                         // CD that the user may snapshot-edit. With no current patient or no study,
@@ -833,7 +833,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			{
 				DisplayToolbarButton button = controlObject as DisplayToolbarButton;
 				//Chat button in top level toolbar 'ScreenTopLeft'
-				if (button != null && button.FeatureID == (int)Features.UserChat)
+				if (button != null && button.FeatureID == (int)ImageAreaFeature.UserChat)
 				{
 					button.Feature.state = enabled;
 				}

@@ -21,12 +21,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
         public KeystrokeMessageFilter(DisplayController controller)
         {
             displayController = controller;
-            Application.AddMessageFilter(this);
+            System.Windows.Forms.Application.AddMessageFilter(this);
         }
 
         public void ShutDown()
         {
-            Application.RemoveMessageFilter(this);
+            System.Windows.Forms.Application.RemoveMessageFilter(this);
         }
 
         /// <summary>

@@ -230,7 +230,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         private void StudyListEprDialog_Closed(object sender, EventArgs e)
         {
             // Lets pending messages run before the child control is shut down.
-            Application.DoEvents();
+            System.Windows.Forms.Application.DoEvents();
             ShutDown(); 
         }
 

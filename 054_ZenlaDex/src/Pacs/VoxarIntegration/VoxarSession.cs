@@ -95,7 +95,7 @@ namespace ZenlaDex.Pacs.VoxarIntegration
 
                     // Keeps the UI and COM callbacks serviced; this allows re-entrant UI events,
                     // which the session status guard rejects.
-                    Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
                 }
 
                 imageImporter.WorkerThreadMode = false;
@@ -155,7 +155,7 @@ namespace ZenlaDex.Pacs.VoxarIntegration
                     if (waitIndex != WaitHandle.WaitTimeout)
                         imageImporter.RetrieveImageData();
 
-                    Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
                 }
 
                 imageImporter.WorkerThreadMode = false;
@@ -217,7 +217,7 @@ namespace ZenlaDex.Pacs.VoxarIntegration
 
 				// Wait for exit
 				while (!proc.HasExited)
-					Application.DoEvents();
+					System.Windows.Forms.Application.DoEvents();
             }
         }
 
@@ -228,7 +228,7 @@ namespace ZenlaDex.Pacs.VoxarIntegration
             // the capture manager.
             sessionStatus = VoxarSessionStatus.Exiting;
             mainForm.Enabled = false;
-            Application.DoEvents();
+            System.Windows.Forms.Application.DoEvents();
 
             captureManager.AddCapture((byte[])dicomImage);
         }
@@ -296,7 +296,7 @@ namespace ZenlaDex.Pacs.VoxarIntegration
             // Display progress bar, since initializing Voxar 3D may take a while
             FeedbackPopup fbox = new FeedbackPopup(LR.GetString("LR_CONNECTING_TO_VOXAR"));
             fbox.Show();
-            Application.DoEvents();
+            System.Windows.Forms.Application.DoEvents();
 
             try
             {
@@ -396,7 +396,7 @@ namespace ZenlaDex.Pacs.VoxarIntegration
                     t += sleepms;
                     progress.Increment((int)step);
 
-                    Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
                 }
 
                 // Advise to begin receiving event callbacks

@@ -535,7 +535,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				{
 					// The menu's SourceControl identifies which thumbnail was right-clicked, since
 					// one menu is shared by all items.
-					ContextMenu cm = mi.Parent as ContextMenu;
+					System.Windows.Forms.ContextMenu cm = mi.Parent as System.Windows.Forms.ContextMenu;
 					if (cm != null)
 					{
 						KINListItem kinli = cm.SourceControl as KINListItem;
@@ -592,7 +592,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			MenuItem mi = sender as MenuItem;
 			if (mi != null)
 			{
-				ContextMenu cm = mi.Parent as ContextMenu;
+				System.Windows.Forms.ContextMenu cm = mi.Parent as System.Windows.Forms.ContextMenu;
 				if (cm != null)
 				{
 					KINListItem kinli = cm.SourceControl as KINListItem;
@@ -618,7 +618,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			MenuItem mi = sender as MenuItem;
 			if(mi != null)
 			{
-				ContextMenu cm = mi.Parent as ContextMenu;
+				System.Windows.Forms.ContextMenu cm = mi.Parent as System.Windows.Forms.ContextMenu;
 				if(cm != null)
 				{
 					KINListItem kinli = cm.SourceControl as KINListItem;
@@ -654,7 +654,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			MenuItem mi = sender as MenuItem;
 			if(mi != null)
 			{
-				ContextMenu cm = mi.Parent as ContextMenu;
+				System.Windows.Forms.ContextMenu cm = mi.Parent as System.Windows.Forms.ContextMenu;
 				if(cm != null)
 				{
 					KINListItem kinli = cm.SourceControl as KINListItem;
@@ -680,7 +680,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			MenuItem mi = sender as MenuItem;
 			if (mi != null)
 			{
-				ContextMenu cm = mi.Parent as ContextMenu;
+				System.Windows.Forms.ContextMenu cm = mi.Parent as System.Windows.Forms.ContextMenu;
 				if (cm != null)
 				{
 					KINListItem kinli = cm.SourceControl as KINListItem;
