@@ -50,6 +50,7 @@ namespace PVVISUALLib
     {
         void Advise(object sink, string interfaceId, int kind, out int cookie);
         void UnAdvise(int cookie);
+        void LoadImages(string[] imageUids, bool activate);
         void LoadLiveImage(string imageUid, bool activate);
     }
 
@@ -70,6 +71,10 @@ namespace PVVISUALLib
         public void UnAdvise(int cookie)
         {
             sinks.Remove(cookie);
+        }
+
+        public void LoadImages(string[] imageUids, bool activate)
+        {
         }
 
         public void LoadLiveImage(string imageUid, bool activate)

@@ -36,6 +36,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
         void RemoveEventHandler(Type eventType, Delegate del);
         event DisplayView.WindowResizedEvent windowResizedEvent;
 
+        /// <summary>
+        /// The container of the display layout with the given name (the viewer, the cycle control, the status bars).
+        /// </summary>
+        Control GetContainer(string componentIdentifier);
+        bool Initialize();
+        void ShutDown();
+
         void HideContextToolbars();
         void ShowContextToolbars();
         void ShowButtonsInToolbars(bool bShow);
