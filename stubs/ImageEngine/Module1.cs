@@ -6,7 +6,16 @@ using System.Runtime.InteropServices;
 
 internal static unsafe partial class Module1
 {
+    private static readonly log4net.ILog log = log4net.LogManager.GetLogger("ZenlaDex.Pacs.ImageDisplay.Instrumentation");
     private static image_controller_class* imageController;
+
+    /// <summary>
+    /// The engine's error report to the instrumentation log.
+    /// </summary>
+    internal static void ReportError(string message, string detail)
+    {
+        log.Error(message + ": " + detail);
+    }
     private static char* windowTitle;
 
     internal static void* AllocateMemory(uint size)

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Xml;
 using log4net;
+using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Data;

@@ -1482,13 +1482,13 @@ namespace ZenlaDex.CompositeLayoutChooser
 								if(control.Tag != null &&  control.GetType().Name == "PictureBox")
 								{
 									PictureBox pictureBox = control as PictureBox;
-									PictureBoxTagData tag = pictureBox.Tag as PictureBoxTagData;
-									if(tag.dataType == "TEXT" && tag.attribute != "user_defined_text")
+									PictureBoxTagData textTag = pictureBox.Tag as PictureBoxTagData;
+									if(textTag.dataType == "TEXT" && textTag.attribute != "user_defined_text")
 									{
-										string attrStr = tag.attribute;
+										string attrStr = textTag.attribute;
 										string [] toks = attrStr.Split(new char [] {':'});
 										string dataString = nameValuePair[toks[1]] as string;
-										tag.dataString = dataString;
+										textTag.dataString = dataString;
 									}
 								}
 							}

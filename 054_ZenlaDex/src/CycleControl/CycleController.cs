@@ -14,6 +14,11 @@ using System.Drawing;
 using ZenlaDex.VoiceReporting.Integration;
 using LR = ZenlaDex.LanguageResources.LR;
 
+// Patient: the framework patient of PatientStudyList.ThisPatient (ZenlaDex.Clinical.Data has one too).
+using Patient = ZenlaDex.Framework.Patient;
+
+using Utilities = ZenlaDex.Framework.Utilities;
+
 namespace ZenlaDex.CycleControl
 {
    public partial class CycleController : BaseController, ICycleController, IPatientList, IHandle<StudiesRemovedFromWorkListEvent>, IHandle<StudyClosedInWorkListEvent>

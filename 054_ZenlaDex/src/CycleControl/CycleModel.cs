@@ -11,6 +11,9 @@ using System.Globalization;
 using ZenlaDex.DataGrid;
 using ZenlaDex.Pacs.ImageDisplay;
 
+// Patient: the framework patient of PatientStudyList.ThisPatient (ZenlaDex.Clinical.Data has one too).
+using Patient = ZenlaDex.Framework.Patient;
+
 namespace ZenlaDex.CycleControl
 {
 	/// <summary>

@@ -24,6 +24,9 @@ using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea;
 using log4net;
 
+// Patient: the framework patient of PatientStudyList.ThisPatient (ZenlaDex.Clinical.Data has one too).
+using Patient = ZenlaDex.Framework.Patient;
+
 namespace ZenlaDex.CycleControl
 {
     public class CycleView : BaseComponentView, ICycleView, IControllerUser
@@ -1869,7 +1872,7 @@ namespace ZenlaDex.CycleControl
             }
 
             // Controls at the top leave no bottom toolbar to hide, so that item is disabled.
-            if (showNavControlsAtTheTop)
+            if (this.showNavControlsAtTheTop)
             {
                 bottomToolbars.Image = null;
                 bottomToolbars.Enabled = false;

@@ -8,6 +8,9 @@ using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 using System.Xml.Linq;
 
+// Patient: the framework patient of PatientStudyList.ThisPatient (ZenlaDex.Clinical.Data has one too).
+using Patient = ZenlaDex.Framework.Patient;
+
 namespace ZenlaDex.CycleControl
 {
     public class PatientStudyListMultiClusterStrategy : IPatientStudyListStrategy {

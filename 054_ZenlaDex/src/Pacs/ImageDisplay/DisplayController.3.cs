@@ -55,7 +55,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
                 displayView.RemoveEventHandler(typeof(SyncPacsToReportingListHandler), new SyncPacsToReportingListHandler(this.toolbar_SyncPacsToReportingList));
                 displayView.RemoveEventHandler(typeof(SyncReportingListToPacsHandler), new SyncReportingListToPacsHandler(this.toolbar_SyncReportingListToPacs));
                 displayView.RemoveEventHandler(typeof(SendToCorrectionistHandler), new SendToCorrectionistHandler(this.toolbar_SendToCorrectionist));
-                displayView.RemoveEventHandler(typeof(ZenlaDex.Pacs.ImageDisplay.DisplayStudyNavToolbar.DisplayStudyNavToolbar.ShowText), new ZenlaDex.Pacs.ImageDisplay.DisplayStudyNavToolbar.DisplayStudyNavToolbar.ShowText(this.displayStudyNavToolbar_ShowTextAreaEvent));
+                displayView.RemoveEventHandler(typeof(DisplayStudyNavToolbar.ShowText), new DisplayStudyNavToolbar.ShowText(this.displayStudyNavToolbar_ShowTextAreaEvent));
                 displayView.RemoveEventHandler(typeof(SyncTextAreaReportHandler), new SyncTextAreaReportHandler(this.toolbar_SyncTextAreaReportEvent));
                 displayView.RemoveEventHandler(typeof(ShowStudyList), new ShowStudyList(this.toolbar_ShowStudyList));
                 displayView.RemoveEventHandler(typeof(DisplayMenuForm.ContextActionHandler), new DisplayMenuForm.ContextActionHandler(this.contextActionOccurred));
@@ -137,7 +137,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
                         ImageViewer.AddKeyImagesSetEvent -= this.studyImageViewer_AddKeyImagesSet;
                         ImageViewer.BitmapArrived -= new BitmapArrivedEventHandler(this.studyImageViewer_ImageArrived);
                         ImageViewer.ClearCycleList -= new StudyImageViewer.ClearCycleListEvent(this.studyImageViewer_ClearCycleList);
-                        ImageViewer.ImageDisplayed -= new StudyImageViewer.ImageDisplayedEvent(this.studyImageViewer_ImageDisplayed);
+                        ImageViewer.ImageDisplayed -= new StudyImageViewer.ImageDisplayedEvent(studyImageViewer_ImageDisplayed);
                         ImageViewer.LaunchGII -= new StudyImageViewer.LaunchGIIEvent(this.studyImageViewer_LaunchGII);
                         ImageViewer.LaunchWindowLevelDR -= new StudyImageViewer.LaunchWindowLevelDREvent(this.studyImageViewer_LaunchWindowLevelDR);
                         ImageViewer.LoadHectecUserConfig -= new StudyImageViewer.LoadHectecUserConfigEvent(this.studyImageViewer_LoadHectecUserConfig);
@@ -189,7 +189,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
                 displayView.windowResizedEvent -= new DisplayView.WindowResizedEvent(displayView_windowResizedEvent);
 
                 if (this.ComponentContainer != null) {
-                    ComponentContainer.Controls.Remove(displayView);
+                    ComponentContainer.Controls.Remove((Control)displayView);
                 }
 
                 // The view is removed from its container before it shuts down. It is disposed and

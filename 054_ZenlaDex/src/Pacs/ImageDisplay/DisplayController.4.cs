@@ -61,7 +61,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 	    // as it is.
 	    if (e.RightClick == true)
 	      {
-		this.ImageViewer.SetFeatureDetail(e.FeatureScreenNumber,
+		ImageViewer.SetFeatureDetail(e.FeatureScreenNumber,
 						  e.FeatureStudyNumber,
 						  (uint)e.FeatureID);
 		return;
@@ -92,7 +92,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                         // not shown.
                         if (displayModel.CurrentPatient != null)
                         {
-                            GlobalStudyId gsid = this.ImageViewer.GetMasterStudyGsid();
+                            GlobalStudyId gsid = ImageViewer.GetMasterStudyGsid();
 
                             foreach (PacsStudy study in displayModel.CurrentPatient.StudyList)
                             {
@@ -826,7 +826,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     // This cast throws InvalidCastException if the viewer does not implement
                     // IThumbnailAffineTransform.
                     IThumbnailAffineTransform affine = (IThumbnailAffineTransform)ImageViewer;
-                        chooser = new CompositeLayoutChooser(printerServiceUrl.ToString(), reportServiceUrl.ToString(), affine);
+                        chooser = new ZenlaDex.CompositeLayoutChooser.CompositeLayoutChooser(printerServiceUrl.ToString(), reportServiceUrl.ToString(), affine);
 
                     // Setting the parent form as owner keeps the chooser tied to the main window.
                     chooser.Owner = displayView.ParentForm;

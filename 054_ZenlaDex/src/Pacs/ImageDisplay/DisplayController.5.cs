@@ -28,6 +28,8 @@ using Quatenex.Healthcare.Impax.Integrations.ViewerPlugin;
 using Quatenex.Healthcare.Impax.Integrations.PluginFramework;
 using log4net;
 
+using Utilities = ZenlaDex.Framework.Utilities;
+
 namespace ZenlaDex.Pacs.ImageDisplay
 {
     public partial class DisplayController : BaseController, IKeyImage, ISyncReport, IImageAreaStudies, IDisplayController, IScriptDisplay, IController, IHandle<CycleItemsEvent>, IHandle<NextPatientChangedEvent>, IHandle<StudyRetrievedFromArchiveEvent>, IHandle<UpdateStudyAttributeEvent>

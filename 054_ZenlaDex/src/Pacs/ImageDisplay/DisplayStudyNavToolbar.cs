@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows.Forms;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
@@ -79,6 +80,21 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				}
 				return null;
 			}
+		}
+
+		/// <summary>
+		/// The studies to put into the reporting list: those chosen on the dictation button's menu, else the
+		/// toolbar's study.
+		/// </summary>
+		public List<PacsStudy> ContextToSyncIntoTalk()
+		{
+			DisplayToolbarButtonDictation dictationButton = DictationButton;
+			List<PacsStudy> studies = dictationButton != null ? dictationButton.GetSelectedStudies() : null;
+			if ((studies == null || studies.Count == 0) && StudyContext != null)
+			{
+				studies = new List<PacsStudy> { StudyContext };
+			}
+			return studies ?? new List<PacsStudy>();
 		}
 
 		public void OnShowTextArea()

@@ -19,7 +19,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
     /// <summary>
     ///     The view that is used to view the image content.
     /// </summary>
-    public interface IDisplayView : IUserControl, IDisposable, IWin32Window
+    public interface IDisplayView : IUserControl, IDisposable, IWin32Window, IControllerUser
     {
         Font ViewFont { get; set; }
         string UnavailableText { set; }

@@ -214,7 +214,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 // Keyboard input goes to the viewer, so it is turned off while the modal dialog is
                 // open and back on after it. BeginInvoke only queues both calls on the display
                 // control's thread; they do not run at once.
-                ZenlaDex.Pacs.StudyImageViewer.StudyImageViewer viewer = DisplayController.GetStudyImageViewer();
+                StudyImageViewer viewer = DisplayController.GetStudyImageViewer();
                 if (viewer != null)
                     DisplayController.DisplayViewControl.BeginInvoke(
                         (SetViewerKeyboardInteractionEnabled)viewer.SetViewerKeyboardInteractionEnabled, new object[] { false });
@@ -365,7 +365,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 // If the dialogs is not ShowDialog, it is possble not
                 // receive KeyboardInteractionEnable event, so the three alarm tones lasting 10 seconds
                 // appears by mistake.
-                StudyImageViewer.StudyImageViewer viewer = ZenlaDex.Pacs.ImageDisplay.DisplayController.GetStudyImageViewer();
+                StudyImageViewer viewer = ZenlaDex.Pacs.ImageDisplay.DisplayController.GetStudyImageViewer();
                 if (viewer != null)
                     ZenlaDex.Pacs.ImageDisplay.DisplayController.DisplayViewControl.BeginInvoke(
                         (SetViewerKeyboardInteractionEnabled)viewer.SetViewerKeyboardInteractionEnabled, new object[] { false });

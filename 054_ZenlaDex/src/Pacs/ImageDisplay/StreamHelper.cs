@@ -10,10 +10,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// <summary>
         /// Copies the rest of the source to the destination in blocks of the given length; returns the bytes copied.
         /// </summary>
-        public static long CopyStream(Stream source, Stream destination, int blockLength)
+        public static int CopyStream(Stream source, Stream destination, int blockLength)
         {
             byte[] buffer = new byte[blockLength > 0 ? blockLength : 81920];
-            long copied = 0;
+            int copied = 0;
             int read;
             while ((read = source.Read(buffer, 0, buffer.Length)) > 0)
             {

@@ -125,9 +125,9 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 // malformed value throws and the date line is just left out.
                 try
                 {
-                    string lastUpdatedDay = Framework.Utilities.FormatDate(kin.ObservationDateTime.Substring(0, 8));
+                    string lastUpdatedDay = ZenlaDex.Framework.Utilities.FormatDate(kin.ObservationDateTime.Substring(0, 8));
 
-                    string lastUpdatedTime = Framework.Utilities.FormatTime(kin.ObservationDateTime.Substring(8));
+                    string lastUpdatedTime = ZenlaDex.Framework.Utilities.FormatTime(kin.ObservationDateTime.Substring(8));
 
                     tooltip.Append("\n");
                     tooltip.Append(LR.GetString("LR_LAST_UPDATED"));

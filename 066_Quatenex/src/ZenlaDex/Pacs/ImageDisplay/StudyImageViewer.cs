@@ -738,7 +738,7 @@ public partial class StudyImageViewer : Control, ISelection, IThumbnail, ICustom
             if (m_pCtrl == null)
             {
                 ObjectDisposedException e = new ObjectDisposedException(typeof(StudyImageViewer).ToString());
-                Instrumentation.ReportError("Error trying to set the SelectionMode of the StudyImageViewer", e.Message);
+                Module1.ReportError("Error trying to set the SelectionMode of the StudyImageViewer", e.Message);
                 throw e;
             }
 
@@ -750,7 +750,7 @@ public partial class StudyImageViewer : Control, ISelection, IThumbnail, ICustom
             if (m_pCtrl == null)
             {
                 ObjectDisposedException e = new ObjectDisposedException(typeof(StudyImageViewer).ToString());
-                Instrumentation.ReportError("Error trying to get the SelectionMode of the StudyImageViewer", e.Message);
+                Module1.ReportError("Error trying to get the SelectionMode of the StudyImageViewer", e.Message);
                 throw e;
             }
 
@@ -765,7 +765,7 @@ public partial class StudyImageViewer : Control, ISelection, IThumbnail, ICustom
             if (m_pCtrl == null)
             {
                 ObjectDisposedException e = new ObjectDisposedException(typeof(StudyImageViewer).ToString());
-                Instrumentation.ReportError("Error trying to get the PatientId of the StudyImageViewer", e.Message);
+                Module1.ReportError("Error trying to get the PatientId of the StudyImageViewer", e.Message);
                 throw e;
             }
 
@@ -780,7 +780,7 @@ public partial class StudyImageViewer : Control, ISelection, IThumbnail, ICustom
             if (m_pCtrl == null)
             {
                 ObjectDisposedException e = new ObjectDisposedException(typeof(StudyImageViewer).ToString());
-                Instrumentation.ReportError("Error trying to get the PatientName of the StudyImageViewer", e.Message);
+                Module1.ReportError("Error trying to get the PatientName of the StudyImageViewer", e.Message);
                 throw e;
             }
 
@@ -795,7 +795,7 @@ public partial class StudyImageViewer : Control, ISelection, IThumbnail, ICustom
             if (m_pCtrl == null)
             {
                 ObjectDisposedException e = new ObjectDisposedException(typeof(StudyImageViewer).ToString());
-                Instrumentation.ReportError("Error trying to get the StudyUid of the StudyImageViewer", e.Message);
+                Module1.ReportError("Error trying to get the StudyUid of the StudyImageViewer", e.Message);
                 throw e;
             }
 
