@@ -1533,6 +1533,17 @@ namespace ZenlaDex.CycleControl
       {
          cycleModel.AddSetAsideStudies(patient.StudyList);
       }
+
+      /// <summary>
+      /// The user closed a patient in the view: it leaves the cycle and tab lists and the next patient becomes active.
+      /// </summary>
+      private void cycleView_patientRemovedEvent(object sender, PatientStudyList patient)
+      {
+         if (patient != null)
+         {
+            RemovePatient(patient, true);
+         }
+      }
       #endregion
 
       #region Worklist Dialog Event Handlers
