@@ -80,6 +80,11 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 		public IImageAreaStudies ImageAreaStudies { get; set; }
 
+		/// <summary>
+		/// Whether the study navigation toolbars offer the button that shows the text area (set by the controller's owner).
+		/// </summary>
+		public static bool ShowTextAreaButton { get; set; }
+
 		public void AddEventHandler(Type eventType, Delegate del)
 		{
 			Delegate existing;

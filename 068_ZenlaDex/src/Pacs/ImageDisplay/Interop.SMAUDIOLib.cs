@@ -10,6 +10,14 @@ namespace ZenlaDex.Pacs.ImageDisplay
         AddKeyImagesSet,
         RemoveKeyImagesSet,
         ViewKeyImageNoteDescription,
-        UpdateKeyImageNoteDescription
+        UpdateKeyImageNoteDescription,
+        // The names the display (054) and the main controller (041) use for the same events.
+        Add = AddKeyImage,
+        KeyImageAdded = AddKeyImagesSet,
+        KeyImageRemoved = RemoveKeyImagesSet,
+        KeyImageUpdated = UpdateKeyImageNoteDescription,
+        EditKeyImageNote = UpdateKeyImageNoteDescription,
+        KeyImageViewDescription = ViewKeyImageNoteDescription,
+        ViewKeyImageNote = ViewKeyImageNoteDescription
     }
 }
