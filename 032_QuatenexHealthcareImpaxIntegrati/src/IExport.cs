@@ -15,8 +15,7 @@ namespace Quatenex.Healthcare.Impax.Integrations
         USE_IMPAX_SETTINGS = 0,
         BEST_AVAILABLE_ONLINE = 1,
         ONLY_ORIGINALS = 2,
-
-        // Name the image area uses for the same quality
+        // The display's name for the best quality available online.
         AnyAvailable = BEST_AVAILABLE_ONLINE
     };
 

@@ -7,10 +7,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
     {
         USER = 1,
         STUDY = 0,
-
-        // Access modes of the image area that no member above means
-        Allowed = 2,
-        ENABLED = Allowed,
-        Restricted = 3
+        // Names the display uses: a restricted feature is the user's (checked against the user's rights); an
+        // allowed/enabled one is not.
+        Restricted = USER,
+        Allowed = STUDY,
+        ENABLED = STUDY
     };
 }

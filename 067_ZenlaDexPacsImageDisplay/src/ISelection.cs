@@ -21,23 +21,20 @@ namespace ZenlaDex.Pacs.ImageDisplay
         SELECTED_IMAGES,
         KEY_IMAGES,
         KEY_IMAGES_LANRATIX,
-
-        // Names the display uses for the same selections
+        // Names the display (054) and the viewer (066) use: the same modes under their other names, and the modes
+        // of the viewer's own selections.
         Image = IMAGE,
-        ACTIVE_IMAGE = IMAGE,
         Series = SERIES,
         Study = STUDY,
-        ACTIVE_STUDY = STUDY,
+        STUDY_SCOPE = STUDY,
         SelectedImages = SELECTED_IMAGES,
         KeyImages = KEY_IMAGES,
-        // Selections no member above means
-        SINGLE_IMAGE_SELECTED = 2407,
-        STUDY_SCOPE = 2408,
-        KEY_IMAGE_INFO = 2409,
-        SM_BY_CODE_TITLE_VALUE_OR_KOSD_REF = 2410,
-
-        // The native viewer bridge's (066) default mode: no member above means it
-        SequenceSelectionMode = 2411
+        ACTIVE_IMAGE = 2410,
+        ACTIVE_STUDY,
+        SINGLE_IMAGE_SELECTED,
+        KEY_IMAGE_INFO,
+        SM_BY_CODE_TITLE_VALUE_OR_KOSD_REF,
+        SequenceSelectionMode
     }
 
     //

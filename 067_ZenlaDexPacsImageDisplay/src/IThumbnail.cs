@@ -40,10 +40,9 @@ namespace ZenlaDex.Pacs.ImageDisplay
     {
         Web =1,
         Original=2,
-
-        // Names the display and the native viewer bridge use for the same kinds
         WEB = Web,
         ORIGINAL = Original,
+        // The web transfer is the JPEG 90:7 compression.
         IMAGE_COMPRESSION_JPEG_90_7 = Web
     }
 

@@ -14,10 +14,8 @@ using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
-using ZenlaDex.Pacs.Utils;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Framework;
-using ZenlaDex.UserPreferenceManagement.Client;
 using log4net;
 
 namespace ZenlaDex.CompositeLayoutChooser
@@ -1484,13 +1482,13 @@ namespace ZenlaDex.CompositeLayoutChooser
 								if(control.Tag != null &&  control.GetType().Name == "PictureBox")
 								{
 									PictureBox pictureBox = control as PictureBox;
-									PictureBoxTagData tag = pictureBox.Tag as PictureBoxTagData;
-									if(tag.dataType == "TEXT" && tag.attribute != "user_defined_text")
+									PictureBoxTagData textTag = pictureBox.Tag as PictureBoxTagData;
+									if(textTag.dataType == "TEXT" && textTag.attribute != "user_defined_text")
 									{
-										string attrStr = tag.attribute;
+										string attrStr = textTag.attribute;
 										string [] toks = attrStr.Split(new char [] {':'});
 										string dataString = nameValuePair[toks[1]] as string;
-										tag.dataString = dataString;
+										textTag.dataString = dataString;
 									}
 								}
 							}

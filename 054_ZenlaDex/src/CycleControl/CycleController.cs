@@ -14,6 +14,11 @@ using System.Drawing;
 using ZenlaDex.VoiceReporting.Integration;
 using LR = ZenlaDex.LanguageResources.LR;
 
+// Patient: the framework patient of PatientStudyList.ThisPatient (ZenlaDex.Clinical.Data has one too).
+using Patient = ZenlaDex.Framework.Patient;
+
+using Utilities = ZenlaDex.Framework.Utilities;
+
 namespace ZenlaDex.CycleControl
 {
    public partial class CycleController : BaseController, ICycleController, IPatientList, IHandle<StudiesRemovedFromWorkListEvent>, IHandle<StudyClosedInWorkListEvent>
@@ -1044,6 +1049,7 @@ namespace ZenlaDex.CycleControl
 
          studyListDialog.ScreenNumber = screenNumber;
          studyListDialog.Text = GetStudyListTitleText(patient);
+         studyListDialog.UpdateStudyList(patient);
 
          ExceptionLogger el = new ExceptionLogger(studyListDialog);
          // ShowDialog blocks until the user closes the dialog. The field keeps pointing at the
@@ -1526,6 +1532,17 @@ namespace ZenlaDex.CycleControl
       private void cycleView_patientSetAsideEvent(object sender, PatientStudyList patient)
       {
          cycleModel.AddSetAsideStudies(patient.StudyList);
+      }
+
+      /// <summary>
+      /// The user closed a patient in the view: it leaves the cycle and tab lists and the next patient becomes active.
+      /// </summary>
+      private void cycleView_patientRemovedEvent(object sender, PatientStudyList patient)
+      {
+         if (patient != null)
+         {
+            RemovePatient(patient, true);
+         }
       }
       #endregion
 

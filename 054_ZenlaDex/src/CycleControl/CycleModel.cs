@@ -1,4 +1,3 @@
-using ZenlaDex.CloseCommands;
 using System.Collections.Generic;
 using System.Collections;
 using ZenlaDex.Framework;
@@ -11,6 +10,9 @@ using System.Linq;
 using System.Globalization;
 using ZenlaDex.DataGrid;
 using ZenlaDex.Pacs.ImageDisplay;
+
+// Patient: the framework patient of PatientStudyList.ThisPatient (ZenlaDex.Clinical.Data has one too).
+using Patient = ZenlaDex.Framework.Patient;
 
 namespace ZenlaDex.CycleControl
 {

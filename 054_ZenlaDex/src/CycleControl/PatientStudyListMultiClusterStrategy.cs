@@ -6,8 +6,10 @@ using System.Linq;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Framework.Study;
 using System.Xml.Linq;
+
+// Patient: the framework patient of PatientStudyList.ThisPatient (ZenlaDex.Clinical.Data has one too).
+using Patient = ZenlaDex.Framework.Patient;
 
 namespace ZenlaDex.CycleControl
 {

@@ -2,78 +2,33 @@ using System;
 
 using System.Collections.Generic;
 
-using System.Windows.Controls;
 using System.Windows.Forms;
 using ZenlaDex;
-using ZenlaDex.ApplicationCore.TextViewer;
-using ZenlaDex.ApplicationCore.TextViewer.Data;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.CycleControl;
-using ZenlaDex.DataAccess;
-using ZenlaDex.Diagnostics;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.ImagingFramework;
-using ZenlaDex.ImagingFramework.ImView;
-using ZenlaDex.ImagingFramework.IControl;
-using ZenlaDex.ImagingFramework.Display;
-using ZenlaDex.ImagingFramework.Display.DisplayDataMarker;
-using ZenlaDex.ImagingFramework.Data;
-using ZenlaDex.ImagingFramework.ContrastFunction;
-using ZenlaDex.ImagingFramework.AnnotationLibrary;
-using ZenlaDex.ImagingFramework.Tools;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Framework.PatientEquality;
-using ZenlaDex.Pacs.ImageDisplay.Dialogs.DisplayKinDescription;
-using ZenlaDex.Pacs.ImageDisplay.DisplayAssistantPlugins.Interfaces;
 using ZenlaDex.Pacs.ImageDisplay.GenericImagingIntegration;
-using ZenlaDex.Pacs.ImageDisplay.GenericImagingIntegration.AnnotationsPersistency;
-using ZenlaDex.Pacs.ImageDisplay.ImageArea;
-using ZenlaDex.Pacs.ImageDisplay.DisplayMenu;
-using ZenlaDex.Pacs.ImageDisplay.DisplayMenu.Interfaces;
-using ZenlaDex.Pacs.ImageDisplay.StudyImageViewerMenu;
-using ZenlaDex.Pacs.ImageDisplay.Utilities;
+using static ZenlaDex.Pacs.ImageDisplay.StudyImageViewerMenu;
 using Quatenex.Healthcare.Impax.Integrations.ViewerPlugin;
-using Quatenex.Healthcare.Impax.Integrations.ViewerPlugin.AnnotationLibrary;
-using Quatenex.Healthcare.Impax.Integrations.ViewerPlugin.Tools;
-using ZenlaDex.Pacs.ImageDisplay.DisplayToolPalette;
+using static ZenlaDex.Pacs.ImageDisplay.DisplayToolPalette;
 using System.Xml.Serialization;
 using System.Globalization;
 using System.Drawing;
-using ZenlaDex.LicenseContainer;
-using ZenlaDex.ImagingFramework.Display.CursorInfo;
-using ZenlaDex.Pacs.ImageDisplay.Histogram;
-using ZenlaDex.Pacs.ImageDisplay.Database;
+using static ZenlaDex.Pacs.ImageDisplay.Histogram;
 using System.Timers;
 using System.Windows;
 using System.IO;
-using ZenlaDex.ImagingFramework.DisplaySet;
-using ZenlaDex.Agfww.SpsListener.DeliverQueryService;
-using ZenlaDex.ClinicalAdmin.ReportingFacility;
-using ZenlaDex.ImagingFramework.Renderer;
-using ZenlaDex.ImagingFramework.DataManager;
 using Quatenex.Healthcare.Impax.Integrations.PluginFramework;
 using ZenlaDex.Configuration;
 using C1.Win.C1FlexGrid;
 using System.Text;
-using ZenlaDex.Pacs.ImageDisplay.DisplayLayout;
-using ZenlaDex.Menu;
-using ZenlaDex.LicenseContainerInterface;
-using ZenlaDex.ImagingFramework.Http;
-using ZenlaDex.ImagingFramework.Displayset;
-using ZenlaDex.Security.Data.System;
 using System.Security.Cryptography;
-using ZenlaDex.ImagingFramework.Displayset.NuclearMedicine.NMVisualization;
-using ZenlaDex.Library;
-using ZenlaDex.ImagingFramework.Tests;
-using ZenlaDex.Pacs.ImageDisplay.ClearCacheEvent;
 using ZenlaDex.Pacs.ImageDisplay.ContextMenu;
 using System.Runtime;
 using ZenlaDex.Instrumentation;
-using ZenlaDex.Pacs.Web.Services.Proxy.ImageDisplayWebService;
-using ZenlaDex.Pacs.ImageDisplay.ImageAreaAmendAssistant;
-using ZenlaDex.PatientToolbar.PatientToolbarSettings;
-using WordMR=Quatenex.Healthcare.Library.MachineReadableKeyValuePair.WordMR;
 
 
 namespace ZenlaDex.Pacs.ImageDisplay {
@@ -100,7 +55,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
                 displayView.RemoveEventHandler(typeof(SyncPacsToReportingListHandler), new SyncPacsToReportingListHandler(this.toolbar_SyncPacsToReportingList));
                 displayView.RemoveEventHandler(typeof(SyncReportingListToPacsHandler), new SyncReportingListToPacsHandler(this.toolbar_SyncReportingListToPacs));
                 displayView.RemoveEventHandler(typeof(SendToCorrectionistHandler), new SendToCorrectionistHandler(this.toolbar_SendToCorrectionist));
-                displayView.RemoveEventHandler(typeof(ZenlaDex.Pacs.ImageDisplay.DisplayStudyNavToolbar.DisplayStudyNavToolbar.ShowText), new ZenlaDex.Pacs.ImageDisplay.DisplayStudyNavToolbar.DisplayStudyNavToolbar.ShowText(this.displayStudyNavToolbar_ShowTextAreaEvent));
+                displayView.RemoveEventHandler(typeof(DisplayStudyNavToolbar.ShowText), new DisplayStudyNavToolbar.ShowText(this.displayStudyNavToolbar_ShowTextAreaEvent));
                 displayView.RemoveEventHandler(typeof(SyncTextAreaReportHandler), new SyncTextAreaReportHandler(this.toolbar_SyncTextAreaReportEvent));
                 displayView.RemoveEventHandler(typeof(ShowStudyList), new ShowStudyList(this.toolbar_ShowStudyList));
                 displayView.RemoveEventHandler(typeof(DisplayMenuForm.ContextActionHandler), new DisplayMenuForm.ContextActionHandler(this.contextActionOccurred));
@@ -182,7 +137,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
                         ImageViewer.AddKeyImagesSetEvent -= this.studyImageViewer_AddKeyImagesSet;
                         ImageViewer.BitmapArrived -= new BitmapArrivedEventHandler(this.studyImageViewer_ImageArrived);
                         ImageViewer.ClearCycleList -= new StudyImageViewer.ClearCycleListEvent(this.studyImageViewer_ClearCycleList);
-                        ImageViewer.ImageDisplayed -= new StudyImageViewer.ImageDisplayedEvent(this.studyImageViewer_ImageDisplayed);
+                        ImageViewer.ImageDisplayed -= new StudyImageViewer.ImageDisplayedEvent(studyImageViewer_ImageDisplayed);
                         ImageViewer.LaunchGII -= new StudyImageViewer.LaunchGIIEvent(this.studyImageViewer_LaunchGII);
                         ImageViewer.LaunchWindowLevelDR -= new StudyImageViewer.LaunchWindowLevelDREvent(this.studyImageViewer_LaunchWindowLevelDR);
                         ImageViewer.LoadHectecUserConfig -= new StudyImageViewer.LoadHectecUserConfigEvent(this.studyImageViewer_LoadHectecUserConfig);
@@ -234,7 +189,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
                 displayView.windowResizedEvent -= new DisplayView.WindowResizedEvent(displayView_windowResizedEvent);
 
                 if (this.ComponentContainer != null) {
-                    ComponentContainer.Controls.Remove(displayView);
+                    ComponentContainer.Controls.Remove((Control)displayView);
                 }
 
                 // The view is removed from its container before it shuts down. It is disposed and

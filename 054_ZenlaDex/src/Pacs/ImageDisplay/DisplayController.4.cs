@@ -8,31 +8,18 @@ using System.Security.Principal;
 using System.Web.Services;
 using System.Windows.Forms;
 using System.Xml.Xsl;
-using QuatenexDictationQube.ServiceAdapter;
 using Quatenex.Healthcare.Impax.Integrations.PluginFramework;
-using Quatenex.Healthcare.Impax.Integrations.VoxarPlugin;
 using Quatenex.Healthcare.Impax.Integrations.ViewerPlugin;
-using QuatenexDictationQube.ServiceAdapter.Common;
-using QuatenexDictationQube.ServiceAdapter.Proxy;
-using ZenlaDex.AuditEventsLib;
 using ZenlaDex.CycleControl;
 using ZenlaDex.StatusBarControl;
 using ZenlaDex.CompositeLayoutChooser;
-using ZenlaDex.ContactList;
-using ZenlaDex.Dictation.Toolbar.Plugin;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Configuration;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.MultiplePrint;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Pacs.DataAccess;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.ImageDisplay.Properties;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.Scripting;
-using ImageViewerInstrumentation;
-using ImageViewerMessages;
 using log4net;
 
 namespace ZenlaDex.Pacs.ImageDisplay
@@ -74,7 +61,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 	    // as it is.
 	    if (e.RightClick == true)
 	      {
-		this.ImageViewer.SetFeatureDetail(e.FeatureScreenNumber,
+		ImageViewer.SetFeatureDetail(e.FeatureScreenNumber,
 						  e.FeatureStudyNumber,
 						  (uint)e.FeatureID);
 		return;
@@ -105,7 +92,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                         // not shown.
                         if (displayModel.CurrentPatient != null)
                         {
-                            GlobalStudyId gsid = this.ImageViewer.GetMasterStudyGsid();
+                            GlobalStudyId gsid = ImageViewer.GetMasterStudyGsid();
 
                             foreach (PacsStudy study in displayModel.CurrentPatient.StudyList)
                             {
@@ -188,11 +175,11 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     return;
 
                 case ImageAreaFeature.DicomHelp:
-                    if (null == this.be)
+                    if (null == this.helpActionEvent)
                     {
                         return;
                     }
-                    this.be(this);
+                    this.helpActionEvent(this);
                     return;
                 case ImageAreaFeature.ResetTextSizeBars:
                     displayView.HideContextToolbars();
@@ -407,17 +394,17 @@ namespace ZenlaDex.Pacs.ImageDisplay
                                     // screen. The inconsistent warning below is offset by the
                                     // study's own screen.
                                     Screen scr = SortedScreen.AllScreens[displayModel.ShowImageDisplayOnWhichScreen];
-                                    // The ba callback brackets the modal dialog, with true before
+                                    // The OnShowConflictDialog callback brackets the modal dialog, with true before
                                     // it and false after it.
-                                    if (ba != null)
+                                    if (OnShowConflictDialog != null)
                                     {
-                                        ba(LR.GetString("LR_INFORMATION"), true);
+                                        OnShowConflictDialog(LR.GetString("LR_INFORMATION"), true);
                                     }
                                     GenericDialog.Show(null, LR.GetString("LR_DEMOGRAPHIC_INFO_NOT_VERIFIABLE"), LR.GetString("LR_INFORMATION"),
                                         GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation, true, scr);
-                                    if (ba != null)
+                                    if (OnShowConflictDialog != null)
                                     {
-                                        ba(LR.GetString("LR_INFORMATION"), false);
+                                        OnShowConflictDialog(LR.GetString("LR_INFORMATION"), false);
                                     }
                                 }
                                 else if (studiesInView[loop].inconsistent == true)
@@ -439,15 +426,15 @@ namespace ZenlaDex.Pacs.ImageDisplay
                                         }
                                         else
                                         {
-                                            if (ba != null)
+                                            if (OnShowConflictDialog != null)
                                             {
-                                                ba(LR.GetString("LR_INFORMATION"), true);
+                                                OnShowConflictDialog(LR.GetString("LR_INFORMATION"), true);
                                             }
                                             GenericDialog.Show(null, LR.GetString("LR_DEMOGRAPHIC_INFO_NOT_CONSISTENT"), LR.GetString("LR_INFORMATION"),
                                                 GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation, true, scr);
-                                            if (ba != null)
+                                            if (OnShowConflictDialog != null)
                                             {
-                                                ba(LR.GetString("LR_INFORMATION"), false);
+                                                OnShowConflictDialog(LR.GetString("LR_INFORMATION"), false);
                                             }
                                         }
                                     }
@@ -798,17 +785,17 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
         private void studyImageViewer_StudyHighlighted(int screenNumber, GlobalStudyId gsid)
         {
-            if (null != bb)
+            if (null != OnStudyHighlighted)
             {
-                bb(this, screenNumber, gsid);
+                OnStudyHighlighted(this, screenNumber, gsid);
             }
         }
 
         private void studyImageViewer_ImageViewerIsEnabled(bool imageViewerIsEnabled)
         {
-            if (null != bc)
+            if (null != OnImageViewerEnabled)
             {
-                bc(ImageViewer.Handle, imageViewerIsEnabled);
+                OnImageViewerEnabled(ImageViewer.Handle, imageViewerIsEnabled);
             }
         }
 
@@ -839,7 +826,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     // This cast throws InvalidCastException if the viewer does not implement
                     // IThumbnailAffineTransform.
                     IThumbnailAffineTransform affine = (IThumbnailAffineTransform)ImageViewer;
-                        chooser = new CompositeLayoutChooser(printerServiceUrl.ToString(), reportServiceUrl.ToString(), affine);
+                        chooser = new ZenlaDex.CompositeLayoutChooser.CompositeLayoutChooser(printerServiceUrl.ToString(), reportServiceUrl.ToString(), affine);
 
                     // Setting the parent form as owner keeps the chooser tied to the main window.
                     chooser.Owner = displayView.ParentForm;

@@ -17,7 +17,6 @@ using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Instrumentation;
 using ZenlaDex.Instrumentation;
 
-using QuatenexPACS.VisusAPI;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {
@@ -760,8 +759,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
         private void keystrokeMessageFilter_helpActionEvent(object sender)
         {
-            if (be != null)
-                be(this);
+            if (helpActionEvent != null)
+                helpActionEvent(this);
         }
 
         #region Display View

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZenlaDex.Scripting;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Scripting;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Clinical.Data;
 
@@ -20,7 +19,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
     /// <summary>
     ///     The view that is used to view the image content.
     /// </summary>
-    public interface IDisplayView : IUserControl, IDisposable, IWin32Window
+    public interface IDisplayView : IUserControl, IDisposable, IWin32Window, IControllerUser
     {
         Font ViewFont { get; set; }
         string UnavailableText { set; }
@@ -36,6 +35,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
         event DisplayView.WindowDestroyingEvent windowDestroyingEvent;
         void RemoveEventHandler(Type eventType, Delegate del);
         event DisplayView.WindowResizedEvent windowResizedEvent;
+
+        /// <summary>
+        /// The container of the display layout with the given name (the viewer, the cycle control, the status bars).
+        /// </summary>
+        Control GetContainer(string componentIdentifier);
+        bool Initialize();
+        void ShutDown();
 
         void HideContextToolbars();
         void ShowContextToolbars();

@@ -11,12 +11,8 @@ using ZenlaDex.Pacs.ImageDisplay.Menu;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {
-    public delegate void RenameSnapshot(PopupMenuContainer sender, SnapshotEventArgs snapshotDetail);
-    public delegate void DeleteSnapshot(PopupMenuContainer sender, SnapshotEventArgs snapshotDetail);
-    public delegate void CommentSnapshot(PopupMenuContainer sender, SnapshotEventArgs snapshotDetail);
-    public delegate void DisableMouseMoveEffect(PopupMenuContainer sender);
-    public delegate void EnableMouseMoveEffect(PopupMenuContainer sender);
-    public delegate void PopupMenuHideDelegate(object sender, PopupMenuHideEventArgs e);
+    // Its delegates (RenameSnapshot, DeleteSnapshot, CommentSnapshot, Disable/EnableMouseMoveEffect, PopupMenuHideDelegate)
+    // are the ones of SnapshotEvents.cs and Popups.cs (sender as object), which SnapshotController's handlers fit.
 
     /// <summary>
     /// Pop-up menu for one snapshot (ssi). Each click hides the menu first, then acts on ssi; if
@@ -218,7 +214,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 // Keyboard input goes to the viewer, so it is turned off while the modal dialog is
                 // open and back on after it. BeginInvoke only queues both calls on the display
                 // control's thread; they do not run at once.
-                ZenlaDex.Pacs.StudyImageViewer.StudyImageViewer viewer = DisplayController.GetStudyImageViewer();
+                StudyImageViewer viewer = DisplayController.GetStudyImageViewer();
                 if (viewer != null)
                     DisplayController.DisplayViewControl.BeginInvoke(
                         (SetViewerKeyboardInteractionEnabled)viewer.SetViewerKeyboardInteractionEnabled, new object[] { false });
@@ -369,7 +365,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 // If the dialogs is not ShowDialog, it is possble not
                 // receive KeyboardInteractionEnable event, so the three alarm tones lasting 10 seconds
                 // appears by mistake.
-                StudyImageViewer.StudyImageViewer viewer = ZenlaDex.Pacs.ImageDisplay.DisplayController.GetStudyImageViewer();
+                StudyImageViewer viewer = ZenlaDex.Pacs.ImageDisplay.DisplayController.GetStudyImageViewer();
                 if (viewer != null)
                     ZenlaDex.Pacs.ImageDisplay.DisplayController.DisplayViewControl.BeginInvoke(
                         (SetViewerKeyboardInteractionEnabled)viewer.SetViewerKeyboardInteractionEnabled, new object[] { false });

@@ -8,10 +8,10 @@ using log4net;
 
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.DataGrid;
-using ZenlaDex.Custom;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
 using ZenlaDex.Pacs.Data;
+using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.LanguageResources;
 

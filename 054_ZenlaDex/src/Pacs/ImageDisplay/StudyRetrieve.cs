@@ -4,13 +4,11 @@ using System.Collections.Generic;
 using log4net;
 
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Imaging.PresentationState.PresentationLUT;
-using ZenlaDex.Pacs.ImageDisplay.Domain;
 using ZenlaDex.Clinical.Data;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {
-    public class StudyRetrieve : ZenlaDex.Framework.IStudyRetrieve
+    public class StudyRetrieve : IStudyRetrieve
     {
         private static readonly log4net.ILog log =
         log4net.LogManager.GetLogger("ZenlaDex.Pacs.ImageDisplay.StudyRetrieve");

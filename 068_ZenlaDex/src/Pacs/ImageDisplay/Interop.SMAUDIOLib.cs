@@ -11,11 +11,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
         RemoveKeyImagesSet,
         ViewKeyImageNoteDescription,
         UpdateKeyImageNoteDescription,
-
-        // Names the display and main controller use for the same events
+        // The names the display (054) and the main controller (041) use for the same events.
         Add = AddKeyImage,
-        KeyImageAdded = AddKeyImage,
-        KeyImageRemoved = RemoveKeyImage,
+        KeyImageAdded = AddKeyImagesSet,
+        KeyImageRemoved = RemoveKeyImagesSet,
         KeyImageUpdated = UpdateKeyImageNoteDescription,
         EditKeyImageNote = UpdateKeyImageNoteDescription,
         KeyImageViewDescription = ViewKeyImageNoteDescription,

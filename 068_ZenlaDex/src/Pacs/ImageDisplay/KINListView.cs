@@ -16,7 +16,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 	{
 		private const int BORDER = 17;
 		private readonly Hashtable keyImageList;
-		private readonly ContextMenu cm;
+		private readonly System.Windows.Forms.ContextMenu cm;
 		private readonly MenuItem removeImage;
 		private readonly MenuItem displayImage;
 		private readonly MenuItem editDescription;
@@ -73,7 +73,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 			removeImage = new MenuItem(LR.GetString("LR_DELETE_IMAGE")) {Index = 4};
 			removeImage.Click += new System.EventHandler(removeImage_Click);
-			cm = new ContextMenu();
+			cm = new System.Windows.Forms.ContextMenu();
 
 			Resize += new EventHandler(KINListView_Resize);
 			MouseEnter += new EventHandler(KINListView_MouseEnter);
@@ -535,7 +535,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				{
 					// The menu's SourceControl identifies which thumbnail was right-clicked, since
 					// one menu is shared by all items.
-					ContextMenu cm = mi.Parent as ContextMenu;
+					System.Windows.Forms.ContextMenu cm = mi.Parent as System.Windows.Forms.ContextMenu;
 					if (cm != null)
 					{
 						KINListItem kinli = cm.SourceControl as KINListItem;
@@ -592,7 +592,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			MenuItem mi = sender as MenuItem;
 			if (mi != null)
 			{
-				ContextMenu cm = mi.Parent as ContextMenu;
+				System.Windows.Forms.ContextMenu cm = mi.Parent as System.Windows.Forms.ContextMenu;
 				if (cm != null)
 				{
 					KINListItem kinli = cm.SourceControl as KINListItem;
@@ -618,7 +618,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			MenuItem mi = sender as MenuItem;
 			if(mi != null)
 			{
-				ContextMenu cm = mi.Parent as ContextMenu;
+				System.Windows.Forms.ContextMenu cm = mi.Parent as System.Windows.Forms.ContextMenu;
 				if(cm != null)
 				{
 					KINListItem kinli = cm.SourceControl as KINListItem;
@@ -654,7 +654,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			MenuItem mi = sender as MenuItem;
 			if(mi != null)
 			{
-				ContextMenu cm = mi.Parent as ContextMenu;
+				System.Windows.Forms.ContextMenu cm = mi.Parent as System.Windows.Forms.ContextMenu;
 				if(cm != null)
 				{
 					KINListItem kinli = cm.SourceControl as KINListItem;
@@ -680,7 +680,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			MenuItem mi = sender as MenuItem;
 			if (mi != null)
 			{
-				ContextMenu cm = mi.Parent as ContextMenu;
+				System.Windows.Forms.ContextMenu cm = mi.Parent as System.Windows.Forms.ContextMenu;
 				if (cm != null)
 				{
 					KINListItem kinli = cm.SourceControl as KINListItem;
