@@ -14,7 +14,6 @@ using System.Windows.Forms;
 using log4net;
 using log4net.Config;
 
-using ZenlaDex.Framework.PluginContract;
 using ZenlaDex.Framework;
 using ZenlaDex.GraphicsResources;
 using ZenlaDex.LanguageResources;

@@ -13,20 +13,16 @@ using System.Windows.Forms;
 using log4net;
 
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Clinical.Data.Orders;
 using ZenlaDex.Clinical.Data.Report;
-using ZenlaDex.Clinical.Data.ClinicalTrial;
 
 using ZenlaDex;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Data.Http;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.CDDlg;
-using ZenlaDex.ExportSeries;
 using ZenlaDex.User.Security.Web.Services.Proxy;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.Pacs.Data.Http.DicomServices;
-using ZenlaDex.Light;
 using ZenlaDex.MediaExportClient;
 using ZenlaDex.Xml.Serialization;
 

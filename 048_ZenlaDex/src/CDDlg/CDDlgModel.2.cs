@@ -8,9 +8,7 @@ using ZenlaDex.MediaExportClient;
 
 
 using System.Windows.Forms;
-using ZenlaDex.Pacs.Import_Export;
 using IMAPI2.Interop;
-using ZenlaDex.TransferDataClient;
 
 namespace ZenlaDex.CDDlg
 {

@@ -12,9 +12,7 @@ using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.User.Data;
 using ZenlaDex.MediaExportClient;
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.ContentLaunch.Client.Shared;
 using IMAPI2.Interop;
-using ZenlaDex.Pacs.Import_Export;
 
 namespace ZenlaDex.CDDlg
 {

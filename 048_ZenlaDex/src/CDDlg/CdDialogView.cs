@@ -3,14 +3,11 @@ using System;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using ZenlaDex.CD.Data;
-using ZenlaDex.CD.UI;
 using ZenlaDex.Pacs.Framework;
 using Crownwood.DotNetMagic.Controls;
 using log4net;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Framework;
-using ZenlaDex.DlgCd;
 using TabControl = Crownwood.DotNetMagic.Controls.TabControl;
 using TabPage = Crownwood.DotNetMagic.Controls.TabPage;
 #endregion

@@ -3,8 +3,6 @@ using System.IO;
 using System.Data.OleDb;
 using System.Collections;
 
-using ZenlaDex.CD.Data;
-using ZenlaDex.CD.UI;
 using log4net;
 using ZenlaDex.Pacs.Framework;
 

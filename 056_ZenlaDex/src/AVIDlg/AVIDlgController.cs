@@ -1,15 +1,8 @@
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
-using ZenlaDex.Framework.Threading;
-using Quatenex.ImPACS.Services;
-using ZenlaDex.ClientApplication.Common;
-using ZenlaDex.Pacs.BusinessRules.Capabilities;
-using ZenlaDex.Pacs.CStore.Framework;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Pacs.Web.Services;
 using ZenlaDex.Pacs.Web.Services.Proxy;
-using ZenlaDex.Runtime.Environment;
 
 namespace ZenlaDex.AVIDlg
 {

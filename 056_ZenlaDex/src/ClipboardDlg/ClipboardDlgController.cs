@@ -1,5 +1,4 @@
 using ZenlaDex.Framework;
-using ZenlaDex.ClientApplication.Common;
 using ZenlaDex.Clinical.Data;
 
 namespace ZenlaDex.ClipboardDlg

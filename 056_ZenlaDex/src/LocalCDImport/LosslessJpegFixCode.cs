@@ -4,17 +4,8 @@ using System.Drawing.Drawing2D;
 using log4net;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Import.Agent;
-using ZenlaDex.Pacs.ImpaxEE.StudyDownload;
-using ZenlaDex.Pacs.ImpaxEE.StudyUpload;
-using ZenlaDex.Pacs.Common;
-using ZenlaDex.Pacs.ImpaxEE.Image;
-using ZenlaDex.Agents.Common;
-using ZenlaDex.Pacs.ImpaxEE.WorkflowEngine;
 
 using Image = System.Drawing.Image;
-using Imaging = ZenlaDex.Pacs.ImpaxEE.Image;
-using ZenlaDex.Pacs.ImpaxEE.Common.Taxonomy;
 
 namespace ZenlaDex.LocalCDImport
 {

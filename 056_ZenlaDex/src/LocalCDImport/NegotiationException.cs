@@ -4,24 +4,10 @@ using System.Windows.Forms;
 
 using Microsoft.Win32;
 
-using Dicom;
 
-using Quatenex.Interop;
-using Quatenex.Security;
-using ZenlaDex.Analytics.Preferences;
-using ZenlaDex.ClientApplication.Common.ExceptionHandling;
-using ZenlaDex.ClientApplication.Common.ExceptionHandling.ExceptionMappers;
-using ZenlaDex.Firefighter;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.GUI.Commons.Dialogs;
-using ZenlaDex.GammaDicomEncryptionCommon;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Pacs.Web.Services;
 using ZenlaDex.Pacs.Web.Services.Proxy;
-using ZenlaDex.Runtime.Environment;
-using ZenlaDex.Util;
-using ZenlaDex.Util.GUI;
-using ZenlaDex.Util.GUI.Import;
 
 namespace ZenlaDex.LocalCDImport
 {

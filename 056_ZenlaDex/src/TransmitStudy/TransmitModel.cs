@@ -10,17 +10,11 @@ using System.Xml.XPath;
 
 using log4net;
 
-using ZenlaDex.ClientApplication.Common;
-using ZenlaDex.Util;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
-using ZenlaDex.Analytics.Preferences;
-using Quatenex.ImPACS.Services;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Pacs.Web.Services;
 using ZenlaDex.Pacs.Web.Services.Proxy;
-using ZenlaDex.AuditServicesFacade;
 using ZenlaDex.Clinical.Data;
 
 namespace ZenlaDex.TransmitStudy

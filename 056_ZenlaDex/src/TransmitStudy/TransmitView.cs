@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using ZenlaDex.LanguageResources;
 using log4net;
-using TransmitModel;
+using static ZenlaDex.TransmitStudy.TransmitModel;
 using ZenlaDex.GraphicsResources;
 using ZenlaDex.Framework;
 #endregion
