@@ -17,6 +17,11 @@ namespace ZenlaDex.CDDlg
         private readonly ZenlaDex.Framework.PatientIdentifier patientIdentifier;
         private static long patientRef = 1000;
 
+        public PatientNode(string globalPatientId, string patientId, string patientName) :
+            this(globalPatientId, patientId, patientName, patientRef++)
+        {
+        }
+
         private PatientNode(string globalPatientId, string patientId, string patientName, long patientRef) :
             base(patientRef, globalPatientId + "|" + patientId + "|" + patientName, "patient")
         {

@@ -70,7 +70,7 @@ namespace ZenlaDex.TransmitStudy
 			{
 				return;
 			}
-			transmitView.SelectionDescription = LR.GetString("LR_TRANSMIT_OBJECTS_TO", transmitModel.NumberOfObjects);
+			transmitView.SelectionDescription = LR.GetString("LR_TRANSMIT_OBJECTS_TO", transmitModel.NumberOfObjects.ToString());
 			transmitView.LastLocationAlias = transmitModel.LastTransmitLocation;
 			using (NetworkManagementService networkManagementService = new NetworkManagementService())
 			{
