@@ -25,6 +25,13 @@ namespace ZenlaDex.LocalCDImport
 
 	    public const int STATION_NAME_TAG = 0x0008 * 0x10000 + 0x1010;
 
+	    // The names the import controller uses for the same codes and tags.
+	    public const int NOT_PRESENT = ELEMENT_NOT_PRESENT;
+	    public const int DTK_REFERENCED_FILE_ID_TAG = REFERENCED_FILE_ID_TAG;
+	    public const int DTK_REFERENCED_SOP_CLASS_UID_IN_FILE_TAG = REFERENCED_SOP_CLASS_UID_IN_FILE_TAG;
+	    public const int DTK_STATION_NAME_TAG = STATION_NAME_TAG;
+	    public const int STUDY_INSTANCE_UID_TAG = STUDY_UID_TAG;
+
 	    /// <summary>
 	    /// Implementation class UIDs as they appear in the file meta header; compare them with the
 	    /// string filled in by copy_meta_implementation_class_uid.
