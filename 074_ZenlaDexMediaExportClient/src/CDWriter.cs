@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using log4net;
 
@@ -71,6 +72,24 @@ namespace ZenlaDex.MediaExportClient
 
         public CDWriter()
         {
+        }
+
+        /// <summary>
+        /// Burns the prepared folders (one per disc) the given number of times on the drive, then
+        /// has the export server drop the job. The disc creator's notices are passed on through
+        /// this writer's events.
+        /// </summary>
+        public void Burn(string drive, DirectoryInfo[] cdsToBurn, int copies, long jobRef, Uri webServiceUri)
+        {
+            log.Debug("Burn: burning " + cdsToBurn.Length + " disc(s), " + copies + " copies, on drive " + drive);
+            DataCDCreator creator = new DataCDCreator(ImapiProvider.Instance.GetDiscMaster());
+            creator.CdsToBurn = cdsToBurn;
+            creator.CopiesToBurn = copies;
+            creator.onBurnDiscInProgress += new DataCDCreator.BurnDiscInProgress(NotifyBurnProgress);
+            creator.onBurnDiscCompleted += new DataCDCreator.BurnDiscCompleted(NotifyBurnDiscComplete);
+            creator.onBurnCopyCompleted += new DataCDCreator.BurnCopyCompleted(NotifyBurnCopyComplete);
+            creator.onBurnOperationCompleted += new DataCDCreator.BurnOperationCompleted(creator_onBurnOperationCompleted);
+            creator.CreateCD(drive, jobRef, webServiceUri);
         }
         /// <summary>
         /// this function will notify any caller registered to via burnUpdateEvent.
