@@ -106,8 +106,7 @@ namespace ZenlaDex.PrintDlg
 		}
 
 		/// <summary>
-		/// Prints the studies; the view passes RequestRefTypeEnum.None, which means the studies
-		/// the model was made with.
+		/// Prints the studies the model was made with, at the level the view names.
 		/// </summary>
 		public bool PrintObjects( RequestRefTypeEnum refType,
 			long grayscalePrinterAeRef, long grayscalePresetRef,
@@ -122,7 +121,7 @@ namespace ZenlaDex.PrintDlg
 			try
 			{
 				return this.printerService.PrintObjectsUsingOverrides( this.refList,
-					refType == RequestRefTypeEnum.None ? RequestRefTypeEnum.Study : refType,
+					refType,
 					grayscalePrinterAeRef, grayscalePresetRef, colourPrinterAeRef, colourPresetRef,
 					grayscaleOrientation, colourOrientation, grayscaleFormat, colourFormat,
 					grayscaleFilmSize, colourFilmSize, numCopies, splitColour,
