@@ -14,6 +14,8 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
+#include <dirent.h>
 
 #define SUCCESS 0
 #define ERROR 1
@@ -164,6 +166,33 @@ static void read_elements(dataset *d, const unsigned char *b, size_t pos, size_t
     }
 }
 
+/* Disc file names are matched without regard to case (the callers name "Dicomdir" for DICOMDIR). */
+static FILE *open_any_case(char *path)
+{
+    FILE *f = fopen(path, "rb");
+    char *p, *slash;
+    if (f) return f;
+    for (p = path + (path[0] == '/'); *p; p = slash + 1) {
+        DIR *d;
+        struct dirent *e;
+        char saved;
+        slash = strchr(p, '/');
+        if (!slash) slash = p + strlen(p);
+        saved = *slash; *slash = 0;
+        if (p > path) p[-1] = 0;
+        d = opendir(p > path ? (p - 1 == path ? "/" : path) : ".");
+        if (p > path) p[-1] = '/';
+        if (d) {
+            while ((e = readdir(d)) != NULL)
+                if (!strcasecmp(e->d_name, p)) { memcpy(p, e->d_name, strlen(p)); break; }
+            closedir(d);
+        }
+        *slash = saved;
+        if (!saved) break;
+    }
+    return fopen(path, "rb");
+}
+
 static unsigned char *read_file(const char *path_in, size_t *size)
 {
     char path[1024];
@@ -171,7 +200,7 @@ static unsigned char *read_file(const char *path_in, size_t *size)
     unsigned char *b;
     long s;
     snprintf(path, sizeof path, "%s", path_in); to_slash(path);
-    f = fopen(path, "rb");
+    f = open_any_case(path);
     if (!f) return NULL;
     fseek(f, 0, SEEK_END); s = ftell(f); fseek(f, 0, SEEK_SET);
     b = malloc(s > 0 ? (size_t)s : 1);
