@@ -147,6 +147,8 @@ namespace ZenlaDex.Pacs.Data {
 
             private global::System.Data.DataColumn columnDataFormat;
 
+            private global::System.Data.DataColumn columnType;
+
             private global::System.Data.DataColumn columnDicomTag;
 
             private global::System.Data.DataColumn columnConstraintSeperator;
@@ -199,6 +201,13 @@ namespace ZenlaDex.Pacs.Data {
             public global::System.Data.DataColumn DataFormatColumn {
                 get {
                     return this.columnDataFormat;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn TypeColumn {
+                get {
+                    return this.columnType;
                 }
             }
 
@@ -275,6 +284,7 @@ namespace ZenlaDex.Pacs.Data {
                 this.columnClass = base.Columns["Class"];
                 this.columnName = base.Columns["Name"];
                 this.columnDataFormat = base.Columns["DataFormat"];
+                this.columnType = base.Columns["Type"];
                 this.columnDicomTag = base.Columns["DicomTag"];
                 this.columnConstraintSeperator = base.Columns["ConstraintSeperator"];
             }
@@ -287,6 +297,8 @@ namespace ZenlaDex.Pacs.Data {
                 base.Columns.Add(this.columnName);
                 this.columnDataFormat = new global::System.Data.DataColumn("DataFormat", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnDataFormat);
+                this.columnType = new global::System.Data.DataColumn("Type", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnType);
                 this.columnDicomTag = new global::System.Data.DataColumn("DicomTag", typeof(int), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnDicomTag);
                 this.columnConstraintSeperator = new global::System.Data.DataColumn("ConstraintSeperator", typeof(string), null, global::System.Data.MappingType.Element);
@@ -401,6 +413,21 @@ namespace ZenlaDex.Pacs.Data {
                 }
                 set {
                     this[this.tableDataDictionary.DataFormatColumn] = value;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public string Type {
+                get {
+                    try {
+                        return ((string)(this[this.tableDataDictionary.TypeColumn]));
+                    }
+                    catch (global::System.InvalidCastException e) {
+                        throw new global::System.Data.StrongTypingException("The value for column \'Type\' in table \'DataDictionary\' is DBNull.", e);
+                    }
+                }
+                set {
+                    this[this.tableDataDictionary.TypeColumn] = value;
                 }
             }
 
