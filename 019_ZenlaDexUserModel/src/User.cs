@@ -7,7 +7,6 @@ using log4net;
 using System.Reflection;
 using ZenlaDex.Framework.Rest.Linq;
 using ZenlaDex.Framework.Web.Rest;
-using ZenlaDex.Framework.Logging;
 
 namespace ZenlaDex.User.Model
 {

@@ -11,7 +11,6 @@ using log4net;
 
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Data;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.WorkListConstraints;
 using ZenlaDex.Security.AccessControl.Data;

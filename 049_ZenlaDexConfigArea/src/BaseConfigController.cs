@@ -9,9 +9,7 @@ using ZenlaDex.LanguageResources;
 using System.Resources;
 using System.Security.Authentication;
 using System.Xml.Serialization;
-using ZenlaDex.UI.Controls;
 using WorklistPriorityGroupingRule = ZenlaDex.Pacs.Data.WorklistPriorityGroupingRule;
-using ZenlaDex.Framework.TaskAllocation;
 namespace ZenlaDex.ConfigArea
 {
 	/// <summary>

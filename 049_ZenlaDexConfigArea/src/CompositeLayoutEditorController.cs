@@ -2,10 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using ZenlaDex.ConfigArea.Services;
-using ZenlaDex.ImageMgtUI.HtmlBrowser;
-using ZenlaDex.Common.Exceptions;
-using ZenlaDex.ImageMgtUI;
-using ZenlaDex.ImageMgtUI.DicomPlayback;
 using ZenlaDex.Pacs.Data;
 
 

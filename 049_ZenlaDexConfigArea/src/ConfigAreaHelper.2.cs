@@ -15,7 +15,7 @@ using log4net;
 
 namespace ZenlaDex.ConfigArea
 {
-	public class ConfigAreaHelper
+	public partial class ConfigAreaHelper
 	{
 
 		#region Constants
@@ -95,40 +95,6 @@ namespace ZenlaDex.ConfigArea
 				return true;
 			}
 			return false;
-		}
-
-		/// <summary>
-		/// Handle non-fatal error exceptions occuring while attempting to SetSticky against a policy setting
-		/// </summary>
-		/// <param name="e"></param>
-		public static void HandleSetStickyException(Exception e)
-		{
-			// The full stack trace is logged, at Warn level, only when debug logging is on;
-			// otherwise just the message is logged.
-			if (log.IsDebugEnabled)
-			{
-				log.Warn("A non-fatal error occurred while attempting to set sticky preferences\r\n" + e.StackTrace);
-			}
-			else
-			{
-		        log.Warn("A non-fatal error occurred while attempting to set sticky preferences: " + e.Message + "; setting the log level to DEBUG will produce a complete stack trace");
-			}
-		}
-
-		/// <summary>
-		/// Handle non-fatal error exceptions occuring while attempting to ShutDown the configuration area
-		/// </summary>
-		/// <param name="e"></param>
-		public static void HandleShutDownException(Exception e)
-		{
-			if (log.IsDebugEnabled)
-			{
-				log.Warn("A non-fatal error occurred while attempting to shut down the configuration area\r\n" + e.StackTrace);
-			}
-			else
-			{
-				log.Warn("A non-fatal error occurred while attempting to shut down the configuration area: " + e.Message + "; setting the log level to DEBUG will produce a complete stack trace");
-			}
 		}
 
 		/// <summary>

@@ -11,7 +11,7 @@ namespace ZenlaDex.ConfigArea
 	/// Static helpers that turn a failure into a localized message and pass it to the shared client
 	/// exception handler, so callers do not each build the wrapper themselves.
 	/// </summary>
-	public class ConfigAreaHelper
+	public partial class ConfigAreaHelper
 	{
 		/// <summary>
 		/// Used from ShutDown catch blocks, so a failing shutdown ends in a message rather than an

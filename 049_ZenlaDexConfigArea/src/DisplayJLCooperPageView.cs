@@ -9,7 +9,6 @@ using log4net;
 
 using ZenlaDex;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Rules;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.User.Data;

@@ -7,10 +7,9 @@ using ZenlaDex.LanguageResources;
 using log4net;
 
 
-using ZenlaDex.Client.Core.Data.StationContainerCustomData;
+using static ZenlaDex.Client.Core.Data.StationContainerCustomData;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.MessageArea;
 using System.Drawing.Printing;
 
 namespace ZenlaDex.ConfigArea

@@ -7,9 +7,7 @@ using System.Text;
 using ZenlaDex.Framework;
 using log4net;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.SDK;
 using ZenlaDex.Security;
-using ZenlaDex.SystemParameters;
 
 namespace ZenlaDex.ConfigArea
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using log4net;
-using ZenlaDex.ConfigArea.Properties;
 using ZenlaDex.ConfigArea.ServiceAgents;
 using ZenlaDex.User.Administration.Web.Services.Proxy;
 

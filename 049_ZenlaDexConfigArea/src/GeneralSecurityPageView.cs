@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using ZenlaDex.Facade.Exceptions;
 using ZenlaDex.Framework;
 namespace ZenlaDex.ConfigArea
 {

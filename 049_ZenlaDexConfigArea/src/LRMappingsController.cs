@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Data;
 using System.Windows.Forms;
 using ZenlaDex.Framework;
-using ZenlaDex.Model;
 using log4net;
 
 namespace ZenlaDex.ConfigArea

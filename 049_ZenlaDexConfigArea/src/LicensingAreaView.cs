@@ -4,7 +4,6 @@ using ZenlaDex.LanguageResources;
 using ZenlaDex.Framework;
 using Quatenex.FentaRa.UI.WinForms.CooperControls.XPander;
 using log4net;
-using ZenlaDex.Security.Data;
 using ZenlaDex.Pacs.Data;
 using System.Security.Cryptography;
 

@@ -6,7 +6,6 @@ using ZenlaDex.Framework;
 using ZenlaDex.Security;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Clinical;
-using ZenlaDex.Clinical.Model;
 
 
 namespace ZenlaDex.ConfigArea

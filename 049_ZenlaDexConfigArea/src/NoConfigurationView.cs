@@ -87,7 +87,7 @@ namespace ZenlaDex.ConfigArea
 	
 		
 		Hashtable containerHashtable = new Hashtable();
-         private List<ZenlaDex.Data.ContainerMapping> containerMappingList = new List<ZenlaDex.Data.ContainerMapping>();
+         private List<ZenlaDex.Clinical.Data.ContainerMapping> containerMappingList = new List<ZenlaDex.Clinical.Data.ContainerMapping>();
 		#endregion
 		public NoConfigurationView(NoConfigurationModel noConfigurationModel)
 		{
@@ -724,7 +724,7 @@ namespace ZenlaDex.ConfigArea
 					Row row = workstationIPGrid.Rows.Add();
 					int hashCode = row.GetHashCode();
 					row.UserData = hashCode;
-					ZenlaDex.Data.ContainerMapping mapping = new ZenlaDex.Data.ContainerMapping {ContainerName = modifiedList[0].ToString(),ContainerID = modifiedList[1].ToString(),StartIPAddress = modifiedList[2].ToString(),EndIPAddress = modifiedList[3].ToString()};
+					ZenlaDex.Clinical.Data.ContainerMapping mapping = new ZenlaDex.Clinical.Data.ContainerMapping {ContainerName = modifiedList[0].ToString(),ContainerID = modifiedList[1].ToString(),StartIPAddress = modifiedList[2].ToString(),EndIPAddress = modifiedList[3].ToString()};
 					// True only for the first row added after the default row; the list is then
 					// emptied so it holds exactly the rows below the default. With Rows.Fixed = 1
 					// this is the moment Rows.Count reaches 3.
@@ -811,7 +811,7 @@ namespace ZenlaDex.ConfigArea
 		{
 			try
 			{
-				ZenlaDex.Data.ContainerMapping defaultIPScope = new ZenlaDex.Data.ContainerMapping();
+				ZenlaDex.Clinical.Data.ContainerMapping defaultIPScope = new ZenlaDex.Clinical.Data.ContainerMapping();
 				//stops the user from deleting the default ip range row
 				StationConfigAgent agent = new StationConfigAgent();
 				agent.Initialize();
@@ -827,7 +827,7 @@ namespace ZenlaDex.ConfigArea
 						defaultIPScope.EndIPAddress = LR.GetString("LR_DEFAULT");
 					}
 				}
-				ZenlaDex.Data.ContainerMapping mapping = new ZenlaDex.Data.ContainerMapping {ContainerName = workstationIPGrid[workstationIPGrid.Row,0].ToString(),ContainerID = workstationIPGrid[workstationIPGrid.Row,1].ToString(),StartIPAddress = workstationIPGrid[workstationIPGrid.Row,2].ToString(),EndIPAddress = workstationIPGrid[workstationIPGrid.Row,3].ToString()};
+				ZenlaDex.Clinical.Data.ContainerMapping mapping = new ZenlaDex.Clinical.Data.ContainerMapping {ContainerName = workstationIPGrid[workstationIPGrid.Row,0].ToString(),ContainerID = workstationIPGrid[workstationIPGrid.Row,1].ToString(),StartIPAddress = workstationIPGrid[workstationIPGrid.Row,2].ToString(),EndIPAddress = workstationIPGrid[workstationIPGrid.Row,3].ToString()};
 				if(mapping.Equals(defaultIPScope))
 				{
 					// The default row is reselected and left in place; nothing is marked dirty.
@@ -882,7 +882,7 @@ namespace ZenlaDex.ConfigArea
 				containerMappingList.Clear();
 				for (int rowCount = workstationIPGrid.Rows.Fixed + 1; rowCount <= workstationIPGrid.Rows.Count - 1 ; rowCount++)
 				{
-					ZenlaDex.Data.ContainerMapping mapping = new ZenlaDex.Data.ContainerMapping {ContainerName = workstationIPGrid[rowCount,0].ToString(),ContainerID = workstationIPGrid[rowCount,1].ToString(),StartIPAddress = workstationIPGrid[rowCount,2].ToString(),EndIPAddress = workstationIPGrid[rowCount,3].ToString()};
+					ZenlaDex.Clinical.Data.ContainerMapping mapping = new ZenlaDex.Clinical.Data.ContainerMapping {ContainerName = workstationIPGrid[rowCount,0].ToString(),ContainerID = workstationIPGrid[rowCount,1].ToString(),StartIPAddress = workstationIPGrid[rowCount,2].ToString(),EndIPAddress = workstationIPGrid[rowCount,3].ToString()};
 					if (!containerMappingList.Contains(mapping))
 					{	
 						containerMappingList.Add(mapping);
@@ -1026,7 +1026,7 @@ namespace ZenlaDex.ConfigArea
 					containerMappingList.Clear();
 					for (int rowCount = workstationIPGrid.Rows.Fixed + 1; rowCount <= workstationIPGrid.Rows.Count - 1 ; rowCount++)
 					{
-						ZenlaDex.Data.ContainerMapping mapping = new ZenlaDex.Data.ContainerMapping {ContainerName = workstationIPGrid[rowCount,0].ToString(),ContainerID = workstationIPGrid[rowCount,1].ToString(),StartIPAddress = workstationIPGrid[rowCount,2].ToString(),EndIPAddress = workstationIPGrid[rowCount,3].ToString()};
+						ZenlaDex.Clinical.Data.ContainerMapping mapping = new ZenlaDex.Clinical.Data.ContainerMapping {ContainerName = workstationIPGrid[rowCount,0].ToString(),ContainerID = workstationIPGrid[rowCount,1].ToString(),StartIPAddress = workstationIPGrid[rowCount,2].ToString(),EndIPAddress = workstationIPGrid[rowCount,3].ToString()};
 						containerMappingList.Add(mapping);
 					}
 					int startRow = workstationIPGrid.Rows.Fixed + 1;
@@ -1156,7 +1156,7 @@ namespace ZenlaDex.ConfigArea
 				}
 				for (int rowCount = workstationIPGrid.Rows.Fixed + 1; rowCount <= workstationIPGrid.Rows.Count - 1 ; rowCount++)
 				{
-					ZenlaDex.Data.ContainerMapping mapping = new ZenlaDex.Data.ContainerMapping {ContainerName = workstationIPGrid[rowCount,0].ToString(),ContainerID = workstationIPGrid[rowCount,1].ToString(),StartIPAddress = workstationIPGrid[rowCount,2].ToString(),EndIPAddress = workstationIPGrid[rowCount,3].ToString()};
+					ZenlaDex.Clinical.Data.ContainerMapping mapping = new ZenlaDex.Clinical.Data.ContainerMapping {ContainerName = workstationIPGrid[rowCount,0].ToString(),ContainerID = workstationIPGrid[rowCount,1].ToString(),StartIPAddress = workstationIPGrid[rowCount,2].ToString(),EndIPAddress = workstationIPGrid[rowCount,3].ToString()};
 					// The check is against containerList, not containerMappingList, so every
 					// non-default row is added here.
 					if (!containerList.Contains(mapping))

@@ -1,8 +1,6 @@
 using System.Security.Permissions;
 
 using log4net;
-using ZenlaDex.LR;
-using ZenlaDex.Common.Data.Diagnostics.Constants;
 namespace ZenlaDex.ConfigArea
 {
     partial class OperationLRMapEntries

@@ -1,4 +1,5 @@
 using System;
+using ZenlaDex.ConfigArea.Model;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;

@@ -1,4 +1,5 @@
 using System;
+using ZenlaDex.ConfigArea.Model;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

@@ -6,14 +6,8 @@ using System.Windows.Forms;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using Quatenex.FentaRa.UI.WinForms.CooperControls.XPander;
 using ZenlaDex;
-using ZenlaDex.ColorManagement.Data.Model;
-using ZenlaDex.ConfigArea.ConfigManager;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Data.Model;
-using ZenlaDex.GUI.Utils;
-using ZenlaDex.Utils;
 using LanguageResources = ZenlaDex.LanguageResources.LR;
-using ConfirmDialog = ZenlaDex.GUI.UserControls.ConfirmDialog;
 
 #endregion
 

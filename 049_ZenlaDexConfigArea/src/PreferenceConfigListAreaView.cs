@@ -9,8 +9,6 @@ using ZenlaDex.GraphicsResources;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.HelpWindowHelper;
-using ZenlaDex.UI.Controls;
 using log4net;
 
 namespace ZenlaDex.ConfigArea

@@ -17,8 +17,6 @@ using System.Data;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Framework;
 
-using Quatenex.FentaRa.UI.Activities;
-using Quatenex.FentaRa.UI.Logging;
 using System.Runtime.Serialization;
 using System.Configuration;
 

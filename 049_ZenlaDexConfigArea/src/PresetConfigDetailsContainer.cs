@@ -7,7 +7,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using log4net;
-using QuatenexGraphicsSolutionsIMS.MagicLibraryDotNet;
 
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Framework;

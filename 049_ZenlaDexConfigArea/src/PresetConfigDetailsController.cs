@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Forms.Integration;
 
 namespace ZenlaDex.ConfigArea
 {

@@ -4,7 +4,6 @@ namespace ZenlaDex.ConfigArea
 
     using ZenlaDex.Framework;
     using ZenlaDex.Pacs.Data;
-    using ZenlaDex.ConfigArea.Services.MagicBinding;
     using System;
     using System.ComponentModel;
     using System.Drawing;

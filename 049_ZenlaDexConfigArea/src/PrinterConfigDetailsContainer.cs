@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.Drawing;
 using ZenlaDex.Framework;
-using ZenlaDex.DataSets;
 using ZenlaDex.Pacs.Data;
 using log4net;
 using ZenlaDex.LanguageResources;

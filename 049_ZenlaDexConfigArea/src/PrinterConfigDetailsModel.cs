@@ -2,7 +2,6 @@ namespace ZenlaDex.ConfigArea
 {
     using ZenlaDex.ConfigArea.ServiceAgents;
     using ZenlaDex.Framework;
-    using ZenlaDex.Framework.Data;
     using ZenlaDex.Framework.Services;
     using ZenlaDex.Pacs.Data;
     using log4net;

@@ -8,7 +8,6 @@ namespace ZenlaDex.ConfigArea
 {
     using System;
 
-    using ZenlaDex.Spi;
 
     /// <summary>
     /// Coordinates the printer configuration screen. It owns the parent model, the view, the

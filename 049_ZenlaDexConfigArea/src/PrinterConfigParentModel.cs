@@ -3,7 +3,6 @@ namespace ZenlaDex.ConfigArea
     using System;
 
     using ZenlaDex.ConfigArea.ServiceAgents;
-    using ZenlaDex.Framework.Data;
     using ZenlaDex.Framework.Services;
     using ZenlaDex.Pacs.Data;
 

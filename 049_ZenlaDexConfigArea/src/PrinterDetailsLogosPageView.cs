@@ -13,8 +13,6 @@ using ZenlaDex;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.Pacs.Web.Proxies;
-using ZenlaDex.ClientSession;
 
 
 namespace ZenlaDex.ConfigArea

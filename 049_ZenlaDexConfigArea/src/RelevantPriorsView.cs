@@ -9,9 +9,7 @@ using C1.Win.C1FlexGrid;
 using log4net;
 using ZenlaDex.ConfigArea.ServiceAgents;
 using ZenlaDex.Framework;
-using ZenlaDex.Utility;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.Utility.GlobalEventsManager;
 
 namespace ZenlaDex.ConfigArea
 {

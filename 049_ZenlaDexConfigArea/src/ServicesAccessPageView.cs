@@ -7,11 +7,10 @@ using ZenlaDex.LanguageResources;
 using log4net;
 
 using ZenlaDex.Framework;
-using ZenlaDex.MessageArea;
 using System.Text;
 using System.Net.Mime;
 using C1.Win.C1FlexGrid;
-using ZenlaDex.Client.Core.Data.StationContainerCustomData;
+using static ZenlaDex.Client.Core.Data.StationContainerCustomData;
 using System.Data;
 using System.ComponentModel;
 using System.Linq;

@@ -78,7 +78,7 @@ namespace ZenlaDex.ConfigArea
 
         public override bool Initialize()
         {
-            Model.StationConfigAgent stationConfigAgent = new Model.StationConfigAgent();
+            ServiceAgents.StationConfigAgent stationConfigAgent = new ServiceAgents.StationConfigAgent();
             stationConfigAgent.Initialize();
 
             stationConfigDetailsModel = new StationConfigDetailsModel(stationConfigAgent);

@@ -6,7 +6,6 @@ using ZenlaDex;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.GraphicsResources;
-using ZenlaDex.UAT;
 
 namespace ZenlaDex.ConfigArea
 {

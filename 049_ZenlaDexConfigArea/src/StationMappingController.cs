@@ -4,7 +4,7 @@ using System.Linq;
 using System.Net;
 using ZenlaDex.ConfigArea.ServiceAgents;
 using ZenlaDex.Data;
-using ZenlaDex.Extensions;
+using ZenlaDex.Clinical.Data;
 
 namespace ZenlaDex.ConfigArea
 {

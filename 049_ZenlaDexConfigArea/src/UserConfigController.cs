@@ -6,7 +6,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using ZenlaDex.Framework;
-using ZenlaDex.Security.Data.QuatenexASPNet;
 
 using ZenlaDex.User.Data;
 

@@ -5,7 +5,6 @@ using System.Data;
 using System.Windows.Forms;
 using Quatenex.FentaRa.UI.WinForms.CooperControls.XPander;
 using Crownwood.Magic.Controls;
-using ZenlaDex.ConfigArea.Properties;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using TabControl = Crownwood.Magic.Controls.TabControl;

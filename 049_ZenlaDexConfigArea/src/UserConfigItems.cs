@@ -4,16 +4,13 @@ using System.Collections.Generic;
 using Crownwood.Magic.Controls;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ZenlaDex.ApplicationFramework.UI.Controls;
 using System.Xml;
 using System.Web;
-using ZenlaDex.ApplicationFramework;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs;
 using ZenlaDex;
 using ZenlaDex.Framework;
 using System.Text.RegularExpressions;
-using ZenlaDex.Framework.Data.Pacs;
 
 namespace ZenlaDex.ConfigArea
 {

@@ -3,21 +3,12 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Quatenex.Framework.UserConfig;
 
-using ZenlaDex.Clinical.User.Model;
-using ZenlaDex.Clinical.User.Web.Services.Proxy;
 using ZenlaDex.ConfigArea.ServiceAgents;
-using ZenlaDex.Framework.Data;
-using ZenlaDex.Framework.Model;
-using ZenlaDex.Framework.UI.ConfigTab;
 using ZenlaDex.GraphicsResources;
-using ZenlaDex.Security.GuiFramework;
 using ZenlaDex.User.Administration.Web.Services.Proxy;
 using ZenlaDex.User.Data;
 using ZenlaDex.User.Security.Web.Services.Proxy;
-using ZenlaDex.User.Services.Administration.Proxy.v_1_0;
-using ZenlaDex.WebServiceProxy;
 using ZenlaDex.User.Web.Services.Proxy;
 
 namespace ZenlaDex.ConfigArea

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ZenlaDex.UAT;
 using ZenlaDex.Framework;
 
 namespace ZenlaDex.ConfigArea

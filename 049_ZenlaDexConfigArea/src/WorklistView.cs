@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using ZenlaDex.Framework;
-using ZenlaDex.CommonAppGui;
 using System.Data;
 using ZenlaDex;
 using ZenlaDex.ConfigArea;
@@ -11,7 +10,6 @@ using ZenlaDex.Pacs.Framework;
 using ZenlaDex.LanguageResources;
 using log4net;
 
-using ZenlaDex.RD.Framework;
 using ZenlaDex.Ris.Framework;
 
 namespace ZenlaDex.ConfigArea

@@ -2,7 +2,7 @@ namespace ZenlaDex.ConfigArea
 {
     using ZenlaDex.Framework;
     using ZenlaDex.Pacs.Framework;
-    using ZenlaDex.User.Data.RoleData;
+    using static ZenlaDex.User.Data.RoleData;
     using Crownwood.Magic.Controls;
     using log4net;
     using System;

@@ -5,7 +5,6 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
 
     using ZenlaDex.LanguageResources;
     using ZenlaDex.Framework;
-    using ZenlaDex.Framework.Utils;
     using ZenlaDex.Pacs.Framework;
     using ZenlaDex.Threading;
 

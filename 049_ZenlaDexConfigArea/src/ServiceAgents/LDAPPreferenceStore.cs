@@ -3,7 +3,6 @@ using System.Collections;
 using System.Xml;
 using ZenlaDex.Cache;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Data.Model;
 using ZenlaDex.LanguageResources;
 using log4net;
 

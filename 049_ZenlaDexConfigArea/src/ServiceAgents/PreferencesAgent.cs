@@ -5,9 +5,6 @@ using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using ZenlaDex.Threading;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Data;
-using ZenlaDex.ServiceAgents.Interfaces;
-using ZenlaDex.Security.Data;
 
 using log4net;
 using ZenlaDex.LanguageResources;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Xml.Serialization;
-using ZenlaDex.Log;
 using System.Collections;
 using System.Windows;
 using ZenlaDex;

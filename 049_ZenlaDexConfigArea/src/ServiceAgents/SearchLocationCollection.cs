@@ -6,12 +6,8 @@ using System.Xml.Serialization;
 
 using ZenlaDex.User.Model;
 using ZenlaDex.User.Data;
-using ZenlaDex.Framework.Data;
-using ZenlaDex.Framework.Model;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Security.Data;
 using ZenlaDex.Clinical.Data;
-using impax.graphic.util;
 
 
 namespace ZenlaDex.ConfigArea.ServiceAgents

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using ZenlaDex.Framework.WPFUtilities;
 using System.Windows.Input;
 
 namespace ZenlaDex.ConfigArea.Services

@@ -1,10 +1,8 @@
-using ZenlaDex.NotificationFramework.Services;
 using log4net;
 
 using System.Windows.Forms;
 using ZenlaDex.ConfigArea;
 
-using ZenlaDex.Framework.Configuration.Services;
 
 namespace ZenlaDex.ConfigArea.impax_client_config_services
 {

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Reflection;
 using ZenlaDex.DirectoryServices.Linq;
 using log4net;
-using ZenlaDex.Framework.Logging;
 namespace ZenlaDex.User.Model.Import.Commands
 {
     public class RenameRole : IImportCommand

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ZenlaDex.User.Model.Import;
 using ZenlaDex.ConfigArea.Services.ViewModel;
-using ZenlaDex.UAT;
 
 namespace ZenlaDex.ConfigArea.Services.Commands
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
-using ZenlaDex.ConfigArea.Services.Helpers;
 using ZenlaDex.ConfigArea.Services.ViewModel;
 using ZenlaDex.User.Model.Import;
 
@@ -11,12 +10,21 @@ namespace ZenlaDex.ConfigArea.Services.Model
 {
     public class ImportDocumentModel : IImportModel
     {
+        private readonly string importFilename;
+
         public ImportDocumentModel(string importFilename)
         {
+            this.importFilename = importFilename;
             Nodes = new ObservableCollection<ITreeNode> { Create(importFilename) };
         }
 
         public ObservableCollection<ITreeNode> Nodes { get; private set; }
+
+        public void Refresh()
+        {
+            Nodes.Clear();
+            Nodes.Add(Create(importFilename));
+        }
 
         static ITreeNode Create(string fileName)
         {

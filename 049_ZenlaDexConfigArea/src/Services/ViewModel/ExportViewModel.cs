@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Input;
-using ZenlaDex.Framework.WPFUtilities;
 using ZenlaDex.User.Model;
 using ZenlaDex.User.Model.Export;
 

@@ -7,8 +7,6 @@ using Crownwood.Magic.Docking;
 using Crownwood.Magic.Collections;
 using ZenlaDex;
 using ZenlaDex.Tree;
-using ZenlaDex.Presentation;
-using ZenlaDex.Utilities;
 using ZenlaDex.User.Data;
 using log4net;
 

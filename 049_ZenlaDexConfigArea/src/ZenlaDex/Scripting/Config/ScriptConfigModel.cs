@@ -4,7 +4,6 @@ using System.Collections;
 using ZenlaDex;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.Util;
 using ZenlaDex.Scripting;
 
 

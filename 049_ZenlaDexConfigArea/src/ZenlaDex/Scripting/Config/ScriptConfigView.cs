@@ -27,7 +27,7 @@ namespace ZenlaDex.Scripting.Config
 		private System.Windows.Forms.Label labelTooltip;
 		private System.Windows.Forms.Label labelWizardCode;
 		private System.Windows.Forms.RichTextBox textBoxCode;
-		private ZenlaDex.Scripting.Config.ScriptButton scriptValues;
+		private ZenlaDex.Scripting.ScriptButton scriptValues;
         private System.Windows.Forms.TextBox textBoxDisplayText;
 		private System.Windows.Forms.TextBox textBoxErrors;
 		private System.Windows.Forms.TextBox textBoxScriptName;

@@ -1,0 +1,6 @@
+namespace ZenlaDex.User.Model
+{
+    public class UserModel
+    {
+    }
+}

@@ -1,0 +1,72 @@
+namespace ZenlaDex.ConfigArea
+{
+    using System;
+    using System.Windows.Forms;
+    using Quatenex.FentaRa.UI.WinForms.CooperControls;
+    using ZenlaDex.Framework;
+
+    /// <summary>
+    /// Base of the configuration area's views: a navigator panel on the left, a splitter and a
+    /// details panel filling the rest. The controllers place their navigator and details
+    /// components in the two panels.
+    /// </summary>
+    public class BaseConfigView : BaseComponentView
+    {
+        /// <summary>
+        /// The two containers a configuration view offers.
+        /// </summary>
+        public enum EConfigViewContainers
+        {
+            Navigator,
+            Details
+        }
+
+        protected Panel navigatorPanel;
+        protected CooperSplitter cooperSplitter;
+        protected Panel detailsPanel;
+
+        public BaseConfigView()
+        {
+            navigatorPanel = new Panel();
+            cooperSplitter = new CooperSplitter();
+            detailsPanel = new Panel();
+            SuspendLayout();
+            navigatorPanel.Dock = DockStyle.Left;
+            navigatorPanel.Location = new System.Drawing.Point(0, 0);
+            cooperSplitter.Dock = DockStyle.Left;
+            detailsPanel.Dock = DockStyle.Fill;
+            // Docked controls are laid out in reverse order of adding: the fill panel goes first.
+            Controls.Add(detailsPanel);
+            Controls.Add(cooperSplitter);
+            Controls.Add(navigatorPanel);
+            ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// The navigator's share of the view's width, in percent.
+        /// </summary>
+        public int SplitterPosition
+        {
+            get
+            {
+                if (Width <= 0)
+                {
+                    return 0;
+                }
+                return navigatorPanel.Width * 100 / Width;
+            }
+            set
+            {
+                if (value > 0 && value < 100 && Width > 0)
+                {
+                    navigatorPanel.Width = Width * value / 100;
+                }
+            }
+        }
+
+        public Control GetContainer(EConfigViewContainers container)
+        {
+            return container == EConfigViewContainers.Navigator ? navigatorPanel : detailsPanel;
+        }
+    }
+}

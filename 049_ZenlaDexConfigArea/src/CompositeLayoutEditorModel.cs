@@ -1,0 +1,8 @@
+using ZenlaDex.Framework;
+
+namespace ZenlaDex.ConfigArea
+{
+    public class CompositeLayoutEditorModel : BaseModel
+    {
+    }
+}

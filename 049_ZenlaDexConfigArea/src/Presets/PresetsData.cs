@@ -1,0 +1,6 @@
+namespace ZenlaDex.ConfigArea.Presets
+{
+    public class PresetsData : System.Data.DataSet
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZenlaDex.ConfigArea.ServiceAgents
+{
+    public class StationConfigAgent
+    {
+    }
+}

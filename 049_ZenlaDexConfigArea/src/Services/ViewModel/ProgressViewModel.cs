@@ -1,0 +1,6 @@
+namespace ZenlaDex.ConfigArea.Services.ViewModel
+{
+    public class ProgressViewModel
+    {
+    }
+}

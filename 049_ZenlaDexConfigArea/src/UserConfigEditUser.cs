@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace ZenlaDex.ConfigArea
+{
+    public class UserConfigEditUser : UserControl
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using ZenlaDex.Framework;
+
+namespace ZenlaDex.Scripting
+{
+    public class ScriptController : BaseController
+    {
+    }
+}
