@@ -1,6 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using System.Xml.Linq;
+
 namespace ZenlaDex.User.Model
 {
+    /// <summary>
+    /// The root of the user model: the roles, users, permissions, operations, rules, profiles
+    /// and policies of the ImpaxUser service, read as queryable collections through the
+    /// connection (Policy), and the calls that add, change and delete them. Each object read
+    /// gets this model in its Model property.
+    /// </summary>
     public class UserModel
     {
+        public Connection Policy { get; set; }
+
+        public IQueryable<Role> Roles { get { return CreateQuery<Role>(); } }
+
+        public IQueryable<User> Users { get { return CreateQuery<User>(); } }
+
+        public IQueryable<LdapUser> LdapUsers { get { return CreateQuery<LdapUser>(); } }
+
+        public IQueryable<Profile> Profiles { get { return CreateQuery<Profile>(); } }
+
+        public IQueryable<Permission> Permissions { get { return CreateQuery<Permission>(); } }
+
+        public IQueryable<Operation> Operations { get { return CreateQuery<Operation>(); } }
+
+        public IQueryable<AccessControlRule> AccessControlRules { get { return CreateQuery<AccessControlRule>(); } }
+
+        public IQueryable<Workstation> Workstations { get { return CreateQuery<Workstation>(); } }
+
+        public IQueryable<Ref> Refs { get { return CreateQuery<Ref>(); } }
+
+        public IQueryable<RoleNode> RoleNodes { get { return CreateQuery<RoleNode>(); } }
+
+        public IQueryable<PreferencePolicy> PreferencePolicy { get { return CreateQuery<PreferencePolicy>(); } }
+
+        public IQueryable<ImpaxSecurityPolicy> ImpaxSecurityPolicy { get { return CreateQuery<ImpaxSecurityPolicy>(); } }
+
+        public IQueryable<LicenseWorkingSet> LicenseWorkingSets { get { return CreateQuery<LicenseWorkingSet>(); } }
+
+        /// <summary>
+        /// Reads every object of a kind from the service.
+        /// </summary>
+        public IQueryable<T> CreateQuery<T>() where T : ModelObject
+        {
+            string eTag = null;
+            XElement list = Policy.GetEntities(Policy.ListUri(typeof(T)), ref eTag, typeof(T));
+            List<T> result = new List<T>();
+            if (list != null)
+            {
+                foreach (XElement element in list.Elements())
+                {
+                    T obj = (T)Connection.Read(element, typeof(T));
+                    obj.Model = this;
+                    result.Add(obj);
+                }
+            }
+            return result.AsQueryable();
+        }
+
+        /// <summary>
+        /// Stores a new object and returns its id.
+        /// </summary>
+        public string Add<T>(T obj) where T : ModelObject
+        {
+            obj.Model = this;
+            return Policy.CreateEntity(obj);
+        }
+
+        public bool Update(ModelObject obj)
+        {
+            Policy.UpdateEntity(obj);
+            return true;
+        }
+
+        public void Delete(ModelObject obj)
+        {
+            Policy.DeleteEntity(obj);
+        }
+
+        public void DeleteRecursive(ModelObject obj)
+        {
+            Policy.DeleteEntityRecursive(obj);
+        }
+
+        /// <summary>
+        /// The preferences stored on a role or user, or null when it has none.
+        /// </summary>
+        public XmlDocument GetPreferences(string id)
+        {
+            string eTag = null;
+            return Policy.GetXmlDocument("preferences/" + Uri.EscapeDataString(id), ref eTag);
+        }
+
+        public void SavePreferences(string id, XmlDocument preferences)
+        {
+            Policy.PutXmlDocument("preferences/" + Uri.EscapeDataString(id), preferences);
+        }
+
+        /// <summary>
+        /// The roles with their users, as a tree of role and user elements.
+        /// </summary>
+        public XElement RoleUserHierarchy()
+        {
+            return Model.RoleUserHierarchy.Get(this);
+        }
     }
 }

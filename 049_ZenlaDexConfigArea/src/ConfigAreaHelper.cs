@@ -21,19 +21,19 @@ namespace ZenlaDex.ConfigArea
 		{
 			string errorMessage = LR.GetString("LR_UNABLE_TO_SHUTDOWN");  //"Unable to shutdown the application!";
 			ClientException ce = new ClientException(errorMessage, e);
-			new ThrowableContentWrapper().HandleClientException(ce);
+			new ThrowableCallWrapper().HandleClientException(ce);
 		}
 		public static void HandleSetStickyException(Exception e)
 		{
 			string errorMessage = LR.GetString("LR_UNABLE_TO_SAVE_STICKY_SETTINGS"); // "Unable to save your sticky settings!";
 			ClientException ce = new ClientException(errorMessage, e);
-			new ThrowableContentWrapper().HandleClientException(ce);
+			new ThrowableCallWrapper().HandleClientException(ce);
 		}
 		public static void HandleGetStickyException(Exception e)
 		{
 			string errorMessage = LR.GetString("LR_UNABLE_TO_LOAD_STICKY_SETTINGS"); //"Unable to load your sticky settings!";
 			ClientException ce = new ClientException(errorMessage, e);
-			new ThrowableContentWrapper().HandleClientException(ce);
+			new ThrowableCallWrapper().HandleClientException(ce);
 		}
 		/// <summary>
 		/// The "Controller_" handlers cover preference reads and writes made by controllers,
@@ -43,13 +43,13 @@ namespace ZenlaDex.ConfigArea
 		{
 			string errorMessage = LR.GetString("LR_UNABLE_TO_SAVE_PREFERENCES"); //"Unable to save current user preferences configured!";
 			ClientException ce = new ClientException(errorMessage, e);
-			new ThrowableContentWrapper().HandleClientException(ce);
+			new ThrowableCallWrapper().HandleClientException(ce);
 		}
 		public static void HandleController_StickySettingsReadException(Exception e)
 		{
 			string errorMessage = LR.GetString("LR_UNABLE_TO_LOAD_PREFERENCES"); //"Unable to load user perferences configured!";
 			ClientException ce = new ClientException(errorMessage, e);
-			new ThrowableContentWrapper().HandleClientException(ce);
+			new ThrowableCallWrapper().HandleClientException(ce);
 		}
 		/// <summary>
 		/// callMessage is passed to the factory along with the original exception, so the report
@@ -60,7 +60,7 @@ namespace ZenlaDex.ConfigArea
 			string errorMessage = LR.GetString("LR_MODEL_COMMUNICATION_ERROR_NON_RECOVERABLE_GUI_MESSAGE");//"A model communication error has occured which you can not recover from. The application will be shutdown. Please attempt to restart.";
 			ModelExceptionFactory mef = new ModelExceptionFactory();
 			ModelException me = mef.Create(errorMessage, e, callMessage);
-			new ThrowableContentWrapper().HandleClientException(me);
+			new ThrowableCallWrapper().HandleClientException(me);
 		}
 		/// <summary>
 		/// Same path as the communication handler; only the localized message differs.
@@ -70,7 +70,7 @@ namespace ZenlaDex.ConfigArea
 			string errorMessage = LR.GetString("LR_MODEL_VALIDATION_ERROR_NON_RECOVERABLE_GUI_MESSAGE");//"A model validation error has occured which you can not recover from. The application will be shutdown. Please attempt to restart.";
 			ModelExceptionFactory mef = new ModelExceptionFactory();
 			ModelException me = mef.Create(errorMessage, e, callMessage);
-			new ThrowableContentWrapper().HandleClientException(me);
+			new ThrowableCallWrapper().HandleClientException(me);
 		}
 
 	}
