@@ -107,16 +107,36 @@ namespace ZenlaDex.User.Model
         {
             using (HttpWebResponse response = Send("POST", ListUri(obj.GetType()), null, Write(obj)))
             {
-                // The new entity's address comes back in the Location header; its last segment is the id.
-                string location = response.Headers[HttpResponseHeader.Location];
-                if (string.IsNullOrEmpty(location))
+                return IdOf(response);
+            }
+        }
+
+        /// <summary>
+        /// The new entity's address comes back in the Location header (its last segment is the
+        /// id), or else the id is the body of the answer.
+        /// </summary>
+        private static string IdOf(HttpWebResponse response)
+        {
+            string location = response.Headers[HttpResponseHeader.Location];
+            if (string.IsNullOrEmpty(location))
+            {
+                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
                 {
-                    using (StreamReader reader = new StreamReader(response.GetResponseStream()))
-                    {
-                        return reader.ReadToEnd().Trim();
-                    }
+                    return reader.ReadToEnd().Trim();
                 }
-                return Uri.UnescapeDataString(location.TrimEnd('/').Substring(location.TrimEnd('/').LastIndexOf('/') + 1));
+            }
+            location = location.TrimEnd('/');
+            return Uri.UnescapeDataString(location.Substring(location.LastIndexOf('/') + 1));
+        }
+
+        /// <summary>
+        /// Stores a new entity below a parent entity and returns its id.
+        /// </summary>
+        public string CreateChildEntity(ILinqPersistentObject child, ILinqPersistentObject parent)
+        {
+            using (HttpWebResponse response = Send("POST", EntityUri(parent), null, Write(child)))
+            {
+                return IdOf(response);
             }
         }
 

@@ -77,6 +77,15 @@ namespace ZenlaDex.User.Model
             return true;
         }
 
+        /// <summary>
+        /// Stores a new object below a parent object and returns its id.
+        /// </summary>
+        public string AddChild(ModelObject child, ModelObject parent)
+        {
+            child.Model = this;
+            return Policy.CreateChildEntity(child, parent);
+        }
+
         public void Delete(ModelObject obj)
         {
             Policy.DeleteEntity(obj);

@@ -333,7 +333,7 @@ namespace ZenlaDex.ConfigArea
 					// show the views
 					InvokeShowHideViews(true);
 
-					callWrapper.WrapCall(new LoadObjectModelDelegate(model.LoadObjectModel), this.UserConfigController.Navigator.UserRoleData, this.UserConfigController.Navigator.CurrentDataRow as RoleData.RoleRow);
+					callWrapper.WrapCall(new LoadObjectModelDelegate(model.LoadObjectModel), UserConfigController.Navigator.UserRoleData, UserConfigController.Navigator.CurrentDataRow as RoleData.RoleRow);
 					InvokeLoadData(model);
 				}
 				else // hide the form groupbox
@@ -769,7 +769,7 @@ namespace ZenlaDex.ConfigArea
 		{
 			// The delegate is copied first, so a handler removed on another thread between the
 			// check and the call does not cause a null call.
-			ZenlaDex.AccessControlEventHandler handler = ChangeRole;
+			ZenlaDex.ConfigArea.AccessControlEventHandler handler = ChangeRole;
 			if (handler != null)
 			{
 				handler(this, e);

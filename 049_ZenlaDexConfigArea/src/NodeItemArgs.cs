@@ -49,7 +49,10 @@ namespace ZenlaDex.ConfigArea
         {
             Container = 0,
             StationContainer,
-            Station
+            Station,
+            CONTAINER = Container,
+            // No node selected yet.
+            None = -1
         }
 
 

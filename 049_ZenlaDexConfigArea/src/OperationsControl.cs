@@ -97,7 +97,7 @@ namespace ZenlaDex.ConfigArea
             // header.
             operationsGrid.Cols.Fixed = 0;
             operationsGrid[0, 0] = "  ";
-            operationsGrid[0, 1] = " " + LR.GetString(LR.LRstrings.LR_OPERATIONS);
+            operationsGrid[0, 1] = " " + LR.GetString("LR_OPERATIONS");
             operationsGrid.Cols[0].ImageAlign = ImageAlignEnum.CenterCenter;
             operationsGrid.Cols[1].DataType = typeof(Operation);
             operationsGrid.Tree.Column = 1;
@@ -107,7 +107,7 @@ namespace ZenlaDex.ConfigArea
             subOperationsGrid.Cols.Count = 2;
             subOperationsGrid.Cols.Fixed = 0;
             subOperationsGrid[0, 0] = "  ";
-            subOperationsGrid[0, 1] = " " + LR.GetString(LR.LRstrings.LR_DETAILS_FORM_CAPTION);
+            subOperationsGrid[0, 1] = " " + LR.GetString("LR_DETAILS_FORM_CAPTION");
             subOperationsGrid.Cols[0].ImageAlign = ImageAlignEnum.CenterCenter;
             subOperationsGrid.Cols[1].DataType = typeof(Operation);
             subOperationsGrid.Tree.Column = 1;
@@ -135,7 +135,7 @@ namespace ZenlaDex.ConfigArea
             subOperationsGrid.Styles[CellStyleEnum.Fixed].Border.Style = BorderStyleEnum.Raised;
 
             ddlAssignFrom.BackColor = GuiColors.ConfigAreaListBoxBackColor;
-            lblHeading.Text = LR.GetString(LR.LRstrings.LR_ASSIGN_OPERATIONS_FROM);
+            lblHeading.Text = LR.GetString("LR_ASSIGN_OPERATIONS_FROM");
             lblHeading.AutoSize = true;
             operationsGrid.AllowDragging = AllowDraggingEnum.None;
             operationsGrid.AutoSizeRows();

@@ -80,7 +80,7 @@ namespace ZenlaDex.ConfigArea
 
             // The tabs are added in a fixed order. If any add fails, initialization stops and the
             // later tabs are not created.
-            bool tabAdded = AddTabPage(PreferenceConfigConstants.COMPOSITE_LAYOUT_EDITOR, LanguageResources.GetString("LR_COMPOSITE_LAYOUT"),
+            bool tabAdded = AddTabPage(PreferenceConfigConstants.COMPOSITE_LAYOUT_EDITOR, LanguageResources.LR.GetString("LR_COMPOSITE_LAYOUT"),
                                        PreferenceConfigConstants.COMPOSITE_LAYOUT_EDITOR);
             if (!tabAdded)
             {
@@ -88,7 +88,7 @@ namespace ZenlaDex.ConfigArea
                 return false;
             }
 
-            tabAdded = AddTabPage(PreferenceConfigConstants.PRINTER_PREFERENCES, LanguageResources.GetString("LR_PRINTER_PREFERENCES"),
+            tabAdded = AddTabPage(PreferenceConfigConstants.PRINTER_PREFERENCES, LanguageResources.LR.GetString("LR_PRINTER_PREFERENCES"),
                                   PreferenceConfigConstants.PRINTER_PREFERENCES);
             if (!tabAdded)
             {
@@ -96,7 +96,7 @@ namespace ZenlaDex.ConfigArea
                 return false;
             }
 
-            tabAdded = AddTabPage(PreferenceConfigConstants.PRINTER_PRESETS, LanguageResources.GetString("LR_PRINT_PRESETS"),
+            tabAdded = AddTabPage(PreferenceConfigConstants.PRINTER_PRESETS, LanguageResources.LR.GetString("LR_PRINT_PRESETS"),
                                   PreferenceConfigConstants.PRINTER_PRESETS);
             if (!tabAdded)
             {
@@ -105,7 +105,7 @@ namespace ZenlaDex.ConfigArea
             }
 
             // Unlike the other tabs, no third argument is passed for this one.
-            tabAdded = AddTabPage(PreferenceConfigConstants.PATIENT_DATA_FORMATS, LanguageResources.GetString("LR_PATIENT_DATA_FORMATS"));
+            tabAdded = AddTabPage(PreferenceConfigConstants.PATIENT_DATA_FORMATS, LanguageResources.LR.GetString("LR_PATIENT_DATA_FORMATS"));
             if (!tabAdded)
             {
                 log.Error("Initialize(): Adding tab page for patient data formats failed");

@@ -5,6 +5,7 @@ using ZenlaDex.LanguageResources;
 using ZenlaDex.User.Data;
 using log4net;
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

@@ -30,7 +30,7 @@ namespace ZenlaDex.ConfigArea
     /// </summary>
     public enum CNStringState
     {
-        None = 0, Valid, InvalidCharacter, InvalidLength
+        None = 0, Valid, InvalidCharacter, InvalidLength, OK = Valid
     };
 
     /// <summary>
@@ -261,7 +261,8 @@ namespace ZenlaDex.ConfigArea
 	public enum LRMapType
 	{
 		DisplayName,
-		Description
+		Description,
+		AsDisplayName = DisplayName
 	}
 
 	public enum LocationType
