@@ -3,18 +3,34 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
+using ZenlaDex.Data;
+using ZenlaDex.Framework.Rest.Linq;
 
 namespace ZenlaDex.User.Model
 {
     /// <summary>
     /// The root of the user model: the roles, users, permissions, operations, rules, profiles
-    /// and policies of the ImpaxUser service, read as queryable collections through the
-    /// connection (Policy), and the calls that add, change and delete them. Each object read
+    /// and policies of the ImpaxUser service, read as queryable collections over the connection
+    /// that Policy describes, and the calls that add, change and delete them. Each object read
     /// gets this model in its Model property.
     /// </summary>
     public class UserModel
     {
+        private RestConnection provider;
+
         public Connection Policy { get; set; }
+
+        private RestConnection Provider
+        {
+            get
+            {
+                if (provider == null)
+                {
+                    provider = new RestConnection(Policy);
+                }
+                return provider;
+            }
+        }
 
         public IQueryable<Role> Roles { get { return CreateQuery<Role>(); } }
 
@@ -48,13 +64,13 @@ namespace ZenlaDex.User.Model
         public IQueryable<T> CreateQuery<T>() where T : ModelObject
         {
             string eTag = null;
-            XElement list = Policy.GetEntities(Policy.ListUri(typeof(T)), ref eTag, typeof(T));
+            XElement list = Provider.GetEntities(Provider.ListUri(typeof(T)), ref eTag, typeof(T));
             List<T> result = new List<T>();
             if (list != null)
             {
                 foreach (XElement element in list.Elements())
                 {
-                    T obj = (T)Connection.Read(element, typeof(T));
+                    T obj = (T)RestConnection.Read(element, typeof(T));
                     obj.Model = this;
                     result.Add(obj);
                 }
@@ -68,12 +84,12 @@ namespace ZenlaDex.User.Model
         public string Add<T>(T obj) where T : ModelObject
         {
             obj.Model = this;
-            return Policy.CreateEntity(obj);
+            return Provider.CreateEntity(obj);
         }
 
         public bool Update(ModelObject obj)
         {
-            Policy.UpdateEntity(obj);
+            Provider.UpdateEntity(obj);
             return true;
         }
 
@@ -83,17 +99,17 @@ namespace ZenlaDex.User.Model
         public string AddChild(ModelObject child, ModelObject parent)
         {
             child.Model = this;
-            return Policy.CreateChildEntity(child, parent);
+            return Provider.CreateChildEntity(child, parent);
         }
 
         public void Delete(ModelObject obj)
         {
-            Policy.DeleteEntity(obj);
+            Provider.DeleteEntity(obj);
         }
 
         public void DeleteRecursive(ModelObject obj)
         {
-            Policy.DeleteEntityRecursive(obj);
+            Provider.DeleteEntityRecursive(obj);
         }
 
         /// <summary>
@@ -102,12 +118,12 @@ namespace ZenlaDex.User.Model
         public XmlDocument GetPreferences(string id)
         {
             string eTag = null;
-            return Policy.GetXmlDocument("preferences/" + Uri.EscapeDataString(id), ref eTag);
+            return Provider.GetXmlDocument("preferences/" + Uri.EscapeDataString(id), ref eTag);
         }
 
         public void SavePreferences(string id, XmlDocument preferences)
         {
-            Policy.PutXmlDocument("preferences/" + Uri.EscapeDataString(id), preferences);
+            Provider.PutXmlDocument("preferences/" + Uri.EscapeDataString(id), preferences);
         }
 
         /// <summary>

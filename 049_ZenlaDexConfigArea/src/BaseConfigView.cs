@@ -64,6 +64,15 @@ namespace ZenlaDex.ConfigArea
             }
         }
 
+        /// <summary>
+        /// Leaves only the details panel: the navigator and the splitter are hidden.
+        /// </summary>
+        public void HideNavPanel()
+        {
+            navigatorPanel.Visible = false;
+            cooperSplitter.Visible = false;
+        }
+
         public Control GetContainer(EConfigViewContainers container)
         {
             return container == EConfigViewContainers.Navigator ? navigatorPanel : detailsPanel;

@@ -736,6 +736,9 @@ namespace C1.Win.C1FlexGrid
         protected override void OnGotFocus(EventArgs e) { Invalidate(); base.OnGotFocus(e); }
         protected override void OnLostFocus(EventArgs e) { Invalidate(); base.OnLostFocus(e); }
         protected override void OnResize(EventArgs e) { Invalidate(); base.OnResize(e); }
+        // all columns, or one column, to their widest cell text plus extraSpace pixels
+        public void AutoSizeCols(int extraSpace) { AutoSizeCols(0, Cols.Count - 1, extraSpace); }
+        public void AutoSizeCol(int c, int extraSpace) { AutoSizeCols(c, c, extraSpace); }
     }
 
     public class GridGlyphs

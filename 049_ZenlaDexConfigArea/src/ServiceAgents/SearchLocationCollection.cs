@@ -115,7 +115,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
 
             foreach (ISearchLocation loc in this.InnerHashtable.Values)
             {
-                retVal.Append(loc.ToXml());
+                retVal.Append(ZenlaDex.Xml.Serialization.SerializationHelper.ToXml(loc));
             }
             retVal.Append("</Locations>");
 

@@ -5,11 +5,14 @@ namespace ZenlaDex.Framework.ExceptionHandling
     /// <summary>
     /// The event-style call wrapper: the methods added to MethodWrapper run when
     /// InvokeMethodWrapper is called; a failure is handed to ThrowableCallWrapper's handlers,
-    /// and the call is made again while the user chooses Retry.
+    /// and the call is made again while the user chooses Retry, after the methods added to
+    /// CleanUpBeforeRetry have undone what the failed call left.
     /// </summary>
     public class ThrowableCallWrapper_Old
     {
         public event MethodWrapper MethodWrapper;
+
+        public event CleanUpBeforeRetry CleanUpBeforeRetry;
 
         public ThrowableCallWrapperResult InvokeMethodWrapper(ref object[] args)
         {
@@ -31,6 +34,11 @@ namespace ZenlaDex.Framework.ExceptionHandling
                     if (result != ThrowableCallWrapperResult.Retry)
                     {
                         return result;
+                    }
+                    CleanUpBeforeRetry cleanUp = CleanUpBeforeRetry;
+                    if (cleanUp != null)
+                    {
+                        cleanUp();
                     }
                 }
                 catch (ModelException ex)

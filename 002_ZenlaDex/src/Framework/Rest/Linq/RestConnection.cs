@@ -1,39 +1,31 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Reflection;
 using System.Text;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using ZenlaDex.Framework.Rest.Linq;
-
-namespace ZenlaDex.User.Model
+namespace ZenlaDex.Framework.Rest.Linq
 {
     /// <summary>
-    /// The user model's REST connection to the ImpaxUser service: entities are XML documents
-    /// under the service location, at their class's RestPath plus their id; the list of all of
-    /// a kind at the class's list path. Every request passes through RequestCustomizer (which
+    /// Persistent objects over HTTP, at the first location of a connection policy: entities are
+    /// XML documents at their class's RestPath plus their id, the list of all of a kind at the
+    /// class's list path. Every request passes through the policy's RequestCustomizer (which
     /// adds the login ticket). The revision travels as the ETag.
     /// </summary>
-    public class Connection : DataProviderBase
+    public class RestConnection : DataProviderBase
     {
-        public List<Uri> Location { get; set; }
+        private readonly ZenlaDex.Data.Connection policy;
 
-        public Action<WebRequest> RequestCustomizer { get; set; }
-
-        /// <summary>
-        /// This connection talks to the REST service, not to the directory itself.
-        /// </summary>
-        public bool IsLdap
+        public RestConnection(ZenlaDex.Data.Connection policy)
         {
-            get { return false; }
+            this.policy = policy;
+            ServerUrl = policy.Location[0];
         }
 
         public Uri BaseUri
         {
-            get { return Location != null && Location.Count > 0 ? Location[0] : ServerUrl; }
+            get { return ServerUrl; }
         }
 
         public Uri ListUri(Type objectType)
@@ -194,9 +186,9 @@ namespace ZenlaDex.User.Model
             {
                 request.Headers[method == "GET" ? HttpRequestHeader.IfNoneMatch : HttpRequestHeader.IfMatch] = eTag;
             }
-            if (RequestCustomizer != null)
+            if (policy.RequestCustomizer != null)
             {
-                RequestCustomizer(request);
+                policy.RequestCustomizer(request);
             }
             if (body != null)
             {

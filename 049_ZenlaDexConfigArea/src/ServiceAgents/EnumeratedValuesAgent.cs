@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using ZenlaDex.Pacs.Data;
+using ZenlaDex.Pacs.Framework;
+
+namespace ZenlaDex.ConfigArea.ServiceAgents
+{
+    /// <summary>
+    /// The values the server enumerates for one attribute (for example the study modalities),
+    /// read from the static data cache.
+    /// </summary>
+    public class EnumeratedValuesAgent
+    {
+        private readonly IStaticDataCache cache;
+        private readonly EnumeratedValueType type;
+
+        public EnumeratedValuesAgent(IStaticDataCache cache, EnumeratedValueType type)
+        {
+            this.cache = cache;
+            this.type = type;
+        }
+
+        /// <summary>
+        /// The attribute's values in the order the server gave them; none when the cache holds no
+        /// enumerated values.
+        /// </summary>
+        public List<string> GetData()
+        {
+            List<string> values = new List<string>();
+            EnumeratedValuesData data = cache.GetData(StaticDataTypes.EnumeratedValues) as EnumeratedValuesData;
+            if (data != null)
+            {
+                foreach (EnumeratedValuesData.EnumeratedValuesRow row in data.EnumeratedValues)
+                {
+                    if (row.AttributeClass == type.AttributeClass && row.AttributeName == type.AttributeName)
+                    {
+                        values.Add(row.AttributeValue);
+                    }
+                }
+            }
+            return values;
+        }
+    }
+}
