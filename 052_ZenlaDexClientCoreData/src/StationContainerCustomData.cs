@@ -63,6 +63,7 @@ namespace ZenlaDex.Client.Core.Data {
             private global::System.Data.DataColumn columnUseGlobalAeId;
             private global::System.Data.DataColumn columnSCAeTitle;
             private global::System.Data.DataColumn columnWadoUrl;
+            private global::System.Data.DataColumn columnPrefetchDisposition;
             
             public StationContainerCustomDataTable() {
                 this.TableName = "StationContainerCustom";
@@ -76,6 +77,8 @@ namespace ZenlaDex.Client.Core.Data {
                 base.Columns.Add(this.columnSCAeTitle);
                 this.columnWadoUrl = new global::System.Data.DataColumn("WadoUrl", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnWadoUrl);
+                this.columnPrefetchDisposition = new global::System.Data.DataColumn("PrefetchDisposition", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnPrefetchDisposition);
             }
             
             public global::System.Data.DataColumn EnableStationConfigurationColumn {
@@ -92,6 +95,10 @@ namespace ZenlaDex.Client.Core.Data {
             
             public global::System.Data.DataColumn WadoUrlColumn {
                 get { return this.columnWadoUrl; }
+            }
+            
+            public global::System.Data.DataColumn PrefetchDispositionColumn {
+                get { return this.columnPrefetchDisposition; }
             }
             
             public int Count {
@@ -410,6 +417,18 @@ namespace ZenlaDex.Client.Core.Data {
                 }
                 set {
                     this[this.tableStationContainerCustom.WadoUrlColumn] = value;
+                }
+            }
+            
+            public string PrefetchDisposition {
+                get {
+                    if (this.IsNull(this.tableStationContainerCustom.PrefetchDispositionColumn)) {
+                        return null;
+                    }
+                    return ((string)(this[this.tableStationContainerCustom.PrefetchDispositionColumn]));
+                }
+                set {
+                    this[this.tableStationContainerCustom.PrefetchDispositionColumn] = value;
                 }
             }
             
