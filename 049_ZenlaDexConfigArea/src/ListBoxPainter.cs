@@ -55,7 +55,7 @@ namespace ZenlaDex.ConfigArea
         /// LISTBOX_IMAGE_DIMENSION. With startPos 100, the first image lands at x=112 and the
         /// second at 112+14+12=138.
         /// </summary>
-        public void DrawImages(int startPos, Image[] images)
+        public void DrawImages(int startPos, params Image[] images)
         {
             int imageLeftPos = startPos;
             int imageIndentWidthy;

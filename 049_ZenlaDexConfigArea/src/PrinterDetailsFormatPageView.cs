@@ -307,11 +307,7 @@ namespace ZenlaDex.ConfigArea
 			this.cmdSave.Enabled = false;
 			this.setLRStrings();
 			// Step number and total for the add and copy wizards; edit mode clears the step label.
-			string text = LR.GetString("LR_STEP_BLAH_OF_BLAH", new object[]
-			{
-				"4",
-				"8"
-			});
+			string text = LR.GetString("LR_STEP_BLAH_OF_BLAH", "4", "8");
 			switch (this.editMode)
 			{
 			case PrinterDetailsEditMode.EDIT:
@@ -329,10 +325,7 @@ namespace ZenlaDex.ConfigArea
 				this.UpdateForEdit();
 				break;
 			case PrinterDetailsEditMode.COPY:
-				this.stepLabel.Text = LR.GetString("LR_COPYING_PRINTER", new object[]
-				{
-					this.sourcePrinterAlias
-				}) + " " + text;
+				this.stepLabel.Text = LR.GetString("LR_COPYING_PRINTER", this.sourcePrinterAlias) + " " + text;
 				this.cmdNext.Visible = true;
 				this.cmdSave.Visible = false;
 				this.UpdateForEdit();

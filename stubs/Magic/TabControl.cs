@@ -54,6 +54,8 @@ namespace Crownwood.Magic.Controls
             if (selected != null) owner.SelectedTab = (TabPage)selected;
             owner?.ResumeLayout();
         }
+        // the page with the given title, or null
+        public TabPage this[string title] { get { foreach (TabPage p in pages) if (p.Title == title) return p; return null; } }
     }
 
     public class TabClickEventArgs : MouseEventArgs

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 
