@@ -190,7 +190,7 @@ namespace ZenlaDex.ConfigArea
                 {
                     foreach (RoleData.RoleRow role in roleData.Role.Rows)
                     {
-                        if (role.RowState != DataRowState.Deleted && (role.IsNull("ParentID") || roleData.Role.Select("ID = " + role.ParentID).Length == 0))
+                        if (role.RowState != DataRowState.Deleted && (role.IsNull("ParentID") || role.ParentID == role.ID || roleData.Role.Select("ID = " + role.ParentID).Length == 0))
                         {
                             tree.Nodes.Add(CreateRoleNode(roleData, role));
                         }
