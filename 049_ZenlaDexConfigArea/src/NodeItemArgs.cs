@@ -50,11 +50,9 @@ namespace ZenlaDex.ConfigArea
             Container = 0,
             StationContainer,
             Station,
-
-            // Upper-case name the config area uses for the same kind
             CONTAINER = Container,
-            // Kind no member above means
-            None = 3
+            // No node selected yet.
+            None = -1
         }
 
 

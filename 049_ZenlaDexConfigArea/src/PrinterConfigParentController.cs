@@ -8,7 +8,6 @@ namespace ZenlaDex.ConfigArea
 {
     using System;
 
-    using ZenlaDex.Spi;
 
     /// <summary>
     /// Coordinates the printer configuration screen. It owns the parent model, the view, the
@@ -305,7 +304,7 @@ namespace ZenlaDex.ConfigArea
             }
 
             // check what type of node has been selected
-            if (PrinterNodeItemArgs.NodeItemType == NodeEntityType.Printer)
+            if (PrinterNodeItemArgs.NodeItemType == PrinterNodeItemArgs.ENodeItemType.Printer)
             {
                 // Selecting the printer node clears any "Edit:" caption left over from a
                 // previously selected item.

@@ -4,16 +4,13 @@ using System.Collections.Generic;
 using Crownwood.Magic.Controls;
 using System.ComponentModel;
 using System.Windows.Forms;
-using ZenlaDex.ApplicationFramework.UI.Controls;
 using System.Xml;
 using System.Web;
-using ZenlaDex.ApplicationFramework;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs;
 using ZenlaDex;
 using ZenlaDex.Framework;
 using System.Text.RegularExpressions;
-using ZenlaDex.Framework.Data.Pacs;
 
 namespace ZenlaDex.ConfigArea
 {
@@ -33,10 +30,7 @@ namespace ZenlaDex.ConfigArea
     /// </summary>
     public enum CNStringState
     {
-        None = 0, Valid, InvalidCharacter, InvalidLength,
-
-        // Name the config area uses for a valid string
-        OK = Valid
+        None = 0, Valid, InvalidCharacter, InvalidLength, OK = Valid
     };
 
     /// <summary>
@@ -268,8 +262,6 @@ namespace ZenlaDex.ConfigArea
 	{
 		DisplayName,
 		Description,
-
-		// Name the config area uses for the same mapping
 		AsDisplayName = DisplayName
 	}
 
