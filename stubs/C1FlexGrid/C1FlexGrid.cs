@@ -549,8 +549,6 @@ namespace C1.Win.C1FlexGrid
         public void AutoSizeCol(int c) { }
         // one column sized to its widest cell text plus extraSpace pixels (room for a glyph)
         public void AutoSizeCol(int c, int extraSpace) { AutoSizeCols(c, c, extraSpace); }
-        // every column from col on, sized to its widest cell text
-        public void AutoSizeCols(int col) { AutoSizeCols(col, Cols.Count - 1, 0); }
         public void AutoSizeRows() { }
         public void AutoSizeRow(int r) { }
         // ---- editing: a text box over the cell; boolean cells toggle ----
@@ -742,7 +740,6 @@ namespace C1.Win.C1FlexGrid
         protected override void OnResize(EventArgs e) { Invalidate(); base.OnResize(e); }
         // all columns, or one column, to their widest cell text plus extraSpace pixels
         public void AutoSizeCols(int extraSpace) { AutoSizeCols(0, Cols.Count - 1, extraSpace); }
-        public void AutoSizeCol(int c, int extraSpace) { AutoSizeCols(c, c, extraSpace); }
     }
 
     public class GridGlyphs
