@@ -12,9 +12,6 @@ namespace ZenlaDex.Clinical.Data
         MVF,
         CM,
         RemoteDalmeTro,
-        // The RIS work list service's name in the framework (RisUtilities)
-        [XmlIgnore]
-        DALMETRO_RIS_WORK_LIST_SERVICE = DalmeTro,
         // A study service of the text area (TaskDataStore) that no member above means
         QuadratClinical = 4
     }
@@ -25,13 +22,6 @@ namespace ZenlaDex.Clinical.Data
         DICOMSR,
         DICOMPDF,
 
-        // Names the text area and export use for the same types
-        [XmlIgnore]
-        DICOM_SR = DICOMSR,
-        [XmlIgnore]
-        DICOM_PDF = DICOMPDF,
-        [XmlIgnore]
-        I = IMPAX,
         // Type no member above means
         DIAGRAD = 3
     }
@@ -100,39 +90,6 @@ namespace ZenlaDex.Clinical.Data
 
         Undefined = 5,
 
-        // Names the text area uses for the same modes
-        [XmlIgnore]
-        DIGITAL = Digital,
-        [XmlIgnore]
-        DigitalDictation = Digital,
-        [XmlIgnore]
-        DictationModeDigital = Digital,
-        [XmlIgnore]
-        ONLINE = Online,
-        [XmlIgnore]
-        OnlineDictation = Online,
-        [XmlIgnore]
-        OFFLINE = Offline,
-        [XmlIgnore]
-        OfflineDictation = Offline,
-        [XmlIgnore]
-        OfflineMode = Offline,
-        [XmlIgnore]
-        InteractiveMode = Interactive,
-        [XmlIgnore]
-        TYPED = Typed,
-        [XmlIgnore]
-        TypedOnly = Typed,
-        [XmlIgnore]
-        TypedReporting = Typed,
-        [XmlIgnore]
-        DictationModeTyped = Typed,
-        [XmlIgnore]
-        NOTDEFINED = Undefined,
-        [XmlIgnore]
-        DictationModeNotKnown = Undefined,
-        [XmlIgnore]
-        Unknown = Undefined,
         // Modes of the text area's reporting settings that no member above means
         None = 6,
         No = 7,
@@ -195,78 +152,6 @@ namespace ZenlaDex.Clinical.Data
         /// </summary>
         [XmlIgnore]
         None = -1,
-        // The server's string forms (PACSStudyStatusElement, screen configuration, study comments)
-        [XmlIgnore]
-        NEW = New,
-        [XmlIgnore]
-        new_study = New,
-        [XmlIgnore]
-        UNREAD = New,
-        [XmlIgnore]
-        TRAINEE_DICTATION_STARTED = TraineeDictationStarted,
-        [XmlIgnore]
-        TRAINEE_DICTATED = TraineeDictated,
-        [XmlIgnore]
-        DICTATION_STARTED = DictationStarted,
-        [XmlIgnore]
-        started = DictationStarted,
-        [XmlIgnore]
-        DICTATED = Dictated,
-        [XmlIgnore]
-        dictation = Dictated,
-        [XmlIgnore]
-        REPORTED = Reported,
-        [XmlIgnore]
-        waituntilsigned = Reported,
-        [XmlIgnore]
-        APPROVED = Approved,
-        [XmlIgnore]
-        approved = Approved,
-        [XmlIgnore]
-        UNKNOWN = Unknown,
-        // Names the dictation, context server, text area and login code use for the same states
-        [XmlIgnore]
-        Unread = New,
-        [XmlIgnore]
-        NoReport = New,
-        [XmlIgnore]
-        DICT_NOT_STARTED = New,
-        [XmlIgnore]
-        e_ReadyForDictation = New,
-        [XmlIgnore]
-        DictatingByResident = TraineeDictationStarted,
-        [XmlIgnore]
-        DictatedByResident = TraineeDictated,
-        [XmlIgnore]
-        Dictating = DictationStarted,
-        [XmlIgnore]
-        DictationInProgress = DictationStarted,
-        [XmlIgnore]
-        DICT_STARTED = DictationStarted,
-        [XmlIgnore]
-        e_DictationStarted = DictationStarted,
-        [XmlIgnore]
-        DictationCompleted = Dictated,
-        [XmlIgnore]
-        Dictation = Dictated,
-        [XmlIgnore]
-        e_Dictated = Dictated,
-        [XmlIgnore]
-        Finalized = Reported,
-        [XmlIgnore]
-        Preliminaryreported = Reported,
-        [XmlIgnore]
-        Verified = Approved,
-        [XmlIgnore]
-        Final = Approved,
-        [XmlIgnore]
-        Finalreported = Approved,
-        [XmlIgnore]
-        e_Approved = Approved,
-        [XmlIgnore]
-        e_UnknownStatus = Unknown,
-        [XmlIgnore]
-        NoStatus = None,
         // States of the dictation and speech-capture code (041) that no member above means
         INPROCESS = 8,
         DictatingSpeechCapture = 9,
@@ -321,13 +206,6 @@ namespace ZenlaDex.Clinical.Data
         IN_BAY_1 = 55,
         NEEDS_SIGNED_REPORT = 56,
         Unprocessed = 57,
-        // Other spellings of states above (study comments; screen configuration's "on hold")
-        [XmlIgnore]
-        preliminary = Preliminary,
-        [XmlIgnore]
-        ARRIVED = Arrived,
-        [XmlIgnore]
-        IN_PROGRESS = InProgress
     }
 
     // applicable to types - PersonNameType, Patient
@@ -354,8 +232,6 @@ namespace ZenlaDex.Clinical.Data
         FilterPriorStudies,
         Info,
 
-        // Member names are read as property paths (ToString, reflection), so other spellings the
-        // callers use get no alias here: an alias could change the name ToString gives.
         // The text area's placeholder path (view configuration): no member above means it
         Unknown = 20
     }
@@ -390,8 +266,6 @@ namespace ZenlaDex.Clinical.Data
         ReportUID, 
         Transcriber,
 
-        // Member names are read as property paths (ToString, reflection), so other spellings the
-        // callers use get no alias here: an alias could change the name ToString gives.
         // Properties no member above means
         DvC = 26,
         IsReportPartiallyValidated = 27
@@ -429,8 +303,6 @@ namespace ZenlaDex.Clinical.Data
         AppointmentKey,
         OrderKey,
 
-        // Member names are read as property paths (ToString, reflection), so other spellings the
-        // callers use get no alias here: an alias could change the name ToString gives.
         // Property no member above means
         STUDY_SET = 28,
 
@@ -529,8 +401,6 @@ namespace ZenlaDex.Clinical.Data
         LocalPatientIdentifier,
         InvoicingPhysician,
 
-        // Member names are read as property paths (ToString, reflection), so other spellings the
-        // callers use get no alias here: an alias could change the name ToString gives.
         // Properties no member above means
         PERFORMED_PROCEDURE_STEP_INFOS = 87,
         IsInTempLocation = 88,
@@ -631,13 +501,6 @@ namespace ZenlaDex.Clinical.Data
         /// </summary>
         OutOFSync,
 
-        // Names the text area uses for the same states
-        [XmlIgnore]
-        PndCorr = PendingCorrection,
-        [XmlIgnore]
-        Suspended = Suspend,
-        [XmlIgnore]
-        Undefined = None,
         // States no member above means
         New = 8,
         Open = 9,
@@ -653,13 +516,7 @@ namespace ZenlaDex.Clinical.Data
         PendingVerification = 19,
         PreLoad = 20,
         Recorded = 21,
-        [XmlIgnore]
-        RECORDED = Recorded,
-        [XmlIgnore]
-        RECORDING = InDict,
         Transcribed = 22,
-        [XmlIgnore]
-        TRANSCRIBED = Transcribed,
         TYPED = 23,
         ReadyForExternalRecognition = 24,
         LockedForTranscription = 25,
@@ -695,78 +552,6 @@ namespace ZenlaDex.Clinical.Data
         Study = 38,
         Imported = 39,
         STORED_WORKLIST = 40,
-        [XmlIgnore]
-        ScheduledProcedureSteps = Scheduled,
-        // Names of the server's list kinds used by the metadata reader (WorkListMetaData)
-        [XmlIgnore]
-        ApplicationExams = StandardInterpretation,
-        [XmlIgnore]
-        ApplicationScheduled = Scheduled,
-        [XmlIgnore]
-        ApplicationTeaching = TeachingFile,
-        [XmlIgnore]
-        WorkListApplicationSignoff = StandardSignature,
-        [XmlIgnore]
-        WorkListApplicationPersonalCycle = PersonalCycle,
-        [XmlIgnore]
-        ApplicationUserCached = LocalCache,
-        [XmlIgnore]
-        Undefined = None,
-        // Names the list area, selector, create-work-list dialog, finder and display use for the same kinds
-        [XmlIgnore]
-        StandardList = StandardInterpretation,
-        [XmlIgnore]
-        Standard = StandardInterpretation,
-        [XmlIgnore]
-        StandardView = StandardInterpretation,
-        [XmlIgnore]
-        StandardWorklists = StandardInterpretation,
-        [XmlIgnore]
-        ScheduledWorkList = Scheduled,
-        [XmlIgnore]
-        ScheduledSearchList = Scheduled,
-        [XmlIgnore]
-        InterpretationSchedule = Scheduled,
-        [XmlIgnore]
-        Orders = Order,
-        [XmlIgnore]
-        UserList = User,
-        [XmlIgnore]
-        Personal = User,
-        [XmlIgnore]
-        SignatureWorklist = StandardSignature,
-        [XmlIgnore]
-        SignatureQueue = StandardSignature,
-        [XmlIgnore]
-        Teaching = TeachingFile,
-        [XmlIgnore]
-        TeachingFiles = TeachingFile,
-        [XmlIgnore]
-        SimpleFinder = ConfigurableSimpleSearch,
-        [XmlIgnore]
-        Finder = ConfigurableSimpleSearch,
-        [XmlIgnore]
-        CycleList = PersonalCycle,
-        [XmlIgnore]
-        UserCyclingList = PersonalCycle,
-        [XmlIgnore]
-        PersonalCycleList = PersonalCycle,
-        [XmlIgnore]
-        PersonalCycleWorklist = PersonalCycle,
-        [XmlIgnore]
-        Cycle = PersonalCycle,
-        [XmlIgnore]
-        CYCLE = PersonalCycle,
-        [XmlIgnore]
-        CycleWorklist = PersonalCycle,
-        [XmlIgnore]
-        LocalCacheList = LocalCache,
-        [XmlIgnore]
-        LocalCacheSearchList = LocalCache,
-        [XmlIgnore]
-        WorkListCache = LocalCache,
-        [XmlIgnore]
-        ImpaxRisList = RisStandardInterpretation,
         // List kinds of the metadata reader that no member above means
         WorkListApplicationUser = 41,
         WorkListApplicationScheduledUser = 42,
@@ -867,8 +652,6 @@ namespace ZenlaDex.Clinical.Data
         ToSign = 134,
         Worklist = 135,
         // Names the work list export (051 WorklistImporterExporter) uses
-        [XmlIgnore]
-        WorkList = Worklist,
         Completed = 136,
         Unread = 137
     }
@@ -910,26 +693,6 @@ namespace ZenlaDex.Clinical.Data
         FullyCachedFullyWeb,
         PartiallyCachedFullyWeb,
         WebAvailableDicomObject,
-        // The names the messaging and application code use for the unknown location.
-        [XmlIgnore]
-        Unknown = UnknownBestLocation,
-        [XmlIgnore]
-        Site = UnknownBestLocation,
-        // Names the framework, finder, local CD query and work list code use for the same locations
-        [XmlIgnore]
-        None = UnknownBestLocation,
-        [XmlIgnore]
-        Ris = FullyRis,
-        [XmlIgnore]
-        CurrentCD = FullyCd,
-        [XmlIgnore]
-        Cache = FullyCached,
-        [XmlIgnore]
-        Wado = FullyWeb,
-        [XmlIgnore]
-        WADO = FullyWeb,
-        [XmlIgnore]
-        CacheAndWado = FullyCachedFullyWeb,
         // Locations of the framework's study availability rules (051) that no member above means
         Worklist = 30,
         Mitra = 31,
@@ -1011,44 +774,15 @@ namespace ZenlaDex.Clinical.Data
         TIFF,
         Other,
 
-        // Names the text area's attachment viewers use for the same formats
-        [XmlIgnore]
-        Pdf = PDF,
-        [XmlIgnore]
-        RichText = RTF,
-        [XmlIgnore]
-        Doc = DOC,
-        [XmlIgnore]
-        Text = TXT,
-        [XmlIgnore]
-        PlainText = TXT,
-        [XmlIgnore]
-        Html = HTML,
-        [XmlIgnore]
-        Jpg = JPG,
-        [XmlIgnore]
-        Jpeg = JPG,
-        [XmlIgnore]
-        JpgPicture = JPG,
-        [XmlIgnore]
-        Tif = TIFF,
-        [XmlIgnore]
-        Unknown = Other,
         // Formats no member above means
         BINARY = 8,
-        [XmlIgnore]
-        Binary = BINARY,
         Bmp = 9,
-        [XmlIgnore]
-        BmpPicture = Bmp,
         HL7 = 10,
         Image = 11,
         RawText = 12,
         Vbscript = 13,
         Video = 14,
         Wav = 15,
-        [XmlIgnore]
-        Waveform = Wav,
         Xml = 16
     }
 
@@ -1058,14 +792,6 @@ namespace ZenlaDex.Clinical.Data
     {
         Text,
         Voice,
-
-        // Name the text area uses for a voice comment
-        [XmlIgnore]
-        Audio = Voice,
-
-        // Name the study comments use for the default (text) format
-        [XmlIgnore]
-        General = Text
     }
     #endregion
 

@@ -67,7 +67,6 @@ namespace ZenlaDex.Clinical.Data
     /// </summary>
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.quatenex.example/hc")]
     public enum PatientSexCode {
-        
         Unknown,
         
         Male,
@@ -75,21 +74,10 @@ namespace ZenlaDex.Clinical.Data
         Female,
         
         Other,
-
-        // Upper-case names the text area uses for the same codes
-        [XmlIgnore]
-        MALE = Male,
-        [XmlIgnore]
-        FEMALE = Female,
-        [XmlIgnore]
-        OTHER = Other,
-        [XmlIgnore]
-        NONE = Unknown
     }
 
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.quatenex.example/hc")]
     public enum DictationBodyFormat {
-        
         WORD,
         
         SRR,
@@ -100,11 +88,6 @@ namespace ZenlaDex.Clinical.Data
         
         OffLine,
 
-        // Names the text area uses for the same formats
-        [XmlIgnore]
-        DOC = WORD,
-        [XmlIgnore]
-        Word = WORD,
         // Formats no member above means
         Rtf = 5,
         Text = 6,
@@ -130,15 +113,6 @@ namespace ZenlaDex.Clinical.Data
         UnlockedFailedUnknownReason,
         ReportWasChanged,
 
-        // Names the text area's addendum code uses for the same results
-        [XmlIgnore]
-        LockError = LockedFailedUnknownReason,
-        [XmlIgnore]
-        OneOrMoreExamsAreLocked = RelatedExamsAlreadyLocked,
-        [XmlIgnore]
-        ReportAlreadyEdited = ReportWasChanged,
-        [XmlIgnore]
-        OK = ReportAndRelatedExamsLocked,
         // Results no member above means
         AddendumNotSet = 7,
         LOCKED_BY_LOCAL_USER = 8,
@@ -177,47 +151,8 @@ namespace ZenlaDex.Clinical.Data
         UnknownError,
         DictationSaveToDiskError,
 
-        // Names the text area's reporting code uses for the same results
-        [XmlIgnore]
-        CreateOK = ReportCreatedSuccess,
-        [XmlIgnore]
-        EditOK = ReportEditedSuccess,
-        [XmlIgnore]
-        ReportDeleted = ReportDeletedSuccess,
-        [XmlIgnore]
-        DictationEdited = DictationEditedSuccess,
-        [XmlIgnore]
-        DictationDeleted = DictationDeletedSuccess,
-        [XmlIgnore]
-        DictationExistsForExam = DictationsExistForExam,
-        [XmlIgnore]
-        Busy = ExamsAreBusy,
-        [XmlIgnore]
-        CannotDeleteValidatedReport = TryToDeleteValidatedReport,
-        [XmlIgnore]
-        ReportSizeExceedMaximum = ReportSizeExceededLimitation,
-        [XmlIgnore]
-        TableSpaceError = TableSpaceFullError,
-        [XmlIgnore]
-        outOfSpace = TableSpaceFullError,
-        [XmlIgnore]
-        SaveDictationError = DictationSaveToDiskError,
-        [XmlIgnore]
-        ReportAlreadyEdited = ReportWasChanged,
-        [XmlIgnore]
-        report_edited_by_other_user = ReportWasChanged,
-        [XmlIgnore]
-        ReportModifiedAfterCheckout = ReportWasChanged,
-        [XmlIgnore]
-        DictationModifiedAfterCheckout = DictationWasChanged,
-        [XmlIgnore]
-        NOT_SUCCESSFUL = UnknownError,
         // Results no member above means
         OK = 26,
-        [XmlIgnore]
-        Success = OK,
-        [XmlIgnore]
-        success = OK,
         New = 27,
         Edited = 28,
         ReportEdited = 29,

@@ -8,6 +8,5 @@ namespace ZenlaDex.DirectoryServices.Linq
         Base = 0,
         OneLevel = 1,
         Subtree = 2,
-        SubTree = Subtree
     }
 }

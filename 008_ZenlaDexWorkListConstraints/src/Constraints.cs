@@ -21,31 +21,9 @@ namespace ZenlaDex.WorkListConstraints
         KeywordsComboBox = 10,
         FinderFavouriteEditableWithCurrentUser = 11,
 
-        // Names other parts use for the same input types
-        [XmlIgnore]
-        TEXT = TextBox,
-        [XmlIgnore]
-        STRING = TextBox,
-        [XmlIgnore]
-        StringValue = TextBox,
-        [XmlIgnore]
-        Dropdown = ComboBox,
-        [XmlIgnore]
-        DropdownFreetext = TypeableComboBox,
-        [XmlIgnore]
-        FinderMandatory = FinderFavourite,
-        [XmlIgnore]
-        FinderFreetext = FinderFavouriteEditable,
-        [XmlIgnore]
-        DateValue = DateAge,
-        [XmlIgnore]
-        DO_NOT_SHOW_DROP_DOWN_LIST = Exists,
-
         // Input types of the query line (QueryItem) and the rule dialog that no member above means
         WIDE_TEXT = 12,
         Age = 13,
-        [XmlIgnore]
-        AgeValue = Age,
         START_DATE = 14,
         END_DATE = 15,
         BooleanSelection = 16,
@@ -80,20 +58,6 @@ namespace ZenlaDex.WorkListConstraints
         UserContextContains = 12,
         YesNo = 13,
         ExactMatchContainsIsEmpty = 14,
-
-        // Server-side names other parts use for the same (case-sensitive) match types
-        [XmlIgnore]
-        EXACT_WORD_CASE_SENSITIVE = ExactMatch,
-        [XmlIgnore]
-        ExactCaseSensitive = ExactMatch,
-        [XmlIgnore]
-        PARTIAL_WORD_CASE_SENSITIVE = Contains,
-        [XmlIgnore]
-        TRUNC_WORD_CASE_SENSITIVE = StartsEnds,
-        [XmlIgnore]
-        TRUNCATED_PARTIAL_CASE_SENSITIVE = StartsContainsEnds,
-        [XmlIgnore]
-        DATE_TIME_INTERVAL = Date,
 
         // Match types no member above means (access rule dialog, query line, finder, dictated criteria)
         ANY_WORD_CASE_SENSITIVE = 15,
@@ -147,79 +111,6 @@ namespace ZenlaDex.WorkListConstraints
         no = 21,
         userContextContains = 22,
 
-        // Names other parts (query line, rule evaluators, finder, access rule dialog) use for the same operators
-        [XmlIgnore]
-        Is = isOperator,
-        [XmlIgnore]
-        Equal = isOperator,
-        [XmlIgnore]
-        eq = isOperator,
-        [XmlIgnore]
-        IsNot = isNotOperator,
-        [XmlIgnore]
-        NotEqual = isNotOperator,
-        [XmlIgnore]
-        Contains = contains,
-        [XmlIgnore]
-        DoesNotContain = doesNotContain,
-        [XmlIgnore]
-        StartsWith = startsWith,
-        [XmlIgnore]
-        BeginsWith = startsWith,
-        [XmlIgnore]
-        EndsWith = endsWith,
-        [XmlIgnore]
-        AnyDate = anyDate,
-        [XmlIgnore]
-        DateAny = anyDate,
-        [XmlIgnore]
-        DateExactMatch = dateExactMatch,
-        [XmlIgnore]
-        DateIs = dateExactMatch,
-        [XmlIgnore]
-        DateToday = dateToday,
-        [XmlIgnore]
-        DateYesterday = dateYesterday,
-        [XmlIgnore]
-        DateWithinLast = dateWithinLast,
-        [XmlIgnore]
-        DateInTheLast = dateWithinLast,
-        [XmlIgnore]
-        DateOlderThan = dateOlderThan,
-        [XmlIgnore]
-        DateIsOlderThan = dateOlderThan,
-        [XmlIgnore]
-        DateBetween = dateBetween,
-        [XmlIgnore]
-        AnyAge = anyAge,
-        [XmlIgnore]
-        AgeAny = anyAge,
-        [XmlIgnore]
-        AgeIs = ageIs,
-        [XmlIgnore]
-        AgeAtMost = ageAtMost,
-        [XmlIgnore]
-        AgeAtLeast = ageAtLeast,
-        [XmlIgnore]
-        AgeBetween = ageBetween,
-        [XmlIgnore]
-        DoesNotExist = doesNotExist,
-        [XmlIgnore]
-        notExistsOperator = doesNotExist,
-        [XmlIgnore]
-        IsEmpty = isEmpty,
-        [XmlIgnore]
-        isEmptyOperator = isEmpty,
-        [XmlIgnore]
-        IsTrue = yes,
-        [XmlIgnore]
-        IsFalse = no,
-        [XmlIgnore]
-        UserContext = userContextContains,
-        [XmlIgnore]
-        IsSelectedUser = userContextContains,
-
-        // Operators no member above means: conflict tests of the access rules, the "and" joining
         // of criteria, and equality against one entry of a delimited list (finder)
         HasConflicts = 23,
         DoesNotHaveConflicts = 24,

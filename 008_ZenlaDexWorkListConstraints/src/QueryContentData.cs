@@ -519,34 +519,6 @@ namespace ZenlaDex.WorkListConstraints
         AgeAtLeast,
         AgeAtMost,
 
-        // Names other parts (date control, finder, age dialogs) use for the same modes
-        [XmlIgnore]
-        Date = DateIs,
-        [XmlIgnore]
-        IsExactlyOn = AgeIs,
-        [XmlIgnore]
-        AGEIS = AgeIs,
-        [XmlIgnore]
-        Within = WithinTheLast,
-        [XmlIgnore]
-        DateIsBetween = DateRange,
-        [XmlIgnore]
-        Age = AgeRange,
-        [XmlIgnore]
-        AgeIsBetween = AgeRange,
-        [XmlIgnore]
-        IsBetween = AgeRange,
-        [XmlIgnore]
-        AGEBETWEEN = AgeRange,
-        [XmlIgnore]
-        IsOnOrAfter = AgeAtLeast,
-        [XmlIgnore]
-        AGEATLEAST = AgeAtLeast,
-        [XmlIgnore]
-        IsOnOrBefore = AgeAtMost,
-        [XmlIgnore]
-        AGEATMOST = AgeAtMost,
-
         // Modes no member above means
         AgeIsNot = 11,
         AgeIsGreaterThan = 12,

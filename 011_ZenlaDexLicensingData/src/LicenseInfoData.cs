@@ -134,7 +134,7 @@ namespace ZenlaDex.Licensing.Data
         /// </summary>
         private TicketStatusType ticketStatus = TicketStatusType.Invalid;
         private string licenseCheckoutStatusMsg;
-        private ZenlaDex.LoginConstraints.LicenseCheckoutStatusType licenseCheckoutStatus = ZenlaDex.LoginConstraints.LicenseCheckoutStatusType.NoProblemsNoWarnings;
+        private ZenlaDex.LoginConstraints.LicenseCheckoutStatusType licenseCheckoutStatus = ZenlaDex.LoginConstraints.LicenseCheckoutStatusType.LicenseObtained;
         private string licensedProduct;
         private string licensedProductVersion;
         private string licensedFeatures;

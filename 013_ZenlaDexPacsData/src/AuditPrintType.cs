@@ -15,8 +15,6 @@ namespace ZenlaDex.Pacs.Data
         /// </summary>
         ExportToJPEG = 1,
 
-        // Name the image area uses for paper printing
-        Print = PaperPrint,
         // Print kinds no member above means
         Preview = 2
     }

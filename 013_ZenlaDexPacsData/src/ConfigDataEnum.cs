@@ -12,10 +12,6 @@ namespace ZenlaDex.Pacs.Data
         /// </summary>
         DisplayConfigXml,
         /// <summary>
-        /// The name the admin config agent uses for DisplayConfigXml.
-        /// </summary>
-        DisplayConfigData = DisplayConfigXml,
-        /// <summary>
         /// flag whether the media export is configured to be enabled.
         /// </summary>
         MediaExportEnabled

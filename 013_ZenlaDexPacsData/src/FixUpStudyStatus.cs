@@ -22,11 +22,6 @@ namespace ZenlaDex.Pacs.Data
         /// </summary>
         TimedOut = 2,
 
-        // Names the QC fix-up uses for the same results
-        FixupFailed = Failed,
-        WebServiceFailed = Failed,
-        Timeout = TimedOut,
-        WebServiceTimedOut = TimedOut,
         // Result no member above means
         WebServiceInvalidInput = 3
     }

@@ -14,10 +14,5 @@ namespace ZenlaDex.Pacs.Data
         /// Addition Prior &quot;relevant&quot;, from PACS
         /// </summary>
         RemainingRelevant = 1,
-
-        // The names other parts use for the same two kinds.
-        Priority = PriorityRelevant,
-        SameUnit = PriorityRelevant,
-        Remaining = RemainingRelevant
     }
 }

@@ -20,7 +20,7 @@ namespace ZenlaDex.Pacs.Data
             // failing.
             if (rows.Length > 0)
                 return (WorkListTypes)rows[0].ListType;
-            return WorkListTypes.ScheduledProcedureSteps;
+            return WorkListTypes.Scheduled;
         }
     }
 }

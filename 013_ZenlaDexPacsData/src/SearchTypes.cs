@@ -20,16 +20,6 @@ namespace ZenlaDex.Pacs.Data
         /// </summary>
         TeachingFiles,
 
-        // Names the advanced search and priority grouping rules use for the same search kinds
-        [XmlIgnore]
-        RIS = Ris,
-        [XmlIgnore]
-        ImpaxRis = Ris,
-        [XmlIgnore]
-        TeachingFile = TeachingFiles,
-        [XmlIgnore]
-        QuatenexQueryConstraints = Pacs,
-
         // Search kinds no member above means
         None = 3,
         QuatenexFreeTextSearch = 4,

@@ -26,13 +26,5 @@ namespace ZenlaDex.Pacs.Data
         /// Low priority
         /// </summary>
         Low,
-
-        // Upper-case names the priority menu (UpdateStudyPriority) uses for the same priorities
-        [XmlIgnore]
-        STAT = High,
-        [XmlIgnore]
-        MEDIUM = Med,
-        [XmlIgnore]
-        LOW = Low
     }
 }

@@ -20,7 +20,7 @@ namespace ZenlaDex.Pacs.Data
         public long JobRef { get; set; }
         /// <summary>
         /// Priors of the same unit; GetRelevantPriors returns this list only for
-        /// PriorType.SameUnit.
+        /// PriorType.PriorityRelevant.
         /// </summary>
         public List<StudyRetrieveData> PriorityRelevantPriors { get; set; }
         /// <summary>
@@ -49,7 +49,7 @@ namespace ZenlaDex.Pacs.Data
         public List<StudyRetrieveData> GetRelevantPriors(PriorType priorType)
         {
 
-            if (priorType == PriorType.SameUnit)
+            if (priorType == PriorType.PriorityRelevant)
             {
                 return PriorityRelevantPriors;
             }

@@ -19,10 +19,5 @@ namespace ZenlaDex.Pacs.Data
         /// No need to modify the study status.
         /// </summary>
         StatusNotChanged,
-
-        // Upper-case names the main controller uses for the same results
-        SUCCESS = Success,
-        FAILURE = Failure,
-        UNCHANGED = StatusNotChanged
     }
 }

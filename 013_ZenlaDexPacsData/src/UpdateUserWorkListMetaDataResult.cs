@@ -14,8 +14,6 @@ namespace ZenlaDex.Pacs.Data
         /// </summary>
         Failure,
 
-        // Name the work list library uses for the same failure
-        DbUpdateFailure = Failure,
         // Result no member above means
         WorkListNoLongerExists = 2
     }

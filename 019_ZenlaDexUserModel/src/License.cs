@@ -10,7 +10,7 @@ namespace ZenlaDex.User.Model
     [LinqLdapObject(
         ObjectClass = "zenlaDex-LicenseVersion",
         SearchBase = "CN=Installed,CN=License,CN=Quatenex,CN=healthcare,DC=quatenex,DC=com",
-        Scope = SearchScope.SubTree
+        Scope = SearchScope.Subtree
         )]
     [XmlRoot(ElementName = "license")]
     public class License : ModelObject

@@ -13,7 +13,7 @@ namespace ZenlaDex.User.Model {
     [LinqLdapObject(
         ObjectClass = "zenlaDex-LicenseWorkingSet",
         SearchBase = "CN=License,CN=Quatenex,CN=healthcare,DC=quatenex,DC=com",
-        Scope = SearchScope.SubTree,
+        Scope = SearchScope.Subtree,
         Prefix = "license"
         )]
     [XmlRoot(ElementName = "licenseWorkingSet")]

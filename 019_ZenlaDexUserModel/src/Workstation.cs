@@ -12,7 +12,7 @@ namespace ZenlaDex.User.Model
     [LinqLdapObject(
         ObjectClass = "zenlaDex-WorkstationProfile",
         SearchBase = "cn=StationContainers,cn=LOCALCLUSTER,cn=Impax,CN=Configuration,CN=Quatenex,CN=healthcare,DC=quatenex,DC=com",
-        Scope = SearchScope.SubTree)]
+        Scope = SearchScope.Subtree)]
     public class Workstation : ModelObject
     {
         [LinqLdapAttribute(Name = "zenlaDex-WorkstationName")]

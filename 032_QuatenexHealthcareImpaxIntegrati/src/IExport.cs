@@ -15,8 +15,6 @@ namespace Quatenex.Healthcare.Impax.Integrations
         USE_IMPAX_SETTINGS = 0,
         BEST_AVAILABLE_ONLINE = 1,
         ONLY_ORIGINALS = 2,
-        // The display's name for the best quality available online.
-        AnyAvailable = BEST_AVAILABLE_ONLINE
     };
 
     /// <summary>

@@ -35,9 +35,5 @@ namespace ZenlaDex.Authentication.SmartCard
 		FAILURE = 1,
 		NO_CARD_IN_SLOT = 2,
 		WRONG_PIN = 3,
-		// The names the token factory (071) uses for the same codes.
-		FAILED = FAILURE,
-		NO_CARD = NO_CARD_IN_SLOT,
-		INVALID_PIN = WRONG_PIN
 	}	// End enum SmartCardDeviceCode
 }

@@ -25,10 +25,6 @@ namespace ZenlaDex.Authentication.IdentityAgent
         /// Operation failed
         /// </summary>
         FAILED,
-        // The names the token factory (071) uses for the same results.
-        SUCCEED = SUCCESS,
-        NOT_AUTHENTICATED = SELF_SIGNED,
-        TID_NOT_FOUND = FAILED
     }
 
     /// <summary>
@@ -44,8 +40,6 @@ namespace ZenlaDex.Authentication.IdentityAgent
         /// Identity Agent new ticket to include in request header
         /// </summary>
         NEW_TICKET,
-        // The name the token factory (071) uses for a ticket for the card's credentials.
-        CERT_CREDENTIALS = TICKET
     };
     
     /// <summary>

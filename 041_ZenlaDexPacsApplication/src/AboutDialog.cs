@@ -76,7 +76,7 @@ namespace ZenlaDex.Pacs.Application
 		{
 			InitializeComponent();
 
-			if (ApplicationConfiguration.Current.Theme == GuiColors.Themes.Default)
+			if (ApplicationConfiguration.Current.Theme == GuiColors.Themes.Odyssey)
 			{
 				backgroundImage = ImpaxGraphics.GetBitmap("banner.jpg");
 

@@ -134,7 +134,7 @@ namespace ZenlaDex.Pacs.Application
 						(PacsStudyStatus.Trainee != status
 						 && PacsStudyStatus.TraineeAndAttending != status
 						 && PacsStudyStatus.Approved != status
-						 && PacsStudyStatus.Dictation != status
+						 && PacsStudyStatus.Dictated != status
 						 && PacsStudyStatus.Reported != status 
 						 && PacsStudyStatus.TraineeRead != status))
 					{
@@ -191,7 +191,7 @@ namespace ZenlaDex.Pacs.Application
 										&& (PacsStudyStatus.Trainee == status
 											|| PacsStudyStatus.TraineeAndAttending == status
 											|| PacsStudyStatus.Approved == status 
-											|| PacsStudyStatus.Dictation == status
+											|| PacsStudyStatus.Dictated == status
 											|| PacsStudyStatus.Reported == status
 											|| PacsStudyStatus.TraineeRead == status))
 									{
@@ -508,7 +508,7 @@ namespace ZenlaDex.Pacs.Application
 				// only open study came from an export batch is treated as fully dictated.
 				if (((study.Status == PacsStudyStatus.None
 					 || study.Status == PacsStudyStatus.TraineeRead
-					 || study.Status == PacsStudyStatus.Dictation)
+					 || study.Status == PacsStudyStatus.Dictated)
 					 && study.WorkflowSource != WorkflowSources.ExportBatch)
 					|| (acknowledgedStudies.Contains(study.GlobalStudyId.StudyUid) && !ignoreAcknowledgedStudies))
 				{
@@ -552,7 +552,7 @@ namespace ZenlaDex.Pacs.Application
 
 					if (checkingStudy.Status == PacsStudyStatus.None
 						|| checkingStudy.Status == PacsStudyStatus.TraineeRead
-						|| checkingStudy.Status == PacsStudyStatus.Dictation)
+						|| checkingStudy.Status == PacsStudyStatus.Dictated)
 					{
 						// Studies in the batch being processed are skipped, because they are about
 						// to be reported.
@@ -593,13 +593,13 @@ namespace ZenlaDex.Pacs.Application
 				}
 				if (study.Status == PacsStudyStatus.None
 					|| study.Status == PacsStudyStatus.TraineeRead
-					|| study.Status == PacsStudyStatus.Dictation)
+					|| study.Status == PacsStudyStatus.Dictated)
 				{
 					if (study.WorkflowSource != WorkflowSources.ExportBatch)
 					{
 						// A None status never blocks here. Only trainee-read or dictation studies
 						// outside this event's items keep the patient.
-						if (study.Status == PacsStudyStatus.TraineeRead || study.Status == PacsStudyStatus.Dictation)
+						if (study.Status == PacsStudyStatus.TraineeRead || study.Status == PacsStudyStatus.Dictated)
 						{
 							// studies processed by BRS do not stop the autonavigation
 							if (!reportedStudyUids.Contains(study.GlobalStudyId.StudyUid))
@@ -645,7 +645,7 @@ namespace ZenlaDex.Pacs.Application
 			// suffix steps still run.
 			switch (cachedStudy.Status)
 			{
-				case PacsStudyStatus.Dictation:
+				case PacsStudyStatus.Dictated:
 					collisionMessage.Append(LR.GetString("LR_WHO_WHERE_IS_DICTATING"));
 					break;
 

@@ -105,7 +105,7 @@ namespace ZenlaDex.Pacs.Application
 			// With original images selected, this message is ignored; the client updates on the
 			// images arrived message instead. The -1 values are passed for the counts this message
 			// does not carry.
-			if (UserPreferences.CompressionType == CompressionTypes.OPTIMIZED)
+			if (UserPreferences.CompressionType == CompressionTypes.Web)
 			{
 				wlog.InfoFormat("Message received: Study Prepared for study_ref: {0}", msg.StudyRef);
 				UpdateOnImagesArrived(msg.StudyUid, msg.StudyRef, -1, -1, msg.BestStudyLocation, -1);
@@ -141,7 +141,7 @@ namespace ZenlaDex.Pacs.Application
 				images.Add(imageId);
 				this.teachingFileController.AddToTeachingFile(gsid, images);
 				// show the teaching file tab in the text area
-				this.textAreaController.ViewSchema = ViewSchemas.TEACHING_FILE_SCHEMA;
+				this.textAreaController.ViewSchema = ViewSchemas.TeachingFile;
 			}
 		}
 
@@ -224,7 +224,7 @@ namespace ZenlaDex.Pacs.Application
 				applicationView,
 				LR.GetString("LR_ERROR_RUNNING_WIZARD") + ".",
 				LR.GetString("LR_ERROR"),
-				GenericDialog.GenericDialogButtons.Ok,
+				GenericDialog.GenericDialogButtons.OK,
 				MessageBoxIcon.Error);
 		}
 
@@ -276,7 +276,7 @@ namespace ZenlaDex.Pacs.Application
 					applicationView,
 					LR.GetString("LR_ERROR_RUNNING_WIZARD") + ".",
 					LR.GetString("LR_ERROR"),
-					GenericDialog.GenericDialogButtons.Ok,
+					GenericDialog.GenericDialogButtons.OK,
 					MessageBoxIcon.Error);
 			}
 			}
@@ -672,7 +672,7 @@ namespace ZenlaDex.Pacs.Application
 					case ContextServerAttributes.UserName:
 						val = contextServerController.GetContextServerValue("UserName");
 						break;
-					case ContextServerAttributes.UserPassword:
+					case ContextServerAttributes.Password:
 						val = contextServerController.GetContextServerValue("Password");
 						break;
 				}
@@ -712,7 +712,7 @@ namespace ZenlaDex.Pacs.Application
 					case ContextServerAttributes.UserName:
 						contextServerController.CallContextServer("UserName", valueToSet);
 						break;
-					case ContextServerAttributes.UserPassword:
+					case ContextServerAttributes.Password:
 						contextServerController.CallContextServer("Password", valueToSet);
 						break;
 				}
@@ -779,7 +779,7 @@ namespace ZenlaDex.Pacs.Application
 			// this runs after login has returned them.
 			LoginSession defaultSession = LoginSessionManager.GetDefaultSession();
 			LaunchProgressView.ShowDemoLicenseMessage = defaultSession.LoginResult.LicenseTicket.LicenseType ==
-				LicenseTypeType.DEMO;
+				LicenseTypeType.Demo;
 			System.Windows.Forms.Application.Run(LaunchProgressView);
 		}
 
@@ -955,7 +955,7 @@ namespace ZenlaDex.Pacs.Application
 			// records that the viewer is active.
 			if (this.displayController != null && !applicationView.TopMost)
 			{
-				applicationView.WhatHasFocus = WhatHasFocusEnum.ImageViewer;
+				applicationView.WhatHasFocus = WhatHasFocusEnum.Display;
 				displayController.ShowPopups(Popups.None);
 				showingDisplayWindow = true;
 			}
@@ -965,7 +965,7 @@ namespace ZenlaDex.Pacs.Application
 		{
 			// Popups come back only when focus has moved away from the image viewer.
 			if (this.displayController != null &&
-				applicationView.WhatHasFocus != WhatHasFocusEnum.ImageViewer)
+				applicationView.WhatHasFocus != WhatHasFocusEnum.Display)
 			{
 				displayController.ShowPopups(Popups.All);
 				showingDisplayWindow = false;

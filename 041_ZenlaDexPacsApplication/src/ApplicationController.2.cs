@@ -49,7 +49,7 @@ public partial class ApplicationController : BaseController, IScriptApplication,
             staticDataCache.RefreshServerTimeStamps();
         }
 
-        if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.NormalState) {
+        if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ImpaxClientState) {
             // Removing the handler before adding it keeps it registered exactly once if this
             // method runs again, for example after a later login.
             impersonationEvent -= applicationController_ListImpersonationEvent;
@@ -67,7 +67,7 @@ public partial class ApplicationController : BaseController, IScriptApplication,
             applicationView.Refresh();
         }
 
-        if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.NormalState) {
+        if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ImpaxClientState) {
             if(ConfigArea.ConfigAreaHelper.IsUserAuthorizedForAnyAccess()) {
                 UpdateLoginProgress(LR.GetString("LR_LOADING_CONFIG_AREA"));
                 SetupConfigArea();
@@ -96,16 +96,16 @@ public partial class ApplicationController : BaseController, IScriptApplication,
         }
         switch (patientDateFormat) {
             case "SingleByte":
-                ApplicationConfiguration.Current.TextAreaGuiConfig.PreferredPersonNameScript = TextAreaGuiConfiguration.PersonNameScripts.singlebyte;
+                ApplicationConfiguration.Current.TextAreaGuiConfig.PreferredPersonNameScript = TextAreaGuiConfiguration.PersonNameScripts.SingleByte;
                 break;
 
             case "Ideographic":
-                ApplicationConfiguration.Current.TextAreaGuiConfig.PreferredPersonNameScript = TextAreaGuiConfiguration.PersonNameScripts.ideographic;
+                ApplicationConfiguration.Current.TextAreaGuiConfig.PreferredPersonNameScript = TextAreaGuiConfiguration.PersonNameScripts.Ideographic;
 
                 break;
 
             case "Phonetic":
-                ApplicationConfiguration.Current.TextAreaGuiConfig.PreferredPersonNameScript = TextAreaGuiConfiguration.PersonNameScripts.phonetic;
+                ApplicationConfiguration.Current.TextAreaGuiConfig.PreferredPersonNameScript = TextAreaGuiConfiguration.PersonNameScripts.Phonetic;
                 break;
 
             default:
@@ -196,7 +196,7 @@ public partial class ApplicationController : BaseController, IScriptApplication,
                 ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility = TextAreaGuiConfiguration.TaReportingFacilities.ThirdPartyVA;
                 break;
             case "Serial":
-                ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility = TextAreaGuiConfiguration.TaReportingFacilities.ThirdPartySerial;
+                ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility = TextAreaGuiConfiguration.TaReportingFacilities.Serial;
                 break;
             default:
                 ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility = TextAreaGuiConfiguration.TaReportingFacilities.Analog; //Safe Mode
@@ -267,7 +267,7 @@ public partial class ApplicationController : BaseController, IScriptApplication,
 
         SetupNonEssentialServicesInBackgroundThread();
 
-        if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.NormalState) {
+        if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ImpaxClientState) {
 
             log.Info("AsyncDataLoaded: SetupDictationController");
             bool isDictationControllerSetup = SetupDictationController();
@@ -312,7 +312,7 @@ public partial class ApplicationController : BaseController, IScriptApplication,
             textAreaController.ExternalStudySelectionController = displayController;
         }
 
-        if(ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.NormalState) {
+        if(ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ImpaxClientState) {
             if(LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.TEXT_AREA.ENABLE")) {
                 impersonationEvent -= applicationController_TextImpersonationEvent;
                 impersonationEvent += applicationController_TextImpersonationEvent;

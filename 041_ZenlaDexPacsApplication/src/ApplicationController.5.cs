@@ -139,9 +139,9 @@ namespace ZenlaDex.Pacs.Application
                 // area itself. Any other focus is kept, and cycling is prepared without taking
                 // focus.
                 if (applicationView.WhatHasFocus == WhatHasFocusEnum.Startup || applicationView.WhatHasFocus == WhatHasFocusEnum.ListArea ||
-                        applicationView.WhatHasFocus == WhatHasFocusEnum.DisplayArea)
+                        applicationView.WhatHasFocus == WhatHasFocusEnum.Display)
                 {
-                    applicationView.WhatHasFocus = WhatHasFocusEnum.DisplayArea;
+                    applicationView.WhatHasFocus = WhatHasFocusEnum.Display;
                     PrepareViewForCycling(true);
                 }
                 else
@@ -262,7 +262,7 @@ namespace ZenlaDex.Pacs.Application
                     {
                         // If a physician has set the study to dictated, the user data may have been overwritten, because the database has the 
                         // user data of the last processing clinical user. Therefore we have to check the user data and overwrite it if necessary.
-                        case PacsStudyStatus.DictationCompleted:
+                        case PacsStudyStatus.Dictated:
                         case PacsStudyStatus.NiceCompleted:
                         case PacsStudyStatus.New:
                             if (pacsStudyFromPacsStudyCache.Attributes.Contains("study.name_of_physicians_reading_study"))
@@ -377,7 +377,7 @@ namespace ZenlaDex.Pacs.Application
 
                 PACSStudyStatusElement pacsStudyStatus = PACSStudyStatusElement.GetElement(args.Status);
                 if (pacsStudyStatus.Status == PacsStudyStatus.NiceInProgress ||
-                        pacsStudyStatus.Status == PacsStudyStatus.DictationInProgress)
+                        pacsStudyStatus.Status == PacsStudyStatus.DictationStarted)
                 {
                     if (log.IsDebugEnabled)
                     {
@@ -385,7 +385,7 @@ namespace ZenlaDex.Pacs.Application
                     }
                     cmd = "DICTATION_STARTED";
                 }
-                else if (pacsStudyStatus.Status == PacsStudyStatus.DictationCompleted ||
+                else if (pacsStudyStatus.Status == PacsStudyStatus.Dictated ||
                         pacsStudyStatus.Status == PacsStudyStatus.NiceCompleted)
                 {
                     if (log.IsDebugEnabled)
@@ -530,7 +530,7 @@ namespace ZenlaDex.Pacs.Application
                             // (e.g. MDIA and all studies ready for dictation)
                             pacsStudy.Status = statusArgs.Status;
                             //Publish the Update event for any structured data saved in case of mechanism etc all will have perticual status instead of group to be updated with same status.
-                            this.Publish(new UpdateStudyAttributeEvent(pacsStudy, StudyUpdateAttributes.StudyStatus, statusArgs.Status));
+                            this.Publish(new UpdateStudyAttributeEvent(pacsStudy, StudyUpdateAttributes.Status, statusArgs.Status));
                             modifiedStudies.Add(pacsStudy);
                         }
 
@@ -540,10 +540,10 @@ namespace ZenlaDex.Pacs.Application
                         {
                             switch (statusArgs.Status)
                             {
-                                case PacsStudyStatus.DictationInProgress:
+                                case PacsStudyStatus.DictationStarted:
                                 case PacsStudyStatus.NiceCompleted:
                                 case PacsStudyStatus.NiceInProgress:
-                                case PacsStudyStatus.DictationCompleted:
+                                case PacsStudyStatus.Dictated:
                                     physicianSTR = FindPhysicianReadingStudy(pacsStudy);
                                     physicialStudy = true;
                                     break;
@@ -556,7 +556,7 @@ namespace ZenlaDex.Pacs.Application
                         //Publish the Update event for physician name
                         if (physicialStudy)
                         {
-                            this.Publish(new UpdateStudyAttributeEvent(studies, StudyUpdateAttributes.PhysicalStudyReading, physicianSTR));
+                            this.Publish(new UpdateStudyAttributeEvent(studies, StudyUpdateAttributes.PhysicianReadingStudy, physicianSTR));
                         }
                     }
 
@@ -716,7 +716,7 @@ namespace ZenlaDex.Pacs.Application
             //Context server setting for different status changes.  These are the events which can be catch by SE.
             //
             if (pacsStudyStatus.Status == PacsStudyStatus.NiceInProgress ||
-                pacsStudyStatus.Status == PacsStudyStatus.DictationInProgress)
+                pacsStudyStatus.Status == PacsStudyStatus.DictationStarted)
             {
                 if (log.IsDebugEnabled)
                 {
@@ -724,7 +724,7 @@ namespace ZenlaDex.Pacs.Application
                 }
                 cmd = "DICTATION_STARTED";
             }
-            else if (pacsStudyStatus.Status == PacsStudyStatus.DictationCompleted ||
+            else if (pacsStudyStatus.Status == PacsStudyStatus.Dictated ||
                      pacsStudyStatus.Status == PacsStudyStatus.NiceCompleted)
             {
                 if (log.IsDebugEnabled)

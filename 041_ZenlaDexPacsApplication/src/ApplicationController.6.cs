@@ -261,7 +261,7 @@ namespace ZenlaDex.Pacs.Application
 			}
 			switch (args.ActiveTab)
 			{
-				case StudyListTab.Studies:
+				case StudyListTab.CurrentAndPriorStudies:
 					if ((teachingFileController != null) && (teachingFileController.ActiveWorklistItem != null) &&
 						teachingFileController.ActiveWorklistItem.IsATeachingFile)
 					{
@@ -274,7 +274,7 @@ namespace ZenlaDex.Pacs.Application
 					{
                         // No teaching file is active, so the text area drops to an unknown schema
                         // rather than keep the last view.
-                        textAreaController.ViewSchema = ViewSchemas.Unknown;
+                        textAreaController.ViewSchema = ViewSchemas.Empty;
 					}
 					break;
 				case StudyListTab.TeachingFiles:
@@ -319,10 +319,10 @@ namespace ZenlaDex.Pacs.Application
 				case KeyImageEventEnum.AddKeyImagesSet:
 					keyImageController.InvokeAddKeyImagesSetThread(args.GlobalStudyId, args.keyImagesXML);
 					break;
-				case KeyImageEventEnum.ViewKeyImageNote:
+				case KeyImageEventEnum.ViewKeyImageNoteDescription:
 					keyImageController.ViewOrEditKeyImageNoteDescription(args.GlobalStudyId, args.keyImagesXML, true);
 					break;
-				case KeyImageEventEnum.EditKeyImageNote:
+				case KeyImageEventEnum.UpdateKeyImageNoteDescription:
 					keyImageController.ViewOrEditKeyImageNoteDescription(args.GlobalStudyId, args.keyImagesXML, false);
 					break;
 				default:
@@ -575,7 +575,7 @@ namespace ZenlaDex.Pacs.Application
 					HandleEvent(new ShowWorkListsDialogEvent() { StudyToAddToWorkList = study });
 					break;
 				case ContextActionEventArgs.ActionType.AddImagesToTeachingFile:
-					if (ApplicationConfiguration.Current.SiteInformation.TeachingFile == TeachingFiles.Quatenex)
+					if (ApplicationConfiguration.Current.SiteInformation.TeachingFile == TeachingFiles.IMPAX)
 					{
 						if ((teachingFileController != null) && (args.DescriptionXML != null))
 						{
@@ -673,8 +673,8 @@ namespace ZenlaDex.Pacs.Application
 		{
 			log.Debug("OnImpersonateEventArgs: impersonating user: " + args.UserDN);
 
-			applicationView.ImpersonationMode = ImpersonationModes.Impersonation;
-			LoginSessionManager.ImpersonationMode = ImpersonationModes.Impersonation;
+			applicationView.ImpersonationMode = ImpersonationModes.Impersonating;
+			LoginSessionManager.ImpersonationMode = ImpersonationModes.Impersonating;
 			LoginSessionManager.ImpersonationUserName = args.UserName;
 			LoginSessionManager.ImpersonationGuid = args.UserGuid;
 			LoginSessionManager.ImpersonationIsRole = args.IsRole;
@@ -683,7 +683,7 @@ namespace ZenlaDex.Pacs.Application
 			PrepareImpersonation(args.UserName, args.UserDN);
 			if (displayController != null)
 			{
-				displayController.InitializeImageViewerAuthorizationContext(ImpersonationModes.Impersonation);
+				displayController.InitializeImageViewerAuthorizationContext(ImpersonationModes.Impersonating);
 			}
 			ActivateImpersonation();
 		}

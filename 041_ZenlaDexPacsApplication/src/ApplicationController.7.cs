@@ -259,10 +259,10 @@ namespace ZenlaDex.Pacs.Application
                 // Log file types other than SIV and Timing are ignored.
                 switch (args.LogFileType)
                 {
-                    case LogLevelEventArgs.LogFileEnum.SIV:
+                    case LogLevelEventArgs.LogFileEnum.ImageViewerLog:
                         displayController.SetStudyImageViewerLogLevel(args.LogLevel);
                         break;
-                    case LogLevelEventArgs.LogFileEnum.Timing:
+                    case LogLevelEventArgs.LogFileEnum.TimingLog:
                         displayController.SetTimingLogLevel(args.LogLevel);
                         break;
                 }
@@ -418,7 +418,7 @@ namespace ZenlaDex.Pacs.Application
                 // The view is raised to topmost only when the image area has focus and the image
                 // display shares a screen with the list, so it is not forced on top of a separate
                 // monitor.
-                if (!applicationView.TopMost && args.TopMost && ApplicationConfiguration.Current.GuiSetup.WhatHasFocus == WhatHasFocusEnum.imagearea && ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen == ApplicationConfiguration.Current.GuiSetup.ShowListOnWhichScreen)
+                if (!applicationView.TopMost && args.TopMost && ApplicationConfiguration.Current.GuiSetup.WhatHasFocus == WhatHasFocusEnum.Display && ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen == ApplicationConfiguration.Current.GuiSetup.ShowListOnWhichScreen)
                 {
                     applicationView.TopMost = true;
                 }
@@ -572,7 +572,7 @@ namespace ZenlaDex.Pacs.Application
             // This reads ColumnData, while the loop above wrote Attributes; it assumes the two
             // expose the same key, otherwise the indexer or ToString() can throw here.
             String physicianName = pacsStudy.ColumnData["study.name_of_physicians_reading_study"].ToString();
-            Publish(new UpdateStudyAttributeEvent(e.Studies, StudyUpdateAttributes.ReadBy, physicianName));
+            Publish(new UpdateStudyAttributeEvent(e.Studies, StudyUpdateAttributes.PhysicianReadingStudy, physicianName));
         }
 
 

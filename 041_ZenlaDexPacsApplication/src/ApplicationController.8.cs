@@ -190,7 +190,7 @@ namespace ZenlaDex.Pacs.Application
 				var action = args.Action;
 
 				//It is possible in TA + Cycling that user is forced to Sign off because patient switch happened from List Area
-				if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.Off && EmbeddedReportingContext.Instance.EmbeddedReportingModel != null && EmbeddedReportingContext.Instance.EmbeddedReportingModel.IsCurrentlyDictating)
+				if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.notPresent && EmbeddedReportingContext.Instance.EmbeddedReportingModel != null && EmbeddedReportingContext.Instance.EmbeddedReportingModel.IsCurrentlyDictating)
 				{
 					// While the end-session dialog is open, further open requests are dropped, so
 					// the dialog is not shown twice for one patient switch.
@@ -342,7 +342,7 @@ namespace ZenlaDex.Pacs.Application
 						// report or study).
 						var itm = workList[0];
 						log.Info("workListContainerController_OpenItems: opening " + workList.Count + " items");
-						applicationView.WhatHasFocus = WhatHasFocusEnum.ImageAreaHasFocus;
+						applicationView.WhatHasFocus = WhatHasFocusEnum.Display;
 						if (itm is PacsStudy)
 							PacsStudyCache.GetInstance().UpdatePacsStudies(workList.OfType<PacsStudy>().ToList());
 						// Focus is set to the image area just above, so this call shows the
@@ -516,7 +516,7 @@ namespace ZenlaDex.Pacs.Application
 				if (textAreaController != null)
 				{
 					EndSessionDialogController.IsPatientSwitchByImageArea = false;
-					textAreaController.ViewSchema = ViewSchemas.Display;
+					textAreaController.ViewSchema = ViewSchemas.RegularStudy;
 
 					if (workList.Count > 0)
 					{
@@ -550,7 +550,7 @@ namespace ZenlaDex.Pacs.Application
 								textAreaController.ActiveWorkListItem = firstItem;
 							}
 
-							applicationView.WhatHasFocus = WhatHasFocusEnum.TextAreaHasFocus;
+							applicationView.WhatHasFocus = WhatHasFocusEnum.Text;
 							PrepareViewForCycling(true);
 						}
 					}
@@ -580,7 +580,7 @@ namespace ZenlaDex.Pacs.Application
 			// Any mismatch unloads the stored metadata, so the next load rebuilds the list for the
 			// current identity and login mode.
 			if (ApplicationConfiguration.Current.PersonalCycleListMetaData == null || // no personal cycle list loaded
-				ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListType != WorkListTypes.CycleList || //Should be CycleList
+				ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListType != WorkListTypes.PersonalCycle || //Should be CycleList
 				ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListGroups.Count == 0 || //Must at least have 1 worklist group
 				ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListGroups[0].ToString() != workListWorklistGroupGuids[0].ToString()) //Current WorkList group must be the ValidWorklistGroup
 			{
@@ -597,7 +597,7 @@ namespace ZenlaDex.Pacs.Application
 
 					var checkList =
 						from worklist in data.WorkListMetaData
-						where (worklist.ListRef != ApplicationConfiguration.Current.PersonalCycleListMetaData.ListRef && worklist.ListType == (int) WorkListTypes.CycleList)
+						where (worklist.ListRef != ApplicationConfiguration.Current.PersonalCycleListMetaData.ListRef && worklist.ListType == (int) WorkListTypes.PersonalCycle)
 						select worklist;
 
 					// The loaded list is dropped when the profile now owns a different cycle list,
@@ -660,7 +660,7 @@ namespace ZenlaDex.Pacs.Application
 					else
 					{
 						// Set focus to the Image Area first
-						applicationView.WhatHasFocus = WhatHasFocusEnum.ImageAreaHasFocus;
+						applicationView.WhatHasFocus = WhatHasFocusEnum.Display;
 
 						PacsStudyCache.GetInstance().UpdatePacsStudies(workList.OfType<PacsStudy>().ToList());
 
@@ -734,11 +734,11 @@ namespace ZenlaDex.Pacs.Application
 		{
 			// With text focus, the text area is shown only when activation is requested. Otherwise
 			// the code falls through to the refresh.
-			if (applicationView.WhatHasFocus == WhatHasFocusEnum.TextAreaHasFocus && activateTextArea != false)
+			if (applicationView.WhatHasFocus == WhatHasFocusEnum.Text && activateTextArea != false)
 			{
 				applicationView.ShowTextArea();
 			}
-			else if (applicationView.WhatHasFocus == WhatHasFocusEnum.ImageAreaHasFocus)
+			else if (applicationView.WhatHasFocus == WhatHasFocusEnum.Display)
 			{
 				// When images and list share one screen, the display area is shown in place of a
 				// separate display window.
@@ -766,7 +766,7 @@ namespace ZenlaDex.Pacs.Application
 				}
 
 			}
-			else if (applicationView.WhatHasFocus == WhatHasFocusEnum.ListAreaHasFocus)
+			else if (applicationView.WhatHasFocus == WhatHasFocusEnum.ListArea)
 			{
 				// do nothing
 				return;

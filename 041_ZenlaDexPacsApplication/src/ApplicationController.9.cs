@@ -79,7 +79,7 @@ namespace ZenlaDex.Pacs.Application
                         {
                             // Popups are closed before the window is hidden, so none are left
                             // showing over the minimized application.
-                            displayController.ShowPopups(Popups.NONE);
+                            displayController.ShowPopups(Popups.None);
                         }
                         
                         HideDisplayWindow();
@@ -114,7 +114,7 @@ namespace ZenlaDex.Pacs.Application
                             }
                             // Note that showingDisplayWindow is set to false even though the
                             // viewer is made visible here. The Minimized case relies on that flag.
-                            if (applicationView.WhatHasFocus == WhatHasFocusEnum.ImageArea)
+                            if (applicationView.WhatHasFocus == WhatHasFocusEnum.Display)
                             {
                                 ImageDisplayWindow.Visible = true;
                                 showingDisplayWindow = false;
@@ -129,7 +129,7 @@ namespace ZenlaDex.Pacs.Application
                             showingDisplayWindow = true;
                             if (displayController != null)
                             {
-                                displayController.ShowPopups(Popups.ALL);
+                                displayController.ShowPopups(Popups.All);
                             }
                         }
                     }
@@ -165,7 +165,7 @@ namespace ZenlaDex.Pacs.Application
 
         private void WaitTillBackgroundReportingServiceFinished()
         {
-            if ((TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.Absent) &&
+            if ((TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.notPresent) &&
                 (textAreaController != null))
             {
                 textAreaController.WaitTillBackgroundReportingServiceFinished();
@@ -174,7 +174,7 @@ namespace ZenlaDex.Pacs.Application
 
         private void ShowEndSessionDialog()
         {
-            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.Absent &&
+            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.notPresent &&
                 ControllerRegistry.Instance.TypedOrOnlineController != null)
             {
                 //if there is some ongoing (unfinished) dictation => ask the user what to do
@@ -256,12 +256,12 @@ namespace ZenlaDex.Pacs.Application
             {
                 if (bShow)
                 {
-                    displayController.ShowPopups(Popups.ALL);
+                    displayController.ShowPopups(Popups.All);
                 }
                 else if (ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen ==
                          ApplicationConfiguration.Current.GuiSetup.ShowListOnWhichScreen)
                 {
-                    displayController.ShowPopups(Popups.NONE);
+                    displayController.ShowPopups(Popups.None);
                 }
             }
         }
@@ -412,10 +412,10 @@ namespace ZenlaDex.Pacs.Application
             impersonationUserDN = "";
             impersonationUserName = "";
             LoginSessionManager.ImpersonationUserCapability = null;
-            LoginSessionManager.ImpersonationMode = ImpersonationModes.NOT_IMPERSONATING;
+            LoginSessionManager.ImpersonationMode = ImpersonationModes.None;
             LoginSessionManager.ImpersonationUserName = "";
             LoginSessionManager.ImpersonationGuid = "";
-            applicationView.ImpersonationMode = ImpersonationModes.NOT_IMPERSONATING;
+            applicationView.ImpersonationMode = ImpersonationModes.None;
 
             // restore user preferences
             applicationModel.LoadUserPreferences("", UserDn);
@@ -431,7 +431,7 @@ namespace ZenlaDex.Pacs.Application
             {
                 log.DebugFormat("{0}Clearing worklist", "applicationView_ImpersonationEndedEvent: ");
                 displayController.ClearWorkList();
-                displayController.InitializeImageViewerAuthorizationContext(ImpersonationModes.NOT_IMPERSONATING);
+                displayController.InitializeImageViewerAuthorizationContext(ImpersonationModes.None);
             }
 
             //reset the list of allowed modality and its associated body parts
@@ -658,10 +658,10 @@ namespace ZenlaDex.Pacs.Application
                                                                  modality, stationName, studyUid);
                     // Automatically switch to report, if not already there
                     if (textAreaController.ViewSchema !=
-                        ViewSchemas.ReportListViewSchema)
+                        ViewSchemas.TeachingFile)
                     {
                         textAreaController.ViewSchema
-                            = ViewSchemas.ReportListViewSchema;
+                            = ViewSchemas.TeachingFile;
                     }
                 }
             }
@@ -707,7 +707,7 @@ namespace ZenlaDex.Pacs.Application
         {
             // With web compression this message is ignored, and the study prepared message drives
             // the update instead.
-            if (UserPreferences.CompressionType != CompressionTypes.WEB_COMPRESSION)
+            if (UserPreferences.CompressionType != CompressionTypes.Web)
             {
                 /// Remember the data was prepared onto a local cache server now available.
                 wlog.InfoFormat("Message received: New Image Arrived for study_ref: {0}, number of images: {1}",
@@ -800,7 +800,7 @@ namespace ZenlaDex.Pacs.Application
 
                 // An Unknown location would overwrite the location already known for the study, so
                 // it is never copied onto the study.
-                if (BestStudyLocation == StudyLocation.Unknown)
+                if (BestStudyLocation == StudyLocation.UnknownBestLocation)
                 {
                     //this would clear the bestLocation if it did not already exist (LocSrv, bug #75417)
                     log.Debug("UpdateOnImagesArrived: BestLocation received from the message is unknown; ignoring the BestLocation update.");
@@ -822,7 +822,7 @@ namespace ZenlaDex.Pacs.Application
                 if (displayController != null)
                 {
                     //update imageDisplay only for fully web studies or when no compression is used
-                    if (newStudy.BestLocation.IsFullyWeb() || UserPreferences.CompressionType == CompressionTypes.NO_COMPRESSION)
+                    if (newStudy.BestLocation.IsFullyWeb() || UserPreferences.CompressionType == CompressionTypes.Original)
                     {
                         // The retrieval is recorded before the display controller is told about
                         // the images and the prepared study.

@@ -301,7 +301,7 @@ namespace ZenlaDex.Pacs.Application
         {
             switch (ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility)
             {
-                case TextAreaGuiConfiguration.TaReportingFacilities.ThirdPartySerial:
+                case TextAreaGuiConfiguration.TaReportingFacilities.Serial:
                     isRisThirdPartySerialLoaded = true;
                     dictationController = new LanierSerialDictationController(EventAggregator);
                     break;

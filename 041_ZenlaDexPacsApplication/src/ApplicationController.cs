@@ -221,7 +221,7 @@ namespace ZenlaDex.Pacs.Application
 
 			// The job monitor exists only in the normal application state and only for authorised
 			// users. In every other case jobMonitorController and jobMonitorView stay unset.
-			if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.Normal && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.JOB_MANAGER.ENABLE"))
+			if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ImpaxClientState && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.JOB_MANAGER.ENABLE"))
             {
                 SetupJobMonitor();
             }

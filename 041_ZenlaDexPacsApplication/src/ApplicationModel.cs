@@ -106,7 +106,7 @@ namespace ZenlaDex.Pacs.Application
         {
             switch (type)
             {
-                case StaticDataTypes.Enumerations:
+                case StaticDataTypes.AvailableColumns:
                     {
                         updatedData = QueryWebServiceForAvailableColumns();
                         break;
@@ -1287,11 +1287,11 @@ namespace ZenlaDex.Pacs.Application
                 ApplicationConfiguration.Current.SimpleFinderColumns = null;
             }
 
-            ArrayList tempList = LoadWorkListColumns(WorkListTypes.SimpleFinder);
+            ArrayList tempList = LoadWorkListColumns(WorkListTypes.ConfigurableSimpleSearch);
 
             ApplicationConfiguration.Current.SimpleFinderColumns = tempList;
 
-            ArrayList tempScheduledList = LoadWorkListColumns(WorkListTypes.ScheduledWorkList);
+            ArrayList tempScheduledList = LoadWorkListColumns(WorkListTypes.Scheduled);
             ApplicationConfiguration.Current.ScheduledWorkListColumns = tempScheduledList;
 
             log.Info("LoadSimpleFinderConfiguration: finished loading simple finder configuration");
@@ -1314,11 +1314,11 @@ namespace ZenlaDex.Pacs.Application
 
                     switch (type)
                     {
-                        case WorkListTypes.ScheduledWorkList:
-                            worklistColumns = agent.GetUserColumnsByListType(WorkListTypes.ScheduledWorkList);
+                        case WorkListTypes.Scheduled:
+                            worklistColumns = agent.GetUserColumnsByListType(WorkListTypes.Scheduled);
                             break;
-                        case WorkListTypes.SimpleFinder:
-                            worklistColumns = agent.GetUserColumnsByListType(WorkListTypes.SimpleFinder);
+                        case WorkListTypes.ConfigurableSimpleSearch:
+                            worklistColumns = agent.GetUserColumnsByListType(WorkListTypes.ConfigurableSimpleSearch);
                             break;
                         case WorkListTypes.AdHoc:
                             worklistColumns = agent.GetUserColumnsByListType(WorkListTypes.AdHoc);
@@ -1327,7 +1327,7 @@ namespace ZenlaDex.Pacs.Application
                             worklistColumns = agent.GetUserColumnsByListType(WorkListTypes.CD);
                             break;
                         default:
-                            worklistColumns = agent.GetUserColumnsByListType(WorkListTypes.SimpleFinder);
+                            worklistColumns = agent.GetUserColumnsByListType(WorkListTypes.ConfigurableSimpleSearch);
                             break;
                     }
 
@@ -1922,7 +1922,7 @@ namespace ZenlaDex.Pacs.Application
         {
             // This returns FAILURE unless the service reports otherwise. A non-PacsStudy item is
             // never sent and is not logged to the workflow log.
-            StudyStatusUpdateResult success = StudyStatusUpdateResult.FAILURE;
+            StudyStatusUpdateResult success = StudyStatusUpdateResult.Failure;
             PacsStudy study = studyToDictate as PacsStudy;
 
             if (study != null)
@@ -1959,7 +1959,7 @@ namespace ZenlaDex.Pacs.Application
         /// <returns>true if successful, false otherwise</returns>
         public StudyStatusUpdateResult CompleteDictation(object sender, IWorkListItem studyToDictate)
         {
-            StudyStatusUpdateResult success = StudyStatusUpdateResult.FAILURE;
+            StudyStatusUpdateResult success = StudyStatusUpdateResult.Failure;
             PacsStudy study = studyToDictate as PacsStudy;
             
             if (study != null)

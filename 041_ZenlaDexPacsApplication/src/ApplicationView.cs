@@ -290,7 +290,7 @@ namespace ZenlaDex.Pacs.Application
             if (!IncludeTextArea)
                 return;
             BringAreaToFront(textAreaPanel);
-            WhatHasFocus = WhatHasFocusEnum.TextAreaHasFocus;
+            WhatHasFocus = WhatHasFocusEnum.Text;
         }
 
         public void ShowDisplayArea()
@@ -316,7 +316,7 @@ namespace ZenlaDex.Pacs.Application
             {
                 showDisplayWindowEvent(this);
             }
-            WhatHasFocus = WhatHasFocusEnum.DisplayArea;
+            WhatHasFocus = WhatHasFocusEnum.Display;
         }
 
         public void PrepareDisplayArea()

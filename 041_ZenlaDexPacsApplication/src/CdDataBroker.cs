@@ -319,7 +319,7 @@ namespace ZenlaDex.Pacs.Application
                     && loginSession.LoginResult != null
                     && loginSession.LoginResult.LicenseTicket != null
                     && loginSession.LoginResult.LicenseTicket.LicenseCheckoutStatus
-                    == LicenseCheckoutStatusType.LicenseValid);
+                    == LicenseCheckoutStatusType.LicenseObtained);
         }
         #endregion
 

@@ -54,7 +54,7 @@ namespace ZenlaDex.Pacs.Application
 
             // The event is published on the UI thread, because the worklist subscribers update
             // form controls.
-            Action method = () => eventAggregator.Publish(new UpdateStudyAttributeEvent(studies, StudyUpdateAttributes.StudyReadingPhysician, message.RadName));
+            Action method = () => eventAggregator.Publish(new UpdateStudyAttributeEvent(studies, StudyUpdateAttributes.PhysicianReadingStudy, message.RadName));
 
             if (synchronizationContext.InvokeRequired)
             {

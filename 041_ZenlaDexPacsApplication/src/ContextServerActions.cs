@@ -143,12 +143,12 @@ namespace ZenlaDex.Pacs.Application
         PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(new GlobalStudyId() { StudyUid = uid }, ContextServerActions.additionalStudyAttributes);
         if (pacsStudy != null)
         {
-          if (pacsStudy.Status == PacsStudyStatus.e_DictationStarted)
+          if (pacsStudy.Status == PacsStudyStatus.DictationStarted)
           {
             ContextServerActions.log.Debug((object) ("StartDictation: status is: " + pacsStudy.Status.ToString() + ", stopping here"));
             return;
           }
-          pacsStudy.Status = PacsStudyStatus.e_ReadyForDictation;
+          pacsStudy.Status = PacsStudyStatus.New;
           pacsStudyList.Add(pacsStudy);
         }
         else
@@ -178,9 +178,9 @@ namespace ZenlaDex.Pacs.Application
         PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(new GlobalStudyId() { StudyUid = uid }, ContextServerActions.additionalStudyAttributes);
         if (pacsStudy != null)
         {
-          if (pacsStudy.Status == PacsStudyStatus.e_ReadyForDictation)
+          if (pacsStudy.Status == PacsStudyStatus.New)
             ContextServerActions.log.Debug((object) ("CompleteDictation: study with uid: " + uid + " hasn't been dictated, so cannot fire CompleteDictation event"));
-          else if (pacsStudy.Status == PacsStudyStatus.e_Dictated)
+          else if (pacsStudy.Status == PacsStudyStatus.Dictated)
             ContextServerActions.log.Debug((object) ("CompleteDictation: study with uid: " + uid + " is already dictated, so cannot fire CompleteDictation event"));
           else
           {
@@ -233,9 +233,9 @@ namespace ZenlaDex.Pacs.Application
       List<PacsStudy> pacsStudyList1 = new List<PacsStudy>();
       foreach (PacsStudy pacsStudy in pacsStudyList)
       {
-        if (pacsStudy.Status == PacsStudyStatus.e_ReadyForDictation)
+        if (pacsStudy.Status == PacsStudyStatus.New)
           ContextServerActions.log.Debug((object) ("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + "hasn't been dictated, so cannot fire CompleteDictation event"));
-        else if (pacsStudy.Status == PacsStudyStatus.e_Dictated)
+        else if (pacsStudy.Status == PacsStudyStatus.Dictated)
           ContextServerActions.log.Debug((object) ("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + " is already dictated, so cannot fire CompleteDictation event"));
         else
           pacsStudyList1.Add(pacsStudy);
@@ -560,7 +560,7 @@ namespace ZenlaDex.Pacs.Application
           StudyInfo studyByUid = this.applicationModel.GetStudyByUid(uid);
           if (studyByUid != null)
           {
-            if (studyByUid.PacsStatus == PacsStudyStatus.e_DictationStarted || studyByUid.PacsStatus == PacsStudyStatus.e_Approved)
+            if (studyByUid.PacsStatus == PacsStudyStatus.DictationStarted || studyByUid.PacsStatus == PacsStudyStatus.Approved)
             {
               PacsStudy pacsStudy = new PacsStudy();
               pacsStudy.GlobalStudyId = studyByUid.GlobalStudyId;
@@ -575,7 +575,7 @@ namespace ZenlaDex.Pacs.Application
         }
         if (!pacsStudyList.Any<PacsStudy>())
           return;
-        this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, (IList<PacsStudy>) pacsStudyList, PacsStudyStatus.e_ReadyForDictation));
+        this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, (IList<PacsStudy>) pacsStudyList, PacsStudyStatus.New));
       }
     }
 
@@ -710,7 +710,7 @@ namespace ZenlaDex.Pacs.Application
         this.StudyUid = studyUid;
         this.PatientId = patientId;
         this.AccessionNumber = accessionNumber;
-        this.Status = PACSStudyStatusElement.GetElement(PacsStudyStatus.e_UnknownStatus).DatabaseValue;
+        this.Status = PACSStudyStatusElement.GetElement(PacsStudyStatus.Unknown).DatabaseValue;
       }
 
       public void SetResult(ContextServerActions.ContextServerResponse.Results value)

@@ -74,7 +74,7 @@ namespace ZenlaDex.Pacs.Application
                     }
                     // The list type is forced to Personal before saving, whatever type was
                     // imported.
-                    metaData.WorkListMetaData[0].ListType = (int)WorkListTypes.Personal;
+                    metaData.WorkListMetaData[0].ListType = (int)WorkListTypes.User;
                 }
                 return createWorkListsModel.SaveWorklist(metaData, roleDN, ref newListRef);
             }

@@ -218,7 +218,7 @@ namespace ZenlaDex.Pacs.Application
                 {
                     workListModel.AddStudiesToUserWorkList(listUid, pacsStudies.Select(s => s.GlobalStudyId).ToList());
                 }
-                else if (workListType == WorkListTypes.WorkListCache)
+                else if (workListType == WorkListTypes.LocalCache)
                 {
                     // Local cache lists only take studies that are not marked as RIS-only.
                     workListModel.AddStudiesToLocalCacheWorkList(listUid, pacsStudies.Where(s => !s.IsRisOnly)

@@ -85,10 +85,10 @@ namespace ZenlaDex.Pacs.Application
         {
             ApplicationConfiguration.ApplicationStates state = ApplicationConfiguration.ApplicationState;
 
-            if (state != ApplicationConfiguration.ApplicationStates.Embedded && !RestartApplication && IsAnotherInstanceRunning())
+            if (state != ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState && !RestartApplication && IsAnotherInstanceRunning())
             {
                 log.Debug("Initialize: another instance is running, handing the arguments to it");
-                state = ApplicationConfiguration.ApplicationStates.Remote;
+                state = ApplicationConfiguration.ApplicationStates.RemoteState;
                 FlashApplication = InitialWorkList == null;
             }
 

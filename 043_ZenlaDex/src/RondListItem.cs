@@ -115,7 +115,7 @@ namespace ZenlaDex
                // stays empty.
                itemCaption.Paint += itemCaption_Paint;
 
-               toolTip = new CustomToolTip(ToolTipType.WithBalloon);
+               toolTip = new CustomToolTip(ToolTipType.Balloon);
                toolTip.Initial = 700;
                toolTip.AutoPop = 3000;
                toolTip.EnableTracking = true;

@@ -187,7 +187,7 @@ namespace ZenlaDex.Authentication
 
             // Success needs both an authenticated result and a checked-out license; only then is
             // the controller torn down. On failure it is kept and replaced on the next call.
-            if (loginSession.LoginResult != null && loginSession.LoginResult.Status == AuthenticationStatus.Success && loginSession.LicenseCheckoutStatus == LicenseCheckoutStatusType.Success)
+            if (loginSession.LoginResult != null && loginSession.LoginResult.Status == AuthenticationStatus.Success && loginSession.LicenseCheckoutStatus == LicenseCheckoutStatusType.LicenseObtained)
             {
                 ClearLoginController();
                 return (true);
@@ -428,7 +428,7 @@ namespace ZenlaDex.Authentication
             {
                 // Authenticated but without a license, the dialog stays open and shows the license
                 // failure.
-                if (session.LicenseCheckoutStatus != LicenseCheckoutStatusType.Success)
+                if (session.LicenseCheckoutStatus != LicenseCheckoutStatusType.LicenseObtained)
                 {
                     log.Error("LoginRequested: could not obtain a license");
                     loginController.HandleLicenseNotObtained();

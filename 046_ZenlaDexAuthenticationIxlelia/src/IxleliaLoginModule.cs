@@ -129,12 +129,12 @@ namespace ZenlaDex.Authentication.Ixlelia
             // breaks out.
             while (true)
             {
-               if (retVal == TokenGeneratorFactory.TokenResult.Failure)
+               if (retVal == TokenGeneratorFactory.TokenResult.FAILED)
                {
                   //IA failed to login and doesn't know about smart card
                   log.Error("Login: Identity Agent failed to login user, quitting.");
                }
-               else if (retVal == TokenGeneratorFactory.TokenResult.Success && identityAgentToken != null)
+               else if (retVal == TokenGeneratorFactory.TokenResult.SUCCESS && identityAgentToken != null)
                {
                   //IA knew about a smart card and we are attempting to log in with the supplied token
                   log.Debug("Login: Successfully obtained IA token, attempting login.");
@@ -157,7 +157,7 @@ namespace ZenlaDex.Authentication.Ixlelia
                      // same object as thisSession only if the caller passed it in.
                      success = this.getSmartCardTokenWithPIN(out identityAgentToken, true);
                   }
-                  else if (thisSession.LoginResult != null && thisSession.LoginResult.Status == AuthenticationStatus.LogInSuccess)
+                  else if (thisSession.LoginResult != null && thisSession.LoginResult.Status == AuthenticationStatus.Success)
                   {
                      // On an online success the token from the agent is passed through the card
                      // generator without a PIN and without logging in again. This only sets
@@ -165,7 +165,7 @@ namespace ZenlaDex.Authentication.Ixlelia
                      success = this.getSmartCardToken(identityAgentToken, false);
                   }
                }
-               else if (retVal == TokenGeneratorFactory.TokenResult.NoSmartCard)
+               else if (retVal == TokenGeneratorFactory.TokenResult.SELF_SIGNED)
                {
                   setRole = true;
                   log.Debug("Login: Attempting self signed login");
@@ -182,7 +182,7 @@ namespace ZenlaDex.Authentication.Ixlelia
                // branch.
                if (  success == true &&
                      thisSession.LoginResult != null &&
-                     thisSession.LoginResult.Status == AuthenticationStatus.LogInSuccess)
+                     thisSession.LoginResult.Status == AuthenticationStatus.Success)
                {
                   //This domainid string is used for auditing and is used as the unique user ID in Ixlelia
                   string userDomainId = identityAgentToken.SignedContent.UserId;
@@ -236,12 +236,12 @@ namespace ZenlaDex.Authentication.Ixlelia
                      {
                         log.Debug("Login: Transitioned to offline during role selection.  Attempting offline authentication");
                         //success transitioned to offline - Try offline authentication
-                        retVal = TokenGeneratorFactory.TokenResult.NoSmartCard;
+                        retVal = TokenGeneratorFactory.TokenResult.SELF_SIGNED;
                      }
                      else
                      {
                         //Failure
-                        lockoutForm = new LockOutForm(LockOutType.RoleChanged, 0);
+                        lockoutForm = new LockOutForm(LockOutType.RoleInvalid, 0);
                         lockoutForm.ShowDialog();
 
                         log.Error("Login: Role selection failed, quitting.");
@@ -265,7 +265,7 @@ namespace ZenlaDex.Authentication.Ixlelia
                   // If LoginResult is null (the PIN dialog was cancelled), success keeps its
                   // earlier value. A cancel reports true from the PIN helper, so the generic
                   // failure is skipped, but successfulLogin is still false.
-                  if (thisSession.LoginResult != null && thisSession.LoginResult.Status != AuthenticationStatus.LogInSuccess)
+                  if (thisSession.LoginResult != null && thisSession.LoginResult.Status != AuthenticationStatus.Success)
                   {
                      success = false;
                      log.Error("Login: App server authentication failed, quitting.");
@@ -362,7 +362,7 @@ namespace ZenlaDex.Authentication.Ixlelia
                //if the role has changed for the user, lock the system off and force a reauthentication.
                this.stopSmartCardWatcher();
 
-               lockoutClient(LockOutType.RoleChanged);
+               lockoutClient(LockOutType.RoleInvalid);
             }
             else
             {
@@ -375,7 +375,7 @@ namespace ZenlaDex.Authentication.Ixlelia
                   //if the role capabilities have changed for the user, lock the system off and force a reauthentication.
                   this.stopSmartCardWatcher();
 
-                  lockoutClient(LockOutType.RoleCapabilitiesChanged);
+                  lockoutClient(LockOutType.PermissionsChanged);
                }
             }
          }
@@ -458,7 +458,7 @@ namespace ZenlaDex.Authentication.Ixlelia
          {
             //This operation is time consuming and will block the thread
             TokenGeneratorFactory.IAuthenticate smartCardTokenGenerator =
-                   ZenlaDex.Authentication.TokenGeneratorFactory.TokenGenerator.Create(AuthenticateTypeEnum.IA);
+                   ZenlaDex.Authentication.TokenGeneratorFactory.TokenGenerator.Create(AuthenticateTypeEnum.NHS);
 
             ClientPerformanceLogger.LoginStep(new ZenlaDex.Pacs.Instrumentation.Timestamp(), "GetToken");
 
@@ -468,7 +468,7 @@ namespace ZenlaDex.Authentication.Ixlelia
          }
          catch (Exception ex)
          {
-            retVal = TokenGeneratorFactory.TokenResult.Failure;
+            retVal = TokenGeneratorFactory.TokenResult.FAILED;
             log.Error("getNHSToken: Failed to collect credentials from smart card: " + ex.Message);
          }
 
@@ -486,8 +486,8 @@ namespace ZenlaDex.Authentication.Ixlelia
          identityAgentToken = null;
          string PIN = this.getUserPIN(LR.GetString("LR_ENTER_YOUR_SMART_CARD_PIN"));
          TokenGeneratorFactory.IAuthenticate smartCardTokenGenerator =
-               TokenGeneratorFactory.TokenGenerator.Create(TokenGeneratorFactory.AuthenticateTypeEnum.SmartCard);
-         TokenGeneratorFactory.TokenResult result = TokenGeneratorFactory.TokenResult.Failure;
+               TokenGeneratorFactory.TokenGenerator.Create(TokenGeneratorFactory.AuthenticateTypeEnum.SMART_CARD);
+         TokenGeneratorFactory.TokenResult result = TokenGeneratorFactory.TokenResult.FAILED;
 
          bool retry = false;
 
@@ -514,14 +514,14 @@ namespace ZenlaDex.Authentication.Ixlelia
                //about it.
                switch (result)
                {
-                  case TokenGeneratorFactory.TokenResult.Success:
-                  case TokenGeneratorFactory.TokenResult.Failure: 
+                  case TokenGeneratorFactory.TokenResult.SUCCESS:
+                  case TokenGeneratorFactory.TokenResult.FAILED: 
                      retry = true;
                      break;
-                  case TokenGeneratorFactory.TokenResult.BadPIN:
+                  case TokenGeneratorFactory.TokenResult.INVALID_PIN:
                      PIN = this.getUserPIN(LR.GetString("LR_INVALID_SMART_CARD_PIN"));
                      break;
-                  case TokenGeneratorFactory.TokenResult.NoCardInReader:
+                  case TokenGeneratorFactory.TokenResult.NO_CARD:
                      PIN = this.getUserPIN(LR.GetString("LR_NO_SMART_CARD"));
                      break;
                }
@@ -544,7 +544,7 @@ namespace ZenlaDex.Authentication.Ixlelia
             }
             return true;
          }
-         else if (result == TokenGeneratorFactory.TokenResult.Failure || identityAgentToken == null)
+         else if (result == TokenGeneratorFactory.TokenResult.FAILED || identityAgentToken == null)
          {
             log.Error("getSmartCardTokenAndLogin: Could not obtain token from smart card, quitting.");
          }
@@ -578,7 +578,7 @@ namespace ZenlaDex.Authentication.Ixlelia
          try
          {
             TokenGeneratorFactory.IAuthenticate smartCardTokenGenerator =
-                    ZenlaDex.Authentication.TokenGeneratorFactory.TokenGenerator.Create(AuthenticateTypeEnum.SmartCard);
+                    ZenlaDex.Authentication.TokenGeneratorFactory.TokenGenerator.Create(AuthenticateTypeEnum.SMART_CARD);
 
             ClientPerformanceLogger.LoginStep(new ZenlaDex.Pacs.Instrumentation.Timestamp(), "GetToken");
 
@@ -588,11 +588,11 @@ namespace ZenlaDex.Authentication.Ixlelia
          }
          catch (Exception ex)
          {
-            retVal = TokenGeneratorFactory.TokenResult.Failure;
+            retVal = TokenGeneratorFactory.TokenResult.FAILED;
             log.Error("getSmartCardTokenAndLogin: Failed to collect credentials from smart card: " + ex.Message);
          }
 
-         if (retVal == TokenGeneratorFactory.TokenResult.Failure || IAToken == null)
+         if (retVal == TokenGeneratorFactory.TokenResult.FAILED || IAToken == null)
          {
             log.Error("getSmartCardTokenAndLogin: Could not obtain token from smart card, quitting.");
          }
@@ -715,9 +715,9 @@ namespace ZenlaDex.Authentication.Ixlelia
             case LockOutType.Idle:
             case LockOutType.Locked:
             case LockOutType.Failure:
-            case LockOutType.RoleChanged:
-            case LockOutType.RoleCapabilitiesChanged:
-            case LockOutType.CommunicationError:
+            case LockOutType.RoleInvalid:
+            case LockOutType.PermissionsChanged:
+            case LockOutType.IdentityAgentUnavailable:
                // Every non-card lock uses the failsafe period.
                timeout = ApplicationConfiguration.Current.IxleliaScreenLockFailsafePeriodSeconds;
                break;
@@ -790,7 +790,7 @@ namespace ZenlaDex.Authentication.Ixlelia
 
                //the login result was a failed login attempt probably as a result of the session timing out.
                //Treat as an authentication error and attempt reauthentication.
-               if (thisSession.LoginResult.Status != AuthenticationStatus.LogInSuccess)
+               if (thisSession.LoginResult.Status != AuthenticationStatus.Success)
                {
                   log.Error("setSelectRole: Role selection failed on the appserver, quitting.");
                   return false;    
@@ -813,7 +813,7 @@ namespace ZenlaDex.Authentication.Ixlelia
       /// </summary>
       private void showGenericFailure()
       {
-         lockoutForm = new LockOutForm(LockOutType.GenericFailure, 0);
+         lockoutForm = new LockOutForm(LockOutType.Failure, 0);
          lockoutForm.ShowDialog();
          lockoutForm = null;
       }
@@ -845,15 +845,15 @@ namespace ZenlaDex.Authentication.Ixlelia
          {
             retVal = this.getNHSToken(out tokenIn);
 
-            if (retVal != TokenGeneratorFactory.TokenResult.Failure)
+            if (retVal != TokenGeneratorFactory.TokenResult.FAILED)
             {
                //there is a card in the reader or self signed remains enabled.
-               if (retVal == TokenGeneratorFactory.TokenResult.Success && tokenIn != null)
+               if (retVal == TokenGeneratorFactory.TokenResult.SUCCESS && tokenIn != null)
                {
                   //IA knew about a smart card
                   success = this.getSmartCardToken(tokenIn, false);
                }
-               else if (retVal == TokenGeneratorFactory.TokenResult.NoSmartCard)
+               else if (retVal == TokenGeneratorFactory.TokenResult.SELF_SIGNED)
                {
                   //IA didn't know about smart card
                   success = this.getSmartCardTokenWithPIN(out tokenIn, false);
@@ -866,7 +866,7 @@ namespace ZenlaDex.Authentication.Ixlelia
                   if (tokenIn.UserSigningCertificate.GetCertHashString() == userCertificate)
                   {
                      //OK it is the same user, attempt the login
-                     if (retVal == TokenGeneratorFactory.TokenResult.NoSmartCard)
+                     if (retVal == TokenGeneratorFactory.TokenResult.SELF_SIGNED)
                      {
                         log.Debug("reAuthenticate: Attempting to re-authenticated (offline) after smart card pulled.");
                      }
@@ -995,7 +995,7 @@ namespace ZenlaDex.Authentication.Ixlelia
             }
          }
 
-         if (newLoginSession.LoginResult.Status == AuthenticationStatus.LogInSuccess)
+         if (newLoginSession.LoginResult.Status == AuthenticationStatus.Success)
          {
             log.Debug("tryNewLogin: Successfully re-authenticated after smart card pulled.");
             // The role and capability come from the previous result, so the user continues in the
@@ -1222,7 +1222,7 @@ namespace ZenlaDex.Authentication.Ixlelia
          // renewal locks on its own.
          if (LoginSessionManager.GetDefaultSession().Renew())
          {
-            this.lockoutClient(LockOutType.CommunicationError);
+            this.lockoutClient(LockOutType.IdentityAgentUnavailable);
          }               
       }
 

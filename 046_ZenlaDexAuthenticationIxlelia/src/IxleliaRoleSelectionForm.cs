@@ -411,7 +411,7 @@ namespace ZenlaDex.Authentication.Ixlelia
             // check the type of lockout and present appropriate message
             switch (lockType)
             {
-                case LockOutType.CLIENT_OFFLINE_NO_RECOVERY:
+                case LockOutType.IdentityAgentUnavailable:
                     lockoutDescription = LR.GetString("LR_IDENTITY_AGENT_OFFLINE_MESSAGE");
                     break;
                 
@@ -419,19 +419,19 @@ namespace ZenlaDex.Authentication.Ixlelia
                     lockoutDescription = LR.GetString("LR_USER_REAUTHENTICATION_FAILED_MESSAGE");
                     break;
                 
-                case LockOutType.IDENTITY_ROLE_CHANGE:
+                case LockOutType.RoleInvalid:
                     lockoutDescription = LR.GetString("LR_ROLE_INVALID_MESSAGE");
                     break;
 
-                case LockOutType.SMART_CARD_RECOVERABLE:
+                case LockOutType.SmartCardRemoved:
                     lockoutDescription = LR.GetString("LR_SMART_CARD_REMOVED_MESSAGE");
                     break;
 
-                case LockOutType.SMART_CARD_NO_RECOVERY:
+                case LockOutType.SmartCardRemovedTerminal:
                     lockoutDescription = LR.GetString("LR_SMART_CARD_REMOVED_NO_RECOVERY");
                     break;
 
-                case LockOutType.PERMISSIONS_CHANGED_RECOVERABLE:
+                case LockOutType.PermissionsChanged:
                     lockoutDescription = LR.GetString("LR_PERMISSIONS_CHANGED_MESSAGE");
                     break;
 
@@ -439,11 +439,11 @@ namespace ZenlaDex.Authentication.Ixlelia
                     lockoutDescription = LR.GetString("LR_USER_AUTHENTICATION_FAILED_MESSAGE");
                     break;
 
-                case LockOutType.SMART_CARD_READER_ERROR:
+                case LockOutType.CardReaderError:
                     lockoutDescription = LR.GetString("LR_SMART_CARD_READER_ERROR");
                     break;
 
-                case LockOutType.SMART_CARD_CHANGED_ON_LOGIN_NO_RECOVERY:
+                case LockOutType.CardsChangedDuringLogin:
                 lockoutDescription = LR.GetString("LR_SMART_CARD_CHANGED_DURING_LOGIN_NO_RECOVERY");
                     break;
             }

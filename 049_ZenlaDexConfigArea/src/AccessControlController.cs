@@ -629,7 +629,7 @@ namespace ZenlaDex.ConfigArea
 					log.Info("LastChanceSave()Form validation error prevented Preferences from saving");
 					//Especially primed to catch validation errors caused by importing bogus form data from XML.
 					GenericDialog.Show(null, LR.GetString("LR_MODEL_VALIDATION_ERROR_NON_RECOVERABLE_GUI_MESSAGE"),
-						LR.GetString("LR_INVALID_FIELD_ENTRY"), GenericDialog.GenericDialogButtons.Ok, ImpaxGraphics.GetIcon("ICON_ValidationError.ico"));
+						LR.GetString("LR_INVALID_FIELD_ENTRY"), GenericDialog.GenericDialogButtons.OK, ImpaxGraphics.GetIcon("ICON_ValidationError.ico"));
 
 					/* At this point the user should have been notified that the Access Control has not been saved because it is invalid.
 					 * Since this is the last chance to save the Access Control we have no other choice but to avoid the save()

@@ -775,21 +775,21 @@ namespace ZenlaDex.ConfigArea
             vipDoesNotExistItem = new QueryItem();
             vipDoesNotExistItem.AttributeClass = "study";
             vipDoesNotExistItem.AttributeName = "confidentiality_code";
-            vipDoesNotExistItem.AttributeInputType = InputType.DO_NOT_SHOW_DROP_DOWN_LIST;
+            vipDoesNotExistItem.AttributeInputType = InputType.Exists;
             vipDoesNotExistItem.AttributeDataType = "string";
-            vipDoesNotExistItem.AddSelectQueryOperator(new QueryOperator("", OperatorTypes.notExistsOperator));
+            vipDoesNotExistItem.AddSelectQueryOperator(new QueryOperator("", OperatorTypes.doesNotExist));
 
             vipIsEmptyItem = new QueryItem();
             vipIsEmptyItem.AttributeClass = "study";
             vipIsEmptyItem.AttributeName = "confidentiality_code";
-            vipIsEmptyItem.AttributeInputType = InputType.DO_NOT_SHOW_DROP_DOWN_LIST;
+            vipIsEmptyItem.AttributeInputType = InputType.Exists;
             vipIsEmptyItem.AttributeDataType = "string";
-            vipIsEmptyItem.AddSelectQueryOperator(new QueryOperator("", OperatorTypes.isEmptyOperator));
+            vipIsEmptyItem.AddSelectQueryOperator(new QueryOperator("", OperatorTypes.isEmpty));
 
             includeVerifiedItem = new QueryItem();
             includeVerifiedItem.AttributeClass = "study";
             includeVerifiedItem.AttributeName = "date_time_verified";
-            includeVerifiedItem.AttributeInputType = InputType.TEXT;
+            includeVerifiedItem.AttributeInputType = InputType.TextBox;
             includeVerifiedItem.AttributeDataType = "long";
             includeVerifiedItem.CaseSensitive = false;
             includeVerifiedItem.AddSelectQueryOperator(new QueryOperator("<>", OperatorTypes.isNotOperator));
@@ -913,7 +913,7 @@ namespace ZenlaDex.ConfigArea
             string message = null;
             switch (ConfigAreaHelper.CheckCNStringState(name))
             {
-                case CNStringState.OK:
+                case CNStringState.Valid:
                     // nothing to do
                     break;
                 case CNStringState.InvalidCharacter:

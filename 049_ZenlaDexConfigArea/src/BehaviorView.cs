@@ -435,20 +435,20 @@ namespace ZenlaDex.ConfigArea
 			showReportRadio.Checked = configuration.StudyHasReportOption == BehaviorConfiguration.StudyHasReportOptions.ShowReport;
 			showScanRadio1.Checked = configuration.StudyHasReportOption == BehaviorConfiguration.StudyHasReportOptions.ShowScan;
 			showQandARadio1.Checked = configuration.StudyHasReportOption == BehaviorConfiguration.StudyHasReportOptions.ShowQandA;
-			showOrderPanelRadio1.Checked = configuration.StudyHasReportOption == BehaviorConfiguration.StudyHasReportOptions.ShowOrderPanel;
-			showStudyPanelRadio1.Checked = configuration.StudyHasReportOption == BehaviorConfiguration.StudyHasReportOptions.ShowStudyPanel;
-			showStickyPanelsRadio1.Checked = configuration.StudyHasReportOption == BehaviorConfiguration.StudyHasReportOptions.ShowStickyPanels;
+			showOrderPanelRadio1.Checked = configuration.StudyHasReportOption == BehaviorConfiguration.StudyHasReportOptions.ShowOrder;
+			showStudyPanelRadio1.Checked = configuration.StudyHasReportOption == BehaviorConfiguration.StudyHasReportOptions.ShowStudy;
+			showStickyPanelsRadio1.Checked = configuration.StudyHasReportOption == BehaviorConfiguration.StudyHasReportOptions.ShowSticky;
 			
 			showScanRadio2.Checked = configuration.StudyHasNoReportOption == BehaviorConfiguration.StudyHasNoReportOptions.ShowScan;
 			showQandARadio2.Checked = configuration.StudyHasNoReportOption == BehaviorConfiguration.StudyHasNoReportOptions.ShowQandA;
-			showOrderPanelRadio2.Checked = configuration.StudyHasNoReportOption == BehaviorConfiguration.StudyHasNoReportOptions.ShowOrderPanel;
-			showStudyPanelRadio2.Checked = configuration.StudyHasNoReportOption == BehaviorConfiguration.StudyHasNoReportOptions.ShowStudyPanel;
-			showStickyPanelsRadio2.Checked = configuration.StudyHasNoReportOption == BehaviorConfiguration.StudyHasNoReportOptions.ShowStickyPanels;
-			showStudyCommentsIfAvailable2.Checked = configuration.StudyHasNoReportOption == BehaviorConfiguration.StudyHasNoReportOptions.ShowStudyCommentsIfAvailable;
+			showOrderPanelRadio2.Checked = configuration.StudyHasNoReportOption == BehaviorConfiguration.StudyHasNoReportOptions.ShowOrder;
+			showStudyPanelRadio2.Checked = configuration.StudyHasNoReportOption == BehaviorConfiguration.StudyHasNoReportOptions.ShowStudy;
+			showStickyPanelsRadio2.Checked = configuration.StudyHasNoReportOption == BehaviorConfiguration.StudyHasNoReportOptions.ShowSticky;
+			showStudyCommentsIfAvailable2.Checked = configuration.StudyHasNoReportOption == BehaviorConfiguration.StudyHasNoReportOptions.ShowComments;
 
-			showStickyPanelsRadio3.Checked = configuration.NoScanOrQandAOption == BehaviorConfiguration.NoScanOrQandAOptions.ShowStickyPanels;
-			showOrderPanelRadio3.Checked = configuration.NoScanOrQandAOption == BehaviorConfiguration.NoScanOrQandAOptions.ShowOrderPanel;
-			showStudyPanelRadio3.Checked = configuration.NoScanOrQandAOption == BehaviorConfiguration.NoScanOrQandAOptions.ShowStudyPanel;
+			showStickyPanelsRadio3.Checked = configuration.NoScanOrQandAOption == BehaviorConfiguration.NoScanOrQandAOptions.ShowSticky;
+			showOrderPanelRadio3.Checked = configuration.NoScanOrQandAOption == BehaviorConfiguration.NoScanOrQandAOptions.ShowOrder;
+			showStudyPanelRadio3.Checked = configuration.NoScanOrQandAOption == BehaviorConfiguration.NoScanOrQandAOptions.ShowStudy;
 
 			defaultStudyLockLocked.Checked = configuration.DefaultStudyLockLocked;
 
@@ -510,19 +510,19 @@ namespace ZenlaDex.ConfigArea
 		private void showOrderPanelRadio1_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (showOrderPanelRadio1.Checked)
-				configuration.StudyHasReportOption = BehaviorConfiguration.StudyHasReportOptions.ShowOrderPanel;
+				configuration.StudyHasReportOption = BehaviorConfiguration.StudyHasReportOptions.ShowOrder;
 		}
 
 		private void showStudyPanelRadio1_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (showStudyPanelRadio1.Checked)
-				configuration.StudyHasReportOption = BehaviorConfiguration.StudyHasReportOptions.ShowStudyPanel;
+				configuration.StudyHasReportOption = BehaviorConfiguration.StudyHasReportOptions.ShowStudy;
 		}
 
 		private void showStickyPanelsRadio1_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (showStickyPanelsRadio1.Checked)
-				configuration.StudyHasReportOption = BehaviorConfiguration.StudyHasReportOptions.ShowStickyPanels;
+				configuration.StudyHasReportOption = BehaviorConfiguration.StudyHasReportOptions.ShowSticky;
 		}
 
 		private void showScanRadio2_CheckedChanged(object sender, System.EventArgs e)
@@ -540,43 +540,43 @@ namespace ZenlaDex.ConfigArea
 		private void showOrderPanelRadio2_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (showOrderPanelRadio2.Checked)
-				configuration.StudyHasNoReportOption = BehaviorConfiguration.StudyHasNoReportOptions.ShowOrderPanel;
+				configuration.StudyHasNoReportOption = BehaviorConfiguration.StudyHasNoReportOptions.ShowOrder;
 		}
 
 		private void showStudyPanelRadio2_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (showStudyPanelRadio2.Checked)
-				configuration.StudyHasNoReportOption = BehaviorConfiguration.StudyHasNoReportOptions.ShowStudyPanel;
+				configuration.StudyHasNoReportOption = BehaviorConfiguration.StudyHasNoReportOptions.ShowStudy;
 		}
 
 		private void showStickyPanelsRadio2_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (showStickyPanelsRadio2.Checked)
-				configuration.StudyHasNoReportOption = BehaviorConfiguration.StudyHasNoReportOptions.ShowStickyPanels;
+				configuration.StudyHasNoReportOption = BehaviorConfiguration.StudyHasNoReportOptions.ShowSticky;
 		}
 
 		private void showStudyCommentsIfAvailable2_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (showStudyCommentsIfAvailable2.Checked)
-				configuration.StudyHasNoReportOption = BehaviorConfiguration.StudyHasNoReportOptions.ShowStudyCommentsIfAvailable;
+				configuration.StudyHasNoReportOption = BehaviorConfiguration.StudyHasNoReportOptions.ShowComments;
 		}
 
 		private void showStickyPanelsRadio3_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (showStickyPanelsRadio3.Checked)
-				configuration.NoScanOrQandAOption = BehaviorConfiguration.NoScanOrQandAOptions.ShowStickyPanels;
+				configuration.NoScanOrQandAOption = BehaviorConfiguration.NoScanOrQandAOptions.ShowSticky;
 		}
 
 		private void showOrderPanelRadio3_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (showOrderPanelRadio3.Checked)
-				configuration.NoScanOrQandAOption = BehaviorConfiguration.NoScanOrQandAOptions.ShowOrderPanel;
+				configuration.NoScanOrQandAOption = BehaviorConfiguration.NoScanOrQandAOptions.ShowOrder;
 		}
 
 		private void showStudyPanelRadio3_CheckedChanged(object sender, System.EventArgs e)
 		{
 			if (showStudyPanelRadio3.Checked)
-				configuration.NoScanOrQandAOption = BehaviorConfiguration.NoScanOrQandAOptions.ShowStudyPanel;
+				configuration.NoScanOrQandAOption = BehaviorConfiguration.NoScanOrQandAOptions.ShowStudy;
 		}
 
 		private void defaultStudyLockLocked_CheckedChanged(object sender, System.EventArgs e)

@@ -742,7 +742,7 @@ namespace ZenlaDex.ConfigArea
 						GenericDialog.GenericDialogResult dialogResult
 							= GenericDialog.Show(this, LR.GetString("LR_REMOVE_STORAGE_GROUP_WARNING"),
 												 LR.GetString("LR_WARNING"),
-												 GenericDialog.GenericDialogButtons.OkCancel,
+												 GenericDialog.GenericDialogButtons.OKCancel,
 												 MessageBoxIcon.Warning);
 						if (dialogResult == GenericDialog.GenericDialogResult.Cancel)
 						{

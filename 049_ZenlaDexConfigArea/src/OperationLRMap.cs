@@ -28,7 +28,7 @@ namespace ZenlaDex.ConfigArea
 			// leave this null.
 			string displayorDescriptionLRString;
 
-			if (mapType == LRMapType.AsDisplayName)
+			if (mapType == LRMapType.DisplayName)
 				displayorDescriptionLRString = OperationLRMapEntries.DisplayNameLRConstants[operationName] as string;
 			else
 				displayorDescriptionLRString = OperationLRMapEntries.DescriptionLRConstants[operationName] as string;
@@ -38,7 +38,7 @@ namespace ZenlaDex.ConfigArea
 			// "A.B.Open" shows as "Open"; descriptions fall back to the raw operation name.
 			if (displayorDescriptionLRString == null || displayorDescriptionLRString.Length == 0)
 			{
-				if (mapType == LRMapType.AsDisplayName)
+				if (mapType == LRMapType.DisplayName)
 				{
 					//try extracting displayname from operation name if contains a "."
 					if (operationName.IndexOf(".") != -1)

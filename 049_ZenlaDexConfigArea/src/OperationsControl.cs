@@ -696,7 +696,7 @@ namespace ZenlaDex.ConfigArea
             this.operationsGrid = new C1.Win.C1FlexGrid.C1FlexGrid();
             this.ddlAssignFrom = new System.Windows.Forms.ComboBox();
             this.subOperationsGrid = new C1.Win.C1FlexGrid.C1FlexGrid();
-            this.toolTip = new ZenlaDex.Framework.CustomToolTip(ZenlaDex.Framework.ToolTipType.ExButton);
+            this.toolTip = new ZenlaDex.Framework.CustomToolTip(ZenlaDex.Framework.ToolTipType.Normal);
             ((System.ComponentModel.ISupportInitialize)(this.operationsGrid)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.subOperationsGrid)).BeginInit();
             this.SuspendLayout();

@@ -900,7 +900,7 @@ namespace ZenlaDex.ConfigArea
                 // only show validation error if we are NOT clicking on the item that caused the original problem.  Handles Right Click fixing problems with context menu 
                 if (index != -1 && index != indexForIndexChanged)
                     GenericDialog.Show(this, LR.GetString("LR_FIX_VALIDATION_BEFORE_CONTINUING"),
-                        LR.GetString("LR_INVALID_FIELD_ENTRY"), GenericDialog.GenericDialogButtons.Ok, ImpaxGraphics.GetIcon("ICON_ValidationError.ico"));
+                        LR.GetString("LR_INVALID_FIELD_ENTRY"), GenericDialog.GenericDialogButtons.OK, ImpaxGraphics.GetIcon("ICON_ValidationError.ico"));
             }
         }
 

@@ -76,7 +76,7 @@ namespace ZenlaDex.ConfigArea
 								null, // no parent window, passing null.
 								LR.GetString("LR_MODEL_VALIDATION_ERROR_NON_RECOVERABLE_GUI_MESSAGE"),
 								LR.GetString("LR_INVALID_FIELD_ENTRY"),
-								GenericDialog.GenericDialogButtons.Ok,
+								GenericDialog.GenericDialogButtons.OK,
 								GraphicsResources.ImpaxGraphics.GetIcon("ICON_ValidationError.ico"));
 						}
 					}

@@ -240,7 +240,7 @@ namespace ZenlaDex.ConfigArea
 				this,
 				message,
 				LR.GetString( "LR_SUCCESS_VALUE" ),
-				GenericDialog.GenericDialogButtons.Ok,
+				GenericDialog.GenericDialogButtons.OK,
 				MessageBoxIcon.Asterisk); // Success
 		}
 
@@ -252,7 +252,7 @@ namespace ZenlaDex.ConfigArea
 				this,
 				message,
 				LR.GetString( "LR_ERROR" ),
-				GenericDialog.GenericDialogButtons.Ok,
+				GenericDialog.GenericDialogButtons.OK,
 				MessageBoxIcon.Asterisk);
 		}
 

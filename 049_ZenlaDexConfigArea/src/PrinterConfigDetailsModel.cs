@@ -44,7 +44,7 @@ namespace ZenlaDex.ConfigArea
             if (this.printerConfigAgent != null)
             {
                 ThrowableCallWrapper wrapper = new ThrowableCallWrapper();
-                if (wrapper.WrapCall(new DelegateAddPrinter(this.printerConfigAgent.AddPrinter), new object[] { printerXML }) != ThrowableCallWrapperResult.Sucess)
+                if (wrapper.WrapCall(new DelegateAddPrinter(this.printerConfigAgent.AddPrinter), new object[] { printerXML }) != ThrowableCallWrapperResult.Success)
                 {
                     this.printerConfigAgent.FakeOnAddPrinterWorkCompleted();
                 }
@@ -365,7 +365,7 @@ namespace ZenlaDex.ConfigArea
             if (this.printerConfigAgent != null)
             {
                 ThrowableCallWrapper wrapper = new ThrowableCallWrapper();
-                if (wrapper.WrapCall(new DelegateGetPrinterType(this.printerConfigAgent.GetPrinterType), new object[] { printerType }) != ThrowableCallWrapperResult.Sucess)
+                if (wrapper.WrapCall(new DelegateGetPrinterType(this.printerConfigAgent.GetPrinterType), new object[] { printerType }) != ThrowableCallWrapperResult.Success)
                 {
                     throw new WizardStopException();
                 }

@@ -736,7 +736,7 @@ namespace ZenlaDex.ConfigArea
 							if (array3.Length != 0)
 							{
 								string text = LR.GetString("LR_PRINTER_MODALITY_DEPENDENCY") + "\n" + LR.GetString("LR_PRINTER_PRESET_DELETE_WARNING");
-								GenericDialog.Show(this, text, LR.GetString("LR_PRESET_DEPENDENCY_FOUND"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Exclamation);
+								GenericDialog.Show(this, text, LR.GetString("LR_PRESET_DEPENDENCY_FOUND"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation);
 								// Setting NewValue back to CurrentValue cancels the toggle, so the
 								// box stays ticked after the warning.
 								e.NewValue = e.CurrentValue;

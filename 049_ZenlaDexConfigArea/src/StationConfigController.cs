@@ -401,7 +401,7 @@ namespace ZenlaDex.ConfigArea
                 GenericDialog.GenericDialogResult dialogResult = view.ShowSaveFailureMessage();
 
                 // Both dialog answers return false. CANCEL additionally resets the cursor.
-                if (dialogResult == GenericDialog.GenericDialogResult.CANCEL)
+                if (dialogResult == GenericDialog.GenericDialogResult.Cancel)
                 {
                     log.Debug("Save: saved failed, continue anyways");
                     // Reset the cursor to the default background/cursor.
@@ -426,7 +426,7 @@ namespace ZenlaDex.ConfigArea
                 GenericDialog.GenericDialogResult dialogResult = view.ShowValidationMessage();
                 // NO means reject all changes and continue as valid. Any other answer leaves the
                 // user on the invalid tab and blocks the caller.
-                if (dialogResult == GenericDialog.GenericDialogResult.NO)
+                if (dialogResult == GenericDialog.GenericDialogResult.No)
                 {
                     stationConfigDetailsController.RejectAllChanges();
                 }
@@ -484,7 +484,7 @@ namespace ZenlaDex.ConfigArea
                 ThrowableCallWrapperResult result = tcw.InvokeMethodWrapper(ref args);
                 view.Cursor = System.Windows.Forms.Cursors.Default;
 
-                if (result != ThrowableCallWrapperResult.SUCCESS)
+                if (result != ThrowableCallWrapperResult.Success)
                 {
                     log.Error("LoadCurrentStationItems: could not load sticky station '" + currentNodeItem.NodeID + "'");
                     return;
@@ -617,7 +617,7 @@ namespace ZenlaDex.ConfigArea
             {
                 // Show the validation message.
                 GenericDialog.GenericDialogResult dialogResult = view.ShowValidationMessage();
-                if (dialogResult == GenericDialog.GenericDialogResult.NO)
+                if (dialogResult == GenericDialog.GenericDialogResult.No)
                 {
                     save = false;
                 }
@@ -665,7 +665,7 @@ namespace ZenlaDex.ConfigArea
                 view.Cursor = System.Windows.Forms.Cursors.WaitCursor;
                 ThrowableCallWrapperResult result = tcw.InvokeMethodWrapper(ref args);
                 view.Cursor = System.Windows.Forms.Cursors.Default;
-                if (result == ThrowableCallWrapperResult.SUCCESS)
+                if (result == ThrowableCallWrapperResult.Success)
                 {
                     bool saveResult = (bool)args[0];
                     string newName = (string)args[1];
@@ -677,7 +677,7 @@ namespace ZenlaDex.ConfigArea
 
                         // CANCEL keeps the user on the old node with a Save error type. Any other
                         // answer goes on to load the new node.
-                        if (dialogResult == GenericDialog.GenericDialogResult.CANCEL)
+                        if (dialogResult == GenericDialog.GenericDialogResult.Cancel)
                         {
                             nodeItemEventArgs.Cancel = true;
                             nodeItemEventArgs.ErrorType = NodeItemEventArgs.EErrorType.Save;
@@ -709,7 +709,7 @@ namespace ZenlaDex.ConfigArea
             ThrowableCallWrapperResult result1 = tcw1.InvokeMethodWrapper(ref args1);
             view.Cursor = System.Windows.Forms.Cursors.Default;
 
-            if (result1 == ThrowableCallWrapperResult.SUCCESS)
+            if (result1 == ThrowableCallWrapperResult.Success)
             {
                 StringBuilder nameBuf = new StringBuilder();
                 nameBuf.Append(nodeItem.ItemName);

@@ -141,7 +141,7 @@ namespace ZenlaDex.ConfigArea
                             null,
                             ZenlaDex.LanguageResources.LR.GetString("LR_MODEL_VALIDATION_ERROR_NON_RECOVERABLE_GUI_MESSAGE"),
                             ZenlaDex.LanguageResources.LR.GetString("LR_INVALID_FIELD_ENTRY"),
-                            GenericDialog.GenericDialogButtons.Ok,
+                            GenericDialog.GenericDialogButtons.OK,
                             GraphicsResources.ImpaxGraphics.GetIcon("ICON_ValidationError.ico"));
                     }
                 }

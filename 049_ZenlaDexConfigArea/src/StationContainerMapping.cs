@@ -337,7 +337,7 @@ namespace ZenlaDex.ConfigArea
                 //invalid address
                 GenericDialog.Show(null, LR.GetString("LR_INVALID_START_IP_ADDRESS"),
                     LR.GetString("LR_START_IP"),
-                    GenericDialog.GenericDialogButtons.OKOnly, MessageBoxIcon.Error);
+                    GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
                 this.txtStartIPAddress.Focus();
                 return;
             }
@@ -347,7 +347,7 @@ namespace ZenlaDex.ConfigArea
                 //invalid address
                 GenericDialog.Show(null, LR.GetString("LR_INVALID_END_IP_ADDRESS"),
                     LR.GetString("LR_END_IP"),
-                    GenericDialog.GenericDialogButtons.OKOnly, MessageBoxIcon.Error);
+                    GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
                 this.txtEndIPAddress.Focus();
                 return;
             }
@@ -358,7 +358,7 @@ namespace ZenlaDex.ConfigArea
                 //invalid container name
                 GenericDialog.Show(null, LR.GetString("LR_INVALID_CONTAINER_NAME"),
                     LR.GetString("LR_STATION_CONTAINER_NAME"),
-                    GenericDialog.GenericDialogButtons.OKOnly, MessageBoxIcon.Error);
+                    GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
@@ -369,7 +369,7 @@ namespace ZenlaDex.ConfigArea
             {
                 // start IP cannot be greater than end IP
                 GenericDialog.Show(null, LR.GetString("LR_START_IP_GREATER_THAN_END_IP"), LR.GetString("LR_ERROR_UPDATE_IPSCOPE_MESSAGE"),
-                    GenericDialog.GenericDialogButtons.OKOnly, MessageBoxIcon.Error);
+                    GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 

@@ -70,7 +70,7 @@ namespace ZenlaDex.ConfigArea
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
 			
-			toolTip = new CustomToolTip(ToolTipType.Selected);
+			toolTip = new CustomToolTip(ToolTipType.Normal);
 			toolTip.EnableTracking = true;
 			toolTip.MaximumWidth = 300;
 			toolTip.Initial = 1000;

@@ -846,7 +846,7 @@ namespace ZenlaDex.ConfigArea
        ThrowableCallWrapperResult returnStatus = wrapper.WrapCall(new DelegateGetServerList(
           userConfigAgent.GetServerList), new object[0]);
 
-       if (returnStatus == ThrowableCallWrapperResult.NoExceptions)
+       if (returnStatus == ThrowableCallWrapperResult.Success)
        {
          foundServers = (XmlSerializableHashtable.Entry[]) wrapper.WrapCallReturnObject;
        }
@@ -1002,7 +1002,7 @@ namespace ZenlaDex.ConfigArea
             new object[] {server, userName, password,
                                 groupCriteria, userCriteria, tmp});
 
-         if (returnStatus == ThrowableCallWrapperResult.NoExceptions)
+         if (returnStatus == ThrowableCallWrapperResult.Success)
          {
             // The wrapped call cannot return the ref argument to this caller. The result travels
             // through the static field instead, and the field is cleared right away so a later

@@ -30,7 +30,7 @@ namespace ZenlaDex.ConfigArea
     /// </summary>
     public enum CNStringState
     {
-        None = 0, Valid, InvalidCharacter, InvalidLength, OK = Valid
+        None = 0, Valid, InvalidCharacter, InvalidLength
     };
 
     /// <summary>
@@ -262,7 +262,6 @@ namespace ZenlaDex.ConfigArea
 	{
 		DisplayName,
 		Description,
-		AsDisplayName = DisplayName
 	}
 
 	public enum LocationType

@@ -76,7 +76,7 @@ namespace ZenlaDex.ConfigArea
 
 			InitializeComponent();
 
-			toolTip = new ZenlaDex.Framework.CustomToolTip(ToolTipType.NORMAL);
+			toolTip = new ZenlaDex.Framework.CustomToolTip(ToolTipType.Normal);
 			toolTip.EnableTracking = true;
 			toolTip.MaximumWidth = 300;
 			toolTip.Initial = 1000;

@@ -19,12 +19,5 @@ namespace ZenlaDex.Client.Core.Data
     /// </summary>
     PriorityGroupingRulePriorityFunction = 5,
     PriorityGroupingRuleOrdinalFunction = 6,
-
-    // Other names the parts use for the values above.
-    All = AllItems,
-    SelectedOnly = AllSelected,
-    CycleAllRecords = AllItems,
-    CycleSelectedGroups = PassedPriorityGroupingRules,
-    CycleRecordsWithoutGroup = PassedPriorityGroupingRulesIncludeNonGrouped
   }
 }

@@ -667,27 +667,6 @@ namespace ZenlaDex.Client.Core.Data
 
 			PlacerOrderNumber,
 
-            // Names the work list grid uses for the same groupings
-            [XmlIgnore]
-            ByPatient = PatientID,
-            [XmlIgnore]
-            ByFirstSort = FirstSortColumn,
-            [XmlIgnore]
-            FirstSortedColumn = FirstSortColumn,
-            [XmlIgnore]
-            PriorityGroupingState = PriorityGrouping,
-            [XmlIgnore]
-            AdmissionId = AdmissionID,
-            [XmlIgnore]
-            ByAdmissionID = AdmissionID,
-            [XmlIgnore]
-            RequestId = RequestID,
-            [XmlIgnore]
-            ByRequestID = RequestID,
-            [XmlIgnore]
-            ByFillerOrder = FillerOrderNumber,
-            [XmlIgnore]
-            ByPlacerOrder = PlacerOrderNumber,
             // No grouping: no member above means it
             None = 7
 		}

@@ -17,12 +17,5 @@ namespace ZenlaDex.Client.Core.Data
         StationData,
         CrystalFilters,
         Infinity,
-
-        /// <summary>Same as AvailableColumns (the column selector's name).</summary>
-        ALL_AVAILABLE_COLUMNS = AvailableColumns,
-        /// <summary>Same as AvailableColumns (the application model fetches the available columns for it).</summary>
-        Enumerations = AvailableColumns,
-        /// <summary>Same as TeachingFiles (the teaching file area's name).</summary>
-        TeachingFile = TeachingFiles,
     }
 }

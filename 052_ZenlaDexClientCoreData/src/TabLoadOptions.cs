@@ -16,10 +16,5 @@ namespace ZenlaDex.Client.Core.Data
         OnLoadPatient,
         /// <summary>Go to the tab's home page rather than search.</summary>
         Home,
-
-        OnNavigateToTab = OnLoadStudy,
-        OnSelectTab = OnClick,
-        OnStartUp = OnShow,
-        OnPatientChange = OnLoadPatient
     }
 }

@@ -302,9 +302,9 @@ namespace ZenlaDex.CreateWorklists
                 // Saving a personal cycle list from metadata stores it as a personal list with a
                 // new caption, so the copy is never a second cycle list. Example: "Reads" becomes
                 // "Copy of Reads".
-                if (newRow.ListType == (int)WorkListTypes.PersonalCycleWorklist)
+                if (newRow.ListType == (int)WorkListTypes.PersonalCycle)
                 {
-                    newRow.ListType = (int)WorkListTypes.Personal;
+                    newRow.ListType = (int)WorkListTypes.User;
                     newRow.Caption = "Copy of " + newRow.Caption;
                 }
 
@@ -507,7 +507,7 @@ namespace ZenlaDex.CreateWorklists
                 // Update the priority grouping rules
                 PriorityGroupingRulesModel.Instance.UpdateWorkListMetaDataData(row.ListRef, priorityRules, dataToSave);
 
-                if (worklistToSave.ListType == WorkListTypes.PersonalCycleWorklist)
+                if (worklistToSave.ListType == WorkListTypes.PersonalCycle)
                 {
                     // The in-memory personal cycle metadata is replaced before the server call, so
                     // it changes even if that save fails.

@@ -180,27 +180,27 @@ namespace ZenlaDex.CreateWorklists
 
                 switch (value)
                 {
-                    case WorkListTypes.InterpretationSchedule:
+                    case WorkListTypes.Scheduled:
                     case WorkListTypes.DictationSchedule:
-                        selectedWorklistGroup = WorkListGroups.Schedule;
+                        selectedWorklistGroup = WorkListGroups.Scheduled;
                         break;
                     case WorkListTypes.CustomView:
                     case WorkListTypes.UserCustom:
-                    case WorkListTypes.LocalCacheSearchList:
+                    case WorkListTypes.LocalCache:
                         selectedWorklistGroup = WorkListGroups.Custom;
                         break;
                     case WorkListTypes.UserStandard:
-                    case WorkListTypes.StandardView:
+                    case WorkListTypes.StandardInterpretation:
                     case WorkListTypes.UserView:
                         selectedWorklistGroup = WorkListGroups.Personal;
                         break;
-                    case WorkListTypes.SignatureWorklist:
+                    case WorkListTypes.StandardSignature:
                         selectedWorklistGroup = WorkListGroups.Signature;
                         break;
                     case WorkListTypes.DictationCustomView:
                         selectedWorklistGroup = WorkListGroups.LocalCache;
                         break;
-                    case WorkListTypes.Personal:
+                    case WorkListTypes.User:
                     case WorkListTypes.EditableView:
                     // These types map to more than one group, so the group chosen earlier is kept.
                     case WorkListTypes.AnyProxyView:
@@ -762,7 +762,7 @@ namespace ZenlaDex.CreateWorklists
 
                 if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.CREATE"))
                 {
-                    groupCombo.Items.Add(new WorklistComboBoxElement(WorkListGroups.Schedule));
+                    groupCombo.Items.Add(new WorklistComboBoxElement(WorkListGroups.Scheduled));
                 }
 
                 if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.LOCAL_CACHE"))
@@ -893,7 +893,7 @@ namespace ZenlaDex.CreateWorklists
                     }
                 }
 
-                if (activeWorklist.listType == WorkListTypes.SignatureWorklist)
+                if (activeWorklist.listType == WorkListTypes.StandardSignature)
                 {
                     if (!String.IsNullOrEmpty(activeWorklist.ListPropertiesXml))
                     {
@@ -976,7 +976,7 @@ namespace ZenlaDex.CreateWorklists
 
                 if(GetAdvancedSearchEvent != null)
                 {
-                    GetAdvancedSearchEvent(advancedSearchPanel, "", SelectedWorklistType, WorklistModes.New);
+                    GetAdvancedSearchEvent(advancedSearchPanel, "", SelectedWorklistType, WorklistModes.Create);
                     
                     // Default rules are selected only when the advanced search has a subscriber.
                     priorityGroupingRulesView.SelectDefaultRules();
@@ -1208,9 +1208,9 @@ namespace ZenlaDex.CreateWorklists
             // ask master sender if it's OK
             if (!activeWorklist.ListType.IsScheduled()
                 && !activeWorklist.ListType.IsUser()
-                && activeWorklist.ListType != WorkListTypes.SignatureWorklist
+                && activeWorklist.ListType != WorkListTypes.StandardSignature
                 && activeWorklist.ListType != WorkListTypes.DictationCustomView
-                && activeWorklist.ListType != WorkListTypes.StandardView)
+                && activeWorklist.ListType != WorkListTypes.StandardInterpretation)
             {
                 bool queryblock = true;
                 if (okToQueryEvent != null)
@@ -1240,7 +1240,7 @@ namespace ZenlaDex.CreateWorklists
             {
                 switch( activeWorklist.ListType )
                 {
-                    case WorkListTypes.InterpretationSchedule:
+                    case WorkListTypes.Scheduled:
                     case WorkListTypes.DictationSchedule:
                         // Only schedule lists pass days, expiry and comment. All other types pass
                         // empty values.
@@ -1248,7 +1248,7 @@ namespace ZenlaDex.CreateWorklists
                             scheduleView.ExpireUnit, scheduleView.ExpireValue, worklistCommentText.Text);
                         break;
 
-                    case WorkListTypes.SignatureWorklist:
+                    case WorkListTypes.StandardSignature:
                         // The constraint is built from the physicians selected at the time of
                         // saving, just before the save event reads it.
                         SetStandardSignatureWorklistConstraints(physicanListBox.SelectedItems);
@@ -1264,11 +1264,11 @@ namespace ZenlaDex.CreateWorklists
                         SaveWorklistEvent(activeWorklist, null, "", 0, "");
                         break;
 
-                    case WorkListTypes.LocalCacheSearchList:
+                    case WorkListTypes.LocalCache:
                         SaveWorklistEvent(activeWorklist, null, "", 0, "");
                         break;
 
-                    case WorkListTypes.Personal:
+                    case WorkListTypes.User:
                     case WorkListTypes.CustomView:
                     case WorkListTypes.AnyProxyView:
                     case WorkListTypes.UserCustom:
@@ -1418,7 +1418,7 @@ namespace ZenlaDex.CreateWorklists
             worklistCommentLabel.Visible = false; worklistCommentText.Visible = false;
             switch (selectedWorklistGroup)
             {
-                case WorkListGroups.Schedule:
+                case WorkListGroups.Scheduled:
                     ShowSearchTab(true);
                     ShowScheduleTab(true);
                     ShowSignatureTab(false);
@@ -1945,7 +1945,7 @@ namespace ZenlaDex.CreateWorklists
 
                 switch (group)
                 {
-                    case WorkListGroups.Schedule:
+                    case WorkListGroups.Scheduled:
                         // A schedule needs at least one day.
                         return scheduleView.SelectedDays != null && scheduleView.SelectedDays.Count > 0;
 

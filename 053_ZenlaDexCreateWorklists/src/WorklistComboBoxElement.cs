@@ -36,23 +36,23 @@ namespace ZenlaDex.CreateWorklists
 			// existing element.
 			switch (group)
 			{
-				case WorkListGroups.StandardWorklists:
+				case WorkListGroups.Standard:
 					description = LR.GetString("LR_STANDARD_WORKLISTS");
 					break;
 
-				case WorkListGroups.ScheduledWorklists:
+				case WorkListGroups.Scheduled:
 					description = LR.GetString("LR_SCHEDULED_WORKLISTS");
 					break;
 
-				case WorkListGroups.PersonalWorklists:
+				case WorkListGroups.Personal:
 					description = LR.GetString("LR_PERSONAL_WORKLISTS");
 					break;
 
-				case WorkListGroups.SignatureWorklists:
+				case WorkListGroups.Signature:
 					description = LR.GetString("LR_SIGNATURE_WORKLISTS");
 					break;
 
-				case WorkListGroups.LocalCacheWorklists:
+				case WorkListGroups.LocalCache:
 					description = LR.GetString("LR_LOCAL_CACHE_WORKLISTS");
 					break;
 

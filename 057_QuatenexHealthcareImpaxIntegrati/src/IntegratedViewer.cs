@@ -231,7 +231,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.Embedded
         private Lazy<IEmbeddedImpaxClientApplication> applicationFactory;
         private RunState currentRunState = RunState.NotInitialized;
         private WorkListContents worklist;
-        private String imageRepresentation = CompressionTypes.UNCOMPRESSED.ToString();
+        private String imageRepresentation = CompressionTypes.Original.ToString();
         private String logLevel = "DEBUG";
         private Boolean applicationInitializing = false;
         private Hashtable loadedAssemblies = null;
@@ -576,7 +576,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.Embedded
             {
                 // A ticket is only taken before the viewer runs. Tickets that apply to added
                 // studies must be set between runs, not while one is active.
-                if (currentRunState.Equals(RunState.Running))
+                if (currentRunState.Equals(RunState.Success))
                 {
                     throw new InvalidOperationException("Ticket cannot be set while application is running");
                 }
@@ -715,7 +715,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.Embedded
                 // If the viewer is not running, it is started first. When the login is cancelled
                 // or fails, the method returns without error, and the caller has to check
                 // LastErrorMessage or the RunApplication status.
-                if (!currentRunState.Equals(RunState.Running))
+                if (!currentRunState.Equals(RunState.Success))
                 {
                     if ((int)RunApplication() != 0)
                     {
@@ -817,7 +817,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.Embedded
             log.InfoFormat("{0} showing display list", "ShowDisplayList:");
             try
             {
-                if (!currentRunState.Equals(RunState.Running))
+                if (!currentRunState.Equals(RunState.Success))
                 {
                     if ((int)RunApplication() != 0)
                     {

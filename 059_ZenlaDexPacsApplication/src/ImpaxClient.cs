@@ -53,7 +53,7 @@ namespace ZenlaDex.Pacs.Application
         private bool bShutDownApplication = false;
         private string logLevel = "ERROR";   // the default log level is error
         private string serverName = "";
-        private string imageRepresentation = CompressionTypes.UNCOMPRESSED.ToString();
+        private string imageRepresentation = CompressionTypes.Original.ToString();
         private string licenseType = "";
 
         private int displayMonitor = 0;
@@ -581,7 +581,7 @@ namespace ZenlaDex.Pacs.Application
             ImpaxClientArguments impaxClientArguments;
          
             // First initialize everything with default values
-            ApplicationState = ApplicationConfiguration.ApplicationStates.SITE_NORMAL;
+            ApplicationState = ApplicationConfiguration.ApplicationStates.ImpaxClientState;
        
             // No arguments means plain interactive start with all defaults.
             if (0 >= commandArguments.Length)
@@ -608,7 +608,7 @@ namespace ZenlaDex.Pacs.Application
             }
             if ((bool)impaxClientArguments.m_hashArguments[ImpaxClientArguments.ParamEPR])
             {
-                ApplicationState = ApplicationConfiguration.ApplicationStates.STAND_ALONE_VIEWER;
+                ApplicationState = ApplicationConfiguration.ApplicationStates.UrlEprIntegrationState;
             }
             if (impaxClientArguments.m_hashArguments.Contains(ImpaxClientArguments.ParamShutdown))
             {
@@ -927,7 +927,7 @@ namespace ZenlaDex.Pacs.Application
 
                 // If its a fatal error, check to see if we are allowed to restart.
                 bool bAllowRestart = false;
-                if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.SITE_NORMAL)
+                if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ImpaxClientState)
                 {
                     bAllowRestart = true;
                 }

@@ -31,18 +31,6 @@ namespace Interactive
         /// <summary>Normal or Silent Report playback</summary>
 		F4,
 
-        // Names the text area's speech controls use for the same actions
-        STOP = Stop,
-        PLAY = Play,
-        RECORD = Record,
-        RECORD_STANDBY = RecordStandby,
-        RecordPause = RecordStandby,
-        FR = FastRewind,
-        Rewind = FastRewind,
-        FF = FastForward,
-        Forward = FastForward,
-        Ins = Insert,
-        Eol = EOL,
         // Actions no member above means
         Start = 13,
         Override = 14

@@ -27,27 +27,6 @@ namespace Interactive
         /// <summary>Dismisses the Speech Control Device</summary>
         Disabled,
 
-	    // Names the text area's speech controls and the speech layer use for the same states
-	    STOP = Stop,
-	    Stopped = Stop,
-	    PLAY = Play,
-	    Playing = Play,
-	    RECORD = Record,
-	    Recording = Record,
-	    RECORD_STANDBY = RecordStandby,
-	    StandBy = RecordStandby,
-	    Standby = RecordStandby,
-	    standby = RecordStandby,
-	    FR = FastRewind,
-	    Rewind = FastRewind,
-	    FastRewinding = FastRewind,
-	    backward = FastRewind,
-	    FF = FastForward,
-	    Forward = FastForward,
-	    FastWinding = FastForward,
-	    forward = FastForward,
-	    OFF = Disabled,
-	    grey = Disabled,
 	    // States no member above means
 	    Idle = 7,
 	    Invalid = 8,

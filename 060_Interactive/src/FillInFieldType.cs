@@ -10,9 +10,5 @@ namespace Interactive
 
         /// <summary>Only a value is supplied for the form field.</summary>
         NamelessFillInField = 1,
-
-        // Names the speech and text code use for the same field kind
-        TextField = NamedFillInField,
-        Default = NamedFillInField
     }
 }

@@ -12,10 +12,6 @@ namespace Interactive
         None,
         DictationRecognizer,
         SpellingRecognizer,
-
-        // Names the speech layer uses for the same recognizers
-        Dictation = DictationRecognizer,
-        Spelling = SpellingRecognizer
     }
 
     public enum RecordMode
@@ -25,10 +21,6 @@ namespace Interactive
         /// </summary>
         None, Insert, Overwrite,
 
-        // Names the text area uses for the same modes
-        NoRecording = None,
-        InsertRecording = Insert,
-        OverwriteRecording = Overwrite,
         // Modes no member above means
         NewDictation = 3,
         ReRecordBlock = 4,
@@ -62,10 +54,6 @@ namespace Interactive
        /// </summary>
        IaSpeech7,
 
-       // Names the text area uses for the same states
-       Undefined = IaNotDetermined,
-       InitializationFailed = IaException,
-       NoInteractive = IaNone,
        // Versions no member above means
        EileenInteractive = 5,
        SpIntEngine = 6,

@@ -358,7 +358,7 @@ namespace Interactive
                 {
                     // Dictation is always the active recognizer after a successful init.
                     session.ActiveRecognizer = dictationRecognizer;
-                    typeActiveRecognizer = TypeActiveRecognizer.Dictation;
+                    typeActiveRecognizer = TypeActiveRecognizer.DictationRecognizer;
                 }
                 catch (Exception e)
                 {
@@ -1855,14 +1855,14 @@ namespace Interactive
 
                 switch (newRecognizerType)
                 {
-                    case TypeActiveRecognizer.Dictation:
-                        if (typeActiveRecognizer == TypeActiveRecognizer.Dictation)
+                    case TypeActiveRecognizer.DictationRecognizer:
+                        if (typeActiveRecognizer == TypeActiveRecognizer.DictationRecognizer)
                         {
                             return;
                         }
                         break;
-                    case TypeActiveRecognizer.Spelling:
-                        if (typeActiveRecognizer == TypeActiveRecognizer.Spelling)
+                    case TypeActiveRecognizer.SpellingRecognizer:
+                        if (typeActiveRecognizer == TypeActiveRecognizer.SpellingRecognizer)
                         {
                             return;
                         }
@@ -1905,13 +1905,13 @@ namespace Interactive
                 {
                     switch (switchToRecognizerType)
                     {
-                        case TypeActiveRecognizer.Dictation:
+                        case TypeActiveRecognizer.DictationRecognizer:
                             session.ActiveRecognizer = dictationRecognizer;
-                            typeActiveRecognizer = TypeActiveRecognizer.Dictation;
+                            typeActiveRecognizer = TypeActiveRecognizer.DictationRecognizer;
                             break;
-                        case TypeActiveRecognizer.Spelling:
+                        case TypeActiveRecognizer.SpellingRecognizer:
                             session.ActiveRecognizer = spellingRecognizer;
-                            typeActiveRecognizer = TypeActiveRecognizer.Spelling;
+                            typeActiveRecognizer = TypeActiveRecognizer.SpellingRecognizer;
                             break;
                     }
                 }
@@ -3011,7 +3011,7 @@ namespace Interactive
             {
                 switch (state)
                 {
-                    case ControlState.Recording:
+                    case ControlState.Record:
                         // The LED shows command mode when a recognizer other than dictation is
                         // active. Otherwise the dictation LED depends on whether a new or
                         // re-recorded block or an insert is being recorded.
@@ -3031,7 +3031,7 @@ namespace Interactive
                             }
                         }
                         break;
-                    case ControlState.Playing:
+                    case ControlState.Play:
                         if (typeActiveRecognizer != default(TypeActiveRecognizer) && !IsInDictationMode)
                         {
                             smAudio.LEDState = SmXAudioLEDState.SmXaudLEDstate_CmdPlaying;
@@ -3225,20 +3225,20 @@ namespace Interactive
                     {
                         InitSpellingRecognizer();
                     }
-                    if (typeActiveRecognizer == TypeActiveRecognizer.Dictation)
+                    if (typeActiveRecognizer == TypeActiveRecognizer.DictationRecognizer)
                     {
                         if (spellingRecognizer != null)
                         {
                             session.ActiveRecognizer = spellingRecognizer;
-                            typeActiveRecognizer = TypeActiveRecognizer.Spelling;
+                            typeActiveRecognizer = TypeActiveRecognizer.SpellingRecognizer;
                         }
                     }
-                    else if (typeActiveRecognizer == TypeActiveRecognizer.Spelling)
+                    else if (typeActiveRecognizer == TypeActiveRecognizer.SpellingRecognizer)
                     {
                         if (dictationRecognizer != null)
                         {
                             session.ActiveRecognizer = dictationRecognizer;
-                            typeActiveRecognizer = TypeActiveRecognizer.Dictation;
+                            typeActiveRecognizer = TypeActiveRecognizer.DictationRecognizer;
                         }
                     }
                     else
@@ -3266,7 +3266,7 @@ namespace Interactive
             {
                 try
                 {
-                    if (typeActiveRecognizer == TypeActiveRecognizer.Dictation)
+                    if (typeActiveRecognizer == TypeActiveRecognizer.DictationRecognizer)
                     {
                         return true;
                     }
@@ -3410,7 +3410,7 @@ namespace Interactive
                 Philips.PSP.SmIa.Editor.TextInterface.IDeletionInfo deletionInfo;
                 switch (fillInFieldType)
                 {
-                    case FillInFieldType.Default:
+                    case FillInFieldType.NamedFillInField:
                         Philips.PSP.SmIa.Editor.TextInterface.IArea area =
                             textDocumentStandardReport.InsertArea(Philips.PSP.SmIa.Editor.TextInterface.AreaType.JumpPoint, out splitInfo,
                                                                   out deletionInfo);

@@ -487,11 +487,6 @@ namespace Interactive
         public enum SmAudioWizardReturnResult
         {
             SM_OK = 0,
-            /// <summary>
-            /// Because this member refers to a later member, SMAUDIO_ERR_FIRST also equals 39200.
-            /// Each following member counts up by one, so NOT_PERSISTENT_RECORDINGDEVICE is 39214.
-            /// </summary>
-            SMAUDIO_ERR_FIRST = SMAUDIO_ERR_NOT_PERSISTENT,
             SMAUDIO_ERR_NOT_PERSISTENT = 39200,
             SMAUDIO_ERR_SOUND_SYSTEM_NO_USEABLE,
             SMAUDIO_ERR_USER_ABORT,

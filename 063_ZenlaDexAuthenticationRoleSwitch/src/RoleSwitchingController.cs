@@ -140,14 +140,14 @@ namespace ZenlaDex.Authentication.RoleSwitching
 
             // Both the authentication status and the licence status must succeed; either failing
             // returns false even though role selection worked.
-            if (loginSession.LoginResult.Status != ZenlaDex.User.Security.Data.AuthenticationStatus.Succeeded)
+            if (loginSession.LoginResult.Status != ZenlaDex.User.Security.Data.AuthenticationStatus.Success)
             {
                 log.Error("LoginUser: Login was not successful, status is " +
                     (loginSession.LoginResult.Status) + ".");
                 return false;
             }
 
-            if (loginSession.LicenseCheckoutStatus != LoginConstraints.LicenseCheckoutStatusType.Ok)
+            if (loginSession.LicenseCheckoutStatus != LoginConstraints.LicenseCheckoutStatusType.LicenseObtained)
             {
                 log.Error("LoginUser: License was not obtained, status is " +
                     (loginSession.LicenseCheckoutStatus) + ".");

@@ -7,10 +7,5 @@ namespace ZenlaDex.Pacs.ImageDisplay
     {
         USER = 1,
         STUDY = 0,
-        // Names the display uses: a restricted feature is the user's (checked against the user's rights); an
-        // allowed/enabled one is not.
-        Restricted = USER,
-        Allowed = STUDY,
-        ENABLED = STUDY
     };
 }

@@ -40,10 +40,6 @@ namespace ZenlaDex.Pacs.ImageDisplay
     {
         Web =1,
         Original=2,
-        WEB = Web,
-        ORIGINAL = Original,
-        // The web transfer is the JPEG 90:7 compression.
-        IMAGE_COMPRESSION_JPEG_90_7 = Web
     }
 
     public enum StudySortOrder

@@ -27,11 +27,5 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
         SELF_SIGNED,
         INVALID_PIN,
         NO_CARD,
-        // The names the login module (046) uses for the same results.
-        Success = SUCCESS,
-        Failure = FAILED,
-        NoSmartCard = SELF_SIGNED,
-        BadPIN = INVALID_PIN,
-        NoCardInReader = NO_CARD
     }
 }

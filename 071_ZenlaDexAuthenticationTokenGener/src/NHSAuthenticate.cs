@@ -49,15 +49,15 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
             token = new ImpaxToken();
 
             string crypto_token = null;
-            IAResult result = IAResult.TID_NOT_FOUND;
+            IAResult result = IAResult.FAILED;
             TokenResult retVal = TokenResult.FAILED;
             try
             {
-                identityAgent.GetTicket(out result, out crypto_token, TicketTypeEnum.CERT_CREDENTIALS);
+                identityAgent.GetTicket(out result, out crypto_token, TicketTypeEnum.TICKET);
 
                 // A SUCCEED result with a null ticket counts as a failure and falls to the else
                 // branch.
-                if ((result == IAResult.SUCCEED) && (crypto_token != null))
+                if ((result == IAResult.SUCCESS) && (crypto_token != null))
                 {
                     ImpaxTokenSignedContent content = new ImpaxTokenSignedContent();
                     content.Token = crypto_token;
@@ -76,14 +76,14 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
                     // Results without a case here keep the initial FAILED value.
                     switch(result)
                     {
-                        case IAResult.NOT_AUTHENTICATED:
+                        case IAResult.SELF_SIGNED:
                             log.Debug("GetToken(): Could not get Token from Identity Agent. Will try to get self-signed token.");
                             // SELF_SIGNED only tells the caller to build a self-signed token; no
                             // token is returned here.
                             retVal = TokenResult.SELF_SIGNED;
                             break;
 
-                        case IAResult.TID_NOT_FOUND:
+                        case IAResult.FAILED:
                             log.Debug("GetToken(): Could not get Token from Identity Agent.");
                             retVal = TokenResult.FAILED;
                             break;

@@ -89,7 +89,7 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
         {
             if (smartCardDevice != null)
             {
-                SmartCardDeviceCode code = SmartCardDeviceCode.FAILED;
+                SmartCardDeviceCode code = SmartCardDeviceCode.FAILURE;
                 code = smartCardDevice.Login(pin);
                 if (code == SmartCardDeviceCode.SUCCESS)
                 {
@@ -114,7 +114,7 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
         {
             if (smartCardDevice != null)
             {
-                SmartCardDeviceCode code = SmartCardDeviceCode.FAILED;
+                SmartCardDeviceCode code = SmartCardDeviceCode.FAILURE;
                 code = smartCardDevice.Logout();
                 if (code == SmartCardDeviceCode.SUCCESS)
                 {
@@ -138,7 +138,7 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
         /// </summary>
         private TokenResult GetToken(ref ImpaxToken token)
         {
-            SmartCardDeviceCode code = SmartCardDeviceCode.FAILED;
+            SmartCardDeviceCode code = SmartCardDeviceCode.FAILURE;
             TokenResult result = TokenResult.FAILED;
 
             try
@@ -182,11 +182,11 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
             {
                 case SmartCardDeviceCode.SUCCESS:
                     return TokenResult.SUCCESS;
-                case SmartCardDeviceCode.FAILED:
+                case SmartCardDeviceCode.FAILURE:
                     return TokenResult.FAILED;
-                case SmartCardDeviceCode.NO_CARD:
+                case SmartCardDeviceCode.NO_CARD_IN_SLOT:
                     return TokenResult.NO_CARD;
-                case SmartCardDeviceCode.INVALID_PIN:
+                case SmartCardDeviceCode.WRONG_PIN:
                     return TokenResult.INVALID_PIN;
                 // Any device code not listed maps to FAILED.
                 default:

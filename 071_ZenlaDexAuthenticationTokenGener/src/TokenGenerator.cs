@@ -13,9 +13,6 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
     {
         NHS,
         SMART_CARD,
-        // The names the login module (046) uses for the same types.
-        IA = NHS,
-        SmartCard = SMART_CARD
     }
 
     public class TokenGenerator

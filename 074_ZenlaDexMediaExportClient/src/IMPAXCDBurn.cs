@@ -35,7 +35,7 @@ namespace ZenlaDex.MediaExportClient
         private int clientWidth;
 		private string burnDrive;
 	    private int copies = 1;
-        private string theme = Framework.GuiColors.Themes.Default.ToString();
+        private string theme = Framework.GuiColors.Themes.Odyssey.ToString();
 		private DirectoryInfo[] cdsToBurn;
 		private long jobRef = 0;
 		private Uri webServiceUri = null;

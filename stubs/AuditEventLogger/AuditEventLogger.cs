@@ -11,12 +11,6 @@ namespace Quatenex.Healthcare.AuditEventLogger
     {
         Success = 0,
         Failure = 1,
-        success = Success,
-        failure = Failure,
-        oSucceeded = Success,
-        oFailed = Failure,
-        SUCCESS = Success,
-        FAILED = Failure
     }
 
     public enum AuditSourceType

@@ -9,9 +9,5 @@ namespace ZenlaDex.Cache
         Normal = 1,
         High = 2,
         NotRemovable = 3,
-        /// <summary>
-        /// Same as Normal.
-        /// </summary>
-        Default = Normal
     }
 }

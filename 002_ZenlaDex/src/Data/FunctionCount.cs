@@ -9,8 +9,6 @@ namespace ZenlaDex.Data
         Study = 168,
         Teaching = 8,
 
-        // Name the access rules use for teaching folders
-        TeachingFolder = Teaching,
         // No count: no member above means it
         None = 297
     }

@@ -8,9 +8,5 @@ namespace ZenlaDex.Logging
 		Begin,
 		Step,
 		End,
-		/// <summary>
-		/// Same as Begin.
-		/// </summary>
-		Start = Begin
 	}
 }

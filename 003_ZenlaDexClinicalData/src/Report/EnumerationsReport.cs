@@ -12,31 +12,8 @@ namespace ZenlaDex.Clinical.Data.Report
         DOC,
         Base64EncodedDOC,
 
-        // Names the text area, display and export use for the same formats
-        [XmlIgnore]
-        Text = PlainText,
-        [XmlIgnore]
-        TEXT = PlainText,
-        [XmlIgnore]
-        RichText = RTF,
-        [XmlIgnore]
-        Rtf = RTF,
-        [XmlIgnore]
-        PDF = Base64EncodedPDF,
-        [XmlIgnore]
-        Word = DOC,
-        [XmlIgnore]
-        WORD = DOC,
-        [XmlIgnore]
-        MsWord = DOC,
-        [XmlIgnore]
-        Base64OfDOC = Base64EncodedDOC,
-        [XmlIgnore]
-        MsWordBase64 = Base64EncodedDOC,
         // Formats no member above means
         DOCX = 6,
-        [XmlIgnore]
-        WORDDOCX = DOCX,
         Base64OfDOCX = 7,
         WordCompressedB64 = 8,
         FT_DOCUMENT = 9,
@@ -65,48 +42,6 @@ namespace ZenlaDex.Clinical.Data.Report
         AddendumPartiallyValidated,
         AddendumStarted,
         AddendumDictated,
-        // The server's upper-case forms (login session rights, report states)
-        [XmlIgnore]
-        ADDENDUM = Addendum,
-        [XmlIgnore]
-        COMPLETED = Completed,
-        [XmlIgnore]
-        DICTATION_SAVED = DictationSaved,
-        [XmlIgnore]
-        FINALIZED = Finalized,
-        [XmlIgnore]
-        FINAL = Finalized,
-        [XmlIgnore]
-        FINALED = Finalized,
-        [XmlIgnore]
-        LOCKED = Locked,
-        [XmlIgnore]
-        PARTIALLY_VALIDATED = PartiallyValidated,
-        [XmlIgnore]
-        PRELIMINARY = Preliminary,
-        [XmlIgnore]
-        STARTED = Started,
-        // Names the text area's reporting code uses for the same states
-        [XmlIgnore]
-        preliminary_report = Preliminary,
-        [XmlIgnore]
-        PreliminarilyValidated = Preliminary,
-        [XmlIgnore]
-        Validated = Finalized,
-        [XmlIgnore]
-        FinallyValidated = Finalized,
-        [XmlIgnore]
-        FullyValidated = Finalized,
-        [XmlIgnore]
-        FullyVerified = Finalized,
-        [XmlIgnore]
-        PartialyValidated = PartiallyValidated,
-        [XmlIgnore]
-        PartialValidation = PartiallyValidated,
-        [XmlIgnore]
-        ReportLocked = Locked,
-        [XmlIgnore]
-        DictationStarted = Started,
         // Report states of the text area's reporting code (068) that no member above means
         APPROVED = 14,
         DISAPPROVED = 15,
@@ -139,11 +74,6 @@ namespace ZenlaDex.Clinical.Data.Report
         DL = 42,
         NW = 43,
         Dictated = 44,
-        // Other spellings of states just above
-        [XmlIgnore]
-        Approved = APPROVED,
-        [XmlIgnore]
-        NewReport = New
     }
 
     /// <summary>
@@ -157,9 +87,6 @@ namespace ZenlaDex.Clinical.Data.Report
         Addendum = 2,
         Lab = 4,
 
-        // Name the text area uses for the same template
-        [XmlIgnore]
-        extended_addendum = Addendum,
         // Template no member above means
         extended_dictation = 5
     }
@@ -178,15 +105,6 @@ namespace ZenlaDex.Clinical.Data.Report
         Deleted,
         Cancelled,
 
-        // Names the text area and BRS client use for the same progress states
-        [XmlIgnore]
-        InProgress = Executing,
-        [XmlIgnore]
-        Done = Completed,
-        [XmlIgnore]
-        ProcessingComplete = Completed,
-        [XmlIgnore]
-        Error = Failed,
         // Progress states no member above means
         NotInitiated = 8,
         Unknown = 9,
@@ -202,11 +120,6 @@ namespace ZenlaDex.Clinical.Data.Report
         Auto,
         Save,
 
-        // Names the text area uses for the same modes
-        PartialValidation = Partial,
-        FullValidation = Full,
-        AutoValidate = Auto,
-        Automatic = Auto,
         // Modes no member above means
         Default = 5,
         Manual = 6,

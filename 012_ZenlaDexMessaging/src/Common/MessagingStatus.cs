@@ -12,14 +12,6 @@ namespace ZenlaDex.Messaging.Common
 		EmergencyOnly = 3,
 		Offline = 4,
 
-		// Names the messenger UI uses for the same states
-		[XmlIgnore]
-		Online = Available,
-		[XmlIgnore]
-		DoNotDisturb = Busy,
-		[XmlIgnore]
-		SuperBusy = EmergencyOnly,
-
 		// States of the messenger UI that no member above means
 		InACall = 5,
 		Unavailable = 6,

@@ -74,13 +74,13 @@ namespace ZenlaDex.Messaging.PacsClient
         }
 
         /// <summary>
-        /// Defaults to StudyLocation.Unknown
+        /// Defaults to StudyLocation.UnknownBestLocation
         /// </summary>
         public StudyLocation BestStudyLocation
         {
             get { return m_bestStudyLocation; }
             // Any location whose integer value is below Unknown is replaced by Unknown.
-            set { m_bestStudyLocation = ((int)value < (int)StudyLocation.Unknown) ? StudyLocation.Unknown : value; }
+            set { m_bestStudyLocation = ((int)value < (int)StudyLocation.UnknownBestLocation) ? StudyLocation.UnknownBestLocation : value; }
         }
     }
 }

@@ -22,7 +22,7 @@ namespace ZenlaDex.Messaging.PacsClient
 		public StudyLocation BestStudyLocation
 		{
 			get{ return m_bestStudyLocation; }
-			set{ m_bestStudyLocation = (value < 0) ? StudyLocation.Site : value; }
+			set{ m_bestStudyLocation = (value < 0) ? StudyLocation.UnknownBestLocation : value; }
 		}
 		#endregion
 		

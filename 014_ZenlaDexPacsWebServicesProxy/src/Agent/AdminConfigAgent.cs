@@ -34,7 +34,7 @@ namespace ZenlaDex.Pacs.Web.Services.Proxy.Agent
             
             try
             {
-                this.cacheKey = ConfigDataEnum.DisplayConfigData.ToString();
+                this.cacheKey = ConfigDataEnum.DisplayConfigXml.ToString();
                 this.BeforeInvokeProxy();
 
                 // The timestamp is passed by ref so the server can update it before

@@ -127,7 +127,7 @@ namespace ZenlaDex.Pacs.Web.Services.Proxy.Agent
                     cacheManager.Add(cacheKey,
                         data,
                         new ICacheItemExpiration[] { new ZenlaDex.Cache.Expirations.AbsoluteTime(DateTime.Now.AddYears(1)) },
-                        CacheItemPriority.Default,
+                        CacheItemPriority.Normal,
                         timestamp,
                         null
                     );

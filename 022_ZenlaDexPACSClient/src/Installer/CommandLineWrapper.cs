@@ -114,9 +114,9 @@ namespace ZenlaDex.PACS.Client.Installer
                 switch (authenticationType)
                 {
                     case "2":
-                        return AuthenticationType.InformationSystems;
+                        return AuthenticationType.Impax;
                     case "3":
-                        return AuthenticationType.ActiveDirectory;
+                        return AuthenticationType.Windows;
                     default:
                         return AuthenticationType.Unknown;
                 }

@@ -30,7 +30,7 @@ namespace ZenlaDex.AdvancedSearch
             // worklistEditConstraints even when no constraint was supplied.
             queryConstraint = "";
 
-            WorkListControllerType = WorkListControllerTypes.Advanced;
+            WorkListControllerType = WorkListControllerTypes.AdvancedFinder;
             advancedSearchModel = new AdvancedSearchModel();
             advancedSearchView = new AdvancedSearchView(AvailableColumnsModel.Instance,
                                                         AvailableColumnsGuiHelper.Instance,
@@ -52,7 +52,7 @@ namespace ZenlaDex.AdvancedSearch
             worklistEditConstraints = new System.Collections.Hashtable();
             worklistEditColumns = new System.Collections.Hashtable();
 
-            if (mode == WorklistModes.WorklistSearch)
+            if (mode == WorklistModes.Query)
             {
                 // In search mode the list type last saved at shutdown wins, defaulting to
                 // Radiology when no preference exists.
@@ -115,20 +115,20 @@ namespace ZenlaDex.AdvancedSearch
             locationsController.availableSearchLocationsUpdated += new ZenlaDex.SearchLocations.LocationsController.AvailableSearchLocationsUpdated(locationsController_availableSearchLocationsUpdated);
             // CD locations are only offered in plain worklist search; the other modes query local
             // or remote archives only.
-            if (mode == WorklistModes.WorklistSearch)
+            if (mode == WorklistModes.Query)
             {
-                locationsController.AllowedLocations = ZenlaDex.SearchLocations.AllowedLocationTypes.CDRom | ZenlaDex.SearchLocations.AllowedLocationTypes.Local | ZenlaDex.SearchLocations.AllowedLocationTypes.Remote;
+                locationsController.AllowedLocations = ZenlaDex.SearchLocations.AllowedLocationTypes.LocalCDs | ZenlaDex.SearchLocations.AllowedLocationTypes.SystemLocation | ZenlaDex.SearchLocations.AllowedLocationTypes.RemotePacs;
             }
             else
             {
-                locationsController.AllowedLocations = ZenlaDex.SearchLocations.AllowedLocationTypes.Local | ZenlaDex.SearchLocations.AllowedLocationTypes.Remote;
+                locationsController.AllowedLocations = ZenlaDex.SearchLocations.AllowedLocationTypes.SystemLocation | ZenlaDex.SearchLocations.AllowedLocationTypes.RemotePacs;
             }
             
             locationsController.Initialize();
 
             // Edit mode stores the starting constraint and columns for the current search type, so
             // switching search type and back restores them.
-            if (mode == WorklistModes.WorklistEdit)
+            if (mode == WorklistModes.Edit)
             {
                 SearchTypes searchTypes = Utilities.GetSearchType(WorkListDefinition.WorkListType);
                 worklistEditConstraints[searchTypes] = queryConstraint;
@@ -186,10 +186,10 @@ namespace ZenlaDex.AdvancedSearch
             string key = "AdvancedFinderQueryConstraint";
             switch (searchType)
             {
-                case SearchTypes.RIS:
+                case SearchTypes.Ris:
                     key = "AdvancedFinderRisQueryConstraint";
                     break;
-                case SearchTypes.TeachingFile:
+                case SearchTypes.TeachingFiles:
                     key = "AdvancedFinderTeachingFileQueryConstraint";
                     break;
             }
@@ -225,12 +225,12 @@ namespace ZenlaDex.AdvancedSearch
             constraint = "";
             if (WorkListType != WorkListTypes.Knowledge)
             {
-                if (mode == WorklistModes.WorklistSearch || mode == WorklistModes.RemoteSearch)
+                if (mode == WorklistModes.Query || mode == WorklistModes.RemoteSearch)
                 {
                     if (!WorkListDefinition.WorkListType.IsUser())
                         constraint = GetWorklistStickyConstraint(searchType);
                 }
-                else if (mode == WorklistModes.WorklistEdit)
+                else if (mode == WorklistModes.Edit)
                     constraint = (string)worklistEditConstraints[searchType];
             }
 
@@ -241,7 +241,7 @@ namespace ZenlaDex.AdvancedSearch
         {
             // Sticky constraints are only persisted in plain search mode; edit and remote sessions
             // must not overwrite the user's saved criteria.
-            if (mode == WorklistModes.WorklistSearch)
+            if (mode == WorklistModes.Query)
             {
                 UserPreferences.Set(StickyPreferencesArea, GetAdvancedSearchPreferenceKeyForSearchType(searchType), xml, false, false);
             }
@@ -266,13 +266,13 @@ namespace ZenlaDex.AdvancedSearch
             // Teaching-file and search-mode grouping use fixed negative worklist refs so their
             // preferences are stored apart from real worklists. In other modes the ref is left at
             // its default.
-            if (newSearchType == SearchTypes.TeachingFile)
+            if (newSearchType == SearchTypes.TeachingFiles)
                 newState.WorklistRef = -2979L;
-            else if (mode == WorklistModes.WorklistSearch)
+            else if (mode == WorklistModes.Query)
                 newState.WorklistRef = -1979L;
 
             // Priority grouping is turned off for RIS searches.
-            newState.Enabled = newSearchType != SearchTypes.RIS;
+            newState.Enabled = newSearchType != SearchTypes.Ris;
             // Fills the new state from saved preferences for the current cluster before it is
             // applied.
             GroupingStatePreference.GetGroupingPreferencesForCurrentCluster(newState);
@@ -322,7 +322,7 @@ namespace ZenlaDex.AdvancedSearch
             // Constraints and list type are saved first, while the view still exists; the view is
             // disposed further down.
             SaveStickySettings();
-            if (mode == WorklistModes.WorklistSearch)
+            if (mode == WorklistModes.Query)
             {
                 // Persists the list type as an integer, read back by UserPreferences.GetInt in
                 // Initialize.
@@ -652,7 +652,7 @@ namespace ZenlaDex.AdvancedSearch
         /// </summary>
         public void UpdateWorkListColumnsByWorkListType()
         {
-            if (mode == WorklistModes.WorklistSearch)
+            if (mode == WorklistModes.Query)
             {
                 System.Collections.ArrayList columnsList = CheckUserPreferencesForColumns();
 
@@ -665,7 +665,7 @@ namespace ZenlaDex.AdvancedSearch
                     LoadDefaultColumns();
                 }
             }
-            else if (mode == WorklistModes.WorklistEdit ||
+            else if (mode == WorklistModes.Edit ||
                 mode ==WorklistModes.RemoteSearch)
             {
                 if (WorkListDefinition.WorkListType == WorkListTypes.Knowledge)
@@ -1021,7 +1021,7 @@ namespace ZenlaDex.AdvancedSearch
                     {
                         if (locationsController.SearchLocationResults.Locations.Count > 0)
                         {
-                            if (locationsController.SearchLocationResults.QueryType == ZenlaDex.SearchLocations.SearchLocationType.CD)
+                            if (locationsController.SearchLocationResults.QueryType == ZenlaDex.SearchLocations.SearchLocationType.CdQuery)
                             {
                                 SearchLocations.SearchLocationKey cdLocation = locationsController.SearchLocationResults.Locations[0] as SearchLocations.SearchLocationKey;
                                 queryRefreshed = true;
@@ -1121,7 +1121,7 @@ namespace ZenlaDex.AdvancedSearch
 
             // Assumes the locations controller has results; this is not null-checked as it is in
             // RefreshQuery.
-            if (locationsController.SearchLocationResults.QueryType == ZenlaDex.SearchLocations.SearchLocationType.CD)
+            if (locationsController.SearchLocationResults.QueryType == ZenlaDex.SearchLocations.SearchLocationType.CdQuery)
             {
                 SearchLocations.SearchLocationKey cdLocation = locationsController.SearchLocationResults.Locations[0] as SearchLocations.SearchLocationKey;
                 if (cdLocation != null)
@@ -1185,7 +1185,7 @@ namespace ZenlaDex.AdvancedSearch
             
             switch (mode)
             {
-                case WorklistModes.WorklistSearch:
+                case WorklistModes.Query:
                     switch (WorkListDefinition.WorkListType)
                     {
                         case WorkListTypes.Radiology:
@@ -1211,8 +1211,8 @@ namespace ZenlaDex.AdvancedSearch
                     break;
 
                 case WorklistModes.RemoteSearch:
-                case WorklistModes.WorklistEdit:
-                case WorklistModes.WorklistView:
+                case WorklistModes.Edit:
+                case WorklistModes.View:
                 case WorklistModes.AllWorklists:
                     break;
 
@@ -1273,7 +1273,7 @@ namespace ZenlaDex.AdvancedSearch
 
             System.Collections.ArrayList columnsList = new System.Collections.ArrayList();
 
-            if (mode != WorklistModes.WorklistSearch)
+            if (mode != WorklistModes.Query)
             {
                 return columnsList;
             }

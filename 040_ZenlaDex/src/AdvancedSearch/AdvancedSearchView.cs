@@ -98,7 +98,7 @@ namespace ZenlaDex.AdvancedSearch
             {
                 mode = value;
                 // Adding to the results is only offered in plain search mode.
-                addToResultsCheckBox.Visible = mode == WorklistModes.WorklistSearch;
+                addToResultsCheckBox.Visible = mode == WorklistModes.Query;
             }
         }
 
@@ -259,7 +259,7 @@ namespace ZenlaDex.AdvancedSearch
 
         public void DoQuery()
         {
-            if (searchLocationInfo != null && searchLocationInfo.QueryType == SearchLocations.SearchLocationType.CD)
+            if (searchLocationInfo != null && searchLocationInfo.QueryType == SearchLocations.SearchLocationType.CdQuery)
             {
                 SearchLocations.SearchLocationKey cdDrive = searchLocationInfo.CdDrive;
                 if (cdDrive != null && LocalCDQueryEvent != null)
@@ -343,7 +343,7 @@ namespace ZenlaDex.AdvancedSearch
         public void searchLocationsChanged(SearchLocations.SearchLocationInfo searchLocationInfo)
         {
             this.searchLocationInfo = searchLocationInfo;
-            bool cd = searchLocationInfo != null && searchLocationInfo.QueryType == SearchLocations.SearchLocationType.CD;
+            bool cd = searchLocationInfo != null && searchLocationInfo.QueryType == SearchLocations.SearchLocationType.CdQuery;
             criteriaPanel.Enabled = !cd;
             criteriaCombo.Enabled = !cd;
             if (AdvancedSearchQueryCDEvent != null)

@@ -97,7 +97,7 @@ namespace ZenlaDex.AdvancedSearch
             // configured; they stay in the saved list either way.
             IEnumerable<string> favourites =
                    from item in this.savedFavouriteSearches
-                   where item.SearchType != SearchTypes.ImpaxRis ||
+                   where item.SearchType != SearchTypes.Ris ||
                        this.workListConfiguration.UsingImpaxRisWorklists
                    orderby item.Name
                    select item.Name;

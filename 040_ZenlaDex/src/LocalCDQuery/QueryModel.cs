@@ -190,7 +190,7 @@ namespace ZenlaDex.LocalCDQuery
 					case "study_location.best_location":
 						// Every study is marked as located on the current disc, whatever the
 						// DICOMDIR says.
-						returnValue[ctr] = (StudyLocation)StudyLocation.CurrentCD;
+						returnValue[ctr] = (StudyLocation)StudyLocation.FullyCd;
 						break;
 					default:
 						log.Debug("buildResultRow(): Element: " + columnName + " not in DICOMDIR, returning blank.");

@@ -99,7 +99,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                 {
                     // -- Simple State Engine applied
                     // -- ---------------------------
-                    if (PacsStudyStatus.DICT_NOT_STARTED == status)
+                    if (PacsStudyStatus.New == status)
                     {
                         // use the first selected study to check if we need to start dict
 
@@ -115,7 +115,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                             // With single click, a study that was not started moves straight on to
                             // completion in the same event. This happens even when StartDictation
                             // is unsupported and was skipped.
-                            status = PacsStudyStatus.DICT_STARTED;
+                            status = PacsStudyStatus.DictationStarted;
                         }
                         else
                         {
@@ -130,7 +130,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 
                     // This is not an else branch, so in single-click mode a DICT_NOT_STARTED study
                     // is both started and completed by one event.
-                    if (PacsStudyStatus.DICT_STARTED == status || PacsStudyStatus.INPROCESS == status)
+                    if (PacsStudyStatus.DictationStarted == status || PacsStudyStatus.INPROCESS == status)
                     {
                         log.Debug("OnDictationApplEventOccured: calling complete dictation");
                         if (ActionSupported(DictationActions.CompleteDictation))
@@ -154,7 +154,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                         // Uses the possibly advanced local status, not study.Status. After a
                         // single-click start, the refresh therefore reports the studies as
                         // dictated.
-                        if (status == PacsStudyStatus.DICT_NOT_STARTED)
+                        if (status == PacsStudyStatus.New)
                         {
                             // Radiologist permission is checked first. A user with both rights is
                             // only counted as a radiologist, and a user with neither right is left
@@ -168,7 +168,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                                 Builder.AddTraineeDictationStartedStudy(ListItem);
                             }
                         }
-                        else if (status == PacsStudyStatus.DICT_STARTED || status == PacsStudyStatus.INPROCESS)
+                        else if (status == PacsStudyStatus.DictationStarted || status == PacsStudyStatus.INPROCESS)
                         {
                             if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", ListItem.GlobalStudyId))
                             {
@@ -300,7 +300,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 
             // -- Call model layer to update the status of the selected study
             // -- 
-            StudyStatusUpdateResult result = StudyStatusUpdateResult.FAILURE;
+            StudyStatusUpdateResult result = StudyStatusUpdateResult.Failure;
             // With no model assigned, result stays FAILURE, so every start fails.
             if (null != thisApplicationModel)
             {
@@ -313,7 +313,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             // -- correct to error out in this case because the reporter wants to have
             // -- the study for dictation...
             // -- 
-            if (StudyStatusUpdateResult.SUCCESS == result || StudyStatusUpdateResult.UNCHANGED == result)
+            if (StudyStatusUpdateResult.Success == result || StudyStatusUpdateResult.StatusNotChanged == result)
             {
                 return true;
             }
@@ -339,7 +339,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 
             // -- Call model layer to update the status of the selected study
             // -- 
-            StudyStatusUpdateResult result = StudyStatusUpdateResult.FAILURE;
+            StudyStatusUpdateResult result = StudyStatusUpdateResult.Failure;
             // With no model assigned, result stays FAILURE, so every completion fails.
             if (null != thisApplicationModel)
             {
@@ -352,7 +352,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             // -- correct to error out in this case because the reporter wants to have
             // -- the study for dictation...
             // -- 
-            if (StudyStatusUpdateResult.SUCCESS == result || StudyStatusUpdateResult.UNCHANGED == result)
+            if (StudyStatusUpdateResult.Success == result || StudyStatusUpdateResult.StatusNotChanged == result)
             {
                 return true;
             }
@@ -424,11 +424,11 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             // this text.
             switch (result)
             {
-                case StudyStatusUpdateResult.FAILURE:
+                case StudyStatusUpdateResult.Failure:
                     message = "Failure";
                     break;
 
-                case StudyStatusUpdateResult.UNCHANGED:
+                case StudyStatusUpdateResult.StatusNotChanged:
                     message = "Status not changed";
                     break;
 

@@ -309,7 +309,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
         workListService.Url = ApplicationConfiguration.Current.GetUri("WorkListWebService").ToString(); 
 
         // Note: Always Order worklist type for this query
-        ArrayList results = workListService.GetAdhocWorklist(WorkListTypes.Orders, constraint, requiredColumns, destinationAe, null);
+        ArrayList results = workListService.GetAdhocWorklist(WorkListTypes.Order, constraint, requiredColumns, destinationAe, null);
         ParseResultsList(results, communicationList);
       }
       catch(Exception e)

@@ -437,7 +437,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             {
                 // Set the status of the selected study in Impax:
                 PacsStudy firstWorkListItem = workListItemList[0];
-                PacsStudyStatus status = PacsStudyStatus.Dictating;
+                PacsStudyStatus status = PacsStudyStatus.DictationStarted;
 
                 if (firstWorkListItem != null)
                 {
@@ -445,7 +445,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                     {
                         // Same role rule as elsewhere. Radiologist gives Dictating, resident gives
                         // DictatingSpeechCapture, and neither keeps Dictating.
-                        status = PacsStudyStatus.Dictating;
+                        status = PacsStudyStatus.DictationStarted;
                     }
                     else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstWorkListItem.GlobalStudyId) == true)
                     {
@@ -585,7 +585,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                                         // status is shared across all accessions, so once it
                                         // becomes Unread, later matched studies are also published
                                         // as Unread.
-                                        status = PacsStudyStatus.Unread;
+                                        status = PacsStudyStatus.New;
                                         log.Debug("CompleteDictation: Study status for study with accession number " + workListAccessionNumber + " has been reset to 'Complete' in Talkstation. Discarding dictation for this study.");
                                         base.DiscardDictation((object)this, study, status);
                                         studyCollection.Remove(study);
@@ -697,7 +697,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                 List<PacsStudy> studyCollection = new List<PacsStudy>();
                 // status is shared across the loop, so the role of the last authorized study
                 // decides the status for all of them.
-                PacsStudyStatus status = PacsStudyStatus.Dictating;
+                PacsStudyStatus status = PacsStudyStatus.DictationStarted;
                 foreach (string accession in accessions)
                 {
                     PacsStudy study = new PacsStudy();
@@ -730,7 +730,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                         // Set Report mode based on authorizations
                         if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", returnStudy.GlobalStudyId) == true)
                         {
-                            status = PacsStudyStatus.Dictating;
+                            status = PacsStudyStatus.DictationStarted;
                             authorized = true;
                         }
                         else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", returnStudy.GlobalStudyId) == true)

@@ -156,7 +156,7 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
                 session.Login();
             }
 
-            if (session.LoginResult == null || session.LoginResult.Status != ZenlaDex.User.Security.Data.AuthenticationStatus.Authorized)
+            if (session.LoginResult == null || session.LoginResult.Status != ZenlaDex.User.Security.Data.AuthenticationStatus.Success)
             {
                 log.Debug("AuthenticateUser(): Authentication not successful");
                 return false;

@@ -298,7 +298,7 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
                 this.ClientApplication.Domain = null;
             }
 
-            if (session.LoginResult.Status != ZenlaDex.User.Security.Data.AuthenticationStatus.Authorized)
+            if (session.LoginResult.Status != ZenlaDex.User.Security.Data.AuthenticationStatus.Success)
             {
                 log.Debug("AuthenticateUser(): Authentication failed, unable to authenticate the user");
                 return false;

@@ -78,7 +78,7 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
                     session.credentialsRequestedEvent -= eventListener;
                     eventListener = null;
                 }
-                if( session.LoginResult != null && ZenlaDex.User.Security.Data.AuthenticationStatus.AS_PassWordExpire != session.LoginResult.Status )
+                if( session.LoginResult != null && ZenlaDex.User.Security.Data.AuthenticationStatus.MustChangePassword != session.LoginResult.Status )
                 {   // AS_PassWordExpire will come from ShowPasswordChangeDialog, thus the other return values are all fatal
                     // pick user is false
                     pickUser = false;
@@ -87,7 +87,7 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
 
            // Any status other than AS_Ok after the loop counts as failure, so only a fully
            // successful login returns true.
-           if( session.LoginResult.Status != User.Security.Data.AuthenticationStatus.AS_Ok )
+           if( session.LoginResult.Status != User.Security.Data.AuthenticationStatus.Success )
            {
                 log.DebugFormat("{0}" + " Authentication failed, unable to authenticate the user", "AuthenticateUser(): ");
               return false;

@@ -37,16 +37,16 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
 
             switch (applicationState)
             {
-                case Framework.ApplicationConfiguration.ApplicationStates.Embedded:
+                case Framework.ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState:
                     state = new ImpaxClientApplicationEmbeddedState(impaxClientApplication);
                     break;
-                case Framework.ApplicationConfiguration.ApplicationStates.Url:
+                case Framework.ApplicationConfiguration.ApplicationStates.UrlEprIntegrationState:
                     state = new ImpaxClientApplicationUrlState(impaxClientApplication);
                     break;
-                case Framework.ApplicationConfiguration.ApplicationStates.ClientApplication:
+                case Framework.ApplicationConfiguration.ApplicationStates.ImpaxClientState:
                     state = new ImpaxClientApplicationMainState(impaxClientApplication);
                     break;
-                case Framework.ApplicationConfiguration.ApplicationStates.Remote:
+                case Framework.ApplicationConfiguration.ApplicationStates.RemoteState:
                         state = new ImpaxClientApplicationRemoteState(impaxClientApplication);
                     break;
                 default:

@@ -162,7 +162,7 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
 
                 GenericDialog.Show(null,
                                    LR.GetString("LR_LICENSE_CURRENTLY_UNAVAILABLE"),
-                                   LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Asterisk);
+                                   LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Asterisk);
 
                 return RunState.InvalidLicense;
             }
@@ -265,7 +265,7 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
                 if (!loginSession.Login())
                 {
                     log.Debug(String.Format("{0}Authentication cancelled", "AuthenticateUser(): "));
-                    GenericDialog.Show(null, LR.GetString("LR_LOGIN_SERVER_NOT_FOUND"), LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Asterisk);
+                    GenericDialog.Show(null, LR.GetString("LR_LOGIN_SERVER_NOT_FOUND"), LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Asterisk);
                     return false;
                 }
 
@@ -279,7 +279,7 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
                 }
                 if (loginSession.LoginResult != null)
                 {
-                    if (loginSession.LoginResult.Status != AuthenticationStatus.AuthNewPasswordRequired)
+                    if (loginSession.LoginResult.Status != AuthenticationStatus.MustChangePassword)
                     {
                         keepGoing = false;
                     }
@@ -287,13 +287,13 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
                 else
                 {
                     GenericDialog.Show(null, LR.GetString("LR_USER_AUTHENTICATION_FAILED_MESSAGE"),
-                                       LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Asterisk);
+                                       LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Asterisk);
                     return false;
                 }
             }
 
             // Any status other than AuthSuccess fails here, even when the loop ended normally.
-            if (loginSession.LoginResult.Status != AuthenticationStatus.AuthSuccess)
+            if (loginSession.LoginResult.Status != AuthenticationStatus.Success)
             {
                 log.Debug("AuthenticateUser(): Authentication failed, unable to authenticate the user");
                 return false;

@@ -10,7 +10,5 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
       ProgramException = 2,
       InvalidLicense = 3,
       NotInitialized = 4,
-      // 057 names a started application Running: the run succeeded
-      Running = Success
    }
 }

@@ -676,7 +676,7 @@ namespace ZenlaDex.CDDlg
                             info.WriteLine("    <td><br>" + LanguageResources.LR.GetString("LR_PATIENT_BIRTH_DATE") + "</td>");
                             info.WriteLine("    <td><br>" + LanguageResources.LR.GetString("LR_MODALITY") + "</td>");
                             info.WriteLine("</tr>\n<tr>");
-                            info.WriteLine("    <td><b>" + Utilities.FormatData(DataTypes.date, atVal(dr, "PATIENT_BIRTH_DATE")) + "</b></td>");
+                            info.WriteLine("    <td><b>" + Utilities.FormatData(DataTypes.Date, atVal(dr, "PATIENT_BIRTH_DATE")) + "</b></td>");
                             info.WriteLine("    <td><b>" + atVal(dr, "MODALITY") + "</b></td>");
                             info.WriteLine("</tr>\n<tr>");
                             info.WriteLine("    <td><br>" + LanguageResources.LR.GetString("LR_STATUS") + "</td>");
@@ -698,8 +698,8 @@ namespace ZenlaDex.CDDlg
                             info.WriteLine("    <td><br>" + LanguageResources.LR.GetString("LR_STUDY_DATE") + "</td>");
                             info.WriteLine("    <td><br>" + LanguageResources.LR.GetString("LR_STUDY_TIME") + "</td>");
                             info.WriteLine("</tr>\n<tr>");
-                            info.WriteLine("    <td><b>" + Utilities.FormatData(DataTypes.date, atVal(dr, "STUDY_DATE")) + "</b></td>");
-                            info.WriteLine("    <td><b>" + Utilities.FormatData(DataTypes.time, atVal(dr, "STUDY_TIME")) + "</b></td>");
+                            info.WriteLine("    <td><b>" + Utilities.FormatData(DataTypes.Date, atVal(dr, "STUDY_DATE")) + "</b></td>");
+                            info.WriteLine("    <td><b>" + Utilities.FormatData(DataTypes.Time, atVal(dr, "STUDY_TIME")) + "</b></td>");
                             info.WriteLine("</tr>\n<tr>");
                             info.WriteLine("    <td><br>" + LanguageResources.LR.GetString("LR_REFERRING_PHYSICIAN") + "</td>");
                             info.WriteLine("    <td><br>" + LanguageResources.LR.GetString("LR_PERFORMING_PHYSICIAN") + "</td>");
@@ -1038,7 +1038,7 @@ namespace ZenlaDex.CDDlg
                     if (!status)
                         return true;
 
-                    if (reportType != ReportType.I)
+                    if (reportType != ReportType.IMPAX)
                         return true;
                 } // done calling web-service
 
@@ -1059,7 +1059,7 @@ namespace ZenlaDex.CDDlg
                     }
                 }
 
-                ReportBodyFormat rbFormat = ReportBodyFormat.TEXT;
+                ReportBodyFormat rbFormat = ReportBodyFormat.PlainText;
                 string rbText = "";
 
                 if (drr != null)
@@ -1091,7 +1091,7 @@ namespace ZenlaDex.CDDlg
                     case ReportBodyFormat.RTF:
                         defEx = "RTF";
                         break;
-                    case ReportBodyFormat.PDF:
+                    case ReportBodyFormat.Base64EncodedPDF:
                         defEx = "PDF";
                         break;
                     default:
@@ -1105,7 +1105,7 @@ namespace ZenlaDex.CDDlg
                     {
                         // Conclusions are plain lines appended for text bodies and merged by the
                         // helper for RTF. PDF bodies get no conclusions.
-                        if (rbFormat == ReportBodyFormat.TEXT)
+                        if (rbFormat == ReportBodyFormat.PlainText)
                         {
                             foreach (string conclusion in drr.ReportDetails.Conclusions)
                             {
@@ -1153,7 +1153,7 @@ namespace ZenlaDex.CDDlg
                     // RTF and PDF text goes through the StreamWriter default encoding, which
                     // writes no byte-order mark. Text reports use Encoding.UTF8, which does write
                     // one.
-                    if (rbFormat == ReportBodyFormat.RTF || rbFormat == ReportBodyFormat.PDF)
+                    if (rbFormat == ReportBodyFormat.RTF || rbFormat == ReportBodyFormat.Base64EncodedPDF)
                     {
                         using (StreamWriter report = new StreamWriter(filePath, false))
                         {

@@ -113,7 +113,7 @@ namespace ZenlaDex.MediaExportClient
                     {
                         onBurnCopyCompleted(this, i);
                     }
-                    GenericDialog.GenericDialogResult insertDiscAnswer = GenericDialog.Show(null, LR.GetString("LR_INSERT_BLANK_DISC_AND_CLICK"), LR.GetString("LR_INSERT"), GenericDialog.GenericDialogButtons.OkCancel);
+                    GenericDialog.GenericDialogResult insertDiscAnswer = GenericDialog.Show(null, LR.GetString("LR_INSERT_BLANK_DISC_AND_CLICK"), LR.GetString("LR_INSERT"), GenericDialog.GenericDialogButtons.OKCancel);
                     if (insertDiscAnswer == GenericDialog.GenericDialogResult.Cancel)
                     {
                         // Cancelling at this prompt leaves cancelled false, so the run is treated
@@ -136,7 +136,7 @@ namespace ZenlaDex.MediaExportClient
 
                     if (discCounter > 1)
                     {
-                        GenericDialog.GenericDialogResult insertDiscAnswer = GenericDialog.Show(null, LR.GetString("LR_INSERT_BLANK_DISC_AND_CLICK"), LR.GetString("LR_INSERT"), GenericDialog.GenericDialogButtons.OkCancel);
+                        GenericDialog.GenericDialogResult insertDiscAnswer = GenericDialog.Show(null, LR.GetString("LR_INSERT_BLANK_DISC_AND_CLICK"), LR.GetString("LR_INSERT"), GenericDialog.GenericDialogButtons.OKCancel);
                         if (insertDiscAnswer == GenericDialog.GenericDialogResult.Cancel)
                         {
                             cancelled = true;

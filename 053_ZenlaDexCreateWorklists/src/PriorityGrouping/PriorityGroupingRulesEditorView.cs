@@ -269,7 +269,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
             this.currentRule = this.ruleEditor.Rule.Clone() as WorklistPriorityGroupingRule;
             saveSuccessful = this.UpdateCurrentRule();
             if (!saveSuccessful) {
-              GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULE_SAVE_FAILED"), LanguageResources.LR.GetString("LR_FAILED"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Error, true);
+              GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULE_SAVE_FAILED"), LanguageResources.LR.GetString("LR_FAILED"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, true);
             }
           }
           break;
@@ -278,7 +278,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
             this.currentRule = this.ruleEditor.Rule.Clone() as WorklistPriorityGroupingRule;
             saveSuccessful = this.InsertCurrentRule();
             if (!saveSuccessful) {
-              GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULE_SAVE_FAILED"), LanguageResources.LR.GetString("LR_FAILED"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Error, true);
+              GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULE_SAVE_FAILED"), LanguageResources.LR.GetString("LR_FAILED"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, true);
             }
             else {
               // After a successful insert the rule exists in the model, so further saves of it go
@@ -295,7 +295,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
               currentRule = null;
             }
             else {
-              GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULE_DELETE_FAILED"), LanguageResources.LR.GetString("LR_FAILED"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Error, true);
+              GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULE_DELETE_FAILED"), LanguageResources.LR.GetString("LR_FAILED"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, true);
               // A failed delete falls back to Update, so the next Save does not retry the delete.
               this.saveState = SaveStates.Update;
             }
@@ -647,10 +647,10 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
           // The result dialog is shown from finally, so it also appears after an exception has
           // been logged.
           if (retval) {
-            GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_EXPORT_SUCCESSFUL"), LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULES"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Information, true);
+            GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_EXPORT_SUCCESSFUL"), LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULES"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, true);
           }
           else {
-            GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_EXPORT_FAILED"), LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULES"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Error, true);
+            GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_EXPORT_FAILED"), LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULES"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, true);
           }
         }
       }
@@ -711,7 +711,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
       finally {
         if (showResult) {
           if (retval) {
-            GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_IMPORT_SUCCESSFUL"), LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULES"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Information, true);
+            GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_IMPORT_SUCCESSFUL"), LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULES"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Information, true);
             // After a successful import the first rule is selected, so the editor shows a rule
             // from the reloaded list.
             if (ruleSelector.Rules.Count > 0) {
@@ -719,7 +719,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
             }
           }
           else {
-            GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_IMPORT_FAILED"), LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULES"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Error, true);
+            GenericDialog.Show(this, LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_IMPORT_FAILED"), LanguageResources.LR.GetString("LR_PRIORITY_GROUPING_RULES"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Error, true);
           }
         }
       }
@@ -812,7 +812,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
       // from currentRule. Yes saves and then loads the new selection. No discards the edits.
       // Cancel restores the previous selection.
       if (this.Dirty && !this.ignoreChanges) {
-        GenericDialog.GenericDialogResult answer = GenericDialog.Show(this, LanguageResources.LR.GetString("LR_DO_YOU_WANT_TO_SAVE_THE_CHANGES"), LanguageResources.LR.GetString("LR_CHANGES_NOT_SAVED"), GenericDialog.GenericDialogButtons.YesCancelNo, System.Windows.Forms.MessageBoxIcon.Question, true);
+        GenericDialog.GenericDialogResult answer = GenericDialog.Show(this, LanguageResources.LR.GetString("LR_DO_YOU_WANT_TO_SAVE_THE_CHANGES"), LanguageResources.LR.GetString("LR_CHANGES_NOT_SAVED"), GenericDialog.GenericDialogButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question, true);
         if (answer == GenericDialog.GenericDialogResult.Yes) {
           // The new selection is loaded even when the save fails validation or the model call.
           this.SaveRule();

@@ -46,7 +46,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping
 
 		List<WorklistPriorityGroupingRule> allRules = new List<WorklistPriorityGroupingRule>();
 		List<WorklistPriorityGroupingRule> selectedRules = new List<WorklistPriorityGroupingRule>();
-		WorkListTypes worklistType = WorkListTypes.StandardWorklists;
+		WorkListTypes worklistType = WorkListTypes.StandardInterpretation;
 
 		#endregion
 

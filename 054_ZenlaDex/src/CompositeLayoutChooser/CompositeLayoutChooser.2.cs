@@ -10,7 +10,7 @@ namespace ZenlaDex.CompositeLayoutChooser
   /// <summary>
   /// Kind of print job.
   /// </summary>
-  public enum PrintJobType { dicom, paper, film = dicom }
+  public enum PrintJobType { dicom, paper}
 
   /// <summary>
   /// Fixed-size dialog that hosts the layout chooser view and forwards its marker and close events

@@ -100,7 +100,7 @@ namespace ZenlaDex.CompositeLayoutChooser
         {
             Bitmap previewImage = model.GetPrintPreview(printer_ae_ref, preset_ref, XmlPreviewDoc);
             // Print job types other than film and paper get no preview image.
-            if (thePrintJobType == PrintJobType.film)
+            if (thePrintJobType == PrintJobType.dicom)
                 view.PrintPreviewImage = previewImage;
             else if (thePrintJobType == PrintJobType.paper)
                 view.PaperPrintPreviewImage = previewImage;
@@ -121,7 +121,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 
         private void view_OnGetReportText(object sender, string studyUID)
         {
-            ZenlaDex.Clinical.Data.Report.ReportBodyFormat format = ZenlaDex.Clinical.Data.Report.ReportBodyFormat.TEXT;
+            ZenlaDex.Clinical.Data.Report.ReportBodyFormat format = ZenlaDex.Clinical.Data.Report.ReportBodyFormat.PlainText;
             string text = "";
             // The default TEXT format and empty text are always overwritten by the out parameters.
             model.GetReportText(studyUID, out format, out text);

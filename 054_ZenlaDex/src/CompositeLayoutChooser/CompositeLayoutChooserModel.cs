@@ -117,7 +117,7 @@ namespace ZenlaDex.CompositeLayoutChooser
         /// </summary>
         public void GetReportText(string studyUID, out ReportBodyFormat format, out string text)
         {
-            format = ReportBodyFormat.TEXT;
+            format = ReportBodyFormat.PlainText;
             text = "";
             ReportType reportType;
             string[] reportXmlList;

@@ -1251,11 +1251,11 @@ namespace ZenlaDex.CompositeLayoutChooser
 				{
 					// Any format other than Rtf is treated as plain text and reflowed by
 					// FormatPlainText.
-					if (ReportBodyFormat.Rtf == this.format)
+					if (ReportBodyFormat.RTF == this.format)
 					{
 						ConvertRTFToPlainText();
 					}
-					else // ReportBodyFormat.Text == this.format
+					else // ReportBodyFormat.PlainText == this.format
 					{
 						FormatPlainText();
 					}
@@ -2534,7 +2534,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 				e.Graphics.DrawImageUnscaled(paperPrintPreviewImage, 0, 0);
 				// The audit entry is written only when a page image was actually drawn.
 				AuditStudies[] auditStudies = CreateAuditStudies();
-				this.OnAudit(this, auditStudies, AuditPrintType.Print);
+				this.OnAudit(this, auditStudies, AuditPrintType.PaperPrint);
 			}
 			else
 			{

@@ -845,7 +845,7 @@ namespace ZenlaDex.CycleControl
       {
          // An empty formatted name falls back to the raw patient ID string, so the title always
          // has something to show.
-         string formattedPatientName = Utilities.FormatData(ZenlaDex.Pacs.Framework.DataTypes.PATIENT_NAME, patient.ThisPatient.PatientName);
+         string formattedPatientName = Utilities.FormatData(ZenlaDex.Pacs.Framework.DataTypes.Name, patient.ThisPatient.PatientName);
          if (String.IsNullOrEmpty(formattedPatientName))
          {
             formattedPatientName = patient.ThisPatient.PatientId.PatientId; // backup plan

@@ -389,13 +389,13 @@ namespace ZenlaDex.CycleControl
         {
             foreach (PacsStudy study in worklistPacsStudies)
             {
-                if (study.Availability == StudyAvailability.UNAVAILABLE)
+                if (study.Availability == StudyAvailability.Unavailable)
                 {
                     log.Debug("MakeStudiesAvailable: study " + study.GlobalStudyId.StudyUid + " is unavailable");
                 }
 
-                if (study.Availability == StudyAvailability.UNKNOWN ||
-                    study.Availability == StudyAvailability.NEEDS_RETRIEVE ||
+                if (study.Availability == StudyAvailability.Unknown ||
+                    study.Availability == StudyAvailability.NeedsRetrieve ||
                     study.Availability == StudyAvailability.RETRIEVING)
                 {
                     log.Debug("MakeStudiesAvailable: study " + study.GlobalStudyId.StudyUid + " needs retrieve");
@@ -520,7 +520,7 @@ namespace ZenlaDex.CycleControl
 
             foreach (PacsStudy study in studies)
             {
-                if (study.Availability == StudyAvailability.UNAVAILABLE)
+                if (study.Availability == StudyAvailability.Unavailable)
                     continue;
                 
                 PatientStudyList ptStudyList = cyclePatientList.GetPatient(study.PatientId, CycleType.Any);

@@ -557,10 +557,10 @@ namespace ZenlaDex.CycleControl
         {
             switch (whichWay)
             {
-                case NavigateDirections.Forward:
+                case NavigateDirections.Next:
                     nextButton_Click(this, null);
                     break;
-                case NavigateDirections.Back:
+                case NavigateDirections.Previous:
                     previousButton_Click(this, null);
                     break;
             }
@@ -662,7 +662,7 @@ namespace ZenlaDex.CycleControl
                 return IsSwitchToOtherImageAllowed();
             }
 
-            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.NotPresent)
+            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.notPresent)
             {
                 EmbeddedReportingModel model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
                 if (model != null && model.IsCurrentlyDictating)
@@ -702,7 +702,7 @@ namespace ZenlaDex.CycleControl
         /// </summary>
         public static bool IsSwitchToOtherImageAllowed()
         {
-            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.NotPresent)
+            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.notPresent)
             {
                 EmbeddedReportingModel model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
                 if (model != null && model.IsCurrentlyDictating)
@@ -1715,7 +1715,7 @@ namespace ZenlaDex.CycleControl
             // Here the dialog is shown only for a click on a patient other than the one shown. The
             // dialog's result is kept as "userCancelled", but a true value persists the dictation
             // and goes ahead, the same meaning DoShow has in ShowEndSessionDialog.
-            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.NotPresent)
+            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.notPresent)
             {
                 IEmbeddedReportingController staticController = ControllerRegistry.Instance.TypedOrOnlineController;
                 if (staticController != null)
@@ -1788,7 +1788,7 @@ namespace ZenlaDex.CycleControl
 
             if (currentPatient != null && currentPatient.ThisPatient.Equals(patient.ThisPatient))
             {
-                if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.Context)
+                if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.UrlEprIntegrationState)
                 {
                     if (showEprStudyListEvent != null)
                     {
@@ -1967,7 +1967,7 @@ namespace ZenlaDex.CycleControl
                         PacsStudy studyWithAlternatePatientNames = PacsStudyCache.GetInstance().GetPacsStudy(study.GlobalStudyId, alternativeTags) ?? study;
 
                         patientName =
-                            Utilities.FormatData(DataTypes.PersonName,
+                            Utilities.FormatData(DataTypes.Name,
                                              string.IsNullOrEmpty(studyWithAlternatePatientNames.PreferredPatientName)
                                                  ? studyWithAlternatePatientNames.PatientName
                                                  : studyWithAlternatePatientNames.PreferredPatientName);

@@ -61,7 +61,7 @@ namespace ZenlaDex.CycleControl
 		            ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListName = LR.GetString("LR_CYCLE_LIST");
 		            ApplicationConfiguration.Current.PersonalCycleListMetaData.ActiveSort = true;
 		            ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListColumns = GetDefaultColumns();
-		            ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListType = WorkListTypes.PersonalCycleList; 
+		            ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListType = WorkListTypes.PersonalCycle; 
 		        }
 		        columns = ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListColumns;
 		    }
@@ -85,7 +85,7 @@ namespace ZenlaDex.CycleControl
 			log.Debug("GetDefaultColumns(): loading columns from service: " + service.Url);
 			try
 			{
-				WorkListTypeMetaDataData data = service.GetUserColumnsByListType(WorkListTypes.PersonalCycleList);
+				WorkListTypeMetaDataData data = service.GetUserColumnsByListType(WorkListTypes.PersonalCycle);
 				foreach (WorkListTypeMetaDataData.DefaultListColumnRow dcr in data.DefaultListColumn.Rows)
 				{
 					WorkListDataColumn clm = new WorkListDataColumn();

@@ -67,7 +67,7 @@ namespace ZenlaDex.CycleControl
 					ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListName = LR.GetString("LR_CYCLE_LIST");                
 					ApplicationConfiguration.Current.PersonalCycleListMetaData.ActiveSort = true;
 					ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListColumns = GetDefaultColumns();
-                    ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListType = WorkListTypes.Cycle;
+                    ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListType = WorkListTypes.PersonalCycle;
                 }
 				columnsList = ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListColumns;
             }
@@ -116,7 +116,7 @@ namespace ZenlaDex.CycleControl
 
                     // Only cycle list columns are requested, matching the WorkListType set on the
                     // default metadata.
-                    WorkListTypeMetaDataData workListTypeMetaDataItems = finderService.GetUserColumnsByListType(WorkListTypes.Cycle);
+                    WorkListTypeMetaDataData workListTypeMetaDataItems = finderService.GetUserColumnsByListType(WorkListTypes.PersonalCycle);
 
 					foreach(WorkListTypeMetaDataData.DefaultListColumnRow row in workListTypeMetaDataItems.DefaultListColumn.Rows)
 					{

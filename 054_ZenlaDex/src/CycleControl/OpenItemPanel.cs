@@ -114,9 +114,9 @@ namespace ZenlaDex.CycleControl
                                     targetStudy = refreshedStudy;
                                 // If a preferred name is set specified and non-empty, use it instead of the Western preferred name.
                                 if (!string.IsNullOrEmpty(refreshedStudy.PreferredPatientName))
-                                    patientName = Utilities.FormatData(DataTypes.DICOM_PN, refreshedStudy.PreferredPatientName);
+                                    patientName = Utilities.FormatData(DataTypes.Name, refreshedStudy.PreferredPatientName);
                                 else
-                                    patientName = Utilities.FormatData(DataTypes.DICOM_PN, refreshedStudy.PatientName);
+                                    patientName = Utilities.FormatData(DataTypes.Name, refreshedStudy.PatientName);
                                 alternatePatientNames = targetStudy.AlternatePatientNames();
                             }
                             else if (targetStudy.PatientName == null)
@@ -125,20 +125,20 @@ namespace ZenlaDex.CycleControl
                                 if (targetStudy.GlobalStudyId != null)
                                     refreshedStudy = PacsStudyCache.GetInstance().QueryForStudyAttributes(targetStudy.GlobalStudyId, new string[] { "patient.patient_name" });
                                 if (refreshedStudy != null)
-                                    patientName = Utilities.FormatData(DataTypes.DICOM_PN, refreshedStudy.PatientName);
+                                    patientName = Utilities.FormatData(DataTypes.Name, refreshedStudy.PatientName);
                                 else
                                     targetStudy = null;
                             }
                             else
                             {
-                                patientName = Utilities.FormatData(DataTypes.DICOM_PN, targetStudy.PatientName);
+                                patientName = Utilities.FormatData(DataTypes.Name, targetStudy.PatientName);
                             }
                         };
 
 
                         if (string.IsNullOrEmpty(patientName))
                         {
-                            labelOneActualText = currentPatient.ThisPatient != null ? Utilities.FormatData(DataTypes.DICOM_PN, currentPatient.ThisPatient.PatientName) : "";
+                            labelOneActualText = currentPatient.ThisPatient != null ? Utilities.FormatData(DataTypes.Name, currentPatient.ThisPatient.PatientName) : "";
                         }
                         else
                         {

@@ -243,7 +243,7 @@ namespace ZenlaDex.CycleControl
 		    // The definition can be null before Initialize() on the controller; the type is forced
 		    // to CYCLE for both the cycle list and the shared worklist view.
 		    if (cycleWorkListController.WorkListDefinition != null)
-                cycleWorkListController.WorkListDefinition.WorkListType = WorkListTypes.CYCLE;
+                cycleWorkListController.WorkListDefinition.WorkListType = WorkListTypes.PersonalCycle;
 
             cycleWorkListController.RequestPersonalCycleWorklistUpdate += new WorkListContentController.RequestPersonalCycleWorklistUpdateDelegate(cycleWorkListController_RequestPersonalCycleWorklistUpdate);
             cycleWorkListController.OpenItems += new OpenItemsHandler(cycleWorkListController_OpenItems);
@@ -863,7 +863,7 @@ namespace ZenlaDex.CycleControl
         /// </summary>
         private bool ShowEndSessionDialog(IWorkListItem item)
         {
-            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.NotPresent)
+            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.notPresent)
             {
                 bool showEndSessionDialog = false;
 

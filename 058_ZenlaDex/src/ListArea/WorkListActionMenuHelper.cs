@@ -229,7 +229,7 @@ namespace ZenlaDex.ListArea
                 PacsStudy study = item as PacsStudy;
                 if (study != null)
                 {
-                    if ((study.BestLocation != StudyLocation.Cache) && (study.BestLocation != StudyLocation.CacheAndRemote) && (study.BestLocation != StudyLocation.CacheAndWado))
+                    if ((study.BestLocation != StudyLocation.FullyCached) && (study.BestLocation != StudyLocation.CacheAndRemote) && (study.BestLocation != StudyLocation.FullyCachedFullyWeb))
                     {
                         someNonCachedStudies = true;
                         break;
@@ -246,7 +246,7 @@ namespace ZenlaDex.ListArea
                 PacsStudy study = item as PacsStudy;
                 if (study != null)
                 {
-                    if (study.BestLocation == StudyLocation.Wado)
+                    if (study.BestLocation == StudyLocation.FullyWeb)
                     {
                         someWadoStudies = true;
                         break;

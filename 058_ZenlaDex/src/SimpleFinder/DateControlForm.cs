@@ -38,7 +38,7 @@ namespace ZenlaDex.SimpleFinder
 			dateControl = new ZenlaDex.Framework.DateControl();
 			dateControl.performQuery += new ZenlaDex.Framework.DateControl.PerformQuery(dateControl_performQuery);
 			dateControl.Name = "dateControl";
-			dateControl.ShowPanel(DateModes.AGEBETWEEN);
+			dateControl.ShowPanel(DateModes.AgeRange);
 			this.Controls.Add(dateControl);
 
 			okButton = new System.Windows.Forms.Button();
@@ -117,16 +117,16 @@ namespace ZenlaDex.SimpleFinder
 			// previous caption.
 			switch (data.DateMode)
 			{
-				case DateModes.AGEIS:
+				case DateModes.AgeIs:
 					this.Text = ZenlaDex.LanguageResources.LR.GetString("LR_AGE_IS") + "...";
 					break;
-				case DateModes.AGEATLEAST:
+				case DateModes.AgeAtLeast:
 					this.Text = ZenlaDex.LanguageResources.LR.GetString("LR_AT_LEAST") + "...";
 					break;
-				case DateModes.AGEATMOST:
+				case DateModes.AgeAtMost:
 					this.Text = ZenlaDex.LanguageResources.LR.GetString("LR_AT_MOST") + "...";
 					break;
-				case DateModes.AGEBETWEEN:
+				case DateModes.AgeRange:
 					this.Text = ZenlaDex.LanguageResources.LR.GetString("LR_AGE_BETWEEN") + "...";
 					break;
 			}

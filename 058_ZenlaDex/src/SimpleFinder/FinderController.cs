@@ -63,7 +63,7 @@ namespace ZenlaDex.SimpleFinder
                               WorkListContentView view) :
          base(metaData, eventAggregator, workListModel, model, view)
       {
-         this.WorkListControllerType = WorkListControllerTypes.Finder;
+         this.WorkListControllerType = WorkListControllerTypes.SimpleFinder;
       }
       #endregion
 
@@ -112,7 +112,7 @@ namespace ZenlaDex.SimpleFinder
       {
          log.Info("Initialize(): setting up finder controller");
          // get available attributes that can be used for searching
-        List<AttributeStruct> availableAttributes = AvailableColumnsModel.Instance.GetAvailableAttributes(WorkListTypes.Finder);
+        List<AttributeStruct> availableAttributes = AvailableColumnsModel.Instance.GetAvailableAttributes(WorkListTypes.ConfigurableSimpleSearch);
 
          log.Info("Initialize(): creating finder view");
 
@@ -162,7 +162,7 @@ namespace ZenlaDex.SimpleFinder
          this.locationsController.searchLocationsModified += new LocationsController.SearchLocationsModified(this.locationsController_searchLocationsModified);
          this.locationsController.availableSearchLocationsUpdated += new LocationsController.AvailableSearchLocationsUpdated(this.locationsController_availableSearchLocationsUpdated);
 
-         this.locationsController.AllowedLocations = AllowedLocationTypes.GeneralPacsService | AllowedLocationTypes.MIMService | AllowedLocationTypes.AnyPacsService;
+         this.locationsController.AllowedLocations = AllowedLocationTypes.SystemLocation | AllowedLocationTypes.EnterpriseLocation | AllowedLocationTypes.RemotePacs;
          this.locationsController.Initialize();
          log.Info("Initialize(): finished creating locations controller");
 
@@ -300,7 +300,7 @@ namespace ZenlaDex.SimpleFinder
          finderView.Cursor = Cursors.WaitCursor;
 
          DoQuery(criteria, columns.ToArray(), location, clearResults,
-                 waitForCompletion, true, emergency_reason, WorkListTypes.Finder);
+                 waitForCompletion, true, emergency_reason, WorkListTypes.ConfigurableSimpleSearch);
          log.Info("finderView_queryEvent(): finished query from finder");
       }
 
@@ -526,7 +526,7 @@ namespace ZenlaDex.SimpleFinder
             case StudyUpdateAttributes.State:
                value = e.Value;
                break;
-            case StudyUpdateAttributes.Radiologist:
+            case StudyUpdateAttributes.PhysicianReadingStudy:
                radiologistOrState = e.Value;
                break;
          }
@@ -544,7 +544,7 @@ namespace ZenlaDex.SimpleFinder
                bool radiologistOk = true;
                if (statusConstraint != "" && value.ToString() != "")
                {
-                  statusOk = statusMeetsConstraint(statusConstraint, (PacsStudyStatus)value, OperatorTypes.eq);
+                  statusOk = statusMeetsConstraint(statusConstraint, (PacsStudyStatus)value, OperatorTypes.isOperator);
                }
                if (radiologistConstraint != LR.GetString("LR_ANY_LOWER") && radiologistConstraint != "" && radiologistOrState != null)
                {

@@ -117,7 +117,7 @@ namespace ZenlaDex.SimpleFinder
       // them to searchContainer.
       InitializeComponent();
 
-      toolTip = new CustomToolTip(ToolTipType.Restricted);
+      toolTip = new CustomToolTip(ToolTipType.Normal);
       toolTip.AutoPop = 32;
       toolTip.Initial = 1000;
 
@@ -619,7 +619,7 @@ namespace ZenlaDex.SimpleFinder
       {
         // A local drive query bypasses constraint building entirely and passes only the drive and
         // the clear-results flag.
-        if (searchLocationInfo.QueryType == SearchLocationType.LocalDrive)
+        if (searchLocationInfo.QueryType == SearchLocationType.CdQuery)
         {
           if (LocalCDQueryEvent != null)
           {
@@ -1307,7 +1307,7 @@ namespace ZenlaDex.SimpleFinder
                           needAgeControl = true;
                       }
                       break;
-                  case DateModes.AgeIsBetween:
+                  case DateModes.AgeRange:
                       if (data.ToAge == 0 && data.FromAge == 0)
                       {
                           needAgeControl = true;
@@ -1426,7 +1426,7 @@ namespace ZenlaDex.SimpleFinder
         {
           switch (searchLocationInfo.QueryType)
           {
-            case SearchLocationType.LocalDrive:
+            case SearchLocationType.CdQuery:
               {
                 this.locationsLabel.Text = LR.GetString("LR_LOCATION") + ": " + inSearchLocationInfo.CdDrive.ToString();
               }
@@ -1464,7 +1464,7 @@ namespace ZenlaDex.SimpleFinder
       {
         switch (searchLocationResults.QueryType)
         {
-          case SearchLocationType.LocalDrive:
+          case SearchLocationType.CdQuery:
             {
               this.locationsLabel.Text = LR.GetString("LR_LOCATION") + ": " + searchLocationResults.CdDrive.ToString();
             }
@@ -1483,7 +1483,7 @@ namespace ZenlaDex.SimpleFinder
 
       // This check runs after the label update, so for local drives it overrides the Enabled value
       // set above.
-      if (searchLocationInfo.QueryType == SearchLocationType.LocalDrive)
+      if (searchLocationInfo.QueryType == SearchLocationType.CdQuery)
       {
         foreach (Control control in controlsCreated)
           control.Enabled = false;
@@ -1786,7 +1786,7 @@ namespace ZenlaDex.SimpleFinder
       columnSelectorController.ComponentContainer = selectorForm;
       columnSelectorController.WorklistSchema = worklistSchema;
       columnSelectorController.AllowColumnResize = false;
-      columnSelectorController.ListType = WorkListTypes.Finder;
+      columnSelectorController.ListType = WorkListTypes.ConfigurableSimpleSearch;
       columnSelectorController.InitializedEvent += new ColumnSelectorController.InitializedEventHandler(columnSelectorController_InitializedEvent);
       columnSelectorController.Initialize();
       if (this.customizingFinderCriteria != null)
@@ -2529,7 +2529,7 @@ namespace ZenlaDex.SimpleFinder
                     isCaseSensitive = true;
                     break;
 
-                case WorkListConstraints.MatchType.ExactCaseSensitive :
+                case WorkListConstraints.MatchType.ExactMatch :
                     isCaseSensitive = true;
                     break;
 

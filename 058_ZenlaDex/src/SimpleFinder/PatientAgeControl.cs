@@ -16,16 +16,16 @@ namespace ZenlaDex.SimpleFinder
 			combo.Items.Clear();
 			combo.Items.Add(new ComboItem(LanguageResources.LR.GetString("LR_ANY_LOWER"), ""));
 			DateData dd = new DateData();
-			dd.DateMode = DateModes.IsExactlyOn;
+			dd.DateMode = DateModes.AgeIs;
 			combo.Items.Add(new ComboItem(LanguageResources.LR.GetString("LR_AGE_IS") + "...", dd.Serialize()));
 		 	 dd = new DateData();
-			dd.DateMode = DateModes.IsOnOrBefore;
+			dd.DateMode = DateModes.AgeAtMost;
 			combo.Items.Add(new ComboItem(LanguageResources.LR.GetString("LR_AT_MOST") + "...", dd.Serialize()));
 			dd = new DateData();
-			dd.DateMode = DateModes.IsOnOrAfter;
+			dd.DateMode = DateModes.AgeAtLeast;
 			combo.Items.Add(new ComboItem(LanguageResources.LR.GetString("LR_AT_LEAST") + "...", dd.Serialize()));
 			dd = new DateData();
-			dd.DateMode = DateModes.IsBetween;
+			dd.DateMode = DateModes.AgeRange;
 			combo.Items.Add(new ComboItem(LanguageResources.LR.GetString("LR_AGE_BETWEEN") + "...", dd.Serialize()));
 			combo.EndUpdate();
 		}
@@ -131,8 +131,8 @@ namespace ZenlaDex.SimpleFinder
 					string[] sv = s.Split(new[] {'-'});
 					switch (dateData.DateMode)
 					{
-						case DateModes.IsBetween:
-						case DateModes.IsExactlyOn:
+						case DateModes.AgeRange:
+						case DateModes.AgeIs:
 							sb.Append("study_location_view.age_at_study");
 							sb.Append(" >= ");
 							sb.Append(sv[0]);
@@ -141,12 +141,12 @@ namespace ZenlaDex.SimpleFinder
 							sb.Append(" <= ");
 							sb.Append(sv[1]);
 							break;
-						case DateModes.IsOnOrAfter:
+						case DateModes.AgeAtLeast:
 							sb.Append("study_location_view.age_at_study");
 							sb.Append(" >= ");
 							sb.Append(sv[0]);
 							break;
-						case DateModes.IsOnOrBefore:
+						case DateModes.AgeAtMost:
 							sb.Append("study_location_view.age_at_study");
 							sb.Append(" <= ");
 							sb.Append(sv[0]);

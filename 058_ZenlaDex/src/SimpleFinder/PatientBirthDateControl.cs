@@ -93,7 +93,7 @@ namespace ZenlaDex.SimpleFinder
             this.textBox.KeyPress += new KeyPressEventHandler(textBox_KeyPress);
 
             // tooltip
-            this.toolTip = new CustomToolTip(ToolTipType.Standard);
+            this.toolTip = new CustomToolTip(ToolTipType.Normal);
             this.toolTip.AutoPop = 32;
             this.toolTip.Initial = 1000;
             System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;

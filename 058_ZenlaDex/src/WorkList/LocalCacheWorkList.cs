@@ -16,7 +16,7 @@ namespace ZenlaDex.WorkList
                                WorkListContentView view)
             : base(metaData, eventAggregator, workListModel, model, view as IWorkListContentView)
         {
-            this.WorkListControllerType = WorkListControllerTypes.LocalCacheWorkList;
+            this.WorkListControllerType = WorkListControllerTypes.LocalCache;
         }
 
         #region Static Studies.

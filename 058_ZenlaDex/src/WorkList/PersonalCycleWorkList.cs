@@ -14,7 +14,7 @@ namespace ZenlaDex.WorkList
                 public PersonalCycleWorkList(WorkListMetaData metaData, IEventAggregator eventAggregator, IWorkListModel worklistModel, IWorkListContentModel model, WorkListContentView view)
             : base(metaData, eventAggregator, worklistModel, model, view)
         {
-            this.WorkListControllerType = WorkListControllerTypes.PersonalCycleWorkList;
+            this.WorkListControllerType = WorkListControllerTypes.PersonalCycle;
         }
 
         public override bool AllowStaticStudies

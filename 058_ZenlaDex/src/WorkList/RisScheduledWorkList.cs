@@ -18,7 +18,7 @@ namespace ZenlaDex.WorkList
     public RisScheduledWorkList(WorkListMetaData metaData, IEventAggregator eventAggregator, IWorkListModel workListModel, IWorkListContentModel model, WorkListContentView view)
       : base(metaData, eventAggregator, workListModel, model, view)
     {
-      this.WorkListControllerType = WorkListControllerTypes.RisScheduledWorkList;
+      this.WorkListControllerType = WorkListControllerTypes.RisScheduled;
     }
 
     #endregion

@@ -16,7 +16,7 @@ namespace ZenlaDex.WorkList
                                WorkListContentView view)
             : base(metaData, eventAggregator, workListModel, model, view as IWorkListContentView)
         {
-            this.WorkListControllerType = WorkListControllerTypes.RisUserWorkList;
+            this.WorkListControllerType = WorkListControllerTypes.RisUser;
         }
 
         #region Static Studies.

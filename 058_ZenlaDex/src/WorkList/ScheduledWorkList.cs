@@ -11,7 +11,7 @@ namespace ZenlaDex.WorkList
         public ScheduledWorkList(WorkListMetaData metaData, IEventAggregator eventAggregator, IWorkListModel workListModel, IWorkListContentModel model, WorkListContentView view)
             : base(metaData, eventAggregator, workListModel, model, view)
         {
-            WorkListControllerType = WorkListControllerTypes.ScheduledWorkList;
+            WorkListControllerType = WorkListControllerTypes.Scheduled;
         }
 
         public override bool AllowStaticStudies { get { return true; } }

@@ -13,7 +13,7 @@ namespace ZenlaDex.WorkList
                                               WorkListContentView view)
         : base(metaData, eventAggregator, workListModel, model as IWorkListContentModel, view as IWorkListContentView)
         {
-            this.WorkListControllerType = WorkListControllerTypes.StandardInterpretationWorkList;
+            this.WorkListControllerType = WorkListControllerTypes.StandardInterpretation;
         }
     }
 }

@@ -12,7 +12,7 @@ namespace ZenlaDex.WorkList
     public StandardSignatureWorkList(WorkListMetaData metaData, IEventAggregator eventAggregator, IWorkListModel workListModel, WorkListContentModel model, WorkListContentView view)
       : base(metaData, eventAggregator, workListModel, model, view)
     {
-      WorkListControllerType = WorkListControllerTypes.StandardSignatureWorkList;
+      WorkListControllerType = WorkListControllerTypes.StandardSignature;
     }
   }
 }

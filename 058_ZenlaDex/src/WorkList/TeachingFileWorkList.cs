@@ -18,7 +18,7 @@ namespace ZenlaDex.WorkList
             model as IWorkListContentModel,
             view as IWorkListContentView)
         {
-            this.WorkListControllerType = WorkListControllerTypes.TeachingFileWorkList;
+            this.WorkListControllerType = WorkListControllerTypes.TeachingFile;
         }
     }
 }

@@ -31,40 +31,40 @@ namespace ZenlaDex.WorkList
 
       switch (worklistType)
       {
-      case WorkListControllerTypes.AdvancedSearchWorkList:
+      case WorkListControllerTypes.AdvancedFinder:
         result = new AdvancedSearchController(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.SimpleSearchWorkList:
+      case WorkListControllerTypes.SimpleFinder:
         result = new FinderController(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.ScheduledWorkList:
+      case WorkListControllerTypes.Scheduled:
         result = new ScheduledWorkList(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.StandardInterpretationWorkList:
+      case WorkListControllerTypes.StandardInterpretation:
         result = new StandardInterpretationWorkList(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.StandardSignatureWorkList:
+      case WorkListControllerTypes.StandardSignature:
         result = new StandardSignatureWorkList(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.TeachingFileWorkList:
+      case WorkListControllerTypes.TeachingFile:
         result = new TeachingFileWorkList(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.UserWorkList:
+      case WorkListControllerTypes.User:
         result = new UserWorkList(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.LocalCacheWorkList:
+      case WorkListControllerTypes.LocalCache:
         result = new LocalCacheWorkList(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.PersonalCycleWorkList:
+      case WorkListControllerTypes.PersonalCycle:
         result = new PersonalCycleWorkList(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.RisScheduledWorkList:
+      case WorkListControllerTypes.RisScheduled:
         result = new RisScheduledWorkList(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.RisStandardInterpretationWorkList:
+      case WorkListControllerTypes.RisStandardInterpretation:
         result = new RisStandardInterpretationWorkList(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
-      case WorkListControllerTypes.RisUserWorkList:
+      case WorkListControllerTypes.RisUser:
         result = new RisUserWorkList(metaData, eventAggregator, workListModel, workListContentModel, workListContentView);
         break;
       default:

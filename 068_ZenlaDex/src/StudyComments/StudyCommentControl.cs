@@ -96,7 +96,7 @@ namespace ZenlaDex.StudyComments {
 		}
 
 		private void SetCommentFormat(CommentFormat format) {
-			this.isVoiceComment = (format == CommentFormat.Audio) ? true : false;
+			this.isVoiceComment = (format == CommentFormat.Voice) ? true : false;
 		}
 
 		public StudyInfo OwningStudy {
@@ -334,10 +334,10 @@ namespace ZenlaDex.StudyComments {
 			this.headerPanel = new System.Windows.Forms.Panel();
 			this.widget = new System.Windows.Forms.PictureBox();
 			this.userName = new System.Windows.Forms.Label();
-			this.roleToolTip = new ZenlaDex.Framework.CustomToolTip(ToolTipType.MultiLine);
+			this.roleToolTip = new ZenlaDex.Framework.CustomToolTip(ToolTipType.Normal);
 			this.dash = new System.Windows.Forms.Label();
 			this.commentPreview = new System.Windows.Forms.Label();
-			this.commentToolTip = new ZenlaDex.Framework.CustomToolTip(ToolTipType.MultiLine);
+			this.commentToolTip = new ZenlaDex.Framework.CustomToolTip(ToolTipType.Normal);
 			this.privacyLevel = new System.Windows.Forms.Label();
 			this.commentDate = new System.Windows.Forms.Label();
 			this.commentPanel = new System.Windows.Forms.Panel();
@@ -716,13 +716,13 @@ namespace ZenlaDex.StudyComments {
 			this.commentDate.Text = String.Empty;
 			this.headerPanel.ResumeLayout(true);
 
-			if(this.commentPreference == CommentFormat.Audio && this.advancedStudyCommentsEnabled) {
+			if(this.commentPreference == CommentFormat.Voice && this.advancedStudyCommentsEnabled) {
 				this.audioCommentPanel.Visible = true;
 				this.textCommentPanel.Visible = false;
 				this.audioLinkLabel.Visible = false;
 				this.textLinkLabel.Visible = true;
 				this.commentPanel.Height = this.voiceRecorder.Height;
-				this.userComment.Format = CommentFormat.Audio;
+				this.userComment.Format = CommentFormat.Voice;
 			} else {
 				this.SetUpCommentTextSize(0);
 				this.textCommentPanel.Visible = true;
@@ -771,7 +771,7 @@ namespace ZenlaDex.StudyComments {
 			if(this.permissionToEdit) {
 				this.editLinkLabel.Visible = true;
 				this.separatorLabel.Visible = true;
-				if(this.userComment != null && this.userComment.Format == CommentFormat.Audio) {
+				if(this.userComment != null && this.userComment.Format == CommentFormat.Voice) {
 					if(this.voiceRecorder.DeviceAvailable == false)
 						this.editLinkLabel.Enabled = false;
 				}
@@ -1203,7 +1203,7 @@ namespace ZenlaDex.StudyComments {
 
 		private void audioLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
 			if(this.UserAwareOfFormatChange(LR.GetString("LR_COMMENT_FORMAT_CHANGED_WARNING"))) {
-				this.SetCommentFormat(CommentFormat.Audio);
+				this.SetCommentFormat(CommentFormat.Voice);
 				this.textCommentPanel.Visible = false;
 				this.audioCommentPanel.Visible = true;
 				this.audioLinkLabel.Visible = false;
@@ -1372,7 +1372,7 @@ namespace ZenlaDex.StudyComments {
 
 		protected virtual GenericDialog.GenericDialogResult AreYouSureYouWantToDelete() {
 			return GenericDialog.Show(this, LR.GetString("LR_STUDY_COMMENT_DELETE_ARE_YOU_SURE"), LR.GetString("LR_STUDY_COMMENT_DELETE"),
-				GenericDialog.GenericDialogButtons.YesNo, GenericDialog.GenericDialogButtonDefault.No, MessageBoxIcon.Question, true);
+				GenericDialog.GenericDialogButtons.YesNo, GenericDialog.GenericDialogButtonDefault.YesNoNo, MessageBoxIcon.Question, true);
 		}
 
 		public void SetupContextMenu() {
@@ -1482,7 +1482,7 @@ namespace ZenlaDex.StudyComments {
 						// Backup-and-swap for audio edits: the current file is copied to
 						// ".original" and the ".temp" edit copy replaces it. The backup is deleted
 						// only when the update succeeds. Cancel copies it back.
-						if (this.userComment.Format == CommentFormat.Audio)
+						if (this.userComment.Format == CommentFormat.Voice)
 						{
 							this.originalVoiceFilePath = this.voiceFilePath + ".original";
 							if (File.Exists(this.voiceFilePath))
@@ -1569,14 +1569,14 @@ namespace ZenlaDex.StudyComments {
 			this.userComment.ChangeDateSpecified = true;
 			this.userComment.ChangeDate = DateTime.Now;
 
-			this.userComment.Format = this.isVoiceComment ? CommentFormat.Audio : CommentFormat.Text;
+			this.userComment.Format = this.isVoiceComment ? CommentFormat.Voice : CommentFormat.Text;
 			// Same label-text rule as CommentHasChanged: the label offers "make public" only while
 			// the comment is private.
 			this.userComment.IsPrivate = (this.publicPrivateLabel.Text == LR.GetString("LR_MAKE_PUBLIC")) ? true : false;
 
 			if(this.userComment.Format == CommentFormat.Text) {
 				this.userComment.Text = this.commentText.Text;
-			} else if(this.userComment.Format == CommentFormat.Audio) {
+			} else if(this.userComment.Format == CommentFormat.Voice) {
 				TimeSpan commentDuration = this.voiceRecorder.Duration;
 				// Drops the fractional seconds so the formatted length shows whole hours, minutes
 				// and seconds. Example: a duration of 0:01:05.73 becomes 0:01:05.
@@ -1612,7 +1612,7 @@ namespace ZenlaDex.StudyComments {
 					// Restores the pre-save backup if one exists, then reloads the clip.
 					// ToggleVoiceClipForEditing sees updatePanel hidden (PrepareViewForView hid
 					// it) and loads the file read-only.
-					if(this.userComment.Format == CommentFormat.Audio) {
+					if(this.userComment.Format == CommentFormat.Voice) {
 						if(File.Exists(this.originalVoiceFilePath)) {
 							File.Copy(this.originalVoiceFilePath, this.voiceFilePath, true);
 						}

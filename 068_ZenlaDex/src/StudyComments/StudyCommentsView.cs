@@ -551,10 +551,10 @@ namespace ZenlaDex.StudyComments
             {
                 // This status list must match the one in StudyExpanded, or the saved state will be
                 // read from the other key.
-                if (TheStudy.PacsStatus == PacsStudyStatus.ARRIVED
+                if (TheStudy.PacsStatus == PacsStudyStatus.Arrived
                     || TheStudy.PacsStatus == PacsStudyStatus.UNASSIGNED
-                    || TheStudy.PacsStatus == PacsStudyStatus.IN_PROGRESS
-                    || TheStudy.PacsStatus == PacsStudyStatus.UNREAD)
+                    || TheStudy.PacsStatus == PacsStudyStatus.InProgress
+                    || TheStudy.PacsStatus == PacsStudyStatus.New)
                 {
                     ZenlaDex.Framework.UserPreferences.Set("zenlaDex-PreferencesImpaxTextAreaSticky",
                                                          "TextAreaAddStudyExpandedNewStudy",
@@ -980,10 +980,10 @@ namespace ZenlaDex.StudyComments
                                                                             false);
             if (TheStudy != null)
             {
-                if (TheStudy.PacsStatus == PacsStudyStatus.ARRIVED
+                if (TheStudy.PacsStatus == PacsStudyStatus.Arrived
                     || TheStudy.PacsStatus == PacsStudyStatus.UNASSIGNED
-                    || TheStudy.PacsStatus == PacsStudyStatus.IN_PROGRESS
-                    || TheStudy.PacsStatus == PacsStudyStatus.UNREAD)
+                    || TheStudy.PacsStatus == PacsStudyStatus.InProgress
+                    || TheStudy.PacsStatus == PacsStudyStatus.New)
                 {
                     return ExpandNew;
                 }
@@ -1147,7 +1147,7 @@ namespace ZenlaDex.StudyComments
                 {
                     case StudyCommentState.View:
                         {
-                            if (control.Comment.Format == CommentFormat.Audio && !string.IsNullOrEmpty(control.Comment.SopInstanceUid) && this.requestVoiceClip != null)
+                            if (control.Comment.Format == CommentFormat.Voice && !string.IsNullOrEmpty(control.Comment.SopInstanceUid) && this.requestVoiceClip != null)
                             {
                                 // The current clip is closed before the path changes, so the old
                                 // file is released before the new one loads.
@@ -1196,7 +1196,7 @@ namespace ZenlaDex.StudyComments
             string commentformat = ZenlaDex.Framework.UserPreferences.GetString("zenlaDex-PreferencesImpaxTextAreaSticky",
                                                             "TextAreaCommentFormat",
                                                             false,
-                                                            CommentFormat.General.ToString());
+                                                            CommentFormat.Text.ToString());
             // Case-insensitive parse. An unknown stored name throws from the constructor.
             this.commentPreference = (CommentFormat)Enum.Parse(typeof(CommentFormat), commentformat, true);
         }
@@ -1326,7 +1326,7 @@ namespace ZenlaDex.StudyComments
         {
             try
             {
-                if (ae.Comment.Format == CommentFormat.Audio && this.addVoiceClip != null)
+                if (ae.Comment.Format == CommentFormat.Voice && this.addVoiceClip != null)
                 {
                     StudyCommentControl scc = (StudyCommentControl)sender;
                     ae.Comment.SopInstanceUid = this.addVoiceClip(ae.Study.GlobalStudyId.StudyRef, scc.VoiceFilePath);
@@ -1369,12 +1369,12 @@ namespace ZenlaDex.StudyComments
             StudyCommentControl scc = (StudyCommentControl)sender;
             try
             {
-                if (ue.Comment.Format == CommentFormat.Audio && this.addVoiceClip != null)
+                if (ue.Comment.Format == CommentFormat.Voice && this.addVoiceClip != null)
                 {
                     ue.Comment.SopInstanceUid = this.addVoiceClip(ue.Study.GlobalStudyId.StudyRef, scc.VoiceFilePath);
                 }
 
-                studyCommentsModel.SetPacsStudyComments(new StudyCommentsContext(ue.Comment, StudyCommentAction.Update, ue.Study));
+                studyCommentsModel.SetPacsStudyComments(new StudyCommentsContext(ue.Comment, StudyCommentAction.Edit, ue.Study));
                 return true;
             }
             catch (StudyCommentException studyComEx)

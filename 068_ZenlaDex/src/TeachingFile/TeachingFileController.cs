@@ -443,7 +443,7 @@ namespace ZenlaDex.TeachingFile
             if (teachingFileModel != null)
             {
                 log.Debug("LoadAllData(): Controller:: loading teaching file banned station data from static data cache");
-                object objTF = StaticDataCache.Instance.GetData(StaticDataTypes.TeachingFile);
+                object objTF = StaticDataCache.Instance.GetData(StaticDataTypes.TeachingFiles);
 
                 if (objTF != null)
                 {
@@ -975,7 +975,7 @@ namespace ZenlaDex.TeachingFile
 
     private void staticDataCache_getUpdatedData(object sender, StaticDataTypes type, ref object updatedData)
     {
-      if (type == StaticDataTypes.TeachingFile)
+      if (type == StaticDataTypes.TeachingFiles)
       {
               // The cache asks for fresh teaching file data; bans are reloaded through the model,
               // which reports back through the station loaded event.

@@ -611,8 +611,8 @@ namespace ZenlaDex.TeachingFile
 					if (gsid != null)
 					{
 						patientName = currentNodeData["PATIENT_NAME"] != null ? currentNodeData["PATIENT_NAME"].ToString() : "";
-						patientAge = currentNodeData["PATIENT_AGE"] != null ? Utilities.FormatData(DataTypes.AGE, currentNodeData["PATIENT_AGE"].ToString()) : "";
-						patientSex = currentNodeData["PATIENT_SEX"] != null ? Utilities.FormatData(DataTypes.GENDER, currentNodeData["PATIENT_SEX"].ToString()) : "";
+						patientAge = currentNodeData["PATIENT_AGE"] != null ? Utilities.FormatData(DataTypes.Age, currentNodeData["PATIENT_AGE"].ToString()) : "";
+						patientSex = currentNodeData["PATIENT_SEX"] != null ? Utilities.FormatData(DataTypes.Sex, currentNodeData["PATIENT_SEX"].ToString()) : "";
 						speciality = currentNodeData["SPECIALTY"] != null ? currentNodeData["SPECIALTY"].ToString() : "";
 						bodyPart = currentNodeData["BODY_PART"] != null ? currentNodeData["BODY_PART"].ToString() : "";
 						modality = currentNodeData["MODALITY"] != null ? currentNodeData["MODALITY"].ToString() : "";
@@ -700,7 +700,7 @@ namespace ZenlaDex.TeachingFile
 								teachingStudy.WorkListItemOpenAction = WorkListItemOpenActions.OpenOriginal;
 
 								// Display if the item is not available
-								if (teachingStudy.Availability == StudyAvailability.UNAVAILABLE)
+								if (teachingStudy.Availability == StudyAvailability.Unavailable)
 								{
                                     log.Debug("GetTeachingFileToOpen(): The study (" + gsid.StudyRef + ", " + gsid.ClusterId + ") cannot be opened because it is unavailable");
                                     teachingFileFolders.SelectedNode.ImageIndex = FolderItemUnavailable;
@@ -763,7 +763,7 @@ namespace ZenlaDex.TeachingFile
 								studyToOpen.WorkListItemOpenAction = WorkListItemOpenActions.OpenOriginal;
 
 								// Display if the item is not available
-								if (studyToOpen.Availability == StudyAvailability.UNAVAILABLE)
+								if (studyToOpen.Availability == StudyAvailability.Unavailable)
 								{
                                     log.Debug("GetTeachingFileToOpen(): The study (" + gsid.StudyRef + ", " + gsid.ClusterId + ") cannot be opened because it is unavailable");
                                     teachingFileFolders.SelectedNode.ImageIndex = FolderItemUnavailable;
@@ -826,7 +826,7 @@ namespace ZenlaDex.TeachingFile
 						{
 							studyRefsString = studyRefsString + currentStudy.GlobalStudyId.StudyRef.ToString(NumberFormatInfo.InvariantInfo) + ", ";
 
-							if (currentStudy.Availability == StudyAvailability.UNAVAILABLE)
+							if (currentStudy.Availability == StudyAvailability.Unavailable)
 							{
                                 log.Debug("OpenOriginalStudy(): The study (" + currentStudy.PatientId + ") cannot be opened because it is unavailable");
                                 teachingFileFolders.SelectedNode.ImageIndex = FolderItemUnavailable;
@@ -1494,14 +1494,14 @@ namespace ZenlaDex.TeachingFile
 
 		private void Delete_Click(object sender, EventArgs e)
 		{
-			const GenericDialog.GenericDialogResult genericDialogResult = GenericDialog.GenericDialogResult.Ok;
+			const GenericDialog.GenericDialogResult genericDialogResult = GenericDialog.GenericDialogResult.OK;
 
             var answer
                 = GenericDialog.Show(
                     this,
                     LR.LR.GetString("LR_DELETE_SELECTED_ITEMS"),
                     LR.LR.GetString("LR_TEACHING_FILES"),
-                    GenericDialog.GenericDialogButtons.Ok | GenericDialog.GenericDialogButtons.Cancel,
+                    GenericDialog.GenericDialogButtons.OK | GenericDialog.GenericDialogButtons.Cancel,
                     GenericDialog.GenericDialogButtonDefault.Button2,
                     MessageBoxIcon.Question,
                     true);
@@ -2154,7 +2154,7 @@ namespace ZenlaDex.TeachingFile
 			// text.
 			if(e.Label != null && e.Label.Trim().Length == 0)
 			{
-				GenericDialog.Show(null, LR.LR.GetString("LR_NAME_CANNOT_BE_BLANK", teachingFileFolders.SelectedNode.Text), LR.LR.GetString("LR_ERROR_OCCURRED"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Error);
+				GenericDialog.Show(null, LR.LR.GetString("LR_NAME_CANNOT_BE_BLANK", teachingFileFolders.SelectedNode.Text), LR.LR.GetString("LR_ERROR_OCCURRED"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
 
 				e.CancelEdit = true;
 				teachingFileFolders.SelectedNode.Text = savedNodeName;
@@ -2178,7 +2178,7 @@ namespace ZenlaDex.TeachingFile
 
 					var edittedTitle = teachingFileFolders.SelectedNode.Text;
 
-					GenericDialog.Show(null, LR.LR.GetString("LR_CANNOT_RENAME_ALREADY_EXISTS", edittedTitle), LR.LR.GetString("LR_ERROR_OCCURRED"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Error);
+					GenericDialog.Show(null, LR.LR.GetString("LR_CANNOT_RENAME_ALREADY_EXISTS", edittedTitle), LR.LR.GetString("LR_ERROR_OCCURRED"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
 
 					e.CancelEdit = true;
 					teachingFileFolders.SelectedNode.Text = savedNodeName;

@@ -17,7 +17,5 @@ namespace ZenlaDex.TextArea
 		/// the abnormal flag is hidden
 		/// </summary>
 		Disabled = 0,
-		Never = Disabled,
-		NotAvailable = Disabled
 	}
 }

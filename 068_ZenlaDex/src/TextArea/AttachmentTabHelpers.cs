@@ -93,12 +93,12 @@ namespace ZenlaDex.TextArea
 
 			switch (attSet.Format)
 			{
-				case(AttachmentFormat.Html):
+				case(AttachmentFormat.HTML):
 					tabContentCtrl = new HtmlAttachmentViewer();
 					break;
 
-				case(AttachmentFormat.JpgPicture):
-				case(AttachmentFormat.BmpPicture):
+				case(AttachmentFormat.JPG):
+				case(AttachmentFormat.Bmp):
 					tabContentCtrl = new PictureAttachmentViewer();
 					break;
 

@@ -618,7 +618,7 @@ namespace ZenlaDex.TextArea
 
             // all columns will be resized based on the current space
             // the data gird would need to have at least one data column with a width of 0 and isn't fixed for the sizing to work
-            grid.AutoResize = WrappedDataGrid.AutoResizeTypes.ResizeAll;
+            grid.AutoResize = WrappedDataGrid.AutoResizeTypes.FillColumns;
         }
 
         /// <summary>
@@ -858,7 +858,7 @@ namespace ZenlaDex.TextArea
             grid.AllowEditing = false;
             grid.AllowGroupingColumn = false;
             grid.AllowPatientGrouping = true;
-            grid.AutoResize = WrappedDataGrid.AutoResizeTypes.ResizeAll;
+            grid.AutoResize = WrappedDataGrid.AutoResizeTypes.FillColumns;
             grid.BackColor = Color.RosyBrown;
             grid.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.None;
             grid.ExtendLastCol = true;

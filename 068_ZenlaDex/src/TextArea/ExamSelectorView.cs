@@ -88,7 +88,7 @@ namespace ZenlaDex.TextArea
             InitializeComponent();
 
             if ( (!LoginSessionManager.IsAuthorized ("ZENLADEX.PACS_CLIENT.TEACHING_FILES")) ||
-                 (ApplicationConfiguration.Current.SiteInformation.TeachingFile != TeachingFiles.Internal_TFS))
+                 (ApplicationConfiguration.Current.SiteInformation.TeachingFile != TeachingFiles.IMPAX))
             {
                 // The teaching-file tab is kept only when the user holds the teaching-files right
                 // and the site is configured for the internal teaching file; otherwise it is
@@ -283,7 +283,7 @@ namespace ZenlaDex.TextArea
                 _filterButton.TheImage = ImpaxGraphics.GetBitmap("BMP_filter_applied.bmp", Color.Cyan);
                 _filterButton.Location = new System.Drawing.Point(5, 0);
                 _filterButton.Click += new System.EventHandler(FilterButtonClicked);
-                ttTip = new CustomToolTip(ToolTipType.FlipDownAlways);
+                ttTip = new CustomToolTip(ToolTipType.Normal);
                 ttTip.SetBalloonText(_filterButton, _filterButton.Handle, ZenlaDex.LanguageResources.LR.GetString("LR_REMOVE_FILTER"));
                 _filterButton.Visible = true;
                 _filterButton.Enabled = true;
@@ -659,7 +659,7 @@ namespace ZenlaDex.TextArea
             dialog.ShowDialog(this);
             switch (dialog.StatusDialogResult)
             {
-                    case ZenlaDex.Framework.SearchStatusDialogResult.ReSyncAll:
+                    case ZenlaDex.Framework.SearchStatusDialogResult.RetryAll:
                         _initiatedEnterpriseSearch = true;
                         if (requerySources != null)
                             requerySources(_enterpriseCommandList);
@@ -773,7 +773,7 @@ namespace ZenlaDex.TextArea
                     case WrappedDataGridButtonClickedEventArgs.ViewAction.CloseAll:
                         Controller.FireApplicationEvent(Controller, new StudyListActionEventArgs(studyListItem, StudyListAction.CloseImage, eventArgs.StudyLockJustEngaged));
                         break;
-                    case WrappedDataGridButtonClickedEventArgs.ViewAction.AddStudy:
+                    case WrappedDataGridButtonClickedEventArgs.ViewAction.Adding:
                         Controller.FireApplicationEvent(Controller, new StudyListActionEventArgs(studyListItem, StudyListAction.AddImage, eventArgs.StudyLockJustEngaged));
                         break;
                 }
@@ -905,12 +905,12 @@ namespace ZenlaDex.TextArea
         /// <param name="priority"></param>
         public void UpdateStudyPriority(PacsStudy item, string priority)
         {
-            ExamListControl.UpdateStudyAttribute(item, StudyUpdateAttributes.UpdateStudyPriority, priority);
+            ExamListControl.UpdateStudyAttribute(item, StudyUpdateAttributes.Priority, priority);
         }
 
         public void RefreshRadiologist(PacsStudy item, string physician)
         {
-            ExamListControl.UpdateStudyAttribute(item, StudyUpdateAttributes.UpdateRadiologist, physician);    
+            ExamListControl.UpdateStudyAttribute(item, StudyUpdateAttributes.PhysicianReadingStudy, physician);    
         }
         /// <summary>
         /// Clears viewability and view flags on all 

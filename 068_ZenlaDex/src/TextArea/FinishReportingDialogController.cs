@@ -337,7 +337,7 @@ namespace ZenlaDex.TextArea
       {
         view.SetRadioButtonPartiallyValidateReportState(!isTypedOffline &&
                                                         !(currentState is AbstractNewInlineAddendumState) &&
-                                                        (!(currentState is ViewAddendumState) || (EmbeddedReportingContext.Instance.EmbeddedReportingModel.ReportStatus != ReportStatusCode.Validated)) &&
+                                                        (!(currentState is ViewAddendumState) || (EmbeddedReportingContext.Instance.EmbeddedReportingModel.ReportStatus != ReportStatusCode.Finalized)) &&
                                                         TaskData.Instance.RisServerParameters.PartialValidationEnabled &&
                                                         AuthorizationManager.Instance.ValidationAllowed(newReviewerKey));
         view.SetRadioButtonFullyValidateReportState(!isTypedOffline &&
@@ -473,7 +473,7 @@ namespace ZenlaDex.TextArea
       {
         view.SetRadioButtonPartiallyValidateReportState(!isTypedOffline &&
                                                         !(currentState is AbstractNewInlineAddendumState) &&
-                                                        (!(currentState is ViewAddendumState) || (EmbeddedReportingContext.Instance.EmbeddedReportingModel.ReportStatus != ReportStatusCode.Validated)) &&
+                                                        (!(currentState is ViewAddendumState) || (EmbeddedReportingContext.Instance.EmbeddedReportingModel.ReportStatus != ReportStatusCode.Finalized)) &&
                                                         TaskData.Instance.RisServerParameters.PartialValidationEnabled &&
                                                         AuthorizationManager.Instance.ValidationAllowed());
         view.SetRadioButtonFullyValidateReportState(!isTypedOffline &&

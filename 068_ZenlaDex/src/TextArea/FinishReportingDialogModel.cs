@@ -144,19 +144,19 @@ namespace ZenlaDex.TextArea
             XmlElement elementPresent;
             switch (typedOrOnlineController.Context.EmbeddedReportingModel.CurrentDictationMode)
             {
-                case DictationMode.OnlineDictation:
+                case DictationMode.Online:
             	    config = (this.typedOrOnlineController.Context.CurrentState is AddendumBaseState) ? "FinishReportDialogActionAddendumOnlineSticky" : "FinishReportDialogActionSticky";
                     elementPresent = UserPreferences.Get("zenlaDex-PreferencesImpaxTextAreaSticky", config, isStationSpecific);
                     break;
-                case DictationMode.DigitalDictation:
+                case DictationMode.Digital:
                     config = (this.typedOrOnlineController.Context.CurrentState is AddendumBaseState) ? "FinishReportDialogActionAddendumDigitalSticky" : "FinishReportDialogActionDigitalSticky";
                     elementPresent = UserPreferences.Get("zenlaDex-PreferencesImpaxTextAreaSticky", config, isStationSpecific);
                     break;
-                case DictationMode.OfflineDictation:
+                case DictationMode.Offline:
                     config = (this.typedOrOnlineController.Context.CurrentState is AddendumBaseState) ? "FinishReportDialogActionAddendumOfflineSticky" : "FinishReportDialogActionOfflineSticky";
                     elementPresent = UserPreferences.Get("zenlaDex-PreferencesImpaxTextAreaSticky", config, isStationSpecific);
                     break;
-                case DictationMode.TypedReporting:
+                case DictationMode.Typed:
 				default:
                     config = (this.typedOrOnlineController.Context.CurrentState is AddendumBaseState) ? "FinishReportDialogActionAddendumTypedSticky" : "FinishReportDialogActionTypedSticky";
                     elementPresent = UserPreferences.Get("zenlaDex-PreferencesImpaxTextAreaSticky", config, isStationSpecific);
@@ -263,19 +263,19 @@ namespace ZenlaDex.TextArea
 
             switch (typedOrOnlineController.Context.EmbeddedReportingModel.CurrentDictationMode)
             {
-                case DictationMode.OnlineDictation:
+                case DictationMode.Online:
 					string config = (this.typedOrOnlineController.Context.CurrentState is AddendumBaseState) ? "FinishReportDialogActionAddendumOnlineSticky" : "FinishReportDialogActionSticky";
 					UserPreferences.Set("zenlaDex-PreferencesImpaxTextAreaSticky", config, this.DefaultActionName, this.isStationSpecific);
                     break;
-                case DictationMode.DigitalDictation:
+                case DictationMode.Digital:
                     config = (this.typedOrOnlineController.Context.CurrentState is AddendumBaseState) ? "FinishReportDialogActionAddendumDigitalSticky" : "FinishReportDialogActionDigitalSticky";
                     UserPreferences.Set("zenlaDex-PreferencesImpaxTextAreaSticky", config, this.DefaultActionName, this.isStationSpecific);
                     break;
-                case DictationMode.OfflineDictation:
+                case DictationMode.Offline:
                     config = (this.typedOrOnlineController.Context.CurrentState is AddendumBaseState) ? "FinishReportDialogActionAddendumOfflineSticky" : "FinishReportDialogActionOfflineSticky";
                     UserPreferences.Set("zenlaDex-PreferencesImpaxTextAreaSticky", config, this.DefaultActionName, this.isStationSpecific);
                     break;
-                case DictationMode.TypedReporting:
+                case DictationMode.Typed:
 				default:
 					config = (this.typedOrOnlineController.Context.CurrentState is AddendumBaseState) ? "FinishReportDialogActionAddendumTypedSticky" : "FinishReportDialogActionTypedSticky";
                     UserPreferences.Set("zenlaDex-PreferencesImpaxTextAreaSticky", config, this.DefaultActionName, this.isStationSpecific);

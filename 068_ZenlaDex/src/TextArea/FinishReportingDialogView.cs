@@ -482,7 +482,7 @@ namespace ZenlaDex.TextArea
 				return;
 			}
 
-			if (speechControlEventArgs.Action == ControlAction.Eol)
+			if (speechControlEventArgs.Action == ControlAction.EOL)
 			{
                 wlog.Info("EOL pressed");
 				ButtonOk_Click(this, EventArgs.Empty);

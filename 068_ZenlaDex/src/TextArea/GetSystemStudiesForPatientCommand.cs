@@ -44,7 +44,7 @@ namespace ZenlaDex.TextArea
 			: base(commandKey, progressHandler, studyInfoService, patient, systemLocation)
 		{
 			// Marks the command as local so it is handled apart from queries to other locations.
-			commandType = CommandType.Local;
+			commandType = CommandType.SYSTEM;
 		}
 		/// <summary>
 		/// The name of this command

@@ -73,7 +73,7 @@ namespace ZenlaDex.TextArea
         {
             InitializeComponent();
             this.Name = "HtmlAttachmentViewer";
-            tooltip = new CustomToolTip(ToolTipType.ImpaxCustom);
+            tooltip = new CustomToolTip(ToolTipType.Normal);
             tooltip.SetBalloonText(buttonLeft, buttonLeft.Handle, LR.GetString("LR_PREVIOUS"));
             tooltip.SetBalloonText(buttonRight, buttonRight.Handle, LR.GetString("LR_NEXT"));
             tooltip.SetBalloonText(buttonPrint, buttonPrint.Handle, LR.GetString("LR_PRINT"));
@@ -308,13 +308,13 @@ namespace ZenlaDex.TextArea
         {
             switch (format)
             {
-                case AttachmentFormat.Unknown: return false;
-                case AttachmentFormat.Doc:     return false;
-                case AttachmentFormat.Pdf:     return false;
-                case AttachmentFormat.PlainText: return false;
+                case AttachmentFormat.Other: return false;
+                case AttachmentFormat.DOC:     return false;
+                case AttachmentFormat.PDF:     return false;
+                case AttachmentFormat.TXT: return false;
                 case AttachmentFormat.Xml:     return true;
-                case AttachmentFormat.Jpg:     return false;
-                case AttachmentFormat.Tif:     return false;
+                case AttachmentFormat.JPG:     return false;
+                case AttachmentFormat.TIFF:     return false;
                 default:                       return false;
             }
         }

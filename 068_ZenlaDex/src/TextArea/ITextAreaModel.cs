@@ -45,7 +45,6 @@ namespace ZenlaDex.TextArea
         /// Unknown
         /// </summary>
         Unknown,
-        Undefined = Unknown
     }
 
     /// <summary>

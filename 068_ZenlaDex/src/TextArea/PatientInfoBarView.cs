@@ -62,7 +62,7 @@ namespace ZenlaDex.TextArea
         private Label _lblTeachingInfo;
         private RichTextBox _rtfShownTeachingFile;
 
-        private ViewSchemas _activeViewSchema = ViewSchemas.NormalView;
+        private ViewSchemas _activeViewSchema = ViewSchemas.RegularStudy;
         private String _activeItemUid;
 
         private Image lockedImage, unlockedImage;
@@ -83,7 +83,7 @@ namespace ZenlaDex.TextArea
             : base()
         {
             this.eventAggregator = eventAggregator;
-            toolTip = new CustomToolTip(ToolTipType.Visible);
+            toolTip = new CustomToolTip(ToolTipType.Normal);
             toolTip.EnableTracking = false;
             toolTip.MaximumWidth = 500;
             toolTip.AutoPop = 10;

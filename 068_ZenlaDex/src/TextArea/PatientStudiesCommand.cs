@@ -130,7 +130,7 @@ namespace ZenlaDex.TextArea
 				this.queryDelegate = new RunQueryDelegate(this.QueryTheService);
 
 				log.Info("PerformQuery(): beginning execution of "+CommandName);
-				this.Status = CommandStatus.InProgress;
+				this.Status = CommandStatus.STARTED;
 				this.queryDelegate.BeginInvoke(new AsyncCallback(finishQuery), null);
 				return true;
 			}
@@ -138,7 +138,7 @@ namespace ZenlaDex.TextArea
 			{
 				// Only a failure to start lands here. QueryComplete is not signalled in this case,
 				// although QueryStarted already was.
-				this.QueryResultStatus = CommandStatus.Failed;
+				this.QueryResultStatus = CommandStatus.FAILED;
 				log.Error("PerformQuery(): caught exception while starting query",e);
 				return false;
 			}
@@ -152,12 +152,12 @@ namespace ZenlaDex.TextArea
 				// EndInvoke throws again any exception raised in QueryTheService, so a service
 				// failure gives Failed with a null result.
 				this.result = this.queryDelegate.EndInvoke(ar);
-				this.QueryResultStatus = CommandStatus.Complete;
+				this.QueryResultStatus = CommandStatus.COMPLETED;
 				log.Debug("finishQuery(): fetched " + result);
 			}
 			catch (Exception e)
 			{
-				this.QueryResultStatus = CommandStatus.Failed;
+				this.QueryResultStatus = CommandStatus.FAILED;
 				this.result = null;
 				log.Error("finishQuery(): caught exception while completing query",e);
 			}

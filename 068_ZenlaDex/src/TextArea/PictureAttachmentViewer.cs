@@ -446,7 +446,7 @@ namespace ZenlaDex.TextArea
             this.printButton.Click += new System.EventHandler(this.printButton_Click);
 
 			// toolTip
-			this.toolTip = new ZenlaDex.Framework.CustomToolTip(ZenlaDex.Framework.ToolTipType.Default);
+			this.toolTip = new ZenlaDex.Framework.CustomToolTip(ZenlaDex.Framework.ToolTipType.Normal);
 			this.toolTip.SetBalloonText(this.zoomInButton,    this.zoomInButton.Handle,    LR.GetString("LR_ZOOM_IN"));
 			this.toolTip.SetBalloonText(this.zoomOutButton,   this.zoomOutButton.Handle,   LR.GetString("LR_ZOOM_OUT"));
 			this.toolTip.SetBalloonText(this.pixelSizeButton, this.pixelSizeButton.Handle, LR.GetString("LR_ZOOM_ONE_TO_ONE"));
@@ -735,16 +735,16 @@ namespace ZenlaDex.TextArea
 		{
 			switch(format)
 			{
-				case AttachmentFormat.Text:
-				case AttachmentFormat.RichText:
-				case AttachmentFormat.Html:
+				case AttachmentFormat.TXT:
+				case AttachmentFormat.RTF:
+				case AttachmentFormat.HTML:
 				case AttachmentFormat.Vbscript:
 				
 				case AttachmentFormat.Wav:
 					// can't do it
 					return (false);
 
-				case AttachmentFormat.Jpeg:
+				case AttachmentFormat.JPG:
 
 				case AttachmentFormat.Bmp:
 					// can do it

@@ -411,7 +411,7 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
         {
             log.Error("InitialiseReportViewers(): Full DEP isn't supported");
             embeddedReporting = false;
-            Framework.GenericDialog.Show(TextArea.Views.ViewRegistry.Instance.ApplicationForm, LanguageResources.LR.GetString("LR_DEP_ERROR"), LanguageResources.LR.GetString("LR_ERROR"), Framework.GenericDialog.GenericDialogButtons.Ok, true);
+            Framework.GenericDialog.Show(TextArea.Views.ViewRegistry.Instance.ApplicationForm, LanguageResources.LR.GetString("LR_DEP_ERROR"), LanguageResources.LR.GetString("LR_ERROR"), Framework.GenericDialog.GenericDialogButtons.OK, true);
         }
         bool risThirdPartyDictation = false;
         // The third-party dictation path is checked on its own, after the block above. It repeats
@@ -1346,7 +1346,7 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
                                 // This time it is appropriate to pass Approved On date as the report needs to be verified!
                                 caption = LanguageResources.LR.GetString("LR_NOT_VALIDATED_ON", approvedDateTime);
                             break;
-                        case Clinical.Data.Report.ReportStatusCode.Approved:
+                        case Clinical.Data.Report.ReportStatusCode.APPROVED:
                             if (!string.IsNullOrEmpty(authorSingle))
                             {
                                 caption = LanguageResources.LR.GetString("LR_APPROVED_BY") + " " + authorSingle;
@@ -1427,7 +1427,7 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
                             }
                             caption += " " + AssembleDateTimeCaption(approvedOnIsDefinedDate, approvedOnDate, approvedOnIsDefinedTime, approvedOnTime, true);
                             break;
-                        case Clinical.Data.Report.ReportStatusCode.DictationStarted:
+                        case Clinical.Data.Report.ReportStatusCode.Started:
                             if (!string.IsNullOrEmpty(authorSingle))
                             {
                                 caption = LanguageResources.LR.GetString("LR_DICTATION_STARTED_BY_USER", authorSingle);
@@ -1537,7 +1537,7 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
                 caption = LanguageResources.LR.GetString("LR_LOCKED_BY_USER", authorSingle);
                 break;
             
-            case DictationStatus.Undefined:
+            case DictationStatus.None:
                 caption = LanguageResources.LR.GetString("LR_DICT_IN_PROGRESS");
                 break;
         }

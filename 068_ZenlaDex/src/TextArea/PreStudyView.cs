@@ -364,7 +364,7 @@ namespace ZenlaDex.TextArea
 
             if (ttTip == null)
             {
-                ttTip = new CustomToolTip(ToolTipType.CommentToBalloon);
+                ttTip = new CustomToolTip(ToolTipType.Balloon);
             }
 
             #region setup buttons

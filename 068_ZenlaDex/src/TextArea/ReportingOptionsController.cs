@@ -241,7 +241,7 @@ namespace ZenlaDex.TextArea
                 PostStudyModel.GetTaskData().ForceRefreshOfShownReportInfo();
             }
             else
-                if (reportEditResult.resultCode == ReportEditResultCode.ReportModifiedAfterCheckout)
+                if (reportEditResult.resultCode == ReportEditResultCode.ReportWasChanged)
                     GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_REPORT_EDITED_WARNING"), LR.GetString("LR_WARNING"));
 
             TypedOrOnlineController.SignReportEnabled = true;

@@ -223,12 +223,12 @@ namespace ZenlaDex.TextArea
         {
             // Shown on the splash thread with the splash as owner, so the blocking Invoke from the
             // caller waits until the user dismisses it.
-            GenericDialog.Show(this, warning, "IMPAX", GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Warning);
+            GenericDialog.Show(this, warning, "IMPAX", GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Warning);
         }
 
         private void InternalShowErrorSplash(string error)
         {
-            GenericDialog.Show(this, error, "IMPAX", GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Error);
+            GenericDialog.Show(this, error, "IMPAX", GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
         }
 
 		#endregion Internal helper methods

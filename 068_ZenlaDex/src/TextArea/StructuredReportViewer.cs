@@ -41,7 +41,7 @@ namespace ZenlaDex.TextArea
 
     public StructuredReportViewer()
     {
-      ttTip = new CustomToolTip(ToolTipType.DarkBlue);
+      ttTip = new CustomToolTip(ToolTipType.Normal);
 
       fontFace = GuiFonts.NormalRegular(screenIndex).Name;
       // Restores the remembered size, defaulting to 16; the stored float is rounded to the nearest

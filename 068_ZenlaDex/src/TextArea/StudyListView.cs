@@ -869,9 +869,9 @@ namespace ZenlaDex.TextArea
                         studyListAction = StudyListAction.Reading;
                         break;
                     case WrappedDataGridButtonClickedEventArgs.ViewAction.Review:
-                        studyListAction = StudyListAction.Report;
+                        studyListAction = StudyListAction.OpenReport;
                         break;
-                    case WrappedDataGridButtonClickedEventArgs.ViewAction.Undefined:
+                    case WrappedDataGridButtonClickedEventArgs.ViewAction.NotViewing:
                         studyListAction = StudyListAction.Viewing;
                         break;
                     default:

@@ -194,7 +194,7 @@ namespace ZenlaDex.TextArea
 			//if doesn't have authorization, the new button stays hidden
 			if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.TEXT_AREA.SMART_SEEK_CONFIGURE"))
 				tabControl.ShowNewButton = true;
-			tooltip = new CustomToolTip(ToolTipType.Standard);
+			tooltip = new CustomToolTip(ToolTipType.Normal);
 			tooltip.SetBalloonText(tabControl.NewButton, tabControl.NewButton.Handle, LR.GetString("LR_NEW"));
 			tooltip.SetBalloonText(tabControl.MaximizeButton, tabControl.MaximizeButton.Handle, LR.GetString("LR_MAXIMIZE"));
 			tooltip.SetBalloonText(tabControl.RestoreButton, tabControl.RestoreButton.Handle, LR.GetString("LR_RESTORE"));

@@ -154,9 +154,6 @@ namespace ZenlaDex.TextArea
             present,
             notPresent,
             unknown,
-            NotPresent = notPresent,
-            Absent = notPresent,
-            Off = notPresent
         }
 
         public enum GlobalPatientCompare
@@ -529,7 +526,7 @@ namespace ZenlaDex.TextArea
                 PacsStudy study = (PacsStudy)workListItem;
                 // A study on CD is read through the CD broker in SetShownStudyUid; all others are
                 // fetched from the data store.
-                Type = study.StudyIsOnCD ? TaskType.StudyToReadFromCD : TaskType.StudyToDictate;
+                Type = study.StudyIsOnCD ? TaskType.StudyToReadFromCD : TaskType.StudyToRead;
                 studyUid = study.GlobalStudyId.StudyUid;
                 patientId = study.PatientId;
             }
@@ -1041,7 +1038,7 @@ namespace ZenlaDex.TextArea
                     case PacsStudyStatus.Revised:
                         taUseContext = TaUseContexts.PreliminaryReportedStudies;
                         break;
-                    case PacsStudyStatus.Final:
+                    case PacsStudyStatus.Approved:
                         taUseContext = TaUseContexts.ReportedStudies;
                         break;
                     case PacsStudyStatus.Dictated:
@@ -2360,10 +2357,10 @@ namespace ZenlaDex.TextArea
                 abnormalFlagCode);
 
             // ask to retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError)
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
             {
                 bool retry = true;
-                while (retry && rer.resultCode == ReportEditResultCode.SaveDictationError)
+                while (retry && rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
                 {
                     if (GenericDialog.Show(
                             ViewRegistry.Instance.ApplicationForm,
@@ -2409,10 +2406,10 @@ namespace ZenlaDex.TextArea
             ReportEditResult rer = TaskDataStore.EditDictation(dictationKey, newStatus, priority, typist, dictationBodies, isPreliminary, Environment.MachineName, reviewerKey, dictMode, recogDate, waveLength);
 
             // ask retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError)
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
             {
                 bool retry = true;
-                while (retry && rer.resultCode == ReportEditResultCode.SaveDictationError)
+                while (retry && rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
                 {
                     if (GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
                         LR.GetString("LR_ERROR_DO_RETRY"), LR.GetString("LR_ERROR"),
@@ -2438,7 +2435,7 @@ namespace ZenlaDex.TextArea
         public ReportEditResultCode MarkDictationImportedForRecognition(int DictationKey)
         {
             //user can retry until sucsessfull message or they click cancel.
-            ReportEditResultCode result = ReportEditResultCode.SaveDictationError;
+            ReportEditResultCode result = ReportEditResultCode.DictationSaveToDiskError;
             bool retry = true;
             while (retry)
             {
@@ -2479,10 +2476,10 @@ namespace ZenlaDex.TextArea
             ReportEditResult rer = TaskDataStore.MakeNewReport(examKeys, reportDetails, Environment.MachineName, "TEXTAREA");
 
             // ask retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError)
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
             {
                 bool retry = true;
-                while (retry && rer.resultCode == ReportEditResultCode.SaveDictationError)
+                while (retry && rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
                 {
                     if (GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
                         LR.GetString("LR_ERROR_DO_RETRY"), LR.GetString("LR_ERROR"),
@@ -2505,19 +2502,19 @@ namespace ZenlaDex.TextArea
             ReportEditResult rer = TaskDataStore.EditReportAndDictation(editReportAndDictationParams);
 
             // ask retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError
-                || rer.resultCode == ReportEditResultCode.TableSpaceError
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError
+                || rer.resultCode == ReportEditResultCode.TableSpaceFullError
                 || rer.resultCode == ReportEditResultCode.SaveEmptyDictationBodyError)
             {
                 bool retry = true;
-                while (retry && (rer.resultCode == ReportEditResultCode.SaveDictationError
-                        || rer.resultCode == ReportEditResultCode.TableSpaceError
+                while (retry && (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError
+                        || rer.resultCode == ReportEditResultCode.TableSpaceFullError
                         || rer.resultCode == ReportEditResultCode.SaveEmptyDictationBodyError))
                 {
                     string displayText;
                     switch (rer.resultCode)
                     {
-                        case ReportEditResultCode.TableSpaceError:
+                        case ReportEditResultCode.TableSpaceFullError:
                             displayText = LR.GetString("LR_ERROR_TABLE_SPACE_DO_RETRY");
                             break;
                         case ReportEditResultCode.SaveEmptyDictationBodyError:
@@ -2566,10 +2563,10 @@ namespace ZenlaDex.TextArea
             ReportEditResult rer = TaskDataStore.EditDictationProperties(dictationKey, examKeys, dictationInfo, workstationName, "TEXTAREA", lastChangeDateTime);
 
             // ask to retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError)
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
             {
                 bool retry = true;
-                while (retry && rer.resultCode == ReportEditResultCode.SaveDictationError)
+                while (retry && rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
                 {
                     if (GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
                         LR.GetString("LR_ERROR_DO_RETRY"), LR.GetString("LR_ERROR"),
@@ -2603,19 +2600,19 @@ namespace ZenlaDex.TextArea
             ReportEditResult rer = TaskDataStore.EditReportProperties(reportKey, examKeys, reportDetails, workstationName, "TEXTAREA", LastChangeDateTime);
 
             // ask to retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError
-                || rer.resultCode == ReportEditResultCode.TableSpaceError
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError
+                || rer.resultCode == ReportEditResultCode.TableSpaceFullError
                 || rer.resultCode == ReportEditResultCode.SaveEmptyDictationBodyError)
             {
                 bool retry = true;
-                while (retry && (rer.resultCode == ReportEditResultCode.SaveDictationError
-                        || rer.resultCode == ReportEditResultCode.TableSpaceError
+                while (retry && (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError
+                        || rer.resultCode == ReportEditResultCode.TableSpaceFullError
                         || rer.resultCode == ReportEditResultCode.SaveEmptyDictationBodyError))
                 {
                     string displayText;
                     switch (rer.resultCode)
                     {
-                        case ReportEditResultCode.TableSpaceError:
+                        case ReportEditResultCode.TableSpaceFullError:
                             displayText = LR.GetString("LR_ERROR_TABLE_SPACE_DO_RETRY");
                             break;
                         case ReportEditResultCode.SaveEmptyDictationBodyError:
@@ -2653,10 +2650,10 @@ namespace ZenlaDex.TextArea
             ReportEditResult rer = TaskDataStore.LockDictationAndExams(dictationKey, workstationName, "TEXTAREA", LastChangeDateTime);
 
             // ask retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError)
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
             {
                 bool retry = true;
-                while (retry && rer.resultCode == ReportEditResultCode.SaveDictationError)
+                while (retry && rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
                 {
                     if (GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
                         LR.GetString("LR_ERROR_DO_RETRY"), LR.GetString("LR_ERROR"),
@@ -2687,10 +2684,10 @@ namespace ZenlaDex.TextArea
             ReportEditResult rer = TaskDataStore.LockReportAndExams(reportKey, workstationName, "TEXTAREA", LastChangeDateTime);
 
             // ask retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError)
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
             {
                 bool retry = true;
-                while (retry && rer.resultCode == ReportEditResultCode.SaveDictationError)
+                while (retry && rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
                 {
                     if (GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
                         LR.GetString("LR_ERROR_DO_RETRY"), LR.GetString("LR_ERROR"),
@@ -2715,10 +2712,10 @@ namespace ZenlaDex.TextArea
             AddendumLock addendumLock = TaskDataStore.LockReportAndAssociatedExamsForAddendum(reportKey, workstationName, "TEXTAREA", lastChangeDateTime, dictationMode);
 
             // Only LockError is retried; other addendum results return at once.
-            if (addendumLock.resultCode == AddendumLockResultCode.LockError)
+            if (addendumLock.resultCode == AddendumLockResultCode.LockedFailedUnknownReason)
             {
                 bool retry = true;
-                while (retry && addendumLock.resultCode == AddendumLockResultCode.LockError)
+                while (retry && addendumLock.resultCode == AddendumLockResultCode.LockedFailedUnknownReason)
                 {
                     if (GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_ERROR_DO_RETRY"), LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.YesNo) == GenericDialog.GenericDialogResult.Yes)
                     {
@@ -2777,10 +2774,10 @@ namespace ZenlaDex.TextArea
             ReportEditResult rer = TaskDataStore.LockBackgroundReportingServiceReportAndExams(reportKey, workstationName, "TEXTAREA", LastChangeDateTime, validationMode, studyUid, examKey);
 
             // ask retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError)
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
             {
                 bool retry = true;
-                while (retry && rer.resultCode == ReportEditResultCode.SaveDictationError)
+                while (retry && rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
                 {
                     if (GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
                         LR.GetString("LR_ERROR_DO_RETRY"), LR.GetString("LR_ERROR"),
@@ -2863,10 +2860,10 @@ namespace ZenlaDex.TextArea
             ReportEditResult rer = TaskDataStore.DeleteDictation(dictationKey);
 
             // ask retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError)
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
             {
                 bool retry = true;
-                while (retry && rer.resultCode == ReportEditResultCode.SaveDictationError)
+                while (retry && rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
                 {
                     if (GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
                         LR.GetString("LR_ERROR_DO_RETRY"), LR.GetString("LR_ERROR"),
@@ -2893,10 +2890,10 @@ namespace ZenlaDex.TextArea
         {
             ReportEditResult rer = TaskDataStore.DeleteReport(reportKey, Environment.MachineName, "TEXTAREA", CheckOnReportAndDictation);
             // ask retry if the save had a recoverable error
-            if (rer.resultCode == ReportEditResultCode.SaveDictationError)
+            if (rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
             {
                 bool retry = true;
-                while (retry && rer.resultCode == ReportEditResultCode.SaveDictationError)
+                while (retry && rer.resultCode == ReportEditResultCode.DictationSaveToDiskError)
                 {
                     if (GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
                         LR.GetString("LR_ERROR_DO_RETRY"), LR.GetString("LR_ERROR"),

@@ -1447,7 +1447,7 @@ namespace ZenlaDex.TextArea
                 // reportInfo null, which is returned.
                 switch (contentType)
                 {
-                    case Clinical.Data.ReportType.DICOM_SR:
+                    case Clinical.Data.ReportType.DICOMSR:
                         throw new System.ApplicationException(
                             "could not read dicom sr report");
                     case Clinical.Data.ReportType.DIAGRAD:
@@ -1676,8 +1676,8 @@ namespace ZenlaDex.TextArea
                 {
                     switch (contentType)
                     {
-                        case Clinical.Data.ReportType.DICOM_SR:
-                        case Clinical.Data.ReportType.DICOM_PDF:
+                        case Clinical.Data.ReportType.DICOMSR:
+                        case Clinical.Data.ReportType.DICOMPDF:
                             if (this.DicomReportLoaded != null)
                             {
                                 var baseReportServiceUri = ApplicationConfiguration.GetServiceUri("DicomReportService").AbsoluteUri;
@@ -2346,13 +2346,13 @@ namespace ZenlaDex.TextArea
                         {
                             switch (studyCommentsContext.CommentAction)
                             {
-                                case StudyCommentAction.AddComment:
+                                case StudyCommentAction.Add:
                                     comments = ((Clinical.Data.IStudyInfoService)_webServices.StudyService).AddPacsStudyComment(studyInfo, studyCommentsContext.Comment);
                                     break;
-                                case StudyCommentAction.EditComment:
+                                case StudyCommentAction.Edit:
                                     comments = ((Clinical.Data.IStudyInfoService)_webServices.StudyService).EditPacsStudyComment(studyInfo, studyCommentsContext.Comment);
                                     break;
-                                case StudyCommentAction.DeleteComment:
+                                case StudyCommentAction.Delete:
                                     comments = ((Clinical.Data.IStudyInfoService)_webServices.StudyService).DeletePacsStudyComment(studyInfo, studyCommentsContext.Comment);
                                     break;
                             }
@@ -2376,15 +2376,15 @@ namespace ZenlaDex.TextArea
                                 }
                             }
 
-                            if (studyCommentsContext.CommentAction == StudyCommentAction.AddComment)
+                            if (studyCommentsContext.CommentAction == StudyCommentAction.Add)
                             {
                                 throw new StudyCommentGenericAddException(studyInfo, studyCommentsContext);
                             }
-                            else if (studyCommentsContext.CommentAction == StudyCommentAction.EditComment)
+                            else if (studyCommentsContext.CommentAction == StudyCommentAction.Edit)
                             {
                                 throw new StudyCommentGenericUpdateException(studyInfo, studyCommentsContext);
                             }
-                            else if (studyCommentsContext.CommentAction == StudyCommentAction.DeleteComment)
+                            else if (studyCommentsContext.CommentAction == StudyCommentAction.Delete)
                             {
                                 throw new StudyCommentGenericDeleteException(studyInfo, studyCommentsContext);
                             }
@@ -2720,7 +2720,7 @@ namespace ZenlaDex.TextArea
                 {
                     _commandList.Add(command);
 
-                    if (command.Status == CommandStatus.Error || command.Status == CommandStatus.MissingService)
+                    if (command.Status == CommandStatus.FAILED || command.Status == CommandStatus.MISSING_AE_TITLE)
                     {
                         _anyFailed = true;
                     }
@@ -2843,7 +2843,7 @@ namespace ZenlaDex.TextArea
 			catch (Exception e)
 			{
 				log.Error("SaveNewDictation", e);
-				return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+				return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 			}
 	        
         }
@@ -2857,7 +2857,7 @@ namespace ZenlaDex.TextArea
 	        catch (Exception e)
 	        {
 		        log.Error("EditDictation", e);
-		        return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+		        return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 	        }
         }
 
@@ -2870,7 +2870,7 @@ namespace ZenlaDex.TextArea
             catch (Exception e)
             {
                 log.Error("EditDictation", e);
-                return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+                return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
             }
         }
 
@@ -2884,7 +2884,7 @@ namespace ZenlaDex.TextArea
 	        {
 		        log.Error(ex);
 	        }
-			return ReportEditResultCode.NOT_SUCCESSFUL;
+			return ReportEditResultCode.UnknownError;
 
         }
         public ReportEditResult MakeNewReport(int[] examKeys, ReportDetailsContainer reportDetails, string workstation, string application)
@@ -2896,7 +2896,7 @@ namespace ZenlaDex.TextArea
 			catch (Exception e)
 			{
 				log.Error("MakeNewReport", e);
-				return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+				return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 			}
         }
         public bool ReportWasChanged(int reportKey, string workstation, string lastChangeDateTime)
@@ -2922,7 +2922,7 @@ namespace ZenlaDex.TextArea
 			catch (Exception e)
 			{
 				log.Error("EditReportAndDictation", e);
-				return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+				return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 			}
         }
 
@@ -2935,7 +2935,7 @@ namespace ZenlaDex.TextArea
 			catch (Exception e)
 			{
 				log.Error("ChangeReportReviewer", e);
-				return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+				return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 			}
         }
 
@@ -2948,7 +2948,7 @@ namespace ZenlaDex.TextArea
 			catch (Exception e)
 			{
 				log.Error("EditDictationProperties", e);
-				return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+				return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 			}
         }
 
@@ -2961,7 +2961,7 @@ namespace ZenlaDex.TextArea
 			catch (Exception e)
 			{
 				log.Error("EditReportProperties", e);
-				return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+				return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 			}
 
         }
@@ -2975,7 +2975,7 @@ namespace ZenlaDex.TextArea
 			catch (Exception e)
 			{
 				log.Error("LockDictationAndExams", e);
-				return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+				return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 			}
 
 		}
@@ -2989,7 +2989,7 @@ namespace ZenlaDex.TextArea
 			catch (Exception e)
 			{
 				log.Error("LockReportAndExams", e);
-				return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+				return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 			}
 
 		}
@@ -3027,7 +3027,7 @@ namespace ZenlaDex.TextArea
 			catch (Exception e)
 			{
 				log.Error("LockBackgroundReportingServiceReportAndExams", e);
-				return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+				return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 			}
 
 		}
@@ -3077,7 +3077,7 @@ namespace ZenlaDex.TextArea
 			catch (Exception e)
 			{
 				log.Error("DeleteDictation", e);
-				return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+				return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
 			}
 		}
 
@@ -3096,7 +3096,7 @@ namespace ZenlaDex.TextArea
             catch (Exception e)
             {
                 log.Error("DeleteReport", e);
-                return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+                return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
             }
         }
 
@@ -3436,7 +3436,7 @@ namespace ZenlaDex.TextArea
             catch (Exception e)
             {
                 log.Error("ChangeReportAbnormalFlag", e);
-                return new ReportEditResult { resultCode = ReportEditResultCode.NOT_SUCCESSFUL };
+                return new ReportEditResult { resultCode = ReportEditResultCode.UnknownError };
             }
         }
 

@@ -446,15 +446,15 @@ namespace ZenlaDex.TextArea {
 		public static void EnsureUseContextIsAtLeast( ref TaUseContexts r_current, TaUseContexts minimumStage ) {
 			switch ( minimumStage ) {
 			case TaUseContexts.PerformedStudies:
-				if ( r_current == TaUseContexts.Undefined )
+				if ( r_current == TaUseContexts.Unknown )
 					r_current = TaUseContexts.PerformedStudies;
 				break;
 			case TaUseContexts.PreliminaryReportedStudies:
-				if ( r_current == TaUseContexts.Undefined || r_current == TaUseContexts.PerformedStudies )
+				if ( r_current == TaUseContexts.Unknown || r_current == TaUseContexts.PerformedStudies )
 					r_current = TaUseContexts.PreliminaryReportedStudies;
 				break;
 			case TaUseContexts.ReportedStudies:
-				if ( r_current == TaUseContexts.Undefined || r_current == TaUseContexts.PerformedStudies || r_current == TaUseContexts.PreliminaryReportedStudies )
+				if ( r_current == TaUseContexts.Unknown || r_current == TaUseContexts.PerformedStudies || r_current == TaUseContexts.PreliminaryReportedStudies )
 					r_current = TaUseContexts.ReportedStudies;
 				break;
 			}

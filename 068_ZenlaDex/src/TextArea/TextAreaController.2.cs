@@ -1066,7 +1066,7 @@ namespace ZenlaDex.TextArea
 			switch (e.Attribute)
 			{
 				// The value is cast to match the attribute; any other attribute is ignored.
-				case StudyUpdateAttributes.PacsStatus: UpdateStudyStatus(studies, (PacsStudyStatus)e.Value);
+				case StudyUpdateAttributes.Status: UpdateStudyStatus(studies, (PacsStudyStatus)e.Value);
 					break;
 				case StudyUpdateAttributes.PhysicianReadingStudy: RefreshRadiologist(studies, (string)e.Value);
 					break;
@@ -1362,7 +1362,7 @@ namespace ZenlaDex.TextArea
 		{
 			// Local events of any action, and additions from any source, move the selection to the
 			// item.
-			if (args.EventSource == StudyListLocation.Local || args.Action == StudyListAction.Add)
+			if (args.EventSource == StudyListLocation.Local || args.Action == StudyListAction.AddImage)
 			{
 				var localStudyListItem = (StudyListItem)args.ListItem;
 
@@ -1875,16 +1875,16 @@ namespace ZenlaDex.TextArea
         {
             switch (Action)
             {
-                case TextAreaExpanderResizeEventArgs.ExpanderResizeActions.ExpandOnly:
+                case TextAreaExpanderResizeEventArgs.ExpanderResizeActions.Maximize:
                     textAreaView.MaximizeXpander(Expander.ToString());
 
                     break;
-                case TextAreaExpanderResizeEventArgs.ExpanderResizeActions.MinimizeOnly:
+                case TextAreaExpanderResizeEventArgs.ExpanderResizeActions.Minimize:
 
                     textAreaView.MinimizeXpander(Expander.ToString());
 
                     break;
-                case TextAreaExpanderResizeEventArgs.ExpanderResizeActions.RestoreSplit:
+                case TextAreaExpanderResizeEventArgs.ExpanderResizeActions.Restore:
 
                     textAreaView.RestoreXpanders();
                     break;
@@ -2095,7 +2095,7 @@ namespace ZenlaDex.TextArea
 		{
 			if (study != null && study.GlobalStudyId != null)
 			{
-				Publish(new UpdateStudyAttributeEvent(study, StudyUpdateAttributes.PacsStatus, status));
+				Publish(new UpdateStudyAttributeEvent(study, StudyUpdateAttributes.Status, status));
 			}
 		}
 

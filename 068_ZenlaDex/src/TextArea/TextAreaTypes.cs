@@ -86,13 +86,9 @@ namespace ZenlaDex.TextArea
     public enum TaskType
     {
         StudyToRead,
-        StudyToDictate = StudyToRead,
         StudyToReadFromCD,
         ReportToSignOff,
         ViewOnly,
-
-        // Name the text area uses for the same task
-        StudyToDictate = StudyToRead
     }
 
     /// <summary>
@@ -129,11 +125,6 @@ namespace ZenlaDex.TextArea
     {
         Empty,
         RegularStudy,
-        NormalView = RegularStudy,
-        Display = RegularStudy,
         TeachingFile,
-        Unknown = Empty,
-        TEACHING_FILE_SCHEMA = TeachingFile,
-        ReportListViewSchema = TeachingFile
     }
 }

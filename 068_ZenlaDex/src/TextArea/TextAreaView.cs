@@ -1045,11 +1045,11 @@ namespace ZenlaDex.TextArea
                                 result = TaUseContexts.PerformedStudies;
                                 break;
                             case PacsStudyStatus.PartialPreliminaryReported:
-                            case PacsStudyStatus.Preliminaryreported:
+                            case PacsStudyStatus.Reported:
                                 result = TaUseContexts.PreliminaryReportedStudies;
                                 break;
                             case PacsStudyStatus.PartialFinalReported:
-                            case PacsStudyStatus.Finalreported:
+                            case PacsStudyStatus.Approved:
                                 result = TaUseContexts.ReportedStudies;
                                 break;
                             default:
@@ -1068,7 +1068,7 @@ namespace ZenlaDex.TextArea
 			Point halfway = Cursor.Position;
 			switch (location)
 			{
-				case ScriptCursorLocations.Highlights:
+				case ScriptCursorLocations.TextAreaHighlights:
 					if (xPanderHighlights != null)
 						halfway = LocationToScreen(xPanderHighlights);
 					break;
@@ -1080,11 +1080,11 @@ namespace ZenlaDex.TextArea
 					if (xPanderReport != null)
 						halfway = LocationToScreen(xPanderReport);
 					break;
-				case ScriptCursorLocations.Study:
+				case ScriptCursorLocations.TextAreaStudy:
 					if (xPanderStudy != null)
 						halfway = LocationToScreen(xPanderStudy);
 					break;
-				case ScriptCursorLocations.StudyList:
+				case ScriptCursorLocations.TextAreaStudyList:
 					if (xPanderStudyList != null)
 						halfway = LocationToScreen(xPanderStudyList);
 					break;

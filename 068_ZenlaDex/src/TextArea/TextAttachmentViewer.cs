@@ -101,15 +101,15 @@ namespace ZenlaDex.TextArea
 		{
 			switch(format)
 			{
-				case AttachmentFormat.Text:
+				case AttachmentFormat.TXT:
 				case AttachmentFormat.RTF:
 					return true;
 
 				case AttachmentFormat.PDF:
 				case AttachmentFormat.Image:
 				case AttachmentFormat.Video:
-				case AttachmentFormat.Binary:
-				case AttachmentFormat.Waveform:
+				case AttachmentFormat.BINARY:
+				case AttachmentFormat.Wav:
 				case AttachmentFormat.HL7:
 				default:
 					return false;

@@ -222,7 +222,7 @@ namespace ZenlaDex.TextArea
             this.Controls.Add(customText);
 
             // Set up the ToolTip and associate it with the custom URL TextBox
-            tooltip = new CustomToolTip(ToolTipType.Standard);
+            tooltip = new CustomToolTip(ToolTipType.Normal);
             tooltip.MaximumWidth = 400;
             tooltip.AutoPop = 30;
             tooltip.EnableTracking = true;
@@ -411,19 +411,19 @@ namespace ZenlaDex.TextArea
 
             // A TabLoadOption that matches none of these branches leaves the combo with no
             // selection.
-            if (searchConfiguration.TabLoadOption == TabLoadOptions.OnNavigateToTab)
+            if (searchConfiguration.TabLoadOption == TabLoadOptions.OnLoadStudy)
             {
                 loadTabCombo.SelectedItem = LanguageResources.LR.GetString("LR_TAB_NAVIGATE_ON_STUDY_CHANGE");
             }
-            else if (searchConfiguration.TabLoadOption == TabLoadOptions.OnSelectTab)
+            else if (searchConfiguration.TabLoadOption == TabLoadOptions.OnClick)
             {
                 loadTabCombo.SelectedItem = LanguageResources.LR.GetString("LR_TAB_NAVIGATE_ON_TAB_SELECTION");
             }
-            else if (searchConfiguration.TabLoadOption == TabLoadOptions.OnStartUp)
+            else if (searchConfiguration.TabLoadOption == TabLoadOptions.OnShow)
             {
                 loadTabCombo.SelectedItem = LanguageResources.LR.GetString("LR_TAB_NAVIGATE_ON_STARTUP");
             }
-            else if (searchConfiguration.TabLoadOption == TabLoadOptions.OnPatientChange)
+            else if (searchConfiguration.TabLoadOption == TabLoadOptions.OnLoadPatient)
             {
                 loadTabCombo.SelectedItem = LanguageResources.LR.GetString("LR_TAB_NAVIGATE_ON_PATIENT_CHANGE");
             }
@@ -555,19 +555,19 @@ namespace ZenlaDex.TextArea
             // no matching caption, ToString here would throw.
             if (loadTabCombo.SelectedItem.ToString() == LanguageResources.LR.GetString("LR_TAB_NAVIGATE_ON_STUDY_CHANGE"))
             {
-                searchConfiguration.TabLoadOption = TabLoadOptions.OnNavigateToTab;
+                searchConfiguration.TabLoadOption = TabLoadOptions.OnLoadStudy;
             }
             else if (loadTabCombo.SelectedItem.ToString() == LanguageResources.LR.GetString("LR_TAB_NAVIGATE_ON_TAB_SELECTION"))
             {
-                searchConfiguration.TabLoadOption = TabLoadOptions.OnSelectTab;
+                searchConfiguration.TabLoadOption = TabLoadOptions.OnClick;
             }
             else if (loadTabCombo.SelectedItem.ToString() == LanguageResources.LR.GetString("LR_TAB_NAVIGATE_ON_STARTUP"))
             {
-                searchConfiguration.TabLoadOption = TabLoadOptions.OnStartUp;
+                searchConfiguration.TabLoadOption = TabLoadOptions.OnShow;
             }
             else if (loadTabCombo.SelectedItem.ToString() == LanguageResources.LR.GetString("LR_TAB_NAVIGATE_ON_PATIENT_CHANGE"))
             {
-                searchConfiguration.TabLoadOption = TabLoadOptions.OnPatientChange;
+                searchConfiguration.TabLoadOption = TabLoadOptions.OnLoadPatient;
             }
 
             searchConfiguration.CustomUrl = customText.Text;

@@ -132,7 +132,7 @@ namespace ZenlaDex.ColumnSelector
             Font = GuiFonts.NormalRegular(this);
 
 
-            toolTip = new CustomToolTip(ToolTipType.BALLOON);
+            toolTip = new CustomToolTip(ToolTipType.Balloon);
             toolTip.Initial = 1000;
             toolTip.AutoPop = 3;
             toolTip.EnableTracking = false;

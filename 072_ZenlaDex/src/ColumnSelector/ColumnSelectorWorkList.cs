@@ -93,7 +93,7 @@ namespace ZenlaDex.ColumnSelector
                 return;
 
             // get the data from the static cache            
-            object obj = StaticDataCache.Instance.GetData(StaticDataTypes.ALL_AVAILABLE_COLUMNS);
+            object obj = StaticDataCache.Instance.GetData(StaticDataTypes.AvailableColumns);
             if (obj != null)
             {
                 AvailableColumnsData data = obj as AvailableColumnsData;
@@ -288,7 +288,7 @@ namespace ZenlaDex.ColumnSelector
         /// </summary>
         private void staticDataCache_getUpdatedData(object sender, StaticDataTypes type, ref object updatedData)
         {
-            if (type == StaticDataTypes.ALL_AVAILABLE_COLUMNS)
+            if (type == StaticDataTypes.AvailableColumns)
                 updatedData = QueryWebServiceForColumns();
         }
 

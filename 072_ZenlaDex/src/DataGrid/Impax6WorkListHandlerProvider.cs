@@ -19,7 +19,7 @@ namespace ZenlaDex.DataGrid
 		public Impax6WorkListHandlerProvider() : base()
 		{
 			// Data Type Worklist Format - string
-			DataTypesWorkListFormat DataTypeString = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.DATATYPE_STRING);
+			DataTypesWorkListFormat DataTypeString = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.String);
 			// Name columns use the string data-type format.
 			RegisterHandler("patient.patient_name",					DataTypeString);
 			RegisterHandler("study.referring_physician_name",		DataTypeString);
@@ -40,14 +40,14 @@ namespace ZenlaDex.DataGrid
 			RegisterHandler("patient.patient_birth_date",			DataTypeDateTime);
 
 			// Data Type Worklist Format - Time
-			DataTypesWorkListFormat DataTypeTime = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.DATATYPE_TIME);
+			DataTypesWorkListFormat DataTypeTime = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.Time);
 			RegisterHandler("study.study_time",						DataTypeTime);
 			RegisterHandler("study.StudyTime",						DataTypeTime);
 			RegisterHandler("StudyTime",							DataTypeTime);
 
 
 			// PriorityID Worklist Format
-			DataTypesWorkListFormat DataTypePriorityID = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.DATATYPE_PRIORITYID);
+			DataTypesWorkListFormat DataTypePriorityID = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.Priority);
 			// Both the bare and the study-qualified PriorityID names share one handler.
 			RegisterHandler("PriorityID", DataTypePriorityID);
 			RegisterHandler("study.PriorityID", DataTypePriorityID);
@@ -55,7 +55,7 @@ namespace ZenlaDex.DataGrid
 
 
 			// Data Type Worklist Format - uint
-			DataTypesWorkListFormat DataTypeUInt = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.DATATYPE_UINT);
+			DataTypesWorkListFormat DataTypeUInt = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.Integer);
 			RegisterHandler("static_study.sort_order",				DataTypeUInt);
 			RegisterHandler("study.study_ref",						DataTypeUInt);
 
@@ -65,7 +65,7 @@ namespace ZenlaDex.DataGrid
 			RegisterHandler("patient.patient_id",					IdentityFormat);
 
 			// Data Type Worklist Format - patient sex
-			DataTypesWorkListFormat DataTypeSex = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.DATATYPE_SEX);
+			DataTypesWorkListFormat DataTypeSex = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.Sex);
 			RegisterHandler("patient.patient_sex",					DataTypeSex);
 
 			DataTypesWorkListFormat DataTypeYesNo = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.DATATYPE_YESNO);

@@ -165,7 +165,7 @@ namespace ZenlaDex.DataGrid
 
             // Remote studies and studies on CD are exempt from the view-right check. Every other
             // unauthorized study stops here with NotAuthorized.
-            if (avail != StudyAvailability.Remote
+            if (avail != StudyAvailability.RemoteNeedsRetrieve
                 && !study.StudyIsOnCD 
                 && !authorized)
             {
@@ -210,7 +210,7 @@ namespace ZenlaDex.DataGrid
             // The cell's previous value carries ViewableInView or VIEWABLE across repaints,
             // because this method never produces those states itself. A non-ViewState value is
             // treated as None.
-            ViewState state = ViewState.None;
+            ViewState state = ViewState.Blank;
             if (ea.CellValue is ViewState)
                 state = (ViewState)ea.CellValue;
             
@@ -220,7 +220,7 @@ namespace ZenlaDex.DataGrid
             // does. Retrieving_currently always pairs with the "retrieving" tooltip.
             switch (avail)
             {
-                case StudyAvailability.Online:
+                case StudyAvailability.Available:
                     // For Online studies, BestLocation picks which store the images would be
                     // fetched from. While a fetch is running, each store shows its own retrieving
                     // icon.
@@ -243,7 +243,7 @@ namespace ZenlaDex.DataGrid
                             else
                             {
                                 ea.CellImage = nearlineRetrieveImage;
-                                ea.CellValue = ViewState.Retrieving_currently;
+                                ea.CellValue = ViewState.Retrieving;
                                 ea.CellToolTip = LR.GetString("LR_RETRIEVING_IMAGES");
                             }
                             break;
@@ -258,7 +258,7 @@ namespace ZenlaDex.DataGrid
                             else
                             {
                                 ea.CellImage = pacsRetrieveImage;
-                                ea.CellValue = ViewState.Retrieving_currently;
+                                ea.CellValue = ViewState.Retrieving;
                                 ea.CellToolTip = LR.GetString("LR_RETRIEVING_IMAGES");
                             }
                             break;
@@ -276,7 +276,7 @@ namespace ZenlaDex.DataGrid
                             else
                             {
                                 ea.CellImage = hsmRetrieveImage;
-                                ea.CellValue = ViewState.Retrieving_currently;
+                                ea.CellValue = ViewState.Retrieving;
                                 ea.CellToolTip = LR.GetString("LR_RETRIEVING_IMAGES");
                             }
                             break;
@@ -291,7 +291,7 @@ namespace ZenlaDex.DataGrid
                             else
                             {
                                 ea.CellImage = offlineRetrieveImage;
-                                ea.CellValue = ViewState.Retrieving_currently;
+                                ea.CellValue = ViewState.Retrieving;
                                 ea.CellToolTip = LR.GetString("LR_RETRIEVING_IMAGES");
                             }
                             break;
@@ -325,18 +325,18 @@ namespace ZenlaDex.DataGrid
                     else
                     {
                         ea.CellImage = preparingImage;
-                        ea.CellValue = ViewState.Retrieving_currently;
+                        ea.CellValue = ViewState.Retrieving;
                         ea.CellToolTip = LR.GetString("LR_RETRIEVING_IMAGES");
                     }
                     break;
-                case StudyAvailability.NotInCache:
+                case StudyAvailability.NeedsRetrieve:
                     // The retrieving icon appears here only when the study is also remote. A local
                     // study that is being retrieved falls through to the viewer-state checks
                     // below.
                     if (isRetrieving && study.IsRemote)
                     {
                         ea.CellImage = notInViewRetrievingImage;
-                        ea.CellValue = ViewState.Retrieving_currently;
+                        ea.CellValue = ViewState.Retrieving;
                         ea.CellToolTip = LR.GetString("LR_RETRIEVING_IMAGES");
                     }
                     else
@@ -347,7 +347,7 @@ namespace ZenlaDex.DataGrid
                             ea.CellValue = state;
                             ea.CellToolTip = LR.GetString("LR_IMAGES_BEING_VIEWED");
                         }
-                        else if (state == ViewState.VIEWABLE)
+                        else if (state == ViewState.Viewable)
                         {
                             ea.CellImage = viewableImage;
                             ea.CellValue = state;
@@ -372,7 +372,7 @@ namespace ZenlaDex.DataGrid
                         ea.CellValue = state;
                         ea.CellToolTip = LR.GetString("LR_IMAGES_BEING_VIEWED");
                     }
-                    else if (state == ViewState.VIEWABLE)
+                    else if (state == ViewState.Viewable)
                     {
                         ea.CellImage = viewableImage;
                         ea.CellValue = state;
@@ -381,7 +381,7 @@ namespace ZenlaDex.DataGrid
                     else
                     {
                         ea.CellImage = pacsImage;
-                        ea.CellValue = ViewState.PACS;
+                        ea.CellValue = ViewState.PacsImage;
                         ea.CellToolTip = LR.GetString("LR_OPEN_IMAGES");
                     }
                     break;
@@ -400,11 +400,11 @@ namespace ZenlaDex.DataGrid
                         else
                         {
                             ea.CellImage = inViewRetrievingImage;
-                            ea.CellValue = ViewState.Retrieving_currently;
+                            ea.CellValue = ViewState.Retrieving;
                             ea.CellToolTip = LR.GetString("LR_RETRIEVING_IMAGES");
                         }
                     }
-                    else if (state == ViewState.VIEWABLE)
+                    else if (state == ViewState.Viewable)
                     {
                         if (!isRetrieving)
                         {
@@ -417,7 +417,7 @@ namespace ZenlaDex.DataGrid
                             // VIEWABLE uses the in-view retrieving icon here, like ViewableInView,
                             // not the not-in-view one.
                             ea.CellImage = inViewRetrievingImage;
-                            ea.CellValue = ViewState.Retrieving_currently;
+                            ea.CellValue = ViewState.Retrieving;
                             ea.CellToolTip = LR.GetString("LR_RETRIEVING_IMAGES");
                         }
                     }
@@ -432,12 +432,12 @@ namespace ZenlaDex.DataGrid
                         else
                         {
                             ea.CellImage = notInViewRetrievingImage;
-                            ea.CellValue = ViewState.Retrieving_currently;
+                            ea.CellValue = ViewState.Retrieving;
                             ea.CellToolTip = LR.GetString("LR_RETRIEVING_IMAGES");
                         }
                     }
                     break;
-                case StudyAvailability.Remote:
+                case StudyAvailability.RemoteNeedsRetrieve:
                     // For Remote studies, a running retrieval wins over any viewer state. When no
                     // retrieval is running, viewer state is kept, and otherwise a remote fetch is
                     // offered.
@@ -449,7 +449,7 @@ namespace ZenlaDex.DataGrid
                             ea.CellValue = state;
                             ea.CellToolTip = LR.GetString("LR_IMAGES_BEING_VIEWED");
                         }
-                        else if (state == ViewState.VIEWABLE)
+                        else if (state == ViewState.Viewable)
                         {
                             ea.CellImage = viewableImage;
                             ea.CellValue = state;
@@ -465,7 +465,7 @@ namespace ZenlaDex.DataGrid
                     else
                     {
                         ea.CellImage = notInViewRetrievingImage;
-                        ea.CellValue = ViewState.Retrieving_currently;
+                        ea.CellValue = ViewState.Retrieving;
                         ea.CellToolTip = LR.GetString("LR_RETRIEVING_IMAGES");
                     }
                     break;

@@ -556,7 +556,7 @@ namespace ZenlaDex.DataGrid
 					    pacsStatusTag = "study.PacsStatus"; // worklist specific string - used to update grid
 
                         wlColumnTag = "study.status";
-					    newValue = ZenlaDex.Framework.Utilities.FormatData(DataTypes.STUDY_STATUS, "study.status",    // format for appropriate column
+					    newValue = ZenlaDex.Framework.Utilities.FormatData(DataTypes.PacsStatusCode, "study.status",    // format for appropriate column
 						    PACSStudyStatusElement.GetElement(statusToSet).DatabaseValue);
 						
 					    break;
@@ -580,7 +580,7 @@ namespace ZenlaDex.DataGrid
 					    pacsStatusTag = "study.PriorityID"; // worklist specific string - used to update grid
 
                         wlColumnTag = "study.study_priority_id";
-					    newValue = ZenlaDex.Framework.Utilities.FormatData(DataTypes.PRIORITY, "study.study_priority_id", // format for appropriate column
+					    newValue = ZenlaDex.Framework.Utilities.FormatData(DataTypes.Priority, "study.study_priority_id", // format for appropriate column
 						    priorityToSet);
 
 					    break;
@@ -592,7 +592,7 @@ namespace ZenlaDex.DataGrid
                         UpdateRowCells(row, studyToUpdate);
 
 					    return true;
-				    case StudyUpdateAttributes.Physician:
+				    case StudyUpdateAttributes.PhysicianReadingStudy:
                         wlColumnTag = "study.name_of_physicians_reading_study";
 					    pacsStatusTag = "study.PhysicianReadingStudy"; // worklist specific string - used to update grid
 					    // A null physician is written as an empty string to both the cell and the
@@ -666,7 +666,7 @@ namespace ZenlaDex.DataGrid
                                 case StudyUpdateAttributes.Priority:
                                     studyListItem.ColumnData["study.study_priority_id"] = priorityToSet;
                                     break;
-                                case StudyUpdateAttributes.Physician:
+                                case StudyUpdateAttributes.PhysicianReadingStudy:
                                     studyListItem.ColumnData["study.name_of_physicians_reading_study"] = newPhysicianValue;
                                     break;
                                 default:
@@ -682,7 +682,7 @@ namespace ZenlaDex.DataGrid
                             {
                                 switch (attribute)
                                 {
-                                    case StudyUpdateAttributes.Physician:
+                                    case StudyUpdateAttributes.PhysicianReadingStudy:
                                         ris.StudyInfo.PhysicianReadingStudy = newPhysicianValue;
                                         break;
                                     default:

@@ -76,10 +76,6 @@ namespace ZenlaDex.DataGrid
 			None = 0,
 			ContentsVisible = 1,
 			FillColumns = 2,
-
-			// Names the display and text area use for the same kinds
-			ResizeAll = FillColumns,
-			ResizeDataWidth = ContentsVisible
 		}
 
 		private enum GroupingStudyListItems
@@ -585,7 +581,7 @@ namespace ZenlaDex.DataGrid
 							}
 							else
 							{
-								if (status != PacsStudyStatus.NEW)
+								if (status != PacsStudyStatus.New)
 								{
 									this[row, "study.Relevancy"] = LR.GetString("LR_PRIOR");
 								}

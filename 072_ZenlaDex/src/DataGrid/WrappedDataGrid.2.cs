@@ -87,7 +87,7 @@ namespace ZenlaDex.DataGrid
 
 		private bool groupingOn = true;
 		private WorkListItemDragContents allSelectedDragItems = new WorkListItemDragContents();
-		private CustomToolTip cellToolTip = new CustomToolTip(ToolTipType.BalloonWindow);
+		private CustomToolTip cellToolTip = new CustomToolTip(ToolTipType.Balloon);
 		private string cellTooltipText = "";
 
 		private Point CurrentPoint = new Point(0, 0);
@@ -540,7 +540,7 @@ namespace ZenlaDex.DataGrid
 			revertImageList.Images.Add(revertImage);
 
 			tooltipTable = new Hashtable();
-			toolTip = new CustomToolTip(ToolTipType.BalloonWindow)
+			toolTip = new CustomToolTip(ToolTipType.Balloon)
 			                  {
 			                  	EnableTracking = true,
 			                  	MaximumWidth = 450,

@@ -318,10 +318,10 @@
 			List<IWorkListItem> itemList = new List<IWorkListItem>();
 			switch (flag)
 			{
-				case GetWorklistFlags.All:
+				case GetWorklistFlags.AllItems:
 					itemList = this.GetDataItems();
 					break;
-				case GetWorklistFlags.SelectedOnly:
+				case GetWorklistFlags.AllSelected:
 					itemList = this.GetSelectedItems();
 					break;
 				case GetWorklistFlags.PriorityGroupingRulePriorityFunction:

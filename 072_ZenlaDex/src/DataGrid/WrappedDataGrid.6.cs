@@ -514,7 +514,7 @@ namespace ZenlaDex.DataGrid
                 // pass, so it stays None afterwards.
                 if (currentPriorityGroupingState.WorklistRef == -1979L
                     && worklistType.IsRis()
-                    && workingSortColumns.GroupingType == SortColumns.GroupingTypes.PriorityGroupingState)
+                    && workingSortColumns.GroupingType == SortColumns.GroupingTypes.PriorityGrouping)
                 {
                     // Force No Grouping if Radiologist worklist is selected
                     workingSortColumns.GroupingType = SortColumns.GroupingTypes.None;
@@ -523,7 +523,7 @@ namespace ZenlaDex.DataGrid
                 // With "None" selected, rows are still grouped by patient.
                 if (workingSortColumns.GroupingType == SortColumns.GroupingTypes.None)
                     GroupByPatientId();
-                else if (workingSortColumns.GroupingType == SortColumns.GroupingTypes.FirstSortedColumn)
+                else if (workingSortColumns.GroupingType == SortColumns.GroupingTypes.FirstSortColumn)
                 {
                     // Patient id columns use patient grouping, not plain value grouping.
                     if (workingSortColumns.GetFirstVisibleSortColumn().Name == "patient.patient_id" ||
@@ -534,11 +534,11 @@ namespace ZenlaDex.DataGrid
                         GroupByColumnData(GetColIndex(workingSortColumns.GetFirstVisibleSortColumn().Name));
 
                 }
-                else if (workingSortColumns.GroupingType == SortColumns.GroupingTypes.PriorityGroupingState)
+                else if (workingSortColumns.GroupingType == SortColumns.GroupingTypes.PriorityGrouping)
                 {
                     GroupByColumnData(GetColIndex("PriorityGroupingOrdinal"));
                 }
-				else if (workingSortColumns.GroupingType == SortColumns.GroupingTypes.AdmissionId) //Group by Admission Id
+				else if (workingSortColumns.GroupingType == SortColumns.GroupingTypes.AdmissionID) //Group by Admission Id
 				{
 					GroupByStudyListItem(GroupingStudyListItems.AdmissionID);
 				}
@@ -550,7 +550,7 @@ namespace ZenlaDex.DataGrid
 				{
 					GroupByStudyListItem(GroupingStudyListItems.PlacerOrderNumber);
 				}
-				else if (workingSortColumns.GroupingType == SortColumns.GroupingTypes.RequestId) //Group by Request ID
+				else if (workingSortColumns.GroupingType == SortColumns.GroupingTypes.RequestID) //Group by Request ID
 				{
 					GroupByStudyListItem(GroupingStudyListItems.RequestID);
 				}
@@ -582,7 +582,7 @@ namespace ZenlaDex.DataGrid
                 // that row's View cell is reset too.
                 for (int i = 1; i < Rows.Count; i++)
                 {
-                    this[i, Cols["View"].Index] = ViewState.NoState;
+                    this[i, Cols["View"].Index] = ViewState.Blank;
                 }
             }
         }
@@ -613,7 +613,7 @@ namespace ZenlaDex.DataGrid
             if (viewStateValue is ViewState)
                 return (ViewState) viewStateValue;
             else
-                return ViewState.NoState;
+                return ViewState.Blank;
         }
 
         public bool IsItemViewable(IWorkListItem item)
@@ -673,12 +673,12 @@ namespace ZenlaDex.DataGrid
                 {
                     if (base.Cols["View"] != null)
                     {
-                        this[row, Cols["View"].Index] = ViewState.NoState;
+                        this[row, Cols["View"].Index] = ViewState.Blank;
                     }
 
                     if (pacsStudy != null)
                     {
-                        pacsStudy.ViewState = ViewState.NoState;
+                        pacsStudy.ViewState = ViewState.Blank;
                     }
                 }
 
@@ -717,12 +717,12 @@ namespace ZenlaDex.DataGrid
                 {
                     if (base.Cols["View"] != null)
                     {
-                        this[row, Cols["View"].Index] = ViewState.NoState;
+                        this[row, Cols["View"].Index] = ViewState.Blank;
                     }
 
                     if (pacsStudy != null)
                     {
-                        pacsStudy.ViewState = ViewState.NoState;
+                        pacsStudy.ViewState = ViewState.Blank;
                     }
                 }
 

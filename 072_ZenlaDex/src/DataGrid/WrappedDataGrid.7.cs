@@ -492,7 +492,7 @@ namespace ZenlaDex.DataGrid
                 {
                     // On the Cycle worklist grouping cannot be toggled, so the flag is only
                     // synchronised with the caption state.
-                    if (worklistType == WorkListTypes.Cycle)
+                    if (worklistType == WorkListTypes.PersonalCycle)
                     {
                         // The grouping icon is locked in the ON state on the Personal Cycle worklist
                         groupingEnabled = groupingOn;
@@ -550,7 +550,7 @@ namespace ZenlaDex.DataGrid
                 if (allowGrouping && CurrentMouseInfo.Row == 0 && Cols[CurrentMouseInfo.Column].Name == "Group" && !resizingColumn)
                 {
                     // On Cycle the grouping menu appears only while grouping is on.
-                    if (worklistType != WorkListTypes.Cycle || (worklistType == WorkListTypes.Cycle && groupingOn))
+                    if (worklistType != WorkListTypes.PersonalCycle || (worklistType == WorkListTypes.PersonalCycle && groupingOn))
                     {
                         if (currentPriorityGroupingState.WorklistRef == -1979L)
                         {
@@ -563,17 +563,17 @@ namespace ZenlaDex.DataGrid
                         {
                             if (workingSortColumns.GroupingType == SortColumns.GroupingTypes.PriorityGrouping)
                             {
-                                workingSortColumns.GroupingType = SortColumns.GroupingTypes.ByPatient;
+                                workingSortColumns.GroupingType = SortColumns.GroupingTypes.PatientID;
                             };
                         }
 
-                        groupByFirstSortColumnItem.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.ByFirstSort;
-                        groupByPatientItem.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.ByPatient;
+                        groupByFirstSortColumnItem.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.FirstSortColumn;
+                        groupByPatientItem.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.PatientID;
                         groupByPriorityGroupingItem.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.PriorityGrouping;
-                        groupByAdmissionID.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.ByAdmissionID;
-                        groupByRequestID.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.ByRequestID;
-                        groupByFillerOrderNumber.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.ByFillerOrder;
-                        groupByPlacerOrderNumber.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.ByPlacerOrder;
+                        groupByAdmissionID.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.AdmissionID;
+                        groupByRequestID.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.RequestID;
+                        groupByFillerOrderNumber.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.FillerOrderNumber;
+                        groupByPlacerOrderNumber.Checked = workingSortColumns.GroupingType == SortColumns.GroupingTypes.PlacerOrderNumber;
 
                         groupsDefaultExpanded.Checked = workingSortColumns.GroupsDefaultExpanded;
                         groupsShowCounts.Checked = workingSortColumns.GroupsShowCounts;
@@ -664,37 +664,37 @@ namespace ZenlaDex.DataGrid
 
         private void groupByPatientItem_Click(object sender, EventArgs e)
         {
-            workingSortColumns.GroupingType = SortColumns.GroupingTypes.ByPatient;
+            workingSortColumns.GroupingType = SortColumns.GroupingTypes.PatientID;
             TurnOnGrouping();
         }
 
         private void groupByFirstSortColumnItem_Click(object sender, EventArgs e)
         {
-            workingSortColumns.GroupingType = SortColumns.GroupingTypes.ByFirstSort;
+            workingSortColumns.GroupingType = SortColumns.GroupingTypes.FirstSortColumn;
             TurnOnGrouping();
         }
 
         private void groupByPlacerOrderNumber_Click(object sender, EventArgs e)
         {
-            workingSortColumns.GroupingType = SortColumns.GroupingTypes.ByPlacerOrder;
+            workingSortColumns.GroupingType = SortColumns.GroupingTypes.PlacerOrderNumber;
             TurnOnGrouping();
         }
 
         private void groupByFillerOrderNumber_Click(object sender, EventArgs e)
         {
-            workingSortColumns.GroupingType = SortColumns.GroupingTypes.ByFillerOrder;
+            workingSortColumns.GroupingType = SortColumns.GroupingTypes.FillerOrderNumber;
             TurnOnGrouping();
         }
 
         private void groupByAdmissionID_Click(object sender, EventArgs e)
         {
-            workingSortColumns.GroupingType = SortColumns.GroupingTypes.ByAdmissionID;
+            workingSortColumns.GroupingType = SortColumns.GroupingTypes.AdmissionID;
             TurnOnGrouping();
         }
 
         private void groupByRequestID_Click(object sender, EventArgs e)
         {
-            workingSortColumns.GroupingType = SortColumns.GroupingTypes.ByRequestID;
+            workingSortColumns.GroupingType = SortColumns.GroupingTypes.RequestID;
             TurnOnGrouping();
         }
 
@@ -846,7 +846,7 @@ namespace ZenlaDex.DataGrid
         {
             // Only the Cycle worklist reports sort updates, and not while those updates are
             // suppressed.
-            if (fb != null && WorklistType == WorkListTypes.Cycle && !suppressPersonalCycleUpdates)
+            if (fb != null && WorklistType == WorkListTypes.PersonalCycle && !suppressPersonalCycleUpdates)
             {
                 fb(this);
             }

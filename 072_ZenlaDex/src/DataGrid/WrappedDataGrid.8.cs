@@ -36,7 +36,7 @@ namespace ZenlaDex.DataGrid
         private void ValidatePriorityGroupingColumns()
         {
             ArrayList requiredColumns = this.BuildPriorityGroupingColumns();
-            if (worklistType == WorkListTypes.PersonalCycleList)
+            if (worklistType == WorkListTypes.PersonalCycle)
             {
                 // A clone is stored, so the configuration does not share the list that this method
                 // goes on to walk.

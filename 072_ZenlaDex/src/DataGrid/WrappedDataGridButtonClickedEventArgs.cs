@@ -23,10 +23,6 @@ namespace ZenlaDex.DataGrid
         {
             NotViewing, Adding, Viewing,
 
-            // Names the display and text area use for the same actions
-            AddStudy = Adding,
-            View = Viewing,
-            Undefined = NotViewing,
             // Actions no member above means
             ViewDouble = 3,
             Edit = 4,

@@ -325,7 +325,7 @@ namespace ZenlaDex.QC
                     break;
 
                 // failure
-                case FixUpStudyStatus.WebServiceFailed:
+                case FixUpStudyStatus.Failed:
 
                     log.Error("quickFixupView_OnQuickFixup(): quick fixup WebService failed.  uid: "
                         + (study as WorkListItem).GlobalStudyId.StudyUid);
@@ -383,7 +383,7 @@ namespace ZenlaDex.QC
                     break;
 
                 // we were unable to fix up a study - we'll display an error at the bottom
-                case FixUpStudyStatus.WebServiceFailed:
+                case FixUpStudyStatus.Failed:
                     log.Error("FixupController_OnFixup(): could not fixup study");
                     showUnknownError = true;
                     break;
@@ -557,7 +557,7 @@ namespace ZenlaDex.QC
                     }
                     break;
 
-                case FixUpStudyStatus.WebServiceFailed:
+                case FixUpStudyStatus.Failed:
                     log.Error("CheckSplitStatus(): split failed");
                     GenericDialog.Show(QcDialog, LR.GetString("LR_SPLIT_STUDY_FAILED"),
                         LR.GetString("LR_SPLIT"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Information);
@@ -568,7 +568,7 @@ namespace ZenlaDex.QC
                 case FixUpStudyStatus.WebServiceInvalidInput:
                     break;
 
-                case FixUpStudyStatus.WebServiceTimedOut:
+                case FixUpStudyStatus.TimedOut:
                     log.Error("CheckSplitStatus(): split timed out");
                     GenericDialog.Show(QcDialog, LR.GetString("LR_LONG_RUNNING_OPERATION"),
                         LR.GetString("LR_SPLIT"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Information);
@@ -735,7 +735,7 @@ namespace ZenlaDex.QC
                     }
                     break;
 
-                case FixUpStudyStatus.WebServiceFailed:
+                case FixUpStudyStatus.Failed:
                     log.Error("segmentDetailDialog_OnSegmentStudy(): segment failed");
                     GenericDialog.Show(segmentDetailDialog,LR.GetString("LR_SEGMENT_FAILED"),
                         LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Warning);
@@ -745,7 +745,7 @@ namespace ZenlaDex.QC
                 case FixUpStudyStatus.WebServiceInvalidInput:
                     break;
 
-                case FixUpStudyStatus.WebServiceTimedOut:
+                case FixUpStudyStatus.TimedOut:
                     log.Error("segmentDetailDialog_OnSegmentStudy(): segment timed out");
                     GenericDialog.Show(segmentDetailDialog, LR.GetString("LR_LONG_RUNNING_OPERATION"),
                         LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Information);

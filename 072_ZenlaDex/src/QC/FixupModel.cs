@@ -123,11 +123,11 @@ namespace ZenlaDex.QC
 			{
 				log.Debug("PerformMerge: merging: " + studiesToMerge.Length + "studies into study with uid: " + studyToMergeInto.StudyUid);
 				GlobalStudyId result = studyOpsWebService.MergeStudies(studiesToMerge, studyToMergeInto);
-				mergeStatus = result != null ? MergeStatus.OK : MergeStatus.Failed;
+				mergeStatus = result != null ? MergeStatus.Success : MergeStatus.Failed;
 			}
 			catch (SoapProxyBaseException ex)
 			{
-                if (ex.ExceptionType == SoapProxyBaseException.ExceptionTypes.TimeoutException)
+                if (ex.ExceptionType == SoapProxyBaseException.ExceptionTypes.TimeOut)
                 {
                     ExceptionLogger.LogException(ex, "PerformMerge: The perform merge call to the app server has timed out.", true, true);
                     mergeStatus = MergeStatus.TimedOut;
@@ -170,7 +170,7 @@ namespace ZenlaDex.QC
 				ExceptionLogger.LogException(ex, "PerformFixup: could not fix up study", true, true);
 			}
 
-			return FixUpStudyStatus.FixupFailed;
+			return FixUpStudyStatus.Failed;
 		}
 
 		/// <summary>
@@ -197,7 +197,7 @@ namespace ZenlaDex.QC
 				ExceptionLogger.LogException(ex, "PerformQuickFixup: could not quick fix", true, true);
 			}
 
-			return FixUpStudyStatus.FixupFailed;
+			return FixUpStudyStatus.Failed;
 		}
 
 		/// <summary>
@@ -240,21 +240,21 @@ namespace ZenlaDex.QC
 			}
 			catch (SoapProxyBaseException ex)
 			{
-				if (SoapProxyBaseException.ExceptionTypes.TimeoutException == ex.ExceptionType)
+				if (SoapProxyBaseException.ExceptionTypes.TimeOut == ex.ExceptionType)
 				{
 					ExceptionLogger.LogException(ex, "PerformSplitStudy threw a TimeOut exception", true, true);
-					return FixUpStudyStatus.Timeout;
+					return FixUpStudyStatus.TimedOut;
 				}
 				else
 				{
 					ExceptionLogger.LogException(ex, "PerformSplitStudy threw a SoapProxyBaseException", true, true);
-					return FixUpStudyStatus.FixupFailed;
+					return FixUpStudyStatus.Failed;
 				}
 			}
 			catch (Exception ex)
 			{
                 ExceptionLogger.LogException(ex, "PerformSplitStudy threw an exception", true, true);
-				return FixUpStudyStatus.FixupFailed;
+				return FixUpStudyStatus.Failed;
 			}
 		}
 
@@ -285,21 +285,21 @@ namespace ZenlaDex.QC
 			}
 			catch (SoapProxyBaseException ex)
 			{
-				if (SoapProxyBaseException.ExceptionTypes.TimeoutException == ex.ExceptionType)
+				if (SoapProxyBaseException.ExceptionTypes.TimeOut == ex.ExceptionType)
 				{
 					ExceptionLogger.LogException(ex, "SplitStudyNoOrder threw a TimeOut exception", true, true);
-					return FixUpStudyStatus.Timeout;
+					return FixUpStudyStatus.TimedOut;
 				}
 				else
 				{
 					ExceptionLogger.LogException(ex, "SplitStudyNoOrder threw a SoapProxyBaseException", true, true);
-					return FixUpStudyStatus.FixupFailed;
+					return FixUpStudyStatus.Failed;
 				}
 			}
 			catch (Exception ex)
 			{
                 ExceptionLogger.LogException(ex, "SplitStudyNoOrder threw an exception", true, true);
-				return FixUpStudyStatus.FixupFailed;
+				return FixUpStudyStatus.Failed;
 			}
 		}
 
@@ -312,21 +312,21 @@ namespace ZenlaDex.QC
 			}
 			catch (SoapProxyBaseException ex)
 			{
-				if (SoapProxyBaseException.ExceptionTypes.TimeoutException == ex.ExceptionType)
+				if (SoapProxyBaseException.ExceptionTypes.TimeOut == ex.ExceptionType)
 				{
 					ExceptionLogger.LogException(ex, "SplitSegment threw a TimeOut exception", true, true);
-					return FixUpStudyStatus.Timeout;
+					return FixUpStudyStatus.TimedOut;
 				}
 				else
 				{
 					ExceptionLogger.LogException(ex, "SplitSegment threw a SoapProxyBaseException", true, true);
-					return FixUpStudyStatus.FixupFailed;
+					return FixUpStudyStatus.Failed;
 				}
 			}
 			catch (Exception ex)
 			{
                 ExceptionLogger.LogException(ex, "SplitSegment threw an exception", true, true);
-				return FixUpStudyStatus.FixupFailed;
+				return FixUpStudyStatus.Failed;
 			}
 		}
 

@@ -4,5 +4,5 @@ namespace ZenlaDex.QC
     /// Result of a merge; TimedOut is separate from Failed because the merge may still finish
     /// later.
     /// </summary>
-    public enum MergeStatus { Success, Failed, TimedOut, OK = Success };
+    public enum MergeStatus { Success, Failed, TimedOut};
 }

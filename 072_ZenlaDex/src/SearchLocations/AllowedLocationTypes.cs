@@ -19,12 +19,6 @@ namespace ZenlaDex.SearchLocations
         /// </summary>
         EnterpriseLocation = 1 | 4,
         // names other parts use for the same location types
-        Local = SystemLocation,
-        GeneralPacsService = SystemLocation,
-        CDRom = LocalCDs,
-        Remote = RemotePacs,
-        AnyPacsService = RemotePacs,
-        MIMService = EnterpriseLocation,
         All = SystemLocation | LocalCDs | RemotePacs,
     }
 }

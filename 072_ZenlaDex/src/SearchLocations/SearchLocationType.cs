@@ -9,8 +9,5 @@ namespace ZenlaDex.SearchLocations
     {
         CdQuery = 1,
         PacsQuery = 2,
-        // names other parts use for the CD / local drive query
-        CD = CdQuery,
-        LocalDrive = CdQuery
     }
 }

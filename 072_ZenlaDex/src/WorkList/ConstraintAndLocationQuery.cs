@@ -43,9 +43,9 @@ namespace ZenlaDex.WorkList
 			// A missing location or an AeRef of 0 or less means a local query; any positive AeRef
 			// makes it remote.
 			if (location == null || location.AeRef <= 0)
-				commandType = CommandType.LocalType;
+				commandType = CommandType.SYSTEM;
 			else
-				commandType = CommandType.RemoteType;
+				commandType = CommandType.REMOTE;
 			commandKey = key;
 		}
 		#endregion

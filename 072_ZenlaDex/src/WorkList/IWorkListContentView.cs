@@ -185,7 +185,5 @@ namespace ZenlaDex.WorkList
     /// <summary>
     /// PGRCreate and PGREdit are the modes for creating and editing priority grouping rules.
     /// </summary>
-    public enum WorklistModes { Query, Create, Edit, PGRCreate, PGREdit, View, RemoteSearch, AllWorklists, AdvancedSearch,
-        // names other parts use for the same modes
-        WorklistSearch = Query, New = Create, WorklistEdit = Edit, WorklistView = View, DesktopList = View };
+    public enum WorklistModes { Query, Create, Edit, PGRCreate, PGREdit, View, RemoteSearch, AllWorklists, AdvancedSearch,};
 }

@@ -34,11 +34,11 @@ namespace ZenlaDex.WorkList
             // local.
             if ((this.location == null) || (this.location.AeRef <= 0))
             {
-                this.commandType = CommandType.Local;
+                this.commandType = CommandType.SYSTEM;
             }
             else
             {
-                this.commandType = CommandType.Remote;
+                this.commandType = CommandType.REMOTE;
             }
 
             this.commandKey = key;

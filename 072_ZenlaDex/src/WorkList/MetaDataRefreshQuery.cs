@@ -36,11 +36,11 @@ namespace ZenlaDex.WorkList
             // query remotely.
             if ((this.location == null) || (this.location.AeRef <= 0))
             {
-                this.commandType = CommandType.Local;
+                this.commandType = CommandType.SYSTEM;
             }
             else
             {
-                this.commandType = CommandType.Remote;
+                this.commandType = CommandType.REMOTE;
             }
 
             this.commandKey   = key;

@@ -241,7 +241,7 @@ namespace ZenlaDex.WorkList
             // constraint and columns are used for both.
             if ((results == null || results.Count == 0) && ApplicationConfiguration.Current.UsingImpaxTeachingFiles)
             {
-                results = QueryAndGetResultsAsPacsStudies(WorkListTypes.TeachingFiles, constraint, attList, emergencyGSIDs);
+                results = QueryAndGetResultsAsPacsStudies(WorkListTypes.TeachingFile, constraint, attList, emergencyGSIDs);
             }
             // Callers always get a list, never null, even when both queries fail or find nothing.
             if (results == null || results.Count == 0)
@@ -254,7 +254,7 @@ namespace ZenlaDex.WorkList
         protected List<PacsStudy> QueryAndGetResultsAsPacsStudies
             (WorkListTypes listType, string constraint, string[] attList, GlobalStudyId[] gsids)
         {
-            if (listType == WorkListTypes.TeachingFiles)
+            if (listType == WorkListTypes.TeachingFile)
             {
                 List<string> columns = new List<string>();
                 foreach (string attr in attList)
@@ -317,7 +317,7 @@ namespace ZenlaDex.WorkList
                 // type. An unknown name is logged and gets no entry.
                 switch (typesRow[i] as string)
                 {
-                    case "dicom_name": columnTypesArray.Add(DataTypes.PersonName); break;
+                    case "dicom_name": columnTypesArray.Add(DataTypes.Name); break;
                     case "dicom_date": columnTypesArray.Add(DataTypes.Date); break;
                     case "dicom_time": columnTypesArray.Add(DataTypes.Time); break;
                     case "System.String":
@@ -327,9 +327,9 @@ namespace ZenlaDex.WorkList
                     case "dicom_uid":
                     case "dicom_id": columnTypesArray.Add(DataTypes.String); break;
                     case "long64":
-                    case "System.Int64": columnTypesArray.Add(DataTypes.Int64); break;
+                    case "System.Int64": columnTypesArray.Add(DataTypes.Long); break;
                     case "long":
-                    case "System.Int32": columnTypesArray.Add(DataTypes.Int32); break;
+                    case "System.Int32": columnTypesArray.Add(DataTypes.Integer); break;
                     case "ZenlaDex.Pacs.Data.GlobalFolderId":
                     case "ZenlaDex.Clinical.Data.GlobalStudyId": columnTypesArray.Add(DataTypes.GlobalFolderId); break;
                     default:

@@ -39,9 +39,9 @@ namespace ZenlaDex.WorkList
             searchType = currentWorklistType;
             // A missing AE id, or an AeRef of zero or less, means the local archive is queried.
             if (location == null || location.AeRef <= 0)
-                commandType = CommandType.QueryLocal;
+                commandType = CommandType.SYSTEM;
             else
-                commandType = CommandType.QueryRemote;
+                commandType = CommandType.REMOTE;
             commandKey = key;
         }
 

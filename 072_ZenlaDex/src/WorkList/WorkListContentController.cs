@@ -1675,7 +1675,7 @@ namespace ZenlaDex.WorkList
             workListContentView.Cursor = Cursors.WaitCursor;
             // Invoke custom event handler
             if (OnCustomizingColumns != null) {
-                OnCustomizingColumns(this, CustomizingColumnsEventArgs.State.Initializing);
+                OnCustomizingColumns(this, CustomizingColumnsEventArgs.State.Started);
             }
 
             columnSelectorController = new ColumnSelectorController {
@@ -1734,7 +1734,7 @@ namespace ZenlaDex.WorkList
 
                 // Invoke custom event handler
                 if (OnCustomizingColumns != null) {
-                    OnCustomizingColumns(this, CustomizingColumnsEventArgs.State.Completed);
+                    OnCustomizingColumns(this, CustomizingColumnsEventArgs.State.Finished);
                 }
             }
         }
@@ -1929,7 +1929,7 @@ namespace ZenlaDex.WorkList
                     workListContentView.BeginInvoke(new AddToWorklistDelegate(AddToWorkList), new object[]{workList, clearWorklist, replaceExisting, maxResults,remoteAeTitle, addIfNotFound});
                 }
                 else {
-                    if (mode == WorklistModes.DesktopList) {
+                    if (mode == WorklistModes.View) {
                         UpdatePriorityGroupingRules();
                     }
                     ArrayList finalList = new ArrayList();
@@ -2077,13 +2077,13 @@ namespace ZenlaDex.WorkList
                         for (int j = 0; j < count; j++) {
                             switch (row[j] as string) {
                                 case "dicom_name":
-                                    types.Add(DataTypes.DicomName);
+                                    types.Add(DataTypes.Name);
                                     break;
                                 case "dicom_date":
-                                    types.Add(DataTypes.DicomDate);
+                                    types.Add(DataTypes.Date);
                                     break;
                                 case "dicom_time":
-                                    types.Add(DataTypes.DicomTime);
+                                    types.Add(DataTypes.Time);
                                     break;
                                 case "dicom_string":
                                 case "dicom_long_string":
@@ -2092,15 +2092,15 @@ namespace ZenlaDex.WorkList
                                 case "System.DateTime":
                                 case "System.String":    
                                 case "string":
-                                    types.Add(DataTypes.DicomString);
+                                    types.Add(DataTypes.String);
                                     break;
                                 case "long":
                                 case "System.Int32":
-                                    types.Add(DataTypes.Int);
+                                    types.Add(DataTypes.Integer);
                                     break;
                                 case "long64":
                                 case "System.Int64":
-                                    types.Add(DataTypes.Int64);
+                                    types.Add(DataTypes.Long);
                                     break;
                                 case "ZenlaDex.Pacs.Data.GlobalFolderId":
                                 case "ZenlaDex.Clinical.Data.GlobalStudyId":
@@ -2168,14 +2168,14 @@ namespace ZenlaDex.WorkList
                                         } else if (colName == "study_location.best_location") {
                                             string stringLocation = datum as string;
                                             // An empty or non-string location becomes
-                                            // StudyLocation.None rather than failing the
+                                            // StudyLocation.UnknownBestLocation rather than failing the
                                             // conversion.
                                             if (!string.IsNullOrEmpty(stringLocation)) {
                                                 study.BestLocation =
                                                     (StudyLocation)
                                                     Convert.ToInt32(datum, NumberFormatInfo.InvariantInfo);
                                             } else {
-                                                study.BestLocation = StudyLocation.None;
+                                                study.BestLocation = StudyLocation.UnknownBestLocation;
                                             }
                                         } else if (colName == "study.status") {
                                             if (datum != null) {
@@ -2272,7 +2272,7 @@ namespace ZenlaDex.WorkList
 
                                 workList.Add(report);
                                 break;
-                            case WorkListTypes.Teaching:
+                            case WorkListTypes.TeachingFile:
                                 TeachingFileStudy teachingFile = new TeachingFileStudy();
                                 int colCounter = 0;
                                 foreach (object datum in row) {
@@ -2310,7 +2310,7 @@ namespace ZenlaDex.WorkList
                                                 (StudyLocation)
                                                 Convert.ToInt32(datum, NumberFormatInfo.InvariantInfo);
                                         } else {
-                                            teachingFile.BestLocation = StudyLocation.None;
+                                            teachingFile.BestLocation = StudyLocation.UnknownBestLocation;
                                         }
                                     } else if (colName == "GSID") // This worklist row item is a proper gsid.
                                     {
@@ -2405,7 +2405,7 @@ namespace ZenlaDex.WorkList
                 return;
             }
 
-            Query[] queryControls = AvailableColumnsGuiHelper.Instance.DeserializeToQueryControls(AvailableColumnsModel.Instance, criteria, DicomWarningsToDisplay.None);
+            Query[] queryControls = AvailableColumnsGuiHelper.Instance.DeserializeToQueryControls(AvailableColumnsModel.Instance, criteria, DicomWarningsToDisplay.none);
             if(queryControls == null) {
                 return;
             }
@@ -2615,7 +2615,7 @@ namespace ZenlaDex.WorkList
                                         string newPriority = (string) value;
                                         // Priorities are compared as strings. Any operator other
                                         // than Equal is treated as not-equal.
-                                        meetsOneConstraint |= (queryItemData2.operatorType == OperatorTypes.Equal) ? (constraintValue == newPriority) : (constraintValue != newPriority);
+                                        meetsOneConstraint |= (queryItemData2.operatorType == OperatorTypes.isOperator) ? (constraintValue == newPriority) : (constraintValue != newPriority);
                                         break;
                                 }
                             } 
@@ -2683,7 +2683,7 @@ namespace ZenlaDex.WorkList
 
             // Any operator other than Equal is treated as not-equal against the status's database
             // value.
-            if (operatorType == OperatorTypes.Equal) {
+            if (operatorType == OperatorTypes.isOperator) {
                 return (constraintValue == status.DatabaseValue);
             } 
             else {
@@ -2704,7 +2704,7 @@ namespace ZenlaDex.WorkList
             // The "[UNCLAIMED]" constraint matches an empty name for Equal and a non-empty name
             // for NotEqual.
             if (constraintValue == "[UNCLAIMED]") {
-                if (operatorType == OperatorTypes.NotEqual) {
+                if (operatorType == OperatorTypes.isNotOperator) {
                     return (!String.IsNullOrEmpty(newRadName));
                 } else {
                     return (String.IsNullOrEmpty(newRadName));
@@ -2716,14 +2716,14 @@ namespace ZenlaDex.WorkList
             string[] constraintParts = constraintValue.Split(new char[] { '%' });
 
             switch (operatorType) {
-                case OperatorTypes.BeginsWith:
+                case OperatorTypes.startsWith:
                     // BeginsWith and EndsWith also anchor the first or last part, unless that part
                     // is empty.
                     if ((constraintParts[0] != "") && (!newRadName.StartsWith(constraintParts[0]))) {
                         return false;
                     }
                     break;
-                case OperatorTypes.EndsWith:
+                case OperatorTypes.endsWith:
                     if ((constraintParts[constraintParts.Length - 1] != "") && (!newRadName.EndsWith(constraintParts[constraintParts.Length - 1]))) {
                         return false;
                     }
@@ -2750,7 +2750,7 @@ namespace ZenlaDex.WorkList
             }
 
             // NotEqual inverts the whole wildcard match.
-            if (operatorType == OperatorTypes.NotEqual) {
+            if (operatorType == OperatorTypes.isNotOperator) {
                 return !retval;
             } else {
                 return retval;
@@ -2946,7 +2946,7 @@ namespace ZenlaDex.WorkList
             log.Debug("exportMenuItem_Click: launching export dialog...");        
             List<IWorkListItem> studiesToExport = SelectedWorkListItems;
 
-            if (WorkListDefinition.WorkListType == WorkListTypes.Teaching) {
+            if (WorkListDefinition.WorkListType == WorkListTypes.TeachingFile) {
                 studiesToExport = RemoveTeachingFileFolders(studiesToExport);
             }
             String originalCriteria;
@@ -2995,7 +2995,7 @@ namespace ZenlaDex.WorkList
 
             ArrayList gsids = new ArrayList();
 
-            if (WorkListDefinition.WorkListType == WorkListTypes.Teaching) {
+            if (WorkListDefinition.WorkListType == WorkListTypes.TeachingFile) {
                 studiesToTransmit = RemoveTeachingFileFolders(studiesToTransmit);
             }
             // Every item left after folder removal is cast to PacsStudy.
@@ -3618,7 +3618,7 @@ namespace ZenlaDex.WorkList
             QueryEventArgs eventArgs = (QueryEventArgs)results;
             // Local commands are labelled ref 0, title "System". Remote ones take the command's
             // location.
-            if (command.Type == ZenlaDex.Enterprise.CommandType.Local) {
+            if (command.Type == ZenlaDex.Enterprise.CommandType.SYSTEM) {
                 eventArgs.RemoteAeRef = 0;
                 eventArgs.RemoteAeTitle = "System";
             } else {
@@ -3774,9 +3774,9 @@ namespace ZenlaDex.WorkList
             // A partial failure is only reported to listeners.
             foreach (QueryCommand command in commands) {
                 allFailed = allFailed &&
-                            (command.Status == CommandStatus.Failed || command.Status == CommandStatus.InvalidLocation);
+                            (command.Status == CommandStatus.FAILED || command.Status == CommandStatus.CMD_INVALID_LOCATION);
                 anyFailed = anyFailed ||
-                            command.Status == CommandStatus.Failed || command.Status == CommandStatus.InvalidLocation;
+                            command.Status == CommandStatus.FAILED || command.Status == CommandStatus.CMD_INVALID_LOCATION;
             }
 
             if (allFailed) {
@@ -3822,7 +3822,7 @@ namespace ZenlaDex.WorkList
                                 command = QueryCommands[0] as QueryCommand;
                                 // The message is chosen from the first command only. An invalid
                                 // location names the AE title when there is one.
-                                if (command.QueryResultStatus == CommandStatus.InvalidLocation) {
+                                if (command.QueryResultStatus == CommandStatus.CMD_INVALID_LOCATION) {
                                     if (String.IsNullOrEmpty(command.Location.AeTitle))
                                         workListContentView.NoResultsLabelText = LR.GetString("LR_INVALID_AE_QUERY");
                                     else
@@ -3882,19 +3882,19 @@ namespace ZenlaDex.WorkList
                 // A start goes only to QueryStarted. Each end state reports results and then
                 // completion, with the placeholder command as the only command.
                 if (args.QueryState == QueryEventArgs.QueryStates.Started) {
-                    command.Status = CommandStatus.Running;
+                    command.Status = CommandStatus.STARTED;
                     queryCallBack.QueryStarted(command, args);
                     return;
                 }
 
                 if (args.QueryState == QueryEventArgs.QueryStates.Completed) {
-                    command.Status = CommandStatus.Completed;
+                    command.Status = CommandStatus.COMPLETED;
                 } else if (args.QueryState == QueryEventArgs.QueryStates.Failed) {
-                    command.Status = CommandStatus.Failed;
+                    command.Status = CommandStatus.FAILED;
                 } else if (args.QueryState == QueryEventArgs.QueryStates.Stopped) {
-                    command.Status = CommandStatus.Stopped;
+                    command.Status = CommandStatus.STOPPED;
                 } else if (args.QueryState == QueryEventArgs.QueryStates.InvalidLocation) {
-                    command.Status = CommandStatus.InvalidLocation;
+                    command.Status = CommandStatus.CMD_INVALID_LOCATION;
                 } else {
                     bridgeLog.Error("Handle: unknown query state " + args.QueryState + " ignoring");
                     return;

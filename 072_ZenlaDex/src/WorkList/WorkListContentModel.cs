@@ -470,7 +470,7 @@ namespace ZenlaDex.WorkList
                 switch (queryInfo.ThisWorkListMetaData.WorkListType)
                 {
                     // Signature queues do no emergency lookup and always send null emergency IDs.
-                    case WorkListTypes.SignatureQueue:
+                    case WorkListTypes.StandardSignature:
                         log.Debug("QueryWebService(): querying for signature queue worklist");
                         if (queryInfo.WaitForCompletion)
                         {

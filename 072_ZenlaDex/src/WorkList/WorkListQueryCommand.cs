@@ -50,7 +50,7 @@ namespace ZenlaDex.WorkList
 			clearResults = clear;
 			reason = reasonForQuery;
 			emergencyGSIDs = emergGSIDs;
-			status = CommandStatus.CMD_IDLE;
+			status = CommandStatus.PENDING;
 
 			// set up an event handler in the worklist content model
 			if (model != null)
@@ -69,16 +69,16 @@ namespace ZenlaDex.WorkList
 			switch (queryResultStatus)
 			{
 				// Started goes to AgentQueryStarted; every end state goes to AgentQueryEvent.
-				case CommandStatus.CMD_BUSY:
+				case CommandStatus.STARTED:
 					queryCallBack.AgentQueryStarted(this, args);
 					break;
 
-				case CommandStatus.CMD_COMPLETED:
-				case CommandStatus.CMD_STOPPED:
+				case CommandStatus.COMPLETED:
+				case CommandStatus.STOPPED:
 					queryCallBack.AgentQueryEvent(this, args);
 					break;
 
-				case CommandStatus.CMD_FAILED:
+				case CommandStatus.FAILED:
 				case CommandStatus.CMD_INVALID_LOCATION:
 					queryCallBack.AgentQueryEvent(this, args);
 					break;
@@ -88,24 +88,24 @@ namespace ZenlaDex.WorkList
 
 		protected CommandStatus DetermineStatus(QueryEventArgs.QueryStates state)
 		{
-			CommandStatus status = CommandStatus.CMD_COMPLETED;
+			CommandStatus status = CommandStatus.COMPLETED;
 
 			switch (state)
 			{
 				case QueryEventArgs.QueryStates.Started:
-					status = CommandStatus.CMD_BUSY;
+					status = CommandStatus.STARTED;
 					break;
 
 				case QueryEventArgs.QueryStates.Completed:
-					status = CommandStatus.CMD_COMPLETED;
+					status = CommandStatus.COMPLETED;
 					break;
 
 				case QueryEventArgs.QueryStates.Failed:
-					status = CommandStatus.CMD_FAILED;
+					status = CommandStatus.FAILED;
 					break;
 
 				case QueryEventArgs.QueryStates.Stopped:
-					status = CommandStatus.CMD_STOPPED;
+					status = CommandStatus.STOPPED;
 					break;
 
 				case QueryEventArgs.QueryStates.InvalidLocation:

@@ -943,7 +943,7 @@ namespace ZenlaDex.ScheduledWorklistHolidays
             // ORIGINAL_DATE is read back through the same date formatting used elsewhere. The
             // weekday, month and ordinal are then derived from that concrete date.
             DateTime holidayDate = DateTime.Parse(
-                Utilities.FormatData(DataTypes.DATE,
+                Utilities.FormatData(DataTypes.Date,
                 holidayRow["ORIGINAL_DATE"].ToString()));
 
             if ((int)holidayRow["TYPE"] == (int)HolidayTypeEnum.RELATIVE)

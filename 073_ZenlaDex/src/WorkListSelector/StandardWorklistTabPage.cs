@@ -656,7 +656,7 @@ namespace ZenlaDex.WorkListSelector
 
                 // For Personal and LocalCache lists, the result is replaced by the permission for
                 // that type, discarding the role match.
-                if (worklist.WorkListType == WorkListTypes.Personal)
+                if (worklist.WorkListType == WorkListTypes.User)
                 {
                     hasPermission = LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.PERSONAL");
                 }

@@ -241,9 +241,9 @@ namespace ZenlaDex.WorkListSelector
                     // Only OK and Abort produce a message. Any other result, such as a cancel, is
                     // silent.
                     if (result == DialogResult.OK)
-                        GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_SCHEDULED_WORKLIST_EXPORT_SUCCESS"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Information);
+                        GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_SCHEDULED_WORKLIST_EXPORT_SUCCESS"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                     else if (result == DialogResult.Abort)
-                        GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_SCHEDULED_WORKLIST_EXPORT_ERROR"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                        GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_SCHEDULED_WORKLIST_EXPORT_ERROR"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                 }
             }
         }
@@ -269,9 +269,9 @@ namespace ZenlaDex.WorkListSelector
                 {
                     DialogResult result = workListContentSelectorModel.ExportScheduledWorklists(listRefList, selectedRoleDnList);
                     if (result == DialogResult.OK)
-                        GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_SCHEDULED_WORKLIST_EXPORT_SUCCESS"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Information);
+                        GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_SCHEDULED_WORKLIST_EXPORT_SUCCESS"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                     else if (result == DialogResult.Abort)
-                        GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_SCHEDULED_WORKLIST_EXPORT_ERROR"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                        GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_SCHEDULED_WORKLIST_EXPORT_ERROR"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                 }
             }
         }
@@ -282,9 +282,9 @@ namespace ZenlaDex.WorkListSelector
             {
                 DialogResult result = workListContentSelectorModel.ImportWorklist(workListContentSelectorView, selectedRole);
                 if (result == DialogResult.OK)
-                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_WORKLIST_IMPORT_SUCCESS"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Information);
+                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_WORKLIST_IMPORT_SUCCESS"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 else if (result == DialogResult.Abort)
-                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_WORKLIST_IMPORT_ERROR"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_WORKLIST_IMPORT_ERROR"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                 // The view is refreshed whatever the import result is, so a partial or cancelled
                 // import still reloads the lists.
                 UpdateView();
@@ -297,9 +297,9 @@ namespace ZenlaDex.WorkListSelector
             {
                 DialogResult result = workListContentSelectorModel.ExportWorklist(sender, args.WorklistType, args.ListRef, args.WorklistRoleDn);
                 if (result == DialogResult.OK)
-                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_WORKLIST_EXPORT_SUCCESS"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Information);
+                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_WORKLIST_EXPORT_SUCCESS"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                 else if (result == DialogResult.Abort)
-                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_WORKLIST_EXPORT_ERROR"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Exclamation);
+                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_WORKLIST_EXPORT_ERROR"), LR.GetString("LR_EXPORT"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
             } 
         }
 
@@ -492,7 +492,7 @@ namespace ZenlaDex.WorkListSelector
             {
                 log.Error("worklistContentSelectorView_CreateEditWorklists(): Unable to create / edit worklist.", e);
                 string caption = listRef == -1 ? LR.GetString("LR_UNABLE_TO_CREATE_WORKLIST") : LR.GetString("LR_UNABLE_TO_EDIT_WORKLIST");
-                GenericDialog.Show(workListContentSelectorView, caption, LR.GetString("LR_EDIT"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Stop);
+                GenericDialog.Show(workListContentSelectorView, caption, LR.GetString("LR_EDIT"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
             }
         }
 
@@ -518,7 +518,7 @@ namespace ZenlaDex.WorkListSelector
             else
             {
                 log.Error("worklistContentSelectorView_DuplicateWorklist(): Unable to duplicate worklist.");
-                GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_UNABLE_TO_DUPLICATE_WORKLIST") + "\r\n\r\n" + caption, LR.GetString("LR_DUPLICATE"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Stop);
+                GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_UNABLE_TO_DUPLICATE_WORKLIST") + "\r\n\r\n" + caption, LR.GetString("LR_DUPLICATE"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
             }
         }
 
@@ -551,7 +551,7 @@ namespace ZenlaDex.WorkListSelector
                 else
                 {
                     log.Error("worklistContentSelectorView_DeleteWorklist(): Unable to delete worklist.");
-                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_UNABLE_TO_DELETE_WORKLIST"), LR.GetString("LR_DELETE"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Stop);
+                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_UNABLE_TO_DELETE_WORKLIST"), LR.GetString("LR_DELETE"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
                 }
             }
         }
@@ -571,7 +571,7 @@ namespace ZenlaDex.WorkListSelector
                     case UpdateUserWorkListMetaDataResult.WorkListNoLongerExists:
                         string errorMessage = LR.GetString("LR_UNABLE_TO_DELETE_WORKLIST") + "\r\n\r\n" +
                                               worklist.WorkListCaption;
-                        GenericDialog.Show(workListContentSelectorView, errorMessage, LR.GetString("LR_DELETE"), GenericDialog.GenericDialogButtons.Ok,
+                        GenericDialog.Show(workListContentSelectorView, errorMessage, LR.GetString("LR_DELETE"), GenericDialog.GenericDialogButtons.OK,
                                            MessageBoxIcon.Stop);
                         break;
 
@@ -593,7 +593,7 @@ namespace ZenlaDex.WorkListSelector
                 else
                 {
                     log.Error("worklistContentSelectorView_DeleteScheduledWorklist(): Unable to delete worklist.");
-                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_UNABLE_TO_DELETE_WORKLIST"), LR.GetString("LR_DELETE"), GenericDialog.GenericDialogButtons.Ok, System.Windows.Forms.MessageBoxIcon.Stop);
+                    GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_UNABLE_TO_DELETE_WORKLIST"), LR.GetString("LR_DELETE"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Stop);
                 }
             }
         }
@@ -618,7 +618,7 @@ namespace ZenlaDex.WorkListSelector
         /// </summary>
         private void UpdateView()
         {
-            workListContentSelectorView.UpdateWorkListsToDisplay(WorkListTypes.Standard);
+            workListContentSelectorView.UpdateWorkListsToDisplay(WorkListTypes.StandardInterpretation);
             workListContentSelectorView.UpdateWorkListsToDisplay(WorkListTypes.GroupStandard);
             workListContentSelectorView.UpdateWorkListsToDisplay(WorkListTypes.Scheduled);
             workListContentSelectorView.UpdateWorkListsToDisplay(WorkListTypes.User);

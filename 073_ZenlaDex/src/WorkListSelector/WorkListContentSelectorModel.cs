@@ -132,15 +132,15 @@ namespace ZenlaDex.WorkListSelector
                             //Do nothing as adhoc are not loaded
                             break;
 
-                        case WorkListTypes.ScheduledSearchList:
+                        case WorkListTypes.Scheduled:
                         case WorkListTypes.ScheduledSignoffList:
                             workListMetaDataService.BeginGetScheduledWorkListMetaDataByGuid(securityIDArray, workListMetaDataCallback, result);
                             break;
-                        case WorkListTypes.StandardList:
-                        case WorkListTypes.UserList:
+                        case WorkListTypes.StandardInterpretation:
+                        case WorkListTypes.User:
                         case WorkListTypes.StudyReminder:
-                        case WorkListTypes.UserCyclingList:
-                        case WorkListTypes.LocalCacheList:
+                        case WorkListTypes.PersonalCycle:
+                        case WorkListTypes.LocalCache:
                         case WorkListTypes.InformationToReview:
                         case WorkListTypes.PrefetchList:
                             workListMetaDataService.BeginGetWorkListMetaDataByGuid(securityIDArray, workListMetaDataCallback, result);
@@ -158,27 +158,27 @@ namespace ZenlaDex.WorkListSelector
 
                     switch (workListType)
                     {
-                        case WorkListTypes.ScheduledSearchList:
+                        case WorkListTypes.Scheduled:
                         case WorkListTypes.ScheduledSignoffList:
                             ProcessScheduledWorklistResult(workListMetaDataService.GetScheduledWorkListMetaDataByGuid(securityIDArray));
                             break;
 
-                        case WorkListTypes.StandardList:
+                        case WorkListTypes.StandardInterpretation:
                         case WorkListTypes.StudyReminder:
                         case WorkListTypes.InformationToReview:
                             ProcessStandardWorklistResult(workListMetaDataService.GetWorkListMetaDataByGuid(securityIDArray));
                             break;
 
-                        case WorkListTypes.UserList:
+                        case WorkListTypes.User:
                         case WorkListTypes.PrefetchList:
                             ProcessUserWorklistResult(workListMetaDataService.GetWorkListMetaDataByGuid(securityIDArray));
                             break;
 
-                        case WorkListTypes.UserCyclingList:
+                        case WorkListTypes.PersonalCycle:
                             ProcessPersonalCycleWorklistResult(workListMetaDataService.GetWorkListMetaDataByGuid(securityIDArray));
                             break;
 
-                        case WorkListTypes.LocalCacheList:
+                        case WorkListTypes.LocalCache:
                             ProcessLocalCacheWorklistResult(workListMetaDataService.GetWorkListMetaDataByGuid(securityIDArray));
                             break;
 
@@ -212,24 +212,24 @@ namespace ZenlaDex.WorkListSelector
                     // it must match the service method that was started.
                     switch (destResult.WorkListType)
                     {
-                        case WorkListTypes.ScheduledSearchList:
+                        case WorkListTypes.Scheduled:
                             ProcessScheduledWorklistResult(serviceProxy.EndGetScheduledWorkListMetaDataByGuid(result));
                             break;
 
-                        case WorkListTypes.StandardList:
+                        case WorkListTypes.StandardInterpretation:
                         case WorkListTypes.StudyReminder:
                             ProcessStandardWorklistResult(serviceProxy.EndGetWorkListMetaDataByGuid(result));
                             break;
 
-                        case WorkListTypes.UserList:
+                        case WorkListTypes.User:
                             ProcessUserWorklistResult(serviceProxy.EndGetWorkListMetaDataByGuid(result));
                             break;
 
-                        case WorkListTypes.LocalCacheList:
+                        case WorkListTypes.LocalCache:
                             ProcessLocalCacheWorklistResult(serviceProxy.EndGetWorkListMetaDataByGuid(result));
                             break;
 
-                        case WorkListTypes.UserCyclingList:
+                        case WorkListTypes.PersonalCycle:
                             ProcessPersonalCycleWorklistResult(serviceProxy.EndGetWorkListMetaDataByGuid(result));
                             break;
 
@@ -330,9 +330,9 @@ namespace ZenlaDex.WorkListSelector
 
             foreach (WorkListMetaDataData.WorkListMetaDataRow row in workListListStandard.WorkListMetaData)
             {
-                if (row.ListType == (int) WorkListTypes.StandardList
+                if (row.ListType == (int) WorkListTypes.StandardInterpretation
                     || (row.ListType == (int) WorkListTypes.InformationToReview && this.workListModel.UsingImpaxRisWorklists)
-                    || (row.ListType == (int) WorkListTypes.ImpaxRisList && usingImpaxRIS)
+                    || (row.ListType == (int) WorkListTypes.RisStandardInterpretation && usingImpaxRIS)
                     || (row.ListType == (int)WorkListTypes.StudyReminder))
                 {
                     standardList.Add(ParseWorkList(row));
@@ -356,13 +356,13 @@ namespace ZenlaDex.WorkListSelector
 
             foreach (WorkListMetaDataData.WorkListMetaDataRow row in workListListUser.WorkListMetaData)
             {
-                if (row.ListType == (int) WorkListTypes.UserList ||
+                if (row.ListType == (int) WorkListTypes.User ||
                     (row.ListType == (int) WorkListTypes.PrefetchList && this.workListModel.UsingImpaxRisWorklists))
                 {
                     userList.Add(ParseWorkList(row));
                 }
 
-                if (row.ListType == Convert.ToInt32(WorkListTypes.UserCyclingList, NumberFormatInfo.InvariantInfo))
+                if (row.ListType == Convert.ToInt32(WorkListTypes.PersonalCycle, NumberFormatInfo.InvariantInfo))
                 {
                     activeWorkList = ParseWorkList(row);
                 }
@@ -380,7 +380,7 @@ namespace ZenlaDex.WorkListSelector
 
             foreach (WorkListMetaDataData.WorkListMetaDataRow row in workListListUser.WorkListMetaData)
             {
-                if (row.ListType == Convert.ToInt32(WorkListTypes.LocalCacheList, NumberFormatInfo.InvariantInfo))
+                if (row.ListType == Convert.ToInt32(WorkListTypes.LocalCache, NumberFormatInfo.InvariantInfo))
                 {
                     localCacheList.Add(ParseWorkList(row));
                 }
@@ -400,7 +400,7 @@ namespace ZenlaDex.WorkListSelector
 
             foreach (WorkListMetaDataData.WorkListMetaDataRow row in workListListPersonalCycle.WorkListMetaData)
             {               
-                if (row.ListType == Convert.ToInt32(WorkListTypes.UserCyclingList, NumberFormatInfo.InvariantInfo))
+                if (row.ListType == Convert.ToInt32(WorkListTypes.PersonalCycle, NumberFormatInfo.InvariantInfo))
                 {
                     personalCycleList = ParseWorkList(row);
                 }
@@ -713,13 +713,13 @@ namespace ZenlaDex.WorkListSelector
                 else
                 {
                     log.Error("DeleteUserWorklist(): Unable to delete worklist with listRef of " + listRef + ", couldn't retrieve definition.");
-                    return UpdateUserWorkListMetaDataResult.DbUpdateFailure;
+                    return UpdateUserWorkListMetaDataResult.Failure;
                 }
             }
             catch (Exception exception)
             {
                 log.Error("DeleteUserWorklist(): Unable to delete worklist with listRef of " + listRef, exception);
-                return UpdateUserWorkListMetaDataResult.DbUpdateFailure; ;
+                return UpdateUserWorkListMetaDataResult.Failure; ;
             }
             finally
             {
@@ -1223,7 +1223,7 @@ namespace ZenlaDex.WorkListSelector
                 {
                     sxml[index] = selectedWorkLists[index].GetXml();
                 }
-                DialogResult result = exporter.Export(WorkListTypes.ScheduledSearchList, sxml, roles.ToArray(), null);
+                DialogResult result = exporter.Export(WorkListTypes.Scheduled, sxml, roles.ToArray(), null);
                 if (result != DialogResult.OK)
                 {
                     log.Error("ExportScheduledWorklists(): could not export worklist");
@@ -1276,7 +1276,7 @@ namespace ZenlaDex.WorkListSelector
                         WorklistCache.AddToCache(currentData);
                         if (currentDataWorkListRow != null)
                         {
-                            if (currentDataWorkListRow.ListType == (int)WorkListTypes.ImpaxRisList)
+                            if (currentDataWorkListRow.ListType == (int)WorkListTypes.RisStandardInterpretation)
                             {
                                 signOffWorklistCount++;
                             }
@@ -1371,18 +1371,18 @@ namespace ZenlaDex.WorkListSelector
             // SCHEDULE.CREATE, or nothing is imported at all.
             if (scheduledWorklists.Count > 0 && !LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.CREATE"))
             {
-                GenericDialog.Show(workListContentSelectorView as IWin32Window, LR.GetString("LR_NOT_AUTHORIZED_TO_IMPORT_SCHEDULED_WORKLISTS"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Exclamation);
+                GenericDialog.Show(workListContentSelectorView as IWin32Window, LR.GetString("LR_NOT_AUTHORIZED_TO_IMPORT_SCHEDULED_WORKLISTS"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation);
                 return DialogResult.Ignore;
             }
             if (worklists.Count > 0)
             {
                 // Only the first worklist's type decides whether PERSONAL rights are needed up
                 // front. Any later list that turns out personal is checked again in the save loop.
-                if (worklists[0].WorkListMetaData[0].ListType == (int)WorkListTypes.UserList || worklists[0].WorkListMetaData[0].ListType == (int)WorkListTypes.UserCyclingList)
+                if (worklists[0].WorkListMetaData[0].ListType == (int)WorkListTypes.User || worklists[0].WorkListMetaData[0].ListType == (int)WorkListTypes.PersonalCycle)
                 {
                     if(!LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.PERSONAL"))
                     {
-                        GenericDialog.Show(workListContentSelectorView as IWin32Window, LR.GetString("LR_NOT_AUTHORIZED_TO_IMPORT_PERSONAL_WORKLISTS"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Exclamation);
+                        GenericDialog.Show(workListContentSelectorView as IWin32Window, LR.GetString("LR_NOT_AUTHORIZED_TO_IMPORT_PERSONAL_WORKLISTS"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation);
                         return DialogResult.Ignore;
                     }
                 }
@@ -1417,7 +1417,7 @@ namespace ZenlaDex.WorkListSelector
                             // personal flag is not used for them.
                             bool dummy = false;
                             ExtractRoleFromWorklist(wlm, out roleId, out roleDn);
-                            roleId = GetRoleIdForWorklist(selectedRole, roleId, roleDn, WorkListTypes.ScheduledSearchList, ref dummy);
+                            roleId = GetRoleIdForWorklist(selectedRole, roleId, roleDn, WorkListTypes.Scheduled, ref dummy);
                             if (model.SaveScheduledWorklist(wlm, roleId, ref listref))
                             {
                                 log.Debug("ImportWorklist(): worklist saved ok.  List ref: " + listref);
@@ -1454,7 +1454,7 @@ namespace ZenlaDex.WorkListSelector
                         }
                         // A list that resolves to a person is saved as a plain user list, even if
                         // it came in as a cycling list.
-                        wlm.WorkListMetaData[0].ListType = (int)WorkListTypes.UserList;
+                        wlm.WorkListMetaData[0].ListType = (int)WorkListTypes.User;
                     }
 
                     // listref is reused across saves and only holds the ref of the latest saved
@@ -1504,7 +1504,7 @@ namespace ZenlaDex.WorkListSelector
             string roleId;
             string roleDn;
             ExtractRoleFromWorklist(scheduledWorkListMetaDataData, out roleId, out roleDn);
-            return GetRoleIdForWorklist(LoginSessionManager.ActingRoleGuid, roleId, roleDn, WorkListTypes.ScheduledSearchList, ref personal);
+            return GetRoleIdForWorklist(LoginSessionManager.ActingRoleGuid, roleId, roleDn, WorkListTypes.Scheduled, ref personal);
         }
 
         /// <summary>
@@ -1521,7 +1521,7 @@ namespace ZenlaDex.WorkListSelector
             string roleId;
             //user impersonating a role
             string impersonatingRole;
-            if ((LoginSessionManager.ImpersonationMode == ImpersonationModes.Normal) ||
+            if ((LoginSessionManager.ImpersonationMode == ImpersonationModes.None) ||
                 (LoginSessionManager.ImpersonationMode == ImpersonationModes.Ad))
             {
                 impersonatingRole = LoginSessionManager.ActingRoleDN;
@@ -1534,7 +1534,7 @@ namespace ZenlaDex.WorkListSelector
 
             //user impersonating a user?
             string impersonatingGuid = "";
-            if ((LoginSessionManager.ImpersonationMode == ImpersonationModes.Normal) ||
+            if ((LoginSessionManager.ImpersonationMode == ImpersonationModes.None) ||
                 (LoginSessionManager.ImpersonationMode == ImpersonationModes.Ad))
             {
                 if (!LoginSessionManager.ImpersonationIsRole)
@@ -1550,7 +1550,7 @@ namespace ZenlaDex.WorkListSelector
             // User and user cycling lists always go to a person. That person is the impersonated
             // or logged-in profile when there is one, and otherwise the selected role. The role
             // recorded on the worklist is ignored for these types.
-            if ((worklistType == WorkListTypes.UserList) || (worklistType == WorkListTypes.UserCyclingList))
+            if ((worklistType == WorkListTypes.User) || (worklistType == WorkListTypes.PersonalCycle))
             {
                 personal = true;
                 roleId = String.IsNullOrEmpty(impersonatingGuid) ? selectedRole : impersonatingGuid;
@@ -1583,11 +1583,11 @@ namespace ZenlaDex.WorkListSelector
                             string guidFromName = RoleCache.GetGuidFromDn(worklistRoleDn);
                             roleId = String.IsNullOrEmpty(guidFromName) ? guidFromDn : guidFromName;
                         }
-                        else if ((worklistType == WorkListTypes.StandardList) && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.STANDARD.CREATE"))
+                        else if ((worklistType == WorkListTypes.StandardInterpretation) && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.STANDARD.CREATE"))
                         {
                             roleId = guidFromDn;
                         }
-                        else if ((worklistType == WorkListTypes.ScheduledSearchList) && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.CREATE"))
+                        else if ((worklistType == WorkListTypes.Scheduled) && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.CREATE"))
                         {
                             roleId = guidFromDn;
                         }
@@ -1608,11 +1608,11 @@ namespace ZenlaDex.WorkListSelector
                     {
                         roleId = selectedRole;
                     }
-                    else if ((worklistType == WorkListTypes.StandardList) && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.STANDARD.CREATE"))
+                    else if ((worklistType == WorkListTypes.StandardInterpretation) && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.STANDARD.CREATE"))
                     {
                         roleId = guidFromDn;
                     }
-                    else if ((worklistType == WorkListTypes.ScheduledSearchList) && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.CREATE"))
+                    else if ((worklistType == WorkListTypes.Scheduled) && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.CREATE"))
                     {
                         roleId = guidFromDn;
                     }

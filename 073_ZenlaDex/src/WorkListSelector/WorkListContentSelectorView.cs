@@ -268,7 +268,7 @@ namespace ZenlaDex.WorkListSelector
                 Cursor.Current = Cursors.WaitCursor;
                 if (tabControl.SelectedTab == standardWorklistTabPage)
                 {                 
-                    UpdateWorkListsToDisplay(WorkListTypes.Standard);
+                    UpdateWorkListsToDisplay(WorkListTypes.StandardInterpretation);
                 }
                 else
                     if (tabControl.SelectedTab == scheduledWorklistTabPage)
@@ -278,7 +278,7 @@ namespace ZenlaDex.WorkListSelector
                 else
                     if (tabControl.SelectedTab == userWorklistTabPage)
                     {
-                        UpdateWorkListsToDisplay(WorkListTypes.Personal);
+                        UpdateWorkListsToDisplay(WorkListTypes.User);
                     }
                     else
                         if (tabControl.SelectedTab == localCacheWorklistTabPage)
@@ -491,9 +491,9 @@ namespace ZenlaDex.WorkListSelector
             }
 
             // Set up the normal work-lists to display
-            UpdateWorkListsToDisplay(WorkListTypes.Standard);
+            UpdateWorkListsToDisplay(WorkListTypes.StandardInterpretation);
             UpdateWorkListsToDisplay(WorkListTypes.Scheduled);
-            UpdateWorkListsToDisplay(WorkListTypes.Personal);
+            UpdateWorkListsToDisplay(WorkListTypes.User);
             UpdateWorkListsToDisplay(WorkListTypes.LocalCache);
             // The layout handler is attached only now, after the tab pages have been added.
             Layout += new LayoutEventHandler(WorkListContentSelectorView_Layout);
@@ -595,13 +595,13 @@ namespace ZenlaDex.WorkListSelector
         {
             //call whichever work list type's OnNewButtonClicked is being raised
             if (sender is UserWorklistTabPage)
-                CreateWorklist(WorkListTypes.Personal);
+                CreateWorklist(WorkListTypes.User);
             else
                 if (sender is LocalCacheWorklistTabPage)
                     CreateWorklist(WorkListTypes.LocalCache);
             else
                 if (sender is StandardWorklistTabPage)
-                    CreateWorklist(WorkListTypes.Standard);
+                    CreateWorklist(WorkListTypes.StandardInterpretation);
             else
                 if (sender is ScheduledWorklistTabPage)
                     CreateWorklist(WorkListTypes.Scheduled);
@@ -905,7 +905,7 @@ namespace ZenlaDex.WorkListSelector
             ArrayList selectedLdapGroups = new ArrayList();
 
             // Template lists are filtered by the Standard tab's tree.
-            if (workListType == WorkListTypes.Standard || workListType == WorkListTypes.Template)
+            if (workListType == WorkListTypes.StandardInterpretation || workListType == WorkListTypes.Template)
             {
                 // Create list of the currently selected ldap groups
                 if (standardWorklistTabPage != null)
@@ -930,7 +930,7 @@ namespace ZenlaDex.WorkListSelector
 
                 }
                 else
-                    if (workListType == WorkListTypes.Personal || workListType == WorkListTypes.ImpersonatedScheduled)
+                    if (workListType == WorkListTypes.User || workListType == WorkListTypes.ImpersonatedScheduled)
                     {
                         if (userWorklistTabPage != null)
                         {
@@ -1232,7 +1232,7 @@ namespace ZenlaDex.WorkListSelector
                 }
             }
 
-            WorkListTypes workListType = WorkListTypes.Standard;
+            WorkListTypes workListType = WorkListTypes.StandardInterpretation;
             string whichTab = null;
          
             // The tab is identified by the string in the tree's Tag, which must equal the tab page
@@ -1246,7 +1246,7 @@ namespace ZenlaDex.WorkListSelector
             ArrayList selectedLdapGroups = new ArrayList();
             if (whichTab == "StandardWorklistTabPage")
             {
-                workListType = WorkListTypes.Standard;
+                workListType = WorkListTypes.StandardInterpretation;
                 foreach (Crownwood.DotNetMagic.Controls.Node node in standardWorklistTabPage.FilterTree.Nodes)
                 {
                     BuildSelected(node, selectedLdapGroups);
@@ -1265,7 +1265,7 @@ namespace ZenlaDex.WorkListSelector
                 else
                     if (whichTab == "UserWorklistTabPage")
                     {
-                        workListType = WorkListTypes.Personal;
+                        workListType = WorkListTypes.User;
                         foreach (Crownwood.DotNetMagic.Controls.Node node in userWorklistTabPage.FilterTree.Nodes)
                         {
                             BuildSelected(node, selectedLdapGroups);
@@ -1299,7 +1299,7 @@ namespace ZenlaDex.WorkListSelector
 
             // Save the array list of selected LDAP filters to preferences - only for the current theme
             // Clear out the sticky cache and write again
-            if (workListType == WorkListTypes.Standard)
+            if (workListType == WorkListTypes.StandardInterpretation)
             {
                 UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "SelectedStandardWorkListGroups", selectedLdapGroups, false);
             }
@@ -1309,7 +1309,7 @@ namespace ZenlaDex.WorkListSelector
                     UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "SelectedScheduledWorkListGroups", selectedLdapGroups, false);
                 }
                 else              
-                    if (workListType == WorkListTypes.Personal)
+                    if (workListType == WorkListTypes.User)
                     {                      
                         UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "SelectedUserWorkListGroups", selectedLdapGroups, false);
                         
@@ -1335,7 +1335,7 @@ namespace ZenlaDex.WorkListSelector
 
             switch (type)
             {
-                case WorkListTypes.Standard:
+                case WorkListTypes.StandardInterpretation:
                     if ((standardWorklistTabPage != null) &&
                         (standardWorklistTabPage.FilterTree != null) &&
                         (standardWorklistTabPage.FilterTree.SelectedNode != null))
@@ -1361,7 +1361,7 @@ namespace ZenlaDex.WorkListSelector
                     }
                     break;
                     
-                case WorkListTypes.Personal:
+                case WorkListTypes.User:
                     if ((userWorklistTabPage != null) &&
                         (userWorklistTabPage.FilterTree != null) &&
                         (userWorklistTabPage.FilterTree.SelectedNode != null))

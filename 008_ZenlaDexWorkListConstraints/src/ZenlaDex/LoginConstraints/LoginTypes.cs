@@ -7,7 +7,6 @@ namespace ZenlaDex.LoginConstraints {
     /// </summary>
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.quatenex.com/hc")]
     public enum LicenseTypeType {
-        
         Full,
         
         Demo,
@@ -15,9 +14,6 @@ namespace ZenlaDex.LoginConstraints {
         Lab,
         
         Service,
-        
-        /// <summary>Same as Demo.</summary>
-        DEMO = Demo,
     }
     
     /// <summary>
@@ -26,7 +22,6 @@ namespace ZenlaDex.LoginConstraints {
     /// </summary>
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.quatenex.com/hc")]
     public enum LicenseCheckoutStatusType {
-        
         LicenseObtained,
         
         LicenseNotObtained,
@@ -53,11 +48,5 @@ namespace ZenlaDex.LoginConstraints {
         
         HwKeyNotPresent,
         NotValidRecently,
-        
-        // Names the client uses for LicenseObtained.
-        Success = LicenseObtained,
-        LicenseValid = LicenseObtained,
-        Ok = LicenseObtained,
-        NoProblemsNoWarnings = LicenseObtained,
     }
 }

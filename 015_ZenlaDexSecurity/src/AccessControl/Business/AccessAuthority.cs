@@ -220,7 +220,7 @@ namespace ZenlaDex.Security.AccessControl.Business
 
 				if (isEmergency)
 				{
-					Capability emergencyCap = createCapability(PermissionType.EMERGENCY, context);
+					Capability emergencyCap = createCapability(PermissionType.Emergency, context);
 				    // Emergency permissions are added to the normal study capability, never
 				    // replacing it.
 				    cap.Concatenate(emergencyCap);
@@ -506,7 +506,7 @@ namespace ZenlaDex.Security.AccessControl.Business
             {
                 permission.ModifyRules(modifier);
             }
-            foreach (Permission permission in getStudyPermissions(PermissionType.EMERGENCY))
+            foreach (Permission permission in getStudyPermissions(PermissionType.Emergency))
             {
                 permission.ModifyRules(modifier);
             }

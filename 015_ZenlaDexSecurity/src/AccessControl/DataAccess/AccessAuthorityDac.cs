@@ -591,7 +591,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
                 // Export shares the study bit layout, so export capabilities are sized by the
                 // study function count.
                 case FunctionType.Export: fc = FunctionCount.Study; break;
-                case FunctionType.TeachingFolder: fc = FunctionCount.TeachingFolder; break;
+                case FunctionType.TeachingFolder: fc = FunctionCount.Teaching; break;
             }
             // Any type not listed here falls through to FunctionCount.None.
             return (int)fc;

@@ -34,27 +34,27 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
         {
             ruleEvaluators = new Hashtable();
 
-            ruleEvaluators[OperatorTypes.AgeAtLeast] = new AgeAtLeastRuleEvaluator();
-            ruleEvaluators[OperatorTypes.AgeAtMost] = new AgeAtMostRuleEvaluator();
-            ruleEvaluators[OperatorTypes.AgeBetween] = new AgeBetweenRuleEvaluator();
-            ruleEvaluators[OperatorTypes.AgeIs] = new AgeIsRuleEvaluator();
-            ruleEvaluators[OperatorTypes.AnyAge] = new AnyAgeRuleEvaluator();
-            ruleEvaluators[OperatorTypes.AnyDate] = new AnyDateRuleEvaluator();
-            ruleEvaluators[OperatorTypes.Contains] = new ContainsRuleEvaluator();
-            ruleEvaluators[OperatorTypes.DateBetween] = new DateBetweenRuleEvaluator();
-            ruleEvaluators[OperatorTypes.DateExactMatch] = new DateExactMatchRuleEvaluator();
-            ruleEvaluators[OperatorTypes.DateInTheLast] = new DateWithinLastRuleEvaluator();
-            ruleEvaluators[OperatorTypes.DateIsOlderThan] = new DateOlderThanRuleEvaluator();
-            ruleEvaluators[OperatorTypes.DateToday] = new DateTodayRuleEvaluator();
-            ruleEvaluators[OperatorTypes.DateYesterday] = new DateYesterdayRuleEvaluator();
-            ruleEvaluators[OperatorTypes.DoesNotContain] = new DoesNotContainEvaluator();
-            ruleEvaluators[OperatorTypes.DoesNotExist] = new DoesNotExistEvaluator();
-            ruleEvaluators[OperatorTypes.EndsWith] = new EndsWithRuleEvaluator();
-            ruleEvaluators[OperatorTypes.IsEmpty] = new IsEmptyEvaluator();
-            ruleEvaluators[OperatorTypes.IsNot] = new IsNotRuleEvaluator();
-            ruleEvaluators[OperatorTypes.Is] = new IsRuleEvaluator();
-            ruleEvaluators[OperatorTypes.StartsWith] = new StartsWithRuleEvaluator();
-            ruleEvaluators[OperatorTypes.UserContext] = new UserContextRuleEvaluator();
+            ruleEvaluators[OperatorTypes.ageAtLeast] = new AgeAtLeastRuleEvaluator();
+            ruleEvaluators[OperatorTypes.ageAtMost] = new AgeAtMostRuleEvaluator();
+            ruleEvaluators[OperatorTypes.ageBetween] = new AgeBetweenRuleEvaluator();
+            ruleEvaluators[OperatorTypes.ageIs] = new AgeIsRuleEvaluator();
+            ruleEvaluators[OperatorTypes.anyAge] = new AnyAgeRuleEvaluator();
+            ruleEvaluators[OperatorTypes.anyDate] = new AnyDateRuleEvaluator();
+            ruleEvaluators[OperatorTypes.contains] = new ContainsRuleEvaluator();
+            ruleEvaluators[OperatorTypes.dateBetween] = new DateBetweenRuleEvaluator();
+            ruleEvaluators[OperatorTypes.dateExactMatch] = new DateExactMatchRuleEvaluator();
+            ruleEvaluators[OperatorTypes.dateWithinLast] = new DateWithinLastRuleEvaluator();
+            ruleEvaluators[OperatorTypes.dateOlderThan] = new DateOlderThanRuleEvaluator();
+            ruleEvaluators[OperatorTypes.dateToday] = new DateTodayRuleEvaluator();
+            ruleEvaluators[OperatorTypes.dateYesterday] = new DateYesterdayRuleEvaluator();
+            ruleEvaluators[OperatorTypes.doesNotContain] = new DoesNotContainEvaluator();
+            ruleEvaluators[OperatorTypes.doesNotExist] = new DoesNotExistEvaluator();
+            ruleEvaluators[OperatorTypes.endsWith] = new EndsWithRuleEvaluator();
+            ruleEvaluators[OperatorTypes.isEmpty] = new IsEmptyEvaluator();
+            ruleEvaluators[OperatorTypes.isNotOperator] = new IsNotRuleEvaluator();
+            ruleEvaluators[OperatorTypes.isOperator] = new IsRuleEvaluator();
+            ruleEvaluators[OperatorTypes.startsWith] = new StartsWithRuleEvaluator();
+            ruleEvaluators[OperatorTypes.userContextContains] = new UserContextRuleEvaluator();
             ruleEvaluators[OperatorTypes.HasConflicts] = new HasConflictsRuleEvaluator();
             ruleEvaluators[OperatorTypes.DoesNotHaveConflicts] = new DoesNotHaveConflictsRuleEvaluator();
         }
@@ -146,7 +146,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
         {
             public bool EvaluateRule(string studyParam, string ruleParam)
             {
-                IRuleEvaluator evaluator = RuleEvaluators.GetEvaluator(OperatorTypes.AgeBetween);
+                IRuleEvaluator evaluator = RuleEvaluators.GetEvaluator(OperatorTypes.ageBetween);
                 return evaluator.EvaluateRule(studyParam, ruleParam);
             }
         }
@@ -283,7 +283,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
         {
             public bool EvaluateRule(string studyParam, string ruleParam)
             {
-                IRuleEvaluator evaluator = RuleEvaluators.GetEvaluator(OperatorTypes.DateExactMatch);
+                IRuleEvaluator evaluator = RuleEvaluators.GetEvaluator(OperatorTypes.dateExactMatch);
                 return evaluator.EvaluateRule(studyParam, ruleParam);
             }
         }
@@ -316,7 +316,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
         {
             public bool EvaluateRule(string studyParam, string ruleParam)
             {
-                IRuleEvaluator evaluator = RuleEvaluators.GetEvaluator(OperatorTypes.DateExactMatch);
+                IRuleEvaluator evaluator = RuleEvaluators.GetEvaluator(OperatorTypes.dateExactMatch);
                 return evaluator.EvaluateRule(studyParam, ruleParam);
             }
         }
@@ -330,7 +330,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
                 // This null check is needed because negating Contains would otherwise turn its
                 // null result of false into a match.
                 if(ReferenceEquals(studyParam, null)) return false;
-                IRuleEvaluator evaluator = RuleEvaluators.GetEvaluator(OperatorTypes.Contains);
+                IRuleEvaluator evaluator = RuleEvaluators.GetEvaluator(OperatorTypes.contains);
                 return !evaluator.EvaluateRule(studyParam, ruleParam);
             }
         }

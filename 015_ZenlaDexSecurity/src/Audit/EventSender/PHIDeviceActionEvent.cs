@@ -10,7 +10,7 @@ namespace ZenlaDex.Security.Audit.EventSender
         public PHIDeviceActionEvent(string action, MapEventEntity mapEvent)
             : base(mapEvent)
         {
-            OutCome outCome = MapEvent.EVENT_CLASS == MapClassType.FUNCTIONDENIED ? OutCome.failure : OutCome.success;
+            OutCome outCome = MapEvent.EVENT_CLASS == MapClassType.FUNCTIONDENIED ? OutCome.Failure : OutCome.Success;
 
             if (action == "Started")
             {

@@ -16,7 +16,7 @@ namespace ZenlaDex.Security.Audit.EventSender
             var sopClass = ParseContextFromString("<SOP_CLASS_UID>", MapEvent.EVENT_INFO);
             var queryKeys = ParseContextFromString("<KEY>", MapEvent.EVENT_INFO);
 
-            query.setDetails(MapEvent.EVENT_TYPE.ToString(), OutCome.success);
+            query.setDetails(MapEvent.EVENT_TYPE.ToString(), OutCome.Success);
             query.setQuery(queryKeys, sopClass, "LittleIndianImplicit");
             query.remoteNode = CreateDicomNode();
             auditEvent = query;

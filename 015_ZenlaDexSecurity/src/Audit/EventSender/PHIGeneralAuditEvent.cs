@@ -300,7 +300,7 @@ namespace ZenlaDex.Security.Audit.EventSender
         /// </summary>
         public PHIAdminConfigEvent(string action, MapEventEntity mapEvent) : base(mapEvent)
         {
-            var outcome = MapEvent.EVENT_CLASS == MapClassType.MCLASS_FAILURE ? OutCome.oFailed : OutCome.oSucceeded;
+            var outcome = MapEvent.EVENT_CLASS == MapClassType.ERROR ? OutCome.Failure : OutCome.Success;
             
             if (action == "Networking")
             {
@@ -346,9 +346,9 @@ namespace ZenlaDex.Security.Audit.EventSender
         public PHIUsageEvent(string action, MapEventEntity mapEvent)
             : base(mapEvent)
         {
-            var outcome = MapEvent.EVENT_CLASS == MapClassType.MCLASS_FAILURE
-                              ? OutCome.oFailed
-                              : OutCome.oSucceeded;
+            var outcome = MapEvent.EVENT_CLASS == MapClassType.ERROR
+                              ? OutCome.Failure
+                              : OutCome.Success;
             if (action == "Modify")
             {
                 usageAction = PHIUsageAction.aPHIModify;

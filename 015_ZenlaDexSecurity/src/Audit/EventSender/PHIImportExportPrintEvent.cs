@@ -11,7 +11,7 @@ namespace ZenlaDex.Security.Audit.EventSender
         public PHIImportExportPrintEvent(string action, MapEventEntity mapEvent)
             : base(mapEvent)
         {
-            OutCome outCome = MapEvent.EVENT_CLASS == MapClassType.FUNCTIONDENIED ? OutCome.failure : OutCome.success;
+            OutCome outCome = MapEvent.EVENT_CLASS == MapClassType.FUNCTIONDENIED ? OutCome.Failure : OutCome.Success;
             eventAction = MapEvent.EVENT_TYPE.ToString();
 
             if (action == "Export")

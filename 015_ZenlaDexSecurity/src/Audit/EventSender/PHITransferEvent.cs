@@ -27,7 +27,7 @@ namespace ZenlaDex.Security.Audit.EventSender
         public PHITransferEvent(string action, Data.MapEventEntity mapEvent) : base(mapEvent)
         {
             // The outcome depends only on the event class, unlike logins which use the event type.
-            OutCome result = MapEvent.EVENT_CLASS == Audit.Data.MapClassType.Failure ? OutCome.FAILED : OutCome.SUCCESS;
+            OutCome result = MapEvent.EVENT_CLASS == Audit.Data.MapClassType.ERROR ? OutCome.Failure : OutCome.Success;
                  
             // Only "Receive", "Sent" and "BeginSend" are recognized; any other action leaves
             // usageAction at its default value and no transfer details set.

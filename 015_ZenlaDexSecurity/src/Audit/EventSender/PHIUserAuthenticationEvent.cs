@@ -20,7 +20,7 @@ namespace ZenlaDex.Security.Audit.EventSender
         public PHIUserAuthenticationEvent(string action, Data.MapEventEntity mapEvent)
             : base(mapEvent)
         {
-            OutCome result = OutCome.SUCCESS;
+            OutCome result = OutCome.Success;
 
             // Action strings are compared case-sensitively; any other value leaves the event
             // without details set.
@@ -28,9 +28,9 @@ namespace ZenlaDex.Security.Audit.EventSender
             {
                 // Only the LoginFailed event type marks a login as failed; logouts are always
                 // recorded as successes.
-                if ((int)MapEvent.EVENT_TYPE == (int)ZenlaDex.Security.Audit.Data.MapEventType.LoginFailed)
+                if ((int)MapEvent.EVENT_TYPE == (int)ZenlaDex.Security.Audit.Data.MapEventType.USER_LOGIN_FAILED)
                 {
-                    result = OutCome.FAILED;
+                    result = OutCome.Failure;
                 }
 
                 userAuthenticationEvent.setDetails(UserAuthenticationEventAction.Login, MapEvent.EVENT_TYPE.ToString(), result);

@@ -45,8 +45,6 @@ namespace ZenlaDex.Security.AccessControl.Data
         /// <summary>This capability is designed to authorize access to a study with an override of allow/deny study operation based on another rules</summary>
         Emergency = 2,
 
-        // Name the access rules use for the same type
-        EMERGENCY = Emergency,
         // Types of the access rules and the rule dialog that no member above means
         STUDY = 3,
         Include = 4,

@@ -34,10 +34,6 @@ namespace ZenlaDex.Security.Audit.Data
         /// </summary>
         ERROR = 3,
 
-        // Names the audit events and areas use for the same classes
-        MCLASS_FAILURE = ERROR,
-        Failure = ERROR,
-        ACC_EVENT = AUDIT,
         // Classes no member above means
         FUNCTIONDENIED = 4,
         SecurityAlert = 5,
@@ -367,7 +363,6 @@ namespace ZenlaDex.Security.Audit.Data
 
         /// <summary>A version record for Patient Location Mapping Information deletion was recorded</summary>
         DELETE_PATIENT_LOCATION_MAPPING = 100,
-
 
         /// <summary>Destroy a Job request was recorded</summary>
         DESTROY_JOB = 101,
@@ -786,8 +781,6 @@ namespace ZenlaDex.Security.Audit.Data
         /// </summary>
         LICENSE_EXPIRED = 10021,
 
-        // Name the access rules use for the same event
-        LoginFailed = USER_LOGIN_FAILED,
         // Events of the areas and access rules that no member above means
         CLR_CD_STUDY_DATA_RETRIEVED = 10022,
         CardRemove = 10023,

@@ -28,29 +28,5 @@ namespace ZenlaDex.User.Security.Data
 		/// The server asks for an offline ticket before it grants the login (smart card login).
 		/// </summary>
 		DemandOfflineTicket = 3,
-
-		[XmlIgnore]
-		Succeeded = Success,
-
-		[XmlIgnore]
-		Authorized = Success,
-
-		[XmlIgnore]
-		AuthSuccess = Success,
-
-		[XmlIgnore]
-		LogInSuccess = Success,
-
-		[XmlIgnore]
-		Pass = Success,
-
-		[XmlIgnore]
-		AS_Ok = Success,
-
-		[XmlIgnore]
-		AuthNewPasswordRequired = MustChangePassword,
-
-		[XmlIgnore]
-		AS_PassWordExpire = MustChangePassword
 	} // AuthenticationStatus
 }

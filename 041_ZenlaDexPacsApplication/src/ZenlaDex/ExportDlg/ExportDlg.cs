@@ -1080,9 +1080,9 @@ namespace ZenlaDex.ExportDlg
       {
          slideBar.OnSlideBarClick += new ZenlaDex.SlideBar.SlideBar.OnSlideBarClickEventHandler( OnSlideBarClick );
          slideBar.SlideStep = fontHeight;
-         slideBar.SlideSpeed = ZenlaDex.SlideBar.SlideBar.Speed.SlideFast;
+         slideBar.SlideSpeed = ZenlaDex.SlideBar.SlideBar.Speed.Fast;
          slideBar.CanPin = true;
-         slideBar.ButtonTextAlignment = ZenlaDex.SlideBar.SlideBar.TextAlignment.TextLeft;
+         slideBar.ButtonTextAlignment = ZenlaDex.SlideBar.SlideBar.TextAlignment.left;
          slideBar.Font = this.Font;
          slideBar.HorizontalTitle = LR.GetString( "LR_OUTPUT_OPTIONS" );
          slideBar.VerticalTitle = LR.GetString( "LR_OUTPUT_OPTIONS" );

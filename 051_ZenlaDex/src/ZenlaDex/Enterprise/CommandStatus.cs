@@ -15,23 +15,8 @@ namespace ZenlaDex.Enterprise
 		STOPPED = 4,
 		MISSING_AE_TITLE = 5,
 
-		// Names the work list engine and text area use for the same states
-		CMD_COMPLETED = COMPLETED,
-		Completed = COMPLETED,
-		Complete = COMPLETED,
-		CMD_FAILED = FAILED,
-		Failed = FAILED,
-		Error = FAILED,
-		CMD_STOPPED = STOPPED,
-		Stopped = STOPPED,
-		CMD_BUSY = STARTED,
-		Running = STARTED,
-		InProgress = STARTED,
-		CMD_IDLE = PENDING,
-		MissingService = MISSING_AE_TITLE,
 		// States no member above means
 		CMD_INVALID_LOCATION = 6,
-		InvalidLocation = CMD_INVALID_LOCATION,
 		Received = 7
 	}
 }

@@ -11,13 +11,6 @@ namespace ZenlaDex.Enterprise
 		SYSTEM = 0,
 		REMOTE = 1,
 
-		// Names the work list engine and text area use for the same kinds
-		Remote = REMOTE,
-		RemoteType = REMOTE,
-		QueryRemote = REMOTE,
-		Local = SYSTEM,
-		LocalType = SYSTEM,
-		QueryLocal = SYSTEM,
 		// Kinds no member above means
 		QUERY = 2,
 		Constraint = 3,

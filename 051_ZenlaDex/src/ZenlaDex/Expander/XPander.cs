@@ -1613,11 +1613,11 @@ namespace ZenlaDex.Expander
 
             // The saved flag overrides the list of refs. "Without group" ticks the non-grouped
             // option, and "all records" selects every rule.
-            if (autoCycleFlag == GetWorklistFlags.CycleRecordsWithoutGroup)
+            if (autoCycleFlag == GetWorklistFlags.PassedPriorityGroupingRulesIncludeNonGrouped)
             {
                 priorityGroupingRuleSelector.NonGroupedOptionChecked = true;
             }
-            else if (autoCycleFlag == GetWorklistFlags.CycleAllRecords)
+            else if (autoCycleFlag == GetWorklistFlags.AllItems)
             {
                 priorityGroupingRuleSelector.SelectAll();
             }
@@ -1676,11 +1676,11 @@ namespace ZenlaDex.Expander
         {
             if (priorityGroupingRuleSelector.NonGroupedOptionChecked)
             {
-                autoCycleFlag = GetWorklistFlags.CycleRecordsWithoutGroup;
+                autoCycleFlag = GetWorklistFlags.PassedPriorityGroupingRulesIncludeNonGrouped;
             }
             else
             {
-                autoCycleFlag = GetWorklistFlags.CycleSelectedGroups;
+                autoCycleFlag = GetWorklistFlags.PassedPriorityGroupingRules;
             }
         }
 

@@ -221,7 +221,7 @@ namespace ZenlaDex.Framework
                 }
             }
 
-            if (query.AttributeInputType != InputType.STRING &&
+            if (query.AttributeInputType != InputType.TextBox &&
                 !query.AttributeInputType.IsFinderFavourite() && // is_finder_favourite has data in finderfavourite
                 query.AttributeInputType != InputType.START_DATE &&
                 query.AttributeInputType != InputType.END_DATE)
@@ -259,12 +259,12 @@ namespace ZenlaDex.Framework
             query.OperatorList = QueryOperator.GetAvailableOperatorsForQuery(query.AttributeMatchType, query.AttributeName);
 
             // 51919 - Set the case sensitiveness of the query, this determines the correct operator list to use as well
-            query.CaseSensitive = query.AttributeMatchType == MatchType.EXACT_WORD_CASE_SENSITIVE
-                || query.AttributeMatchType == MatchType.TRUNC_WORD_CASE_SENSITIVE
-                || query.AttributeMatchType == MatchType.PARTIAL_WORD_CASE_SENSITIVE
-                || query.AttributeMatchType == MatchType.TRUNC_WORD_CASE_SENSITIVE
-                || query.AttributeMatchType == MatchType.TRUNCATED_PARTIAL_CASE_SENSITIVE
-                || query.AttributeMatchType == MatchType.DATE_TIME_INTERVAL
+            query.CaseSensitive = query.AttributeMatchType == MatchType.ExactMatch
+                || query.AttributeMatchType == MatchType.StartsEnds
+                || query.AttributeMatchType == MatchType.Contains
+                || query.AttributeMatchType == MatchType.StartsEnds
+                || query.AttributeMatchType == MatchType.StartsContainsEnds
+                || query.AttributeMatchType == MatchType.Date
                 || query.AttributeMatchType == MatchType.ANY_WORD_CASE_SENSITIVE;
 
             // 51919 - Initialize the Query control with the selected operator, selected value (enumerated attribute) and the dicom warning level 

@@ -6,10 +6,6 @@ namespace ZenlaDex.Framework
         {
             Started = 0,
             Finished,
-
-            // Names the work list engine uses for the same states
-            Initializing = Started,
-            Completed = Finished
         };
 
         public CustomizingColumnsEventArgs(State state)

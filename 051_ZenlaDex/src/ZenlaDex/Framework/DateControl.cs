@@ -766,7 +766,7 @@ namespace ZenlaDex.Framework
 					this.dateIsTextBox.SelectAll ();
 					break;
 
-				case DateModes.DateIsBetween:
+				case DateModes.DateRange:
 					currentControl = this.dateRangePanel;
 					this.fromDateTextBox.Focus ();
 					this.fromDateTextBox.SelectAll ();
@@ -775,7 +775,7 @@ namespace ZenlaDex.Framework
 				case DateModes.AgeIsBefore:
 				case DateModes.AgeIsAfter:
 				case DateModes.AgeIs:
-				case DateModes.Within:
+				case DateModes.WithinTheLast:
 				case DateModes.Last:
 					currentControl = this.agePanel;
 					this.ageUpDown.Focus ();
@@ -784,7 +784,7 @@ namespace ZenlaDex.Framework
 					this.ageUpDown.Select (0,4);
 					break;
 
-				case DateModes.AgeIsBetween:
+				case DateModes.AgeRange:
 					currentControl = this.ageRangePanel;
 					this.fromAgeUpDown.Focus ();
 					this.fromAgeUpDown.Select (0,4);
@@ -1164,7 +1164,7 @@ namespace ZenlaDex.Framework
 					isValid = FormatDateString (this.dateIsTextBox, ref tips);
 					break;
 
-				case DateModes.DateIsBetween:
+				case DateModes.DateRange:
 					string tips1 = "";
 					string tips2 = "";
 					bool isValidFrom = FormatDateString (this.fromDateTextBox, ref tips1);

@@ -12,8 +12,6 @@ namespace ZenlaDex.Framework
 		all = 1,
 		linked = 2,
 
-		// Name the work list engine uses for no warnings
-		None = none,
 		// Setting no member above means
 		NoConnection = 3
 	}

@@ -90,10 +90,10 @@ namespace ZenlaDex.Framework
     {
       get
       {
-        return (currentAttribute.InputType == InputType.FinderFreetext ||
-                currentAttribute.InputType == InputType.FinderMandatory ||
-                currentAttribute.InputType == InputType.Dropdown ||
-                currentAttribute.InputType == InputType.DropdownFreetext);
+        return (currentAttribute.InputType == InputType.FinderFavouriteEditable ||
+                currentAttribute.InputType == InputType.FinderFavourite ||
+                currentAttribute.InputType == InputType.ComboBox ||
+                currentAttribute.InputType == InputType.TypeableComboBox);
       }
     }
 

@@ -205,10 +205,10 @@ namespace ZenlaDex.Framework
                 case SoapProxyBaseException.ExceptionTypes.InvalidServer:
                     ret = LR.GetString("LR_INVALID_SERVER");
                     break;
-                case SoapProxyBaseException.ExceptionTypes.BadUrl:
+                case SoapProxyBaseException.ExceptionTypes.BadURL:
                     ret = LR.GetString("LR_BAD_URL");
                     break;
-                case SoapProxyBaseException.ExceptionTypes.InternalServerError:
+                case SoapProxyBaseException.ExceptionTypes.ServerError:
                     ret = LR.GetString("LR_INTERNAL_SERVER_ERROR");
                     break;
                 case SoapProxyBaseException.ExceptionTypes.TimeOut:

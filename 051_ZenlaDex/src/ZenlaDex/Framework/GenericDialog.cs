@@ -44,11 +44,6 @@ namespace ZenlaDex.Framework
             YesNoCancel,
             SaveDiscard,
 
-            // Names the areas use for the same button sets
-            Ok = OK,
-            OKOnly = OK,
-            OkCancel = OKCancel,
-            YesCancelNo = YesNoCancel,
             // Button sets no member above means
             CancelRetryOk = 8,
             Close = 9,
@@ -77,8 +72,6 @@ namespace ZenlaDex.Framework
             SaveDiscardSave,
             SaveDiscardDiscard,
 
-            // Name the study comments use for the same default
-            No = YesNoNo,
             // Default no member above means
             Button2 = 14
         }
@@ -100,10 +93,6 @@ namespace ZenlaDex.Framework
             Save,
             Discard,
 
-            // Names the config and text areas use for the same results
-            Ok = OK,
-            CANCEL = Cancel,
-            NO = No,
             // Results no member above means
             Delete = 11,
             YesToAll = 12

@@ -688,8 +688,6 @@ namespace ZenlaDex.Framework
 			Rain,
 			Custom,
 
-			// Name the main controller uses for the default theme
-			Default = Odyssey,
 			// Theme no member above means
 			Green = 4,
 

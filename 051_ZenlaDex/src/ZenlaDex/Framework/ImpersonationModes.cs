@@ -10,13 +10,6 @@ namespace ZenlaDex.Framework
         Impersonating,
         LoggedInAs,
 
-        // Names the main controller, display and library use for the same modes
-        NOT_IMPERSONATING = None,
-        NO_IMPERSONATION = None,
-        Normal = None,
-        Impersonation = Impersonating,
-        IMPERSONATE_WEAK = Impersonating,
-        IMPERSONATE_STRONG = LoggedInAs,
         // Modes no member above means
         ExactUser = 3,
         Ad = 4

@@ -27,9 +27,6 @@ namespace ZenlaDex.Framework
             /// </summary>
             TimingLog,
 
-            // Names the main controller uses for the same logs
-            SIV = ImageViewerLog,
-            Timing = TimingLog,
             // Logs no member above means (config area)
             dajilog = 3,
             mtkJPIP = 4

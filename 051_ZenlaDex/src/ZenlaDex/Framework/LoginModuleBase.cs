@@ -73,9 +73,9 @@ namespace ZenlaDex.Framework
             if (log.IsDebugEnabled)
                 log.Debug("Renew: Finished renewing authentication ticket.  Status = " + result.Status);
 
-            // Returns true only for AuthenticationStatus.Pass. Any other status gives false,
+            // Returns true only for AuthenticationStatus.Success. Any other status gives false,
             // although the session has already taken the response.
-            return (AuthenticationStatus.Pass == result.Status);
+            return (AuthenticationStatus.Success == result.Status);
         }
 
         public virtual LoginModuleSettings Settings

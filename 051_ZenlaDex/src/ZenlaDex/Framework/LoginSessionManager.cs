@@ -618,28 +618,28 @@ namespace ZenlaDex.Framework
 			// listed leave the function name unchanged.
 			switch (reportStatus)
 			{
-				case  ReportStatusCode.ADDENDUM:
+				case  ReportStatusCode.Addendum:
 					function += ".REPORT_ADDENDUM";
 					break;
-				case  ReportStatusCode.COMPLETED:
+				case  ReportStatusCode.Completed:
 					function += ".REPORT_COMPLETED";
 					break;
-				case  ReportStatusCode.DICTATION_SAVED:
+				case  ReportStatusCode.DictationSaved:
 					function += ".REPORT_DICTATION_SAVED";
 					break;
-				case  ReportStatusCode.FINALIZED:
+				case  ReportStatusCode.Finalized:
 					function += ".REPORT_FINALIZED";
 					break;
-				case  ReportStatusCode.LOCKED:
+				case  ReportStatusCode.Locked:
 					function += ".REPORT_LOCKED";
 					break;
-				case  ReportStatusCode.PARTIALLY_VALIDATED:
+				case  ReportStatusCode.PartiallyValidated:
 					function += ".REPORT_PARTIALLY_VALIDATED";
 					break;
-				case  ReportStatusCode.PRELIMINARY:
+				case  ReportStatusCode.Preliminary:
 					function += ".REPORT_PRELIMINARY";
 					break;
-				case  ReportStatusCode.STARTED:
+				case  ReportStatusCode.Started:
 					function += ".REPORT_STARTED";
 					break;
 			}
@@ -785,7 +785,7 @@ namespace ZenlaDex.Framework
 
 					bool hasBeenWebCached = study.BestLocation == StudyLocation.WebCache;
 
-					bool hasWADOStudyLocation = study.BestLocation == StudyLocation.WADO;
+					bool hasWADOStudyLocation = study.BestLocation == StudyLocation.FullyWeb;
 
 					if (!hasBeenFetched)
 					{
@@ -864,17 +864,17 @@ namespace ZenlaDex.Framework
 							function += ".STUDY_DICTATED";
 							break;
 						}
-					case PacsStudyStatus.Finalized:
+					case PacsStudyStatus.Reported:
 						{
 							function += ".STUDY_REPORTED";
 							break;
 						}
-					case PacsStudyStatus.Verified:
+					case PacsStudyStatus.Approved:
 						{
 							function += ".STUDY_APPROVED";
 							break;
 						}
-					case PacsStudyStatus.NoReport:
+					case PacsStudyStatus.New:
 					case PacsStudyStatus.Partial:
 					case PacsStudyStatus.Preliminary:
 						{
@@ -882,7 +882,7 @@ namespace ZenlaDex.Framework
 							break;
 						}
 
-					case PacsStudyStatus.NoStatus:
+					case PacsStudyStatus.None:
 						{
 							// With no status, access is decided here without consulting
 							// AccessControl. It is granted only for remote, RIS-only or CD

@@ -47,7 +47,7 @@ namespace ZenlaDex.Framework
             // A fixed uid rather than a generated one, so this default rule is always identified
             // the same way.
             statRule.RuleUid = "STAT!";
-            statRule.SearchType = SearchTypes.QuatenexQueryConstraints;
+            statRule.SearchType = SearchTypes.Pacs;
             return InsertRule(ref statRule);
 
         }

@@ -363,14 +363,14 @@ namespace ZenlaDex.Framework
                         valueCombo.Visible = true;
                         dateControl.Visible = false;
                         break;
-                    case InputType.DateValue:
+                    case InputType.DateAge:
                         valueText.Visible = false;
                         valueCombo.Visible = false;
                         dateControl.Visible = true;
                         break;
                     // Age lines show no value control here; their value is entered through the
                     // date panel that SetDefaultSelections opens.
-                    case InputType.AgeValue:
+                    case InputType.Age:
                         valueText.Visible = false;
                         valueCombo.Visible = false;
                         dateControl.Visible = false;
@@ -681,7 +681,7 @@ namespace ZenlaDex.Framework
         {
             // The value combo is disabled for the empty test, which takes no value; any other
             // operator enables it again.
-            valueCombo.Enabled = !(qo.OperatorType == OperatorTypes.IsEmpty);
+            valueCombo.Enabled = !(qo.OperatorType == OperatorTypes.isEmpty);
         }
 
 		public void SetAttributeLabel()
@@ -879,13 +879,13 @@ namespace ZenlaDex.Framework
         {
             if (AttributeName == "patient_birth_date" || AttributeName == "study_date")
             {
-                dateControl.ShowPanel(DateModes.Date);
-                SelectedOperator = QueryOperator.GetOperator(OperatorTypes.DateIs);
+                dateControl.ShowPanel(DateModes.DateIs);
+                SelectedOperator = QueryOperator.GetOperator(OperatorTypes.dateExactMatch);
             }
             if (AttributeName == "age_at_study")
             {
-                dateControl.ShowPanel(DateModes.Age);
-                SelectedOperator = QueryOperator.GetOperator(OperatorTypes.AgeBetween);
+                dateControl.ShowPanel(DateModes.AgeRange);
+                SelectedOperator = QueryOperator.GetOperator(OperatorTypes.ageBetween);
             }
 
         }
@@ -1562,7 +1562,7 @@ namespace ZenlaDex.Framework
 		/// </summary>
 		public void SetDateMode()
 		{
-            if (AttributeInputType == InputType.DateValue)
+            if (AttributeInputType == InputType.DateAge)
                dateControl.ShowPanel(SelectedOperator.DateMode);
 		}
 
@@ -1662,13 +1662,13 @@ namespace ZenlaDex.Framework
                         }
                     }
                     break;
-                case InputType.StringValue:
+                case InputType.TextBox:
                     valueText.Text = data.valueText;
                     break;
-                case InputType.DateValue:
+                case InputType.DateAge:
                     dateControl.SetData(data.dateControlData);
                     break;
-                case InputType.AgeValue:
+                case InputType.Age:
                 default:
                     break;
             }
@@ -1754,29 +1754,29 @@ namespace ZenlaDex.Framework
             values = new Hashtable();
             
             // k, so not all of this is an "operator"
-            values[OperatorTypes.Equal] = "LR_IS";
-            values[OperatorTypes.NotEqual] = "LR_IS_NOT";
-            values[OperatorTypes.Contains] = "LR_CONTAINS";
-            values[OperatorTypes.DoesNotContain] = "LR_DOES_NOT_CONTAIN";
-            values[OperatorTypes.StartsWith] = "LR_STARTS_WITH";
-            values[OperatorTypes.EndsWith] = "LR_ENDS_WITH";
-            values[OperatorTypes.DateAny] = "LR_ANY_DATE";
-            values[OperatorTypes.DateIs] = "LR_DATE_IS";
-            values[OperatorTypes.DateToday] = "LR_TODAY";
-            values[OperatorTypes.DateYesterday] = "LR_YESTERDAY";
-            values[OperatorTypes.DateWithinLast] = "LR_WITHIN_THE_LAST";
-            values[OperatorTypes.DateOlderThan] = "LR_OLDER_THAN";
-            values[OperatorTypes.DateBetween] = "LR_DATE_BETWEEN";
-            values[OperatorTypes.AgeAny] = "LR_ANY_AGE";
-            values[OperatorTypes.AgeIs] = "LR_AGE_IS";
-            values[OperatorTypes.AgeAtMost] = "LR_AT_MOST";
-            values[OperatorTypes.AgeAtLeast] = "LR_AT_LEAST";
-            values[OperatorTypes.AgeBetween] = "LR_AGE_BETWEEN";
-            values[OperatorTypes.IsFalse] = "LR_NO";
-            values[OperatorTypes.IsTrue] = "LR_YES";
-            values[OperatorTypes.DoesNotExist] = "Does not exist";
-            values[OperatorTypes.IsEmpty] = "LR_IS_EMPTY";
-            values[OperatorTypes.IsSelectedUser] = "LR_IN_USER_CONTEXT_FIELD";
+            values[OperatorTypes.isOperator] = "LR_IS";
+            values[OperatorTypes.isNotOperator] = "LR_IS_NOT";
+            values[OperatorTypes.contains] = "LR_CONTAINS";
+            values[OperatorTypes.doesNotContain] = "LR_DOES_NOT_CONTAIN";
+            values[OperatorTypes.startsWith] = "LR_STARTS_WITH";
+            values[OperatorTypes.endsWith] = "LR_ENDS_WITH";
+            values[OperatorTypes.anyDate] = "LR_ANY_DATE";
+            values[OperatorTypes.dateExactMatch] = "LR_DATE_IS";
+            values[OperatorTypes.dateToday] = "LR_TODAY";
+            values[OperatorTypes.dateYesterday] = "LR_YESTERDAY";
+            values[OperatorTypes.dateWithinLast] = "LR_WITHIN_THE_LAST";
+            values[OperatorTypes.dateOlderThan] = "LR_OLDER_THAN";
+            values[OperatorTypes.dateBetween] = "LR_DATE_BETWEEN";
+            values[OperatorTypes.anyAge] = "LR_ANY_AGE";
+            values[OperatorTypes.ageIs] = "LR_AGE_IS";
+            values[OperatorTypes.ageAtMost] = "LR_AT_MOST";
+            values[OperatorTypes.ageAtLeast] = "LR_AT_LEAST";
+            values[OperatorTypes.ageBetween] = "LR_AGE_BETWEEN";
+            values[OperatorTypes.no] = "LR_NO";
+            values[OperatorTypes.yes] = "LR_YES";
+            values[OperatorTypes.doesNotExist] = "Does not exist";
+            values[OperatorTypes.isEmpty] = "LR_IS_EMPTY";
+            values[OperatorTypes.userContextContains] = "LR_IN_USER_CONTEXT_FIELD";
             }
 
             /// <summary>

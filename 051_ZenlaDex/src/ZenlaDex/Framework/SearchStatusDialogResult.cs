@@ -10,8 +10,6 @@ namespace ZenlaDex.Framework
         RetryAll,
         Close,
 
-        // Name the text area uses for the same result
-        ReSyncAll = RetryAll,
         // Results no member above means
         FindPrior = 3,
         Good = 4,

@@ -15,10 +15,6 @@ namespace ZenlaDex.Framework
         CloseStudy,
         SelectStudy,
 
-        // Names the areas use for the same actions
-        Add = AddImage,
-        RemoveFromDisplay = CloseImage,
-        Report = OpenReport,
         // Actions no member above means
         Open = 6,
         OpenInContext = 7,

@@ -12,8 +12,6 @@ namespace ZenlaDex.Framework
 		CurrentAndPriorStudies,
 		TeachingFiles,
 
-		// Name the main controller uses for the same tab
-		Studies = CurrentAndPriorStudies,
 		// Tab no member above means
 		Radiology = 2
 	}

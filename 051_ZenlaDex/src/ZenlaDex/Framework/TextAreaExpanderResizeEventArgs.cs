@@ -26,11 +26,6 @@ namespace ZenlaDex.Framework
             /// Restore the expander
             /// </summary>
             Restore,
-
-            // Names the text area uses for the same actions
-            MinimizeOnly = Minimize,
-            ExpandOnly = Maximize,
-            RestoreSplit = Restore
         }
 
         /// <summary>

@@ -64,13 +64,8 @@ namespace ZenlaDex.Framework
 			Talk		= 2,
 			Serial 	= 3,
 
-			// Names the main controller and display use for the same facilities
-			talk = Talk,
-			VoiceRecognition = QdSpeech,
-			ThirdPartySerial = Serial,
 			// Facilities no member above means (flag bits)
 			TextArea = 4,
-			text_area = TextArea,
 			Analog = 8,
 			ThirdPartyVA = 16,
 			ris = 32
@@ -86,13 +81,6 @@ namespace ZenlaDex.Framework
 			Ideographic 	= 2,
 			Ascii 	= 3,
 
-			// Names the areas use for the same scripts
-			SINGLE_BYTE = SingleByte,
-			singlebyte = SingleByte,
-			Alphabetic = SingleByte,
-			IDEOGRAPHIC = Ideographic,
-			ideographic = Ideographic,
-			phonetic = Phonetic,
 			// All scripts: no member above means it
 			all = 4 
 		}

@@ -16,10 +16,5 @@ namespace ZenlaDex.Framework
         Cancel,
         Retry,
         Other,
-
-        // Names the config area uses for success
-        SUCCESS = Success,
-        Sucess = Success,
-        NoExceptions = Success
     }
 }

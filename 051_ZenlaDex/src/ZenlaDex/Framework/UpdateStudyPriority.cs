@@ -103,15 +103,15 @@ namespace ZenlaDex.Framework
         {
             MenuItem targetChangeItem = sender as MenuItem;
             
-            StudyPriority priority = StudyPriority.MEDIUM;
+            StudyPriority priority = StudyPriority.Med;
             // The items are matched on their localized text, so the three texts must differ; a
             // text that matches none falls back to MEDIUM.
             if (targetChangeItem.Text == StatMenuText)
-                priority = StudyPriority.STAT;
+                priority = StudyPriority.High;
             else if(targetChangeItem.Text == MediumMenuText)
-                priority = StudyPriority.MEDIUM;
+                priority = StudyPriority.Med;
             else if(targetChangeItem.Text == LowMenuText)
-                priority = StudyPriority.LOW;
+                priority = StudyPriority.Low;
           
             if (updatePriority != null)
             {

@@ -1118,7 +1118,7 @@ namespace ZenlaDex.Framework
             // Any string other than "Original" (case-insensitive), including null or an unknown
             // name, selects Lossy. For example "original" gives Original, while "" or "Lossless"
             // gives Lossy.
-            CompressionType = CompressionTypes.Original.ToString().Equals(compressionTypeString, StringComparison.InvariantCultureIgnoreCase) ? CompressionTypes.Original : CompressionTypes.Lossy;
+            CompressionType = CompressionTypes.Original.ToString().Equals(compressionTypeString, StringComparison.InvariantCultureIgnoreCase) ? CompressionTypes.Original : CompressionTypes.Web;
         }
         #endregion
 

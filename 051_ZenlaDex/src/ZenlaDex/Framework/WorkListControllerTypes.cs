@@ -19,21 +19,6 @@ namespace ZenlaDex.Framework
         RisUser,
         LocalCache,
 
-        // Names the search, factory and engine use for the same controllers
-        Advanced = AdvancedFinder,
-        AdvancedSearchWorkList = AdvancedFinder,
-        Finder = SimpleFinder,
-        SimpleSearchWorkList = SimpleFinder,
-        ScheduledWorkList = Scheduled,
-        StandardInterpretationWorkList = StandardInterpretation,
-        StandardSignatureWorkList = StandardSignature,
-        TeachingFileWorkList = TeachingFile,
-        UserWorkList = User,
-        PersonalCycleWorkList = PersonalCycle,
-        RisStandardInterpretationWorkList = RisStandardInterpretation,
-        RisScheduledWorkList = RisScheduled,
-        RisUserWorkList = RisUser,
-        LocalCacheWorkList = LocalCache,
         // Controllers no member above means
         DEFAULT_WORKLIST_CONTROLLER = 12,
         Normal = 13,

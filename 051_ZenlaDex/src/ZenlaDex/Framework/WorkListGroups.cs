@@ -26,13 +26,6 @@ namespace ZenlaDex.Framework
         /// </summary>
         LocalCache,
 
-        // Names the create-work-list dialog uses for the same groups
-        ScheduledWorklists = Scheduled,
-        Schedule = Scheduled,
-        SignatureWorklists = Signature,
-        StandardWorklists = Standard,
-        PersonalWorklists = Personal,
-        LocalCacheWorklists = LocalCache,
         // Groups no member above means
         Custom = 5,
         CdImport = 6,

@@ -519,20 +519,20 @@ namespace ZenlaDex.Framework {
         // remaining types keep their columns exactly as loaded.
         switch (worklistRow.ListType)
         {
-          case (int) WorkListTypes.ApplicationExams:
-          case (int) WorkListTypes.ApplicationScheduled:
+          case (int) WorkListTypes.StandardInterpretation:
+          case (int) WorkListTypes.Scheduled:
           case 4:
-          case (int) WorkListTypes.ApplicationTeaching:
-          case (int) WorkListTypes.ApplicationUserCached:
+          case (int) WorkListTypes.TeachingFile:
+          case (int) WorkListTypes.LocalCache:
           case (int) WorkListTypes.WorkListApplicationUser:
           case (int) WorkListTypes.WorkListApplicationScheduledUser:
-          case (int) WorkListTypes.WorkListApplicationSignoff:
+          case (int) WorkListTypes.StandardSignature:
           case (int) WorkListTypes.WorkListApplicationSignoffScheduled:
-          case (int) WorkListTypes.WorkListApplicationPersonalCycle:
+          case (int) WorkListTypes.PersonalCycle:
 
             WorkListMetaData.AddExtraColumns(columns);
             break;
-          case (int) WorkListTypes.Undefined:
+          case (int) WorkListTypes.None:
             break;
           case (int) WorkListTypes.Analysis:
             break;
@@ -554,17 +554,17 @@ namespace ZenlaDex.Framework {
         // dropped.
         switch (worklistRow.ListType)
         {
-          case (int) WorkListTypes.ApplicationExams:
+          case (int) WorkListTypes.StandardInterpretation:
           case 4:
-          case (int) WorkListTypes.ApplicationUserCached:
+          case (int) WorkListTypes.LocalCache:
           case (int) WorkListTypes.WorkListApplicationUser:
           case (int) WorkListTypes.WorkListApplicationSignoffScheduled:
-          case (int) WorkListTypes.WorkListApplicationSignoff:
-          case (int) WorkListTypes.WorkListApplicationPersonalCycle:
+          case (int) WorkListTypes.StandardSignature:
+          case (int) WorkListTypes.PersonalCycle:
             myWorkList.WorkListType = (WorkListTypes) worklistRow.ListType;
             worklists.Add(myWorkList);
             break;
-          case (int) WorkListTypes.ApplicationScheduled:
+          case (int) WorkListTypes.Scheduled:
           case (int) WorkListTypes.WorkListApplicationScheduledUser:
             if (authorizer.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.VIEW"))
             {
@@ -572,10 +572,10 @@ namespace ZenlaDex.Framework {
               worklists.Add(myWorkList);
             }
             break;
-          case (int) WorkListTypes.ApplicationTeaching:
+          case (int) WorkListTypes.TeachingFile:
             if (usingImpaxRis)
             {
-              myWorkList.WorkListType = WorkListTypes.ApplicationTeaching;
+              myWorkList.WorkListType = WorkListTypes.TeachingFile;
               worklists.Add(myWorkList);
             }
             break;
@@ -595,10 +595,10 @@ namespace ZenlaDex.Framework {
     public static List<WorkListMetaData> ExtractStandardWorklists(List<WorkListMetaData> worklists)
     {
         return (from w in worklists
-            where w.WorkListType == WorkListTypes.ApplicationExams ||
-                  w.WorkListType == WorkListTypes.WorkListApplicationSignoff ||
+            where w.WorkListType == WorkListTypes.StandardInterpretation ||
+                  w.WorkListType == WorkListTypes.StandardSignature ||
                   w.WorkListType == WorkListTypes.WorkListApplicationUser ||
-                  w.WorkListType == WorkListTypes.ApplicationTeaching
+                  w.WorkListType == WorkListTypes.TeachingFile
             select w).ToList();
     }
 
@@ -619,7 +619,7 @@ namespace ZenlaDex.Framework {
     public static List<WorkListMetaData> ExtractCachedWorklists(List<WorkListMetaData> worklists)
     {
         return (from w in worklists
-            where w.WorkListType == WorkListTypes.ApplicationUserCached
+            where w.WorkListType == WorkListTypes.LocalCache
             select w).ToList();
     }
 
@@ -629,7 +629,7 @@ namespace ZenlaDex.Framework {
     public static WorkListMetaData ExtractPersonalCycleList(List<WorkListMetaData> worklists)
     {
         return (from w in worklists
-                where w.WorkListType == WorkListTypes.WorkListApplicationPersonalCycle
+                where w.WorkListType == WorkListTypes.PersonalCycle
                 select w).FirstOrDefault();
     }
 
@@ -639,7 +639,7 @@ namespace ZenlaDex.Framework {
     #region Private Variables
 
     private int ordinal = -1;
-    private WorkListTypes workListType = WorkListTypes.ApplicationExams;
+    private WorkListTypes workListType = WorkListTypes.StandardInterpretation;
     private ArrayList workListColumns = new ArrayList();
     private string workListCaption;
 

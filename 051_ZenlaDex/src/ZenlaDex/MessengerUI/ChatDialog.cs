@@ -1109,10 +1109,10 @@ namespace ZenlaDex.MessengerUI
                     case MessagingStatus.Available:
                         bitmap = availableImage;
                         break;
-                    case MessagingStatus.SuperBusy:
+                    case MessagingStatus.EmergencyOnly:
                         bitmap = emergencyOnlyImage;
                         break;
-                    case MessagingStatus.DoNotDisturb:
+                    case MessagingStatus.Busy:
                     case MessagingStatus.InACall:
                     case MessagingStatus.Offline:
                         bitmap = unavailableImage;
@@ -1322,7 +1322,7 @@ namespace ZenlaDex.MessengerUI
             //do an update of the entire user if this is an update of the user with this conversation window opened, or
             //if the update is that the user is available or doing emergency only messaging.
             bool updateEntireUser = false;
-            if (messagingUser.Status == MessagingStatus.Available || messagingUser.Status == MessagingStatus.SuperBusy)
+            if (messagingUser.Status == MessagingStatus.Available || messagingUser.Status == MessagingStatus.EmergencyOnly)
             {
                 updateEntireUser = true;
             }
@@ -1350,13 +1350,13 @@ namespace ZenlaDex.MessengerUI
                         sendButton.Enabled = true;
                         shareStudyButton.Enabled = StudyIsValid();
                         break;
-                    case MessagingStatus.DoNotDisturb:
+                    case MessagingStatus.Busy:
                     case MessagingStatus.Offline:
                         newStatus = LR.GetString("LR_UNAVAILABLE");
                         sendButton.Enabled = false;
                         shareStudyButton.Enabled = false;
                         break;
-                    case MessagingStatus.SuperBusy:
+                    case MessagingStatus.EmergencyOnly:
                         newStatus = LR.GetString("LR_EMERGENCY_ONLY");
                         sendButton.Enabled = true;
                         shareStudyButton.Enabled = StudyIsValid();

@@ -855,8 +855,8 @@ namespace ZenlaDex.MessengerUI
                     // If we are not logged in or are locking the user can not appear as "online"
                     if (msgState == MessagingStatus.Offline || msgState == MessagingStatus.Locked)
                     {
-                        msgState = MessagingStatus.Online;
-                        ChangeState(MessagingStatus.Online);
+                        msgState = MessagingStatus.Available;
+                        ChangeState(MessagingStatus.Available);
 
                         // Notify registered views about the user state change
                         if (OnUserStatusChange != null)

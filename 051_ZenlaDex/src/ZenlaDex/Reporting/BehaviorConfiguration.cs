@@ -25,10 +25,6 @@ namespace ZenlaDex.Reporting
             ShowSticky,
             ShowStructuredReport,
 
-            // Names the config and text areas use for the same options
-            ShowStickyPanels = ShowSticky,
-            ShowOrderPanel = ShowOrder,
-            ShowStudyPanel = ShowStudy,
             // Options no member above means
             MaximizeScanRequest = 7,
             MaximizeQandA = 8,
@@ -46,11 +42,6 @@ namespace ZenlaDex.Reporting
             ShowSticky,
             ShowComments,
 
-            // Names the config and text areas use for the same options
-            ShowStickyPanels = ShowSticky,
-            ShowOrderPanel = ShowOrder,
-            ShowStudyPanel = ShowStudy,
-            ShowStudyCommentsIfAvailable = ShowComments,
             // Options no member above means
             MaximizeScanRequest = 6,
             MaximizeQandA = 7,
@@ -66,10 +57,6 @@ namespace ZenlaDex.Reporting
             ShowOrder,
             ShowStudy,
 
-            // Names the config and text areas use for the same options
-            ShowStickyPanels = ShowSticky,
-            ShowOrderPanel = ShowOrder,
-            ShowStudyPanel = ShowStudy,
             // Options no member above means
             MaximizeOrder = 3,
             MaximizeStudy = 4,

@@ -11,9 +11,6 @@ namespace ZenlaDex.Scripting
         StudyStatus,
         UserName,
         Password,
-
-        // Name the context server actions use for the password
-        UserPassword = Password
     }
 
     public interface IScriptApplication

@@ -28,10 +28,6 @@ namespace ZenlaDex.Scripting
 	{
 		Next,
 		Previous,
-
-		// Names the display uses for the same directions
-		Forward = Next,
-		Back = Previous
 	}
 
 	public enum ScriptCursorLocations
@@ -42,10 +38,6 @@ namespace ZenlaDex.Scripting
 		TextAreaStudy,
 		TextAreaReport,
 
-		// Names the text area uses for the same locations
-		StudyList = TextAreaStudyList,
-		Highlights = TextAreaHighlights,
-		Study = TextAreaStudy,
 		// Locations no member above means
 		PreStudy = 5,
 		PostStudy = 6,
@@ -71,11 +63,5 @@ namespace ZenlaDex.Scripting
         PatientID,
         GlobalPatientID,
         StudyUID,
-
-        // Names the display uses for the same kinds
-        StudyOpenByAccessionNumber = AccessionOnly,
-        StudyOpenByPatientID = PatientID,
-        StudyOpenByGlobalPatientID = GlobalPatientID,
-        StudyOpenByStudyUid = StudyUID
     }
 }

@@ -19,9 +19,6 @@ namespace ZenlaDex.SlideBar
 			Medium,
 			Fast,
 			VeryFast,
-
-			// Name the main controller uses for the same speed
-			SlideFast = Fast
 		}
 
 		public enum TextAlignment
@@ -29,9 +26,6 @@ namespace ZenlaDex.SlideBar
 			left,
 			center,
 			right,
-
-			// Name the main controller uses for the same alignment
-			TextLeft = left
 		}
 
 		private enum TitleAlignment

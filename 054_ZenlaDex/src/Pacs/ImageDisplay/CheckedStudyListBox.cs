@@ -313,14 +313,14 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			string studyDateRaw = (study.ColumnData["study.study_date"] as string);
 			if (!string.IsNullOrEmpty(studyDateRaw))
 			{
-				stringStudyDate = Utilities.FormatData(DataTypes.DateOnly, studyDateRaw);
+				stringStudyDate = Utilities.FormatData(DataTypes.Date, studyDateRaw);
 			}
 			
 			// study time
 			string studyTimeRaw = (study.ColumnData["study.study_time"] as string);
 			if (!string.IsNullOrEmpty(studyTimeRaw))
 			{
-				stringStudyTime = Utilities.FormatData(DataTypes.TimeOnly, studyTimeRaw);
+				stringStudyTime = Utilities.FormatData(DataTypes.Time, studyTimeRaw);
 			}
 
 			// If only one of the date and time is present, both are shown as the placeholder.

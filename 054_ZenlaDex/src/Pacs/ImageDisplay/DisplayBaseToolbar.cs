@@ -346,7 +346,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			m_buttons = new Hashtable( 10 );
 			m_labels = new Hashtable();
 
-            m_toolTip = new CustomToolTip(ToolTipType.Stacked);
+            m_toolTip = new CustomToolTip(ToolTipType.Normal);
             m_toolTip.AutoPop = 32;
 
 			

@@ -356,7 +356,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
                     // Popups are shown only when the list and the image display are on different
                     // screens, or when the image area has focus. Otherwise the list shares the
                     // screen and has focus, so the toolbars are hidden.
-                    if (displayModel.ShowListOnWhichScreen != displayModel.ShowImageDisplayOnWhichScreen || ApplicationConfiguration.Current.GuiSetup.WhatHasFocus == WhatHasFocusEnum.ImageArea) {
+                    if (displayModel.ShowListOnWhichScreen != displayModel.ShowImageDisplayOnWhichScreen || ApplicationConfiguration.Current.GuiSetup.WhatHasFocus == WhatHasFocusEnum.Display) {
                         displayView.ShowContextToolbars();
                         ImageViewer.ShowPopups(Popups.Show);
                         popupsVisible = true;
@@ -804,7 +804,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
             if (fs == null) {
                 int screens = FeatureStateProvider.NumberOfScreens;
                 String text =  LR.GetString("LR_SELECTION");
-                fs = new FeatureState(IDC_SELECTION, screens, 2, text, 0, null, FeatureAccessMode.Allowed, text);
+                fs = new FeatureState(IDC_SELECTION, screens, 2, text, 0, null, FeatureAccessMode.STUDY, text);
                 FeatureStateInfo info = new FeatureStateInfo(null, null, string.Empty, string.Empty, false);
                 fs.SetInfo(0, info);
                 info = new FeatureStateInfo(null, null, string.Empty, string.Empty, true);

@@ -535,7 +535,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 return;
             }
 
-            KeyImageEventArgs eventArgs = new KeyImageEventArgs(globalStudyId, imagesSetXML, null, KeyImageEventEnum.KeyImageAdded);
+            KeyImageEventArgs eventArgs = new KeyImageEventArgs(globalStudyId, imagesSetXML, null, KeyImageEventEnum.AddKeyImagesSet);
             FireApplicationEvent(this, eventArgs);
         }
 
@@ -550,7 +550,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 return;
             }
 
-            KeyImageEventArgs eventArgs = new KeyImageEventArgs(globalStudyId, imagesSetXML, showConfirmationDialog, KeyImageEventEnum.KeyImageRemoved);
+            KeyImageEventArgs eventArgs = new KeyImageEventArgs(globalStudyId, imagesSetXML, showConfirmationDialog, KeyImageEventEnum.RemoveKeyImagesSet);
             FireApplicationEvent(this, eventArgs);
         }
 
@@ -580,10 +580,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 }
                 return;
             }
-            KeyImageEventEnum kImEventEnum = KeyImageEventEnum.KeyImageUpdated;
+            KeyImageEventEnum kImEventEnum = KeyImageEventEnum.UpdateKeyImageNoteDescription;
             if(readOnly)
             {
-                kImEventEnum = KeyImageEventEnum.KeyImageViewDescription;
+                kImEventEnum = KeyImageEventEnum.ViewKeyImageNoteDescription;
             }
             KeyImageEventArgs eventArgs = new KeyImageEventArgs(globalStudyId, imagesSetXML, null, kImEventEnum);
             FireApplicationEvent(this, eventArgs);

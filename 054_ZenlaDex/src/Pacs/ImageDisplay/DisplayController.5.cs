@@ -117,7 +117,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                         // nothing.
                         keyImageNote.SopInstanceUid = sopInstanceUid;
 
-                        KeyImageEventArgs kiEventArgs = new KeyImageEventArgs(keyImageNote, keyImage, dt, KeyImageEventEnum.Add);
+                        KeyImageEventArgs kiEventArgs = new KeyImageEventArgs(keyImageNote, keyImage, dt, KeyImageEventEnum.AddKeyImage);
 
                         FireApplicationEvent(this, kiEventArgs);
                     }

@@ -53,7 +53,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
                 wlog.InfoFormat("Opening the Study List dialog from the Image Area screen {0} for patient id {1}", screenNumber, strPatientId);
 
-                if (Pacs.Framework.ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.EPR)
+                if (Pacs.Framework.ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.UrlEprIntegrationState)
                 {
 
                     GlobalStudyId gsid = ImageViewer.GetMasterStudyGsid();
@@ -353,7 +353,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// <returns>true if the study was successfully added, else false.</returns>
         public bool AddToDisplayListWithAcn(string accessionNumber, StudyOpenActions openAction)
         {
-            return AddToDisplayListWithItem("", accessionNumber, openAction, StudyOpenTypes.StudyOpenByAccessionNumber, WorkflowSources.PrivateMessage);
+            return AddToDisplayListWithItem("", accessionNumber, openAction, StudyOpenTypes.AccessionOnly, WorkflowSources.PrivateMessage);
         }
 
         /// <summary>
@@ -364,7 +364,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// <returns>true if the study was successfully added, else false.</returns>
         public bool AddToDisplayListWithStudyUid(string studyUid, StudyOpenActions openAction)
         {
-            return AddToDisplayListWithItem(studyUid, "", openAction, StudyOpenTypes.StudyOpenByStudyUid, WorkflowSources.PrivateMessage);
+            return AddToDisplayListWithItem(studyUid, "", openAction, StudyOpenTypes.StudyUID, WorkflowSources.PrivateMessage);
         }
 
         /// <summary>
@@ -393,7 +393,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// <returns>true if the study was successfully added, else false.</returns>
         public bool AddToDisplayListWithPidAcn(string patientId, string accessionNumber, StudyOpenActions openAction)
         {
-            return AddToDisplayListWithItem(patientId, accessionNumber, openAction, StudyOpenTypes.StudyOpenByPatientID, WorkflowSources.PrivateMessage);
+            return AddToDisplayListWithItem(patientId, accessionNumber, openAction, StudyOpenTypes.PatientID, WorkflowSources.PrivateMessage);
         }
 
 
@@ -406,7 +406,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// <returns>true if the study was successfully added, else false.</returns>
         public bool AddToDisplayListWithGlobalPidAcn(string globalpatientId, string accessionNumber, StudyOpenActions openAction)
         {
-            return AddToDisplayListWithItem(globalpatientId, accessionNumber, openAction, StudyOpenTypes.StudyOpenByGlobalPatientID, WorkflowSources.PrivateMessage);
+            return AddToDisplayListWithItem(globalpatientId, accessionNumber, openAction, StudyOpenTypes.GlobalPatientID, WorkflowSources.PrivateMessage);
         }
 
 
@@ -458,18 +458,18 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
             switch(openType) 
              {
-                case StudyOpenTypes.StudyOpenByStudyUid:
+                case StudyOpenTypes.StudyUID:
                     sIDField = "study.study_uid";
                     break;
-                case StudyOpenTypes.StudyOpenByPatientID:
+                case StudyOpenTypes.PatientID:
                     sIDField = "patient.patient_id";
                     break;
-                case StudyOpenTypes.StudyOpenByGlobalPatientID:
+                case StudyOpenTypes.GlobalPatientID:
                     sIDField = "patient.global_patient_id";
                     break;
             }
 
-            if (openType == StudyOpenTypes.StudyOpenByAccessionNumber)
+            if (openType == StudyOpenTypes.AccessionOnly)
             {
                 if (accessionNumber.Length > 0)
                 {
@@ -483,7 +483,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     sConstraint.Append(sIDField + " = \"" + id + "\"");
                 }
 
-                if (accessionNumber.Length > 0 && openType != StudyOpenTypes.StudyOpenByStudyUid)
+                if (accessionNumber.Length > 0 && openType != StudyOpenTypes.StudyUID)
                 {
                     sConstraint.Append(" AND study.accession_number = \"" + accessionNumber + "\"");
                 }
@@ -649,7 +649,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             {
                 real_multi_display = true;
             }
-            else if (Pacs.Framework.ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.EPR)
+            else if (Pacs.Framework.ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.UrlEprIntegrationState)
             {
                 real_multi_display = true;
             }
@@ -976,12 +976,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
             {
                 if (compressionType == CompressionTypes.Original)
                 {
-                    ImageViewer.ImageCompressionType = ImageCompressionTypeEnum.ORIGINAL;
+                    ImageViewer.ImageCompressionType = ImageCompressionTypeEnum.Original;
                     log.Debug("SetStudyImageViewerCompressionType: compression type changed to ORIGINAL");
                 }
                 else
                 {
-                    ImageViewer.ImageCompressionType = ImageCompressionTypeEnum.WEB;
+                    ImageViewer.ImageCompressionType = ImageCompressionTypeEnum.Web;
                     log.Debug("SetStudyImageViewerCompressionType: compression type changed to WEB");
                 }
             }

@@ -731,21 +731,21 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 // leaves the viewer's authorization unchanged.
                 switch (impersonationModeIn)
                 {
-                    case ImpersonationModes.NO_IMPERSONATION:
+                    case ImpersonationModes.None:
                         ImageViewer.InitializeAuthorization(
                           LoginSessionManager.AuthorizationContext,
                           LoginSessionManager.GetDefaultSession().LoginResult.Capability,
                           LoginSessionManager.GetDefaultSession().LoginResult.Capability,
                           LoginSessionManager.GetDefaultSession().LoginResult.Capability);
                         break;
-                    case ImpersonationModes.IMPERSONATE_WEAK:
+                    case ImpersonationModes.Impersonating:
                         ImageViewer.InitializeAuthorization(
                           LoginSessionManager.AuthorizationContext,
                           LoginSessionManager.GetDefaultSession().LoginResult.Capability,
                           LoginSessionManager.ImpersonationUserCapability,
                           LoginSessionManager.SiteCapability);
                         break;
-                    case ImpersonationModes.IMPERSONATE_STRONG:
+                    case ImpersonationModes.LoggedInAs:
                         ImageViewer.InitializeAuthorization(
                           LoginSessionManager.AuthorizationContext,
                           LoginSessionManager.ImpersonationUserCapability,

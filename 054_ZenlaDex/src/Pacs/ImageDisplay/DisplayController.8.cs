@@ -65,7 +65,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			// For an unread study, the selection decides what is dictated. With more than one
 			// study selected, their ids are remembered so a later dictate on any of them (once no
 			// longer unread) reuses the whole group.
-			if (dictationButton.ContextStudy.Status == ZenlaDex.Clinical.Data.PacsStudyStatus.Unread)
+			if (dictationButton.ContextStudy.Status == ZenlaDex.Clinical.Data.PacsStudyStatus.New)
 			{
 				studies = dictationButton.GetSelectedStudies();
 				// With nothing selected, the context study alone is dictated.
@@ -94,7 +94,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 						toolbar_SyncTextAreaReportEvent(dictationButton.ContextStudy);
 					}
 				}
-				else if (ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == ZenlaDex.Framework.TextAreaGuiConfiguration.TaReportingFacilities.VoiceRecognition && !risThirdPartyDictation)
+				else if (ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == ZenlaDex.Framework.TextAreaGuiConfiguration.TaReportingFacilities.QdSpeech && !risThirdPartyDictation)
 				{
 					log.Debug("DisplayController::dictate: asking the text area to sync with the study we're dictating");
 					// When the text area already shows this study, the dictation event goes out
@@ -142,7 +142,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				}
 				else
 				{
-					if (ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == ZenlaDex.Framework.TextAreaGuiConfiguration.TaReportingFacilities.VoiceRecognition && !risThirdPartyDictation)
+					if (ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == ZenlaDex.Framework.TextAreaGuiConfiguration.TaReportingFacilities.QdSpeech && !risThirdPartyDictation)
 					{
 						log.Debug("DisplayController::dictate: asking the text area to sync with the study we're dictating");
 						waitForSync = true;
@@ -199,11 +199,11 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			ZenlaDex.Pacs.Framework.SnapshotInfo originalSnapshot = snapshotManager.SnapshotInUse;
 			if (whichOne == 0)
 			{
-				snapshotManager.NavigateSnapshot(ZenlaDex.Pacs.Framework.SnapshotManager.SnapshotNavigation.Next);
+				snapshotManager.NavigateSnapshot(ZenlaDex.Pacs.Framework.SnapshotManager.SnapshotNavigation.NextSnapshot);
 			}
 			else if (whichOne == 1)
 			{
-				snapshotManager.NavigateSnapshot(ZenlaDex.Pacs.Framework.SnapshotManager.SnapshotNavigation.Previous);
+				snapshotManager.NavigateSnapshot(ZenlaDex.Pacs.Framework.SnapshotManager.SnapshotNavigation.PreviousSnapshot);
 			}
 			// Navigation can flag that the move must be undone; the saved snapshot is put back,
 			// the flag cleared so it does not fire again, and listeners told the list changed.
@@ -327,7 +327,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		{
 			switch (e.Attribute)
 			{
-			case ZenlaDex.Pacs.Framework.StudyUpdateAttributes.Radiologist:
+			case ZenlaDex.Pacs.Framework.StudyUpdateAttributes.PhysicianReadingStudy:
 				// Only PacsStudy items are passed on; other work list item types in the event are
 				// dropped for the radiologist refresh.
 				RefreshRadiologist(System.Linq.Enumerable.ToList(System.Linq.Enumerable.OfType<ZenlaDex.Pacs.Framework.PacsStudy>(e.Items)));
@@ -472,7 +472,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			ZenlaDex.Pacs.Framework.PacsStudy study = e.Study;
 			// Images are only announced and the study only marked available when it is fully
 			// web-located or no compression is used; the cycle view is re-laid out either way.
-			if (ZenlaDex.Clinical.Data.StudyLocationExtensions.IsFullyWeb(study.BestLocation) || ZenlaDex.Framework.UserPreferences.CompressionType == ZenlaDex.Pacs.Framework.CompressionTypes.None)
+			if (ZenlaDex.Clinical.Data.StudyLocationExtensions.IsFullyWeb(study.BestLocation) || ZenlaDex.Framework.UserPreferences.CompressionType == ZenlaDex.Pacs.Framework.CompressionTypes.Original)
 			{
 				OnNewImageArrived(study, study.GlobalStudyId.StudyUid);
 				displayCycleController.OnStudyAvailable(study);
@@ -615,7 +615,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			bool enabled = true;
 			// Restricted features with an access function are enabled on every screen only when
 			// the logged-in session is authorized; all others start enabled.
-			if (featureState.AccessMode == FeatureAccessMode.Restricted && featureState.AccessFunction != null)
+			if (featureState.AccessMode == FeatureAccessMode.USER && featureState.AccessFunction != null)
 			{
 				enabled = ZenlaDex.Framework.LoginSessionManager.IsAuthorized(featureState.AccessFunction);
 			}

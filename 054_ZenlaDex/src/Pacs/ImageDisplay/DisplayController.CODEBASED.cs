@@ -38,8 +38,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
             // Standalone and embedded modes start with the worklist focused. Otherwise the image
             // area inside the study image viewer would also show scrollbars.
-            if (ApplicationState == ApplicationStates.Standalone || ApplicationState == ApplicationStates.EmbeddedEPR)
-                ApplicationConfiguration.Current.GuiSetup.WhatHasFocus = WhatHasFocusEnum.WorklistHasFocus;// default is imagearea, o/w study image viewer imagearea will also have scrollbars
+            if (ApplicationState == ApplicationStates.UrlEprIntegrationState || ApplicationState == ApplicationStates.EmbeddedEprIntegrationState)
+                ApplicationConfiguration.Current.GuiSetup.WhatHasFocus = WhatHasFocusEnum.ListArea;// default is imagearea, o/w study image viewer imagearea will also have scrollbars
 
             displayModel.ModelChanged += new DisplayModel.ModelChangedHandler(model_ModelChanged);
             displayModel.WorkListServiceUrl = workListServiceUrl;
@@ -242,7 +242,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 int format;
                 switch (ApplicationConfiguration.Current.TextAreaGuiConfig.PreferredPersonNameScript)
                 {
-                    case TextAreaGuiConfiguration.PersonNameScripts.Alphabetic:
+                    case TextAreaGuiConfiguration.PersonNameScripts.SingleByte:
                         format = 2;
                         break;
                     case TextAreaGuiConfiguration.PersonNameScripts.Ideographic:
@@ -410,7 +410,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 //fix for Bug:853 Crash during start-up.
                 ImageViewer.ClearCycleList += new StudyImageViewer.ClearCycleListEvent(studyImageViewer_ClearCycleList);
                 // EMBEDDED MODE
-                if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.EmbeddedEPR)
+                if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState)
                     ImageViewer.SetEmbeddedEpr(true);
                 else
                     ImageViewer.SetEmbeddedEpr(false);

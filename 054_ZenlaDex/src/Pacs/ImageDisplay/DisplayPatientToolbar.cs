@@ -299,7 +299,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
 			switch (dictationState)
 			{
 				// Dictation means not yet started: only the start button is offered.
-				case PacsStudyStatus.Dictation:				
+				case PacsStudyStatus.Dictated:				
 					{
 						DictateComplete.Hide();
 						DictateStart.Text = LR.GetString("LR_DICTATE");

@@ -24,9 +24,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
         // Settings of the main controller that no member above means
         All = 2,
-        ALL = All,
         None = 3,
-        NONE = None
     }
 
     public interface IDisplayController : IScriptDisplay, IController

@@ -80,7 +80,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     "",
                     -1,
                     null,
-                    FeatureAccessMode.ENABLED,
+                    FeatureAccessMode.STUDY,
                     "")
         {
             // setup infos

@@ -169,13 +169,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
             this.MouseDown += new MouseEventHandler(DisplayToolbarButtonDictation_MouseDown);
             // Only the talk facility turns on Talk reporting mode; every other configured facility
             // turns it off.
-            if (ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == TextAreaGuiConfiguration.TaReportingFacilities.talk)
+            if (ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == TextAreaGuiConfiguration.TaReportingFacilities.Talk)
                 talkReportingMode = true;
             else
                 talkReportingMode = false;
 
             // If embedded mode and VA then hide the voice editor button
-            if (ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == TextAreaGuiConfiguration.TaReportingFacilities.text_area) // embedded mode
+            if (ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == TextAreaGuiConfiguration.TaReportingFacilities.TextArea) // embedded mode
             {
                 showContextMenu = false;
             }
@@ -304,7 +304,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
                 // A new_study for the same patient that is not in the list also needs an update;
                 // this line assumes the context study is set.
-                return (m_contextStudy.PatientId.Equals(study.PatientId) && status == PacsStudyStatus.new_study);   // ...real new study, not in our DB yet
+                return (m_contextStudy.PatientId.Equals(study.PatientId) && status == PacsStudyStatus.New);   // ...real new study, not in our DB yet
             }
         }
         /// <summary>
@@ -322,7 +322,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
             // The menu list is refreshed only for new studies, where several studies may be
             // dictated together.
-            if (ContextStudy.Status == PacsStudyStatus.new_study)
+            if (ContextStudy.Status == PacsStudyStatus.New)
             {
                 lock (m_availableStudies)
                 {
@@ -571,7 +571,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             {
                 // Text area mode enables dictation regardless of dictation system readiness; other
                 // modes depend on it.
-                if (ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == TextAreaGuiConfiguration.TaReportingFacilities.text_area) // VA
+                if (ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == TextAreaGuiConfiguration.TaReportingFacilities.TextArea) // VA
                 {
                     isDictationEnabled = true;
                 }
@@ -602,7 +602,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             {
                 switch (m_contextStudy.Status)
                 {
-                    case PacsStudyStatus.new_study: // New study || Dictation new
+                    case PacsStudyStatus.New: // New study || Dictation new
 
                         if (multiStudy)
                         {
@@ -645,7 +645,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
                         break;
 
-                    case PacsStudyStatus.started: // Dictation Started
+                    case PacsStudyStatus.DictationStarted: // Dictation Started
 
                         // if study NOT in Talk -> have to sync before start
                         // There is no state where we need to get to Dictation Started from new state
@@ -660,7 +660,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                         }
                         break;
 
-                    case PacsStudyStatus.dictation: // Dictation completed
+                    case PacsStudyStatus.Dictated: // Dictation completed
 
                         if (inSyncWithTalk)
                         {
@@ -672,7 +672,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                         }
                         break;
 
-                    case PacsStudyStatus.waituntilsigned: // Interpretation transcribed
+                    case PacsStudyStatus.Reported: // Interpretation transcribed
                         if (inSyncWithTalk)
                         {
                             this.Feature.StateIndex = (int)DictationFeatureStates.RadDictationCompletedTalk;
@@ -683,7 +683,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                         }
                         break;
 
-                    case PacsStudyStatus.preliminary: // On hold
+                    case PacsStudyStatus.Preliminary: // On hold
                         if (inSyncWithTalk)
                         {
                             this.Feature.StateIndex = (int)DictationFeatureStates.TraineeDictationCompletedTalk;
@@ -705,7 +705,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                         }
                         break;
 
-                    case PacsStudyStatus.approved: // Approved
+                    case PacsStudyStatus.Approved: // Approved
                         if (inSyncWithTalk)
                         {
                             this.Feature.StateIndex = (int)DictationFeatureStates.InterpretationApprovedTalk;

@@ -75,7 +75,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
             source.HideSnapshotMenu = true;
 
-            if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.MainState)
+            if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ImpaxClientState)
             {
                 log.Debug("Instance_SnapshotListChanged(): Application state is Impax Client main state.");
                 // The enabled state is only updated in the main application state.

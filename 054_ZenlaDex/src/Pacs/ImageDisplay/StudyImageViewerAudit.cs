@@ -39,7 +39,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 mapEvents[i] = new MapEventEntity();
                 mapEvents[i].HOST         = System.Net.Dns.GetHostName();
                 mapEvents[i].USER_ID      = userName;
-                mapEvents[i].EVENT_CLASS  = MapClassType.ACC_EVENT;
+                mapEvents[i].EVENT_CLASS  = MapClassType.AUDIT;
                 mapEvents[i].EVENT_TYPE   = MapEventType.PATIENT_LINK_REQUESTED;
                 mapEvents[i].EVENT_INDEX  = 0;
                 mapEvents[i].EVENT_LEVEL  = 0;
@@ -97,7 +97,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 mapEvents[i] = new ZenlaDex.Security.Audit.Data.MapEventEntity();
                 mapEvents[i].HOST         = System.Net.Dns.GetHostName();
                 mapEvents[i].USER_ID      = loginSession.UserName;
-                mapEvents[i].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.ACC_EVENT; // constant
+                mapEvents[i].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.AUDIT; // constant
                 mapEvents[i].EVENT_TYPE   = ZenlaDex.Security.Audit.Data.MapEventType.SENT_TO_IMPAX; // constant
                 mapEvents[i].EVENT_INDEX  = 1;
                 mapEvents[i].EVENT_LEVEL  = 0;
@@ -152,7 +152,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 mapEvents[i] = new ZenlaDex.Security.Audit.Data.MapEventEntity();
                 mapEvents[i].HOST         = System.Net.Dns.GetHostName();
                 mapEvents[i].USER_ID      = userName;
-                mapEvents[i].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.ACC_EVENT; // constant
+                mapEvents[i].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.AUDIT; // constant
                 mapEvents[i].EVENT_TYPE   = ZenlaDex.Security.Audit.Data.MapEventType.SENT_TO_IMPAX; // constant
                 mapEvents[i].EVENT_INDEX  = 1;
                 mapEvents[i].EVENT_LEVEL  = 0;
@@ -249,7 +249,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             mapEvents[0] = new ZenlaDex.Security.Audit.Data.MapEventEntity();
             mapEvents[0].HOST         = System.Net.Dns.GetHostName();
             mapEvents[0].USER_ID      = userName;
-            mapEvents[0].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.ACC_EVENT; // constant
+            mapEvents[0].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.AUDIT; // constant
             mapEvents[0].EVENT_TYPE   = ZenlaDex.Security.Audit.Data.MapEventType.SENT_TO_IMPAX; // constant
             mapEvents[0].EVENT_INDEX  = 1;
             mapEvents[0].EVENT_LEVEL  = 0;
@@ -294,7 +294,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             mapEvents[0] = new ZenlaDex.Security.Audit.Data.MapEventEntity();
             mapEvents[0].HOST         = System.Net.Dns.GetHostName();
             mapEvents[0].USER_ID      = userName;
-            mapEvents[0].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.ACC_EVENT; // constant
+            mapEvents[0].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.AUDIT; // constant
             mapEvents[0].EVENT_TYPE   = ZenlaDex.Security.Audit.Data.MapEventType.WIZARD_PUBLISHED; // constant
             mapEvents[0].EVENT_INDEX  = 1;
             mapEvents[0].EVENT_LEVEL  = 0;
@@ -332,7 +332,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             mapEvents[0] = new ZenlaDex.Security.Audit.Data.MapEventEntity();
             mapEvents[0].HOST         = System.Net.Dns.GetHostName();
             mapEvents[0].USER_ID      = userName;
-            mapEvents[0].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.ACC_EVENT;
+            mapEvents[0].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.AUDIT;
             // Uses the same event type as AuditStudyViewed; the OBJECT_CLASS "STUDY" and the fixed
             // EVENT_INFO text are what tell the two apart.
             mapEvents[0].EVENT_TYPE   = ZenlaDex.Security.Audit.Data.MapEventType.RESERVE_DIAGNOSTIC;
@@ -375,7 +375,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			mapEvents[0] = new ZenlaDex.Security.Audit.Data.MapEventEntity();
 			mapEvents[0].HOST         = System.Net.Dns.GetHostName();
 			mapEvents[0].USER_ID      = userName; 
-			mapEvents[0].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.ACC_EVENT;  // constant
+			mapEvents[0].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.AUDIT;  // constant
 			mapEvents[0].EVENT_TYPE   = ZenlaDex.Security.Audit.Data.MapEventType.PATIENT_VIEWED;  // constant
 			mapEvents[0].EVENT_INDEX  = 0;
 			mapEvents[0].EVENT_LEVEL  = 0;
@@ -414,7 +414,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			mapEvents[0] = new ZenlaDex.Security.Audit.Data.MapEventEntity();
 			mapEvents[0].HOST         = System.Net.Dns.GetHostName();
 			mapEvents[0].USER_ID      = userName;  
-			mapEvents[0].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.ACC_EVENT; // constant
+			mapEvents[0].EVENT_CLASS  = ZenlaDex.Security.Audit.Data.MapClassType.AUDIT; // constant
 			mapEvents[0].EVENT_TYPE   = ZenlaDex.Security.Audit.Data.MapEventType.RESERVE_DIAGNOSTIC; // constant
 			mapEvents[0].EVENT_INDEX  = 0;
 			mapEvents[0].EVENT_LEVEL  = 0;

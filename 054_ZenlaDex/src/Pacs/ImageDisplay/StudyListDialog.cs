@@ -130,7 +130,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 		private void studyListControl_studyListEprAction(object sender, StudyListEprActionEventArgs ea)
 		{
-			if (ea.Study != null && ea.ViewAction == WrappedDataGridButtonClickedEventArgs.ViewAction.View)
+			if (ea.Study != null && ea.ViewAction == WrappedDataGridButtonClickedEventArgs.ViewAction.Viewing)
 			{
 				OpenStudy(ea.Study);
 				DialogResult = DialogResult.OK;

@@ -180,7 +180,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             grid.AllowEditing = false;
             grid.AllowGroupingColumn = false;
             grid.AllowPatientGrouping = true;
-            grid.AutoResize = WrappedDataGrid.AutoResizeTypes.ResizeDataWidth;
+            grid.AutoResize = WrappedDataGrid.AutoResizeTypes.ContentsVisible;
             grid.BackColor = System.Drawing.Color.RosyBrown;
             grid.BorderStyle = C1.Win.C1FlexGrid.Util.BaseControls.BorderStyleEnum.Light3D;
             grid.ExtendLastCol = true;
@@ -191,7 +191,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             grid.SelectionMode = C1.Win.C1FlexGrid.SelectionModeEnum.Row;
             grid.ShowContextMenu = false;
             grid.SingleSelect = true;
-            grid.WorklistType = WorkListTypes.CycleWorklist;
+            grid.WorklistType = WorkListTypes.PersonalCycle;
 			grid.Font = GuiFonts.NormalRegular(screenIndex);
 
             grid.GridColumns = SetGridColumns();
@@ -254,7 +254,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
         private void SetSortColumns()
         {
-            SortColumns sortColumns = new SortColumns(null, WorkListTypes.CycleWorklist);
+            SortColumns sortColumns = new SortColumns(null, WorkListTypes.PersonalCycle);
             C1.Win.C1FlexGrid.SortFlags sortFlags = C1.Win.C1FlexGrid.SortFlags.Descending;
             // The stored preference overrides the default descending order by study date.
             object o = GuiUtilities.DisplayPreferenceImpaxDisplayGeneral("study_order");
@@ -275,7 +275,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
             try
             {
-                WorkListTypeMetaDataData metaData = worklistMetaDataService.GetUserColumnsByListType(WorkListTypes.PersonalCycleWorklist);
+                WorkListTypeMetaDataData metaData = worklistMetaDataService.GetUserColumnsByListType(WorkListTypes.PersonalCycle);
 
                 foreach (WorkListTypeMetaDataData.DefaultListColumnRow defaultColumn in metaData.DefaultListColumn.Rows)
                 {
@@ -468,7 +468,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 wlog.InfoFormat("EPR Study list button {0}-click on study uid {1}", eventArgs.DoubleClick ? "double" : "single", studyUID);
             }
             // A single View removes the row from the grid before the open request is raised.
-            if (eventArgs.Viewing == WrappedDataGridButtonClickedEventArgs.ViewAction.View)
+            if (eventArgs.Viewing == WrappedDataGridButtonClickedEventArgs.ViewAction.Viewing)
             {
                 grid.RemoveDataItem(eventArgs.Item, false);
             }

@@ -247,7 +247,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             var selectedItm = studyListEprControl.GetSelectedItems().FirstOrDefault() as PacsStudy;
             if (selectedItm != null)
             {
-                var ea = new StudyListEprActionEventArgs(selectedItm, WrappedDataGridButtonClickedEventArgs.ViewAction.View);
+                var ea = new StudyListEprActionEventArgs(selectedItm, WrappedDataGridButtonClickedEventArgs.ViewAction.Viewing);
                 HandleExamListAction(ea);
             }
             
@@ -274,7 +274,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             {
                 return false;
             }
-            if (eventArgs.ViewAction == WrappedDataGridButtonClickedEventArgs.ViewAction.View)
+            if (eventArgs.ViewAction == WrappedDataGridButtonClickedEventArgs.ViewAction.Viewing)
             {
                 if (activateStudyEvent != null)
                 {
@@ -286,7 +286,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             }
 			else if (eventArgs.ViewAction == WrappedDataGridButtonClickedEventArgs.ViewAction.Remove)
             {
-                eventAggregator.Publish(new StudyListEvent(this, StudyListLocation.ExamList, item, StudyListAction.RemoveFromDisplay, false));
+                eventAggregator.Publish(new StudyListEvent(this, StudyListLocation.ExamList, item, StudyListAction.CloseImage, false));
                 // This checks the control's items right after publishing, so it depends on
                 // subscribers having already removed the study before Publish returns.
                 bool studiesRemain = studyListEprControl.GetAllItems().Any();

@@ -11,13 +11,5 @@ namespace ZenlaDex.Pacs.ImageDisplay
         RemoveKeyImagesSet,
         ViewKeyImageNoteDescription,
         UpdateKeyImageNoteDescription,
-        // The names the display (054) and the main controller (041) use for the same events.
-        Add = AddKeyImage,
-        KeyImageAdded = AddKeyImagesSet,
-        KeyImageRemoved = RemoveKeyImagesSet,
-        KeyImageUpdated = UpdateKeyImageNoteDescription,
-        EditKeyImageNote = UpdateKeyImageNoteDescription,
-        KeyImageViewDescription = ViewKeyImageNoteDescription,
-        ViewKeyImageNote = ViewKeyImageNoteDescription
     }
 }

@@ -101,7 +101,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
         public KINListItem(KeyImage ki, System.Drawing.Image img)
         {
-            toolTip = new ZenlaDex.Framework.CustomToolTip(ZenlaDex.Framework.ToolTipType.ListView);
+            toolTip = new ZenlaDex.Framework.CustomToolTip(ZenlaDex.Framework.ToolTipType.Normal);
             toolTip.EnableTracking = true;
             // Tooltip delay of 1 * 1000, presumably milliseconds, i.e. one second.
             toolTip.Initial = 1 * 1000;

@@ -1179,7 +1179,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
       {
         GenericDialog.Show(keyImageView, LR.GetString("LR_KEY_IMAGE_NOTE_MODIFICATION_NOT_PERMITTED"),
              LR.GetString("LR_INFORMATION"),
-             GenericDialog.GenericDialogButtons.Ok,
+             GenericDialog.GenericDialogButtons.OK,
              System.Windows.Forms.MessageBoxIcon.Information);
 
         return;
@@ -1606,7 +1606,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
         string docTitle = dt.CodingId.LRConstant != "" ? LR.GetString(dt.CodingId.LRConstant) : dt.CodingId.CodeMeaning;
         GenericDialog.Show(keyImageView, LR.GetString("LR_IMAGE_NOT_IN_KEY_IMAGE_NOTE_WITH_DOCUMENT_TITLE_BLAH", docTitle),
                            LR.GetString("LR_INFORMATION"),
-                           GenericDialog.GenericDialogButtons.Ok,
+                           GenericDialog.GenericDialogButtons.OK,
                            System.Windows.Forms.MessageBoxIcon.Information);
       }
 
@@ -1614,7 +1614,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
       {
         GenericDialog.Show(keyImageView, LR.GetString("LR_KEY_IMAGE_NOTE_MODIFICATION_NOT_PERMITTED"),
                            LR.GetString("LR_INFORMATION"),
-                           GenericDialog.GenericDialogButtons.Ok,
+                           GenericDialog.GenericDialogButtons.OK,
                            System.Windows.Forms.MessageBoxIcon.Information);
       }
 

@@ -102,7 +102,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				Name = "thumbViewPanel",
 				AutoScroll = true,
 			};
-			toolTip = new CustomToolTip(ToolTipType.DefaultControlStyle);
+			toolTip = new CustomToolTip(ToolTipType.Normal);
 			toolTip.SetBalloonText(keyImageButton, keyImageButton.Handle, LR.GetString("LR_CLICK_TO_VIEW_KEY_IMAGES"));
 
 			Controls.Add(thumbViewPanel);

@@ -6,11 +6,11 @@ namespace ZenlaDex.TextArea.Addendum
 {
     /// <summary>
     /// Addendum dictation state for a typed-only station; all behaviour comes from the base state,
-    /// fixed to DictationMode.TypedOnly.
+    /// fixed to DictationMode.Typed.
     /// </summary>
     public class EditOnlineAddendumDictationOnTypedOnlyStationState  :  AbstractEditOnlineAddendumDictationState
     {
-        public EditOnlineAddendumDictationOnTypedOnlyStationState(AbstractContext context) : base(context, DictationMode.TypedOnly)
+        public EditOnlineAddendumDictationOnTypedOnlyStationState(AbstractContext context) : base(context, DictationMode.Typed)
         {
         }
     }

@@ -53,7 +53,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
 
             if (ReportingModel.Report != null && ReportingModel.Report.Value != null)
             {
-                if ((ReportingModel.ReportStatus == ReportStatusCode.Validated || ReportingModel.ReportStatus == ReportStatusCode.SentToDistributionService))
+                if ((ReportingModel.ReportStatus == ReportStatusCode.Finalized || ReportingModel.ReportStatus == ReportStatusCode.SentToDistributionService))
                 {
                     // A zero study key or a report key of zero or less never gives a view state;
                     // it falls through to the next check.
@@ -111,7 +111,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
                     // online verification of addendum dictation
                     switch(ReportingModel.Dictation.DictationStatus)
                     {
-                        case DictationStatus.Suspended:
+                        case DictationStatus.Suspend:
                             if (ReportingModel.IsCurrentUserReportAuthor)
                             {
                                 return FlyweightStateFactory<ViewSuspendedOnlineDictationState>.GetFlyweight(context);

@@ -206,7 +206,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
                 string fillinFieldName = fillinFieldChoice.SelectedItem.ToString().Equals("...")
                     ? string.Empty
                     : fillinFieldChoice.SelectedItem.ToString();
-                FacadeInteractive.Instance().InsertFillInFieldInStandardReport(FillInFieldType.TextField, fillinFieldName ?? string.Empty);
+                FacadeInteractive.Instance().InsertFillInFieldInStandardReport(FillInFieldType.NamedFillInField, fillinFieldName ?? string.Empty);
             }
         }
 
@@ -433,20 +433,20 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
                         // The volume meter is polled only while recording: this arms the timer at
                         // 0 ms, then every 250 ms.
                         volumeTimer.Change(0, 250);
-                        speechController.State = ControlState.Recording;
+                        speechController.State = ControlState.Record;
                         break;
                     case "sstPlaying":
                         speechController.Stopping = false;
                         switch (currentPlayMode)
                         {
                             case PlayMode.Play:
-                                speechController.State = ControlState.Playing;
+                                speechController.State = ControlState.Play;
                                 break;
                             case PlayMode.Rewind:
-                                speechController.State = ControlState.FastRewinding;
+                                speechController.State = ControlState.FastRewind;
                                 break;
                             case PlayMode.Wind:
-                                speechController.State = ControlState.FastWinding;
+                                speechController.State = ControlState.FastForward;
                                 break;
                         }
 
@@ -468,7 +468,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
                         if (useRecordStandby)
                         {
                             useRecordStandby = false;
-                            speechController.State = ControlState.Standby;
+                            speechController.State = ControlState.RecordStandby;
                         }
                         else
                         {
@@ -706,7 +706,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
             }
             // A standby state is kept across the recognizer switch by re-arming the standby
             // request before the idle state is simulated.
-            if (speechController.State == ControlState.Standby)
+            if (speechController.State == ControlState.RecordStandby)
             {
                 useRecordStandby = true;
             }
@@ -996,7 +996,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
             rewind.Image = ImpaxGraphics.GetBitmap("BMP_rewind.bmp", Color.Cyan);
             forward.Image = ImpaxGraphics.GetBitmap("BMP_forward.bmp", Color.Cyan);
 
-            ttTip = new CustomToolTip(ToolTipType.Document);
+            ttTip = new CustomToolTip(ToolTipType.Normal);
 
             ttTip.SetBalloonText(iaSpeechSoundBar, iaSpeechSoundBar.Handle, LR.GetString("LR_VOLUME_INDICATOR"));
             ttTip.SetBalloonText(record, record.Handle, LR.GetString("LR_RECORD"));

@@ -480,7 +480,7 @@ namespace ZenlaDex.TextArea.FormViewer
                     {
                         MoveWrapperInParent(-1);
                     }
-                    else if (LayoutType == FormViewerLayouts.SingleColumn)
+                    else if (LayoutType == FormViewerLayouts.ColumnLayout)
                     {
                         MoveWrapperToNewParent(-1);
                     }
@@ -490,7 +490,7 @@ namespace ZenlaDex.TextArea.FormViewer
                     {
                         MoveWrapperInParent(1);
                     }
-                    else if (LayoutType == FormViewerLayouts.SingleColumn)
+                    else if (LayoutType == FormViewerLayouts.ColumnLayout)
                     {
                         MoveWrapperToNewParent(1);
                     }
@@ -792,7 +792,7 @@ namespace ZenlaDex.TextArea.FormViewer
             ((IndexSortedLayoutManager)_outerWrapper.LayoutManager).SortChildWrappers();
 			// In a single column each child is a row with its own index-sorted layout, so each row
 			// is sorted as well.
-			if (LayoutType == FormViewerLayouts.SingleColumn)
+			if (LayoutType == FormViewerLayouts.ColumnLayout)
 			{
 	            foreach (IWrapper wrapper in _outerWrapper.ChildWrappers)
 	            {

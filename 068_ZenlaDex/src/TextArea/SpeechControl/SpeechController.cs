@@ -101,31 +101,31 @@ namespace ZenlaDex.TextArea.SpeechControl
                 // indicators still show the new value.
                 switch (myState)
                 {
-                    case ControlState.STOP:
+                    case ControlState.Stop:
                         this.myContext.CurrentState = new SpeechControlStopState(myContext);
                         break;
 
-                    case ControlState.PLAY:
+                    case ControlState.Play:
                         this.myContext.CurrentState = new SpeechControlPlayState(myContext);
                         break;
 
-                    case ControlState.RECORD:
+                    case ControlState.Record:
                         this.myContext.CurrentState = new SpeechControlRecordState(myContext);
                         break;
 
-                    case ControlState.RECORD_STANDBY:
+                    case ControlState.RecordStandby:
                         this.myContext.CurrentState = new SpeechControlRecordStandbyState(myContext);
                         break;
 
-                    case ControlState.FF:
+                    case ControlState.FastForward:
                         this.myContext.CurrentState = new SpeechControlFastForwardState(myContext);
                         break;
 
-                    case ControlState.FR:
+                    case ControlState.FastRewind:
                         this.myContext.CurrentState = new SpeechControlFastRewindState(myContext);
                         break;
 
-                    case ControlState.OFF:
+                    case ControlState.Disabled:
                         this.myContext.CurrentState = new SpeechControlDisabledState(myContext);
                         break;
                 }
@@ -189,32 +189,32 @@ namespace ZenlaDex.TextArea.SpeechControl
             {
                 // The six known actions go through the current state, which decides whether they
                 // are forwarded; any other action is passed on directly.
-                if (e.Action == ControlAction.PLAY)
+                if (e.Action == ControlAction.Play)
                 {
                     wlog.Info("Play pressed");
                     this.myContext.CurrentState.Play(new PlayEvent(o, e));
                 }
-                else if (e.Action == ControlAction.STOP)
+                else if (e.Action == ControlAction.Stop)
                 {
                     wlog.Info("Stop pressed");
                     this.myContext.CurrentState.Stop(new StopEvent(o, e));
                 }
-                else if (e.Action == ControlAction.RECORD)
+                else if (e.Action == ControlAction.Record)
                 {
                     wlog.Info("Record pressed");
                     this.myContext.CurrentState.Record(new RecordEvent(o, e));
                 }
-                else if (e.Action == ControlAction.RECORD_STANDBY)
+                else if (e.Action == ControlAction.RecordStandby)
                 {
                     wlog.Info("Standby pressed");
                     this.myContext.CurrentState.RecordStandby(new RecordStandbyEvent(o, e));
                 }
-                else if (e.Action == ControlAction.FF)
+                else if (e.Action == ControlAction.FastForward)
                 {
                     wlog.Info("Fast forward pressed");
                     this.myContext.CurrentState.FastForward(new FastForwardEvent(o, e));
                 }
-                else if (e.Action == ControlAction.FR)
+                else if (e.Action == ControlAction.FastRewind)
                 {
                     wlog.Info("Fast rewind pressed");
 
@@ -281,32 +281,32 @@ namespace ZenlaDex.TextArea.SpeechControl
         /// </summary>
         public void Play()
         {
-            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.PLAY));
+            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.Play));
         }
 
         public void Stop()
         {
-            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.STOP));
+            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.Stop));
         }
 
         public void Record()
         {
-            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.RECORD));
+            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.Record));
         }
 
         public void RecordStandby()
         {
-            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.RECORD_STANDBY));
+            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.RecordStandby));
         }
 
         public void FastForward()
         {
-            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.FF));
+            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.FastForward));
         }
 
         public void FastRewind()
         {
-            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.FR));
+            this.dispatchControlEvent(this, new ControlEventArgs(ControlAction.FastRewind));
         }
 
         #endregion

@@ -5,6 +5,6 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         /// <summary>
         /// ColumnLayout is zero and so is the default.
         /// </summary>
-        ColumnLayout, SingleLine, SingleColumn = ColumnLayout
+        ColumnLayout, SingleLine
     }
 }

@@ -23,12 +23,6 @@ namespace ZenlaDex.Web.Services.Proxy
 			TrustFailure,
 			ModalityError,
 			FunctionalException,
-			/// <summary>Same as BadURL.</summary>
-			BadUrl = BadURL,
-			/// <summary>Same as ServerError.</summary>
-			InternalServerError = ServerError,
-			/// <summary>Same as TimeOut.</summary>
-			TimeoutException = TimeOut
 		}
 
 		private readonly ExceptionTypes exceptionType;

@@ -715,7 +715,7 @@ namespace ZenlaDex.DirectoryServices.Ldap
         /// </summary>
         public void Unbind()
         {
-            PerformanceLogger.LogLowLevelAction(ZenlaDex.Logging.Action.Start, "LdapUnbind");
+            PerformanceLogger.LogLowLevelAction(ZenlaDex.Logging.Action.Begin, "LdapUnbind");
 
             if (m_ldap != null) {
                 UnManagedLdap.ldap_unbind_s(m_ldap);

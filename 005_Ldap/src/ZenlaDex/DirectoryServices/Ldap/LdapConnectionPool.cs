@@ -122,7 +122,7 @@ namespace ZenlaDex.DirectoryServices.Ldap
         //
         public override IPooledResource Acquire()
         {
-            PerformanceLogger.LogLowLevelAction(Action.Start, "LdapConnectionPool::Acquire");
+            PerformanceLogger.LogLowLevelAction(Action.Begin, "LdapConnectionPool::Acquire");
             // Once the pool has failed, callers get null here rather than a connection.
             if (m_hasFailed)
             {

@@ -175,7 +175,7 @@ namespace ZenlaDex.Scripting.Config
 
         public void SaveFailed( string message )
         {
-            GenericDialog.Show( this, LR.GetString( "LR_ERROR_SAVING_WIZARD" ) + ": " + message, LR.GetString( "LR_ERROR" ), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Error );
+            GenericDialog.Show( this, LR.GetString( "LR_ERROR_SAVING_WIZARD" ) + ": " + message, LR.GetString( "LR_ERROR" ), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error );
         }
 
 

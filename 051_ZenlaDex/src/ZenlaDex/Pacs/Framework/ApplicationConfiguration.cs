@@ -31,13 +31,6 @@ namespace ZenlaDex.Pacs.Framework
 		public enum AuthenticationMethods { UserIdAndPassword, OperatingSystem, Direct }
 
 		public enum ApplicationStates { ImpaxClientState, UrlEprIntegrationState, EmbeddedEprIntegrationState, RemoteState,
-            // Names the callers use for the same states (one value, one meaning):
-            // the full client (059 SITE_NORMAL, 042 ClientApplication, 041 Normal/NormalState, 054 MainState)
-            ClientApplication = ImpaxClientState, SITE_NORMAL = ImpaxClientState, Normal = ImpaxClientState, NormalState = ImpaxClientState, MainState = ImpaxClientState,
-            // the viewer started by an EPR URL (059 STAND_ALONE_VIEWER, 042 Url, 054 Standalone/EPR/Context)
-            Url = UrlEprIntegrationState, STAND_ALONE_VIEWER = UrlEprIntegrationState, Standalone = UrlEprIntegrationState, EPR = UrlEprIntegrationState, Context = UrlEprIntegrationState,
-            Embedded = EmbeddedEprIntegrationState, EmbeddedEPR = EmbeddedEprIntegrationState,
-            Remote = RemoteState,
             // states of their own: not started yet (059), run by a script (041), connecting (054), the display's modes (054)
             Stopped, ScriptedState, Connecting, ViewerMode, DesignMode, ShortLayout, LargeViewing, Reading }
 
@@ -971,7 +964,7 @@ namespace ZenlaDex.Pacs.Framework
         {
             // Requires the site to keep teaching files in the PACS database as well as the user
             // holding the teaching-file permission.
-            get { return ((this.SiteInformation.TeachingFile == ZenlaDex.Pacs.Data.TeachingFiles.InAPacsDb)
+            get { return ((this.SiteInformation.TeachingFile == ZenlaDex.Pacs.Data.TeachingFiles.IMPAX)
                             && loginSessionStore.IsAuthorized("ZENLADEX.PACS_CLIENT.TEACHING_FILES")); }
         }
 

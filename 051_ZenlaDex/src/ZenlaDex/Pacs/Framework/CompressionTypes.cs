@@ -7,15 +7,5 @@ namespace ZenlaDex.Pacs.Framework
     {
         Original = 0,
         Web = 1,
-
-        // Names the preferences, application and display code use for the same two settings
-        None = Original,
-        NO_COMPRESSION = Original,
-        Lossy = Web,
-        WEB_COMPRESSION = Web,
-        OPTIMIZED = Web,
-
-        // Name the start code and embeddable viewer use for original images
-        UNCOMPRESSED = Original
     }
 }

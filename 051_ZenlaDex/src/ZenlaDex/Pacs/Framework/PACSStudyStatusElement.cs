@@ -21,14 +21,14 @@ namespace ZenlaDex.Pacs.Framework
                     // getter name suggests callers may depend on this order.
                     orderedPACSStudyStatusElement = new PACSStudyStatusElement[]
                     {
-                        new PACSStudyStatusElement(PacsStudyStatus.NEW, "N", "LR_NEW"),
-                        new PACSStudyStatusElement(PacsStudyStatus.TRAINEE_DICTATION_STARTED, "t", "LR_TRAINEE_DICTATION_STARTED"),
-                        new PACSStudyStatusElement(PacsStudyStatus.TRAINEE_DICTATED, "T", "LR_TRAINEE_DICTATED"),
-                        new PACSStudyStatusElement(PacsStudyStatus.DICTATION_STARTED, "d", "LR_DICTATION_STARTED"),
-                        new PACSStudyStatusElement(PacsStudyStatus.DICTATED, "D", "LR_DICTATED"),
-                        new PACSStudyStatusElement(PacsStudyStatus.REPORTED, "r", "LR_REPORTED"),
-                        new PACSStudyStatusElement(PacsStudyStatus.APPROVED, "R", "LR_APPROVED"),
-                        new PACSStudyStatusElement(PacsStudyStatus.UNKNOWN, "U", "LR_UNKNOWN")
+                        new PACSStudyStatusElement(PacsStudyStatus.New, "N", "LR_NEW"),
+                        new PACSStudyStatusElement(PacsStudyStatus.TraineeDictationStarted, "t", "LR_TRAINEE_DICTATION_STARTED"),
+                        new PACSStudyStatusElement(PacsStudyStatus.TraineeDictated, "T", "LR_TRAINEE_DICTATED"),
+                        new PACSStudyStatusElement(PacsStudyStatus.DictationStarted, "d", "LR_DICTATION_STARTED"),
+                        new PACSStudyStatusElement(PacsStudyStatus.Dictated, "D", "LR_DICTATED"),
+                        new PACSStudyStatusElement(PacsStudyStatus.Reported, "r", "LR_REPORTED"),
+                        new PACSStudyStatusElement(PacsStudyStatus.Approved, "R", "LR_APPROVED"),
+                        new PACSStudyStatusElement(PacsStudyStatus.Unknown, "U", "LR_UNKNOWN")
                     };
                 }
                 return orderedPACSStudyStatusElement;
@@ -75,7 +75,7 @@ namespace ZenlaDex.Pacs.Framework
 
         /// <summary>
         /// Perform a reverse lookup of the PACS status element given the single character status indicator
-        /// retrived from the database column.  Returns the PacsStudyStatus.UNKNOWN element by default
+        /// retrived from the database column.  Returns the PacsStudyStatus.Unknown element by default
         /// and will log an error.
         /// </summary>
         public static PACSStudyStatusElement GetElement(string dbValue)
@@ -99,12 +99,12 @@ namespace ZenlaDex.Pacs.Framework
 
             // Falls back to the status lookup, which finds UNKNOWN in the table; removing UNKNOWN
             // from the table would make the two lookups call each other without end.
-            return PACSStudyStatusElement.GetElement(PacsStudyStatus.UNKNOWN);
+            return PACSStudyStatusElement.GetElement(PacsStudyStatus.Unknown);
         }
 
         /// <summary>
         /// Perform a reverse lookup of the PACS status element given the PacsStudyStatus
-        /// enumeration indicator.  Returns the PacsStudyStatus.UNKNOWN element by default.
+        /// enumeration indicator.  Returns the PacsStudyStatus.Unknown element by default.
         /// and will log an error.
         /// </summary>
         public static PACSStudyStatusElement GetElement(PacsStudyStatus status)
@@ -126,7 +126,7 @@ namespace ZenlaDex.Pacs.Framework
 
             // Only reached for a status not in the table; if that status were UNKNOWN itself, this
             // would recurse without end.
-            return PACSStudyStatusElement.GetElement(PacsStudyStatus.UNKNOWN);
+            return PACSStudyStatusElement.GetElement(PacsStudyStatus.Unknown);
         }
 
     } //End class PACSStudyStatusElement

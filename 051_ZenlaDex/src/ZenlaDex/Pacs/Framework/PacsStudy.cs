@@ -43,7 +43,7 @@ namespace ZenlaDex.Pacs.Framework
 
             // BestLocation casts this entry without a null check, so it must always hold a
             // StudyLocation, even when no StudyInfo is given.
-            Attributes[BestLocationAttribute] = StudyLocation.None;
+            Attributes[BestLocationAttribute] = StudyLocation.UnknownBestLocation;
             Attributes[PatientLinkAttribute] = -1;
 
             if (studyInfo == null)
@@ -231,7 +231,7 @@ namespace ZenlaDex.Pacs.Framework
                     return PACSStudyStatusElement.GetElement(Attributes[StatusAttribute].ToString()).Status;
                 else
                     // ReSharper disable PossibleIntendedBitwiseOrUsage
-                    return ZenlaDex.Clinical.Data.PacsStudyStatus.DicomReceived | ZenlaDex.Clinical.Data.PacsStudyStatus.Verified;
+                    return ZenlaDex.Clinical.Data.PacsStudyStatus.DicomReceived | ZenlaDex.Clinical.Data.PacsStudyStatus.Approved;
                     // ReSharper restore PossibleIntendedBitwiseOrUsage
             }
 
@@ -493,7 +493,7 @@ namespace ZenlaDex.Pacs.Framework
 
         public bool IsRisOnly
         {
-            get { return BestLocation == StudyLocation.Ris; }
+            get { return BestLocation == StudyLocation.FullyRis; }
         }
 
         public bool IsRemote
@@ -649,7 +649,7 @@ namespace ZenlaDex.Pacs.Framework
         public List<PacsStudy> GetRelevantPriors(PriorType priorType)
         {
             // Any prior type other than Priority maps to the remaining list.
-            return (priorType == PriorType.Priority ? PriorityRelevantPriors : RemainingRelevantPriors);
+            return (priorType == PriorType.PriorityRelevant ? PriorityRelevantPriors : RemainingRelevantPriors);
         }
 
         /// <summary>
@@ -815,7 +815,7 @@ namespace ZenlaDex.Pacs.Framework
                         if (!priorsIdList.Contains(prior.StudyId))
                         {
                             log.DebugFormat("{0}Adding {1} relevant prior: {2}", "FetchPriorStudies: ",
-                                (priorType == PriorType.Priority) ? "priority" : "remaining", prior.StudyId.StudyUid);
+                                (priorType == PriorType.PriorityRelevant) ? "priority" : "remaining", prior.StudyId.StudyUid);
 
                             priorsIdList.Add(prior.StudyId);
                         }
@@ -845,7 +845,7 @@ namespace ZenlaDex.Pacs.Framework
                         log.Debug("FetchPriorStudies: found parent: " + parent.globalStudyId.StudyUid + " in the cache");
 
                         // the list is obviously out of sync with runtime cache. Try clearing the list before first re-populating it.
-                        if(priorType == PriorType.Priority)
+                        if(priorType == PriorType.PriorityRelevant)
                         {
                             // The list is cleared before the loop below, so a re-query does not
                             // pile up stale priors from earlier calls.
@@ -993,7 +993,7 @@ namespace ZenlaDex.Pacs.Framework
                 {
                     parentCachedStudy.WorkflowSource = parent.WorkflowSource;
 
-                    if (priorType == PriorType.Priority)
+                    if (priorType == PriorType.PriorityRelevant)
                     {
                         // Assigns the reference, so the cached study and this parent share one
                         // list object from then on.
@@ -1102,15 +1102,15 @@ namespace ZenlaDex.Pacs.Framework
         private static void AddPriorsToStudies(List<PacsStudy> studies, List<StudyRetrieveData> priorStudies)
         {
             // A null service result makes both calls return null, so nothing is added.
-            List<PacsStudy> priorityPriors = FetchPriorStudies(priorStudies, PriorType.Priority);
-            List<PacsStudy> remainingPriors = FetchPriorStudies(priorStudies, PriorType.Remaining);
+            List<PacsStudy> priorityPriors = FetchPriorStudies(priorStudies, PriorType.PriorityRelevant);
+            List<PacsStudy> remainingPriors = FetchPriorStudies(priorStudies, PriorType.RemainingRelevant);
             if (priorityPriors != null)
             {
-                AddPriorsToParents(studies, priorityPriors, PriorType.Priority);
+                AddPriorsToParents(studies, priorityPriors, PriorType.PriorityRelevant);
             }
             if (remainingPriors != null)
             {
-                AddPriorsToParents(studies, remainingPriors, PriorType.Remaining);
+                AddPriorsToParents(studies, remainingPriors, PriorType.RemainingRelevant);
             }
 
             // Finally include all priorityPriors in the final list of studies to be synced

@@ -890,10 +890,6 @@ namespace ZenlaDex.Pacs.Framework
         {
             PreviousSnapshot,
             NextSnapshot,
-
-            // Names the display uses for the same directions
-            Next = NextSnapshot,
-            Previous = PreviousSnapshot
         }
 
         /// <summary>

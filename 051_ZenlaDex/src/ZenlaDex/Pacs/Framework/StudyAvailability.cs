@@ -13,18 +13,9 @@ namespace ZenlaDex.Pacs.Framework
 		NeedsPrepare,
 		Unavailable,
 
-		// Names the display, cycle, teaching file and work list code use for the same states
-		Online = Available,
-		NEEDS_RETRIEVE = NeedsRetrieve,
-		NotInCache = NeedsRetrieve,
-		Remote = RemoteNeedsRetrieve,
-		UNAVAILABLE = Unavailable,
-		NotAvailable = Unavailable,
-
 		// States no member above means
 		NotPresent = 7,
 		Unknown = 8,
-		UNKNOWN = Unknown,
 		RETRIEVING = 9,
 		OnlineOnlyAvailable = 10,
 		ReadyForViewing = 11,

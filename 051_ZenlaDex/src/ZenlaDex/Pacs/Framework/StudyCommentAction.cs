@@ -8,11 +8,5 @@ namespace ZenlaDex.Pacs.Framework
 		Add = 0,
 		Edit = 1,
 		Delete = 2,
-
-		// Names the text area uses for the same actions
-		AddComment = Add,
-		EditComment = Edit,
-		Update = Edit,
-		DeleteComment = Delete
 	}
 }

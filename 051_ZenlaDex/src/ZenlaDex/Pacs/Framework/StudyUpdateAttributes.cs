@@ -13,16 +13,6 @@ namespace ZenlaDex.Pacs.Framework
         Availability,
         PhysicianReadingStudy,
 
-        // Names the areas use for the same attributes
-        StudyStatus = Status,
-        PacsStatus = Status,
-        Radiologist = PhysicianReadingStudy,
-        ReadBy = PhysicianReadingStudy,
-        StudyReadingPhysician = PhysicianReadingStudy,
-        PhysicalStudyReading = PhysicianReadingStudy,
-        Physician = PhysicianReadingStudy,
-        UpdateRadiologist = PhysicianReadingStudy,
-        UpdateStudyPriority = Priority,
         // Attributes no member above means
         AssignedPhysician = 5,
         Report = 6,

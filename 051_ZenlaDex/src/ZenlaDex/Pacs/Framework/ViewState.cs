@@ -26,12 +26,6 @@ namespace ZenlaDex.Pacs.Framework
         StudyListFiltered,
         StudyListUnfiltered,
 
-		// Names the work list engine uses for the same states
-		None = Blank,
-		NoState = Blank,
-		VIEWABLE = Viewable,
-		Retrieving_currently = Retrieving,
-		PACS = PacsImage,
 		// States of the work list engine and text area that no member above means
 		Unknown = 20,
 		Viewed = 21,

@@ -10,17 +10,8 @@ namespace ZenlaDex.Pacs.Framework
 		Display, 
 		Text,
 
-		// Names the main controller and display use for the same focus
-		DisplayArea = Display,
-		ImageArea = Display,
-		imagearea = Display,
-		ImageAreaHasFocus = Display,
-		ImageViewer = Display,
-		TextAreaHasFocus = Text,
 		// Focus no member above means
 		ListArea = 4,
-		ListAreaHasFocus = ListArea,
-		WorklistHasFocus = ListArea,
 		Startup = 5
 	}
 }

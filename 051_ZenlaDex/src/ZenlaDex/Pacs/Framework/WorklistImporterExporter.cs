@@ -553,7 +553,7 @@ namespace ZenlaDex.Pacs.Framework
 
 				// Studies are only exported for these types; for any other type the file has no
 				// study block.
-				if (worklist.WorkListDefinition.WorkListType == WorkListTypes.Completed || worklist.WorkListDefinition.WorkListType == WorkListTypes.Unread || worklist.WorkListDefinition.WorkListType == WorkListTypes.Scheduled || worklist.WorkListDefinition.WorkListType == WorkListTypes.WorkList)
+				if (worklist.WorkListDefinition.WorkListType == WorkListTypes.Completed || worklist.WorkListDefinition.WorkListType == WorkListTypes.Unread || worklist.WorkListDefinition.WorkListType == WorkListTypes.Scheduled || worklist.WorkListDefinition.WorkListType == WorkListTypes.Worklist)
 				{
 					studyList = GetStudiesInWorklist(worklist);
 				}

@@ -58,7 +58,7 @@ namespace ZenlaDex.Ris.Framework
 
             // False when the call failed, and also when the service is not in the list.
             return ((accessedAppServicesArray != null)
-                        && (accessedAppServicesArray.Contains(Clinical.Data.ApplicationServiceType.DALMETRO_RIS_WORK_LIST_SERVICE)));
+                        && (accessedAppServicesArray.Contains(Clinical.Data.ApplicationServiceType.DalmeTro)));
         }
 
 

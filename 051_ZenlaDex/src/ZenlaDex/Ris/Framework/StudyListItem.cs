@@ -203,7 +203,7 @@ namespace ZenlaDex.Ris.Framework
                             {
                                 if (studyInfo.PacsStatus == PacsStudyStatus.NoImages)
                                 {
-                                    availabilityState = ZenlaDex.Pacs.Framework.StudyAvailability.NotAvailable;
+                                    availabilityState = ZenlaDex.Pacs.Framework.StudyAvailability.Unavailable;
                                 }
                                 else
                                 {
@@ -227,7 +227,7 @@ namespace ZenlaDex.Ris.Framework
                             {
                                 if (string.IsNullOrEmpty(studyInfo.AETitle))
                                 {
-                                    availabilityState = ZenlaDex.Pacs.Framework.StudyAvailability.NotAvailable;
+                                    availabilityState = ZenlaDex.Pacs.Framework.StudyAvailability.Unavailable;
                                 }
                                 else
                                 {
@@ -267,7 +267,7 @@ namespace ZenlaDex.Ris.Framework
                             {
                                 if (string.IsNullOrEmpty(studyInfo.AETitle))
                                 {
-                                    availabilityState = ZenlaDex.Pacs.Framework.StudyAvailability.NotAvailable;
+                                    availabilityState = ZenlaDex.Pacs.Framework.StudyAvailability.Unavailable;
                                 }
                                 else
                                 {

@@ -2280,11 +2280,11 @@ namespace ZenlaDex.VoiceReporting.Integration
 						//take in an array of accessions..?  May not be possible
 						if (orderStatus == "Complete")
 						{
-							ImpaxStudyStatus = PacsStudyStatus.Unread;
+							ImpaxStudyStatus = PacsStudyStatus.New;
 						}
 						else if (orderStatus == "Reported")
 						{
-							if (ImpaxStudyStatus == PacsStudyStatus.Unread)
+							if (ImpaxStudyStatus == PacsStudyStatus.New)
 							{
 								ImpaxStudyStatus = PacsStudyStatus.Reported;
 							}

@@ -922,7 +922,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
                     item.Visible = item.Enabled;
                     // With teaching files on and a teaching file chosen, the study-scope item
                     // stays visible but disabled whatever the scope state says.
-                    if (TeachingFileSelected && ApplicationConfiguration.Current.SiteInformation.TeachingFile == TeachingFiles.On)
+                    if (TeachingFileSelected && ApplicationConfiguration.Current.SiteInformation.TeachingFile == TeachingFiles.IMPAX)
                     {
                         MenuItemTag tag = item.Tag as MenuItemTag;
                         if (tag != null && tag.extra is SelectionModeEnum && (SelectionModeEnum)tag.extra == SelectionModeEnum.STUDY_SCOPE)
@@ -1055,7 +1055,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
             teachingMenuItem.DropDown.AutoSize = false;
             teachingMenuItem.Tag = new MenuItemTag(MenuType.MainMenuItem, teachingMenuItem.Text);
             teachingMenuItem.Click += new EventHandler(teachingMenuItem_Click);
-			if (ApplicationConfiguration.Current.SiteInformation.TeachingFile == TeachingFiles.On)
+			if (ApplicationConfiguration.Current.SiteInformation.TeachingFile == TeachingFiles.IMPAX)
 			{
                 teachingMenuItem.Image = arrowImage;
                 teachingMenuItem.MouseEnter += new EventHandler(menuItem_MouseEnter);
@@ -1095,7 +1095,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
             Hide();
             if (contextActionHandlers != null)
             {
-                if (ApplicationConfiguration.Current.SiteInformation.TeachingFile == TeachingFiles.Off)
+                if (ApplicationConfiguration.Current.SiteInformation.TeachingFile == TeachingFiles.TeachingFilesNotEnabled)
                 {
                     contextActionHandlers(ContextActionEventArgs.ActionType.AddToTeachingFile, SelectionModeEnum.ACTIVE_IMAGE);
                     return;
@@ -1114,7 +1114,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
             ToolStripItem item = sender as ToolStripItem;
             if (contextActionHandlers != null)
             {
-                if (ApplicationConfiguration.Current.SiteInformation.TeachingFile == TeachingFiles.Off)
+                if (ApplicationConfiguration.Current.SiteInformation.TeachingFile == TeachingFiles.TeachingFilesNotEnabled)
                 {
                     // This branch uses ACTIVE_STUDY, while the header click uses ACTIVE_IMAGE. No
                     // sub-items are built when the setting is off.

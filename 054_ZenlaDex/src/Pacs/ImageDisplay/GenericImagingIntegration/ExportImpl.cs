@@ -18,7 +18,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.GenericImagingIntegration
     public class ExportImpl : IExport
     {
 
-        private DesiredQuality imageQuality = DesiredQuality.AnyAvailable;
+        private DesiredQuality imageQuality = DesiredQuality.BEST_AVAILABLE_ONLINE;
 
         private readonly static ILog log =
             LogManager.GetLogger("ZenlaDex.Pacs.ImageDisplay.GenericImageIntegration");
@@ -42,7 +42,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.GenericImagingIntegration
             {
                 // Only AnyAvailable is accepted; any other value throws and leaves the current
                 // quality unchanged.
-                if (value != DesiredQuality.AnyAvailable)
+                if (value != DesiredQuality.BEST_AVAILABLE_ONLINE)
                 {
                     throw new NotSupportedException("IExport.ImageQuality of " + value + " is not implemented.");
                 }

@@ -27,7 +27,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.Menu {
 
         public CustomContextMenu() {
             height = 0;
-            toolTip = new CustomToolTip(ToolTipType.ViewerContextMenuTooltip);
+            toolTip = new CustomToolTip(ToolTipType.Normal);
             this.ShowInTaskbar = false;
             this.ControlBox = false;
             this.MaximizeBox = false;

@@ -169,7 +169,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.Menu
 				new ItemChangedHandler(OnChildItemChanged);
 			// Combined with += on a null field, so this is the only subscriber.
 			itemClickHandler += OnChildItemClicked;
-			toolTip = new CustomToolTip(ToolTipType.HTML);
+			toolTip = new CustomToolTip(ToolTipType.Normal);
 			toolTip.Initial = 700;
 			toolTip.AutoPop = 3000;
 			toolTip.EnableTracking = true;

@@ -462,7 +462,7 @@ public partial class StudyImageViewer : Control, ISelection, IThumbnail, ICustom
     /// Default compression type. The constructor sends it to the native window as soon as that
     /// window exists.
     /// </summary>
-    private ImageCompressionTypeEnum m_imageCompressionType = ImageCompressionTypeEnum.IMAGE_COMPRESSION_JPEG_90_7;
+    private ImageCompressionTypeEnum m_imageCompressionType = ImageCompressionTypeEnum.Web;
     private String m_memoryLoggingKeyword;
     private unsafe control_window_class* m_pCtrl = null;
     private TclScriptAsyncRunner m_tclScriptAsyncRunner;

@@ -22,11 +22,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum
         static AddendumBaseState()
         {
             transitionMap = new Dictionary<DictationMode, Type>();
-            transitionMap.Add(DictationMode.TYPED, typeof(NewTypedAddendumState));
-            transitionMap.Add(DictationMode.ONLINE, typeof(NewOnlineAddendumDictationState));
+            transitionMap.Add(DictationMode.Typed, typeof(NewTypedAddendumState));
+            transitionMap.Add(DictationMode.Online, typeof(NewOnlineAddendumDictationState));
             // Offline and digital modes lead to the same new-addendum state type.
-            transitionMap.Add(DictationMode.OFFLINE, typeof(AbstractNewDigitalOrOfllineAddendumDictationState));
-            transitionMap.Add(DictationMode.DIGITAL, typeof(AbstractNewDigitalOrOfllineAddendumDictationState));
+            transitionMap.Add(DictationMode.Offline, typeof(AbstractNewDigitalOrOfllineAddendumDictationState));
+            transitionMap.Add(DictationMode.Digital, typeof(AbstractNewDigitalOrOfllineAddendumDictationState));
         }
 
         public AddendumBaseState(AbstractContext context, DictationMode dictationMode)
@@ -40,7 +40,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum
         /// built this way.
         /// </summary>
         public AddendumBaseState(AbstractContext context)
-            : this(context, DictationMode.NOTDEFINED)
+            : this(context, DictationMode.Undefined)
         {
 
         }
@@ -54,7 +54,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum
             {
                 // An existing report that is not completed and has valid study and report keys
                 // opens the addendum view. Every other existing report is locked.
-                if ((Context.EmbeddedReportingModel.ReportStatus != Report.ReportStatusCode.COMPLETED) &&
+                if ((Context.EmbeddedReportingModel.ReportStatus != Report.ReportStatusCode.Completed) &&
                     (Context.EmbeddedReportingModel.CurrentStudyKey != 0 && Context.EmbeddedReportingModel.ReportKey > 0))
                     // BUG 31771:Always allow the user to view the history(addendum) of an original report
                     CurrentState = FlyweightStateFactory<ViewAddendumState>.GetFlyweight(Context);
@@ -73,9 +73,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum
                 // current study. Only with speech recognition on and a recorded or transcribed
                 // dictation does the choice go on to the view states.
                 if (!Context.EmbeddedReportingModel.UseSpeechMagic ||
-                    Context.EmbeddedReportingModel.Dictation.DictationStatus == DictationStatus.RECORDING ||
-                    ((Context.EmbeddedReportingModel.Dictation.DictationStatus == DictationStatus.RECORDED ||
-                    Context.EmbeddedReportingModel.Dictation.DictationStatus == DictationStatus.TRANSCRIBED) &&
+                    Context.EmbeddedReportingModel.Dictation.DictationStatus == DictationStatus.InDict ||
+                    ((Context.EmbeddedReportingModel.Dictation.DictationStatus == DictationStatus.Recorded ||
+                    Context.EmbeddedReportingModel.Dictation.DictationStatus == DictationStatus.Transcribed) &&
                     !Context.EmbeddedReportingModel.UseSpeechMagic) ||
                     Context.EmbeddedReportingModel.CurrentStudyKey == 0)
                 {
@@ -85,7 +85,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum
                 {
                     CurrentState = FlyweightStateFactory<ViewOnlineAddendumDictationState>.GetFlyweight(Context);
                 }
-                else if (Context.EmbeddedReportingModel.CurrentDictationMode == DictationMode.DIGITAL)
+                else if (Context.EmbeddedReportingModel.CurrentDictationMode == DictationMode.Digital)
                 {
                     CurrentState = FlyweightStateFactory<ViewDigitalAddendumDictationState>.GetFlyweight(Context);
                 }

@@ -70,7 +70,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum {
             // Must run before OriginalReportKey is set to 0 below, or the key would be lost.
             EmbeddedReportingModel.ReportKey = EmbeddedReportingModel.OriginalReportKey;
             ControllerRegistry.Instance.OriginalReportTabController.RemoveAddendumTabPage();
-            EmbeddedReportingModel.ReportStatus = ReportStatusCode.Validated;
+            EmbeddedReportingModel.ReportStatus = ReportStatusCode.Finalized;
             TypedOrOnlineController.IsReportReloadNeeded = false;
             EmbeddedReportingModel.OriginalReportInfo = null;
             EmbeddedReportingModel.OriginalReportKey = 0;

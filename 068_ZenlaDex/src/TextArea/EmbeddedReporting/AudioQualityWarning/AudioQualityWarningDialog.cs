@@ -257,7 +257,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.AudioQualityWarning
                 ViewRegistry.Instance.ApplicationForm,
                 errorMessage,
                 String.Empty,
-                GenericDialog.GenericDialogButtons.Ok,
+                GenericDialog.GenericDialogButtons.OK,
                 MessageBoxIcon.Error);
         }
 

@@ -186,7 +186,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.AudioVORLevel
         /// </summary>
         public void ShowErrorMessage(string errorMessage)
         {
-            GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, errorMessage, String.Empty, GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Error);
+            GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, errorMessage, String.Empty, GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
         }
 
         private void buttonYes_Click(object sender, System.EventArgs e)

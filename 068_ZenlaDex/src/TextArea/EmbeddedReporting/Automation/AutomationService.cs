@@ -234,7 +234,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Automation
             else
             { 
                 GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, 
-                    "Simulate unhandled exception", LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.Ok);
+                    "Simulate unhandled exception", LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.OK);
             }
         }
 

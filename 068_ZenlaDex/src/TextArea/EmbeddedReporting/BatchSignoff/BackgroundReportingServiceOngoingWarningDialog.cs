@@ -184,7 +184,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.BatchSignoff
         private void CloseFormWhenBackgroundReportingServiceIdle(object sender, EventArgs e)
         {
             // Any status other than Processing counts as idle and closes the dialog.
-            if (ControllerRegistry.Instance.BackgroundServiceClientController.ServiceStatus != BackgroundReportingServiceStatus.Processing)
+            if (ControllerRegistry.Instance.BackgroundServiceClientController.ServiceStatus != BackgroundReportingServiceStatus.Busy)
             {
                 queryTimer.Stop();
                 queryTimer.Dispose();

@@ -33,7 +33,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         {
             return TaskData.Instance.IsUserActiveInHospital() &&
                 PostStudyModel.UnvalidateReportEnabled &&
-                Model.ReportStatus == Report.ReportStatusCode.Validated &&
+                Model.ReportStatus == Report.ReportStatusCode.Finalized &&
                 IsUserAllowedToReportOnRequestDepartment;
         }
 
@@ -46,7 +46,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // validated or written by a resident.
             return TaskData.Instance.IsUserActiveInHospital() &&
                 Model.AuthorKey != Model.CurrentPhysicianKey &&
-                (Model.ReportStatus == Report.ReportStatusCode.Validated || Model.AuthorIsResident);
+                (Model.ReportStatus == Report.ReportStatusCode.Finalized || Model.AuthorIsResident);
         }
 
         /// <summary>
@@ -85,7 +85,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 (TaskData.Instance.RisParameters.ProxySignOffEnabled && (Model.IsUserInSignOffProxyListOfAuthor || Model.IsUserInSignOffProxyListOfReviewer))
                 || Model.IsCurrentUserReportAuthor
                 || (Model.AuthorIsResident && Model.IsCurrentUserReportAuthorOrReviewer)
-                || (Model.ReportStatus == Report.ReportStatusCode.Validated && Model.IsCurrentUserReportAuthorOrReviewer)
+                || (Model.ReportStatus == Report.ReportStatusCode.Finalized && Model.IsCurrentUserReportAuthorOrReviewer)
                 || TaskData.Instance.RisParameters.ExtendedSignoffAndEditRights;
 
             if (!result) return false;
@@ -207,7 +207,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // of an unvalidated report is refused.
             if (TaskData.Instance.RisParameters.ExtendedSignoffAndEditRights)
             {
-                if (!TaskData.Instance.RisParameters.EnableTwoValidationButtons && reviewerKey != Model.CurrentPhysicianKey && Model.ReportStatus != Report.ReportStatusCode.Validated)
+                if (!TaskData.Instance.RisParameters.EnableTwoValidationButtons && reviewerKey != Model.CurrentPhysicianKey && Model.ReportStatus != Report.ReportStatusCode.Finalized)
                 {
                     return false;
                 }
@@ -232,9 +232,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     return true;
                 if (Model.AuthorKey == reviewerKey && Model.ProxyFromList.Contains(Model.AuthorKey))
                     return true;
-                if (Model.CurrentPhysicianKey == reviewerKey && Model.ReportStatus == Report.ReportStatusCode.Validated)
+                if (Model.CurrentPhysicianKey == reviewerKey && Model.ReportStatus == Report.ReportStatusCode.Finalized)
                     return true;
-                if (Model.ProxyFromList.Contains(reviewerKey) && Model.ReportStatus == Report.ReportStatusCode.Validated)
+                if (Model.ProxyFromList.Contains(reviewerKey) && Model.ReportStatus == Report.ReportStatusCode.Finalized)
                     return true;
             }
             return false;
@@ -261,7 +261,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             if (TaskData.Instance.RisParameters.ExtendedSignoffAndEditRights) return true;
 
             // A validated report may only be validated again by the reviewer or a listed proxy.
-            if (Model.ReportStatus == Report.ReportStatusCode.Validated)
+            if (Model.ReportStatus == Report.ReportStatusCode.Finalized)
             {
                 if ((reviewerKey == Model.CurrentPhysicianKey)
                     || Model.ProxyFromList.Contains(Model.CurrentPhysicianKey)
@@ -312,7 +312,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 // One validated report can't be changed to partially validated(now validated) but an addendum can be partially validated. 
                 // So check on ReportStatusCode is important. 
-                if (Model.ReportStatus != Report.ReportStatusCode.Validated || (CurrentState is ViewReportState == false && CurrentState is Addendum.ViewAddendumState == false))
+                if (Model.ReportStatus != Report.ReportStatusCode.Finalized || (CurrentState is ViewReportState == false && CurrentState is Addendum.ViewAddendumState == false))
                 {
                     return Instance.ValidationAllowed();
                 }

@@ -286,7 +286,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // ShowBRSMessage hid.
                 case ReportEditResultCode.ReportDeletedOnServer:
                     //we should never get here! A message should be shown from the Controller when trying to save.
-                    GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_REPORT_EDITED_WARNING"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.Ok);
+                    GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_REPORT_EDITED_WARNING"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK);
                     TaskData.Instance.ForceRefreshOfShownReportInfo();
                     HideBRSMessage();
                     break;
@@ -367,7 +367,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         newStudyStatus = PacsStudyStatus.Dictated;
                         break;
                     case ReportStatus.ReportVerified:
-                        newStudyStatus = PacsStudyStatus.Verified;
+                        newStudyStatus = PacsStudyStatus.Approved;
                         break;
                     default:
                         return;
@@ -629,14 +629,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                      && Model.ReportStatus == ReportStatusCode.Stored)
                     || AuthorizationManager.Instance.FullyValidateAllowed())
                 {
-                    newPacsStudyStatus = PacsStudyStatus.Verified;
+                    newPacsStudyStatus = PacsStudyStatus.Approved;
                 }
             }
 
             // An original report present means this is an addendum, which always maps to Verified.
             if (EmbeddedReportingContext.Instance.EmbeddedReportingModel.OriginalReportInfo != null)
             {
-                newPacsStudyStatus = PacsStudyStatus.Verified;
+                newPacsStudyStatus = PacsStudyStatus.Approved;
             }
 
             return newPacsStudyStatus;

@@ -84,7 +84,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 // Addenda leave the study status alone; a resident's new dictation marks the study
                 // Preliminary, anyone else's marks it Final.
-                ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(Model.UserIsResident ? PacsStudyStatus.Preliminary : PacsStudyStatus.Final);
+                ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(Model.UserIsResident ? PacsStudyStatus.Preliminary : PacsStudyStatus.Approved);
             }
 
             if (reportOptionsController.ReportOptionsDialogModel.DictationMode == DictationMode.OfflineRecognition)
@@ -223,7 +223,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             }
             else
             {
-                ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Final);
+                ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Approved);
             }
         }
 
@@ -371,7 +371,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         }
 
                         // This causes the report to be the preliminary or last one.
-                        Model.ReportStatus = Clinical.Data.Report.ReportStatusCode.preliminary_report;
+                        Model.ReportStatus = Clinical.Data.Report.ReportStatusCode.Preliminary;
 
                         if (!isAddendum)
                         {
@@ -491,7 +491,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     if (submitForCorrection)
                     {
                         // This causes the report to be the preliminary or last one.
-                        Model.ReportStatus = Clinical.Data.Report.ReportStatusCode.preliminary_report;
+                        Model.ReportStatus = Clinical.Data.Report.ReportStatusCode.Preliminary;
 
                         // When the report does not exist yet on the database, then this is the first one.
                         // and then we need to set all the underlying study status'es.
@@ -596,7 +596,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 }
                 else
                 {
-                    ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Final);
+                    ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Approved);
                 }
             }
             else if (Model.Report == null)

@@ -80,11 +80,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         public bool LockReportAndAssociatedExamsForAddendum(DictationMode dictationMode)
         {
             AddendumLock addendumLock = TaskData.Instance.LockReportAndAssociatedExamsForAddendum(Model.ReportKey, Model.LastChangeDateTime, dictationMode);
-            if (addendumLock.resultCode != AddendumLockResultCode.OK)
+            if (addendumLock.resultCode != AddendumLockResultCode.ReportAndRelatedExamsLocked)
             {
                 TypedOrOnlineController.WarnUserAfterReportEditFailure(addendumLock);
             }
-            return addendumLock.resultCode == AddendumLockResultCode.OK;
+            return addendumLock.resultCode == AddendumLockResultCode.ReportAndRelatedExamsLocked;
         }
 
         public bool UnlockReportAndAssociatedExamsForAddendum()
@@ -110,14 +110,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         public bool SetDictationAndExamsToBusy()
         {
             // With no dictation the result stays Busy, which makes the method return false.
-            ReportEditResult reportEditResult = new ReportEditResult { resultCode = ReportEditResultCode.Busy };
+            ReportEditResult reportEditResult = new ReportEditResult { resultCode = ReportEditResultCode.ExamsAreBusy };
             if (Model.Dictation != null)
             {
                 reportEditResult = PostStudyModel.TaskData.LockDictationAndExams(Model.DictationKey, Model.Dictation.LastChangeDateString);
             }
 
-            if (reportEditResult.resultCode == ReportEditResultCode.ReportModifiedAfterCheckout
-                || reportEditResult.resultCode == ReportEditResultCode.DictationModifiedAfterCheckout)
+            if (reportEditResult.resultCode == ReportEditResultCode.ReportWasChanged
+                || reportEditResult.resultCode == ReportEditResultCode.DictationWasChanged)
             {
                 GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_REPORT_EDITED_WARNING"), LR.GetString("LR_WARNING"));
                 return false;
@@ -152,7 +152,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // checkout.
             ReportEditResult reportEditResult = PostStudyModel.TaskData.EditReportAndDictation(new EditReportAndDictationParams(reportKey, "LB",
                             -1, (ReportDetailsContainerReportBody)null, (DictationInfo)null, (string)null, Model.LastChangeDateTime, Model.IsPreliminary, false));
-            if (reportEditResult.resultCode == ReportEditResultCode.ReportModifiedAfterCheckout)
+            if (reportEditResult.resultCode == ReportEditResultCode.ReportWasChanged)
             {
                 GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_REPORT_EDITED_WARNING"), LR.GetString("LR_WARNING"));
             }
@@ -164,7 +164,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // The last change time lets the server reject the lock when the report was modified
             // after checkout, which shows a warning.
             ReportEditResult reportEditResult = PostStudyModel.TaskData.LockReportAndExams(Model.ReportKey, Model.LastChangeDateTime);
-            if (reportEditResult.resultCode == ReportEditResultCode.ReportModifiedAfterCheckout)
+            if (reportEditResult.resultCode == ReportEditResultCode.ReportWasChanged)
             {
                 GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_REPORT_EDITED_WARNING"), LR.GetString("LR_WARNING"));
             }

@@ -57,7 +57,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 				View.PreliminaryButtonChecked = Model.PriorIsPriliminary;
 				// A validated or corrected prior always shows as validated, whatever its
 				// preliminary flag.
-				watermarkIndex = (int) (Model.PriorReportStatusCode == ReportStatusCode.Validated ||
+				watermarkIndex = (int) (Model.PriorReportStatusCode == ReportStatusCode.Finalized ||
 				                        Model.PriorReportStatusCode == ReportStatusCode.Corrected
 				                        	? WatermarkIndexes.WatermarkValidated
 				                        	: EnablePreliminary && Model.PriorIsPriliminary

@@ -103,7 +103,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                                                                                         new[]
                                                                                             {
                                                                                                 (int)reportInfo.ReportRef
-                                                                                            }, BackgroundReportingProgress.InProgress);
+                                                                                            }, BackgroundReportingProgress.Executing);
 
             try
             {
@@ -118,12 +118,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     SaveResult result = DoProcessAddendum(validationMode, reportInfo, newRisStatus, isNewReport, sodSettings);
                     if (result.Failed)
                     {
-                        return UpdateSignoffStatus((int)reportInfo.ReportRef,BackgroundReportingProgress.Error);
+                        return UpdateSignoffStatus((int)reportInfo.ReportRef,BackgroundReportingProgress.Failed);
                     }
                     else
                     {
                         risReportStatus = newRisStatus;
-                        progress = BackgroundReportingProgress.Done;
+                        progress = BackgroundReportingProgress.Completed;
                     }
                 }
                 else
@@ -134,21 +134,21 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     switch (result)
                     {
                         case SignResult.Validated:
-                            progress = BackgroundReportingProgress.Done;
+                            progress = BackgroundReportingProgress.Completed;
                             risReportStatus = LiteralRisStatus.ValidatedLiteral;
                             break;
                         case SignResult.PartialyValidated:
-                            progress = BackgroundReportingProgress.Done;
+                            progress = BackgroundReportingProgress.Completed;
                             risReportStatus = LiteralRisStatus.PartiallyValidated;
                             break;
                         case SignResult.Preliminary:
-                            progress = BackgroundReportingProgress.Done;
+                            progress = BackgroundReportingProgress.Completed;
                             risReportStatus = newRisStatus;
                             break;
                         case SignResult.NoAction:
                         // NoAction and unknown results are recorded as errors on the server.
                         default:
-                            return UpdateSignoffStatus((int)reportInfo.ReportRef,BackgroundReportingProgress.Error);
+                            return UpdateSignoffStatus((int)reportInfo.ReportRef,BackgroundReportingProgress.Failed);
                     }
                 }
 
@@ -161,7 +161,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             catch (Exception err)
             {
                 Log.Error("ReportBackgroundServiceController", err);
-                return UpdateSignoffStatus((int)reportInfo.ReportRef,BackgroundReportingProgress.Error);
+                return UpdateSignoffStatus((int)reportInfo.ReportRef,BackgroundReportingProgress.Failed);
             }
             finally
             {
@@ -208,7 +208,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             // In Automatic mode a status given by the caller is stored as-is and no validation
             // rights are checked; the report then counts as preliminary.
-            if (validationMode == ValidationMode.Automatic && !string.IsNullOrEmpty(newRisStatus))
+            if (validationMode == ValidationMode.Auto && !string.IsNullOrEmpty(newRisStatus))
             {
                 newRISReportStatus = newRisStatus;
             }
@@ -217,20 +217,20 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // A full sign is only granted when it was requested and FullyValidateAllowed
                 // agrees; otherwise the report becomes partially validated.
                 fullyValidated = (validationMode == ValidationMode.PreviewFull ||
-                                        validationMode == ValidationMode.FullValidation) &&
+                                        validationMode == ValidationMode.Full) &&
                                         FullyValidateAllowed();
 
                 if (fullyValidated) // if FullyValidateAllowed()
                 {
                     newRISReportStatus = LiteralRisStatus.ValidatedLiteral;
-                    reportInfo.ReportStatus = ReportStatusCode.FinallyValidated;
+                    reportInfo.ReportStatus = ReportStatusCode.Finalized;
                     reportInfo.IsPreliminary = false;
                     watermarkIndexe = WatermarkIndexes.WatermarkValidated;
                 }
                 else
                 {
                     newRISReportStatus = LiteralRisStatus.PartiallyValidated;
-                    reportInfo.ReportStatus = ReportStatusCode.PartialValidation;
+                    reportInfo.ReportStatus = ReportStatusCode.PartiallyValidated;
                 }
             }
 
@@ -241,7 +241,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             bool withPutToOutOfSync = reportDetailsContainer.DictationDetails == null &&
                                       (_model.OriginalDictationMode != DictationMode.DictationPlusReportTypingMode &&
                                        _model.OriginalDictationMode !=
-                                       DictationMode.OfflineMode);
+                                       DictationMode.Offline);
 
             // No dictation details means no dictation status; otherwise the status is OUTOFSYNC or
             // RDY_FIN, following withPutToOutOfSync.
@@ -266,10 +266,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             var reportResult = TaskData.Instance.EditReportAndDictation(editReportAndDictationParams);
             switch (reportResult.resultCode)
             {
-                case ReportEditResultCode.Success:
+                case ReportEditResultCode.OK:
                     // send on demand
                     SendOnDemand(sodSettings, (int)reportInfo.ReportRef, editReportAndDictationParams.ReportBody, reportInfo.PatientRef);
-                    if (validationMode == ValidationMode.Automatic && !string.IsNullOrEmpty(newRisStatus))
+                    if (validationMode == ValidationMode.Auto && !string.IsNullOrEmpty(newRisStatus))
                     {
                         return SignResult.Preliminary;
                     }
@@ -283,7 +283,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 case ReportEditResultCode.ReportEdited:
                     TaskData.Instance.UnlockBackgroundReportingServiceReportsAndExams( new []{_model.ReportKey.ToString()});
                     throw new ApplicationException(LR.GetString("LR_REPORT_EDITED_WARNING"));
-                case ReportEditResultCode.ReportSizeExceedMaximum:
+                case ReportEditResultCode.ReportSizeExceededLimitation:
                     // unlock report and dictation before exit the function
                     if (reportInfo.DictationMode != DictationMode.ReportTyping &&
                         reportInfo.DictationDetails.DictationKey != 0)
@@ -544,10 +544,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                 switch (reportInfo.DictationDetails.DictationMode)
                 {
-                    case DictationMode.InteractiveMode:
+                    case DictationMode.Interactive:
                         _model.InteractiveContext = reportInfo.DictationDetails.Context;
                         break;
-                    case DictationMode.OfflineMode:
+                    case DictationMode.Offline:
                         _model.OfflineContext = reportInfo.DictationDetails.Context;
                         break;
                     default:
@@ -593,7 +593,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             }
 
             // Status Validated
-            if (_model.ReportStatus == ReportStatusCode.FinallyValidated)
+            if (_model.ReportStatus == ReportStatusCode.Finalized)
             {
                 return false;
             }
@@ -605,7 +605,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // partially validated.
                 if (!TaskData.Instance.RisParameters.EnableTwoValidationButtons && 
                     _model.ReviewerKey != _model.CurrentPhysicianKey &&
-                    _model.ReportStatus != ReportStatusCode.PartialValidation)
+                    _model.ReportStatus != ReportStatusCode.PartiallyValidated)
                 {
                     return false;
                 }
@@ -643,12 +643,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         return true;
                     }
                     else if (_model.CurrentPhysicianKey == _model.ReviewerKey &&
-                             _model.ReportStatus == ReportStatusCode.PartialValidation)
+                             _model.ReportStatus == ReportStatusCode.PartiallyValidated)
                     {
                         return true;
                     }
                     else if (_model.ProxyFromList.Contains(_model.ReviewerKey) &&
-                        _model.ReportStatus == ReportStatusCode.PartialValidation)
+                        _model.ReportStatus == ReportStatusCode.PartiallyValidated)
                     {
                         return true;
                     }
@@ -670,7 +670,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             }
 
             // Status Validated
-            if (_model.ReportStatus == ReportStatusCode.FinallyValidated)
+            if (_model.ReportStatus == ReportStatusCode.Finalized)
             {
                 return false;
             }
@@ -681,7 +681,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             }
 
             // not extended_signoff_rights
-            if (_model.ReportStatus == ReportStatusCode.PartialValidation)
+            if (_model.ReportStatus == ReportStatusCode.PartiallyValidated)
             {
                 if (reviewerKey == _model.CurrentPhysicianKey ||
                     _model.ProxyFromList.Contains(_model.CurrentPhysicianKey) ||
@@ -713,7 +713,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         private bool IsPartiallyValidateAllowed()
         {
             return (TaskData.Instance.RisServerParameters.PartialValidationEnabled &&
-                _model.ReportStatus != ReportStatusCode.PartialValidation &&
+                _model.ReportStatus != ReportStatusCode.PartiallyValidated &&
                 ValidationAllowed(_model.ReviewerKey));
         }
 
@@ -816,7 +816,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             //Check if cyto or interactive new OR inderictive not outofsync
             if (!(_model.UseSpeechMagic && _model.UseInteractiveForCurrent
-                  && reportInfo.DictationMode == DictationMode.InteractiveMode &&
+                  && reportInfo.DictationMode == DictationMode.Interactive &&
                   reportInfo.DictationRisStatus != LiteralRisStatus.OutOfSync
                   && reportInfo.DictationDetails != null && reportInfo.DictationDetails.DictationStatus != DictationStatus.Interactive)) // opensave can be changed to oridginal report!
             {
@@ -914,28 +914,28 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             if (!insertStatusTableForSignReportParams.UnsignDuringSave)
             {
                 if (insertStatusTableForSignReportParams.SignDuringSave ||
-                    _model.ReportStatus == ReportStatusCode.PartialValidation)
+                    _model.ReportStatus == ReportStatusCode.PartiallyValidated)
                 {
                     if (insertStatusTableForSignReportParams.SignDuringSave &&
                         (insertStatusTableForSignReportParams.ValidationMode == ValidationMode.PreviewFull ||
-                         insertStatusTableForSignReportParams.ValidationMode == ValidationMode.FullValidation))
+                         insertStatusTableForSignReportParams.ValidationMode == ValidationMode.Full))
                     {
                         if (FullyValidateAllowed())
                         {
                             newRisStatus = LiteralRisStatus.ValidatedLiteral;
-                            _model.ReportStatus = ReportStatusCode.FinallyValidated;
+                            _model.ReportStatus = ReportStatusCode.Finalized;
                             _model.IsPreliminary = false;
                         }
                         else
                         {
                             newRisStatus = LiteralRisStatus.PartiallyValidated;
-                            _model.ReportStatus = ReportStatusCode.PartialValidation;
+                            _model.ReportStatus = ReportStatusCode.PartiallyValidated;
                         }
                     }
                     else
                     {
                         newRisStatus = LiteralRisStatus.PartiallyValidated;
-                        _model.ReportStatus = ReportStatusCode.PartialValidation;
+                        _model.ReportStatus = ReportStatusCode.PartiallyValidated;
                     }
                 }
                 else
@@ -982,7 +982,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             //Check if cyto or interactive new OR inderictive not outofsync
             if (!(_model.UseSpeechMagic && _model.UseInteractiveForCurrent
-                  && reportInfo.DictationMode == DictationMode.InteractiveMode &&
+                  && reportInfo.DictationMode == DictationMode.Interactive &&
                   reportInfo.DictationRisStatus != LiteralRisStatus.OutOfSync
                   && reportInfo.DictationDetails != null && reportInfo.DictationDetails.DictationStatus != DictationStatus.Interactive)) // opensave can be changed to oridginal report!)
             {
@@ -1000,16 +1000,16 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             // Automatic mode skips the rights check; otherwise the user must be allowed to
             // validate, or the addendum is marked failed without any save.
-            if (validationMode == ValidationMode.Automatic || ValidationAllowed(_model.ReviewerKey))
+            if (validationMode == ValidationMode.Auto || ValidationAllowed(_model.ReviewerKey))
             {
                 // A requested full sign is reduced to partial validation when the user may not
                 // fully validate.
-                if (validationMode == ValidationMode.FullValidation || validationMode == ValidationMode.PreviewFull)
+                if (validationMode == ValidationMode.Full || validationMode == ValidationMode.PreviewFull)
                 {
                     // check if with or without singnature
                     validationMode = FullyValidateAllowed()
-                                         ? ValidationMode.FullValidation
-                                         : ValidationMode.PartialValidation;
+                                         ? ValidationMode.Full
+                                         : ValidationMode.Partial;
                 }
 
                 WordReportControl.UnprotectWord(false, WinWord.WordApp.ActiveDocument);
@@ -1022,8 +1022,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 var insertStatusTableForSignReportParams = new InsertStatusTableForSignReportParams
                                                                {
                                                                    NewReport = isNewAddendum,
-                                                                   SignDuringSave = validationMode == ValidationMode.FullValidation || validationMode == ValidationMode.PreviewFull ||
-                                                                   validationMode == ValidationMode.PartialValidation,
+                                                                   SignDuringSave = validationMode == ValidationMode.Full || validationMode == ValidationMode.PreviewFull ||
+                                                                   validationMode == ValidationMode.Partial,
                                                                    UnsignDuringSave = false,
                                                                    ValidationMode = validationMode
                                                                };
@@ -1034,12 +1034,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                 InsertStatusLineAndTable(addendumStatus, true);
 
-                WinWord.ManageWatermarkAndAutoText(reportInfo, validationMode == ValidationMode.FullValidation ? WatermarkIndexes.WatermarkValidated : WatermarkIndexes.WatermarkPreliminary);
+                WinWord.ManageWatermarkAndAutoText(reportInfo, validationMode == ValidationMode.Full ? WatermarkIndexes.WatermarkValidated : WatermarkIndexes.WatermarkPreliminary);
 
                 ReportDetailsContainer reportDetails = new ReportDetailsContainer();
                 // The body is read from Word only for a full sign of a non-interactive addendum;
                 // otherwise SaveReportGeneral reads or finishes it itself.
-                if (validationMode == ValidationMode.FullValidation && _model.CurrentDictationMode != DictationMode.InteractiveMode)
+                if (validationMode == ValidationMode.Full && _model.CurrentDictationMode != DictationMode.Interactive)
                 {
                     reportDetails = WinWord.GetReportBody(TaskData.Instance.RisParameters.StorageFormatIsRTF, null);
                 }
@@ -1060,7 +1060,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // merged save writes to the parent.
                 TaskData.Instance.UnlockBackgroundReportingServiceReportsAndExams(new []{_model.OriginalReportKey.ToString(),  _model.ReportKey.ToString()});
 
-                if (validationMode == ValidationMode.FullValidation)
+                if (validationMode == ValidationMode.Full)
                 {
                     // Prefers the body read from Word; when that was not read, the body returned
                     // by SaveAddendum is used.
@@ -1102,7 +1102,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                                            NewReport = false,
                                            SignDuringSave = true,
                                            UnsignDuringSave = false,
-                                           ValidationMode = ValidationMode.FullValidation,
+                                           ValidationMode = ValidationMode.Full,
                                            ReportDetailsContainer =
                                                reportDetailsContainer,
                                            IsAddendum = true,
@@ -1129,8 +1129,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // Partial validation reloads from the database and stores the partial status; any mode
             // other than Automatic or partial stores MarkedToBeDeleted, which the full-sign path
             // later replaces by merging into the parent.
-            bool reloadReportFromDatabase = reportValidationMode == ValidationMode.PartialValidation;
-            string newReportStatus = reportValidationMode == ValidationMode.Automatic
+            bool reloadReportFromDatabase = reportValidationMode == ValidationMode.Partial;
+            string newReportStatus = reportValidationMode == ValidationMode.Auto
                                          ? status
                                          : reloadReportFromDatabase
                                                ? LiteralRisStatus.PartiallyValidated
@@ -1201,12 +1201,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // new, modified or partially validated and whose SRR and WAV temp files both exist;
             // all other cases take the plain body below.
             if (_model.UseInteractiveForCurrent && !string.IsNullOrEmpty(tempSrrFileName) &&
-                !string.IsNullOrEmpty(tempWavFileName) && (saveReportParams.IsAddendum && _model.OriginalDictationMode == DictationMode.InteractiveMode &&
+                !string.IsNullOrEmpty(tempWavFileName) && (saveReportParams.IsAddendum && _model.OriginalDictationMode == DictationMode.Interactive &&
                                                           IsStatusNewOrModifiedOrPartiallyValidate(saveReportParams.NewReportStatus)))
             {
                 if ((!saveReportParams.IsAddendum  || (saveReportParams.IsAddendum && saveReportParams.NewReportStatus != LiteralRisStatus.AddendumReportReady))   )
                 {
-                    if (_model.OriginalDictationMode == DictationMode.InteractiveMode ||
+                    if (_model.OriginalDictationMode == DictationMode.Interactive ||
                         _model.OriginalDictationMode == DictationMode.NoDictation)
                     {
                         // Finish dictation
@@ -1217,7 +1217,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             }
             else
             {
-                if (saveReportParams.IsAddendum && saveReportParams.ValidationMode == ValidationMode.FullValidation &&
+                if (saveReportParams.IsAddendum && saveReportParams.ValidationMode == ValidationMode.Full &&
                     _model.DictationKey != 0 && _model.Dictation.DictationBodies != null &&
                     _model.Dictation.DictationBodies.Length == 3)
                 {
@@ -1301,7 +1301,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     }
                     else
                     {
-                        if (_model.OriginalDictationMode == DictationMode.InteractiveMode &&
+                        if (_model.OriginalDictationMode == DictationMode.Interactive &&
                             _model.DictationStatus != "PURGED")
                         {
                             dictationStatus = LiteralRisStatus.OutOfSync;
@@ -1336,9 +1336,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             // onlyn change the RisStatus
             if (saveReportParams.IsAddendum && saveReportParams.NewReportStatus == LiteralRisStatus.MarkedToBeDeleted &&
-                saveReportParams.ValidationMode == ValidationMode.FullValidation)
+                saveReportParams.ValidationMode == ValidationMode.Full)
             {
-                if ((dictationStatus != null) || (_model.OriginalDictationMode == DictationMode.InteractiveMode))
+                if ((dictationStatus != null) || (_model.OriginalDictationMode == DictationMode.Interactive))
                 {
                     if (dictationInfo == null)
                     {
@@ -1384,7 +1384,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 case ReportEditResultCode.SaveLockExpired:
                     saveResult.Failed = true; // part of work-around FRDPIMP1-2928
                     break;
-                case ReportEditResultCode.ReportSizeExceedMaximum:
+                case ReportEditResultCode.ReportSizeExceededLimitation:
                     // unlock report and dictation before exit the function
                     if (!saveReportParams.NewReport && _model.Dictation != null &&
                         _model.Dictation.DictationMode != DictationMode.ReportTyping)
@@ -1399,7 +1399,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     saveResult.SizeExceededMax = true;
                     saveResult.Failed = true;
                     break;
-                case ReportEditResultCode.Success:
+                case ReportEditResultCode.OK:
                     // A new dictation gets its key from the save result; the inner NewReport check
                     // repeats the outer one and is always true here.
                     if (saveReportParams.NewReport && dictationInfo != null)

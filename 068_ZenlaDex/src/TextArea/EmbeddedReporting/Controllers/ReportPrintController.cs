@@ -103,7 +103,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // The "P" printer carrier gets no message because printing has its own feedback.
             if (e.Carrier != "P")
             {
-                GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_DISTRIBUTION_REQUEST_INIT"), LR.GetString("LR_SEND_ON_DEMAND"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Information);
+                GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_DISTRIBUTION_REQUEST_INIT"), LR.GetString("LR_SEND_ON_DEMAND"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Information);
             }
         }
 

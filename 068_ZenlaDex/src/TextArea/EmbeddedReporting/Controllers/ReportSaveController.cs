@@ -459,12 +459,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                     // A concurrent edit cancels the local report; the save result does not report
                     // it as failed.
-                    if (reportEditResult.resultCode == ReportEditResultCode.report_edited_by_other_user)   // warn user that report was edited by other
+                    if (reportEditResult.resultCode == ReportEditResultCode.ReportWasChanged)   // warn user that report was edited by other
                     {
                         // cancel report
                         CurrentState.CancelReport(new ReportStates.CancelReportEvent(null, null));
                     }
-                    if (reportEditResult.resultCode == ReportEditResultCode.outOfSpace)   // warn user about outOfSpace (i.e. Blob is too full)
+                    if (reportEditResult.resultCode == ReportEditResultCode.TableSpaceFullError)   // warn user about outOfSpace (i.e. Blob is too full)
                     {
                         // A new report's dictation is relocked elsewhere, so only an existing
                         // audio dictation is unlocked here before the report.
@@ -488,7 +488,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         // cancel report
                         CurrentState.CancelReport(new ReportStates.CancelReportEvent(null, null));
                     }
-                    if (reportEditResult.resultCode == ReportEditResultCode.success) // reportKey is set by reportingbll, so it is known here
+                    if (reportEditResult.resultCode == ReportEditResultCode.OK) // reportKey is set by reportingbll, so it is known here
                     {
                         // set dictationKey in dictation structure in model
                         if (saveReportParams.NewReport && dictationInfo != null)
@@ -505,7 +505,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                     // The study status is set only for non-addendum reports that saved
                     // successfully: SV after full validation, SE otherwise.
-                    if (!TypedOrOnlineController.IsAddendum && reportEditResult.resultCode == ReportEditResultCode.success)
+                    if (!TypedOrOnlineController.IsAddendum && reportEditResult.resultCode == ReportEditResultCode.OK)
                     {
                         if (isValidation)
                         {
@@ -522,7 +522,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     }
                     // Printing runs only after a successful save, never after a conflict or size
                     // error.
-                    if (reportEditResult.resultCode == ReportEditResultCode.success)
+                    if (reportEditResult.resultCode == ReportEditResultCode.OK)
                     {
                         PrintReportAfterSave(saveReportParams);
                     }

@@ -109,7 +109,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                 string newReportStatus = null;
 
-                if (validationMode == ValidationMode.Validate || validationMode == ValidationMode.AutoValidate)
+                if (validationMode == ValidationMode.Validate || validationMode == ValidationMode.Auto)
                 {
                     // Without full-validation rights a Validate or AutoValidate request is
                     // downgraded to partial validation with status "PV".
@@ -130,7 +130,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         // the dictation finish and the study status.
                         newReportStatus = "VL";
                         isFullySigned = true;
-                        Model.ReportStatus = ReportStatusCode.Validated;
+                        Model.ReportStatus = ReportStatusCode.Finalized;
                         // if validated fully it cannot be a preliminary report anymore
                         Model.IsPreliminary = false;
                     }
@@ -138,13 +138,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     {
                         // Signed can only be done in combination with a valid dictation key
                         newReportStatus = "PV";
-                        Model.ReportStatus = ReportStatusCode.PartialyValidated;
+                        Model.ReportStatus = ReportStatusCode.PartiallyValidated;
                     }
                 }
                 else
                 {
                     newReportStatus = "PV";
-                    Model.ReportStatus = ReportStatusCode.PartialyValidated;
+                    Model.ReportStatus = ReportStatusCode.PartiallyValidated;
                 }
 
                 if (!backgroundReporting)
@@ -334,7 +334,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             ValidationMode validationMode = TypedOrOnlineController.GetReportValidationMode(@event);
 
-            if (validationMode == ValidationMode.Validate || validationMode == ValidationMode.AutoValidate)
+            if (validationMode == ValidationMode.Validate || validationMode == ValidationMode.Auto)
             {
                 // check for abnormal flag warning
                 if (AuthorizationManager.Instance.FullyValidateAllowed() &&
@@ -376,7 +376,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                             NewReportStatus = newReportStatus
                         };
                     // The abnormal flag is passed only when the flag mode is not Never.
-                    if (PostStudyModel.AbnormalFlagMode != AbnormalFlagMode.Never)
+                    if (PostStudyModel.AbnormalFlagMode != AbnormalFlagMode.Disabled)
                     {
                         saveReportParams.AbnormalFlagCode = ViewRegistry.Instance.EmbeddedReportingView.SelectedAbnormalFlagValue;
                     }
@@ -384,7 +384,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 }
                 else
                 {
-                    if (PostStudyModel.AbnormalFlagMode != AbnormalFlagMode.Never)
+                    if (PostStudyModel.AbnormalFlagMode != AbnormalFlagMode.Disabled)
                     {
                         TaskData.Instance.ShownReportInfo.AbnormalFlagCode =
                             ViewRegistry.Instance.EmbeddedReportingView.SelectedAbnormalFlagValue;
@@ -584,7 +584,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         internal bool IsFullSignAllowed(ValidationMode validationMode)
         {
             return ((validationMode == ValidationMode.Validate) ||
-                    (validationMode == ValidationMode.AutoValidate)) &&
+                    (validationMode == ValidationMode.Auto)) &&
                    (AuthorizationManager.Instance.FullyValidateAllowed());
         }
 
@@ -648,7 +648,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 ReportingComponentResolver.BasicReporting.MergeAddendum(
                         (EmbeddedReportingContext.Instance.EmbeddedReportingModel.StorageFormatIsRTF
                                     ? ReportBodyFormat.RTF
-                                    : ReportBodyFormat.Word).ToString(),
+                                    : ReportBodyFormat.DOC).ToString(),
                         TaskData.Instance.RisParameters.InsertAddendum.ToString(), tempAddendumWordFileName,
                         tempParentWordFileName);
 

@@ -12,7 +12,5 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
     /// Determines validation results.
     /// </summary>
     public enum SignResult { Validated, PartialyValidated, Preliminary, NoAction,
-        // Name the text area uses for the same result
-        FullyValidated = Validated
     }
 }

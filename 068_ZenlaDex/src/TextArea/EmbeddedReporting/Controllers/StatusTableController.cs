@@ -35,7 +35,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 // A report that is already preliminarily validated keeps a validation sign on a
                 // plain save instead of falling back to "ML".
-                if (insertStatusTableForSignReportParams.SignDuringSave == true || (Model.ReportStatus == ReportStatusCode.PreliminarilyValidated))
+                if (insertStatusTableForSignReportParams.SignDuringSave == true || (Model.ReportStatus == ReportStatusCode.Preliminary))
                 {
                     if (insertStatusTableForSignReportParams.SignDuringSave == true)
                     {
@@ -49,7 +49,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                             {
                                 statusSign = "VL";
                                 fullyValidated = true;
-                                Model.ReportStatus = ReportStatusCode.FullyValidated;
+                                Model.ReportStatus = ReportStatusCode.Finalized;
                                 // Full validation also clears the preliminary flag; the "PV"
                                 // branches leave IsPreliminary as it was.
                                 Model.IsPreliminary = false;
@@ -57,19 +57,19 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                             else //User has no fully validate rights
                             {
                                 statusSign = "PV";
-                                Model.ReportStatus = ReportStatusCode.PreliminarilyValidated;
+                                Model.ReportStatus = ReportStatusCode.Preliminary;
                             }
                         }
                         else
                         {
                             statusSign = "PV";
-                            Model.ReportStatus = ReportStatusCode.PreliminarilyValidated;
+                            Model.ReportStatus = ReportStatusCode.Preliminary;
                         }
                     }
                     else
                     {
                         statusSign = "PV";
-                        Model.ReportStatus = ReportStatusCode.PreliminarilyValidated;
+                        Model.ReportStatus = ReportStatusCode.Preliminary;
                     }
                 }
                 else
@@ -77,7 +77,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     if (insertStatusTableForSignReportParams.NewReport)
                     {
                         statusSign = "NL";
-                        Model.ReportStatus = ReportStatusCode.NewReport;
+                        Model.ReportStatus = ReportStatusCode.New;
                     }
                     else
                     {
@@ -92,7 +92,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 if (insertStatusTableForSignReportParams.NewReport)
                 {
                     statusSign = "NL";
-                    Model.ReportStatus = ReportStatusCode.NewReport;
+                    Model.ReportStatus = ReportStatusCode.New;
                 }
                 else
                 {

@@ -593,11 +593,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         {
             if (!(CurrentState is ViewPriorState))
             {
-                return (Model.ReportStatus != Report.ReportStatusCode.Validated) && (Model.ReportStatus != Report.ReportStatusCode.Approved);
+                return (Model.ReportStatus != Report.ReportStatusCode.Finalized) && (Model.ReportStatus != Report.ReportStatusCode.APPROVED);
             }
             else
             {
-                return (Model.PriorReportStatusCode != Report.ReportStatusCode.Validated) && (Model.PriorReportStatusCode != Report.ReportStatusCode.Approved);
+                return (Model.PriorReportStatusCode != Report.ReportStatusCode.Finalized) && (Model.PriorReportStatusCode != Report.ReportStatusCode.APPROVED);
             }
         }
 
@@ -614,7 +614,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 case ReportEditResultCode.ReportExistsForExam:
                     GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_REPORT_EXIST_FOR_EXAM"), LR.GetString("LR_WARNING"));
                     break;
-                case ReportEditResultCode.DictationExistsForExam:
+                case ReportEditResultCode.DictationsExistForExam:
                     GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_DICTATION_EXIST_FOR_EXAM"), LR.GetString("LR_WARNING"));
                     break;
                 default:
@@ -626,14 +626,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         {
             switch (result.resultCode)
             {
-                case AddendumLockResultCode.ReportAlreadyEdited:
+                case AddendumLockResultCode.ReportWasChanged:
                     GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_REPORT_EDITED_WARNING"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK);
                     IsReportReloadNeeded = true;
                     break;
                 case AddendumLockResultCode.ReportAlreadyValidated:
                     GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_VALIDATED_REPORT_LOCKED"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK);
                     break;
-                case AddendumLockResultCode.OneOrMoreExamsAreLocked:
+                case AddendumLockResultCode.RelatedExamsAlreadyLocked:
                     GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_VALIDATED_EXAMS_LOCKED"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK);
                     break;
             }
@@ -831,7 +831,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             }
             else
             {
-                Model.PriorDictationMode = DictationMode.DictationModeNotKnown;
+                Model.PriorDictationMode = DictationMode.Undefined;
             }
         }
         #endregion
@@ -909,9 +909,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             DictationMode reportMode = reportOptionsController.ReportOptionsDialogModel.DictationMode;
             // Any mode other than typed is stored as Interactive.
-            if (reportMode == DictationMode.DictationModeTyped)
+            if (reportMode == DictationMode.Typed)
             {
-                Model.CurrentDictationMode = DictationMode.DictationModeTyped;
+                Model.CurrentDictationMode = DictationMode.Typed;
             }
             else
             {
@@ -1031,11 +1031,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 {
                     // Addenda leave the study status unchanged; new reports become dictated, or
                     // dictated by resident.
-                    ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(Model.UserIsResident ? PacsStudyStatus.DictatedByResident : PacsStudyStatus.Dictated);
+                    ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(Model.UserIsResident ? PacsStudyStatus.TraineeDictated : PacsStudyStatus.Dictated);
                 }
 
                 ControllerRegistry.Instance.PhilipsController.SpeechMikeEnabled = true;
-                if (reportOptionsController.ReportOptionsDialogModel.DictationMode != DictationMode.DictationModeTyped)
+                if (reportOptionsController.ReportOptionsDialogModel.DictationMode != DictationMode.Typed)
                 {
                     return InitializeReportResult.InterActive;
                 }
@@ -1093,7 +1093,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             if (hasModelChanged)
                 Model.RemoveHiddenText = true;
 
-            Model.OriginalDictationMode = DictationMode.DictationModeNotKnown;
+            Model.OriginalDictationMode = DictationMode.Undefined;
 
             if (displayEvent.report != null)
             {
@@ -1153,7 +1153,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 ReportRemarkController.Remark = Model.ReportRemark;
 
                 Model.ReportingStatusInfo = ControllerRegistry.Instance.ReportingStatusController.GetReportingStatusInfo(displayEvent.report);
-                if (PostStudyModel.AbnormalFlagMode != AbnormalFlagMode.NotAvailable)
+                if (PostStudyModel.AbnormalFlagMode != AbnormalFlagMode.Disabled)
                     Model.AbnormalFlagCode = displayEvent.report.AbnormalFlagCode;
             }
             else
@@ -1175,7 +1175,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // Only when the report carries no dictation mode does the dictation's mode win; a
                 // value of -1 is excluded. This line reads displayEvent.report without a null
                 // check, so a dictation arriving without a report throws here.
-                if (displayEvent.report.DictationMode == DictationMode.DictationModeNotKnown && (int)displayEvent.dictation.DictationMode != -1)
+                if (displayEvent.report.DictationMode == DictationMode.Undefined && (int)displayEvent.dictation.DictationMode != -1)
                 {
                     Model.OriginalDictationMode = Model.CurrentDictationMode = displayEvent.dictation.DictationMode;
                 }
@@ -1364,7 +1364,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                                     return InitializeReportResult.Cancel;
                                 }
                                 ControllerRegistry.Instance.OriginalReportTabController.ShowAddendumTabPage();
-                                Model.OriginalDictationMode = Report.DictationMode.DictationModeNotKnown;
+                                Model.OriginalDictationMode = Report.DictationMode.Undefined;
                             }
                             else
                             {
@@ -1390,11 +1390,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                                 // returns Cancel.
                                 switch (reportOptionsController.ReportOptionsDialogModel.DictationMode)
                                 {
-                                    case DictationMode.DictationModeDigital:
+                                    case DictationMode.Digital:
                                     case DictationMode.Offline:
                                         return ControllerRegistry.Instance.DigitalOrOfflineController.InitializeNewDigitalOrOfflineDictate(reportOptionsController, isExtendedAddendum);
                                     case DictationMode.Interactive:
-                                    case DictationMode.DictationModeTyped:
+                                    case DictationMode.Typed:
                                         return InitializeOnlineReport(reportOptionsController, isExtendedAddendum);
                                 }
                             }
@@ -1467,7 +1467,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     Model.Dictation.WaveLength
                     );
 
-                if (result.resultCode != ReportEditResultCode.DictationEdited)
+                if (result.resultCode != ReportEditResultCode.DictationEditedSuccess)
                 {
                     log.Error("Failed to set dictation to status 'IN_DICT'");
                 }
@@ -1624,7 +1624,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // The model is marked Validated and not preliminary before the result is checked, so
             // it holds these values even when the save failed for size.
             Model.Report = report;
-            Model.ReportStatus = Report.ReportStatusCode.Validated;
+            Model.ReportStatus = Report.ReportStatusCode.Finalized;
             Model.IsPreliminary = false;
             if (result.resultCode == ReportEditResultCode.ReportContentTooBigFailed)
             {
@@ -1666,10 +1666,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             ControllerRegistry.Instance.PhilipsController.EnsureIADocumentIsClosed();
 
             // delete the report object when interactive and the user did not record any dictation
-            if (Model.CurrentDictationMode != DictationMode.DictationModeDigital && Model.CurrentDictationMode != DictationMode.Offline)
+            if (Model.CurrentDictationMode != DictationMode.Digital && Model.CurrentDictationMode != DictationMode.Offline)
             {
                 ReportEditResult result = PostStudyModel.TaskData.DeleteReport(Model.ReportKey, false);
-                if (result.resultCode != ReportEditResultCode.ReportDeleted)
+                if (result.resultCode != ReportEditResultCode.ReportDeletedSuccess)
                 {
                     GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LanguageResources.LR.GetString("LR_FAILED_TO_DELETE_REPORT"), LanguageResources.LR.GetString("LR_ERROR"));
                     log.Error("Failed to delete report with key : " + Model.ReportKey);
@@ -1684,7 +1684,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             // The protection form is hidden only for modes whose report content was active in
             // Word.
-            if (Model.CurrentDictationMode != DictationMode.DictationModeDigital && Model.CurrentDictationMode != DictationMode.Offline)
+            if (Model.CurrentDictationMode != DictationMode.Digital && Model.CurrentDictationMode != DictationMode.Offline)
             {
                 // report content was active when the user cancelled so hide the protection form
                 ReportEditControl.HideProtectionForm();
@@ -1694,7 +1694,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
         public void CancelNewReport()
         {
-            CancelNewReport(PacsStudyStatus.NoReport);
+            CancelNewReport(PacsStudyStatus.New);
         }
 
         private void ReloadCurrentDocument()
@@ -1744,7 +1744,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 {
                     if (Model.UserIsResident || Model.AuthorIsResident)
                     {
-                        ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.DictatedByResident);
+                        ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.TraineeDictated);
                     }
                     else
                     {
@@ -1755,11 +1755,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 {
                     if (Model.UserIsResident || Model.AuthorIsResident)
                     {
-                        ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.DictatingByResident);
+                        ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.TraineeDictationStarted);
                     }
                     else
                     {
-                        ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Dictating);
+                        ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.DictationStarted);
                     }
                 }
             }
@@ -1793,7 +1793,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             // When abnormal flags are not available, an empty string is used, and it skips the
             // update.
-            string selectedAbnormalFlag = PostStudyModel.AbnormalFlagMode == AbnormalFlagMode.NotAvailable 
+            string selectedAbnormalFlag = PostStudyModel.AbnormalFlagMode == AbnormalFlagMode.Disabled 
                 ? String.Empty : View.SelectedAbnormalFlagValue; 
             if (!String.IsNullOrEmpty(selectedAbnormalFlag))
             {
@@ -1845,7 +1845,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                                                                                    reportContainer, dictationInfo, ristatus, Model.LastChangeDateTime,
                                                                                    Model.IsPreliminary, Model.SignOffDictationPutToOutOfSync));
 
-            if (result.resultCode == ReportEditResultCode.EditOK)
+            if (result.resultCode == ReportEditResultCode.ReportEditedSuccess)
             {
                 ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Reported);
                 // Auto-navigation applies only after a successful edit and only when a status
@@ -1853,7 +1853,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 if (Model.StatusUpdateEvent != null)
                     Model.StatusUpdateEvent.DoAutoNavigation = cycleToNextWorkItem;
             }
-            else if (result.resultCode == ReportEditResultCode.ReportAlreadyEdited)
+            else if (result.resultCode == ReportEditResultCode.ReportWasChanged)
             {
                 GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_REPORT_EDITED_WARNING"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK);
             }
@@ -1882,7 +1882,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         public void SendReportBackWhileEdit()
         {
             ReportRemarkController.ShowModalReportRemarkPopup();
-            string selectedAbnormalFlag = PostStudyModel.AbnormalFlagMode == AbnormalFlagMode.NotAvailable
+            string selectedAbnormalFlag = PostStudyModel.AbnormalFlagMode == AbnormalFlagMode.Disabled
                 ? String.Empty : View.SelectedAbnormalFlagValue; 
             if (!String.IsNullOrEmpty(selectedAbnormalFlag) && UpdateAbnormalFlagIfChanged())
             {
@@ -1921,7 +1921,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // delete the dictation
             ReportEditResult result = PostStudyModel.TaskData.DeleteDictation(Model.DictationKey);
             // On a failed delete, the UI and model stay as they were.
-            if (result.resultCode != ReportEditResultCode.DictationDeleted)
+            if (result.resultCode != ReportEditResultCode.DictationDeletedSuccess)
             {
                 log.ErrorFormat("Failed to delete dictation with key {0}. ", Model.DictationKey);
                 return;
@@ -1934,9 +1934,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         /// </summary>
         public void UpdateUIAndModelAfterReportDeletion()
         {
-            ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.NoReport);
+            ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.New);
             //Delete dictation in Philips
-            if (Model.Dictation.DictationMode != DictationMode.DictationModeDigital)
+            if (Model.Dictation.DictationMode != DictationMode.Digital)
             {
                 ControllerRegistry.Instance.PhilipsController.DeleteDictationInPhilips(Model.DictationKey);
             }
@@ -1967,13 +1967,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             ReportEditResult result = taskData.DeleteReport(Model.ReportKey, CheckOnReportAndDictation);
 
             // A validated report cannot be deleted. The dialog is shown and no refresh follows.
-            if (result.resultCode == ReportEditResultCode.CannotDeleteValidatedReport)
+            if (result.resultCode == ReportEditResultCode.TryToDeleteValidatedReport)
             {
                 GenericDialog.Show(ZenlaDex.TextArea.Views.ViewRegistry.Instance.ApplicationForm, LanguageResources.LR.GetString("LR_CANNOT_DELETE_VALIDATED_REPORT"), LanguageResources.LR.GetString("LR_ERROR"));
                 return;
             }
             
-            if (result.resultCode != ReportEditResultCode.ReportDeleted)
+            if (result.resultCode != ReportEditResultCode.ReportDeletedSuccess)
             {
                 log.Error("Failed to delete report with key : " + Model.ReportKey);
                 taskData.ForceRefreshOfShownReportInfo();
@@ -1985,7 +1985,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 log.Error("Succesfully deleted report with key : " + Model.ReportKey);
             }
 
-            ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.NoReport);
+            ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.New);
             Model.ReportKey = -1;
             // The study key becomes 0 here but -1 in UpdateUIAndModelAfterReportDeletion; either
             // value makes the next display count as a change.
@@ -2095,7 +2095,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
 
 
-                string selectedAbnormalFlag = PostStudyModel.AbnormalFlagMode == AbnormalFlagMode.NotAvailable
+                string selectedAbnormalFlag = PostStudyModel.AbnormalFlagMode == AbnormalFlagMode.Disabled
                     ? String.Empty : View.SelectedAbnormalFlagValue; 
                 if (!string.IsNullOrEmpty(selectedAbnormalFlag) && UpdateAbnormalFlagIfChanged())
                 {
@@ -2135,7 +2135,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         DictationMode = Model.CurrentDictationMode,
                         DictationBodies = dictationBodies,
                         DictationPriority = prio,
-                        DictationStatus = submitForCorrection ? DictationStatus.PndCorr : DictationStatus.Parked,
+                        DictationStatus = submitForCorrection ? DictationStatus.PendingCorrection : DictationStatus.Parked,
                         Context = Model.SpeechContext,
                         Type = IsAddendum ? "A" : null
                     };
@@ -2147,7 +2147,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                     // A failed create is logged only; the dictation is still put on the model
                     // without a key.
-                    if (newDictResult.resultCode == ReportEditResultCode.CreateOK)
+                    if (newDictResult.resultCode == ReportEditResultCode.ReportCreatedSuccess)
                         dictationInfo.DictationKey = newDictResult.key;
                     else
                         log.Error("Failed to save new dictation");
@@ -2169,7 +2169,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         DateTime.MinValue,
                         Model.Dictation.WaveLength);
 
-                    if (result.resultCode != ReportEditResultCode.DictationEdited)
+                    if (result.resultCode != ReportEditResultCode.DictationEditedSuccess)
                     {
                         log.Error("Failed to edit dictation properties");
                     }
@@ -2182,7 +2182,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 {
                     Model.ReportStatus = Report.ReportStatusCode.PendingCorrection;
                     ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(
-                        Model.UserIsResident ? PacsStudyStatus.DictatingByResident : PacsStudyStatus.Dictating);
+                        Model.UserIsResident ? PacsStudyStatus.TraineeDictationStarted : PacsStudyStatus.DictationStarted);
                 }
                 else
                     Model.ReportStatus = Report.ReportStatusCode.Created;
@@ -2282,7 +2282,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
         public void UpdateDescriptionSubmitButton()
         {
-            bool inDigitalMode = Model.CurrentDictationMode == DictationMode.DictationModeDigital;
+            bool inDigitalMode = Model.CurrentDictationMode == DictationMode.Digital;
             EmbeddedReportingView.UpdateDescriptionSubmitButton(inDigitalMode);
         }
 
@@ -2343,11 +2343,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         {
             if (@event is PartialValidationEvent)
             {
-                return Report.ValidationMode.PartialValidation;
+                return Report.ValidationMode.Partial;
             }
             else if (@event is FullValidationEvent)
             {
-                return Report.ValidationMode.FullValidation;
+                return Report.ValidationMode.Full;
             }
             else
             {
@@ -2400,7 +2400,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         {
             if (ReportEditControl != null)
             {
-                if (fontChange == ChangeFontEvent.FontChange.Increase)
+                if (fontChange == ChangeFontEvent.FontChange.IncreseFont)
                 {
                     // Zoom changes in steps of 10 and is saved to the profile; no bounds are
                     // applied here.
@@ -2621,7 +2621,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // Three dictation bodies with no report identify an interactive dictation that can be
             // submitted, whether parked or pending correction.
             return Model.Report == null && Model.Dictation.DictationBodies.Length == 3 && 
-                (Model.Dictation.DictationStatus == DictationStatus.Parked || Model.Dictation.DictationStatus == DictationStatus.PndCorr);
+                (Model.Dictation.DictationStatus == DictationStatus.Parked || Model.Dictation.DictationStatus == DictationStatus.PendingCorrection);
         }
 
         private bool IsSuspendedInteractiveDictation()
@@ -2733,7 +2733,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // A digital or offline addendum whose dictation is "RDY_FIN" cannot be edited.
             if (IsAddendum)
             {
-                if (Model.CurrentDictationMode == DictationMode.DictationModeDigital || Model.CurrentDictationMode == DictationMode.Offline)
+                if (Model.CurrentDictationMode == DictationMode.Digital || Model.CurrentDictationMode == DictationMode.Offline)
                 {
                     if (Model.DictationStatus == "RDY_FIN")
                     {
@@ -2860,11 +2860,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 {
                     Dictionary<DictationMode, Type> mapping = new Dictionary<DictationMode, Type>
                         {
-                            {DictationMode.DictationModeDigital, typeof(NewDigitalAddendumDictationState)},
+                            {DictationMode.Digital, typeof(NewDigitalAddendumDictationState)},
                             {DictationMode.Interactive, typeof(NewOnlineAddendumDictationState)},
                             {DictationMode.Offline, typeof(NewOfflineAddendumDictationState)},
                             {DictationMode.Pacs, typeof(NewOnlineAddendumDictationState)},
-                            {DictationMode.DictationModeTyped, typeof(NewTypedAddendumState)}
+                            {DictationMode.Typed, typeof(NewTypedAddendumState)}
                         };
 
                     Model.OriginalReportKey = reportkey;
@@ -2907,7 +2907,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         //We load a Report, but we should set it into protected mode to avoid un-wanted editing.
                         ProtectWord();
                         // An inline addendum is recorded with the digital dictation mode.
-                        Model.CurrentDictationMode = DictationMode.DictationModeDigital;
+                        Model.CurrentDictationMode = DictationMode.Digital;
                         // Make CPR all visible and visible UI
                         RefillStudyReportInfosOnEdit();
                         InitializeAddendum();
@@ -2962,12 +2962,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 return Model.FinishReportingDialogModel.AutomaticallyPrintReportForSave;
             }
 
-            if (saveReportParams.ValidationMode == Report.ValidationMode.FullValidation)
+            if (saveReportParams.ValidationMode == Report.ValidationMode.Full)
             {
                 return Model.FinishReportingDialogModel.AutomaticallyPrintReportForFullValidation;
             }
 
-            if (saveReportParams.ValidationMode == Report.ValidationMode.PartialValidation)
+            if (saveReportParams.ValidationMode == Report.ValidationMode.Partial)
             {
                 return Model.FinishReportingDialogModel.AutomaticallyPrintReportForPartialValidation;
             }
@@ -2987,11 +2987,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             if (saveReportParams.ValidationMode == Report.ValidationMode.FullAndPartialValidation && Model.FinishReportingDialogModel.AutomaticallyPrintReportForValidation)
                 return true;
 
-            if (saveReportParams.ValidationMode == Report.ValidationMode.FullValidation &&
+            if (saveReportParams.ValidationMode == Report.ValidationMode.Full &&
                 Model.FinishReportingDialogModel.AutomaticallyPrintReportForFullValidation)
                 return true;
 
-            if (saveReportParams.ValidationMode == Report.ValidationMode.PartialValidation &&
+            if (saveReportParams.ValidationMode == Report.ValidationMode.Partial &&
                 Model.FinishReportingDialogModel.AutomaticallyPrintReportForPartialValidation)
                 return true;
             return false;
@@ -3073,7 +3073,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
         public bool UpdateAbnormalFlagIfChanged()
         {
-            if (PostStudyModel.AbnormalFlagMode == AbnormalFlagMode.NotAvailable)
+            if (PostStudyModel.AbnormalFlagMode == AbnormalFlagMode.Disabled)
                 return false;
 
             // The server is updated only when the selection differs; true means the change was
@@ -3083,7 +3083,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 Model.AbnormalFlagCode = View.SelectedAbnormalFlagValue;
                 ReportEditResult updateResult = PostStudyModel.TaskData.ChangeReportAbnormalFlag(Model.ReportKey, Model.AbnormalFlagCode);
-                if (updateResult.resultCode == ReportEditResultCode.EditOK)
+                if (updateResult.resultCode == ReportEditResultCode.ReportEditedSuccess)
                 {
                     return true;
                 }

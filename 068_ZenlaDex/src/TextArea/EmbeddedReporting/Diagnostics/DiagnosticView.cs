@@ -446,7 +446,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
             {
                 // The tooltip field is static, so each new TestView replaces the instance shared
                 // by all rows.
-                ttTip = new CustomToolTip(ToolTipType.Windows);
+                ttTip = new CustomToolTip(ToolTipType.Normal);
                 this.testLabel = new TextBox();
 
                 this.testLabel.Multiline = false;

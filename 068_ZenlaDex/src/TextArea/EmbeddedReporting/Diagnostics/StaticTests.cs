@@ -351,24 +351,24 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
                     {
                         // A value not covered by any case leaves status and remark at the defaults
                         // of a new TestResult.
-                        case InteractiveVersion.InitializationFailed:
+                        case InteractiveVersion.IaException:
                             log.Error("InteractiveInstalledTest.Test(): Exception occured while trying to detect Philips Speech Interactive, dictating will be disabled");
                             result.status = TestResultStatus.Failed;
                             result.remark = LR.GetString("LR_NO_INTERACTIVE");
-                            IAResult.VersionInteractive = InteractiveVersion.InitializationFailed;
+                            IAResult.VersionInteractive = InteractiveVersion.IaException;
                             break;
 
-                        case InteractiveVersion.NoInteractive:
+                        case InteractiveVersion.IaNone:
                             log.Error("InteractiveInstalledTest.Test(): No Philips Speech Interactive detected, dictating will be disabled");
                             result.status = TestResultStatus.Failed;
                             result.remark = LR.GetString("LR_NO_INTERACTIVE");
-                            IAResult.VersionInteractive = InteractiveVersion.NoInteractive;
+                            IAResult.VersionInteractive = InteractiveVersion.IaNone;
                             break;
 
-                        case InteractiveVersion.Undefined:
+                        case InteractiveVersion.IaNotDetermined:
                             result.status = TestResultStatus.Failed;
                             result.remark = LR.GetString("LR_NO_INTERACTIVE");
-                            IAResult.VersionInteractive = InteractiveVersion.Undefined;
+                            IAResult.VersionInteractive = InteractiveVersion.IaNotDetermined;
                             break;
 
                         case InteractiveVersion.SpIntEngine:
@@ -394,19 +394,19 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
                     // same result.
                     switch (IAResult.VersionInteractive)
                     {
-                        case InteractiveVersion.InitializationFailed:
+                        case InteractiveVersion.IaException:
                             log.Error("InteractiveInstalledTest.Test(): Exception occured while trying to detect Philips Speech Interactive, dictating will be disabled");
                             result.status = TestResultStatus.Failed;
                             result.remark = LR.GetString("LR_NO_INTERACTIVE");
                             break;
 
-                        case InteractiveVersion.NoInteractive:
+                        case InteractiveVersion.IaNone:
                             log.Error("InteractiveInstalledTest.Test(): No Philips Speech Interactive detected, dictating will be disabled");
                             result.status = TestResultStatus.Failed;
                             result.remark = LR.GetString("LR_NO_INTERACTIVE");
                             break;
 
-                        case InteractiveVersion.Undefined:
+                        case InteractiveVersion.IaNotDetermined:
                             result.status = TestResultStatus.Failed;
                             result.remark = LR.GetString("LR_NO_INTERACTIVE");
                             break;

@@ -178,23 +178,23 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
             {
                 case SMAUDIOLib.SmXAudioState.fast_forward:
                     Context.CurrentState = FlyweightStateFactory<ForwardState>.GetFlyweight(Context);
-                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.Forward;
+                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.FastForward;
                     break;
                 case SMAUDIOLib.SmXAudioState.fast_rewind:
                     Context.CurrentState = FlyweightStateFactory<RewindState>.GetFlyweight(Context);
-                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.Rewind;
+                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.FastRewind;
                     break;
                 case SMAUDIOLib.SmXAudioState.play:
                     Context.CurrentState = FlyweightStateFactory<PlayingState>.GetFlyweight(Context);
-                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.Playing;
+                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.Play;
                     break;
                 case SMAUDIOLib.SmXAudioState.record:
                     Context.CurrentState = FlyweightStateFactory<RecordingState>.GetFlyweight(Context);
-                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.Recording;
+                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.Record;
                     break;
                 case SMAUDIOLib.SmXAudioState.record_standby:
                     Context.CurrentState = FlyweightStateFactory<RecordStandbyState>.GetFlyweight(Context);
-                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.StandBy;
+                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.RecordStandby;
                     break;
                 case SMAUDIOLib.SmXAudioState.stop:
                     Context.CurrentState = FlyweightStateFactory<StoppedState>.GetFlyweight(Context);
@@ -314,7 +314,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
             Context.DigitalOrOfflineRecorderView.HomeEnabled = true;
             Context.DigitalOrOfflineRecorderView.EndEnabled = true;
             Context.DigitalOrOfflineRecorderView.ToggleModeButtonEnabled = false;
-            Context.DigitalOrOfflineRecorderController.StatusLabelState = Interactive.ControlState.Playing;
+            Context.DigitalOrOfflineRecorderController.StatusLabelState = Interactive.ControlState.Play;
             Context.DigitalOrOfflineRecorderView.EraseToEndCheckBoxEnabled = false;
             ManageDeletionButtons ();
         }
@@ -384,7 +384,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
             Context.DigitalOrOfflineRecorderView.HomeEnabled = true;
             Context.DigitalOrOfflineRecorderView.EndEnabled = true;
             Context.DigitalOrOfflineRecorderView.ToggleModeButtonEnabled = false;
-            Context.DigitalOrOfflineRecorderController.StatusLabelState = Interactive.ControlState.Forward;
+            Context.DigitalOrOfflineRecorderController.StatusLabelState = Interactive.ControlState.FastForward;
             Context.DigitalOrOfflineRecorderView.EraseToEndCheckBoxEnabled = false;
             ManageDeletionButtons();
         }
@@ -455,7 +455,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
             Context.DigitalOrOfflineRecorderView.HomeEnabled = true;
             Context.DigitalOrOfflineRecorderView.EndEnabled = true;
             Context.DigitalOrOfflineRecorderView.ToggleModeButtonEnabled = false;
-            Context.DigitalOrOfflineRecorderController.StatusLabelState = Interactive.ControlState.Rewind;
+            Context.DigitalOrOfflineRecorderController.StatusLabelState = Interactive.ControlState.FastRewind;
             Context.DigitalOrOfflineRecorderView.EraseToEndCheckBoxEnabled = false;
             ManageDeletionButtons ();
         }

@@ -57,7 +57,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder {
                 context.DigitalOrOfflineRecorderView.EndSelection = 0;
                 context.DigitalOrOfflineRecorderModel.UndoDeletePossible = false;
                 context.CurrentState = new WaveState(context);
-                SpeechMikeState = ControlState.Recording;
+                SpeechMikeState = ControlState.Record;
                 // Removing the handler before adding it keeps repeated calls from wiring it twice,
                 // which would fire each button press twice.
                 speechMike.ControlEvent -= SpeechMikeEventHandles;
@@ -172,8 +172,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder {
                 // If writing failed above, the error is only logged and this open is still
                 // attempted, so the outer catch may then log a second error.
                 SmAudio.OpenFile(model.WaveFileName);
-                speechMike.State = ControlState.Playing;
-                speechMike.setLedState(ControlState.Playing, MapSmxRecordModeToRecordMode());
+                speechMike.State = ControlState.Play;
+                speechMike.setLedState(ControlState.Play, MapSmxRecordModeToRecordMode());
                 // An opened dictation starts read-only; EditDictation clears this before recording
                 // is allowed.
                 model.ReadOnly = true;
@@ -199,11 +199,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder {
         private RecordMode MapSmxRecordModeToRecordMode() {
             switch (SmAudio.RecordMode) {
                 case SmXRecordMode.smRECORD_INSERT:
-                    return RecordMode.InsertRecording;
+                    return RecordMode.Insert;
                 case SmXRecordMode.smRECORD_OVERWRITE:
-                    return RecordMode.OverwriteRecording;
+                    return RecordMode.Overwrite;
                 default:
-                    return RecordMode.NoRecording;
+                    return RecordMode.None;
             }
         }
 
@@ -589,7 +589,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder {
                     context.CurrentState.Stop(new StopEvent(this, null));
                 } else if (e.Action == ControlAction.Record) {
                     context.CurrentState.Record(new RecordEvent(this, null));
-                } else if (e.Action == ControlAction.RecordPause) {
+                } else if (e.Action == ControlAction.RecordStandby) {
                     context.CurrentState.RecordStandby(new RecordStandbyEvent(this, null));
                 } else if (e.Action == ControlAction.FastForward) {
                     // 5,000,000 ticks is 0.5 s: a second forward press within that time jumps to

@@ -191,7 +191,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
             eraseToEndCheckBox = new CooperCheckBox() { TabIndex = 13, Text = LR.GetString("LR_ERASE_TO_END"), Size = new Size(150, 24), Location = new Point(4, 75), Name = "eraseToEndCheckBox" };
             Controls.Add(eraseToEndCheckBox);
 
-            CustomToolTip toolTip = new CustomToolTip(Framework.ToolTipType.TITLE_AND_BALLOON_TEXT);
+            CustomToolTip toolTip = new CustomToolTip(Framework.ToolTipType.Balloon);
             toolTip.SetBalloonText(recordButton, recordButton.Handle, LR.GetString("LR_RECORD"));
             toolTip.SetBalloonText(rewindButton, rewindButton.Handle, LR.GetString("LR_FAST_REWIND"));
             toolTip.SetBalloonText(playButton, playButton.Handle, LR.GetString("LR_PLAY"));

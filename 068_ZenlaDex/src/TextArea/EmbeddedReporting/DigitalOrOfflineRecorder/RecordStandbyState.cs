@@ -38,7 +38,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
             Context.DigitalOrOfflineRecorderView.HomeEnabled = true;
             Context.DigitalOrOfflineRecorderView.EndEnabled = true;
             Context.DigitalOrOfflineRecorderView.ToggleModeButtonEnabled = true;
-            Context.DigitalOrOfflineRecorderController.StatusLabelState = ControlState.Recording;
+            Context.DigitalOrOfflineRecorderController.StatusLabelState = ControlState.Record;
             Context.DigitalOrOfflineRecorderView.EraseToEndCheckBoxEnabled = true;
 
             // Runs after the buttons are set so the deletion buttons follow the current selection

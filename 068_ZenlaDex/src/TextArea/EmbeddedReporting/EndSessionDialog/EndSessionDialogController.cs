@@ -72,8 +72,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.EndSessionDialog
             // otherwise the switch is refused and the current patient stays.
             if (EndSessionDialog.Result.Yes == result)
             {
-                if ((DictationMode.ONLINE == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode) ||
-                    (DictationMode.TYPED == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode))    // report suspension
+                if ((DictationMode.Online == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode) ||
+                    (DictationMode.Typed == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode))    // report suspension
                 {
                     if (!ControllerRegistry.Instance.TypedOrOnlineController.CheckContent(view))
                     {
@@ -97,7 +97,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.EndSessionDialog
                 // standby, since recording was stopped before the dialog was shown. Other modes
                 // are left as they are.
                 wlog.Info("Declined patient change");
-                if (DictationMode.TYPED == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode)
+                if (DictationMode.Typed == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode)
                 {
                     ControllerRegistry.Instance.ReportSpeechController.RecordStandby();
                 }

@@ -260,7 +260,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 		{
 			// code here to respond to the microphone control events coming from SpeechMike controls in the dialog
 
-			if (speechControlEventArgs.Action == ControlAction.Ins)
+			if (speechControlEventArgs.Action == ControlAction.Insert)
 			{
 				try
 				{
@@ -1747,7 +1747,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 		{
 			try
 			{
-				TemplateType templateType = isAddendum ? TemplateType.extended_addendum : TemplateType.extended_dictation;
+				TemplateType templateType = isAddendum ? TemplateType.Addendum : TemplateType.extended_dictation;
 				if (ControllerRegistry.Instance.TypedOrOnlineController.PostStudyModel.GetTemplatesAndTypes(templateType, out this.Templates, out this.TemplateTypes, out this.Links))
 				{
 					SortableComboItem[] comboItems = new SortableComboItem[this.Templates.Count];

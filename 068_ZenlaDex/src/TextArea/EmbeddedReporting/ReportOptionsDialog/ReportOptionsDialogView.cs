@@ -133,7 +133,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 				}
 				else
 				{
-					return DictationMode.Unknown;
+					return DictationMode.Undefined;
 				}
 			}
 			set
@@ -198,7 +198,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 					this.selectedDictationMode = DictationMode.Online;
 					break;
 				default:
-					this.selectedDictationMode = DictationMode.Unknown;
+					this.selectedDictationMode = DictationMode.Undefined;
 					break;
 			}
 			ReportOptionsDialogContext.Instance.CurrentState.ChangeDictationModeSelection(new ChangeDictationModeSelectionArguments(sender, eventArgs));
@@ -1054,7 +1054,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 			this._extraGroup.SuspendLayout();
 			this.SuspendLayout();
 
-			this._ttTip = new CustomToolTip(ToolTipType.PopupYellow01);
+			this._ttTip = new CustomToolTip(ToolTipType.Normal);
 
 			//this._examsGroup
 			this._examsGroup.Controls.Add((System.Windows.Forms.Control)this._examsTable);

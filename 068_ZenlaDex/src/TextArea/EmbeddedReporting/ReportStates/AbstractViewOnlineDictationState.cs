@@ -52,8 +52,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                 // A locked dictation or report cannot be deleted; the user is told so instead.
                 if (!TaskData.Instance.IsDictationOrReportLocked(AbstractApplicationState.ReportingModel.DictationKey, AbstractApplicationState.ReportingModel.ReportKey))
                 {
-                    GenericDialog.GenericDialogResult result = GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_DELETE_CHECK"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OkCancel);
-                    if (result == GenericDialog.GenericDialogResult.Ok)
+                    GenericDialog.GenericDialogResult result = GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_DELETE_CHECK"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OKCancel);
+                    if (result == GenericDialog.GenericDialogResult.OK)
                     {
                         // Report infos are refilled and the study unclaimed before the report is
                         // deleted.
@@ -66,7 +66,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                 }
                 else
                 {
-                    GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_CANNOT_DELETE_LOCKED_REPORT"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.Ok);
+                    GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_CANNOT_DELETE_LOCKED_REPORT"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK);
                 }
             }
         }

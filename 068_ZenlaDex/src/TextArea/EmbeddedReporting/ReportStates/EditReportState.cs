@@ -49,7 +49,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             // Send back is allowed only when the current physician is not the author, and the
             // report is either fully verified or written by a resident.
             return (ReportingModel.AuthorKey != ReportingModel.CurrentPhysicianKey)
-                && (ReportingModel.ReportStatus == ReportStatusCode.FullyVerified || ReportingModel.AuthorIsResident);
+                && (ReportingModel.ReportStatus == ReportStatusCode.Finalized || ReportingModel.AuthorIsResident);
         }
 
         public override void CancelReport(CancelReportEvent @event)

@@ -212,7 +212,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 
             // unlock the report and exams if report is locked on same station for same user
             if (AbstractApplicationState.ReportingModel.ReportStatus ==
-                    ZenlaDex.Clinical.Data.Report.ReportStatusCode.ReportLocked
+                    ZenlaDex.Clinical.Data.Report.ReportStatusCode.Locked
                     && AbstractApplicationState.ReportingModel.LastReportingWorkstation ==
                        Environment.MachineName
                        && AbstractApplicationState.ReportingModel.ReportLastChangedBy != null
@@ -249,7 +249,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                                 if (returnedResult == null || returnedResult.Length == 0
                                        || returnedResult[0].Progress ==  ZenlaDex.Clinical.Data.Report.BackgroundReportingProgress.Failed
                                         || returnedResult[0].Progress ==  ZenlaDex.Clinical.Data.Report.BackgroundReportingProgress.Unknown
-                                        || returnedResult[0].Progress == ZenlaDex.Clinical.Data.Report.BackgroundReportingProgress.InProgress
+                                        || returnedResult[0].Progress == ZenlaDex.Clinical.Data.Report.BackgroundReportingProgress.Executing
                                         || returnedResult[0].Progress == ZenlaDex.Clinical.Data.Report.BackgroundReportingProgress.NotInitiated
                                    )
                                 {

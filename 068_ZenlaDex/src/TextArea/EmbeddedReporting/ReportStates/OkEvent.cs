@@ -1129,9 +1129,6 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             /// Decrease the font size.
             /// </summary>
             DecreaseFont,
-
-            // Name the text area uses for the same change
-            Increase = IncreseFont
         };
 
         /// <summary>

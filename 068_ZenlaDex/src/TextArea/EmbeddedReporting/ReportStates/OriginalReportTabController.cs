@@ -62,7 +62,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                     }
 
                     //BRST := Report is not signed -> can't preform BRST
-                    bool brstPossible = (this.Model.PriorReport != null && Model.PriorReportStatusCode == Clinical.Data.Report.ReportStatusCode.FINAL);
+                    bool brstPossible = (this.Model.PriorReport != null && Model.PriorReportStatusCode == Clinical.Data.Report.ReportStatusCode.Finalized);
 
                     // Runs after every branch above, so the display mode is reapplied even when
                     // the mode was just set to None.

@@ -46,13 +46,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
         public override void ValidatePartially(PartialValidationEvent @event)
         {
             LogEvent(@event);
-            InternalSign(@event, ValidationMode.PartialValidation);
+            InternalSign(@event, ValidationMode.Partial);
         }
 
         public override void ValidateFully(FullValidationEvent @event)
         {
             // Unlike the other handlers, this one logs the event after signing has run.
-            InternalSign(@event, ValidationMode.FullValidation);
+            InternalSign(@event, ValidationMode.Full);
             LogEvent(@event);
         }
 
@@ -76,7 +76,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                         // the check on the selected abnormal flag fails; nothing is sent.
                         if (!CheckIfAbnormalFlagSetForFullValidationInMandatoryMode(ViewRegistry.Instance.EmbeddedReportingView.SelectedAbnormalFlagValue, validationMode))
                         {
-                            GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_ABNORMAL_FLAG_WARNING"), LR.GetString("LR_SIGN_OFF"), GenericDialog.GenericDialogButtons.Ok);
+                            GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_ABNORMAL_FLAG_WARNING"), LR.GetString("LR_SIGN_OFF"), GenericDialog.GenericDialogButtons.OK);
                             return;
                         }
 
@@ -102,7 +102,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 
                         // A fully validated report moves to the validated view; a partial one
                         // re-enters this state.
-                        if (signResult == SignResult.FullyValidated)
+                        if (signResult == SignResult.Validated)
                         {
                             AbstractApplicationState.CurrentState = FlyweightStateFactory<ViewValidatedReportState>.GetFlyweight(Context);
                         }

@@ -153,7 +153,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                         (AbstractApplicationState.ReportingModel.Dictation.DictationBodies[0].Format ==
                          DictationBodyFormat.Text
                          || AbstractApplicationState.ReportingModel.Dictation.DictationBodies[0].Format ==
-                         DictationBodyFormat.Word);
+                         DictationBodyFormat.WORD);
             return isAllowedToSwitchToDictation;
         }
         

@@ -53,7 +53,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 		/// </summary>
 		private void myFastRewindButton_Down(object sender, MouseEventArgs e)
 		{
-			this.dispatchControlEvent(Interactive.ControlAction.Rewind);
+			this.dispatchControlEvent(Interactive.ControlAction.FastRewind);
 		}
 		
 		private void myFastRewindButton_Up(object sender, MouseEventArgs e)
@@ -63,7 +63,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 
 		private void myFastForwardButton_Down(object sender, MouseEventArgs e)
 		{
-			this.dispatchControlEvent(Interactive.ControlAction.Forward);
+			this.dispatchControlEvent(Interactive.ControlAction.FastForward);
 		}
 		
 		private void myFastForwardButton_Up(object sender, MouseEventArgs e)
@@ -181,7 +181,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 			// the mouse-up handler already sends Stop.
 			switch (state)
 			{
-				case Interactive.ControlState.Recording:
+				case Interactive.ControlState.Record:
 					myPlayButton.Enabled = false;
 					myRecButton.Enabled = false;	
 					myStopButton.Enabled = true;
@@ -197,7 +197,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 					myFastRewindButton.Enabled = true;
 					break;
 					
-				case Interactive.ControlState.Playing:
+				case Interactive.ControlState.Play:
 					myPlayButton.Enabled = false;
 					myRecButton.Enabled = false;	
 					myStopButton.Enabled = true;
@@ -213,7 +213,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 					myFastRewindButton.Enabled = false;
 					break;
 
-				case Interactive.ControlState.Rewind:
+				case Interactive.ControlState.FastRewind:
 					myPlayButton.Enabled = false;
 					myRecButton.Enabled = false;	
 					myStopButton.Enabled = false;
@@ -223,7 +223,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 
 				// Stopped and any unlisted state share the default enabling; Disabled is still
 				// matched by its own case despite following default.
-				case Interactive.ControlState.Stopped:
+				case Interactive.ControlState.Stop:
 					// fall through to default
 				default:
 					myPlayButton.Enabled = true;

@@ -64,15 +64,15 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 			{
 				case ControlState.passive:
 					return LR.GetString("LR_PLAY");
-				case ControlState.forward:
+				case ControlState.FastForward:
 					return LR.GetString("LR_FAST_FORWARD");
-				case ControlState.backward:
+				case ControlState.FastRewind:
 					return LR.GetString("LR_FAST_REWIND");
-				case ControlState.grey:
+				case ControlState.Disabled:
 					return LR.GetString("LR_DISABLED");
 				case ControlState.inactive:
 					return LR.GetString("LR_STOP");
-				case ControlState.standby:
+				case ControlState.RecordStandby:
 					// Interactive mode outside dictation mode means spelling; any other case means
 					// recording.
 					return ReportStates.EmbeddedReportingContext.Instance.EmbeddedReportingModel.UseInteractive && !FacadeInteractive.Instance().IsInDictationMode ? LR.GetString("LR_SPELLING_STANDBY") : LR.GetString("LR_RECORD_STANDBY");

@@ -24,7 +24,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SyncProfiles
             sync.Text = LR.GetString("LR_SYNC_SPEECH_PROFILE");
             deleteSync.Text = LR.GetString("LR_CLEAN_SYNC_SPEECH_PROFILE");
 
-            tipHelper = new CustomToolTip(ToolTipType.Extended);
+            tipHelper = new CustomToolTip(ToolTipType.Normal);
             // Reading Handle forces the native window handle to be created before the balloon text
             // is attached.
             tipHelper.SetBalloonText(sync, sync.Handle, LR.GetString("LR_SYNC_SPEECH_PROFILE_INFO"));

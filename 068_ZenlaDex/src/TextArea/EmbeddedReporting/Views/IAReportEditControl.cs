@@ -591,7 +591,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
                     filename = null;
                     switch (dictationBodies[i].Format)
                     {
-                        case DictationBodyFormat.DOC:
+                        case DictationBodyFormat.WORD:
                             filename = tempIADocFileName;
                             break;
                         case DictationBodyFormat.SRR:
@@ -795,7 +795,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
                         dictation[i] = new DictationBody();
                     }
 
-                    dictation[0].Format = DictationBodyFormat.DOC;
+                    dictation[0].Format = DictationBodyFormat.WORD;
                     using (FileStream fs = new FileStream(tempIADocFileName, FileMode.Open, FileAccess.Read))
                     {
                         dictation[0].Value = new byte[fs.Length];
@@ -1258,11 +1258,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
                                     {
                                         if (forceSync)
                                         {
-                                            GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_SPEECH_OFFLINE_NO_LOCAL_PROFILE"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Error, true);
+                                            GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_SPEECH_OFFLINE_NO_LOCAL_PROFILE"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error, true);
                                         }
                                         else
                                         {
-                                            GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_SPEECH_OFFLINE_WARNING"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Error, true);
+                                            GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_SPEECH_OFFLINE_WARNING"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error, true);
                                         }
                                     }
                                 }
@@ -1297,7 +1297,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
                         retValue = (result.status == TestResultStatus.Passed);
                         if (!retValue)
                         {
-                            GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_FAILED_SMAPI_FOUND"), LR.GetString("LR_TEST_FAILED_SMAPI_CONFIGURATION"), GenericDialog.GenericDialogButtons.Ok, MessageBoxIcon.Error);
+                            GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_FAILED_SMAPI_FOUND"), LR.GetString("LR_TEST_FAILED_SMAPI_CONFIGURATION"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
                         }
                     }
                     else

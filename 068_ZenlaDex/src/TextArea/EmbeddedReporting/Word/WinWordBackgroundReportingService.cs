@@ -646,7 +646,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             // The temp file format follows the RIS storage setting: RTF, otherwise Base64OfDOC.
             string tempReportFileName = TaskData.Instance.RisParameters.StorageFormatIsRTF
                                             ? WordReportControl.MakeNewTempFileName(TempFolder, ReportBodyFormat.RTF)
-                                            : WordReportControl.MakeNewTempFileName(TempFolder, ReportBodyFormat.Base64OfDOC);
+                                            : WordReportControl.MakeNewTempFileName(TempFolder, ReportBodyFormat.Base64EncodedDOC);
             ReportDetailsContainer details = GetReportBody(TaskData.Instance.RisParameters.StorageFormatIsRTF, tempReportFileName);
             ReportDetailsContainerReportBody rdcReportBody = details.ReportBody;
             return rdcReportBody;
@@ -783,7 +783,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
           
             switch (reportBodyFormat)
             {
-                case ReportBodyFormat.Text:
+                case ReportBodyFormat.PlainText:
                 case ReportBodyFormat.RTF:
                     // Text and RTF become ".rtf"; IADoc and every other format become ".doc".
                     fileExtension = ".rtf";

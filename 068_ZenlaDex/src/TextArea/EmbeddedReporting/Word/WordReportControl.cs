@@ -177,10 +177,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 					// malformed base64 string throws FormatException before the file is created.
 					bytearray = System.Text.ASCIIEncoding.UTF8.GetBytes(newReport);
 					break;
-				case ReportBodyFormat.RichText:
+				case ReportBodyFormat.RTF:
 					bytearray= System.Text.ASCIIEncoding.UTF8.GetBytes(report);
 					break;
-				case ReportBodyFormat.MsWordBase64:
+				case ReportBodyFormat.Base64EncodedDOC:
 					bytearray = System.Convert.FromBase64String(report);
 					break;
 				default:
@@ -224,7 +224,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 			else
 			{
 				// new report. we generate a new temp file name and put it in the reportFileTablw list
-				tempFile = MakeNewTempFileName(ReportBodyFormat.MsWord);
+				tempFile = MakeNewTempFileName(ReportBodyFormat.DOC);
 				reportFileTable.Add(reportKey, tempFile);
 
 				// save report to the temp file, this will overwrite any existing temp file with the same name
@@ -650,7 +650,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 								GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
 									LanguageResources.LR.GetString("LR_ATEXTGEN_MISMATCH"),
 									LanguageResources.LR.GetString("LR_ERROR"),
-									GenericDialog.GenericDialogButtons.Ok, true);
+									GenericDialog.GenericDialogButtons.OK, true);
 								if (onPatientKeyMismatch != null)
 									onPatientKeyMismatch();
 								return false;
@@ -724,7 +724,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 								GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
 									LanguageResources.LR.GetString("LR_ATEXTGEN_MISMATCH"),
 									LanguageResources.LR.GetString("LR_ERROR"),
-									GenericDialog.GenericDialogButtons.Ok, true);
+									GenericDialog.GenericDialogButtons.OK, true);
 								if (onPatientKeyMismatch != null)
 									onPatientKeyMismatch();
 								return false;
@@ -1018,7 +1018,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 			string tempFile;
 
 			// if the format is in word format, we use .doc extension, otherwise .rtf
-			if (format == ReportBodyFormat.MsWord || format == ReportBodyFormat.MsWordBase64)
+			if (format == ReportBodyFormat.DOC || format == ReportBodyFormat.Base64EncodedDOC)
 			{
 				tempFile = String.Format("{0}.DOC", Guid.NewGuid());
 			}

@@ -691,7 +691,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 				if (EmbeddedReportingContext.Instance.EmbeddedReportingModel.StorageFormatIsRTF)
 					activeReportedFileName = MakeNewTempFileName(ReportBodyFormat.RTF);
 				else
-					activeReportedFileName = MakeNewTempFileName(ReportBodyFormat.WORD);
+					activeReportedFileName = MakeNewTempFileName(ReportBodyFormat.DOC);
 
 				// Form-field protection is what limits the user to the unlocked sections; it has
 				// to come after the unlocking above.
@@ -736,7 +736,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 			{
 				// Word storage always saves as DOCX here, while new files get the older Word
 				// format name.
-				return !EmbeddedReportingContext.Instance.EmbeddedReportingModel.StorageFormatIsRTF ? ReportBodyFormat.WORDDOCX : ReportBodyFormat.RTF;
+				return !EmbeddedReportingContext.Instance.EmbeddedReportingModel.StorageFormatIsRTF ? ReportBodyFormat.DOCX : ReportBodyFormat.RTF;
 			}
 		}
 
@@ -835,7 +835,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 					else
 					{
                         reportBody.Value = Convert.ToBase64String(reportContent, 0, reportContent.Length);
-						reportBody.format = ReportBodyFormat.WORDDOCX;
+						reportBody.format = ReportBodyFormat.DOCX;
 					}
                 }
                 catch (Exception e)
@@ -1162,7 +1162,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
                     if (EmbeddedReportingContext.Instance.EmbeddedReportingModel.StorageFormatIsRTF)
                         this.activeReportedFileName = MakeNewTempFileName(ReportBodyFormat.RTF);
 					else
-                        this.activeReportedFileName = MakeNewTempFileName(ReportBodyFormat.WORD);
+                        this.activeReportedFileName = MakeNewTempFileName(ReportBodyFormat.DOC);
                     
                     object templateDocument = templateFile;
                     activeReportedDocument = wordApplication.Documents.Add(ref templateDocument, ref WinWordControl.oMissing, ref WinWordControl.oMissing, ref WinWordControl.oMissing);

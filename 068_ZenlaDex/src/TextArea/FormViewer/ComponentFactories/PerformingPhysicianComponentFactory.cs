@@ -77,10 +77,10 @@ namespace ZenlaDex.TextArea.FormViewer.ComponentFactories
 				default:
 					switch (Pacs.Framework.ApplicationConfiguration.Current.TextAreaGuiConfig.PreferredPersonNameScript)
 					{
-						case TextAreaGuiConfiguration.PersonNameScripts.SINGLE_BYTE :
+						case TextAreaGuiConfiguration.PersonNameScripts.SingleByte :
 							performingPhysicianFavourites = Pacs.Framework.ApplicationConfiguration.Current.PerformingPhysicianNameSingleByteFavourites;
 							break;
-						case TextAreaGuiConfiguration.PersonNameScripts.IDEOGRAPHIC :
+						case TextAreaGuiConfiguration.PersonNameScripts.Ideographic :
 						// Any script other than single byte, including ideographic, uses the
 						// general favourites list.
 						default:

@@ -343,7 +343,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls {
                     if (selectedItem as string != null && ((string)selectedItem).Length >= 0) {
                         // The read-only text is formatted from the raw priority string, whether or
                         // not a matching item exists.
-                        readOnlyDropDownValue.Text = Utilities.FormatData(DataTypes.STUDY_PRIORITY_IDENTIFIER, "study.study_priority_id", (string)selectedItem);
+                        readOnlyDropDownValue.Text = Utilities.FormatData(DataTypes.Priority, "study.study_priority_id", (string)selectedItem);
 
                         foreach (PriorityDropDownItem ddi in dropDownCombo.Items) {
                             string priorityDataValue = ddi.DataValue as string;
@@ -372,7 +372,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls {
 
             string strPriority = selectedItem as string;
             // A non-string or null selected item reaches FormatData as null.
-            string strValue = Utilities.FormatData(DataTypes.STUDY_PRIORITY_IDENTIFIER, "study.study_priority_id", (string)strPriority);
+            string strValue = Utilities.FormatData(DataTypes.Priority, "study.study_priority_id", (string)strPriority);
 
             readOnlyDropDownValue.Text = strValue;
         }

@@ -676,7 +676,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 		{
 			switch (ea.Result)
 			{
-				case CooperDropDownButton.DropDownResult.CloseResultOk:
+				case CooperDropDownButton.DropDownResult.OK:
 
 					PersonNameType newName;
 					bool valuesChanged;
@@ -703,7 +703,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 					}
 					break;
 
-				case CooperDropDownButton.DropDownResult.CloseResultCancel:
+				case CooperDropDownButton.DropDownResult.Cancel:
 				case CooperDropDownButton.DropDownResult.CloseResultApplyAndOk:
 					break;
 

@@ -116,16 +116,16 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin {
             }
             else if (retrievedValue is PatientSexCode) {
                 switch ((PatientSexCode)retrievedValue) {
-                case PatientSexCode.MALE:
+                case PatientSexCode.Male:
                     result = LR.GetString("LR_MALE");
                     break;
-                case PatientSexCode.FEMALE:
+                case PatientSexCode.Female:
                     result = LR.GetString("LR_FEMALE");
                     break;
-                case PatientSexCode.OTHER:
+                case PatientSexCode.Other:
                     result = LR.GetString("LR_OTHER");
                     break;
-                case PatientSexCode.NONE:
+                case PatientSexCode.Unknown:
                     result = LR.GetString("LR_UNKNOWN");
                     break;
                 default:
@@ -138,22 +138,22 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin {
             }
             else if (retrievedValue is ReportStatusCode) {
                 switch ((ReportStatusCode)retrievedValue) {
-                case ReportStatusCode.ADDENDUM:
+                case ReportStatusCode.Addendum:
                     result = LR.GetString("LR_ADDENDUM");
                     break;
-                case ReportStatusCode.COMPLETED:
+                case ReportStatusCode.Completed:
                     result = LR.GetString("LR_STUDY_COMPLETED_ABBREV");
                     break;
-                case ReportStatusCode.FINALED:
+                case ReportStatusCode.Finalized:
                     result = LR.GetString("LR_FINALIZED");
                     break;
-                case ReportStatusCode.LOCKED:
+                case ReportStatusCode.Locked:
                     result = LR.GetString("LR_LOCKED");
                     break;
-                case ReportStatusCode.PARTIALLY_VALIDATED:
+                case ReportStatusCode.PartiallyValidated:
                     result = LR.GetString("LR_PARTIALLY_VALIDATED");
                     break;
-                case ReportStatusCode.PRELIMINARY:
+                case ReportStatusCode.Preliminary:
                     result = LR.GetString("LR_PRELIMINARY");
                     break;
                 default:

@@ -9,8 +9,6 @@ namespace ZenlaDex.TextArea.Services.BackgroundService
         NotResponding,
         TotalFailure,
 
-        // Names the text area uses for the same status
-        Processing = Busy,
         // Statuses no member above means
         Running = 4,
         Stopping = 5

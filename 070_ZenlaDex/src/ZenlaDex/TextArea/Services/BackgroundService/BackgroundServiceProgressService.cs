@@ -41,7 +41,7 @@ namespace ZenlaDex.TextArea.Services.BackgroundService
                             GenericDialog.GenericDialogButtons.OK,
                             MessageBoxIcon.Warning, true);
 
-            ReportSignOffService.UpdateBackgroundReportingProgress(Environment.MachineName, new[] { reportKey }, BackgroundReportingProgress.ProcessingComplete);
+            ReportSignOffService.UpdateBackgroundReportingProgress(Environment.MachineName, new[] { reportKey }, BackgroundReportingProgress.Completed);
         }
 
         public static SignoffService ReportSignOffService

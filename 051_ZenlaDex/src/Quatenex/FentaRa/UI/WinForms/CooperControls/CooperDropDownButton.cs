@@ -49,9 +49,6 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls
 			Abort,
 			Cancel,
 
-			// Names the text area uses for the same results
-			CloseResultOk = OK,
-			CloseResultCancel = Cancel,
 			// Result no member above means
 			CloseResultApplyAndOk = 3
 		}
