@@ -53,5 +53,7 @@ namespace SMXAUDWIZLib {
         smxaudwdNotPersistentInputChannel = -2147211250,
 
         smxaudwdNotPersistentRecordingDevice = -2147211249,
+        // The name the SpeechMagic layer (061) uses.
+        SmXaudWizardErrorSuccessful = smxaudwdOK,
     }
 }

@@ -3,6 +3,5 @@ namespace SMXAUDWIZLib {
     /// This signature must match AudioWizardComplete so the sink can forward the event unchanged.
     /// </summary>
     [System.Runtime.InteropServices.ComVisibleAttribute(false)]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
     public delegate void _DSmAudioWizardEvents_AudioWizardCompleteEventHandler(SmXAudioWizardError Result);
 }

@@ -170,7 +170,9 @@ namespace SMAUDIOLib
         smxIMAADPCM4Bit8kHzMono = 112,
         smxCCITTALaw8Bit8kHzMono = 113,
         smxCCITTuLaw8Bit8kHzMono = 114,
-        smxQUALITYPLAY = 115
+        smxQUALITYPLAY = 115,
+        // The name the digital recorder (068) uses.
+        smAudioType16BitsPCM = smxPCM16Bit16kHzMono
     }
 
     [Guid("F7D5B25D-AE31-11D4-88B0-0008C7691C18")]
@@ -187,7 +189,15 @@ namespace SMAUDIOLib
         smxaudRecordPauseInsert = 7,
         smxaudRecordPauseOverwrite = 8,
         smxaudCmd = 9,
-        smxaudCmdPause = 10
+        smxaudCmdPause = 10,
+        // The names the SpeechMagic layer (061) uses.
+        SmXaudLEDstate_Idle = smxaudDefault,
+        SmXaudLEDstate_CmdRecording = smxaudCmd,
+        SmXaudLEDstate_CmdPlaying = smxaudPlay,
+        SmXaudLEDstate_DictRecordingNewDictation = smxaudRecordOverwrite,
+        SmXaudLEDstate_DictRecordingInsert = smxaudRecordInsert,
+        SmXaudLEDstate_DictPlayingNewDictation = smxaudPlay,
+        SmXaudLEDstate_DictPlayingInsert = smxaudPlay
     }
 
     /// <summary>
@@ -264,7 +274,14 @@ namespace SMAUDIOLib
         smxNoSoundFile = 6,
         smxVORStop = 7,
         smxRecordPause = 8,
-        smxRecordSpokenInstruction = 9
+        smxRecordSpokenInstruction = 9,
+        // The names the digital recorder (068) uses.
+        stop = smxStop,
+        play = smxPlayback,
+        fast_forward = smxFastForward,
+        fast_rewind = smxFastRewind,
+        record = smxRecord,
+        record_standby = smxRecordPause
     }
 
     /// <summary>
@@ -425,7 +442,10 @@ namespace SMAUDIOLib
     {
         // Fields
         smxInsert = 1,
-        smxOverwrite = 2
+        smxOverwrite = 2,
+        // The names the digital recorder (068) uses.
+        smRECORD_INSERT = smxInsert,
+        smRECORD_OVERWRITE = smxOverwrite
     }
 
     /// <summary>

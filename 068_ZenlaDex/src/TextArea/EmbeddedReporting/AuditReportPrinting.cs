@@ -2,7 +2,6 @@ using System;
 using System.Net;
 
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Instrumentation;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Security.Audit.Data;
 

@@ -3,7 +3,6 @@ using System;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.CommandInterface;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting
 {

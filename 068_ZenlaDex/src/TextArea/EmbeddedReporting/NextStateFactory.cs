@@ -1,5 +1,4 @@
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.MagicLibrary.Framework.Exceptions;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;

@@ -6,7 +6,6 @@ using ZenlaDex.TextArea.EmbeddedReporting;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.SpeechControl;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.TextArea.EmbeddedReporting.Settings;
 
 namespace ZenlaDex.TextArea.SpeechControl
 {

@@ -1,9 +1,5 @@
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.TextArea.EmbeddedReporting.Document;
-using ZenlaDex.TextArea.EmbeddedReporting.Document.States;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.EmbeddedReporting.Session;
-using ZenlaDex.TextArea.EmbeddedReporting.Shortcuts;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum
 {

@@ -1,10 +1,7 @@
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.TextArea.Core.FreeReport;
-using ZenlaDex.TextArea.EmbeddedReporting.Configuration;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.TextArea.EmbeddedReporting.Generic;
 using ZenlaDex.TextArea.EmbeddedReporting.Models;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;

@@ -8,13 +8,9 @@ using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.FormViewer;
 using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Instrumentation;
-using ZenlaDex.Clinical.Services.DictationStationLayer.TextDictationController;
 using ZenlaDex.Framework;
-using ZenlaDex.CollectionUtils;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.TextArea.EmbeddedReporting;
-using ZenlaDex.TextArea.Properties;
-using ZenlaDex.TemporaryLocations;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum
 {

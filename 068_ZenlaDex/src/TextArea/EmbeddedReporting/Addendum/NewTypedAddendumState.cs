@@ -3,17 +3,11 @@ using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Web.Services.Proxy;
-using ZenlaDex.Pacs.Web.Services.Proxy.CommonWebUi;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.Models;
-using ZenlaDex.TextArea.Pacs.Data.Clinic;
-using ZenlaDex.TextArea.Pacs.Web.Services.Proxy.Clinic;
-using ZenlaDex.TextArea.Pacs.Web.Services.Proxy.Ris;
 using ZenlaDex.TextArea.Services;
 using ZenlaDex.TextArea.Views;
-using ZenlaDex.TextArea.Pacs.Web.Services.Proxy.EmbeddedReporting;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum
 {

@@ -1,6 +1,5 @@
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.TaskComponent;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.TextArea.EmbeddedReporting.Models;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;

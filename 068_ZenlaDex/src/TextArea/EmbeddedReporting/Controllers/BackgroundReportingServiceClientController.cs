@@ -12,15 +12,10 @@ using ZenlaDex.Framework;
 using ZenlaDex.Framework.Extensions;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.TextArea.EmbeddedReporting.Model;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.Services.BackgroundService;
-using ZenlaDex.TextArea.Services.BackgroundService.Contracts.DataTypes;
 using ZenlaDex.TextArea.Views;
-using Quatenex.FentaRa.Utilities;
-using ZenlaDex.Pacs.Framework.Common;
-using ZenlaDex.Utilities;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers

@@ -1,6 +1,3 @@
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.States.Models;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.States.Views;
-using ZenlaDex.Clinical.Infrastructure.Controller;
 using ZenlaDex.Instrumentation;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers

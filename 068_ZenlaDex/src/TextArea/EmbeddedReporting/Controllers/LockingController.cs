@@ -1,29 +1,9 @@
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.ControllerExtensions;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.EmbeddedReporting.Interfaces;
-using ZenlaDex.TextArea.EmbeddedReporting.Mediator;
-using ZenlaDex.TextArea.EmbeddedReporting.Voicelink;
-using ZenlaDex.TextArea.EmbeddedReporting.Voicelink.Events;
-using ZenlaDex.TextArea.Facade;
-using ZenlaDex.TextArea.Panel;
-using ZenlaDex.TextArea.Presenter.BaseController;
-using ZenlaDex.TextArea.Properties;
-using ZenlaDex.TextArea.TextEditors.v2;
-using ZenlaDex.TextArea.TextEditors.v2.PACS;
-using ZenlaDex.TextArea.TextEditors.v2.PACS.ActionCommands;
 using ZenlaDex.TextArea.Views;
-using ZenlaDex.TextArea.Views.Extensions;
-using ZenlaDex.UI.Infrastructure.ActionCommands;
-using ZenlaDex.UI.Infrastructure.ViewControllers;
-using ZenlaDex.UI.SharedServices.Interfaces;
-using Quatenex.SM.SpeechKit.Automation;
 using log4net;
 using System.Windows.Forms;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.ControllerExtensions.Dictation;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.ControllerExtensions.Printing;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.ControllerExtensions.Reporting;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 {

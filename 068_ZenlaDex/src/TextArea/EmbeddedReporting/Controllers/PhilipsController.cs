@@ -6,9 +6,7 @@ using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using log4net;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.NativeInterfaces.Win32;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.Interactive;
 using ZenlaDex.TextArea.Views;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers

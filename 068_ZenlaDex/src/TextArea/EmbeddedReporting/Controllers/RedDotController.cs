@@ -1,15 +1,9 @@
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.Model;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;
 using ZenlaDex.TextArea.Services;
 using ZenlaDex.TextArea.Views;
-using ZenlaDex.TextArea.Forms;
 using ZenlaDex.TextArea.Addendum;
-using ZenlaDex.TextArea.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.WordWrapper;
-using LR;
-using ZenlaDex.CmnWeb.Service.Proxy.Code.WorklistAccess;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 {

@@ -13,7 +13,6 @@ using ZenlaDex.Pacs.Instrumentation;
 using ZenlaDex.Ris.Web.Services.Proxy;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.Models;
-using ZenlaDex.TextArea.EmbeddedReporting.Properties;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;
 using ZenlaDex.TextArea.Services.BackgroundService;
 using ZenlaDex.TextArea.Services.Shared.Context;

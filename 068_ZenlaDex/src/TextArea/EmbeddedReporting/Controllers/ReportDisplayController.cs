@@ -3,7 +3,6 @@ using System.Deployment.Internal;
 using System.Diagnostics;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.UserControls;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;
 using ZenlaDex.TextArea.Views;

@@ -7,7 +7,6 @@ using ZenlaDex.Pacs.Framework;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using System.Windows.Forms;
 using ZenlaDex.TextArea.Views;
-using ZenlaDex.TextArea.Properties;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Framework;
 using ZenlaDex.Clinical.Data;
@@ -18,9 +17,6 @@ using System.Xml.Serialization;
 using ZenlaDex.TextArea.Services.BackgroundService;
 using ZenlaDex.TextArea.EmbeddedReporting;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.Common.RisIntegration;
-using ZenlaDex.Ris.Web.Services.Integration;
-using ZenlaDex.Ris.Data;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 {

@@ -7,17 +7,13 @@ using System.Windows.Forms;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.Printing;
 using ZenlaDex.Pacs.Instrumentation;
-using ZenlaDex.MagicLibrary.Framework.Logging;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.TextArea.EmbeddedReporting.Utils;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;
 using ZenlaDex.TextArea.Services.BackgroundService;
 using ZenlaDex.TextArea.Views;
-using ZenlaDex.MagicLibrary.Utils;
 using ZenlaDex.LanguageResources;
 using ReportingComponentInterfaces;
 

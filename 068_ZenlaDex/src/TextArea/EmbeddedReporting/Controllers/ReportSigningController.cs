@@ -4,7 +4,6 @@ using ZenlaDex.Framework;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.Models;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.Services;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;
 using ZenlaDex.TextArea.Views;
 using Interactive;

@@ -1,12 +1,6 @@
 using ZenlaDex.Pacs.Data.Task;
-using ZenlaDex.Clinical.Web.Services.Proxy.Report;
 using ZenlaDex.User.Data;
 using ZenlaDex.Clinical.Data.Report;
-using ZenlaDex.Clinical.Infrastructure.Controller;
-using ZenlaDex.TextArea.Models;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.States;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.States.Views;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.States.Models;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.Instrumentation;
 

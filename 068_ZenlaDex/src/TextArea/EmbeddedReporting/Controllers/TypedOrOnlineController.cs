@@ -20,24 +20,18 @@ using ZenlaDex.Instrumentation;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.Settings.StandardText;
 using ZenlaDex.TextArea.EmbeddedReporting.Views;
 using ZenlaDex.ConfigArea;
 using ZenlaDex.ConfigArea.ServiceAgents;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;
-using ZenlaDex.MagicLibrary;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.TextArea.EmbeddedReporting.Word.ForReporting;
 using ZenlaDex.TextArea.EmbeddedReporting.Models;
 using ZenlaDex.TextArea.EmbeddedReporting.EndSessionDialog;
 using ZenlaDex.TextArea.Views;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.ReportId;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.ReportRemark;
 using ZenlaDex.TextArea.EmbeddedReporting;
 using ZenlaDex.TextArea.Addendum;
-using ZenlaDex.LR;
-using ZenlaDex.Core.Data.Url;
 using Microsoft.Win32;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers

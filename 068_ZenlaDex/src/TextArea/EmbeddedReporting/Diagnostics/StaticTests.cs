@@ -1,6 +1,5 @@
 using System;
 using System.Xml;
-using Quatenex.FentaRa.ConfigurableGui.Diagnostics;
 using log4net;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;

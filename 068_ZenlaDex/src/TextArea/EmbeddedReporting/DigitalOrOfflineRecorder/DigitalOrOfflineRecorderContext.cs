@@ -1,6 +1,5 @@
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.EmbeddedReporting.Reporting;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
 {

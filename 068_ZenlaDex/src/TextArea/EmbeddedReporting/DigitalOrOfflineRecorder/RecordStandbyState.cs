@@ -3,7 +3,6 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
     using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
     using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
     using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-    using ZenlaDex.TextArea.LogicProcessor;
 
     using Interactive;
 

@@ -2,17 +2,13 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Enterprise.Util;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Data;
-using ZenlaDex.Pacs.DataModule;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.TextArea.Addendum;
-using ZenlaDex.TextArea.EmbeddedReporting.Application;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.ListOnWorkListGui;
 using log4net;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.EndSessionDialog

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using log4net;
 
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.Reporting;
 using ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure

@@ -3,7 +3,6 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.Framework;
-using ZenlaDex.TemporaryLocations;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 {

@@ -15,24 +15,19 @@ using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.SpeechControl;
 using System.Text;
-using ZenlaDex.ApplicationPreferences;
 using ZenlaDex.Pacs.Instrumentation;
 using ZenlaDex.TextArea.Views;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Data.Report;
-using ZenlaDex.Clinical.Data.User;
 using ZenlaDex.User.Data;
-using ZenlaDex.User.Resources.Properties;
 using ZenlaDex.User.Administration.Web.Services.Proxy;
 using Interactive;
 using ZenlaDex.Instrumentation;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Framework.Speech;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using log4net;
 using LR = ZenlaDex.LanguageResources.LR;
-using ZenlaDex.Framework.Speech.Recognition;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 {

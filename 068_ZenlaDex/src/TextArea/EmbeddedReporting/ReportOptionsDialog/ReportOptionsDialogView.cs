@@ -17,7 +17,6 @@ using ZenlaDex.GraphicsResources;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.TransferObjects;
 using ZenlaDex.TextArea.Views;
 using ZenlaDex.LanguageResources;
 

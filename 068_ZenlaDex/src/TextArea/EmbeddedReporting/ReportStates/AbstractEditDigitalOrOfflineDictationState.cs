@@ -1,9 +1,7 @@
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.TextArea.Diagnostics;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
-using ZenlaDex.TextArea.EmbeddedReporting.Validation;
 
 // ReSharper disable once CheckNamespace
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates

@@ -1,17 +1,10 @@
 using ZenlaDex.Clinical.Data;
-using ZenlaDex.Clinical.Data.Criteria;
 using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
-using ZenlaDex.Security.Data;
-using ZenlaDex.Security.Data.Criteria;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
-using ZenlaDex.TextArea.EmbeddedReporting.Context;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.TextArea.EmbeddedReporting.ExternalCommands;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.EmbeddedReporting.Log;
-using ZenlaDex.TextArea.EmbeddedReporting.Model;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;
 using ZenlaDex.TextArea.Views;
 using ReportingComponentInterfaces;

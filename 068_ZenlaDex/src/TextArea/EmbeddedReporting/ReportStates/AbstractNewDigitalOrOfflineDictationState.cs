@@ -1,9 +1,5 @@
-using ZenlaDex.Clinical.Data.Criteria;
-using ZenlaDex.TextArea.EmbeddedReporting.Context;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.TextArea.EmbeddedReporting.ExternalCommands;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.EmbeddedReporting.Log;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 {

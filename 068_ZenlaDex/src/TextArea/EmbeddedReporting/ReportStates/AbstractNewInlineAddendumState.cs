@@ -1,7 +1,6 @@
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.TextArea.Diagnostics;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.Views;

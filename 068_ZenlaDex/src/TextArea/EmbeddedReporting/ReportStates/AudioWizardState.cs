@@ -1,11 +1,9 @@
 using ZenlaDex.Framework;
 using ZenlaDex.Instrumentation;
-using ZenlaDex.TextArea.EmbeddedReporting.Assemblers;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.Clinical.Services.DictationStationLayer.TextDictationController;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 {

@@ -1,4 +1,3 @@
-using ZenlaDex.TextArea.EmbeddedReporting.Context;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates

@@ -1,6 +1,4 @@
-using ZenlaDex.TextArea.EmbeddedReporting.Context;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.EmbeddedReporting.Log;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 {

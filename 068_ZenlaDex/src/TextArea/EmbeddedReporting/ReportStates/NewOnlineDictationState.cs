@@ -1,6 +1,4 @@
-using ZenlaDex.TextArea.EmbeddedReporting.Context;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.TextArea.EmbeddedReporting.ExternalCommands;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates

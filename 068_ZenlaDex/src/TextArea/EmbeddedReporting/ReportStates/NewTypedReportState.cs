@@ -1,15 +1,9 @@
 using System.Windows.Forms;
-using ZenlaDex.Clinical.Data.Criteria;
-using ZenlaDex.Customers.Philips.Creator.Interfaces;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
-using ZenlaDex.TextArea.EmbeddedReporting.Context;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
-using ZenlaDex.TextArea.EmbeddedReporting.ExternalCommands;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.EmbeddedReporting.Log;
-using ZenlaDex.TextArea.EmbeddedReporting.Model;
 using ZenlaDex.TextArea.Views;
 using ReportingComponentInterfaces;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;

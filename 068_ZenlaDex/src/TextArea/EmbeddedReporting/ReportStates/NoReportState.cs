@@ -3,7 +3,6 @@ using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Instrumentation;
 using ZenlaDex.Framework;
-using ZenlaDex.TextArea.EmbeddedReporting.Common;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 

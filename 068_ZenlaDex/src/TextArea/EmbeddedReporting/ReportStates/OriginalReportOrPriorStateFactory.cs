@@ -1,5 +1,4 @@
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using ZenlaDex.TextArea.EmbeddedReporting.ReportStates.Addendum;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 {

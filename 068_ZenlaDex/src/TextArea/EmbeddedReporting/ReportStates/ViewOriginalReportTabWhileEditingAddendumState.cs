@@ -1,4 +1,3 @@
-using ZenlaDex.TextArea.ConstantsAndTypes;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using TXTA = ZenlaDex.TextArea.ConstantsAndTypes;
 

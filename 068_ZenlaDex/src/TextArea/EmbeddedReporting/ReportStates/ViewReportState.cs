@@ -3,7 +3,6 @@ using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.TextArea.EmbeddedReporting.Common;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;

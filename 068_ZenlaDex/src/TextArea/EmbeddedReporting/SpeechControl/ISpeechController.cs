@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using ZenlaDex.TextArea.FormViewer.SpeechControl;
  
 namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 {

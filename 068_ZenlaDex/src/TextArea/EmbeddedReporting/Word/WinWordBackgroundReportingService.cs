@@ -7,18 +7,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
     using System.Runtime.InteropServices;
     using System.Text;
     using System.Windows.Forms;
-    using Quatenex.ProductLive.Framework.Instrumentation;
     using ZenlaDex.Clinical.Data;
     using ZenlaDex.Clinical.Data.Report;
-    using ZenlaDex.Infrastructure.Instrumentation;
-    using ZenlaDex.Ris.UserControls.StatusLineComponent;
     using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
     using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
     using ZenlaDex.TextArea.EmbeddedReporting.Models;
     using ZenlaDex.TextArea.EmbeddedReporting.Views;
-    using ZenlaDex.TextArea.Infrastructure;
     using ZenlaDex.TextArea.Services.BackgroundService;
-    using ZenlaDex.TextArea.WordUtilities;
     using Microsoft.Office.Interop.Word;
     using log4net;
     using ReportingComponentInterfaces;

@@ -12,20 +12,14 @@ using System.Runtime.InteropServices;
 
 using ZenlaDex;
 using ZenlaDex.Xml;
-using ZenlaDex.MVF.Packager;
 using ZenlaDex.Framework;
 using ZenlaDex.Clinical.Data.Report;
-using ZenlaDex.Alerts.Management;
 using Quatenex.FentaRa.UI.WinForms.CooperControls;
 
-using ZenlaDex.MVF.Packager.Contracts;
-using ZenlaDex.MVF.Services.Contracts.DataTransferObjects.Report;
-using ZenlaDex.MVF.Services.Contracts.DataTransferObjects.Patient;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.Views;
 using ReportingComponentInterfaces;
-using ZenlaDex.TextArea.Providers;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 {

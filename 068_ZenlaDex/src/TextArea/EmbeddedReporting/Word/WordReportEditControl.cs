@@ -6,14 +6,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
     using System.Diagnostics;
     using System.Drawing;
     using Microsoft.Office.Interop.Word;
-    using ZenlaDex.Framework.Common;
     using ZenlaDex.LanguageResources;
     using System.Runtime.InteropServices;
     using System.Windows.Forms;
     using log4net;
 
     using ZenlaDex.Pacs.Data.PriorsReferences;
-    using Patterns.Creational.Singleton;
     using ReportingComponentInterfaces;
 	using Quatenex.FentaRa.UI.WinForms.CooperControls;
     using ZenlaDex.Clinical.Data;

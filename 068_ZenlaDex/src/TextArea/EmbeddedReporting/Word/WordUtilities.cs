@@ -6,8 +6,6 @@ using System.Globalization;
 using Microsoft.Win32;
 using Microsoft.Office.Interop.Word;
 using log4net;
-using impax.client.core;
-using impax.client.data;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ReportingComponentInterfaces;

@@ -1,9 +1,6 @@
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.TextArea.Services.BackgroundService;
-using ZenlaDex.TextArea.Services.BackgroundService.Contracts.DataTypes;
-using ZenlaDex.TextArea.Services.BackgroundService.Contracts.Interfaces;
-using Quatenex.FentaRa.Guides.Client.WCF;
 
 namespace ZenlaDex.TextArea.Services.BackgroundService
 {
