@@ -4,7 +4,6 @@ using ZenlaDex.Clinical.Data;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.Models;
-using ReportEvent = ZenlaDex.TextArea.EmbeddedReporting.Infrastructure.ReportEvent;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting
 {

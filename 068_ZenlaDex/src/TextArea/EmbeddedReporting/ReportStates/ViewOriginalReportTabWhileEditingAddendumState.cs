@@ -1,5 +1,4 @@
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using TXTA = ZenlaDex.TextArea.ConstantsAndTypes;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 {
