@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 
 using ZenlaDex.Clinical.Data;
+using Report = ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Framework;
 using ZenlaDex.GraphicsResources;
 using ZenlaDex.LanguageResources;

@@ -15,6 +15,7 @@ using log4net;
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Clinical.Data;
+using Report = ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Instrumentation;
 using ZenlaDex.Pacs.Framework;

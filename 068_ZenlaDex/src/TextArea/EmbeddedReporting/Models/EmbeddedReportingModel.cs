@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ZenlaDex.Clinical.Data;
+using Report = ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Extensions;
 using ZenlaDex.TextArea.Services.Shared.Context;
