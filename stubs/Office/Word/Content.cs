@@ -126,7 +126,7 @@ namespace Microsoft.Office.Interop.Word
         public InlineShape Item(int Index) { return items[Index - 1]; }
         public InlineShape AddPicture(string FileName, ref object LinkToFile, ref object SaveWithDocument, ref object Range)
         {
-            InlineShape shape = new InlineShape(this);
+            InlineShape shape = new InlineShape(this) { Range = Range as Range };
             items.Add(shape);
             return shape;
         }
@@ -138,6 +138,7 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly InlineShapes owner;
         internal InlineShape(InlineShapes shapes) { owner = shapes; }
+        public Range Range { get; internal set; }
         public void Delete() { owner.Remove(this); }
     }
 
@@ -191,6 +192,8 @@ namespace Microsoft.Office.Interop.Word
         public int Count { get { return items.Count; } }
         public WdTocFormat Format { get; set; }
         public TableOfContents Item(int Index) { return items[Index - 1]; }
+        [System.Runtime.CompilerServices.IndexerName("Index")]
+        public TableOfContents this[int Index] { get { return Item(Index); } }
 
         public TableOfContents Add2000(Range Range, ref object UseHeadingStyles, ref object UpperHeadingLevel, ref object LowerHeadingLevel,
             ref object UseFields, ref object TableID, ref object RightAlignPageNumbers, ref object IncludePageNumbers, ref object AddedStyles,

@@ -66,6 +66,7 @@ namespace Microsoft.Office.Interop.Word
         public void WholeStory() { Range r = Range; r.SetRange(0, r.store.Text.Length); }
         public void Collapse(ref object Direction) { Range.Collapse(ref Direction); }
         public void Extend() { ExtendMode = true; }
+        public void Extend(ref object Character) { ExtendMode = true; }
 
         public int HomeKey(ref object Unit, ref object Extend) { return MoveTo(Range.Moved(Start, Unit, -1), Extend); }
         public int EndKey(ref object Unit, ref object Extend)
