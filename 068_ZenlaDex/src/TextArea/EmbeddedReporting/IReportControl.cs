@@ -3,6 +3,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
     using System.Drawing;
 
     using Microsoft.Office.Interop.Word;
+    using Font = System.Drawing.Font;
 
     using Clinical.Data;
     using Clinical.Data.Report;

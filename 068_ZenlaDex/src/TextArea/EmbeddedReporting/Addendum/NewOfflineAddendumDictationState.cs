@@ -22,7 +22,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum
 	///  
 	///  Next state is NewAddendumDictation
 	/// </summary>
-	internal class NewOfflineAddendumDictationState : Addendum.AbstractNewDigitalOrOfllineAddendumDictationState
+	internal class NewOfflineAddendumDictationState : TextArea.Addendum.AbstractNewDigitalOrOfllineAddendumDictationState
 	{
 		#region Initialization/Clean up
 		public NewOfflineAddendumDictationState(ZenlaDex.TextArea.EmbeddedReporting.Infrastructure.AbstractContext context) :

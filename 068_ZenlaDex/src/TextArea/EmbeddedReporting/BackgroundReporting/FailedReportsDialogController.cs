@@ -2,7 +2,7 @@ using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Framework;
 using ZenlaDex.Client.Core.Data;
-using ZenlaDex.Client.Core.Data.SortColumns;
+using static ZenlaDex.Client.Core.Data.SortColumns;
 using System.Collections;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;

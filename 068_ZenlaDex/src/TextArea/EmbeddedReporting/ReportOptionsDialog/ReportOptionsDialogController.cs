@@ -14,6 +14,7 @@ using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.SpeechControl;
+using ControlEventArgs = ZenlaDex.TextArea.EmbeddedReporting.SpeechControl.ControlEventArgs;
 using System.Text;
 using ZenlaDex.Pacs.Instrumentation;
 using ZenlaDex.TextArea.Views;

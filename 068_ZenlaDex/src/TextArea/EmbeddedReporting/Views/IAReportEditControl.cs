@@ -28,7 +28,6 @@ using log4net;
 using Microsoft.Office.Interop.Word;
 using Application=System.Windows.Forms.Application;
 using Exception=System.Exception;
-using Style=ZenlaDex.TemplateEngine.Style;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Views
 {
