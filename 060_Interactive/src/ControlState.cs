@@ -25,6 +25,10 @@ namespace Interactive
         FastForward,
 
         /// <summary>Dismisses the Speech Control Device</summary>
-        Disabled
+        Disabled,
+
+        // The names the SpeechMagic layer (061) and the recorder (068) use.
+        Playing = Play,
+        Recording = Record
     }
 }

@@ -9,6 +9,10 @@ namespace Interactive
         NamedFillInField = 0,
 
         /// <summary>Only a value is supplied for the form field.</summary>
-        NamelessFillInField = 1
+        NamelessFillInField = 1,
+
+        // The names the SpeechMagic layer (061) and the standard text editor (068) use for a fill-in field (jump point) with a name.
+        Default = NamedFillInField,
+        TextField = NamedFillInField
     }
 }

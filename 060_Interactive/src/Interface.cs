@@ -11,7 +11,10 @@ namespace Interactive
         /// </summary>
         None,
         DictationRecognizer,
-        SpellingRecognizer
+        SpellingRecognizer,
+        // The names the SpeechMagic layer (061) uses.
+        Dictation = DictationRecognizer,
+        Spelling = SpellingRecognizer
     }
 
     public enum RecordMode
@@ -19,7 +22,10 @@ namespace Interactive
         /// <summary>
         /// None is the default value, 0, for an unassigned field.
         /// </summary>
-        None, Insert, Overwrite
+        None, Insert, Overwrite,
+        // The names the SpeechMagic layer (061) uses: a new dictation and a re-recorded block overwrite.
+        NewDictation = Overwrite,
+        ReRecordBlock = Overwrite
     }
 
     public enum InteractiveVersion
@@ -48,6 +54,11 @@ namespace Interactive
        /// Interactive 7
        /// </summary>
        IaSpeech7,
+
+       /// <summary>
+       /// The name the SpeechMagic layer (061) uses when no Interactive runs: the same as IaNone.
+       /// </summary>
+       InteractiveDummy = IaNone,
     }
 
     public interface IPhilipsLayer

@@ -20,6 +20,8 @@ using IOnlineSyncServer=Philips.PSP.SmIaOnlineSyncServer.IOnlineSyncServer;
 using Resolution=Philips.PSP.SmIa.Resolution;
 using SMAUDIOLib;
 using SMXAUDWIZLib;
+// The SmApi P/Invokes (062) under the name this layer uses.
+using SmApi61 = Interactive.SmApi7;
 
 namespace Interactive
 {
@@ -65,6 +67,92 @@ namespace Interactive
         /// <summary>
         /// Disposes the instance
         /// </summary>
+        /// <summary>
+        /// True while an instance exists (made by Instance, cleared by Dispose).
+        /// </summary>
+        public static bool HasInstance
+        {
+            get { lock (Padlock) { return instance != null; } }
+        }
+
+        /// <summary>
+        /// Works with the Interactive engine only when SpeechMagic 6.1 is installed; otherwise as the
+        /// dummy version, which touches no engine object.
+        /// </summary>
+        private PhilipsSpeechFactory61()
+        {
+            versionIA = CheckInteractive.VersionSpeechInstalled() == InteractiveVersion.IaSpeech61
+                            ? InteractiveVersion.IaSpeech61
+                            : InteractiveVersion.InteractiveDummy;
+        }
+
+        /// <summary>
+        /// Opens the user-independent part of the engine: the Interactive session with its editor and
+        /// the SpeechMagic recorder with the microphone's control device.
+        /// </summary>
+        public override bool InitUserIndependent()
+        {
+            Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.InitUserIndependent()"));
+            try
+            {
+                if (versionIA == InteractiveVersion.InteractiveDummy)
+                {
+                    return true;
+                }
+                if (session == null)
+                {
+                    session = new SessionClass();
+                    var guidEditor = typeof(Philips.PSP.SmIa.Editor.IEditor).GUID;
+                    editor = (Philips.PSP.SmIa.Editor.IEditor)session.CreateComponent(ref guidEditor);
+                }
+                if (smAudio == null)
+                {
+                    smAudio = new SmAudioClass();
+                    smAudio.ControlDevice += smAudio_ControlDevice;
+                }
+                return true;
+            }
+            catch (Exception e)
+            {
+                Log.Error("PhilipsSpeechFactory61.InitUserIndependent()", e);
+                IsCorrupt = true;
+                return false;
+            }
+            finally
+            {
+                Log.Debug(string.Format("Exiting {0}", "PhilipsSpeechFactory61.InitUserIndependent()"));
+            }
+        }
+
+        /// <summary>
+        /// Starts the SpeechMagic audio wizard on all its pages; its result comes back in
+        /// audioWizard_AudioWizardComplete.
+        /// </summary>
+        public override void StartAudioWizard()
+        {
+            Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.StartAudioWizard()"));
+            try
+            {
+                if (audioWizard == null)
+                {
+                    audioWizard = new SmAudioWizardClass();
+                    audioWizard.AudioWizardComplete += audioWizard_AudioWizardComplete;
+                }
+                audioWizardHandling = true;
+                audioWizard.StartAudioWizard(SmXAudioWizardPages.smxaudwdAll);
+            }
+            catch (Exception e)
+            {
+                Log.Error("PhilipsSpeechFactory61.StartAudioWizard()", e);
+                audioWizardHandling = false;
+                NotifyObserversAudioWizardFailed();
+            }
+            finally
+            {
+                Log.Debug(string.Format("Exiting {0}", "PhilipsSpeechFactory61.StartAudioWizard()"));
+            }
+        }
+
         public override void DisposeInstance()
         {
             // Dispose itself sets instance to null, so a second call here does nothing.
