@@ -1096,6 +1096,31 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
             }
         }
 
+        /// <summary>
+        /// A spoken custom action: the Word macro ("M") or formatting command ("F") registered under the
+        /// ID is run in the report document. An unknown ID is ignored.
+        /// </summary>
+        public void UpdateObserverCustomCommand(int ID)
+        {
+            try
+            {
+                SortedList actions = (!object.Equals(macroList, null) && macroList.ContainsKey(ID)) ? macroList
+                    : (!object.Equals(formattingList, null) && formattingList.ContainsKey(ID)) ? formattingList : null;
+                if (actions != null)
+                {
+                    string actionName = Convert.ToString(actions[ID]);
+                    if (!string.IsNullOrEmpty(actionName))
+                    {
+                        ZenlaDex.TextArea.EmbeddedReporting.Word.ReportingComponentResolver.BasicReporting.ExecuteMacro(actionName);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                log.Error("IAReportEditControl.UpdateObserverCustomCommand(int ID)", ex);
+            }
+        }
+
         public void SwitchRecognizer()
         {
             if (!FacadeInteractive.Instance().SwitchRecognizer())
