@@ -1,6 +1,7 @@
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.Clinical.Data;
+using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.Models;

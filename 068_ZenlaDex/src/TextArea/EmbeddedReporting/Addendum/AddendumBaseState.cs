@@ -1,4 +1,5 @@
 using ZenlaDex.Clinical.Data;
+using Report = ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.TextArea.Addendum;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;

@@ -1,4 +1,5 @@
 using ZenlaDex.Clinical.Data;
+using Report = ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.TextArea.EmbeddedReporting.Models;

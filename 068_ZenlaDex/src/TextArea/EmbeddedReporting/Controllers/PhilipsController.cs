@@ -7,6 +7,7 @@ using ZenlaDex.Framework;
 using log4net;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
+using Interactive;
 using ZenlaDex.TextArea.Views;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers

@@ -113,7 +113,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             // For any abnormal flag mode other than None the combo is hidden, since the report is
             // read-only here.
             if (ControllerRegistry.Instance.TypedOrOnlineController.PostStudyModel.AbnormalFlagMode !=
-                AbnormalFlagModes.None)
+                AbnormalFlagMode.Disabled)
             {
                 ViewRegistry.Instance.EmbeddedReportingView.AbnormalFlagComboVisible = false;
             }
