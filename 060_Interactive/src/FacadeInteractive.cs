@@ -7,7 +7,7 @@ namespace Interactive
     /// </summary>
     public static class FacadeInteractive
     {
-        public static IPhilipsLayer Instance()
+        public static AbstractPhilipsLayer Instance()
         {
             return PhilipsSpeechFactory61.Instance;
         }

@@ -1,3 +1,5 @@
+using ZenlaDex.Clinical.Data.Report;
+using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
@@ -10,6 +12,29 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
     {
         protected StudyState(AbstractContext context) : base(context)
         {
+        }
+
+        /// <summary>
+        /// Set while the SpeechMike's buttons must not drive this state (for example while a typed report
+        /// or an addendum is being set up).
+        /// </summary>
+        public bool IgnoreSpeechMike { get; set; }
+
+        /// <summary>Greys out the speech control (microphone buttons) of the reporting view.</summary>
+        protected void DisableSpeechControl()
+        {
+            ControllerRegistry.Instance.ReportSpeechController.DisableSpeechControl();
+        }
+
+        /// <summary>
+        /// False when the abnormal flag is mandatory, a full validation is asked for and no abnormal flag is
+        /// selected (empty or the "0" placeholder of the abnormal flag list); true otherwise.
+        /// </summary>
+        protected bool CheckIfAbnormalFlagSetForFullValidationInMandatoryMode(string selectedAbnormalFlagValue, ValidationMode validationMode)
+        {
+            return !(TypedOrOnlineController.PostStudyModel.AbnormalFlagMode == AbnormalFlagMode.Mandatory &&
+                     validationMode == ValidationMode.Full &&
+                     (string.IsNullOrEmpty(selectedAbnormalFlagValue) || selectedAbnormalFlagValue == "0"));
         }
     }
 }

@@ -755,6 +755,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         /// </summary>
         /// <param name="reportInfo">The report info.</param>
         /// <param name="wartermarkIndex">The wartermark index.</param>
+        /// <summary>
+        /// Shows the watermark of the index given in the document (through the reporting component).
+        /// </summary>
+        private static void ChangeWatermark(Document document, WatermarkIndexes watermarkIndex)
+        {
+            ReportingComponentResolver.ImpaxSpecific.ChangeDocumentWatermark((int)watermarkIndex, document);
+        }
+
         internal void ManageWatermarkAndAutoText(ReportInfo reportInfo, WatermarkIndexes wartermarkIndex)
         {
             // A watermark is only applied to a report without original details, and only when the
