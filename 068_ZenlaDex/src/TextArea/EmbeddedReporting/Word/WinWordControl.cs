@@ -152,6 +152,36 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             }
         }
 
+        /// <summary>Opens a new, empty document in Word (starting Word if needed).</summary>
+        public void NewDocument()
+        {
+            if (wordApplication == null)
+            {
+                RestartWord();
+            }
+            wordApplication.Documents.Add(ref oMissing, ref oMissing, ref oMissing, ref oMissing).Activate();
+        }
+
+        /// <summary>Opens a file in Word as the control's document.</summary>
+        public void LoadDocument(string fileName)
+        {
+            OpenFile(fileName);
+        }
+
+        /// <summary>Saves the control's document as a Word document to the file given.</summary>
+        public void SaveDocument(string fileName)
+        {
+            object name = fileName;
+            object format = WdSaveFormat.wdFormatDocument;
+            ActiveDocument.SaveAs2000(ref name, ref format, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
+        }
+
+        /// <summary>Types the text at the cursor of the control's document.</summary>
+        public void InsertText(string text)
+        {
+            wordApplication.Selection.TypeText(text);
+        }
+
         /// <summary>Closes the document of the control without saving, so the control shows nothing.</summary>
         public void DeActivate()
         {
