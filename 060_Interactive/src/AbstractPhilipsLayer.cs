@@ -77,6 +77,8 @@ namespace Interactive
 
         public abstract void DisposeInstance();
     	public abstract bool InitUserIndependent();
+        /// <summary>True when no SpeechMagic engine works behind the layer; speech is then switched off.</summary>
+        public abstract bool IsIdle { get; }
     	public abstract bool InitUserDependent(string user, string context,
                                              List<string> basicGrammars, List<string> standardTextGrammars);
         public abstract bool ActivateDepartmentGrammarFile(string departmentCode);

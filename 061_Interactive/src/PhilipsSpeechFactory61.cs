@@ -87,6 +87,14 @@ namespace Interactive
         }
 
         /// <summary>
+        /// True for the dummy version: no Interactive engine is installed.
+        /// </summary>
+        public override bool IsIdle
+        {
+            get { return versionIA == InteractiveVersion.InteractiveDummy; }
+        }
+
+        /// <summary>
         /// Opens the user-independent part of the engine: the Interactive session with its editor and
         /// the SpeechMagic recorder with the microphone's control device.
         /// </summary>
