@@ -42,11 +42,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             get { return wordApplication; }
         }
 
-        /// <summary>The document Word is working on, or null when Word has no document open.</summary>
-        public Document ActiveDocument
-        {
-            get { return wordApplication != null && wordApplication.Documents.Count > 0 ? wordApplication.ActiveDocument : null; }
-        }
+        /// <summary>The document the control works on (the report opened in it), or null.</summary>
+        public Document ActiveDocument { get; set; }
 
         /// <summary>The documents open in Word.</summary>
         protected IEnumerable<_Document> documents
@@ -62,7 +59,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         }
 
         /// <summary>The folder of Word's user templates, where report templates are looked for.</summary>
-        protected string TemplatePath
+        public string TemplatePath
         {
             get
             {
@@ -72,7 +69,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         }
 
         /// <summary>Quits Word (when it runs) and starts it again with the RIS template as add-in.</summary>
-        protected void RestartWord()
+        public void RestartWord()
         {
             if (wordApplication != null)
             {
@@ -113,6 +110,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
                 if (string.Equals(doc.FullName, Path.GetFullPath(fileName), StringComparison.OrdinalIgnoreCase))
                 {
                     doc.Activate();
+                    ActiveDocument = (Document)doc;
                     return true;
                 }
             }
@@ -120,6 +118,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             Document document = wordApplication.Documents.Open(ref file, ref oFalse, ref oFalse, ref oFalse, ref oMissing, ref oMissing, ref oTrue,
                 ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oTrue, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
             document.Activate();
+            ActiveDocument = document;
             return false;
         }
 
@@ -159,7 +158,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             {
                 RestartWord();
             }
-            wordApplication.Documents.Add(ref oMissing, ref oMissing, ref oMissing, ref oMissing).Activate();
+            ActiveDocument = wordApplication.Documents.Add(ref oMissing, ref oMissing, ref oMissing, ref oMissing);
+            ActiveDocument.Activate();
         }
 
         /// <summary>Opens a file in Word as the control's document.</summary>
@@ -186,6 +186,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         public void DeActivate()
         {
             CloseAllFiles();
+            ActiveDocument = null;
         }
 
         /// <summary>Puts the cursor at the start of the bookmark; false when the document has no such bookmark.</summary>
