@@ -216,8 +216,10 @@ namespace Microsoft.Office.Interop.Word
         public bool DisplayVerticalScrollBar { get; set; } = true;
         public bool DisplayHorizontalScrollBar { get; set; } = true;
         public bool DisplayRulers { get; set; }
+        public Selection Selection { get { return app.Selection; } }
         public void Activate() { }
         public void SetFocus() { }
+        public void ScrollIntoView(object obj, ref object Start) { }
         public void Close(ref object SaveChanges, ref object RouteDocument) { }
     }
 

@@ -100,8 +100,15 @@ namespace Microsoft.Office.Interop.Word
         public Core.MsoShapeType Type { get; internal set; }
         public Core.MsoTriState Visible { get; set; } = Core.MsoTriState.msoTrue;
         public PictureFormat PictureFormat { get; private set; }
-        public void Delete() { owner.Remove(this); }
+        public FillFormat Fill { get; } = new FillFormat();
+        public void Delete() { if (owner != null) owner.Remove(this); }
         public void Select(ref object Replace) { }
+    }
+
+    /// <summary>The fill of a shape (the document background's fill is shown or hidden).</summary>
+    public class FillFormat
+    {
+        public Core.MsoTriState Visible { get; set; } = Core.MsoTriState.msoFalse;
     }
 
     public class PictureFormat

@@ -51,6 +51,7 @@ namespace Microsoft.Office.Interop.Word
         public Characters Characters { get { return Content.Characters; } }
         public StoryRanges StoryRanges { get { return new StoryRanges(this); } }
         public Window ActiveWindow { get { return app.ActiveWindow; } }
+        public Shape Background { get; } = new Shape(null);
         public Vbe.Interop.VBProject VBProject { get; } = new Vbe.Interop.VBProject();
 
         /// <summary>The whole text of the main story.</summary>

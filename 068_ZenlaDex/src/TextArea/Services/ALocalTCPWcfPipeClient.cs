@@ -25,8 +25,8 @@ namespace ZenlaDex.TextArea.Services
             get { return "net.pipe://localhost/ZenlaDex/TextArea/" + typeof(TService).Name; }
         }
 
-        /// <summary>Reopens the channel as a duplex channel whose callbacks reach the given object.</summary>
-        public void InitializeCallback(TCallback callback)
+        /// <summary>Reopens the channel as a duplex channel whose callbacks reach the given object (a TCallback).</summary>
+        public void InitializeCallback(object callback)
         {
             CloseChannel();
             factory = new DuplexChannelFactory<TService>(new InstanceContext(callback), new NetNamedPipeBinding(), new EndpointAddress(ServiceUri));

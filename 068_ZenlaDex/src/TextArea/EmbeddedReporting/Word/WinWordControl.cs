@@ -43,7 +43,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         }
 
         /// <summary>The document the control works on (the report opened in it), or null.</summary>
-        public Document ActiveDocument { get; set; }
+        public _Document ActiveDocument { get; set; }
 
         /// <summary>The documents open in Word.</summary>
         protected IEnumerable<_Document> documents
@@ -110,7 +110,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
                 if (string.Equals(doc.FullName, Path.GetFullPath(fileName), StringComparison.OrdinalIgnoreCase))
                 {
                     doc.Activate();
-                    ActiveDocument = (Document)doc;
+                    ActiveDocument = doc;
                     return true;
                 }
             }
@@ -192,7 +192,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         /// <summary>Puts the cursor at the start of the bookmark; false when the document has no such bookmark.</summary>
         protected bool SetCursorOn(string bookmark)
         {
-            Document document = ActiveDocument;
+            _Document document = ActiveDocument;
             if (document == null || !document.Bookmarks.Exists(bookmark))
             {
                 return false;
@@ -241,7 +241,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         /// <summary>Shows watermarks as the client shows them on screen again (automatic colour) after printing.</summary>
         protected void ChangeWatermarkBrightnessForImpax()
         {
-            Document document = ActiveDocument;
+            _Document document = ActiveDocument;
             if (document == null) return;
             foreach (Section section in document.Sections)
             {
