@@ -7,7 +7,12 @@ namespace ZenlaDex.TextArea.Services.BackgroundService
         Idle,
         Busy,
         NotResponding,
-        TotalFailure
+        TotalFailure,
+        // The host is shutting down (after the reports queued so far).
+        Stopping,
+        // The names the client (068) uses: a running host is idle or busy processing.
+        Running = Idle,
+        Processing = Busy
     }
 
     [ServiceContract]
