@@ -21,6 +21,8 @@ namespace ReportingComponentInterfaces
 
         void ProtectDocument();
 
+        void ProtectDocumentForEdit(bool risProtectionParameterEnabled, string beginBookmark, string endBookmark);
+
         void ChangeDocumentWatermark(int iPWatermark, Document wordDocument);
 
         string GetTemplateAutoTexts(bool bPNewmode, bool patientAutoTextDynamic);

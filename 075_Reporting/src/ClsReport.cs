@@ -3722,6 +3722,20 @@ namespace Reporting
       log._logger.Debug("End Protect    -> DURATION: " + _stopWatch.GetTime());
     }
 
+    /// <summary>
+    /// With RIS protection enabled, only the part between the two bookmarks stays editable: the text around it
+    /// goes into protected sections.
+    /// </summary>
+    public void ProtectDocumentForEdit(bool risProtectionParameterEnabled, string beginBookmark, string endBookmark)
+    {
+      if (risProtectionParameterEnabled)
+      {
+        ProtectedDocument.Bookmark_Protect_For_Edit_Start = beginBookmark;
+        ProtectedDocument.Bookmark_Protect_For_Edit_End = endBookmark;
+        ProtectedDocument.ProtectNonEditableArea(this.ActiveDocument);
+      }
+    }
+
     public void UnprotectDocumentForEdit(bool risProtectionParameterEnabled)
     {
       if (risProtectionParameterEnabled)

@@ -52,6 +52,7 @@ namespace ZenlaDex.TextArea.Services.Service
         {
             lock (syncRoot)
             {
+                if (shutDownAfterQueue) return BackgroundReportingServiceStatus.Stopping;
                 return processing || queue.Count > 0 ? BackgroundReportingServiceStatus.Busy : BackgroundReportingServiceStatus.Idle;
             }
         }

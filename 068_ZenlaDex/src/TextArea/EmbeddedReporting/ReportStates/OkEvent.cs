@@ -1128,7 +1128,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             /// <summary>
             /// Decrease the font size.
             /// </summary>
-            DecreaseFont
+            DecreaseFont,
+            // The name the typed/online controller uses.
+            Increase = IncreseFont
         };
 
         /// <summary>

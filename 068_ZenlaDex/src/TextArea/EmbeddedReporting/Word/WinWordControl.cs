@@ -135,6 +135,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             return document;
         }
 
+        /// <summary>Brings Word's window (with the control's document) to the front.</summary>
+        public void SetWordToFront()
+        {
+            if (wordApplication == null) return;
+            wordApplication.Visible = true;
+            wordApplication.ActiveWindow.Activate();
+        }
+
         /// <summary>Closes every document open in Word without saving.</summary>
         protected void CloseAllFiles()
         {
