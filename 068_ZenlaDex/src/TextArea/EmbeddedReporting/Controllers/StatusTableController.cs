@@ -101,7 +101,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 if (fullyValidated)
                 {
-                    ControllerRegistry.Instance.PreliminaryAndWatermarkController.ChangeWatermark((int)TextAreaModel.WatermarkIndexes.WatermarkValidated);
+                    ControllerRegistry.Instance.PreliminaryAndWatermarkController.ChangeWatermark((int)WatermarkIndexes.WatermarkValidated);
                 }
             }
             // Runs for every outcome, including "ML" and "NL"; InsertStatusLineAndTable decides
