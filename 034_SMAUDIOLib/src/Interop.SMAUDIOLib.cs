@@ -171,8 +171,7 @@ namespace SMAUDIOLib
         smxCCITTALaw8Bit8kHzMono = 113,
         smxCCITTuLaw8Bit8kHzMono = 114,
         smxQUALITYPLAY = 115,
-
-        // Name the text area uses for the same format
+        // The name the digital recorder (068) uses.
         smAudioType16BitsPCM = smxPCM16Bit16kHzMono
     }
 
@@ -190,7 +189,15 @@ namespace SMAUDIOLib
         smxaudRecordPauseInsert = 7,
         smxaudRecordPauseOverwrite = 8,
         smxaudCmd = 9,
-        smxaudCmdPause = 10
+        smxaudCmdPause = 10,
+        // The names the SpeechMagic layer (061) uses.
+        SmXaudLEDstate_Idle = smxaudDefault,
+        SmXaudLEDstate_CmdRecording = smxaudCmd,
+        SmXaudLEDstate_CmdPlaying = smxaudPlay,
+        SmXaudLEDstate_DictRecordingNewDictation = smxaudRecordOverwrite,
+        SmXaudLEDstate_DictRecordingInsert = smxaudRecordInsert,
+        SmXaudLEDstate_DictPlayingNewDictation = smxaudPlay,
+        SmXaudLEDstate_DictPlayingInsert = smxaudPlay
     }
 
     /// <summary>
@@ -268,8 +275,7 @@ namespace SMAUDIOLib
         smxVORStop = 7,
         smxRecordPause = 8,
         smxRecordSpokenInstruction = 9,
-
-        // Names the text area uses for the same audio states
+        // The names the digital recorder (068) uses.
         stop = smxStop,
         play = smxPlayback,
         fast_forward = smxFastForward,
@@ -437,8 +443,7 @@ namespace SMAUDIOLib
         // Fields
         smxInsert = 1,
         smxOverwrite = 2,
-
-        // Names the text area uses for the same record modes
+        // The names the digital recorder (068) uses.
         smRECORD_INSERT = smxInsert,
         smRECORD_OVERWRITE = smxOverwrite
     }

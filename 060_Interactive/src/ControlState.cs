@@ -27,15 +27,8 @@ namespace Interactive
         /// <summary>Dismisses the Speech Control Device</summary>
         Disabled,
 
-	    // States no member above means
-	    Idle = 7,
-	    Invalid = 8,
-	    Empty = 9,
-	    Paused = 10,
-	    PlayWind = 11,
-	    PlayRewind = 12,
-	    active = 13,
-	    passive = 14,
-	    inactive = 15
+        // The names the SpeechMagic layer (061) and the recorder (068) use.
+        Playing = Play,
+        Recording = Record
     }
 }

@@ -12,6 +12,9 @@ namespace Interactive
         None,
         DictationRecognizer,
         SpellingRecognizer,
+        // The names the SpeechMagic layer (061) uses.
+        Dictation = DictationRecognizer,
+        Spelling = SpellingRecognizer
     }
 
     public enum RecordMode
@@ -20,11 +23,9 @@ namespace Interactive
         /// None is the default value, 0, for an unassigned field.
         /// </summary>
         None, Insert, Overwrite,
-
-        // Modes no member above means
-        NewDictation = 3,
-        ReRecordBlock = 4,
-        DICTATE = 5
+        // The names the SpeechMagic layer (061) uses: a new dictation and a re-recorded block overwrite.
+        NewDictation = Overwrite,
+        ReRecordBlock = Overwrite
     }
 
     public enum InteractiveVersion
@@ -54,10 +55,10 @@ namespace Interactive
        /// </summary>
        IaSpeech7,
 
-       // Versions no member above means
-       EileenInteractive = 5,
-       SpIntEngine = 6,
-       InteractiveDummy = 7
+       /// <summary>
+       /// The name the SpeechMagic layer (061) uses when no Interactive runs: the same as IaNone.
+       /// </summary>
+       InteractiveDummy = IaNone,
     }
 
     public interface IPhilipsLayer

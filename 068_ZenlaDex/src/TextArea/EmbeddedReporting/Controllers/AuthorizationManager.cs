@@ -1,6 +1,6 @@
 using ZenlaDex.Clinical.Data;
+using Report = ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Framework;
-using ZenlaDex.Framework.TaskComponent;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.TextArea.EmbeddedReporting.Models;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;

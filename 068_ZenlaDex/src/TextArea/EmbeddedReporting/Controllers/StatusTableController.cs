@@ -1,12 +1,6 @@
 using ZenlaDex.Pacs.Data.Task;
-using ZenlaDex.Clinical.Web.Services.Proxy.Report;
 using ZenlaDex.User.Data;
 using ZenlaDex.Clinical.Data.Report;
-using ZenlaDex.Clinical.Infrastructure.Controller;
-using ZenlaDex.TextArea.Models;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.States;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.States.Views;
-using ZenlaDex.TextArea.EmbeddedReporting.Controllers.States.Models;
 using ZenlaDex.TextArea.EmbeddedReporting.Addendum;
 using ZenlaDex.Instrumentation;
 
@@ -107,7 +101,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 if (fullyValidated)
                 {
-                    ControllerRegistry.Instance.PreliminaryAndWatermarkController.ChangeWatermark((int)TextAreaModel.WatermarkIndexes.WatermarkValidated);
+                    ControllerRegistry.Instance.PreliminaryAndWatermarkController.ChangeWatermark((int)WatermarkIndexes.WatermarkValidated);
                 }
             }
             // Runs for every outcome, including "ML" and "NL"; InsertStatusLineAndTable decides

@@ -1129,6 +1129,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             /// Decrease the font size.
             /// </summary>
             DecreaseFont,
+            // The name the typed/online controller uses.
+            Increase = IncreseFont
         };
 
         /// <summary>

@@ -1,6 +1,4 @@
-using ZenlaDex.TextArea.ConstantsAndTypes;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
-using TXTA = ZenlaDex.TextArea.ConstantsAndTypes;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 {

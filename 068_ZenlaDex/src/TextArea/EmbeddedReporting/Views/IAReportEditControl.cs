@@ -19,18 +19,15 @@ using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.Diagnostics;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.Signature;
 using ZenlaDex.TextArea.EmbeddedReporting.StandardText;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;
 using ZenlaDex.TextArea.SpeechControl;
 using ZenlaDex.TextArea.Views;
-using ZenlaDex.WinWord;
 using Interactive;
 using log4net;
 using Microsoft.Office.Interop.Word;
 using Application=System.Windows.Forms.Application;
 using Exception=System.Exception;
-using Style=ZenlaDex.TemplateEngine.Style;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Views
 {
@@ -1096,6 +1093,31 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
             catch (Exception ex)
             {
                 log.Error("IAReportEditControl.UpdateObserverNavigationCommand(int ID)", ex);
+            }
+        }
+
+        /// <summary>
+        /// A spoken custom action: the Word macro ("M") or formatting command ("F") registered under the
+        /// ID is run in the report document. An unknown ID is ignored.
+        /// </summary>
+        public void UpdateObserverCustomCommand(int ID)
+        {
+            try
+            {
+                SortedList actions = (!object.Equals(macroList, null) && macroList.ContainsKey(ID)) ? macroList
+                    : (!object.Equals(formattingList, null) && formattingList.ContainsKey(ID)) ? formattingList : null;
+                if (actions != null)
+                {
+                    string actionName = Convert.ToString(actions[ID]);
+                    if (!string.IsNullOrEmpty(actionName))
+                    {
+                        ZenlaDex.TextArea.EmbeddedReporting.Word.ReportingComponentResolver.BasicReporting.ExecuteMacro(actionName);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                log.Error("IAReportEditControl.UpdateObserverCustomCommand(int ID)", ex);
             }
         }
 

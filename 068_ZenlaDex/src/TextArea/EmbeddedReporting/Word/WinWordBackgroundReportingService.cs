@@ -7,18 +7,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
     using System.Runtime.InteropServices;
     using System.Text;
     using System.Windows.Forms;
-    using Quatenex.ProductLive.Framework.Instrumentation;
     using ZenlaDex.Clinical.Data;
     using ZenlaDex.Clinical.Data.Report;
-    using ZenlaDex.Infrastructure.Instrumentation;
-    using ZenlaDex.Ris.UserControls.StatusLineComponent;
     using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
     using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
     using ZenlaDex.TextArea.EmbeddedReporting.Models;
     using ZenlaDex.TextArea.EmbeddedReporting.Views;
-    using ZenlaDex.TextArea.Infrastructure;
     using ZenlaDex.TextArea.Services.BackgroundService;
-    using ZenlaDex.TextArea.WordUtilities;
     using Microsoft.Office.Interop.Word;
     using log4net;
     using ReportingComponentInterfaces;
@@ -760,6 +755,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         /// </summary>
         /// <param name="reportInfo">The report info.</param>
         /// <param name="wartermarkIndex">The wartermark index.</param>
+        /// <summary>
+        /// Shows the watermark of the index given in the document (through the reporting component).
+        /// </summary>
+        private static void ChangeWatermark(Document document, WatermarkIndexes watermarkIndex)
+        {
+            ReportingComponentResolver.ImpaxSpecific.ChangeDocumentWatermark((int)watermarkIndex, document);
+        }
+
         internal void ManageWatermarkAndAutoText(ReportInfo reportInfo, WatermarkIndexes wartermarkIndex)
         {
             // A watermark is only applied to a report without original details, and only when the

@@ -8,10 +8,11 @@ namespace ZenlaDex.TextArea.Services.BackgroundService
         Busy,
         NotResponding,
         TotalFailure,
-
-        // Statuses no member above means
-        Running = 4,
-        Stopping = 5
+        // The host is shutting down (after the reports queued so far).
+        Stopping,
+        // The names the client (068) uses: a running host is idle or busy processing.
+        Running = Idle,
+        Processing = Busy
     }
 
     [ServiceContract]
