@@ -26,9 +26,5 @@ namespace Interactive
 
         /// <summary>Dismisses the Speech Control Device</summary>
         Disabled,
-
-        // The names the SpeechMagic layer (061) and the recorder (068) use.
-        Playing = Play,
-        Recording = Record
     }
 }

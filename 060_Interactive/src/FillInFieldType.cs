@@ -10,9 +10,5 @@ namespace Interactive
 
         /// <summary>Only a value is supplied for the form field.</summary>
         NamelessFillInField = 1,
-
-        // The names the SpeechMagic layer (061) and the standard text editor (068) use for a fill-in field (jump point) with a name.
-        Default = NamedFillInField,
-        TextField = NamedFillInField
     }
 }

@@ -12,9 +12,6 @@ namespace Interactive
         None,
         DictationRecognizer,
         SpellingRecognizer,
-        // The names the SpeechMagic layer (061) uses.
-        Dictation = DictationRecognizer,
-        Spelling = SpellingRecognizer
     }
 
     public enum RecordMode
@@ -23,9 +20,6 @@ namespace Interactive
         /// None is the default value, 0, for an unassigned field.
         /// </summary>
         None, Insert, Overwrite,
-        // The names the SpeechMagic layer (061) uses: a new dictation and a re-recorded block overwrite.
-        NewDictation = Overwrite,
-        ReRecordBlock = Overwrite
     }
 
     public enum InteractiveVersion
@@ -54,11 +48,6 @@ namespace Interactive
        /// Interactive 7
        /// </summary>
        IaSpeech7,
-
-       /// <summary>
-       /// The name the SpeechMagic layer (061) uses when no Interactive runs: the same as IaNone.
-       /// </summary>
-       InteractiveDummy = IaNone,
     }
 
     public interface IPhilipsLayer

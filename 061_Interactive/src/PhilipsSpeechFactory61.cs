@@ -28,7 +28,7 @@ namespace Interactive
     /// <summary>
     /// Singleton adapter over the speech engine session, recognizers, documents, audio device and
     /// profile sync. Most public operations return false rather than throw once IsCorrupt is set or
-    /// when versionIA is InteractiveVersion.InteractiveDummy, so callers must check the bool
+    /// when versionIA is InteractiveVersion.IaNone, so callers must check the bool
     /// result.
     /// </summary>
     public sealed class PhilipsSpeechFactory61 : AbstractPhilipsLayer, IDisposable
@@ -83,7 +83,7 @@ namespace Interactive
         {
             versionIA = CheckInteractive.VersionSpeechInstalled() == InteractiveVersion.IaSpeech61
                             ? InteractiveVersion.IaSpeech61
-                            : InteractiveVersion.InteractiveDummy;
+                            : InteractiveVersion.IaNone;
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace Interactive
         /// </summary>
         public override bool IsIdle
         {
-            get { return versionIA == InteractiveVersion.InteractiveDummy; }
+            get { return versionIA == InteractiveVersion.IaNone; }
         }
 
         /// <summary>
@@ -103,7 +103,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.InitUserIndependent()"));
             try
             {
-                if (versionIA == InteractiveVersion.InteractiveDummy)
+                if (versionIA == InteractiveVersion.IaNone)
                 {
                     return true;
                 }
@@ -298,7 +298,7 @@ namespace Interactive
             }
 
             // Returns false without changes when already corrupt or running the dummy version.
-            if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+            if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
             {
 
                 DiskCacheManager dataQuery2 = null;
@@ -666,7 +666,7 @@ namespace Interactive
             // The Word document is remembered even when the method then returns false because the
             // adapter is corrupt or the dummy version.
             currentDictationWordDoc = wordDoc;
-            if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+            if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
             {
                 object wordobject = wordDoc;
                 try
@@ -797,7 +797,7 @@ namespace Interactive
                         throw new FileNotFoundException("Wave IA document not found");
                     }
 
-                    if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                    if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                     {
                         try
                         {
@@ -873,7 +873,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.SaveDocument(string srrFileName, string wavFileName)"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     // The document is locked for the save and unlocked afterwards. If the save
                     // throws, the unlock step is never reached.
@@ -940,7 +940,7 @@ namespace Interactive
                 CurrentDictationWordDoc = null;
                 bool docClosed = true;
 
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     if (interactiveDocumentDictation == null)
                     {
@@ -1079,7 +1079,7 @@ namespace Interactive
             // "InteractiveStandardReport". Failures here never mark the adapter corrupt;
             // corruptOnError is not used.
             currentStandardReportWordDoc = wordDoc;
-            if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+            if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
             {
                 object wordobject = wordDoc;
                 try
@@ -1216,7 +1216,7 @@ namespace Interactive
             try
             {
                 currentStandardReportWordDoc = null;
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     if (interactiveDocumentStandardReport == null)
                     {
@@ -1364,7 +1364,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.CloseDictationRecognizer()"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     try
                     {
@@ -1462,7 +1462,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.CloseSpellingRecognizer()"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     try
                     {
@@ -1552,7 +1552,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.Record()"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     #region calling the .Record() method
                     try
@@ -1600,7 +1600,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.Stop()"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     // Stopping while already idle re-announces NoDictation to observers and
                     // returns false.
@@ -1657,7 +1657,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.Play()"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     #region calling the .Play() method
                     try
@@ -1705,7 +1705,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.FastForward()"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     #region calling the .FastForward() method
                     try
@@ -1749,7 +1749,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.FastRewind()"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     #region calling the .FastRewind() method
                     try
@@ -2043,7 +2043,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.InsertAutotextFromFile(string autoTextName, string fileName, bool speechCommand)"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     try
                     {
@@ -2107,7 +2107,7 @@ namespace Interactive
             {
                 // While the audio wizard runs, the level is not read from the session and 0 is
                 // reported.
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy && audioWizardHandling == false)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone && audioWizardHandling == false)
                 {
                     int level;
                     try
@@ -2157,7 +2157,7 @@ namespace Interactive
 
                 // Documents close before recognizers, and recognizers before the session, since
                 // each close waits on session state and active document.
-                if (versionIA != InteractiveVersion.InteractiveDummy)
+                if (versionIA != InteractiveVersion.IaNone)
                 {
                     if (interactiveDocumentDictation != null)
                     {
@@ -2265,7 +2265,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.InitSynchronization(bool failOnError)"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     #region making the server and client objects
 
@@ -2428,7 +2428,7 @@ namespace Interactive
             Log.Debug("Entering " + MethodInfo.GetCurrentMethod() + "(" + MethodInfo.GetCurrentMethod().GetParameters().ToString() + ")");
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     bool syncNeeded = false;
                     LanguageId languageId;
@@ -2505,7 +2505,7 @@ namespace Interactive
             Log.Debug("Entering " + MethodInfo.GetCurrentMethod() + "(" + MethodInfo.GetCurrentMethod().GetParameters().ToString() + ")");
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     LanguageId languageId;
                     try
@@ -2692,7 +2692,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.QueryContextsUserServer(string user, bool doInit)"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     // The first non-null result is cached for the lifetime of the object,
                     // independent of the user argument.
@@ -2801,7 +2801,7 @@ namespace Interactive
             Log.Debug(string.Format("Entering {0}", "PhilipsSpeechFactory61.QueryContextLanguageClient(string context)"));
             try
             {
-                if (!IsCorrupt && versionIA != InteractiveVersion.InteractiveDummy)
+                if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     LanguageId pvntLanguageId;
                     DiskCacheManager objDiskCacheManager;
@@ -3117,7 +3117,7 @@ namespace Interactive
                         }
                         else
                         {
-                            if (recordMode == RecordMode.NewDictation || recordMode == RecordMode.ReRecordBlock)
+                            if (recordMode == RecordMode.Overwrite || recordMode == RecordMode.Overwrite)
                             {
                                 smAudio.LEDState = SmXAudioLEDState.SmXaudLEDstate_DictRecordingNewDictation;
                             }
@@ -3134,7 +3134,7 @@ namespace Interactive
                         }
                         else
                         {
-                            if (recordMode == RecordMode.NewDictation || recordMode == RecordMode.ReRecordBlock)
+                            if (recordMode == RecordMode.Overwrite || recordMode == RecordMode.Overwrite)
                             {
                                 smAudio.LEDState = SmXAudioLEDState.SmXaudLEDstate_DictPlayingNewDictation;
                             }

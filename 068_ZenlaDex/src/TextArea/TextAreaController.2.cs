@@ -2133,7 +2133,7 @@ namespace ZenlaDex.TextArea
 		{
 			//below code will request logout and wait till its over
 			ControllerRegistry.Instance.BackgroundServiceClientController.LogoutRequested();
-			if (ControllerRegistry.Instance.BackgroundServiceClientController.ServiceStatus == BackgroundReportingServiceStatus.Running)
+			if (ControllerRegistry.Instance.BackgroundServiceClientController.ServiceStatus == BackgroundReportingServiceStatus.Idle)
 			{
 				//this means there are unprocessed reports, show dialog to wait till processing completes
                 EmbeddedReporting.BatchSignoff.BackgroundReportingServiceOngoingWarningDialog.Instance.DoShowDialog();

@@ -115,7 +115,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 BackgroundReportingServiceStatus runningState = BackgroundReportingServiceWcfClient.Current.GetRunningState();
                 Log.Debug("backgroundReportingService has state " + runningState);
-                if (runningState == BackgroundReportingServiceStatus.Running ||
+                if (runningState == BackgroundReportingServiceStatus.Idle ||
                     runningState == BackgroundReportingServiceStatus.Stopping)
                 {
                     // yes, it's running, so we're done here.
@@ -439,7 +439,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     // NotResponding.
                     runningState = BackgroundReportingServiceWcfClient.Current.GetRunningState();
                     Log.Debug("servicehost status is " + runningState);
-                    if (runningState == BackgroundReportingServiceStatus.Running)
+                    if (runningState == BackgroundReportingServiceStatus.Idle)
                         break;
                 }
             }
@@ -452,7 +452,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 // Only a Running state marks the service initialized, which enables
                 // CheckIfServiceIsReady and graceful ShutDown.
-                if (runningState == BackgroundReportingServiceStatus.Running)
+                if (runningState == BackgroundReportingServiceStatus.Idle)
                 {
                     _backgroundServiceInitialized = true;
                 }

@@ -1129,8 +1129,6 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             /// Decrease the font size.
             /// </summary>
             DecreaseFont,
-            // The name the typed/online controller uses.
-            Increase = IncreseFont
         };
 
         /// <summary>

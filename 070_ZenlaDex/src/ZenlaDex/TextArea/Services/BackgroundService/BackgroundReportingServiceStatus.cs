@@ -10,9 +10,6 @@ namespace ZenlaDex.TextArea.Services.BackgroundService
         TotalFailure,
         // The host is shutting down (after the reports queued so far).
         Stopping,
-        // The names the client (068) uses: a running host is idle or busy processing.
-        Running = Idle,
-        Processing = Busy
     }
 
     [ServiceContract]
