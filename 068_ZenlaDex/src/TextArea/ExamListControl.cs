@@ -24,6 +24,7 @@ using Quatenex.FentaRa.UI.WinForms.CooperControls;
 using ZenlaDex.Ris.Framework;
 using System.Linq;
 using SortGroupingTypes = ZenlaDex.Client.Core.Data.SortColumns.GroupingTypes;
+using ColumnSelectorForm = ZenlaDex.WorkList.ColumnSelectorForm;
 
 namespace ZenlaDex.TextArea
 {

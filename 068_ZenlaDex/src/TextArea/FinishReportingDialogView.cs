@@ -19,6 +19,7 @@ using System.Windows.Forms;
 using log4net;
 using Interactive;
 using Drawing = System.Drawing;
+using ControlEventArgs = ZenlaDex.TextArea.EmbeddedReporting.SpeechControl.ControlEventArgs;
 
 #endregion
 
