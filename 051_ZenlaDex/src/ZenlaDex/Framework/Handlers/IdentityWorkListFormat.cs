@@ -7,6 +7,11 @@ namespace ZenlaDex.Framework.Handlers
 	/// </summary>
 	public class IdentityWorkListFormat : IWorkListFormat
 	{
+		/// <summary>
+		/// Shown in place of an empty value (the grid sets a study's remote AE title here).
+		/// </summary>
+		public object DefaultValue { get; set; }
+
 		public Type Type
 		{
 			get { return typeof(string); }
@@ -14,6 +19,8 @@ namespace ZenlaDex.Framework.Handlers
 
 		public object Format(object rawData)
 		{
+			if (DefaultValue != null && (rawData == null || (rawData is string && ((string)rawData).Length == 0)))
+				return DefaultValue;
 			return rawData;
 		}
 	}
