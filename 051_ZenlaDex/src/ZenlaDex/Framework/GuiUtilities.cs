@@ -100,15 +100,15 @@ namespace ZenlaDex.Framework
 
 		/// <summary>
 		/// A greyed, partly transparent copy of the image for a disabled button (transparency 0
-		/// to 255, 255 fully transparent).
+		/// to 1, 1 fully transparent).
 		/// </summary>
-		public static Image GetDisabledImage(Image image, int transparency)
+		public static Image GetDisabledImage(Image image, float transparency)
 		{
 			if (image == null)
 				return null;
 
 			Bitmap result = new Bitmap(image.Width, image.Height, PixelFormat.Format32bppArgb);
-			float alpha = Math.Max(0, Math.Min(255, 255 - transparency)) / 255f;
+			float alpha = Math.Max(0f, Math.Min(1f, 1f - transparency));
 			ColorMatrix matrix = new ColorMatrix(new[]
 			{
 				new[] { 0.3f, 0.3f, 0.3f, 0f, 0f },

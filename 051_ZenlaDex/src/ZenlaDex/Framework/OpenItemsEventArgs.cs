@@ -12,7 +12,12 @@ namespace ZenlaDex.Framework
 	{
 		/// <summary>
 		/// All the shorter constructors chain down with false for every flag left out.
+		/// Without an action the items open in a new tab that becomes active.
 		/// </summary>
+		public OpenItemsEventArgs(ArrayList workList) : this(workList, WorkListItemOpenActions.TabActivate)
+		{
+		}
+
 		public OpenItemsEventArgs(ArrayList workList, WorkListItemOpenActions action) : this(workList, action, false, false)
 		{
 		}

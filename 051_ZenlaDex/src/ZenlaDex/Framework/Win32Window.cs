@@ -38,6 +38,9 @@ namespace ZenlaDex.Framework
 		[DllImport("user32.dll")]
 		private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 
+		[DllImport("user32.dll", EntryPoint = "GetComboBoxInfo")]
+		private static extern bool NativeGetComboBoxInfo(IntPtr hWnd, ref COMBOBOXINFO pcbi);
+
 		private readonly IntPtr handle;
 
 		public Win32Window(IntPtr handle)
@@ -76,6 +79,24 @@ namespace ZenlaDex.Framework
 		{
 			int style = GetWindowLong(handle, GWL_EXSTYLE);
 			SetWindowLong(handle, GWL_EXSTYLE, (style & ~WS_EX_TOOLWINDOW) | WS_EX_APPWINDOW);
+		}
+
+		/// <summary>
+		/// Makes the window a tool window: it gets no task bar button.
+		/// </summary>
+		public void MakeToolWindow()
+		{
+			int style = GetWindowLong(handle, GWL_EXSTYLE);
+			SetWindowLong(handle, GWL_EXSTYLE, (style & ~WS_EX_APPWINDOW) | WS_EX_TOOLWINDOW);
+		}
+
+		/// <summary>
+		/// Fills in the parts (edit box, list, button) of the combo box this window is.
+		/// </summary>
+		public bool GetComboBoxInfo(ref COMBOBOXINFO info)
+		{
+			info.cbSize = Marshal.SizeOf(typeof(COMBOBOXINFO));
+			return NativeGetComboBoxInfo(handle, ref info);
 		}
 	}
 }

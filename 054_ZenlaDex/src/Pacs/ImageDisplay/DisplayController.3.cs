@@ -169,7 +169,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
                 }
 
                 if (relevantPriors != null) {
-                    relevantPriors.OpenItems -= new OpenItemsHandler(relevantPriors_OpenItems);
+                    relevantPriors.OpenItems -= new ZenlaDex.WorkList.OpenItemsHandler(relevantPriors_OpenItems);
                 }
             } catch (Exception e) {
                 ExceptionLogger.LogException(e, true);

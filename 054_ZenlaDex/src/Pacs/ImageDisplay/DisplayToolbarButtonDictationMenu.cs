@@ -379,12 +379,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				{
 					if (!study.StudyIsOnCD)
 					{
-						if (Controller.IntegratedState)
+						if (global::ZenlaDex.VoiceReporting.Integration.Controller.IntegratedState)
 						{
 							// After a discarded report or dictation the study is forced back to
 							// Open, so it is listed as available for dictation again instead of
 							// being counted as in progress.
-							if (Controller.DiscardReportOccurred || Controller.DiscardDictationOccurred)
+							if (global::ZenlaDex.VoiceReporting.Integration.Controller.DiscardReportOccurred || global::ZenlaDex.VoiceReporting.Integration.Controller.DiscardDictationOccurred)
 							{
 								study.Status = PacsStudyStatus.Open;
 							}

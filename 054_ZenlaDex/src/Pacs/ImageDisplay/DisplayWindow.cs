@@ -81,7 +81,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             Closing += new CancelEventHandler(DisplayWindow_Closing);
             // This is a subscription to a static event, so it keeps the form reachable. It is
             // removed only in DisplayWindow_Closing when closing is allowed.
-            Controller.ImpaxMaintainsFocus += new Controller.ImpaxMaintainsFocusDelegate(Controller_ImpaxMaintainsFocus);
+            global::ZenlaDex.VoiceReporting.Integration.Controller.ImpaxMaintainsFocus += new global::ZenlaDex.VoiceReporting.Integration.Controller.ImpaxMaintainsFocusDelegate(Controller_ImpaxMaintainsFocus);
         }
 
         #region Public Methods
@@ -170,7 +170,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
                 Controls.Clear();
 
-                Controller.ImpaxMaintainsFocus -= new Controller.ImpaxMaintainsFocusDelegate(Controller_ImpaxMaintainsFocus);
+                global::ZenlaDex.VoiceReporting.Integration.Controller.ImpaxMaintainsFocus -= new global::ZenlaDex.VoiceReporting.Integration.Controller.ImpaxMaintainsFocusDelegate(Controller_ImpaxMaintainsFocus);
             }
             e.Cancel = !allowClose;
         }

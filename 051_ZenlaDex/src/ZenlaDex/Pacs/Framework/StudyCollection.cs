@@ -5,9 +5,9 @@ namespace ZenlaDex.Pacs.Framework
 {
 	/// <summary>
 	/// The studies of one patient, kept sorted by the comparer given (for example study priority,
-	/// then study date).
+	/// then study date). An ICollection, so the studies can be copied into lists (AddRange).
 	/// </summary>
-	public class StudyCollection : IEnumerable<PacsStudy>
+	public class StudyCollection : IEnumerable<PacsStudy>, ICollection
 	{
 		private readonly List<PacsStudy> studies = new List<PacsStudy>();
 		private readonly IComparer comparer;
@@ -70,6 +70,21 @@ namespace ZenlaDex.Pacs.Framework
 		public IEnumerator<PacsStudy> GetEnumerator()
 		{
 			return studies.GetEnumerator();
+		}
+
+		void ICollection.CopyTo(System.Array array, int index)
+		{
+			((ICollection)studies).CopyTo(array, index);
+		}
+
+		bool ICollection.IsSynchronized
+		{
+			get { return false; }
+		}
+
+		object ICollection.SyncRoot
+		{
+			get { return ((ICollection)studies).SyncRoot; }
 		}
 
 		IEnumerator IEnumerable.GetEnumerator()
