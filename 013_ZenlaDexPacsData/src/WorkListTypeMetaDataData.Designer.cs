@@ -348,7 +348,11 @@ namespace ZenlaDex.Pacs.Data {
 
             private global::System.Data.DataColumn columnOrdinal;
 
+            private global::System.Data.DataColumn columnWidth;
+
             private global::System.Data.DataColumn columnDisplayText;
+
+            private global::System.Data.DataColumn columnLastUpdated;
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public DefaultListColumnDataTable() {
@@ -409,9 +413,23 @@ namespace ZenlaDex.Pacs.Data {
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn WidthColumn {
+                get {
+                    return this.columnWidth;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public global::System.Data.DataColumn DisplayTextColumn {
                 get {
                     return this.columnDisplayText;
+                }
+            }
+
+            [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+            public global::System.Data.DataColumn LastUpdatedColumn {
+                get {
+                    return this.columnLastUpdated;
                 }
             }
 
@@ -444,17 +462,16 @@ namespace ZenlaDex.Pacs.Data {
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-            public DefaultListColumnRow AddDefaultListColumnRow(ListTypeRow parentListTypeRowByListTypeDefaultListColumn, string AttributeClass, string AttributeName, int Ordinal, string DisplayText) {
+            public DefaultListColumnRow AddDefaultListColumnRow(int ListType, string AttributeClass, string AttributeName, int Ordinal, int Width, string DisplayText, global::System.DateTime LastUpdated) {
                 DefaultListColumnRow rowDefaultListColumnRow = ((DefaultListColumnRow)(this.NewRow()));
                 object[] columnValuesArray = new object[] {
-                        null,
+                        ListType,
                         AttributeClass,
                         AttributeName,
                         Ordinal,
-                        DisplayText};
-                if ((parentListTypeRowByListTypeDefaultListColumn != null)) {
-                    columnValuesArray[0] = parentListTypeRowByListTypeDefaultListColumn[0];
-                }
+                        Width,
+                        DisplayText,
+                        LastUpdated};
                 rowDefaultListColumnRow.ItemArray = columnValuesArray;
                 this.Rows.Add(rowDefaultListColumnRow);
                 return rowDefaultListColumnRow;
@@ -478,7 +495,9 @@ namespace ZenlaDex.Pacs.Data {
                 this.columnAttributeClass = base.Columns["AttributeClass"];
                 this.columnAttributeName = base.Columns["AttributeName"];
                 this.columnOrdinal = base.Columns["Ordinal"];
+                this.columnWidth = base.Columns["Width"];
                 this.columnDisplayText = base.Columns["DisplayText"];
+                this.columnLastUpdated = base.Columns["LastUpdated"];
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -491,8 +510,12 @@ namespace ZenlaDex.Pacs.Data {
                 base.Columns.Add(this.columnAttributeName);
                 this.columnOrdinal = new global::System.Data.DataColumn("Ordinal", typeof(int), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnOrdinal);
+                this.columnWidth = new global::System.Data.DataColumn("Width", typeof(int), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnWidth);
                 this.columnDisplayText = new global::System.Data.DataColumn("DisplayText", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnDisplayText);
+                this.columnLastUpdated = new global::System.Data.DataColumn("LastUpdated", typeof(global::System.DateTime), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnLastUpdated);
                 this.columnListType.AllowDBNull = false;
             }
             

@@ -31,6 +31,30 @@ namespace ZenlaDex.Pacs.Data
         public SearchTypes SearchType { get; set; }
 
         /// <summary>
+        /// Set on a rule the user has created or changed and not yet saved; not sent.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public bool Modified { get; set; }
+
+        /// <summary>
+        /// True when the other rule holds the same rule data (identity, name, description, rule
+        /// text, colours, rank and search type); the modification time and flag are not compared.
+        /// </summary>
+        public bool DataEquals(WorklistPriorityGroupingRule other)
+        {
+            return other != null
+                && this.RuleRef == other.RuleRef
+                && this.RuleUid == other.RuleUid
+                && this.Name == other.Name
+                && this.Description == other.Description
+                && this.RuleText == other.RuleText
+                && this.BackColor == other.BackColor
+                && this.ForeColor == other.ForeColor
+                && this.Rank == other.Rank
+                && this.SearchType == other.SearchType;
+        }
+
+        /// <summary>
         /// A shallow copy; every member is a value or an immutable string.
         /// </summary>
         public object Clone()

@@ -65,6 +65,13 @@ namespace ZenlaDex.Pacs.Web.Services.Proxy
             return ((bool)(results[0]));
         }
         
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.quatenex.com/hc/UpdateDefaultColumns", RequestNamespace="http://www.quatenex.com/hc", ResponseNamespace="http://www.quatenex.com/hc", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        public ZenlaDex.Pacs.Data.WorkListTypeMetaDataData UpdateDefaultColumns(ZenlaDex.Pacs.Data.WorkListTypeMetaDataData data) {
+            object[] results = this.Invoke("UpdateDefaultColumns", new object[] {
+                        data});
+            return ((ZenlaDex.Pacs.Data.WorkListTypeMetaDataData)(results[0]));
+        }
+        
         public System.IAsyncResult BeginUpdateWorkListMetaData(ZenlaDex.Pacs.Data.WorkListMetaDataData data, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("UpdateWorkListMetaData", new object[] {
                         data}, callback, asyncState);

@@ -544,7 +544,7 @@ namespace ZenlaDex.ConfigArea
 			GenericDialog.GenericDialogResult result =GenericDialog.Show(this, 
 				LR.GetString("LR_DELETE_THIS_PRINTER_QUESTION"), 
 				LR.GetString("LR_DELETE"),
-				GenericDialog.GenericDialogButtons.Yes | GenericDialog.GenericDialogButtons.No,
+				GenericDialog.GenericDialogButtons.YesNo,
 				MessageBoxIcon.Question);
 
 			// Only an explicit No cancels. Any other dialog result goes on to remove the printer.

@@ -175,5 +175,18 @@ namespace ZenlaDex.Pacs.ImageDisplay
         }
 
         #endregion
+
+        #region Memory
+
+        /// <summary>
+        /// The engine's MAX_MEM_PROCESS_MB: the most memory (MB) the display may take. The stand-in has no
+        /// engine setting to read it from and answers -1 (not readable), so callers use their own default.
+        /// </summary>
+        public static double GetMaxSafeMemory()
+        {
+            return -1;
+        }
+
+        #endregion
     }
 }

@@ -225,15 +225,16 @@ namespace ZenlaDex.Framework
 		}
 
 		/// <summary>
-		/// An age in the unit (D days, W weeks, M months, Y years) in days.
+		/// An age in the unit (hours, days, weeks, months, years) in days.
 		/// </summary>
-		public static int ConvertAgeToDays(string unit, int value)
+		public static int ConvertAgeToDays(DateUnit unit, int value)
 		{
-			switch ((unit ?? string.Empty).Trim().ToUpperInvariant())
+			switch (unit)
 			{
-				case "W": return value * 7;
-				case "M": return value * 30;
-				case "Y": return value * 365;
+				case DateUnit.Hours: return value / 24;
+				case DateUnit.Weeks: return value * 7;
+				case DateUnit.Months: return value * 30;
+				case DateUnit.Years: return value * 365;
 				default: return value;
 			}
 		}
