@@ -84,7 +84,7 @@ namespace ZenlaDex.CycleControl
  
 			// Columns are stored on WorkListDefinition before base.Initialize runs, so the
 			// definition and the grid start from the same list instance.
-			bool initialized = base.Initialize(columnsList);
+			bool initialized = base.Initialize();
 
 			// ActiveSort is turned off after base.Initialize, so whatever the base sets is
 			// overridden; the sort shown comes from SyncGrids instead.
@@ -190,7 +190,7 @@ namespace ZenlaDex.CycleControl
                 // With no live cycle grid, grouping rules are built from the stored metadata and
                 // the grouping state comes from user preferences.
                 WorkListMetaData currentMetaData = ApplicationConfiguration.Current.PersonalCycleListMetaData;
-                List<WorklistPriorityGroupingRule> generatedPriorityGroupingRules = PriorityGroupingRulesModel.BuildRules(false, currentMetaData);
+                List<WorklistPriorityGroupingRule> generatedPriorityGroupingRules = PriorityGroupingRulesModel.Instance.BuildRules(false, currentMetaData);
                 WorkListContentView.PriorityGroupingRules = generatedPriorityGroupingRules;
                 PriorityGroupingState state = new PriorityGroupingState();
                 GroupingStatePreference.GetGroupingUserPreferences(ref state);

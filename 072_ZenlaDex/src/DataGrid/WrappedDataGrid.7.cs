@@ -222,7 +222,7 @@ namespace ZenlaDex.DataGrid
             {
                 // Ok to cast, non-default worklist rows have PacsStudy objects as user-data
                 var selectedPacsStudies = Rows.Selected.Cast<Row>().Select(row => (PacsStudy)row.UserData).ToList();
-                var assignDialog = new AssignDialog(ContactListLocation.Align, selectedPacsStudies, eventAggregator);
+                var assignDialog = new AssignDialog(ContactListLocation.ListArea, selectedPacsStudies, eventAggregator);
                 assignDialog.ShowDialog(TopLevelControl);
                 return;
             }

@@ -53,7 +53,7 @@ namespace ZenlaDex.Keywords
                 IdType identifier = new IdType();
                 identifier.IdText = studyUid;
 				// Only keywords are requested. The result replaces any earlier StudyInfoObj.
-				studyInfoObj = impaxService.GetStudyPartially(identifier, new StudyProperty [] { StudyProperty.KEYWORDS });
+				studyInfoObj = impaxService.GetStudyPartially(identifier, new StudyProperty [] { StudyProperty.Keywords });
                 // A missing study or missing keywords give an empty list.
                 if(studyInfoObj != null && studyInfoObj.Keywords != null)
                 {

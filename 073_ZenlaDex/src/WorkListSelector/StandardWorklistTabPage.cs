@@ -246,7 +246,7 @@ namespace ZenlaDex.WorkListSelector
                     if (md.WorkListType == WorkListTypes.ImpaxSticky)
                     {
                         // cycle list
-                        UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "ShowCycleList", currentValue ? "false" : "true", persist: false);
+                        UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "ShowCycleList", currentValue ? "false" : "true", false);
                     }
                     else
                     {
@@ -348,13 +348,13 @@ namespace ZenlaDex.WorkListSelector
 
         protected virtual void SetColumnSize(int width)
         {
-            UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "WorkListLibraryDialogColumnWidthStandard", width.ToString(CultureInfo.InvariantCulture), persist: false);
+            UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "WorkListLibraryDialogColumnWidthStandard", width.ToString(CultureInfo.InvariantCulture), false);
         }
 
         protected virtual void SetColumnSorting(int sortOrder, int column)
         {
-            UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "WorkListLibraryDialogSortOrderStandard", sortOrder.ToString(CultureInfo.InvariantCulture), persist: false);
-            UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "WorkListLibraryDialogSortColumnStandard", column.ToString(CultureInfo.InvariantCulture), persist: false);
+            UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "WorkListLibraryDialogSortOrderStandard", sortOrder.ToString(CultureInfo.InvariantCulture), false);
+            UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "WorkListLibraryDialogSortColumnStandard", column.ToString(CultureInfo.InvariantCulture), false);
         }
 
         #endregion
@@ -1299,7 +1299,7 @@ namespace ZenlaDex.WorkListSelector
         {
             // Only the tree width is saved with persist set to true. The column and sort settings
             // are held with persist set to false.
-            UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "StandardWorklistTreeWidth", filterTree.Width.ToString(CultureInfo.InvariantCulture), persist: true);
+            UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "StandardWorklistTreeWidth", filterTree.Width.ToString(CultureInfo.InvariantCulture), true);
         }
 
         internal enum TabTypes

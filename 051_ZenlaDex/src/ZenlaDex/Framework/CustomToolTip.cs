@@ -78,6 +78,19 @@ namespace ZenlaDex.Framework
 			SetBalloonText(control, text);
 		}
 
+		/// <summary>
+		/// Sets the text of the control; when the text is for a new place on the control (for
+		/// example another grid cell) the tip shown so far is taken down first, so the new one pops up.
+		/// </summary>
+		public void SetBalloonText(Control control, string text, bool newPlace)
+		{
+			if (newPlace)
+			{
+				toolTip.Hide(control);
+			}
+			SetBalloonText(control, text);
+		}
+
 		public string GetBalloonText(Control control)
 		{
 			return toolTip.GetToolTip(control);

@@ -254,7 +254,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
         private void SetSortColumns()
         {
-            SortColumns sortColumns = new SortColumns(null, WorkListTypes.PersonalCycle);
+            SortColumns sortColumns = new SortColumns((string)null, WorkListTypes.PersonalCycle);
             C1.Win.C1FlexGrid.SortFlags sortFlags = C1.Win.C1FlexGrid.SortFlags.Descending;
             // The stored preference overrides the default descending order by study date.
             object o = GuiUtilities.DisplayPreferenceImpaxDisplayGeneral("study_order");
