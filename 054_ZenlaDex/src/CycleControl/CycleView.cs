@@ -1717,7 +1717,7 @@ namespace ZenlaDex.CycleControl
             // and goes ahead, the same meaning DoShow has in ShowEndSessionDialog.
             if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.notPresent)
             {
-                IEmbeddedReportingController staticController = ControllerRegistry.Instance.TypedOrOnlineController;
+                TypedOrOnlineController staticController = ControllerRegistry.Instance.TypedOrOnlineController;
                 if (staticController != null)
                 {
                     if (CycleToDifferentPatient(patient))

@@ -102,7 +102,7 @@ namespace ZenlaDex.Framework
 		/// A greyed, partly transparent copy of the image for a disabled button (transparency 0
 		/// to 1, 1 fully transparent).
 		/// </summary>
-		public static Image GetDisabledImage(Image image, float transparency)
+		public static Bitmap GetDisabledImage(Image image, float transparency)
 		{
 			if (image == null)
 				return null;
