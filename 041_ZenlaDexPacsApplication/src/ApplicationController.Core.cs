@@ -208,6 +208,14 @@ namespace ZenlaDex.Pacs.Application
             return false;
         }
 
+        /// <summary>
+        /// Loads the user's personal cycle list again (created when missing).
+        /// </summary>
+        public void HandleEvent(ReloadPersonalCycleWorkListEvent e)
+        {
+            LoadPersonalCycleWorklistMetaData();
+        }
+
         #region Setup of the areas
 
         /// <summary>

@@ -6,7 +6,7 @@ using ZenlaDex.ConfigArea;
 using ZenlaDex.ContextServer;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
-using ZenlaDex.Framework.Utilities;
+
 using ZenlaDex.ImpaxClientJobMonitor;
 using ZenlaDex.MessengerUI;
 using ZenlaDex.Pacs.Data.UserData;

@@ -8,6 +8,7 @@ using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using log4net;
 using System.Linq;
+using ZenlaDex.Extensions;
 #endregion
 namespace ZenlaDex.Pacs.Application
 {
