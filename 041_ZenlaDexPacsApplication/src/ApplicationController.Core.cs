@@ -1,16 +1,28 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Threading;
 using System.Windows.Forms;
 
+using ZenlaDex.ConfigArea;
 using ZenlaDex.ContextServer;
+using ZenlaDex.LanguageResources;
+using ZenlaDex.CreateWorklists;
+using ZenlaDex.CycleControl;
 using ZenlaDex.Framework;
+using ZenlaDex.Framework.Services;
+using ZenlaDex.ImpaxClientJobMonitor;
+using ZenlaDex.LANRATIX.TeachingFile;
+using ZenlaDex.ListArea;
+using ZenlaDex.Messaging.PacsClient;
 using ZenlaDex.MessengerUI;
 using ZenlaDex.Pacs.Application.DictationControllers;
 using ZenlaDex.Pacs.ClientMessaging;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
+using ZenlaDex.Scripting;
 using ZenlaDex.TeachingFile;
+using ZenlaDex.WorkListSelector;
 using ZenlaDex.TextArea;
 using ZenlaDex.User.Security.Data;
 
@@ -34,6 +46,36 @@ namespace ZenlaDex.Pacs.Application
         private StaticDataCache staticDataCache;
         private ExceptionLogger logger;
         private RestartDialog restartDialog;
+
+        private ApplicationModel applicationModel;
+        private WorkListModel mainWorkListModel;
+        private WorkListContainerController workListContainerController;
+        private WorkListContentSelectorController workListContentSelectorController;
+        private ConfigAreaController configAreaController;
+        private DisplayController displayController;
+        private ActiveWorklistController activeWorklistController;
+        private JobMonitorController jobMonitorController;
+        private JobMonitorView jobMonitorView;
+        private ZenlaDex.ExportDlg.ExportDlg exportDialog;
+        private ScriptController scriptController;
+        private LANRATIXTeachingFileController lanratixTeachingFileController;
+
+        /// <summary>
+        /// The window of the image display when it is shown apart from the main window
+        /// (more than one monitor, or another screen than the list's).
+        /// </summary>
+        private DisplayWindow ImageDisplayWindow;
+
+        /// <summary>
+        /// The login progress window; it runs on a thread of its own (StartLaunchProgressView).
+        /// </summary>
+        private static LaunchProgressView LaunchProgressView;
+
+        /// <summary>
+        /// Raised when the user starts or ends impersonating another user; the list and text
+        /// areas rebuild for the new identity.
+        /// </summary>
+        private event ImpersonationEvent impersonationEvent;
 
         private ArrayList allowedModalities;
         private object openModalWindow;
@@ -169,6 +211,7 @@ namespace ZenlaDex.Pacs.Application
 
             if (!LicenseManager.IsCurrentLicenseValid())
             {
+                StopLaunchProgressView();
                 return false;
             }
 
@@ -178,7 +221,16 @@ namespace ZenlaDex.Pacs.Application
                 applicationView.Show();
             }
 
-            AsyncDataLoaded(fillWorkLists);
+            try
+            {
+                AsyncDataLoaded(fillWorkLists);
+            }
+            finally
+            {
+                // The progress view shows the loading steps of AsyncDataLoaded; it closes when they end.
+                applicationView.Cursor = Cursors.Default;
+                StopLaunchProgressView();
+            }
             return true;
         }
 
@@ -204,8 +256,37 @@ namespace ZenlaDex.Pacs.Application
         /// </summary>
         public bool AddToDisplayList(WorkListContents workListContents, bool clearExistingDisplayList)
         {
-            // The image area (054, DisplayController.AddToDisplayListWith*) joins here.
-            return false;
+            if (displayController == null)
+            {
+                return false;
+            }
+
+            InitializeDisplayController();
+            if (clearExistingDisplayList)
+            {
+                displayController.ClearDisplay();
+            }
+
+            bool added = false;
+            foreach (DictionaryEntry entry in workListContents.PatientID)
+            {
+                foreach (string accessionNumber in (ArrayList)entry.Value)
+                {
+                    added |= displayController.AddToDisplayListWithPidAcn((string)entry.Key, accessionNumber, StudyOpenActions.DoNotOverride);
+                }
+            }
+            foreach (DictionaryEntry entry in workListContents.GlobalPatientID)
+            {
+                foreach (string accessionNumber in (ArrayList)entry.Value)
+                {
+                    added |= displayController.AddToDisplayListWithGlobalPidAcn((string)entry.Key, accessionNumber, StudyOpenActions.DoNotOverride);
+                }
+            }
+            if (workListContents.StudyUID.Count > 0)
+            {
+                added |= displayController.AddToDisplayListWithStudyUids(workListContents.StudyUID, StudyOpenActions.DoNotOverride);
+            }
+            return added;
         }
 
         /// <summary>
@@ -227,19 +308,91 @@ namespace ZenlaDex.Pacs.Application
             GuiColors.Instance(new ThemeSerializer().LoadNamedTheme(ApplicationConfiguration.Current.Theme));
         }
 
+        /// <summary>
+        /// Builds the list area: the work list model of the logged-in (or impersonated) user and
+        /// the container of its work lists. Called again when impersonation starts or ends.
+        /// </summary>
         private void SetupListArea()
         {
-            // The list area (058/072/073, WorkListContainerController) joins here.
+            if (workListContainerController != null)
+            {
+                workListContainerController.ShutDown();
+                workListContainerController = null;
+            }
+
+            mainWorkListModel = new WorkListModel(ApplicationConfiguration.Current, EventAggregator);
+            workListContainerController = new WorkListContainerController(EventAggregator, mainWorkListModel);
+            workListContainerController.Parent = this;
+            workListContainerController.ApplicationEvent += OnApplicationEventOccured;
+            if (!workListContainerController.Initialize())
+            {
+                log.Error("SetupListArea: the list area did not initialize");
+            }
+
+            LoadPersonalCycleWorklistMetaData();
         }
 
+        /// <summary>
+        /// Builds the config area in the main window's config area panel.
+        /// </summary>
         private void SetupConfigArea()
         {
-            // The config area (049, ConfigAreaController) joins here.
+            configAreaController = new ConfigAreaController(EventAggregator);
+            configAreaController.Parent = this;
+            configAreaController.ComponentContainer = applicationView.ConfigAreaPanel;
+            configAreaController.ApplicationEvent += OnApplicationEventOccured;
+            if (!configAreaController.Initialize())
+            {
+                log.Error("SetupConfigArea: the config area did not initialize");
+            }
         }
 
+        /// <summary>
+        /// Builds the image area with its cycle control. It shows in the main window's display
+        /// panel, in the container a host gave, or in a display window of its own. The display
+        /// controller initializes on first use (InitializeDisplayController).
+        /// </summary>
         private void SetupDisplayArea()
         {
-            // The image area (054, DisplayController) joins here.
+            Control container;
+            if (showDisplayInPanel)
+            {
+                container = applicationView.DisplayAreaPanel;
+            }
+            else if (DisplayContainer != null)
+            {
+                container = DisplayContainer;
+            }
+            else
+            {
+                ImageDisplayWindow = new DisplayWindow();
+                ImageDisplayWindow.PositionWindow(ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen,
+                    ApplicationConfiguration.Current.GuiSetup.NumberOfMonitorsForImageDisplay, true);
+                displayActivateHandler = new EventHandler(displayWindow_Activated);
+                displayDeactivateHandler = new EventHandler(displayWindow_Deactivated);
+                ImageDisplayWindow.Activated += displayActivateHandler;
+                ImageDisplayWindow.Deactivate += displayDeactivateHandler;
+                container = ImageDisplayWindow;
+            }
+
+            CycleController cycleController = new CycleController(EventAggregator,
+                new CycleModel(ApplicationConfiguration.Current, StudyRetrieveManager.Instance), new CycleView());
+            displayController = new DisplayController(EventAggregator, new DisplayModel(), new DisplayView(), cycleController,
+                ApplicationConfiguration.Current, LoginSessionStore.Instance, new StudyOpsService());
+            displayController.Parent = this;
+            displayController.ComponentContainer = container;
+            displayController.ApplicationEvent += OnApplicationEventOccured;
+        }
+
+        /// <summary>
+        /// Initializes the display controller on its first use.
+        /// </summary>
+        private void InitializeDisplayController()
+        {
+            if (displayController != null && !displayController.IsInitialized && !displayController.Initialize())
+            {
+                log.Error("InitializeDisplayController: the image area did not initialize");
+            }
         }
 
         private TextAreaController textAreaController;
@@ -297,9 +450,219 @@ namespace ZenlaDex.Pacs.Application
             }
         }
 
+        /// <summary>
+        /// Creates the script controller that runs the scripts of RunScript.
+        /// </summary>
         private void SetupScripting()
         {
-            // The script controller (a class in no part yet) joins here.
+            if (scriptController == null)
+            {
+                scriptController = new ScriptController();
+                scriptController.Parent = this;
+            }
+        }
+
+        /// <summary>
+        /// The script implementors of the areas are handed to the script controller when a script
+        /// runs (RunScript); no area holds them in between.
+        /// </summary>
+        private void SetScriptingImplementors()
+        {
+            if (scriptController == null)
+            {
+                return;
+            }
+
+            if (workListContainerController != null)
+            {
+                scriptController.AddScriptInterface("ScriptListArea", workListContainerController.ScriptImplementor);
+            }
+            if (displayController != null)
+            {
+                scriptController.AddScriptInterface("ScriptDisplay", displayController);
+            }
+            if (dictationController != null)
+            {
+                scriptController.AddScriptInterface("ScriptDictation", dictationController.ScriptImplementor);
+            }
+            scriptController.AddScriptInterface("ScriptApplication", this);
+        }
+
+        /// <summary>
+        /// Sets up the messaging client (server messages about images, retrievals, study status,
+        /// claims, priorities and instant messages) on the main window's thread.
+        /// </summary>
+        private void SetupMessaging()
+        {
+            LoginSession session = LoginSessionManager.GetDefaultSession();
+            PacsMessageReceiver receiver = new PacsMessageReceiver(ApplicationConfiguration.GetServiceUri("MessagingService"),
+                session.AuthenticationTicket, Environment.MachineName, MessagingStatus.Available);
+            msgController = new MessagingController(applicationView, receiver);
+            msgController.ApplicationEvent += new ApplicationEventHandler(OnApplicationEventOccured);
+            msgController.NewImageArrivedEvent += new MessagingController.NewImageArrivedEventHandler(OnNewImageArrived);
+            msgController.StudyRetrievedMessage += new StudyRetrievedFromArchiveMessageHandler(OnStudyRetrievedMessageReceived);
+            msgController.StudyPreparedMessage += new ImagesAvailableForWebMessageHandler(OnStudyPreparedMessageReceived);
+            msgController.StudyStatusChangedEvent += new MessagingController.StudyStatusChangedEventHandler(OnStudyStatusChangedMessageReceived);
+            msgController.OnClaimOrUnclaimMessage += new StudyBulkUpdateMessageHandler(OnClaimOrUnclaimMessageReceived);
+            msgController.OnPriorityChangedMessage += new StudyPriorityChangedMessageHandler(OnPriorityChangedMessageReceived);
+            msgController.OnTextMessageReceived += new SimpleTextMessageHandler(msgController_OnTextMessageReceived);
+            msgController.OnSharePatientMessageReceived += new SharePatientTextMessageHandler(msgController_OnSharePatientMessageReceived);
+            msgController.OnSharePatientDeclinedMessageReceived += new SharePatientDeclinedMessageHandler(msgController_OnSharePatientDeclinedMessageReceived);
+            msgController.OnInstantMessagingUserUpdateMessageReceived += new InstantMessagingUserUpdateMessageHandler(msgController_OnInstantMessagingUserUpdateMessageReceived);
+            if (!msgController.Initialize())
+            {
+                log.Error("SetupMessaging: the messaging controller did not initialize");
+            }
+        }
+
+        private void msgController_OnTextMessageReceived(SimpleTextMessage msg)
+        {
+            if (sharingController != null)
+            {
+                sharingController.OnSharingMessageReceived(new SendMessageEventArgs(msg.Sender, msg.Message));
+            }
+        }
+
+        private void msgController_OnSharePatientMessageReceived(SharePatientTextMessage msg)
+        {
+            if (sharingController != null)
+            {
+                PacsStudy study = PacsStudyCache.GetInstance().GetStudy(msg.GlobalStudyId);
+                sharingController.OnSharePatientMessageReceived(new SharePatientEventArgs(study, msg.GlobalFolderId, msg.Sender, msg.Message));
+            }
+        }
+
+        private void msgController_OnSharePatientDeclinedMessageReceived(SharePatientDeclinedMessage msg)
+        {
+            if (sharingController != null)
+            {
+                sharingController.OnSharePatientDeclinedMessageReceived(msg);
+            }
+        }
+
+        private void msgController_OnInstantMessagingUserUpdateMessageReceived(InstantMessagingUserUpdateMessage msg)
+        {
+            if (sharingController != null)
+            {
+                sharingController.OnInstantMessagingUserUpdate(msg);
+            }
+        }
+
+        /// <summary>
+        /// The user changed his instant messaging status in the main window.
+        /// </summary>
+        private void applicationView_OnChangeState(object sender, MessengerStateChangedArgs args)
+        {
+            if (sharingController != null)
+            {
+                sharingController.ChangeState(args.State);
+            }
+        }
+
+        /// <summary>
+        /// The main window closed (logout, licence or role switch): the areas and the messaging
+        /// client end with it; the run state decides what comes next.
+        /// </summary>
+        private void applicationView_Closed(object sender, EventArgs e)
+        {
+            StopLaunchProgressView();
+            ShutDownMessaging();
+            ShutDownControllers();
+        }
+
+        /// <summary>
+        /// Starts, on a background thread, the services the main window does not wait for: the
+        /// job monitor's first refresh and the messaging client (on the window's thread).
+        /// </summary>
+        private void SetupNonEssentialServicesInBackgroundThread()
+        {
+            ThreadPool.QueueUserWorkItem(delegate
+            {
+                try
+                {
+                    StudyRetrieveManagerStartingRetrieveJobEvent();
+                    StudyRetrieveManagerRefreshJobMonitor();
+                }
+                catch (Exception e)
+                {
+                    ExceptionLogger.LogException(e, "SetupNonEssentialServicesInBackgroundThread: could not start the non-essential services", true);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Marks the studies of the patient in view (and the viewable ones) in the work lists.
+        /// </summary>
+        private void UpdateListAreaMarkers(PatientStudyList currentPatientStudyList)
+        {
+            Publish(new ClearAllItemsViewStateEvent());
+            if (currentPatientStudyList == null)
+            {
+                return;
+            }
+
+            Publish(new MarkItemsViewableEvent(currentPatientStudyList.StudyList, true));
+            Publish(new MarkItemsInViewEvent(currentPatientStudyList.VisibleStudyList, true));
+        }
+
+        private bool IsRisThirdPartyAnalog
+        {
+            get { return isRisThirdPartyAnalogLoaded; }
+        }
+
+        private bool IsRisThirdPartySerial
+        {
+            get { return isRisThirdPartySerialLoaded; }
+        }
+
+        /// <summary>
+        /// The meta-data of the personal cycle list with the given list reference (null when the
+        /// server does not return it).
+        /// </summary>
+        private WorkListMetaData GetPersonalCycleListMetaData(long listRef)
+        {
+            WorkListLoader loader = new WorkListLoader(new WorklistMetaDataService(), PriorityGroupingRulesModel.Instance, LoginSessionStore.Instance);
+            List<WorkListMetaData> lists = loader.LoadWorkListDetails(new List<string> { listRef.ToString(System.Globalization.CultureInfo.InvariantCulture) });
+            return lists.Find(delegate(WorkListMetaData m) { return m.WorkListType == Clinical.Data.WorkListTypes.PersonalCycle; });
+        }
+
+        /// <summary>
+        /// Makes the loaded personal cycle list the one the list area and the cycle use.
+        /// </summary>
+        private void ApplyPersonalCycleWorklistMetadata(WorkListMetaData metaData)
+        {
+            if (metaData == null)
+            {
+                log.Error("ApplyPersonalCycleWorklistMetadata: the personal cycle list could not be loaded");
+                return;
+            }
+
+            ApplicationConfiguration.Current.PersonalCycleListMetaData = metaData;
+            if (workListContainerController != null)
+            {
+                workListContainerController.RebuildWorklists(RebuildWorklistsOption.RebuildCycleList);
+            }
+        }
+
+        /// <summary>
+        /// The personal cycle list created for a user who has none: owned by the user (or the
+        /// impersonated user), with the captions and columns of a new personal cycle list.
+        /// </summary>
+        private WorklistStruct DefaultPersonalCycleList
+        {
+            get
+            {
+                WorklistStruct list = new WorklistStruct();
+                list.ListType = Clinical.Data.WorkListTypes.PersonalCycle;
+                list.listType = Clinical.Data.WorkListTypes.PersonalCycle;
+                list.Caption = LR.GetString("LR_PERSONAL_CYCLE_LIST");
+                list.Constraint = string.Empty;
+                list.Columns = new ArrayList();
+                list.SecurityIDs.Add(LoginSessionManager.ImpersonationMode == ImpersonationModes.None
+                    ? LoginSessionManager.GetDefaultSession().LoginResult.ProfileGuid
+                    : LoginSessionManager.ImpersonationGuid);
+                return list;
+            }
         }
 
         /// <summary>
