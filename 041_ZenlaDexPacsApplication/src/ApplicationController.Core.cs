@@ -14,6 +14,7 @@ using ZenlaDex.Framework.Services;
 using ZenlaDex.ImpaxClientJobMonitor;
 using ZenlaDex.LANRATIX.TeachingFile;
 using ZenlaDex.ListArea;
+using ZenlaDex.Messaging.Common;
 using ZenlaDex.Messaging.PacsClient;
 using ZenlaDex.MessengerUI;
 using ZenlaDex.Pacs.Application.DictationControllers;
@@ -527,7 +528,7 @@ namespace ZenlaDex.Pacs.Application
         {
             if (sharingController != null)
             {
-                PacsStudy study = PacsStudyCache.GetInstance().GetStudy(msg.GlobalStudyId);
+                PacsStudy study = PacsStudyCache.GetInstance().GetPacsStudy(msg.GlobalStudyId);
                 sharingController.OnSharePatientMessageReceived(new SharePatientEventArgs(study, msg.GlobalFolderId, msg.Sender, msg.Message));
             }
         }

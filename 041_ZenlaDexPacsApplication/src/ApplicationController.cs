@@ -251,10 +251,10 @@ namespace ZenlaDex.Pacs.Application
         /// </summary>
         private static EnumeratedAttributesLoader MakeEnumeratedAttributesLoader()
         {
-            KeyObjectService keyObjectService = new KeyObjectService(LoginSessionManager.GetDefaultSession())
+            ZenlaDex.Pacs.Web.Services.Proxy.KeyObjectService keyObjectService = new ZenlaDex.Pacs.Web.Services.Proxy.KeyObjectService(LoginSessionManager.GetDefaultSession())
                                                 {Url = ApplicationConfiguration.GetServiceUri("KeyObjectWebService").ToString()};
 
-            AdminConfigService adminConfigService = new AdminConfigService
+            ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService adminConfigService = new ZenlaDex.Framework.Services.AdminConfigService
                                                     {
                                                         Url =
                                                             ApplicationConfiguration.GetServiceUri(

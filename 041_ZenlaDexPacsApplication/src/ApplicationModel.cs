@@ -1374,7 +1374,7 @@ namespace ZenlaDex.Pacs.Application
             Uri serviceUri = ApplicationConfiguration.GetServiceUri("AdminConfigService");
             log.Debug("GetSiteInformation: attempting to Site Information with service: " + serviceUri);
             
-            AdminConfigService agent = new AdminConfigService(LoginSessionManager.GetDefaultSession());
+            ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService agent = new ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService(LoginSessionManager.GetDefaultSession());
 
             agent.Url = serviceUri.ToString();
 
@@ -1435,7 +1435,7 @@ namespace ZenlaDex.Pacs.Application
 
             try
             {
-                AdminConfigService agent = new AdminConfigService(LoginSessionManager.GetDefaultSession());
+                ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService agent = new ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService(LoginSessionManager.GetDefaultSession());
                 agent.Url = ApplicationConfiguration.GetServiceUri("AdminConfigService").ToString();
                 log.Debug("QueryWebServiceForAvailableColumns: loading list of available attributes");
                 availableColumns = agent.GetAllAvailableColumns();
@@ -2137,7 +2137,7 @@ namespace ZenlaDex.Pacs.Application
                 return null;
             }
 
-            Patient patient = new Patient() { Id = new IdType() { IdText = patientId } };
+            ZenlaDex.Clinical.Data.Patient patient = new ZenlaDex.Clinical.Data.Patient() { Id = new IdType() { IdText = patientId } };
 
             try
             {

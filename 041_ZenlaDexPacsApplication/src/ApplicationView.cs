@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using ZenlaDex.ImpaxClientJobMonitor;
 
 using ZenlaDex.Framework;
 using ZenlaDex.LanguageResources;
@@ -90,6 +91,7 @@ namespace ZenlaDex.Pacs.Application
 
         private WhatHasFocusEnum whatHasFocus = WhatHasFocusEnum.Startup;
         private string barcodeBuffer;
+        private JobMonitorView jobMonitorView;
         private string loggedInUserName = "";
         private string loggedInUserRole = "";
         private string impersonationUserName = "";
@@ -109,8 +111,8 @@ namespace ZenlaDex.Pacs.Application
         public bool IncludeConfigArea { get; set; }
         public bool RoleSwitchingEnabled { get; set; }
         public bool ShowDisplayInPanel { get; set; }
-        public string BarcodePrefix { get; set; }
-        public string BarcodePostfix { get; set; }
+        public char BarcodePrefix { get; set; }
+        public char BarcodePostfix { get; set; }
         public string BarcodeAttributeName { get; set; }
         public int CycleControlHeight { get; set; }
         public bool DisplayAreaPrepared { get; private set; }
@@ -160,6 +162,25 @@ namespace ZenlaDex.Pacs.Application
         }
 
         public Panel ListAreaPanel { get { return listAreaPanel; } }
+
+        /// <summary>
+        /// The job monitor's view, docked at the foot of the window above the status bar.
+        /// </summary>
+        public JobMonitorView JobMonitorView
+        {
+            get { return jobMonitorView; }
+            set
+            {
+                if (jobMonitorView != null)
+                    Controls.Remove(jobMonitorView);
+                jobMonitorView = value;
+                if (jobMonitorView != null)
+                {
+                    jobMonitorView.Dock = DockStyle.Bottom;
+                    Controls.Add(jobMonitorView);
+                }
+            }
+        }
         public Panel TextAreaPanel { get { return textAreaPanel; } }
         public Panel ConfigAreaPanel { get { return configAreaPanel; } }
         public Panel DisplayAreaPanel { get { return displayAreaPanel; } }
@@ -401,10 +422,10 @@ namespace ZenlaDex.Pacs.Application
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
             base.OnKeyPress(e);
-            if (string.IsNullOrEmpty(BarcodePrefix) || string.IsNullOrEmpty(BarcodePostfix))
+            if (BarcodePrefix == '\0' || BarcodePostfix == '\0')
                 return;
 
-            string key = e.KeyChar.ToString();
+            char key = e.KeyChar;
             if (barcodeBuffer == null)
             {
                 if (key == BarcodePrefix)

@@ -154,7 +154,7 @@ namespace ZenlaDex.Pacs.Application
         else
           ContextServerActions.log.Error((object) ("StartDictation: couldn't find study with uid: " + uid));
       }
-      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs((IList<PacsStudy>) pacsStudyList));
+      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs(pacsStudyList));
     }
 
     public void CompleteDictation(string actionParam2)
@@ -189,7 +189,7 @@ namespace ZenlaDex.Pacs.Application
           }
         }
       }
-      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs((IList<PacsStudy>) pacsStudyList));
+      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs(pacsStudyList));
     }
 
     public void SCompleteDictation(string studyUid, string accessionNumber)
@@ -242,7 +242,7 @@ namespace ZenlaDex.Pacs.Application
       }
       if (pacsStudyList1.Count <= 0)
         return;
-      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs((IList<PacsStudy>) pacsStudyList1));
+      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs(pacsStudyList1));
     }
 
     public void UpdateStudyStatus(string studyUid, string accessionNumber, string status)
@@ -287,7 +287,7 @@ namespace ZenlaDex.Pacs.Application
             break;
         }
         if (message == "0")
-          this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, studies, element.Status));
+          this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, studies.ToList(), element.Status));
       }
       catch (System.Exception ex)
       {
@@ -575,7 +575,7 @@ namespace ZenlaDex.Pacs.Application
         }
         if (!pacsStudyList.Any<PacsStudy>())
           return;
-        this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, (IList<PacsStudy>) pacsStudyList, PacsStudyStatus.New));
+        this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, pacsStudyList, PacsStudyStatus.New));
       }
     }
 

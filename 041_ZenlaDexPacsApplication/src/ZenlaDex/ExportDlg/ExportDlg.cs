@@ -360,7 +360,7 @@ namespace ZenlaDex.ExportDlg
             // caller asked for Print.
             if ( ( printableStudies.Length > 0 ) && ( ( int )ExportViewType.Print & ( int )exportViewsToCreate ) == ( int )ExportViewType.Print )
             {
-               PrintDlgController printDlgController = new PrintDlgController( printerServiceUrl, printableStudies, source, this );
+               PrintDlgController printDlgController = new PrintDlgController( printerServiceUrl, printableStudies, ( PrintDlgController.ClientSource )source, this );
                PrintDlgView printDlgView = printDlgController.View;
                printDlgView.OnDataLoaded += new PrintDlgView.OnDataLoadedEventHandler( printDlgView_OnDataLoaded );
                printDlgController.RemoveScoutImageFromDocumentEvent += new PrintDlgController.RemoveScoutImageFromDocument( printDlgController_OnRemoveScoutImageFromDocument );
@@ -487,7 +487,7 @@ namespace ZenlaDex.ExportDlg
          {
             if ( this.loginSessionStore.IsAuthorizedForStudy( "ZENLADEX.PACS_CLIENT.PRINT.ENABLE", gsid2 ) )
             {
-               PrintDlgController printDlgController = new PrintDlgController( printerServiceUrl, theSelectionXML, source, singleImageSelected, this );
+               PrintDlgController printDlgController = new PrintDlgController( printerServiceUrl, theSelectionXML, ( PrintDlgController.ClientSource )source, singleImageSelected, this );
                printDlgController.RemoveScoutImageFromDocumentEvent += new PrintDlgController.RemoveScoutImageFromDocument( printDlgController_OnRemoveScoutImageFromDocument );
                PrintDlgView printDlgView = printDlgController.View;
 
