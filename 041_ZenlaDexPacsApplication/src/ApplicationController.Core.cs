@@ -677,9 +677,10 @@ namespace ZenlaDex.Pacs.Application
                     isRisThirdPartySerialLoaded = true;
                     dictationController = new LanierSerialDictationController(EventAggregator);
                     break;
+                case TextAreaGuiConfiguration.TaReportingFacilities.Talk:
                 case TextAreaGuiConfiguration.TaReportingFacilities.ThirdPartyVA:
-                    // The Talk dictation controller (it reads the ApplicationModel) joins here.
-                    return false;
+                    dictationController = new TalkDictationController(EventAggregator, applicationModel);
+                    break;
                 default:
                     isRisThirdPartyAnalogLoaded = true;
                     dictationController = new ClassicDictationController(EventAggregator);
