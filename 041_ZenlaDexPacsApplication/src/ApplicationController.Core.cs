@@ -177,6 +177,12 @@ namespace ZenlaDex.Pacs.Application
             if (contextServerController == null)
             {
                 contextServerController = new ContextServerController();
+                if (!contextServerController.Initialize())
+                {
+                    log.Error("Initialize: the context server bridge did not initialize");
+                    return false;
+                }
+                contextServerController.contextServerEvent += new ContextServerController.ContextServerEvent(contextServerController_contextServerEvent);
             }
 
             return true;
@@ -225,6 +231,8 @@ namespace ZenlaDex.Pacs.Application
             try
             {
                 AsyncDataLoaded(fillWorkLists);
+                // PrepareApplication holds the context server's events back until the areas are loaded.
+                contextServerController.EnableContextServerEvents();
             }
             finally
             {
@@ -296,6 +304,10 @@ namespace ZenlaDex.Pacs.Application
         public void HandleEvent(ReloadPersonalCycleWorkListEvent e)
         {
             LoadPersonalCycleWorklistMetaData();
+            if (workListContainerController != null)
+            {
+                workListContainerController.RebuildWorklists(RebuildWorklistsOption.RebuildCycleList);
+            }
         }
 
         #region Setup of the areas
@@ -628,7 +640,8 @@ namespace ZenlaDex.Pacs.Application
         }
 
         /// <summary>
-        /// Makes the loaded personal cycle list the one the list area and the cycle use.
+        /// Makes the loaded personal cycle list the one the list area and the cycle use (from
+        /// their next fill).
         /// </summary>
         private void ApplyPersonalCycleWorklistMetadata(WorkListMetaData metaData)
         {
@@ -639,10 +652,6 @@ namespace ZenlaDex.Pacs.Application
             }
 
             ApplicationConfiguration.Current.PersonalCycleListMetaData = metaData;
-            if (workListContainerController != null)
-            {
-                workListContainerController.RebuildWorklists(RebuildWorklistsOption.RebuildCycleList);
-            }
         }
 
         /// <summary>
