@@ -507,8 +507,15 @@ namespace ZenlaDex.Pacs.Application
         /// </summary>
         private void SetupMessaging()
         {
+            Uri messagingUri = ApplicationConfiguration.GetServiceUri("MessagingService");
+            if (messagingUri == null)
+            {
+                log.Warn("SetupMessaging: the server names no messaging service; no server messages this session");
+                return;
+            }
+
             LoginSession session = LoginSessionManager.GetDefaultSession();
-            PacsMessageReceiver receiver = new PacsMessageReceiver(ApplicationConfiguration.GetServiceUri("MessagingService"),
+            PacsMessageReceiver receiver = new PacsMessageReceiver(messagingUri,
                 session.AuthenticationTicket, Environment.MachineName, MessagingStatus.Available);
             msgController = new MessagingController(applicationView, receiver);
             msgController.ApplicationEvent += new ApplicationEventHandler(OnApplicationEventOccured);
@@ -584,8 +591,8 @@ namespace ZenlaDex.Pacs.Application
         }
 
         /// <summary>
-        /// Starts, on a background thread, the services the main window does not wait for: the
-        /// job monitor's first refresh and the messaging client (on the window's thread).
+        /// Starts, from a background thread, the service the main window does not wait for: the
+        /// messaging client (set up on the window's thread; a first retrieve job starts it too).
         /// </summary>
         private void SetupNonEssentialServicesInBackgroundThread()
         {
@@ -594,7 +601,6 @@ namespace ZenlaDex.Pacs.Application
                 try
                 {
                     StudyRetrieveManagerStartingRetrieveJobEvent();
-                    StudyRetrieveManagerRefreshJobMonitor();
                 }
                 catch (Exception e)
                 {
