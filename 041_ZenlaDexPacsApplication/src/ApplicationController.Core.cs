@@ -206,9 +206,11 @@ namespace ZenlaDex.Pacs.Application
 
         /// <summary>
         /// Shows the main window and loads the areas the user may use. Returns false, with the
-        /// window closed, while no valid licence is held.
+        /// window not shown, while no valid licence is held. The full client (Main state) opens on
+        /// the list area and activates the window; the EPR states keep their (transparent) main
+        /// window in the background.
         /// </summary>
-        public bool ShowApplication(bool reLogin, bool fillWorkLists, bool startMinimized)
+        public bool ShowApplication(bool showListArea, bool fillWorkLists, bool activate)
         {
             // Without the window of PrepareApplication there is nothing to show.
             if (applicationView == null)
@@ -222,10 +224,14 @@ namespace ZenlaDex.Pacs.Application
                 return false;
             }
 
-            if (!reLogin)
+            applicationView.Show();
+            if (showListArea)
             {
-                applicationView.WindowState = startMinimized ? FormWindowState.Minimized : applicationView.WindowState;
-                applicationView.Show();
+                applicationView.ShowListArea();
+            }
+            if (activate)
+            {
+                applicationView.Activate();
             }
 
             try
