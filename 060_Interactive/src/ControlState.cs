@@ -26,5 +26,14 @@ namespace Interactive
 
         /// <summary>Dismisses the Speech Control Device</summary>
         Disabled,
+
+        /// <summary>Playback of a dictation stopped part way, to go on from there</summary>
+        Paused,
+
+        /// <summary>No dictation loaded in the recorder</summary>
+        Empty,
+
+        /// <summary>The speech engine reports an invalid state</summary>
+        Invalid,
     }
 }

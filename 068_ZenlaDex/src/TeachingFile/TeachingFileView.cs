@@ -1501,7 +1501,7 @@ namespace ZenlaDex.TeachingFile
                     this,
                     LR.LR.GetString("LR_DELETE_SELECTED_ITEMS"),
                     LR.LR.GetString("LR_TEACHING_FILES"),
-                    GenericDialog.GenericDialogButtons.OK | GenericDialog.GenericDialogButtons.Cancel,
+                    GenericDialog.GenericDialogButtons.OKCancel,
                     GenericDialog.GenericDialogButtonDefault.Button2,
                     MessageBoxIcon.Question,
                     true);

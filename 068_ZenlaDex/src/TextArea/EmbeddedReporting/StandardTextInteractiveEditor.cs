@@ -473,7 +473,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
                         }
                         else
                         {
-                            speechController.State = ControlState.Idle;
+                            speechController.State = ControlState.Stop;
                         }
 
                         // A state machine that is waiting for speech to stop is told the engine is

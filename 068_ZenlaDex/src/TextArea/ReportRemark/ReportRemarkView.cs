@@ -226,7 +226,7 @@ namespace ZenlaDex.TextArea.ReportRemark
             // read-only or empty box closes straight away through Ok.
             if(! newRemarkBox.ReadOnly && ! Utilities.IsStringNullOrEmpty(newRemarkBox.Text))
             {
-                const GenericDialog.GenericDialogButtons buttons = GenericDialog.GenericDialogButtons.Yes | GenericDialog.GenericDialogButtons.No; 
+                const GenericDialog.GenericDialogButtons buttons = GenericDialog.GenericDialogButtons.YesNo; 
                 string text = LR.GetString("LR_CLOSE_REMARK_POPUP_CONFIRMATION");
                 GenericDialog.GenericDialogResult result = GenericDialog.Show(this, text, LR.GetString("LR_WARNING"), buttons, true); 
                 // Yes closes through Ok; any other answer from the dialog goes to the state as a

@@ -278,7 +278,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.BackgroundReporting
             //
             // Quadrat shows its own popup - so alway skip this one
             //
-            if (TaskData.Instance.QuadratRisIsPresent == TaskData.QuadratRisIsPresentCheck.Result.False)
+            if (TaskData.Instance.QuadratRisIsPresent == TaskData.PresenceValues.notPresent)
             {
                 bool differentPatient = false;
 

@@ -26,6 +26,15 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         public bool IsSmReportOptionsDialogOpen { get; set; }
 
         /// <summary>
+        /// Takes the recorder control of the digital or offline recorder context (null while no recorder is
+        /// registered there).
+        /// </summary>
+        internal void InitialiseDigitalOrOfflineRecorderControl()
+        {
+            DigitalOrOfflineRecorderControl = EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderContext.Instance.DigitalOrOfflineRecorderController;
+        }
+
+        /// <summary>
         /// Initialize the dialog modelData based on the user's selections
         /// </summary>
         /// <returns></returns>
@@ -207,7 +216,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             TypedOrOnlineController.RefillStudyReportInfosOnEdit();
             // The study status box stays disabled while a recording is being edited; the save and
             // cancel paths enable it again.
-            Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = false;
+            TextArea.Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = false;
 
             if (Model.Dictation != null)
             {
@@ -248,7 +257,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         public void EditDigitalOrOfflineDictationFromReport()
         {
             TypedOrOnlineController.RefillStudyReportInfosOnEdit();
-            Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = false;
+            TextArea.Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = false;
 
             // Uses the first dictation body only; this needs Model.Dictation and at least one body
             // to be there.
@@ -401,7 +410,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 {
                     Model.ClearEditStudyReportInfos();
 
-                    Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = true;
+                    TextArea.Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = true;
                     PostStudyModel.GetTaskData().ForceRefreshOfShownReportInfo();
                     return true;
                 }
@@ -517,7 +526,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                 Model.ClearEditStudyReportInfos();
 
-                Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = true;
+                TextArea.Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = true;
                 PostStudyModel.GetTaskData().ForceRefreshOfShownReportInfo();
                 return true;
             }
@@ -560,7 +569,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // so only its exams are unlocked.
                 PostStudyModel.TaskData.UnlockExamsForDictation(Model.EditReportExamKeys);
             }
-            Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = true;
+            TextArea.Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = true;
             DigitalOrOfflineRecorderControl.CancelDictation();
             ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Unchanged);
 
@@ -571,7 +580,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
         public void CancelEditDigitalOrOfflineDictation()
         {
-            Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = true;
+            TextArea.Views.ViewRegistry.Instance.StudyView.ComboStudyStatus.Enabled = true;
             DigitalOrOfflineRecorderControl.CancelDictation();
             ControllerRegistry.Instance.LockingController.UnlockDictationAndExams(
                 Model.DictationKey, Model.Dictation.RisStatus);

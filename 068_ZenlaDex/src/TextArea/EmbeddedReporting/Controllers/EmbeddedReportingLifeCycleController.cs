@@ -3,6 +3,7 @@ using System.Reflection;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.TextArea.EmbeddedReporting.Automation;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
+using ZenlaDex.TextArea.EmbeddedReporting.Models;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.ReportRemark;
 using ZenlaDex.TextArea.Views;

@@ -1,3 +1,5 @@
+using ZenlaDex.Framework;
+using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;

@@ -536,7 +536,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 _model.Dictation = reportInfo.DictationDetails;
                 // Without a report-level mode, the dictation's own mode becomes the original and
                 // the current mode.
-                if (reportInfo.DictationMode == DictationMode.NoDictation && reportInfo.DictationDetails.DictationMode != Dictation.DictationModeInvalid)
+                if (reportInfo.DictationMode == DictationMode.NoDictation && (int)reportInfo.DictationDetails.DictationMode != -1)
                 {
                     _model.OriginalDictationMode = _model.CurrentDictationMode = reportInfo.DictationDetails.DictationMode;
                 }

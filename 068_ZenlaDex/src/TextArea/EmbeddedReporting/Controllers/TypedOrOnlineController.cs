@@ -636,7 +636,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
         internal void ViewSelectedStudiesInImageArea()
         {
-            if (Model.EditingStudyUIDs.Count > 0)
+            if (Model.EditingStudyUIDs.Length > 0)
             {
                 foreach (string studyUID in Model.EditingStudyUIDs)
                 {
@@ -1359,7 +1359,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                                     return InitializeReportResult.Cancel;
                                 }
                                 ControllerRegistry.Instance.OriginalReportTabController.ShowAddendumTabPage();
-                                Model.OriginalDictationMode = Report.DictationMode.Undefined;
+                                Model.OriginalDictationMode = DictationMode.Undefined;
                             }
                             else
                             {

@@ -370,17 +370,17 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
                             IAResult.VersionInteractive = InteractiveVersion.IaNotDetermined;
                             break;
 
-                        case InteractiveVersion.SpIntEngine:
+                        case InteractiveVersion.IaSpeech61:
                             result.status = TestResultStatus.Passed;
                             result.remark = LR.GetString("LR_TEST_PASSED_INTERACTIVE_INSTALLED");
-                            IAResult.VersionInteractive = InteractiveVersion.SpIntEngine;
+                            IAResult.VersionInteractive = InteractiveVersion.IaSpeech61;
                             IAResult.VersionSpeech = speechVersion;
                             break;
 
-                        case InteractiveVersion.EileenInteractive:
+                        case InteractiveVersion.IaSpeech7:
                             result.status = TestResultStatus.Passed;
                             result.remark = LR.GetString("LR_TEST_PASSED_INTERACTIVE_INSTALLED");
-                            IAResult.VersionInteractive = InteractiveVersion.EileenInteractive;
+                            IAResult.VersionInteractive = InteractiveVersion.IaSpeech7;
                             IAResult.VersionSpeech = speechVersion;
                             break;
 
@@ -410,12 +410,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
                             result.remark = LR.GetString("LR_NO_INTERACTIVE");
                             break;
 
-                        case InteractiveVersion.SpIntEngine:
+                        case InteractiveVersion.IaSpeech61:
                             result.status = TestResultStatus.Passed;
                             result.remark = LR.GetString("LR_TEST_PASSED_INTERACTIVE_INSTALLED");
                             break;
 
-                        case InteractiveVersion.EileenInteractive:
+                        case InteractiveVersion.IaSpeech7:
                             result.status = TestResultStatus.Passed;
                             result.remark = LR.GetString("LR_TEST_PASSED_INTERACTIVE_INSTALLED");
                             break;

@@ -197,7 +197,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
                     break;
                 case SMAUDIOLib.SmXAudioState.stop:
                     Context.CurrentState = FlyweightStateFactory<StoppedState>.GetFlyweight(Context);
-                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.Idle;
+                    Context.DigitalOrOfflineRecorderController.SpeechMikeState = Interactive.ControlState.Stop;
                     break;
             }
         }
@@ -240,7 +240,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
             Context.DigitalOrOfflineRecorderView.HomeEnabled = true;
             Context.DigitalOrOfflineRecorderView.EndEnabled = true;
             Context.DigitalOrOfflineRecorderView.ToggleModeButtonEnabled = !Context.DigitalOrOfflineRecorderModel.ReadOnly;
-            Context.DigitalOrOfflineRecorderController.StatusLabelState = Interactive.ControlState.Idle;
+            Context.DigitalOrOfflineRecorderController.StatusLabelState = Interactive.ControlState.Stop;
             Context.DigitalOrOfflineRecorderView.EraseToEndCheckBoxEnabled = true;
             ManageDeletionButtons ();
         }

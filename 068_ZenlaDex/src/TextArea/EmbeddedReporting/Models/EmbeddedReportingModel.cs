@@ -464,7 +464,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Models
 			if (dictationStatus == "IN_DICT")
 			{
 				GenericDialog.Show(
-					Views.ViewRegistry.Instance.ApplicationForm,
+					TextArea.Views.ViewRegistry.Instance.ApplicationForm,
 					LanguageResources.LR.GetString("LR_WARNING_PENDING_C_T"),
 					LanguageResources.LR.GetString("LR_WARNING"),
 					GenericDialog.GenericDialogButtons.OK);
@@ -476,7 +476,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Models
 				if (dictationStatus == checkedStatus)
 				{
 					GenericDialog.Show(
-						Views.ViewRegistry.Instance.ApplicationForm,
+						TextArea.Views.ViewRegistry.Instance.ApplicationForm,
 						LanguageResources.LR.GetString("LR_WARNING_PENDING_CORR_OR_TRANS"),
 						LanguageResources.LR.GetString("LR_WARNING"),
 						GenericDialog.GenericDialogButtons.OK);

@@ -2076,7 +2076,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 
 		internal void CloseDialog()
 		{
-            Views.ViewRegistry.Instance.ApplicationForm.Activate();
+            TextArea.Views.ViewRegistry.Instance.ApplicationForm.Activate();
 
 			view.Hide();
 			// The position is read after Hide, before Close, while the form's bounds are still

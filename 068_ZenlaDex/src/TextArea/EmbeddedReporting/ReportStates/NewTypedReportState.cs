@@ -150,7 +150,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                     if (!CheckIfAbnormalFlagSetForFullValidationInMandatoryMode(abnormalFlag,
                                                                  validationMode))
                     {
-                        var result = GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_ABNORMAL_FLAG_WARNING"), LR.GetString("LR_SIGN_OFF"), GenericDialog.GenericDialogButtons.Cancel);
+                        var result = GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_ABNORMAL_FLAG_WARNING"), LR.GetString("LR_SIGN_OFF"), GenericDialog.GenericDialogButtons.OK);
                         return;
                     }
                     if (ControllerRegistry.Instance.TypedOrOnlineController.UpdateAbnormalFlagIfChanged())

@@ -17,7 +17,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 
             // Nothing happens unless the addendum tab is visible, so calling this with only the
             // original report shown leaves state and view untouched.
-            if (Views.ViewRegistry.Instance.PostStudyView.IsAddendumTabVisible()) 
+            if (TextArea.Views.ViewRegistry.Instance.PostStudyView.IsAddendumTabVisible()) 
             {
                 ReportInfo ri = TaskData.Instance.ShownReportInfo;
                 if (ri != null && ri.OriginalReportDetails != null)
@@ -74,10 +74,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                 
                 // The BRS message is cleared only when the embedded view was hidden; if it was
                 // already visible the message keeps its current visibility.
-                if (!Views.ViewRegistry.Instance.EmbeddedReportingView.Visible)
+                if (!TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.Visible)
                 {
-                    Views.ViewRegistry.Instance.EmbeddedReportingView.Visible = true;
-                    Views.ViewRegistry.Instance.PostStudyView.SentForBRSMessageVisible = false;
+                    TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.Visible = true;
+                    TextArea.Views.ViewRegistry.Instance.PostStudyView.SentForBRSMessageVisible = false;
                 }
             }
         }

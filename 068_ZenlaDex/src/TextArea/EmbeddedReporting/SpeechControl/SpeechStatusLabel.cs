@@ -37,7 +37,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 				// When active, red means recording or interactive dictation and yellow means
 				// interactive mode outside dictation mode, matching the spelling text shown for
 				// that case.
-				if (myState == ControlState.active)
+				if (myState == ControlState.Record)
 				{
 					myStatusLabel.ForeColor = ReportStates.EmbeddedReportingContext.Instance.EmbeddedReportingModel.UseInteractive ?
 						(FacadeInteractive.Instance().IsInDictationMode ? Color.Red : Color.Yellow) :
@@ -62,7 +62,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 
 			switch (state)
 			{
-				case ControlState.passive:
+				case ControlState.Play:
 					return LR.GetString("LR_PLAY");
 				case ControlState.FastForward:
 					return LR.GetString("LR_FAST_FORWARD");
@@ -70,13 +70,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 					return LR.GetString("LR_FAST_REWIND");
 				case ControlState.Disabled:
 					return LR.GetString("LR_DISABLED");
-				case ControlState.inactive:
+				case ControlState.Stop:
 					return LR.GetString("LR_STOP");
 				case ControlState.RecordStandby:
 					// Interactive mode outside dictation mode means spelling; any other case means
 					// recording.
 					return ReportStates.EmbeddedReportingContext.Instance.EmbeddedReportingModel.UseInteractive && !FacadeInteractive.Instance().IsInDictationMode ? LR.GetString("LR_SPELLING_STANDBY") : LR.GetString("LR_RECORD_STANDBY");
-				case ControlState.active:
+				case ControlState.Record:
 					return ReportStates.EmbeddedReportingContext.Instance.EmbeddedReportingModel.UseInteractive && !FacadeInteractive.Instance().IsInDictationMode ? LR.GetString("LR_SPELLING") : LR.GetString("LR_RECORD");
 				default:
 					return null;

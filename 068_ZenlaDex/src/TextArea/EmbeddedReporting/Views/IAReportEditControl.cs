@@ -1021,11 +1021,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
                         switch (currentPlayMode)
                         {
                             case PlayMode.Wind:
-                                speechController.State = ControlState.PlayWind;
+                                speechController.State = ControlState.FastForward;
                                 break;
 
                             case PlayMode.Rewind:
-                                speechController.State = ControlState.PlayRewind;
+                                speechController.State = ControlState.FastRewind;
                                 break;
 
                             case PlayMode.Play:
@@ -1050,7 +1050,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
                         }
                         else
                         {
-                            speechController.State = ControlState.Idle;
+                            speechController.State = ControlState.Stop;
                         }
 
                         // A state waiting for the engine to stop is released once the engine

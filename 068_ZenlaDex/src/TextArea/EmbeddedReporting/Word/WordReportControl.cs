@@ -58,7 +58,6 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 
 		protected int currentPatientReports = 0; // identifies patient with reports currently displayed in the control;
 
-		public delegate void OnPatientKeyMismatch();
 		public OnPatientKeyMismatch onPatientKeyMismatch;
 
 		public WordReportControl() : base()
