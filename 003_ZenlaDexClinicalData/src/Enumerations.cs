@@ -268,7 +268,12 @@ namespace ZenlaDex.Clinical.Data
 
         // Properties no member above means
         DvC = 26,
-        IsReportPartiallyValidated = 27
+        IsReportPartiallyValidated = 27,
+        Verifier = 28,
+        DCOnIsDefinedDate = 29,
+        DCOnDate = 30,
+        DCOnIsDefinedTime = 31,
+        DCOnTime = 32
     }
 
     // applicable to type - OrderInfo

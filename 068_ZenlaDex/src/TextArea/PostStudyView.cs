@@ -1256,7 +1256,7 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
                 // content of an edit report should follow the current status of the report editor
             else
             {
-                PersonInfoType[] authors = (PersonInfoType[])postStudyModel.RetrieveReportProperty(ReportInfoProperty.Author);
+                PersonInfoType[] authors = (PersonInfoType[])postStudyModel.RetrieveReportProperty(ReportInfoProperty.ReportAuthor);
                 DictationStatus status = dictation.DictationStatus;
                 DateTime dateChanged = dictation.LastChangeDate;
 
@@ -1284,8 +1284,8 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
                 string authorSingle = "";
                 string verifierSingle = "";
 
-                object reportStatus = postStudyModel.RetrieveReportProperty(ReportInfoProperty.ReportStatusCode);
-                PersonInfoType[] authors = (PersonInfoType[])postStudyModel.RetrieveReportProperty(ReportInfoProperty.Author);
+                object reportStatus = postStudyModel.RetrieveReportProperty(ReportInfoProperty.ReportStatus);
+                PersonInfoType[] authors = (PersonInfoType[])postStudyModel.RetrieveReportProperty(ReportInfoProperty.ReportAuthor);
                 PersonInfoType[] verifiers = (PersonInfoType[])postStudyModel.RetrieveReportProperty(ReportInfoProperty.Verifier);
 
                 // Without a single-byte name the author stays empty, and each case below then uses
@@ -1313,10 +1313,10 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
                     }
                 }
 
-                object approvedOnIsDefinedDate = postStudyModel.RetrieveReportProperty(ReportInfoProperty.ApprovedOnIsDefinedDate);
-                object approvedOnDate = postStudyModel.RetrieveReportProperty(ReportInfoProperty.ApprovedOnDate);
-                object approvedOnIsDefinedTime = postStudyModel.RetrieveReportProperty(ReportInfoProperty.ApprovedOnIsDefinedTime);
-                object approvedOnTime = postStudyModel.RetrieveReportProperty(ReportInfoProperty.ApprovedOnTime);
+                object approvedOnIsDefinedDate = postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationApprovedDateSpecified);
+                object approvedOnDate = postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationApprovedDate);
+                object approvedOnIsDefinedTime = postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationApprovedTimeSpecified);
+                object approvedOnTime = postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationApprovedTime);
 
                 object dcOnIsDefinedDate = postStudyModel.RetrieveReportProperty(ReportInfoProperty.DCOnIsDefinedDate);
                 object dcOnDate = postStudyModel.RetrieveReportProperty(ReportInfoProperty.DCOnDate);
@@ -1614,7 +1614,7 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
     /// </summary>
     private void OnSendOnDemand(object sender, SendOnDemandEventArgs e)
     {
-        string uid = postStudyModel.RetrieveReportProperty(ReportInfoProperty.ReportUidString) as string;
+        string uid = postStudyModel.RetrieveReportProperty(ReportInfoProperty.ReportUID) as string;
 
         if (uid == null)
         {

@@ -20,6 +20,7 @@ using log4net;
 using Crownwood.Magic.Controls;
 using Crownwood.Magic.Collections;
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
+using ZenlaDex.TextArea.EmbeddedReporting;
 using ZenlaDex.Clinical.Data;
 
 using TabControl = Crownwood.Magic.Controls.TabControl;

@@ -1030,7 +1030,7 @@ namespace ZenlaDex.TextArea
 				// text or leaves it blank.
 				if((bool) studyModel.RetrieveStudyProperty(StudyProperty.IsInTempLocation))
 				{
-					PACSStudyStatusElement studyStatus = PACSStudyStatusElement.GetElement((PacsStudyStatus) studyModel.RetrieveStudyProperty(StudyProperty.Status));
+					PACSStudyStatusElement studyStatus = PACSStudyStatusElement.GetElement((PacsStudyStatus) studyModel.RetrieveStudyProperty(StudyProperty.PacsStatus));
 
 					GlobalStudyId globalId = (GlobalStudyId) studyModel.RetrieveStudyProperty(StudyProperty.GlobalStudyId);
 					if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.TEXT_AREA.EDIT_STUDY_STATUS", globalId) && String.IsNullOrEmpty(studyModel.ShownStudyInfo.AETitle))
@@ -1181,7 +1181,7 @@ namespace ZenlaDex.TextArea
 			else
 			{
                 StudyModel studyModel = (StudyModel)Model;
-                object studyStatusObject = studyModel.RetrieveStudyProperty(StudyProperty.Status);
+                object studyStatusObject = studyModel.RetrieveStudyProperty(StudyProperty.PacsStatus);
                 
                 if (studyStatusObject == null)
                 {
@@ -1326,7 +1326,7 @@ namespace ZenlaDex.TextArea
 						// make sure the form is updated, before we call the controller...
 						Application.DoEvents();
 
-						PACSStudyStatusElement currentStatus = PACSStudyStatusElement.GetElement((PacsStudyStatus) studyModel.RetrieveStudyProperty(StudyProperty.Status));
+						PACSStudyStatusElement currentStatus = PACSStudyStatusElement.GetElement((PacsStudyStatus) studyModel.RetrieveStudyProperty(StudyProperty.PacsStatus));
 						// If they've asked for unknown; do not tell the RIS ... 
 						if (newStatus.Status != PacsStudyStatus.Unknown && newStatus.Status != currentStatus.Status)
 						{

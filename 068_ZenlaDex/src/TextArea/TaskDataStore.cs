@@ -382,7 +382,7 @@ namespace ZenlaDex.TextArea
                 return attachments;
             }
 
-            var property = new[] { OrderProperty.GENERIC_ATTACHMENTS };
+            var property = new[] { OrderProperty.GenericAttachments };
             Clinical.Data.OrderInfo wspOrder = null;
             try
             {
@@ -657,7 +657,7 @@ namespace ZenlaDex.TextArea
                         // own cache, or are filled in when the order arrives.
                         foreach (OrderProperty propertyItem in Enum.GetValues(typeof(OrderProperty)))
                         {
-                            if (propertyItem != OrderProperty.GENERIC_ATTACHMENTS && propertyItem != OrderProperty.STUDY_SET)
+                            if (propertyItem != OrderProperty.GenericAttachments && propertyItem != OrderProperty.STUDY_SET)
                             {
                                 orderPropertyList.Add(propertyItem);
                             }
@@ -2329,11 +2329,11 @@ namespace ZenlaDex.TextArea
 
             try
             {
-                if (propPath == StudyProperty.KEYWORDS.ToString())
+                if (propPath == StudyProperty.UpdateStudyKeywords.ToString())
                 {
                     ((Clinical.Data.IStudyInfoService)_webServices.StudyService).UpdateKeywords(studyInfo);
                 }
-                else if (propPath == StudyProperty.STUDY_COMMENTS.ToString())
+                else if (propPath == StudyProperty.PacsStudyComments.ToString())
                 {
                     var studyCommentsContext = context as StudyCommentsContext;
                     try
@@ -2395,7 +2395,7 @@ namespace ZenlaDex.TextArea
                         }
                     }
                 }
-                else if (propPath == StudyProperty.STUDY_PERFORMING_PHYSICIAN.ToString())
+                else if (propPath == StudyProperty.PhysicianReadingStudy.ToString())
                 {
                     var pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(studyInfo.GlobalStudyId);
                     // A reader equal to the logged-in user becomes a claim, and any other reader
@@ -2418,11 +2418,11 @@ namespace ZenlaDex.TextArea
                         MainEventAggregator.Instance.Publish(new ClaimOrUnclaimStudiesEvent(ClaimOrUnclaim.Unclaim, new List<PacsStudy> { pacsStudy }, ""));
                     }
                 }
-                else if (propPath == StudyProperty.STATUS.ToString())
+                else if (propPath == StudyProperty.PacsStatus.ToString())
                 {
                     ((Clinical.Data.IStudyInfoService)_webServices.StudyService).UpdatePacsStudyStatus(studyInfo);
                 }
-                else if (propPath == StudyProperty.IS_PROTECTED.ToString())
+                else if (propPath == StudyProperty.Protected.ToString())
                 {
                     ((Clinical.Data.IStudyInfoService)_webServices.StudyService).UpdateStudyProtection(studyInfo);
                 }
@@ -2430,7 +2430,7 @@ namespace ZenlaDex.TextArea
                 {
                     // Do nothing
                 }
-                else if (propPath == StudyProperty.PRIORITY_ID.ToString())
+                else if (propPath == StudyProperty.PriorityID.ToString())
                 {
                     var cachedStudies = PacsStudyCache.GetInstance().GetPacsStudies(new[] { studyInfo.GlobalStudyId });
                     if (cachedStudies != null && cachedStudies.Count > 0)
@@ -2443,7 +2443,7 @@ namespace ZenlaDex.TextArea
                         updater.UpdateStudyPriorityResult -= updater_UpdateStudyPriorityResult;
                     }
                 }
-                else if (propPath == StudyProperty.REPORTING_PHYSICIAN.ToString())
+                else if (propPath == StudyProperty.PerformingPhysician.ToString())
                 {
                     ((Clinical.Data.IStudyInfoService)_webServices.StudyService).UpdatePerformingPhysician(studyInfo);
                 }
@@ -2484,10 +2484,10 @@ namespace ZenlaDex.TextArea
                     Clinical.Data.Patient newPatient = new Clinical.Data.Patient { Name = patientInfo.Name, Id = patientInfo.Id };
                     _webServices.PatientService.UpdatePatientName(newPatient);
                 }
-                else if (propPath == PatientProperty.DATE_OF_BIRTH.ToString())
+                else if (propPath == PatientProperty.BirthDate.ToString())
                 {
                 }
-                else if (propPath == PatientProperty.SEX.ToString())
+                else if (propPath == PatientProperty.Sex.ToString())
                 {
                 }
                 else
@@ -2648,7 +2648,7 @@ namespace ZenlaDex.TextArea
                             // The minimal list entry lacks the order and procedure-step data.
                             // Marking them missing makes a later RequestStudyInfo fetch just those
                             // two properties with BeginGetStudyPartially.
-                            newCachedStudy.AddMissingProperty(StudyProperty.ORDER);
+                            newCachedStudy.AddMissingProperty(StudyProperty.Order);
                             newCachedStudy.AddMissingProperty(StudyProperty.PERFORMED_PROCEDURE_STEP_INFOS);
                             _cachedStudyInfos[studyUid] = newCachedStudy;
                         }

@@ -25,13 +25,13 @@ namespace ZenlaDex.TextArea
         // List of Possible Attributes:
         private readonly string[] possibleSearchAttributes = new string[] {
                                                                     StudyProperty.Accession.ToString(),
-                                                                    StudyProperty.Description.ToString(),
+                                                                    StudyProperty.StudyDescription.ToString(),
                                                                     StudyProperty.Modality.ToString(),
                                                                     StudyProperty.Region.ToString(),
                                                                     StudyProperty.Site.ToString(),
                                                                     StudyProperty.StudyDateTimeString.ToString(),
                                                                     StudyProperty.UID.ToString(),
-                                                                    PatientProperty.MedicalRecordNumber.ToString(),
+                                                                    PatientProperty.Id.ToString(),
                                                                     OrderProperty.OrderingPhysicianFamilyName.ToString(),
                                                                     StudyProperty.PatientAge.ToString(),
                                                                 };
@@ -39,13 +39,13 @@ namespace ZenlaDex.TextArea
         // and their translated equivalent
         private readonly string[] possibleSearchAttributesTranslated = new string[] {
                                                                     ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(StudyProperty.Accession.ToString()),
-                                                                    ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(StudyProperty.Description.ToString()),
+                                                                    ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(StudyProperty.StudyDescription.ToString()),
                                                                     ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(StudyProperty.Modality.ToString()),
                                                                     ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(StudyProperty.Region.ToString()),
                                                                     ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(StudyProperty.Site.ToString()),
                                                                     ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(StudyProperty.StudyDateTimeString.ToString()),
                                                                     ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(StudyProperty.UID.ToString()),
-                                                                    ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(PatientProperty.MedicalRecordNumber.ToString()),
+                                                                    ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(PatientProperty.Id.ToString()),
                                                                     ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(OrderProperty.OrderingPhysicianFamilyName.ToString()),
                                                                     ViewConfiguration.ViewConfigurationSettings.GetLocalisedCaption(StudyProperty.PatientAge.ToString()),
                                                                 };

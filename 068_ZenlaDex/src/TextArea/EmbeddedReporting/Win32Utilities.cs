@@ -7,7 +7,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
 {
     /// <summary>
     /// The Windows calls the reporting views make on window handles (the extended print dialog, the audio
-    /// wizard window, the warning beep), with the window messages they watch for.
+    /// wizard window, the warning beep, the helper programs the pre study view brings to front), with the window messages they watch for.
     /// </summary>
     internal static class Win32Utilities
     {
@@ -36,6 +36,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
 
         [DllImport("user32.dll")]
         public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
+
+        [DllImport("user32.dll")]
+        public static extern bool SetForegroundWindow(IntPtr hWnd);
 
         [DllImport("kernel32.dll")]
         public static extern bool Beep(uint dwFreq, uint dwDuration);

@@ -68,7 +68,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 
 			if (_tempDirectory == null)
 			{
-				_tempDirectory = Data.TaskData.Instance.RisParameters.TempPath;
+				_tempDirectory = TaskData.Instance.RisParameters.TempPath;
 			}
 		}
 
@@ -587,7 +587,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 				// determine tag
 				string docAutoTexts = ReportingComponentResolver.ImpaxSpecific.GetTemplateAutoTexts(
 					unlinkNeeded,
-					Data.TaskData.Instance.RisParameters.PatientAutotextDynamic);
+					TaskData.Instance.RisParameters.PatientAutotextDynamic);
 
                 if (string.IsNullOrEmpty(docAutoTexts))
                 {
@@ -599,7 +599,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
                 }
 
 				bool isFirstTry = true;
-				if (Data.TaskData.Instance.RisParameters.UseAutotextPackage)
+				if (TaskData.Instance.RisParameters.UseAutotextPackage)
 				{
 					// The first empty response is retried without asking. After that, every empty
 					// response prompts the user to retry or cancel.
@@ -610,7 +610,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 							log.Debug(string.Format("{0} TIMING AUTOTEXT: *** START USE WEB SERVICE *** {0}", Environment.NewLine));
 							swAutoText.Start();
 						}
-						autoTextResponse = Data.TaskData.Instance.GetAutoTexts(patientKey, reportKey, GetExtraAutotextParameters(), docAutoTexts);
+						autoTextResponse = TaskData.Instance.GetAutoTexts(patientKey, reportKey, GetExtraAutotextParameters(), docAutoTexts);
 
 						// Bare "\n" become "\r\n", and a doubled "\r" collapses, so existing
 						// "\r\n" pairs do not end up as "\r\r\n".
@@ -735,7 +735,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 				object autoTextValues = autoTextResponse;
 				object valueSetCount = modelCount;
 				object unlinkAutoTexts = unlinkNeeded;
-				object dynamicAge = Data.TaskData.Instance.RisParameters.PatientAutotextDynamic;
+				object dynamicAge = TaskData.Instance.RisParameters.PatientAutotextDynamic;
 				// The argument order must match the UpdateAutoTexts macro's parameters. The
 				// remaining slots are filled with oMissing to reach Run's 30 arguments.
 				object lockUpdate = true;
@@ -1062,7 +1062,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 
 					// if protection is enabled, unprotect the document so we don't
 					// see any error messages upon navigation to bookmarks etc.
-					if (Data.TaskData.Instance.RisParameters.ProtectDocument)
+					if (TaskData.Instance.RisParameters.ProtectDocument)
 					{
 						if (ActiveDocument.ProtectionType != Microsoft.Office.Interop.Word.WdProtectionType.wdNoProtection)
 						{
@@ -1215,7 +1215,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 
 			// When includeProtectedArea is false and protection is configured, the protected area
 			// is re-applied even after unprotecting.
-			if (!includeProtectedArea && document != null && Data.TaskData.Instance.RisParameters.ProtectDocument)
+			if (!includeProtectedArea && document != null && TaskData.Instance.RisParameters.ProtectDocument)
 			{
 				ReportingComponentResolver.ImpaxSpecific.ProtectDocument();
 			}
@@ -1274,7 +1274,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 					// VBA macro can replace the document.autotextlist.
 					LockAutoTexts();
 
-					if (Data.TaskData.Instance.RisParameters.ProtectDocument)
+					if (TaskData.Instance.RisParameters.ProtectDocument)
 						ReportingComponentResolver.ImpaxSpecific.ProtectDocument();
 				}
 			}
