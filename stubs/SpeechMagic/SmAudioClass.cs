@@ -27,7 +27,7 @@ namespace SMAUDIOLib
         public SmXAudioFormat AudioFormat { get; set; }
         public SmXRecordMode RecordMode { get; set; }
         public SmXAudioLEDState LEDState { get; set; }
-        public int Volume { get; set; }
+        public event _DSmAudioEvents_VolumeEventHandler Volume;
         public int VORLevel { get; set; }
         public string FileName { get; private set; }
         public SmXAudioState CurrentState { get { return state; } }

@@ -1064,8 +1064,8 @@ namespace ZenlaDex.TextArea
 
             // Binds copies of the shared lists, so the grids hold their own ArrayLists while the
             // static lists are refilled.
-            currentGrid.Databind(new ArrayList(currentList), preserveSelection: true, forceAutoSizeColumns: true, forceAutoSizeRows: true);
-            comparisonGrid.Databind(new ArrayList(comparisonList), preserveSelection: true, forceAutoSizeColumns: true, forceAutoSizeRows: true);
+            currentGrid.Databind(new ArrayList(currentList)); currentGrid.AutoSizeCols(); currentGrid.AutoSizeRows();
+            comparisonGrid.Databind(new ArrayList(comparisonList)); comparisonGrid.AutoSizeCols(); comparisonGrid.AutoSizeRows();
             // Runs right after binding and before filtering. It may uncheck the box when no priors
             // exist, which ApplyFilters then sees as "show all".
             SetRelevantStudiesOnlyCheckbox();

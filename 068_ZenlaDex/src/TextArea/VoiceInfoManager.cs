@@ -122,7 +122,7 @@ namespace ZenlaDex.TextArea
                     Stream out_stream = webRequest.GetRequestStream ();
 				
                     // The file is copied to the request in chunks of 32,000 bytes.
-                    StreamHelper.CopyStream (in_stream, out_stream, 32 * 1000);
+                    Pacs.ImageDisplay.StreamHelper.CopyStream (in_stream, out_stream, 32 * 1000);
 
                     out_stream.Close ();
                     in_stream.Close ();
@@ -289,7 +289,7 @@ namespace ZenlaDex.TextArea
 
                 Stream out_stream = new FileStream (path, FileMode.Create);
 
-                StreamHelper.CopyStream (in_stream, out_stream, 32 * 1000);
+                Pacs.ImageDisplay.StreamHelper.CopyStream (in_stream, out_stream, 32 * 1000);
 
                 out_stream.Close ();
                 in_stream.Close ();

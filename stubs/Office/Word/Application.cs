@@ -220,6 +220,8 @@ namespace Microsoft.Office.Interop.Word
         public void Activate() { }
         public void SetFocus() { }
         public void ScrollIntoView(object obj, ref object Start) { }
+        /// <summary>Scrolls the window by lines (down, up, right, left); the stand-in has no scroll position to move.</summary>
+        public void SmallScroll(ref object Down, ref object Up, ref object ToRight, ref object ToLeft) { }
         public void Close(ref object SaveChanges, ref object RouteDocument) { }
     }
 

@@ -109,6 +109,13 @@ namespace Microsoft.Office.Interop.Word
     public class FillFormat
     {
         public Core.MsoTriState Visible { get; set; } = Core.MsoTriState.msoFalse;
+        public ColorFormat ForeColor { get; } = new ColorFormat();
+    }
+
+    public class ColorFormat
+    {
+        /// <summary>The colour as a Win32 RGB value.</summary>
+        public int RGB { get; set; }
     }
 
     public class PictureFormat

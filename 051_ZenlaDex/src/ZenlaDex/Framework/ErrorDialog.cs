@@ -38,6 +38,15 @@ namespace ZenlaDex.Framework
 		}
 
 		/// <summary>
+		/// An error box for an exception of an action the user may try again: Retry and Cancel.
+		/// </summary>
+		public ErrorDialog(Exception exception)
+			: this(LR.GetString("LR_ERROR_OCCURRED"), exception.Message, MessageBoxButtons.RetryCancel)
+		{
+			Exception = exception;
+		}
+
+		/// <summary>
 		/// Replaces the caption and the message of the open box.
 		/// </summary>
 		public void Update(string caption, string message)

@@ -11,6 +11,8 @@ using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.StandardText;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;
 using ZenlaDex.TextArea.SpeechControl;
+using ZenlaDex.TextArea.EmbeddedReporting.SpeechControl;
+using Interactive;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting
 {
@@ -108,6 +110,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
             Controls.Add(standardTextPanel);
             Controls.Add(actionBar);
             SpeechController = new SpeechController();
+            SpeechController.ControlEvent += speechController_ControlEvent;
         }
 
         /// <summary>The speech control (SpeechMike) of the panel.</summary>
@@ -163,6 +166,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
         public bool SendBackButtonVisible { get { return sendBackButton.Visible; } set { sendBackButton.Visible = value; } }
         public bool ReportAttributesEnabled { get { return reportAttributesButton.Enabled; } set { reportAttributesButton.Enabled = value; } }
         public bool ReportRemarkEnabled { get { return reportRemarkButton.Enabled; } set { reportRemarkButton.Enabled = value; } }
+        /// <summary>Whether the report has a remark: the remark button then says so.</summary>
+        public bool ReportRemark
+        {
+            get { return reportRemark; }
+            set { reportRemark = value; reportRemarkButton.Text = value ? "Remark *" : "Remark"; }
+        }
+        private bool reportRemark;
         public bool ReportRemarkVisible { get { return reportRemarkButton.Visible; } set { reportRemarkButton.Visible = value; } }
         public bool PreviousButtonEnabled { get { return previousButton.Enabled; } set { previousButton.Enabled = value; } }
         public bool PreviousButtonVisible { get { return previousButton.Visible; } set { previousButton.Visible = value; } }
@@ -177,12 +187,15 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
         public bool PreliminaryButtonVisible { get { return preliminaryCheckBox.Visible; } set { preliminaryCheckBox.Visible = value && enablePreliminary; } }
         public bool RecognizerButtonChecked { get { return recognizerCheckBox.Checked; } set { recognizerCheckBox.Checked = value; } }
         public bool SpeechGUIVisible { get { return recordButton.Visible; } set { recordButton.Visible = recognizerCheckBox.Visible = audioWizardButton.Visible = value; } }
+        public bool AbnormalFlagComboVisible { get { return abnormalFlagCombo.Visible; } set { abnormalFlagCombo.Visible = value; } }
         public bool ChangReviewerEnabled { get { return reviewerCombo.Enabled; } set { reviewerCombo.Enabled = value; } }
         public bool PriorityEnabled { get { return priorityUpDown.Enabled; } set { priorityUpDown.Enabled = value; } }
         public bool PriorityVisible { get { return priorityUpDown.Visible; } set { priorityUpDown.Visible = value; } }
         public int PriorityValue { get { return (int)priorityUpDown.Value; } set { priorityUpDown.Value = Math.Max(priorityUpDown.Minimum, Math.Min(priorityUpDown.Maximum, value)); } }
         public bool ProgressTextBoxVisible { get { return progressTextBox.Visible; } set { progressTextBox.Visible = value; } }
         public bool VolumeIndicatorVisible { get { return volumeIndicator.Visible; } set { volumeIndicator.Visible = value; } }
+        /// <summary>The volume indicator follows the sound only while recording.</summary>
+        public bool VolumeIndicatorActivated { get { return volumeIndicator.Enabled; } set { volumeIndicator.Enabled = value; } }
         public int SpeechVolume { get { return volumeIndicator.Value; } set { volumeIndicator.Value = value; } }
         public bool ReportViewsEnabled { get { return reportViews.Enabled; } set { reportViews.Enabled = value; } }
         public bool ReportViewsVisible { get { return reportViews.Visible; } set { reportViews.Visible = value; } }
@@ -223,6 +236,50 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
             standardTextPanel.Controls.Clear();
             standardTextControl.Dock = DockStyle.Fill;
             standardTextPanel.Controls.Add(standardTextControl);
+        }
+
+        /// <summary>Shows the position in the work list being cycled ("3/10"; empty outside a cycle).</summary>
+        public void SetProgress(string progress)
+        {
+            progressTextBox.Text = progress;
+        }
+
+        /// <summary>Repaints the editor, so the Word window shows again after the panel was resized.</summary>
+        public void ForceWordToRefresh()
+        {
+            editorPanel.Refresh();
+        }
+
+        /// <summary>
+        /// The SpeechMike buttons: each goes to the current state of the reporting state machine as its event.
+        /// The report options and finish reporting dialogs detach this handler while they are open.
+        /// </summary>
+        public void speechController_ControlEvent(object sender, EmbeddedReporting.SpeechControl.ControlEventArgs e)
+        {
+            switch (e.Action)
+            {
+                case ControlAction.Record:
+                    Send(st => st.Record(new RecordEvent(sender, e)));
+                    break;
+                case ControlAction.RecordStandby:
+                    Send(st => st.RecordStandby(new RecordStandbyEvent(sender, e)));
+                    break;
+                case ControlAction.Stop:
+                    Send(st => st.Stop(new StopEvent(sender, e)));
+                    break;
+                case ControlAction.Play:
+                    Send(st => st.Play(new PlayEvent(sender, e)));
+                    break;
+                case ControlAction.FastRewind:
+                    Send(st => st.Rewind(new RewindEvent(sender, e)));
+                    break;
+                case ControlAction.FastForward:
+                    Send(st => st.FastForward(new FastForwardEvent(sender, e)));
+                    break;
+                case ControlAction.EOL:
+                    Send(st => st.EndOfLetter(new EndOfLetterEvent(sender, e)));
+                    break;
+            }
         }
 
         public void SetFocusOnNewOrEditButton()

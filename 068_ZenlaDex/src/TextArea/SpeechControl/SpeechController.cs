@@ -135,7 +135,7 @@ namespace ZenlaDex.TextArea.SpeechControl
 				if (myMike != null)
 				{
 					myMike.State = value;
-					myMike.setLedState(value, Interactive.RecordMode.DICTATE);
+					myMike.setLedState(value, Interactive.RecordMode.Overwrite);
 				}
 				if (myStatusLabel != null)
 					myStatusLabel.State = value;

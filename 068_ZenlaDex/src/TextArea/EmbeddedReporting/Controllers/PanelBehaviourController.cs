@@ -1,6 +1,6 @@
 namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 {
-    using PanelBehaviour = ZenlaDex.Clinical.Data.PanelBehaviour;
+    using PanelBehaviour = ZenlaDex.TextArea.EmbeddedReporting.PanelBehaviour;
     using ViewRegistry = ZenlaDex.TextArea.Views.ViewRegistry;
 
     /// <summary>

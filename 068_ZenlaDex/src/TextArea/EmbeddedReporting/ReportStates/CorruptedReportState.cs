@@ -1,4 +1,5 @@
 using ZenlaDex.TextArea.EmbeddedReporting.Infrastructure;
+using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 {

@@ -657,11 +657,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         {
             // handle the user not being an interactive template (and therefore not having a
             // mimic word document.
-            _Document activeDocument = _wordApplication.ActiveDocument;
+            Microsoft.Office.Interop.Word.Document activeDocument = _wordApplication.ActiveDocument;
 
             // set dependent grammar for this department
             Department department = (Department)TaskData.Instance.GetProperty(
-                new TaskData.TaskPropertyInfo(TaskData.SourceObjects.StudyInfo, TaskData.StudyInfoProperties.InstitutionalDepartment));
+                new TaskData.TaskPropertyInfo(TaskData.SourceObjects.StudyInfo, StudyProperty.InstitutionalDepartment.ToString()));
 
             if (department != null)
             {

@@ -190,6 +190,18 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             wordApplication.Selection.TypeText(text);
         }
 
+        /// <summary>Inserts the Word file given (a standard text) at the cursor of the control's document.</summary>
+        protected void InsertStandardText(string fileName)
+        {
+            wordApplication.Selection.InsertFile(fileName, ref oMissing, ref oMissing, ref oMissing, ref oMissing);
+        }
+
+        /// <summary>Shows the watermark of the index given in the document (through the reporting component).</summary>
+        protected void ChangeWatermark(Document document, int watermarkIndex)
+        {
+            ReportingComponentResolver.ImpaxSpecific.ChangeDocumentWatermark(watermarkIndex, document);
+        }
+
         /// <summary>Closes the document of the control without saving, so the control shows nothing.</summary>
         public void DeActivate()
         {

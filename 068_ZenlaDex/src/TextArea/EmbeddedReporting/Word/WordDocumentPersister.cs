@@ -34,6 +34,19 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 		}
 		#endregion
 		/// <summary>
+		/// Marks the document's attached template as saved, so that saving or closing the document does not
+		/// make Word ask to save the template.
+		/// </summary>
+		public static void EnsureAttachedTemplate(_Document activeDocument)
+		{
+			Template attachedTemplate = activeDocument.AttachedTemplate as Template;
+			if (attachedTemplate != null)
+			{
+				attachedTemplate.Saved = true;
+			}
+		}
+
+		/// <summary>
 		/// Sets the watermark as washout.
 		/// </summary>
 		/// <param name="activeDocument">The active document.</param>

@@ -17,7 +17,7 @@ namespace ZenlaDex.TextArea.Services.BackgroundService
         /// </summary>
         public static void InitializeCallback(IBackgroundReportingServiceCallback callback)
         {
-            Current.InitializeCallback(callback);  
+            Current.InitializeCallback((object)callback);  
         }
 
         /// <summary>
