@@ -37,7 +37,7 @@ using Microsoft.Win32;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 {
-    public class TypedOrOnlineController : AbstractEmbeddedReportingController
+    public class TypedOrOnlineController : AbstractEmbeddedReportingController, IEmbeddedReportingController
     {
         #region Constructor
 
