@@ -18,7 +18,7 @@ namespace ZenlaDex.TextArea.Services.Service
     /// to the subscribed client. ShutDownRequested stops the host, after the queue when asked to wait.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Multiple)]
-    public class BackgroundReportingService : IValidationLogic
+    public class BackgroundReportingService : IValidationLogic, IDisposable
     {
         private static readonly ILog Log = LogManager.GetLogger(typeof(BackgroundReportingService));
 
@@ -70,6 +70,19 @@ namespace ZenlaDex.TextArea.Services.Service
                     worker.Start();
                 }
             }
+        }
+
+        /// <summary>
+        /// Called once the host is closed: reports still waiting are dropped and no outcome is passed on any
+        /// more; the report in progress is finished by the worker.
+        /// </summary>
+        public void Dispose()
+        {
+            lock (syncRoot)
+            {
+                queue.Clear();
+            }
+            BackgroundServiceCallback = null;
         }
 
         private void ProcessQueue()
