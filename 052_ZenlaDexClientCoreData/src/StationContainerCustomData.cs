@@ -64,6 +64,7 @@ namespace ZenlaDex.Client.Core.Data {
             private global::System.Data.DataColumn columnSCAeTitle;
             private global::System.Data.DataColumn columnWadoUrl;
             private global::System.Data.DataColumn columnPrefetchDisposition;
+            private global::System.Data.DataColumn columnTheme;
             
             public StationContainerCustomDataTable() {
                 this.TableName = "StationContainerCustom";
@@ -79,6 +80,8 @@ namespace ZenlaDex.Client.Core.Data {
                 base.Columns.Add(this.columnWadoUrl);
                 this.columnPrefetchDisposition = new global::System.Data.DataColumn("PrefetchDisposition", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnPrefetchDisposition);
+                this.columnTheme = new global::System.Data.DataColumn("Theme", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnTheme);
             }
             
             public global::System.Data.DataColumn EnableStationConfigurationColumn {
@@ -99,6 +102,10 @@ namespace ZenlaDex.Client.Core.Data {
             
             public global::System.Data.DataColumn PrefetchDispositionColumn {
                 get { return this.columnPrefetchDisposition; }
+            }
+            
+            public global::System.Data.DataColumn ThemeColumn {
+                get { return this.columnTheme; }
             }
             
             public int Count {
@@ -430,6 +437,15 @@ namespace ZenlaDex.Client.Core.Data {
                 set {
                     this[this.tableStationContainerCustom.PrefetchDispositionColumn] = value;
                 }
+            }
+            
+            public string Theme {
+                get { return ((string)(this[this.tableStationContainerCustom.ThemeColumn])); }
+                set { this[this.tableStationContainerCustom.ThemeColumn] = value; }
+            }
+            
+            public bool IsThemeNull() {
+                return this.IsNull(this.tableStationContainerCustom.ThemeColumn);
             }
             
         }

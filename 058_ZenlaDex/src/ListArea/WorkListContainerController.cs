@@ -358,6 +358,15 @@ namespace ZenlaDex.ListArea
         }
         #endregion
 
+        /// <summary>
+        /// Shuts the list area down as ShutDown does; the main controller calls it so when the user's
+        /// shutdown preferences are to be kept, before it switches the user.
+        /// </summary>
+        public void ShutDown(bool saveShutDownPreferences)
+        {
+            ShutDown();
+        }
+
         public override void ShutDown()
         {
             foreach (IWorkList workList in workLists)

@@ -263,12 +263,16 @@ namespace ZenlaDex.Framework
 
 		public bool PasswordChanged { get; private set; }
 
+		private bool mandatoryPasswordChangeCleared;
+
 		/// <summary>
-		/// True when the server demands a new password before the user may go on.
+		/// True when the server demands a new password before the user may go on, until it is
+		/// cleared for the change that is started; a new login answer sets it again.
 		/// </summary>
 		public bool MandatoryPasswordChange
 		{
-			get { return LoginResult != null && LoginResult.Status == AuthenticationStatus.MustChangePassword; }
+			get { return !mandatoryPasswordChangeCleared && LoginResult != null && LoginResult.Status == AuthenticationStatus.MustChangePassword; }
+			set { mandatoryPasswordChangeCleared = !value; }
 		}
 
 		/// <summary>
@@ -305,6 +309,7 @@ namespace ZenlaDex.Framework
 		public void setAuthenticationResponse(LoginResult result)
 		{
 			LoginResult = result;
+			mandatoryPasswordChangeCleared = false;
 			if (result != null && result.CurrentTime != DateTime.MinValue)
 			{
 				ClientTimeOffset = DateTime.UtcNow - result.CurrentTime.ToUniversalTime();
@@ -327,6 +332,19 @@ namespace ZenlaDex.Framework
 				return false;
 			}
 			return LoginModule.Login(this);
+		}
+
+		/// <summary>
+		/// Changes the password through the login plug-in (which asks for the passwords).
+		/// </summary>
+		public bool ChangePassword()
+		{
+			if (LoginModule == null)
+			{
+				log.Error("ChangePassword: no login module loaded");
+				return false;
+			}
+			return LoginModule.ChangePassword(this);
 		}
 
 		/// <summary>
