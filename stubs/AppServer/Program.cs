@@ -34,6 +34,7 @@ namespace AppServer
 			var login = new LoginServiceHandler(data);
 			server.Register("LoginService", typeof(LoginService), login);
 			server.Register("RoleSelectionWebService", typeof(RoleSelectionService), login);
+			server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), new MediaExportServiceHandler(data));
 			return server;
 		}
 	}
