@@ -1,13 +1,12 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using AppServer;
-using ZenlaDex.MediaExportClient;
 using Xunit;
 
 namespace Client.Tests.Export
 {
-    [Collection("Login session")]
     public class DiscBurnTests
     {
         private static readonly string Recorder = Path.Combine(Path.GetTempPath(), "IMAPI2DiscRecorder");
@@ -15,6 +14,32 @@ namespace Client.Tests.Export
         private static string[] Discs()
         {
             return Directory.Exists(Recorder) ? Directory.GetDirectories(Recorder) : new string[0];
+        }
+
+        /// <summary>
+        /// Runs the burner as the export dialog starts it: its own process, the request as its one argument,
+        /// the settings file of the client's public folder in place.
+        /// </summary>
+        private static int RunBurner(string request)
+        {
+            string publicFolder = Path.Combine(Path.GetTempPath(), "impax-public-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(publicFolder, "Impax"));
+            File.Copy("ImpaxSettings.template", Path.Combine(publicFolder, "Impax", "ImpaxSettings.config"));
+            var start = new ProcessStartInfo("mono", "IMPAXCDBurn.exe \"" + request.Replace("\"", "\\\"") + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardError = true,
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+            };
+            start.EnvironmentVariables["PUBLIC"] = publicFolder;
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process burner = Process.Start(start))
+            {
+                string errors = burner.StandardError.ReadToEnd();
+                Assert.True(burner.WaitForExit(60000), errors);
+                Assert.True(burner.ExitCode == 0, errors);
+                return burner.ExitCode;
+            }
         }
 
         [Fact]
@@ -37,10 +62,7 @@ namespace Client.Tests.Export
                     "<BURN_REQUEST job_ref=\"42\" burn_drive=\"" + Recorder + Path.DirectorySeparatorChar + "\" copies=\"1\" temp_dir=\"" + job + "\">" +
                     "<DIR cd_dir=\"" + volume + "\" /></BURN_REQUEST></CD_BURN_STARTUP>";
 
-                using (var burner = new IMPAXCDBurn())
-                {
-                    Assert.True(burner.Initialize(request));
-                }
+                Assert.Equal(0, RunBurner(request));
 
                 string disc = Discs().Except(before).Single();
                 Assert.Equal(new[] { "DICOMDIR", "IM000001" }, Directory.GetFiles(disc).Select(Path.GetFileName).OrderBy(n => n).ToArray());
