@@ -1,7 +1,12 @@
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Xml.Linq;
 using AppServer;
+using ZenlaDex.Framework;
+using ZenlaDex.User.Security.Data;
+using ZenlaDex.Pacs.Framework;
 
 namespace Client.Tests.Export
 {
@@ -10,19 +15,41 @@ namespace Client.Tests.Export
     /// </summary>
     internal static class ExportTestServer
     {
+        private static string DataFolder
+        {
+            get { return Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "data"); }
+        }
+
         /// <summary>
         /// Started, with the given media export handler answering MediaExportService, so a test sees what it got.
         /// </summary>
         public static SoapServer Start(MediaExportServiceHandler mediaExport, out string baseUrl)
         {
+            AppConfiguration.KeepTestConfig();
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             baseUrl = "http://127.0.0.1:" + port + "/";
-            SoapServer server = Program.CreateServer(baseUrl, Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "data"));
+            SoapServer server = Program.CreateServer(baseUrl, DataFolder);
             server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);
             server.Start();
+            return server;
+        }
+
+        /// <summary>
+        /// Started, and the client set up as a granted login leaves it: a session ticket and the server's service URLs.
+        /// </summary>
+        public static SoapServer StartLoggedIn(MediaExportServiceHandler mediaExport)
+        {
+            string baseUrl;
+            SoapServer server = Start(mediaExport, out baseUrl);
+            Service[] services = XDocument.Load(Path.Combine(DataFolder, "services.xml")).Root.Elements("Service")
+                .Select(s => new Service { Name = (string)s.Attribute("Name"), Url = baseUrl.TrimEnd('/') + (string)s.Attribute("Url") }).ToArray();
+            LoginSessionManager.CreateDefaultSessionFromTicket("ticket", "1");
+            LoginSessionManager.SetAuthorizationContext(
+                "<functions><studyfunctions><function name=\"ZENLADEX.PACS_CLIENT.IMAGE_AREA.MARKUP.STUDY_NEW\" /></studyfunctions></functions>");
+            ApplicationConfiguration.Current.SetupWebServices(services);
             return server;
         }
     }

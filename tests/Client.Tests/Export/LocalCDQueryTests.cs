@@ -5,10 +5,10 @@ using Xunit;
 
 namespace Client.Tests.Export
 {
+    [Collection("Login session")]
     public class LocalCDQueryTests
     {
-        [Fact]
-        public void ADicomdirOfTheExportDialogListsEachStudyWithItsPatientModalitiesAndImageCount()
+        private static string WriteDisc()
         {
             string disc = Path.Combine(Path.GetTempPath(), "impax-cd-" + Path.GetRandomFileName());
             DicomFiles.WriteImage(Path.Combine(disc, "DICOM", "A0", "IM1"), "P1", "DOE^JANE", "1.2.3.1", "ACC1", "1.2.3.1.1", "CT", "1.2.3.1.1.1");
@@ -16,6 +16,37 @@ namespace Client.Tests.Export
             DicomFiles.WriteImage(Path.Combine(disc, "DICOM", "A0", "IM3"), "P1", "DOE^JANE", "1.2.3.1", "ACC1", "1.2.3.1.2", "SR", "1.2.3.1.2.1");
             DicomFiles.WriteImage(Path.Combine(disc, "DICOM", "A1", "IM1"), "P2", "ROE^JOHN", "1.2.3.2", "ACC2", "1.2.3.2.1", "MR", "1.2.3.2.1.1");
             Assert.Equal(0, DicomFiles.WriteDicomdir(disc));
+            return disc;
+        }
+
+        [Fact]
+        public void TheLocalCDQueryListsTheDiscsStudiesInTheColumnsTheServerDescribes()
+        {
+            string disc = WriteDisc();
+            var server = ExportTestServer.StartLoggedIn(new AppServer.MediaExportServiceHandler(null));
+            try
+            {
+                var rows = new QueryController { DicomDirLocation = disc }.QueryCD();
+
+                // A time stamp row, the column names, their types, then one row per study.
+                Assert.Equal(5, rows.Count);
+                object[] names = (object[])rows[1];
+                Assert.Equal("patient.patient_name", names[0]);
+                object[] study = rows.Cast<object[]>().Skip(3).Single(r => (string)r[6] == "1.2.3.2");
+                Assert.Equal(new object[] { "ROE^JOHN", "P2", "20260102", "101500", "ACC2", "CHEST", "1.2.3.2", "1", "MR", "1" }, study.Take(10).ToArray());
+                var id = (ZenlaDex.Clinical.Data.GlobalStudyId)study[11];
+                Assert.Equal("LOCALCLUSTER", id.ClusterId);
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void ADicomdirOfTheExportDialogListsEachStudyWithItsPatientModalitiesAndImageCount()
+        {
+            string disc = WriteDisc();
 
             using (var query = new DicomDirQuery())
             {
