@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Xml.Linq;
 using AppServer;
+using lanrovel;
 using ZenlaDex.Framework;
 using ZenlaDex.User.Security.Data;
 using ZenlaDex.Pacs.Framework;
@@ -23,7 +24,7 @@ namespace Client.Tests.Export
         /// <summary>
         /// Started, with the given media export handler answering MediaExportService, so a test sees what it got.
         /// </summary>
-        public static SoapServer Start(MediaExportServiceHandler mediaExport, out string baseUrl)
+        public static SoapServer Start(MediaExportServiceHandler mediaExport, out string baseUrl, StudyOpsServiceHandler studyOps = null)
         {
             AppConfiguration.KeepTestConfig();
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -33,23 +34,30 @@ namespace Client.Tests.Export
             baseUrl = "http://127.0.0.1:" + port + "/";
             SoapServer server = Program.CreateServer(baseUrl, DataFolder);
             server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);
+            if (studyOps != null)
+                server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), studyOps);
             server.Start();
             return server;
         }
 
         /// <summary>
-        /// Started, and the client set up as a granted login leaves it: a session ticket and the server's service URLs.
+        /// Started, and the client set up as a granted login leaves it: its settings file, a session ticket, the
+        /// server's service URLs.
         /// </summary>
-        public static SoapServer StartLoggedIn(MediaExportServiceHandler mediaExport)
+        public static SoapServer StartLoggedIn(MediaExportServiceHandler mediaExport, StudyOpsServiceHandler studyOps = null)
         {
             string baseUrl;
-            SoapServer server = Start(mediaExport, out baseUrl);
+            SoapServer server = Start(mediaExport, out baseUrl, studyOps);
             Service[] services = XDocument.Load(Path.Combine(DataFolder, "services.xml")).Root.Elements("Service")
                 .Select(s => new Service { Name = (string)s.Attribute("Name"), Url = baseUrl.TrimEnd('/') + (string)s.Attribute("Url") }).ToArray();
+            string settings = Path.Combine(Path.GetTempPath(), "impax-settings-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(settings);
+            File.Copy("ImpaxSettings.template", Path.Combine(settings, "ImpaxSettings.config"));
+            ImpaxSettings.PublicConfigFile = Path.Combine(settings, "ImpaxSettings.config");
             LoginSessionManager.CreateDefaultSessionFromTicket("ticket", "1");
             LoginSessionManager.SetAuthorizationContext(
                 "<functions><studyfunctions><function name=\"ZENLADEX.PACS_CLIENT.IMAGE_AREA.MARKUP.STUDY_NEW\" /></studyfunctions></functions>");
-            ApplicationConfiguration.Current.SetupWebServices(services);
+            ApplicationConfiguration.Current.SetupWebServices(services, true);
             return server;
         }
     }

@@ -1,0 +1,65 @@
+// Stand-in for the application server's study operations service (StudyOpsService.asmx), the operations of the
+// client's proxy StudyOpsWebService (014) that the export jobs call: sending a study, series or object to a
+// destination (transmit) and sending a study to a disc burning station (remote burn). The server takes each
+// request and answers that it is under way; the requests are kept, in order, for whoever hosts the server.
+using System.Collections.Generic;
+using ZenlaDex.Clinical.Data;
+
+namespace AppServer
+{
+	public class StudyOpsServiceHandler
+	{
+		/// <summary>
+		/// One request to send DICOM objects to a destination.
+		/// </summary>
+		public class Transmission
+		{
+			public string StudyUid;
+			public long SeriesRef = -1;
+			public long ObjectRef = -1;
+			public string Destination;
+			public int Priority;
+			/// <summary>
+			/// The media parameters of a remote burn (null for a plain transmit).
+			/// </summary>
+			public string MediaParameters;
+		}
+
+		private readonly DataStore data;
+
+		public List<Transmission> Transmissions { get; private set; }
+
+		public StudyOpsServiceHandler(DataStore data)
+		{
+			this.data = data;
+			Transmissions = new List<Transmission>();
+		}
+
+		public bool TransmitStudy(GlobalStudyId studyId, string destinationAETitle, int priority)
+		{
+			return Take(new Transmission { StudyUid = studyId.StudyUid, Destination = destinationAETitle, Priority = priority });
+		}
+
+		public bool TransmitStudyForMediaExport(GlobalStudyId studyId, string destinationAETitle, int priority, string mediaParam)
+		{
+			return Take(new Transmission { StudyUid = studyId.StudyUid, Destination = destinationAETitle, Priority = priority, MediaParameters = mediaParam });
+		}
+
+		public bool TransmitSeries(GlobalStudyId studyId, long seriesRef, string destinationAETitle, int priority)
+		{
+			return Take(new Transmission { StudyUid = studyId.StudyUid, SeriesRef = seriesRef, Destination = destinationAETitle, Priority = priority });
+		}
+
+		public bool TransmitObject(GlobalStudyId studyId, long objectRef, long kosdRef, string destinationAETitle, int priority)
+		{
+			return Take(new Transmission { StudyUid = studyId.StudyUid, ObjectRef = objectRef, Destination = destinationAETitle, Priority = priority });
+		}
+
+		private bool Take(Transmission transmission)
+		{
+			lock (Transmissions)
+				Transmissions.Add(transmission);
+			return true;
+		}
+	}
+}
