@@ -80,7 +80,9 @@ namespace AppServer
 					string.IsNullOrEmpty(soap.RequestElementName) ? method.Name : soap.RequestElementName, soap.RequestNamespace, inMembers, true);
 				XmlMembersMapping response = importer.ImportMembersMapping(
 					string.IsNullOrEmpty(soap.ResponseElementName) ? method.Name + "Response" : soap.ResponseElementName, soap.ResponseNamespace, outMembers, true);
-				XmlSerializer[] serializers = XmlSerializer.FromMappings(new XmlMapping[] { request, response });
+				// One mapping per call: Mono keys the mappings of one call by their member types, so a request and
+				// an answer of one string each (GetJobCounts(string) : string) would clash.
+				XmlSerializer[] serializers = { XmlSerializer.FromMappings(new XmlMapping[] { request })[0], XmlSerializer.FromMappings(new XmlMapping[] { response })[0] };
 
 				string action = string.IsNullOrEmpty(soap.Action) ? soap.RequestNamespace.TrimEnd('/') + "/" + method.Name : soap.Action;
 				operations[action] = new Operation { Handler = answer, Target = handler, Request = serializers[0], Response = serializers[1] };
