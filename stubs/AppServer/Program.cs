@@ -38,6 +38,7 @@ namespace AppServer
 			server.Register("WorkListMetaDataWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService), new WorkListMetaDataServiceHandler(data));
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
 			server.Register("JobMonitorWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.JobMonitorWebService), new JobMonitorServiceHandler(data));
+			server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), new PrinterServiceHandler(data));
 			return server;
 		}
 	}

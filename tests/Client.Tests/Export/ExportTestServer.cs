@@ -16,7 +16,7 @@ namespace Client.Tests.Export
     /// </summary>
     internal static class ExportTestServer
     {
-        private static string DataFolder
+        internal static string DataFolder
         {
             get { return Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "data"); }
         }
@@ -24,7 +24,7 @@ namespace Client.Tests.Export
         /// <summary>
         /// Started, with the given media export handler answering MediaExportService, so a test sees what it got.
         /// </summary>
-        public static SoapServer Start(MediaExportServiceHandler mediaExport, out string baseUrl, StudyOpsServiceHandler studyOps = null)
+        public static SoapServer Start(MediaExportServiceHandler mediaExport, out string baseUrl, StudyOpsServiceHandler studyOps = null, PrinterServiceHandler printer = null)
         {
             AppConfiguration.KeepTestConfig();
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -34,6 +34,8 @@ namespace Client.Tests.Export
             baseUrl = "http://127.0.0.1:" + port + "/";
             SoapServer server = Program.CreateServer(baseUrl, DataFolder);
             server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);
+            if (printer != null)
+                server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), printer);
             if (studyOps != null)
                 server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), studyOps);
             server.Start();
@@ -44,10 +46,10 @@ namespace Client.Tests.Export
         /// Started, and the client set up as a granted login leaves it: its settings file, a session ticket, the
         /// server's service URLs.
         /// </summary>
-        public static SoapServer StartLoggedIn(MediaExportServiceHandler mediaExport, StudyOpsServiceHandler studyOps = null)
+        public static SoapServer StartLoggedIn(MediaExportServiceHandler mediaExport, StudyOpsServiceHandler studyOps = null, PrinterServiceHandler printer = null)
         {
             string baseUrl;
-            SoapServer server = Start(mediaExport, out baseUrl, studyOps);
+            SoapServer server = Start(mediaExport, out baseUrl, studyOps, printer);
             Service[] services = XDocument.Load(Path.Combine(DataFolder, "services.xml")).Root.Elements("Service")
                 .Select(s => new Service { Name = (string)s.Attribute("Name"), Url = baseUrl.TrimEnd('/') + (string)s.Attribute("Url") }).ToArray();
             string settings = Path.Combine(Path.GetTempPath(), "impax-settings-" + Path.GetRandomFileName());
