@@ -14,6 +14,7 @@ using ZenlaDex.Framework.Services;
 using ZenlaDex.ImpaxClientJobMonitor;
 using ZenlaDex.LANRATIX.TeachingFile;
 using ZenlaDex.ListArea;
+using ZenlaDex.Messaging.Client;
 using ZenlaDex.Messaging.Common;
 using ZenlaDex.Messaging.PacsClient;
 using ZenlaDex.MessengerUI;
@@ -521,8 +522,9 @@ namespace ZenlaDex.Pacs.Application
             }
 
             LoginSession session = LoginSessionManager.GetDefaultSession();
-            PacsMessageReceiver receiver = new PacsMessageReceiver(messagingUri,
-                session.AuthenticationTicket, Environment.MachineName, MessagingStatus.Available);
+            // The persistent receiver connects on its own thread and reconnects when the connection drops.
+            PersistentMessageReceiver receiver = new PersistentMessageReceiver(messagingUri,
+                session, Environment.MachineName, () => MessagingStatus.Available);
             msgController = new MessagingController(applicationView, receiver);
             msgController.ApplicationEvent += new ApplicationEventHandler(OnApplicationEventOccured);
             msgController.NewImageArrivedEvent += new MessagingController.NewImageArrivedEventHandler(OnNewImageArrived);

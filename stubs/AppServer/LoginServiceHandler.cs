@@ -226,7 +226,7 @@ namespace AppServer
 		{
 			Service[] services = data.Read<Service[]>("services");
 			foreach (Service service in services)
-				service.Url = "http://" + RequestContext.Current.Host + service.Url;
+				service.Url = service.Url.Contains("://") ? service.Url.Replace("{host}", RequestContext.Current.Host.Split(':')[0]) : "http://" + RequestContext.Current.Host + service.Url;
 			return services;
 		}
 
@@ -276,6 +276,15 @@ namespace AppServer
 		{
 			lock (data.SyncRoot)
 				return data["roles"].Root.Elements("Role").Where(r => (string)r.Attribute("Id") == id).Select(r => (string)r.Attribute("Name")).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// The user id of a ticket login handed out (the messaging server authenticates its connections so), or null.
+		/// </summary>
+		public string UserOfTicket(string ticket)
+		{
+			lock (sessions)
+				return sessions.Values.Where(s => s.Ticket == ticket).Select(s => s.UserId).FirstOrDefault();
 		}
 
 		private Session Find(string ticketId, string ticket)

@@ -4,6 +4,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Net;
 using System.Threading;
 using ZenlaDex.User.Security.Web.Services.Proxy;
 
@@ -19,6 +20,7 @@ namespace AppServer
 
 			SoapServer server = CreateServer("http://" + address + ":" + port + "/", folder);
 			server.Start();
+			Messaging.Start(IPAddress.Parse(address), int.Parse(ConfigurationManager.AppSettings["MessagingPort"]));
 			Console.WriteLine("Stand-in application server on http://{0}:{1}/, data in {2}", address, port, folder);
 			Thread.Sleep(Timeout.Infinite);
 		}
@@ -34,6 +36,7 @@ namespace AppServer
 			var login = new LoginServiceHandler(data);
 			server.Register("LoginService", typeof(LoginService), login);
 			server.Register("RoleSelectionWebService", typeof(RoleSelectionService), login);
+			Messaging.Register(server, login);
 			return server;
 		}
 	}

@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using AppServer;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Messaging.Client;
+using ZenlaDex.Messaging.Common;
+using ZenlaDex.Messaging.PacsClient;
+using ZenlaDex.Pacs.ClientMessaging;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.User.Security.Web.Services.Proxy;
+using Xunit;
+
+namespace Client.Tests.Messaging
+{
+    /// <summary>
+    /// The client's messaging receiver and controller, as the main controller joins them, against the stand-in
+    /// server's messaging server.
+    /// </summary>
+    public class ServerMessagesTests : IDisposable
+    {
+        private readonly MessagingServer server = new MessagingServer { UserOfTicket = ticket => ticket == "ticket-anna" ? "anna" : null };
+        private readonly List<IDisposable> receivers = new List<IDisposable>();
+
+        public ServerMessagesTests()
+        {
+            server.Start(IPAddress.Loopback, 0);
+        }
+
+        public void Dispose()
+        {
+            foreach (IDisposable receiver in receivers)
+                receiver.Dispose();
+            server.Stop();
+        }
+
+        [Fact]
+        public void AClientReceivesStatusChangesNewImagesPrioritiesAndClaimsFromTheServer()
+        {
+            var controller = new MessagingController(new DirectSynchronizer(), Receiver("ticket-anna", "ws1"));
+            var received = new List<string>();
+            controller.StudyStatusChangedEvent += (study, status, user, station) => Add(received, study.GlobalStudyId.StudyUid + " " + status);
+            controller.NewImageArrivedEvent += msg => Add(received, msg.StudyUid + " images " + msg.NumberOfImages);
+            controller.OnPriorityChangedMessage += msg => Add(received, string.Join(",", msg.StudyUids) + " " + msg.StudyPriority);
+            controller.OnClaimOrUnclaimMessage += msg => Add(received, "claimed by " + msg.RadName);
+            Assert.True(controller.Initialize());
+            WaitFor(() => server.Connections.Count == 1);
+
+            server.Publish(new StudyStatusChangedMessage(1, "1.2.3", "C1", PacsStudyStatus.Dictated, "bob", "ws2"));
+            server.Publish(new NewImagesArrivedMessage(1, "1.2.3", "C1", 1, 5, 5, StudyLocation.FullyLocal));
+            server.Publish(new StudyPriorityChangedMessage(new[] { "1.2.3" }, "STAT", "bob"));
+            server.Publish(new StudyBulkUpdateMessage("bob", "bob", "ws2", new[] { "1.2.3" }));
+
+            WaitFor(() => received.Count == 4);
+            Assert.Equal(new[] { "1.2.3 Dictated", "1.2.3 images 5", "1.2.3 STAT", "claimed by bob" }, received.ToArray());
+            controller.ShutDown();
+        }
+
+        [Fact]
+        public void ADroppedConnectionReconnectsAndMessagesFlowAgain()
+        {
+            var receiver = Receiver("ticket-anna", "ws1");
+            var statuses = new List<PacsStudyStatus>();
+            receiver.OnStudyStatusChangedMessageReceived += msg => Add(statuses, msg.CurrentStatus);
+            receiver.Start();
+            WaitFor(() => server.Connections.Count == 1);
+
+            server.DropConnections();
+            WaitFor(() => server.Connections.Count == 1, 20);
+            server.Publish(new StudyStatusChangedMessage(1, "1.2.3", "C1", PacsStudyStatus.Reported, "bob", "ws2"));
+
+            WaitFor(() => statuses.Count == 1);
+            Assert.Equal(PacsStudyStatus.Reported, statuses[0]);
+        }
+
+        [Fact]
+        public void TheServerRefusesAConnectionWithAnUnknownTicket()
+        {
+            var error = Assert.Throws<ConnectionFailedException>(() =>
+                new PacsMessageReceiver(new Uri("tcp://127.0.0.1:" + server.Port + "/"), "no-ticket", "ws1", MessagingStatus.Available));
+            Assert.IsType<System.Security.SecurityException>(error.InnerException);
+        }
+
+        private PersistentMessageReceiver Receiver(string ticket, string station)
+        {
+            var receiver = new PersistentMessageReceiver(new Uri("tcp://127.0.0.1:" + server.Port + "/"), new Ticket(ticket), station, () => MessagingStatus.Available);
+            receivers.Add(receiver);
+            return receiver;
+        }
+
+        private static void Add<T>(List<T> list, T item)
+        {
+            lock (list)
+                list.Add(item);
+        }
+
+        internal static void WaitFor(Func<bool> condition, int seconds = 10)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                Thread.Sleep(50);
+            }
+        }
+
+        internal class Ticket : ITicketSource
+        {
+            private readonly string ticket;
+
+            public Ticket(string ticket)
+            {
+                this.ticket = ticket;
+            }
+
+            public string GetAuthenticationTicket()
+            {
+                return ticket;
+            }
+        }
+
+        /// <summary>
+        /// Runs what the controller hands to the window's thread on the calling thread.
+        /// </summary>
+        internal class DirectSynchronizer : ISynchronizerWithHandle
+        {
+            public bool IsHandleCreated { get { return true; } }
+
+            public bool InvokeRequired { get { return false; } }
+
+            public IAsyncResult BeginInvoke(Delegate method, object[] args)
+            {
+                throw new NotSupportedException();
+            }
+
+            public object EndInvoke(IAsyncResult result)
+            {
+                throw new NotSupportedException();
+            }
+
+            public object Invoke(Delegate method, object[] args)
+            {
+                return method.DynamicInvoke(args);
+            }
+        }
+    }
+}
