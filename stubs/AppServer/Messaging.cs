@@ -1,31 +1,34 @@
 // Stand-in application server: its messaging part, the messaging server (tcp) and the instant messaging
-// service on it. The server's other handlers send what their data changes cause through Messaging.Server
-// (for example Messaging.Server.Publish(new StudyStatusChangedMessage(...))).
-using System.Net;
+// service on it. The server's other handlers send what their data changes cause through the messaging server
+// of their server (for example Messaging.Of(server).Publish(new StudyStatusChangedMessage(...))).
+using System.Runtime.CompilerServices;
 using ZenlaDex.Messaging.Server.WebServices.Proxy;
 
 namespace AppServer
 {
 	public static class Messaging
 	{
-		/// <summary>
-		/// The messaging server of the last server created; it listens once started.
-		/// </summary>
-		public static MessagingServer Server { get; private set; }
+		private static readonly ConditionalWeakTable<SoapServer, MessagingServer> servers = new ConditionalWeakTable<SoapServer, MessagingServer>();
 
 		/// <summary>
-		/// Creates the messaging server, its connections authenticated by the tickets login hands out, and
-		/// answers the instant messaging service with it.
+		/// Creates the server's messaging server, its connections authenticated by the tickets login hands out,
+		/// and answers the instant messaging service with it. It listens once started (MessagingServer.Start).
 		/// </summary>
-		public static void Register(SoapServer server, LoginServiceHandler login)
+		public static MessagingServer Register(SoapServer server, LoginServiceHandler login)
 		{
-			Server = new MessagingServer { UserOfTicket = login.UserOfTicket };
-			server.Register("InstantMessagingService", typeof(InstantMessagingService), new InstantMessagingServiceHandler(Server));
+			var messaging = new MessagingServer { UserOfTicket = login.UserOfTicket };
+			servers.Add(server, messaging);
+			server.Register("InstantMessagingService", typeof(InstantMessagingService), new InstantMessagingServiceHandler(messaging));
+			return messaging;
 		}
 
-		public static void Start(IPAddress address, int port)
+		/// <summary>
+		/// The messaging server of a server that CreateServer made.
+		/// </summary>
+		public static MessagingServer Of(SoapServer server)
 		{
-			Server.Start(address, port);
+			MessagingServer messaging;
+			return servers.TryGetValue(server, out messaging) ? messaging : null;
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace AppServer
 
 			SoapServer server = CreateServer("http://" + address + ":" + port + "/", folder);
 			server.Start();
-			Messaging.Start(IPAddress.Parse(address), int.Parse(ConfigurationManager.AppSettings["MessagingPort"]));
+			Messaging.Of(server).Start(IPAddress.Parse(address), int.Parse(ConfigurationManager.AppSettings["MessagingPort"]));
 			Console.WriteLine("Stand-in application server on http://{0}:{1}/, data in {2}", address, port, folder);
 			Thread.Sleep(Timeout.Infinite);
 		}
