@@ -21,7 +21,7 @@ namespace ZenlaDex.Plugin
 
         public PluginHost(string sectionName)
         {
-            PluginSettings settings = ConfigurationManager.GetSection(sectionName) as PluginSettings;
+            PluginSettings settings = ZenlaDex.Configuration.ConfigurationController.GetConfig(sectionName) as PluginSettings;
             if (settings == null || settings.Plugins == null)
             {
                 log.Warn("No plug-ins configured in section " + sectionName);
