@@ -96,8 +96,7 @@ namespace Client.Tests.Messaging
             receivers.Add(receiver);
             var controller = new MessagingController(new ServerMessagesTests.DirectSynchronizer(), receiver);
             controller.Initialize();
-            int connected = messaging.Connections.Count;
-            ServerMessagesTests.WaitFor(() => messaging.Connections.Count > connected);
+            ServerMessagesTests.WaitUntilConnected(messaging, receiver);
             return controller;
         }
 

@@ -40,14 +40,15 @@ namespace Client.Tests.Messaging
         [Fact]
         public void AClientReceivesStatusChangesNewImagesPrioritiesAndClaimsFromTheServer()
         {
-            var controller = new MessagingController(new DirectSynchronizer(), Receiver("ticket-anna", "ws1"));
+            var receiver = Receiver("ticket-anna", "ws1");
+            var controller = new MessagingController(new DirectSynchronizer(), receiver);
             var received = new List<string>();
             controller.StudyStatusChangedEvent += (study, status, user, station) => Add(received, study.GlobalStudyId.StudyUid + " " + status);
             controller.NewImageArrivedEvent += msg => Add(received, msg.StudyUid + " images " + msg.NumberOfImages);
             controller.OnPriorityChangedMessage += msg => Add(received, string.Join(",", msg.StudyUids) + " " + msg.StudyPriority);
             controller.OnClaimOrUnclaimMessage += msg => Add(received, "claimed by " + msg.RadName);
             Assert.True(controller.Initialize());
-            WaitFor(() => server.Connections.Count == 1);
+            WaitUntilConnected(server, receiver);
 
             server.Publish(new StudyStatusChangedMessage(1, "1.2.3", "C1", PacsStudyStatus.Dictated, "bob", "ws2"));
             server.Publish(new NewImagesArrivedMessage(1, "1.2.3", "C1", 1, 5, 5, StudyLocation.FullyLocal));
@@ -66,10 +67,10 @@ namespace Client.Tests.Messaging
             var statuses = new List<PacsStudyStatus>();
             receiver.OnStudyStatusChangedMessageReceived += msg => Add(statuses, msg.CurrentStatus);
             receiver.Start();
-            WaitFor(() => server.Connections.Count == 1);
+            WaitUntilConnected(server, receiver);
 
             server.DropConnections();
-            WaitFor(() => server.Connections.Count == 1, 20);
+            WaitUntilConnected(server, receiver);
             server.Publish(new StudyStatusChangedMessage(1, "1.2.3", "C1", PacsStudyStatus.Reported, "bob", "ws2"));
 
             WaitFor(() => statuses.Count == 1);
@@ -97,7 +98,23 @@ namespace Client.Tests.Messaging
                 list.Add(item);
         }
 
-        internal static void WaitFor(Func<bool> condition, int seconds = 10)
+        /// <summary>
+        /// Until the receiver passes on what the server sends (it hands messages on only once it is connected).
+        /// </summary>
+        internal static void WaitUntilConnected(MessagingServer server, PersistentMessageReceiver receiver)
+        {
+            bool received = false;
+            HeartbeatMessageHandler heartbeat = msg => received = true;
+            receiver.OnHeartbeatMessageReceived += heartbeat;
+            WaitFor(() =>
+            {
+                server.Publish(new HeartbeatMessage());
+                return received;
+            });
+            receiver.OnHeartbeatMessageReceived -= heartbeat;
+        }
+
+        internal static void WaitFor(Func<bool> condition, int seconds = 30)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
             while (!condition())
