@@ -78,6 +78,28 @@ namespace Client.Tests.Messaging
         }
 
         [Fact]
+        public void ArrivalsWithoutImagesAndRepeatedInstantMessagesAreNotPassedOn()
+        {
+            var receiver = Receiver("ticket-anna", "ws1");
+            var controller = new MessagingController(new DirectSynchronizer(), receiver);
+            var received = new List<string>();
+            controller.NewImageArrivedEvent += msg => Add(received, "images " + msg.NumberOfImages);
+            controller.OnTextMessageReceived += msg => Add(received, msg.Message);
+            controller.Initialize();
+            WaitUntilConnected(server, receiver);
+
+            server.Publish(new NewImagesArrivedMessage(1, "1.2.3", "C1", 1, 0, 0, StudyLocation.FullyLocal));
+            var chat = new SimpleTextMessage(new MessageFormatter(), new MessagingUser { UserId = "bob" }, "hello");
+            server.Publish(chat);
+            server.Publish(chat);
+            server.Publish(new NewImagesArrivedMessage(1, "1.2.3", "C1", 1, 2, 2, StudyLocation.FullyLocal));
+
+            WaitFor(() => received.Contains("images 2"));
+            Assert.Equal(new[] { "hello", "images 2" }, received.ToArray());
+            controller.ShutDown();
+        }
+
+        [Fact]
         public void TheServerRefusesAConnectionWithAnUnknownTicket()
         {
             var error = Assert.Throws<ConnectionFailedException>(() =>
