@@ -1,0 +1,61 @@
+using System;
+using System.Collections;
+using Interop.TalkStation;
+using Microsoft.Win32;
+using Client.Tests.Messaging;
+using ZenlaDex.VoiceReporting.Integration;
+using Xunit;
+
+namespace Client.Tests.VoiceReporting
+{
+    /// <summary>
+    /// The client's TalkStation bridge (VoiceReporting.Integration.Controller) against the TalkStation stand-in,
+    /// with the registry entries a TalkStation install makes (removed again afterwards).
+    /// </summary>
+    public class TalkStationBridgeTests : IDisposable
+    {
+        private const string ServerKey = @"SOFTWARE\Talk Technology\TS_Radiology";
+        private const string VersionKey = @"Software\Talk Technology\Talkstation";
+
+        public TalkStationBridgeTests()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ServerKey))
+                key.SetValue("DBServer", "talkserver");
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(VersionKey))
+                key.SetValue("Version", "3.5");
+        }
+
+        public void Dispose()
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Talk Technology", false);
+        }
+
+        [Fact]
+        public void TheBridgeLogsOnAndOpensAReportForTheCurrentStudy()
+        {
+            bool loggedOn = false;
+            Controller.LoginCompleteDelegate loginComplete = () => loggedOn = true;
+            Controller.LoginComplete += loginComplete;
+            Controller.ReportingMethod = "Talk";
+            try
+            {
+                Assert.True(Controller.Initialize());
+                Controller.Logon("anna", "secret");
+                ServerMessagesTests.WaitFor(() => loggedOn);
+
+                Controller.LoadReport(new ArrayList { "ACC1" }, new ArrayList { "ACC1" });
+
+                var talkStation = (CApplicationClass)new CConnectorClass().TSApp;
+                ServerMessagesTests.WaitFor(() => talkStation.CountOrders == 1);
+                Assert.Equal("ACC1", talkStation.get_Order(1));
+                Assert.Equal("anna", talkStation.UserID);
+            }
+            finally
+            {
+                Controller.LoginComplete -= loginComplete;
+                Controller.Logoff();
+                Controller.Uninitialize();
+            }
+        }
+    }
+}
