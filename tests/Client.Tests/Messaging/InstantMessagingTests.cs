@@ -90,6 +90,21 @@ namespace Client.Tests.Messaging
             Assert.Equal(new[] { "accepted anna", "declined anna" }, answers.ToArray());
         }
 
+        [Fact]
+        public void AHeartbeatComesBackToTheStationThatSentIt()
+        {
+            var receiver = new PersistentMessageReceiver(new Uri("tcp://127.0.0.1:" + messaging.Port + "/"), new ServerMessagesTests.Ticket("anna"), "ws1", () => MessagingStatus.Available);
+            receivers.Add(receiver);
+            var heartbeats = new List<string>();
+            receiver.Start();
+            ServerMessagesTests.WaitUntilConnected(messaging, receiver);
+            receiver.OnHeartbeatMessageReceived += msg => { lock (heartbeats) heartbeats.Add(msg.MessageId); };
+
+            Service("anna").SendHeartbeat("ws1", "guid-1");
+
+            ServerMessagesTests.WaitFor(() => heartbeats.Contains("guid-1"));
+        }
+
         private MessagingController Client(string user, string station)
         {
             var receiver = new PersistentMessageReceiver(new Uri("tcp://127.0.0.1:" + messaging.Port + "/"), new ServerMessagesTests.Ticket(user), station, () => MessagingStatus.Available);
