@@ -4,6 +4,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Net;
 using System.Threading;
 using ZenlaDex.User.Security.Web.Services.Proxy;
 
@@ -19,6 +20,7 @@ namespace AppServer
 
 			SoapServer server = CreateServer("http://" + address + ":" + port + "/", folder);
 			server.Start();
+			Messaging.Of(server).Start(IPAddress.Parse(address), int.Parse(ConfigurationManager.AppSettings["MessagingPort"]));
 			Console.WriteLine("Stand-in application server on http://{0}:{1}/, data in {2}", address, port, folder);
 			Thread.Sleep(Timeout.Infinite);
 		}
@@ -39,6 +41,7 @@ namespace AppServer
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
 			server.Register("JobMonitorWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.JobMonitorWebService), new JobMonitorServiceHandler(data));
 			server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), new PrinterServiceHandler(data));
+			Messaging.Register(server, login);
 			return server;
 		}
 	}
