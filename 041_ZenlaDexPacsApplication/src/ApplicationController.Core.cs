@@ -340,8 +340,11 @@ namespace ZenlaDex.Pacs.Application
             }
 
             mainWorkListModel = new WorkListModel(ApplicationConfiguration.Current, EventAggregator);
+            // The list area's models and selectors reach the user's work lists through MainWorkListModel.
+            MainWorkListModel.Create(mainWorkListModel);
             workListContainerController = new WorkListContainerController(EventAggregator, mainWorkListModel);
             workListContainerController.Parent = this;
+            workListContainerController.ComponentContainer = applicationView.ListAreaPanel;
             workListContainerController.ApplicationEvent += OnApplicationEventOccured;
             if (!workListContainerController.Initialize())
             {

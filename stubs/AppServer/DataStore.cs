@@ -62,6 +62,20 @@ namespace AppServer
 				return (T)new XmlSerializer(typeof(T)).Deserialize(reader);
 		}
 
+		/// <summary>
+		/// The file data/NAME.xml read into one of the client's typed DataSets (its XML without a schema).
+		/// </summary>
+		public T ReadDataSet<T>(string name) where T : System.Data.DataSet, new()
+		{
+			var dataSet = new T();
+			lock (documents)
+			{
+				using (var reader = this[name].CreateReader())
+					dataSet.ReadXml(reader, System.Data.XmlReadMode.IgnoreSchema);
+			}
+			return dataSet;
+		}
+
 		private string PathOf(string name)
 		{
 			return Path.Combine(folder, name + ".xml");

@@ -57,6 +57,11 @@ namespace ZenlaDex.ListArea
         }
 
         /// <summary>
+        /// The main window's list area, where the work lists show.
+        /// </summary>
+        public Control ComponentContainer { get; set; }
+
+        /// <summary>
         /// While the user customizes columns, the work lists keep their column layout.
         /// </summary>
         public bool ConfiguringColumns
@@ -88,12 +93,15 @@ namespace ZenlaDex.ListArea
         public IWorkList AddWorkList(WorkListControllerTypes type, WorkListMetaData metaData)
         {
             IWorkList workList = WorkListFactory.CreateWorkList(this, type, metaData, workListModel);
+            workList.ComponentContainer = ComponentContainer;
             ((IController)workList).Initialize();
             workLists.Add(workList);
             if (expandedWorkList == null)
             {
                 expandedWorkList = workList;
             }
+            // The list area shows the expanded work list.
+            workList.Show(workList == expandedWorkList);
             return workList;
         }
 

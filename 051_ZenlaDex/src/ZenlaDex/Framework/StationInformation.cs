@@ -49,9 +49,9 @@ namespace ZenlaDex.Framework
                 return macAddress;
             }
 
-            ManagementClass manager = new ManagementClass("Win32_NetworkAdapterConfiguration");
             try
             {
+                ManagementClass manager = new ManagementClass("Win32_NetworkAdapterConfiguration");
                 ManagementObjectCollection instances = manager.GetInstances();
                 // The first IP-enabled adapter with a non-empty address wins, so with several
                 // adapters the result depends on WMI enumeration order.
@@ -76,7 +76,8 @@ namespace ZenlaDex.Framework
                     instance.Dispose();
                 }
             }
-            catch (ManagementException exc)
+            // Mono has no WMI: its ManagementClass throws NotImplementedException, a WMI failure like any other.
+            catch (Exception exc) when (exc is ManagementException || exc is NotImplementedException)
             {
                 log.Warn("GetMacAddress: Unable to obtain the MAC address using WMI", exc);
                 // On a WMI failure the empty string is cached, and later calls return it without

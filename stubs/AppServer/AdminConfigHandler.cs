@@ -1,0 +1,28 @@
+// Stand-in for the application server's admin configuration service, the operations of the client's proxy
+// AdminConfigService (014) that the client calls after login; the client reaches it as AdminConfigService
+// and as EnumeratedValuesWebService. Enumerated values come from data/enumeratedvalues.xml, the site
+// configuration from data/site.xml.
+using ZenlaDex.Pacs.Data;
+
+namespace AppServer
+{
+	public class AdminConfigHandler
+	{
+		private readonly DataStore data;
+
+		public AdminConfigHandler(DataStore data)
+		{
+			this.data = data;
+		}
+
+		public EnumeratedValuesData GetEnumeratedValues()
+		{
+			return data.ReadDataSet<EnumeratedValuesData>("enumeratedvalues");
+		}
+
+		public SiteInformation GetSiteConfiguration()
+		{
+			return data.Read<SiteInformation>("site");
+		}
+	}
+}

@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Xml.Linq;
+using lanrovel;
+using ZenlaDex.Framework;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Licensing.Data;
+using ZenlaDex.LoginConstraints;
+using ZenlaDex.Security.Client;
+using ZenlaDex.User.Security.Data;
+
+namespace Client.Tests.ListArea
+{
+    /// <summary>
+    /// What a granted login leaves behind, set up in the test only: the stand-in server in-process on a free
+    /// port (with a copy of its data), and the default session holding a successful login result with its
+    /// ticket, the service URLs of the server and a checked-out licence, with every function of the user's
+    /// preferences allowed. The server itself still refuses every licence.
+    /// </summary>
+    public sealed class GrantedLogin : IDisposable
+    {
+        public readonly string Prefix;
+        public readonly string DataFolder;
+        private readonly AppServer.SoapServer server;
+
+        public GrantedLogin()
+        {
+            // The Basic login plug-in of the test's .config (under Mono, a section of the .config first read after
+            // ImpaxSettings opened its own file comes back null: then the plug-in without its settings).
+            var basic = (ILogin)new ZenlaDex.Plugin.PluginHost("ZenlaDex.Authentication").Plugins["Basic"] ?? new ZenlaDex.Authentication.AuthenticationController();
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Prefix = "http://127.0.0.1:" + port + "/";
+
+            DataFolder = Path.Combine(Path.GetTempPath(), "hbehind-data-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(DataFolder);
+            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data")))
+                File.Copy(file, Path.Combine(DataFolder, Path.GetFileName(file)));
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PUBLIC")))
+                Environment.SetEnvironmentVariable("PUBLIC", DataFolder);
+            File.Copy("ImpaxSettings.template", Path.Combine(DataFolder, "ImpaxSettings.config"));
+            // The login plug-ins of the test's .config, read before the settings file is opened (under Mono a
+            // section first read after ImpaxSettings opened its own file comes back null).
+            ImpaxSettings.PublicConfigFile = Path.Combine(DataFolder, "ImpaxSettings.config");
+
+            server = AppServer.Program.CreateServer(Prefix, DataFolder);
+            server.Start();
+
+            Service[] services = XDocument.Load(Path.Combine(DataFolder, "services.xml")).Root.Elements("Service")
+                .Select(s => new Service { Name = (string)s.Attribute("Name"), Url = Prefix.TrimEnd('/') + (string)s.Attribute("Url") }).ToArray();
+            int functions = XDocument.Load(Path.Combine(DataFolder, "preferences.xml")).Descendants("function").Count();
+            var capability = new ClientCapability(functions);
+            for (int i = 0; i < functions; i++)
+                capability[i] = true;
+
+            LoginSession session = LoginSessionManager.GetDefaultSession();
+            session.LoginModule = basic;
+            if (basic.Settings != null)
+                basic.Settings.AppServer = "127.0.0.1:" + port;
+            session.Url = Prefix + "AppServer/LoginService.asmx";
+            session.ResetLoginInitialization();
+            session.SetCredentials("doctor", "secret");
+            session.LoginResult = new LoginResult
+            {
+                Status = AuthenticationStatus.Success,
+                Name = "Doctor Test",
+                UserAccount = "doctor",
+                Ticket = Convert.ToBase64String(Guid.NewGuid().ToByteArray()),
+                TicketId = Guid.NewGuid().ToString(),
+                CurrentTime = DateTime.Now,
+                Capability = capability.Encode(),
+                EnterpriseUrls = services,
+                LicenseTicket = new LicenseTicket { TicketStatus = TicketStatusType.Valid, LicenseCheckoutStatus = LicenseCheckoutStatusType.LicenseObtained }
+            };
+            ApplicationConfiguration.Current.SetupWebServices(services);
+        }
+
+        public void Dispose()
+        {
+            LoginSessionManager.GetDefaultSession().LoginResult = null;
+            LoginSessionManager.ClearAuthorizationContext();
+            server.Stop();
+            try { Directory.Delete(DataFolder, true); } catch (IOException) { }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Linq;
+using ZenlaDex.Framework;
+using ZenlaDex.Pacs.Application;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class MainWindowTests
+    {
+        [Fact]
+        public void AfterAGrantedLoginTheMainWindowOpensOnTheListArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = new ApplicationController { ShowProgressView = false, Services = LoginSessionManager.GetDefaultSession().EnterpriseUrls };
+                Assert.True(controller.Initialize());
+                controller.PrepareApplication();
+                Assert.True(controller.ShowApplication(true, true, true));
+                var window = Assert.IsType<ApplicationView>(controller.MainWindow);
+                Assert.True(window.Visible);
+                Assert.True(window.ListAreaPanel.Visible);
+                Assert.NotEmpty(window.ListAreaPanel.Controls);
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+        }
+    }
+}
