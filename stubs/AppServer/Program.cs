@@ -38,6 +38,8 @@ namespace AppServer
 			var adminConfig = new AdminConfigHandler(data);
 			server.Register("AdminConfigService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
 			server.Register("EnumeratedValuesWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
+			server.Register("WorkListWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListService), new WorkListServiceHandler(data));
+			server.Register("WorkListMetaDataWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService), new WorkListMetaDataServiceHandler(data));
 			return server;
 		}
 	}

@@ -50,6 +50,11 @@ namespace AppServer
 		public void Register(string serviceName, Type proxyType, object handler)
 		{
 			var operations = new Dictionary<string, Operation>(StringComparer.Ordinal);
+			// As the client's SOAP layer does: the types of every operation of the proxy (and its XmlInclude types)
+			// are known to each operation, so values typed object (rows of a work list) can carry them.
+			var importers = new Dictionary<string, XmlReflectionImporter>();
+			MethodInfo[] soapMethods = proxyType.GetMethods(BindingFlags.Public | BindingFlags.Instance)
+				.Where(m => Attribute.IsDefined(m, typeof(SoapDocumentMethodAttribute))).ToArray();
 			foreach (MethodInfo method in proxyType.GetMethods(BindingFlags.Public | BindingFlags.Instance))
 			{
 				var soap = (SoapDocumentMethodAttribute)Attribute.GetCustomAttribute(method, typeof(SoapDocumentMethodAttribute));
@@ -60,7 +65,19 @@ namespace AppServer
 				if (answer == null)
 					continue;
 
-				var importer = new XmlReflectionImporter(soap.RequestNamespace);
+				XmlReflectionImporter importer;
+				if (!importers.TryGetValue(soap.RequestNamespace, out importer))
+				{
+					importer = new XmlReflectionImporter(soap.RequestNamespace);
+					importer.IncludeTypes(proxyType);
+					foreach (Type type in soapMethods.SelectMany(m => m.GetParameters().Select(p => p.ParameterType).Concat(new[] { m.ReturnType })).Distinct())
+					{
+						Type element = type.IsArray || type.IsByRef ? type.GetElementType() : type;
+						if (element.IsClass && element != typeof(string) && element != typeof(object) && !typeof(System.Collections.IEnumerable).IsAssignableFrom(element) && !typeof(XmlNode).IsAssignableFrom(element) && !typeof(IXmlSerializable).IsAssignableFrom(element))
+							importer.IncludeType(element);
+					}
+					importers[soap.RequestNamespace] = importer;
+				}
 				XmlReflectionMember[] inMembers = parameters.Select(p => new XmlReflectionMember
 				{
 					MemberName = p.Name,

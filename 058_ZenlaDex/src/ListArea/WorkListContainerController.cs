@@ -132,7 +132,8 @@ namespace ZenlaDex.ListArea
         /// </summary>
         private void LoadWorkLists()
         {
-            AddWorkList(WorkListControllerTypes.SimpleFinder, new WorkListMetaData());
+            // The finder's results are a search, in the finder columns the login loaded.
+            AddWorkList(WorkListControllerTypes.SimpleFinder, new WorkListMetaData { WorkListType = Clinical.Data.WorkListTypes.Search, WorkListColumns = ApplicationConfiguration.Current.SimpleFinderColumns });
             var toLoad = new List<WorkListMetaData>();
             toLoad.AddRange(workListModel.StandardWorkListsToLoad ?? new List<WorkListMetaData>());
             toLoad.AddRange(workListModel.UserWorkListsToLoad ?? new List<WorkListMetaData>());

@@ -80,6 +80,54 @@ namespace Client.Tests.ListArea
             ApplicationConfiguration.Current.SetupWebServices(services);
         }
 
+        /// <summary>
+        /// The main controller after login: the main window shown on the list area, its work lists made.
+        /// </summary>
+        public ZenlaDex.Pacs.Application.ApplicationController OpenMainWindow()
+        {
+            var controller = new ZenlaDex.Pacs.Application.ApplicationController { ShowProgressView = false, Services = LoginSessionManager.GetDefaultSession().EnterpriseUrls };
+            controller.Initialize();
+            controller.PrepareApplication();
+            controller.ShowApplication(true, true, true);
+            return controller;
+        }
+
+        /// <summary>
+        /// The list area's container of work lists (the main controller's own).
+        /// </summary>
+        public static ZenlaDex.ListArea.WorkListContainerController ListArea(ZenlaDex.Pacs.Application.ApplicationController controller)
+        {
+            return (ZenlaDex.ListArea.WorkListContainerController)typeof(ZenlaDex.Pacs.Application.ApplicationController)
+                .GetField("workListContainerController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller);
+        }
+
+        /// <summary>
+        /// Runs the query and pumps the window messages until the work list reports it complete.
+        /// </summary>
+        public static void RunQuery(ZenlaDex.WorkList.WorkListContentController workList, Action query)
+        {
+            bool done = false;
+            ZenlaDex.WorkList.WorkListContentController.QueryCompletedHandler complete = (sender, commands, failed) => done = true;
+            workList.queryComplete += complete;
+            try
+            {
+                query();
+                DateTime until = DateTime.Now.AddSeconds(20);
+                while (!done && DateTime.Now < until)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                System.Windows.Forms.Application.DoEvents();
+            }
+            finally
+            {
+                workList.queryComplete -= complete;
+            }
+            if (!done)
+                throw new TimeoutException("The work list query did not complete");
+        }
+
         public void Dispose()
         {
             LoginSessionManager.GetDefaultSession().LoginResult = null;

@@ -1,0 +1,155 @@
+// Stand-in application server: the work list constraint text the client sends (built by its QueryContentData and
+// finder controls), evaluated on one study's attributes. Grammar: OR of ANDs of (expression), NOT, and comparisons
+// "class.attribute OP value" with OP one of = != <> < > <= >= LIKE, NOT LIKE, IS NULL, IS NOT NULL. Values compare
+// without regard to case (but the status letter); LIKE takes % and _ as wildcards. Dates (YYYYMMDD) compare as text.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace AppServer
+{
+	public class Criteria
+	{
+		private readonly List<string> tokens = new List<string>();
+		private int position;
+		private Func<string, string> attribute;
+
+		public Criteria(string text)
+		{
+			var token = new Regex("\\s*(\"(?:[^\"]|\"\")*\"|<=|>=|<>|!=|[()=<>]|[^\\s()=<>!\"]+)");
+			int index = 0;
+			text = text ?? "";
+			while (index < text.Length)
+			{
+				Match match = token.Match(text, index);
+				if (!match.Success || match.Index != index)
+				{
+					if (text.Substring(index).Trim().Length == 0)
+						break;
+					throw new FormatException("Cannot read the constraint at: " + text.Substring(index));
+				}
+				tokens.Add(match.Groups[1].Value);
+				index += match.Length;
+			}
+		}
+
+		/// <summary>
+		/// True when the study, whose attributes the function gives by "class.attribute" (null when it has none),
+		/// meets the constraint; an empty constraint is met by every study.
+		/// </summary>
+		public bool IsMetBy(Func<string, string> attributeOf)
+		{
+			if (tokens.Count == 0)
+				return true;
+			attribute = attributeOf;
+			position = 0;
+			bool result = Or();
+			if (position != tokens.Count)
+				throw new FormatException("Unexpected " + tokens[position]);
+			return result;
+		}
+
+		private string Peek()
+		{
+			return position < tokens.Count ? tokens[position] : null;
+		}
+
+		private bool Is(string word)
+		{
+			return string.Equals(Peek(), word, StringComparison.OrdinalIgnoreCase);
+		}
+
+		private string Next()
+		{
+			return tokens[position++];
+		}
+
+		private bool Or()
+		{
+			bool result = And();
+			while (Is("OR"))
+			{
+				Next();
+				result |= And();
+			}
+			return result;
+		}
+
+		private bool And()
+		{
+			bool result = Factor();
+			while (Is("AND"))
+			{
+				Next();
+				result &= Factor();
+			}
+			return result;
+		}
+
+		private bool Factor()
+		{
+			if (Is("("))
+			{
+				Next();
+				bool result = Or();
+				Next();
+				return result;
+			}
+			if (Is("NOT"))
+			{
+				Next();
+				return !Factor();
+			}
+			string name = Next();
+			string value = attribute(name);
+			if (Is("IS"))
+			{
+				Next();
+				bool not = Is("NOT");
+				if (not)
+					Next();
+				Next();
+				return string.IsNullOrEmpty(value) != not;
+			}
+			bool negate = false;
+			if (Is("NOT"))
+			{
+				Next();
+				negate = true;
+			}
+			string op = Next().ToUpperInvariant();
+			string operand = Unquote(Next());
+			value = value ?? "";
+			// The study status is a letter whose case carries meaning (d: dictation started, D: dictated).
+			int compare = string.Compare(value, operand, name == "study.status" ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
+			bool met;
+			switch (op)
+			{
+				case "=": met = compare == 0; break;
+				case "!=":
+				case "<>": met = compare != 0; break;
+				case "<": met = compare < 0; break;
+				case ">": met = compare > 0; break;
+				case "<=": met = compare <= 0; break;
+				case ">=": met = compare >= 0; break;
+				case "LIKE": met = Like(value, operand); break;
+				default: throw new FormatException("Unknown operator " + op);
+			}
+			return met != negate;
+		}
+
+		private static string Unquote(string token)
+		{
+			return token.StartsWith("\"") ? token.Substring(1, token.Length - 2).Replace("\"\"", "\"") : token;
+		}
+
+		private static bool Like(string value, string pattern)
+		{
+			var regex = new StringBuilder("^");
+			foreach (char c in pattern)
+				regex.Append(c == '%' ? ".*" : c == '_' ? "." : Regex.Escape(c.ToString()));
+			return Regex.IsMatch(value, regex.Append("$").ToString(), RegexOptions.IgnoreCase | RegexOptions.Singleline);
+		}
+	}
+}

@@ -1,0 +1,62 @@
+// Stand-in for the application server's work list service (WorkListWebService.asmx), the operations of the
+// client's proxy WorkListService (014) that the list area calls: searches (ad hoc work lists) over the studies
+// of data/studies.xml (one Study element per study, its attributes named as the client's columns, e.g.
+// patient.patient_name, study.modality), filtered on the constraint the client sends.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using ZenlaDex.Clinical.Data;
+
+namespace AppServer
+{
+	public class WorkListServiceHandler
+	{
+		private readonly DataStore data;
+
+		public WorkListServiceHandler(DataStore data)
+		{
+			this.data = data;
+		}
+
+		/// <summary>
+		/// The studies that meet the criteria (or, when given, the studies of the ids), as the client reads a
+		/// work list: a row with the list ref (0: no list) and the time of the answer, a row of column names
+		/// (the visible columns and GSID), a row of their types, then one row per study.
+		/// </summary>
+		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
+		{
+			var constraint = new Criteria(criteria);
+			List<XElement> studies;
+			lock (data.SyncRoot)
+				studies = data["studies"].Root.Elements("Study").ToList();
+			string[] columns = (visibleColumns ?? new string[0]).Where(c => c != "GSID").ToArray();
+
+			var rows = new ArrayList
+			{
+				new object[] { 0L, DateTime.Now },
+				columns.Concat(new[] { "GSID" }).Cast<object>().ToArray(),
+				columns.Select(c => (object)"string").Concat(new object[] { "ZenlaDex.Clinical.Data.GlobalStudyId" }).ToArray()
+			};
+			foreach (XElement study in studies)
+			{
+				GlobalStudyId gsid = GsidOf(study);
+				if (globalStudyIds != null && globalStudyIds.Length > 0 ? !globalStudyIds.Any(g => g.StudyRef == gsid.StudyRef) : !constraint.IsMetBy(a => (string)study.Attribute(a)))
+					continue;
+				rows.Add(columns.Select(c => (object)(string)study.Attribute(c)).Concat(new object[] { gsid }).ToArray());
+			}
+			return rows;
+		}
+
+		private static GlobalStudyId GsidOf(XElement study)
+		{
+			return new GlobalStudyId
+			{
+				StudyRef = (long)study.Attribute("StudyRef"),
+				StudyUid = (string)study.Attribute("study.study_instance_uid"),
+				ClusterId = "1"
+			};
+		}
+	}
+}
