@@ -8,18 +8,39 @@ namespace Client.Tests.ListArea
     [Collection("Login session")]
     public class SimpleSearchTests
     {
-        [Fact]
-        public void TheSimpleFinderFindsTheStudiesOfPatientsByName()
+        [Theory]
+        [InlineData("patient.patient_name LIKE \"SMITH*\"", "A1003 A1004")]
+        [InlineData("patient.patient_id = \"P001\"", "A1001 A1002")]
+        [InlineData("patient.patient_id = \"P999\"", "")]
+        public void TheSimpleFinderFindsExactlyTheMatchingStudies(string criteria, string accessionNumbers)
         {
             using (var login = new GrantedLogin())
             {
                 var controller = login.OpenMainWindow();
                 var finder = Assert.IsType<FinderController>(GrantedLogin.ListArea(controller).WorkLists[0]);
 
-                GrantedLogin.RunQuery(finder, () => finder.DoQuery("patient.patient_name LIKE \"SMITH*\""));
+                GrantedLogin.RunQuery(finder, () => finder.DoQuery(criteria));
 
-                var found = finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.PatientName).OrderBy(n => n).ToArray();
-                Assert.Equal(new[] { "SMITH^ANNA", "SMITHERS^PAUL" }, found);
+                var found = finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"]).OrderBy(n => n);
+                Assert.Equal(accessionNumbers, string.Join(" ", found));
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+        }
+
+        [Fact]
+        public void AnEmptySearchAsksForCriteriaAndRunsNoQuery()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var view = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel.Controls.OfType<FinderView>().Single();
+                string message = null;
+                view.updateResultsMessage += m => message = m;
+
+                view.RefreshQuery();
+
+                Assert.Equal("LR_UNCONSTRAINED_QUERY", message);
                 controller.MainWindow.Close();
                 controller.ShutDown();
             }
