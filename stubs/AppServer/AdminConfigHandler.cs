@@ -1,7 +1,7 @@
 // Stand-in for the application server's admin configuration service, the operations of the client's proxy
 // AdminConfigService (014) that the client calls after login; the client reaches it as AdminConfigService
 // and as EnumeratedValuesWebService. Enumerated values come from data/enumeratedvalues.xml, the site
-// configuration from data/site.xml.
+// configuration from data/site.xml, the columns a work list can show from data/availablecolumns.xml.
 using ZenlaDex.Pacs.Data;
 
 namespace AppServer
@@ -18,6 +18,11 @@ namespace AppServer
 		public EnumeratedValuesData GetEnumeratedValues()
 		{
 			return data.ReadDataSet<EnumeratedValuesData>("enumeratedvalues");
+		}
+
+		public AvailableColumnsData GetAllAvailableColumns()
+		{
+			return data.ReadDataSet<AvailableColumnsData>("availablecolumns");
 		}
 
 		public SiteInformation GetSiteConfiguration()

@@ -1,6 +1,7 @@
 // Stand-in for the application server's work list metadata service (WorkListMetaDataWebService.asmx), the
 // operations of the client's proxy WorkListMetaDataService (014) that the client calls: the default columns of a
-// kind of work list from data/listcolumns.xml.
+// kind of work list from data/listcolumns.xml, the work lists of data/worklists.xml.
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using ZenlaDex.Clinical.Data;
@@ -15,6 +16,28 @@ namespace AppServer
 		public WorkListMetaDataServiceHandler(DataStore data)
 		{
 			this.data = data;
+		}
+
+		/// <summary>
+		/// Each named work list (by uid) with its rows of the other tables; unknown uids give nothing.
+		/// </summary>
+		public WorkListMetaDataData[] GetMultipleWorkListMetaDataByUid(List<string> listUids)
+		{
+			var lists = new List<WorkListMetaDataData>();
+			foreach (string uid in listUids ?? new List<string>())
+			{
+				WorkListMetaDataData list = data.ReadDataSet<WorkListMetaDataData>("worklists");
+				DataRow found = list.WorkListMetaData.Rows.Cast<DataRow>().FirstOrDefault(r => (string)r["ListUid"] == uid);
+				if (found == null)
+					continue;
+				long listRef = (long)found["ListRef"];
+				foreach (DataTable table in list.Tables)
+					foreach (DataRow row in table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && table.Columns.Contains("ListRef") && (long)r["ListRef"] != listRef).ToList())
+						row.Delete();
+				list.AcceptChanges();
+				lists.Add(list);
+			}
+			return lists.ToArray();
 		}
 
 		/// <summary>

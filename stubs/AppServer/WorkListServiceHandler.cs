@@ -27,6 +27,22 @@ namespace AppServer
 		/// </summary>
 		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
 		{
+			return Rows(0L, criteria, visibleColumns, globalStudyIds);
+		}
+
+		/// <summary>
+		/// The studies of a work list: its criteria (as the client sends them, in constraint text), in its columns.
+		/// </summary>
+		public ArrayList GetWorkList(ZenlaDex.Pacs.Data.WorkListMetaDataData workListMetaData, GlobalStudyId[] globalStudyIds)
+		{
+			System.Data.DataRow list = workListMetaData.WorkListMetaData.Rows[0];
+			string[] columns = workListMetaData.UserListColumn.Rows.Cast<System.Data.DataRow>()
+				.OrderBy(r => r["Ordinal"] as int? ?? 0).Select(r => r["AttributeClass"] + "." + r["AttributeName"]).ToArray();
+			return Rows((long)list["ListRef"], list["Criteria"] as string, columns, globalStudyIds);
+		}
+
+		private ArrayList Rows(long listRef, string criteria, string[] visibleColumns, GlobalStudyId[] globalStudyIds)
+		{
 			var constraint = new Criteria(criteria);
 			List<XElement> studies;
 			lock (data.SyncRoot)
@@ -35,7 +51,7 @@ namespace AppServer
 
 			var rows = new ArrayList
 			{
-				new object[] { 0L, DateTime.Now },
+				new object[] { listRef, DateTime.Now },
 				columns.Concat(new[] { "GSID" }).Cast<object>().ToArray(),
 				columns.Select(c => (object)"string").Concat(new object[] { "ZenlaDex.Clinical.Data.GlobalStudyId" }).ToArray()
 			};

@@ -134,6 +134,14 @@ namespace ZenlaDex.ListArea
         {
             // The finder's results are a search, in the finder columns the login loaded.
             AddWorkList(WorkListControllerTypes.SimpleFinder, new WorkListMetaData { WorkListType = Clinical.Data.WorkListTypes.Search, WorkListColumns = ApplicationConfiguration.Current.SimpleFinderColumns });
+            AddModelWorkLists();
+        }
+
+        /// <summary>
+        /// Makes the work lists of the model's lists to load, each by its kind.
+        /// </summary>
+        private void AddModelWorkLists()
+        {
             var toLoad = new List<WorkListMetaData>();
             toLoad.AddRange(workListModel.StandardWorkListsToLoad ?? new List<WorkListMetaData>());
             toLoad.AddRange(workListModel.UserWorkListsToLoad ?? new List<WorkListMetaData>());
@@ -195,6 +203,17 @@ namespace ZenlaDex.ListArea
         /// </summary>
         public void RebuildWorklists(RebuildWorklistsOption reBuildCycleList = RebuildWorklistsOption.DoNotRebuildCycleList)
         {
+            // The user's choice of work lists changed: the lists besides the finder are made anew from the model.
+            if (workLists.Count > 0)
+            {
+                foreach (IWorkList workList in workLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.SimpleFinder).ToList())
+                {
+                    workLists.Remove(workList);
+                    workList.ShutDown();
+                }
+                expandedWorkList = workLists.FirstOrDefault();
+                AddModelWorkLists();
+            }
             FillWorkLists(reBuildCycleList == RebuildWorklistsOption.RebuildCycleList
                               ? FillWorkListsOption.IncludeCycleList
                               : FillWorkListsOption.DoNotIncludeCycleList);

@@ -2130,6 +2130,8 @@ namespace ZenlaDex.WorkList
                                 continue;
                             case WorkListTypes.CD:
                                 continue;
+                            // The work list kinds of the server's list (ListType) whose rows are studies.
+                            case WorkListTypes.StandardInterpretation: case WorkListTypes.Scheduled: case WorkListTypes.PersonalCycle: case WorkListTypes.LocalCache:
                             case WorkListTypes.User:
                             case WorkListTypes.History:
                             case WorkListTypes.Desktop:

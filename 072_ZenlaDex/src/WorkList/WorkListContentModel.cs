@@ -504,6 +504,8 @@ namespace ZenlaDex.WorkList
                         }
                         break;
 
+                    // The work list kinds of the server's list (ListType) that query by their meta data.
+                    case WorkListTypes.StandardInterpretation: case WorkListTypes.User: case WorkListTypes.PersonalCycle: case WorkListTypes.LocalCache:
                     case WorkListTypes.Query:
                     case WorkListTypes.PreFetch:
                     case WorkListTypes.QueryOlderStudies:
@@ -569,6 +571,7 @@ namespace ZenlaDex.WorkList
                     // Scheduled worklists use the scheduled-list calls and their callback. That
                     // callback neither reports an unreachable remote AE nor attaches an AE ref to
                     // completion.
+                    case WorkListTypes.Scheduled:
                     case WorkListTypes.Worklist:
                     case WorkListTypes.DefaultWorklist:
                         if (!string.IsNullOrEmpty(queryInfo.EmergencyReason))

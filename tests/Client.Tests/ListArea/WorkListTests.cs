@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+using ZenlaDex.Framework;
+using ZenlaDex.Framework.Services;
+using ZenlaDex.Pacs.Application;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.WorkList;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class WorkListTests
+    {
+        private static void ClearListsToLoad()
+        {
+            ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+            ApplicationConfiguration.Current.UserWorkListsToLoad.Clear();
+            ApplicationConfiguration.Current.SelectedScheduledWorkListsToLoad.Clear();
+            ApplicationConfiguration.Current.LocalCacheWorkListsToLoad.Clear();
+        }
+
+        [Fact]
+        public void AChosenWorkListRunsItsQueryAndShowsExactlyTheMatchingStudies()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var listArea = GrantedLogin.ListArea(controller);
+                try
+                {
+                    // What the main controller does when the user picks work lists in the work list library.
+                    ClearListsToLoad();
+                    new WorkListLoader(new WorklistMetaDataService(), PriorityGroupingRulesModel.Instance, LoginSessionStore.Instance)
+                        .LoadWorkListDetails(new List<string> { "1.2.826.0.1.3680043.2.9.101" });
+                    listArea.RebuildWorklists(RebuildWorklistsOption.SameThread);
+
+                    var ctList = Assert.IsType<StandardInterpretationWorkList>(listArea.WorkLists.Single(w => w.WorkListDefinition.ListRef == 101));
+                    GrantedLogin.RunQuery(ctList, () => ctList.DoQuery(ctList.WorkListDefinition));
+
+                    var found = ctList.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"]).OrderBy(a => a);
+                    Assert.Equal("A1001 A1005", string.Join(" ", found));
+                }
+                finally
+                {
+                    ClearListsToLoad();
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+    }
+}
