@@ -132,8 +132,13 @@ namespace ZenlaDex.ListArea
         /// </summary>
         private void LoadWorkLists()
         {
-            // The finder's results are a search, in the finder columns the login loaded.
-            AddWorkList(WorkListControllerTypes.SimpleFinder, new WorkListMetaData { WorkListType = Clinical.Data.WorkListTypes.Search, WorkListColumns = ApplicationConfiguration.Current.SimpleFinderColumns });
+            // The finder the user may use (chosen at login by the user's rights): its results are a search, in the
+            // finder columns the login loaded.
+            if (ApplicationConfiguration.Current.FinderToUse != ApplicationConfiguration.AvailableFinders.None)
+            {
+                AddWorkList(ApplicationConfiguration.Current.FinderToUse == ApplicationConfiguration.AvailableFinders.Advanced ? WorkListControllerTypes.AdvancedFinder : WorkListControllerTypes.SimpleFinder,
+                    new WorkListMetaData { WorkListType = Clinical.Data.WorkListTypes.Search, WorkListColumns = ApplicationConfiguration.Current.SimpleFinderColumns });
+            }
             AddModelWorkLists();
         }
 
@@ -206,7 +211,7 @@ namespace ZenlaDex.ListArea
             // The user's choice of work lists changed: the lists besides the finder are made anew from the model.
             if (workLists.Count > 0)
             {
-                foreach (IWorkList workList in workLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.SimpleFinder).ToList())
+                foreach (IWorkList workList in workLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.SimpleFinder && w.WorkListControllerType != WorkListControllerTypes.AdvancedFinder).ToList())
                 {
                     workLists.Remove(workList);
                     workList.ShutDown();

@@ -26,7 +26,8 @@ namespace Client.Tests.ListArea
         public readonly string DataFolder;
         private readonly AppServer.SoapServer server;
 
-        public GrantedLogin()
+        /// <param name="withheld">Functions of the preferences the user does not hold.</param>
+        public GrantedLogin(params string[] withheld)
         {
             // The Basic login plug-in of the test's .config (under Mono, a section of the .config first read after
             // ImpaxSettings opened its own file comes back null: then the plug-in without its settings).
@@ -53,10 +54,10 @@ namespace Client.Tests.ListArea
 
             Service[] services = XDocument.Load(Path.Combine(DataFolder, "services.xml")).Root.Elements("Service")
                 .Select(s => new Service { Name = (string)s.Attribute("Name"), Url = Prefix.TrimEnd('/') + (string)s.Attribute("Url") }).ToArray();
-            int functions = XDocument.Load(Path.Combine(DataFolder, "preferences.xml")).Descendants("function").Count();
-            var capability = new ClientCapability(functions);
-            for (int i = 0; i < functions; i++)
-                capability[i] = true;
+            string[] functions = XDocument.Load(Path.Combine(DataFolder, "preferences.xml")).Descendants("function").Select(f => (string)f.Attribute("name")).ToArray();
+            var capability = new ClientCapability(functions.Length);
+            for (int i = 0; i < functions.Length; i++)
+                capability[i] = !withheld.Contains(functions[i]);
 
             LoginSession session = LoginSessionManager.GetDefaultSession();
             session.LoginModule = basic;

@@ -8,13 +8,15 @@ namespace Client.Tests.ListArea
     [Collection("Login session")]
     public class SimpleSearchTests
     {
+        private const string AdvancedFinder = "ZENLADEX.PACS_CLIENT.FINDER.ADVANCED";
+
         [Theory]
         [InlineData("patient.patient_name LIKE \"SMITH*\"", "A1003 A1004")]
         [InlineData("patient.patient_id = \"P001\"", "A1001 A1002")]
         [InlineData("patient.patient_id = \"P999\"", "")]
         public void TheSimpleFinderFindsExactlyTheMatchingStudies(string criteria, string accessionNumbers)
         {
-            using (var login = new GrantedLogin())
+            using (var login = new GrantedLogin(AdvancedFinder))
             {
                 var controller = login.OpenMainWindow();
                 var finder = Assert.IsType<FinderController>(GrantedLogin.ListArea(controller).WorkLists[0]);
@@ -31,7 +33,7 @@ namespace Client.Tests.ListArea
         [Fact]
         public void AnEmptySearchAsksForCriteriaAndRunsNoQuery()
         {
-            using (var login = new GrantedLogin())
+            using (var login = new GrantedLogin(AdvancedFinder))
             {
                 var controller = login.OpenMainWindow();
                 var view = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel.Controls.OfType<FinderView>().Single();
