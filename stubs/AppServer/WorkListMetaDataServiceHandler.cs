@@ -19,6 +19,21 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// The work lists shared with any of the groups (security ids): the work list library.
+		/// </summary>
+		public WorkListMetaDataData GetWorkListMetaDataByGuid(string[] guids)
+		{
+			WorkListMetaDataData lists = data.ReadDataSet<WorkListMetaDataData>("worklists");
+			var shared = new HashSet<long>(lists.ListGroup.Rows.Cast<DataRow>()
+				.Where(r => (guids ?? new string[0]).Contains((string)r["GroupSecurityID"])).Select(r => (long)r["ListRef"]));
+			foreach (DataTable table in lists.Tables)
+				foreach (DataRow row in table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && table.Columns.Contains("ListRef") && !shared.Contains((long)r["ListRef"])).ToList())
+					row.Delete();
+			lists.AcceptChanges();
+			return lists;
+		}
+
+		/// <summary>
 		/// Each named work list (by uid) with its rows of the other tables; unknown uids give nothing.
 		/// </summary>
 		public WorkListMetaDataData[] GetMultipleWorkListMetaDataByUid(List<string> listUids)
