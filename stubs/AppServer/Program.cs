@@ -37,11 +37,16 @@ namespace AppServer
 			server.Register("LoginService", typeof(LoginService), login);
 			server.Register("RoleSelectionWebService", typeof(RoleSelectionService), login);
 			server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), new MediaExportServiceHandler(data));
-			server.Register("WorkListMetaDataWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService), new WorkListMetaDataServiceHandler(data));
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
 			server.Register("JobMonitorWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.JobMonitorWebService), new JobMonitorServiceHandler(data));
 			server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), new PrinterServiceHandler(data));
 			Messaging.Register(server, login);
+			server.Register("UserWebService", typeof(ZenlaDex.User.Web.Services.Proxy.UserWebService), new UserWebServiceHandler(data));
+			var adminConfig = new AdminConfigHandler(data);
+			server.Register("AdminConfigService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
+			server.Register("EnumeratedValuesWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
+			server.Register("WorkListWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListService), new WorkListServiceHandler(data));
+			server.Register("WorkListMetaDataWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService), new WorkListMetaDataServiceHandler(data));
 			return server;
 		}
 	}

@@ -1,10 +1,13 @@
 // Stand-in for the application server's work list metadata service (WorkListMetaDataWebService.asmx), the
-// operations of the client's proxy WorkListMetaDataService (014) that the local CD query and the CD import
-// call: the data dictionary entries of attributes ("class.name") or of whole classes, from data/DataDictionary.xml.
+// operations of the client's proxy WorkListMetaDataService (014) that the client calls: the default columns of a
+// kind of work list from data/listcolumns.xml, the work lists of data/worklists.xml, and the data dictionary
+// entries of attributes ("class.name") or of whole classes from data/DataDictionary.xml (local CD query, CD import).
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Xml.Linq;
+using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Data;
 
 namespace AppServer
@@ -16,6 +19,57 @@ namespace AppServer
 		public WorkListMetaDataServiceHandler(DataStore data)
 		{
 			this.data = data;
+		}
+
+		/// <summary>
+		/// The work lists shared with any of the groups (security ids): the work list library.
+		/// </summary>
+		public WorkListMetaDataData GetWorkListMetaDataByGuid(string[] guids)
+		{
+			WorkListMetaDataData lists = data.ReadDataSet<WorkListMetaDataData>("worklists");
+			var shared = new HashSet<long>(lists.ListGroup.Rows.Cast<DataRow>()
+				.Where(r => (guids ?? new string[0]).Contains((string)r["GroupSecurityID"])).Select(r => (long)r["ListRef"]));
+			foreach (DataTable table in lists.Tables)
+				foreach (DataRow row in table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && table.Columns.Contains("ListRef") && !shared.Contains((long)r["ListRef"])).ToList())
+					row.Delete();
+			lists.AcceptChanges();
+			return lists;
+		}
+
+		/// <summary>
+		/// Each named work list (by uid) with its rows of the other tables; unknown uids give nothing.
+		/// </summary>
+		public WorkListMetaDataData[] GetMultipleWorkListMetaDataByUid(List<string> listUids)
+		{
+			var lists = new List<WorkListMetaDataData>();
+			foreach (string uid in listUids ?? new List<string>())
+			{
+				WorkListMetaDataData list = data.ReadDataSet<WorkListMetaDataData>("worklists");
+				DataRow found = list.WorkListMetaData.Rows.Cast<DataRow>().FirstOrDefault(r => (string)r["ListUid"] == uid);
+				if (found == null)
+					continue;
+				long listRef = (long)found["ListRef"];
+				foreach (DataTable table in list.Tables)
+					foreach (DataRow row in table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && table.Columns.Contains("ListRef") && (long)r["ListRef"] != listRef).ToList())
+						row.Delete();
+				list.AcceptChanges();
+				lists.Add(list);
+			}
+			return lists.ToArray();
+		}
+
+		/// <summary>
+		/// The default columns of the kind of work list (none for a kind the data does not name).
+		/// </summary>
+		public WorkListTypeMetaDataData GetUserColumnsByListType(WorkListTypes workListType)
+		{
+			WorkListTypeMetaDataData columns = data.ReadDataSet<WorkListTypeMetaDataData>("listcolumns");
+			foreach (DataRow row in columns.DefaultListColumn.Rows.Cast<DataRow>().Where(r => (int)r["ListType"] != (int)workListType).ToList())
+				row.Delete();
+			foreach (DataRow row in columns.ListType.Rows.Cast<DataRow>().Where(r => (int)r["ListType"] != (int)workListType).ToList())
+				row.Delete();
+			columns.AcceptChanges();
+			return columns;
 		}
 
 		/// <summary>

@@ -57,6 +57,11 @@ namespace ZenlaDex.ListArea
         }
 
         /// <summary>
+        /// The main window's list area, where the work lists show.
+        /// </summary>
+        public Control ComponentContainer { get; set; }
+
+        /// <summary>
         /// While the user customizes columns, the work lists keep their column layout.
         /// </summary>
         public bool ConfiguringColumns
@@ -88,12 +93,15 @@ namespace ZenlaDex.ListArea
         public IWorkList AddWorkList(WorkListControllerTypes type, WorkListMetaData metaData)
         {
             IWorkList workList = WorkListFactory.CreateWorkList(this, type, metaData, workListModel);
+            workList.ComponentContainer = ComponentContainer;
             ((IController)workList).Initialize();
             workLists.Add(workList);
             if (expandedWorkList == null)
             {
                 expandedWorkList = workList;
             }
+            // The list area shows the expanded work list.
+            workList.Show(workList == expandedWorkList);
             return workList;
         }
 
@@ -124,7 +132,21 @@ namespace ZenlaDex.ListArea
         /// </summary>
         private void LoadWorkLists()
         {
-            AddWorkList(WorkListControllerTypes.SimpleFinder, new WorkListMetaData());
+            // The finder the user may use (chosen at login by the user's rights): its results are a search, in the
+            // finder columns the login loaded.
+            if (ApplicationConfiguration.Current.FinderToUse != ApplicationConfiguration.AvailableFinders.None)
+            {
+                AddWorkList(ApplicationConfiguration.Current.FinderToUse == ApplicationConfiguration.AvailableFinders.Advanced ? WorkListControllerTypes.AdvancedFinder : WorkListControllerTypes.SimpleFinder,
+                    new WorkListMetaData { WorkListType = Clinical.Data.WorkListTypes.Search, WorkListColumns = ApplicationConfiguration.Current.SimpleFinderColumns });
+            }
+            AddModelWorkLists();
+        }
+
+        /// <summary>
+        /// Makes the work lists of the model's lists to load, each by its kind.
+        /// </summary>
+        private void AddModelWorkLists()
+        {
             var toLoad = new List<WorkListMetaData>();
             toLoad.AddRange(workListModel.StandardWorkListsToLoad ?? new List<WorkListMetaData>());
             toLoad.AddRange(workListModel.UserWorkListsToLoad ?? new List<WorkListMetaData>());
@@ -186,6 +208,17 @@ namespace ZenlaDex.ListArea
         /// </summary>
         public void RebuildWorklists(RebuildWorklistsOption reBuildCycleList = RebuildWorklistsOption.DoNotRebuildCycleList)
         {
+            // The user's choice of work lists changed: the lists besides the finder are made anew from the model.
+            if (workLists.Count > 0)
+            {
+                foreach (IWorkList workList in workLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.SimpleFinder && w.WorkListControllerType != WorkListControllerTypes.AdvancedFinder).ToList())
+                {
+                    workLists.Remove(workList);
+                    workList.ShutDown();
+                }
+                expandedWorkList = workLists.FirstOrDefault();
+                AddModelWorkLists();
+            }
             FillWorkLists(reBuildCycleList == RebuildWorklistsOption.RebuildCycleList
                               ? FillWorkListsOption.IncludeCycleList
                               : FillWorkListsOption.DoNotIncludeCycleList);

@@ -1,0 +1,78 @@
+// Stand-in for the application server's work list service (WorkListWebService.asmx), the operations of the
+// client's proxy WorkListService (014) that the list area calls: searches (ad hoc work lists) over the studies
+// of data/studies.xml (one Study element per study, its attributes named as the client's columns, e.g.
+// patient.patient_name, study.modality), filtered on the constraint the client sends.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using ZenlaDex.Clinical.Data;
+
+namespace AppServer
+{
+	public class WorkListServiceHandler
+	{
+		private readonly DataStore data;
+
+		public WorkListServiceHandler(DataStore data)
+		{
+			this.data = data;
+		}
+
+		/// <summary>
+		/// The studies that meet the criteria (or, when given, the studies of the ids), as the client reads a
+		/// work list: a row with the list ref (0: no list) and the time of the answer, a row of column names
+		/// (the visible columns and GSID), a row of their types, then one row per study.
+		/// </summary>
+		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
+		{
+			return Rows(0L, criteria, visibleColumns, globalStudyIds);
+		}
+
+		/// <summary>
+		/// The studies of a work list: its criteria (as the client sends them, in constraint text), in its columns.
+		/// </summary>
+		public ArrayList GetWorkList(ZenlaDex.Pacs.Data.WorkListMetaDataData workListMetaData, GlobalStudyId[] globalStudyIds)
+		{
+			System.Data.DataRow list = workListMetaData.WorkListMetaData.Rows[0];
+			string[] columns = workListMetaData.UserListColumn.Rows.Cast<System.Data.DataRow>()
+				.OrderBy(r => r["Ordinal"] as int? ?? 0).Select(r => r["AttributeClass"] + "." + r["AttributeName"]).ToArray();
+			return Rows((long)list["ListRef"], list["Criteria"] as string, columns, globalStudyIds);
+		}
+
+		private ArrayList Rows(long listRef, string criteria, string[] visibleColumns, GlobalStudyId[] globalStudyIds)
+		{
+			var constraint = new Criteria(criteria);
+			List<XElement> studies;
+			lock (data.SyncRoot)
+				studies = data["studies"].Root.Elements("Study").ToList();
+			string[] columns = (visibleColumns ?? new string[0]).Where(c => c != "GSID").ToArray();
+
+			var rows = new ArrayList
+			{
+				new object[] { listRef, DateTime.Now },
+				columns.Concat(new[] { "GSID" }).Cast<object>().ToArray(),
+				columns.Select(c => (object)"string").Concat(new object[] { "ZenlaDex.Clinical.Data.GlobalStudyId" }).ToArray()
+			};
+			foreach (XElement study in studies)
+			{
+				GlobalStudyId gsid = GsidOf(study);
+				if (globalStudyIds != null && globalStudyIds.Length > 0 ? !globalStudyIds.Any(g => g.StudyRef == gsid.StudyRef) : !constraint.IsMetBy(a => (string)study.Attribute(a)))
+					continue;
+				rows.Add(columns.Select(c => (object)(string)study.Attribute(c)).Concat(new object[] { gsid }).ToArray());
+			}
+			return rows;
+		}
+
+		private static GlobalStudyId GsidOf(XElement study)
+		{
+			return new GlobalStudyId
+			{
+				StudyRef = (long)study.Attribute("StudyRef"),
+				StudyUid = (string)study.Attribute("study.study_instance_uid"),
+				ClusterId = "1"
+			};
+		}
+	}
+}
