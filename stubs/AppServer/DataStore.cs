@@ -76,6 +76,18 @@ namespace AppServer
 			return dataSet;
 		}
 
+		/// <summary>
+		/// Keeps the DataSet as data/NAME.xml (its XML without a schema).
+		/// </summary>
+		public void WriteDataSet(string name, System.Data.DataSet dataSet)
+		{
+			lock (documents)
+			{
+				documents[name] = XDocument.Parse(dataSet.GetXml());
+				Save(name);
+			}
+		}
+
 		private string PathOf(string name)
 		{
 			return Path.Combine(folder, name + ".xml");

@@ -29,6 +29,10 @@ namespace AppServer
 			public object Target;
 			public XmlSerializer Request;
 			public XmlSerializer Response;
+			/// <summary>
+			/// Positions of the ref parameters, whose values go back after the result.
+			/// </summary>
+			public int[] RefParameters;
 		}
 
 		/// <summary>
@@ -81,10 +85,11 @@ namespace AppServer
 				XmlReflectionMember[] inMembers = parameters.Select(p => new XmlReflectionMember
 				{
 					MemberName = p.Name,
-					MemberType = p.ParameterType,
+					MemberType = p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType,
 					XmlAttributes = new XmlAttributes(p)
 				}).ToArray();
-				XmlReflectionMember[] outMembers = method.ReturnType == typeof(void) ? new XmlReflectionMember[0] : new[]
+				int[] refParameters = parameters.Where(p => p.ParameterType.IsByRef).Select(p => p.Position).ToArray();
+				XmlReflectionMember[] outMembers = method.ReturnType == typeof(void) ? refParameters.Select(i => inMembers[i]).ToArray() : new[]
 				{
 					new XmlReflectionMember
 					{
@@ -92,7 +97,7 @@ namespace AppServer
 						MemberType = method.ReturnType,
 						XmlAttributes = new XmlAttributes(method.ReturnTypeCustomAttributes)
 					}
-				};
+				}.Concat(refParameters.Select(i => inMembers[i])).ToArray();
 				XmlMembersMapping request = importer.ImportMembersMapping(
 					string.IsNullOrEmpty(soap.RequestElementName) ? method.Name : soap.RequestElementName, soap.RequestNamespace, inMembers, true);
 				XmlMembersMapping response = importer.ImportMembersMapping(
@@ -100,7 +105,7 @@ namespace AppServer
 				XmlSerializer[] serializers = XmlSerializer.FromMappings(new XmlMapping[] { request, response });
 
 				string action = string.IsNullOrEmpty(soap.Action) ? soap.RequestNamespace.TrimEnd('/') + "/" + method.Name : soap.Action;
-				operations[action] = new Operation { Handler = answer, Target = handler, Request = serializers[0], Response = serializers[1] };
+				operations[action] = new Operation { Handler = answer, Target = handler, Request = serializers[0], Response = serializers[1], RefParameters = refParameters };
 			}
 			services[serviceName] = operations;
 		}
@@ -183,7 +188,9 @@ namespace AppServer
 					{
 						throw e.InnerException;
 					}
-					SendResponse(context, operation, result);
+					object[] values = (operation.Handler.ReturnType == typeof(void) ? new object[0] : new[] { result })
+						.Concat(operation.RefParameters.Select(i => arguments[i])).ToArray();
+					SendResponse(context, operation, values);
 				}
 			}
 			catch (CredentialsRequiredException)
@@ -206,7 +213,7 @@ namespace AppServer
 			}
 		}
 
-		private static void SendResponse(HttpListenerContext context, Operation operation, object result)
+		private static void SendResponse(HttpListenerContext context, Operation operation, object[] values)
 		{
 			var buffer = new MemoryStream();
 			using (XmlWriter writer = XmlWriter.Create(buffer, new XmlWriterSettings { Encoding = new UTF8Encoding(false) }))
@@ -216,7 +223,7 @@ namespace AppServer
 				writer.WriteAttributeString("xmlns", "xsi", null, XmlSchema.InstanceNamespace);
 				writer.WriteAttributeString("xmlns", "xsd", null, XmlSchema.Namespace);
 				writer.WriteStartElement("soap", "Body", SoapNamespace);
-				operation.Response.Serialize(writer, operation.Handler.ReturnType == typeof(void) ? new object[0] : new[] { result });
+				operation.Response.Serialize(writer, values);
 				writer.WriteEndElement();
 				writer.WriteEndElement();
 				writer.WriteEndDocument();

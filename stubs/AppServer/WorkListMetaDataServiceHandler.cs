@@ -19,6 +19,44 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// Saves a work list: a new one (list ref 0) gets the next list ref and a new uid; an existing one is replaced.
+		/// </summary>
+		public bool UpdateWorkListMetaDataWithListRef(WorkListMetaDataData workList, ref long listRef)
+		{
+			lock (data.SyncRoot)
+			{
+				WorkListMetaDataData lists = data.ReadDataSet<WorkListMetaDataData>("worklists");
+				DataRow sent = workList.WorkListMetaData.Rows[0];
+				long oldRef = (long)sent["ListRef"];
+				long newRef = oldRef;
+				if (oldRef <= 0)
+				{
+					newRef = lists.WorkListMetaData.Rows.Cast<DataRow>().Select(r => (long)r["ListRef"]).DefaultIfEmpty(100).Max() + 1;
+					sent["ListUid"] = "1.2.826.0.1.3680043.2.9." + newRef;
+				}
+				else
+				{
+					foreach (DataRow row in lists.WorkListMetaData.Rows.Cast<DataRow>().Where(r => (long)r["ListRef"] == oldRef).ToList())
+						row.Delete();
+					lists.AcceptChanges();
+				}
+				workList.EnforceConstraints = false;
+				foreach (DataTable table in workList.Tables)
+					if (table.Columns.Contains("ListRef"))
+						foreach (DataRow row in table.Rows)
+							row["ListRef"] = newRef;
+				// The list's columns get refs of their own.
+				for (int i = 0; i < workList.UserListColumn.Rows.Count; i++)
+					workList.UserListColumn.Rows[i]["ListColumnRef"] = newRef * 100 + i;
+				lists.EnforceConstraints = false;
+				lists.Merge(workList);
+				data.WriteDataSet("worklists", lists);
+				listRef = newRef;
+			}
+			return true;
+		}
+
+		/// <summary>
 		/// The work lists shared with any of the groups (security ids): the work list library.
 		/// </summary>
 		public WorkListMetaDataData GetWorkListMetaDataByGuid(string[] guids)
