@@ -8,7 +8,7 @@ namespace ZenlaDex.PACS.Client.Setup
         Impax,
         Windows,
         SmartCard,
-        // not know, and the product's own user login and the Windows (Active Directory) login.
+        // The installer's command line (CommandLineWrapper) gives Unknown for an -auth code it does not know.
         Unknown,
     }
 }

@@ -54,6 +54,7 @@ namespace ZenlaDex.PACS.Client.Installer
                     new CreateUrlProtocol(CommandLineWrapper.RootRegistry, CommandLineWrapper.VersionPath),
                     new GDIRegistrySetter(),
                     new RegisterTypeLib(CommandLineWrapper.VersionPath, "impax-client-integrated-viewer.dll"),
+                    // As in CustomActions.Install: the doc converter is registered only where the App Server's copy is not.
                     new RegisterDllServer(CommandLineWrapper.VersionPath, "QuadratMSDocConverter.dll", () => !COMRegistrationHelper.AppServerDocConverterIsRegistered()),
                     new RegisterDllServer(CommandLineWrapper.VersionPath, "htmlcontextserverwrap.dll", () => { return true; }), 
                     new ExecutableCopier(CommandLineWrapper.VersionPath),
@@ -73,6 +74,7 @@ namespace ZenlaDex.PACS.Client.Installer
                 {
                     new RemoveUrlProtocolHandler(CommandLineWrapper.RootRegistry),
                     new UnregisterTypeLib(CommandLineWrapper.VersionPath, "impax-client-integrated-viewer.dll"),
+                    // Nor unregistered where the App Server's copy is registered.
                     new UnregisterDllServer(CommandLineWrapper.VersionPath, "QuadratMSDocConverter.dll", () => !COMRegistrationHelper.AppServerDocConverterIsRegistered()),
                     new UnregisterDllServer(CommandLineWrapper.VersionPath, "htmlcontextserverwrap.dll", () => { return true; })
                 };

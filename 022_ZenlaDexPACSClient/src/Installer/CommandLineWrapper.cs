@@ -111,6 +111,7 @@ namespace ZenlaDex.PACS.Client.Installer
                 string authenticationType = commandLine["auth"];
                 // Only "2" and "3" map to a known type. A missing flag or any other value, such as
                 // "1", falls through to Unknown rather than failing.
+                // The codes name InformationSystems (2: the product's own login) and ActiveDirectory (3: the Windows login).
                 switch (authenticationType)
                 {
                     case "2":
