@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security.Principal;
 using System.Xml.Linq;
 using Xunit;
 
@@ -73,10 +74,11 @@ namespace Client.Tests.Deployment
                 get { return File.ReadAllText(Path.Combine(Temp.Path, "public", "Impax", "Logs", "Installation.log")); }
             }
 
-            /// <summary>The default value of a key in Mono's registry of the current user (its values.xml), or null.</summary>
-            public string RegistryValue(string key, string name = "")
+            /// <summary>A value (default: the default value) of a key in Mono's registry (the key's values.xml), or null.</summary>
+            public string RegistryValue(string key, string name = "", bool localMachine = false)
             {
-                string values = Path.Combine(Temp.Path, "home", ".mono", "registry", "CurrentUser", key.ToLowerInvariant(), "values.xml");
+                string hive = localMachine ? Path.Combine(Temp.Path, "machine-registry", "LocalMachine") : Path.Combine(Temp.Path, "home", ".mono", "registry", "CurrentUser");
+                string values = Path.Combine(hive, key.ToLowerInvariant(), "values.xml");
                 return File.Exists(values)
                     ? XDocument.Load(values).Root.Elements("value").Where(v => (string)v.Attribute("name") == name).Select(v => v.Value).FirstOrDefault()
                     : null;
@@ -88,6 +90,7 @@ namespace Client.Tests.Deployment
                 {
                     { "PUBLIC", Path.Combine(Temp.Path, "public") },
                     { "HOME", Path.Combine(Temp.Path, "home") },
+                    { "MONO_REGISTRY_PATH", Path.Combine(Temp.Path, "machine-registry") },
                     { "SERVICE_STANDIN_DIR", Path.Combine(Temp.Path, "services") }
                 };
                 return DeploymentProgram.Run(Path.Combine(installer, "InstallerMain.exe"), arguments, installer, environment);
@@ -149,6 +152,20 @@ namespace Client.Tests.Deployment
                 string registrations = File.ReadAllText(Path.Combine(folder, "regsvr32-standin.log"));
                 Assert.Contains("unregister " + Path.Combine(machine.Client, "6.0", "QuadratMSDocConverter.dll"), registrations);
                 Assert.Contains("unregister " + Path.Combine(machine.Client, "6.0", "htmlcontextserverwrap.dll"), registrations);
+            }
+        }
+
+        [Fact]
+        public void ForAllUsersAnAdministratorRegistersTheUrlProtocolForTheMachine()
+        {
+            string folder = installer.Folder.Path;
+            using (var machine = new Machine(folder))
+            {
+                Assert.Equal(0, machine.Run(folder, "-install -d " + machine.Client + " -v 6.0 -as pacs.example -a 1"));
+
+                bool administrator = new WindowsPrincipal(WindowsIdentity.GetCurrent()).IsInRole(WindowsBuiltInRole.Administrator);
+                Assert.Equal(administrator, machine.RegistryValue(@"software/classes/ZenlaDex", localMachine: true) != null);
+                Assert.Equal(!administrator, machine.RegistryValue(@"software/classes/ZenlaDex") != null);
             }
         }
 
