@@ -84,6 +84,13 @@ namespace Client.Tests.Deployment
                     : null;
             }
 
+            /// <summary>Writes the default value of a key of HKEY_CLASSES_ROOT into Mono's registry (the machine store).</summary>
+            public void SetClassesRootValue(string key, string value)
+            {
+                new XDocument(new XElement("values", new XElement("value", new XAttribute("name", ""), new XAttribute("type", "string"), value)))
+                    .Save(Temp.Combine("machine-registry", "ClassesRoot", key.ToLowerInvariant(), "values.xml"));
+            }
+
             public int Run(string installer, string arguments)
             {
                 var environment = new Dictionary<string, string>
@@ -152,6 +159,25 @@ namespace Client.Tests.Deployment
                 string registrations = File.ReadAllText(Path.Combine(folder, "regsvr32-standin.log"));
                 Assert.Contains("unregister " + Path.Combine(machine.Client, "6.0", "QuadratMSDocConverter.dll"), registrations);
                 Assert.Contains("unregister " + Path.Combine(machine.Client, "6.0", "htmlcontextserverwrap.dll"), registrations);
+            }
+        }
+
+        [Fact]
+        public void TheDocConverterTheAppServerRegisteredIsLeftAlone()
+        {
+            string folder = installer.Folder.Path;
+            using (var machine = new Machine(folder))
+            {
+                machine.SetClassesRootValue("QuadratMSDocConverter.MSDocConverter/CLSID", "{0F0E0D0C-0000-0000-0000-000000000001}");
+                machine.SetClassesRootValue("CLSID/{0F0E0D0C-0000-0000-0000-000000000001}/InprocServer32", @"C:\AppServer\Web.Services\bin\QuadratMSDocConverter.dll");
+
+                Assert.Equal(0, machine.Run(folder, "-install -d " + machine.Client + " -v 6.0 -as pacs.example"));
+                Assert.Equal(0, machine.Run(folder, "-uninstall -d " + machine.Client + " -v 6.0"));
+
+                string registrations = File.ReadAllText(Path.Combine(folder, "regsvr32-standin.log"));
+                Assert.Contains("unregister " + Path.Combine(machine.Client, "6.0", "htmlcontextserverwrap.dll"), registrations);
+                Assert.DoesNotContain(Path.Combine(machine.Client, "6.0", "QuadratMSDocConverter.dll"), registrations);
+                Assert.Contains("The QuadratMSDocConverter DLL appears to be registered from an App Server install", machine.Log);
             }
         }
 
