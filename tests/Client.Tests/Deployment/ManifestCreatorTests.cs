@@ -14,14 +14,14 @@ namespace Client.Tests.Deployment
     {
         private static readonly RSACryptoServiceProvider Keys = new RSACryptoServiceProvider(1024);
 
-        /// <summary>An installation server's root folder: a version folder with two files and the post-processor
-        /// assembly, and the key pair KeyGenerator leaves under %ALLUSERSPROFILE%.</summary>
+        /// <summary>An installation server's root folder (named with a space: -f takes the words up to the next flag as one folder):
+        /// a version folder with two files and the post-processor assembly, and the key pair KeyGenerator leaves under %ALLUSERSPROFILE%.</summary>
         private static TempFolder InstallationServer()
         {
             var temp = new TempFolder();
-            File.WriteAllText(temp.Combine("ClientInstaller", "6.0", "impax-client-main.exe"), "client");
-            File.WriteAllText(temp.Combine("ClientInstaller", "6.0", "Help", "index.html"), "help");
-            File.WriteAllText(temp.Combine("ClientInstaller", "Quatenex.Client.Updater.PostProcessor.dll"), "post-processor");
+            File.WriteAllText(temp.Combine("Client Installer", "6.0", "impax-client-main.exe"), "client");
+            File.WriteAllText(temp.Combine("Client Installer", "6.0", "Help", "index.html"), "help");
+            File.WriteAllText(temp.Combine("Client Installer", "Quatenex.Client.Updater.PostProcessor.dll"), "post-processor");
             File.WriteAllText(temp.Combine("AllUsers", "Quatenex", "IMPAX Client Keys", "PrivateKey.xml"), Keys.ToXmlString(true));
             File.WriteAllText(temp.Combine("AllUsers", "Quatenex", "IMPAX Client Keys", "PublicKey.xml"), Keys.ToXmlString(false));
             return temp;
@@ -31,7 +31,7 @@ namespace Client.Tests.Deployment
         {
             string exe = Path.Combine(DeploymentProgram.OutputFolder("023_ZenlaDexPACSClientUpdater"), "ManifestCreator.exe");
             var environment = new Dictionary<string, string> { { "ALLUSERSPROFILE", Path.Combine(server.Path, "AllUsers") } };
-            return DeploymentProgram.Run(exe, string.Format(arguments, Path.Combine(server.Path, "ClientInstaller")), server.Path, environment, out output);
+            return DeploymentProgram.Run(exe, string.Format(arguments, Path.Combine(server.Path, "Client Installer")), server.Path, environment, out output);
         }
 
         [Fact]
@@ -42,7 +42,7 @@ namespace Client.Tests.Deployment
                 string output;
                 Assert.Equal(0, Run(server, "-v 6.0 -f {0} -m installer.example", out output));
 
-                string root = Path.Combine(server.Path, "ClientInstaller");
+                string root = Path.Combine(server.Path, "Client Installer");
                 var manifest = new XmlDocument();
                 manifest.Load(Path.Combine(root, "ServerManifest.xml"));
                 XmlElement element = manifest.DocumentElement;
@@ -71,7 +71,7 @@ namespace Client.Tests.Deployment
                 Assert.Equal(255, Run(server, arguments, out output));
 
                 Assert.Contains(message, output);
-                Assert.False(File.Exists(Path.Combine(server.Path, "ClientInstaller", "ServerManifest.xml")));
+                Assert.False(File.Exists(Path.Combine(server.Path, "Client Installer", "ServerManifest.xml")));
             }
         }
 
@@ -80,13 +80,13 @@ namespace Client.Tests.Deployment
         {
             using (TempFolder server = InstallationServer())
             {
-                File.Delete(Path.Combine(server.Path, "ClientInstaller", "Quatenex.Client.Updater.PostProcessor.dll"));
+                File.Delete(Path.Combine(server.Path, "Client Installer", "Quatenex.Client.Updater.PostProcessor.dll"));
 
                 string output;
                 Assert.Equal(255, Run(server, "-v 6.0 -f {0} -m installer.example", out output));
 
                 Assert.Contains("The PostProcessor Assembly file ( Quatenex.Client.Updater.PostProcessor.dll ) was not found", output);
-                Assert.False(File.Exists(Path.Combine(server.Path, "ClientInstaller", "ServerManifest.xml")));
+                Assert.False(File.Exists(Path.Combine(server.Path, "Client Installer", "ServerManifest.xml")));
             }
         }
 
@@ -94,7 +94,7 @@ namespace Client.Tests.Deployment
         {
             var settings = new ManifestSettings
             {
-                FolderPath = Path.Combine(server.Path, "ClientInstaller", "6.0"),
+                FolderPath = Path.Combine(server.Path, "Client Installer", "6.0"),
                 UpdateLocation = "http://installer.example/ClientInstaller/6.0",
                 Version = "6.0",
                 Key = Keys.ToXmlString(true),
