@@ -26,7 +26,6 @@ namespace Client.Tests.Export
         /// </summary>
         public static SoapServer Start(MediaExportServiceHandler mediaExport, out string baseUrl, StudyOpsServiceHandler studyOps = null, PrinterServiceHandler printer = null)
         {
-            AppConfiguration.KeepTestConfig();
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
