@@ -3403,7 +3403,7 @@ namespace ZenlaDex.TextArea
         public bool CheckLicense()
         {
             var uri = new Uri(_webServices.RisInfoService.Url);
-            var licenseUrl = $"{uri.Scheme}://{uri.Host}/{uri.Segments[1]}LicenseManagerService.svc";
+            var licenseUrl = $"{uri.Scheme}://{uri.Authority}/{uri.Segments[1]}LicenseManagerService.svc";
             System.ServiceModel.WSHttpBinding binding = new System.ServiceModel.WSHttpBinding();
             // HTTPS uses transport security with no client credential, and anything else uses no
             // security.

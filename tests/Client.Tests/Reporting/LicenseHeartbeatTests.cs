@@ -1,0 +1,82 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Client.Tests.ListArea;
+using ZenlaDex.Framework;
+using ZenlaDex.TextArea;
+using ZenlaDex.TextArea.EmbeddedReporting.Licensing;
+using Xunit;
+
+namespace Client.Tests.Reporting
+{
+    [Collection("Login session")]
+    public class LicenseHeartbeatTests
+    {
+        // Under Mono, WCF reads the client endpoints of the entry assembly's .config (the client's own
+        // impax-client-main.exe.config); the test host is no such assembly, so the heartbeat's header decorator finds
+        // no endpoint of the licence manager contract here.
+        private const string NoEntryConfig = "Mono's WCF reads the endpoints of the entry assembly's .config; the test host has none";
+
+        [Fact(Skip = NoEntryConfig)]
+        public void TheReportingLicenseCheckReachesTheLicenseServerWhichRefuses()
+        {
+            using (new GrantedLogin())
+            {
+                TaskData.FlushInstance();
+                try
+                {
+                    // An unreachable licence service would throw; the stand-in answers, and refuses.
+                    Assert.False(TaskData.Instance.CheckLicense());
+                }
+                finally
+                {
+                    TaskData.FlushInstance();
+                }
+            }
+        }
+
+        [Fact(Skip = NoEntryConfig)]
+        public void ARefusedLicenseNeverAcquiredShowsTheNoLicenseDialogAndStopsTheHeartbeat()
+        {
+            using (new GrantedLogin())
+            using (var gui = new Control())
+            {
+                TaskData.FlushInstance();
+                gui.CreateControl();
+                TaskData.Instance.Synchronizer = gui;
+                string shown = null;
+                var closer = new Timer { Interval = 50 };
+                closer.Tick += (sender, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox");
+                    if (dialog != null)
+                    {
+                        shown = dialog.Text + "|" + string.Join("|", dialog.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).Select(c => c.Text));
+                        dialog.Close();
+                    }
+                };
+                closer.Start();
+                try
+                {
+                    LicenseManager.Instance.EnsureLicenseHeartbeats();
+                    DateTime until = DateTime.Now.AddSeconds(20);
+                    while (shown == null && DateTime.Now < until)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    Assert.NotNull(shown);
+                    Assert.Contains("LR_ERROR_NO_LICENSE", shown);
+                    // The dialog stopped the heartbeat: no check runs until it is started again.
+                    Assert.Null(typeof(LicenseManager).GetField("heartBeatTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(LicenseManager.Instance));
+                }
+                finally
+                {
+                    closer.Dispose();
+                    LicenseManager.Instance.StopLicenseHeartbeats();
+                    TaskData.FlushInstance();
+                }
+            }
+        }
+    }
+}
