@@ -12,12 +12,7 @@ namespace Client.Tests.Reporting
     [Collection("Login session")]
     public class LicenseHeartbeatTests
     {
-        // Under Mono, WCF reads the client endpoints of the entry assembly's .config (the client's own
-        // impax-client-main.exe.config); the test host is no such assembly, so the heartbeat's header decorator finds
-        // no endpoint of the licence manager contract here.
-        private const string NoEntryConfig = "Mono's WCF reads the endpoints of the entry assembly's .config; the test host has none";
-
-        [Fact(Skip = NoEntryConfig)]
+        [Fact]
         public void TheReportingLicenseCheckReachesTheLicenseServerWhichRefuses()
         {
             using (new GrantedLogin())
@@ -35,15 +30,19 @@ namespace Client.Tests.Reporting
             }
         }
 
-        [Fact(Skip = NoEntryConfig)]
+        [Fact]
         public void ARefusedLicenseNeverAcquiredShowsTheNoLicenseDialogAndStopsTheHeartbeat()
         {
             using (new GrantedLogin())
-            using (var gui = new Control())
+            using (var form = new Form())
             {
                 TaskData.FlushInstance();
-                gui.CreateControl();
-                TaskData.Instance.Synchronizer = gui;
+                // The text area as the text area controller sets it up: its view (registered as the text area's view)
+                // in the main window, and the thread of the view as the one that shows dialogs.
+                var view = new TextAreaView();
+                form.Controls.Add(view);
+                form.CreateControl();
+                TaskData.Instance.Synchronizer = view;
                 string shown = null;
                 var closer = new Timer { Interval = 50 };
                 closer.Tick += (sender, e) =>

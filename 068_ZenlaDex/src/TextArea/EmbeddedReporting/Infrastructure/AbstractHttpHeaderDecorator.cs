@@ -24,6 +24,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
         /// </summary>
         /// <param name="proxy"></param>
         protected AbstractHttpHeaderDecorator(Proxy proxy)
+            : base(proxy.Endpoint.Binding, proxy.Endpoint.Address)
         {
             // Each decorator wraps exactly one call: the headers are attached in the constructor
             // and removed on dispose.
