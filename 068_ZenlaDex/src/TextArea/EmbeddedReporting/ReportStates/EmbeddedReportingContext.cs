@@ -20,6 +20,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             // The context always starts uninitialized; states are shared flyweights bound to this
             // single instance.
             CurrentState = FlyweightStateFactory<UnInitializedState>.GetFlyweight(this);
+            // The reporting licence heartbeat runs while a report is new or being edited with dictation.
+            RegisterTransitionInterceptor(new Licensing.LicenseTransitionInterceptor());
             // The worklist flag is read once when the singleton is built, so later profile changes
             // are not seen here.
             ActiveWorkList = EmbeddedReportingProfile.Instance.ActiveWorkList;
