@@ -148,7 +148,7 @@ namespace ZenlaDex.Pacs.Application
                                             "impax-client-main.exe");
             // Relative paths used later, such as config and resource files, resolve against this
             // directory rather than against wherever the launcher was started from.
-            Environment.CurrentDirectory = currentDir.Substring(0, currentDir.LastIndexOf("\\"));
+            Environment.CurrentDirectory = currentDir.Substring(0, currentDir.LastIndexOf(Path.DirectorySeparatorChar));
             log.Info("StartImpaxClient: Current directory : " + Environment.CurrentDirectory);
 
             Thread.CurrentThread.Name = "MainThread";
