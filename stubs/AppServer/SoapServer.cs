@@ -254,6 +254,9 @@ namespace AppServer
 			{
 				response.StatusCode = status;
 				response.ContentType = contentType;
+				// One answer per connection: under Mono a client's next request on a kept-alive connection (after a
+				// chunked answer, or its resend with credentials after a 401) at times never gets its answer.
+				response.KeepAlive = false;
 				response.AddHeader("ZenlaDex-AppServer", Environment.MachineName);
 				// A compressed answer goes without a length: under Mono the client's asynchronous calls would read
 				// only as many decompressed bytes as the compressed length says.

@@ -12,14 +12,21 @@ using Xunit;
 namespace Client.Tests.Login
 {
     /// <summary>
-    /// The stand-in application server on a free 127.0.0.1 port, with a copy of its data, and a fresh settings file
-    /// (from ImpaxSettings.template) whose current application server is that port.
+    /// Runs in an application domain of its own (with the test's .config): under Mono the first SOAP proxy made in a domain
+    /// hides that domain's .config sections from every later read, which would break the other tests' plug-in hosts.
+    /// It hosts the stand-in application server on a free 127.0.0.1 port with a copy of its data, points a fresh settings
+    /// file (from ImpaxSettings.template) at it, loads the login plug-ins and logs in as the program does.
     /// </summary>
-    public sealed class StandInServer : IDisposable
+    public sealed class LoginRunner : MarshalByRefObject
     {
-        private readonly AppServer.SoapServer server;
+        private string appServerName;
 
-        public StandInServer()
+        public string AppServerName
+        {
+            get { return appServerName; }
+        }
+
+        public void Start()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -30,59 +37,20 @@ namespace Client.Tests.Login
             Directory.CreateDirectory(Path.Combine(folder, "data"));
             foreach (string file in Directory.GetFiles("data"))
                 File.Copy(file, Path.Combine(folder, "data", Path.GetFileName(file)));
-            server = AppServer.Program.CreateServer("http://127.0.0.1:" + port + "/", Path.Combine(folder, "data"));
-            server.Start();
+            AppServer.Program.CreateServer("http://127.0.0.1:" + port + "/", Path.Combine(folder, "data")).Start();
 
-            File.Copy("ImpaxSettings.template", Path.Combine(folder, "ImpaxSettings.config"));
-            SettingsFile = Path.Combine(folder, "ImpaxSettings.config");
-            AppServerName = "127.0.0.1:" + port;
-        }
-
-        public string SettingsFile { get; }
-
-        public string AppServerName { get; }
-
-        public void Dispose()
-        {
-            server.Stop();
-        }
-    }
-
-    /// <summary>
-    /// Loads the login plug-ins once, through the login module factory, as the program does at its first login
-    /// (on a settings file from ImpaxSettings.template: authentication method Basic).
-    /// </summary>
-    public static class LoginPlugins
-    {
-        public static void Load()
-        {
-            if (Environment.GetEnvironmentVariable("PUBLIC") == null)
-                Environment.SetEnvironmentVariable("PUBLIC", Path.GetTempPath());
-            string folder = Path.Combine(Path.GetTempPath(), "impax-plugins-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(folder);
             File.Copy("ImpaxSettings.template", Path.Combine(folder, "ImpaxSettings.config"));
             ImpaxSettings.PublicConfigFile = Path.Combine(folder, "ImpaxSettings.config");
-            Assert.NotNull(LoginModuleFactory.Instance.Default);
-        }
-    }
-
-    [Collection("Login session")]
-    public class LoginTests : IClassFixture<StandInServer>
-    {
-        private readonly StandInServer server;
-
-        public LoginTests(StandInServer server)
-        {
-            this.server = server;
-            ImpaxSettings.PublicConfigFile = server.SettingsFile;
-            ImpaxSettings.CurrentAppServer = server.AppServerName;
+            appServerName = "127.0.0.1:" + port;
+            ImpaxSettings.CurrentAppServer = appServerName;
+            Assert.IsType<AuthenticationController>(LoginModuleFactory.Instance.Default);
         }
 
         /// <summary>
-        /// Logs in as the program does (the session's login plug-in, chosen by the settings' authentication method),
-        /// with the credentials a provider gives instead of the login dialog.
+        /// Logs in through the session's login plug-in (chosen by the settings' authentication method), with the
+        /// credentials a provider gives instead of the login dialog; the login status, licence status and service URL.
         /// </summary>
-        private static LoginSession LogIn(string user, string password)
+        public string[] LogIn(string user, string password)
         {
             var session = new LoginSession();
             session.credentialsRequestedEvent += (object sender, ref string userId, ref string pwd, ref string domain, ref bool modal, out bool switchRoles) =>
@@ -93,28 +61,58 @@ namespace Client.Tests.Login
                 modal = false;
                 switchRoles = false;
             };
-            Assert.IsType<AuthenticationController>(session.LoginModule);
             session.Login();
-            return session;
+            return new[] { session.LoginResult.Status.ToString(), session.LicenseCheckoutStatus.ToString(), session.Url, session.IsValid().ToString() };
+        }
+    }
+
+    public sealed class LoginDomain : IDisposable
+    {
+        private readonly AppDomain domain;
+
+        public LoginDomain()
+        {
+            if (Environment.GetEnvironmentVariable("PUBLIC") == null)
+                Environment.SetEnvironmentVariable("PUBLIC", Path.GetTempPath());
+            domain = AppDomain.CreateDomain("login", null, AppDomain.CurrentDomain.SetupInformation);
+            Runner = (LoginRunner)domain.CreateInstanceAndUnwrap(typeof(LoginRunner).Assembly.FullName, typeof(LoginRunner).FullName);
+            Runner.Start();
+        }
+
+        public LoginRunner Runner { get; }
+
+        public void Dispose()
+        {
+            AppDomain.Unload(domain);
+        }
+    }
+
+    public class LoginTests : IClassFixture<LoginDomain>
+    {
+        private readonly LoginRunner runner;
+
+        public LoginTests(LoginDomain domain)
+        {
+            runner = domain.Runner;
         }
 
         [Fact]
         public void AWrongPasswordIsRefused()
         {
-            LoginSession session = LogIn("radiologist", "wrong");
+            string[] result = runner.LogIn("radiologist", "wrong");
 
-            Assert.Equal(AuthenticationStatus.Failure, session.LoginResult.Status);
-            Assert.False(session.IsValid());
+            Assert.Equal(AuthenticationStatus.Failure.ToString(), result[0]);
+            Assert.Equal("False", result[3]);
         }
 
         [Fact]
         public void TheRightPasswordIsAuthenticatedAndTheLicenceRefused()
         {
-            LoginSession session = LogIn("radiologist", "radiologist");
+            string[] result = runner.LogIn("radiologist", "radiologist");
 
-            Assert.Equal(AuthenticationStatus.Success, session.LoginResult.Status);
-            Assert.Equal("http://" + server.AppServerName + "/AppServer/LoginService.asmx", session.Url);
-            Assert.NotEqual(LicenseCheckoutStatusType.LicenseObtained, session.LicenseCheckoutStatus);
+            Assert.Equal(AuthenticationStatus.Success.ToString(), result[0]);
+            Assert.NotEqual(LicenseCheckoutStatusType.LicenseObtained.ToString(), result[1]);
+            Assert.Equal("http://" + runner.AppServerName + "/AppServer/LoginService.asmx", result[2]);
         }
     }
 }
