@@ -1,8 +1,23 @@
 /*
- * Stand-in for user32.dll (Windows window manager). Only what the client calls on its jobs' paths, with the
- * plain answer of a desktop that has no such native window:
- *   GetComboBoxInfo(hwnd, info): FALSE - Mono's combo boxes have no native edit window, so the finder sets no
- *   balloon hint on one (its own "no edit window" branch).
+ * Stand-in for user32.dll (the Windows desktop's window manager), with the functions that the client's jobs
+ * call. What only a Windows desktop has gets a plain answer.
+ * Mono finds this as libuser32.so beside the exe for DllImport("user32") / DllImport("user32.dll").
+ */
+
+/* 059 ImpaxClient: no "not responding" ghost windows to turn off here. */
+void DisableProcessWindowsGhosting(void)
+{
+}
+
+/* 051 GuiUtilities.GetGDIObjects: the count of GDI / USER objects of a process; there are none here. */
+int GetGuiResources(void *process, int flags)
+{
+    return 0;
+}
+
+/*
+ * 051 Win32Window.GetComboBoxInfo: FALSE - Mono's combo boxes have no native edit window, so the finder sets no
+ * balloon hint on one (its own "no edit window" branch).
  */
 int GetComboBoxInfo(void *hwnd, void *info)
 {

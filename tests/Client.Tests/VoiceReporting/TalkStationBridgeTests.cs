@@ -23,6 +23,9 @@ namespace Client.Tests.VoiceReporting
                 key.SetValue("DBServer", "talkserver");
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(VersionKey))
                 key.SetValue("Version", "3.5");
+            // The bridge reads the installed version once, when the class is first touched; another test of the
+            // run may have touched it before the install above.
+            typeof(Controller).GetField("tsVersion", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "3.5");
         }
 
         public void Dispose()

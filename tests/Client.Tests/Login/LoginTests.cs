@@ -1,0 +1,118 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using lanrovel;
+using ZenlaDex.Authentication;
+using ZenlaDex.Framework;
+using ZenlaDex.LoginConstraints;
+using ZenlaDex.User.Security.Data;
+using Xunit;
+
+namespace Client.Tests.Login
+{
+    /// <summary>
+    /// Runs in an application domain of its own (with the test's .config): under Mono the first SOAP proxy made in a domain
+    /// hides that domain's .config sections from every later read, which would break the other tests' plug-in hosts.
+    /// It hosts the stand-in application server on a free 127.0.0.1 port with a copy of its data, points a fresh settings
+    /// file (from ImpaxSettings.template) at it, loads the login plug-ins and logs in as the program does.
+    /// </summary>
+    public sealed class LoginRunner : MarshalByRefObject
+    {
+        private string appServerName;
+
+        public string AppServerName
+        {
+            get { return appServerName; }
+        }
+
+        public void Start()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            string folder = Path.Combine(Path.GetTempPath(), "impax-login-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(folder, "data"));
+            foreach (string file in Directory.GetFiles("data"))
+                File.Copy(file, Path.Combine(folder, "data", Path.GetFileName(file)));
+            AppServer.Program.CreateServer("http://127.0.0.1:" + port + "/", Path.Combine(folder, "data")).Start();
+
+            File.Copy("ImpaxSettings.template", Path.Combine(folder, "ImpaxSettings.config"));
+            ImpaxSettings.PublicConfigFile = Path.Combine(folder, "ImpaxSettings.config");
+            appServerName = "127.0.0.1:" + port;
+            ImpaxSettings.CurrentAppServer = appServerName;
+            Assert.IsType<AuthenticationController>(LoginModuleFactory.Instance.Default);
+        }
+
+        /// <summary>
+        /// Logs in through the session's login plug-in (chosen by the settings' authentication method), with the
+        /// credentials a provider gives instead of the login dialog; the login status, licence status and service URL.
+        /// </summary>
+        public string[] LogIn(string user, string password)
+        {
+            var session = new LoginSession();
+            session.credentialsRequestedEvent += (object sender, ref string userId, ref string pwd, ref string domain, ref bool modal, out bool switchRoles) =>
+            {
+                userId = user;
+                pwd = password;
+                domain = "HOSPITAL";
+                modal = false;
+                switchRoles = false;
+            };
+            session.Login();
+            return new[] { session.LoginResult.Status.ToString(), session.LicenseCheckoutStatus.ToString(), session.Url, session.IsValid().ToString() };
+        }
+    }
+
+    public sealed class LoginDomain : IDisposable
+    {
+        private readonly AppDomain domain;
+
+        public LoginDomain()
+        {
+            if (Environment.GetEnvironmentVariable("PUBLIC") == null)
+                Environment.SetEnvironmentVariable("PUBLIC", Path.GetTempPath());
+            domain = AppDomain.CreateDomain("login", null, AppDomain.CurrentDomain.SetupInformation);
+            Runner = (LoginRunner)domain.CreateInstanceAndUnwrap(typeof(LoginRunner).Assembly.FullName, typeof(LoginRunner).FullName);
+            Runner.Start();
+        }
+
+        public LoginRunner Runner { get; }
+
+        public void Dispose()
+        {
+            AppDomain.Unload(domain);
+        }
+    }
+
+    public class LoginTests : IClassFixture<LoginDomain>
+    {
+        private readonly LoginRunner runner;
+
+        public LoginTests(LoginDomain domain)
+        {
+            runner = domain.Runner;
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefused()
+        {
+            string[] result = runner.LogIn("radiologist", "wrong");
+
+            Assert.Equal(AuthenticationStatus.Failure.ToString(), result[0]);
+            Assert.Equal("False", result[3]);
+        }
+
+        [Fact]
+        public void TheRightPasswordIsAuthenticatedAndTheLicenceRefused()
+        {
+            string[] result = runner.LogIn("radiologist", "radiologist");
+
+            Assert.Equal(AuthenticationStatus.Success.ToString(), result[0]);
+            Assert.NotEqual(LicenseCheckoutStatusType.LicenseObtained.ToString(), result[1]);
+            Assert.Equal("http://" + runner.AppServerName + "/AppServer/LoginService.asmx", result[2]);
+        }
+    }
+}
