@@ -1,6 +1,6 @@
 // Stand-in application server: the work list constraint text the client sends (built by its QueryContentData and
 // finder controls), evaluated on one study's attributes. Grammar: OR of ANDs of (expression), NOT, and comparisons
-// "class.attribute OP value" with OP one of = != <> < > <= >= LIKE, NOT LIKE, IS NULL, IS NOT NULL. Values compare
+// "class.attribute OP value" with OP one of = != <> < > <= >= LIKE, NOT LIKE, IS NULL, IS NOT NULL, and IN (values). Values compare
 // without regard to case (but the status letter); LIKE takes % and _ as wildcards. Dates (YYYYMMDD) compare as text.
 using System;
 using System.Collections.Generic;
@@ -119,6 +119,19 @@ namespace AppServer
 				negate = true;
 			}
 			string op = Next().ToUpperInvariant();
+			if (op == "IN")
+			{
+				// "class.attribute IN (value, value...)": met when the attribute is one of the values.
+				var values = new List<string>();
+				for (Next(); !Is(")"); )
+				{
+					string item = Next();
+					if (item != ",")
+						values.Add(Unquote(item));
+				}
+				Next();
+				return values.Exists(v => string.Equals(v, value ?? "", StringComparison.OrdinalIgnoreCase)) != negate;
+			}
 			string operand = Unquote(Next());
 			value = value ?? "";
 			// The study status is a letter whose case carries meaning (d: dictation started, D: dictated).

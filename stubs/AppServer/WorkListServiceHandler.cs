@@ -71,8 +71,20 @@ namespace AppServer
 			{
 				StudyRef = (long)study.Attribute("StudyRef"),
 				StudyUid = (string)study.Attribute("study.study_instance_uid"),
-				ClusterId = "1"
+				ClusterId = "1",
+				Capability = StudyCapability()
 			};
+		}
+
+		/// <summary>
+		/// The user's rights on a study, as the server signs them into its id: every study function of the preferences.
+		/// </summary>
+		private static string StudyCapability()
+		{
+			var capability = new ZenlaDex.Security.Client.ClientCapability(8);
+			for (int i = 0; i < 8; i++)
+				capability[i] = true;
+			return capability.Encode();
 		}
 	}
 }

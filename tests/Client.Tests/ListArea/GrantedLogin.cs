@@ -71,12 +71,13 @@ namespace Client.Tests.ListArea
                 Status = AuthenticationStatus.Success,
                 Name = "Doctor Test",
                 UserAccount = "doctor",
+                ProfileDn = "cn=doctor,ou=Users",
                 Ticket = Convert.ToBase64String(Guid.NewGuid().ToByteArray()),
                 TicketId = Guid.NewGuid().ToString(),
                 CurrentTime = DateTime.Now,
                 Capability = capability.Encode(),
                 EnterpriseUrls = services,
-                LicenseTicket = new LicenseTicket { TicketStatus = TicketStatusType.Valid, LicenseCheckoutStatus = LicenseCheckoutStatusType.LicenseObtained }
+                LicenseTicket = new LicenseTicket { TicketStatus = TicketStatusType.Valid, LicenseCheckoutStatus = LicenseCheckoutStatusType.LicenseObtained, LicensedFeatures = "" }
             };
             ApplicationConfiguration.Current.SetupWebServices(services);
         }

@@ -32,6 +32,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 		private readonly Dictionary<Type, Delegate> eventHandlers = new Dictionary<Type, Delegate>();
 		private readonly Dictionary<string, Control> ownContainers = new Dictionary<string, Control>();
+		private readonly ZenlaDex.Pacs.Framework.ContainersCollection ownLayout = new ZenlaDex.Pacs.Framework.ContainersCollection();
 		private readonly DisplayTopToolbar topToolbar;
 		private readonly List<DisplayExamToolbar> examToolbars = new List<DisplayExamToolbar>();
 		private readonly List<DisplayStudyNavToolbar> navToolbars = new List<DisplayStudyNavToolbar>();
@@ -42,10 +43,40 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		public DisplayView()
 		{
 			this.Name = "DisplayView";
+			// The toolbars are built from the display configuration login loaded (once per session).
+			string displayConfig = ApplicationConfiguration.Current.DisplayConfigDataXML;
+			DisplayBaseToolbar.InitializeToolbars(new DisplayButtonFactory(displayConfig, false), displayConfig, false);
 			topToolbar = new DisplayTopToolbar("TOP_TOOLBAR");
 			topToolbar.Dock = DockStyle.Top;
 			AttachHandlers(topToolbar);
 			Controls.Add(topToolbar);
+			if (Containers == null)
+			{
+				// Without a layout the view makes its own: the image viewer above the cycle control and status bar.
+				Panel bottom = new Panel { Name = "CYCLE_AND_STATUS", Dock = DockStyle.Bottom, Height = 40 };
+				Controls.Add(bottom);
+				bottom.Controls.Add(OwnContainer("CYCLE_CONTROL", DockStyle.Fill));
+				bottom.Controls.Add(OwnContainer("STATUS_BAR0", DockStyle.Right));
+				GetContainer("STUDY_IMAGE_VIEWER");
+			}
+		}
+
+		/// <summary>
+		/// The containers of the display layout; without a layout, the view's own.
+		/// </summary>
+		ZenlaDex.Pacs.Framework.ContainersCollection IDisplayView.Containers
+		{
+			get { return Containers ?? ownLayout; }
+		}
+
+		void IUserControl.HideContainer(string container)
+		{
+			((IDisplayView)this).Containers[container].Hide();
+		}
+
+		void IUserControl.ShowContainer(string container)
+		{
+			((IDisplayView)this).Containers[container].Show();
 		}
 
 		#region IDisplayView
@@ -321,13 +352,18 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			if (!ownContainers.TryGetValue(componentIdentifier, out container))
 			{
 				log.Debug("GetContainer: no container " + componentIdentifier + " in the layout, making one");
-				container = new Panel();
-				container.Name = componentIdentifier;
-				container.Dock = DockStyle.Fill;
-				ownContainers[componentIdentifier] = container;
+				container = OwnContainer(componentIdentifier, DockStyle.Fill);
 				Controls.Add(container);
 				container.BringToFront();
 			}
+			return container;
+		}
+
+		private Control OwnContainer(string componentIdentifier, DockStyle dock)
+		{
+			Control container = new Panel { Name = componentIdentifier, Dock = dock };
+			ownContainers[componentIdentifier] = container;
+			ownLayout[componentIdentifier] = container;
 			return container;
 		}
 

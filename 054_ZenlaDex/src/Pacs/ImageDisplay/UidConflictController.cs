@@ -30,7 +30,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         #endregion
 
         #region Fields
-        UidConflictWindow mUidConflictWindow;
+        dynamic mUidConflictWindow; // a UidConflictWindow (WPF), typed at run time so the controller loads where WPF is missing (Mono)
         UidConflictModel mUidConflictModel;
         UidConflict mUidConflict;
 

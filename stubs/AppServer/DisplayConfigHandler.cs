@@ -1,0 +1,25 @@
+// Stand-in for the application server's admin configuration service with the display configuration the image
+// area reads at login (AdminConfigService.GetDisplayConfigData): the toolbars, feature groups and buttons of
+// data/displayconfig.xml, always sent with the current time as its timestamp.
+using System;
+using System.IO;
+using ZenlaDex.Cache;
+
+namespace AppServer
+{
+	public class DisplayConfigHandler : AdminConfigHandler
+	{
+		private readonly string file;
+
+		public DisplayConfigHandler(DataStore data, string dataFolder) : base(data)
+		{
+			file = Path.Combine(dataFolder, "displayconfig.xml");
+		}
+
+		public string GetDisplayConfigData(ref TimestampMetadata timestamp)
+		{
+			timestamp = new TimestampMetadata { Timestamp = DateTime.Now };
+			return File.ReadAllText(file);
+		}
+	}
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ZenlaDex.Framework;
+using ZenlaDex.Framework.Services;
+using ZenlaDex.Pacs.Application;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Pacs.ImageDisplay;
+using ZenlaDex.WorkList;
+using Client.Tests.ListArea;
+using Xunit;
+
+namespace Client.Tests.ImageArea
+{
+    [Collection("Login session")]
+    public class DisplayTests
+    {
+        private static DisplayController Display(ApplicationController controller)
+        {
+            return (DisplayController)typeof(ApplicationController)
+                .GetField("displayController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller);
+        }
+
+        /// <summary>Pumps the window messages until the condition holds (at most 10 seconds).</summary>
+        private static void PumpUntil(Func<bool> condition)
+        {
+            DateTime until = DateTime.Now.AddSeconds(10);
+            while (!condition() && DateTime.Now < until)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>The studies of the CT work list (A1001 of P001, A1005 of P004), queried as the list area does.</summary>
+        private static List<PacsStudy> CtWorkListStudies(ApplicationController controller)
+        {
+            var listArea = GrantedLogin.ListArea(controller);
+            ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+            new WorkListLoader(new WorklistMetaDataService(), PriorityGroupingRulesModel.Instance, LoginSessionStore.Instance)
+                .LoadWorkListDetails(new List<string> { "1.2.826.0.1.3680043.2.9.101" });
+            listArea.RebuildWorklists(RebuildWorklistsOption.SameThread);
+            var ctList = (WorkListContentController)listArea.WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);
+            GrantedLogin.RunQuery(ctList, () => ctList.DoQuery(ctList.WorkListDefinition));
+            ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+            return ctList.GetCurrentDataItems().Cast<PacsStudy>().OrderBy(s => (string)s.ColumnData["study.accession_number"]).ToList();
+        }
+
+        [Fact]
+        public void AStudyOpenedFromAWorkListShowsInTheDisplay()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var studies = CtWorkListStudies(controller);
+                    var display = Display(controller);
+                    if (!display.IsInitialized) Assert.True(display.Initialize());
+                    // Opened from the work list to show now, outside the cycle list; its images on the server (the list
+                    // area's rows lose the server's best location, see the report).
+                    studies[0].WorkListItemOpenAction = WorkListItemOpenActions.LoadAndDoNOTCycleStudy;
+                    studies[0].BestLocation = ZenlaDex.Clinical.Data.StudyLocation.Worklist;
+                    display.AddItems(new List<PacsStudy> { studies[0] });
+                    PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P001");
+
+                    Assert.Equal("P001", display.CurrentPatient.ThisPatient.PatientId.PatientId);
+                    Assert.Equal("P001", DisplayController.ImageViewer.GetCurrentPatient());
+                    Assert.Contains(display.CurrentPatient.StudyList, s => s.GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+    }
+}
