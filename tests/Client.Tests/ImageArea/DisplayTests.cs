@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ZenlaDex.CycleControl;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
 using ZenlaDex.Pacs.Application;
@@ -19,6 +20,20 @@ namespace Client.Tests.ImageArea
         {
             return (DisplayController)typeof(ApplicationController)
                 .GetField("displayController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller);
+        }
+
+        /// <summary>
+        /// Opens the study as the main controller does for a study opened from a work list to show now, outside the
+        /// cycle list (its images on the server: the list area's rows lose the server's best location, see the report),
+        /// and waits until the image engine shows its patient.
+        /// </summary>
+        private static void Open(DisplayController display, PacsStudy study)
+        {
+            if (!display.IsInitialized) Assert.True(display.Initialize());
+            study.WorkListItemOpenAction = WorkListItemOpenActions.LoadAndDoNOTCycleStudy;
+            study.BestLocation = ZenlaDex.Clinical.Data.StudyLocation.Worklist;
+            display.AddItems(new List<PacsStudy> { study });
+            PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == study.PatientId.PatientId);
         }
 
         /// <summary>Pumps the window messages until the condition holds (at most 10 seconds).</summary>
@@ -56,17 +71,44 @@ namespace Client.Tests.ImageArea
                 {
                     var studies = CtWorkListStudies(controller);
                     var display = Display(controller);
-                    if (!display.IsInitialized) Assert.True(display.Initialize());
-                    // Opened from the work list to show now, outside the cycle list; its images on the server (the list
-                    // area's rows lose the server's best location, see the report).
-                    studies[0].WorkListItemOpenAction = WorkListItemOpenActions.LoadAndDoNOTCycleStudy;
-                    studies[0].BestLocation = ZenlaDex.Clinical.Data.StudyLocation.Worklist;
-                    display.AddItems(new List<PacsStudy> { studies[0] });
-                    PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P001");
+                    Open(display, studies[0]);
 
                     Assert.Equal("P001", display.CurrentPatient.ThisPatient.PatientId.PatientId);
                     Assert.Equal("P001", DisplayController.ImageViewer.GetCurrentPatient());
                     Assert.Contains(display.CurrentPatient.StudyList, s => s.GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        [Fact]
+        public void NextAndPreviousPatientMoveTheDisplayBetweenTheOpenedPatients()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var studies = CtWorkListStudies(controller);
+                    var display = Display(controller);
+                    Open(display, studies[0]);
+                    Open(display, studies[1]);
+                    Assert.Equal(new[] { "P001", "P004" }, display.SetAsidePatientStudyList.Select(p => p.ThisPatient.PatientId.PatientId));
+
+                    var cycle = (CycleController)display.displayCycleController;
+                    cycle.PreviousPatient();
+                    PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P001");
+                    Assert.Equal("P001", display.CurrentPatient.ThisPatient.PatientId.PatientId);
+                    Assert.Equal("P001", DisplayController.ImageViewer.GetCurrentPatient());
+
+                    cycle.NextPatient();
+                    PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P004");
+                    Assert.Equal("P004", display.CurrentPatient.ThisPatient.PatientId.PatientId);
+                    Assert.Equal("P004", DisplayController.ImageViewer.GetCurrentPatient());
                 }
                 finally
                 {
