@@ -47,6 +47,7 @@ namespace AppServer
 			server.Register("EnumeratedValuesWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
 			server.Register("WorkListWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListService), new WorkListServiceHandler(data));
 			server.Register("WorkListMetaDataWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService), new WorkListMetaDataServiceHandler(data));
+			server.Register("KeyObjectWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.KeyObjectService), new KeyObjectServiceHandler(data));
 			return server;
 		}
 	}

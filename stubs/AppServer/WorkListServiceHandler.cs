@@ -81,8 +81,8 @@ namespace AppServer
 		/// </summary>
 		private static string StudyCapability()
 		{
-			var capability = new ZenlaDex.Security.Client.ClientCapability(8);
-			for (int i = 0; i < 8; i++)
+			var capability = new ZenlaDex.Security.Client.ClientCapability(16);
+			for (int i = 0; i < 16; i++)
 				capability[i] = true;
 			return capability.Encode();
 		}

@@ -16,7 +16,7 @@ namespace Client.Tests.ImageArea
     [Collection("Login session")]
     public class DisplayTests
     {
-        private static DisplayController Display(ApplicationController controller)
+        internal static DisplayController Display(ApplicationController controller)
         {
             return (DisplayController)typeof(ApplicationController)
                 .GetField("displayController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller);
@@ -27,7 +27,7 @@ namespace Client.Tests.ImageArea
         /// cycle list (its images on the server: the list area's rows lose the server's best location, see the report),
         /// and waits until the image engine shows its patient.
         /// </summary>
-        private static void Open(DisplayController display, PacsStudy study)
+        internal static void Open(DisplayController display, PacsStudy study)
         {
             if (!display.IsInitialized) Assert.True(display.Initialize());
             study.WorkListItemOpenAction = WorkListItemOpenActions.LoadAndDoNOTCycleStudy;
@@ -48,7 +48,7 @@ namespace Client.Tests.ImageArea
         }
 
         /// <summary>The studies of the CT work list (A1001 of P001, A1005 of P004), queried as the list area does.</summary>
-        private static List<PacsStudy> CtWorkListStudies(ApplicationController controller)
+        internal static List<PacsStudy> CtWorkListStudies(ApplicationController controller)
         {
             var listArea = GrantedLogin.ListArea(controller);
             ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();

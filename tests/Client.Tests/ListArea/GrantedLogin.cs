@@ -54,7 +54,7 @@ namespace Client.Tests.ListArea
 
             Service[] services = XDocument.Load(Path.Combine(DataFolder, "services.xml")).Root.Elements("Service")
                 .Select(s => new Service { Name = (string)s.Attribute("Name"), Url = Prefix.TrimEnd('/') + (string)s.Attribute("Url") }).ToArray();
-            string[] functions = XDocument.Load(Path.Combine(DataFolder, "preferences.xml")).Descendants("function").Select(f => (string)f.Attribute("name")).ToArray();
+            string[] functions = XDocument.Load(Path.Combine(DataFolder, "preferences.xml")).Descendants("userfunctions").Elements("function").Select(f => (string)f.Attribute("name")).ToArray();
             var capability = new ClientCapability(functions.Length);
             for (int i = 0; i < functions.Length; i++)
                 capability[i] = !withheld.Contains(functions[i]);
