@@ -117,5 +117,28 @@ namespace Client.Tests.ImageArea
                 }
             }
         }
+
+        [Fact]
+        public void WithNoPlugInInstalledTheImageAreaListsNone()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var display = Display(controller);
+                    Assert.True(display.Initialize());
+                    var plugins = Quatenex.Healthcare.Impax.Integrations.ViewerPlugin.ImpaxViewerPlugins.GetInstance(
+                        new ZenlaDex.Pacs.ImageDisplay.GenericImagingIntegration.GIILogger("Quatenex.Healthcare.Impax.Integrations.PluginFramework"));
+                    Assert.Empty(plugins.GetPlugins());
+                    Assert.Empty(plugins.GetPluginsInfo());
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
     }
 }
