@@ -202,7 +202,7 @@ namespace ZenlaDex.Pacs.Application
 
 					switch (action)
 					{
-						case WorkListItemOpenActions.WorkListItemOpenCurrent:
+						case WorkListItemOpenActions.TabActivate:
 						case WorkListItemOpenActions.AlwaysPhysicallyAddItemsToDisplayer:
 						case WorkListItemOpenActions.LogicallyAddItemsToDisplayer:
 						case WorkListItemOpenActions.LogicallyAddTextItemsToDisplayer:
@@ -275,7 +275,7 @@ namespace ZenlaDex.Pacs.Application
                         {
                             if (workList[0] is PacsStudy && ((PacsStudy)workList[0]).IsDisplayable || workList[0] is Report && ApplicationConfiguration.Current.SyncOnSignOff)
                             {
-                                action = WorkListItemOpenActions.WorkListItemOpenCurrent;
+                                action = WorkListItemOpenActions.TabActivate;
                                 args.Context = new ForceStudyIntoViewContextClass(this);
                             }
                         }
@@ -288,7 +288,7 @@ namespace ZenlaDex.Pacs.Application
                 // this order.
                 switch (action)
 				{
-					case WorkListItemOpenActions.WorkListItemOpenCurrent:
+					case WorkListItemOpenActions.TabActivate:
 					case WorkListItemOpenActions.WorkListItemOpenCurrentAndMarkTabNotAccessed:
 					case WorkListItemOpenActions.UnspecifiedForLogicallyAddingToDisplayer:
 					case WorkListItemOpenActions.AlwaysPhysicallyAddItemsToDisplayer:
@@ -336,7 +336,7 @@ namespace ZenlaDex.Pacs.Application
 					case WorkListItemOpenActions.UnspecifiedForLogicallyAddingToDisplayer:
 						OpenCycleItems(workList, action, args);
 						break;
-					case WorkListItemOpenActions.WorkListItemOpenCurrent:
+					case WorkListItemOpenActions.TabActivate:
 					case WorkListItemOpenActions.WorkListItemOpenCurrentAndMarkTabNotAccessed:
 						// Only the first item decides how the whole list is opened (teaching file,
 						// report or study).

@@ -347,6 +347,7 @@ namespace ZenlaDex.Pacs.Application
             workListContainerController.Parent = this;
             workListContainerController.ComponentContainer = applicationView.ListAreaPanel;
             workListContainerController.ApplicationEvent += OnApplicationEventOccured;
+            workListContainerController.OpenItems += workListContainerController_OpenItems;
             if (!workListContainerController.Initialize())
             {
                 log.Error("SetupListArea: the list area did not initialize");

@@ -28,6 +28,11 @@ namespace ZenlaDex.ListArea
         private int lastPatientLinkId;
 
         /// <summary>
+        /// Raised when the user opens items of one of the work lists; the main controller opens them.
+        /// </summary>
+        public event OpenItemsHandler OpenItems;
+
+        /// <summary>
         /// Called before login so that the list area's code is loaded while the user types.
         /// </summary>
         public static void LoadThisDll()
@@ -94,6 +99,7 @@ namespace ZenlaDex.ListArea
         {
             IWorkList workList = WorkListFactory.CreateWorkList(this, type, metaData, workListModel);
             workList.ComponentContainer = ComponentContainer;
+            ((WorkListContentController)workList).OpenItems += workList_OpenItems;
             ((IController)workList).Initialize();
             workLists.Add(workList);
             if (expandedWorkList == null)
@@ -118,6 +124,14 @@ namespace ZenlaDex.ListArea
                 expandedWorkList = workLists.FirstOrDefault();
             }
             workList.ShutDown();
+        }
+
+        private void workList_OpenItems(object sender, OpenItemsEventArgs args)
+        {
+            if (OpenItems != null)
+            {
+                OpenItems(sender, args);
+            }
         }
 
         private IWorkList FindWorkList(long listRef)

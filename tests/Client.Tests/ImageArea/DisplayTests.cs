@@ -30,14 +30,14 @@ namespace Client.Tests.ImageArea
         internal static void Open(DisplayController display, PacsStudy study)
         {
             if (!display.IsInitialized) Assert.True(display.Initialize());
-            study.WorkListItemOpenAction = WorkListItemOpenActions.LoadAndDoNOTCycleStudy;
+            study.WorkListItemOpenAction = WorkListItemOpenActions.TabActivate;
             study.BestLocation = ZenlaDex.Clinical.Data.StudyLocation.Worklist;
             display.AddItems(new List<PacsStudy> { study });
             PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == study.PatientId.PatientId);
         }
 
         /// <summary>Pumps the window messages until the condition holds (at most 10 seconds).</summary>
-        private static void PumpUntil(Func<bool> condition)
+        internal static void PumpUntil(Func<bool> condition)
         {
             DateTime until = DateTime.Now.AddSeconds(10);
             while (!condition() && DateTime.Now < until)

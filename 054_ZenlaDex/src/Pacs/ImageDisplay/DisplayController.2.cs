@@ -61,7 +61,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 						{
 							workListItem.WorkListItemOpenAction = WorkListItemOpenActions.LoadAndCycleStudy;
 						}
-						else if (workListItem.WorkListItemOpenAction == WorkListItemOpenActions.LoadAndDoNOTCycleStudy ||
+						else if (workListItem.WorkListItemOpenAction == WorkListItemOpenActions.TabActivate ||
 						         workListItem.WorkListItemOpenAction == WorkListItemOpenActions.DONTLoadAndDoNOTCycleStudyAsItIsAnUnknownPatient) 
 						{
 							workListItem.WorkListItemOpenAction = WorkListItemOpenActions.UpdateAndCycleStudy;
@@ -86,14 +86,14 @@ namespace ZenlaDex.Pacs.ImageDisplay
 							// in, so it is plainly set aside.
 							if (displayCycleController.CurrentPatient == null)  
 							{
-								workListItem.WorkListItemOpenAction = WorkListItemOpenActions.LoadAndDoNOTCycleStudy;
+								workListItem.WorkListItemOpenAction = WorkListItemOpenActions.TabActivate;
 							}
 							else
 							{
 								workListItem.WorkListItemOpenAction = WorkListItemOpenActions.LoadAndDoNOTCycleStudyButMakeVisibleInPatientHPC;
 							}
 						}
-						else if(workListItem.WorkListItemOpenAction == WorkListItemOpenActions.LoadAndDoNOTCycleStudy && (initiator as string) != "NAVIGATING_SNAPSHOT")
+						else if(workListItem.WorkListItemOpenAction == WorkListItemOpenActions.TabActivate && (initiator as string) != "NAVIGATING_SNAPSHOT")
 							unknownPatientIdFound = true;
 					}  
 				}
@@ -133,14 +133,14 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			PacsStudy attributesStudyToActivate = null;
 			var attributesOriginalItemsToCycle = new List<PacsStudy>();
 			var attributesAddAction = AddItemAction.InSeparateTab;
-			var attributesWlItemOpenAction = WorkListItemOpenActions.LoadAndDoNOTCycleStudy;
+			var attributesWlItemOpenAction = WorkListItemOpenActions.TabActivate;
 
 			if (setAsideItems.Any())
 			{
 				attributesStudyToActivate =
 					setAsideItems.FirstOrDefault(
 							s =>
-							s.WorkListItemOpenAction == WorkListItemOpenActions.LoadAndDoNOTCycleStudy ||
+							s.WorkListItemOpenAction == WorkListItemOpenActions.TabActivate ||
 							s.WorkListItemOpenAction == WorkListItemOpenActions.DONTLoadAndDoNOTCycleStudyAsItIsAnUnknownPatient);
 
 				attributesOriginalItemsToCycle = new List<PacsStudy>(setAsideItems);
@@ -262,7 +262,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					switch (openAction)
 					{
 						case WorkListItemOpenActions.DONTLoadAndDoNOTCycleStudyAsItIsAnUnknownPatient:
-						case WorkListItemOpenActions.LoadAndDoNOTCycleStudy:
+						case WorkListItemOpenActions.TabActivate:
  						case WorkListItemOpenActions.LoadAndDoNOTCycleStudyButMakeVisibleInPatientHPC:
 							setAsideItems.Add(resultSetItem);
 							break;
