@@ -24,14 +24,12 @@ namespace Client.Tests.ImageArea
 
         /// <summary>
         /// Opens the study as the main controller does for a study opened from a work list to show now, outside the
-        /// cycle list (its images on the server: the list area's rows lose the server's best location, see the report),
-        /// and waits until the image engine shows its patient.
+        /// cycle list (the display asks the server where its images are), and waits until the image engine shows its patient.
         /// </summary>
         internal static void Open(DisplayController display, PacsStudy study)
         {
             if (!display.IsInitialized) Assert.True(display.Initialize());
             study.WorkListItemOpenAction = WorkListItemOpenActions.TabActivate;
-            study.BestLocation = ZenlaDex.Clinical.Data.StudyLocation.Worklist;
             display.AddItems(new List<PacsStudy> { study });
             PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == study.PatientId.PatientId);
         }

@@ -432,6 +432,9 @@ namespace ZenlaDex.Pacs.Framework
                         case StudyLocation.PacsRemote:
                             availability = StudyAvailability.AvailableWado;
                             break;
+                        case StudyLocation.UnknownBestLocation:
+                            availability = StudyAvailability.Unknown;
+                            break;
 
                         default:
                             // Locations not listed, including None and Ris, count as online-only
@@ -457,6 +460,9 @@ namespace ZenlaDex.Pacs.Framework
                             break;
                         case StudyLocation.PacsRemote:
                             availability = StudyAvailability.AvailableWado;
+                            break;
+                        case StudyLocation.UnknownBestLocation:
+                            availability = StudyAvailability.Unknown;
                             break;
                         default:
                             availability = this.IsRemote ? StudyAvailability.OnlineOnlyAvailable : StudyAvailability.Unavailable;
