@@ -47,6 +47,7 @@ namespace AppServer
 			server.Register("EnumeratedValuesWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
 			server.Register("WorkListWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListService), new WorkListServiceHandler(data));
 			server.Register("WorkListMetaDataWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService), new WorkListMetaDataServiceHandler(data));
+			server.Register("StudyInfoService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.EnterpriseStudyInfoService), new StudyInfoServiceHandler(data));
 			return server;
 		}
 	}

@@ -78,7 +78,7 @@ namespace Client.Tests.ListArea
                 EnterpriseUrls = services,
                 LicenseTicket = new LicenseTicket { TicketStatus = TicketStatusType.Valid, LicenseCheckoutStatus = LicenseCheckoutStatusType.LicenseObtained }
             };
-            ApplicationConfiguration.Current.SetupWebServices(services);
+            ApplicationConfiguration.Current.SetupWebServices(services, true);
         }
 
         /// <summary>

@@ -1,0 +1,130 @@
+// Stand-in for the application server's study info service (StudyInfoService.asmx), the operations of the
+// client's proxy EnterpriseStudyInfoService (025/051) that the text area calls: the study information of a
+// study of data/studies.xml (by its study instance UID), and the study comments (PACS study comments) of
+// data/studycomments.xml, which the server keeps: add, edit and delete answer the study's comments.
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using ZenlaDex.Clinical.Data;
+
+namespace AppServer
+{
+	public class StudyInfoServiceHandler
+	{
+		private readonly DataStore data;
+
+		public StudyInfoServiceHandler(DataStore data)
+		{
+			this.data = data;
+		}
+
+		public StudyInfo GetStudy(IdType studyId)
+		{
+			return StudyOf(studyId);
+		}
+
+		/// <summary>
+		/// The study with its comments (the client asks for parts; the study's information is small).
+		/// </summary>
+		public StudyInfo GetStudyPartially(IdType studyId, StudyProperty[] requestedProperties)
+		{
+			return StudyOf(studyId);
+		}
+
+		public Comment[] AddPacsStudyComment(StudyInfo study, Comment newComment)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement root = data["studycomments"].Root;
+				int id = root.Elements("Comment").Select(c => (int)c.Attribute("Id")).DefaultIfEmpty(0).Max() + 1;
+				var comment = new XElement("Comment", new XAttribute("StudyUid", UidOf(study)), new XAttribute("Id", id));
+				Fill(comment, newComment);
+				root.Add(comment);
+				data.Save("studycomments");
+			}
+			return CommentsOf(UidOf(study));
+		}
+
+		public Comment[] EditPacsStudyComment(StudyInfo study, Comment comment)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement kept = Find(study, comment);
+				if (kept == null)
+					throw new ArgumentException("No such comment: " + comment.Id);
+				Fill(kept, comment);
+				data.Save("studycomments");
+			}
+			return CommentsOf(UidOf(study));
+		}
+
+		public Comment[] DeletePacsStudyComment(StudyInfo study, Comment comment)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement kept = Find(study, comment);
+				if (kept == null)
+					throw new ArgumentException("No such comment: " + comment.Id);
+				kept.Remove();
+				data.Save("studycomments");
+			}
+			return CommentsOf(UidOf(study));
+		}
+
+		private XElement Find(StudyInfo study, Comment comment)
+		{
+			return data["studycomments"].Root.Elements("Comment")
+				.FirstOrDefault(c => (string)c.Attribute("StudyUid") == UidOf(study) && (string)c.Attribute("Id") == comment.Id);
+		}
+
+		private static void Fill(XElement kept, Comment comment)
+		{
+			kept.SetAttributeValue("Author", comment.Author);
+			kept.SetAttributeValue("AuthorRole", comment.AuthorRole);
+			kept.SetAttributeValue("ChangeDate", DateTime.Now);
+			kept.SetAttributeValue("IsPrivate", comment.IsPrivate);
+			kept.SetAttributeValue("SopInstanceUid", comment.SopInstanceUid);
+			kept.Value = comment.Text ?? "";
+		}
+
+		private static string UidOf(StudyInfo study)
+		{
+			return study.GlobalStudyId != null && !string.IsNullOrEmpty(study.GlobalStudyId.StudyUid) ? study.GlobalStudyId.StudyUid : study.ID.IdText;
+		}
+
+		private Comment[] CommentsOf(string studyUid)
+		{
+			lock (data.SyncRoot)
+				return data["studycomments"].Root.Elements("Comment").Where(c => (string)c.Attribute("StudyUid") == studyUid)
+					.Select(c => new Comment
+					{
+						Id = (string)c.Attribute("Id"),
+						Text = c.Value,
+						Author = (string)c.Attribute("Author"),
+						AuthorRole = (string)c.Attribute("AuthorRole"),
+						ChangeDate = (DateTime)c.Attribute("ChangeDate"),
+						ChangeDateSpecified = true,
+						IsPrivate = (bool?)c.Attribute("IsPrivate") ?? false,
+						SopInstanceUid = (string)c.Attribute("SopInstanceUid")
+					}).ToArray();
+		}
+
+		private StudyInfo StudyOf(IdType studyId)
+		{
+			XElement study;
+			lock (data.SyncRoot)
+				study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_instance_uid") == studyId.IdText);
+			if (study == null)
+				return null;
+			string uid = (string)study.Attribute("study.study_instance_uid");
+			return new StudyInfo
+			{
+				ID = new IdType { IdText = uid, IdDomain = studyId.IdDomain },
+				GlobalStudyId = new GlobalStudyId { StudyRef = (long)study.Attribute("StudyRef"), StudyUid = uid, ClusterId = "1" },
+				BodyPart = (string)study.Attribute("study.body_part"),
+				ModalityPerformed = (string)study.Attribute("study.modality"),
+				PacsStudyComments = CommentsOf(uid)
+			};
+		}
+	}
+}

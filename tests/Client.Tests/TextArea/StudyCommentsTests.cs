@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Client.Tests.ListArea;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Framework;
+using ZenlaDex.Framework.Services;
+using ZenlaDex.Pacs.Application;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.StudyComments;
+using ZenlaDex.TextArea;
+using ZenlaDex.WorkList;
+using Xunit;
+
+namespace Client.Tests.TextArea
+{
+    [Collection("Login session")]
+    public class StudyCommentsTests
+    {
+        private static void Pump(Func<bool> until)
+        {
+            DateTime end = DateTime.Now.AddSeconds(15);
+            while (!until() && DateTime.Now < end)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            System.Windows.Forms.Application.DoEvents();
+        }
+
+        /// <summary>
+        /// The text area's data layer afresh, its service clients on this server (not on an earlier test's), its
+        /// answers posted to this thread's window messages as the text area's initialisation sets it up.
+        /// </summary>
+        private static void FreshTaskData()
+        {
+            TaskData.FlushInstance();
+            WebServices.Current.Dispose();
+            object store = typeof(TaskData).GetProperty("TaskDataStore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TaskData.Instance);
+            store.GetType().GetProperty("SynchronizationContext").SetValue(store, new System.Windows.Forms.WindowsFormsSynchronizationContext());
+        }
+
+        [Fact]
+        public void AStudyCommentAddedIsKeptByTheServerAndListedWithTheStudy()
+        {
+            using (var login = new GrantedLogin())
+            {
+                try
+                {
+                    FreshTaskData();
+                    var study = new StudyInfo
+                    {
+                        ID = new IdType { IdDomain = "", IdText = "1.2.826.0.1.3680043.2.1.2" },
+                        GlobalStudyId = new GlobalStudyId { StudyRef = 2, StudyUid = "1.2.826.0.1.3680043.2.1.2", ClusterId = "1" }
+                    };
+                    Comment[] answered = null;
+                    TaskData.StudyCommentsUpdated updated = (s, comments) => answered = comments;
+                    TaskData.Instance.studyCommentsUpdated += updated;
+                    var model = new StudyCommentsModel(() => new AdminConfigService());
+                    model.SetPacsStudyComments(new StudyCommentsContext(new Comment { Text = "Fracture of the 5th rib.", Author = "Doctor Test", ChangeDate = DateTime.Now, ChangeDateSpecified = true }, StudyCommentAction.Add, study));
+                    TaskData.Instance.studyCommentsUpdated -= updated;
+                    Assert.Equal(new[] { "Compared with prior chest film.", "Fracture of the 5th rib." }, answered.Select(c => c.Text));
+
+                    // A later look at the study (the comments tab's poll) lists both, the new one by its author.
+                    Comment[] added = null;
+                    var poll = new StudyCommentsModel(() => new AdminConfigService());
+                    poll.pollingCommentsUpdated += (a, e, d) => added = a;
+                    poll.CheckStudyCommentsForUpdates(study, new Comment[0]);
+                    Pump(() => added != null);
+                    Assert.Equal(2, added.Length);
+                    Assert.Equal("Doctor Test", added.Single(c => c.Text == "Fracture of the 5th rib.").Author);
+                }
+                finally
+                {
+                    TaskData.FlushInstance();
+                }
+            }
+        }
+    }
+}
