@@ -123,6 +123,7 @@ namespace AppServer
 				GlobalStudyId = new GlobalStudyId { StudyRef = (long)study.Attribute("StudyRef"), StudyUid = uid, ClusterId = "1" },
 				BodyPart = (string)study.Attribute("study.body_part"),
 				ModalityPerformed = (string)study.Attribute("study.modality"),
+				Order = OrderInfoServiceHandler.OrderOf(study),
 				PacsStudyComments = CommentsOf(uid)
 			};
 		}

@@ -1,0 +1,41 @@
+// Stand-in for the application server's order info service (OrderInfoService.asmx), the operation of the
+// client's proxy OrderInfoService (025) that the text area calls: the order of a study of data/studies.xml
+// (one order per study, named by its accession number), with its patient.
+using System.Linq;
+using System.Xml.Linq;
+using ZenlaDex.Clinical.Data;
+
+namespace AppServer
+{
+	public class OrderInfoServiceHandler
+	{
+		private readonly DataStore data;
+
+		public OrderInfoServiceHandler(DataStore data)
+		{
+			this.data = data;
+		}
+
+		public OrderInfo GetOrderForStudyPartially(IdType orderId, IdType studyId, OrderProperty[] requestedProperties)
+		{
+			XElement study;
+			lock (data.SyncRoot)
+				study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_instance_uid") == studyId.IdText
+					|| (!string.IsNullOrEmpty(orderId.IdText) && (string)s.Attribute("study.accession_number") == orderId.IdText));
+			return study == null ? null : OrderOf(study);
+		}
+
+		/// <summary>
+		/// The order of the study: its accession number, and the patient by id.
+		/// </summary>
+		public static OrderInfo OrderOf(XElement study)
+		{
+			return new OrderInfo
+			{
+				ID = new IdType { IdText = (string)study.Attribute("study.accession_number"), IdDomain = "" },
+				AccessionNumber = (string)study.Attribute("study.accession_number"),
+				Patient = new Patient { Id = new IdType { IdText = (string)study.Attribute("patient.patient_id"), IdDomain = "" } }
+			};
+		}
+	}
+}
