@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using Client.Tests.ListArea;
+using ZenlaDex.Pacs.Data;
 using ZenlaDex.TeachingFile;
 using Xunit;
 
@@ -27,6 +28,36 @@ namespace Client.Tests.TextArea
                 Assert.Equal(TeachingFileController.ListLoadedState.Completed, state);
                 Assert.Equal(new[] { "Head trauma", "Neuro" }, folders.Rows.Cast<DataRow>().Select(r => (string)r["FOLDER_NAME"]).OrderBy(n => n));
                 Assert.Equal("CT HEAD", (string)items.Rows.Cast<DataRow>().Single()["ITEM_NAME"]);
+            }
+        }
+    
+        [Fact]
+        public void TheCurrentStudyAddedToATeachingFolderIsKeptByTheServerAndShownInTheFolder()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var model = new TeachingFileModel();
+                    DataTable items = null;
+                    string failed = null;
+                    model.refreshFolderEvent += (f, i) => items = i;
+                    model.asynchExceptionOccurredEvent += msg => failed = msg;
+                    model.AddNewStudyItem("2", "CT CHEST", "1.2.826.0.1.3680043.2.1.5", new GlobalFolderId { FolderRef = "2", ClusterId = "1" }, null);
+                    DateTime end = DateTime.Now.AddSeconds(15);
+                    while (items == null && failed == null && DateTime.Now < end)
+                        System.Threading.Thread.Sleep(20);
+
+                    Assert.Null(failed);
+                    Assert.Equal(new[] { "CT CHEST", "CT HEAD" }, items.Rows.Cast<DataRow>().Select(r => (string)r["ITEM_NAME"]).OrderBy(n => n));
+                    Assert.Equal(5L, (long)items.Rows.Cast<DataRow>().Single(r => (string)r["ITEM_NAME"] == "CT CHEST")["OBJECT_REF"]);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
             }
         }
     }
