@@ -77,5 +77,46 @@ namespace Client.Tests.TextArea
                 }
             }
         }
+    
+        [Fact]
+        public void TheCommentsPollReportsACommentEditedAndOneDeletedSinceTheStudyWasShown()
+        {
+            using (var login = new GrantedLogin())
+            {
+                try
+                {
+                    FreshTaskData();
+                    var study = new StudyInfo
+                    {
+                        ID = new IdType { IdDomain = "", IdText = "1.2.826.0.1.3680043.2.1.2" },
+                        GlobalStudyId = new GlobalStudyId { StudyRef = 2, StudyUid = "1.2.826.0.1.3680043.2.1.2", ClusterId = "1" }
+                    };
+                    Comment[] shown = null;
+                    TaskData.StudyCommentsUpdated updated = (s, comments) => shown = comments;
+                    TaskData.Instance.studyCommentsUpdated += updated;
+                    var model = new StudyCommentsModel(() => new AdminConfigService());
+                    model.SetPacsStudyComments(new StudyCommentsContext(new Comment { Text = "Second look.", Author = "Doctor Test" }, StudyCommentAction.Add, study));
+                    Comment[] known = shown;
+                    Comment edited = (Comment)known.Single(c => c.Text == "Compared with prior chest film.").Clone();
+                    edited.Text = "Compared with prior chest film of 2025.";
+                    model.SetPacsStudyComments(new StudyCommentsContext(edited, StudyCommentAction.Edit, study));
+                    model.SetPacsStudyComments(new StudyCommentsContext(known.Single(c => c.Text == "Second look."), StudyCommentAction.Delete, study));
+                    TaskData.Instance.studyCommentsUpdated -= updated;
+
+                    Comment[] added = null, changed = null, deleted = null;
+                    bool polled = false;
+                    model.pollingCommentsUpdated += (a, e, d) => { added = a; changed = e; deleted = d; polled = true; };
+                    model.CheckStudyCommentsForUpdates(study, known);
+                    Pump(() => polled);
+                    Assert.Null(added);
+                    Assert.Equal("Compared with prior chest film of 2025.", changed.Single().Text);
+                    Assert.Equal("Second look.", deleted.Single().Text);
+                }
+                finally
+                {
+                    TaskData.FlushInstance();
+                }
+            }
+        }
     }
 }
