@@ -79,7 +79,7 @@ namespace Client.Tests.ListArea
                 EnterpriseUrls = services,
                 LicenseTicket = new LicenseTicket { TicketStatus = TicketStatusType.Valid, LicenseCheckoutStatus = LicenseCheckoutStatusType.LicenseObtained, LicensedFeatures = "" }
             };
-            ApplicationConfiguration.Current.SetupWebServices(services);
+            ApplicationConfiguration.Current.SetupWebServices(services, true);
         }
 
         /// <summary>
