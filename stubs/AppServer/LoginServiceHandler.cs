@@ -242,12 +242,40 @@ namespace AppServer
 		{
 			RequestContext request = RequestContext.Current;
 			request.RequireCredentials();
+			if (request.UserName.StartsWith("<"))
+				return AgentTicketUser(request.UserName + ":" + request.Password);
 			XElement user = User(request.UserName);
 			if (user == null || (string)user.Attribute("Password") != request.Password)
 				return null;
 			if (!string.IsNullOrEmpty(domain) && !string.Equals(domain, (string)user.Attribute("Domain"), StringComparison.OrdinalIgnoreCase))
 				return null;
 			return user;
+		}
+
+		/// <summary>
+		/// The smart-card login sends an ImpaxToken (XML) as the user name, with an empty password, and carries the
+		/// identity agent's ticket in it: the stand-in agent (stubs/native/TicketApiDll.c) signs in the card's user
+		/// and hands out "IA-TICKET:user". The ticket's user must be the user the token names (the card's certificate).
+		/// The agent stands for the domain, so the login's domain is not compared with the user's.
+		/// </summary>
+		private XElement AgentTicketUser(string credentials)
+		{
+			string xml = credentials.Substring(0, credentials.LastIndexOf(':'));
+			XElement token;
+			try
+			{
+				token = XDocument.Parse(xml).Root;
+			}
+			catch (System.Xml.XmlException)
+			{
+				return null;
+			}
+			string ticket = token.Descendants().Where(e => e.Name.LocalName == "Token").Select(e => e.Value).FirstOrDefault();
+			string userId = token.Descendants().Where(e => e.Name.LocalName == "UserId").Select(e => e.Value).FirstOrDefault();
+			const string prefix = "IA-TICKET:";
+			if (ticket == null || !ticket.StartsWith(prefix) || !string.Equals(ticket.Substring(prefix.Length), userId, StringComparison.OrdinalIgnoreCase))
+				return null;
+			return User(userId);
 		}
 
 		private XElement User(string id)

@@ -60,7 +60,8 @@ namespace Client.Tests.Framework
             Assert.Equal("http://127.0.0.1:18080/AppServer/LoginService.asmx", basic.Settings.LoginServiceUrl);
             Assert.Null(host.Plugins["Windows"]);
             Assert.Null(host.Plugins["Missing"]);
-            Assert.Equal(1, host.Plugins.Count);
+            Assert.IsType<ZenlaDex.Authentication.Ixlelia.IxleliaLoginModule>(host.Plugins["Ixlelia"]);
+            Assert.Equal(2, host.Plugins.Count);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace Client.Tests.Login
             get { return appServerName; }
         }
 
-        public void Start()
+        public void Start(string authenticationMethod)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -39,11 +39,12 @@ namespace Client.Tests.Login
                 File.Copy(file, Path.Combine(folder, "data", Path.GetFileName(file)));
             AppServer.Program.CreateServer("http://127.0.0.1:" + port + "/", Path.Combine(folder, "data")).Start();
 
-            File.Copy("ImpaxSettings.template", Path.Combine(folder, "ImpaxSettings.config"));
+            File.WriteAllText(Path.Combine(folder, "ImpaxSettings.config"), File.ReadAllText("ImpaxSettings.template")
+                .Replace("authenticationMethod=\"Basic\"", "authenticationMethod=\"" + authenticationMethod + "\""));
             ImpaxSettings.PublicConfigFile = Path.Combine(folder, "ImpaxSettings.config");
             appServerName = "127.0.0.1:" + port;
             ImpaxSettings.CurrentAppServer = appServerName;
-            Assert.IsType<AuthenticationController>(LoginModuleFactory.Instance.Default);
+            Assert.NotNull(LoginModuleFactory.Instance.Default);
         }
 
         /// <summary>
@@ -64,19 +65,35 @@ namespace Client.Tests.Login
             session.Login();
             return new[] { session.LoginResult.Status.ToString(), session.LicenseCheckoutStatus.ToString(), session.Url, session.IsValid().ToString() };
         }
+
+        /// <summary>
+        /// Logs in the program's default session through the session's login plug-in with no credentials given (the
+        /// smart-card plug-in reads the card in the reader and the identity agent's ticket); the login status, licence
+        /// status and service URL.
+        /// </summary>
+        public string[] LogInWithCard()
+        {
+            LoginSession session = LoginSessionManager.GetDefaultSession();
+            bool loggedIn = session.Login();
+            return new[] { session.LoginResult.Status.ToString(), session.LicenseCheckoutStatus.ToString(), session.Url, session.UserName, loggedIn.ToString() };
+        }
     }
 
-    public sealed class LoginDomain : IDisposable
+    public class LoginDomain : IDisposable
     {
         private readonly AppDomain domain;
 
-        public LoginDomain()
+        public LoginDomain() : this("Basic")
+        {
+        }
+
+        protected LoginDomain(string authenticationMethod)
         {
             if (Environment.GetEnvironmentVariable("PUBLIC") == null)
                 Environment.SetEnvironmentVariable("PUBLIC", Path.GetTempPath());
             domain = AppDomain.CreateDomain("login", null, AppDomain.CurrentDomain.SetupInformation);
             Runner = (LoginRunner)domain.CreateInstanceAndUnwrap(typeof(LoginRunner).Assembly.FullName, typeof(LoginRunner).FullName);
-            Runner.Start();
+            Runner.Start(authenticationMethod);
         }
 
         public LoginRunner Runner { get; }
@@ -109,6 +126,40 @@ namespace Client.Tests.Login
         public void TheRightPasswordIsAuthenticatedAndTheLicenceRefused()
         {
             string[] result = runner.LogIn("radiologist", "radiologist");
+
+            Assert.Equal(AuthenticationStatus.Success.ToString(), result[0]);
+            Assert.NotEqual(LicenseCheckoutStatusType.LicenseObtained.ToString(), result[1]);
+            Assert.Equal("http://" + runner.AppServerName + "/AppServer/LoginService.asmx", result[2]);
+        }
+    }
+}
+
+namespace Client.Tests.Login
+{
+    public sealed class SmartCardLoginDomain : LoginDomain
+    {
+        public SmartCardLoginDomain() : base("Ixlelia")
+        {
+        }
+    }
+
+    /// <summary>
+    /// The settings choose the smart-card plug-in: the stand-in reader (stubs/native/gclib.c) holds a card whose
+    /// certificate names "technologist", and the stand-in identity agent (TicketApiDll.c) hands out its ticket.
+    /// </summary>
+    public class SmartCardLoginTests : IClassFixture<SmartCardLoginDomain>
+    {
+        private readonly LoginRunner runner;
+
+        public SmartCardLoginTests(SmartCardLoginDomain domain)
+        {
+            runner = domain.Runner;
+        }
+
+        [Fact]
+        public void TheCardsUserIsAuthenticatedWithTheAgentsTicketAndTheLicenceRefused()
+        {
+            string[] result = runner.LogInWithCard();
 
             Assert.Equal(AuthenticationStatus.Success.ToString(), result[0]);
             Assert.NotEqual(LicenseCheckoutStatusType.LicenseObtained.ToString(), result[1]);
