@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using lanrovel;
@@ -76,6 +77,47 @@ namespace Client.Tests.Login
             LoginSession session = LoginSessionManager.GetDefaultSession();
             bool loggedIn = session.Login();
             return new[] { session.LoginResult.Status.ToString(), session.LicenseCheckoutStatus.ToString(), session.Url, session.UserName, loggedIn.ToString() };
+        }
+
+        /// <summary>
+        /// With the identity agent's server unreachable (the stand-in agent's IMPAX_STANDIN_AGENT=offline), the smart-card
+        /// plug-in asks for the card's PIN: the user types the given PINs in turn into each PIN dialog and cancels the
+        /// dialog after them. Whether the login succeeded, then the message of each PIN dialog.
+        /// </summary>
+        public string[] LogInWithCardTypingPins(params string[] pins)
+        {
+            var messages = new System.Collections.Generic.List<string>();
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                var form = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.Authentication.Common.SmartCardPinForm>().FirstOrDefault(f => f.Modal && f.Visible);
+                if (form == null)
+                    return;
+                messages.Add(form.MessageString);
+                string field = messages.Count <= pins.Length ? "loginButton" : "cancelButton";
+                if (messages.Count <= pins.Length)
+                    Field<System.Windows.Forms.TextBox>(form, "PINTextbox").Text = pins[messages.Count - 1];
+                Field<System.Windows.Forms.Button>(form, field).Enabled = true;
+                Field<System.Windows.Forms.Button>(form, field).PerformClick();
+            };
+            Environment.SetEnvironmentVariable("IMPAX_STANDIN_AGENT", "offline");
+            timer.Start();
+            try
+            {
+                bool loggedIn = LoginSessionManager.GetDefaultSession().Login();
+                messages.Insert(0, loggedIn.ToString());
+                return messages.ToArray();
+            }
+            finally
+            {
+                timer.Dispose();
+                Environment.SetEnvironmentVariable("IMPAX_STANDIN_AGENT", null);
+            }
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(target);
         }
     }
 
@@ -164,6 +206,16 @@ namespace Client.Tests.Login
             Assert.Equal(AuthenticationStatus.Success.ToString(), result[0]);
             Assert.NotEqual(LicenseCheckoutStatusType.LicenseObtained.ToString(), result[1]);
             Assert.Equal("http://" + runner.AppServerName + "/AppServer/LoginService.asmx", result[2]);
+        }
+
+        [Fact]
+        public void AWrongPinIsRefusedAndAskedForAgain()
+        {
+            string[] result = runner.LogInWithCardTypingPins("0000");
+
+            Assert.Equal("False", result[0]);
+            Assert.Equal(3, result.Length);
+            Assert.NotEqual(result[1], result[2]);
         }
     }
 }
