@@ -24,10 +24,7 @@ namespace Client.Tests.Base
         [Fact]
         public void EachRequestCarriesTheTicketCurrentWhenItIsMade()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = FreePort.Get();
 
             var http = new HttpListener();
             http.Prefixes.Add("http://127.0.0.1:" + port + "/");

@@ -26,10 +26,7 @@ namespace Client.Tests.Export
         /// </summary>
         public static SoapServer Start(MediaExportServiceHandler mediaExport, out string baseUrl, StudyOpsServiceHandler studyOps = null, PrinterServiceHandler printer = null)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort.Get();
             baseUrl = "http://127.0.0.1:" + port + "/";
             SoapServer server = Program.CreateServer(baseUrl, DataFolder);
             server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);

@@ -32,10 +32,7 @@ namespace Client.Tests.ListArea
             // The Basic login plug-in of the test's .config (under Mono, a section of the .config first read after
             // ImpaxSettings opened its own file comes back null: then the plug-in without its settings).
             var basic = (ILogin)new ZenlaDex.Plugin.PluginHost("ZenlaDex.Authentication").Plugins["Basic"] ?? new ZenlaDex.Authentication.AuthenticationController();
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort.Get();
             Prefix = "http://127.0.0.1:" + port + "/";
 
             DataFolder = Path.Combine(Path.GetTempPath(), "hbehind-data-" + Guid.NewGuid().ToString("N"));

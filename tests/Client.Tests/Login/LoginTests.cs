@@ -29,10 +29,7 @@ namespace Client.Tests.Login
 
         public void Start(string authenticationMethod)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = FreePort.Get();
 
             string folder = Path.Combine(Path.GetTempPath(), "impax-login-" + Path.GetRandomFileName());
             Directory.CreateDirectory(Path.Combine(folder, "data"));

@@ -29,10 +29,7 @@ namespace Client.Tests.Messaging
 
         public InstantMessagingTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = FreePort.Get();
             soap = AppServer.Program.CreateServer("http://127.0.0.1:" + port + "/", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data"));
             soap.Start();
             url = "http://127.0.0.1:" + port + "/AppServer/InstantMessagingService.asmx";
