@@ -38,6 +38,7 @@ namespace AppServer
 			server.Register("RoleSelectionWebService", typeof(RoleSelectionService), login);
 			server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), new MediaExportServiceHandler(data));
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
+			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementServiceHandler(data));
 			server.Register("JobMonitorWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.JobMonitorWebService), new JobMonitorServiceHandler(data));
 			server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), new PrinterServiceHandler(data));
 			Messaging.Register(server, login);

@@ -1,9 +1,12 @@
 // Stand-in for the native image engine behind 066's StudyImageViewer (the control window that loads, lays out and draws the
-// studies): the viewer members whose code sits in the engine, not in the part. It holds no images: selections are empty,
-// exports and thumbnails have nothing to give, customization has no settings.
+// studies): the viewer members whose code sits in the engine, not in the part. It holds no images:
+// a selection is the studies shown on a screen, exported as the pictures the engine draws of them; thumbnails have
+// nothing to give, customization has no settings.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Text;
 using Quatenex.Healthcare.Impax.Integrations.GenericImaging;
 using ZenlaDex.Clinical.Data;
 
@@ -56,14 +59,32 @@ namespace ZenlaDex.Pacs.ImageDisplay
             return getSelectionXML(SelectionMode);
         }
 
+        /// <summary>
+        /// The studies shown on a screen, whole (the engine holds no series or images to select).
+        /// </summary>
         public virtual string getSelectionXML(SelectionModeEnum mode)
         {
-            return string.Empty;
+            return SelectionXml("IMAGE_SELECTION", study => "");
         }
 
         public virtual string getSelectionDescriptionXML(SelectionModeEnum mode)
         {
-            return string.Empty;
+            return SelectionXml("IMAGE_SELECTION_DESCRIPTION", study => " study_description=\"" + Escape(StudyColumn(study, "study.study_description"))
+                + "\" number_of_grayscale_images=\"" + Escape(StudyColumn(study, "study.num_images")) + "\"");
+        }
+
+        private string SelectionXml(string root, Func<ShownStudy, string> details)
+        {
+            StringBuilder xml = new StringBuilder("<" + root + " mode=\"STUDY\">");
+            foreach (ShownStudy s in SelectedStudies())
+                xml.AppendFormat("<STUDY gsid_study_uid=\"{0}\" gsid_capability=\"{1}\" gsid_cluster_id=\"{2}\" gsid_signature=\"{3}\" gsid_study_ref=\"{4}\"{5}/>",
+                    Escape(s.Gsid.StudyUid), Escape(s.Gsid.Capability), Escape(s.Gsid.ClusterId), Escape(s.Gsid.Signature), s.Gsid.StudyRef, details(s));
+            return xml.Append("</" + root + ">").ToString();
+        }
+
+        private static string Escape(string value)
+        {
+            return System.Security.SecurityElement.Escape(value ?? "");
         }
 
         public virtual string getSelectionDescriptionXML()
@@ -71,21 +92,74 @@ namespace ZenlaDex.Pacs.ImageDisplay
             return getSelectionDescriptionXML(SelectionMode);
         }
 
+        /// <summary>
+        /// Writes the engine's picture of each selected study (512 pixels square at 100%) as JpegPath/STUDYUID.jpg.
+        /// </summary>
         public virtual void ExportSelectionToJpeg(string JpegPath, int iScalingPercentage, ImageCodecInfo encoder, EncoderParameters encoderParams)
         {
+            int size = 512 * iScalingPercentage / 100;
+            foreach (ShownStudy study in SelectedStudies())
+                using (Bitmap picture = DrawStudy(study, size, size))
+                    picture.Save(System.IO.Path.Combine(JpegPath, study.Gsid.StudyUid + ".jpg"), encoder, encoderParams);
         }
 
         public virtual void ExportKeyImageToJpeg(GlobalStudyId globalStudyId, long keyObjectRef, string JpegPath, int iScalingPercentage, ImageCodecInfo encoder, EncoderParameters encoderParams)
         {
         }
 
+        /// <summary>
+        /// Writes an uncompressed AVI with one frame per selected study (its picture at the frame size).
+        /// </summary>
         public virtual void ExportSelectionToAvi(string AviPath, int iFrameWidth, int iFrameHeight, int iFrameRate)
         {
+            List<ShownStudy> studies = SelectedStudies();
+            int frameSize = iFrameWidth * iFrameHeight * 4, frames = studies.Count;
+            using (var avi = new System.IO.BinaryWriter(System.IO.File.Create(AviPath)))
+            {
+                Action<string> fourCc = text => avi.Write(Encoding.ASCII.GetBytes(text));
+                fourCc("RIFF"); avi.Write(4 + 8 + 192 + 8 + 4 + frames * (8 + frameSize) + 8 + 16 * frames); fourCc("AVI ");
+                fourCc("LIST"); avi.Write(192); fourCc("hdrl");
+                fourCc("avih"); avi.Write(56);
+                foreach (int value in new[] { 1000000 / Math.Max(1, iFrameRate), frameSize * iFrameRate, 0, 0x10, frames, 0, 1, frameSize, iFrameWidth, iFrameHeight, 0, 0, 0, 0 })
+                    avi.Write(value);
+                fourCc("LIST"); avi.Write(4 + 64 + 48); fourCc("strl");
+                fourCc("strh"); avi.Write(56); fourCc("vids"); fourCc("DIB ");
+                foreach (int value in new[] { 0, 0, 0, 1, iFrameRate, 0, frames, frameSize, -1, 0 })
+                    avi.Write(value);
+                foreach (short value in new short[] { 0, 0, (short)iFrameWidth, (short)iFrameHeight })
+                    avi.Write(value);
+                fourCc("strf"); avi.Write(40); avi.Write(40); avi.Write(iFrameWidth); avi.Write(iFrameHeight); avi.Write((short)1); avi.Write((short)32);
+                foreach (int value in new[] { 0, frameSize, 0, 0, 0, 0 })
+                    avi.Write(value);
+                fourCc("LIST"); avi.Write(4 + frames * (8 + frameSize)); fourCc("movi");
+                foreach (ShownStudy study in studies)
+                    using (Bitmap picture = DrawStudy(study, iFrameWidth, iFrameHeight))
+                    {
+                        fourCc("00db"); avi.Write(frameSize);
+                        // Bottom-up rows of blue, green, red, unused bytes.
+                        for (int y = iFrameHeight - 1; y >= 0; y--)
+                            for (int x = 0; x < iFrameWidth; x++)
+                                avi.Write(picture.GetPixel(x, y).ToArgb());
+                    }
+                fourCc("idx1"); avi.Write(16 * frames);
+                for (int i = 0; i < frames; i++)
+                {
+                    fourCc("00db"); avi.Write(0x10); avi.Write(4 + i * (8 + frameSize)); avi.Write(frameSize);
+                }
+            }
         }
 
+        /// <summary>
+        /// Puts the picture of the first selected study on the clipboard; false when no study is shown.
+        /// </summary>
         public virtual bool ExportSelectionToClipboard()
         {
-            return false;
+            List<ShownStudy> studies = SelectedStudies();
+            if (studies.Count == 0)
+                return false;
+            // Not disposed: the clipboard hands the picture out when asked, after this call.
+            System.Windows.Forms.Clipboard.SetImage(DrawStudy(studies[0], 512, 512));
+            return true;
         }
 
         public virtual bool HighlightSelectedWidget()

@@ -25,6 +25,8 @@ namespace Client.Tests.ListArea
         public readonly string Prefix;
         public readonly string DataFolder;
         private readonly AppServer.SoapServer server;
+        /// <summary>The stand-in server, for a test that answers a service with a handler of its own.</summary>
+        public AppServer.SoapServer Server { get { return server; } }
 
         /// <param name="withheld">Functions of the preferences the user does not hold.</param>
         public GrantedLogin(params string[] withheld)

@@ -42,9 +42,7 @@ namespace ZenlaDex.Framework
             AddImagesToTeachingFile = TeachingFiles,
             ExportImages = Export,
             AddToWorklist = Worklist,
-            ShowWorkListDialog = Worklist,
-            // Action no member above means
-            Print = 5
+            ShowWorkListDialog = Worklist
         }
 
         #endregion

@@ -1,0 +1,22 @@
+// Stand-in for the application server's network management service (NetworkManagementWebService.asmx), the
+// operation of the client's proxy NetworkManagementWebService (014) that transmit (056) calls: the stations
+// studies may be sent to, from data/searchlocations.xml.
+using ZenlaDex.Pacs.Data;
+
+namespace AppServer
+{
+	public class NetworkManagementServiceHandler
+	{
+		private readonly DataStore data;
+
+		public NetworkManagementServiceHandler(DataStore data)
+		{
+			this.data = data;
+		}
+
+		public SearchLocationsData GetAvailableSearchLocations()
+		{
+			return data.Read<SearchLocationsData>("searchlocations");
+		}
+	}
+}
