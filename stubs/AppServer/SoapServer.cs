@@ -41,6 +41,11 @@ namespace AppServer
 		private readonly Dictionary<string, Dictionary<string, Operation>> services =
 			new Dictionary<string, Dictionary<string, Operation>>(StringComparer.OrdinalIgnoreCase);
 
+		/// <summary>
+		/// Services that take a plain POST body (not SOAP) and answer XML, by service name.
+		/// </summary>
+		private readonly Dictionary<string, Func<Stream, string>> posts = new Dictionary<string, Func<Stream, string>>(StringComparer.OrdinalIgnoreCase);
+
 		private readonly HttpListener listener = new HttpListener();
 
 		public SoapServer(string prefix)
@@ -113,6 +118,14 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// Answers a service whose requests are a plain POST body with the handler's XML.
+		/// </summary>
+		public void RegisterPost(string serviceName, Func<Stream, string> handler)
+		{
+			posts[serviceName] = handler;
+		}
+
+		/// <summary>
 		/// Starts answering on a background thread, until Stop.
 		/// </summary>
 		public void Start()
@@ -153,6 +166,12 @@ namespace AppServer
 			try
 			{
 				RequestContext.Current = new RequestContext(request);
+				Func<Stream, string> post;
+				if (request.HttpMethod == "POST" && posts.TryGetValue(service, out post))
+				{
+					Send(context, 200, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(post(request.InputStream)));
+					return;
+				}
 				Dictionary<string, Operation> operations;
 				if (request.HttpMethod != "POST" || !services.TryGetValue(service, out operations))
 				{

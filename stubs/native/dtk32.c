@@ -5,6 +5,7 @@
  *     first root record with dtk_over_dicomdir (dtk_reset_dicomdir starts again);
  *   - a directory record (dtk_alloc_directory_record): filled by dtk_over_dicomdir / dtk_over_directory_record,
  *     which iterates the lower-level records of a record; its keys are read with dtk_get_string / dtk_get_long;
+ *     one not filled so holds keys of its own, set with dtk_set_* (the import collects a patient's keys in one);
  *   - a DICOM data object (dtk_alloc_ddo): a DICOM file read with dtk_read_ddo_smart (Part 10 or a bare data set,
  *     explicit or implicit VR little endian), changed with dtk_set_* / dtk_remove_element, written with
  *     dtk_write_ddo (Part 10, same transfer syntax).
@@ -337,7 +338,7 @@ int dtk_get_directory_record_type(int dirrec, char *record_type, unsigned int ma
     return SUCCESS;
 }
 
-static void free_object(int h) { if (h > 0 && h < MAX_HANDLES) { if (objects[h].kind == DDO_OBJ) ds_free(&objects[h].ds); memset(&objects[h], 0, sizeof(object)); } }
+static void free_object(int h) { if (h > 0 && h < MAX_HANDLES) { if (objects[h].kind == DDO_OBJ || objects[h].kind == DIRREC_OBJ) ds_free(&objects[h].ds); memset(&objects[h], 0, sizeof(object)); } }
 
 int dtk_free_directory_record(int dirrec) { if (!get(dirrec, DIRREC_OBJ)) return ERROR; free_object(dirrec); return SUCCESS; }
 int dtk_free_ddo(int ddo) { if (!get(ddo, DDO_OBJ)) return ERROR; free_object(ddo); return SUCCESS; }
@@ -361,7 +362,7 @@ int dtk_free_dicomdir(int ddir)
 static dataset *data_of(int h)
 {
     if (get(h, DDO_OBJ)) return &objects[h].ds;
-    if (get(h, DIRREC_OBJ) && objects[h].rec) return &objects[h].rec->keys;
+    if (get(h, DIRREC_OBJ)) return objects[h].rec ? &objects[h].rec->keys : &objects[h].ds;
     return NULL;
 }
 

@@ -102,7 +102,7 @@ namespace ZenlaDex.LocalCDImport
 
 			//Initialize DTK
 			log.Debug("Initialize(): Initializing DTK");
-			DicomDirPath = CDDrive + "\\Dicomdir";
+			DicomDirPath = CDDrive + "\\DICOMDIR";
 			if (!File.Exists(DicomDirPath))
 			{
 				log.Error("Initialize(): " + DicomDirPath + " does not exist.");
@@ -753,8 +753,7 @@ namespace ZenlaDex.LocalCDImport
 
 		/// <summary>
 		/// Returns the root of the fixed drive (DriveType 3) with the most free space, such as
-		/// "C:\\", or "" when there is none. WMI needs the device id without the trailing
-		/// backslash.
+		/// "C:\\" ("/" under Mono), or "" when there is none.
 		/// </summary>
 		private String EmptiestLocalDrive()
 		{
@@ -763,25 +762,14 @@ namespace ZenlaDex.LocalCDImport
 
 			foreach (string diskName in Directory.GetLogicalDrives())
 			{
-				int len = diskName.Length;
-				if (len < 2)
-					continue;
-				String d = diskName;
-				if (diskName[len-1] == '\\')
+				DriveInfo disk = new DriveInfo(diskName);
+				if (IsFixedDrive(disk))
 				{
-					d = diskName.Remove(len-1, 1);
-				}
-				using (System.Management.ManagementObject disk = new System.Management.ManagementObject("win32_logicaldisk.deviceid=\"" + d + "\""))
-				{
-					 disk.Get();
-					 if (IsFixedDrive(disk))
+					 UInt64 freespace = System.Convert.ToUInt64(disk.TotalFreeSpace, CultureInfo.InvariantCulture);
+					 if (freespace > maxFree)
 					 {
-						  UInt64 freespace = System.Convert.ToUInt64(disk["FreeSpace"], CultureInfo.InvariantCulture);
-						  if (freespace > maxFree)
-						  {
-								maxFree = freespace;
-								emptiest = diskName;
-						  }
+						  maxFree = freespace;
+						  emptiest = diskName;
 					 }
 				}
 			}
@@ -789,9 +777,9 @@ namespace ZenlaDex.LocalCDImport
 			return emptiest;
 		}
 
-		private static bool IsFixedDrive(System.Management.ManagementObject disk)
+		private static bool IsFixedDrive(DriveInfo disk)
 		{
-			return disk["DriveType"].ToString() == "3";
+			return disk.DriveType == DriveType.Fixed;
 		}
 
 		private void FixImage(LosslessJpegFixer losslessJpegFixer, String filePath, int ddoImage, String tempDir)

@@ -35,6 +35,7 @@ namespace Client.Tests.Export
             Element(meta, 0x0002, 0x0002, "UI", SecondaryCapture);
             Element(meta, 0x0002, 0x0003, "UI", sopInstanceUid);
             Element(meta, 0x0002, 0x0010, "UI", "1.2.840.10008.1.2.1");
+            Element(meta, 0x0002, 0x0012, "UI", "1.2.826.0.1.3680043.2.9");
 
             var file = new List<byte>(new byte[128]);
             file.AddRange(Encoding.ASCII.GetBytes("DICM"));
