@@ -40,10 +40,10 @@ namespace Client.Tests.Export
             timer.Dispose();
         }
 
-        /// <summary>The first study of the CT work list (A1001, CT HEAD), opened and shown on the display's screen.</summary>
-        internal static PacsStudy ShowStudy(ApplicationController controller)
+        /// <summary>A study of the CT work list (0: A1001, CT HEAD, new; 1: A1005, dictated), opened and shown on the display's screen.</summary>
+        internal static PacsStudy ShowStudy(ApplicationController controller, int index = 0)
         {
-            var study = DisplayTests.CtWorkListStudies(controller)[0];
+            var study = DisplayTests.CtWorkListStudies(controller)[index];
             var display = DisplayTests.Display(controller);
             DisplayTests.Open(display, study);
             Assert.True(display.ActivateStudyInDisplayWithStudyUid(study.GlobalStudyId.StudyUid, -1));
@@ -117,6 +117,33 @@ namespace Client.Tests.Export
                     StudyOpsServiceHandler.Transmission sent = Assert.Single(studyOps.Transmissions);
                     Assert.Equal(study.GlobalStudyId.StudyUid, sent.StudyUid);
                     Assert.Equal("REMOTE_PACS", sent.Destination);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                }
+            }
+        }
+
+        [Fact]
+        public void TransmitRefusesAStudyTheUserMayNotSendInItsStatusWithTheCodesMessage()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var studyOps = new StudyOpsServiceHandler(null);
+                login.Server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), studyOps);
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    // The user may send new studies only (preferences: TRANSMIT.STUDY_NEW); A1005 is dictated.
+                    ShowStudy(controller, 1);
+                    string message = null;
+
+                    OnContextAction(DisplayTests.Display(controller), ContextActionEventArgs.ActionType.Transmit, "GenericDialogBox",
+                        box => message = (string)box.GetType().GetProperty("Message").GetValue(box));
+
+                    Assert.Equal("LR_TRANSMIT_STUDIES_REJECTED", message);
+                    Assert.Empty(studyOps.Transmissions);
                 }
                 finally
                 {
