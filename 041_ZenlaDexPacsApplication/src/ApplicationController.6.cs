@@ -606,7 +606,7 @@ namespace ZenlaDex.Pacs.Application
 					}
 					break;
 
-				case ContextActionEventArgs.ActionType.ExportImages:
+				case ContextActionEventArgs.ActionType.Export:
 					System.Uri serviceUri = ApplicationConfiguration.GetServiceUri("PrintWebService");
 					string printServerHostName = serviceUri.ToString();
 					ExportDlg.ExportDlg dlg = new ExportDlg.ExportDlg(
