@@ -40,7 +40,7 @@ namespace AppServer
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
 			server.Register("JobMonitorWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.JobMonitorWebService), new JobMonitorServiceHandler(data));
 			server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), new PrinterServiceHandler(data));
-			Messaging.Register(server, login);
+			StudyMessages.Register(data, Messaging.Register(server, login));
 			server.Register("UserWebService", typeof(ZenlaDex.User.Web.Services.Proxy.UserWebService), new UserWebServiceHandler(data));
 			var adminConfig = new DisplayConfigHandler(data, dataFolder);
 			server.Register("AdminConfigService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);

@@ -1,11 +1,13 @@
 // Stand-in for the application server's study info service (StudyInfoService.asmx), the operations of the
 // client's proxy EnterpriseStudyInfoService (025/051) that the text area calls: the study information of a
 // study of data/studies.xml (by its study instance UID), and the study comments (PACS study comments) of
-// data/studycomments.xml, which the server keeps: add, edit and delete answer the study's comments.
+// data/studycomments.xml, which the server keeps: add, edit and delete answer the study's comments. A PACS
+// status change is kept in data/studies.xml.
 using System;
 using System.Linq;
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
+using ZenlaDex.Pacs.Framework;
 
 namespace AppServer
 {
@@ -29,6 +31,19 @@ namespace AppServer
 		public StudyInfo GetStudyPartially(IdType studyId, StudyProperty[] requestedProperties)
 		{
 			return StudyOf(studyId);
+		}
+
+		/// <summary>
+		/// Keeps the study's new PACS status (the messaging server tells the clients, see StudyMessages).
+		/// </summary>
+		public void UpdatePacsStudyStatus(StudyInfo study)
+		{
+			lock (data.SyncRoot)
+			{
+				data["studies"].Root.Elements("Study").Single(s => (string)s.Attribute("study.study_instance_uid") == UidOf(study))
+					.SetAttributeValue("study.status", PACSStudyStatusElement.GetElement(study.PacsStatus).DatabaseValue);
+				data.Save("studies");
+			}
 		}
 
 		public Comment[] AddPacsStudyComment(StudyInfo study, Comment newComment)
@@ -123,6 +138,8 @@ namespace AppServer
 				GlobalStudyId = new GlobalStudyId { StudyRef = (long)study.Attribute("StudyRef"), StudyUid = uid, ClusterId = "1" },
 				BodyPart = (string)study.Attribute("study.body_part"),
 				ModalityPerformed = (string)study.Attribute("study.modality"),
+				PacsStatus = PACSStudyStatusElement.GetElement((string)study.Attribute("study.status")).Status,
+				PacsStatusSpecified = true,
 				Order = OrderInfoServiceHandler.OrderOf(study),
 				PacsStudyComments = CommentsOf(uid)
 			};

@@ -25,6 +25,7 @@ namespace Client.Tests.ListArea
         public readonly string Prefix;
         public readonly string DataFolder;
         private readonly AppServer.SoapServer server;
+        private AppServer.MessagingServer messaging;
 
         /// <param name="withheld">Functions of the preferences the user does not hold.</param>
         public GrantedLogin(params string[] withheld)
@@ -80,6 +81,21 @@ namespace Client.Tests.ListArea
         }
 
         /// <summary>
+        /// The server's messaging server started on a free port, the session's messaging service at it and the
+        /// session's ticket known to it as the user's.
+        /// </summary>
+        public AppServer.MessagingServer StartMessaging()
+        {
+            messaging = AppServer.Messaging.Of(server);
+            messaging.Start(IPAddress.Loopback, 0);
+            LoginResult login = LoginSessionManager.GetDefaultSession().LoginResult;
+            messaging.UserOfTicket = ticket => ticket == login.Ticket ? login.UserAccount : null;
+            login.EnterpriseUrls.Single(s => s.Name == "MessagingService").Url = "tcp://127.0.0.1:" + messaging.Port + "/";
+            ApplicationConfiguration.Current.SetupWebServices(login.EnterpriseUrls, true);
+            return messaging;
+        }
+
+        /// <summary>
         /// The main controller after login: the main window shown on the list area, its work lists made.
         /// </summary>
         public ZenlaDex.Pacs.Application.ApplicationController OpenMainWindow()
@@ -132,6 +148,8 @@ namespace Client.Tests.ListArea
             LoginSessionManager.GetDefaultSession().LoginResult = null;
             LoginSessionManager.ClearAuthorizationContext();
             server.Stop();
+            if (messaging != null)
+                messaging.Stop();
             try { Directory.Delete(DataFolder, true); } catch (IOException) { }
         }
     }

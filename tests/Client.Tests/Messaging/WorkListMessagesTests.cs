@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AppServer;
+using Client.Tests.ListArea;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Framework;
+using ZenlaDex.Framework.Services;
+using ZenlaDex.Messaging.PacsClient;
+using ZenlaDex.Pacs.Application;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Pacs.Web.Services.Proxy;
+using ZenlaDex.WorkList;
+using Xunit;
+
+namespace Client.Tests.Messaging
+{
+    /// <summary>
+    /// The running client (behind the licence check) keeps the work list it shows up to date with what the server's
+    /// messaging tells it of changes others make.
+    /// </summary>
+    [Collection("Login session")]
+    public class WorkListMessagesTests
+    {
+        [Fact]
+        public void AStatusChangeAPriorityChangeAndAClaimElsewhereShowInTheClientsWorkList()
+        {
+            using (var login = new GrantedLogin())
+            {
+                MessagingServer messaging = login.StartMessaging();
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+                    new WorkListLoader(new WorklistMetaDataService(), PriorityGroupingRulesModel.Instance, LoginSessionStore.Instance)
+                        .LoadWorkListDetails(new List<string> { "1.2.826.0.1.3680043.2.9.101" });
+                    var listArea = GrantedLogin.ListArea(controller);
+                    listArea.RebuildWorklists(RebuildWorklistsOption.SameThread);
+                    var ctList = (WorkListContentController)listArea.WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);
+                    GrantedLogin.RunQuery(ctList, () => ctList.DoQuery(ctList.WorkListDefinition));
+                    Func<PacsStudy> row = () => ctList.GetCurrentDataItems().Cast<PacsStudy>().Single(s => (string)s.ColumnData["study.accession_number"] == "A1001");
+                    string uid = row().GlobalStudyId.StudyUid;
+                    // A claim elsewhere (sent until the client, connecting on its own thread, passes it on).
+                    Pump(() =>
+                    {
+                        messaging.Publish(new StudyBulkUpdateMessage("Dr Other", "other", "ws2", new[] { uid }));
+                        return (string)row().ColumnData["study.name_of_physicians_reading_study"] == "Dr Other";
+                    });
+
+                    // Another client sets the study dictated, as the client's ApplicationModel.UpdateStudyStatus does.
+                    var studyInfo = new EnterpriseStudyInfoService { Url = login.Prefix + "AppServer/StudyInfoService.asmx" };
+                    StudyInfo study = studyInfo.GetStudy(new IdType { IdText = uid });
+                    study.PacsStatus = PacsStudyStatus.Dictated;
+                    studyInfo.UpdatePacsStudyStatus(study);
+                    Pump(() => row().Status == PacsStudyStatus.Dictated);
+
+                    messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, "LOW", "other@site"));
+                    Pump(() => (string)row().ColumnData["study.study_priority_id"] == "LOW");
+                }
+                finally
+                {
+                    ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Pumps the window messages until the condition holds (what the messaging controller hands the window's thread).
+        /// </summary>
+        private static void Pump(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!condition())
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+    }
+}
