@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -337,11 +338,18 @@ namespace ZenlaDex.ListArea
             }
         }
 
+        /// <summary>
+        /// Images of the study arrived: every work list that shows it updates its location and image count.
+        /// </summary>
         public void OnStudyRetrieved(PacsStudy study)
         {
+            int images;
+            bool counted = int.TryParse(study.ColumnData["study.num_images"] as string, NumberStyles.Integer, CultureInfo.InvariantCulture, out images);
             foreach (IWorkList workList in workLists)
             {
                 workList.UpdateStudyAttribute(study, StudyUpdateAttributes.Availability, study.BestLocation);
+                if (counted)
+                    workList.UpdateStudyAttribute(study, StudyUpdateAttributes.NumImages, images);
             }
         }
         #endregion

@@ -23,7 +23,7 @@ namespace Client.Tests.Messaging
     public class WorkListMessagesTests
     {
         [Fact]
-        public void AStatusChangeAPriorityChangeAndAClaimElsewhereShowInTheClientsWorkList()
+        public void AClaimAStatusChangeAPriorityChangeAndNewImagesElsewhereShowInTheClientsWorkList()
         {
             using (var login = new GrantedLogin())
             {
@@ -40,6 +40,7 @@ namespace Client.Tests.Messaging
                     GrantedLogin.RunQuery(ctList, () => ctList.DoQuery(ctList.WorkListDefinition));
                     Func<PacsStudy> row = () => ctList.GetCurrentDataItems().Cast<PacsStudy>().Single(s => (string)s.ColumnData["study.accession_number"] == "A1001");
                     string uid = row().GlobalStudyId.StudyUid;
+
                     // A claim elsewhere (sent until the client, connecting on its own thread, passes it on).
                     Pump(() =>
                     {
@@ -54,8 +55,11 @@ namespace Client.Tests.Messaging
                     studyInfo.UpdatePacsStudyStatus(study);
                     Pump(() => row().Status == PacsStudyStatus.Dictated);
 
+                    // Another user lowers its priority; images arrive.
                     messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, "LOW", "other@site"));
                     Pump(() => (string)row().ColumnData["study.study_priority_id"] == "LOW");
+                    messaging.Publish(new NewImagesArrivedMessage(row().GlobalStudyId.StudyRef, uid, "1", 0, 7, 7, StudyLocation.FullyLocal));
+                    Pump(() => Convert.ToString(row().ColumnData["study.num_images"]) == "7");
                 }
                 finally
                 {
