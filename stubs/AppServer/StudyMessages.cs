@@ -25,14 +25,17 @@ namespace AppServer
 				return;
 			XElement study = changed.Parent;
 			string uid = (string)study.Attribute("study.study_instance_uid");
-			string user = RequestContext.Current != null ? RequestContext.Current.UserName ?? "" : "";
+			RequestContext request = RequestContext.Current;
+			string user = request != null && request.UserName != null ? request.UserName : "";
+			// Status and priority changes name their initiator as user@domain.
+			string userAtDomain = user.Length > 0 ? user + "@" + request.Domain : "";
 			switch (changed.Name.LocalName)
 			{
 				case "study.status":
-					messaging.Publish(new StudyStatusChangedMessage((long)study.Attribute("StudyRef"), uid, "1", PACSStudyStatusElement.GetElement(changed.Value).Status, user, ""));
+					messaging.Publish(new StudyStatusChangedMessage((long)study.Attribute("StudyRef"), uid, "1", PACSStudyStatusElement.GetElement(changed.Value).Status, userAtDomain, ""));
 					break;
 				case "study.study_priority_id":
-					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, changed.Value, user));
+					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, changed.Value, userAtDomain));
 					break;
 				case "study.name_of_physicians_reading_study":
 					messaging.Publish(new StudyBulkUpdateMessage(changed.Value, user, "", new[] { uid }));
