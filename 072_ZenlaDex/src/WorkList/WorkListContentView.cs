@@ -437,6 +437,7 @@ namespace ZenlaDex.WorkList
         public override bool Initialize()
         {
             base.Initialize();
+            UpdateGridColumns();
             return grid.Initialize();
         }
 

@@ -40,8 +40,12 @@ namespace Client.Tests.Messaging
                     GrantedLogin.RunQuery(ctList, () => ctList.DoQuery(ctList.WorkListDefinition));
                     Func<PacsStudy> row = () => ctList.GetCurrentDataItems().Cast<PacsStudy>().Single(s => (string)s.ColumnData["study.accession_number"] == "A1001");
                     string uid = row().GlobalStudyId.StudyUid;
+                    var grid = ((WorkListContentView)ctList.WorkListContentView).Grid;
+                    // What the row shows in a column (texts are their resource keys here).
+                    Func<string, string> cell = column => grid.GetDataDisplay(grid.FindRowForItem(row()), grid.GetColIndex(column));
 
-                    // A claim elsewhere (sent until the client, connecting on its own thread, passes it on).
+                    // A claim elsewhere (sent until the client, connecting on its own thread, passes it on); the list
+                    // shows no physician column, nor an image count below: the row's study holds them.
                     Pump(() =>
                     {
                         messaging.Publish(new StudyBulkUpdateMessage("Dr Other", "other", "ws2", new[] { uid }));
@@ -53,11 +57,11 @@ namespace Client.Tests.Messaging
                     StudyInfo study = studyInfo.GetStudy(new IdType { IdText = uid });
                     study.PacsStatus = PacsStudyStatus.Dictated;
                     studyInfo.UpdatePacsStudyStatus(study);
-                    Pump(() => row().Status == PacsStudyStatus.Dictated);
+                    Pump(() => cell("study.status") == "LR_DICTATED");
 
                     // Another user lowers its priority; images arrive.
                     messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, "LOW", "other@site"));
-                    Pump(() => (string)row().ColumnData["study.study_priority_id"] == "LOW");
+                    Pump(() => cell("study.study_priority_id") == "LR_LOW");
                     messaging.Publish(new NewImagesArrivedMessage(row().GlobalStudyId.StudyRef, uid, "1", 0, 7, 7, StudyLocation.FullyLocal));
                     Pump(() => Convert.ToString(row().ColumnData["study.num_images"]) == "7");
                 }
