@@ -15,14 +15,17 @@ namespace AppServer
 		/// </summary>
 		public static void Register(DataStore data, MessagingServer messaging)
 		{
-			data["studies"].Changed += (sender, e) => Publish(messaging, sender as XAttribute);
+			XDocument studies = data["studies"];
+			studies.Changed += (sender, e) => Publish(messaging, sender as XAttribute, false);
+			// A removed attribute (a claim released) is told while it still has its study.
+			studies.Changing += (sender, e) => Publish(messaging, e.ObjectChange == XObjectChange.Remove ? sender as XAttribute : null, true);
 		}
 
-		private static void Publish(MessagingServer messaging, XAttribute changed)
+		private static void Publish(MessagingServer messaging, XAttribute changed, bool removed)
 		{
-			// A removed attribute has no study any more.
 			if (changed == null || changed.Parent == null || changed.Parent.Name != "Study")
 				return;
+			string value = removed ? "" : changed.Value;
 			XElement study = changed.Parent;
 			string uid = (string)study.Attribute("study.study_instance_uid");
 			RequestContext request = RequestContext.Current;
@@ -32,13 +35,13 @@ namespace AppServer
 			switch (changed.Name.LocalName)
 			{
 				case "study.status":
-					messaging.Publish(new StudyStatusChangedMessage((long)study.Attribute("StudyRef"), uid, "1", PACSStudyStatusElement.GetElement(changed.Value).Status, userAtDomain, ""));
+					messaging.Publish(new StudyStatusChangedMessage((long)study.Attribute("StudyRef"), uid, "1", PACSStudyStatusElement.GetElement(value).Status, userAtDomain, ""));
 					break;
 				case "study.study_priority_id":
-					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, changed.Value, userAtDomain));
+					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, value, userAtDomain));
 					break;
 				case "study.name_of_physicians_reading_study":
-					messaging.Publish(new StudyBulkUpdateMessage(changed.Value, user, "", new[] { uid }));
+					messaging.Publish(new StudyBulkUpdateMessage(value, user, "", new[] { uid }));
 					break;
 			}
 		}
