@@ -1,0 +1,49 @@
+// Stand-in application server: the messages its study data changes cause. Whenever a handler changes a study of
+// data/studies.xml, the messaging server sends every connected client what the client expects for it: a study
+// status change (study.status), a priority change (study.study_priority_id) or a claim, the reading physician
+// set or cleared (study.name_of_physicians_reading_study), naming the user of the request as its initiator.
+using System.Xml.Linq;
+using ZenlaDex.Messaging.PacsClient;
+using ZenlaDex.Pacs.Framework;
+
+namespace AppServer
+{
+	public static class StudyMessages
+	{
+		/// <summary>
+		/// From now on each change of a study attribute in the data is published through the messaging server.
+		/// </summary>
+		public static void Register(DataStore data, MessagingServer messaging)
+		{
+			XDocument studies = data["studies"];
+			studies.Changed += (sender, e) => Publish(messaging, sender as XAttribute, false);
+			// A removed attribute (a claim released) is told while it still has its study.
+			studies.Changing += (sender, e) => Publish(messaging, e.ObjectChange == XObjectChange.Remove ? sender as XAttribute : null, true);
+		}
+
+		private static void Publish(MessagingServer messaging, XAttribute changed, bool removed)
+		{
+			if (changed == null || changed.Parent == null || changed.Parent.Name != "Study")
+				return;
+			string value = removed ? "" : changed.Value;
+			XElement study = changed.Parent;
+			string uid = (string)study.Attribute("study.study_instance_uid");
+			RequestContext request = RequestContext.Current;
+			string user = request != null && request.UserName != null ? request.UserName : "";
+			// Status and priority changes name their initiator as user@domain.
+			string userAtDomain = user.Length > 0 ? user + "@" + request.Domain : "";
+			switch (changed.Name.LocalName)
+			{
+				case "study.status":
+					messaging.Publish(new StudyStatusChangedMessage((long)study.Attribute("StudyRef"), uid, "1", PACSStudyStatusElement.GetElement(value).Status, userAtDomain, ""));
+					break;
+				case "study.study_priority_id":
+					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, value, userAtDomain));
+					break;
+				case "study.name_of_physicians_reading_study":
+					messaging.Publish(new StudyBulkUpdateMessage(value, user, "", new[] { uid }));
+					break;
+			}
+		}
+	}
+}
