@@ -11,7 +11,7 @@ using ZenlaDex.Clinical.Data;
 
 namespace AppServer
 {
-	public class WorkListServiceHandler
+	public partial class WorkListServiceHandler
 	{
 		private readonly DataStore data;
 

@@ -266,6 +266,19 @@ internal static unsafe partial class Module1
     }
 
     /// <summary>
+    /// The viewer's histogram of bin counts from stored value 0 on (the engine's block keeps the first stored value as its Maximum).
+    /// </summary>
+    internal static ZenlaDex.Pacs.ImageDisplay.Histogram NewHistogram(string units, int[] counts)
+    {
+        fixed (int* bins = counts)
+        {
+            HistogramBlock block = new HistogramBlock { Total = 1, Minimum = counts.Length - 1, Maximum = 0, BinCount = counts.Length, Bins = bins };
+            histogram_class histogram = new histogram_class { handle = (IntPtr)(&block) };
+            return new ZenlaDex.Pacs.ImageDisplay.Histogram(units, &histogram, null);
+        }
+    }
+
+    /// <summary>
     /// Stored pixel value to modality value: the identity LUT (no rescale in the stand-in engine).
     /// </summary>
     internal static int convert_to_modality_pixel_value(presentation_lut_class* presentation, int storedValue)

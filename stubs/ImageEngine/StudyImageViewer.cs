@@ -4,6 +4,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Windows.Forms;
 using Quatenex.Healthcare.Impax.Integrations.GenericImaging;
 using ZenlaDex.Clinical.Data;
 
@@ -42,13 +43,33 @@ namespace ZenlaDex.Pacs.ImageDisplay
             return new byte[0];
         }
 
+        /// <summary>
+        /// The user draws the region on the screen; the stand-in takes the whole picture as drawn and completes at once.
+        /// </summary>
         public virtual void StartRegionSelectionMode()
         {
+            BeginInvoke((MethodInvoker)raise_SelectionComplete);
         }
 
+        /// <summary>
+        /// The histogram of the selected region: the grey levels (0-255) of the engine's own picture.
+        /// </summary>
         public virtual IHistogram GetHistogram()
         {
-            return new Histogram();
+            int[] counts = new int[256];
+            using (Bitmap picture = new Bitmap(Math.Max(1, ClientSize.Width), Math.Max(1, ClientSize.Height)))
+            {
+                DrawToBitmap(picture, new Rectangle(Point.Empty, picture.Size));
+                for (int y = 0; y < picture.Height; y++)
+                {
+                    for (int x = 0; x < picture.Width; x++)
+                    {
+                        Color pixel = picture.GetPixel(x, y);
+                        counts[(pixel.R + pixel.G + pixel.B) / 3]++;
+                    }
+                }
+            }
+            return Module1.NewHistogram("", counts);
         }
 
         public virtual string getSelectionXML()

@@ -1,14 +1,15 @@
 // Stand-in for the native image engine's window/level interface for DR images (the curve and the fractional window
 // centre/width of the active image), which the window/level DR tool window drives. The engine here holds no pixel data:
-// the active image has the identity curve, and the values set are kept and read back.
+// the active image (one per engine, whichever interface reads it) starts with the identity curve over the full window,
+// and the values set are kept and read back.
 namespace ZenlaDex.Pacs.ImageDisplay
 {
     public class WindowLevelDRInterface
     {
-        private string curveName = "Linear";
-        private float[] curve = new float[] { 0f, 0f, 1f, 1f };
-        private float center = 0.5f;
-        private float window = 1f;
+        private static string curveName = "Linear";
+        private static float[] curve = new float[] { 0f, 0f, 1f, 1f };
+        private static float center = 0.5f;
+        private static float window = 1f;
 
         public string GetName()
         {
@@ -24,10 +25,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
         }
 
         /// <summary>
-        /// The engine's call passes the centre and width by value, so nothing is returned through them.
+        /// The active image's window as fractions of its pixel range.
         /// </summary>
-        public void GetFracWl(float fCenter, float fWindow)
+        public void GetFracWl(ref float fCenter, ref float fWindow)
         {
+            fCenter = center;
+            fWindow = window;
         }
 
         public void SetFracWl(float fCenter, float fWindow)

@@ -43,7 +43,9 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		public DisplayView()
 		{
 			this.Name = "DisplayView";
-			// The toolbars are built from the display configuration login loaded (once per session).
+			// The toolbars are built from the display configuration login loaded (once per session); the features their
+			// buttons name are kept per screen by the display's feature state provider (the one screen the display model starts with).
+			DisplayFeatureStateProvider.Initialize(1);
 			string displayConfig = ApplicationConfiguration.Current.DisplayConfigDataXML;
 			DisplayBaseToolbar.InitializeToolbars(new DisplayButtonFactory(displayConfig, false), displayConfig, false);
 			topToolbar = new DisplayTopToolbar("TOP_TOOLBAR");

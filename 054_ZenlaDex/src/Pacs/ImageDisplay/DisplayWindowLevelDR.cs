@@ -173,7 +173,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 				float fCenter = 0f;
 				float fWindow = 0f;
-				drWindow.GetFracWl(fCenter, fWindow);
+				drWindow.GetFracWl(ref fCenter, ref fWindow);
 
 				originalMinX = fCenter - (fWindow / 2);
 				originalMaxX = originalMinX + fWindow;
