@@ -7,7 +7,7 @@ using ZenlaDex.Clinical.Data;
 
 namespace AppServer
 {
-	public class StudyOpsServiceHandler
+	public partial class StudyOpsServiceHandler
 	{
 		/// <summary>
 		/// One request to send DICOM objects to a destination.

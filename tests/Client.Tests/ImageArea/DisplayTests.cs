@@ -34,10 +34,36 @@ namespace Client.Tests.ImageArea
             PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == study.PatientId.PatientId);
         }
 
-        /// <summary>Pumps the window messages until the condition holds (at most 10 seconds).</summary>
-        internal static void PumpUntil(Func<bool> condition)
+        /// <summary>A click on a feature button of the display's toolbars (screen 0).</summary>
+        internal static void FeatureClick(DisplayController display, ImageAreaFeature feature)
         {
-            DateTime until = DateTime.Now.AddSeconds(10);
+            typeof(DisplayController).GetMethod("displaycontroller_FeatureClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(display, new object[] { null, new FeatureClickEventArgs((int)feature, 0, 0, 0, null, false, false) });
+        }
+
+        /// <summary>
+        /// Runs the action on the first open form of the type (a modal dialog), from a timer while the dialog's own
+        /// message loop runs; dispose the timer after.
+        /// </summary>
+        internal static System.Windows.Forms.Timer OnDialog<T>(Action<T> action) where T : System.Windows.Forms.Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                T dialog = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible)
+                    return;
+                timer.Stop();
+                action(dialog);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>Pumps the window messages until the condition holds (by default at most 10 seconds).</summary>
+        internal static void PumpUntil(Func<bool> condition, int milliseconds = 10000)
+        {
+            DateTime until = DateTime.Now.AddMilliseconds(milliseconds);
             while (!condition() && DateTime.Now < until)
             {
                 System.Windows.Forms.Application.DoEvents();

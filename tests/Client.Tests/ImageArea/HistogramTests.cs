@@ -38,24 +38,17 @@ namespace Client.Tests.ImageArea
                 var controller = login.OpenMainWindow();
                 string max = null;
                 bool unavailable = true;
-                var timer = new Timer { Interval = 100 };
-                timer.Tick += (sender, e) =>
+                var closer = DisplayTests.OnDialog<HistogramView>(view =>
                 {
-                    HistogramView view = Application.OpenForms.OfType<HistogramView>().FirstOrDefault();
-                    if (view == null || !view.Visible)
-                        return;
-                    timer.Stop();
                     max = Label(view, "maxLabel");
                     unavailable = view.Controls.Find("errLabel", true).Single().Visible;
                     view.Close();
-                };
+                });
                 try
                 {
                     var display = DisplayTests.Display(controller);
                     DisplayTests.Open(display, DisplayTests.CtWorkListStudies(controller)[0]);
-                    timer.Start();
-                    typeof(DisplayController).GetMethod("displaycontroller_FeatureClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                        .Invoke(display, new object[] { null, new FeatureClickEventArgs((int)ImageAreaFeature.Histogram, 0, 0, 0, null, false, false) });
+                    DisplayTests.FeatureClick(display, ImageAreaFeature.Histogram);
                     DisplayTests.PumpUntil(() => max != null);
 
                     Assert.False(unavailable);
@@ -63,7 +56,7 @@ namespace Client.Tests.ImageArea
                 }
                 finally
                 {
-                    timer.Dispose();
+                    closer.Dispose();
                     controller.MainWindow.Close();
                     controller.ShutDown();
                 }

@@ -1,0 +1,96 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Framework;
+using ZenlaDex.Pacs.Data;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Pacs.ImageDisplay;
+using ZenlaDex.Pacs.ImageDisplay.Menu;
+using ZenlaDex.Pacs.Web.Services.Proxy;
+using Client.Tests.ListArea;
+using Xunit;
+
+namespace Client.Tests.ImageArea
+{
+    [Collection("Login session")]
+    public class SnapshotTests
+    {
+        private static StudySnapshotInfo[] OnServer(GlobalStudyId gsid, Func<StudySnapshotInfo[], bool> until)
+        {
+            var service = new StudyOpsWebService(LoginSessionManager.GetDefaultSession()) { Url = ApplicationConfiguration.Current.GetUri("StudyOpsService").ToString() };
+            StudySnapshotInfo[] snapshots = service.LoadSnapshots(gsid);
+            for (DateTime end = DateTime.Now.AddSeconds(10); !until(snapshots) && DateTime.Now < end; snapshots = service.LoadSnapshots(gsid))
+                DisplayTests.PumpUntil(() => false, 50);
+            return snapshots;
+        }
+
+        /// <summary>Clicks the item of the snapshot's pop-up menu (0 rename, 2 comments).</summary>
+        private static void MenuClick(int item)
+        {
+            var menu = (DisplayMenuItem)Application.OpenForms.OfType<PopupMenuContainer>().Single().Controls[0];
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(menu.MenuItems.Cast<DisplayMenuItem>().ElementAt(item), new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void ASnapshotTakenInTheDisplayIsKeptOnTheServerThenRenamedAndCommentedFromItsMenu()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var display = DisplayTests.Display(controller);
+                    DisplayTests.Open(display, DisplayTests.CtWorkListStudies(controller)[0]);
+                    PacsStudy study = display.CurrentPatient.StudyList.Cast<PacsStudy>().First();
+                    // The viewer reports the study it shows on screen 0 (its toolbar change).
+                    typeof(DisplayController).GetMethod("displayView_ActiveStudyChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(display, new object[] { 0, study });
+
+                    DisplayTests.FeatureClick(display, ImageAreaFeature.SnapShot);
+                    StudySnapshotInfo saved = Assert.Single(OnServer(study.GlobalStudyId, s => s.Length > 0));
+                    Assert.Contains("patient_id=\"P001\"", saved.SnapshotXML);
+                    SnapshotManager manager = SnapshotManager.GetInstance(0);
+                    SnapshotInfo snapshot = (SnapshotInfo)Assert.Single(manager.CurrentSnapshots.Snapshots);
+
+                    var menu = new SnapshotController(manager);
+                    using (DisplayTests.OnDialog<SnapshotRenameDialog>(d => { d.Controls["txtSnapshotName"].Text = "Follow-up"; ((Button)d.Controls["btnOK"]).PerformClick(); }))
+                    {
+                        menu.ShowPopupMenu(Point.Empty, snapshot);
+                        MenuClick(0);
+                    }
+                    Assert.Equal("Follow-up", OnServer(study.GlobalStudyId, s => s[0].Name == "Follow-up")[0].Name);
+
+                    using (DisplayTests.OnDialog<SnapshotCommentInputDialog>(d => { d.Controls["SnapshotComment"].Text = "Compare with prior"; ((Button)d.Controls["ApplyBtn"]).PerformClick(); }))
+                    {
+                        menu.ShowPopupMenu(Point.Empty, snapshot);
+                        MenuClick(2);
+                    }
+                    Assert.Equal("Compare with prior", OnServer(study.GlobalStudyId, s => s[0].Comment != "")[0].Comment);
+                    menu.ShutDown();
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        /// <summary>A layout without exactly one patient (here none) makes no snapshot; one with its patient names its studies.</summary>
+        [Fact]
+        public void ALayoutWithoutItsPatientMakesNoSnapshot()
+        {
+            using (new GrantedLogin())
+            {
+                Assert.Null(SnapshotManager.PrepareSnapshot("<SNAPSHOT><STUDY study_uid=\"1.2.3\" study_ref=\"1\"/></SNAPSHOT>"));
+                SnapshotInfo snapshot = SnapshotManager.PrepareSnapshot("<SNAPSHOT><PATIENT patient_id=\"P001\" global_patient_id=\"\">" +
+                    "<STUDY study_uid=\"1.2.826.0.1.3680043.2.1.1\" study_ref=\"1\"/></PATIENT></SNAPSHOT>");
+                Assert.Equal("P001", snapshot.PatientID.PatientId);
+                Assert.Equal(1, Assert.Single(snapshot.Studies).GlobalStudyId.StudyRef);
+            }
+        }
+    }
+}
