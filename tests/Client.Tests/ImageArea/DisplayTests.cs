@@ -143,6 +143,35 @@ namespace Client.Tests.ImageArea
         }
 
         [Fact]
+        public void APatientClosedInTheCycleBarIsListedInItsRecentlyUsedMenu()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var studies = CtWorkListStudies(controller);
+                    var display = Display(controller);
+                    Open(display, studies[0]);
+                    Open(display, studies[1]);
+                    var cycle = (CycleController)display.displayCycleController;
+                    cycle.RemovePatient(display.SetAsidePatientStudyList.Single(p => p.ThisPatient.PatientId.PatientId == "P001"), true);
+                    Assert.Equal(new[] { "P004" }, display.SetAsidePatientStudyList.Select(p => p.ThisPatient.PatientId.PatientId));
+
+                    cycle.ShowHistory(DisplayController.ImageViewer);
+                    var history = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.Pacs.ImageDisplay.Menu.CustomContextMenu>().Single();
+                    Assert.Equal("P001", ((PatientStudyList)Assert.Single(history.Controls.Cast<System.Windows.Forms.Control>()).Tag).ThisPatient.PatientId.PatientId);
+                    history.ShutDown();
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        [Fact]
         public void WithNoPlugInInstalledTheImageAreaListsNone()
         {
             using (var login = new GrantedLogin())

@@ -246,7 +246,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         {
             // A window that has been hidden but not closed still exists, so visibility is checked
             // as well as null.
-            return this.mUidConflictWindow != null && mUidConflictWindow.Visibility == Visibility.Visible;
+            return this.mUidConflictWindow != null && mUidConflictWindow.Visibility.ToString() == "Visible"; // by name: no WPF type in this method, so it runs where WPF is missing (Mono)
         }
 
         /// <summary>
