@@ -171,6 +171,40 @@ namespace Client.Tests.ImageArea
             }
         }
 
+        /// <summary>
+        /// The viewer gets the display's preference groups: a group the user has preferences for takes them in place of
+        /// its default, a modality-bound group keeps its default marked as such, and each gets an entry for the level.
+        /// </summary>
+        [Fact]
+        public void TheViewerGetsTheDisplayPreferencesMergedWithTheUsersForTheLevel()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var display = Display(controller);
+                    Assert.True(display.Initialize());
+                    display.SetUserPreferences("L1");
+                    var given = System.Xml.Linq.XDocument.Parse((string)typeof(StudyImageViewer)
+                        .GetField("userPreferences", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(DisplayController.ImageViewer));
+                    Func<string, System.Xml.Linq.XElement[]> items = name => given.Root.Elements("group").Single(g => (string)g.Attribute("name") == name).Elements("item").ToArray();
+
+                    var general = items("zenlaDex-PreferencesImpaxDisplayGeneral");
+                    Assert.Equal("R", (string)general[0].Element("study_order"));
+                    Assert.Equal("L1", (string)general.Last().Attribute("levelID"));
+                    var toolbars = items("zenlaDex-PreferencesImpaxDisplayToolbars");
+                    Assert.Equal("true", (string)toolbars[0].Attribute("isDefault"));
+                    Assert.Equal("L1", (string)toolbars.Last().Attribute("levelID"));
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
         [Fact]
         public void WithNoPlugInInstalledTheImageAreaListsNone()
         {
