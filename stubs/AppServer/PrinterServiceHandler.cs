@@ -9,7 +9,7 @@ using ZenlaDex.Pacs.Data;
 
 namespace AppServer
 {
-	public class PrinterServiceHandler
+	public partial class PrinterServiceHandler
 	{
 		/// <summary>
 		/// One print request: what to print and the printer and preset for grey-scale images.

@@ -25,3 +25,16 @@ int GetComboBoxInfo(void *hwnd, void *info)
     (void)info;
     return 0;
 }
+
+/*
+ * 051 GuiUtilities.FreezePainting: WM_SETREDRAW to stop and restart a control's drawing while it is rebuilt; Mono's
+ * controls have no native window to tell, so nothing is done and 0 (the message's result) comes back.
+ */
+long SendMessage(void *hwnd, unsigned int msg, void *wparam, void *lparam)
+{
+    (void)hwnd;
+    (void)msg;
+    (void)wparam;
+    (void)lparam;
+    return 0;
+}
