@@ -100,6 +100,9 @@ namespace Client.Tests.ImageArea
                     Assert.Equal("P001", display.CurrentPatient.ThisPatient.PatientId.PatientId);
                     Assert.Equal("P001", DisplayController.ImageViewer.GetCurrentPatient());
                     Assert.Contains(display.CurrentPatient.StudyList, s => s.GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid);
+                    // The viewer shows it on its screen and reports so (its toolbar change): the display's study of screen 0.
+                    PumpUntil(() => display.SelectedStudyOnScreen[0] != null);
+                    Assert.Equal(studies[0].GlobalStudyId.StudyUid, display.SelectedStudyOnScreen[0].GlobalStudyId.StudyUid);
                 }
                 finally
                 {

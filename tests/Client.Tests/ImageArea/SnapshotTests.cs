@@ -44,10 +44,9 @@ namespace Client.Tests.ImageArea
                 {
                     var display = DisplayTests.Display(controller);
                     DisplayTests.Open(display, DisplayTests.CtWorkListStudies(controller)[0]);
-                    PacsStudy study = display.CurrentPatient.StudyList.Cast<PacsStudy>().First();
                     // The viewer reports the study it shows on screen 0 (its toolbar change).
-                    typeof(DisplayController).GetMethod("displayView_ActiveStudyChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                        .Invoke(display, new object[] { 0, study });
+                    DisplayTests.PumpUntil(() => display.SelectedStudyOnScreen[0] != null);
+                    PacsStudy study = display.SelectedStudyOnScreen[0];
 
                     DisplayTests.FeatureClick(display, ImageAreaFeature.SnapShot);
                     StudySnapshotInfo saved = Assert.Single(OnServer(study.GlobalStudyId, s => s.Length > 0));

@@ -300,9 +300,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			}
 		}
 
+		/// <summary>
+		/// The exam toolbars, one per screen (the first screen's always there).
+		/// </summary>
 		public DisplayExamToolbar[] StandardToolbars
 		{
-			get { return examToolbars.ToArray(); }
+			get { EnsureScreenToolbars(0); return examToolbars.ToArray(); }
 		}
 
 		/// <summary>

@@ -450,11 +450,11 @@ namespace ZenlaDex.Pacs.ImageDisplay
          // StudyContext is still an empty, non-null GlobalStudyId.
          ZenlaDex.Clinical.Data.GlobalStudyId globalStudyId = new ZenlaDex.Clinical.Data.GlobalStudyId();
          this.gsid = globalStudyId;
-         // The pointer at offset 176 is read as 4 bytes, so this layout holds only in a 32-bit
-         // process. Modality and body part then follow at 180 and 236, again 56 bytes apart.
+         // The pointer at offset 176 takes a pointer's size (4 bytes in a 32-bit process). Modality and
+         // body part follow it (at 180 and 236 there), again 56 bytes apart.
          Utils.GlobalStudyIdFromStudyIdClass(*(study_identifier_class**)((byte*)toolbars + 176), globalStudyId);
-         this.modality = new string(Module1.GetUnicodeStringChars((unicode_string_class*)((byte*)toolbars + 180)));
-         this.bodyPart = new string(Module1.GetUnicodeStringChars((unicode_string_class*)((byte*)toolbars + 236)));
+         this.modality = new string(Module1.GetUnicodeStringChars((unicode_string_class*)((byte*)toolbars + 176 + IntPtr.Size)));
+         this.bodyPart = new string(Module1.GetUnicodeStringChars((unicode_string_class*)((byte*)toolbars + 232 + IntPtr.Size)));
       }
 
       private string studyNavToolbar;
