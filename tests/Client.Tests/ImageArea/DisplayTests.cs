@@ -34,10 +34,36 @@ namespace Client.Tests.ImageArea
             PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == study.PatientId.PatientId);
         }
 
-        /// <summary>Pumps the window messages until the condition holds (at most 10 seconds).</summary>
-        internal static void PumpUntil(Func<bool> condition)
+        /// <summary>A click on a feature button of the display's toolbars (screen 0).</summary>
+        internal static void FeatureClick(DisplayController display, ImageAreaFeature feature)
         {
-            DateTime until = DateTime.Now.AddSeconds(10);
+            typeof(DisplayController).GetMethod("displaycontroller_FeatureClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(display, new object[] { null, new FeatureClickEventArgs((int)feature, 0, 0, 0, null, false, false) });
+        }
+
+        /// <summary>
+        /// Runs the action on the first open form of the type (a modal dialog), from a timer while the dialog's own
+        /// message loop runs; dispose the timer after.
+        /// </summary>
+        internal static System.Windows.Forms.Timer OnDialog<T>(Action<T> action) where T : System.Windows.Forms.Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                T dialog = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible)
+                    return;
+                timer.Stop();
+                action(dialog);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>Pumps the window messages until the condition holds (by default at most 10 seconds).</summary>
+        internal static void PumpUntil(Func<bool> condition, int milliseconds = 10000)
+        {
+            DateTime until = DateTime.Now.AddMilliseconds(milliseconds);
             while (!condition() && DateTime.Now < until)
             {
                 System.Windows.Forms.Application.DoEvents();
@@ -74,6 +100,9 @@ namespace Client.Tests.ImageArea
                     Assert.Equal("P001", display.CurrentPatient.ThisPatient.PatientId.PatientId);
                     Assert.Equal("P001", DisplayController.ImageViewer.GetCurrentPatient());
                     Assert.Contains(display.CurrentPatient.StudyList, s => s.GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid);
+                    // The viewer shows it on its screen and reports so (its toolbar change): the display's study of screen 0.
+                    PumpUntil(() => display.SelectedStudyOnScreen[0] != null);
+                    Assert.Equal(studies[0].GlobalStudyId.StudyUid, display.SelectedStudyOnScreen[0].GlobalStudyId.StudyUid);
                 }
                 finally
                 {
@@ -107,6 +136,69 @@ namespace Client.Tests.ImageArea
                     PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P004");
                     Assert.Equal("P004", display.CurrentPatient.ThisPatient.PatientId.PatientId);
                     Assert.Equal("P004", DisplayController.ImageViewer.GetCurrentPatient());
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        [Fact]
+        public void APatientClosedInTheCycleBarIsListedInItsRecentlyUsedMenu()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var studies = CtWorkListStudies(controller);
+                    var display = Display(controller);
+                    Open(display, studies[0]);
+                    Open(display, studies[1]);
+                    var cycle = (CycleController)display.displayCycleController;
+                    cycle.RemovePatient(display.SetAsidePatientStudyList.Single(p => p.ThisPatient.PatientId.PatientId == "P001"), true);
+                    Assert.Equal(new[] { "P004" }, display.SetAsidePatientStudyList.Select(p => p.ThisPatient.PatientId.PatientId));
+
+                    cycle.ShowHistory(DisplayController.ImageViewer);
+                    var history = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.Pacs.ImageDisplay.Menu.CustomContextMenu>().Single();
+                    Assert.Equal("P001", ((PatientStudyList)Assert.Single(history.Controls.Cast<System.Windows.Forms.Control>()).Tag).ThisPatient.PatientId.PatientId);
+                    history.ShutDown();
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The viewer gets the display's preference groups: a group the user has preferences for takes them in place of
+        /// its default, a modality-bound group keeps its default marked as such, and each gets an entry for the level.
+        /// </summary>
+        [Fact]
+        public void TheViewerGetsTheDisplayPreferencesMergedWithTheUsersForTheLevel()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var display = Display(controller);
+                    Assert.True(display.Initialize());
+                    display.SetUserPreferences("L1");
+                    var given = System.Xml.Linq.XDocument.Parse((string)typeof(StudyImageViewer)
+                        .GetField("userPreferences", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(DisplayController.ImageViewer));
+                    Func<string, System.Xml.Linq.XElement[]> items = name => given.Root.Elements("group").Single(g => (string)g.Attribute("name") == name).Elements("item").ToArray();
+
+                    var general = items("zenlaDex-PreferencesImpaxDisplayGeneral");
+                    Assert.Equal("R", (string)general[0].Element("study_order"));
+                    Assert.Equal("L1", (string)general.Last().Attribute("levelID"));
+                    var toolbars = items("zenlaDex-PreferencesImpaxDisplayToolbars");
+                    Assert.Equal("true", (string)toolbars[0].Attribute("isDefault"));
+                    Assert.Equal("L1", (string)toolbars.Last().Attribute("levelID"));
                 }
                 finally
                 {
