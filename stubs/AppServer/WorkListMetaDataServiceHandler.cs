@@ -12,7 +12,7 @@ using ZenlaDex.Pacs.Data;
 
 namespace AppServer
 {
-	public class WorkListMetaDataServiceHandler
+	public partial class WorkListMetaDataServiceHandler
 	{
 		private readonly DataStore data;
 

@@ -1,11 +1,13 @@
+using ZenlaDex.Pacs.Data;
+
 namespace ZenlaDex.ScheduledWorklistHolidays
 {
     /// <summary>
     /// The area a holiday (a row of HolidayData's AGFAHCE_HOLIDAY table, column AREA) applies to;
-    /// the holiday editor shows and writes work list holidays only.
+    /// the holiday editor shows and writes work list holidays only (the server's HolidayArea value).
     /// </summary>
     public enum HolidayAreaEnum
     {
-        WORKLIST = 0
+        WORKLIST = HolidayArea.ScheduledWorklists
     }
 }

@@ -1,0 +1,43 @@
+// Stand-in for the application server's work list metadata service, its scheduled work list operations
+// (WorkListMetaDataService, 014) that the work list library (073) and the at-a-glance drawer (043) call: the
+// scheduled work lists of data/scheduledworklists.xml and the dates of the holidays of data/holidays.xml.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using ZenlaDex.Pacs.Data;
+
+namespace AppServer
+{
+	public partial class WorkListMetaDataServiceHandler
+	{
+		/// <summary>
+		/// All scheduled work lists, with the holidays that fall from the start to the end date.
+		/// </summary>
+		public ScheduledWorkListLibraryMetaDataData GetScheduledWorkListMetaData(DateTime startDate, DateTime endDate)
+		{
+			ScheduledWorkListLibraryMetaDataData lists = data.ReadDataSet<ScheduledWorkListLibraryMetaDataData>("scheduledworklists");
+			foreach (KeyValuePair<DateTime, string> holiday in new HolidayMaintenanceServiceHandler(data).HolidayDates(startDate, endDate))
+				lists.HOLIDAYS.AddHOLIDAYSRow(holiday.Value, holiday.Key.ToString("yyyyMMdd", CultureInfo.InvariantCulture));
+			return lists;
+		}
+
+		/// <summary>
+		/// The scheduled work lists shared with any of the groups (security ids).
+		/// </summary>
+		public ScheduledWorkListLibraryMetaDataData GetScheduledWorkListMetaDataByGuid(string[] guids)
+		{
+			ScheduledWorkListLibraryMetaDataData lists = data.ReadDataSet<ScheduledWorkListLibraryMetaDataData>("scheduledworklists");
+			var shared = new HashSet<long>(lists.ScheduledListGroup.Where(g => (guids ?? new string[0]).Contains(g.GroupSecurityID)).Select(g => g.ScheduledListRef));
+			foreach (ScheduledWorkListLibraryMetaDataData.ScheduledListRow list in lists.ScheduledList.Where(l => !shared.Contains(l.ScheduledListRef)).ToList())
+			{
+				foreach (DataRow row in list.GetChildRows("ScheduledListScheduledListGroup").Concat(list.GetChildRows("ScheduledListScheduledDay")).Concat(list.GetChildRows("ScheduledListScheduledListColumn")))
+					row.Delete();
+				list.Delete();
+			}
+			lists.AcceptChanges();
+			return lists;
+		}
+	}
+}

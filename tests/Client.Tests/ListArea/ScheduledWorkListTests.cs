@@ -1,0 +1,108 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Framework;
+using ZenlaDex.Pacs.Ronds;
+using ZenlaDex.ScheduledWorklistHolidays;
+using ZenlaDex.WorkListSelector;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class ScheduledWorkListTests
+    {
+        [Fact]
+        public void TheHolidayEditorShowsTheWorkListHolidaysAndAddsOne()
+        {
+            using (var login = new GrantedLogin())
+            using (var form = new Form())
+            {
+                var holidays = new WorklistHolidaysController();
+                holidays.Initialize();
+                form.Controls.Add(holidays.View);
+                form.Show();
+                Assert.Equal(new[] { "Closed for moving", "Christmas Day" }, Shown(holidays.View));
+
+                holidays.View.Controls.Find("holidayNameTextBox", true)[0].Text = "New Year";
+                ((Button)holidays.View.Controls.Find("addHolidayButton", true)[0]).PerformClick();
+
+                // Kept by the server (a date every year: 1 January, the editor's first date) and shown first.
+                Assert.Equal(new[] { "New Year", "Closed for moving", "Christmas Day" }, Shown(holidays.View));
+                var added = new WorklistHolidaysController();
+                added.Initialize();
+                Assert.Equal((int)ZenlaDex.Pacs.Data.HolidayTypes.SameDateEveryYear, added.HolidayData.AGFAHCE_HOLIDAY.Single(h => h.NAME == "New Year").TYPE);
+                added.View.Dispose();
+            }
+        }
+
+        [Fact]
+        public void TheLibraryListsTheScheduledWorkListsOfTheGroupsAndTheHolidaysAhead()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var model = new WorkListContentSelectorModel();
+                    WorklistsLoadedEventArgs loaded = null;
+                    ArrayList holidays = null;
+                    model.workListsLoaded += (sender, args) => loaded = args;
+                    model.holidaysLoaded += (sender, days) => holidays = days;
+
+                    model.LoadWorkListsBySecurityIDs(new ArrayList { "cardiologists" }, WorkListTypes.Scheduled, false);
+                    Assert.Empty(loaded.ScheduledWorkLists);
+                    model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.Scheduled, false);
+                    var round = Assert.Single(loaded.ScheduledWorkLists);
+                    Assert.Equal("CT reading round", round.WorkListName);
+                    Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6 }, round.WorkListRepeat);
+
+                    // Active holidays only, on their dates within two years from today.
+                    model.LoadScheduledHolidays();
+                    var christmas = new DateTime(DateTime.Today.Month == 12 && DateTime.Today.Day > 25 ? DateTime.Today.Year + 1 : DateTime.Today.Year, 12, 25);
+                    Assert.Equal(new[] { christmas, christmas.AddYears(1) }, holidays.Cast<HolidayStruct>().Select(h => h.holidayDate));
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        [Fact]
+        public void AScheduledWorkListIsNotDueOnAHoliday()
+        {
+            using (var container = new Panel())
+            {
+                var christmas = new DateTime(2026, 12, 25);
+                var round = new ScheduledWorkListMetaData { WorkListName = "CT reading round", ListRef = 201, WorkListRepeat = new[] { 0, 1, 2, 3, 4, 5, 6 } };
+                round.WorkListGroups.Add("radiologists");
+                var calendar = new RondController
+                {
+                    ComponentContainer = container,
+                    ScheduledWorkLists = new List<ScheduledWorkListMetaData> { round },
+                    SelectedScheduledWorkLists = new List<WorkListMetaData>(),
+                    SelectedGroups = new ArrayList { "radiologists" },
+                    Holidays = new ArrayList { new HolidayStruct { holidayName = "Christmas Day", holidayDate = christmas } }
+                };
+                calendar.Initialize();
+                calendar.StartDate = christmas.AddDays(-3);
+
+                var due = container.Controls.Find("panel", true)[0].Controls.OfType<RondCheckBox>().Select(b => b.InstanceDate.Date).OrderBy(d => d);
+                Assert.Equal(Enumerable.Range(0, 7).Select(d => christmas.AddDays(d - 3)).Where(d => d != christmas), due);
+                calendar.ShutDown();
+            }
+        }
+
+        private static string[] Shown(Control holidayView)
+        {
+            // A check box per work list holiday (its row in the Tag), docked top: the last added shows on top.
+            Control list = holidayView.Controls.Find("holidayListGroup", true)[0].Controls[0];
+            return list.Controls.OfType<CheckBox>().Reverse().Select(c => c.Text).ToArray();
+        }
+    }
+}
