@@ -39,5 +39,33 @@ namespace AppServer
 			lists.AcceptChanges();
 			return lists;
 		}
+
+		/// <summary>
+		/// The scheduled work list's instance on the date, as a work list of the group it is shared with first.
+		/// </summary>
+		public WorkListMetaDataData GetSingleScheduledWorkListMetaData(string scheduledListUid, DateTime workListDate)
+		{
+			ScheduledWorkListLibraryMetaDataData lists = data.ReadDataSet<ScheduledWorkListLibraryMetaDataData>("scheduledworklists");
+			ScheduledWorkListLibraryMetaDataData.ScheduledListRow list = lists.ScheduledList.FirstOrDefault(l => l.ScheduledListUid == scheduledListUid);
+			if (list == null)
+				return null;
+			var instance = new WorkListMetaDataData();
+			long listRef = long.Parse(list.ScheduledListRef + workListDate.ToString("yyyyMMdd"));
+			WorkListMetaDataData.WorkListMetaDataRow row = instance.WorkListMetaData.NewWorkListMetaDataRow();
+			row.ListRef = listRef;
+			row.ListUid = scheduledListUid + "." + workListDate.ToString("yyyyMMdd");
+			row.ListType = (int)ZenlaDex.Clinical.Data.WorkListTypes.Scheduled;
+			row.Caption = list.Caption;
+			row.Criteria = list.Criteria;
+			row.LastUpdated = list.LastUpdated;
+			row.LastUpdatedUser = list.LastUpdatedUser;
+			row.ScheduledListRef = list.ScheduledListRef;
+			row.ScheduledListUid = scheduledListUid;
+			row.ScheduledDate = workListDate;
+			instance.WorkListMetaData.AddWorkListMetaDataRow(row);
+			instance.UserList.Rows.Add(listRef, (object)RequestContext.Current?.UserName ?? DBNull.Value, true, true, list.LastUpdated);
+			instance.ListGroup.Rows.Add(listRef, list.GetScheduledListGroupRows().First().GroupSecurityID);
+			return instance;
+		}
 	}
 }

@@ -92,8 +92,12 @@ namespace Client.Tests.ListArea
                 calendar.Initialize();
                 calendar.StartDate = christmas.AddDays(-3);
 
-                var due = container.Controls.Find("panel", true)[0].Controls.OfType<RondCheckBox>().Select(b => b.InstanceDate.Date).OrderBy(d => d);
-                Assert.Equal(Enumerable.Range(0, 7).Select(d => christmas.AddDays(d - 3)).Where(d => d != christmas), due);
+                Func<IEnumerable<DateTime>> due = () => container.Controls.Find("panel", true)[0].Controls.OfType<RondCheckBox>().Select(b => b.InstanceDate.Date).OrderBy(d => d).ToList();
+                Assert.Equal(Enumerable.Range(0, 7).Select(d => christmas.AddDays(d - 3)).Where(d => d != christmas), due());
+
+                // The week after: due every day again.
+                calendar.StartDate = christmas.AddDays(4);
+                Assert.Equal(Enumerable.Range(4, 7).Select(d => christmas.AddDays(d)), due());
                 calendar.ShutDown();
             }
         }
