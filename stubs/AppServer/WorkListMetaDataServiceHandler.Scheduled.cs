@@ -57,6 +57,8 @@ namespace AppServer
 			row.ListType = (int)ZenlaDex.Clinical.Data.WorkListTypes.Scheduled;
 			row.Caption = list.Caption;
 			row.Criteria = list.Criteria;
+			row.ActiveSort = false;
+			row.DefaultSortColumnsXml = list.IsDefaultSortColumnsXmlNull() ? "" : list.DefaultSortColumnsXml;
 			row.LastUpdated = list.LastUpdated;
 			row.LastUpdatedUser = list.LastUpdatedUser;
 			row.ScheduledListRef = list.ScheduledListRef;

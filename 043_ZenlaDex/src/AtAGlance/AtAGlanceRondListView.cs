@@ -31,7 +31,7 @@ namespace ZenlaDex.AtAGlance
 
             Name = "RondList View";
             HScroll = false;
-            VScroll = true;
+            // The vertical scroll bar is left to AutoScroll: under Mono a forced one over an empty list throws on layout.
             AutoScroll = true;
 
             // Layout drives all placement; UpdateView triggers it through PerformLayout.
