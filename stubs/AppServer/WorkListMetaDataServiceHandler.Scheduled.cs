@@ -31,11 +31,7 @@ namespace AppServer
 			ScheduledWorkListLibraryMetaDataData lists = data.ReadDataSet<ScheduledWorkListLibraryMetaDataData>("scheduledworklists");
 			var shared = new HashSet<long>(lists.ScheduledListGroup.Where(g => (guids ?? new string[0]).Contains(g.GroupSecurityID)).Select(g => g.ScheduledListRef));
 			foreach (ScheduledWorkListLibraryMetaDataData.ScheduledListRow list in lists.ScheduledList.Where(l => !shared.Contains(l.ScheduledListRef)).ToList())
-			{
-				foreach (DataRow row in list.GetChildRows("ScheduledListScheduledListGroup").Concat(list.GetChildRows("ScheduledListScheduledDay")).Concat(list.GetChildRows("ScheduledListScheduledListColumn")))
-					row.Delete();
-				list.Delete();
-			}
+				DeleteList(list);
 			lists.AcceptChanges();
 			return lists;
 		}
@@ -68,6 +64,60 @@ namespace AppServer
 			instance.UserList.Rows.Add(listRef, (object)RequestContext.Current?.UserName ?? DBNull.Value, true, true, list.LastUpdated);
 			instance.ListGroup.Rows.Add(listRef, list.GetScheduledListGroupRows().First().GroupSecurityID);
 			return instance;
+		}
+
+		/// <summary>
+		/// The scheduled work list with its groups, days and columns (no list for an unknown ref).
+		/// </summary>
+		public ScheduledWorkListLibraryMetaDataData GetScheduledWorkListMetaDataByRef(long scheduledListRef)
+		{
+			ScheduledWorkListLibraryMetaDataData lists = data.ReadDataSet<ScheduledWorkListLibraryMetaDataData>("scheduledworklists");
+			foreach (ScheduledWorkListLibraryMetaDataData.ScheduledListRow list in lists.ScheduledList.Where(l => l.ScheduledListRef != scheduledListRef).ToList())
+				DeleteList(list);
+			lists.AcceptChanges();
+			return lists;
+		}
+
+		/// <summary>
+		/// Saves the scheduled work lists sent: a deleted list goes with its rows; any other replaces the kept one
+		/// (a new one, with a ref below 1, gets the next ref).
+		/// </summary>
+		public bool UpdateScheduledWorkListMetaData(ScheduledWorkListLibraryMetaDataData data)
+		{
+			lock (this.data.SyncRoot)
+			{
+				ScheduledWorkListLibraryMetaDataData lists = this.data.ReadDataSet<ScheduledWorkListLibraryMetaDataData>("scheduledworklists");
+				foreach (DataRow sent in data.ScheduledList.Rows.Cast<DataRow>().ToList())
+				{
+					bool deleted = sent.RowState == DataRowState.Deleted;
+					long listRef = (long)sent["ScheduledListRef", deleted ? DataRowVersion.Original : DataRowVersion.Current];
+					ScheduledWorkListLibraryMetaDataData.ScheduledListRow kept = lists.ScheduledList.FindByScheduledListRef(listRef);
+					if (kept != null)
+						DeleteList(kept);
+					if (!deleted && listRef < 1)
+					{
+						long next = lists.ScheduledList.Rows.Cast<DataRow>().Select(r => (long)r["ScheduledListRef", r.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current]).DefaultIfEmpty(200).Max() + 1;
+						foreach (DataTable table in data.Tables)
+							foreach (DataRow row in table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted))
+								foreach (string column in new[] { "ScheduledListRef", "SchedListRef" }.Where(c => table.Columns.Contains(c) && Equals(row[c], listRef)))
+									row[column] = next;
+					}
+				}
+				lists.AcceptChanges();
+				data.AcceptChanges();
+				data.HOLIDAYS.Clear();
+				lists.EnforceConstraints = false;
+				lists.Merge(data);
+				this.data.WriteDataSet("scheduledworklists", lists);
+			}
+			return true;
+		}
+
+		private static void DeleteList(ScheduledWorkListLibraryMetaDataData.ScheduledListRow list)
+		{
+			foreach (DataRow row in list.GetChildRows("ScheduledListScheduledListGroup").Concat(list.GetChildRows("ScheduledListScheduledDay")).Concat(list.GetChildRows("ScheduledListScheduledListColumn")))
+				row.Delete();
+			list.Delete();
 		}
 	}
 }

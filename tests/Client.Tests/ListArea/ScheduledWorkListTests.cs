@@ -64,6 +64,14 @@ namespace Client.Tests.ListArea
                     model.LoadScheduledHolidays();
                     var christmas = new DateTime(DateTime.Today.Month == 12 && DateTime.Today.Day > 25 ? DateTime.Today.Year + 1 : DateTime.Today.Year, 12, 25);
                     Assert.Equal(new[] { christmas, christmas.AddYears(1) }, holidays.Cast<HolidayStruct>().Select(h => h.holidayDate));
+
+                    // Duplicated into the group, then the original deleted: the copy stays.
+                    Assert.True(model.DuplicateScheduledWorklist(round, "radiologists"));
+                    Assert.True(model.DeleteScheduledWorklist(201));
+                    model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.Scheduled, false);
+                    var copy = Assert.Single(loaded.ScheduledWorkLists);
+                    Assert.Equal(202, copy.ListRef);
+                    Assert.Equal(round.WorkListRepeat, copy.WorkListRepeat);
                 }
                 finally
                 {
