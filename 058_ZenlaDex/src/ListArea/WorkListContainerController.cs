@@ -26,6 +26,7 @@ namespace ZenlaDex.ListArea
         private readonly List<IWorkList> workLists = new List<IWorkList>();
         private IWorkList expandedWorkList;
         private int lastPatientLinkId;
+        private ZenlaDex.AtAGlance.AtAGlanceController atAGlanceController;
 
         /// <summary>
         /// Raised when the user opens items of one of the work lists; the main controller opens them.
@@ -414,8 +415,27 @@ namespace ZenlaDex.ListArea
             ShutDown();
         }
 
+        /// <summary>
+        /// Opens the at-a-glance drawer at the top of the list area for a user who may see it.
+        /// </summary>
+        public override bool Initialize()
+        {
+            if (LoginSessionManager.IsAuthorized(LoginSessionManager.ZENLADEX_PACS_CLIENT_AT_A_GLANCE_SHOW))
+            {
+                var options = new ZenlaDex.AtAGlance.AtAGlanceOptions { DaysToPasswordExpiry = -1, RequestedLicenseType = "" };
+                atAGlanceController = new ZenlaDex.AtAGlance.AtAGlanceController(EventAggregator, new ZenlaDex.AtAGlance.Contents.AtAGlanceContentsController(options, EventAggregator), new ZenlaDex.AtAGlance.AtAGlanceView()) { ComponentContainer = ComponentContainer };
+                atAGlanceController.Initialize();
+            }
+            return true;
+        }
+
         public override void ShutDown()
         {
+            if (atAGlanceController != null)
+            {
+                atAGlanceController.ShutDown();
+                atAGlanceController = null;
+            }
             foreach (IWorkList workList in workLists)
             {
                 workList.ShutDown();
