@@ -113,6 +113,16 @@ namespace AppServer
 			return true;
 		}
 
+		/// <summary>
+		/// Saves the scheduled work list sent, and gives back its ref.
+		/// </summary>
+		public bool UpdateScheduledWorkListMetaDataWithListRef(ScheduledWorkListLibraryMetaDataData data, ref long scheduledListRef)
+		{
+			bool saved = UpdateScheduledWorkListMetaData(data);
+			scheduledListRef = data.ScheduledList.Select(l => l.ScheduledListRef).FirstOrDefault();
+			return saved;
+		}
+
 		private static void DeleteList(ScheduledWorkListLibraryMetaDataData.ScheduledListRow list)
 		{
 			foreach (DataRow row in list.GetChildRows("ScheduledListScheduledListGroup").Concat(list.GetChildRows("ScheduledListScheduledDay")).Concat(list.GetChildRows("ScheduledListScheduledListColumn")))

@@ -4,7 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ZenlaDex.Clinical.Data;
+using ZenlaDex.CreateWorklists;
 using ZenlaDex.Framework;
+using ZenlaDex.Framework.Services;
+using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Ronds;
 using ZenlaDex.ScheduledWorklistHolidays;
 using ZenlaDex.WorkListSelector;
@@ -40,7 +43,7 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
-        public void TheLibraryListsTheScheduledWorkListsOfTheGroupsAndTheHolidaysAhead()
+        public void TheLibraryListsCreatesCopiesAndDeletesTheGroupsScheduledWorkLists()
         {
             using (var login = new GrantedLogin())
             {
@@ -72,6 +75,16 @@ namespace Client.Tests.ListArea
                     var copy = Assert.Single(loaded.ScheduledWorkLists);
                     Assert.Equal(202, copy.ListRef);
                     Assert.Equal(round.WorkListRepeat, copy.WorkListRepeat);
+
+                    // A new one, on Mondays.
+                    var mondays = new ScheduledWorkListLibraryMetaDataData();
+                    var list = mondays.ScheduledList.AddScheduledListRow("MR round", 0, "", "", DateTime.Now, "", "doctor", null);
+                    mondays.ScheduledDay.AddScheduledDayRow(list, 1, DateTime.Now);
+                    long listRef = 0;
+                    Assert.True(new CreateWorklistsModel(new WorklistMetaDataService()).SaveScheduledWorklist(mondays, "radiologists", ref listRef));
+                    model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.Scheduled, false);
+                    Assert.Equal(203, listRef);
+                    Assert.Equal(new[] { 1 }, loaded.ScheduledWorkLists.Single(w => w.ListRef == 203).WorkListRepeat);
                 }
                 finally
                 {
