@@ -199,6 +199,8 @@ namespace AppServer
 				ValidPasswordDays = (int?)user.Attribute("ValidPasswordDays") ?? 0,
 				ValidPasswordDaysSpecified = user.Attribute("ValidPasswordDays") != null,
 				Roles = RoleIds(user).Select(id => new Role { Id = id, Name = RoleName(id), DefaultRole = id == defaultRole }).ToArray(),
+				// The user's groups: the role the session is in first (the smart-card plug-in's renewal compares it), then the rest.
+				Groups = new[] { defaultRole }.Concat(RoleIds(user).Where(id => id != defaultRole)).ToArray(),
 				EnterpriseUrls = ServiceUrls(),
 				LicenseTicket = RefusedLicense(licenseInfo)
 			};

@@ -77,6 +77,32 @@ namespace Client.Tests.Login
         }
 
         /// <summary>
+        /// Logs in with the card, then takes the card out of the stand-in reader: the lock-out the smart-card plug-in
+        /// raises (as the program's main controller receives it), or "none" after 20 seconds.
+        /// </summary>
+        public string LogInWithCardAndRemoveIt()
+        {
+            LoginSession session = LoginSessionManager.GetDefaultSession();
+            var locked = new System.Threading.ManualResetEvent(false);
+            string lockType = "none";
+            session.Login();
+            ForcedLockoutEvent handler = (type, timeOut) => { lockType = type.ToString(); locked.Set(); };
+            session.LoginModule.ApplicationForcedLockout += handler;
+            Environment.SetEnvironmentVariable("IMPAX_STANDIN_CARD", "removed");
+            try
+            {
+                locked.WaitOne(20000);
+                return lockType;
+            }
+            finally
+            {
+                session.LoginModule.ApplicationForcedLockout -= handler;
+                session.Logout();
+                Environment.SetEnvironmentVariable("IMPAX_STANDIN_CARD", null);
+            }
+        }
+
+        /// <summary>
         /// With the identity agent's server unreachable (the stand-in agent's IMPAX_STANDIN_AGENT=offline), the smart-card
         /// plug-in asks for the card's PIN: the user types the given PINs in turn into each PIN dialog and cancels the
         /// dialog after them. Whether the login succeeded, then the message of each PIN dialog.
@@ -203,6 +229,12 @@ namespace Client.Tests.Login
             Assert.Equal(AuthenticationStatus.Success.ToString(), result[0]);
             Assert.NotEqual(LicenseCheckoutStatusType.LicenseObtained.ToString(), result[1]);
             Assert.Equal("http://" + runner.AppServerName + "/AppServer/LoginService.asmx", result[2]);
+        }
+
+        [Fact]
+        public void TakingTheCardOutLocksTheClient()
+        {
+            Assert.Equal(LockOutType.Locked.ToString(), runner.LogInWithCardAndRemoveIt());
         }
 
         [Fact]
