@@ -424,6 +424,13 @@ namespace ZenlaDex.Authentication
                 log.Error(msg);
             }
 
+            // The server demands a new password first: the mandatory change, then the login with the new one.
+            if (session.MandatoryPasswordChange && ChangePassword(session))
+            {
+                LoginRequested(sender, userID, session.Password, domain, ref endLogin);
+                return;
+            }
+
             if (session.LoginResult != null && session.LoginResult.Status == AuthenticationStatus.Success)
             {
                 // Authenticated but without a license, the dialog stays open and shows the license

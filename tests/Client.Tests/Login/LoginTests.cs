@@ -18,7 +18,7 @@ namespace Client.Tests.Login
     /// It hosts the stand-in application server on a free 127.0.0.1 port with a copy of its data, points a fresh settings
     /// file (from ImpaxSettings.template) at it, loads the login plug-ins and logs in as the program does.
     /// </summary>
-    public sealed class LoginRunner : MarshalByRefObject
+    public sealed partial class LoginRunner : MarshalByRefObject
     {
         private string appServerName;
 

@@ -104,11 +104,14 @@ namespace ZenlaDex.Framework
 
 		public string Affiliation { get; set; }
 
+		/// <summary>
+		/// The credentials also go to the proxy, for callers that call it directly (the role form's roles).
+		/// </summary>
 		public void SetCredentials(string userId, string password)
 		{
 			UserId = userId;
 			Password = password;
-			Credentials = new NetworkCredential(userId, password);
+			Credentials = proxy.Credentials = new NetworkCredential(userId, password);
 		}
 
 		/// <summary>
@@ -117,7 +120,7 @@ namespace ZenlaDex.Framework
 		/// </summary>
 		public void SetCredentials(ICredentials credentials)
 		{
-			Credentials = credentials;
+			Credentials = proxy.Credentials = credentials;
 			NetworkCredential networkCredential = credentials as NetworkCredential;
 			UserId = networkCredential != null ? networkCredential.UserName : null;
 			Password = networkCredential != null ? networkCredential.Password : null;
