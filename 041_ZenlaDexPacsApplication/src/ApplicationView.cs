@@ -367,11 +367,17 @@ namespace ZenlaDex.Pacs.Application
         }
 
         /// <summary>
-        /// The login module locked the application out: the window is hidden until the user logs in again.
+        /// The login module locked the application out: the window is hidden while the module's lock form (the reason,
+        /// a count-down to logout, unlocked again by the module) is shown.
         /// </summary>
         public void ApplicationForcedLockout(LockOutType typeIn, int timeOut)
         {
+            ILogin loginModule = LoginSessionManager.GetDefaultSession().LoginModule;
             Visible = false;
+            loginModule.LockoutParentForm = this;
+            loginModule.Lockout(typeIn, timeOut);
+            if (!IsDisposed)
+                Visible = true;
         }
 
         private void OnSwitchLicense(string licenseType, string licenseKey)

@@ -7,6 +7,7 @@ using lanrovel;
 using ZenlaDex.Authentication;
 using ZenlaDex.Framework;
 using ZenlaDex.LoginConstraints;
+using ZenlaDex.Pacs.Framework;
 using ZenlaDex.User.Security.Data;
 using Xunit;
 
@@ -77,27 +78,40 @@ namespace Client.Tests.Login
         }
 
         /// <summary>
-        /// Logs in with the card, then takes the card out of the stand-in reader: the lock-out the smart-card plug-in
-        /// raises (as the program's main controller receives it), or "none" after 20 seconds.
+        /// Logs in with the card (on a station whose card-pulled time-out is 30 seconds), then takes the card out of the
+        /// stand-in reader: the plug-in's lock-out goes to the main window on its thread, as the main controller hands it
+        /// on. The message of the lock form that opens (the user then logs out there), or null after 20 seconds.
         /// </summary>
         public string LogInWithCardAndRemoveIt()
         {
             LoginSession session = LoginSessionManager.GetDefaultSession();
-            var locked = new System.Threading.ManualResetEvent(false);
-            string lockType = "none";
             session.Login();
-            ForcedLockoutEvent handler = (type, timeOut) => { lockType = type.ToString(); locked.Set(); };
+            ApplicationConfiguration.Current.IxleliaCardPulledTimeoutSeconds = 30;
+            var view = new ZenlaDex.Pacs.Application.ApplicationView(MainEventAggregator.Instance);
+            IntPtr handle = view.Handle;
+            ForcedLockoutEvent handler = (type, timeOut) => view.BeginInvoke(new ForcedLockoutEvent(view.ApplicationForcedLockout), type, timeOut);
             session.LoginModule.ApplicationForcedLockout += handler;
             Environment.SetEnvironmentVariable("IMPAX_STANDIN_CARD", "removed");
+            string message = null;
             try
             {
-                locked.WaitOne(20000);
-                return lockType;
+                return AnsweringDialogs(form =>
+                {
+                    message = Find(form, "LockoutMessage").Text;
+                    return form.Controls.OfType<System.Windows.Forms.Button>().First().PerformClick;
+                }, () =>
+                {
+                    for (DateTime until = DateTime.Now.AddSeconds(20); message == null && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                        System.Windows.Forms.Application.DoEvents();
+                    return message;
+                });
             }
             finally
             {
                 session.LoginModule.ApplicationForcedLockout -= handler;
                 session.Logout();
+                view.Dispose();
+                ApplicationConfiguration.Current.IxleliaCardPulledTimeoutSeconds = 0;
                 Environment.SetEnvironmentVariable("IMPAX_STANDIN_CARD", null);
             }
         }
@@ -234,7 +248,7 @@ namespace Client.Tests.Login
         [Fact]
         public void TakingTheCardOutLocksTheClient()
         {
-            Assert.Equal(LockOutType.Locked.ToString(), runner.LogInWithCardAndRemoveIt());
+            Assert.StartsWith(ZenlaDex.LanguageResources.LR.GetString("LR_SMART_CARD_REMOVED_MESSAGE"), runner.LogInWithCardAndRemoveIt());
         }
 
         [Fact]
