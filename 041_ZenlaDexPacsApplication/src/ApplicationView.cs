@@ -368,14 +368,16 @@ namespace ZenlaDex.Pacs.Application
 
         /// <summary>
         /// The login module locked the application out: the window is hidden while the module's lock form (the reason,
-        /// a count-down to logout, unlocked again by the module) is shown.
+        /// a count-down to logout, unlocked again by the module) is shown; a logout there closes the window (the logout).
         /// </summary>
         public void ApplicationForcedLockout(LockOutType typeIn, int timeOut)
         {
             ILogin loginModule = LoginSessionManager.GetDefaultSession().LoginModule;
             Visible = false;
             loginModule.LockoutParentForm = this;
+            loginModule.ApplicationForcedLogout += Close;
             loginModule.Lockout(typeIn, timeOut);
+            loginModule.ApplicationForcedLogout -= Close;
             if (!IsDisposed)
                 Visible = true;
         }

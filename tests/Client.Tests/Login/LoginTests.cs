@@ -80,7 +80,7 @@ namespace Client.Tests.Login
         /// <summary>
         /// Logs in with the card (on a station whose card-pulled time-out is 30 seconds), then takes the card out of the
         /// stand-in reader: the plug-in's lock-out goes to the main window on its thread, as the main controller hands it
-        /// on. The message of the lock form that opens (the user then logs out there), or null after 20 seconds.
+        /// on. The message of the lock form that opens (the user then logs out there) and whether the main window closed.
         /// </summary>
         public string LogInWithCardAndRemoveIt()
         {
@@ -103,7 +103,7 @@ namespace Client.Tests.Login
                 {
                     for (DateTime until = DateTime.Now.AddSeconds(20); message == null && DateTime.Now < until; System.Threading.Thread.Sleep(20))
                         System.Windows.Forms.Application.DoEvents();
-                    return message;
+                    return message + (view.IsDisposed ? " (logged out)" : "");
                 });
             }
             finally
@@ -248,7 +248,10 @@ namespace Client.Tests.Login
         [Fact]
         public void TakingTheCardOutLocksTheClient()
         {
-            Assert.StartsWith(ZenlaDex.LanguageResources.LR.GetString("LR_SMART_CARD_REMOVED_MESSAGE"), runner.LogInWithCardAndRemoveIt());
+            string message = runner.LogInWithCardAndRemoveIt();
+
+            Assert.StartsWith(ZenlaDex.LanguageResources.LR.GetString("LR_SMART_CARD_REMOVED_MESSAGE"), message);
+            Assert.EndsWith("(logged out)", message);
         }
 
         [Fact]
