@@ -88,7 +88,7 @@ namespace Client.Tests.Login
             session.Login();
             ApplicationConfiguration.Current.IxleliaCardPulledTimeoutSeconds = 30;
             var view = new ZenlaDex.Pacs.Application.ApplicationView(MainEventAggregator.Instance);
-            IntPtr handle = view.Handle;
+            IntPtr handle = view.Handle; // the window the lock-out is posted to
             ForcedLockoutEvent handler = (type, timeOut) => view.BeginInvoke(new ForcedLockoutEvent(view.ApplicationForcedLockout), type, timeOut);
             session.LoginModule.ApplicationForcedLockout += handler;
             Environment.SetEnvironmentVariable("IMPAX_STANDIN_CARD", "removed");
