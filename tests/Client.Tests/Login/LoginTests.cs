@@ -7,6 +7,7 @@ using lanrovel;
 using ZenlaDex.Authentication;
 using ZenlaDex.Framework;
 using ZenlaDex.LoginConstraints;
+using ZenlaDex.Pacs.Framework;
 using ZenlaDex.User.Security.Data;
 using Xunit;
 
@@ -18,7 +19,7 @@ namespace Client.Tests.Login
     /// It hosts the stand-in application server on a free 127.0.0.1 port with a copy of its data, points a fresh settings
     /// file (from ImpaxSettings.template) at it, loads the login plug-ins and logs in as the program does.
     /// </summary>
-    public sealed class LoginRunner : MarshalByRefObject
+    public sealed partial class LoginRunner : MarshalByRefObject
     {
         private string appServerName;
 
@@ -74,6 +75,45 @@ namespace Client.Tests.Login
             LoginSession session = LoginSessionManager.GetDefaultSession();
             bool loggedIn = session.Login();
             return new[] { session.LoginResult.Status.ToString(), session.LicenseCheckoutStatus.ToString(), session.Url, session.UserName, loggedIn.ToString() };
+        }
+
+        /// <summary>
+        /// Logs in with the card (on a station whose card-pulled time-out is 30 seconds), then takes the card out of the
+        /// stand-in reader: the plug-in's lock-out goes to the main window on its thread, as the main controller hands it
+        /// on. The message of the lock form that opens (the user then logs out there) and whether the main window closed.
+        /// </summary>
+        public string LogInWithCardAndRemoveIt()
+        {
+            LoginSession session = LoginSessionManager.GetDefaultSession();
+            session.Login();
+            ApplicationConfiguration.Current.IxleliaCardPulledTimeoutSeconds = 30;
+            var view = new ZenlaDex.Pacs.Application.ApplicationView(MainEventAggregator.Instance);
+            IntPtr handle = view.Handle; // the window the lock-out is posted to
+            ForcedLockoutEvent handler = (type, timeOut) => view.BeginInvoke(new ForcedLockoutEvent(view.ApplicationForcedLockout), type, timeOut);
+            session.LoginModule.ApplicationForcedLockout += handler;
+            Environment.SetEnvironmentVariable("IMPAX_STANDIN_CARD", "removed");
+            string message = null;
+            try
+            {
+                return AnsweringDialogs(form =>
+                {
+                    message = Find(form, "LockoutMessage").Text;
+                    return form.Controls.OfType<System.Windows.Forms.Button>().First().PerformClick;
+                }, () =>
+                {
+                    for (DateTime until = DateTime.Now.AddSeconds(20); message == null && DateTime.Now < until; System.Threading.Thread.Sleep(20))
+                        System.Windows.Forms.Application.DoEvents();
+                    return message + (view.IsDisposed ? " (logged out)" : "");
+                });
+            }
+            finally
+            {
+                session.LoginModule.ApplicationForcedLockout -= handler;
+                session.Logout();
+                view.Dispose();
+                ApplicationConfiguration.Current.IxleliaCardPulledTimeoutSeconds = 0;
+                Environment.SetEnvironmentVariable("IMPAX_STANDIN_CARD", null);
+            }
         }
 
         /// <summary>
@@ -203,6 +243,15 @@ namespace Client.Tests.Login
             Assert.Equal(AuthenticationStatus.Success.ToString(), result[0]);
             Assert.NotEqual(LicenseCheckoutStatusType.LicenseObtained.ToString(), result[1]);
             Assert.Equal("http://" + runner.AppServerName + "/AppServer/LoginService.asmx", result[2]);
+        }
+
+        [Fact]
+        public void TakingTheCardOutLocksTheClient()
+        {
+            string message = runner.LogInWithCardAndRemoveIt();
+
+            Assert.StartsWith(ZenlaDex.LanguageResources.LR.GetString("LR_SMART_CARD_REMOVED_MESSAGE"), message);
+            Assert.EndsWith("(logged out)", message);
         }
 
         [Fact]
