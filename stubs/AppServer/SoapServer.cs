@@ -153,7 +153,9 @@ namespace AppServer
 					// Stopped.
 					return;
 				}
-				ThreadPool.QueueUserWorkItem(state => Handle(context));
+				// A thread of its own per request: hosted in a test's process, the pool is shared with the client's
+				// calls and timers, and a request queued behind them at times waited past the client's timeout.
+				new Thread(() => Handle(context)) { IsBackground = true }.Start();
 			}
 		}
 
