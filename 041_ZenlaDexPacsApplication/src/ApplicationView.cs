@@ -229,7 +229,13 @@ namespace ZenlaDex.Pacs.Application
             displayMenuItem.Click += delegate { ShowDisplayArea(); };
             configAreaMenuItem.Text = LR.GetString("LR_CONFIG_AREA");
             configAreaMenuItem.Visible = IncludeConfigArea;
-            configAreaMenuItem.Click += delegate { ShowConfigArea(); };
+            // One item per section of the config area; the controller opens the sections the user's rights allow.
+            foreach (string section in new string[] { "Clients", "Preferences", "Users", "Printers", "Services" })
+            {
+                MenuItem sectionMenuItem = new MenuItem(section);
+                sectionMenuItem.Click += delegate { ShowConfigArea(sectionMenuItem.Text); };
+                configAreaMenuItem.MenuItems.Add(sectionMenuItem);
+            }
             areaMenu.MenuItems.AddRange(new MenuItem[] { listAreaMenuItem, textAreaMenuItem, displayMenuItem, configAreaMenuItem });
 
             configMenu.Text = LR.GetString("LR_CONFIGURE");
@@ -380,7 +386,7 @@ namespace ZenlaDex.Pacs.Application
                 switchLicenseEvent(licenseType, licenseKey);
         }
 
-        private void ShowConfigArea()
+        private void ShowConfigArea(string section)
         {
             CancelEventArgs args = new CancelEventArgs();
             if (ConfigAreaChanging != null)
@@ -389,7 +395,7 @@ namespace ZenlaDex.Pacs.Application
                 return;
             BringAreaToFront(configAreaPanel);
             if (ConfigAreaItemSelected != null)
-                ConfigAreaItemSelected(configAreaMenuItem.Text, EventArgs.Empty);
+                ConfigAreaItemSelected(section, EventArgs.Empty);
         }
 
         private void BringAreaToFront(Panel panel)

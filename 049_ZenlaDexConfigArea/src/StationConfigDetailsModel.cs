@@ -406,19 +406,38 @@ namespace ZenlaDex.ConfigArea
             Raise(handler);
         }
 
+        /// <summary>
+        /// The views bind before a station is loaded (under Mono at once): until then they read the defaults, the
+        /// monitors numbered from the first, as the views count them.
+        /// </summary>
         private StationConfigEntity Common
         {
-            get { return stationConfig.StationConfigData[0]; }
+            get
+            {
+                if (stationConfig.StationConfigData.Count == 0)
+                    stationConfig.StationConfigData.Add(new StationConfigEntity { MonitorListArea = 1, MonitorImageAreaStarting = 1, DisplayExtendedMonitorNumber = 1 });
+                return stationConfig.StationConfigData[0];
+            }
         }
 
         private StationCustomEntity Custom
         {
-            get { return stationCustomData.StationCustom[0]; }
+            get
+            {
+                if (stationCustomData.StationCustom.Count == 0)
+                    stationCustomData.StationCustom.Add(new StationCustomEntity());
+                return stationCustomData.StationCustom[0];
+            }
         }
 
         private StationContainerCustomData.StationContainerCustomRow Container
         {
-            get { return stationContainerData.StationContainerCustom[0]; }
+            get
+            {
+                if (stationContainerData.StationContainerCustom.Count == 0)
+                    stationContainerData.StationContainerCustom.AddStationContainerCustomRow(stationContainerData.StationContainerCustom.NewStationContainerCustomRow());
+                return stationContainerData.StationContainerCustom[0];
+            }
         }
 
         #endregion

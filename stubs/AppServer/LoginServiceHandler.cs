@@ -222,7 +222,7 @@ namespace AppServer
 		/// <summary>
 		/// The services of data/services.xml, at this server as the client reached it.
 		/// </summary>
-		private Service[] ServiceUrls()
+		internal Service[] ServiceUrls()
 		{
 			Service[] services = data.Read<Service[]>("services");
 			foreach (Service service in services)

@@ -67,7 +67,9 @@ namespace C1.Win.C1FlexGrid
         public bool ShowSort { get; set; } = true;
         public bool Redraw { get; set; } = true;
         public bool AutoClipboard { get; set; }
-        public string DataMember { get; set; }
+        private string dataMember;
+        // The table of a DataSet source: set after the source, it binds the grid to that table.
+        public string DataMember { get { return dataMember; } set { dataMember = value; if (dataSource != null) Bind(); } }
         private string columnInfo;
         // The designer's column text: "count,fixed,...,Columns:index{Name:...;Caption:...;Width:...;...}" entries separated by tabs.
         public string ColumnInfo
@@ -264,7 +266,7 @@ namespace C1.Win.C1FlexGrid
         {
             DataView view = dataSource as DataView;
             if (view == null && dataSource is DataTable) view = ((DataTable)dataSource).DefaultView;
-            if (view == null && dataSource is DataSet && DataMember != null) view = ((DataSet)dataSource).Tables[DataMember].DefaultView;
+            if (view == null && dataSource is DataSet && DataMember != null && ((DataSet)dataSource).Tables.Contains(DataMember)) view = ((DataSet)dataSource).Tables[DataMember].DefaultView;
             data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); selectedRows.Clear();
             if (view == null) { Rows.Count = Rows.Fixed; Invalidate(); return; }
             if (AutoGenerateColumns)
