@@ -164,7 +164,8 @@ namespace ZenlaDex.ConfigArea
                 return;
             }
 
-            foreach (Control ctl in container.Controls)
+            // A copy: under Mono the error provider adds its icon control beside each control it is given.
+            foreach (Control ctl in new System.Collections.ArrayList(container.Controls))
             {
                 if (ctl.CausesValidation)
                 {

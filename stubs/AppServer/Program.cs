@@ -54,6 +54,7 @@ namespace AppServer
 			server.Register("PatientInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.PatientInfoService), new PatientInfoServiceHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileServiceHandler(data));
 			server.Register("StationWebService", typeof(ZenlaDex.User.Web.Services.Proxy.StationWebService), new StationWebServiceHandler(data, login));
+			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementConfigHandler(data));
 			server.Register("UserAdminWebService", typeof(ZenlaDex.User.Administration.Web.Services.Proxy.UserAdminWebService), new UserAdminWebServiceHandler(data));
 			return server;
 		}

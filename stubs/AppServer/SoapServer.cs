@@ -109,7 +109,13 @@ namespace AppServer
 				string action = string.IsNullOrEmpty(soap.Action) ? soap.RequestNamespace.TrimEnd('/') + "/" + method.Name : soap.Action;
 				operations[action] = new Operation { Handler = answer, Target = handler, Request = serializers[0], Response = serializers[1], RefParameters = refParameters };
 			}
-			services[serviceName] = operations;
+			// Handlers of one service (the list area's and the config area's) each add their operations.
+			Dictionary<string, Operation> known;
+			if (services.TryGetValue(serviceName, out known))
+				foreach (var operation in operations)
+					known[operation.Key] = operation.Value;
+			else
+				services[serviceName] = operations;
 		}
 
 		/// <summary>

@@ -1,5 +1,7 @@
 // Stand-in for the application server's user administration service (UserAdminWebService.asmx), the operations
-// of the client's proxy (036) the config area calls: the station tree of data/stations.xml.
+// of the client's proxy (036) the config area calls: the station tree of data/stations.xml, the roles of
+// data/roles.xml (each a root of the role tree), the licences handed out and the directory servers to map
+// users from (none: the users are the server's own).
 using System.Linq;
 using System.Xml.Linq;
 using ZenlaDex.User.Data;
@@ -45,6 +47,40 @@ namespace AppServer
 			}
 			list.AcceptChanges();
 			return list;
+		}
+
+		public RoleData GetRolesExcludingUsers()
+		{
+			var roleData = new RoleData();
+			lock (data.SyncRoot)
+			{
+				int id = 0;
+				foreach (XElement role in data["roles"].Root.Elements("Role"))
+				{
+					RoleData.RoleRow row = roleData.Role.NewRoleRow();
+					row.ID = ++id;
+					row.ParentID = id;
+					row.Name = (string)role.Attribute("Name");
+					row.DataSrcName = (string)role.Attribute("Id");
+					row.Guid = System.Guid.Empty.ToString();
+					row.IsEnterprise = false;
+					row.IsPreferenceConfigured = false;
+					row.UserCount = 0;
+					roleData.Role.AddRoleRow(row);
+				}
+			}
+			roleData.AcceptChanges();
+			return roleData;
+		}
+
+		public ZenlaDex.User.Administration.Data.LicenseData GetAllActiveLicenseInfo()
+		{
+			return new ZenlaDex.User.Administration.Data.LicenseData();
+		}
+
+		public ZenlaDex.Xml.Serialization.XmlSerializableHashtable.Entry[] GetServerList()
+		{
+			return new ZenlaDex.Xml.Serialization.XmlSerializableHashtable.Entry[0];
 		}
 	}
 }

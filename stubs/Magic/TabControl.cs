@@ -37,7 +37,14 @@ namespace Crownwood.Magic.Controls
         public TabPage this[int index] { get { return (TabPage)pages[index]; } }
         public TabPage Add(TabPage page) { pages.Add(page); return page; }
         public void AddRange(TabPage[] pageArray) { foreach (TabPage p in pageArray) pages.Add(p); }
-        public void Insert(int index, TabPage page) { pages.Insert(index, page); }
+        // Mono's tab pages take no Insert: the pages from the index on are added again after the new one.
+        public void Insert(int index, TabPage page)
+        {
+            var after = new ArrayList();
+            while (pages.Count > index) { after.Add(pages[index]); pages.RemoveAt(index); }
+            pages.Add(page);
+            foreach (TabPage p in after) pages.Add(p);
+        }
         public void Remove(TabPage page) { pages.Remove(page); }
         public void Clear() { pages.Clear(); }
         public bool Contains(TabPage page) { return pages.Contains(page); }

@@ -1,8 +1,11 @@
+using System.Collections;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Client.Tests.ListArea;
+using ZenlaDex.Client.Core.Data;
 using ZenlaDex.ConfigArea;
+using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Application;
 using ZenlaDex.Pacs.Framework;
 using Xunit;
@@ -12,9 +15,15 @@ namespace Client.Tests.ConfigArea
     [Collection("Login session")]
     public class ConfigAreaTests
     {
-        internal static ConfigAreaController ConfigArea(ApplicationController controller)
+        internal static T Field<T>(object owner, string name)
         {
-            return (ConfigAreaController)typeof(ApplicationController).GetField("configAreaController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>The config area's controllers by section, as they were opened.</summary>
+        internal static Hashtable Sections(ApplicationController controller)
+        {
+            return Field<Hashtable>(Field<ConfigAreaController>(controller, "configAreaController"), "configAreasHT");
         }
 
         /// <summary>The main window as the plain client's start (059) opens it: in the client state, with the config area.</summary>
@@ -22,6 +31,13 @@ namespace Client.Tests.ConfigArea
         {
             ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.ImpaxClientState;
             return login.OpenMainWindow();
+        }
+
+        internal static void Close(ApplicationController controller)
+        {
+            controller.MainWindow.Close();
+            controller.ShutDown();
+            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState;
         }
 
         /// <summary>Chooses a section from the main window's menu of the config area.</summary>
@@ -40,18 +56,44 @@ namespace Client.Tests.ConfigArea
                 var controller = OpenInClientState(login);
                 try
                 {
-                    var window = (ApplicationView)controller.MainWindow;
                     Choose(controller, "Clients");
-                    Assert.True(window.ConfigAreaPanel.Visible);
-                    Assert.Equal("Clients", ConfigArea(controller).CurrentView);
-                    Choose(controller, "Preferences");
-                    Assert.Equal("Preferences", ConfigArea(controller).CurrentView);
+                    Assert.True(((ApplicationView)controller.MainWindow).ConfigAreaPanel.Visible);
+                    Assert.IsType<StationConfigController>(Sections(controller)["Clients"]);
+                    Choose(controller, "Users");
+                    Assert.False(Sections(controller).ContainsKey("Users"));
                 }
                 finally
                 {
-                    controller.MainWindow.Close();
-                    controller.ShutDown();
-                    ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState;
+                    Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheStationOfThisComputerLoadsAndItsChangeIsSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = OpenInClientState(login);
+                try
+                {
+                    Choose(controller, "Clients");
+                    var model = Field<StationConfigDetailsModel>(Field<object>(Sections(controller)["Clients"], "stationConfigDetailsController"), "stationConfigDetailsModel");
+                    Assert.Equal(ApplicationConfiguration.Current.StationDN, model.NodeID);
+                    Assert.Equal(20, model.SecurityAutomaticLogoffMins);
+
+                    model.SecurityAutomaticLogoffMins = 45;
+                    var window = (ApplicationView)controller.MainWindow;
+                    window.HideConfigArea();
+                    Assert.True(window.ListAreaPanel.Visible);
+
+                    var stations = new ZenlaDex.User.Web.Services.Proxy.StationWebService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/StationWebService.asmx" };
+                    var saved = new StationConfig { XmlString = stations.GetStation(model.NodeID).CommonConfigXml };
+                    Assert.Equal(45, saved.StationConfigData[0].SecurityAutomaticLogoffMins);
+                }
+                finally
+                {
+                    Close(controller);
                 }
             }
         }
