@@ -365,6 +365,9 @@ namespace ZenlaDex.Pacs.Application
             configAreaController.Parent = this;
             configAreaController.ComponentContainer = applicationView.ConfigAreaPanel;
             configAreaController.ApplicationEvent += OnApplicationEventOccured;
+            // The config area tells its section selector the section a standalone dialog opened; the main
+            // window's menu of sections keeps no selection, so there is nothing to update.
+            configAreaController.UpdateXPanderPreviousItemEvent += delegate { };
             if (!configAreaController.Initialize())
             {
                 log.Error("SetupConfigArea: the config area did not initialize");

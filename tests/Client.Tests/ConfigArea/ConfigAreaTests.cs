@@ -97,5 +97,46 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void TheStandaloneStationDialogSavesTheStationOnOk()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = OpenInClientState(login);
+                try
+                {
+                    StationConfigDetailsModel model = null;
+                    var timer = new Timer { Interval = 200 };
+                    timer.Tick += delegate
+                    {
+                        timer.Stop();
+                        var dialog = Application.OpenForms.OfType<StandaloneConfigurationDialog>().Single();
+                        try
+                        {
+                            model = Field<StationConfigDetailsModel>(Field<object>(Sections(controller)["Standalone Client"], "stationConfigDetailsController"), "stationConfigDetailsModel");
+                            model.SecurityAutomaticLogoffMins = 30;
+                            dialog.DialogResult = DialogResult.OK;
+                        }
+                        finally
+                        {
+                            if (dialog.DialogResult != DialogResult.OK)
+                                dialog.DialogResult = DialogResult.Cancel;
+                        }
+                    };
+                    timer.Start();
+                    ((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>())
+                        .Single(m => m.Text == ZenlaDex.LanguageResources.LR.GetString("LR_STATION_CONFIGURATION")).PerformClick();
+
+                    var stations = new ZenlaDex.User.Web.Services.Proxy.StationWebService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/StationWebService.asmx" };
+                    var saved = new StationConfig { XmlString = stations.GetStation(model.NodeID).CommonConfigXml };
+                    Assert.Equal(30, saved.StationConfigData[0].SecurityAutomaticLogoffMins);
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
     }
 }
