@@ -358,6 +358,9 @@ namespace ZenlaDex.Pacs.Application
             // base.ShutDown runs.
             LoginSessionManager.ClearAuthorizationContext();
             LoginSessionManager.GetDefaultSession().LoginModule.ApplicationForcedLockout -= new ForcedLockoutEvent(LoginModule_ApplicationForcedLockout);            
+            // The model leaves the static data cache it subscribed to (else the cache keeps calling it).
+            if (applicationModel != null)
+                applicationModel.ShutDown();
             base.ShutDown();
             
         }
