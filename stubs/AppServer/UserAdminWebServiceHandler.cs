@@ -1,0 +1,86 @@
+// Stand-in for the application server's user administration service (UserAdminWebService.asmx), the operations
+// of the client's proxy (036) the config area calls: the station tree of data/stations.xml, the roles of
+// data/roles.xml (each a root of the role tree), the licences handed out and the directory servers to map
+// users from (none: the users are the server's own).
+using System.Linq;
+using System.Xml.Linq;
+using ZenlaDex.User.Data;
+
+namespace AppServer
+{
+	public class UserAdminWebServiceHandler
+	{
+		private readonly DataStore data;
+
+		public UserAdminWebServiceHandler(DataStore data)
+		{
+			this.data = data;
+		}
+
+		/// <summary>
+		/// The tree of containers and stations.
+		/// </summary>
+		public StationListData GetStationList()
+		{
+			var list = new StationListData();
+			lock (data.SyncRoot)
+			{
+				var stations = data["stations"].Root.Elements("station").ToList();
+				foreach (XElement station in stations)
+				{
+					StationListData.StationListRow row = list.StationList.NewStationListRow();
+					row.ID = (int)station.Attribute("ID");
+					row.Name = (string)station.Attribute("Name");
+					row.DataSrcName = (string)station.Attribute("DataSrcName");
+					row.ObjectClass = (string)station.Attribute("ObjectClass");
+					row.IsConfigured = (bool)station.Attribute("IsConfigured");
+					row.IsParentConfig = (bool)station.Attribute("IsParentConfig");
+					row.IsDefaultStationContainer = (bool?)station.Attribute("IsDefaultStationContainer") == true;
+					XElement parent = stations.FirstOrDefault(s => (string)s.Attribute("ID") == (string)station.Attribute("ParentID"));
+					if (parent != null)
+					{
+						row.ParentID = (int)parent.Attribute("ID");
+						row.ParentDataSrcName = (string)parent.Attribute("DataSrcName");
+					}
+					list.StationList.AddStationListRow(row);
+				}
+			}
+			list.AcceptChanges();
+			return list;
+		}
+
+		public RoleData GetRolesExcludingUsers()
+		{
+			var roleData = new RoleData();
+			lock (data.SyncRoot)
+			{
+				int id = 0;
+				foreach (XElement role in data["roles"].Root.Elements("Role"))
+				{
+					RoleData.RoleRow row = roleData.Role.NewRoleRow();
+					row.ID = ++id;
+					row.ParentID = id;
+					row.Name = (string)role.Attribute("Name");
+					row.DataSrcName = (string)role.Attribute("Id");
+					row.Guid = System.Guid.Empty.ToString();
+					row.IsEnterprise = false;
+					row.IsPreferenceConfigured = false;
+					row.UserCount = 0;
+					roleData.Role.AddRoleRow(row);
+				}
+			}
+			roleData.AcceptChanges();
+			return roleData;
+		}
+
+		public ZenlaDex.User.Administration.Data.LicenseData GetAllActiveLicenseInfo()
+		{
+			return new ZenlaDex.User.Administration.Data.LicenseData();
+		}
+
+		public ZenlaDex.Xml.Serialization.XmlSerializableHashtable.Entry[] GetServerList()
+		{
+			return new ZenlaDex.Xml.Serialization.XmlSerializableHashtable.Entry[0];
+		}
+	}
+}

@@ -1,0 +1,142 @@
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Client.Tests.ListArea;
+using ZenlaDex.Client.Core.Data;
+using ZenlaDex.ConfigArea;
+using ZenlaDex.Framework;
+using ZenlaDex.Pacs.Application;
+using ZenlaDex.Pacs.Framework;
+using Xunit;
+
+namespace Client.Tests.ConfigArea
+{
+    [Collection("Login session")]
+    public class ConfigAreaTests
+    {
+        internal static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>The config area's controllers by section, as they were opened.</summary>
+        internal static Hashtable Sections(ApplicationController controller)
+        {
+            return Field<Hashtable>(Field<ConfigAreaController>(controller, "configAreaController"), "configAreasHT");
+        }
+
+        /// <summary>The main window as the plain client's start (059) opens it: in the client state, with the config area.</summary>
+        internal static ApplicationController OpenInClientState(GrantedLogin login)
+        {
+            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.ImpaxClientState;
+            return login.OpenMainWindow();
+        }
+
+        internal static void Close(ApplicationController controller)
+        {
+            controller.MainWindow.Close();
+            controller.ShutDown();
+            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState;
+        }
+
+        /// <summary>Chooses a section from the main window's menu of the config area.</summary>
+        internal static void Choose(ApplicationController controller, string section)
+        {
+            ((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>())
+                .SelectMany(m => m.MenuItems.Cast<MenuItem>()).Single(m => m.Text == section).PerformClick();
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void TheConfigAreaOpensTheSectionsTheUsersRightsAllow()
+        {
+            using (var login = new GrantedLogin("ZENLADEX.PACS_CLIENT.CONFIG_AREA.USER_MANAGEMENT"))
+            {
+                var controller = OpenInClientState(login);
+                try
+                {
+                    Choose(controller, "Clients");
+                    Assert.True(((ApplicationView)controller.MainWindow).ConfigAreaPanel.Visible);
+                    Assert.IsType<StationConfigController>(Sections(controller)["Clients"]);
+                    Choose(controller, "Users");
+                    Assert.False(Sections(controller).ContainsKey("Users"));
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheStationOfThisComputerLoadsAndItsChangeIsSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = OpenInClientState(login);
+                try
+                {
+                    Choose(controller, "Clients");
+                    var model = Field<StationConfigDetailsModel>(Field<object>(Sections(controller)["Clients"], "stationConfigDetailsController"), "stationConfigDetailsModel");
+                    Assert.Equal(ApplicationConfiguration.Current.StationDN, model.NodeID);
+                    Assert.Equal(20, model.SecurityAutomaticLogoffMins);
+
+                    model.SecurityAutomaticLogoffMins = 45;
+                    var window = (ApplicationView)controller.MainWindow;
+                    window.HideConfigArea();
+                    Assert.True(window.ListAreaPanel.Visible);
+
+                    var stations = new ZenlaDex.User.Web.Services.Proxy.StationWebService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/StationWebService.asmx" };
+                    var saved = new StationConfig { XmlString = stations.GetStation(model.NodeID).CommonConfigXml };
+                    Assert.Equal(45, saved.StationConfigData[0].SecurityAutomaticLogoffMins);
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheStandaloneStationDialogSavesTheStationOnOk()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = OpenInClientState(login);
+                try
+                {
+                    StationConfigDetailsModel model = null;
+                    var timer = new Timer { Interval = 200 };
+                    timer.Tick += delegate
+                    {
+                        timer.Stop();
+                        var dialog = Application.OpenForms.OfType<StandaloneConfigurationDialog>().Single();
+                        try
+                        {
+                            model = Field<StationConfigDetailsModel>(Field<object>(Sections(controller)["Standalone Client"], "stationConfigDetailsController"), "stationConfigDetailsModel");
+                            model.SecurityAutomaticLogoffMins = 30;
+                            dialog.DialogResult = DialogResult.OK;
+                        }
+                        finally
+                        {
+                            if (dialog.DialogResult != DialogResult.OK)
+                                dialog.DialogResult = DialogResult.Cancel;
+                        }
+                    };
+                    timer.Start();
+                    ((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>())
+                        .Single(m => m.Text == ZenlaDex.LanguageResources.LR.GetString("LR_STATION_CONFIGURATION")).PerformClick();
+
+                    var stations = new ZenlaDex.User.Web.Services.Proxy.StationWebService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/StationWebService.asmx" };
+                    var saved = new StationConfig { XmlString = stations.GetStation(model.NodeID).CommonConfigXml };
+                    Assert.Equal(30, saved.StationConfigData[0].SecurityAutomaticLogoffMins);
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
+    }
+}
