@@ -40,6 +40,9 @@ namespace AppServer
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
 			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementServiceHandler(data));
 			server.RegisterPost("DicomScuService", new DicomScuServiceHandler(dataFolder).Store);
+			var staticData = new StaticDataServiceHandler(dataFolder);
+			server.RegisterPost("ImageMetaDataService", staticData.DataDictionary);
+			server.RegisterPost("LastUpdatedService", staticData.LastUpdated);
 			server.Register("JobMonitorWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.JobMonitorWebService), new JobMonitorServiceHandler(data));
 			server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), new PrinterServiceHandler(data));
 			StudyMessages.Register(data, Messaging.Register(server, login));
