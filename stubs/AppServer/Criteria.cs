@@ -1,7 +1,8 @@
 // Stand-in application server: the work list constraint text the client sends (built by its QueryContentData and
 // finder controls), evaluated on one study's attributes. Grammar: OR of ANDs of (expression), NOT, and comparisons
 // "class.attribute OP value" with OP one of = != <> < > <= >= LIKE, NOT LIKE, IS NULL, IS NOT NULL, and IN (values). Values compare
-// without regard to case (but the status letter); LIKE takes % and _ as wildcards. Dates (YYYYMMDD) compare as text.
+// without regard to case (but the status letter); LIKE takes % and _ as wildcards. Dates (YYYYMMDD) compare as text; "=" a date
+// value of the client's date criteria (DATE^, RANGE^, LAST^, OLDER^) is met by the dates it takes in.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -137,6 +138,9 @@ namespace AppServer
 			// The study status is a letter whose case carries meaning (d: dictation started, D: dictated).
 			int compare = string.Compare(value, operand, name == "study.status" ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
 			bool met;
+			string from, to;
+			if (op == "=" && DateValue(operand, out from, out to))
+				return (string.CompareOrdinal(value, from) >= 0 && string.CompareOrdinal(value, to) <= 0) != negate;
 			switch (op)
 			{
 				case "=": met = compare == 0; break;
@@ -150,6 +154,36 @@ namespace AppServer
 				default: throw new FormatException("Unknown operator " + op);
 			}
 			return met != negate;
+		}
+
+		/// <summary>
+		/// The date values of the client's date criteria (008 ConstraintUtilities): DATE^YYYYMMDD, DATE^TODAY,
+		/// DATE^YESTERDAY, RANGE^from^to, LAST^n^UNIT (from n units ago to today), OLDER^n^UNIT (before n units ago),
+		/// as the first and last day (YYYYMMDD) they take in.
+		/// </summary>
+		private static bool DateValue(string operand, out string from, out string to)
+		{
+			string[] parts = operand.Split('^');
+			DateTime today = DateTime.Today;
+			from = to = parts.Length > 1 ? parts[1] : null;
+			switch (parts.Length > 1 ? parts[0] : "")
+			{
+				case "DATE":
+					if (from == "TODAY" || from == "YESTERDAY")
+						from = to = today.AddDays(from == "TODAY" ? 0 : -1).ToString("yyyyMMdd");
+					return true;
+				case "RANGE":
+					to = parts[2];
+					return true;
+				case "LAST":
+				case "OLDER":
+					int count = int.Parse(parts[1]);
+					DateTime ago = parts[2] == "YEARS" ? today.AddYears(-count) : parts[2] == "MONTHS" ? today.AddMonths(-count) : today.AddDays(parts[2] == "WEEKS" ? -7 * count : -count);
+					from = parts[0] == "LAST" ? ago.ToString("yyyyMMdd") : "0";
+					to = (parts[0] == "LAST" ? today : ago.AddDays(-1)).ToString("yyyyMMdd");
+					return true;
+			}
+			return false;
 		}
 
 		private static string Unquote(string token)

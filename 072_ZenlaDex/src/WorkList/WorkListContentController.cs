@@ -2132,6 +2132,8 @@ namespace ZenlaDex.WorkList
                                 continue;
                             // The work list kinds of the server's list (ListType) whose rows are studies.
                             case WorkListTypes.StandardInterpretation: case WorkListTypes.Scheduled: case WorkListTypes.PersonalCycle: case WorkListTypes.LocalCache:
+                            // The advanced finder's list kinds whose rows are studies.
+                            case WorkListTypes.Radiology: case WorkListTypes.RadiologyStarred:
                             case WorkListTypes.User:
                             case WorkListTypes.History:
                             case WorkListTypes.Desktop:

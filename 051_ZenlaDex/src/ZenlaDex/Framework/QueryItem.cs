@@ -465,7 +465,7 @@ namespace ZenlaDex.Framework
                         // in the date control; with no operator selected nothing is written
                         // either.
                         if ((queryOperator.OperatorMatchType != MatchType.ComboSingularDate)
-                            && (queryOperator.OperatorMatchType != MatchType.ComboRange))
+                            && (queryOperator.OperatorMatchType != MatchType.Date))
                         {
                             valueText.Text = stringValue;
                         }
@@ -992,7 +992,7 @@ namespace ZenlaDex.Framework
             {
                 UpdateDicomWarnings();
             }
-            if (qo.OperatorMatchType == MatchType.ComboRange)
+            if (qo.OperatorMatchType == MatchType.Date)
             {
                 dateControl.ShowPanel(qo.DateMode);
             }
@@ -1549,7 +1549,7 @@ namespace ZenlaDex.Framework
 
             // Date control data is saved only for range operators, matching ConstraintsValid,
             // which validates the date only then.
-            if (qo.OperatorMatchType == MatchType.ComboRange)
+            if (qo.OperatorMatchType == MatchType.Date)
             {
                 queryItem.dateControlData = dateControl.GetData();
             }
@@ -1578,7 +1578,7 @@ namespace ZenlaDex.Framework
             {
                 var qo = item.QueryOperator;
 
-                if (qo.OperatorMatchType == MatchType.ComboRange)
+                if (qo.OperatorMatchType == MatchType.Date)
                 {
                     return dateControl.IsDateValid();
                 }

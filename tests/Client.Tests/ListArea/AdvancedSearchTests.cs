@@ -1,0 +1,72 @@
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using ZenlaDex.AdvancedSearch;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.WorkListConstraints;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class AdvancedSearchTests
+    {
+        private static string Criteria(params QueryItemData[] items)
+        {
+            var text = new StringWriter();
+            new XmlSerializer(typeof(QueryContentData)).Serialize(text, new QueryContentData { queryData = items.Select(i => new QueryData { queryItemData = new[] { i } }).ToArray() });
+            return text.ToString();
+        }
+
+        [Theory]
+        [InlineData("patient", "patient_name", "smith", "3 4")]
+        [InlineData("patient", "patient_id", "P001", "1 2")]
+        [InlineData("study", "modality", "CT", "1 5")]
+        [InlineData("study", "study_date", "20261205", "3")]
+        [InlineData("patient", "patient_id", "P999", "")]
+        public void TheAdvancedFinderFindsExactlyTheMatchingStudies(string attributeClass, string attributeName, string value, string studies)
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var finder = Assert.IsType<AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                var item = new QueryItemData { attributeClass = attributeClass, attributeName = attributeName, valueText = value, attributeDataType = "STRING" };
+                if (attributeName == "study_date")
+                {
+                    item.attributeInputType = InputType.DateAge;
+                    item.operatorType = OperatorTypes.dateExactMatch;
+                    item.matchType = MatchType.Date;
+                    item.dateControlData = new DateData { DateMode = DateModes.DateIs, StaticDate = System.DateTime.ParseExact(value, "yyyyMMdd", null) };
+                }
+                finder.SetQueryCriteria(Criteria(item));
+
+                GrantedLogin.RunQuery(finder, finder.PerformSearch);
+
+                Assert.Equal(studies, string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef).OrderBy(n => n)));
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+        }
+
+        [Fact]
+        public void AnEmptyAdvancedSearchClearsTheResultsAndRunsNoQuery()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var finder = Assert.IsType<AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                finder.SetQueryCriteria(Criteria(new QueryItemData { attributeClass = "study", attributeName = "modality", valueText = "CT" }));
+                GrantedLogin.RunQuery(finder, finder.PerformSearch);
+                Assert.Equal(2, finder.GetCurrentDataItems().Count);
+
+                finder.SetQueryCriteria("");
+                finder.PerformSearch();
+
+                Assert.Empty(finder.GetCurrentDataItems());
+                Assert.Equal("", finder.LastQuery);
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+        }
+    }
+}
