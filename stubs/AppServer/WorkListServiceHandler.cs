@@ -81,8 +81,8 @@ namespace AppServer
 		/// </summary>
 		private static string StudyCapability()
 		{
-			var capability = new ZenlaDex.Security.Client.ClientCapability(16);
-			for (int i = 0; i < 16; i++)
+			var capability = new ZenlaDex.Security.Client.ClientCapability(32);
+			for (int i = 0; i < 32; i++)
 				capability[i] = true;
 			return capability.Encode();
 		}

@@ -2923,11 +2923,11 @@ namespace ZenlaDex.WorkList
 
         void workListContentView_claimUnclaimEvent(WorkListMenuItemSelections selection, List<PacsStudy> studies, string physician) {
             switch (selection) {
-                case WorkListMenuItemSelections.Claim2:
+                case WorkListMenuItemSelections.Claim:
                     Claim(studies, physician);
                     break;
 
-                case WorkListMenuItemSelections.Unclaim2:
+                case WorkListMenuItemSelections.Unclaim:
                     Unclaim(studies);
                     break;
             }
@@ -3282,7 +3282,7 @@ namespace ZenlaDex.WorkList
                     log.Debug("deleteStudyMenuItem_Click: Deleting study " + gsid.StudyUid);
                     Uri uri = ApplicationConfiguration.GetServiceUri("StudyOpsService");
                     proxy.Url = uri.ToString();
-                    if (!proxy.DeleteStudy(gsid, ""))
+                    if (!proxy.DeleteStudy(gsid, deleteForm.AuditReason))
                     {
                         log.Error("deleteStudyMenuItem_Click: Failed to delete study " + gsid.StudyUid);
                     }
