@@ -593,13 +593,15 @@ namespace ZenlaDex.Pacs.Application
 
         /// <summary>
         /// The main window closed (logout, licence or role switch): the areas and the messaging
-        /// client end with it; the run state decides what comes next.
+        /// client end with it, and the preferences they leave (sticky settings, favourite searches)
+        /// go to the server; the run state decides what comes next.
         /// </summary>
         private void applicationView_Closed(object sender, EventArgs e)
         {
             StopLaunchProgressView();
             ShutDownMessaging();
             ShutDownControllers();
+            applicationModel.SaveUserPreferences(impersonationUserDN);
         }
 
         /// <summary>

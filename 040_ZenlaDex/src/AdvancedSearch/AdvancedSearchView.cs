@@ -424,6 +424,9 @@ namespace ZenlaDex.AdvancedSearch
         private void AddQuery(Query query)
         {
             query.Index = queries.Count;
+            // Each criterion keeps its OR split (break) in its splitter.
+            if (query.SplitControl == null)
+                query.SplitControl = new QuerySplitter();
             if (!queries.Contains(query))
                 queries.Add(query);
             query.QueryItemAddedEvent += query_QueryItemAddedEvent;

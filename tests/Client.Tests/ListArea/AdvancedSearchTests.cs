@@ -11,7 +11,7 @@ namespace Client.Tests.ListArea
     [Collection("Login session")]
     public class AdvancedSearchTests
     {
-        private static string Criteria(params QueryItemData[] items)
+        internal static string Criteria(params QueryItemData[] items)
         {
             var text = new StringWriter();
             new XmlSerializer(typeof(QueryContentData)).Serialize(text, new QueryContentData { queryData = items.Select(i => new QueryData { queryItemData = new[] { i } }).ToArray() });

@@ -1,0 +1,66 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ZenlaDex.AdvancedSearch;
+using ZenlaDex.LanguageResources;
+using ZenlaDex.Pacs.Application;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.WorkListConstraints;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class FavouriteSearchTests
+    {
+        private static ComboBox FavouritesCombo(ApplicationController controller)
+        {
+            return (ComboBox)((ApplicationView)controller.MainWindow).ListAreaPanel.Controls.Find("FavouriteSearchesCombo", true).Single();
+        }
+
+        private static string[] Found(AdvancedSearchController finder)
+        {
+            return finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef.ToString()).ToArray();
+        }
+
+        [Fact]
+        public void AFavouriteSearchSavedInTheAdvancedFinderIsThereAtTheNextLoginAndRunsItsSearch()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var finder = (AdvancedSearchController)GrantedLogin.ListArea(controller).WorkLists[0];
+                finder.SetQueryCriteria(AdvancedSearchTests.Criteria(new QueryItemData { attributeClass = "study", attributeName = "modality", valueText = "MR" }));
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    var dialog = Application.OpenForms.OfType<NewFavouriteSearchDialog>().FirstOrDefault();
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    ((TextBox)typeof(NewFavouriteSearchDialog).GetField("nameText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = "MR studies";
+                    ((Button)typeof(NewFavouriteSearchDialog).GetField("saveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                };
+                timer.Start();
+                var combo = FavouritesCombo(controller);
+
+                // "New...": the favourite of the criteria, named in its dialog, is chosen and searched at once.
+                GrantedLogin.RunQuery(finder, () => combo.SelectedItem = LR.GetString("LR_NEW") + "...");
+                timer.Dispose();
+                Assert.Equal(new[] { "3" }, Found(finder));
+                controller.MainWindow.Close();
+                controller.ShutDown();
+                Assert.Contains("MR studies", System.IO.File.ReadAllText(System.IO.Path.Combine(login.DataFolder, "preferences.xml")));
+
+                controller = login.OpenMainWindow();
+                finder = (AdvancedSearchController)GrantedLogin.ListArea(controller).WorkLists[0];
+                combo = FavouritesCombo(controller);
+                Assert.Contains("MR studies", combo.Items.Cast<object>());
+                GrantedLogin.RunQuery(finder, () => combo.SelectedItem = "MR studies");
+                Assert.Equal(new[] { "3" }, Found(finder));
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+        }
+    }
+}
