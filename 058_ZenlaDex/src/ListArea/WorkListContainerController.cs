@@ -100,6 +100,7 @@ namespace ZenlaDex.ListArea
             IWorkList workList = WorkListFactory.CreateWorkList(this, type, metaData, workListModel);
             workList.ComponentContainer = ComponentContainer;
             ((WorkListContentController)workList).OpenItems += workList_OpenItems;
+            ((WorkListContentController)workList).workListItemDoubleClickEvent += workList_workListItemDoubleClickEvent;
             ((IController)workList).Initialize();
             workLists.Add(workList);
             if (expandedWorkList == null)
@@ -132,6 +133,14 @@ namespace ZenlaDex.ListArea
             {
                 OpenItems(sender, args);
             }
+        }
+
+        /// <summary>
+        /// A double-clicked item opens by its own open action, in the context the work list gives.
+        /// </summary>
+        private void workList_workListItemDoubleClickEvent(WorkListContentController sender, EventContext context, IWorkListItem item)
+        {
+            workList_OpenItems(sender, new OpenItemsEventArgs(new ArrayList { item }, item.WorkListItemOpenAction) { Context = context, IsQcActive = sender.QcFunctionActive });
         }
 
         private IWorkList FindWorkList(long listRef)

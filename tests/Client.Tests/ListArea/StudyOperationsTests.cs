@@ -19,7 +19,7 @@ namespace Client.Tests.ListArea
     [Collection("Login session")]
     public class StudyOperationsTests
     {
-        private static WorkListContentView SelectA1005(ZenlaDex.Pacs.Application.ApplicationController controller, out WorkListContentController ctList)
+        internal static WorkListContentView SelectA1005(ZenlaDex.Pacs.Application.ApplicationController controller, out WorkListContentController ctList)
         {
             DisplayTests.CtWorkListStudies(controller);
             ctList = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);

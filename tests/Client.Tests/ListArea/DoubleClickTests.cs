@@ -1,0 +1,39 @@
+using System.Reflection;
+using Client.Tests.ImageArea;
+using ZenlaDex.DataGrid;
+using ZenlaDex.Pacs.ImageDisplay;
+using ZenlaDex.WorkList;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class DoubleClickTests
+    {
+        [Fact]
+        public void AStudyDoubleClickedInAWorkListShowsInTheDisplay()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    WorkListContentController ctList;
+                    var view = StudyOperationsTests.SelectA1005(controller, out ctList);
+
+                    // What the grid raises for a double click on the study's row (outside the action columns).
+                    var doubleClick = (System.Delegate)typeof(WrappedDataGrid).GetField("workListItemDoubleClickEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view.grid);
+                    doubleClick.DynamicInvoke(view.grid, ctList.SelectedWorkListItems[0]);
+                    DisplayTests.PumpUntil(() => DisplayController.ImageViewer != null && DisplayController.ImageViewer.GetCurrentPatient() == "P004");
+
+                    Assert.Equal("P004", DisplayTests.Display(controller).CurrentPatient.ThisPatient.PatientId.PatientId);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+    }
+}
