@@ -55,6 +55,7 @@ namespace AppServer
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileServiceHandler(data));
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyListOpsHandler(data));
 			server.Register("HolidayMaintenanceWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.HolidayMaintenanceWebService), new HolidayHandler(data));
+			server.Register("WorkListMetaDataWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService), new ScheduledWorkListsHandler(data));
 			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new SearchLocationsHandler(data));
 			return server;
 		}

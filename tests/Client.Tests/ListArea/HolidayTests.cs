@@ -33,5 +33,26 @@ namespace Client.Tests.ListArea
                 view.Dispose();
             }
         }
+
+        [Fact]
+        public void TheScheduledWorkListsSkipTheHolidaysOnTheDaysTheyFallOnInTheComingTwoYears()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var library = new ZenlaDex.WorkListSelector.WorkListContentSelectorModel();
+                System.Collections.ArrayList loaded = null;
+                library.holidaysLoaded += (sender, holidays) => loaded = holidays;
+
+                library.LoadScheduledHolidays();
+
+                var days = loaded.Cast<ZenlaDex.Pacs.Ronds.HolidayStruct>().ToList();
+                var firstNewYear = new System.DateTime(System.DateTime.Today.Year + (System.DateTime.Today.DayOfYear == 1 ? 0 : 1), 1, 1);
+                Assert.Equal(new[] { firstNewYear, firstNewYear.AddYears(1) }, days.Select(h => h.holidayDate).Take(2));
+                Assert.All(days, h => Assert.Equal("New Year", h.holidayName));
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+        }
     }
 }
