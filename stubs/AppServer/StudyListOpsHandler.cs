@@ -1,7 +1,7 @@
 // Stand-in for the application server's study operations service (StudyOpsService.asmx), the operations of the
 // client's proxy StudyOpsWebService (014) that the list area calls on the studies of data/studies.xml: claim and
-// unclaim (the reading physician), priority, the study's locations and delete with its reason (kept in
-// data/audit.xml). The server keeps each change.
+// unclaim (the reading physician), priority, the study's locations, delete with its reason (kept in
+// data/audit.xml) and merge (QC). The server keeps each change.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -59,6 +59,22 @@ namespace AppServer
 				data.Save("studies");
 				data.Save("audit");
 				return true;
+			}
+		}
+
+		/// <summary>
+		/// Merges the studies into the one kept (its id answers): the others, their images now the kept study's, go.
+		/// </summary>
+		public GlobalStudyId MergeStudies(GlobalStudyId[] studiesToMerge, GlobalStudyId studyForOverwrite)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement kept = Studies(new[] { studyForOverwrite }).FirstOrDefault();
+				if (kept == null)
+					return null;
+				Studies(studiesToMerge).Where(s => s != kept).Remove();
+				data.Save("studies");
+				return studyForOverwrite;
 			}
 		}
 

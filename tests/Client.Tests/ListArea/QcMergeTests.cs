@@ -1,0 +1,62 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ZenlaDex.AdvancedSearch;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.QC;
+using ZenlaDex.WorkList;
+using ZenlaDex.WorkListConstraints;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class QcMergeTests
+    {
+        [Fact]
+        public void TwoStudiesOfAPatientMergedInTheMergeDialogLeaveOnlyTheChosenOneOnTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var finder = (AdvancedSearchController)GrantedLogin.ListArea(controller).WorkLists[0];
+                finder.SetQueryCriteria(AdvancedSearchTests.Criteria(new QueryItemData { attributeClass = "patient", attributeName = "patient_id", valueText = "P001" }));
+                GrantedLogin.RunQuery(finder, finder.PerformSearch);
+                var studies = finder.GetCurrentDataItems().Cast<PacsStudy>().OrderBy(s => s.GlobalStudyId.StudyRef).ToList();
+
+                // The merge dialog: the first study chosen to keep, Merge; then the message that it is done.
+                bool merged = false;
+                System.DateTime giveUp = System.DateTime.Now.AddSeconds(30);
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += delegate
+                {
+                    var view = Application.OpenForms.OfType<MergeView>().FirstOrDefault();
+                    var other = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !(f is MergeView));
+                    if (other != null || (view != null && System.DateTime.Now > giveUp))
+                        (other ?? view).Close();
+                    else if (view != null && !merged)
+                    {
+                        merged = true;
+                        var list = (WorkListContentController)typeof(MergeView).GetField("mergeWorklist", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                        var grid = ((WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list)).grid;
+                        foreach (C1.Win.C1FlexGrid.Row row in grid.Rows)
+                            row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyRef == 1;
+                        var merge = (Button)typeof(MergeView).GetField("mergeButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                        view.BeginInvoke((MethodInvoker)merge.PerformClick);
+                    }
+                };
+                timer.Start();
+
+                new FixupController(controller.MainWindow) { SourceStudies = studies }.Merge();
+                timer.Dispose();
+
+                var left = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study").Select(s => (string)s.Attribute("StudyRef"));
+                Assert.Equal(new[] { "1", "3", "4", "5" }, left);
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+        }
+    }
+}
