@@ -54,11 +54,14 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Answers the operations of the client's proxy class that the handler has a method for.
+		/// Answers the operations of the client's proxy class that the handler has a method for (besides those of
+		/// handlers registered for the service before).
 		/// </summary>
 		public void Register(string serviceName, Type proxyType, object handler)
 		{
-			var operations = new Dictionary<string, Operation>(StringComparer.Ordinal);
+			Dictionary<string, Operation> operations;
+			if (!services.TryGetValue(serviceName, out operations))
+				operations = new Dictionary<string, Operation>(StringComparer.Ordinal);
 			// As the client's SOAP layer does: the types of every operation of the proxy (and its XmlInclude types)
 			// are known to each operation, so values typed object (rows of a work list) can carry them.
 			var importers = new Dictionary<string, XmlReflectionImporter>();
@@ -114,13 +117,7 @@ namespace AppServer
 				string action = string.IsNullOrEmpty(soap.Action) ? soap.RequestNamespace.TrimEnd('/') + "/" + method.Name : soap.Action;
 				operations[action] = new Operation { Handler = answer, Target = handler, Request = serializers[0], Response = serializers[1], RefParameters = refParameters };
 			}
-			// Handlers of one service (the list area's and the config area's) each add their operations.
-			Dictionary<string, Operation> known;
-			if (services.TryGetValue(serviceName, out known))
-				foreach (var operation in operations)
-					known[operation.Key] = operation.Value;
-			else
-				services[serviceName] = operations;
+			services[serviceName] = operations;
 		}
 
 		/// <summary>
