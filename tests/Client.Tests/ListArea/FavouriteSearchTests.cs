@@ -26,7 +26,9 @@ namespace Client.Tests.ListArea
         [Fact]
         public void AFavouriteSearchSavedInTheAdvancedFinderIsThereAtTheNextLoginAndRunsItsSearch()
         {
-            using (var login = new GrantedLogin())
+            // Without the at-a-glance drawer: under Mono its labels, painted while the finder's dialog closes, at times
+            // end the process in GDI+ (ObjectBusy).
+            using (var login = new GrantedLogin("ZENLADEX.PACS_CLIENT.AT_A_GLANCE.SHOW"))
             {
                 var controller = login.OpenMainWindow();
                 var finder = (AdvancedSearchController)GrantedLogin.ListArea(controller).WorkLists[0];
