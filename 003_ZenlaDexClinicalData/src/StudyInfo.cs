@@ -197,6 +197,8 @@ namespace ZenlaDex.Clinical.Data
 		[XmlIgnore]
 		public bool IsVerifiedSpecified;
 		[XmlElement(Form=XmlSchemaForm.Unqualified)]
+		public bool IsInTempLocation;
+		[XmlElement(Form=XmlSchemaForm.Unqualified)]
 		public string StudyType;
 		[XmlElement(Form=XmlSchemaForm.Unqualified)]
 		public ProcedureProtocol ProcedureProtocol;

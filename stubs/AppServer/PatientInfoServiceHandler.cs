@@ -28,7 +28,10 @@ namespace AppServer
 			{
 				Id = new IdType { IdText = patientId.IdText, IdDomain = patientId.IdDomain },
 				BirthDate = DateTime.ParseExact((string)study.Attribute("patient.patient_birth_date"), "yyyyMMdd", CultureInfo.InvariantCulture),
-				BirthDateSpecified = true
+				BirthDateSpecified = true,
+				Name = new PersonNameType { SingleByteName = new NameType { LastName = ((string)study.Attribute("patient.patient_name")).Split('^')[0], FirstName = ((string)study.Attribute("patient.patient_name") + "^").Split('^')[1] } },
+				Sex = (string)study.Attribute("patient.patient_sex") == "F" ? PatientSexCode.Female : PatientSexCode.Male,
+				SexSpecified = true
 			};
 		}
 	}

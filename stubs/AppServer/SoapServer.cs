@@ -53,7 +53,10 @@ namespace AppServer
 		/// </summary>
 		public void Register(string serviceName, Type proxyType, object handler)
 		{
-			var operations = new Dictionary<string, Operation>(StringComparer.Ordinal);
+			// A service may be answered by several handlers, each adding its operations.
+			Dictionary<string, Operation> operations;
+			if (!services.TryGetValue(serviceName, out operations))
+				operations = new Dictionary<string, Operation>(StringComparer.Ordinal);
 			// As the client's SOAP layer does: the types of every operation of the proxy (and its XmlInclude types)
 			// are known to each operation, so values typed object (rows of a work list) can carry them.
 			var importers = new Dictionary<string, XmlReflectionImporter>();

@@ -123,6 +123,9 @@ namespace AppServer
 				GlobalStudyId = new GlobalStudyId { StudyRef = (long)study.Attribute("StudyRef"), StudyUid = uid, ClusterId = "1" },
 				BodyPart = (string)study.Attribute("study.body_part"),
 				ModalityPerformed = (string)study.Attribute("study.modality"),
+				StudyDescription = (string)study.Attribute("study.study_description"),
+				StudyDate = DateTime.ParseExact((string)study.Attribute("study.study_date"), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
+				StudyDateSpecified = true,
 				Order = OrderInfoServiceHandler.OrderOf(study),
 				PacsStudyComments = CommentsOf(uid)
 			};

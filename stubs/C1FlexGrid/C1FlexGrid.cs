@@ -213,10 +213,12 @@ namespace C1.Win.C1FlexGrid
             Row rw = Rows[r]; Column cl = Cols[c];
             if (r == 0 && Rows.Fixed > 0) { cl.Caption = value == null ? null : value.ToString(); return true; }
             DataRowView drv = rw.DataSource as DataRowView;
+            // A cell given the value it holds (as owner-draw handlers do while painting) needs no new paint.
+            bool changed = !Equals(GetData(r, c), value);
             if (drv != null && cl.Name != null && drv.Row.Table.Columns.Contains(cl.Name)) drv[cl.Name] = value ?? DBNull.Value;
             else data[Key(r, c)] = value;
             CellChanged?.Invoke(this, new RowColEventArgs(r, c));
-            if (Redraw) Invalidate();
+            if (Redraw && changed) Invalidate();
             return true;
         }
         public bool SetData(int r, string colName, object value) { return SetData(r, Cols.IndexOf(colName), value); }

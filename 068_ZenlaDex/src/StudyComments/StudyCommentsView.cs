@@ -338,6 +338,8 @@ namespace ZenlaDex.StudyComments
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.commentsPanelHost.AutoScroll = true;
+            // Mono's scrolling fails on a host smaller than its scroll bars (a vertical bar with a negative maximum).
+            this.commentsPanelHost.MinimumSize = new System.Drawing.Size(SystemInformation.VerticalScrollBarWidth, SystemInformation.HorizontalScrollBarHeight);
             this.commentsPanelHost.Location = new System.Drawing.Point(8, 72);
             this.commentsPanelHost.Name = "commentsPanelHost";
             this.commentsPanelHost.Size = new System.Drawing.Size(1056, 352);

@@ -384,10 +384,13 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
         // it stays int.MinValue, which is not 1, so that case is handled like a supported system.
         System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("select * from win32_OperatingSystem");
         int depValue = int.MinValue;
+        // Mono has no WMI (its searcher throws NotImplementedException): no answer, as when the query returns none.
+        try {
         foreach (System.Management.ManagementObject service in searcher.Get())
         {
             depValue = Convert.ToInt32(service["DataExecutionPrevention_SupportPolicy"]); 
         }
+        } catch (NotImplementedException) { }
 
         // A policy value of 1 is the only case treated as "full DEP isn't supported". It blocks
         // the embedded editor and shows the error dialog whether or not the earlier checks passed.

@@ -77,5 +77,73 @@ namespace Client.Tests.TextArea
                 }
             }
         }
+    
+        /// <summary>The controls of the control and of all its children.</summary>
+        internal static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(All));
+        }
+
+        /// <summary>
+        /// The main window of a granted login with the text area (the plain client's state, the text area right held):
+        /// the text area built in the window's text area panel. Put back the state and close the window after use.
+        /// </summary>
+        internal static ApplicationController OpenWithTextArea(GrantedLogin login)
+        {
+            TaskData.FlushInstance();
+            WebServices.Current.Dispose();
+            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.ImpaxClientState;
+            return login.OpenMainWindow();
+        }
+
+        internal static void Close(ApplicationController controller)
+        {
+            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState;
+            ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+            if (controller != null)
+            {
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+            TaskData.FlushInstance();
+        }
+
+        [Fact]
+        public void TheTextAreaShowsThePatientBarStudyListAndTabsOfAStudyOpenedFromAWorkList()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = OpenWithTextArea(login);
+                    var window = (ApplicationView)controller.MainWindow;
+                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
+                    Assert.Contains(textArea, window.TextAreaPanel.Controls.Cast<System.Windows.Forms.Control>());
+
+                    // The study opened from the CT work list's menu (A1001 of P001, who has a prior study A1002).
+                    var studies = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller);
+                    var ctList = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);
+                    var view = (WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctList);
+                    foreach (C1.Win.C1FlexGrid.Row row in view.grid.Rows)
+                        row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid;
+                    view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenImages, null);
+                    window.ShowTextArea();
+                    Pump(() => textArea.StudyListView.GetAllItems().Count == 2);
+
+                    Assert.Equal(new[] { "A1001", "A1002" }, textArea.StudyListView.GetAllItems().Select(i => i.StudyInfo.Order.AccessionNumber).OrderBy(a => a));
+                    var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
+                    Assert.Contains(All(patientBar), c => c.Text == "P001");
+                    Assert.Contains(All(patientBar), c => c.Text == "DOE,JOHN");
+                    Assert.True(All(textArea).OfType<PreStudyView>().Single().Visible);
+                    Assert.True(All(textArea).OfType<StudyView>().Single().Visible);
+                    Assert.True(All(textArea).OfType<PostStudyView>().Single().Visible);
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
     }
 }
