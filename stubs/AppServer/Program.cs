@@ -45,6 +45,7 @@ namespace AppServer
 			var adminConfig = new DisplayConfigHandler(data, dataFolder);
 			server.Register("AdminConfigService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
 			server.Register("EnumeratedValuesWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
+			server.Register("AdminConfigService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), new StudyCommentFavouritesHandler(data));
 			server.Register("WorkListWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListService), new WorkListServiceHandler(data));
 			server.Register("WorkListMetaDataWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService), new WorkListMetaDataServiceHandler(data));
 			LicenseManagerServiceHandler.Register(server, prefix);
