@@ -55,6 +55,7 @@ namespace AppServer
 			server.Register("OrderInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.OrderInfoService), new OrderInfoServiceHandler(data));
 			server.Register("PatientInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.PatientInfoService), new PatientInfoServiceHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileServiceHandler(data));
+			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileClipboardHandler(data));
 			return server;
 		}
 	}

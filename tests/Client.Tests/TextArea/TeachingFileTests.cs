@@ -60,5 +60,36 @@ namespace Client.Tests.TextArea
                 }
             }
         }
+    
+        [Fact]
+        public void AStudyItemCutIntoAnotherFolderAndCopiedBackIsKeptByTheServerInBothFolders()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var model = new TeachingFileModel();
+                DataTable items = null;
+                model.folderDataLoadedEvent += (f, i, s) => items = s == TeachingFileController.ListLoadedState.Started ? null : i;
+                model.GetDefaultFoldersAndItems();
+                DateTime end = DateTime.Now.AddSeconds(15);
+                while (items == null && DateTime.Now < end)
+                    System.Threading.Thread.Sleep(20);
+                var neuro = new GlobalFolderId { FolderRef = "1", ClusterId = "1" };
+                var trauma = new GlobalFolderId { FolderRef = "2", ClusterId = "1" };
+                DataTable shown = null;
+                model.folderAndItemsLoadedEvent += (f, i) => shown = i;
+
+                model.MoveTeachingFileItem(items.Rows[0], trauma, neuro);
+                DataRow moved = shown.Rows.Cast<DataRow>().Single();
+                Assert.Equal(new[] { "CT HEAD", "1" }, new[] { (string)moved["ITEM_NAME"], (string)moved["FOLDER_REF"] });
+                Assert.True(model.CopyFolderItem(moved, trauma));
+                Assert.Equal(new[] { "CT HEAD", "2" }, new[] { (string)shown.Rows[0]["ITEM_NAME"], (string)shown.Rows[0]["FOLDER_REF"] });
+
+                items = null;
+                model.GetDefaultFoldersAndItems();
+                while (items == null && DateTime.Now < end.AddSeconds(15))
+                    System.Threading.Thread.Sleep(20);
+                Assert.Equal(new[] { "1", "2" }, items.Rows.Cast<DataRow>().Select(r => (string)r["FOLDER_REF"]).OrderBy(r => r));
+            }
+        }
     }
 }
