@@ -91,5 +91,36 @@ namespace Client.Tests.TextArea
                 Assert.Equal(new[] { "1", "2" }, items.Rows.Cast<DataRow>().Select(r => (string)r["FOLDER_REF"]).OrderBy(r => r));
             }
         }
+    
+        [Fact]
+        public void TheAccessGivenToARoleInTheAccessDialogIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                // The access dialog's model (internal to the teaching file browser) for the folder Neuro of the user.
+                Type modelType = typeof(TeachingFileModel).Assembly.GetType("ZenlaDex.TeachingFile.AccessControl.ConfigureAccessModel");
+                Func<object> open = () =>
+                {
+                    object m = Activator.CreateInstance(modelType, new GlobalFolderId { FolderRef = "1", ClusterId = "1" });
+                    modelType.GetProperty("OwnerID").SetValue(m, "doctor");
+                    modelType.GetMethod("RetrieveAccess").Invoke(m, null);
+                    return m;
+                };
+                Func<object, object> read = m =>
+                {
+                    object accesses = modelType.GetProperty("Accesses").GetValue(m);
+                    return ((System.Collections.ICollection)accesses.GetType().GetProperty("Values").GetValue(accesses)).Cast<object>().Single();
+                };
+                const string radiologist = "CN=Radiologist,OU=Roles,DC=hospital,DC=example";
+                object model = open(), access = read(model);
+                Assert.False((bool)access.GetType().GetMethod("ContainsRole").Invoke(access, new object[] { radiologist }));
+
+                access.GetType().GetMethod("AddRole").Invoke(access, new object[] { radiologist });
+                modelType.GetMethod("Save").Invoke(model, null);
+
+                object kept = read(open());
+                Assert.True((bool)kept.GetType().GetMethod("ContainsRole").Invoke(kept, new object[] { radiologist }));
+            }
+        }
     }
 }
