@@ -52,6 +52,7 @@ namespace AppServer
 			server.Register("KeyObjectWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.KeyObjectService), new KeyObjectServiceHandler(data));
 			server.Register("StudyInfoService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.EnterpriseStudyInfoService), new StudyInfoServiceHandler(data));
 			server.Register("StudyInfoService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.EnterpriseStudyInfoService), new PatientStudiesHandler(data));
+			server.Register("StudyInfoService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.EnterpriseStudyInfoService), new StudyKeywordsHandler(data));
 			server.Register("OrderInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.OrderInfoService), new OrderInfoServiceHandler(data));
 			server.Register("PatientInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.PatientInfoService), new PatientInfoServiceHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileServiceHandler(data));

@@ -126,6 +126,7 @@ namespace AppServer
 				StudyDescription = (string)study.Attribute("study.study_description"),
 				StudyDate = DateTime.ParseExact((string)study.Attribute("study.study_date"), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
 				StudyDateSpecified = true,
+				Keywords = ((string)study.Attribute("Keywords"))?.Split(';'),
 				Order = OrderInfoServiceHandler.OrderOf(study),
 				PacsStudyComments = CommentsOf(uid)
 			};

@@ -41,6 +41,14 @@ namespace Client.Tests.TextArea
             store.GetType().GetProperty("SynchronizationContext").SetValue(store, new System.Windows.Forms.WindowsFormsSynchronizationContext());
         }
 
+        /// <summary>The study (of a work list) shown afresh in the text area's data, as opening it from the work list does.</summary>
+        private static void Show(PacsStudy study)
+        {
+            FreshTaskData();
+            TaskData.Instance.SetFromWorkListItem(study);
+            Pump(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null);
+        }
+
         [Fact]
         public void TheTextAreasDataShowsTheStudyOpenedFromAWorkList()
         {
@@ -49,18 +57,8 @@ namespace Client.Tests.TextArea
                 var controller = login.OpenMainWindow();
                 try
                 {
-                    var listArea = GrantedLogin.ListArea(controller);
-                    ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
-                    new WorkListLoader(new WorklistMetaDataService(), PriorityGroupingRulesModel.Instance, LoginSessionStore.Instance)
-                        .LoadWorkListDetails(new List<string> { "1.2.826.0.1.3680043.2.9.101" });
-                    listArea.RebuildWorklists(RebuildWorklistsOption.SameThread);
-                    var ctList = (WorkListContentController)listArea.WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);
-                    GrantedLogin.RunQuery(ctList, () => ctList.DoQuery(ctList.WorkListDefinition));
-                    var study = ctList.GetCurrentDataItems().Cast<PacsStudy>().Single(s => (string)s.ColumnData["study.accession_number"] == "A1001");
-
-                    FreshTaskData();
-                    TaskData.Instance.SetFromWorkListItem(study);
-                    Pump(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null);
+                    var study = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller)[0];
+                    Show(study);
 
                     Assert.Equal(TaskType.StudyToRead, TaskData.Instance.Type);
                     Assert.Equal(study.GlobalStudyId.StudyUid, TaskData.Instance.ShownStudyUid);
@@ -78,6 +76,30 @@ namespace Client.Tests.TextArea
             }
         }
     
+        [Fact]
+        public void KeywordsGivenToTheShownStudyAreKeptByTheServerAndComeBackWithTheStudy()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var study = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller)[0];
+                    Show(study);
+                    var model = new StudyModel();
+                    model.UpdateData(TaskData.Instance, false);
+                    model.SetStudyKeywords(new[] { "Fracture", "Trauma" });
+
+                    Show(study);
+                    Assert.Equal(new[] { "Fracture", "Trauma" }, TaskData.Instance.ShownStudyInfo.Keywords);
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
+
         /// <summary>The controls of the control and of all its children.</summary>
         internal static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)
         {
