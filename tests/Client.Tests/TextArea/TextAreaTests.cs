@@ -100,6 +100,27 @@ namespace Client.Tests.TextArea
             }
         }
 
+        [Fact]
+        public void TheTextAreasRisParametersAreReadFromTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                WebServices.Current.Dispose();
+                var parameters = new RisParameters(WebServices.Current);
+                parameters.Initialize();
+                var serverParameters = new RisServerParameters(WebServices.Current);
+                serverParameters.Initialize();
+
+                Assert.True(parameters.StorageFormatIsRTF);
+                Assert.Equal("reports", parameters.TempPath);
+                Assert.True(parameters.AddendumEnabled);
+                Assert.False(parameters.ProtectDocument);
+                Assert.True(serverParameters.FullValidationEnabled);
+                Assert.False(serverParameters.PartialValidationEnabled);
+                Assert.Equal(65536, serverParameters.BlobBufferSizeMax);
+            }
+        }
+
         /// <summary>The controls of the control and of all its children.</summary>
         internal static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)
         {
