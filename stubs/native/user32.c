@@ -25,3 +25,16 @@ int GetComboBoxInfo(void *hwnd, void *info)
     (void)info;
     return 0;
 }
+
+/*
+ * 051 GuiUtilities.FreezePainting (WM_SETREDRAW around the text area's layout change): Mono's windows take no
+ * native messages; painting is not frozen, the message answers 0.
+ */
+void *SendMessage(void *hwnd, int msg, void *wparam, void *lparam)
+{
+    (void)hwnd;
+    (void)msg;
+    (void)wparam;
+    (void)lparam;
+    return 0;
+}

@@ -121,6 +121,41 @@ namespace Client.Tests.TextArea
             }
         }
 
+        [Fact]
+        public void ALayoutChosenInTheLayoutDialogIsKeptInTheUsersPreferencesOnTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                // The layout dialog (modal) answered as the user does: the two-column layout, OK.
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.TextAreaLayout.TextAreaLayoutDialog>().FirstOrDefault();
+                    if (dialog == null) return;
+                    dialog.SelectedLayout = ZenlaDex.TextArea.TextAreaLayout.TextAreaLayouts.Two;
+                    dialog.DialogResult = System.Windows.Forms.DialogResult.OK;
+                };
+                try
+                {
+                    controller = OpenWithTextArea(login);
+                    timer.Start();
+                    typeof(TextAreaView).GetMethod("OnMenuItemConfigLayoutClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView, new object[] { null, EventArgs.Empty });
+                    timer.Stop();
+                    ((ApplicationModel)typeof(ApplicationController).GetField("applicationModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller)).SaveUserPreferences("");
+
+                    var kept = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "preferences.xml"));
+                    Assert.Equal("Two", kept.Descendants("TextAreaCannedLayout").Single().Value);
+                }
+                finally
+                {
+                    timer.Dispose();
+                    Close(controller);
+                }
+            }
+        }
+
         /// <summary>The controls of the control and of all its children.</summary>
         internal static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)
         {
