@@ -477,8 +477,9 @@ namespace Quatenex.FentaRa.ConfigurableGui.Core
         {
             _memberHandler.SetProperty(this, propertyName, propertyType, propertyValue);
 
-            // Changes made after the initial load are also stored in the control definition.
-            if (this._initialPropertiesSet)
+            // Changes made after the initial load are also stored in the control definition (not event handlers the
+            // form wires at run time: a definition holds values it can save as text and load again).
+            if (this._initialPropertiesSet && !typeof(Delegate).IsAssignableFrom(propertyType))
             {
                 this.ControlDefinition.SetProperty(propertyName, propertyType, propertyValue);
             }

@@ -44,7 +44,9 @@ namespace Quatenex.FentaRa.ConfigurableGui.MemberHandler
 				PropertyInfo property = plugin.GetType().GetProperty(memberName, PluginMembers);
 				if (property != null && property.CanWrite)
 				{
-					property.SetValue(plugin, propertyValue, null);
+					// A value read from a form definition is text: it is converted to the member's type.
+					property.SetValue(plugin, propertyValue is string && property.PropertyType != typeof(string) && property.PropertyType.IsPrimitive
+						? Convert.ChangeType(propertyValue, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture) : propertyValue, null);
 				}
 				else
 				{
