@@ -140,6 +140,10 @@ namespace AppServer
 				ModalityPerformed = (string)study.Attribute("study.modality"),
 				PacsStatus = PACSStudyStatusElement.GetElement((string)study.Attribute("study.status")).Status,
 				PacsStatusSpecified = true,
+				StudyDescription = (string)study.Attribute("study.study_description"),
+				StudyDate = DateTime.ParseExact((string)study.Attribute("study.study_date"), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
+				StudyDateSpecified = true,
+				Keywords = ((string)study.Attribute("Keywords"))?.Split(';'),
 				Order = OrderInfoServiceHandler.OrderOf(study),
 				PacsStudyComments = CommentsOf(uid)
 			};

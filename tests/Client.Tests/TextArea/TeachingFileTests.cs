@@ -60,5 +60,67 @@ namespace Client.Tests.TextArea
                 }
             }
         }
+    
+        [Fact]
+        public void AStudyItemCutIntoAnotherFolderAndCopiedBackIsKeptByTheServerInBothFolders()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var model = new TeachingFileModel();
+                DataTable items = null;
+                model.folderDataLoadedEvent += (f, i, s) => items = s == TeachingFileController.ListLoadedState.Started ? null : i;
+                model.GetDefaultFoldersAndItems();
+                DateTime end = DateTime.Now.AddSeconds(15);
+                while (items == null && DateTime.Now < end)
+                    System.Threading.Thread.Sleep(20);
+                var neuro = new GlobalFolderId { FolderRef = "1", ClusterId = "1" };
+                var trauma = new GlobalFolderId { FolderRef = "2", ClusterId = "1" };
+                DataTable shown = null;
+                model.folderAndItemsLoadedEvent += (f, i) => shown = i;
+
+                model.MoveTeachingFileItem(items.Rows[0], trauma, neuro);
+                DataRow moved = shown.Rows.Cast<DataRow>().Single();
+                Assert.Equal(new[] { "CT HEAD", "1" }, new[] { (string)moved["ITEM_NAME"], (string)moved["FOLDER_REF"] });
+                Assert.True(model.CopyFolderItem(moved, trauma));
+                Assert.Equal(new[] { "CT HEAD", "2" }, new[] { (string)shown.Rows[0]["ITEM_NAME"], (string)shown.Rows[0]["FOLDER_REF"] });
+
+                items = null;
+                model.GetDefaultFoldersAndItems();
+                while (items == null && DateTime.Now < end.AddSeconds(15))
+                    System.Threading.Thread.Sleep(20);
+                Assert.Equal(new[] { "1", "2" }, items.Rows.Cast<DataRow>().Select(r => (string)r["FOLDER_REF"]).OrderBy(r => r));
+            }
+        }
+    
+        [Fact]
+        public void TheAccessGivenToARoleInTheAccessDialogIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                // The access dialog's model (internal to the teaching file browser) for the folder Neuro of the user.
+                Type modelType = typeof(TeachingFileModel).Assembly.GetType("ZenlaDex.TeachingFile.AccessControl.ConfigureAccessModel");
+                Func<object> open = () =>
+                {
+                    object m = Activator.CreateInstance(modelType, new GlobalFolderId { FolderRef = "1", ClusterId = "1" });
+                    modelType.GetProperty("OwnerID").SetValue(m, "doctor");
+                    modelType.GetMethod("RetrieveAccess").Invoke(m, null);
+                    return m;
+                };
+                Func<object, object> read = m =>
+                {
+                    object accesses = modelType.GetProperty("Accesses").GetValue(m);
+                    return ((System.Collections.ICollection)accesses.GetType().GetProperty("Values").GetValue(accesses)).Cast<object>().Single();
+                };
+                const string radiologist = "CN=Radiologist,OU=Roles,DC=hospital,DC=example";
+                object model = open(), access = read(model);
+                Assert.False((bool)access.GetType().GetMethod("ContainsRole").Invoke(access, new object[] { radiologist }));
+
+                access.GetType().GetMethod("AddRole").Invoke(access, new object[] { radiologist });
+                modelType.GetMethod("Save").Invoke(model, null);
+
+                object kept = read(open());
+                Assert.True((bool)kept.GetType().GetMethod("ContainsRole").Invoke(kept, new object[] { radiologist }));
+            }
+        }
     }
 }

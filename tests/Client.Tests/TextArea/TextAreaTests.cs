@@ -41,6 +41,14 @@ namespace Client.Tests.TextArea
             store.GetType().GetProperty("SynchronizationContext").SetValue(store, new System.Windows.Forms.WindowsFormsSynchronizationContext());
         }
 
+        /// <summary>The study (of a work list) shown afresh in the text area's data, as opening it from the work list does.</summary>
+        private static void Show(PacsStudy study)
+        {
+            FreshTaskData();
+            TaskData.Instance.SetFromWorkListItem(study);
+            Pump(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null);
+        }
+
         [Fact]
         public void TheTextAreasDataShowsTheStudyOpenedFromAWorkList()
         {
@@ -49,18 +57,8 @@ namespace Client.Tests.TextArea
                 var controller = login.OpenMainWindow();
                 try
                 {
-                    var listArea = GrantedLogin.ListArea(controller);
-                    ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
-                    new WorkListLoader(new WorklistMetaDataService(), PriorityGroupingRulesModel.Instance, LoginSessionStore.Instance)
-                        .LoadWorkListDetails(new List<string> { "1.2.826.0.1.3680043.2.9.101" });
-                    listArea.RebuildWorklists(RebuildWorklistsOption.SameThread);
-                    var ctList = (WorkListContentController)listArea.WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);
-                    GrantedLogin.RunQuery(ctList, () => ctList.DoQuery(ctList.WorkListDefinition));
-                    var study = ctList.GetCurrentDataItems().Cast<PacsStudy>().Single(s => (string)s.ColumnData["study.accession_number"] == "A1001");
-
-                    FreshTaskData();
-                    TaskData.Instance.SetFromWorkListItem(study);
-                    Pump(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null);
+                    var study = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller)[0];
+                    Show(study);
 
                     Assert.Equal(TaskType.StudyToRead, TaskData.Instance.Type);
                     Assert.Equal(study.GlobalStudyId.StudyUid, TaskData.Instance.ShownStudyUid);
@@ -74,6 +72,189 @@ namespace Client.Tests.TextArea
                     ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
                     controller.MainWindow.Close();
                     controller.ShutDown();
+                }
+            }
+        }
+    
+        [Fact]
+        public void KeywordsGivenToTheShownStudyAreKeptByTheServerAndComeBackWithTheStudy()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var study = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller)[0];
+                    Show(study);
+                    var model = new StudyModel();
+                    model.UpdateData(TaskData.Instance, false);
+                    model.SetStudyKeywords(new[] { "Fracture", "Trauma" });
+
+                    Show(study);
+                    Assert.Equal(new[] { "Fracture", "Trauma" }, TaskData.Instance.ShownStudyInfo.Keywords);
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheTextAreasRisParametersAreReadFromTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                WebServices.Current.Dispose();
+                var parameters = new RisParameters(WebServices.Current);
+                parameters.Initialize();
+                var serverParameters = new RisServerParameters(WebServices.Current);
+                serverParameters.Initialize();
+
+                Assert.True(parameters.StorageFormatIsRTF);
+                Assert.Equal("reports", parameters.TempPath);
+                Assert.True(parameters.AddendumEnabled);
+                Assert.False(parameters.ProtectDocument);
+                Assert.True(serverParameters.FullValidationEnabled);
+                Assert.False(serverParameters.PartialValidationEnabled);
+                Assert.Equal(65536, serverParameters.BlobBufferSizeMax);
+            }
+        }
+
+        [Fact]
+        public void ALayoutChosenInTheLayoutDialogIsKeptInTheUsersPreferencesOnTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                // The layout dialog (modal) answered as the user does: the two-column layout, OK.
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.TextAreaLayout.TextAreaLayoutDialog>().FirstOrDefault();
+                    if (dialog == null) return;
+                    dialog.SelectedLayout = ZenlaDex.TextArea.TextAreaLayout.TextAreaLayouts.Two;
+                    dialog.DialogResult = System.Windows.Forms.DialogResult.OK;
+                };
+                try
+                {
+                    controller = OpenWithTextArea(login);
+                    timer.Start();
+                    typeof(TextAreaView).GetMethod("OnMenuItemConfigLayoutClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView, new object[] { null, EventArgs.Empty });
+                    timer.Stop();
+                    ((ApplicationModel)typeof(ApplicationController).GetField("applicationModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller)).SaveUserPreferences("");
+
+                    var kept = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "preferences.xml"));
+                    Assert.Equal("Two", kept.Descendants("TextAreaCannedLayout").Single().Value);
+                }
+                finally
+                {
+                    timer.Dispose();
+                    Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void AFieldRemovedInTheViewConfigurationIsKeptInTheUsersPreferencesOnTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = OpenWithTextArea(login);
+                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
+                    var highlights = (HighlightsView)((System.Collections.Hashtable)typeof(TextAreaView).GetField("_childViewCollection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(textArea))["Highlights"];
+                    Func<string, MethodInfo> menu = name => typeof(TextAreaView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                    // "Configure" of the highlights' context menu, the field "Study" removed as the dialog does, "apply".
+                    typeof(TextAreaView).GetField("_viewForWhichTheContextMenuIsShown", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(textArea, highlights);
+                    menu("OnMenuItemConfigClicked").Invoke(textArea, new object[] { null, EventArgs.Empty });
+                    var form = (ZenlaDex.TextArea.FormViewer.FormViewerControl)typeof(TextAreaConfigurableControlBaseView).GetField("_formViewerControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(highlights);
+                    object study = form.GetDatabindingsInForm().Cast<System.Collections.DictionaryEntry>().Single(b => ((string)b.Value).Contains("StudyDescription")).Key;
+                    ((IConfigurableView)highlights).PerformConfigurationAction(new ZenlaDex.TextArea.ViewConfiguration.ViewConfigActionArgs(ZenlaDex.TextArea.ViewConfiguration.Operations.remove, (string)study));
+                    menu("OnMenuItemApplyConfigClicked").Invoke(textArea, new object[] { null, EventArgs.Empty });
+                    ((TextAreaModel)textArea.Model).PersistFormDefinitions();
+                    ((ApplicationModel)typeof(ApplicationController).GetField("applicationModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller)).SaveUserPreferences("");
+
+                    // The definition of the use context configured (that of a performed study, the view's) without the field.
+                    string kept = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "preferences.xml")).Descendants("TextAreaFormDefinitionSetHighlightsView")
+                        .Single().Descendants("FormDefinition").Single(d => (string)d.Attribute("usecontext") == "PerformedStudies").ToString();
+                    Assert.DoesNotContain("value=\"Study\"", kept);
+                    Assert.Contains("value=\"Body part\"", kept);
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
+
+        /// <summary>The controls of the control and of all its children.</summary>
+        internal static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(All));
+        }
+
+        /// <summary>
+        /// The main window of a granted login with the text area (the plain client's state, the text area right held):
+        /// the text area built in the window's text area panel. Put back the state and close the window after use.
+        /// </summary>
+        internal static ApplicationController OpenWithTextArea(GrantedLogin login)
+        {
+            TaskData.FlushInstance();
+            WebServices.Current.Dispose();
+            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.ImpaxClientState;
+            return login.OpenMainWindow();
+        }
+
+        internal static void Close(ApplicationController controller)
+        {
+            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState;
+            ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+            if (controller != null)
+            {
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+            TaskData.FlushInstance();
+        }
+
+        [Fact]
+        public void TheTextAreaShowsThePatientBarStudyListAndTabsOfAStudyOpenedFromAWorkList()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = OpenWithTextArea(login);
+                    var window = (ApplicationView)controller.MainWindow;
+                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
+                    Assert.Contains(textArea, window.TextAreaPanel.Controls.Cast<System.Windows.Forms.Control>());
+
+                    // The study opened from the CT work list's menu (A1001 of P001, who has a prior study A1002).
+                    var studies = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller);
+                    var ctList = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);
+                    var view = (WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctList);
+                    foreach (C1.Win.C1FlexGrid.Row row in view.grid.Rows)
+                        row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid;
+                    view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenImages, null);
+                    window.ShowTextArea();
+                    Pump(() => textArea.StudyListView.GetAllItems().Count == 2);
+
+                    Assert.Equal(new[] { "A1001", "A1002" }, textArea.StudyListView.GetAllItems().Select(i => i.StudyInfo.Order.AccessionNumber).OrderBy(a => a));
+                    var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
+                    Assert.Contains(All(patientBar), c => c.Text == "P001");
+                    Assert.Contains(All(patientBar), c => c.Text == "DOE,JOHN");
+                    Assert.True(All(textArea).OfType<PreStudyView>().Single().Visible);
+                    Assert.True(All(textArea).OfType<StudyView>().Single().Visible);
+                    Assert.True(All(textArea).OfType<PostStudyView>().Single().Visible);
+                }
+                finally
+                {
+                    Close(controller);
                 }
             }
         }
