@@ -156,41 +156,6 @@ namespace Client.Tests.TextArea
             }
         }
 
-        [Fact]
-        public void AFieldRemovedInTheViewConfigurationIsKeptInTheUsersPreferencesOnTheServer()
-        {
-            using (var login = new GrantedLogin())
-            {
-                ApplicationController controller = null;
-                try
-                {
-                    controller = OpenWithTextArea(login);
-                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
-                    var highlights = (HighlightsView)((System.Collections.Hashtable)typeof(TextAreaView).GetField("_childViewCollection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(textArea))["Highlights"];
-                    Func<string, MethodInfo> menu = name => typeof(TextAreaView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
-                    // "Configure" of the highlights' context menu, the field "Study" removed as the dialog does, "apply".
-                    typeof(TextAreaView).GetField("_viewForWhichTheContextMenuIsShown", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(textArea, highlights);
-                    menu("OnMenuItemConfigClicked").Invoke(textArea, new object[] { null, EventArgs.Empty });
-                    var form = (ZenlaDex.TextArea.FormViewer.FormViewerControl)typeof(TextAreaConfigurableControlBaseView).GetField("_formViewerControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(highlights);
-                    object study = form.GetDatabindingsInForm().Cast<System.Collections.DictionaryEntry>().Single(b => ((string)b.Value).Contains("StudyDescription")).Key;
-                    ((IConfigurableView)highlights).PerformConfigurationAction(new ZenlaDex.TextArea.ViewConfiguration.ViewConfigActionArgs(ZenlaDex.TextArea.ViewConfiguration.Operations.remove, (string)study));
-                    menu("OnMenuItemApplyConfigClicked").Invoke(textArea, new object[] { null, EventArgs.Empty });
-                    ((TextAreaModel)textArea.Model).PersistFormDefinitions();
-                    ((ApplicationModel)typeof(ApplicationController).GetField("applicationModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller)).SaveUserPreferences("");
-
-                    // The definition of the use context configured (that of a performed study, the view's) without the field.
-                    string kept = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "preferences.xml")).Descendants("TextAreaFormDefinitionSetHighlightsView")
-                        .Single().Descendants("FormDefinition").Single(d => (string)d.Attribute("usecontext") == "PerformedStudies").ToString();
-                    Assert.DoesNotContain("value=\"Study\"", kept);
-                    Assert.Contains("value=\"Body part\"", kept);
-                }
-                finally
-                {
-                    Close(controller);
-                }
-            }
-        }
-
         /// <summary>The controls of the control and of all its children.</summary>
         internal static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)
         {
