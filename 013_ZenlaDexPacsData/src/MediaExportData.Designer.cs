@@ -195,6 +195,12 @@ namespace ZenlaDex.Pacs.Data {
             private global::System.Data.DataColumn columnclinical_contact;
 
             private global::System.Data.DataColumn columnclinical_phone_email;
+            
+            private global::System.Data.DataColumn columnhelp_message;
+            
+            private global::System.Data.DataColumn columnmedia_capacity;
+            
+            private global::System.Data.DataColumn columnlanguage_name;
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public ZENLADEX_BURN_JOBDataTable() {
@@ -400,6 +406,9 @@ namespace ZenlaDex.Pacs.Data {
                 this.columntechnical_phone_email = base.Columns["technical_phone_email"];
                 this.columnclinical_contact = base.Columns["clinical_contact"];
                 this.columnclinical_phone_email = base.Columns["clinical_phone_email"];
+                this.columnhelp_message = base.Columns["help_message"];
+                this.columnmedia_capacity = base.Columns["media_capacity"];
+                this.columnlanguage_name = base.Columns["language_name"];
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -430,6 +439,12 @@ namespace ZenlaDex.Pacs.Data {
                 base.Columns.Add(this.columnclinical_contact);
                 this.columnclinical_phone_email = new global::System.Data.DataColumn("clinical_phone_email", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnclinical_phone_email);
+                this.columnhelp_message = new global::System.Data.DataColumn("help_message", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnhelp_message);
+                this.columnmedia_capacity = new global::System.Data.DataColumn("media_capacity", typeof(int), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnmedia_capacity);
+                this.columnlanguage_name = new global::System.Data.DataColumn("language_name", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnlanguage_name);
                 this.Constraints.Add(new global::System.Data.UniqueConstraint("MediaExportDataKeyZENLADEX_BURN_JOB", new global::System.Data.DataColumn[] {
                                 this.columnburn_job_ref}, true));
                 this.columnburn_job_ref.AllowDBNull = false;

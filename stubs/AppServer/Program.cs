@@ -36,7 +36,9 @@ namespace AppServer
 			var login = new LoginServiceHandler(data);
 			server.Register("LoginService", typeof(LoginService), login);
 			server.Register("RoleSelectionWebService", typeof(RoleSelectionService), login);
-			server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), new MediaExportServiceHandler(data));
+			var mediaExport = new MediaExportServiceHandler(data, dataFolder);
+			server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);
+			server.RegisterDownload("ImagePixelDataService", mediaExport.Volume);
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
 			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementServiceHandler(data));
 			server.RegisterPost("DicomScuService", new DicomScuServiceHandler(dataFolder).Store);

@@ -46,6 +46,11 @@ namespace AppServer
 		/// </summary>
 		private readonly Dictionary<string, Func<Stream, string>> posts = new Dictionary<string, Func<Stream, string>>(StringComparer.OrdinalIgnoreCase);
 
+		/// <summary>
+		/// Services that take a plain POST body and answer a file's bytes (volume downloads), by service name.
+		/// </summary>
+		private readonly Dictionary<string, Func<Stream, byte[]>> downloads = new Dictionary<string, Func<Stream, byte[]>>(StringComparer.OrdinalIgnoreCase);
+
 		private readonly HttpListener listener = new HttpListener();
 
 		public SoapServer(string prefix)
@@ -129,6 +134,14 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// Answers a service whose requests are a plain POST body with the bytes of a file.
+		/// </summary>
+		public void RegisterDownload(string serviceName, Func<Stream, byte[]> handler)
+		{
+			downloads[serviceName] = handler;
+		}
+
+		/// <summary>
 		/// Starts answering on a background thread, until Stop.
 		/// </summary>
 		public void Start()
@@ -175,6 +188,12 @@ namespace AppServer
 				if (request.HttpMethod == "POST" && posts.TryGetValue(service, out post))
 				{
 					Send(context, 200, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(post(request.InputStream)));
+					return;
+				}
+				Func<Stream, byte[]> download;
+				if (request.HttpMethod == "POST" && downloads.TryGetValue(service, out download))
+				{
+					Send(context, 200, "application/octet-stream", download(request.InputStream));
 					return;
 				}
 				Dictionary<string, Operation> operations;

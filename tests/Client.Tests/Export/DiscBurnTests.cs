@@ -9,7 +9,7 @@ namespace Client.Tests.Export
 {
     public class DiscBurnTests
     {
-        private static readonly string Recorder = Path.Combine(Path.GetTempPath(), "IMAPI2DiscRecorder");
+        internal static readonly string Recorder = Path.Combine(Path.GetTempPath(), "IMAPI2DiscRecorder");
 
         private static string[] Discs()
         {

@@ -30,6 +30,7 @@ namespace Client.Tests.Export
             baseUrl = "http://127.0.0.1:" + port + "/";
             SoapServer server = Program.CreateServer(baseUrl, DataFolder);
             server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);
+            server.RegisterDownload("ImagePixelDataService", mediaExport.Volume);
             if (printer != null)
                 server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), printer);
             if (studyOps != null)
