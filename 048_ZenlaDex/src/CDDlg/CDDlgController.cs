@@ -933,7 +933,7 @@ namespace ZenlaDex.CDDlg
 
                 foreach (ObjectNode obj in dcmList)
                 {
-                    string fname = obj.ImagePath.Substring(obj.ImagePath.LastIndexOf("\\")).ToUpper();
+                    string fname = Path.GetFileName(obj.ImagePath).ToUpper();
                     string dstFile = destDicomDir + "\\" + fname;
                     if (File.Exists(Path.Combine(srcDicomDir, obj.ImagePath)))
                         File.Copy(Path.Combine(srcDicomDir, obj.ImagePath), dstFile);

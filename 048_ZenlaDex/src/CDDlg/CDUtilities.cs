@@ -16,10 +16,7 @@ using IMAPI2.Interop;
 
 namespace ZenlaDex.CDDlg
 {
-    public enum NodeSortPolicy { SplitPatient, MultiplePatient, MaximalSpace,
-        // Policy no member above means
-        SinglePatient = 3
-    };
+    public enum NodeSortPolicy { SplitPatient, MultiplePatient, MaximalSpace };
 
     /// <summary>
     /// This is a struct, so a copy shares the children array. Edits to array elements through a

@@ -285,7 +285,7 @@ namespace ZenlaDex.CDDlg
 			reader = command.ExecuteReader();
 
 			series = null;
-			String dicomDir = Path.Combine(Path.Combine(temporaryDir, dataDir), "Dicom");
+			String dicomDir = Path.Combine(Path.Combine(temporaryDir, dataDir), "DICOM");
 
 			while (reader.Read())
 			{

@@ -94,7 +94,7 @@ namespace ZenlaDex.CDDlg
             int totalSpace = NodeUtil.GetMediaCapacity(cd, iv);
 
             // start sorting the list and store it under this root node
-            if (sortPolicy == NodeSortPolicy.SinglePatient)
+            if (sortPolicy == NodeSortPolicy.SplitPatient)
                 SortSplitPatient(grand, totalSpace);
             else if (sortPolicy == NodeSortPolicy.MultiplePatient)
                 SortNotSplitPatient(grand, totalSpace);

@@ -31,8 +31,13 @@ namespace Client.Tests.Export
         {
             string folder = Path.Combine(Path.GetTempPath(), "impax-mediaexport-" + Path.GetRandomFileName());
             for (int i = 1; i <= 2; i++)
-                DicomFiles.WriteImage(Path.Combine(folder, "dicomstore", "img" + i + ".dcm"), "P001", "DOE^JOHN", StudyUid, "A1001",
-                    StudyUid + ".1", "CT", StudyUid + ".1." + i);
+            {
+                string image = Path.Combine(folder, "dicomstore", "img" + i + ".dcm");
+                DicomFiles.WriteImage(image, "P001", "DOE^JOHN", StudyUid, "A1001", StudyUid + ".1", "CT", StudyUid + ".1." + i);
+                // 2 KB of pixel data (7FE0,0010 OB): the dialog leaves out objects under 1 KB.
+                using (var file = new FileStream(image, FileMode.Append))
+                    file.Write(new byte[] { 0xE0, 0x7F, 0x10, 0x00, (byte)'O', (byte)'B', 0, 0, 0, 8, 0, 0 }.Concat(new byte[2048]).ToArray(), 0, 2060);
+            }
             return folder;
         }
 
@@ -45,7 +50,7 @@ namespace Client.Tests.Export
             string publicFolder = Path.Combine(folder, "public");
             Directory.CreateDirectory(Path.Combine(publicFolder, "Impax"));
             File.Copy("ImpaxSettings.template", Path.Combine(publicFolder, "Impax", "ImpaxSettings.config"));
-            string oldPublic = Environment.GetEnvironmentVariable("PUBLIC");
+            string oldPublic = Environment.GetEnvironmentVariable("PUBLIC"), oldDirectory = Environment.CurrentDirectory;
             string modal = null;
             var closer = new System.Windows.Forms.Timer { Interval = 200 };
             closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { modal = f.Text; f.Close(); } };
@@ -62,7 +67,9 @@ namespace Client.Tests.Export
                     Assert.True(disc != null, modal);
                     Assert.Equal(2, NodeUtil.Collect(disc.ChildAt(0), NodeUtil.ObjectLevel).Count);
 
+                    // The burner is started by name from the program's folder, with the program's public folder.
                     Environment.SetEnvironmentVariable("PUBLIC", publicFolder);
+                    Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
                     string[] before = Directory.Exists(DiscBurnTests.Recorder) ? Directory.GetDirectories(DiscBurnTests.Recorder) : new string[0];
                     Assert.True(controller.BurnLocal(disc, DiscBurnTests.Recorder + Path.DirectorySeparatorChar, job.BurnJobRef, 1), modal);
 
@@ -80,6 +87,7 @@ namespace Client.Tests.Export
             {
                 closer.Dispose();
                 Environment.SetEnvironmentVariable("PUBLIC", oldPublic);
+                Environment.CurrentDirectory = oldDirectory;
                 server.Stop();
                 Directory.Delete(folder, true);
             }
