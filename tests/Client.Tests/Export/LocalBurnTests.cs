@@ -2,94 +2,158 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using AppServer;
+using Microsoft.Data.Sqlite;
 using ZenlaDex.CDDlg;
-using ZenlaDex.MediaExportClient;
 using ZenlaDex.Clinical.Data;
+using ZenlaDex.MediaExportClient;
 using Xunit;
 
 namespace Client.Tests.Export
 {
     [Collection("Login session")]
-    public class LocalBurnTests
+    public class LocalBurnTests : IDisposable
     {
-        private const string StudyUid = "1.2.826.0.1.3680043.2.1.1";
+        private const string John = "1.2.826.0.1.3680043.2.1.1", Anna = "1.2.826.0.1.3680043.2.1.3";
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "impax-mediaexport-" + Path.GetRandomFileName());
+        private readonly MediaExportServiceHandler mediaExport;
+        private readonly SoapServer server;
+        private readonly Panel container = new Panel();
+        private readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200 };
+        private string modal;
 
         /// <summary>
-        /// The export dialog's controller as the export dialog makes it for one study to burn here, with the study's two
-        /// images in the server's DICOM store; modal boxes it opens are closed and their text kept.
+        /// The stand-in server with the given studies' images in its DICOM store (2 KB each: the dialog leaves out
+        /// objects under 1 KB); modal boxes the dialog opens are closed and their text kept.
         /// </summary>
-        private static CDDlgController Dialog(Control container)
+        public LocalBurnTests()
         {
-            var study = new GlobalStudyId { ClusterId = "C1", StudyRef = 1, StudyUid = StudyUid };
-            return new CDDlgController(new[] { study }, new GlobalStudyId[0], container, new CDDlgModel());
+            Store("P001", "DOE^JOHN", John, 2);
+            Store("P002", "SMITH^ANNA", Anna, 1);
+            mediaExport = new MediaExportServiceHandler(null, folder);
+            server = ExportTestServer.StartLoggedIn(mediaExport);
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { modal = f.Text; f.Close(); } };
+            closer.Start();
         }
 
-        private static string DataFolder()
+        private void Store(string patientId, string patientName, string studyUid, int images)
         {
-            string folder = Path.Combine(Path.GetTempPath(), "impax-mediaexport-" + Path.GetRandomFileName());
-            for (int i = 1; i <= 2; i++)
+            for (int i = 1; i <= images; i++)
             {
-                string image = Path.Combine(folder, "dicomstore", "img" + i + ".dcm");
-                DicomFiles.WriteImage(image, "P001", "DOE^JOHN", StudyUid, "A1001", StudyUid + ".1", "CT", StudyUid + ".1." + i);
-                // 2 KB of pixel data (7FE0,0010 OB): the dialog leaves out objects under 1 KB.
+                string image = Path.Combine(folder, "dicomstore", studyUid + "." + i + ".dcm");
+                DicomFiles.WriteImage(image, patientId, patientName, studyUid, "A" + patientId, studyUid + ".1", "CT", studyUid + ".1." + i);
                 using (var file = new FileStream(image, FileMode.Append))
                     file.Write(new byte[] { 0xE0, 0x7F, 0x10, 0x00, (byte)'O', (byte)'B', 0, 0, 0, 8, 0, 0 }.Concat(new byte[2048]).ToArray(), 0, 2060);
             }
-            return folder;
+        }
+
+        /// <summary>
+        /// The export dialog's labelling page Prepare, then the first step of its job list's Burn, as CdDialogView
+        /// runs them: the job prepared on the server, its volume downloaded into the dialog's disc tree.
+        /// </summary>
+        private RootNode PrepareAndDownload(bool includeViewer, out CDDlgController controller, out long jobRef, params string[] studyUids)
+        {
+            controller = new CDDlgController(studyUids.Select(uid => new GlobalStudyId { ClusterId = "C1", StudyUid = uid }).ToArray(),
+                new GlobalStudyId[0], container, new CDDlgModel());
+            controller.PrepareLocalVolumes(includeViewer, false, true, "Site", "", "", "", "", "", "", "", 699000, "english", "DICOM");
+            jobRef = Assert.Single(controller.GetBurnExportJobs()).BurnJobRef;
+            RootNode disc = controller.DownloadVolume(jobRef);
+            Assert.True(disc != null, modal);
+            return disc;
+        }
+
+        /// <summary>
+        /// The rest of the Burn: the discs staged and the burner started from the program's folder (with the
+        /// program's public folder); the discs it burnt, once it has had the server drop the job.
+        /// </summary>
+        private string[] Burn(CDDlgController controller, RootNode disc, long jobRef)
+        {
+            string publicFolder = Path.Combine(folder, "public");
+            Directory.CreateDirectory(Path.Combine(publicFolder, "Impax"));
+            File.Copy("ImpaxSettings.template", Path.Combine(publicFolder, "Impax", "ImpaxSettings.config"));
+            string oldPublic = Environment.GetEnvironmentVariable("PUBLIC"), oldDirectory = Environment.CurrentDirectory;
+            string[] before = Directory.Exists(DiscBurnTests.Recorder) ? Directory.GetDirectories(DiscBurnTests.Recorder) : new string[0];
+            try
+            {
+                Environment.SetEnvironmentVariable("PUBLIC", publicFolder);
+                Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                Assert.True(controller.BurnLocal(disc, DiscBurnTests.Recorder + Path.DirectorySeparatorChar, jobRef, 1), modal);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PUBLIC", oldPublic);
+                Environment.CurrentDirectory = oldDirectory;
+            }
+            var wait = Stopwatch.StartNew();
+            while (mediaExport.RemovedBurnJobs.Count == 0 && wait.Elapsed < TimeSpan.FromSeconds(60))
+                Thread.Sleep(100);
+            Assert.Equal(new[] { jobRef }, mediaExport.RemovedBurnJobs.ToArray());
+            return Directory.GetDirectories(DiscBurnTests.Recorder).Except(before).ToArray();
+        }
+
+        private static string Query(string database, string sql)
+        {
+            using (var db = new SqliteConnection("Data Source=" + database + ";Mode=ReadOnly;Pooling=False"))
+            {
+                db.Open();
+                SqliteCommand command = db.CreateCommand();
+                command.CommandText = sql;
+                return Convert.ToString(command.ExecuteScalar());
+            }
+        }
+
+        public void Dispose()
+        {
+            closer.Dispose();
+            container.Dispose();
+            server.Stop();
+            Directory.Delete(folder, true);
         }
 
         [Fact]
         public void TheLocalBurnPreparesTheStudyDownloadsItsVolumeAndStartsTheBurnerWhichBurnsIt()
         {
-            string folder = DataFolder();
-            var mediaExport = new MediaExportServiceHandler(null, folder);
-            SoapServer server = ExportTestServer.StartLoggedIn(mediaExport);
-            string publicFolder = Path.Combine(folder, "public");
-            Directory.CreateDirectory(Path.Combine(publicFolder, "Impax"));
-            File.Copy("ImpaxSettings.template", Path.Combine(publicFolder, "Impax", "ImpaxSettings.config"));
-            string oldPublic = Environment.GetEnvironmentVariable("PUBLIC"), oldDirectory = Environment.CurrentDirectory;
-            string modal = null;
-            var closer = new System.Windows.Forms.Timer { Interval = 200 };
-            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { modal = f.Text; f.Close(); } };
-            closer.Start();
+            CDDlgController controller;
+            long jobRef;
+            RootNode disc = PrepareAndDownload(false, out controller, out jobRef, John);
+            string burnt = Assert.Single(Burn(controller, disc, jobRef));
+            Assert.True(File.Exists(Path.Combine(burnt, "DICOMDIR")));
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(burnt, "DICOM")).Length);
+        }
+
+        [Fact]
+        public void WithTheViewerEachPatientGetsADiscWhoseViewerDatabaseHoldsOnlyThatPatientsStudyAndTheViewerSettings()
+        {
+            // The viewer as the server's viewer download leaves it on the client.
+            string viewer = Path.Combine(Path.GetTempPath(), "ImpaxViewer");
+            Directory.CreateDirectory(Path.Combine(viewer, "SYSTEM FILES", "BIN"));
+            Directory.CreateDirectory(Path.Combine(viewer, "SYSTEM FILES", "HELP"));
+            File.WriteAllText(Path.Combine(viewer, "LR32_ENGLISHU.DLL"), "lr");
             try
             {
-                using (var container = new Panel())
-                {
-                    CDDlgController controller = Dialog(container);
-                    // The labelling page's Prepare, then the job list's Burn: the job's volume downloaded, staged, the burner started.
-                    controller.PrepareLocalVolumes(false, false, true, "Site", "", "", "", "", "", "", "", 699000, "english", "DICOM");
-                    BurnExportJob job = Assert.Single(controller.GetBurnExportJobs());
-                    RootNode disc = controller.DownloadVolume(job.BurnJobRef);
-                    Assert.True(disc != null, modal);
-                    Assert.Equal(2, NodeUtil.Collect(disc.ChildAt(0), NodeUtil.ObjectLevel).Count);
+                CDDlgController controller;
+                long jobRef;
+                RootNode disc = PrepareAndDownload(true, out controller, out jobRef, John, Anna);
 
-                    // The burner is started by name from the program's folder, with the program's public folder.
-                    Environment.SetEnvironmentVariable("PUBLIC", publicFolder);
-                    Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-                    string[] before = Directory.Exists(DiscBurnTests.Recorder) ? Directory.GetDirectories(DiscBurnTests.Recorder) : new string[0];
-                    Assert.True(controller.BurnLocal(disc, DiscBurnTests.Recorder + Path.DirectorySeparatorChar, job.BurnJobRef, 1), modal);
+                // The staging of the Burn (a second disc would have the burner wait for a blank disc to be inserted).
+                var request = typeof(CDDlgController).GetField("request", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
+                Assert.True((bool)typeof(CDDlgController).GetMethod("CopyFiles", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(controller, new[] { disc, request }), modal);
 
-                    // The burner (its own process) burns the staged disc and has the server drop the job.
-                    var wait = Stopwatch.StartNew();
-                    while (mediaExport.RemovedBurnJobs.Count == 0 && wait.Elapsed < TimeSpan.FromSeconds(60))
-                        Thread.Sleep(100);
-                    Assert.Equal(new[] { job.BurnJobRef }, mediaExport.RemovedBurnJobs.ToArray());
-                    string burnt = Directory.GetDirectories(DiscBurnTests.Recorder).Except(before).Single();
-                    Assert.True(File.Exists(Path.Combine(burnt, "DICOMDIR")));
-                    Assert.Equal(2, Directory.GetFiles(Path.Combine(burnt, "DICOM")).Length);
-                }
+                string download = CDBurnUtilities.GetInstance().TempDir.TrimEnd('\\');
+                string[] discs = Directory.GetDirectories(download, "CD *").Select(d => Query(Path.Combine(d, "BIN", "MVF.DAT"),
+                    "select (select group_concat(patient_id) from dosr_study) || '/' || (select count(*) from dosr_object) || '/' || " +
+                    "(select language_of_choice from mitra_ae_config) || '/' || (select count(*) from sqlite_master where name like 'tmp_%')")).OrderBy(d => d).ToArray();
+                Assert.Equal(new[] { "P001/2/english/0", "P002/1/english/0" }, discs);
+                // The download's own database keeps every object for the next disc.
+                Assert.Equal("3", Query(Path.Combine(download, "MVF.MDB"), "select count(*) from dosr_object"));
             }
             finally
             {
-                closer.Dispose();
-                Environment.SetEnvironmentVariable("PUBLIC", oldPublic);
-                Environment.CurrentDirectory = oldDirectory;
-                server.Stop();
-                Directory.Delete(folder, true);
+                Directory.Delete(viewer, true);
             }
         }
     }
