@@ -35,8 +35,13 @@ namespace Client.Tests.Export
             Store("P002", "SMITH^ANNA", Anna, 1);
             mediaExport = new MediaExportServiceHandler(null, folder);
             server = ExportTestServer.StartLoggedIn(mediaExport);
-            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { modal = f.Text; f.Close(); } };
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { modal = Texts(f); f.Close(); } };
             closer.Start();
+        }
+
+        private static string Texts(Control control)
+        {
+            return control.Text + string.Concat(control.Controls.Cast<Control>().Select(c => "|" + Texts(c)));
         }
 
         private void Store(string patientId, string patientName, string studyUid, int images)
@@ -155,6 +160,19 @@ namespace Client.Tests.Export
             {
                 Directory.Delete(viewer, true);
             }
+        }
+    
+        [Fact]
+        public void AVolumeTheServerNoLongerHasGetsTheDownloadErrorAndNothingToBurn()
+        {
+            var controller = new CDDlgController(new[] { new GlobalStudyId { ClusterId = "C1", StudyUid = John } }, new GlobalStudyId[0], container, new CDDlgModel());
+            controller.PrepareLocalVolumes(false, false, true, "Site", "", "", "", "", "", "", "", 699000, "english", "DICOM");
+            long jobRef = Assert.Single(controller.GetBurnExportJobs()).BurnJobRef;
+            foreach (string zip in Directory.GetFiles(Path.Combine(folder, "mediaexport"), "*.zip"))
+                File.Delete(zip);
+
+            Assert.Null(controller.DownloadVolume(jobRef));
+            Assert.Contains(ZenlaDex.LanguageResources.LR.GetString("LR_ERROR_DOWNLOADING_VOLUME_FOR_EXPORT"), modal);
         }
     }
 }
