@@ -35,6 +35,10 @@ namespace Client.Tests.Export
             Store("P002", "SMITH^ANNA", Anna, 1);
             mediaExport = new MediaExportServiceHandler(null, folder);
             server = ExportTestServer.StartLoggedIn(mediaExport);
+            // The user's preferences as the program loads them after login (the dialog keeps its sticky choices there).
+            var preferences = new ZenlaDex.User.Web.Services.Proxy.UserWebService(ZenlaDex.Framework.LoginSessionManager.GetDefaultSession())
+                { Url = ZenlaDex.Pacs.Framework.ApplicationConfiguration.GetServiceUri("UserWebService").ToString() };
+            ZenlaDex.Framework.UserPreferences.SetPreferences(new ZenlaDex.Framework.Preferences(preferences.GetPreferences()));
             closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) { modal = Texts(f); f.Close(); } };
             closer.Start();
         }
@@ -56,25 +60,19 @@ namespace Client.Tests.Export
         }
 
         /// <summary>
-        /// The export dialog's labelling page Prepare, then the first step of its job list's Burn, as CdDialogView
-        /// runs them: the job prepared on the server, its volume downloaded into the dialog's disc tree.
+        /// The export dialog's controller (with its view) as the export dialog makes it for studies to burn here.
         /// </summary>
-        private RootNode PrepareAndDownload(bool includeViewer, out CDDlgController controller, out long jobRef, params string[] studyUids)
+        private CDDlgController Dialog(params string[] studyUids)
         {
-            controller = new CDDlgController(studyUids.Select(uid => new GlobalStudyId { ClusterId = "C1", StudyUid = uid }).ToArray(),
+            return new CDDlgController(studyUids.Select(uid => new GlobalStudyId { ClusterId = "C1", StudyUid = uid }).ToArray(),
                 new GlobalStudyId[0], container, new CDDlgModel());
-            controller.PrepareLocalVolumes(includeViewer, false, true, "Site", "", "", "", "", "", "", "", 699000, "english", "DICOM");
-            jobRef = Assert.Single(controller.GetBurnExportJobs()).BurnJobRef;
-            RootNode disc = controller.DownloadVolume(jobRef);
-            Assert.True(disc != null, modal);
-            return disc;
         }
 
         /// <summary>
-        /// The rest of the Burn: the discs staged and the burner started from the program's folder (with the
-        /// program's public folder); the discs it burnt, once it has had the server drop the job.
+        /// The dialog's Burn, run with the burner started from the program's folder (with the program's public
+        /// folder); the discs it burnt, once it has had the server drop the job.
         /// </summary>
-        private string[] Burn(CDDlgController controller, RootNode disc, long jobRef)
+        private string[] Burn(Action burn, long jobRef)
         {
             string publicFolder = Path.Combine(folder, "public");
             Directory.CreateDirectory(Path.Combine(publicFolder, "Impax"));
@@ -85,7 +83,7 @@ namespace Client.Tests.Export
             {
                 Environment.SetEnvironmentVariable("PUBLIC", publicFolder);
                 Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-                Assert.True(controller.BurnLocal(disc, DiscBurnTests.Recorder + Path.DirectorySeparatorChar, jobRef, 1), modal);
+                burn();
             }
             finally
             {
@@ -114,17 +112,30 @@ namespace Client.Tests.Export
         {
             closer.Dispose();
             container.Dispose();
+            ZenlaDex.Framework.UserPreferences.CleanUp();
             server.Stop();
             Directory.Delete(folder, true);
         }
 
-        [Fact]
-        public void TheLocalBurnPreparesTheStudyDownloadsItsVolumeAndStartsTheBurnerWhichBurnsIt()
+        private static T Field<T>(object owner, string name)
         {
-            CDDlgController controller;
-            long jobRef;
-            RootNode disc = PrepareAndDownload(false, out controller, out jobRef, John);
-            string burnt = Assert.Single(Burn(controller, disc, jobRef));
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        [Fact]
+        public void TheDialogsLocalBurnPreparesTheStudyDownloadsItsVolumeAndStartsTheBurnerWhichBurnsIt()
+        {
+            CdDialogView view = Dialog(John).View;
+            // The labelling page without the viewer, its Prepare; the local burn page lists the job and offers the recorder.
+            Field<CheckBox>(Field<CDLabellingView>(view, "labellingView"), "includeViewerCheckBox").Checked = false;
+            typeof(CdDialogView).GetMethod("prepareJobEvent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null });
+            var jobs = Field<LocalJobManagerView>(view, "localJobManagerView");
+            Field<ListView>(jobs, "lstVolumes").Items.Cast<ListViewItem>().Single().Selected = true;
+            Assert.Equal(DiscBurnTests.Recorder + Path.DirectorySeparatorChar, jobs.LocalBurnDriveSelected);
+
+            // Its Burn.
+            string burnt = Assert.Single(Burn(() => typeof(CdDialogView).GetMethod("jobManagerView_initiateBurn", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(view, new object[] { null }), jobs.SelectedJobRef));
             Assert.True(File.Exists(Path.Combine(burnt, "DICOMDIR")));
             Assert.Equal(2, Directory.GetFiles(Path.Combine(burnt, "DICOM")).Length);
         }
@@ -139,9 +150,11 @@ namespace Client.Tests.Export
             File.WriteAllText(Path.Combine(viewer, "LR32_ENGLISHU.DLL"), "lr");
             try
             {
-                CDDlgController controller;
-                long jobRef;
-                RootNode disc = PrepareAndDownload(true, out controller, out jobRef, John, Anna);
+                // The labelling page's Prepare with the viewer, the job list's download of the job.
+                CDDlgController controller = Dialog(John, Anna);
+                controller.PrepareLocalVolumes(true, false, true, "Site", "", "", "", "", "", "", "", 699000, "english", "DICOM");
+                RootNode disc = controller.DownloadVolume(Assert.Single(controller.GetBurnExportJobs()).BurnJobRef);
+                Assert.True(disc != null, modal);
 
                 // The staging of the Burn (a second disc would have the burner wait for a blank disc to be inserted).
                 var request = typeof(CDDlgController).GetField("request", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
@@ -161,11 +174,11 @@ namespace Client.Tests.Export
                 Directory.Delete(viewer, true);
             }
         }
-    
+
         [Fact]
         public void AVolumeTheServerNoLongerHasGetsTheDownloadErrorAndNothingToBurn()
         {
-            var controller = new CDDlgController(new[] { new GlobalStudyId { ClusterId = "C1", StudyUid = John } }, new GlobalStudyId[0], container, new CDDlgModel());
+            CDDlgController controller = Dialog(John);
             controller.PrepareLocalVolumes(false, false, true, "Site", "", "", "", "", "", "", "", 699000, "english", "DICOM");
             long jobRef = Assert.Single(controller.GetBurnExportJobs()).BurnJobRef;
             foreach (string zip in Directory.GetFiles(Path.Combine(folder, "mediaexport"), "*.zip"))
