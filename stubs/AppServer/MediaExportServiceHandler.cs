@@ -5,6 +5,7 @@
 // (ImagePixelDataService, get_object of a volume's file) and the jobs' removal once a local burn has written them.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -121,8 +122,9 @@ namespace AppServer
 		/// The pixel data service's get_object of a volume: the bytes of the zip the request names, if it is one of
 		/// the jobs' volumes.
 		/// </summary>
-		public byte[] Volume(Stream body)
+		public byte[] Volume(Stream body, NameValueCollection headers)
 		{
+			headers["Request-Status-Code"] = "0";
 			string file = XDocument.Load(body).Descendants().Where(e => e.Name.LocalName == "file_name").Select(e => e.Value).FirstOrDefault();
 			lock (RemovedBurnJobs)
 			{

@@ -39,6 +39,7 @@ namespace AppServer
 			var mediaExport = new MediaExportServiceHandler(data, dataFolder);
 			server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);
 			server.RegisterDownload("ImagePixelDataService", mediaExport.Volume);
+			server.RegisterDownload("FileDownloadService", new FileDownloadServiceHandler(dataFolder).Download);
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
 			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementServiceHandler(data));
 			server.RegisterPost("DicomScuService", new DicomScuServiceHandler(dataFolder).Store);

@@ -5,6 +5,7 @@
 // method, the way the client's SOAP layer builds them, so both sides agree on element names and namespaces.
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -47,9 +48,11 @@ namespace AppServer
 		private readonly Dictionary<string, Func<Stream, string>> posts = new Dictionary<string, Func<Stream, string>>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>
-		/// Services that take a plain POST body and answer a file's bytes (volume downloads), by service name.
+		/// Services that take a plain POST body and answer a file's bytes (volume and viewer downloads) with the
+		/// headers the handler sets, by service name.
 		/// </summary>
-		private readonly Dictionary<string, Func<Stream, byte[]>> downloads = new Dictionary<string, Func<Stream, byte[]>>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<string, Func<Stream, NameValueCollection, byte[]>> downloads =
+			new Dictionary<string, Func<Stream, NameValueCollection, byte[]>>(StringComparer.OrdinalIgnoreCase);
 
 		private readonly HttpListener listener = new HttpListener();
 
@@ -134,9 +137,10 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Answers a service whose requests are a plain POST body with the bytes of a file.
+		/// Answers a service whose requests are a plain POST body with the bytes of a file and the headers the
+		/// handler sets.
 		/// </summary>
-		public void RegisterDownload(string serviceName, Func<Stream, byte[]> handler)
+		public void RegisterDownload(string serviceName, Func<Stream, NameValueCollection, byte[]> handler)
 		{
 			downloads[serviceName] = handler;
 		}
@@ -190,10 +194,13 @@ namespace AppServer
 					Send(context, 200, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(post(request.InputStream)));
 					return;
 				}
-				Func<Stream, byte[]> download;
+				Func<Stream, NameValueCollection, byte[]> download;
 				if (request.HttpMethod == "POST" && downloads.TryGetValue(service, out download))
 				{
-					Send(context, 200, "application/octet-stream", download(request.InputStream));
+					var headers = new NameValueCollection();
+					byte[] file = download(request.InputStream, headers);
+					context.Response.Headers.Add(headers);
+					Send(context, 200, "application/octet-stream", file);
 					return;
 				}
 				Dictionary<string, Operation> operations;

@@ -848,7 +848,7 @@ namespace ZenlaDex.MediaExportClient
                     // Entry paths are upper-cased with the invariant culture, so every extracted
                     // file and folder name under the viewer directory is in capitals whatever case
                     // the archive used.
-                    string filename = Path.Combine(DicomViewerDirectory, entry.Name).ToUpper(CultureInfo.InvariantCulture);
+                    string filename = Path.Combine(DicomViewerDirectory, entry.Name.ToUpper(CultureInfo.InvariantCulture));
                     // The check runs on the upper-cased path, which is why EnsureInsideDirectory
                     // compares without regard to case.
                     EnsureInsideDirectory(filename, DicomViewerDirectory, entry.Name);

@@ -141,13 +141,10 @@ namespace Client.Tests.Export
         }
 
         [Fact]
-        public void WithTheViewerEachPatientGetsADiscWhoseViewerDatabaseHoldsOnlyThatPatientsStudyAndTheViewerSettings()
+        public void WithTheDownloadedViewerEachPatientGetsADiscWhoseViewerDatabaseHoldsOnlyThatPatientsStudyAndTheViewerSettings()
         {
-            // The viewer as the server's viewer download leaves it on the client.
+            // Where the download puts the server's viewer package.
             string viewer = Path.Combine(Path.GetTempPath(), "ImpaxViewer");
-            Directory.CreateDirectory(Path.Combine(viewer, "SYSTEM FILES", "BIN"));
-            Directory.CreateDirectory(Path.Combine(viewer, "SYSTEM FILES", "HELP"));
-            File.WriteAllText(Path.Combine(viewer, "LR32_ENGLISHU.DLL"), "lr");
             try
             {
                 // The labelling page's Prepare with the viewer, the job list's download of the job.
@@ -166,12 +163,14 @@ namespace Client.Tests.Export
                     "select (select group_concat(patient_id) from dosr_study) || '/' || (select count(*) from dosr_object) || '/' || " +
                     "(select language_of_choice from mitra_ae_config) || '/' || (select count(*) from sqlite_master where name like 'tmp_%')")).OrderBy(d => d).ToArray();
                 Assert.Equal(new[] { "P001/2/english/0", "P002/1/english/0" }, discs);
+                Assert.True(File.Exists(Path.Combine(download, "CD 1", "BIN", "LR32_ENGLISHU.DLL")));
                 // The download's own database keeps every object for the next disc.
                 Assert.Equal("3", Query(Path.Combine(download, "MVF.MDB"), "select count(*) from dosr_object"));
             }
             finally
             {
-                Directory.Delete(viewer, true);
+                if (Directory.Exists(viewer))
+                    Directory.Delete(viewer, true);
             }
         }
 
