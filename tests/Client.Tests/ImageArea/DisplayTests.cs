@@ -174,6 +174,38 @@ namespace Client.Tests.ImageArea
             }
         }
 
+        [Fact]
+        public void APatientPickedFromTheRecentlyUsedMenuShowsInTheDisplayAgain()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var studies = CtWorkListStudies(controller);
+                    var display = Display(controller);
+                    Open(display, studies[0]);
+                    Open(display, studies[1]);
+                    var cycle = (CycleController)display.displayCycleController;
+                    cycle.RemovePatient(display.SetAsidePatientStudyList.Single(p => p.ThisPatient.PatientId.PatientId == "P001"), true);
+                    PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P004");
+
+                    cycle.ShowHistory(DisplayController.ImageViewer);
+                    var history = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.Pacs.ImageDisplay.Menu.CustomContextMenu>().Single();
+                    typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(history.Controls[0], new object[] { EventArgs.Empty });
+                    PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P001");
+                    Assert.Equal("P001", display.CurrentPatient.ThisPatient.PatientId.PatientId);
+                    Assert.Contains(display.SetAsidePatientStudyList, p => p.ThisPatient.PatientId.PatientId == "P001");
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
         /// <summary>
         /// The viewer gets the display's preference groups: a group the user has preferences for takes them in place of
         /// its default, a modality-bound group keeps its default marked as such, and each gets an entry for the level.

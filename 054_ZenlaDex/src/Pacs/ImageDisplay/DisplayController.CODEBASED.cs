@@ -508,6 +508,15 @@ namespace ZenlaDex.Pacs.ImageDisplay
             AddItems(e.Studies);
         }
 
+        /// <summary>
+        /// A patient picked from the cycle bar's recently used list (its cycle controller has taken the patient's
+        /// studies out of the cycle first): its studies are opened in the display again.
+        /// </summary>
+        public void HandleEvent(RestoreMRUPatient e)
+        {
+            AddItems(e.Patient.StudyList.ToList());
+        }
+
         #endregion
 
         #endregion

@@ -29,7 +29,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 {
 	public partial class DisplayController : BaseController, IKeyImage, ISyncReport, IImageAreaStudies, IDisplayController, IScriptDisplay,
         IHandle<CycleItemsEvent>, IHandle<NextPatientChangedEvent>, IHandle<StudyRetrievedFromArchiveEvent>,
-        IHandle<UpdateStudyAttributeEvent>
+        IHandle<UpdateStudyAttributeEvent>, IHandleLocal<RestoreMRUPatient>
     {
        
 
