@@ -471,6 +471,11 @@ namespace ZenlaDex.Pacs.Application
             teachingFileController.teachingFileClickedEvent += teachingFileController_teachingFileClickedEvent;
             teachingFileController.removeItemsEvent += teachingFileController_removeItemsEvent;
             teachingFileController.clearTeachingFileInfoEvent += teachingFileController_clearTeachingFileInfoEvent;
+            // It keeps the banned stations: the display asks it about the station of the image its context menu acts on.
+            if (displayController != null)
+            {
+                displayController.StationController = teachingFileController;
+            }
             if (!teachingFileController.Initialize())
             {
                 log.Error("SetupTeachingFileController: the teaching file controller did not initialize");

@@ -8,14 +8,15 @@ using log4net;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Pacs.ImageDisplay.ContextMenu;
 using ZenlaDex.Scripting;
 
 namespace ZenlaDex.Pacs.ImageDisplay
 {
 	/// <summary>
 	/// The view of the image display: the containers of the display layout (the study image viewer, the cycle control,
-	/// the status bars), the top toolbar and, per screen, the exam, study navigation and context toolbars that the viewer
-	/// asks for. Handlers added by event type reach every toolbar that raises that event, also toolbars made later.
+	/// the status bars), the top toolbar and, per screen, the exam and study navigation toolbars and the context menu
+	/// (the display's menu form, with the context toolbar's buttons) that the viewer asks for. Handlers added by event type reach every toolbar that raises that event, also toolbars made later.
 	/// While no images are loaded it shows the unavailable text.
 	/// </summary>
 	public class DisplayView : BaseComponentView, IDisplayView
@@ -36,7 +37,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		private readonly DisplayTopToolbar topToolbar;
 		private readonly List<DisplayExamToolbar> examToolbars = new List<DisplayExamToolbar>();
 		private readonly List<DisplayStudyNavToolbar> navToolbars = new List<DisplayStudyNavToolbar>();
-		private readonly List<DisplayContextToolbar> contextToolbars = new List<DisplayContextToolbar>();
+		private readonly List<DisplayMenuForm> contextMenus = new List<DisplayMenuForm>();
 		private string unavailableText = "";
 		private Font viewFont;
 
@@ -127,6 +128,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			{
 				Attach(toolbar, eventType, del, true);
 			}
+			foreach (DisplayMenuForm menu in contextMenus)
+			{
+				Attach(menu, eventType, del, true);
+			}
 		}
 
 		public void RemoveEventHandler(Type eventType, Delegate del)
@@ -140,21 +145,35 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			{
 				Attach(toolbar, eventType, del, false);
 			}
+			foreach (DisplayMenuForm menu in contextMenus)
+			{
+				Attach(menu, eventType, del, false);
+			}
 		}
 
+		/// <summary>
+		/// Hides the open context menus; they come back with ShowContextToolbars.
+		/// </summary>
 		public void HideContextToolbars()
 		{
-			foreach (DisplayContextToolbar toolbar in contextToolbars)
+			foreach (DisplayMenuForm menu in contextMenus)
 			{
-				toolbar.Visible = false;
+				if (menu.Visible)
+				{
+					menu.RestoreVisibleState = true;
+					menu.Hide();
+				}
 			}
 		}
 
 		public void ShowContextToolbars()
 		{
-			foreach (DisplayContextToolbar toolbar in contextToolbars)
+			foreach (DisplayMenuForm menu in contextMenus)
 			{
-				toolbar.Visible = true;
+				if (menu.RestoreVisibleState)
+				{
+					menu.ShowMenu();
+				}
 			}
 		}
 
@@ -268,16 +287,22 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		}
 
 		/// <summary>
-		/// Shows the screen's context toolbar for the image the user acts on; on a banned station it stays hidden.
+		/// Shows the screen's context menu for the image the user acts on; the actions on the image (export, key image,
+		/// teaching file, transmit, work list) only for an image of a station that is not banned.
 		/// </summary>
 		public void ShowContextToolbar(int screenNumber, string imageUID, int selectedImage, int keyImage,
 									   bool bannedStation, SelectionModeEnum selectionMode,
 									   GlobalStudyId studyContext, bool showTextMenu)
 		{
 			EnsureScreenToolbars(screenNumber);
-			DisplayContextToolbar toolbar = contextToolbars[screenNumber];
-			toolbar.StudyContext = (ImageAreaStudies != null && studyContext != null) ? ImageAreaStudies.GetStudy(studyContext) : null;
-			toolbar.Visible = !bannedStation && !string.IsNullOrEmpty(imageUID);
+			DisplayMenuForm menu = contextMenus[screenNumber];
+			menu.Gsid = studyContext;
+			menu.ValidImage = !bannedStation && !string.IsNullOrEmpty(imageUID);
+			menu.SelectedImage = selectedImage != 0;
+			menu.KeyImage = keyImage != 0;
+			menu.SelectionMode = selectionMode;
+			menu.ShowTextMenu = showTextMenu;
+			menu.ShowMenu();
 		}
 
 		public void RefreshToolbarLayout()
@@ -324,18 +349,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				topToolbar.SetupButtons(info.TopToolbarXml);
 			}
 			DisplayStudyNavToolbar navToolbar = navToolbars[info.ScreenIndex];
-			DisplayContextToolbar contextToolbar = contextToolbars[info.ScreenIndex];
 			if (!string.IsNullOrEmpty(info.StudyNavToolbarXml))
 			{
 				navToolbar.SetupButtons(info.StudyNavToolbarXml);
 			}
-			if (!string.IsNullOrEmpty(info.ContextToolbarXml))
-			{
-				contextToolbar.SetupButtons(info.ContextToolbarXml);
-			}
+			contextMenus[info.ScreenIndex].UpdateContextToolbar(info);
 			PacsStudy study = (ImageAreaStudies != null && info.StudyContext != null) ? ImageAreaStudies.GetStudy(info.StudyContext) : null;
 			navToolbar.StudyContext = study;
-			contextToolbar.StudyContext = study;
 			navToolbar.Visible = info.Visible;
 			navToolbar.ShowControls(info.Visible);
 		}
@@ -399,6 +419,20 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			}
 		}
 
+		/// <summary>
+		/// The context menus are forms of their own: they close with the view.
+		/// </summary>
+		public override void ShutDown()
+		{
+			foreach (DisplayMenuForm menu in contextMenus)
+			{
+				menu.ShutDown();
+				menu.Close();
+			}
+			contextMenus.Clear();
+			base.ShutDown();
+		}
+
 		protected override void OnHandleDestroyed(EventArgs e)
 		{
 			if (windowDestroyingEvent != null)
@@ -425,8 +459,15 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				int index = navToolbars.Count;
 				DisplayExamToolbar examToolbar = new DisplayExamToolbar("EXAM_TOOLBAR");
 				DisplayStudyNavToolbar navToolbar = new DisplayStudyNavToolbar("STUDYNAV_TOOLBAR");
-				DisplayContextToolbar contextToolbar = new DisplayContextToolbar();
-				foreach (DisplayBaseToolbar toolbar in new DisplayBaseToolbar[] { examToolbar, navToolbar, contextToolbar })
+				DisplayMenuForm contextMenu = new DisplayMenuForm(index);
+				foreach (KeyValuePair<Type, Delegate> entry in eventHandlers)
+				{
+					if (entry.Value != null)
+					{
+						Attach(contextMenu, entry.Key, entry.Value, true);
+					}
+				}
+				foreach (DisplayBaseToolbar toolbar in new DisplayBaseToolbar[] { examToolbar, navToolbar })
 				{
 					toolbar.ScreenNumber = index;
 					toolbar.Dock = DockStyle.Top;
@@ -435,7 +476,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				}
 				examToolbars.Add(examToolbar);
 				navToolbars.Add(navToolbar);
-				contextToolbars.Add(contextToolbar);
+				contextMenus.Add(contextMenu);
 			}
 		}
 
@@ -444,7 +485,6 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			yield return topToolbar;
 			foreach (DisplayExamToolbar toolbar in examToolbars) yield return toolbar;
 			foreach (DisplayStudyNavToolbar toolbar in navToolbars) yield return toolbar;
-			foreach (DisplayContextToolbar toolbar in contextToolbars) yield return toolbar;
 		}
 
 		private void AttachHandlers(DisplayBaseToolbar toolbar)
@@ -455,6 +495,27 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				{
 					Attach(toolbar, entry.Key, entry.Value, true);
 				}
+			}
+		}
+
+		/// <summary>
+		/// Adds (or removes) a handler to the context menu's event of the handler's type, where the menu has one.
+		/// </summary>
+		private static void Attach(DisplayMenuForm menu, Type eventType, Delegate del, bool add)
+		{
+			if (eventType == typeof(FeatureClickEventHandler))
+			{
+				if (add) menu.FeatureClick += (FeatureClickEventHandler)del; else menu.FeatureClick -= (FeatureClickEventHandler)del;
+			}
+			else if (eventType == typeof(DisplayMenuForm.ContextActionHandler))
+			{
+				if (add) menu.ContextAction += (DisplayMenuForm.ContextActionHandler)del;
+				else menu.ContextAction -= (DisplayMenuForm.ContextActionHandler)del;
+			}
+			else if (eventType == typeof(DisplayMenuForm.AddKeyImageHandler))
+			{
+				if (add) menu.addKeyImageEvent += (DisplayMenuForm.AddKeyImageHandler)del;
+				else menu.addKeyImageEvent -= (DisplayMenuForm.AddKeyImageHandler)del;
 			}
 		}
 

@@ -1,0 +1,65 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Pacs.ImageDisplay;
+using ZenlaDex.Pacs.ImageDisplay.ContextMenu;
+using Client.Tests.ListArea;
+using Xunit;
+
+namespace Client.Tests.ImageArea
+{
+    [Collection("Login session")]
+    public class DisplayMenuTests
+    {
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>
+        /// The study shown on screen 0 gets its study toolbar (the default layout: a snapshot button) and, on a right
+        /// click in the viewer, the display's context menu (the default context toolbar: a histogram button); a click on
+        /// either reaches the display controller.
+        /// </summary>
+        [Fact]
+        public void TheStudyToolbarAndTheContextMenuOfTheDisplayReachItsController()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                bool histogram = false;
+                var closer = DisplayTests.OnDialog<HistogramView>(view => { histogram = true; view.Close(); });
+                try
+                {
+                    var display = DisplayTests.Display(controller);
+                    DisplayTests.Open(display, DisplayTests.CtWorkListStudies(controller)[0]);
+                    var view = (Control)typeof(DisplayController).GetField("displayView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(display);
+                    DisplayToolbarButton snapshot = null;
+                    DisplayTests.PumpUntil(() => (snapshot = All(view).OfType<DisplayStudyNavToolbar>().SelectMany(t => t.Controls.OfType<DisplayToolbarButton>()).FirstOrDefault()) != null);
+                    Assert.Equal((int)ImageAreaFeature.SnapShot, snapshot.FeatureID);
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(snapshot, new object[] { EventArgs.Empty });
+                    DisplayTests.PumpUntil(() => SnapshotManager.GetInstance(0).CurrentSnapshots?.Snapshots?.Count > 0);
+                    Assert.Single(SnapshotManager.GetInstance(0).CurrentSnapshots.Snapshots);
+
+                    typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(DisplayController.ImageViewer, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0) });
+                    var menu = Application.OpenForms.OfType<DisplayMenuForm>().Single(f => f.Visible);
+                    var histogramButton = All(menu).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>())
+                        .Single(i => i.GetType().Name == "FeatureButton" && (int)i.GetType().GetProperty("FeatureID").GetValue(i) == (int)ImageAreaFeature.Histogram);
+                    typeof(ToolStripItem).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(histogramButton, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                    DisplayTests.PumpUntil(() => histogram);
+                    Assert.True(histogram);
+                }
+                finally
+                {
+                    closer.Dispose();
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+    }
+}
