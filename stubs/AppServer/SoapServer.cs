@@ -73,6 +73,9 @@ namespace AppServer
 				if (soap == null)
 					continue;
 				ParameterInfo[] parameters = method.GetParameters();
+				// An overload sent under a message name of its own (PrintDocument2) is answered under that name.
+				var web = (System.Web.Services.WebMethodAttribute)Attribute.GetCustomAttribute(method, typeof(System.Web.Services.WebMethodAttribute));
+				string messageName = web != null && !string.IsNullOrEmpty(web.MessageName) ? web.MessageName : method.Name;
 				MethodInfo answer = handler.GetType().GetMethod(method.Name, parameters.Select(p => p.ParameterType).ToArray());
 				if (answer == null)
 					continue;
@@ -101,7 +104,7 @@ namespace AppServer
 				{
 					new XmlReflectionMember
 					{
-						MemberName = method.Name + "Result",
+						MemberName = messageName + "Result",
 						MemberType = method.ReturnType,
 						XmlAttributes = new XmlAttributes(method.ReturnTypeCustomAttributes)
 					}
@@ -109,7 +112,7 @@ namespace AppServer
 				XmlMembersMapping request = importer.ImportMembersMapping(
 					string.IsNullOrEmpty(soap.RequestElementName) ? method.Name : soap.RequestElementName, soap.RequestNamespace, inMembers, true);
 				XmlMembersMapping response = importer.ImportMembersMapping(
-					string.IsNullOrEmpty(soap.ResponseElementName) ? method.Name + "Response" : soap.ResponseElementName, soap.ResponseNamespace, outMembers, true);
+					string.IsNullOrEmpty(soap.ResponseElementName) ? messageName + "Response" : soap.ResponseElementName, soap.ResponseNamespace, outMembers, true);
 				// One mapping per call: Mono keys the mappings of one call by their member types, so a request and
 				// an answer of one string each (GetJobCounts(string) : string) would clash.
 				XmlSerializer[] serializers = { XmlSerializer.FromMappings(new XmlMapping[] { request })[0], XmlSerializer.FromMappings(new XmlMapping[] { response })[0] };
