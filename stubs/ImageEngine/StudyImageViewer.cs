@@ -31,9 +31,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
             return string.Empty;
         }
 
+        /// <summary>
+        /// The images of the studies shown on a screen (the engine's picture of a study stands for its image: the study UID).
+        /// </summary>
         public virtual string[] GetSelectedImagesUIDs()
         {
-            return new string[0];
+            return SelectedStudies().ConvertAll(study => study.Gsid.StudyUid).ToArray();
         }
 
         public virtual byte[] GetHeader(string ImageUID)

@@ -1,6 +1,6 @@
 // Stand-in for Voxar 3D's COM type library PVVISUALLib (the PACS integration object of the Voxar 3D program, another
 // program that is not here): the interfaces and enumerations the client's Voxar integration uses, and a plain
-// integration object that keeps the event sinks it is given and loads nothing.
+// integration object that keeps the event sinks it is given and the images it is asked to load.
 using System.Collections.Generic;
 
 namespace PVVISUALLib
@@ -55,12 +55,16 @@ namespace PVVISUALLib
     }
 
     /// <summary>
-    /// The integration object: keeps the sinks it is advised of; with no Voxar 3D behind it, it loads nothing.
+    /// The integration object: keeps the sinks it is advised of and the images it is asked to load (with no Voxar 3D
+    /// behind it, it shows none).
     /// </summary>
     public class PvPacsIntegrationClass : IPvPacsIntegration
     {
         private readonly Dictionary<int, object> sinks = new Dictionary<int, object>();
         private int nextCookie = 1;
+
+        /// <summary>The images Voxar 3D was asked to load, the latest last.</summary>
+        public List<string> LoadedImageUids { get; } = new List<string>();
 
         public void Advise(object sink, string interfaceId, int kind, out int cookie)
         {
@@ -75,10 +79,14 @@ namespace PVVISUALLib
 
         public void LoadImages(string[] imageUids, bool activate)
         {
+            lock (LoadedImageUids)
+                LoadedImageUids.AddRange(imageUids);
         }
 
         public void LoadLiveImage(string imageUid, bool activate)
         {
+            lock (LoadedImageUids)
+                LoadedImageUids.Add(imageUid);
         }
     }
 }

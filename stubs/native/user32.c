@@ -38,3 +38,25 @@ long SendMessage(void *hwnd, unsigned int msg, void *wparam, void *lparam)
     (void)lparam;
     return 0;
 }
+
+/*
+ * 054 VoxarSession (Voxar 3D's main window): whether a handle is a window, a visible one, and bringing it to the top.
+ * Another program's windows are not known here (Mono gives no process a main window handle): no window, FALSE.
+ */
+int IsWindow(int hwnd)
+{
+    (void)hwnd;
+    return 0;
+}
+
+int IsWindowVisible(int hwnd)
+{
+    (void)hwnd;
+    return 0;
+}
+
+int BringWindowToTop(int hwnd)
+{
+    (void)hwnd;
+    return 0;
+}

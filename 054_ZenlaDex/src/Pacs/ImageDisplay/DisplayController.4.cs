@@ -67,6 +67,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		return;
 	      }
 
+            // The 3D button (the feature of the 3D right) opens the viewer's selected images in Voxar 3D.
+            if (featureState.AccessFunction == LoginSessionManager.ZENLADEX_PACS_CLIENT_IMAGE_AREA_3D)
+            {
+                LaunchVoxar();
+                return;
+            }
+
             // Handle particular clicks
             switch ((ImageAreaFeature)e.FeatureID)
             {
@@ -250,6 +257,27 @@ namespace ZenlaDex.Pacs.ImageDisplay
         {
             ManagePluginUserConfiguration UserConfigEvent = new ManagePluginUserConfiguration("HECTEC", "SAVE");
             FireApplicationEvent(this, UserConfigEvent);
+        }
+
+        /// <summary>
+        /// Loads the viewer's selected images into Voxar 3D, in the display's one Voxar session (started on first use);
+        /// a session that cannot start or load is reported to the user.
+        /// </summary>
+        private void LaunchVoxar()
+        {
+            try
+            {
+                if (voxarIntegrationSession == null)
+                {
+                    voxarIntegrationSession = new Pacs.VoxarIntegration.IntegrationSession(LoginSessionManager.GetDefaultSession().UserName,
+                        ImageViewer, ComponentContainer.FindForm(), new Pacs.VoxarIntegration.CaptureManager());
+                }
+                voxarIntegrationSession.LoadImages(ImageViewer.GetSelectedImagesUIDs());
+            }
+            catch (Pacs.VoxarIntegration.VoxarIntegrationException ex)
+            {
+                ExceptionLogger.DisplayGenericExceptionError(ex, ex.Message);
+            }
         }
 
         private void studyImageViewer_LaunchGII(int featureID, int screenNumber)
