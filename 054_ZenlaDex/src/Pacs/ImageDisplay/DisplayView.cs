@@ -16,7 +16,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
 	/// <summary>
 	/// The view of the image display: the containers of the display layout (the study image viewer, the cycle control,
 	/// the status bars), the top toolbar and, per screen, the exam and study navigation toolbars and the context menu
-	/// (the display's menu form, with the context toolbar's buttons) that the viewer asks for. Handlers added by event type reach every toolbar that raises that event, also toolbars made later.
+	/// (the display's menu form, with the context toolbar's buttons) that the viewer asks for. Handlers added by event
+	/// type reach every toolbar and menu that raises that event, also those made later.
 	/// While no images are loaded it shows the unavailable text.
 	/// </summary>
 	public class DisplayView : BaseComponentView, IDisplayView
