@@ -125,8 +125,8 @@ namespace ZenlaDex.Client.Core.Data
 
         public string SearchEngineDisplayName
         {
-            // A SearchEngines value beyond the array length throws IndexOutOfRangeException.
-            get { return searchEngineDisplayNames[(int)searchEngine]; }
+            // Ignore (a new tab's engine, none chosen yet) has no name: empty, so no list item is selected.
+            get { return (int)searchEngine < searchEngineDisplayNames.Length ? searchEngineDisplayNames[(int)searchEngine] : string.Empty; }
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace ZenlaDex.Client.Core.Data
 
         public string SearchEngineUrl
         {
-            get { return searchEngineUrls[(int)searchEngine]; }
+            get { return (int)searchEngine < searchEngineUrls.Length ? searchEngineUrls[(int)searchEngine] : string.Empty; }
         }
 
 		public string[] SearchAttributes

@@ -60,7 +60,8 @@ namespace AppServer
 				GlobalStudyId gsid = GsidOf(study);
 				if (globalStudyIds != null && globalStudyIds.Length > 0 ? !globalStudyIds.Any(g => g.StudyRef == gsid.StudyRef) : !constraint.IsMetBy(a => (string)study.Attribute(a)))
 					continue;
-				rows.Add(columns.Select(c => (object)(string)study.Attribute(c)).Concat(new object[] { gsid }).ToArray());
+				// A patient without a global id has an empty one (the client reads its text).
+				rows.Add(columns.Select(c => (object)((string)study.Attribute(c) ?? (c == "patient.global_patient_id" ? "" : null))).Concat(new object[] { gsid }).ToArray());
 			}
 			return rows;
 		}

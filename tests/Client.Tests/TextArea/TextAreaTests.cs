@@ -18,7 +18,7 @@ namespace Client.Tests.TextArea
     [Collection("Login session")]
     public class TextAreaTests
     {
-        private static void Pump(Func<bool> until)
+        internal static void Pump(Func<bool> until)
         {
             DateTime end = DateTime.Now.AddSeconds(15);
             while (!until() && DateTime.Now < end)
@@ -186,6 +186,22 @@ namespace Client.Tests.TextArea
             TaskData.FlushInstance();
         }
 
+        /// <summary>
+        /// A1001 of P001 (who has a prior study A1002) opened from the CT work list's menu and shown in the text area
+        /// of the main window.
+        /// </summary>
+        internal static void OpenCtStudy(ApplicationController controller)
+        {
+            var studies = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller);
+            var ctList = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);
+            var view = (WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctList);
+            foreach (C1.Win.C1FlexGrid.Row row in view.grid.Rows)
+                row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid;
+            view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenImages, null);
+            ((ApplicationView)controller.MainWindow).ShowTextArea();
+            Pump(() => ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView.StudyListView.GetAllItems().Count == 2);
+        }
+
         [Fact]
         public void TheTextAreaShowsThePatientBarStudyListAndTabsOfAStudyOpenedFromAWorkList()
         {
@@ -199,15 +215,7 @@ namespace Client.Tests.TextArea
                     var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
                     Assert.Contains(textArea, window.TextAreaPanel.Controls.Cast<System.Windows.Forms.Control>());
 
-                    // The study opened from the CT work list's menu (A1001 of P001, who has a prior study A1002).
-                    var studies = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller);
-                    var ctList = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);
-                    var view = (WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctList);
-                    foreach (C1.Win.C1FlexGrid.Row row in view.grid.Rows)
-                        row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid;
-                    view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenImages, null);
-                    window.ShowTextArea();
-                    Pump(() => textArea.StudyListView.GetAllItems().Count == 2);
+                    OpenCtStudy(controller);
 
                     Assert.Equal(new[] { "A1001", "A1002" }, textArea.StudyListView.GetAllItems().Select(i => i.StudyInfo.Order.AccessionNumber).OrderBy(a => a));
                     var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
