@@ -40,6 +40,7 @@ namespace AppServer
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
 			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementServiceHandler(data));
 			server.RegisterPost("DicomScuService", new DicomScuServiceHandler(dataFolder).Store);
+			server.RegisterPost("VoiceCommentService", new VoiceCommentServiceHandler(dataFolder).Answer);
 			var staticData = new StaticDataServiceHandler(dataFolder);
 			server.RegisterPost("ImageMetaDataService", staticData.DataDictionary);
 			server.RegisterPost("LastUpdatedService", staticData.LastUpdated);

@@ -46,6 +46,8 @@ namespace AppServer
 		/// </summary>
 		private readonly Dictionary<string, Func<Stream, string>> posts = new Dictionary<string, Func<Stream, string>>(StringComparer.OrdinalIgnoreCase);
 
+		private readonly Dictionary<string, Func<HttpListenerRequest, byte[]>> rawPosts = new Dictionary<string, Func<HttpListenerRequest, byte[]>>(StringComparer.OrdinalIgnoreCase);
+
 		private readonly HttpListener listener = new HttpListener();
 
 		public SoapServer(string prefix)
@@ -129,6 +131,14 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// A plain-POST service that reads the request's headers and body and answers bytes (a file).
+		/// </summary>
+		public void RegisterPost(string serviceName, Func<HttpListenerRequest, byte[]> handler)
+		{
+			rawPosts[serviceName] = handler;
+		}
+
+		/// <summary>
 		/// Starts answering on a background thread, until Stop.
 		/// </summary>
 		public void Start()
@@ -175,6 +185,12 @@ namespace AppServer
 				if (request.HttpMethod == "POST" && posts.TryGetValue(service, out post))
 				{
 					Send(context, 200, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(post(request.InputStream)));
+					return;
+				}
+				Func<HttpListenerRequest, byte[]> raw;
+				if (request.HttpMethod == "POST" && rawPosts.TryGetValue(service, out raw))
+				{
+					Send(context, 200, "application/octet-stream", raw(request));
 					return;
 				}
 				Dictionary<string, Operation> operations;

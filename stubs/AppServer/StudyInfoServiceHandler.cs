@@ -99,6 +99,7 @@ namespace AppServer
 			kept.SetAttributeValue("ChangeDate", DateTime.Now);
 			kept.SetAttributeValue("IsPrivate", comment.IsPrivate);
 			kept.SetAttributeValue("SopInstanceUid", comment.SopInstanceUid);
+			kept.SetAttributeValue("Format", comment.Format);
 			kept.Value = comment.Text ?? "";
 		}
 
@@ -120,7 +121,8 @@ namespace AppServer
 						ChangeDate = (DateTime)c.Attribute("ChangeDate"),
 						ChangeDateSpecified = true,
 						IsPrivate = (bool?)c.Attribute("IsPrivate") ?? false,
-						SopInstanceUid = (string)c.Attribute("SopInstanceUid")
+						SopInstanceUid = (string)c.Attribute("SopInstanceUid"),
+						Format = (string)c.Attribute("Format") == "Voice" ? CommentFormat.Voice : CommentFormat.Text
 					}).ToArray();
 		}
 

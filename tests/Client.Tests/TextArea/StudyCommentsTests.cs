@@ -120,6 +120,45 @@ namespace Client.Tests.TextArea
         }
     
         [Fact]
+        public void AVoiceCommentAddedKeepsItsClipOnTheServerAndComesBackWithTheStudy()
+        {
+            using (var login = new GrantedLogin())
+            {
+                try
+                {
+                    FreshTaskData();
+                    var study = new StudyInfo
+                    {
+                        ID = new IdType { IdDomain = "", IdText = "1.2.826.0.1.3680043.2.1.2" },
+                        GlobalStudyId = new GlobalStudyId { StudyRef = 2, StudyUid = "1.2.826.0.1.3680043.2.1.2", ClusterId = "1" }
+                    };
+                    // The comments view's add, as the post-study controller joins it: the recorder's file (written
+                    // here) sent to the server through the text area's model, then the comment with the clip's UID.
+                    var postStudy = new PostStudyModel("doctor");
+                    postStudy.UpdateData(TaskData.Instance, false);
+                    string recorded = postStudy.RetrieveTemporaryVoiceClipPath();
+                    byte[] clip = { 0x52, 0x49, 0x46, 0x46, 1, 2, 3, 4 };
+                    System.IO.File.WriteAllBytes(recorded, clip);
+                    var voice = new Comment { Format = CommentFormat.Voice, Text = "0:00:02", Author = "Doctor Test", SopInstanceUid = postStudy.AddVoiceClip(2, recorded) };
+                    Comment[] answered = null;
+                    TaskData.StudyCommentsUpdated updated = (s, comments) => answered = comments;
+                    TaskData.Instance.studyCommentsUpdated += updated;
+                    new StudyCommentsModel(() => new AdminConfigService()).SetPacsStudyComments(new StudyCommentsContext(voice, StudyCommentAction.Add, study));
+                    TaskData.Instance.studyCommentsUpdated -= updated;
+
+                    Comment kept = answered.Single(c => c.Format == CommentFormat.Voice);
+                    // The clip fetched afresh from the server (the local copy gone), as the comments view asks for it.
+                    System.IO.File.Delete(postStudy.RetrieveVoiceClip(kept.SopInstanceUid));
+                    Assert.Equal(clip, System.IO.File.ReadAllBytes(postStudy.RetrieveVoiceClip(kept.SopInstanceUid)));
+                }
+                finally
+                {
+                    TaskData.FlushInstance();
+                }
+            }
+        }
+
+        [Fact]
         public void AFavouriteCommentAddedIsKeptByTheServerAndOfferedAgain()
         {
             using (var login = new GrantedLogin())
