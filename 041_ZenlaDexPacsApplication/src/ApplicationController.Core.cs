@@ -440,6 +440,8 @@ namespace ZenlaDex.Pacs.Application
             {
                 displayController.KeyImageController = keyImageController;
             }
+            // The add-to-teaching-file plug-in of a site whose teaching file is LANRATIX (key images sent from the image area).
+            lanratixTeachingFileController = new LANRATIXTeachingFileController();
 
             textAreaController = new TextAreaController(EventAggregator, new TextAreaModel(), new TextAreaView(), keyImageController);
             textAreaController.Parent = this;

@@ -1,7 +1,8 @@
 // Stand-in for the application server's teaching file service (TeachingFileService.asmx), the operations of
 // the client's proxy TeachingFileWebService (014) that the teaching file browser calls: the user's default
 // folders and their items, from data/teachingfiles.xml (the client's TeachingFileData in its XML); a folder's
-// sub-folders and items; a study added to a folder as a new item, which the server keeps.
+// sub-folders and items; a study added to a folder as a new item, which the server keeps; key images sent to the
+// LANRATIX teaching file (data/lanratixteachingfiles.xml).
 using System.Data;
 using System.Linq;
 using System.Xml.Linq;
@@ -65,6 +66,23 @@ namespace AppServer
 				folderItemToAdd.AcceptChanges();
 				return folderItemToAdd;
 			}
+		}
+
+		/// <summary>
+		/// Keeps the key images sent to the LANRATIX teaching file (one record per image, under the teaching file's
+		/// reference) in data/lanratixteachingfiles.xml.
+		/// </summary>
+		public bool AddLANRATIXTeachingFile(System.Collections.Generic.List<LANRATIXTeachingFileInfo> tfInfoList)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement root = data["lanratixteachingfiles"].Root;
+				foreach (LANRATIXTeachingFileInfo info in tfInfoList)
+					root.Add(new XElement("Image", new XAttribute("TFRef", info.TFRef), new XAttribute("ObjectRef", info.ObjectRef), new XAttribute("FrameNumber", info.FrameNumber),
+						new XAttribute("WinWidth", info.WinWidth ?? ""), new XAttribute("WinCenter", info.WinCenter ?? ""), new XAttribute("Rotation", info.Rotation)));
+				data.Save("lanratixteachingfiles");
+			}
+			return true;
 		}
 	}
 }

@@ -8,6 +8,8 @@ namespace AxSHDocVw
     {
         public ContainerControl ContainingControl { get; set; }
         public AxHost.State OcxState { get; set; }
+        /// <summary>The ActiveX host's Enabled (WinForms' WebBrowser refuses a set).</summary>
+        public new bool Enabled { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
         public void Navigate(string url, ref object flags, ref object targetFrameName, ref object postData, ref object headers)

@@ -122,5 +122,50 @@ namespace Client.Tests.TextArea
                 Assert.True((bool)kept.GetType().GetMethod("ContainsRole").Invoke(kept, new object[] { radiologist }));
             }
         }
+
+        [Fact]
+        public void KeyImagesSentToTheLanratixTeachingFileAreKeptByTheServerAndItsPageOpensForTheStudy()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var site = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.SiteInformation;
+                ZenlaDex.Pacs.Application.ApplicationController controller = null;
+                string opened = null;
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.Framework.BrowserDialog>().FirstOrDefault();
+                    if (dialog == null) return;
+                    opened = (string)typeof(ZenlaDex.Framework.BrowserDialog).GetField("url", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+                    dialog.Close();
+                };
+                try
+                {
+                    // A site whose teaching file is LANRATIX; the plug-in as the main window's set-up makes it.
+                    controller = TextAreaTests.OpenWithTextArea(login);
+                    site = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.SiteInformation;
+                    site.TeachingFile = TeachingFiles.LANRATIX;
+                    site.TeachingFileUrl = "http://teaching.example/add?ref=<REFERENCE_NUMBER>&pid=<PATIENT_ID>&acc=<ACCESSION_NUMBER>";
+                    var plugin = (ZenlaDex.Pacs.Framework.ITeachingFile)typeof(ZenlaDex.Pacs.Application.ApplicationController)
+                        .GetField("lanratixTeachingFileController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller);
+                    timer.Start();
+                    plugin.AddToTeachingFile("<IMAGE_SELECTION mode=\"KEY_IMAGES_LANRATIX\"><STUDY study_uid=\"1.2.826.0.1.3680043.2.1.1\">" +
+                        "<SERIES kosd_source=\"IMPAX\" kosd_doc_title_coding_scheme=\"DCM\" kosd_doc_title_code_value=\"113004\">" +
+                        "<IMAGE_ELEMENT object_ref=\"11\" frame_number=\"1\" window_width=\"400\" window_center=\"40\" rotation=\"0\"/></SERIES></STUDY></IMAGE_SELECTION>");
+                    timer.Stop();
+
+                    var kept = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "lanratixteachingfiles.xml")).Root.Elements("Image").Single();
+                    Assert.Equal("11", (string)kept.Attribute("ObjectRef"));
+                    Assert.Equal("http://teaching.example/add?ref=" + (string)kept.Attribute("TFRef") + "&pid=P001&acc=A1001", opened);
+                }
+                finally
+                {
+                    timer.Dispose();
+                    site.TeachingFile = TeachingFiles.IMPAX;
+                    site.TeachingFileUrl = null;
+                    TextAreaTests.Close(controller);
+                }
+            }
+        }
     }
 }
