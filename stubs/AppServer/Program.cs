@@ -62,6 +62,7 @@ namespace AppServer
 			server.Register("OrderInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.OrderInfoService), new OrderInfoServiceHandler(data));
 			server.Register("PatientInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.PatientInfoService), new PatientInfoServiceHandler(data));
 			server.Register("RisGenericInfoService", typeof(ZenlaDex.Ris.Web.Services.Proxy.RisInfoService), new RisParametersHandler(data));
+			server.Register("RisDistributionService", typeof(ZenlaDex.Ris.Web.Services.Proxy.DocDistributionService), new DocDistributionServiceHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileServiceHandler(data));
 			server.Register("HolidayMaintenanceWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.HolidayMaintenanceWebService), new HolidayMaintenanceServiceHandler(data));
 			server.Register("StationWebService", typeof(ZenlaDex.User.Web.Services.Proxy.StationWebService), new StationWebServiceHandler(data, login));
