@@ -4,6 +4,7 @@
 // already has that version gets no package.
 using System.Collections.Specialized;
 using System.IO;
+using System.Net;
 using System.Linq;
 using System.Xml.Linq;
 using ICSharpCode.SharpZipLib.Zip;
@@ -19,9 +20,9 @@ namespace AppServer
 			this.dataFolder = dataFolder;
 		}
 
-		public byte[] Download(Stream body, NameValueCollection headers)
+		public byte[] Download(HttpListenerRequest post, NameValueCollection headers)
 		{
-			XElement request = XDocument.Load(body).Root;
+			XElement request = XDocument.Load(post.InputStream).Root;
 			string type = (string)request.Elements().FirstOrDefault(e => e.Name.LocalName == "type");
 			string version = (string)request.Elements().FirstOrDefault(e => e.Name.LocalName == "file_version");
 			string package = Path.Combine(dataFolder, "viewer");

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.Net;
 using System.Linq;
 using System.Text;
 using System.Xml.Linq;
@@ -122,10 +123,10 @@ namespace AppServer
 		/// The pixel data service's get_object of a volume: the bytes of the zip the request names, if it is one of
 		/// the jobs' volumes.
 		/// </summary>
-		public byte[] Volume(Stream body, NameValueCollection headers)
+		public byte[] Volume(HttpListenerRequest request, NameValueCollection headers)
 		{
 			headers["Request-Status-Code"] = "0";
-			string file = XDocument.Load(body).Descendants().Where(e => e.Name.LocalName == "file_name").Select(e => e.Value).FirstOrDefault();
+			string file = XDocument.Load(request.InputStream).Descendants().Where(e => e.Name.LocalName == "file_name").Select(e => e.Value).FirstOrDefault();
 			lock (RemovedBurnJobs)
 			{
 				if (!jobs.Any(j => j.Volumes.Contains(file)))

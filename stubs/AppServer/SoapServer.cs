@@ -48,11 +48,11 @@ namespace AppServer
 		private readonly Dictionary<string, Func<Stream, string>> posts = new Dictionary<string, Func<Stream, string>>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>
-		/// Services that take a plain POST body and answer a file's bytes (volume and viewer downloads) with the
+		/// Services that take a plain POST (body and headers) and answer a file's bytes (volume, viewer and voice clip downloads) with the
 		/// headers the handler sets, by service name.
 		/// </summary>
-		private readonly Dictionary<string, Func<Stream, NameValueCollection, byte[]>> downloads =
-			new Dictionary<string, Func<Stream, NameValueCollection, byte[]>>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<string, Func<HttpListenerRequest, NameValueCollection, byte[]>> downloads =
+			new Dictionary<string, Func<HttpListenerRequest, NameValueCollection, byte[]>>(StringComparer.OrdinalIgnoreCase);
 
 		private readonly HttpListener listener = new HttpListener();
 
@@ -140,10 +140,10 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Answers a service whose requests are a plain POST body with the bytes of a file and the headers the
+		/// Answers a service whose requests are a plain POST body with the bytes of a file (its headers read by the handler) and the headers the
 		/// handler sets.
 		/// </summary>
-		public void RegisterDownload(string serviceName, Func<Stream, NameValueCollection, byte[]> handler)
+		public void RegisterDownload(string serviceName, Func<HttpListenerRequest, NameValueCollection, byte[]> handler)
 		{
 			downloads[serviceName] = handler;
 		}
@@ -197,11 +197,11 @@ namespace AppServer
 					Send(context, 200, "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(post(request.InputStream)));
 					return;
 				}
-				Func<Stream, NameValueCollection, byte[]> download;
+				Func<HttpListenerRequest, NameValueCollection, byte[]> download;
 				if (request.HttpMethod == "POST" && downloads.TryGetValue(service, out download))
 				{
 					var headers = new NameValueCollection();
-					byte[] file = download(request.InputStream, headers);
+					byte[] file = download(request, headers);
 					context.Response.Headers.Add(headers);
 					Send(context, 200, "application/octet-stream", file);
 					return;
