@@ -1,8 +1,10 @@
 // Stand-in for the application server's DICOM store over HTTP (DicomScuService.asmx): the client (056 CD import)
 // posts one DICOM Part 10 file per request and reads a DicomScuResponse back (Code 0: stored). The objects are kept
-// in the data folder under dicomstore/, one file each, named after their SOP instance UID.
+// in the data folder under dicomstore/, one file each, named after their SOP instance UID. A new object of a study
+// of data/studies.xml adds one to its image count (study.num_images): the server's messaging tells the clients.
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml.Linq;
 
@@ -11,10 +13,12 @@ namespace AppServer
 	public class DicomScuServiceHandler
 	{
 		private static readonly XNamespace Hc = "http://www.quatenex.com/hc";
+		private readonly DataStore data;
 		private readonly string folder;
 
-		public DicomScuServiceHandler(string dataFolder)
+		public DicomScuServiceHandler(DataStore data, string dataFolder)
 		{
+			this.data = data;
 			folder = Path.Combine(dataFolder, "dicomstore");
 		}
 
@@ -26,11 +30,15 @@ namespace AppServer
 				body.CopyTo(copy);
 				dicom = copy.ToArray();
 			}
-			string uid = SopInstanceUid(dicom);
+			string uid = Value(dicom, 0x00020003);
 			if (uid != null)
 			{
 				Directory.CreateDirectory(folder);
-				File.WriteAllBytes(Path.Combine(folder, uid + ".dcm"), dicom);
+				string file = Path.Combine(folder, uid + ".dcm");
+				bool added = !File.Exists(file);
+				File.WriteAllBytes(file, dicom);
+				if (added)
+					CountImage(Value(dicom, 0x0020000D));
 			}
 			return new XElement(Hc + "DicomScuResponse",
 				new XElement(Hc + "Code", uid == null ? 1 : 0),
@@ -38,23 +46,82 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The media storage SOP instance UID (0002,0003) of the file's meta header; null when the file has none.
+		/// One more image for the study of the data with this study instance UID (none for a study it does not hold).
 		/// </summary>
-		private static string SopInstanceUid(byte[] dicom)
+		private void CountImage(string studyUid)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_instance_uid") == studyUid);
+				if (study == null)
+					return;
+				study.SetAttributeValue("study.num_images", ((int?)study.Attribute("study.num_images") ?? 0) + 1);
+				data.Save("studies");
+			}
+		}
+
+		/// <summary>
+		/// The text of the element (group << 16 | element) in the file's meta header or, outside sequences, its data
+		/// set (little endian, explicit VR or implicit VR as its transfer syntax says); null when the file has none.
+		/// </summary>
+		private static string Value(byte[] dicom, uint tag)
 		{
 			if (dicom.Length < 132 || Encoding.ASCII.GetString(dicom, 128, 4) != "DICM")
 				return null;
-			for (int pos = 132; pos + 8 <= dicom.Length && BitConverter.ToUInt16(dicom, pos) == 2; )
+			bool explicitVr = true;
+			for (int pos = 132; pos + 8 <= dicom.Length; )
 			{
-				string vr = Encoding.ASCII.GetString(dicom, pos + 4, 2);
-				bool longLength = vr == "OB" || vr == "OW" || vr == "SQ" || vr == "UN" || vr == "UT";
-				int length = longLength ? BitConverter.ToInt32(dicom, pos + 8) : BitConverter.ToUInt16(dicom, pos + 6);
-				int value = pos + (longLength ? 12 : 8);
-				if (BitConverter.ToUInt16(dicom, pos + 2) == 3)
-					return Encoding.ASCII.GetString(dicom, value, length).TrimEnd('\0', ' ');
-				pos = value + length;
+				int length;
+				int value = Header(dicom, pos, explicitVr, out length);
+				uint found = Tag(dicom, pos);
+				Func<string> text = () => length > 0 && value + length <= dicom.Length ? Encoding.ASCII.GetString(dicom, value, length).TrimEnd('\0', ' ') : "";
+				if (found == tag)
+					return text();
+				if (found == 0x00020010)
+					explicitVr = text() != "1.2.840.10008.1.2";
+				pos = length == -1 ? SkipUndefined(dicom, value, explicitVr) : value + length;
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// The position after the delimiter that ends a value of undefined length (a sequence or an item) starting at pos.
+		/// </summary>
+		private static int SkipUndefined(byte[] dicom, int pos, bool explicitVr)
+		{
+			while (pos + 8 <= dicom.Length)
+			{
+				int length;
+				int value = Header(dicom, pos, explicitVr, out length);
+				uint tag = Tag(dicom, pos);
+				if (tag == 0xFFFEE00D || tag == 0xFFFEE0DD)
+					return value;
+				pos = length == -1 ? SkipUndefined(dicom, value, explicitVr) : value + length;
+			}
+			return dicom.Length;
+		}
+
+		private static uint Tag(byte[] dicom, int pos)
+		{
+			return (uint)BitConverter.ToUInt16(dicom, pos) << 16 | BitConverter.ToUInt16(dicom, pos + 2);
+		}
+
+		/// <summary>
+		/// The position of the element's value and its length (-1: undefined); items and delimiters carry no VR, the
+		/// meta header always does.
+		/// </summary>
+		private static int Header(byte[] dicom, int pos, bool explicitVr, out int length)
+		{
+			ushort group = BitConverter.ToUInt16(dicom, pos);
+			if (group == 0xFFFE || !(explicitVr || group == 2))
+			{
+				length = BitConverter.ToInt32(dicom, pos + 4);
+				return pos + 8;
+			}
+			string vr = Encoding.ASCII.GetString(dicom, pos + 4, 2);
+			bool longLength = vr == "OB" || vr == "OW" || vr == "OF" || vr == "SQ" || vr == "UN" || vr == "UT";
+			length = longLength ? BitConverter.ToInt32(dicom, pos + 8) : BitConverter.ToUInt16(dicom, pos + 6);
+			return pos + (longLength ? 12 : 8);
 		}
 	}
 }

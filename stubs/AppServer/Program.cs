@@ -39,7 +39,7 @@ namespace AppServer
 			server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), new MediaExportServiceHandler(data));
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
 			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementServiceHandler(data));
-			server.RegisterPost("DicomScuService", new DicomScuServiceHandler(dataFolder).Store);
+			server.RegisterPost("DicomScuService", new DicomScuServiceHandler(data, dataFolder).Store);
 			var staticData = new StaticDataServiceHandler(dataFolder);
 			server.RegisterPost("ImageMetaDataService", staticData.DataDictionary);
 			server.RegisterPost("LastUpdatedService", staticData.LastUpdated);

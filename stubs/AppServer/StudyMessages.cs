@@ -1,8 +1,10 @@
 // Stand-in application server: the messages its study data changes cause. Whenever a handler changes a study of
 // data/studies.xml, the messaging server sends every connected client what the client expects for it: a study
 // status change (study.status), a priority change (study.study_priority_id) or a claim, the reading physician
-// set or cleared (study.name_of_physicians_reading_study), naming the user of the request as its initiator.
+// set or cleared (study.name_of_physicians_reading_study), naming the user of the request as its initiator, or new
+// images arrived (study.num_images, the study's image count; the study is on the server).
 using System.Xml.Linq;
+using ZenlaDex.Clinical.Data;
 using ZenlaDex.Messaging.PacsClient;
 using ZenlaDex.Pacs.Framework;
 
@@ -42,6 +44,10 @@ namespace AppServer
 					break;
 				case "study.name_of_physicians_reading_study":
 					messaging.Publish(new StudyBulkUpdateMessage(value, user, "", new[] { uid }));
+					break;
+				case "study.num_images":
+					long images = long.Parse(value);
+					messaging.Publish(new NewImagesArrivedMessage((long)study.Attribute("StudyRef"), uid, "1", NewImagesArrivedMessage.SrAndImagesFlagUndefined, images, images, StudyLocation.FullyLocal));
 					break;
 			}
 		}

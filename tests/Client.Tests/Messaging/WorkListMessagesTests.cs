@@ -1,11 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using AppServer;
+using Client.Tests.Export;
 using Client.Tests.ListArea;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
+using ZenlaDex.LocalCDImport;
 using ZenlaDex.Messaging.PacsClient;
 using ZenlaDex.Pacs.Application;
 using ZenlaDex.Pacs.Framework;
@@ -59,11 +63,23 @@ namespace Client.Tests.Messaging
                     studyInfo.UpdatePacsStudyStatus(study);
                     Pump(() => cell("study.status") == "LR_DICTATED");
 
-                    // Another user lowers its priority; images arrive.
+                    // Another user lowers its priority.
                     messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, "LOW", "other@site"));
                     Pump(() => cell("study.study_priority_id") == "LR_LOW");
-                    messaging.Publish(new NewImagesArrivedMessage(row().GlobalStudyId.StudyRef, uid, "1", 0, 7, 7, StudyLocation.FullyLocal));
-                    Pump(() => Convert.ToString(row().ColumnData["study.num_images"]) == "7");
+
+                    // Two images of the study arrive at the server (a CD import elsewhere stores them there).
+                    string disc = Path.Combine(Path.GetTempPath(), "impax-cd-" + Path.GetRandomFileName());
+                    DicomFiles.WriteImage(Path.Combine(disc, "DICOM", "IM1"), "P001", "DOE^JOHN", uid, "A1001", uid + ".9", "CT", uid + ".9.1");
+                    DicomFiles.WriteImage(Path.Combine(disc, "DICOM", "IM2"), "P001", "DOE^JOHN", uid, "A1001", uid + ".9", "CT", uid + ".9.2");
+                    DicomFiles.WriteDicomdir(disc);
+                    using (var progress = new CDImportProgressForm())
+                    using (var cd = new ImportController())
+                    {
+                        progress.Show();
+                        var import = new Thread(() => { if (cd.Initialize(disc, progress)) cd.TransmitStudyFromCD(uid); });
+                        import.Start();
+                        Pump(() => !import.IsAlive && Convert.ToString(row().ColumnData["study.num_images"]) == "2");
+                    }
                 }
                 finally
                 {
