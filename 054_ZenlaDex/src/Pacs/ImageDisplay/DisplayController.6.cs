@@ -642,7 +642,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// </summary>
         public WorkListItemOpenActions TranslateStudyOpenActionToWorkListItemAction(StudyOpenActions studyOpenAction)
         {
-            WorkListItemOpenActions action = WorkListItemOpenActions.AddToDisplay;
+            WorkListItemOpenActions action = WorkListItemOpenActions.TabActivate;
             bool real_multi_display = false;
             //Check for setup
             if (Pacs.Framework.ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.Reading)
@@ -662,7 +662,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 case StudyOpenActions.AddToDisplay:
                     if (real_multi_display)
                     {
-                        action = WorkListItemOpenActions.AddToDisplay;
+                        action = WorkListItemOpenActions.TabActivate;
                     }
                     break;
                 case StudyOpenActions.View:
