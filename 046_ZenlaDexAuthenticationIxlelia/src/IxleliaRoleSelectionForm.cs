@@ -626,8 +626,10 @@ namespace ZenlaDex.Authentication.Ixlelia
         /// </summary>
         public void CloseOK()
         {
-            this.DialogResult = DialogResult.OK;
+            // Allowed before the result is set: Mono's modal dialog closes as soon as it gets a result, and a close
+            // the Closing handler cancels leaves it with no result, which ends it as a logout.
             preventFormClose = false;
+            this.DialogResult = DialogResult.OK;
             this.Close();
         }
 

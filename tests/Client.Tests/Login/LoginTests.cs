@@ -117,6 +117,59 @@ namespace Client.Tests.Login
         }
 
         /// <summary>
+        /// As above, but the user puts the card back while the lock form shows: the plug-in signs in again with the
+        /// card's token on the session's ticket and keeps the role. Whether the lock form closed, the main window shows
+        /// again and the session holds a successful login result.
+        /// </summary>
+        public bool[] LogInWithCardRemoveAndReinsertIt()
+        {
+            LoginSession session = LoginSessionManager.GetDefaultSession();
+            session.Login();
+            ApplicationConfiguration.Current.IxleliaCardPulledTimeoutSeconds = 30;
+            var view = new ZenlaDex.Pacs.Application.ApplicationView(MainEventAggregator.Instance);
+            IntPtr handle = view.Handle;
+            ForcedLockoutEvent handler = (type, timeOut) => view.BeginInvoke(new ForcedLockoutEvent(view.ApplicationForcedLockout), type, timeOut);
+            session.LoginModule.ApplicationForcedLockout += handler;
+            Environment.SetEnvironmentVariable("IMPAX_STANDIN_CARD", "removed");
+            Func<ZenlaDex.Authentication.Ixlelia.LockOutForm> lockForm = () => System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.Authentication.Ixlelia.LockOutForm>().FirstOrDefault(f => f.Visible);
+            // The lock form runs its own modal loop: the card goes back in from a timer while it shows (after 20 s
+            // the form is aborted, as a logout).
+            bool locked = false;
+            DateTime giveUp = DateTime.Now.AddSeconds(40);
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                if (!locked && lockForm() != null)
+                {
+                    locked = true;
+                    giveUp = DateTime.Now.AddSeconds(20);
+                    Environment.SetEnvironmentVariable("IMPAX_STANDIN_CARD", null);
+                }
+                else if (DateTime.Now > giveUp && lockForm() != null)
+                    lockForm().ForceAbort();
+            };
+            timer.Start();
+            try
+            {
+                while (!(locked && lockForm() == null) && DateTime.Now < giveUp)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                return new[] { locked && lockForm() == null, view.Visible && !view.IsDisposed, session.LoginResult.Status == AuthenticationStatus.Success };
+            }
+            finally
+            {
+                timer.Dispose();
+                session.LoginModule.ApplicationForcedLockout -= handler;
+                session.Logout();
+                view.Dispose();
+                ApplicationConfiguration.Current.IxleliaCardPulledTimeoutSeconds = 0;
+                Environment.SetEnvironmentVariable("IMPAX_STANDIN_CARD", null);
+            }
+        }
+
+        /// <summary>
         /// With the identity agent's server unreachable (the stand-in agent's IMPAX_STANDIN_AGENT=offline), the smart-card
         /// plug-in asks for the card's PIN: the user types the given PINs in turn into each PIN dialog and cancels the
         /// dialog after them. Whether the login succeeded, then the message of each PIN dialog.
@@ -252,6 +305,12 @@ namespace Client.Tests.Login
 
             Assert.StartsWith(ZenlaDex.LanguageResources.LR.GetString("LR_SMART_CARD_REMOVED_MESSAGE"), message);
             Assert.EndsWith("(logged out)", message);
+        }
+
+        [Fact]
+        public void PuttingTheCardBackUnlocksTheClient()
+        {
+            Assert.Equal(new[] { true, true, true }, runner.LogInWithCardRemoveAndReinsertIt());
         }
 
         [Fact]
