@@ -53,7 +53,7 @@ namespace Client.Tests.Login
         }
 
         /// <summary>The run state the application's Initialize picks for it.</summary>
-        private static void SetState(ImpaxClientApplication application, ApplicationConfiguration.ApplicationStates state)
+        internal static void SetState(ImpaxClientApplication application, ApplicationConfiguration.ApplicationStates state)
         {
             object runState = Type("ApplicationStates.ImpaxClientApplicationStateFactory").GetMethod("CreateApplicationState").Invoke(null, new object[] { application, state });
             typeof(ImpaxClientApplication).GetField("applicationState", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(application, runState);
