@@ -54,7 +54,7 @@ namespace Client.Tests.ContextServer
         /// The function added to the rights of the stand-in's preferences (after the others, whose bits keep their
         /// places) and granted in the session's capability.
         /// </summary>
-        private static void Grant(GrantedLogin login, string function)
+        internal static void Grant(GrantedLogin login, string function)
         {
             string file = Path.Combine(login.DataFolder, "preferences.xml");
             XDocument preferences = XDocument.Load(file);
