@@ -544,6 +544,13 @@ namespace ZenlaDex.Pacs.Application
             msgController.OnSharePatientMessageReceived += new SharePatientTextMessageHandler(msgController_OnSharePatientMessageReceived);
             msgController.OnSharePatientDeclinedMessageReceived += new SharePatientDeclinedMessageHandler(msgController_OnSharePatientDeclinedMessageReceived);
             msgController.OnInstantMessagingUserUpdateMessageReceived += new InstantMessagingUserUpdateMessageHandler(msgController_OnInstantMessagingUserUpdateMessageReceived);
+            // Chat and patient sharing (the contact list) for a user who may message, told when messaging is up.
+            if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.MESSAGING.INSTANT_MESSAGING"))
+            {
+                sharingController = new SharingController(MessagingStatus.Available, EventAggregator, new SharingModel(), new UserPreferencesStore()) { ApplicationView = applicationView };
+                sharingController.Initialize();
+                msgController.OnMessagingConnectionStatusUpdated += (sender, connected) => sharingController.ConnectedToMessaging = connected;
+            }
             if (!msgController.Initialize())
             {
                 log.Error("SetupMessaging: the messaging controller did not initialize");

@@ -55,10 +55,14 @@ namespace AppServer
 
 		/// <summary>
 		/// The heartbeat comes back with the id the client sent, to the receivers of its station (all receivers
-		/// when the station names none: a client that checks its heartbeat ignores the ids of others).
+		/// when the station names none: a client that checks its heartbeat ignores the ids of others). A client sends
+		/// it as soon as it starts its receiver, which connects on a thread of its own: the answer waits (up to 5 s)
+		/// for a receiver to be there.
 		/// </summary>
 		public void SendHeartbeat(string stationIdentifier, string messageGuid)
 		{
+			for (int waited = 0; messaging.Connections.Count == 0 && waited < 5000; waited += 50)
+				System.Threading.Thread.Sleep(50);
 			var connections = messaging.Connections.Where(c => c.Request.StationIdentifier == stationIdentifier).ToList();
 			messaging.Send(connections.Count > 0 ? connections : messaging.Connections, new HeartbeatMessage { MessageId = messageGuid });
 		}

@@ -1,19 +1,24 @@
+using System.Linq;
+using System.Windows.Forms;
 using Client.Tests.ContextServer;
 using Client.Tests.ImageArea;
 using Client.Tests.ListArea;
+using ZenlaDex.Framework;
+using ZenlaDex.MessengerUI;
 using ZenlaDex.Pacs.Framework;
 using Xunit;
 
 namespace Client.Tests.Messaging
 {
     /// <summary>
-    /// The running client's messaging health check (behind the licence check, with the instant messaging right).
+    /// The running client's messaging health check and contact list (behind the licence check, with the instant
+    /// messaging right).
     /// </summary>
     [Collection("Login session")]
     public class HeartbeatTests
     {
         [Fact]
-        public void TheHeartbeatComesBackAndTheClientCountsItselfConnected()
+        public void TheHeartbeatComesBackAndTheContactListShowsTheConnectedUsers()
         {
             using (var login = new GrantedLogin())
             {
@@ -25,6 +30,12 @@ namespace Client.Tests.Messaging
                 {
                     DisplayTests.PumpUntil(() => ApplicationConfiguration.Current.ConnectedToMessaging);
                     Assert.True(ApplicationConfiguration.Current.ConnectedToMessaging);
+
+                    // The contact button (the display's toolbar publishes this event).
+                    MainEventAggregator.Instance.Publish(new ShowContactListEvent());
+                    ContactListDialog dialog = null;
+                    DisplayTests.PumpUntil(() => (dialog = Application.OpenForms.OfType<ContactListDialog>().FirstOrDefault()) != null && Users(dialog).OnlineUsers.Count > 0);
+                    Assert.Equal(new[] { "doctor" }, Users(dialog).OnlineUsers.Select(u => u.UserId).ToArray());
                 }
                 finally
                 {
@@ -32,6 +43,11 @@ namespace Client.Tests.Messaging
                     controller.ShutDown();
                 }
             }
+        }
+
+        private static IUserListView Users(ContactListDialog dialog)
+        {
+            return (IUserListView)typeof(ContactListDialog).GetField("userList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
         }
     }
 }
