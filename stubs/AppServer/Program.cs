@@ -42,7 +42,7 @@ namespace AppServer
 			server.RegisterDownload("FileDownloadService", new FileDownloadServiceHandler(dataFolder).Download);
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
 			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementServiceHandler(data));
-			server.RegisterPost("DicomScuService", new DicomScuServiceHandler(dataFolder).Store);
+			server.RegisterPost("DicomScuService", new DicomScuServiceHandler(data, dataFolder).Store);
 			server.RegisterDownload("VoiceCommentService", new VoiceCommentServiceHandler(dataFolder).Answer);
 			var staticData = new StaticDataServiceHandler(dataFolder);
 			server.RegisterPost("ImageMetaDataService", staticData.DataDictionary);
