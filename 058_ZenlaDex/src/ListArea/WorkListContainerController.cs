@@ -7,6 +7,7 @@ using System.Windows.Forms;
 
 using log4net;
 
+using ZenlaDex.Expander;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Scripting;
@@ -28,6 +29,7 @@ namespace ZenlaDex.ListArea
         private IWorkList expandedWorkList;
         private int lastPatientLinkId;
         private ZenlaDex.AtAGlance.AtAGlanceController atAGlanceController;
+        private readonly PriorityUpdater priorityUpdater = new PriorityUpdater();
 
         /// <summary>
         /// Raised when the user opens items of one of the work lists; the main controller opens them.
@@ -100,7 +102,14 @@ namespace ZenlaDex.ListArea
         public IWorkList AddWorkList(WorkListControllerTypes type, WorkListMetaData metaData)
         {
             IWorkList workList = WorkListFactory.CreateWorkList(this, type, metaData, workListModel);
-            workList.ComponentContainer = ComponentContainer;
+            // Each work list shows in an expander of the list area, under its caption; the expander's action
+            // button opens the work list's action menu.
+            workList.XpanderWorklist = new XPanderWorklist { Dock = DockStyle.Fill, Parent = ComponentContainer };
+            workList.XpanderWorklist.AddWorkList(metaData, metaData.WorkListCaption ?? "");
+            workList.XpanderWorklist.AddActionButton();
+            workList.XpanderWorklist.actionButtonClick += (sender, popupMenu) =>
+                new WorkListActionMenuHelper(this, workLists, workList, priorityUpdater, LoginSessionStore.Instance, PatientLinkManager.Instance).AddAllMenuItems(popupMenu);
+            workList.ComponentContainer = workList.XpanderWorklist;
             ((WorkListContentController)workList).OpenItems += workList_OpenItems;
             ((WorkListContentController)workList).workListItemDoubleClickEvent += workList_workListItemDoubleClickEvent;
             ((IController)workList).Initialize();

@@ -462,6 +462,9 @@ namespace ZenlaDex.WorkList
             if (workListContentView != null) {
                 workListContentView.Visible = show;
             }
+            if (xpanderWorklist != null) {
+                xpanderWorklist.Visible = show;
+            }
         }
 
         public virtual List<IWorkListItem> SelectedWorkListItems {
@@ -795,6 +798,9 @@ namespace ZenlaDex.WorkList
                 workListContentView.ShutDown();
                 workListContentView.Dispose();
                 workListContentView = null;
+            }
+            if (xpanderWorklist != null) {
+                xpanderWorklist.Dispose();
             }
             if (keywordsController != null)
             {

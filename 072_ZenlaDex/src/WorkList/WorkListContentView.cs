@@ -124,6 +124,8 @@ namespace ZenlaDex.WorkList
             grid.RequestPriorityGroupingCountStatesUpdate += (sender, state) => { if (RequestPriorityGroupingCountStatesUpdate != null) RequestPriorityGroupingCountStatesUpdate(this, state); };
             grid.RequestPriorityGroupingButtonStateUpdate += (listUid, state) => { if (RequestPriorityGroupingButtonStateUpdate != null) RequestPriorityGroupingButtonStateUpdate(listUid, state); };
             grid.workListPopupMenuSelected += grid_WorklistMenuSelection;
+            // A click on a row's view button (the action column) opens its item, as the grid's Open menu does.
+            grid.workListButtonClicked += (sender, e) => { if (e.ActionId == "View" && OpenItems != null) OpenItems(this, new OpenItemsEventArgs(new ArrayList { e.Item }, WorkListItemOpenActions.TabActivate, false, false, e.AccelerateViewing)); };
         }
         #endregion
 

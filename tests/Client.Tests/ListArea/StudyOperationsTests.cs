@@ -45,7 +45,7 @@ namespace Client.Tests.ListArea
         }
 
         /// <summary>The reading physician of study 5 on the server ("?" while the server is writing its file).</summary>
-        private static string ReadingPhysician(GrantedLogin login)
+        internal static string ReadingPhysician(GrantedLogin login)
         {
             try { return (string)ServerStudy(login, 5).Attribute("study.name_of_physicians_reading_study"); }
             catch (System.Exception e) when (e is IOException || e is System.Xml.XmlException) { return "?"; }
