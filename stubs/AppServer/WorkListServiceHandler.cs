@@ -27,7 +27,7 @@ namespace AppServer
 		/// </summary>
 		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
 		{
-			return Rows(0L, criteria, visibleColumns, globalStudyIds);
+			return Rows(0L, criteria, visibleColumns, globalStudyIds, location == null || location.AeRef == 0 ? null : location.AeRef.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>
@@ -38,10 +38,12 @@ namespace AppServer
 			System.Data.DataRow list = workListMetaData.WorkListMetaData.Rows[0];
 			string[] columns = workListMetaData.UserListColumn.Rows.Cast<System.Data.DataRow>()
 				.OrderBy(r => r["Ordinal"] as int? ?? 0).Select(r => r["AttributeClass"] + "." + r["AttributeName"]).ToArray();
-			return Rows((long)list["ListRef"], list["Criteria"] as string, columns, globalStudyIds);
+			return Rows((long)list["ListRef"], list["Criteria"] as string, columns, globalStudyIds, null);
 		}
 
-		private ArrayList Rows(long listRef, string criteria, string[] visibleColumns, GlobalStudyId[] globalStudyIds)
+		/// <param name="archive">The AE ref of the remote archive searched (null: this server); a study an archive
+		/// holds names it in its Archive attribute.</param>
+		private ArrayList Rows(long listRef, string criteria, string[] visibleColumns, GlobalStudyId[] globalStudyIds, string archive)
 		{
 			var constraint = new Criteria(criteria);
 			List<XElement> studies;
@@ -58,6 +60,8 @@ namespace AppServer
 			foreach (XElement study in studies)
 			{
 				GlobalStudyId gsid = GsidOf(study);
+				if ((string)study.Attribute("Archive") != archive)
+					continue;
 				if (globalStudyIds != null && globalStudyIds.Length > 0 ? !globalStudyIds.Any(g => g.StudyRef == gsid.StudyRef) : !constraint.IsMetBy(a => (string)study.Attribute(a)))
 					continue;
 				rows.Add(columns.Select(c => (object)(string)study.Attribute(c)).Concat(new object[] { gsid }).ToArray());

@@ -36,7 +36,7 @@ namespace Client.Tests.ListArea
             using (var login = new GrantedLogin(AdvancedFinder))
             {
                 var controller = login.OpenMainWindow();
-                var view = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel.Controls.OfType<FinderView>().Single();
+                var view = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => x.Controls.OfType<FinderView>()).Single();
                 string message = null;
                 view.updateResultsMessage += m => message = m;
 
