@@ -1,7 +1,8 @@
 // Stand-in for the application server's admin configuration service, the operations of the client's proxy
 // AdminConfigService (014) that the client calls after login; the client reaches it as AdminConfigService
 // and as EnumeratedValuesWebService. Enumerated values come from data/enumeratedvalues.xml, the site
-// configuration from data/site.xml, the columns a work list can show from data/availablecolumns.xml.
+// configuration from data/site.xml, the columns a work list (of a kind) can show from data/availablecolumns.xml.
+using System.Linq;
 using ZenlaDex.Pacs.Data;
 
 namespace AppServer
@@ -23,6 +24,19 @@ namespace AppServer
 		public AvailableColumnsData GetAllAvailableColumns()
 		{
 			return data.ReadDataSet<AvailableColumnsData>("availablecolumns");
+		}
+
+		/// <summary>
+		/// The columns a work list of the constraints' kind can show (AttributeListType 0: any kind).
+		/// </summary>
+		public AvailableColumnsData GetAvailableColumns(AvailableColumnsConstraint[] acConstraints)
+		{
+			AvailableColumnsData columns = GetAllAvailableColumns();
+			foreach (AvailableColumnsData.AvailableColumnsRow row in columns.AvailableColumns.Rows.Cast<AvailableColumnsData.AvailableColumnsRow>().ToList())
+				if (!(acConstraints ?? new AvailableColumnsConstraint[0]).Any(c => row.AttributeListType == 0 || row.AttributeListType == c.ListType))
+					row.Delete();
+			columns.AcceptChanges();
+			return columns;
 		}
 
 		public SiteInformation GetSiteConfiguration()

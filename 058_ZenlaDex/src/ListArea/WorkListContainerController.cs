@@ -7,6 +7,8 @@ using System.Windows.Forms;
 
 using log4net;
 
+using ZenlaDex.Client.Core.Data;
+using ZenlaDex.Clinical.Data;
 using ZenlaDex.Expander;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
@@ -112,6 +114,14 @@ namespace ZenlaDex.ListArea
             workList.ComponentContainer = workList.XpanderWorklist;
             ((WorkListContentController)workList).OpenItems += workList_OpenItems;
             ((WorkListContentController)workList).workListItemDoubleClickEvent += workList_workListItemDoubleClickEvent;
+            // The columns a work list's column selector changed are kept in the user's preferences (lists with a
+            // reference: the finders keep their own), and a new column's data is queried.
+            ((WorkListContentController)workList).workListColumnsChanged += (sender, columns, resized) =>
+            {
+                if (metaData.ListRef <= 0) return;
+                WorklistColumns.SaveColumns(metaData.ListRef, ColumnSerializer.Serialize(columns.OfType<WrappedDataGridColumn>().ToList()), metaData.WorkListType.IsScheduled());
+                if (!resized) workList.DoQuery(workList.WorkListDefinition);
+            };
             ((IController)workList).Initialize();
             workLists.Add(workList);
             if (expandedWorkList == null)

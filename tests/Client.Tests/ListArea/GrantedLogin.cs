@@ -103,7 +103,8 @@ namespace Client.Tests.ListArea
         /// </summary>
         public ZenlaDex.Pacs.Application.ApplicationController OpenMainWindow()
         {
-            var controller = new ZenlaDex.Pacs.Application.ApplicationController { ShowProgressView = false, Services = LoginSessionManager.GetDefaultSession().EnterpriseUrls };
+            // The user's DN as the Main state gives it (the level of the user's own preferences).
+            var controller = new ZenlaDex.Pacs.Application.ApplicationController { ShowProgressView = false, Services = LoginSessionManager.GetDefaultSession().EnterpriseUrls, UserDn = LoginSessionManager.GetDefaultSession().LoginResult.ProfileDn };
             controller.Initialize();
             controller.PrepareApplication();
             controller.ShowApplication(true, true, true);

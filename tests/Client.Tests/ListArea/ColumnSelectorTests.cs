@@ -1,0 +1,52 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using ZenlaDex.ColumnSelector;
+using ZenlaDex.DataGrid;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.WorkList;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class ColumnSelectorTests
+    {
+        [Fact]
+        public void AColumnDroppedFromTheColumnSelectorShowsItsDataAndIsKeptInTheUsersPreferences()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    WorkListContentController ctList;
+                    var view = StudyOperationsTests.SelectA1005(controller, out ctList);
+
+                    // A right-click on the grid's header opens the column selector beside the grid: the columns of
+                    // the work list's kind, those the list shows marked.
+                    ((System.Delegate)typeof(WrappedDataGrid).GetField("LaunchColumnSelectorEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view.grid)).DynamicInvoke(view.grid);
+                    Control selector = view.GetContainer("ColumnSelector");
+                    var columns = ((C1FlexGrid)selector.Controls.Find("PacsColumnGrid", true).Single()).Rows.Cast<Row>().Select(r => r.UserData).OfType<ColumnStruct>().ToList();
+                    Assert.True(columns.Single(c => c.attributeName == "modality").isSelected);
+                    var description = columns.Single(c => c.attributeName == "study_description");
+                    Assert.False(description.isSelected);
+
+                    // Dragged onto the grid's header: the column with its data.
+                    var drop = new DragEventArgs(new DataObject(description), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
+                    GrantedLogin.RunQuery(ctList, () => typeof(WrappedDataGrid).GetMethod("DropColumn", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view.grid, new object[] { drop, 3 }));
+                    Assert.True(view.grid.GetColIndex("study.study_description") > 0);
+                    Assert.Equal("CT CHEST", ctList.GetCurrentDataItems().Cast<PacsStudy>().Single(s => s.GlobalStudyId.StudyRef == 5).ColumnData["study.study_description"]);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+                Assert.Contains("study.study_description", File.ReadAllText(Path.Combine(login.DataFolder, "preferences.xml")));
+            }
+        }
+    }
+}
