@@ -346,6 +346,7 @@ namespace ZenlaDex.Pacs.Application
             workListContainerController = new WorkListContainerController(EventAggregator, mainWorkListModel);
             workListContainerController.Parent = this;
             workListContainerController.ComponentContainer = applicationView.ListAreaPanel;
+            workListContainerController.AllowedModalities = allowedModalities;
             workListContainerController.ApplicationEvent += OnApplicationEventOccured;
             workListContainerController.OpenItems += workListContainerController_OpenItems;
             if (!workListContainerController.Initialize())

@@ -1,7 +1,7 @@
 // Stand-in for the application server's study operations service (StudyOpsService.asmx), the operations of the
 // client's proxy StudyOpsWebService (014) that the list area calls on the studies of data/studies.xml: claim and
 // unclaim (the reading physician), priority, the study's locations, delete with its reason (kept in
-// data/audit.xml) and merge (QC). The server keeps each change.
+// data/audit.xml), merge and fix-up (QC). The server keeps each change.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -75,6 +75,24 @@ namespace AppServer
 				Studies(studiesToMerge).Where(s => s != kept).Remove();
 				data.Save("studies");
 				return studyForOverwrite;
+			}
+		}
+
+		/// <summary>
+		/// Gives the study the patient and order of the fix-up (patient id and name, accession number).
+		/// </summary>
+		public FixUpStudyStatus FixUpStudy(GlobalStudyId studyID, FixUpStudyParams fixupParams)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement study = Studies(new[] { studyID }).FirstOrDefault();
+				if (study == null)
+					return FixUpStudyStatus.Failed;
+				study.SetAttributeValue("patient.patient_id", fixupParams.PatientID);
+				study.SetAttributeValue("patient.patient_name", fixupParams.PatientName);
+				study.SetAttributeValue("study.accession_number", fixupParams.AccessionNumber);
+				data.Save("studies");
+				return FixUpStudyStatus.Success;
 			}
 		}
 

@@ -21,9 +21,10 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The studies that meet the criteria (or, when given, the studies of the ids), as the client reads a
-		/// work list: a row with the list ref (0: no list) and the time of the answer, a row of column names
-		/// (the visible columns and GSID), a row of their types, then one row per study.
+		/// The studies that meet the criteria (or, with no criteria, the studies of the ids), as the client reads a
+		/// work list: a row with the list ref (0: no list), the time of the answer and whether studies withheld from
+		/// the user (Restricted, unless their ids are given: emergency access) meet the criteria, a row of column
+		/// names (the visible columns and GSID), a row of their types, then one row per study.
 		/// </summary>
 		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
 		{
@@ -51,9 +52,10 @@ namespace AppServer
 				studies = data["studies"].Root.Elements("Study").ToList();
 			string[] columns = (visibleColumns ?? new string[0]).Where(c => c != "GSID").ToArray();
 
+			bool withheld = false;
 			var rows = new ArrayList
 			{
-				new object[] { listRef, DateTime.Now },
+				new object[] { listRef, DateTime.Now, false },
 				columns.Concat(new[] { "GSID" }).Cast<object>().ToArray(),
 				columns.Select(c => (object)"string").Concat(new object[] { "ZenlaDex.Clinical.Data.GlobalStudyId" }).ToArray()
 			};
@@ -62,10 +64,18 @@ namespace AppServer
 				GlobalStudyId gsid = GsidOf(study);
 				if ((string)study.Attribute("Archive") != archive)
 					continue;
-				if (globalStudyIds != null && globalStudyIds.Length > 0 ? !globalStudyIds.Any(g => g.StudyRef == gsid.StudyRef) : !constraint.IsMetBy(a => (string)study.Attribute(a)))
+				bool given = globalStudyIds != null && globalStudyIds.Any(g => g != null && g.StudyRef == gsid.StudyRef);
+				if (string.IsNullOrEmpty(criteria) && globalStudyIds != null && globalStudyIds.Length > 0 ? !given : !constraint.IsMetBy(a => (string)study.Attribute(a)))
 					continue;
-				rows.Add(columns.Select(c => (object)(string)study.Attribute(c)).Concat(new object[] { gsid }).ToArray());
+				if (study.Attribute("Restricted") != null && !given)
+				{
+					withheld = true;
+					continue;
+				}
+				// A column that names no attribute (empty, or not a name) has no value.
+				rows.Add(columns.Select(c => (object)(System.Xml.XmlReader.IsName(c ?? "") ? (string)study.Attribute(c) : null)).Concat(new object[] { gsid }).ToArray());
 			}
+			((object[])rows[0])[2] = withheld;
 			return rows;
 		}
 

@@ -87,6 +87,11 @@ namespace ZenlaDex.ListArea
         }
 
         /// <summary>
+        /// The modalities of the site, which the work lists' QC dialogs offer.
+        /// </summary>
+        public ArrayList AllowedModalities { get; set; }
+
+        /// <summary>
         /// The script buttons of the list area's toolbar.
         /// </summary>
         public List<ScriptButton> ToolbarButtons { get; set; }
@@ -109,9 +114,19 @@ namespace ZenlaDex.ListArea
             workList.XpanderWorklist = new XPanderWorklist { Dock = DockStyle.Fill, Parent = ComponentContainer };
             workList.XpanderWorklist.AddWorkList(metaData, metaData.WorkListCaption ?? "");
             workList.XpanderWorklist.AddActionButton();
+            // Its emergency button (shown while the server withholds studies that meet the query) asks for the reason
+            // and runs the query again with emergency access.
+            workList.XpanderWorklist.AddEmergencyButton();
+            workList.XpanderWorklist.emergencyButtonSelected += delegate
+            {
+                using (var form = new EmergencyAccessForm(true))
+                    if (form.Initialize() && form.ShowDialog() == DialogResult.OK)
+                        workList.DoEmergencyQuery(form.Reason);
+            };
             workList.XpanderWorklist.actionButtonClick += (sender, popupMenu) =>
                 new WorkListActionMenuHelper(this, workLists, workList, priorityUpdater, LoginSessionStore.Instance, PatientLinkManager.Instance).AddAllMenuItems(popupMenu);
             workList.ComponentContainer = workList.XpanderWorklist;
+            ((WorkListContentController)workList).AllowedModalities = AllowedModalities;
             ((WorkListContentController)workList).OpenItems += workList_OpenItems;
             ((WorkListContentController)workList).workListItemDoubleClickEvent += workList_workListItemDoubleClickEvent;
             // The columns a work list's column selector changed are kept in the user's preferences (lists with a

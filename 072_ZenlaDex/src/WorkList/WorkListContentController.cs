@@ -178,6 +178,7 @@ namespace ZenlaDex.WorkList
         
         private Control componentContainer;
         private XPanderWorklist xpanderWorklist;
+        private bool emergencyAccessRequired;
         private WorkListControllerTypes worklistControllerType;
         protected WorklistModes mode;
         protected IUserPreferences userPreferences = new UserPreferencesStore();
@@ -1935,6 +1936,9 @@ namespace ZenlaDex.WorkList
                     workListContentView.BeginInvoke(new AddToWorklistDelegate(AddToWorkList), new object[]{workList, clearWorklist, replaceExisting, maxResults,remoteAeTitle, addIfNotFound});
                 }
                 else {
+                    if (xpanderWorklist != null) {
+                        xpanderWorklist.ShowEmergencyButton(xpanderWorklist.ListRef, emergencyAccessRequired);
+                    }
                     if (mode == WorklistModes.View) {
                         UpdatePriorityGroupingRules();
                     }
@@ -2071,6 +2075,8 @@ namespace ZenlaDex.WorkList
                         // This timestamp is later passed back as the "since" time for partial
                         // refresh queries.
                         lastUpdated = (DateTime)row[1];
+                        // Whether studies the server withholds meet the query (emergency access required).
+                        emergencyAccessRequired = row.Length > (int)WorkList_MetaInfoArrayStructure.EmergencyAccessRequired && true.Equals(row[(int)WorkList_MetaInfoArrayStructure.EmergencyAccessRequired]);
                         break;
                     case 1:
                         // build the columns
@@ -2140,6 +2146,8 @@ namespace ZenlaDex.WorkList
                             case WorkListTypes.StandardInterpretation: case WorkListTypes.Scheduled: case WorkListTypes.PersonalCycle: case WorkListTypes.LocalCache:
                             // The advanced finder's list kinds whose rows are studies.
                             case WorkListTypes.Radiology: case WorkListTypes.RadiologyStarred:
+                            // The QC dialogs' search results (the studies a fix-up or split may take).
+                            case WorkListTypes.QcSearchResults:
                             case WorkListTypes.User:
                             case WorkListTypes.History:
                             case WorkListTypes.Desktop:

@@ -52,7 +52,7 @@ namespace Client.Tests.ListArea
                 new FixupController(controller.MainWindow) { SourceStudies = studies }.Merge();
                 timer.Dispose();
 
-                var left = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study").Where(s => s.Attribute("Archive") == null).Select(s => (string)s.Attribute("StudyRef"));
+                var left = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study").Where(s => s.Attribute("Archive") == null && s.Attribute("Restricted") == null).Select(s => (string)s.Attribute("StudyRef"));
                 Assert.Equal(new[] { "1", "3", "4", "5" }, left);
                 controller.MainWindow.Close();
                 controller.ShutDown();

@@ -1,0 +1,56 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Client.Tests.ImageArea;
+using ZenlaDex.LanguageResources;
+using ZenlaDex.QC;
+using ZenlaDex.WorkList;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class QcFixupTests
+    {
+        [Fact]
+        public void AStudyFixedUpFromTheActionMenuTakesThePatientAndOrderOfTheStudyChosenInTheFixupDialog()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var timer = new Timer { Interval = 100 };
+                try
+                {
+                    WorkListContentController ctList;
+                    StudyOperationsTests.SelectA1005(controller, out ctList);
+                    // The message that the fix-up is done (modal) is closed as it shows.
+                    timer.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+                    timer.Start();
+                    ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_FIXUP")).PerformClick();
+                    var dialog = Application.OpenForms.OfType<QcFixupDialog>().Single();
+
+                    // The destination's PACS search for the right patient, its study chosen, Fix-up.
+                    var results = (QcSearchResults)typeof(QcDialog).GetField("results", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+                    var found = (WorkListContentController)typeof(QcSearchResults).GetField("resultsWorklist", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(results);
+                    GrantedLogin.RunQuery(found, () => typeof(QcDialog).GetMethod("destination_OnSearchPacs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, "patient.patient_id = \"P002\"" }));
+                    DisplayTests.PumpUntil(() => found.GetCurrentDataItems().Count > 0, 5000);
+                    found.SelectAll();
+                    ((Button)typeof(QcDialog).GetField("qcButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                    DisplayTests.PumpUntil(() => dialog.IsDisposed || !dialog.Visible, 5000);
+
+                    var study = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study").Single(s => (string)s.Attribute("StudyRef") == "5");
+                    Assert.Equal(new[] { "P002", "SMITH^ANNA", "A1003" }, new[] { "patient.patient_id", "patient.patient_name", "study.accession_number" }.Select(a => (string)study.Attribute(a)));
+                }
+                finally
+                {
+                    timer.Dispose();
+                    foreach (Form f in Application.OpenForms.OfType<QcDialog>().ToList()) f.Close();
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+    }
+}
