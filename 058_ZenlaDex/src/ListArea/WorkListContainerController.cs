@@ -22,7 +22,7 @@ namespace ZenlaDex.ListArea
     /// made by WorkListFactory), knows which one is expanded, and hands the main controller's
     /// requests (fill, rebuild, refresh, study updates, barcode queries, cycling) on to them.
     /// </summary>
-    public class WorkListContainerController : BaseController, IWorkListContainerController
+    public class WorkListContainerController : BaseController, IWorkListContainerController, IHandle<StudyCountEvent>
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(WorkListContainerController));
 
@@ -114,6 +114,8 @@ namespace ZenlaDex.ListArea
             workList.XpanderWorklist = new XPanderWorklist { Dock = DockStyle.Fill, Parent = ComponentContainer };
             workList.XpanderWorklist.AddWorkList(metaData, metaData.WorkListCaption ?? "");
             workList.XpanderWorklist.AddActionButton();
+            workList.XpanderWorklist.actionButtonClick += (sender, popupMenu) =>
+                new WorkListActionMenuHelper(this, workLists, workList, priorityUpdater, LoginSessionStore.Instance, PatientLinkManager.Instance).AddAllMenuItems(popupMenu);
             // Its emergency button (shown while the server withholds studies that meet the query) asks for the reason
             // and runs the query again with emergency access.
             workList.XpanderWorklist.AddEmergencyButton();
@@ -123,8 +125,6 @@ namespace ZenlaDex.ListArea
                     if (form.Initialize() && form.ShowDialog() == DialogResult.OK)
                         workList.DoEmergencyQuery(form.Reason);
             };
-            workList.XpanderWorklist.actionButtonClick += (sender, popupMenu) =>
-                new WorkListActionMenuHelper(this, workLists, workList, priorityUpdater, LoginSessionStore.Instance, PatientLinkManager.Instance).AddAllMenuItems(popupMenu);
             workList.ComponentContainer = workList.XpanderWorklist;
             ((WorkListContentController)workList).AllowedModalities = AllowedModalities;
             ((WorkListContentController)workList).OpenItems += workList_OpenItems;
@@ -367,6 +367,17 @@ namespace ZenlaDex.ListArea
                         workList.UpdateStudyAttribute(shown, StudyUpdateAttributes.Priority, study.Attributes["study.study_priority_id"]);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// A work list's count of studies shows in its expander's caption.
+        /// </summary>
+        public void HandleEvent(StudyCountEvent e)
+        {
+            if (e.Sender != null && e.Sender.XpanderWorklist != null)
+            {
+                e.Sender.XpanderWorklist.UpdateCounts(e.Sender.XpanderWorklist.ListRef, e.NumStudies, e.PriorityGroupingCountStates, e.MaxResults);
             }
         }
 

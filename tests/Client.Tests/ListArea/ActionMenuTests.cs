@@ -36,6 +36,10 @@ namespace Client.Tests.ListArea
                 {
                     WorkListContentController ctList;
                     StudyOperationsTests.SelectA1005(controller, out ctList);
+                    // The expander's caption counts the work list's studies.
+                    var caption = (Control)typeof(XPanderWorklist).GetField("captionPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctList.XpanderWorklist);
+                    var label = caption.Controls.Cast<Control>().Single(c => c.GetType().Name == "MultiLabel");
+                    Assert.Equal(2, ((WorklistState)label.GetType().GetProperty("State").GetValue(label)).StudyCount);
                     var menu = ActionMenu(ctList);
 
                     Assert.Contains(LR.GetString("LR_FIXUP"), menu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
