@@ -21,13 +21,14 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The studies that meet the criteria (or, when given, the studies of the ids), as the client reads a
-		/// work list: a row with the list ref (0: no list) and the time of the answer, a row of column names
-		/// (the visible columns and GSID), a row of their types, then one row per study.
+		/// The studies that meet the criteria (or, with no criteria, the studies of the ids), as the client reads a
+		/// work list: a row with the list ref (0: no list), the time of the answer and whether studies withheld from
+		/// the user (Restricted, unless their ids are given: emergency access) meet the criteria, a row of column
+		/// names (the visible columns and GSID), a row of their types, then one row per study.
 		/// </summary>
 		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
 		{
-			return Rows(0L, criteria, visibleColumns, globalStudyIds);
+			return Rows(0L, criteria, visibleColumns, globalStudyIds, location == null || location.AeRef == 0 ? null : location.AeRef.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>
@@ -38,10 +39,12 @@ namespace AppServer
 			System.Data.DataRow list = workListMetaData.WorkListMetaData.Rows[0];
 			string[] columns = workListMetaData.UserListColumn.Rows.Cast<System.Data.DataRow>()
 				.OrderBy(r => r["Ordinal"] as int? ?? 0).Select(r => r["AttributeClass"] + "." + r["AttributeName"]).ToArray();
-			return Rows((long)list["ListRef"], list["Criteria"] as string, columns, globalStudyIds);
+			return Rows((long)list["ListRef"], list["Criteria"] as string, columns, globalStudyIds, null);
 		}
 
-		private ArrayList Rows(long listRef, string criteria, string[] visibleColumns, GlobalStudyId[] globalStudyIds)
+		/// <param name="archive">The AE ref of the remote archive searched (null: this server); a study an archive
+		/// holds names it in its Archive attribute.</param>
+		private ArrayList Rows(long listRef, string criteria, string[] visibleColumns, GlobalStudyId[] globalStudyIds, string archive)
 		{
 			var constraint = new Criteria(criteria);
 			List<XElement> studies;
@@ -49,20 +52,30 @@ namespace AppServer
 				studies = data["studies"].Root.Elements("Study").ToList();
 			string[] columns = (visibleColumns ?? new string[0]).Where(c => c != "GSID").ToArray();
 
+			bool withheld = false;
 			var rows = new ArrayList
 			{
-				new object[] { listRef, DateTime.Now },
+				new object[] { listRef, DateTime.Now, false },
 				columns.Concat(new[] { "GSID" }).Cast<object>().ToArray(),
 				columns.Select(c => (object)"string").Concat(new object[] { "ZenlaDex.Clinical.Data.GlobalStudyId" }).ToArray()
 			};
 			foreach (XElement study in studies)
 			{
 				GlobalStudyId gsid = GsidOf(study);
-				if (globalStudyIds != null && globalStudyIds.Length > 0 ? !globalStudyIds.Any(g => g.StudyRef == gsid.StudyRef) : !constraint.IsMetBy(a => (string)study.Attribute(a)))
+				if ((string)study.Attribute("Archive") != archive)
 					continue;
-				// A patient without a global id has an empty one (the client reads its text).
-				rows.Add(columns.Select(c => (object)((string)study.Attribute(c) ?? (c == "patient.global_patient_id" ? "" : null))).Concat(new object[] { gsid }).ToArray());
+				bool given = globalStudyIds != null && globalStudyIds.Any(g => g != null && g.StudyRef == gsid.StudyRef);
+				if (string.IsNullOrEmpty(criteria) && globalStudyIds != null && globalStudyIds.Length > 0 ? !given : !constraint.IsMetBy(a => (string)study.Attribute(a)))
+					continue;
+				if (study.Attribute("Restricted") != null && !given)
+				{
+					withheld = true;
+					continue;
+				}
+				// A column that names no attribute (empty, or not a name) has no value.
+				rows.Add(columns.Select(c => (object)(System.Xml.XmlReader.IsName(c ?? "") ? (string)study.Attribute(c) : null)).Concat(new object[] { gsid }).ToArray());
 			}
+			((object[])rows[0])[2] = withheld;
 			return rows;
 		}
 

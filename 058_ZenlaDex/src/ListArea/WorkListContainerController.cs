@@ -7,6 +7,9 @@ using System.Windows.Forms;
 
 using log4net;
 
+using ZenlaDex.Client.Core.Data;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Expander;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Scripting;
@@ -19,7 +22,7 @@ namespace ZenlaDex.ListArea
     /// made by WorkListFactory), knows which one is expanded, and hands the main controller's
     /// requests (fill, rebuild, refresh, study updates, barcode queries, cycling) on to them.
     /// </summary>
-    public class WorkListContainerController : BaseController, IWorkListContainerController
+    public class WorkListContainerController : BaseController, IWorkListContainerController, IHandle<StudyCountEvent>
     {
         private static readonly ILog log = LogManager.GetLogger(typeof(WorkListContainerController));
 
@@ -28,6 +31,7 @@ namespace ZenlaDex.ListArea
         private IWorkList expandedWorkList;
         private int lastPatientLinkId;
         private ZenlaDex.AtAGlance.AtAGlanceController atAGlanceController;
+        private readonly PriorityUpdater priorityUpdater = new PriorityUpdater();
 
         /// <summary>
         /// Raised when the user opens items of one of the work lists; the main controller opens them.
@@ -83,6 +87,11 @@ namespace ZenlaDex.ListArea
         }
 
         /// <summary>
+        /// The modalities of the site, which the work lists' QC dialogs offer.
+        /// </summary>
+        public ArrayList AllowedModalities { get; set; }
+
+        /// <summary>
         /// The script buttons of the list area's toolbar.
         /// </summary>
         public List<ScriptButton> ToolbarButtons { get; set; }
@@ -100,9 +109,34 @@ namespace ZenlaDex.ListArea
         public IWorkList AddWorkList(WorkListControllerTypes type, WorkListMetaData metaData)
         {
             IWorkList workList = WorkListFactory.CreateWorkList(this, type, metaData, workListModel);
-            workList.ComponentContainer = ComponentContainer;
+            // Each work list shows in an expander of the list area, under its caption; the expander's action
+            // button opens the work list's action menu.
+            workList.XpanderWorklist = new XPanderWorklist { Dock = DockStyle.Fill, Parent = ComponentContainer };
+            workList.XpanderWorklist.AddWorkList(metaData, metaData.WorkListCaption ?? "");
+            workList.XpanderWorklist.AddActionButton();
+            workList.XpanderWorklist.actionButtonClick += (sender, popupMenu) =>
+                new WorkListActionMenuHelper(this, workLists, workList, priorityUpdater, LoginSessionStore.Instance, PatientLinkManager.Instance).AddAllMenuItems(popupMenu);
+            // Its emergency button (shown while the server withholds studies that meet the query) asks for the reason
+            // and runs the query again with emergency access.
+            workList.XpanderWorklist.AddEmergencyButton();
+            workList.XpanderWorklist.emergencyButtonSelected += delegate
+            {
+                using (var form = new EmergencyAccessForm(true))
+                    if (form.Initialize() && form.ShowDialog() == DialogResult.OK)
+                        workList.DoEmergencyQuery(form.Reason);
+            };
+            workList.ComponentContainer = workList.XpanderWorklist;
+            ((WorkListContentController)workList).AllowedModalities = AllowedModalities;
             ((WorkListContentController)workList).OpenItems += workList_OpenItems;
             ((WorkListContentController)workList).workListItemDoubleClickEvent += workList_workListItemDoubleClickEvent;
+            // The columns a work list's column selector changed are kept in the user's preferences (lists with a
+            // reference: the finders keep their own), and a new column's data is queried.
+            ((WorkListContentController)workList).workListColumnsChanged += (sender, columns, resized) =>
+            {
+                if (metaData.ListRef <= 0) return;
+                WorklistColumns.SaveColumns(metaData.ListRef, ColumnSerializer.Serialize(columns.OfType<WrappedDataGridColumn>().ToList()), metaData.WorkListType.IsScheduled());
+                if (!resized) workList.DoQuery(workList.WorkListDefinition);
+            };
             ((IController)workList).Initialize();
             workLists.Add(workList);
             if (expandedWorkList == null)
@@ -333,6 +367,17 @@ namespace ZenlaDex.ListArea
                         workList.UpdateStudyAttribute(shown, StudyUpdateAttributes.Priority, study.Attributes["study.study_priority_id"]);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// A work list's count of studies shows in its expander's caption.
+        /// </summary>
+        public void HandleEvent(StudyCountEvent e)
+        {
+            if (e.Sender != null && e.Sender.XpanderWorklist != null)
+            {
+                e.Sender.XpanderWorklist.UpdateCounts(e.Sender.XpanderWorklist.ListRef, e.NumStudies, e.PriorityGroupingCountStates, e.MaxResults);
             }
         }
 
