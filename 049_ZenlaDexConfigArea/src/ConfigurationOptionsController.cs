@@ -53,6 +53,15 @@ namespace ZenlaDex.ConfigArea
 
         private delegate bool DelegateViewInitialize();
 
+        public override bool Initialize()
+        {
+            this.agent = new PreferencesAgent(PreferenceTypes.Reporting);
+            this.agent.LocationUri = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.GetUri("UserAdminWebService");
+            this.configurationOptionsView = new ConfigurationOptionsView();
+            this.configurationOptionsView.Parent = ComponentContainer;
+            return this.callWrapper.WrapCall(new DelegateViewInitialize(this.configurationOptionsView.Initialize)) == ThrowableCallWrapperResult.Success;
+        }
+
         /// <summary>
         /// On failure the error is logged and the view and configuration keep whatever they held
         /// before.

@@ -72,6 +72,13 @@ namespace ZenlaDex.ConfigArea
 
 
 
+        public override bool Initialize()
+        {
+            View.Parent = ComponentContainer;
+            View.FormatsUpdated += new PatientDataFormatsView.FormatsUpdatedHandler(view_FormatsUpdated);
+            return callWrapper.WrapCall(new DelegateViewInitialize(View.Initialize)) == ThrowableCallWrapperResult.Success;
+        }
+
         /// <summary>
         /// Retrieve the Patient Data Formats settings from the remote service
         /// </summary>

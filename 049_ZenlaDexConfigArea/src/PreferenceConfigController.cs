@@ -50,6 +50,71 @@ namespace ZenlaDex.ConfigArea
 		}
 
 
+		/// <summary>
+		/// Builds the view with the user/role navigator and the preference details (with the print
+		/// presets), recovers the sticky settings and loads the selected user or role; standalone,
+		/// the navigator is hidden and the details load the logged-in user.
+		/// </summary>
+		public override bool Initialize()
+		{
+			if (!base.Initialize())
+			{
+				log.Error("Initialize: call to base.Initialize() failed");
+				return false;
+			}
+			isInitializing = true;
+			view = new PreferenceConfigView();
+			view.Parent = ComponentContainer;
+			if (!view.Initialize())
+			{
+				log.Error("Initialize: initialization of the preference config view failed");
+				return false;
+			}
+
+			navigatorController = new UserConfigNavigatorController(NavigatorTypes.UserPreferences);
+			navigatorController.ComponentContainer = view.GetContainer(BaseConfigView.EConfigViewContainers.Navigator);
+			navigatorController.AdminServiceUrl = AdminServiceUrl;
+			navigatorController.Standalone = standalone;
+			navigatorController.Parent = this;
+			navigatorController.NodeSelected += new UserConfigNavigatorController.NodeSelectedEventHandler(OnNavigatorControllerNodeSelected);
+			navigatorController.InheritAllRequested += new UserConfigNavigatorController.InheritAllRequestedEventHandler(NavigatorControllerInheritAllRequested);
+
+			preferenceConfigDetailsView = new PreferenceConfigDetailsView();
+			preferenceConfigDetailsView.Standalone = standalone;
+			preferenceConfigDetailsView.Parent = view.GetContainer(BaseConfigView.EConfigViewContainers.Details);
+			preferenceConfigDetailsView.Initialize();
+
+			PresetConfigDetailsModel presetConfigDetailsModel = new PresetConfigDetailsModel();
+			presetConfigDetailsModel.Initialize();
+			presetConfigDetailsController = new PresetConfigDetailsController(EventAggregator, presetConfigDetailsModel);
+			presetConfigDetailsController.ComponentContainer = preferenceConfigDetailsView.GetContainer(PreferenceConfigConstants.PRINTER_PRESETS);
+			presetConfigDetailsController.Initialize();
+
+			detailsController = new PreferenceConfigDetailsController(EventAggregator, presetConfigDetailsController, preferenceConfigDetailsView);
+			detailsController.Standalone = standalone;
+			detailsController.Parent = this;
+			detailsController.UserPreferencesConfiguredUpdated += new PreferenceConfigDetailsController.UserPreferencesConfiguredUpdatedDelegate(OnDetailsControllerUserPreferencesConfiguredUpdated);
+			if (!detailsController.Initialize())
+			{
+				log.Error("Initialize: initialization of the preference config details controller failed");
+				return false;
+			}
+
+			bool result = navigatorController.Initialize();
+			LoadStickySettings();
+			if (standalone)
+			{
+				view.HideNavPanel();
+				detailsController.UpdateUserDN();
+			}
+			else
+			{
+				navigatorController.SelectActiveNode();
+			}
+			isInitializing = false;
+			return result;
+		}
+
 		///<summary>
 		/// We override this because this allows us to catch errors during shut down
 		/// This provides a more stable user experience as an opposed to the default behaviour which 

@@ -51,6 +51,14 @@ namespace ZenlaDex.ConfigArea
 
 		#region Public methods
 
+		public override bool Initialize()
+		{
+			model = new RelevantPriorsModel(entityID);
+			view = new RelevantPriorsView(model);
+			view.Parent = ComponentContainer;
+			return callWrapper.WrapCall(new DelegateViewInitialize(view.Initialize)) == ThrowableCallWrapperResult.Success;
+		}
+
 		public void Retrieve()
 		{
 			if( model == null )

@@ -94,6 +94,16 @@ namespace ZenlaDex.ConfigArea
             }
         }
 
+        /// <summary>Puts the view in the container and listens to it.</summary>
+        public override bool Initialize()
+        {
+            View.Parent = ComponentContainer;
+            View.ReportingUpdated += new ReportingView.ReportingUpdateHandler( View_ReportingUpdated );
+            View.ValidationFailed += new ReportingView.DelegateValidationFailed( View_ValidationFailed );
+            View.EmbeddedWordSelected += new ReportingView.EmbeddedWordSelectedHandler( View_EmbeddedWordSelected );
+            return this.callWrapper.WrapCall( new DelegateViewInitialize( View.Initialize ) ) == ThrowableCallWrapperResult.Success;
+        }
+
         /// <summary>
         /// Get the preference data from the service.
         /// </summary>

@@ -64,6 +64,18 @@ namespace ZenlaDex.ConfigArea
         {
         }
 
+        /// <summary>Creates the model, puts the view in the container and listens to both.</summary>
+        public override bool Initialize()
+        {
+            model = new VirtualLocationsModel();
+            model.LocationsRetrieved += new EventHandler( model_LocationsRetrieved );
+            model.PreferencesRetrieved += new EventHandler( model_PreferencesRetrieved );
+            View.Parent = ComponentContainer;
+            View.LocationDisabled += new VirtualLocationsConfigView.LocationClickedHandler( view_LocationDisabled );
+            View.LocationEnabled += new VirtualLocationsConfigView.LocationClickedHandler( view_LocationEnabled );
+            return this.callWrapper.WrapCall( new DelegateViewInitialize( View.Initialize ) ) == ThrowableCallWrapperResult.Success;
+        }
+
         #region Tidy up code
 
         /// <summary>Relinquish control of assets when the application shuts down.</summary>

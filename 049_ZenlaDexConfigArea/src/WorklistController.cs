@@ -76,6 +76,14 @@ namespace ZenlaDex.ConfigArea
 			set { entityKey = value; }
 		}
 
+		public override bool Initialize()
+		{
+			this.View.Parent = ComponentContainer;
+			this.View.BehaviourUpdated += new WorklistView.BehaviourUpdatedHandler(view_BehaviourUpdated);
+			this.View.ValidationFailed += new WorklistView.DelegateValidationFailed(View_ValidationFailed);
+			return this.callWrapper.WrapCall(new DelegateViewInitialize(this.View.Initialize)) == ThrowableCallWrapperResult.Success;
+		}
+
 		public void Retrieve()
 		{
 			try

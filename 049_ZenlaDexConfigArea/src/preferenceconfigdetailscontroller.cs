@@ -192,6 +192,69 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
+        /// Creates the controller of each preference area in its tab of the details view. The
+        /// virtual locations area comes only where its tab is shown.
+        /// </summary>
+        public override bool Initialize()
+        {
+            if (!base.Initialize())
+            {
+                log.Error("Initialize(): call to base.Initialize() failed");
+                return false;
+            }
+            loading = true;
+            lrMappingsController = new LRMappingsController();
+            lrMappingsController.ValidationFailed += new LRMappingsController.DelegateValidationFailed(this.lrMappingsController_ValidationFailed);
+            InitializeArea(lrMappingsController, "lrMappings");
+            priorsController = new RelevantPriorsController();
+            InitializeArea(priorsController, "relevancyRules");
+            searchController = new LocationsController(new LocationsModel(LocationType.Search));
+            InitializeArea(searchController, "searchLocations");
+            if (ApplicationConfiguration.Current.SiteInformation.EnterpriseEnabled &&
+                LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.CONFIG_AREA.USER_PREFERENCES"))
+            {
+                virtualSearchController = new VirtualLocationsController();
+                InitializeArea(virtualSearchController, "virtualLocations");
+            }
+            transmitController = new LocationsController(new LocationsModel(LocationType.Transmit));
+            InitializeArea(transmitController, "transmitLocations");
+            worklistController = new WorklistController();
+            worklistController.ValidationFailed += new WorklistController.DelegateValidationFailed(this.worklistController_ValidationFailed);
+            InitializeArea(worklistController, "worklists");
+
+            reportingController = new ReportingController();
+            reportingController.ValidationFailed += new ReportingController.DelegateValidationFailed(this.reportingController_ValidationFailed);
+            reportingController.EmbeddedWordSelected += new ReportingController.EmbeddedWordSelectedHandler(this.reportingController_EmbeddedWordSelected);
+            InitializeArea(reportingController, "reporting");
+            behaviorController = new BehaviorController();
+            InitializeArea(behaviorController, "behavior");
+            configurationOptionsController = new ConfigurationOptionsController();
+            InitializeArea(configurationOptionsController, "configurationOptions");
+            studyCommentsConfigConfigController = new StudyCommentsConfigController();
+            InitializeArea(studyCommentsConfigConfigController, "studyCommentsConfig");
+
+            compositeLayoutEditorController = new CompositeLayoutEditorController();
+            InitializeArea(compositeLayoutEditorController, PreferenceConfigConstants.COMPOSITE_LAYOUT_EDITOR);
+            printerPreferencesController = new PrinterPreferencesController(currentUserID);
+            InitializeArea(printerPreferencesController, PreferenceConfigConstants.PRINTER_PREFERENCES);
+            patientDataFormatsController = new PatientDataFormatsController();
+            InitializeArea(patientDataFormatsController, PreferenceConfigConstants.PATIENT_DATA_FORMATS);
+
+            preferenceConfigDetailsView.PrinterPreferencesNeedsLoadingEvent += new PreferenceConfigDetailsView.PrinterPreferencesNeedsLoading(this.preferenceConfigDetailsView_PrinterPreferencesNeedsLoadingEvent);
+            preferenceConfigDetailsView.LeavingXPander += new System.ComponentModel.CancelEventHandler(this.preferenceConfigDetailsView_LeavingXPander);
+            preferenceConfigDetailsView.Maximized += new PreferenceConfigDetailsView.MaximizedEventHandler(this.preferenceConfigDetailsView_maximizedEvent);
+            loading = false;
+            return true;
+        }
+
+        private void InitializeArea(BaseConfigController controller, string componentIdentifier)
+        {
+            controller.ComponentContainer = ((BaseComponentView)preferenceConfigDetailsView).GetContainer(componentIdentifier);
+            controller.Parent = this;
+            this.callWrapper.WrapCall(new DelegateControllerInitialize(controller.Initialize));
+        }
+
+        /// <summary>
         /// Returns null when no application configuration is loaded, so callers must handle a
         /// missing address.
         /// </summary>

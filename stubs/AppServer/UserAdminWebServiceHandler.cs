@@ -1,8 +1,9 @@
 // Stand-in for the application server's user administration service (UserAdminWebService.asmx), the operations
 // of the client's proxy (036) the config area calls: the station tree of data/stations.xml, the roles of
 // data/roles.xml (each a root of the role tree), the licences handed out and the directory servers to map
-// users from (none: the users are the server's own).
+// users from (none: the users are the server's own); the preference groups of a role, kept in its element.
 using System.Linq;
+using System.Xml;
 using System.Xml.Linq;
 using ZenlaDex.User.Data;
 
@@ -76,6 +77,62 @@ namespace AppServer
 		public ZenlaDex.User.Administration.Data.LicenseData GetAllActiveLicenseInfo()
 		{
 			return new ZenlaDex.User.Administration.Data.LicenseData();
+		}
+
+		/// <summary>
+		/// The named preference groups of the role (none for any other entity).
+		/// </summary>
+		public XmlNode GetPreferences(string sourceName, string[] preferencesList)
+		{
+			var preferences = new XElement("preferences", new XElement("groups"));
+			lock (data.SyncRoot)
+			{
+				XElement role = RoleOf(sourceName);
+				if (role != null && role.Element("groups") != null)
+					preferences.Element("groups").Add(role.Element("groups").Elements("group").Where(g => preferencesList.Contains((string)g.Attribute("name"))));
+			}
+			var document = new XmlDocument();
+			document.LoadXml(preferences.ToString());
+			return document.DocumentElement;
+		}
+
+		/// <summary>
+		/// Each group sent replaces the role's group of its name; the count of groups saved (0: no such role).
+		/// </summary>
+		public int UpdatePreferences(string sourceName, XmlNode preferences)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement role = RoleOf(sourceName);
+				if (role == null)
+					return 0;
+				if (role.Element("groups") == null)
+					role.Add(new XElement("groups"));
+				int count = 0;
+				foreach (XmlElement sent in preferences.SelectNodes("//group").Cast<XmlElement>())
+				{
+					role.Element("groups").Elements("group").Where(g => (string)g.Attribute("name") == sent.GetAttribute("name")).Remove();
+					role.Element("groups").Add(XElement.Parse(sent.OuterXml));
+					count++;
+				}
+				data.Save("roles");
+				return count;
+			}
+		}
+
+		/// <summary>
+		/// The roles that hold the preference group.
+		/// </summary>
+		public string[] GetConfiguredPreferenceNodes(string preferenceName)
+		{
+			lock (data.SyncRoot)
+				return data["roles"].Root.Elements("Role").Where(r => r.Descendants("group").Any(g => (string)g.Attribute("name") == preferenceName))
+					.Select(r => (string)r.Attribute("Id")).ToArray();
+		}
+
+		private XElement RoleOf(string sourceName)
+		{
+			return data["roles"].Root.Elements("Role").FirstOrDefault(r => string.Equals((string)r.Attribute("Id"), sourceName, System.StringComparison.OrdinalIgnoreCase));
 		}
 
 		public ZenlaDex.Xml.Serialization.XmlSerializableHashtable.Entry[] GetServerList()

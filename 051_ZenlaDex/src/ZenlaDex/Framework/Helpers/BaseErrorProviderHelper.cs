@@ -25,7 +25,7 @@ namespace ZenlaDex.Framework.Helpers
 
 		public static void ClearErrorProvider(ErrorProvider errProvider, ContainerControl containerControl)
 		{
-			foreach (Control control in containerControl.Controls)
+			foreach (Control control in new System.Collections.ArrayList(containerControl.Controls))
 			{
 				ClearErrorProviderHelper(errProvider, control);
 			}
@@ -39,7 +39,8 @@ namespace ZenlaDex.Framework.Helpers
 		{
 			bool isOk = true;
 			
-			foreach (Control control in containerControl.Controls)
+			// A copy: under Mono the error provider adds its icon control beside each control it is asked about.
+			foreach (Control control in new System.Collections.ArrayList(containerControl.Controls))
 			{
 				if (!CheckValidityHelper(errProvider, control))
 				{
@@ -65,13 +66,13 @@ namespace ZenlaDex.Framework.Helpers
 			}
 
 			// Children are cleared whether or not the parent took part in validation.
-			if(container.CausesValidation && errProvider.GetError(container).Length > 0)
+			if(container.CausesValidation && !(container.Parent is TabControl) && errProvider.GetError(container).Length > 0)
 			{
 				log.Debug("ClearErrorProviderHelper(): clearing control '" + container.Name + "' from error provider.");
 				errProvider.SetError(container, "");
 			}
 
-			foreach (Control control in container.Controls)
+			foreach (Control control in new System.Collections.ArrayList(container.Controls))
 			{
 				ClearErrorProviderHelper(errProvider, control);
 			}
@@ -95,14 +96,15 @@ namespace ZenlaDex.Framework.Helpers
 				log.Debug("CheckValidityHelper(): container is null, returning immediately");
 				isOk = true;
 			}
-            else if (container.CausesValidation && errProvider.GetError(container).Length > 0)
+            // A tab page is not asked: under Mono the error provider puts its icon in the page's parent, and a tab control takes only pages.
+            else if (container.CausesValidation && !(container.Parent is TabControl) && errProvider.GetError(container).Length > 0)
 			{
 				log.Debug("CheckValidityHelper(): error found for control '" + container.Name + "'");
                 isOk = false;
 			}
             else
 			{
-				foreach (Control control in container.Controls)
+				foreach (Control control in new System.Collections.ArrayList(container.Controls))
 				{
 					log.Debug("CheckValidityHelper(): validating control '" + control.Name + "'");
 

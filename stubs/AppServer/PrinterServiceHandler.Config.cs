@@ -1,0 +1,116 @@
+// Stand-in for the application server's print service (PrintWebService.asmx): what the config area's printer
+// and print preset pages (049) call: the installed printers and their presets (data/printers.xml); the options of
+// a composite layout: the film sizes and orientations of the presets there, matrices up to 4 x 4; the default
+// printers of a profile (USER_DEFAULT_PRINTER elements; the system's are SELECTED_*_PRINTER) and the split flag
+// and print date format (GLOBAL_PRINT_SETTINGS).
+using System.Linq;
+using System.Xml.Linq;
+using ZenlaDex.Pacs.Data;
+
+namespace AppServer
+{
+	public partial class PrinterServiceHandler
+	{
+		/// <summary>
+		/// The installed printers and their presets (the same for every user).
+		/// </summary>
+		public PrinterConfigInstalledData GetListOfPresets(string userProfileIDin)
+		{
+			return Installed(userProfileIDin, true);
+		}
+
+		/// <summary>
+		/// The installed printers (the same for every user).
+		/// </summary>
+		public PrinterConfigInstalledData GetListOfInstalledPrintersById(string ProfileId)
+		{
+			return Installed(ProfileId, false);
+		}
+
+		public WYSIWYGConfigData GetTemplateOptions()
+		{
+			var options = new WYSIWYGConfigData();
+			lock (data.SyncRoot)
+			{
+				foreach (XElement size in data["printers"].Descendants("FILM_SIZE").GroupBy(f => (string)f.Attribute("database_value")).Select(g => g.First()))
+					options.FilmSizes.AddFilmSizesRow((string)size.Attribute("display_value"), (string)size.Attribute("database_value"));
+				foreach (XElement orientation in data["printers"].Descendants("ORIENTATION").GroupBy(f => (string)f.Attribute("database_value")).Select(g => g.First()))
+					options.Orientation.AddOrientationRow((string)orientation.Attribute("display_value"), (string)orientation.Attribute("database_value"));
+			}
+			for (int x = 1; x <= 4; x++)
+				for (int y = 1; y <= 4; y++)
+					options.TemplateMatrix.AddTemplateMatrixRow(x, y);
+			options.AcceptChanges();
+			return options;
+		}
+
+		public void UpdateUserDefaultPrinter(string ProfileId, long ColorAeRef, long MonoAeRef)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement root = data["printers"].Root;
+				if (ProfileId == "SYSTEM")
+				{
+					root.Element("SELECTED_COLOUR_PRINTER").SetAttributeValue("printer_ae_ref", ColorAeRef);
+					root.Element("SELECTED_GRAYSCALE_PRINTER").SetAttributeValue("printer_ae_ref", MonoAeRef);
+				}
+				else
+				{
+					root.Elements("USER_DEFAULT_PRINTER").Where(d => (string)d.Attribute("profile_id") == ProfileId).Remove();
+					root.Add(new XElement("USER_DEFAULT_PRINTER", new XAttribute("profile_id", ProfileId), new XAttribute("colour_ae_ref", ColorAeRef), new XAttribute("grayscale_ae_ref", MonoAeRef)));
+				}
+				data.Save("printers");
+			}
+		}
+
+		/// <summary>
+		/// Keeps the split flag and print date format of the data's printer defaults.
+		/// </summary>
+		public bool UpdatePrinterDetails(PrinterConfigInstalledData pciData)
+		{
+			if (pciData.PrinterDefaults.Count == 0)
+				return false;
+			lock (data.SyncRoot)
+			{
+				XElement settings = data["printers"].Root.Element("GLOBAL_PRINT_SETTINGS");
+				settings.SetAttributeValue("split_mixed_print_jobs", pciData.PrinterDefaults[0].SplitColour ? "T" : "F");
+				settings.SetAttributeValue("print_date_format", pciData.PrinterDefaults[0].PrintDateFormat);
+				data.Save("printers");
+			}
+			return true;
+		}
+
+		private PrinterConfigInstalledData Installed(string userId, bool withPresets)
+		{
+			var installed = new PrinterConfigInstalledData();
+			lock (data.SyncRoot)
+			{
+				XElement root = data["printers"].Root;
+				XElement user = root.Elements("USER_DEFAULT_PRINTER").FirstOrDefault(d => (string)d.Attribute("profile_id") == userId);
+				XElement settings = root.Element("GLOBAL_PRINT_SETTINGS");
+				installed.PrinterDefaults.AddPrinterDefaultsRow(
+					user != null ? (long)user.Attribute("colour_ae_ref") : (long)root.Element("SELECTED_COLOUR_PRINTER").Attribute("printer_ae_ref"),
+					user != null ? (long)user.Attribute("grayscale_ae_ref") : (long)root.Element("SELECTED_GRAYSCALE_PRINTER").Attribute("printer_ae_ref"),
+					(string)settings.Attribute("split_mixed_print_jobs") == "T", (string)settings.Attribute("print_date_format") ?? "%d/%m/%Y");
+				foreach (XElement printer in data["printers"].Root.Element("PRINTERS").Elements("PRINTER"))
+				{
+					long aeRef = (long)printer.Attribute("printer_ae_ref");
+					installed.InstalledPrinterConfig.AddInstalledPrinterConfigRow(aeRef, (string)printer.Attribute("name"), (string)printer.Attribute("name"), "", 104, "", "", false, false);
+					foreach (XElement preset in printer.Elements("PRESETS").Elements("PRESET").Where(p => withPresets))
+					{
+						PrinterConfigInstalledData.PresetsRow row = installed.Presets.NewPresetsRow();
+						row.PresetRef = (long)preset.Attribute("preset_ref");
+						row.RelatedAeRef = aeRef;
+						row.UserID = userId;
+						row.Name = (string)preset.Attribute("name");
+						row.IsColourPreset = (string)preset.Attribute("is_colour");
+						row.FilmSize = (string)preset.Attribute("recommended_film_size");
+						installed.Presets.AddPresetsRow(row);
+					}
+				}
+			}
+			installed.AcceptChanges();
+			return installed;
+		}
+	}
+}
