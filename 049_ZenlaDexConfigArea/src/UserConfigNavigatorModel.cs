@@ -75,7 +75,8 @@ namespace ZenlaDex.ConfigArea
 
         public bool Initialize()
         {
-            if (agent == null)
+            // A new agent for another server (a new login): the agent keeps the service address it was made with.
+            if (agent == null || (AdminServiceUrl != null && !AdminServiceUrl.Equals(agent.AdminServiceUrl)))
             {
                 agent = new UserConfigAgent();
             }

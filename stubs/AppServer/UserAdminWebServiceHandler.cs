@@ -55,23 +55,64 @@ namespace AppServer
 			var roleData = new RoleData();
 			lock (data.SyncRoot)
 			{
-				int id = 0;
-				foreach (XElement role in data["roles"].Root.Elements("Role"))
+				var roles = data["roles"].Root.Elements("Role").ToList();
+				foreach (XElement role in roles)
 				{
 					RoleData.RoleRow row = roleData.Role.NewRoleRow();
-					row.ID = ++id;
-					row.ParentID = id;
+					row.ID = roles.IndexOf(role) + 1;
+					XElement parent = roles.FirstOrDefault(r => (string)r.Attribute("Id") == (string)role.Attribute("Parent"));
+					row.ParentID = parent == null ? row.ID : roles.IndexOf(parent) + 1;
+					row.Parent = parent == null ? null : (string)parent.Attribute("Id");
 					row.Name = (string)role.Attribute("Name");
 					row.DataSrcName = (string)role.Attribute("Id");
-					row.Guid = System.Guid.Empty.ToString();
+					row.Guid = (string)role.Attribute("Guid") ?? System.Guid.Empty.ToString();
 					row.IsEnterprise = false;
-					row.IsPreferenceConfigured = false;
+					row.IsPreferenceConfigured = role.Element("groups") != null;
 					row.UserCount = 0;
 					roleData.Role.AddRoleRow(row);
 				}
 			}
 			roleData.AcceptChanges();
 			return roleData;
+		}
+
+		/// <summary>
+		/// Takes the role changes: a new role under its parent (its name the first part of its distinguished name),
+		/// a new name or parent, a deleted role; answers the roles as they then stand.
+		/// </summary>
+		public RoleData SaveRole(RoleData roleData, ref int rc)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement root = data["roles"].Root;
+				foreach (RoleData.RoleRow row in roleData.Role.Rows)
+				{
+					if (row.RowState == System.Data.DataRowState.Added)
+					{
+						string parent = row.IsNull("Parent") ? null : row.Parent;
+						string id = "CN=" + row.Name + "," + (parent ?? "OU=Roles,DC=hospital,DC=example");
+						root.Add(new XElement("Role", new XAttribute("Name", row.Name), new XAttribute("Id", id), new XAttribute("Guid", System.Guid.NewGuid().ToString()),
+							parent == null ? null : new XAttribute("Parent", parent)));
+						continue;
+					}
+					var version = row.RowState == System.Data.DataRowState.Deleted ? System.Data.DataRowVersion.Original : System.Data.DataRowVersion.Current;
+					XElement role = RoleOf((string)row["DataSrcName", version]);
+					if (role == null)
+						continue;
+					if (row.RowState == System.Data.DataRowState.Deleted)
+					{
+						role.Remove();
+					}
+					else if (row.RowState == System.Data.DataRowState.Modified)
+					{
+						role.SetAttributeValue("Name", row.Name);
+						role.SetAttributeValue("Parent", row.IsNull("Parent") || row.Parent == (string)role.Attribute("Id") ? null : row.Parent);
+					}
+				}
+				data.Save("roles");
+			}
+			rc = 0;
+			return GetRolesExcludingUsers();
 		}
 
 		public ZenlaDex.User.Administration.Data.LicenseData GetAllActiveLicenseInfo()
