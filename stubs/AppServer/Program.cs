@@ -66,6 +66,7 @@ namespace AppServer
 			server.Register("StationWebService", typeof(ZenlaDex.User.Web.Services.Proxy.StationWebService), new StationWebServiceHandler(data, login));
 			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementConfigHandler(data));
 			server.Register("UserAdminWebService", typeof(ZenlaDex.User.Administration.Web.Services.Proxy.UserAdminWebService), new UserAdminWebServiceHandler(data));
+			server.Register("AccessControlAdminWebService", typeof(ZenlaDex.User.Administration.Web.Services.Proxy.AccessControlAdminWebService), new AccessControlAdminWebServiceHandler(data));
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyListOpsHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileClipboardHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFilePermissionsHandler(data));
