@@ -47,6 +47,8 @@ namespace ZenlaDex.ConfigArea
             return instance;
         }
 
+        private Uri agentServiceUrl;
+
         public Uri AdminServiceUrl { get; set; }
 
         public Uri AdminConfigServiceUrl { get; set; }
@@ -76,9 +78,11 @@ namespace ZenlaDex.ConfigArea
         public bool Initialize()
         {
             // A new agent for another server (a new login): the agent keeps the service address it was made with.
-            if (agent == null || (AdminServiceUrl != null && !AdminServiceUrl.Equals(agent.AdminServiceUrl)))
+            Uri serviceUrl = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.GetUri("UserAdminWebService");
+            if (agent == null || !serviceUrl.Equals(agentServiceUrl))
             {
                 agent = new UserConfigAgent();
+                agentServiceUrl = serviceUrl;
             }
             if (AdminServiceUrl != null)
             {

@@ -182,6 +182,8 @@ namespace ZenlaDex.ConfigArea
         public void CreateTree(UserData userData, RoleData roleData, LicenseData licenseData)
         {
             suppressEvents = true;
+            // The node shown stays selected in the tree built again (a refresh after a save).
+            object selectedKey = tree.SelectedNode == null ? null : tree.SelectedNode.Key;
             tree.BeginUpdate();
             try
             {
@@ -218,6 +220,10 @@ namespace ZenlaDex.ConfigArea
                 if (tree.Nodes.Count > 0)
                 {
                     tree.Nodes[0].Expand();
+                }
+                if (selectedKey != null && tree.GetNodeFromKey(selectedKey) != null)
+                {
+                    tree.SelectedNode = tree.GetNodeFromKey(selectedKey);
                 }
             }
             finally

@@ -20,6 +20,26 @@ namespace Client.Tests.ConfigArea
             return parent.Controls.Find(name, true).Single();
         }
 
+        /// <summary>The work list preferences of the role chosen in the Preferences section's tree.</summary>
+        internal static WorklistController RoleWorkLists(ApplicationController controller, string role)
+        {
+            Choose(controller, "Preferences");
+            var preferences = Sections(controller)["Preferences"];
+            Field<UserConfigNavigatorController>(preferences, "navigatorController").SelectNode(role);
+            return Field<WorklistController>(Field<object>(preferences, "detailsController"), "worklistController");
+        }
+
+        private static ErrorProvider Errors(Control container)
+        {
+            Control view = container.Controls.Cast<Control>().Single(c => c.GetType().Name == "WorklistView");
+            return (ErrorProvider)view.GetType().GetField("errProvider").GetValue(view);
+        }
+
+        private static XElement[] SavedGroups(GrantedLogin login)
+        {
+            return XDocument.Load(Path.Combine(login.DataFolder, "roles.xml")).Root.Elements("Role").First().Descendants("group").ToArray();
+        }
+
         [Fact]
         public void ARolesWorkListPreferencesLoadAndTheirChangeIsSavedOnLeavingTheConfigArea()
         {
@@ -28,11 +48,7 @@ namespace Client.Tests.ConfigArea
                 var controller = OpenInClientState(login);
                 try
                 {
-                    Choose(controller, "Preferences");
-                    var preferences = Sections(controller)["Preferences"];
-                    Field<UserConfigNavigatorController>(preferences, "navigatorController").SelectNode(Radiologist);
-                    var details = Field<object>(preferences, "detailsController");
-                    var worklists = Field<WorklistController>(details, "worklistController");
+                    var worklists = RoleWorkLists(controller, Radiologist);
                     Assert.Equal(Radiologist, worklists.EntityKey);
 
                     var rounds = (CheckBox)Find(worklists.ComponentContainer, "chkIncludeRonds");
@@ -40,8 +56,38 @@ namespace Client.Tests.ConfigArea
                     Assert.True(worklists.IsDirty);
                     ((ApplicationView)controller.MainWindow).HideConfigArea();
 
-                    XElement role = XDocument.Load(Path.Combine(login.DataFolder, "roles.xml")).Root.Elements("Role").First();
-                    Assert.Contains("zenlaDex-PreferencesImpaxWorklistBehaviour", role.Descendants("group").Select(g => (string)g.Attribute("name")));
+                    Assert.Contains("zenlaDex-PreferencesImpaxWorklistBehaviour", SavedGroups(login).Select(g => (string)g.Attribute("name")));
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void APollingIntervalUnderAMinuteIsRefusedWithTheCodesMessageAndNotSaved()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = OpenInClientState(login);
+                try
+                {
+                    var worklists = RoleWorkLists(controller, Radiologist);
+                    var keepUpToDate = (CheckBox)Find(worklists.ComponentContainer, "chkKeepUpToDate");
+                    keepUpToDate.Checked = true;
+                    var polling = Find(worklists.ComponentContainer, "txtPollingFrequency");
+                    polling.Text = "30";
+                    string failed = null;
+                    worklists.ValidationFailed += (sender, reason, preference) => failed = preference;
+
+                    Assert.False(worklists.ValidateAndSave());
+                    Assert.Equal("worklists", failed);
+                    Assert.StartsWith(ZenlaDex.LanguageResources.LR.GetString("LR_VIEW_ERROR_INVALID_NUMBER"), Errors(worklists.ComponentContainer).GetError(polling));
+                    Assert.Empty(SavedGroups(login));
+
+                    polling.Text = "60";
+                    Assert.True(worklists.ValidateAndSave());
                 }
                 finally
                 {
