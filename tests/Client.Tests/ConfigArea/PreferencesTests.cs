@@ -1,0 +1,99 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Client.Tests.ListArea;
+using ZenlaDex.ConfigArea;
+using ZenlaDex.Pacs.Application;
+using Xunit;
+using static Client.Tests.ConfigArea.ConfigAreaTests;
+
+namespace Client.Tests.ConfigArea
+{
+    [Collection("Login session")]
+    public class PreferencesTests
+    {
+        internal const string Radiologist = "CN=Radiologist,OU=Roles,DC=hospital,DC=example";
+
+        internal static Control Find(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>The work list preferences of the role chosen in the Preferences section's tree.</summary>
+        internal static WorklistController RoleWorkLists(ApplicationController controller, string role)
+        {
+            Choose(controller, "Preferences");
+            var preferences = Sections(controller)["Preferences"];
+            Field<UserConfigNavigatorController>(preferences, "navigatorController").SelectNode(role);
+            return Field<WorklistController>(Field<object>(preferences, "detailsController"), "worklistController");
+        }
+
+        private static ErrorProvider Errors(Control container)
+        {
+            Control view = container.Controls.Cast<Control>().Single(c => c.GetType().Name == "WorklistView");
+            return (ErrorProvider)view.GetType().GetField("errProvider").GetValue(view);
+        }
+
+        private static XElement[] SavedGroups(GrantedLogin login)
+        {
+            return XDocument.Load(Path.Combine(login.DataFolder, "roles.xml")).Root.Elements("Role").First().Descendants("group").ToArray();
+        }
+
+        [Fact]
+        public void ARolesWorkListPreferencesLoadAndTheirChangeIsSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = OpenInClientState(login);
+                try
+                {
+                    var worklists = RoleWorkLists(controller, Radiologist);
+                    Assert.Equal(Radiologist, worklists.EntityKey);
+
+                    var rounds = (CheckBox)Find(worklists.ComponentContainer, "chkIncludeRonds");
+                    rounds.Checked = !rounds.Checked;
+                    Assert.True(worklists.IsDirty);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    Assert.Contains("zenlaDex-PreferencesImpaxWorklistBehaviour", SavedGroups(login).Select(g => (string)g.Attribute("name")));
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void APollingIntervalUnderAMinuteIsRefusedWithTheCodesMessageAndNotSaved()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = OpenInClientState(login);
+                try
+                {
+                    var worklists = RoleWorkLists(controller, Radiologist);
+                    var keepUpToDate = (CheckBox)Find(worklists.ComponentContainer, "chkKeepUpToDate");
+                    keepUpToDate.Checked = true;
+                    var polling = Find(worklists.ComponentContainer, "txtPollingFrequency");
+                    polling.Text = "30";
+                    string failed = null;
+                    worklists.ValidationFailed += (sender, reason, preference) => failed = preference;
+
+                    Assert.False(worklists.ValidateAndSave());
+                    Assert.Equal("worklists", failed);
+                    Assert.StartsWith(ZenlaDex.LanguageResources.LR.GetString("LR_VIEW_ERROR_INVALID_NUMBER"), Errors(worklists.ComponentContainer).GetError(polling));
+                    Assert.Empty(SavedGroups(login));
+
+                    polling.Text = "60";
+                    Assert.True(worklists.ValidateAndSave());
+                }
+                finally
+                {
+                    Close(controller);
+                }
+            }
+        }
+    }
+}
