@@ -34,7 +34,10 @@ namespace AppServer
 			{
 				ID = new IdType { IdText = (string)study.Attribute("study.accession_number"), IdDomain = "" },
 				AccessionNumber = (string)study.Attribute("study.accession_number"),
-				Patient = new Patient { Id = new IdType { IdText = (string)study.Attribute("patient.patient_id"), IdDomain = "" } }
+				Identifiers = new[] { new InternalIdType { Type = "QuadratRIS_Key", Value = (string)study.Attribute("RisOrderKey") } },
+				Patient = new Patient { Id = new IdType { IdText = (string)study.Attribute("patient.patient_id"), IdDomain = "" },
+					Name = new PersonNameType { SingleByteName = new NameType { LastName = ((string)study.Attribute("patient.patient_name")).Split('^')[0], FirstName = ((string)study.Attribute("patient.patient_name")).Split('^').Last() } },
+					Identifiers = new[] { new InternalIdType { Type = "QuadratRIS_Key", Value = (string)study.Attribute("RisPatientKey") } } }
 			};
 		}
 	}

@@ -31,6 +31,14 @@ namespace AppServer
 			return StudyOf(studyId);
 		}
 
+		/// <summary>
+		/// The server has a RIS (data/ris.xml): its studies have reports, dictations and sign-off.
+		/// </summary>
+		public ApplicationServiceType[] GetAccessedApplicationServices()
+		{
+			return new[] { ApplicationServiceType.QuadratClinical };
+		}
+
 		public Comment[] AddPacsStudyComment(StudyInfo study, Comment newComment)
 		{
 			lock (data.SyncRoot)
@@ -124,6 +132,8 @@ namespace AppServer
 				BodyPart = (string)study.Attribute("study.body_part"),
 				ModalityPerformed = (string)study.Attribute("study.modality"),
 				Order = OrderInfoServiceHandler.OrderOf(study),
+				Identifiers = new[] { new InternalIdType { Type = "QuadratRIS_Key", Value = (string)study.Attribute("RisStudyKey") } },
+				InstitutionalDepartment = new Department { Code = (string)study.Attribute("Department") },
 				PacsStudyComments = CommentsOf(uid)
 			};
 		}

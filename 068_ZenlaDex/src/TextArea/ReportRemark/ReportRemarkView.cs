@@ -202,8 +202,8 @@ namespace ZenlaDex.TextArea.ReportRemark
         {
             remarkBox.Text = this.context.ReportRemarkModel.Remark;
             // Setting the text here raises TextChanged, so a model refresh also reaches the state
-            // through NewRemarkChanged.
-            newRemarkBox.Text = this.context.ReportRemarkModel.NewRemark;
+            // through NewRemarkChanged (null as the empty text, which Mono's text box would take as a change).
+            newRemarkBox.Text = this.context.ReportRemarkModel.NewRemark ?? "";
         }
 
 

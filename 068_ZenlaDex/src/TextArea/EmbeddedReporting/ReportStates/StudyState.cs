@@ -7,11 +7,21 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
     /// <summary>
     /// Base of the states in which a study (with or without its report, dictation or addendum) is shown
     /// in the embedded reporting area, as opposed to the initialisation, audio wizard and dialog states.
+    /// Entered as itself (a study displayed), it hands over to the state the study's report calls for.
     /// </summary>
-    public abstract class StudyState : AbstractApplicationState
+    public class StudyState : AbstractApplicationState
     {
-        protected StudyState(AbstractContext context) : base(context)
+        public StudyState(AbstractContext context) : base(context)
         {
+        }
+
+        public override void Enter()
+        {
+            AbstractApplicationState next = GetType() == typeof(StudyState) ? NextStateFactory.NewState() : null;
+            if (next != null)
+            {
+                CurrentState = next;
+            }
         }
 
         /// <summary>
