@@ -27,6 +27,8 @@ namespace AppServer
 			return new Patient
 			{
 				Id = new IdType { IdText = patientId.IdText, IdDomain = patientId.IdDomain },
+				Name = OrderInfoServiceHandler.OrderOf(study).Patient.Name,
+				Identifiers = OrderInfoServiceHandler.OrderOf(study).Patient.Identifiers,
 				BirthDate = DateTime.ParseExact((string)study.Attribute("patient.patient_birth_date"), "yyyyMMdd", CultureInfo.InvariantCulture),
 				BirthDateSpecified = true
 			};

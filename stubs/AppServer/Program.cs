@@ -53,7 +53,8 @@ namespace AppServer
 			server.Register("OrderInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.OrderInfoService), new OrderInfoServiceHandler(data));
 			server.Register("PatientInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.PatientInfoService), new PatientInfoServiceHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileServiceHandler(data));
-			server.Register("RisGenericInfoService", typeof(ZenlaDex.Ris.Web.Services.Proxy.RisInfoService), new RisInfoServiceHandler(data));
+			server.Register("RisGenericInfoService", typeof(ZenlaDex.Ris.Web.Services.Proxy.RisInfoService), new RisInfoServiceHandler(data, login));
+			server.Register("RisSignoffService", typeof(ZenlaDex.Ris.Web.Services.Proxy.SignoffService), new SignoffServiceHandler(data));
 			return server;
 		}
 	}

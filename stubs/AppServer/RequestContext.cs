@@ -20,6 +20,7 @@ namespace AppServer
 		public RequestContext(HttpListenerRequest request)
 		{
 			Host = request.Headers["Host"] ?? request.Url.Authority;
+			Ticket = request.Headers["ZenlaDex"];
 			string authorization = request.Headers["Authorization"];
 			if (authorization != null && authorization.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
 			{
@@ -43,6 +44,11 @@ namespace AppServer
 		public string Host { get; private set; }
 
 		public string UserName { get; private set; }
+
+		/// <summary>
+		/// The authentication ticket login handed out, which the client's services send in the ZenlaDex header.
+		/// </summary>
+		public string Ticket { get; private set; }
 
 		public string Password { get; private set; }
 

@@ -12,10 +12,12 @@ namespace AppServer
 	public class RisInfoServiceHandler
 	{
 		private readonly DataStore data;
+		private readonly LoginServiceHandler login;
 
-		public RisInfoServiceHandler(DataStore data)
+		public RisInfoServiceHandler(DataStore data, LoginServiceHandler login)
 		{
 			this.data = data;
+			this.login = login;
 		}
 
 		private XElement Ris
@@ -38,11 +40,12 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The physician the caller logs in as; false when the caller is no physician of the RIS.
+		/// The physician the caller's ticket logged in as; false when the caller is no physician of the RIS.
 		/// </summary>
 		public bool GetUserAsAuthor(out PersonInfoType author, out bool IsResident, out string[] DepartmentCodes, out int[] proxyFromList)
 		{
-			XElement physician = Ris.Elements("Physician").FirstOrDefault(p => string.Equals((string)p.Attribute("Login"), RequestContext.Current.UserName, StringComparison.OrdinalIgnoreCase));
+			string user = login.UserOfTicket(RequestContext.Current.Ticket);
+			XElement physician = Ris.Elements("Physician").FirstOrDefault(p => user != null && (string)p.Attribute("Login") == user);
 			author = physician == null ? null : Person(physician);
 			IsResident = physician != null && (bool)physician.Attribute("Resident");
 			DepartmentCodes = physician == null ? new string[0] : ((string)physician.Attribute("Departments")).Split(';');
@@ -67,6 +70,89 @@ namespace AppServer
 			reviewers = Ris.Elements("Physician").Where(p => !(bool)p.Attribute("Resident") && ((string)p.Attribute("Departments")).Split(';').Contains(DepartmentCode))
 				.Select(Person).ToArray();
 			return true;
+		}
+
+		/// <summary>
+		/// The studies (exams) of the order, each with the report kept for it (data/reports.xml).
+		/// </summary>
+		public bool GetProceduresForServiceRequest(int requestKey, out StudyReportInfo[] StudyReportInfos)
+		{
+			lock (data.SyncRoot)
+				StudyReportInfos = data["studies"].Root.Elements("Study").Where(s => (int)s.Attribute("RisOrderKey") == requestKey).Select(s => new StudyReportInfo
+				{
+					StudyKey = (int)s.Attribute("RisStudyKey"),
+					StudyUID = (string)s.Attribute("study.study_instance_uid"),
+					StudyName = (string)s.Attribute("study.study_description"),
+					AccessionNumber = (string)s.Attribute("study.accession_number"),
+					ReportKey = data["reports"].Root.Elements("Report").Where(r => ((string)r.Attribute("ExamKeys")).Split(';').Contains((string)s.Attribute("RisStudyKey")))
+						.Select(r => (int)r.Attribute("Key")).DefaultIfEmpty(0).Max()
+				}).ToArray();
+			return true;
+		}
+
+		/// <summary>
+		/// The templates of the kind (Kinds: TemplateType names), the types, and per template its types
+		/// ({ template }, { types... }).
+		/// </summary>
+		public bool GetTemplatesForTemplateType(TemplateType templateType, string DepartmentCode, out ReportTemplate[] templates, out ReportTemplateType[] templateTypes, out int[][][] allLinks)
+		{
+			XElement[] kept = Ris.Elements("Template").Where(t => ((string)t.Attribute("Kinds")).Split(';').Contains(templateType.ToString())).ToArray();
+			templates = kept.Select(t => new ReportTemplate { ReportTemplateRef = (long)t.Attribute("Key"), Code = (string)t.Attribute("Code"), Description = (string)t.Attribute("Name") }).ToArray();
+			templateTypes = Ris.Elements("TemplateType").Select(t => new ReportTemplateType { ReportTemplateTypeRef = (long)t.Attribute("Key"), Code = (string)t.Attribute("Code"), Description = (string)t.Attribute("Name") }).ToArray();
+			allLinks = kept.Select(t => new[] { new[] { (int)t.Attribute("Key") }, ((string)t.Attribute("TypeKeys")).Split(';').Select(int.Parse).ToArray() }).ToArray();
+			return true;
+		}
+
+		/// <summary>
+		/// The RIS keeps no speech recognition or digital dictation settings for its users.
+		/// </summary>
+		public SpeechInteractive GetSpeechSettingsForCurrentUser()
+		{
+			return new SpeechInteractive();
+		}
+
+		/// <summary>
+		/// The standard reports (standard texts) of the department (data/ris.xml).
+		/// </summary>
+		public StandardReport[] GetStandardReportsForDepartment(string DepartmentCode)
+		{
+			return Ris.Elements("StandardReport").Where(r => (string)r.Attribute("Department") == DepartmentCode).Select(StandardReportOf).ToArray();
+		}
+
+		/// <summary>
+		/// The caller's own standard reports (User: the physician key).
+		/// </summary>
+		public StandardReport[] GetStandardReportsForUser()
+		{
+			PersonInfoType author;
+			bool resident;
+			string[] departments;
+			int[] proxies;
+			GetUserAsAuthor(out author, out resident, out departments, out proxies);
+			return Ris.Elements("StandardReport").Where(r => author != null && (string)r.Attribute("User") == author.Id.IdText).Select(StandardReportOf).ToArray();
+		}
+
+		public StandardReport GetStandardReportByCode(string Code, string DepartmentCode)
+		{
+			return GetStandardReportsForDepartment(DepartmentCode).FirstOrDefault(r => r.Code == Code);
+		}
+
+		public StandardReport GetStandardReportByKey(int key)
+		{
+			return Ris.Elements("StandardReport").Where(r => (int)r.Attribute("Key") == key).Select(StandardReportOf).FirstOrDefault();
+		}
+
+		private static StandardReport StandardReportOf(XElement report)
+		{
+			return new StandardReport
+			{
+				Key = (int)report.Attribute("Key"),
+				Code = (string)report.Attribute("Code"),
+				Name = (string)report.Attribute("Name"),
+				DataType = "TXT",
+				Text = System.Text.Encoding.UTF8.GetBytes((string)report.Attribute("Text")),
+				UserKey = (int?)report.Attribute("User") ?? 0
+			};
 		}
 
 		private static PersonInfoType Person(XElement physician)

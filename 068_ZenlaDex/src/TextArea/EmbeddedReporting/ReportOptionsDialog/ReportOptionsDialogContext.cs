@@ -551,6 +551,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
         public override void Enter()
         {
             Context.Controller.EnterCompleteState();
+            // The split states entered from here enter as complete without splitting again.
+            if (GetType() != typeof(DataCompleteState))
+            {
+                return;
+            }
             if (Context.Controller.CheckSameExamsSelected())
             {
                 Context.ReportOptionsCurrentState.CompleteIncompleteState = new SameExamsSelectedState(Context);

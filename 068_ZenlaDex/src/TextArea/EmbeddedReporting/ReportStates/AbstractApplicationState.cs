@@ -91,6 +91,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 
         private void NotHandled(AbstractApplicationEvent @event)
         {
+            // A concurrent state hands each event to all its parts; a part ignores the events it does not handle.
+            if (abstractContext != null && abstractContext.CurrentState is ConcurrentState && abstractContext.CurrentState != this)
+            {
+                return;
+            }
             log.Info(string.Format("State '{0}' can not handle event '{1}'.", GetType().Name, @event == null ? "null" : @event.GetType().Name));
             throw new StateCanNotHandleEventException();
         }

@@ -1,0 +1,221 @@
+// Stand-in for the RIS sign-off service (RisSignoffService.asmx), the operations of the client's proxy
+// SignoffService (030) that embedded reporting calls: exams locked for dictation, reports created, saved (a new
+// RIS status and body), signed, locked and unlocked, deleted; kept in data/reports.xml. A report or exam locked by
+// another workstation is refused; a save or lock that names an older last change than the report's is refused.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Xml.Linq;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Clinical.Data.Report;
+
+namespace AppServer
+{
+	public class SignoffServiceHandler
+	{
+		private readonly DataStore data;
+
+		public SignoffServiceHandler(DataStore data)
+		{
+			this.data = data;
+		}
+
+		private XElement Reports
+		{
+			get { return data["reports"].Root; }
+		}
+
+		public ReportEditResult LockExamsForDictation(int[] examKeys, string workstation)
+		{
+			lock (data.SyncRoot)
+			{
+				if (ExamsBusy(examKeys, workstation))
+					return new ReportEditResult { resultCode = ReportEditResultCode.ExamsAreBusy };
+				foreach (int exam in examKeys.Where(e => Lock(e) == null))
+					Reports.Add(new XElement("ExamLock", new XAttribute("ExamKey", exam), new XAttribute("Workstation", workstation)));
+				data.Save("reports");
+			}
+			return new ReportEditResult { resultCode = ReportEditResultCode.ExamsLockedForDictation };
+		}
+
+		public ReportEditResult UnlockExamsForDictation(int[] examKeys)
+		{
+			lock (data.SyncRoot)
+			{
+				foreach (int exam in examKeys)
+				{
+					XElement examLock = Lock(exam);
+					if (examLock != null)
+						examLock.Remove();
+				}
+				data.Save("reports");
+			}
+			return new ReportEditResult { resultCode = ReportEditResultCode.ExamsUnlockedSuccess };
+		}
+
+		/// <summary>
+		/// A new report on exams the caller's workstation locked for dictation; it keeps their lock.
+		/// </summary>
+		public ReportEditResult MakeNewReport(int[] ExamKeys, ReportDetailsContainer ReportDetails, string Workstation, string Application)
+		{
+			lock (data.SyncRoot)
+			{
+				if (ExamsBusy(ExamKeys, Workstation))
+					return new ReportEditResult { resultCode = ReportEditResultCode.ExamsAreBusy };
+				int key = Reports.Elements("Report").Select(r => (int)r.Attribute("Key")).DefaultIfEmpty(0).Max() + 1;
+				string now = Now();
+				Reports.Add(new XElement("Report", new XAttribute("Key", key), new XAttribute("ExamKeys", string.Join(";", ExamKeys)),
+					new XAttribute("Author", KeyOf(ReportDetails.ReportAuthor)), new XAttribute("Reviewer", KeyOf(ReportDetails.ReportResponsible)),
+					new XAttribute("Template", ReportDetails.Template == null ? 0 : ReportDetails.Template.ReportTemplateRef),
+					new XAttribute("TemplateType", ReportDetails.TemplateType == null ? 0 : ReportDetails.TemplateType.ReportTemplateTypeRef),
+					new XAttribute("Status", "Created"), new XAttribute("LockedBy", Workstation ?? ""), new XAttribute("LastChange", now),
+					new XElement("Body")));
+				foreach (int exam in ExamKeys)
+				{
+					XElement examLock = Lock(exam);
+					if (examLock != null)
+						examLock.Remove();
+				}
+				data.Save("reports");
+				return new ReportEditResult { key = key, resultCode = ReportEditResultCode.OK, LastChangeDateTime = now };
+			}
+		}
+
+		/// <summary>
+		/// Saves the report: its new RIS status (when given), reviewer (when not -1) and body (when given).
+		/// </summary>
+		public ReportEditResult EditReportAndDictation(int ReportKey, string NewReportStatus, int ReviewerKey, ReportDetailsContainerReportBody ReportBody, DictationInfo DictationInfo, string NewDictationStatus, string WorkStation, string Application, string LastChangeDateTime, bool IsPreliminary, bool signOffDictationPutToOutOfSync, bool isCancelExtendedAddendum, string abnormalFlagCode)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(ReportKey);
+				if (report == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				ReportEditResultCode refused = Refused(report, WorkStation, LastChangeDateTime);
+				if (refused != ReportEditResultCode.OK)
+					return new ReportEditResult { key = ReportKey, resultCode = refused, LastChangeDateTime = (string)report.Attribute("LastChange") };
+				if (!string.IsNullOrEmpty(NewReportStatus))
+					report.SetAttributeValue("Status", NewReportStatus);
+				if (ReviewerKey != -1)
+					report.SetAttributeValue("Reviewer", ReviewerKey);
+				if (ReportBody != null)
+					report.Element("Body").ReplaceWith(new XElement("Body", new XAttribute("Format", ReportBody.format), ReportBody.Value));
+				report.SetAttributeValue("Preliminary", IsPreliminary);
+				report.SetAttributeValue("LastChange", Now());
+				data.Save("reports");
+				return new ReportEditResult { key = ReportKey, resultCode = ReportEditResultCode.OK, LastChangeDateTime = (string)report.Attribute("LastChange") };
+			}
+		}
+
+		public ReportEditResult LockReportAndExams(int ReportKey, string WorkStation, string Application, string LastChangeDateTime)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(ReportKey);
+				if (report == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				ReportEditResultCode refused = Refused(report, WorkStation, LastChangeDateTime);
+				if (refused == ReportEditResultCode.OK)
+				{
+					report.SetAttributeValue("LockedBy", WorkStation);
+					data.Save("reports");
+				}
+				return new ReportEditResult { key = ReportKey, resultCode = refused, LastChangeDateTime = (string)report.Attribute("LastChange") };
+			}
+		}
+
+		public void UnlockReportsAndExams(string[] ReportUID)
+		{
+			UnlockReports(ReportUID);
+		}
+
+		public string[] UnlockReports(string[] ReportUID)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement[] reports = ReportUID.Select(uid => Report(int.Parse(uid, CultureInfo.InvariantCulture))).Where(r => r != null).ToArray();
+				foreach (XElement report in reports)
+					report.SetAttributeValue("LockedBy", "");
+				data.Save("reports");
+				return reports.Select(r => (string)r.Attribute("Key")).ToArray();
+			}
+		}
+
+		public bool IsDictationOrReportLocked(int dictationKey, int reportKey)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(reportKey);
+				return report != null && (string)report.Attribute("LockedBy") != "";
+			}
+		}
+
+		public bool ReportWasChanged(int reportKey, string workStation, string lastChangeDateTime)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(reportKey);
+				return report == null || (string)report.Attribute("LastChange") != lastChangeDateTime;
+			}
+		}
+
+		/// <summary>
+		/// Deletes a report not yet signed (its exams free again).
+		/// </summary>
+		public ReportEditResult DeleteReport(int ReportKey, string Workstation, string Application, bool AbortOnReportOrDict)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(ReportKey);
+				if (report == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportNotDeleted };
+				if ((string)report.Attribute("Status") == "Signed")
+					return new ReportEditResult { resultCode = ReportEditResultCode.TryToDeleteValidatedReport };
+				report.Remove();
+				data.Save("reports");
+				return new ReportEditResult { key = ReportKey, resultCode = ReportEditResultCode.ReportDeletedSuccess };
+			}
+		}
+
+		/// <summary>
+		/// OK, or why the workstation may not change the report: another workstation holds it, or it changed
+		/// since the caller's last change.
+		/// </summary>
+		private static ReportEditResultCode Refused(XElement report, string workstation, string lastChange)
+		{
+			string lockedBy = (string)report.Attribute("LockedBy");
+			if (lockedBy != "" && lockedBy != workstation)
+				return ReportEditResultCode.ReportLocked;
+			if (!string.IsNullOrEmpty(lastChange) && lastChange != (string)report.Attribute("LastChange"))
+				return ReportEditResultCode.ReportWasChanged;
+			return ReportEditResultCode.OK;
+		}
+
+		private bool ExamsBusy(int[] examKeys, string workstation)
+		{
+			return examKeys.Any(e => Lock(e) != null && (string)Lock(e).Attribute("Workstation") != workstation
+				|| Reports.Elements("Report").Any(r => (string)r.Attribute("LockedBy") != "" && (string)r.Attribute("LockedBy") != workstation && ((string)r.Attribute("ExamKeys")).Split(';').Contains(e.ToString(CultureInfo.InvariantCulture))));
+		}
+
+		private XElement Lock(int exam)
+		{
+			return Reports.Elements("ExamLock").FirstOrDefault(l => (int)l.Attribute("ExamKey") == exam);
+		}
+
+		private XElement Report(int key)
+		{
+			return Reports.Elements("Report").FirstOrDefault(r => (int)r.Attribute("Key") == key);
+		}
+
+		private static int KeyOf(PersonInfoType[] people)
+		{
+			return people == null || people.Length == 0 || people[0].OtherIds == null ? 0
+				: people[0].OtherIds.Where(i => i.IdDomain == "KEY").Select(i => int.Parse(i.IdText, CultureInfo.InvariantCulture)).FirstOrDefault();
+		}
+
+		private static string Now()
+		{
+			return DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss.fff", CultureInfo.InvariantCulture);
+		}
+	}
+}
