@@ -26,12 +26,12 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The value of each topic and item pair (null where the RIS has none).
+		/// The value of each topic and item pair (null where the RIS has none); {temp}: the temporary folder.
 		/// </summary>
 		public string[] GetParameterValues(string[] topic, string[] item, string workstation)
 		{
 			return topic.Select((t, i) => Ris.Elements("Parameter").Where(p => (string)p.Attribute("Topic") == t && (string)p.Attribute("Item") == item[i])
-				.Select(p => (string)p.Attribute("Value")).FirstOrDefault()).ToArray();
+				.Select(p => ((string)p.Attribute("Value")).Replace("{temp}", System.IO.Path.GetTempPath())).FirstOrDefault()).ToArray();
 		}
 
 		public string[][] GetRisServerParameterValues(string workstation)

@@ -30,7 +30,7 @@ namespace AppServer
 			lock (data.SyncRoot)
 			{
 				if (ExamsBusy(examKeys, workstation))
-					return new ReportEditResult { resultCode = ReportEditResultCode.ExamsAreBusy };
+					return new ReportEditResult { resultCode = ReportEditResultCode.ExamInUseForReporting };
 				foreach (int exam in examKeys.Where(e => Lock(e) == null))
 					Reports.Add(new XElement("ExamLock", new XAttribute("ExamKey", exam), new XAttribute("Workstation", workstation)));
 				data.Save("reports");
@@ -61,7 +61,7 @@ namespace AppServer
 			lock (data.SyncRoot)
 			{
 				if (ExamsBusy(ExamKeys, Workstation))
-					return new ReportEditResult { resultCode = ReportEditResultCode.ExamsAreBusy };
+					return new ReportEditResult { resultCode = ReportEditResultCode.ExamInUseForReporting };
 				int key = Reports.Elements("Report").Select(r => (int)r.Attribute("Key")).DefaultIfEmpty(0).Max() + 1;
 				string now = Now();
 				Reports.Add(new XElement("Report", new XAttribute("Key", key), new XAttribute("ExamKeys", string.Join(";", ExamKeys)),
@@ -83,6 +83,7 @@ namespace AppServer
 
 		/// <summary>
 		/// Saves the report: its new RIS status (when given), reviewer (when not -1) and body (when given).
+		/// A report created, saved (NL) or signed (PV partly, VL fully validated) is no longer held.
 		/// </summary>
 		public ReportEditResult EditReportAndDictation(int ReportKey, string NewReportStatus, int ReviewerKey, ReportDetailsContainerReportBody ReportBody, DictationInfo DictationInfo, string NewDictationStatus, string WorkStation, string Application, string LastChangeDateTime, bool IsPreliminary, bool signOffDictationPutToOutOfSync, bool isCancelExtendedAddendum, string abnormalFlagCode)
 		{
@@ -95,7 +96,11 @@ namespace AppServer
 				if (refused != ReportEditResultCode.OK)
 					return new ReportEditResult { key = ReportKey, resultCode = refused, LastChangeDateTime = (string)report.Attribute("LastChange") };
 				if (!string.IsNullOrEmpty(NewReportStatus))
+				{
+					// LB (letter busy) holds the report for the workstation; any other status ends its editing there.
 					report.SetAttributeValue("Status", NewReportStatus);
+					report.SetAttributeValue("LockedBy", NewReportStatus == "LB" ? WorkStation : "");
+				}
 				if (ReviewerKey != -1)
 					report.SetAttributeValue("Reviewer", ReviewerKey);
 				if (ReportBody != null)

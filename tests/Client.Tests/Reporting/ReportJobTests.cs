@@ -1,0 +1,201 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Client.Tests.ListArea;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Framework;
+using ZenlaDex.TextArea;
+using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
+using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
+using ZenlaDex.TextArea.EmbeddedReporting.Views;
+using Xunit;
+
+namespace Client.Tests.Reporting
+{
+    /// <summary>
+    /// Embedded reporting on the study US ABDOMEN (RIS exam 104) of the stand-in server: the report state machine
+    /// driven through its controllers as the text area joins them, the Word stand-in holding the document, the RIS
+    /// sign-off service of the server keeping the report.
+    /// </summary>
+    [Collection("Login session")]
+    public class ReportJobTests
+    {
+        private sealed class ReportingArea : IDisposable
+        {
+            public readonly GrantedLogin Login = new GrantedLogin();
+            public readonly List<string> Dialogs = new List<string>();
+            private readonly Form form = new Form();
+            private readonly Timer closer = new Timer { Interval = 100 };
+
+            /// <summary>
+            /// The text area's views and controllers with the embedded reporting control, as the text area controller
+            /// builds them, on the study opened from a work list, for a radiologist logged in at the server.
+            /// </summary>
+            public ReportingArea(Action<XElement> reports = null)
+            {
+                if (reports != null)
+                {
+                    XDocument kept = XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml"));
+                    reports(kept.Root);
+                    kept.Save(Path.Combine(Login.DataFolder, "reports.xml"));
+                }
+                TaskData.FlushInstance();
+                WebServices.Current.Dispose();
+                var loginService = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = Login.Prefix + "AppServer/LoginService.asmx", Credentials = new System.Net.NetworkCredential("radiologist", "radiologist") };
+                LoginSessionManager.GetDefaultSession().LoginResult.Ticket = loginService.Login().Ticket;
+                UserPreferences.SetPreferences(new Preferences(new ZenlaDex.User.Web.Services.Proxy.UserWebService(LoginSessionManager.GetDefaultSession()) { Url = Login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences()));
+                object store = typeof(TaskData).GetProperty("TaskDataStore", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TaskData.Instance);
+                store.GetType().GetProperty("SynchronizationContext").SetValue(store, new WindowsFormsSynchronizationContext());
+                TaskData.Instance.SetFromWorkListItem(new ZenlaDex.Pacs.Framework.PacsStudy(new StudyInfo
+                {
+                    GlobalStudyId = new GlobalStudyId { StudyRef = 4, StudyUid = "1.2.826.0.1.3680043.2.1.4", ClusterId = "1" },
+                    Order = new OrderInfo { Patient = new ZenlaDex.Clinical.Data.Patient { Id = new IdType { IdText = "P003", IdDomain = "" } } }
+                }));
+                Pump(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null && TaskData.Instance.ShownPatientInfo != null);
+
+                var textArea = new TextAreaView();
+                form.Controls.Add(textArea);
+                new StudyView();
+                var events = new EventAggregator();
+                var textAreaController = new TextAreaController(events, new TextAreaModel(), textArea, null) { Parent = new BaseController() };
+                textArea.Initialize();
+                TaskData.Instance.Synchronizer = textArea;
+                new StudyListView(events);
+                var postStudyModel = new PostStudyModel("radiologist");
+                new PostStudyController(events, postStudyModel, new PostStudyView(ZenlaDex.Ris.Framework.RisUtilities.Instance), null) { Parent = textAreaController };
+                var reporting = new EmbeddedReportingUserControl(false, new SpeechInteractive(), postStudyModel, null);
+                form.Controls.Add(reporting);
+                form.CreateControl();
+                reporting.Initialise();
+                reporting.DisplayReport(null, null, ReportCycleStatus.NoReportNoCycleList, true, false);
+
+                // The site's report template in Word's templates folder of the station (Windows does not tell the
+                // letter case of a name: the options dialog looks for GEN.DOT, Word opens GEN.dot).
+                foreach (string name in new[] { "GEN.DOT", "GEN.dot" })
+                    File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, name), "Findings: ");
+
+                // Modal dialogs: the report options are filled in as the user does (typed report, the General
+                // template, the first reviewer), any other dialog is noted and closed.
+                closer.Tick += (sender, e) =>
+                {
+                    closer.Stop();
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                    {
+                        Func<string, Control> named = n => dialog.Controls.Find(n, true).Single();
+                        if (dialog is ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog.ReportOptionsDialogView)
+                        {
+                            ((RadioButton)named("_typedRadio")).PerformClick();
+                            ((ComboBox)named("_reportTemplateCombo")).SelectedIndex = 1;
+                            ((ComboBox)named("_reportReviewerCombo")).SelectedIndex = 1;
+                            ((Button)named("_newButton")).PerformClick();
+                        }
+                        else
+                        {
+                            Dialogs.Add(string.Join("|", dialog.Controls.Find("messageRichTextBox", true).Select(c => c.Text)));
+                            dialog.Close();
+                        }
+                    }
+                    closer.Start();
+                };
+                closer.Start();
+            }
+
+            public AbstractApplicationState State
+            {
+                get { return EmbeddedReportingContext.Instance.CurrentState; }
+            }
+
+            /// <summary>The new report button, the report options dialog answered.</summary>
+            public void NewReport()
+            {
+                State.EditReport(new EditReportEvent(this, EventArgs.Empty));
+            }
+
+            public void Type(string text)
+            {
+                ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.ActiveDocument.Application.Selection.TypeText(text);
+            }
+
+            public XElement[] Reports
+            {
+                get { return XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml")).Root.Elements("Report").ToArray(); }
+            }
+
+            private static void Pump(Func<bool> until)
+            {
+                DateTime end = DateTime.Now.AddSeconds(15);
+                while (!until() && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(20);
+                }
+                Application.DoEvents();
+            }
+
+            public void Dispose()
+            {
+                closer.Dispose();
+                EmbeddedReportingContext.Instance.CurrentState = new UnInitializedState(EmbeddedReportingContext.Instance);
+                ControllerRegistry.Instance.Clear();
+                TaskData.FlushInstance();
+                UserPreferences.CleanUp();
+                form.Dispose();
+                Login.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ANewTypedReportIsSavedToTheServerWithItsText()
+        {
+            using (var area = new ReportingArea())
+            {
+                Assert.IsType<NoReportState>(area.State);
+                area.NewReport();
+                Assert.IsType<NewTypedReportState>(area.State);
+                area.Type("No free fluid. ");
+                area.State.SaveReport(new SaveReportEvent(this, EventArgs.Empty));
+
+                Assert.IsType<ViewReportState>(area.State);
+                XElement report = area.Reports.Single();
+                Assert.Equal("104", (string)report.Attribute("ExamKeys"));
+                Assert.Equal("11", (string)report.Attribute("Author"));
+                Assert.Equal("NL", (string)report.Attribute("Status"));
+                Assert.Contains("No free fluid.", (string)report.Element("Body"));
+            }
+        }
+
+        [Fact]
+        public void ANewReportSignedIsKeptSignedByTheServer()
+        {
+            using (var area = new ReportingArea())
+            {
+                area.NewReport();
+                area.Type("Normal liver. ");
+                area.State.SignReport(new SignReportEvent(this, EventArgs.Empty));
+
+                // One sign button and no full validation right: signed as partly validated (PV).
+                Assert.IsType<ViewReportState>(area.State);
+                XElement report = area.Reports.Single();
+                Assert.Equal("PV", (string)report.Attribute("Status"));
+                Assert.Contains("Normal liver.", (string)report.Element("Body"));
+                Assert.Equal("", (string)report.Attribute("LockedBy"));
+            }
+        }
+
+        [Fact]
+        public void ANewReportOnExamsAnotherStationLockedIsRefused()
+        {
+            using (var area = new ReportingArea(reports => reports.Add(new XElement("ExamLock", new XAttribute("ExamKey", 104), new XAttribute("Workstation", "OTHER-STATION")))))
+            {
+                area.NewReport();
+
+                Assert.IsType<NoReportState>(area.State);
+                Assert.Empty(area.Reports);
+                Assert.Contains("LR_EXAM_IN_USE_FOR_REPORTING", area.Dialogs);
+            }
+        }
+    }
+}
