@@ -128,7 +128,7 @@ namespace AppServer
 			return new StudyInfo
 			{
 				ID = new IdType { IdText = uid, IdDomain = studyId.IdDomain },
-				GlobalStudyId = new GlobalStudyId { StudyRef = (long)study.Attribute("StudyRef"), StudyUid = uid, ClusterId = "1" },
+				GlobalStudyId = new GlobalStudyId { StudyRef = (long)study.Attribute("StudyRef"), StudyUid = uid, ClusterId = "1", Capability = WorkListServiceHandler.StudyCapability() },
 				BodyPart = (string)study.Attribute("study.body_part"),
 				ModalityPerformed = (string)study.Attribute("study.modality"),
 				Order = OrderInfoServiceHandler.OrderOf(study),

@@ -79,7 +79,7 @@ namespace AppServer
 		/// <summary>
 		/// The user's rights on a study, as the server signs them into its id: every study function of the preferences.
 		/// </summary>
-		private static string StudyCapability()
+		internal static string StudyCapability()
 		{
 			var capability = new ZenlaDex.Security.Client.ClientCapability(16);
 			for (int i = 0; i < 16; i++)

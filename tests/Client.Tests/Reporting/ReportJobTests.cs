@@ -199,6 +199,23 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
+        public void TheDigitalDictationRecorderRecordsAndPlaysBack()
+        {
+            using (var area = new ReportingArea())
+            {
+                var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
+                recorder.StartNewDictation();
+                recorder.Record();
+                System.Threading.Thread.Sleep(300);
+                recorder.Stop();
+                Assert.InRange(recorder.WaveLength, 250, 10000);
+                recorder.Play();
+                Assert.Equal(recorder.WaveLength, recorder.SmAudio.SoundPosition);
+                Assert.True(recorder.FinishAndGetWave().Value.Length > 44);
+            }
+        }
+
+        [Fact]
         public void ANewReportOnExamsAnotherStationLockedIsRefused()
         {
             using (var area = new ReportingArea(reports => reports.Add(new XElement("ExamLock", new XAttribute("ExamKey", 104), new XAttribute("Workstation", "OTHER-STATION")))))

@@ -31,7 +31,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         /// </summary>
         internal void InitialiseDigitalOrOfflineRecorderControl()
         {
-            DigitalOrOfflineRecorderControl = EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderContext.Instance.DigitalOrOfflineRecorderController;
+            DigitalOrOfflineRecorderControl = EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderContext.Instance.DigitalOrOfflineRecorderController
+                ?? new EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderController { SpeechMike = View.SpeechController.Mike, StatusLabel = View.SpeechController.StatusLabel };
         }
 
         /// <summary>

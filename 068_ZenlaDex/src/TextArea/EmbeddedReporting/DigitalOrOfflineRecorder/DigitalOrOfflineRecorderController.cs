@@ -24,6 +24,21 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder {
 
         #endregion fields
 
+        /// <summary>
+        /// The recorder with its audio device, model (recordings in the RIS documents folder) and view, joined to the
+        /// recorder's state context.
+        /// </summary>
+        public DigitalOrOfflineRecorderController() {
+            context = DigitalOrOfflineRecorderContext.Instance;
+            context.DigitalOrOfflineRecorderModel = model = new DigitalOrOfflineRecorderModel { TempDirectory = TaskData.Instance.RisParameters.TempPath };
+            context.DigitalOrOfflineRecorderView = view = new DigitalOrOfflineRecorderView { DigitalOrOfflineModel = model, DIGITALOrOfflineController = this };
+            context.DigitalOrOfflineRecorderController = this;
+            SmAudio = new SmAudioClass();
+            SmAudio.State += SMStateChangedEventHandler;
+            SmAudio.SoundLengthChanged += SMLengthChangedEventHandler;
+            SmAudio.SoundPositionChanged += SMPositionChangedEventHandler;
+        }
+
         #region properties
 
         public SmAudioClass SmAudio { get; private set; }
