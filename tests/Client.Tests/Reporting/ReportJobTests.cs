@@ -46,7 +46,10 @@ namespace Client.Tests.Reporting
                 WebServices.Current.Dispose();
                 var loginService = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = Login.Prefix + "AppServer/LoginService.asmx", Credentials = new System.Net.NetworkCredential("radiologist", "radiologist") };
                 LoginSessionManager.GetDefaultSession().LoginResult.Ticket = loginService.Login().Ticket;
-                UserPreferences.SetPreferences(new Preferences(new ZenlaDex.User.Web.Services.Proxy.UserWebService(LoginSessionManager.GetDefaultSession()) { Url = Login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences()));
+                // The user's preferences and authorization context, as the main window's model loads them.
+                System.Xml.XmlNode preferences = new ZenlaDex.User.Web.Services.Proxy.UserWebService(LoginSessionManager.GetDefaultSession()) { Url = Login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences();
+                UserPreferences.SetPreferences(new Preferences(preferences));
+                LoginSessionManager.SetAuthorizationContext(preferences.SelectSingleNode("//authorization").OuterXml);
                 object store = typeof(TaskData).GetProperty("TaskDataStore", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TaskData.Instance);
                 store.GetType().GetProperty("SynchronizationContext").SetValue(store, new WindowsFormsSynchronizationContext());
                 TaskData.Instance.SetFromWorkListItem(new ZenlaDex.Pacs.Framework.PacsStudy(new StudyInfo
