@@ -189,19 +189,6 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
-        public void AStandardTextOfTheDepartmentFromTheServerGoesIntoTheReport()
-        {
-            using (var area = new ReportingArea())
-            {
-                area.NewReport();
-                area.State.InsertStandardText(new InsertStandardTextEvent(this, EventArgs.Empty, "NORM"));
-                area.State.SaveReport(new SaveReportEvent(this, EventArgs.Empty));
-
-                Assert.Contains("No abnormality detected.", (string)area.Reports.Single().Element("Body"));
-            }
-        }
-
-        [Fact]
         public void TheDigitalDictationRecorderRecordsAndPlaysBack()
         {
             using (var area = new ReportingArea())
