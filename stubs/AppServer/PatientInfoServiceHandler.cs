@@ -27,9 +27,10 @@ namespace AppServer
 			return new Patient
 			{
 				Id = new IdType { IdText = patientId.IdText, IdDomain = patientId.IdDomain },
+				Name = OrderInfoServiceHandler.OrderOf(study).Patient.Name,
+				Identifiers = OrderInfoServiceHandler.OrderOf(study).Patient.Identifiers,
 				BirthDate = DateTime.ParseExact((string)study.Attribute("patient.patient_birth_date"), "yyyyMMdd", CultureInfo.InvariantCulture),
 				BirthDateSpecified = true,
-				Name = new PersonNameType { SingleByteName = new NameType { LastName = ((string)study.Attribute("patient.patient_name")).Split('^')[0], FirstName = ((string)study.Attribute("patient.patient_name") + "^").Split('^')[1] } },
 				Sex = (string)study.Attribute("patient.patient_sex") == "F" ? PatientSexCode.Female : PatientSexCode.Male,
 				SexSpecified = true
 			};

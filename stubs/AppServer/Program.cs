@@ -60,7 +60,6 @@ namespace AppServer
 			server.Register("StudyInfoService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.EnterpriseStudyInfoService), new StudyKeywordsHandler(data));
 			server.Register("OrderInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.OrderInfoService), new OrderInfoServiceHandler(data));
 			server.Register("PatientInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.PatientInfoService), new PatientInfoServiceHandler(data));
-			server.Register("RisGenericInfoService", typeof(ZenlaDex.Ris.Web.Services.Proxy.RisInfoService), new RisParametersHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileServiceHandler(data));
 			server.Register("HolidayMaintenanceWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.HolidayMaintenanceWebService), new HolidayMaintenanceServiceHandler(data));
 			server.Register("StationWebService", typeof(ZenlaDex.User.Web.Services.Proxy.StationWebService), new StationWebServiceHandler(data, login));
@@ -69,6 +68,8 @@ namespace AppServer
 			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyListOpsHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileClipboardHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFilePermissionsHandler(data));
+			server.Register("RisGenericInfoService", typeof(ZenlaDex.Ris.Web.Services.Proxy.RisInfoService), new RisInfoServiceHandler(data, login));
+			server.Register("RisSignoffService", typeof(ZenlaDex.Ris.Web.Services.Proxy.SignoffService), new SignoffServiceHandler(data));
 			return server;
 		}
 	}

@@ -1,0 +1,167 @@
+// Stand-in for the RIS information service (RisGenericInfoService.asmx), the operations of the client's proxy
+// RisInfoService (030) that embedded reporting calls: RIS parameters, the calling user as report author,
+// reviewers, templates and standard reports, all from data/ris.xml.
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Clinical.Data.Report;
+
+namespace AppServer
+{
+	public class RisInfoServiceHandler
+	{
+		private readonly DataStore data;
+		private readonly LoginServiceHandler login;
+
+		public RisInfoServiceHandler(DataStore data, LoginServiceHandler login)
+		{
+			this.data = data;
+			this.login = login;
+		}
+
+		private XElement Ris
+		{
+			get { return data["ris"].Root; }
+		}
+
+		/// <summary>
+		/// The value of each topic and item pair (null where the RIS has none); {temp}: the temporary folder.
+		/// </summary>
+		public string[] GetParameterValues(string[] topic, string[] item, string workstation)
+		{
+			return topic.Select((t, i) => Ris.Elements("Parameter").Where(p => (string)p.Attribute("Topic") == t && (string)p.Attribute("Item") == item[i])
+				.Select(p => ((string)p.Attribute("Value")).Replace("{temp}", System.IO.Path.GetTempPath())).FirstOrDefault()).ToArray();
+		}
+
+		public string[][] GetRisServerParameterValues(string workstation)
+		{
+			return Ris.Elements("ServerParameter").Select(p => new[] { (string)p.Attribute("Name"), (string)p.Attribute("Value") }).ToArray();
+		}
+
+		/// <summary>
+		/// The physician the caller's ticket logged in as; false when the caller is no physician of the RIS.
+		/// </summary>
+		public bool GetUserAsAuthor(out PersonInfoType author, out bool IsResident, out string[] DepartmentCodes, out int[] proxyFromList)
+		{
+			string user = login.UserOfTicket(RequestContext.Current.Ticket);
+			XElement physician = Ris.Elements("Physician").FirstOrDefault(p => user != null && (string)p.Attribute("Login") == user);
+			author = physician == null ? null : Person(physician);
+			IsResident = physician != null && (bool)physician.Attribute("Resident");
+			DepartmentCodes = physician == null ? new string[0] : ((string)physician.Attribute("Departments")).Split(';');
+			proxyFromList = new int[0];
+			return physician != null;
+		}
+
+		public bool IsUserActiveInHospital()
+		{
+			PersonInfoType author;
+			bool resident;
+			string[] departments;
+			int[] proxies;
+			return GetUserAsAuthor(out author, out resident, out departments, out proxies);
+		}
+
+		/// <summary>
+		/// The physicians (not residents) of the department, who may review a report.
+		/// </summary>
+		public bool GetReviewers(string DepartmentCode, out PersonInfoType[] reviewers)
+		{
+			reviewers = Ris.Elements("Physician").Where(p => !(bool)p.Attribute("Resident") && ((string)p.Attribute("Departments")).Split(';').Contains(DepartmentCode))
+				.Select(Person).ToArray();
+			return true;
+		}
+
+		/// <summary>
+		/// The studies (exams) of the order, each with the report kept for it (data/reports.xml).
+		/// </summary>
+		public bool GetProceduresForServiceRequest(int requestKey, out StudyReportInfo[] StudyReportInfos)
+		{
+			lock (data.SyncRoot)
+				StudyReportInfos = data["studies"].Root.Elements("Study").Where(s => (int)s.Attribute("RisOrderKey") == requestKey).Select(s => new StudyReportInfo
+				{
+					StudyKey = (int)s.Attribute("RisStudyKey"),
+					StudyUID = (string)s.Attribute("study.study_instance_uid"),
+					StudyName = (string)s.Attribute("study.study_description"),
+					AccessionNumber = (string)s.Attribute("study.accession_number"),
+					ReportKey = data["reports"].Root.Elements("Report").Where(r => ((string)r.Attribute("ExamKeys")).Split(';').Contains((string)s.Attribute("RisStudyKey")))
+						.Select(r => (int)r.Attribute("Key")).DefaultIfEmpty(0).Max()
+				}).ToArray();
+			return true;
+		}
+
+		/// <summary>
+		/// The templates of the kind (Kinds: TemplateType names), the types, and per template its types
+		/// ({ template }, { types... }).
+		/// </summary>
+		public bool GetTemplatesForTemplateType(TemplateType templateType, string DepartmentCode, out ReportTemplate[] templates, out ReportTemplateType[] templateTypes, out int[][][] allLinks)
+		{
+			XElement[] kept = Ris.Elements("Template").Where(t => ((string)t.Attribute("Kinds")).Split(';').Contains(templateType.ToString())).ToArray();
+			templates = kept.Select(t => new ReportTemplate { ReportTemplateRef = (long)t.Attribute("Key"), Code = (string)t.Attribute("Code"), Description = (string)t.Attribute("Name") }).ToArray();
+			templateTypes = Ris.Elements("TemplateType").Select(t => new ReportTemplateType { ReportTemplateTypeRef = (long)t.Attribute("Key"), Code = (string)t.Attribute("Code"), Description = (string)t.Attribute("Name") }).ToArray();
+			allLinks = kept.Select(t => new[] { new[] { (int)t.Attribute("Key") }, ((string)t.Attribute("TypeKeys")).Split(';').Select(int.Parse).ToArray() }).ToArray();
+			return true;
+		}
+
+		/// <summary>
+		/// The RIS keeps no speech recognition or digital dictation settings for its users.
+		/// </summary>
+		public SpeechInteractive GetSpeechSettingsForCurrentUser()
+		{
+			return new SpeechInteractive();
+		}
+
+		/// <summary>
+		/// The standard reports (standard texts) of the department (data/ris.xml).
+		/// </summary>
+		public StandardReport[] GetStandardReportsForDepartment(string DepartmentCode)
+		{
+			return Ris.Elements("StandardReport").Where(r => (string)r.Attribute("Department") == DepartmentCode).Select(StandardReportOf).ToArray();
+		}
+
+		/// <summary>
+		/// The caller's own standard reports (User: the physician key).
+		/// </summary>
+		public StandardReport[] GetStandardReportsForUser()
+		{
+			PersonInfoType author;
+			bool resident;
+			string[] departments;
+			int[] proxies;
+			GetUserAsAuthor(out author, out resident, out departments, out proxies);
+			return Ris.Elements("StandardReport").Where(r => author != null && (string)r.Attribute("User") == author.Id.IdText).Select(StandardReportOf).ToArray();
+		}
+
+		public StandardReport GetStandardReportByCode(string Code, string DepartmentCode)
+		{
+			return GetStandardReportsForDepartment(DepartmentCode).FirstOrDefault(r => r.Code == Code);
+		}
+
+		public StandardReport GetStandardReportByKey(int key)
+		{
+			return Ris.Elements("StandardReport").Where(r => (int)r.Attribute("Key") == key).Select(StandardReportOf).FirstOrDefault();
+		}
+
+		private static StandardReport StandardReportOf(XElement report)
+		{
+			return new StandardReport
+			{
+				Key = (int)report.Attribute("Key"),
+				Code = (string)report.Attribute("Code"),
+				Name = (string)report.Attribute("Name"),
+				DataType = "TXT",
+				Text = System.Text.Encoding.UTF8.GetBytes((string)report.Attribute("Text")),
+				UserKey = (int?)report.Attribute("User") ?? 0
+			};
+		}
+
+		private static PersonInfoType Person(XElement physician)
+		{
+			return new PersonInfoType
+			{
+				Id = new IdType { IdText = (string)physician.Attribute("Key"), IdDomain = "KEY" },
+				Name = new PersonNameType { SingleByteName = new NameType { FirstName = (string)physician.Attribute("FirstName"), LastName = (string)physician.Attribute("LastName") } }
+			};
+		}
+	}
+}
