@@ -29,6 +29,8 @@ namespace Client.Tests.Reporting
             public readonly List<string> Dialogs = new List<string>();
             private readonly Form form = new Form();
             private readonly Timer closer = new Timer { Interval = 100 };
+            /// <summary>The reviewer's physician key chosen in the report options (null: the first reviewer).</summary>
+            public string Reviewer;
 
             /// <summary>
             /// The text area's views and controllers with the embedded reporting control, as the text area controller
@@ -36,16 +38,45 @@ namespace Client.Tests.Reporting
             /// </summary>
             public ReportingArea(Action<XElement> reports = null)
             {
+                // Modal dialogs: the report options are filled in as the user does (typed report, the General
+                // template, the first reviewer), any other dialog is noted and closed.
+                closer.Tick += (sender, e) =>
+                {
+                    closer.Stop();
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                    {
+                        Func<string, Control> named = n => dialog.Controls.Find(n, true).Single();
+                        if (dialog is ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog.ReportOptionsDialogView)
+                        {
+                            ((RadioButton)named("_typedRadio")).PerformClick();
+                            ((ComboBox)named("_reportTemplateCombo")).SelectedIndex = 1;
+                            if (Reviewer == null)
+                                ((ComboBox)named("_reportReviewerCombo")).SelectedIndex = 1;
+                            else
+                                ((ComboBox)named("_reportReviewerCombo")).SelectedValue = Reviewer;
+                            ((Button)named("_newButton")).PerformClick();
+                        }
+                        else
+                        {
+                            Dialogs.Add(string.Join("|", dialog.Controls.Find("messageRichTextBox", true).Select(c => c.Text)));
+                            dialog.Close();
+                        }
+                    }
+                    closer.Start();
+                };
+                closer.Start();
                 // The RIS of the server's studies connected; the study cache queries this server (as the main window sets it).
                 XDocument ris = XDocument.Load(Path.Combine(Login.DataFolder, "ris.xml"));
                 ris.Root.SetAttributeValue("Connected", "Y");
                 ris.Save(Path.Combine(Login.DataFolder, "ris.xml"));
                 ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().Cleanup();
                 ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = new ZenlaDex.WorkList.QueryStudyInterface();
+                bool reported = false;
                 if (reports != null)
                 {
                     XDocument kept = XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml"));
                     reports(kept.Root);
+                    reported = kept.Root.Elements("Report").Any();
                     kept.Save(Path.Combine(Login.DataFolder, "reports.xml"));
                 }
                 TaskData.FlushInstance();
@@ -64,6 +95,12 @@ namespace Client.Tests.Reporting
                     Order = new OrderInfo { Patient = new ZenlaDex.Clinical.Data.Patient { Id = new IdType { IdText = "P003", IdDomain = "" } } }
                 }));
                 Pump(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null && TaskData.Instance.ShownPatientInfo != null);
+                if (reported)
+                {
+                    // The study's report from the server, as the text area asks for it again after a save.
+                    TaskData.Instance.ForceRefreshOfShownReportInfo();
+                    Pump(() => TaskData.Instance.ShownReportInfo != null);
+                }
 
                 var textArea = new TextAreaView();
                 form.Controls.Add(textArea);
@@ -79,37 +116,14 @@ namespace Client.Tests.Reporting
                 form.Controls.Add(reporting);
                 form.CreateControl();
                 reporting.Initialise();
-                reporting.DisplayReport(null, null, ReportCycleStatus.NoReportNoCycleList, true, false);
+                // The study's report from the server (none: null), as the post-study view hands it over.
+                ReportInfo report = TaskData.Instance.ShownReportInfo;
+                reporting.DisplayReport(report, null, report == null ? ReportCycleStatus.NoReportNoCycleList : ReportCycleStatus.ReportNotInCycleList, true, false);
 
                 // The site's report template in Word's templates folder of the station (Windows does not tell the
                 // letter case of a name: the options dialog looks for GEN.DOT, Word opens GEN.dot).
                 foreach (string name in new[] { "GEN.DOT", "GEN.dot" })
                     File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, name), "Findings: ");
-
-                // Modal dialogs: the report options are filled in as the user does (typed report, the General
-                // template, the first reviewer), any other dialog is noted and closed.
-                closer.Tick += (sender, e) =>
-                {
-                    closer.Stop();
-                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
-                    {
-                        Func<string, Control> named = n => dialog.Controls.Find(n, true).Single();
-                        if (dialog is ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog.ReportOptionsDialogView)
-                        {
-                            ((RadioButton)named("_typedRadio")).PerformClick();
-                            ((ComboBox)named("_reportTemplateCombo")).SelectedIndex = 1;
-                            ((ComboBox)named("_reportReviewerCombo")).SelectedIndex = 1;
-                            ((Button)named("_newButton")).PerformClick();
-                        }
-                        else
-                        {
-                            Dialogs.Add(string.Join("|", dialog.Controls.Find("messageRichTextBox", true).Select(c => c.Text)));
-                            dialog.Close();
-                        }
-                    }
-                    closer.Start();
-                };
-                closer.Start();
             }
 
             public AbstractApplicationState State
@@ -121,6 +135,11 @@ namespace Client.Tests.Reporting
             public void NewReport()
             {
                 State.EditReport(new EditReportEvent(this, EventArgs.Empty));
+            }
+
+            public string Text
+            {
+                get { return ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.ActiveDocument.Content.Text; }
             }
 
             public void Type(string text)
@@ -192,6 +211,34 @@ namespace Client.Tests.Reporting
                 Assert.Equal("PV", (string)report.Attribute("Status"));
                 Assert.Contains("Normal liver.", (string)report.Element("Body"));
                 Assert.Equal("", (string)report.Attribute("LockedBy"));
+            }
+        }
+
+        [Fact]
+        public void AnExistingReportOfTheStudyIsShownFromTheServer()
+        {
+            using (var area = new ReportingArea(reports => reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"),
+                new XAttribute("Author", 11), new XAttribute("Reviewer", 12), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "NL"),
+                new XAttribute("LockedBy", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")))))
+            {
+                Assert.IsType<ViewReportState>(area.State);
+                Assert.Contains("Liver normal.", area.Text);
+            }
+        }
+
+        [Fact]
+        public void ANewReportFullyValidatedByItsAuthorAsReviewerIsKeptValidated()
+        {
+            using (var area = new ReportingArea { Reviewer = "11" })
+            {
+                area.NewReport();
+                area.Type("Normal spleen. ");
+                area.State.ValidateFully(new FullValidationEvent(this, EventArgs.Empty));
+
+                Assert.IsType<ViewValidatedReportState>(area.State);
+                XElement report = area.Reports.Single();
+                Assert.Equal("VL", (string)report.Attribute("Status"));
+                Assert.Equal("11", (string)report.Attribute("Reviewer"));
             }
         }
 

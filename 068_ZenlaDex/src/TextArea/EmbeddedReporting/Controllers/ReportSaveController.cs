@@ -98,7 +98,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // report drops to NL for a new report or ML otherwise.
                 if (!saveReportParams.UnsignDuringSave && (saveReportParams.SignDuringSave || Model.ReportStatus == ReportStatusCode.DL))
                 {
-                    if (saveReportParams.SignDuringSave && (saveReportParams.ValidationMode == ValidationMode.DirectValidation ||
+                    if (saveReportParams.SignDuringSave && (saveReportParams.ValidationMode == ValidationMode.Full ||
                         saveReportParams.ValidationMode == ValidationMode.SignAndVerify))
                     {
                         // Merging an addendum reaches full validation even when the user lacks

@@ -108,7 +108,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                 string newReportStatus = null;
 
-                if (validationMode == ValidationMode.Validate || validationMode == ValidationMode.Auto)
+                if (validationMode == ValidationMode.Full || validationMode == ValidationMode.Auto)
                 {
                     // Without full-validation rights a Validate or AutoValidate request is
                     // downgraded to partial validation with status "PV".
@@ -333,7 +333,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             ValidationMode validationMode = TypedOrOnlineController.GetReportValidationMode(@event);
 
-            if (validationMode == ValidationMode.Validate || validationMode == ValidationMode.Auto)
+            if (validationMode == ValidationMode.Full || validationMode == ValidationMode.Auto)
             {
                 // check for abnormal flag warning
                 if (AuthorizationManager.Instance.FullyValidateAllowed() &&
@@ -359,12 +359,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 // The requested mode is reduced to Validate or Sign before the background service
                 // gets it, so AutoValidate never reaches it.
-                validationMode = IsFullSignAllowed(validationMode) ? ValidationMode.Validate : ValidationMode.Sign;
+                validationMode = IsFullSignAllowed(validationMode) ? ValidationMode.Full : ValidationMode.Partial;
 
                 // New or DecisionPending Report
                 if (CurrentState is INewOrEditable)
                 {
-                    string newReportStatus = validationMode == ValidationMode.Sign ? "PV" : "VL";
+                    string newReportStatus = validationMode == ValidationMode.Partial ? "PV" : "VL";
                     // when CHAT ReportStatus will not be set to PV as the signing.xml is already updated before so we ignore this. See #13471
                     SaveReportParams saveReportParams = new SaveReportParams()
                         {
@@ -402,14 +402,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     // Check if report has any content at all - if not -> Cancel
                     if (TypedOrOnlineController.CheckContent())
                     {
-                        validationMode = IsFullSignAllowed(validationMode) ? ValidationMode.Validate : ValidationMode.Sign;
+                        validationMode = IsFullSignAllowed(validationMode) ? ValidationMode.Full : ValidationMode.Partial;
 
                         TypedOrOnlineController.ReportEditControl.EditExtendedAddendum();
 
                         // Hide status line and add Note date - see #TA8463, don't hide if prelim addendum
-                        if (validationMode == ValidationMode.Validate ||
+                        if (validationMode == ValidationMode.Full ||
                             (context.RisParameters.StatusLineNeed == InsertStatusLine.Always &&
-                             validationMode != ValidationMode.Sign))
+                             validationMode != ValidationMode.Partial))
                         {
                             InsertStatusTableForSignReportParams
                                 insertStatusTableForSignReportParams = new InsertStatusTableForSignReportParams()
@@ -428,7 +428,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         // A body is taken up front only for a full sign of a non-POC addendum
                         // whose report has not changed since it was loaded; otherwise the body
                         // comes back from the save.
-                        if (validationMode == ValidationMode.Validate &&
+                        if (validationMode == ValidationMode.Full &&
                             Model.CurrentDictationMode != DictationMode.POC &&
                             !TaskData.Instance.ReportWasChanged(Model.ReportKey, Model.LastChangeDateTime))
                         {
@@ -459,7 +459,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                             ControllerRegistry.Instance.LockingController.UnlockReportAndAssociatedExamsForAddendum();
 
                             // Merging the modified extended addendum with the original report if we make a full sign (saveResult.OK == true)
-                            if (validationMode == ValidationMode.Validate)
+                            if (validationMode == ValidationMode.Full)
                             {
                                 // first concatenate extended addendum with the parent report
                                 ReportDetailsContainerReportBody mergedReport =
@@ -539,9 +539,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         internal SaveResult SaveExtendedAddendumOnSign(ReportDetailsContainerReportBody reportBody,
                                                         ValidationMode reportValidationMode)
         {
-            // Example: ValidationMode.Sign gives isPreliminary true, status "PV" and a reload;
-            // ValidationMode.Validate gives false, status "DL" and no reload.
-            bool isPreliminary = (reportValidationMode == ValidationMode.Sign);
+            // Example: ValidationMode.Partial gives isPreliminary true, status "PV" and a reload;
+            // ValidationMode.Full gives false, status "DL" and no reload.
+            bool isPreliminary = (reportValidationMode == ValidationMode.Partial);
             bool reloadReportFromDatabase = (isPreliminary);
             return SaveReport(reportBody, reportValidationMode,
                               isPreliminary ? "PV" : "DL", false, reloadReportFromDatabase, false);
@@ -582,7 +582,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         /// </summary>
         internal bool IsFullSignAllowed(ValidationMode validationMode)
         {
-            return ((validationMode == ValidationMode.Validate) ||
+            return ((validationMode == ValidationMode.Full) ||
                     (validationMode == ValidationMode.Auto)) &&
                    (AuthorizationManager.Instance.FullyValidateAllowed());
         }
@@ -593,7 +593,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         /// </summary>
         internal SaveResult SaveMergedReportOnFullSign(ReportDetailsContainerReportBody reportBody)
         {
-            return SaveReport(reportBody, ValidationMode.Validate, "AV", true, true, true);
+            return SaveReport(reportBody, ValidationMode.Full, "AV", true, true, true);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         /// </summary>
         public SaveReportParams()
         {
-            ValidationMode = ValidationMode.DirectValidation;
+            ValidationMode = ValidationMode.Full;
             IsAddendum = false;
             ReloadReportFromDatabase = true;
         }

@@ -1,0 +1,77 @@
+// Stand-in for the application server's report service (ReportService.asmx), the operation the text area calls for
+// the report of a shown study: the RIS report (data/reports.xml) on the study's exam (RisStudyKey of studies.xml),
+// as a DIAGRAD report (the client's DiagnosticRadiologyReport as XML); no report: an empty list.
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using System.Xml.Serialization;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Clinical.Data.Report;
+
+namespace AppServer
+{
+	public class ReportServiceHandler
+	{
+		private readonly DataStore data;
+
+		public ReportServiceHandler(DataStore data)
+		{
+			this.data = data;
+		}
+
+		public bool QueryReport(StudyInfo studyInfo, out ReportType returnedReportType, out string[] xmlReport)
+		{
+			returnedReportType = ReportType.DIAGRAD;
+			lock (data.SyncRoot)
+			{
+				string uid = studyInfo.ID.IdText;
+				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_instance_uid") == uid);
+				string exam = study == null ? null : (string)study.Attribute("RisStudyKey");
+				xmlReport = data["reports"].Root.Elements("Report").Where(r => exam != null && ((string)r.Attribute("ExamKeys")).Split(';').Contains(exam))
+					.Select(r => Xml(Report(r, uid, long.Parse(exam, CultureInfo.InvariantCulture)))).ToArray();
+			}
+			return true;
+		}
+
+		private static DiagnosticRadiologyReport Report(XElement report, string uid, long exam)
+		{
+			XElement body = report.Element("Body");
+			return new DiagnosticRadiologyReport
+			{
+				OrderDetails = new[] { new OrderDetailsContainer { StudyDetails = new[] { new StudyDetailsContainer { StudyInstanceUID = uid, StudyRef = exam, StudyRefSpecified = true } } } },
+				ReportDetails = new ReportDetailsContainer
+				{
+					ReportRef = (long)report.Attribute("Key"),
+					ReportRefSpecified = true,
+					ReportUID = (string)report.Attribute("Key"),
+					// The RIS status as the client's model names it (NL new, PV partly, VL fully validated).
+					ReportStatus = StatusOf((string)report.Attribute("Status")),
+					ReportAuthor = new[] { new PersonInfoType { Id = new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" } } },
+					ReportBody = (string)body.Attribute("Format") == null ? null
+						: new ReportDetailsContainerReportBody { format = (ReportBodyFormat)System.Enum.Parse(typeof(ReportBodyFormat), (string)body.Attribute("Format")), Value = body.Value },
+					LastChangeDateTime = (string)report.Attribute("LastChange")
+				}
+			};
+		}
+
+		private static ReportStatusCode StatusOf(string risStatus)
+		{
+			switch (risStatus)
+			{
+				case "PV": return ReportStatusCode.DL;
+				case "VL": return ReportStatusCode.AV;
+				case "NL":
+				case "ML": return ReportStatusCode.NW;
+				default: return ReportStatusCode.Created;
+			}
+		}
+
+		private static string Xml(DiagnosticRadiologyReport report)
+		{
+			var writer = new StringWriter(CultureInfo.InvariantCulture);
+			new XmlSerializer(typeof(DiagnosticRadiologyReport), new[] { typeof(ExtendedAddendumInfo) }).Serialize(writer, report);
+			return writer.ToString();
+		}
+	}
+}
