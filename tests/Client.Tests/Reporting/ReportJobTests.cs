@@ -38,6 +38,20 @@ namespace Client.Tests.Reporting
             /// </summary>
             public ReportingArea(Action<XElement> reports = null)
             {
+                try
+                {
+                    Open(reports);
+                }
+                catch
+                {
+                    // Later tests start from a clean report state machine and text area.
+                    Dispose();
+                    throw;
+                }
+            }
+
+            private void Open(Action<XElement> reports)
+            {
                 // Modal dialogs: the report options are filled in as the user does (typed report, the General
                 // template, the first reviewer), any other dialog is noted and closed.
                 closer.Tick += (sender, e) =>
