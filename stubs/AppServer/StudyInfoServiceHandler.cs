@@ -46,6 +46,16 @@ namespace AppServer
 			}
 		}
 
+		/// <summary>
+		/// The RIS, where data/ris.xml says one is connected (Connected="Y"): its studies have reports, dictations and
+		/// sign-off; else no answer (the client cannot tell, as with a server that has no such operation).
+		/// </summary>
+		public ApplicationServiceType[] GetAccessedApplicationServices()
+		{
+			lock (data.SyncRoot)
+				return (string)data["ris"].Root.Attribute("Connected") == "Y" ? new[] { ApplicationServiceType.QuadratClinical } : null;
+		}
+
 		public Comment[] AddPacsStudyComment(StudyInfo study, Comment newComment)
 		{
 			lock (data.SyncRoot)
@@ -137,7 +147,7 @@ namespace AppServer
 			return new StudyInfo
 			{
 				ID = new IdType { IdText = uid, IdDomain = studyId.IdDomain },
-				GlobalStudyId = new GlobalStudyId { StudyRef = (long)study.Attribute("StudyRef"), StudyUid = uid, ClusterId = "1" },
+				GlobalStudyId = new GlobalStudyId { StudyRef = (long)study.Attribute("StudyRef"), StudyUid = uid, ClusterId = "1", Capability = WorkListServiceHandler.StudyCapability() },
 				BodyPart = (string)study.Attribute("study.body_part"),
 				ModalityPerformed = (string)study.Attribute("study.modality"),
 				PacsStatus = PACSStudyStatusElement.GetElement((string)study.Attribute("study.status")).Status,
@@ -147,6 +157,8 @@ namespace AppServer
 				StudyDateSpecified = true,
 				Keywords = ((string)study.Attribute("Keywords"))?.Split(';'),
 				Order = OrderInfoServiceHandler.OrderOf(study),
+				Identifiers = new[] { new InternalIdType { Type = "QuadratRIS_Key", Value = (string)study.Attribute("RisStudyKey") } },
+				InstitutionalDepartment = new Department { Code = (string)study.Attribute("Department") },
 				PacsStudyComments = CommentsOf(uid)
 			};
 		}

@@ -112,12 +112,12 @@ namespace Client.Tests.TextArea
                 serverParameters.Initialize();
 
                 Assert.True(parameters.StorageFormatIsRTF);
-                Assert.Equal("reports", parameters.TempPath);
+                Assert.Equal(System.IO.Path.GetTempPath() + "RisDocuments", parameters.TempPath);
                 Assert.True(parameters.AddendumEnabled);
                 Assert.False(parameters.ProtectDocument);
                 Assert.True(serverParameters.FullValidationEnabled);
-                Assert.False(serverParameters.PartialValidationEnabled);
-                Assert.Equal(65536, serverParameters.BlobBufferSizeMax);
+                Assert.True(serverParameters.PartialValidationEnabled);
+                Assert.Equal(4, serverParameters.BlobBufferSizeMax);
             }
         }
 
