@@ -2,17 +2,19 @@
 // AdminConfigService (014) that the client calls after login; the client reaches it as AdminConfigService
 // and as EnumeratedValuesWebService. Enumerated values come from data/enumeratedvalues.xml, the site
 // configuration from data/site.xml, the columns a work list can show from data/availablecolumns.xml.
+using System.IO;
 using ZenlaDex.Pacs.Data;
 
 namespace AppServer
 {
-	public class AdminConfigHandler
+	public partial class AdminConfigHandler
 	{
 		private readonly DataStore data;
 
-		public AdminConfigHandler(DataStore data)
+		public AdminConfigHandler(DataStore data, string dataFolder)
 		{
 			this.data = data;
+			file = Path.Combine(dataFolder, "displayconfig.xml");
 		}
 
 		public EnumeratedValuesData GetEnumeratedValues()

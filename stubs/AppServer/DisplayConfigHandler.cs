@@ -7,14 +7,9 @@ using ZenlaDex.Cache;
 
 namespace AppServer
 {
-	public class DisplayConfigHandler : AdminConfigHandler
+	public partial class AdminConfigHandler
 	{
 		private readonly string file;
-
-		public DisplayConfigHandler(DataStore data, string dataFolder) : base(data)
-		{
-			file = Path.Combine(dataFolder, "displayconfig.xml");
-		}
 
 		public string GetDisplayConfigData(ref TimestampMetadata timestamp)
 		{

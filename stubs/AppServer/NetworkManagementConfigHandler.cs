@@ -6,15 +6,8 @@ using System.Linq;
 
 namespace AppServer
 {
-	public class NetworkManagementConfigHandler
+	public partial class NetworkManagementServiceHandler
 	{
-		private readonly DataStore data;
-
-		public NetworkManagementConfigHandler(DataStore data)
-		{
-			this.data = data;
-		}
-
 		public ArrayList GetAvailableModalityWorklistLocations()
 		{
 			lock (data.SyncRoot)

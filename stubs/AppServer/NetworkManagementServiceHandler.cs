@@ -5,7 +5,7 @@ using ZenlaDex.Pacs.Data;
 
 namespace AppServer
 {
-	public class NetworkManagementServiceHandler
+	public partial class NetworkManagementServiceHandler
 	{
 		private readonly DataStore data;
 

@@ -5,23 +5,15 @@ using ZenlaDex.Clinical.Data;
 
 namespace AppServer
 {
-	public class PatientStudiesHandler
+	public partial class StudyInfoServiceHandler
 	{
-		private readonly DataStore data;
-
-		public PatientStudiesHandler(DataStore data)
-		{
-			this.data = data;
-		}
-
 		public StudyInfo[] GetStudiesForPatient(Patient patient)
 		{
 			string[] uids;
 			lock (data.SyncRoot)
 				uids = data["studies"].Root.Elements("Study").Where(s => (string)s.Attribute("patient.patient_id") == patient.Id.IdText)
 					.Select(s => (string)s.Attribute("study.study_instance_uid")).ToArray();
-			var studies = new StudyInfoServiceHandler(data);
-			return uids.Select(uid => studies.GetStudy(new IdType { IdText = uid, IdDomain = patient.Id.IdDomain })).ToArray();
+			return uids.Select(uid => GetStudy(new IdType { IdText = uid, IdDomain = patient.Id.IdDomain })).ToArray();
 		}
 	}
 }

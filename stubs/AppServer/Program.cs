@@ -47,28 +47,21 @@ namespace AppServer
 			server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), new PrinterServiceHandler(data));
 			StudyMessages.Register(data, Messaging.Register(server, login));
 			server.Register("UserWebService", typeof(ZenlaDex.User.Web.Services.Proxy.UserWebService), new UserWebServiceHandler(data));
-			var adminConfig = new DisplayConfigHandler(data, dataFolder);
+			var adminConfig = new AdminConfigHandler(data, dataFolder);
 			server.Register("AdminConfigService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
 			server.Register("EnumeratedValuesWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
-			server.Register("AdminConfigService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), new StudyCommentFavouritesHandler(data));
 			server.Register("WorkListWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListService), new WorkListServiceHandler(data));
 			server.Register("WorkListMetaDataWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService), new WorkListMetaDataServiceHandler(data));
 			LicenseManagerServiceHandler.Register(server, prefix);
 			server.Register("KeyObjectWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.KeyObjectService), new KeyObjectServiceHandler(data));
 			server.Register("StudyInfoService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.EnterpriseStudyInfoService), new StudyInfoServiceHandler(data));
-			server.Register("StudyInfoService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.EnterpriseStudyInfoService), new PatientStudiesHandler(data));
-			server.Register("StudyInfoService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.EnterpriseStudyInfoService), new StudyKeywordsHandler(data));
 			server.Register("OrderInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.OrderInfoService), new OrderInfoServiceHandler(data));
 			server.Register("PatientInfoService", typeof(ZenlaDex.Clinical.Web.Services.Proxy.PatientInfoService), new PatientInfoServiceHandler(data));
 			server.Register("RisGenericInfoService", typeof(ZenlaDex.Ris.Web.Services.Proxy.RisInfoService), new RisParametersHandler(data));
 			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileServiceHandler(data));
 			server.Register("HolidayMaintenanceWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.HolidayMaintenanceWebService), new HolidayMaintenanceServiceHandler(data));
 			server.Register("StationWebService", typeof(ZenlaDex.User.Web.Services.Proxy.StationWebService), new StationWebServiceHandler(data, login));
-			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementConfigHandler(data));
 			server.Register("UserAdminWebService", typeof(ZenlaDex.User.Administration.Web.Services.Proxy.UserAdminWebService), new UserAdminWebServiceHandler(data));
-			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyListOpsHandler(data));
-			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFileClipboardHandler(data));
-			server.Register("TeachingFileService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.TeachingFileWebService), new TeachingFilePermissionsHandler(data));
 			return server;
 		}
 	}

@@ -54,14 +54,11 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Answers the operations of the client's proxy class that the handler has a method for (besides those of
-		/// handlers registered for the service before).
+		/// Answers the operations of the client's proxy class that the handler has a method for.
 		/// </summary>
 		public void Register(string serviceName, Type proxyType, object handler)
 		{
-			Dictionary<string, Operation> operations;
-			if (!services.TryGetValue(serviceName, out operations))
-				operations = new Dictionary<string, Operation>(StringComparer.Ordinal);
+			var operations = new Dictionary<string, Operation>(StringComparer.Ordinal);
 			// As the client's SOAP layer does: the types of every operation of the proxy (and its XmlInclude types)
 			// are known to each operation, so values typed object (rows of a work list) can carry them.
 			var importers = new Dictionary<string, XmlReflectionImporter>();

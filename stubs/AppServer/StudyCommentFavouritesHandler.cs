@@ -7,15 +7,8 @@ using ZenlaDex.Pacs.Data;
 
 namespace AppServer
 {
-	public class StudyCommentFavouritesHandler
+	public partial class AdminConfigHandler
 	{
-		private readonly DataStore data;
-
-		public StudyCommentFavouritesHandler(DataStore data)
-		{
-			this.data = data;
-		}
-
 		public StudyCommentData GetAllStudyComments()
 		{
 			return data.ReadDataSet<StudyCommentData>("cannedcomments");

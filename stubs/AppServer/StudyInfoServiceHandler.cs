@@ -11,7 +11,7 @@ using ZenlaDex.Pacs.Framework;
 
 namespace AppServer
 {
-	public class StudyInfoServiceHandler
+	public partial class StudyInfoServiceHandler
 	{
 		private readonly DataStore data;
 

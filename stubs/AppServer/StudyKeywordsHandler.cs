@@ -7,15 +7,8 @@ using ZenlaDex.Clinical.Data;
 
 namespace AppServer
 {
-	public class StudyKeywordsHandler
+	public partial class StudyInfoServiceHandler
 	{
-		private readonly DataStore data;
-
-		public StudyKeywordsHandler(DataStore data)
-		{
-			this.data = data;
-		}
-
 		public void UpdateKeywords(StudyInfo study)
 		{
 			string uid = study.GlobalStudyId != null && !string.IsNullOrEmpty(study.GlobalStudyId.StudyUid) ? study.GlobalStudyId.StudyUid : study.ID.IdText;

@@ -10,15 +10,8 @@ using ZenlaDex.Pacs.Data;
 
 namespace AppServer
 {
-	public class StudyListOpsHandler
+	public partial class StudyOpsServiceHandler
 	{
-		private readonly DataStore data;
-
-		public StudyListOpsHandler(DataStore data)
-		{
-			this.data = data;
-		}
-
 		/// <summary>
 		/// Sets the reading physician of the studies (claim), or clears it (unclaim: an empty name).
 		/// </summary>

@@ -7,15 +7,8 @@ using ZenlaDex.Pacs.Data;
 
 namespace AppServer
 {
-	public class TeachingFileClipboardHandler
+	public partial class TeachingFileServiceHandler
 	{
-		private readonly DataStore data;
-
-		public TeachingFileClipboardHandler(DataStore data)
-		{
-			this.data = data;
-		}
-
 		public bool MoveFolderItem(TeachingFileData folderItemToUpdate, GlobalFolderId originalParentFolderId, GlobalFolderId newParentFolderId)
 		{
 			lock (data.SyncRoot)

@@ -8,15 +8,8 @@ using ZenlaDex.Pacs.Data;
 
 namespace AppServer
 {
-	public class TeachingFilePermissionsHandler
+	public partial class TeachingFileServiceHandler
 	{
-		private readonly DataStore data;
-
-		public TeachingFilePermissionsHandler(DataStore data)
-		{
-			this.data = data;
-		}
-
 		public XmlNode GetFolderPermissions(GlobalFolderId globalFolderId, string ownerId)
 		{
 			var document = new XmlDocument();

@@ -9,7 +9,7 @@ using ZenlaDex.Pacs.Data;
 
 namespace AppServer
 {
-	public class TeachingFileServiceHandler
+	public partial class TeachingFileServiceHandler
 	{
 		private readonly DataStore data;
 

@@ -96,7 +96,7 @@ namespace Client.Tests.Export
         {
             using (var login = new GrantedLogin())
             {
-                var studyOps = new StudyOpsServiceHandler(null);
+                var studyOps = new StudyOpsServiceHandler(new DataStore(login.DataFolder));
                 login.Server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), studyOps);
                 var controller = login.OpenMainWindow();
                 try
@@ -130,7 +130,7 @@ namespace Client.Tests.Export
         {
             using (var login = new GrantedLogin())
             {
-                var studyOps = new StudyOpsServiceHandler(null);
+                var studyOps = new StudyOpsServiceHandler(new DataStore(login.DataFolder));
                 login.Server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), studyOps);
                 var controller = login.OpenMainWindow();
                 try
