@@ -26,20 +26,6 @@ namespace Client.Tests.ConfigArea
             return Field<Hashtable>(Field<ConfigAreaController>(controller, "configAreaController"), "configAreasHT");
         }
 
-        /// <summary>The main window as the plain client's start (059) opens it: in the client state, with the config area.</summary>
-        internal static ApplicationController OpenInClientState(GrantedLogin login)
-        {
-            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.ImpaxClientState;
-            return login.OpenMainWindow();
-        }
-
-        internal static void Close(ApplicationController controller)
-        {
-            controller.MainWindow.Close();
-            controller.ShutDown();
-            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState;
-        }
-
         /// <summary>Chooses a section from the main window's menu of the config area.</summary>
         internal static void Choose(ApplicationController controller, string section)
         {
@@ -53,7 +39,7 @@ namespace Client.Tests.ConfigArea
         {
             using (var login = new GrantedLogin("ZENLADEX.PACS_CLIENT.CONFIG_AREA.USER_MANAGEMENT"))
             {
-                var controller = OpenInClientState(login);
+                var controller = login.OpenInClientState();
                 try
                 {
                     Choose(controller, "Clients");
@@ -64,7 +50,7 @@ namespace Client.Tests.ConfigArea
                 }
                 finally
                 {
-                    Close(controller);
+                    GrantedLogin.Close(controller);
                 }
             }
         }
@@ -74,7 +60,7 @@ namespace Client.Tests.ConfigArea
         {
             using (var login = new GrantedLogin())
             {
-                var controller = OpenInClientState(login);
+                var controller = login.OpenInClientState();
                 try
                 {
                     Choose(controller, "Clients");
@@ -93,7 +79,7 @@ namespace Client.Tests.ConfigArea
                 }
                 finally
                 {
-                    Close(controller);
+                    GrantedLogin.Close(controller);
                 }
             }
         }
@@ -103,7 +89,7 @@ namespace Client.Tests.ConfigArea
         {
             using (var login = new GrantedLogin())
             {
-                var controller = OpenInClientState(login);
+                var controller = login.OpenInClientState();
                 try
                 {
                     StationConfigDetailsModel model = null;
@@ -134,7 +120,7 @@ namespace Client.Tests.ConfigArea
                 }
                 finally
                 {
-                    Close(controller);
+                    GrantedLogin.Close(controller);
                 }
             }
         }

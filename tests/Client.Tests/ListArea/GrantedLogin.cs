@@ -111,6 +111,34 @@ namespace Client.Tests.ListArea
         }
 
         /// <summary>
+        /// The main window as the plain client's start (059) opens it: in the client state (with the config area and the
+        /// text area built in the window's panel), the text area's data and service clients afresh on this server. Close
+        /// it with Close.
+        /// </summary>
+        public ZenlaDex.Pacs.Application.ApplicationController OpenInClientState()
+        {
+            ZenlaDex.TextArea.TaskData.FlushInstance();
+            ZenlaDex.TextArea.WebServices.Current.Dispose();
+            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.ImpaxClientState;
+            return OpenMainWindow();
+        }
+
+        /// <summary>
+        /// Closes a main window of OpenMainWindow or OpenInClientState and puts back the state and the work lists to load.
+        /// </summary>
+        public static void Close(ZenlaDex.Pacs.Application.ApplicationController controller)
+        {
+            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState;
+            ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+            if (controller != null)
+            {
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+            ZenlaDex.TextArea.TaskData.FlushInstance();
+        }
+
+        /// <summary>
         /// The list area's container of work lists (the main controller's own).
         /// </summary>
         public static ZenlaDex.ListArea.WorkListContainerController ListArea(ZenlaDex.Pacs.Application.ApplicationController controller)

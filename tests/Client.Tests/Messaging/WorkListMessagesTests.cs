@@ -67,9 +67,7 @@ namespace Client.Tests.Messaging
                 }
                 finally
                 {
-                    ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
-                    controller.MainWindow.Close();
-                    controller.ShutDown();
+                    GrantedLogin.Close(controller);
                 }
             }
         }

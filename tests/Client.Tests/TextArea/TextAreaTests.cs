@@ -95,7 +95,7 @@ namespace Client.Tests.TextArea
                 }
                 finally
                 {
-                    Close(controller);
+                    GrantedLogin.Close(controller);
                 }
             }
         }
@@ -138,7 +138,7 @@ namespace Client.Tests.TextArea
                 };
                 try
                 {
-                    controller = OpenWithTextArea(login);
+                    controller = login.OpenInClientState();
                     timer.Start();
                     typeof(TextAreaView).GetMethod("OnMenuItemConfigLayoutClicked", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView, new object[] { null, EventArgs.Empty });
@@ -151,7 +151,7 @@ namespace Client.Tests.TextArea
                 finally
                 {
                     timer.Dispose();
-                    Close(controller);
+                    GrantedLogin.Close(controller);
                 }
             }
         }
@@ -162,30 +162,6 @@ namespace Client.Tests.TextArea
             return new[] { control }.Concat(control.Controls.Cast<System.Windows.Forms.Control>().SelectMany(All));
         }
 
-        /// <summary>
-        /// The main window of a granted login with the text area (the plain client's state, the text area right held):
-        /// the text area built in the window's text area panel. Put back the state and close the window after use.
-        /// </summary>
-        internal static ApplicationController OpenWithTextArea(GrantedLogin login)
-        {
-            TaskData.FlushInstance();
-            WebServices.Current.Dispose();
-            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.ImpaxClientState;
-            return login.OpenMainWindow();
-        }
-
-        internal static void Close(ApplicationController controller)
-        {
-            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState;
-            ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
-            if (controller != null)
-            {
-                controller.MainWindow.Close();
-                controller.ShutDown();
-            }
-            TaskData.FlushInstance();
-        }
-
         [Fact]
         public void TheTextAreaShowsThePatientBarStudyListAndTabsOfAStudyOpenedFromAWorkList()
         {
@@ -194,7 +170,7 @@ namespace Client.Tests.TextArea
                 ApplicationController controller = null;
                 try
                 {
-                    controller = OpenWithTextArea(login);
+                    controller = login.OpenInClientState();
                     var window = (ApplicationView)controller.MainWindow;
                     var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
                     Assert.Contains(textArea, window.TextAreaPanel.Controls.Cast<System.Windows.Forms.Control>());
@@ -219,7 +195,7 @@ namespace Client.Tests.TextArea
                 }
                 finally
                 {
-                    Close(controller);
+                    GrantedLogin.Close(controller);
                 }
             }
         }
