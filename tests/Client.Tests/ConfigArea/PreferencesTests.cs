@@ -45,7 +45,7 @@ namespace Client.Tests.ConfigArea
         {
             using (var login = new GrantedLogin())
             {
-                var controller = OpenInClientState(login);
+                var controller = login.OpenInClientState();
                 try
                 {
                     var worklists = RoleWorkLists(controller, Radiologist);
@@ -60,7 +60,7 @@ namespace Client.Tests.ConfigArea
                 }
                 finally
                 {
-                    Close(controller);
+                    GrantedLogin.Close(controller);
                 }
             }
         }
@@ -70,7 +70,7 @@ namespace Client.Tests.ConfigArea
         {
             using (var login = new GrantedLogin())
             {
-                var controller = OpenInClientState(login);
+                var controller = login.OpenInClientState();
                 try
                 {
                     var worklists = RoleWorkLists(controller, Radiologist);
@@ -91,7 +91,7 @@ namespace Client.Tests.ConfigArea
                 }
                 finally
                 {
-                    Close(controller);
+                    GrantedLogin.Close(controller);
                 }
             }
         }

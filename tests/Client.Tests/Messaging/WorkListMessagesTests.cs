@@ -83,9 +83,7 @@ namespace Client.Tests.Messaging
                 }
                 finally
                 {
-                    ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
-                    controller.MainWindow.Close();
-                    controller.ShutDown();
+                    GrantedLogin.Close(controller);
                 }
             }
         }

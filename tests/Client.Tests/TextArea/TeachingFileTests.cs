@@ -142,7 +142,7 @@ namespace Client.Tests.TextArea
                 try
                 {
                     // A site whose teaching file is LANRATIX; the plug-in as the main window's set-up makes it.
-                    controller = TextAreaTests.OpenWithTextArea(login);
+                    controller = login.OpenInClientState();
                     site = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.SiteInformation;
                     site.TeachingFile = TeachingFiles.LANRATIX;
                     site.TeachingFileUrl = "http://teaching.example/add?ref=<REFERENCE_NUMBER>&pid=<PATIENT_ID>&acc=<ACCESSION_NUMBER>";
@@ -163,7 +163,7 @@ namespace Client.Tests.TextArea
                     timer.Dispose();
                     site.TeachingFile = TeachingFiles.IMPAX;
                     site.TeachingFileUrl = null;
-                    TextAreaTests.Close(controller);
+                    GrantedLogin.Close(controller);
                 }
             }
         }

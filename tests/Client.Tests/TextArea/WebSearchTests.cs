@@ -31,7 +31,7 @@ namespace Client.Tests.TextArea
                 };
                 try
                 {
-                    controller = TextAreaTests.OpenWithTextArea(login);
+                    controller = login.OpenInClientState();
                     TextAreaTests.OpenCtStudy(controller);
                     var studyView = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyView>().Single();
 
@@ -52,7 +52,7 @@ namespace Client.Tests.TextArea
                 finally
                 {
                     timer.Dispose();
-                    TextAreaTests.Close(controller);
+                    GrantedLogin.Close(controller);
                 }
             }
         }
