@@ -49,7 +49,9 @@ namespace ZenlaDex.Pacs.ImageDisplay {
             
             if (displayView != null) {
                 displayView.windowDestroyingEvent -= new DisplayView.WindowDestroyingEvent(displayView_windowDestroyingEvent);
-                displayView.ActiveImageAreaChanged -= new DisplayView.ActiveImageAreaChangedHandler(ImageViewer.ActiveImageAreaChanged);
+                // A display never shown (its controller is initialized on first use) has no viewer.
+                if (ImageViewer != null)
+                    displayView.ActiveImageAreaChanged -= new DisplayView.ActiveImageAreaChangedHandler(ImageViewer.ActiveImageAreaChanged);
                 displayView.RemoveEventHandler(typeof(FeatureClickEventHandler),new FeatureClickEventHandler(this.displaycontroller_FeatureClick));
                 displayView.RemoveEventHandler(typeof(ShowHideReportingFacilityHandler), new ShowHideReportingFacilityHandler(this.toolbar_ShowHideReportingFacility));
                 displayView.RemoveEventHandler(typeof(SyncPacsToReportingListHandler), new SyncPacsToReportingListHandler(this.toolbar_SyncPacsToReportingList));
