@@ -66,6 +66,19 @@ namespace AppServer
 		/// </summary>
 		public void Register(string serviceName, Type proxyType, object handler)
 		{
+			// The mappings of a proxy and handler class are built once per process (each build emits new serializer
+			// assemblies, which under Mono grew slower with every server started).
+			Dictionary<string, Operation> known;
+			lock (mapped)
+				if (!mapped.TryGetValue(Tuple.Create(proxyType, handler.GetType()), out known))
+					mapped[Tuple.Create(proxyType, handler.GetType())] = known = Map(proxyType, handler.GetType());
+			services[serviceName] = known.ToDictionary(o => o.Key, o => new Operation { Handler = o.Value.Handler, Target = handler, Request = o.Value.Request, Response = o.Value.Response, RefParameters = o.Value.RefParameters }, StringComparer.Ordinal);
+		}
+
+		private static readonly Dictionary<Tuple<Type, Type>, Dictionary<string, Operation>> mapped = new Dictionary<Tuple<Type, Type>, Dictionary<string, Operation>>();
+
+		private static Dictionary<string, Operation> Map(Type proxyType, Type handlerType)
+		{
 			var operations = new Dictionary<string, Operation>(StringComparer.Ordinal);
 			// As the client's SOAP layer does: the types of every operation of the proxy (and its XmlInclude types)
 			// are known to each operation, so values typed object (rows of a work list) can carry them.
@@ -81,7 +94,7 @@ namespace AppServer
 				// An overload sent under a message name of its own (PrintDocument2) is answered under that name.
 				var web = (System.Web.Services.WebMethodAttribute)Attribute.GetCustomAttribute(method, typeof(System.Web.Services.WebMethodAttribute));
 				string messageName = web != null && !string.IsNullOrEmpty(web.MessageName) ? web.MessageName : method.Name;
-				MethodInfo answer = handler.GetType().GetMethod(method.Name, parameters.Select(p => p.ParameterType).ToArray());
+				MethodInfo answer = handlerType.GetMethod(method.Name, parameters.Select(p => p.ParameterType).ToArray());
 				if (answer == null)
 					continue;
 
@@ -123,9 +136,9 @@ namespace AppServer
 				XmlSerializer[] serializers = { XmlSerializer.FromMappings(new XmlMapping[] { request })[0], XmlSerializer.FromMappings(new XmlMapping[] { response })[0] };
 
 				string action = string.IsNullOrEmpty(soap.Action) ? soap.RequestNamespace.TrimEnd('/') + "/" + method.Name : soap.Action;
-				operations[action] = new Operation { Handler = answer, Target = handler, Request = serializers[0], Response = serializers[1], RefParameters = refParameters };
+				operations[action] = new Operation { Handler = answer, Request = serializers[0], Response = serializers[1], RefParameters = refParameters };
 			}
-			services[serviceName] = operations;
+			return operations;
 		}
 
 		/// <summary>
