@@ -170,6 +170,10 @@ namespace AppServer
 		public void Stop()
 		{
 			listener.Close();
+			// The licence manager beside it shares its port: while it listens, calls to the stopped server wait out their timeout.
+			LicenseManagerServiceHandler beside = LicenseManagerServiceHandler.Of(this);
+			if (beside != null)
+				beside.Stop();
 		}
 
 		private void Listen()
