@@ -2,6 +2,7 @@
 // of the client's proxy (036) the config area calls: the station tree of data/stations.xml, the roles of
 // data/roles.xml (each a root of the role tree), the licences handed out and the directory servers to map
 // users from (none: the users are the server's own); the preference groups of a role, kept in its element.
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
@@ -61,14 +62,15 @@ namespace AppServer
 					RoleData.RoleRow row = roleData.Role.NewRoleRow();
 					row.ID = roles.IndexOf(role) + 1;
 					XElement parent = roles.FirstOrDefault(r => (string)r.Attribute("Id") == (string)role.Attribute("Parent"));
-					row.ParentID = parent == null ? row.ID : roles.IndexOf(parent) + 1;
+					if (parent != null)
+						row.ParentID = roles.IndexOf(parent) + 1;
 					row.Parent = parent == null ? null : (string)parent.Attribute("Id");
 					row.Name = (string)role.Attribute("Name");
 					row.DataSrcName = (string)role.Attribute("Id");
-					row.Guid = (string)role.Attribute("Guid") ?? System.Guid.Empty.ToString();
+					row.Guid = (string)role.Attribute("Guid") ?? GuidOf(row.DataSrcName);
 					row.IsEnterprise = false;
 					row.IsPreferenceConfigured = role.Element("groups") != null;
-					row.UserCount = 0;
+					row.UserCount = UsersOf(row.Name).Count();
 					roleData.Role.AddRoleRow(row);
 				}
 			}
@@ -171,9 +173,139 @@ namespace AppServer
 					.Select(r => (string)r.Attribute("Id")).ToArray();
 		}
 
+		/// <summary>
+		/// The user profiles of the role (one per user of data/users.xml holding it), each with its one account, and the
+		/// accounts' details.
+		/// </summary>
+		public void GetRoleUserProfiles(string roleSource, out RoleData roleData, out UserData userData)
+		{
+			roleData = new RoleData();
+			userData = new UserData();
+			RoleData roles = GetRolesExcludingUsers();
+			lock (data.SyncRoot)
+			{
+				RoleData.RoleRow role = roles.Role.Cast<RoleData.RoleRow>().FirstOrDefault(r => string.Equals(r.DataSrcName, roleSource, System.StringComparison.OrdinalIgnoreCase));
+				if (role == null)
+					return;
+				roleData.Role.ImportRow(role);
+				foreach (XElement user in UsersOf(role.Name))
+				{
+					string profileDn = "CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example";
+					int id = roleData.UserProfile.AddUserProfileRow((string)user.Attribute("Name"), profileDn, GuidOf(profileDn), false, (bool?)user.Attribute("Disabled") == true).ID;
+					roleData.RoleUserProfile.AddRoleUserProfileRow(role.ID, id, ((string)user.Attribute("Roles")).Split(';')[0] == role.Name);
+					RoleData.UserRow account = roleData.User.NewUserRow();
+					account.ID = id;
+					account.Name = (string)user.Attribute("Name");
+					account.DataSrcName = AccountDn(user);
+					account.DomainName = (string)user.Attribute("Domain");
+					account.ProfileId = id;
+					account.Guid = GuidOf(account.DataSrcName);
+					account.Type = "InternalAccount";
+					roleData.User.AddUserRow(account);
+					AddUser(userData, user);
+				}
+			}
+			roleData.AcceptChanges();
+			userData.AcceptChanges();
+		}
+
+		/// <summary>
+		/// The account of the distinguished name (no row for an unknown one).
+		/// </summary>
+		public UserData GetUser(string sourceName)
+		{
+			var userData = new UserData();
+			lock (data.SyncRoot)
+			{
+				XElement user = data["users"].Root.Elements("User").FirstOrDefault(u => string.Equals(AccountDn(u), sourceName, System.StringComparison.OrdinalIgnoreCase));
+				if (user != null)
+					AddUser(userData, user);
+			}
+			userData.AcceptChanges();
+			return userData;
+		}
+
+		/// <summary>
+		/// Keeps the changed accounts' name, details, disabled flag and (when given) password; answers the last one as it
+		/// then stands (rc -1 and no answer for an unknown account).
+		/// </summary>
+		public UserData SaveUser(UserData userData, ref int rc)
+		{
+			string saved = null;
+			lock (data.SyncRoot)
+			{
+				foreach (UserData.UserRow row in userData.User.Rows.Cast<UserData.UserRow>().Where(r => r.RowState == System.Data.DataRowState.Modified))
+				{
+					XElement user = data["users"].Root.Elements("User").FirstOrDefault(u => string.Equals(AccountDn(u), row.DataSrcName, System.StringComparison.OrdinalIgnoreCase));
+					if (user == null)
+					{
+						rc = -1;
+						return null;
+					}
+					foreach (string column in new[] { "Name", "Email", "Phone", "Company", "Address", "Disabled", "Password" })
+						if (!row.IsNull(column) && (column != "Password" || row.Password.Length > 0))
+							user.SetAttributeValue(column, column == "Disabled" ? (row.Disabled ? "true" : "false") : (string)row[column]);
+					saved = row.DataSrcName;
+				}
+				data.Save("users");
+			}
+			rc = 0;
+			return saved == null ? new UserData() : GetUser(saved);
+		}
+
+		private IEnumerable<XElement> UsersOf(string roleName)
+		{
+			return data["users"].Root.Elements("User").Where(u => ((string)u.Attribute("Roles")).Split(';').Contains(roleName)).ToList();
+		}
+
+		private static string AccountDn(XElement user)
+		{
+			return "CN=" + (string)user.Attribute("Id") + ",OU=Accounts,DC=hospital,DC=example";
+		}
+
+		private static void AddUser(UserData userData, XElement user)
+		{
+			UserData.UserRow row = userData.User.NewUserRow();
+			row.ID = userData.User.Count + 1;
+			row.Name = (string)user.Attribute("Name");
+			row.DataSrcName = AccountDn(user);
+			row.GUID = GuidOf(row.DataSrcName);
+			row.LoginName = (string)user.Attribute("Id");
+			row.Email = (string)user.Attribute("Email") ?? "";
+			row.Phone = (string)user.Attribute("Phone") ?? "";
+			row.Company = (string)user.Attribute("Company") ?? "";
+			row.Address = (string)user.Attribute("Address") ?? "";
+			row.Disabled = (bool?)user.Attribute("Disabled") == true;
+			userData.User.AddUserRow(row);
+		}
+
+		/// <summary>
+		/// The same GUID for a distinguished name each time it is asked (roles and users whose data gives none).
+		/// </summary>
+		private static string GuidOf(string dn)
+		{
+			using (var md5 = System.Security.Cryptography.MD5.Create())
+				return new System.Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(dn.ToUpperInvariant()))).ToString();
+		}
+
 		private XElement RoleOf(string sourceName)
 		{
 			return data["roles"].Root.Elements("Role").FirstOrDefault(r => string.Equals((string)r.Attribute("Id"), sourceName, System.StringComparison.OrdinalIgnoreCase));
+		}
+
+		/// <summary>
+		/// The site's capability: every function of data/preferences.xml, encoded as a login's capability.
+		/// </summary>
+		public string GetAllCapabilities()
+		{
+			lock (data.SyncRoot)
+			{
+				int count = data["preferences"].Descendants("userfunctions").Elements("function").Count();
+				var capability = new ZenlaDex.Security.Client.ClientCapability(count);
+				for (int i = 0; i < count; i++)
+					capability[i] = true;
+				return capability.Encode();
+			}
 		}
 
 		public ZenlaDex.Xml.Serialization.XmlSerializableHashtable.Entry[] GetServerList()

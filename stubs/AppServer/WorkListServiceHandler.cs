@@ -91,6 +91,15 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// The work lists' priority grouping rules, as data/prioritygroupingrules.xml keeps them.
+		/// </summary>
+		public List<ZenlaDex.Pacs.Data.WorklistPriorityGroupingRule> GetAllPriorityGroupingRules()
+		{
+			lock (data.SyncRoot)
+				return data.Read<List<ZenlaDex.Pacs.Data.WorklistPriorityGroupingRule>>("prioritygroupingrules");
+		}
+
+		/// <summary>
 		/// The user's rights on a study, as the server signs them into its id: every study function of the preferences.
 		/// </summary>
 		internal static string StudyCapability()

@@ -1,0 +1,49 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Client.Tests.ListArea;
+using ZenlaDex.ConfigArea;
+using Xunit;
+using static Client.Tests.ConfigArea.ConfigAreaTests;
+
+namespace Client.Tests.ConfigArea
+{
+    [Collection("Login session")]
+    public class UsersTests
+    {
+        [Fact]
+        public void AUsersDetailsLoadWhenChosenInTheTreeAndTheirChangeIsSaved()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist, "CN=radiologist,OU=Users,DC=hospital,DC=example");
+                    Application.DoEvents();
+                    var details = Find<UserConfigEditUser>(users.ComponentContainer);
+                    var name = Field<TextBox>(details, "nameText");
+                    Assert.Equal("Anna Berg", name.Text);
+
+                    name.Text = "Anna Lund";
+                    Assert.True(users.ValidateAndSave());
+                    var saved = XDocument.Load(Path.Combine(login.DataFolder, "users.xml")).Root.Elements("User").Single(u => (string)u.Attribute("Id") == "radiologist");
+                    Assert.Equal("Anna Lund", (string)saved.Attribute("Name"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        private static T Find<T>(Control parent) where T : Control
+        {
+            return parent as T ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
+        }
+    }
+}
