@@ -401,6 +401,10 @@ namespace ZenlaDex.Pacs.Data {
 
             private global::System.Data.DataColumn columnDefaultMono;
 
+            private global::System.Data.DataColumn columnServiceRef;
+
+            private global::System.Data.DataColumn columnCanPrint;
+
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public InstalledPrinterConfigDataTable() {
                 this.TableName = "InstalledPrinterConfig";
@@ -569,6 +573,8 @@ namespace ZenlaDex.Pacs.Data {
                 this.columnPrinterType_GUI = base.Columns["PrinterType_GUI"];
                 this.columnDefaultColour = base.Columns["DefaultColour"];
                 this.columnDefaultMono = base.Columns["DefaultMono"];
+                this.columnServiceRef = base.Columns["ServiceRef"];
+                this.columnCanPrint = base.Columns["CanPrint"];
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -591,6 +597,10 @@ namespace ZenlaDex.Pacs.Data {
                 base.Columns.Add(this.columnDefaultColour);
                 this.columnDefaultMono = new global::System.Data.DataColumn("DefaultMono", typeof(bool), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnDefaultMono);
+                this.columnServiceRef = new global::System.Data.DataColumn("ServiceRef", typeof(long), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnServiceRef);
+                this.columnCanPrint = new global::System.Data.DataColumn("CanPrint", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnCanPrint);
                 this.Constraints.Add(new global::System.Data.UniqueConstraint("PrinterConfigInstalledDataKeyInstalledPrinterConfig", new global::System.Data.DataColumn[] {
                                 this.columnAeRef}, true));
                 this.columnAeRef.AllowDBNull = false;
@@ -2471,6 +2481,8 @@ namespace ZenlaDex.Pacs.Data {
 
             private global::System.Data.DataColumn columnLandscapeHeight;
 
+            private global::System.Data.DataColumn columnFilmSize_GUI;
+
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public InstalledWYSIWYGFilmBordersDataTable() {
                 this.TableName = "InstalledWYSIWYGFilmBorders";
@@ -2615,6 +2627,7 @@ namespace ZenlaDex.Pacs.Data {
                 this.columnPortraitHeight = base.Columns["PortraitHeight"];
                 this.columnLandscapeWidth = base.Columns["LandscapeWidth"];
                 this.columnLandscapeHeight = base.Columns["LandscapeHeight"];
+                this.columnFilmSize_GUI = base.Columns["FilmSize_GUI"];
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -2633,6 +2646,8 @@ namespace ZenlaDex.Pacs.Data {
                 base.Columns.Add(this.columnLandscapeWidth);
                 this.columnLandscapeHeight = new global::System.Data.DataColumn("LandscapeHeight", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnLandscapeHeight);
+                this.columnFilmSize_GUI = new global::System.Data.DataColumn("FilmSize_GUI", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnFilmSize_GUI);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -1837,6 +1837,8 @@ namespace ZenlaDex.Pacs.Data {
 
             private global::System.Data.DataColumn columnOrientation;
 
+            private global::System.Data.DataColumn columnFormatName_GUI;
+
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
             public SupportedFormatsForFilmSizesDataTable() {
                 this.TableName = "SupportedFormatsForFilmSizes";
@@ -1945,6 +1947,7 @@ namespace ZenlaDex.Pacs.Data {
                 this.columnFilmSize_DB = base.Columns["FilmSize_DB"];
                 this.columnFormatName_DB = base.Columns["FormatName_DB"];
                 this.columnOrientation = base.Columns["Orientation"];
+                this.columnFormatName_GUI = base.Columns["FormatName_GUI"];
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -1955,6 +1958,8 @@ namespace ZenlaDex.Pacs.Data {
                 base.Columns.Add(this.columnFormatName_DB);
                 this.columnOrientation = new global::System.Data.DataColumn("Orientation", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnOrientation);
+                this.columnFormatName_GUI = new global::System.Data.DataColumn("FormatName_GUI", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnFormatName_GUI);
             }
             
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

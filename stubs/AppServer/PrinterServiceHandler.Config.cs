@@ -2,7 +2,8 @@
 // and print preset pages (049) call: the installed printers and their presets (data/printers.xml); the options of
 // a composite layout: the film sizes and orientations of the presets there, matrices up to 4 x 4; the default
 // printers of a profile (USER_DEFAULT_PRINTER elements; the system's are SELECTED_*_PRINTER) and the split flag
-// and print date format (GLOBAL_PRINT_SETTINGS).
+// and print date format (GLOBAL_PRINT_SETTINGS); the printer types supported (data/supportedprinters.xml) and a
+// printer added by the add-printer wizard (its alias, host, port and type kept beside its name).
 using System.Linq;
 using System.Xml.Linq;
 using ZenlaDex.Pacs.Data;
@@ -80,6 +81,48 @@ namespace AppServer
 			return true;
 		}
 
+		/// <summary>
+		/// The printer types the server supports (data/supportedprinters.xml).
+		/// </summary>
+		public PrinterConfigSupportedData GetListOfSupportedPrinters()
+		{
+			return data.ReadDataSet<PrinterConfigSupportedData>("supportedprinters");
+		}
+
+		/// <summary>
+		/// What the printer type (its name in the data or as shown) offers: the supported data with that type only.
+		/// </summary>
+		public PrinterConfigSupportedData GetPrinterDetailsByType(string printerType)
+		{
+			PrinterConfigSupportedData supported = GetListOfSupportedPrinters();
+			foreach (PrinterConfigSupportedData.AvailablePrinterDataRow row in supported.AvailablePrinterData.Where(r => r.PrinterType_DB != printerType && r.PrinterType_GUI != printerType).ToList())
+				row.Delete();
+			supported.AcceptChanges();
+			return supported;
+		}
+
+		/// <summary>
+		/// Installs the printer of the wizard (its PrinterConfigInstalledData as XML) under a new AE ref; false when
+		/// its alias is taken.
+		/// </summary>
+		public bool CreatePrinter(string xmlString)
+		{
+			var created = new PrinterConfigInstalledData();
+			created.ReadXml(new System.IO.StringReader(xmlString), System.Data.XmlReadMode.IgnoreSchema);
+			PrinterConfigInstalledData.InstalledPrinterConfigRow printer = created.InstalledPrinterConfig[0];
+			lock (data.SyncRoot)
+			{
+				XElement printers = data["printers"].Root.Element("PRINTERS");
+				if (printers.Elements("PRINTER").Any(p => ((string)p.Attribute("alias") ?? (string)p.Attribute("name")) == printer.Alias))
+					return false;
+				long aeRef = printers.Elements("PRINTER").Select(p => (long)p.Attribute("printer_ae_ref")).DefaultIfEmpty(0).Max() + 1;
+				printers.Add(new XElement("PRINTER", new XAttribute("name", printer.Name), new XAttribute("printer_ae_ref", aeRef), new XAttribute("alias", printer.Alias),
+					new XAttribute("host", printer.Host), new XAttribute("port", printer.Port), new XAttribute("type", printer.PrinterType_DB)));
+				data.Save("printers");
+			}
+			return true;
+		}
+
 		private PrinterConfigInstalledData Installed(string userId, bool withPresets)
 		{
 			var installed = new PrinterConfigInstalledData();
@@ -95,7 +138,8 @@ namespace AppServer
 				foreach (XElement printer in data["printers"].Root.Element("PRINTERS").Elements("PRINTER"))
 				{
 					long aeRef = (long)printer.Attribute("printer_ae_ref");
-					installed.InstalledPrinterConfig.AddInstalledPrinterConfigRow(aeRef, (string)printer.Attribute("name"), (string)printer.Attribute("name"), "", 104, "", "", false, false);
+					installed.InstalledPrinterConfig.AddInstalledPrinterConfigRow(aeRef, (string)printer.Attribute("name"), (string)printer.Attribute("alias") ?? (string)printer.Attribute("name"),
+						(string)printer.Attribute("host") ?? "", (int?)printer.Attribute("port") ?? 104, (string)printer.Attribute("type") ?? "", (string)printer.Attribute("type") ?? "", false, false);
 					foreach (XElement preset in printer.Elements("PRESETS").Elements("PRESET").Where(p => withPresets))
 					{
 						PrinterConfigInstalledData.PresetsRow row = installed.Presets.NewPresetsRow();

@@ -25,7 +25,7 @@ namespace Client.Tests.ConfigArea
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist, "CN=radiologist,OU=Users,DC=hospital,DC=example");
                     Application.DoEvents();
-                    var details = Find<UserConfigEditUser>(users.ComponentContainer);
+                    var details = PrintersTests.All(users.ComponentContainer).OfType<UserConfigEditUser>().Single();
                     var name = Field<TextBox>(details, "nameText");
                     Assert.Equal("Anna Berg", name.Text);
 
@@ -39,11 +39,6 @@ namespace Client.Tests.ConfigArea
                     GrantedLogin.Close(controller);
                 }
             }
-        }
-
-        private static T Find<T>(Control parent) where T : Control
-        {
-            return parent as T ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(c => c != null);
         }
     }
 }

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Client.Tests.ListArea;
+using ZenlaDex.ConfigArea;
+using ZenlaDex.Pacs.Data;
+using Xunit;
+using static Client.Tests.ConfigArea.ConfigAreaTests;
+
+namespace Client.Tests.ConfigArea
+{
+    [Collection("Login session")]
+    public class PrintersTests
+    {
+        internal static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        [Fact]
+        public void APrinterAddedThroughTheWizardIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string refused = null;
+                var timer = new Timer { Interval = 300 };
+                timer.Tick += delegate
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        refused = string.Join(" ", All(dialog).Select(c => c.Text));
+                        dialog.DialogResult = DialogResult.Cancel;
+                    }
+                };
+                try
+                {
+                    timer.Start();
+                    Choose(controller, "Printers");
+                    Control printers = ((BaseConfigController)Sections(controller)["Printers"]).ComponentContainer;
+                    Field<Button>(All(printers).OfType<PrinterListPageView>().Single(), "cmdAdd").PerformClick();
+
+                    var main = All(printers).OfType<PrinterDetailsMainPageView>().Single();
+                    Field<ConfigTextItem>(main, "aeTitleText").ConfigValue = "WARDPRINTER";
+                    Field<ConfigTextItem>(main, "aliasText").ConfigValue = "Ward printer";
+                    Field<ConfigTextItem>(main, "hostText").ConfigValue = "printhost";
+                    Field<ConfigTextItem>(main, "portText").ConfigValue = "104";
+                    // The wizard's eight pages, each with the user's choice where one is needed, then Finish.
+                    for (int step = 0; step < 8 && refused == null; step++)
+                    {
+                        var page = All(printers).OfType<BasicConfigDetailsPageView>().Single(p => p.Visible);
+                        foreach (var list in All(page).OfType<CheckedListBox>().Where(l => l.Items.Count > 0 && l.CheckedItems.Count == 0))
+                            list.SetItemChecked(0, true);
+                        if (page is PrinterDetailsMagnificationPageView)
+                            Field<PrinterConfigInstalledData>(page, "pciData").SelectedMagnifications[0].SelectedB = true;
+                        Field<Button>(page, step == 7 ? "cmdFinish" : "cmdNext").PerformClick();
+                        Application.DoEvents();
+                    }
+
+                    Assert.Null(refused);
+                    var saved = XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Descendants("PRINTER").Single(p => (string)p.Attribute("alias") == "Ward printer");
+                    Assert.Equal("WARDPRINTER", (string)saved.Attribute("name"));
+                    Assert.Equal("printhost", (string)saved.Attribute("host"));
+                }
+                finally
+                {
+                    timer.Dispose();
+                    GrantedLogin.Close(controller);
+                    // The printer lists this server gave leave the cache, as after an added printer.
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
+    }
+}
