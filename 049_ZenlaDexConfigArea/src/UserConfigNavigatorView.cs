@@ -481,16 +481,17 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// The DNs of the roles above the checked user profiles.
+        /// The DNs of the checked nodes (roles or user profiles) whose parent is not checked: the
+        /// levels SetCheck checked.
         /// </summary>
         public ArrayList GetCheckedParentDNs()
         {
             ArrayList dns = new ArrayList();
             foreach (Node node in AllNodes(tree.Nodes))
             {
-                if (node.Checked && node.Tag is RoleData.UserProfileRow && node.Parent != null && node.Parent.Key != null && !dns.Contains(node.Parent.Key))
+                if (node.Checked && node.Key != null && (node.Parent == null || !node.Parent.Checked) && !dns.Contains(node.Key))
                 {
-                    dns.Add(node.Parent.Key);
+                    dns.Add(node.Key);
                 }
             }
             return dns;

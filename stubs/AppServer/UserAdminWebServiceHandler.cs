@@ -164,6 +164,34 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// The group of that name of every role that holds it.
+		/// </summary>
+		public XmlNode GetAllPreferencesForGroup(string preferenceName)
+		{
+			lock (data.SyncRoot)
+				return Preferences(data["roles"].Root.Elements("Role").SelectMany(r => r.Descendants("group")).Where(g => (string)g.Attribute("name") == preferenceName));
+		}
+
+		/// <summary>
+		/// The preference groups of the role and of the roles above it.
+		/// </summary>
+		public XmlNode GetInheritedPreferences(string sourceName)
+		{
+			var groups = new List<XElement>();
+			lock (data.SyncRoot)
+				for (XElement role = RoleOf(sourceName); role != null; role = RoleOf((string)role.Attribute("Parent")))
+					groups.AddRange(role.Descendants("group"));
+			return Preferences(groups);
+		}
+
+		private static XmlNode Preferences(IEnumerable<XElement> groups)
+		{
+			var document = new XmlDocument();
+			document.LoadXml(new XElement("preferences", new XElement("groups", groups)).ToString());
+			return document.DocumentElement;
+		}
+
+		/// <summary>
 		/// The roles that hold the preference group.
 		/// </summary>
 		public string[] GetConfiguredPreferenceNodes(string preferenceName)

@@ -17,6 +17,38 @@ namespace ZenlaDex.AtAGlance.Config
         {
         }
 
+        /// <summary>
+        /// Makes the model and the editor's view and joins their events to this controller.
+        /// </summary>
+        public override bool Initialize()
+        {
+            model = new AtAGlanceConfigModel();
+            callWrapper.WrapCall(new DelegateModelInitialize(model.Initialize));
+            model.DataLoaded += new AtAGlanceConfigModel.DataLoadedDelegate(OnModelDataLoaded);
+
+            view = new AtAGlanceConfigView();
+            callWrapper.WrapCall(new DelegateViewInitialize(view.Initialize));
+            view.NewMessageRequested += new AtAGlanceConfigView.NewMessageRequestedDelegate(OnNewMessageRequested);
+            view.MessageRequested += new AtAGlanceConfigView.MessageRequestedDelegate(OnMessageRequested);
+            view.SaveRequested += new AtAGlanceConfigView.SaveRequestedDelegate(OnViewSaveRequested);
+            view.DeleteRequested += new AtAGlanceConfigView.DeleteRequestedDelegate(OnViewDeleteRequested);
+            view.LinkRequested += new EventHandler(OnViewLinkRequested);
+            return base.Initialize();
+        }
+
+        public override void ShutDown()
+        {
+            model.DataLoaded -= new AtAGlanceConfigModel.DataLoadedDelegate(OnModelDataLoaded);
+            view.NewMessageRequested -= new AtAGlanceConfigView.NewMessageRequestedDelegate(OnNewMessageRequested);
+            view.MessageRequested -= new AtAGlanceConfigView.MessageRequestedDelegate(OnMessageRequested);
+            view.SaveRequested -= new AtAGlanceConfigView.SaveRequestedDelegate(OnViewSaveRequested);
+            view.DeleteRequested -= new AtAGlanceConfigView.DeleteRequestedDelegate(OnViewDeleteRequested);
+            view.LinkRequested -= new EventHandler(OnViewLinkRequested);
+            callWrapper.WrapCall(new DelegateViewShutDown(view.ShutDown));
+            view.Dispose();
+            base.ShutDown();
+        }
+
         public Uri AdminServiceUrl
         {
             get { return adminServiceUrl; }
