@@ -365,6 +365,8 @@ namespace ZenlaDex.Pacs.Application
             configAreaController = new ConfigAreaController(EventAggregator);
             configAreaController.Parent = this;
             configAreaController.ComponentContainer = applicationView.ConfigAreaPanel;
+            // The user administration service of this login, which the sections (the service portal's host) are given.
+            configAreaController.AdminServiceUrl = ApplicationConfiguration.Current.GetUri("UserAdminWebService");
             configAreaController.ApplicationEvent += OnApplicationEventOccured;
             // The config area tells its section selector the section a standalone dialog opened; the main
             // window's menu of sections keeps no selection, so there is nothing to update.

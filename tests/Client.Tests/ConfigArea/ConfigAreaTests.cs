@@ -56,6 +56,27 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void TheServicesSectionShowsTheServicePortalOfThisServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Services");
+                    var portal = PrintersTests.All(((BaseConfigController)Sections(controller)["Services"]).ComponentContainer)
+                        .OfType<ZenlaDex.ConfigArea.impax_client_config_services.ServicePortalView>().Single();
+                    Assert.True(portal.Visible);
+                    Assert.Equal("https://127.0.0.1/portal/Default.aspx", Field<string>(portal, "url"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void TheStationOfThisComputerLoadsAndItsChangeIsSavedOnLeavingTheConfigArea()
         {
             using (var login = new GrantedLogin())
