@@ -1,6 +1,6 @@
 // Stand-in for the RIS sign-off service (RisSignoffService.asmx), the operations of the client's proxy
 // SignoffService (030) that embedded reporting calls: exams locked for dictation, reports created, saved (a new
-// RIS status and body), signed, locked and unlocked, deleted; kept in data/reports.xml. A report or exam locked by
+// RIS status and body), signed, locked and unlocked, deleted, their remarks; kept in data/reports.xml. A report or exam locked by
 // another workstation is refused; a save or lock that names an older last change than the report's is refused.
 using System;
 using System.Globalization;
@@ -143,6 +143,22 @@ namespace AppServer
 					report.SetAttributeValue("LockedBy", "");
 				data.Save("reports");
 				return reports.Select(r => (string)r.Attribute("Key")).ToArray();
+			}
+		}
+
+		/// <summary>
+		/// The report's remark (comment), as the report remark and send-back (correction) dialogs keep it.
+		/// </summary>
+		public bool SetReportComment(int ReportKey, string NewComment)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(ReportKey);
+				if (report == null)
+					return false;
+				report.SetAttributeValue("Comment", NewComment);
+				data.Save("reports");
+				return true;
 			}
 		}
 

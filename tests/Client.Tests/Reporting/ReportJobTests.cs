@@ -23,7 +23,7 @@ namespace Client.Tests.Reporting
     [Collection("Login session")]
     public class ReportJobTests
     {
-        private sealed class ReportingArea : IDisposable
+        internal sealed class ReportingArea : IDisposable
         {
             public readonly GrantedLogin Login = new GrantedLogin();
             public readonly List<string> Dialogs = new List<string>();

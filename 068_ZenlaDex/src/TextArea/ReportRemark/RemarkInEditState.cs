@@ -34,6 +34,14 @@ namespace ZenlaDex.TextArea.ReportRemark
             Context.ReportRemarkView.Focus();
         }
 
+        /// <summary>
+        /// More typing (and the box emptied when the text is added) keeps the state.
+        /// </summary>
+        public override void NewRemarkChanged(NewRemarkChangedArgument @event)
+        {
+            LogEvent(@event);
+        }
+
         public override void AddRemark(AddRemarkArgument @event)
         {
             LogEvent(@event);

@@ -1,0 +1,59 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Client.Tests.Reporting;
+using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
+using Xunit;
+
+namespace Client.Tests.TextArea
+{
+    /// <summary>
+    /// The report remark of embedded reporting (its Remark button and remark window) on the stand-in's report 7 of
+    /// exam 104, kept by the server's RIS sign-off service.
+    /// </summary>
+    [Collection("Login session")]
+    public class ReportRemarkTests
+    {
+        private static Action<XElement> Report(string status)
+        {
+            return reports => reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"),
+                new XAttribute("Author", 12), new XAttribute("Reviewer", 11), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", status),
+                new XAttribute("LockedBy", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")));
+        }
+
+        /// <summary>The remark window (a form of its own, kept by the remark controller).</summary>
+        private static Form RemarkWindow
+        {
+            get { return Application.OpenForms.Cast<Form>().Single(f => f.GetType().Name == "ReportRemarkView"); }
+        }
+
+        private static T Part<T>(Form window, string name)
+        {
+            return (T)window.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window);
+        }
+
+        [Fact]
+        public void ARemarkAddedToTheShownReportIsKeptByTheServer()
+        {
+            using (var area = new ReportJobTests.ReportingArea(Report("NL")))
+            {
+                Form window = null;
+                try
+                {
+                    area.State.ToggleReportRemark(new ToggleReportRemarkEvent(this, EventArgs.Empty));
+                    window = RemarkWindow;
+                    Part<TextBox>(window, "newRemarkBox").Text = "Compare with last CT.";
+                    Part<Button>(window, "addButton").PerformClick();
+
+                    Assert.Contains("Compare with last CT.", (string)area.Reports.Single().Attribute("Comment"));
+                }
+                finally
+                {
+                    window?.Dispose();
+                }
+            }
+        }
+    }
+}
