@@ -34,7 +34,7 @@ namespace AppServer
 			return true;
 		}
 
-		private static DiagnosticRadiologyReport Report(XElement report, string uid, long exam)
+		private DiagnosticRadiologyReport Report(XElement report, string uid, long exam)
 		{
 			XElement body = report.Element("Body");
 			return new DiagnosticRadiologyReport
@@ -50,7 +50,10 @@ namespace AppServer
 					ReportAuthor = new[] { new PersonInfoType { Id = new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" } } },
 					ReportBody = (string)body.Attribute("Format") == null ? null
 						: new ReportDetailsContainerReportBody { format = (ReportBodyFormat)System.Enum.Parse(typeof(ReportBodyFormat), (string)body.Attribute("Format")), Value = body.Value },
-					LastChangeDateTime = (string)report.Attribute("LastChange")
+					LastChangeDateTime = (string)report.Attribute("LastChange"),
+					// Its remark, and whether its author is a resident (a resident's report can be sent back to them).
+					Comment = (string)report.Attribute("Comment"),
+					AuthorIsResident = data["ris"].Root.Elements("Physician").Any(p => (string)p.Attribute("Key") == (string)report.Attribute("Author") && (bool)p.Attribute("Resident"))
 				}
 			};
 		}

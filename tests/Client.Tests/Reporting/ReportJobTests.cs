@@ -32,6 +32,8 @@ namespace Client.Tests.Reporting
             private StudyListView studyList;
             /// <summary>The reviewer's physician key chosen in the report options (null: the first reviewer).</summary>
             public string Reviewer;
+            /// <summary>Answers a dialog as the user does (true: answered; else the dialog is noted and closed).</summary>
+            public Func<Form, bool> Answer;
 
             /// <summary>
             /// The text area's views and controllers with the embedded reporting control, as the text area controller
@@ -71,7 +73,7 @@ namespace Client.Tests.Reporting
                                 ((ComboBox)named("_reportReviewerCombo")).SelectedValue = Reviewer;
                             ((Button)named("_newButton")).PerformClick();
                         }
-                        else
+                        else if (Answer == null || !Answer(dialog))
                         {
                             Dialogs.Add(string.Join("|", dialog.Controls.Find("messageRichTextBox", true).Select(c => c.Text)));
                             dialog.Close();

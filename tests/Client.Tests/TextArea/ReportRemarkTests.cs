@@ -16,10 +16,10 @@ namespace Client.Tests.TextArea
     [Collection("Login session")]
     public class ReportRemarkTests
     {
-        private static Action<XElement> Report(string status)
+        private static Action<XElement> Report(string status, int author = 12)
         {
             return reports => reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"),
-                new XAttribute("Author", 12), new XAttribute("Reviewer", 11), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", status),
+                new XAttribute("Author", author), new XAttribute("Reviewer", 11), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", status),
                 new XAttribute("LockedBy", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")));
         }
 
@@ -52,6 +52,36 @@ namespace Client.Tests.TextArea
                 finally
                 {
                     window?.Dispose();
+                }
+            }
+        }
+    
+        [Fact]
+        public void AResidentsSignedReportSentBackForCorrectionAsksForARemarkThatTheServerKeeps()
+        {
+            // Report 7 of the resident (13), partly validated, sent back by the radiologist with a remark.
+            using (var area = new ReportJobTests.ReportingArea(Report("PV", 13)))
+            {
+                Form remarks = null;
+                area.Answer = window =>
+                {
+                    if (window.GetType().Name != "ReportRemarkView") return false;
+                    remarks = window;
+                    Part<TextBox>(window, "newRemarkBox").Text = "Please add the liver size.";
+                    Part<Button>(window, "addButton").PerformClick();
+                    Part<Button>(window, "closeButton").PerformClick();
+                    return true;
+                };
+                try
+                {
+                    area.State.SendBackReport(new SendBackReportEvent(this, EventArgs.Empty));
+
+                    XElement report = area.Reports.Single();
+                    Assert.Contains("Please add the liver size.", (string)report.Attribute("Comment"));
+                }
+                finally
+                {
+                    remarks?.Dispose();
                 }
             }
         }

@@ -72,6 +72,19 @@ namespace ZenlaDex.TextArea.ReportRemark
             }
         }
 
+        /// <summary>
+        /// Under Mono a window shown once and then shown modal (as the send-back remark is) comes up disabled, as
+        /// its owner is disabled for the modal loop; the modal remark window takes input again.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (Visible && Modal)
+            {
+                Enabled = true;
+            }
+            base.OnVisibleChanged(e);
+        }
+
         public void CloseFromController()
         {
             // The flag must be set before Close so that OnClosing lets this close through instead
