@@ -23,14 +23,17 @@ namespace Client.Tests.Reporting
     [Collection("Login session")]
     public class ReportJobTests
     {
-        private sealed class ReportingArea : IDisposable
+        internal sealed class ReportingArea : IDisposable
         {
             public readonly GrantedLogin Login = new GrantedLogin();
             public readonly List<string> Dialogs = new List<string>();
             private readonly Form form = new Form();
             private readonly Timer closer = new Timer { Interval = 100 };
+            private StudyListView studyList;
             /// <summary>The reviewer's physician key chosen in the report options (null: the first reviewer).</summary>
             public string Reviewer;
+            /// <summary>Answers a dialog as the user does (true: answered; else the dialog is noted and closed).</summary>
+            public Func<Form, bool> Answer;
 
             /// <summary>
             /// The text area's views and controllers with the embedded reporting control, as the text area controller
@@ -70,7 +73,7 @@ namespace Client.Tests.Reporting
                                 ((ComboBox)named("_reportReviewerCombo")).SelectedValue = Reviewer;
                             ((Button)named("_newButton")).PerformClick();
                         }
-                        else
+                        else if (Answer == null || !Answer(dialog))
                         {
                             Dialogs.Add(string.Join("|", dialog.Controls.Find("messageRichTextBox", true).Select(c => c.Text)));
                             dialog.Close();
@@ -123,7 +126,7 @@ namespace Client.Tests.Reporting
                 var textAreaController = new TextAreaController(events, new TextAreaModel(), textArea, null) { Parent = new BaseController() };
                 textArea.Initialize();
                 TaskData.Instance.Synchronizer = textArea;
-                new StudyListView(events);
+                studyList = new StudyListView(events);
                 var postStudyModel = new PostStudyModel("radiologist");
                 new PostStudyController(events, postStudyModel, new PostStudyView(ZenlaDex.Ris.Framework.RisUtilities.Instance), null) { Parent = textAreaController };
                 var reporting = new EmbeddedReportingUserControl(false, new SpeechInteractive(), postStudyModel, null);
@@ -180,6 +183,8 @@ namespace Client.Tests.Reporting
             public void Dispose()
             {
                 closer.Dispose();
+                // The study list's grids leave the static study-list broadcasts (a later text area's list is cleared through them).
+                studyList?.ShutDown();
                 EmbeddedReportingContext.Instance.CurrentState = new UnInitializedState(EmbeddedReportingContext.Instance);
                 ControllerRegistry.Instance.Clear();
                 TaskData.FlushInstance();
