@@ -124,6 +124,8 @@ namespace ZenlaDex.ContextServer
                 }
                 catch (ThreadInterruptedException)
                 {
+                    if (workerThread != Thread.CurrentThread)
+                        break;
                     //No need to do anything
                     //Loop around again and if there is 
                     //data in the queue then process the data
@@ -153,13 +155,9 @@ namespace ZenlaDex.ContextServer
             {
                 if (workerThread != null)
                 {
-                    if (workerThread.ThreadState == ThreadState.WaitSleepJoin)
-                    {
-                        workerThread.Interrupt();
-                    }
-
-                    // The abort is caught in ProcessQueue, which cancels it and leaves the loop.
-                    workerThread.Abort();
+                    // The interrupt wakes the worker, which leaves its loop once it is no longer the worker (under Mono an
+                    // abort of the sleeping worker at times crashed the process).
+                    workerThread.Interrupt();
                     workerThread = null;
                 }
 
