@@ -78,7 +78,7 @@ namespace AppServer
 		public bool GetProceduresForServiceRequest(int requestKey, out StudyReportInfo[] StudyReportInfos)
 		{
 			lock (data.SyncRoot)
-				StudyReportInfos = data["studies"].Root.Elements("Study").Where(s => (int)s.Attribute("RisOrderKey") == requestKey).Select(s => new StudyReportInfo
+				StudyReportInfos = data["studies"].Root.Elements("Study").Where(s => (int?)s.Attribute("RisOrderKey") == requestKey).Select(s => new StudyReportInfo
 				{
 					StudyKey = (int)s.Attribute("RisStudyKey"),
 					StudyUID = (string)s.Attribute("study.study_instance_uid"),
