@@ -29,6 +29,7 @@ namespace Client.Tests.Reporting
             public readonly List<string> Dialogs = new List<string>();
             private readonly Form form = new Form();
             private readonly Timer closer = new Timer { Interval = 100 };
+            private StudyListView studyList;
             /// <summary>The reviewer's physician key chosen in the report options (null: the first reviewer).</summary>
             public string Reviewer;
 
@@ -123,7 +124,7 @@ namespace Client.Tests.Reporting
                 var textAreaController = new TextAreaController(events, new TextAreaModel(), textArea, null) { Parent = new BaseController() };
                 textArea.Initialize();
                 TaskData.Instance.Synchronizer = textArea;
-                new StudyListView(events);
+                studyList = new StudyListView(events);
                 var postStudyModel = new PostStudyModel("radiologist");
                 new PostStudyController(events, postStudyModel, new PostStudyView(ZenlaDex.Ris.Framework.RisUtilities.Instance), null) { Parent = textAreaController };
                 var reporting = new EmbeddedReportingUserControl(false, new SpeechInteractive(), postStudyModel, null);
@@ -180,6 +181,9 @@ namespace Client.Tests.Reporting
             public void Dispose()
             {
                 closer.Dispose();
+                // Its exam list leaves the static study-list events (a later text area's clearing reached its stale filter row).
+                if (studyList != null)
+                    studyList.ShutDown();
                 EmbeddedReportingContext.Instance.CurrentState = new UnInitializedState(EmbeddedReportingContext.Instance);
                 ControllerRegistry.Instance.Clear();
                 TaskData.FlushInstance();
