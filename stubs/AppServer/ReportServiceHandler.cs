@@ -60,7 +60,7 @@ namespace AppServer
 			switch (risStatus)
 			{
 				case "PV": return ReportStatusCode.DL;
-				case "VL": return ReportStatusCode.AV;
+				case "VL": return ReportStatusCode.Finalized;
 				case "NL":
 				case "ML": return ReportStatusCode.NW;
 				default: return ReportStatusCode.Created;

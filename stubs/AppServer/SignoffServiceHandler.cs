@@ -129,6 +129,44 @@ namespace AppServer
 			}
 		}
 
+		/// <summary>
+		/// An addendum to a report: the report and its exams held for the workstation, refused where another one holds
+		/// either or the report changed since the caller read it.
+		/// </summary>
+		public AddendumLock LockReportAndAssociatedExamsForAddendum(int ReportKey, string workstation, string application, string lastChangeDateTime, DictationMode dictationMode)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(ReportKey);
+				if (report == null)
+					return new AddendumLock { key = ReportKey, resultCode = AddendumLockResultCode.LockedFailedUnknownReason };
+				ReportEditResultCode refused = Refused(report, workstation, lastChangeDateTime);
+				if (refused != ReportEditResultCode.OK)
+					return new AddendumLock { key = ReportKey, resultCode = refused == ReportEditResultCode.ReportLocked ? AddendumLockResultCode.AddendumAlreadyLocked : AddendumLockResultCode.ReportWasChanged };
+				if (ExamsBusy(((string)report.Attribute("ExamKeys")).Split(';').Select(int.Parse).ToArray(), workstation))
+					return new AddendumLock { key = ReportKey, resultCode = AddendumLockResultCode.RelatedExamsAlreadyLocked };
+				report.SetAttributeValue("LockedBy", workstation);
+				data.Save("reports");
+				return new AddendumLock { key = ReportKey, resultCode = AddendumLockResultCode.ReportAndRelatedExamsLocked };
+			}
+		}
+
+		/// <summary>
+		/// The addendum's hold ended (AddendumNotSet: the report no longer marked for an addendum).
+		/// </summary>
+		public AddendumLock UnlockReportAndAssociatedExamsForAddendum(int ReportKey, string workStation, string application, DictationMode dictationMode)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(ReportKey);
+				if (report == null || ((string)report.Attribute("LockedBy") != "" && (string)report.Attribute("LockedBy") != workStation))
+					return new AddendumLock { key = ReportKey, resultCode = AddendumLockResultCode.UnlockedFailedUnknownReason };
+				report.SetAttributeValue("LockedBy", "");
+				data.Save("reports");
+				return new AddendumLock { key = ReportKey, resultCode = AddendumLockResultCode.AddendumNotSet };
+			}
+		}
+
 		public void UnlockReportsAndExams(string[] ReportUID)
 		{
 			UnlockReports(ReportUID);

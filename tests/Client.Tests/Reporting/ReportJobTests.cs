@@ -71,6 +71,12 @@ namespace Client.Tests.Reporting
                                 ((ComboBox)named("_reportReviewerCombo")).SelectedValue = Reviewer;
                             ((Button)named("_newButton")).PerformClick();
                         }
+                        else if (dialog.Controls.Find("messageRichTextBox", true).Any(c => c.Text == "LR_CONFIRM_ADDENDUM"))
+                        {
+                            Dialogs.Add("LR_CONFIRM_ADDENDUM");
+                            new[] { "cmdButton1", "cmdButton2", "cmdButton3" }.SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>()
+                                .Single(b => Equals(b.Tag, GenericDialog.GenericDialogResult.Yes)).PerformClick();
+                        }
                         else
                         {
                             Dialogs.Add(string.Join("|", dialog.Controls.Find("messageRichTextBox", true).Select(c => c.Text)));
@@ -287,6 +293,30 @@ namespace Client.Tests.Reporting
                 Assert.IsType<NoReportState>(area.State);
                 Assert.Empty(area.Reports);
                 Assert.Contains("LR_EXAM_IN_USE_FOR_REPORTING", area.Dialogs);
+            }
+        }
+
+        [Fact]
+        public void AnAddendumSignedToAValidatedReportIsKeptByTheServerWithTheReport()
+        {
+            using (var area = new ReportingArea(reports => reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"),
+                new XAttribute("Author", 11), new XAttribute("Reviewer", 11), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "VL"),
+                new XAttribute("LockedBy", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")))))
+            {
+                Assert.IsType<ViewValidatedReportState>(area.State);
+                // The edit button of a validated report is the addendum button; the confirmation answered yes.
+                area.NewReport();
+                Assert.Contains("LR_CONFIRM_ADDENDUM", area.Dialogs);
+                Assert.IsAssignableFrom<AbstractNewInlineAddendumState>(area.State);
+                Assert.Equal(Environment.MachineName, (string)area.Reports.Single().Attribute("LockedBy"));
+                area.Type("Small cyst. ");
+                area.State.SignReport(new SignReportEvent(this, EventArgs.Empty));
+
+                Assert.IsType<ViewValidatedReportState>(area.State);
+                XElement report = area.Reports.Single();
+                Assert.Equal("", (string)report.Attribute("LockedBy"));
+                Assert.Contains("Liver normal.", (string)report.Element("Body"));
+                Assert.Contains("Small cyst.", (string)report.Element("Body"));
             }
         }
     }
