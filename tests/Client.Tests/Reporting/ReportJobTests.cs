@@ -319,5 +319,20 @@ namespace Client.Tests.Reporting
                 Assert.Contains("Small cyst.", (string)report.Element("Body"));
             }
         }
+
+        [Fact]
+        public void AStandardTextOfTheDepartmentInsertedIsSavedWithTheReport()
+        {
+            using (var area = new ReportingArea())
+            {
+                area.NewReport();
+                // The standard text chosen in the standard text tree (its code).
+                area.State.InsertStandardText(new InsertStandardTextEvent(this, EventArgs.Empty, "NORM"));
+                Assert.Contains("No abnormality detected.", area.Text);
+                area.State.SaveReport(new SaveReportEvent(this, EventArgs.Empty));
+
+                Assert.Contains("No abnormality detected.", (string)area.Reports.Single().Element("Body"));
+            }
+        }
     }
 }
