@@ -91,6 +91,20 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// The values of the auto-texts named (joined by ","), joined by "[/#]": each the patient's value of the study data
+		/// column its AutoText entry of data/ris.xml names; empty for an auto-text the RIS does not know.
+		/// </summary>
+		public string GetAutoTexts(int patientKey, int reportKey, string extraParameters, string fields)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (int?)s.Attribute("RisPatientKey") == patientKey);
+				return string.Join("[/#]", fields.Split(',').Select(name => Ris.Elements("AutoText").Where(a => (string)a.Attribute("Name") == name)
+					.Select(a => study == null ? null : (string)study.Attribute((string)a.Attribute("Column"))).FirstOrDefault() ?? ""));
+			}
+		}
+
+		/// <summary>
 		/// The templates of the kind (Kinds: TemplateType names), the types, and per template its types
 		/// ({ template }, { types... }).
 		/// </summary>

@@ -87,6 +87,22 @@ namespace Microsoft.Office.Interop.Word
             ref object varg21, ref object varg22, ref object varg23, ref object varg24, ref object varg25, ref object varg26, ref object varg27,
             ref object varg28, ref object varg29, ref object varg30)
         {
+            // The report templates' UpdateAutoTexts macro: each AUTOTEXT field named in the list (names joined by ",")
+            // gets the value at the same place (joined by "[/#]"); with unlinking the fields become plain text.
+            if (MacroName == "UpdateAutoTexts" && activeDocument != null)
+            {
+                string[] names = Convert.ToString(varg1).Split(',');
+                string[] values = Convert.ToString(varg2).Split(new[] { "[/#]" }, StringSplitOptions.None);
+                foreach (Field field in ActiveDocument.Fields.Cast<Field>().Where(f => f.Type == WdFieldType.wdFieldAutoText).ToList())
+                {
+                    string[] words = field.Code.Text.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                    int index = words.Length > 1 ? Array.IndexOf(names, words[1].Trim('"')) : -1;
+                    if (index >= 0 && index < values.Length)
+                        field.Result.Text = values[index];
+                    if (true.Equals(varg4))
+                        field.Unlink();
+                }
+            }
             return null;
         }
 

@@ -334,5 +334,20 @@ namespace Client.Tests.Reporting
                 Assert.Contains("No abnormality detected.", (string)area.Reports.Single().Element("Body"));
             }
         }
+
+        [Fact]
+        public void AnAutoTextOfTheTemplateIsFilledFromTheServersPatientDataInANewReport()
+        {
+            using (var area = new ReportingArea())
+            {
+                // The site's template with an AUTOTEXT field for the patient's name.
+                File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, "GEN.dot"),
+                    new XElement("WordStandInDocument", new XElement("Text", "Patient: ?\rFindings: "), new XElement("Field", new XAttribute("Type", "wdFieldAutoText"),
+                        new XAttribute("Start", 9), new XAttribute("End", 10), new XAttribute("Code", "AUTOTEXT PATIENT_NAME"))).ToString());
+                area.NewReport();
+
+                Assert.Contains("Patient: SMITHERS^PAUL", area.Text);
+            }
+        }
     }
 }
