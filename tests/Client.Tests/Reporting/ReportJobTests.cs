@@ -71,6 +71,11 @@ namespace Client.Tests.Reporting
                                 ((ComboBox)named("_reportReviewerCombo")).SelectedValue = Reviewer;
                             ((Button)named("_newButton")).PerformClick();
                         }
+                        else if (dialog.Name == "EndSessionDialog")
+                        {
+                            Dialogs.Add("EndSessionDialog");
+                            ((Button)named("buttonYes")).PerformClick();
+                        }
                         else if (dialog.Controls.Find("messageRichTextBox", true).Any(c => c.Text == "LR_CONFIRM_ADDENDUM"))
                         {
                             Dialogs.Add("LR_CONFIRM_ADDENDUM");
@@ -347,6 +352,33 @@ namespace Client.Tests.Reporting
                 area.NewReport();
 
                 Assert.Contains("Patient: SMITHERS^PAUL", area.Text);
+            }
+        }
+
+        [Fact]
+        public void AReportBeingTypedIsSavedToTheServerWhenTheEndSessionDialogIsAnsweredYes()
+        {
+            using (var area = new ReportingArea())
+            {
+                area.NewReport();
+                area.Type("Gallstones. ");
+                // Another patient opened from the work list while the report is being typed.
+                var endSession = new ZenlaDex.TextArea.EmbeddedReporting.EndSessionDialog.EndSessionDialogController();
+                try
+                {
+                    Assert.True(endSession.DoShow());
+                    endSession.PersistOngoingDictation();
+                }
+                finally
+                {
+                    // The pane settings the accepted switch sets, put back.
+                    XPanderSettings.Instance.MustResizePanes = true;
+                    XPanderSettings.Instance.IsSaveDoneByEndSession = false;
+                }
+
+                Assert.Contains("EndSessionDialog", area.Dialogs);
+                Assert.IsType<InitializedState>(area.State);
+                Assert.Contains("Gallstones.", (string)area.Reports.Single().Element("Body"));
             }
         }
     }
