@@ -110,6 +110,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
             Controls.Add(standardTextPanel);
             Controls.Add(actionBar);
             SpeechController = new SpeechController();
+            SpeechController.Mike = new SpeechMike();
             SpeechController.ControlEvent += speechController_ControlEvent;
         }
 
