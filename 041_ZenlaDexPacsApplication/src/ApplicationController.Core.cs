@@ -421,6 +421,11 @@ namespace ZenlaDex.Pacs.Application
             {
                 log.Error("InitializeDisplayController: the image area did not initialize");
             }
+            // The QC detail dialogs (split, segment) select the objects in this display's viewer.
+            if (displayController != null)
+            {
+                ZenlaDex.QC.FixupController.QCSelection = displayController.GetQCSelection();
+            }
         }
 
         private TextAreaController textAreaController;

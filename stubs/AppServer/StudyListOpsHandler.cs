@@ -1,7 +1,8 @@
 // Stand-in for the application server's study operations service (StudyOpsService.asmx), the operations of the
 // client's proxy StudyOpsWebService (014) that the list area calls on the studies of data/studies.xml: claim and
 // unclaim (the reading physician), priority, the study's locations, delete with its reason (kept in
-// data/audit.xml), merge and fix-up (QC). The server keeps each change.
+// data/audit.xml), merge, fix-up, split and segment (QC: objects moved between studies) and routing. The server
+// keeps each change.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -86,6 +87,79 @@ namespace AppServer
 				study.SetAttributeValue("study.accession_number", fixupParams.AccessionNumber);
 				data.Save("studies");
 				return FixUpStudyStatus.Success;
+			}
+		}
+
+		/// <summary>
+		/// The objects of the study the viewer cannot show (its Object elements marked Displayable="N").
+		/// </summary>
+		public NonDisplayableObjectElement[] GetNonDisplayableObjects(GlobalStudyId gsid)
+		{
+			lock (data.SyncRoot)
+				return Studies(new[] { gsid }).Elements("Object").Where(o => (string)o.Attribute("Displayable") == "N")
+					.Select(o => new NonDisplayableObjectElement { ObjectRef = (long)o.Attribute("ObjectRef"), SopClassUid = (string)o.Attribute("SopClassUid"), UidTitle = (string)o.Attribute("Title") }).ToArray();
+		}
+
+		/// <summary>
+		/// Moves the chosen objects of the study into the study of the request (as SplitSegment).
+		/// </summary>
+		public FixUpStudyStatus SplitStudy(GlobalStudyId studyID, SegmentSplitStudy newStudy)
+		{
+			return SplitSegment(studyID, new[] { newStudy });
+		}
+
+		/// <summary>
+		/// Moves each request's objects out of the study into the request's study: one the server holds (by its UID) or,
+		/// for an order without a study yet, a new study of the source's patient with the order's accession number.
+		/// Failed, nothing moved, for an unknown study or object, or a request into the study itself.
+		/// </summary>
+		public FixUpStudyStatus SplitSegment(GlobalStudyId studyID, SegmentSplitStudy[] newStudies)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement source = Studies(new[] { studyID }).FirstOrDefault();
+				if (source == null || newStudies == null || newStudies.Length == 0)
+					return FixUpStudyStatus.Failed;
+				var objects = newStudies.Select(r => (r.ObjectRefs ?? new long[0]).Select(o => source.Elements("Object").FirstOrDefault(e => (long)e.Attribute("ObjectRef") == o)).ToList()).ToList();
+				if (objects.Any(list => list.Count == 0 || list.Contains(null)) || newStudies.Any(r => r.StudyUID == (string)source.Attribute("study.study_instance_uid")))
+					return FixUpStudyStatus.Failed;
+				for (int i = 0; i < newStudies.Length; i++)
+				{
+					XElement destination = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_instance_uid") == newStudies[i].StudyUID);
+					if (destination == null)
+					{
+						destination = new XElement("Study", source.Attributes(), new XAttribute("study.num_images", 0));
+						destination.SetAttributeValue("StudyRef", data["studies"].Root.Elements("Study").Max(s => (long)s.Attribute("StudyRef")) + 1);
+						destination.SetAttributeValue("study.study_instance_uid", newStudies[i].StudyUID);
+						destination.SetAttributeValue("study.study_uid", newStudies[i].StudyUID);
+						destination.SetAttributeValue("study.accession_number", newStudies[i].AccessionNumber);
+						data["studies"].Root.Add(destination);
+					}
+					foreach (XElement o in objects[i])
+					{
+						o.Remove();
+						destination.Add(o);
+					}
+					destination.SetAttributeValue("study.num_images", ((int?)destination.Attribute("study.num_images") ?? 0) + objects[i].Count);
+					source.SetAttributeValue("study.num_images", ((int?)source.Attribute("study.num_images") ?? 0) - objects[i].Count);
+				}
+				data.Save("studies");
+				return FixUpStudyStatus.Success;
+			}
+		}
+
+		/// <summary>
+		/// Sends the (altered) study on to the site's destinations: kept in the audit trail; false for an unknown study.
+		/// </summary>
+		public bool RouteStudy(string studyUID)
+		{
+			lock (data.SyncRoot)
+			{
+				if (!data["studies"].Root.Elements("Study").Any(s => (string)s.Attribute("study.study_instance_uid") == studyUID))
+					return false;
+				data["audit"].Root.Add(new XElement("RouteStudy", new XAttribute("StudyUid", studyUID), new XAttribute("User", RequestContext.Current.UserName ?? "")));
+				data.Save("audit");
+				return true;
 			}
 		}
 

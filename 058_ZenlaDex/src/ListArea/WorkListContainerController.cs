@@ -128,6 +128,8 @@ namespace ZenlaDex.ListArea
             workList.ComponentContainer = workList.XpanderWorklist;
             ((WorkListContentController)workList).AllowedModalities = AllowedModalities;
             ((WorkListContentController)workList).OpenItems += workList_OpenItems;
+            // A QC operation started from the work list is the main controller's to hear (it clears the UID conflicts).
+            ((WorkListContentController)workList).OnQcStarted += (sender, e) => FireApplicationEvent(this, e);
             ((WorkListContentController)workList).workListItemDoubleClickEvent += workList_workListItemDoubleClickEvent;
             // The columns a work list's column selector changed are kept in the user's preferences (lists with a
             // reference: the finders keep their own), and a new column's data is queried.
