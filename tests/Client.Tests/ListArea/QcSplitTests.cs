@@ -21,8 +21,12 @@ namespace Client.Tests.ListArea
             return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
-        [Fact]
-        public void AStudySplitFromTheActionMenuLeavesTheChosenObjectInTheStudyChosenAsDestinationOnTheServer()
+        /// <summary>
+        /// Split or segment (the action menu's item) of study 5 (A1005, cached) into the study of patient P002 (study 3) found
+        /// on the PACS, with the study's report object (the viewer does not show it) marked for it; the studies on the
+        /// server afterwards.
+        /// </summary>
+        private static XElement[] SplitOrSegmentIntoStudy3(string menuItem)
         {
             using (var login = new GrantedLogin())
             {
@@ -32,24 +36,26 @@ namespace Client.Tests.ListArea
                 {
                     WorkListContentController ctList;
                     StudyOperationsTests.SelectA1005(controller, out ctList);
-                    // The study is in the client's cache (as a retrieve leaves it): the menu offers split for it.
+                    // The study is in the client's cache (as a retrieve leaves it): the menu offers split and segment for it.
                     ((PacsStudy)ctList.SelectedWorkListItems[0]).BestLocation = StudyLocation.FullyCached;
-                    // The messages (warnings, the split is done) are closed as they show.
+                    // The messages (warnings, the operation is done) are closed as they show.
                     timer.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
                     timer.Start();
-                    ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_SPLIT")).PerformClick();
-                    var dialog = Application.OpenForms.OfType<QcSplitDialog>().Single();
+                    ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(menuItem)).PerformClick();
+                    var dialog = Application.OpenForms.OfType<QcDialog>().Single();
 
-                    // The destination: the study of patient P002 found on the PACS; Split.
+                    // The destination found on the PACS, chosen; the dialog's button.
                     var results = Field<QcSearchResults>(typeof(QcDialog), dialog, "results");
                     var found = Field<WorkListContentController>(typeof(QcSearchResults), results, "resultsWorklist");
                     GrantedLogin.RunQuery(found, () => typeof(QcDialog).GetMethod("destination_OnSearchPacs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, "patient.patient_id = \"P002\"" }));
                     DisplayTests.PumpUntil(() => found.GetCurrentDataItems().Count > 0, 5000);
                     found.SelectAll();
+                    foreach (C1.Win.C1FlexGrid.Row row in Field<WorkListContentView>(typeof(WorkListContentController), found, "workListContentView").grid.Rows)
+                        row.Selected = row.UserData is PacsStudy;
                     Field<Button>(typeof(QcDialog), dialog, "qcButton").PerformClick();
                     DisplayTests.PumpUntil(() => Application.OpenForms.OfType<SplitDetailDialog>().Any(), 5000);
 
-                    // In the split dialog the study's report object (not shown in the viewer) is marked for it; Done.
+                    // In the detail dialog the report object is marked for the destination; Done.
                     var detail = Application.OpenForms.OfType<SplitDetailDialog>().Single();
                     var objects = Field<NonDisplayableObjectsControl>(typeof(SplitDetailDialog), detail, "nonDisplayableObjectsControl");
                     var list = Field<NonDisplayableObjectsWorkList>(typeof(NonDisplayableObjectsControl), objects, "worklist");
@@ -59,10 +65,7 @@ namespace Client.Tests.ListArea
                     Field<Button>(typeof(SplitDetailDialog), detail, "doneButton").PerformClick();
                     DisplayTests.PumpUntil(() => detail.IsDisposed || !detail.Visible, 5000);
 
-                    var studies = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study");
-                    System.Func<string, string> objectsOf = r => string.Join(" ", studies.Single(s => (string)s.Attribute("StudyRef") == r).Elements("Object").Select(o => (string)o.Attribute("ObjectRef")));
-                    Assert.Equal("503", objectsOf("3"));
-                    Assert.Equal("501 502", objectsOf("5"));
+                    return new[] { "studies", "audit" }.Select(f => XDocument.Load(Path.Combine(login.DataFolder, f + ".xml")).Root).ToArray();
                 }
                 finally
                 {
@@ -72,6 +75,28 @@ namespace Client.Tests.ListArea
                     GrantedLogin.Close(controller);
                 }
             }
+        }
+
+        private static string ObjectsOf(XElement studies, string studyRef)
+        {
+            return string.Join(" ", studies.Elements("Study").Single(s => (string)s.Attribute("StudyRef") == studyRef).Elements("Object").Select(o => (string)o.Attribute("ObjectRef")));
+        }
+
+        [Fact]
+        public void AStudySplitFromTheActionMenuLeavesTheChosenObjectInTheStudyChosenAsDestinationOnTheServer()
+        {
+            XElement studies = SplitOrSegmentIntoStudy3("LR_SPLIT")[0];
+            Assert.Equal("503", ObjectsOf(studies, "3"));
+            Assert.Equal("501 502", ObjectsOf(studies, "5"));
+        }
+
+        [Fact]
+        public void AStudySegmentedFromTheActionMenuLeavesTheChosenObjectInTheDestinationWhichTheServerRoutes()
+        {
+            XElement[] data = SplitOrSegmentIntoStudy3("LR_SEGMENT");
+            Assert.Equal("503", ObjectsOf(data[0], "3"));
+            Assert.Equal("501 502", ObjectsOf(data[0], "5"));
+            Assert.Equal(new[] { "1.2.826.0.1.3680043.2.1.3" }, data[1].Elements("RouteStudy").Select(r => (string)r.Attribute("StudyUid")));
         }
     }
 }
