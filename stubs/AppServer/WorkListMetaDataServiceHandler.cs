@@ -1,7 +1,8 @@
 // Stand-in for the application server's work list metadata service (WorkListMetaDataWebService.asmx), the
 // operations of the client's proxy WorkListMetaDataService (014) that the client calls: the default columns of a
 // kind of work list from data/listcolumns.xml, the work lists of data/worklists.xml, and the data dictionary
-// entries of attributes ("class.name") or of whole classes from data/DataDictionary.xml (local CD query, CD import).
+// entries of attributes ("class.name") or of whole classes from data/DataDictionary.xml (local CD query, CD import),
+// and the role tree of data/roles.xml.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,6 +20,17 @@ namespace AppServer
 		public WorkListMetaDataServiceHandler(DataStore data)
 		{
 			this.data = data;
+		}
+
+		/// <summary>
+		/// The roles of data/roles.xml as the client's role tree: each role's name, DN and id (Guid: the group its work
+		/// lists name).
+		/// </summary>
+		public string GetLDAPRoleList()
+		{
+			lock (data.SyncRoot)
+				return new XElement("LDAP", new XElement("ROLES", data["roles"].Root.Elements("Role").Select(r => new XElement("ROLE",
+					new XAttribute("NAME", (string)r.Attribute("Name")), new XAttribute("DN", (string)r.Attribute("Id")), new XAttribute("ID", (string)r.Attribute("Guid") ?? (string)r.Attribute("Id")))))).ToString();
 		}
 
 		/// <summary>

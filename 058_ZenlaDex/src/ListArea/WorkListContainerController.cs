@@ -130,6 +130,10 @@ namespace ZenlaDex.ListArea
             ((WorkListContentController)workList).OpenItems += workList_OpenItems;
             // A QC operation started from the work list is the main controller's to hear (it clears the UID conflicts).
             ((WorkListContentController)workList).OnQcStarted += (sender, e) => FireApplicationEvent(this, e);
+            // Its menu's export writes the work list to the XML file the user names; import reads the work lists of the
+            // XML files the user picks into the list area.
+            ((WorkListContentController)workList).OnExportWorklist += (sender, listRef) => new WorklistImporterExporter().Export(workList, null);
+            ((WorkListContentController)workList).OnImportWorklist += sender => ImportWorkLists();
             ((WorkListContentController)workList).workListItemDoubleClickEvent += workList_workListItemDoubleClickEvent;
             // The columns a work list's column selector changed are kept in the user's preferences (lists with a
             // reference: the finders keep their own), and a new column's data is queried.
@@ -163,6 +167,17 @@ namespace ZenlaDex.ListArea
                 expandedWorkList = workLists.FirstOrDefault();
             }
             workList.ShutDown();
+        }
+
+        private void ImportWorkLists()
+        {
+            using (var dialog = new OpenFileDialog { Title = LanguageResources.LR.GetString("LR_IMPORT_WORKLISTS"), Filter = LanguageResources.LR.GetString("LR_XML_FILES_FILTER"), Multiselect = true })
+            {
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    workListModel.ImportWorkLists(dialog.FileNames, ComponentContainer, this);
+                }
+            }
         }
 
         private void workList_OpenItems(object sender, OpenItemsEventArgs args)

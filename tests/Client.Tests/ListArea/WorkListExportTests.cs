@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ZenlaDex.LanguageResources;
+using ZenlaDex.WorkList;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class WorkListExportTests
+    {
+        private static IEnumerable<Control> All(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(All));
+        }
+
+        [Fact]
+        public void AWorkListExportedFromItsActionMenuIsWrittenToTheXmlFileTheUserNames()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var timer = new Timer { Interval = 200 };
+                string file = Path.Combine(login.DataFolder, "exported.xml");
+                try
+                {
+                    WorkListContentController ctList;
+                    StudyOperationsTests.SelectA1005(controller, out ctList);
+                    // The save dialog (Mono's own file dialog): the file's name typed, Save (any other dialog is closed after 15 s).
+                    bool saved = false;
+                    var giveUp = System.DateTime.Now.AddSeconds(15);
+                    timer.Tick += delegate
+                    {
+                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        {
+                            var controls = All(f).ToList();
+                            if (!saved && controls.OfType<Button>().Any(b => b.Text == "Save"))
+                            {
+                                saved = true;
+                                controls.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox)).Text = file;
+                                controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                            }
+                            else if (System.DateTime.Now > giveUp)
+                                f.Close();
+                        }
+                    };
+                    timer.Start();
+                    ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_EXPORT_WORKLIST")).PerformClick();
+
+                    // The work list's definition (its criteria: CT) and its role's group with the role's DN.
+                    XElement exported = XDocument.Load(file).Root;
+                    Assert.Contains("CT", exported.Descendants().Single(e => e.Name.LocalName == "Criteria").Value);
+                    Assert.Equal("radiologists|CN=Radiologist,OU=Roles,DC=hospital,DC=example", exported.Descendants().Single(e => e.Name.LocalName == "GroupSecurityID").Value);
+                }
+                finally
+                {
+                    timer.Dispose();
+                    // The role cache the export filled in the session (RoleCache's keys).
+                    ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().SessionData.Remove("RoleGuidCache");
+                    ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().SessionData.Remove("RoleDnCache");
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+    }
+}
