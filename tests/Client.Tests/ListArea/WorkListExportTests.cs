@@ -18,7 +18,7 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
-        public void AWorkListExportedFromItsActionMenuIsWrittenToTheXmlFileTheUserNames()
+        public void AWorkListExportedFromItsActionMenuToAnXmlFileIsSavedAgainOnTheServerWhenImportedFromTheMenu()
         {
             using (var login = new GrantedLogin())
             {
@@ -29,21 +29,20 @@ namespace Client.Tests.ListArea
                 {
                     WorkListContentController ctList;
                     StudyOperationsTests.SelectA1005(controller, out ctList);
-                    // The save dialog (Mono's own file dialog): the file's name typed, Save (any other dialog is closed after 15 s).
-                    bool saved = false;
-                    var giveUp = System.DateTime.Now.AddSeconds(15);
+                    // The file dialogs (Mono's own): the file's name typed, Save or Open; the messages closed.
+                    var answered = new HashSet<Form>();
                     timer.Tick += delegate
                     {
                         foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                         {
                             var controls = All(f).ToList();
-                            if (!saved && controls.OfType<Button>().Any(b => b.Text == "Save"))
+                            Button button = controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open");
+                            if (button != null && answered.Add(f))
                             {
-                                saved = true;
                                 controls.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox)).Text = file;
-                                controls.OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+                                button.PerformClick();
                             }
-                            else if (System.DateTime.Now > giveUp)
+                            else
                                 f.Close();
                         }
                     };
@@ -54,6 +53,10 @@ namespace Client.Tests.ListArea
                     XElement exported = XDocument.Load(file).Root;
                     Assert.Contains("CT", exported.Descendants().Single(e => e.Name.LocalName == "Criteria").Value);
                     Assert.Equal("radiologists|CN=Radiologist,OU=Roles,DC=hospital,DC=example", exported.Descendants().Single(e => e.Name.LocalName == "GroupSecurityID").Value);
+
+                    // The file imported from the menu: the server holds the work list twice.
+                    ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_IMPORT_WORKLISTS")).PerformClick();
+                    Assert.Equal(2, XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root.Elements().Count(e => e.Name.LocalName == "WorkListMetaData" && e.Elements().Any(c => c.Name.LocalName == "Caption" && c.Value == "CT studies")));
                 }
                 finally
                 {
