@@ -169,6 +169,9 @@ namespace ZenlaDex.ListArea
             workList.ShutDown();
         }
 
+        /// <summary>
+        /// The work lists of the XML files the user picks, imported by the work list model into this list area.
+        /// </summary>
         private void ImportWorkLists()
         {
             using (var dialog = new OpenFileDialog { Title = LanguageResources.LR.GetString("LR_IMPORT_WORKLISTS"), Filter = LanguageResources.LR.GetString("LR_XML_FILES_FILTER"), Multiselect = true })
