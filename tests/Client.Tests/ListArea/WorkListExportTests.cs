@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ZenlaDex.LanguageResources;
+using ZenlaDex.WorkList;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    [Collection("Login session")]
+    public class WorkListExportTests
+    {
+        private static IEnumerable<Control> All(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(All));
+        }
+
+        [Fact]
+        public void AWorkListExportedFromItsActionMenuToAnXmlFileIsSavedAgainOnTheServerWhenImportedFromTheMenu()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var timer = new Timer { Interval = 200 };
+                string file = Path.Combine(login.DataFolder, "exported.xml");
+                try
+                {
+                    // The file dialogs' filter as the site's relabelled strings give it (the program's string table is not shipped).
+                    LR.RelabeledStrings["LR_XML_FILES_FILTER"] = "XML files (*.xml)|*.xml";
+                    WorkListContentController ctList;
+                    StudyOperationsTests.SelectA1005(controller, out ctList);
+                    // The file dialogs (Mono's own): the file's name typed, Save or Open; the messages closed.
+                    var answered = new HashSet<Form>();
+                    timer.Tick += delegate
+                    {
+                        foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                        {
+                            var controls = All(f).ToList();
+                            Button button = controls.OfType<Button>().FirstOrDefault(b => b.Text == "Save" || b.Text == "Open");
+                            if (button != null && answered.Add(f))
+                            {
+                                controls.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox)).Text = file;
+                                button.PerformClick();
+                            }
+                            else
+                                f.Close();
+                        }
+                    };
+                    timer.Start();
+                    ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_EXPORT_WORKLIST")).PerformClick();
+
+                    // The work list's definition (its criteria: CT) and its role's group with the role's DN.
+                    XElement exported = XDocument.Load(file).Root;
+                    Assert.Contains("CT", exported.Descendants().Single(e => e.Name.LocalName == "Criteria").Value);
+                    Assert.Equal("radiologists|CN=Radiologist,OU=Roles,DC=hospital,DC=example", exported.Descendants().Single(e => e.Name.LocalName == "GroupSecurityID").Value);
+
+                    // The file imported from the menu: the server holds the work list twice.
+                    ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_IMPORT_WORKLISTS")).PerformClick();
+                    Assert.Equal(2, XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root.Elements().Count(e => e.Name.LocalName == "WorkListMetaData" && e.Elements().Any(c => c.Name.LocalName == "Caption" && c.Value == "CT studies")));
+                }
+                finally
+                {
+                    timer.Dispose();
+                    LR.RelabeledStrings.Remove("LR_XML_FILES_FILTER");
+                    // The role cache the export filled in the session (RoleCache's keys).
+                    ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().SessionData.Remove("RoleGuidCache");
+                    ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().SessionData.Remove("RoleDnCache");
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+    }
+}
