@@ -41,7 +41,9 @@ namespace Client.Tests.Reporting
                 // in the main window, and the thread of the view as the one that shows dialogs.
                 var view = new TextAreaView();
                 form.Controls.Add(view);
-                form.CreateControl();
+                // The view's handle, as in the shown main window (CreateControl makes none for a hidden form): without it
+                // InvokeRequired is false, and the dialog ran on the timer's pool thread, leaving it a WinForms context.
+                IntPtr handle = view.Handle;
                 TaskData.Instance.Synchronizer = view;
                 string shown = null;
                 var closer = new Timer { Interval = 50 };
