@@ -136,6 +136,8 @@ namespace Client.Tests.Reporting
                 var events = new EventAggregator();
                 var textAreaController = new TextAreaController(events, new TextAreaModel(), textArea, null) { Parent = new BaseController() };
                 textArea.Initialize();
+                // Its handle, as in the shown main window: without it a heartbeat's dialog runs on the timer's pool thread.
+                IntPtr handle = textArea.Handle;
                 TaskData.Instance.Synchronizer = textArea;
                 studyList = new StudyListView(events);
                 var postStudyModel = new PostStudyModel("radiologist");
