@@ -69,7 +69,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             get
             {
                 Process[] myProcesses = Process.GetProcesses();
-                return myProcesses.Any(p => p.ProcessName.Contains(CServiceHost));
+                // Under Mono the name is read when asked for: a process that exited since the list was taken has none.
+                return myProcesses.Any(p => { try { return p.ProcessName.Contains(CServiceHost); } catch (InvalidOperationException) { return false; } });
             }
         }
         public EmbeddedReportingContext Context
