@@ -104,10 +104,12 @@ namespace Client.Tests.Login
         private static T AnsweringDialogs<T>(Func<Form, Action> answer, Func<T> call)
         {
             var timer = new Timer { Interval = 100 };
+            DateTime until = DateTime.Now.AddSeconds(60);
             timer.Tick += (sender, e) =>
             {
                 Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-                Action action = form != null ? answer(form) : null;
+                // A dialog still open after a minute is closed: the test then fails on what it saw instead of hanging.
+                Action action = form == null ? null : DateTime.Now > until ? form.Close : answer(form);
                 if (action == null)
                     return;
                 timer.Stop();
