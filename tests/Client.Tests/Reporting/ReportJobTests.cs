@@ -200,6 +200,8 @@ namespace Client.Tests.Reporting
                 studyList?.ShutDown();
                 EmbeddedReportingContext.Instance.CurrentState = new UnInitializedState(EmbeddedReportingContext.Instance);
                 ControllerRegistry.Instance.Clear();
+                // The recorder stays in its static context with this view's SpeechMike; the next view makes its own.
+                ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderContext.Instance.DigitalOrOfflineRecorderController = null;
                 TaskData.FlushInstance();
                 ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
                 UserPreferences.CleanUp();
@@ -288,6 +290,21 @@ namespace Client.Tests.Reporting
                 recorder.Play();
                 Assert.Equal(recorder.WaveLength, recorder.SmAudio.SoundPosition);
                 Assert.True(recorder.FinishAndGetWave().Value.Length > 44);
+            }
+        }
+
+        [Fact]
+        public void TheRecordButtonOfTheSpeechMikeStartsTheDictationRecorder()
+        {
+            using (var area = new ReportingArea())
+            {
+                var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
+                recorder.StartNewDictation();
+                // The microphone's button as the speech layer hands the device's event to its observers.
+                var mike = ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.SpeechController.Mike;
+                mike.UpdateObserverAudioControlDevice(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed.ToString());
+                Assert.Equal(SMAUDIOLib.SmXAudioState.smxRecord, recorder.SmAudio.CurrentState);
+                recorder.CancelDictation();
             }
         }
 

@@ -139,6 +139,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             if (ReportEditControl == null)
             {
                 ReportEditControl = new WordReportEditControl();
+                // Typed or digital reporting: dictation calls go to the null object, and the speech control starts stopped.
+                ReportDictationEditControl = ReportDictationEditControl ?? new IReportDictationEditControlNullObject();
+                EmbeddedReportingView.SpeechController.State = Interactive.ControlState.Stop;
             }
 
             //Check if enhanced editing should be enabled and apply respectively
