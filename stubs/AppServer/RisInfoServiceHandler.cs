@@ -118,6 +118,15 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// The name the RIS gives a status code of the type (L: a letter's status) in data/ris.xml; null for one it does not know.
+		/// </summary>
+		public string GetStatusName(string StatusCode, string Type)
+		{
+			return Ris.Elements("Status").Where(st => (string)st.Attribute("Code") == StatusCode && (string)st.Attribute("Type") == Type)
+				.Select(st => (string)st.Attribute("Name")).FirstOrDefault();
+		}
+
+		/// <summary>
 		/// The RIS keeps no speech recognition or digital dictation settings for its users.
 		/// </summary>
 		public SpeechInteractive GetSpeechSettingsForCurrentUser()

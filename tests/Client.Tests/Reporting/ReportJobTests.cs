@@ -342,6 +342,8 @@ namespace Client.Tests.Reporting
                 Assert.Equal("", (string)report.Attribute("LockedBy"));
                 Assert.Contains("Liver normal.", (string)report.Element("Body"));
                 Assert.Contains("Small cyst.", (string)report.Element("Body"));
+                // The addendum's status line names its status as the RIS does.
+                Assert.Contains("Addendum validated", (string)report.Element("Body"));
             }
         }
 
