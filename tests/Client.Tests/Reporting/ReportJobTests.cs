@@ -200,6 +200,8 @@ namespace Client.Tests.Reporting
                 studyList?.ShutDown();
                 EmbeddedReportingContext.Instance.CurrentState = new UnInitializedState(EmbeddedReportingContext.Instance);
                 ControllerRegistry.Instance.Clear();
+                // The recorder stays in its static context with this view's SpeechMike; the next view makes its own.
+                ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderContext.Instance.DigitalOrOfflineRecorderController = null;
                 TaskData.FlushInstance();
                 ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
                 UserPreferences.CleanUp();
@@ -292,6 +294,21 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
+        public void TheRecordButtonOfTheSpeechMikeStartsTheDictationRecorder()
+        {
+            using (var area = new ReportingArea())
+            {
+                var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
+                recorder.StartNewDictation();
+                // The microphone's button as the speech layer hands the device's event to its observers.
+                var mike = ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.SpeechController.Mike;
+                mike.UpdateObserverAudioControlDevice(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed.ToString());
+                Assert.Equal(SMAUDIOLib.SmXAudioState.smxRecord, recorder.SmAudio.CurrentState);
+                recorder.CancelDictation();
+            }
+        }
+
+        [Fact]
         public void ANewReportOnExamsAnotherStationLockedIsRefused()
         {
             using (var area = new ReportingArea(reports => reports.Add(new XElement("ExamLock", new XAttribute("ExamKey", 104), new XAttribute("Workstation", "OTHER-STATION")))))
@@ -325,6 +342,8 @@ namespace Client.Tests.Reporting
                 Assert.Equal("", (string)report.Attribute("LockedBy"));
                 Assert.Contains("Liver normal.", (string)report.Element("Body"));
                 Assert.Contains("Small cyst.", (string)report.Element("Body"));
+                // The addendum's status line names its status as the RIS does.
+                Assert.Contains("Addendum validated", (string)report.Element("Body"));
             }
         }
 
