@@ -34,7 +34,7 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Saves a work list: a new one (list ref 0) gets the next list ref and a new uid; an existing one is replaced.
+		/// Saves a work list: a new one (list ref 0) gets the next list ref (and a new uid when it brings none); an existing one is replaced.
 		/// </summary>
 		public bool UpdateWorkListMetaDataWithListRef(WorkListMetaDataData workList, ref long listRef)
 		{
@@ -47,7 +47,8 @@ namespace AppServer
 				if (oldRef <= 0)
 				{
 					newRef = lists.WorkListMetaData.Rows.Cast<DataRow>().Select(r => (long)r["ListRef"]).DefaultIfEmpty(100).Max() + 1;
-					sent["ListUid"] = "1.2.826.0.1.3680043.2.9." + newRef;
+					if (string.IsNullOrEmpty(sent["ListUid"] as string))
+						sent["ListUid"] = "1.2.826.0.1.3680043.2.9." + newRef;
 				}
 				else
 				{

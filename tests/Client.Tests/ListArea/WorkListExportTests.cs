@@ -33,6 +33,7 @@ namespace Client.Tests.ListArea
                     StudyOperationsTests.SelectA1005(controller, out ctList);
                     // The file dialogs (Mono's own): the file's name typed, Save or Open; the messages closed.
                     var answered = new HashSet<Form>();
+                    var shown = new List<string>();
                     timer.Tick += delegate
                     {
                         foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
@@ -45,7 +46,10 @@ namespace Client.Tests.ListArea
                                 button.PerformClick();
                             }
                             else
+                            {
+                                shown.AddRange(controls.Select(c => c.Text));
                                 f.Close();
+                            }
                         }
                     };
                     timer.Start();
@@ -58,6 +62,8 @@ namespace Client.Tests.ListArea
 
                     // The file imported from the menu: the server holds the work list twice.
                     ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_IMPORT_WORKLISTS")).PerformClick();
+                    Assert.DoesNotContain(LR.GetString("LR_WORKLIST_IMPORT_ERROR"), shown);
+                    Assert.Contains(LR.GetString("LR_WORKLIST_IMPORT_SUCCESS"), shown);
                     Assert.Equal(2, XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root.Elements().Count(e => e.Name.LocalName == "WorkListMetaData" && e.Elements().Any(c => c.Name.LocalName == "Caption" && c.Value == "CT studies")));
                 }
                 finally
