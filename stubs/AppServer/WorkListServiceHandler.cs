@@ -104,8 +104,8 @@ namespace AppServer
 		/// </summary>
 		internal static string StudyCapability()
 		{
-			var capability = new ZenlaDex.Security.Client.ClientCapability(32);
-			for (int i = 0; i < 32; i++)
+			var capability = new ZenlaDex.Security.Client.ClientCapability(64);
+			for (int i = 0; i < 64; i++)
 				capability[i] = true;
 			return capability.Encode();
 		}

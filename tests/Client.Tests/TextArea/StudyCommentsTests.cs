@@ -79,6 +79,49 @@ namespace Client.Tests.TextArea
         }
     
         [Fact]
+        public void ACommentAddedThroughTheCommentsViewIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var form = new System.Windows.Forms.Form();
+                object preferencesBefore = typeof(UserPreferences).GetField("preferences", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var controller = new StudyCommentsController { ComponentContainer = form };
+                try
+                {
+                    FreshTaskData();
+                    var id = new IdType { IdDomain = "", IdText = "1.2.826.0.1.3680043.2.1.2" };
+                    // The user's rights and the study cache they are read from (it queries the server), as the main window sets them up.
+                    System.Xml.XmlNode preferences = new ZenlaDex.User.Web.Services.Proxy.UserWebService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences();
+                    UserPreferences.SetPreferences(new Preferences(preferences));
+                    LoginSessionManager.SetAuthorizationContext(preferences.SelectSingleNode("//authorization").OuterXml);
+                    PacsStudyCache.GetInstance().Cleanup();
+                    PacsStudyCache.GetInstance().QueryStudyInterface = new QueryStudyInterface();
+                    controller.Initialize();
+                    IntPtr handle = form.Controls[0].Handle;
+                    // The study as the server answers it, with the user's rights on it: the view offers the add control.
+                    controller.TheStudy = WebServices.Current.StudyService.GetStudy(id);
+                    var add = form.Controls[0].Controls.Find("newStudyCommentPanel", true).Single().Controls.OfType<StudyCommentControl>().Single();
+                    add.Controls.Find("commentText", true).Single().Text = "Old healed fracture.";
+                    typeof(StudyCommentControl).GetMethod("saveButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, EventArgs.Empty });
+
+                    StudyInfo kept = WebServices.Current.StudyService.GetStudy(id);
+                    Assert.Contains("Old healed fracture.", kept.PacsStudyComments.Select(c => c.Text));
+                    // The text area shows the study's comments afresh (as on the model's answer): an empty add control again.
+                    controller.UpdateStudyComments(kept);
+                }
+                finally
+                {
+                    controller.ShutDown();
+                    form.Dispose();
+                    PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                    PacsStudyCache.GetInstance().Cleanup();
+                    UserPreferences.SetPreferences((Preferences)preferencesBefore);
+                    TaskData.FlushInstance();
+                }
+            }
+        }
+
+        [Fact]
         public void TheCommentsPollReportsACommentEditedAndOneDeletedSinceTheStudyWasShown()
         {
             using (var login = new GrantedLogin())
