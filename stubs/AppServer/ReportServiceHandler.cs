@@ -62,7 +62,7 @@ namespace AppServer
 		{
 			switch (risStatus)
 			{
-				case "PV": return ReportStatusCode.DL;
+				case "PV": return ReportStatusCode.PartiallyValidated;
 				case "VL": return ReportStatusCode.Finalized;
 				case "NL":
 				case "ML": return ReportStatusCode.NW;

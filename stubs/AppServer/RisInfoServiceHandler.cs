@@ -1,6 +1,6 @@
 // Stand-in for the RIS information service (RisGenericInfoService.asmx), the operations of the client's proxy
 // RisInfoService (030) that embedded reporting calls: RIS parameters, the calling user as report author,
-// reviewers, templates and standard reports, all from data/ris.xml.
+// reviewers, templates, standard reports and status names, all from data/ris.xml.
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -32,6 +32,14 @@ namespace AppServer
 		{
 			return topic.Select((t, i) => Ris.Elements("Parameter").Where(p => (string)p.Attribute("Topic") == t && (string)p.Attribute("Item") == item[i])
 				.Select(p => ((string)p.Attribute("Value")).Replace("{temp}", System.IO.Path.GetTempPath())).FirstOrDefault()).ToArray();
+		}
+
+		/// <summary>
+		/// The name the RIS gives a status code of a type (L: a report's), as data/ris.xml names it; none: null.
+		/// </summary>
+		public string GetStatusName(string StatusCode, string Type)
+		{
+			return Ris.Elements("Status").Where(s => (string)s.Attribute("Code") == StatusCode && (string)s.Attribute("Type") == Type).Select(s => (string)s.Attribute("Name")).FirstOrDefault();
 		}
 
 		public string[][] GetRisServerParameterValues(string workstation)

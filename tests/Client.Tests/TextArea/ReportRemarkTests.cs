@@ -78,6 +78,8 @@ namespace Client.Tests.TextArea
 
                     XElement report = area.Reports.Single();
                     Assert.Contains("Please add the liver size.", (string)report.Attribute("Comment"));
+                    // Its signature taken off: kept as invalidated (IL).
+                    Assert.Equal("IL", (string)report.Attribute("Status"));
                 }
                 finally
                 {
