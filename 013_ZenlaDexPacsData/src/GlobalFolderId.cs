@@ -4,7 +4,8 @@ namespace ZenlaDex.Pacs.Data
 {
     /// <summary>
     /// Identifies a teaching file folder across clusters: the folder ref is unique only together
-    /// with the cluster id. Its string form (see ToString) is what the GLOBAL_FOLDER_ID column holds.
+    /// with the cluster id. Its string form (see ToString) is what the GLOBAL_FOLDER_ID column holds, with the
+    /// user's rights on the folder as the server signs them in.
     /// </summary>
     [Serializable]
     public class GlobalFolderId
@@ -20,7 +21,7 @@ namespace ZenlaDex.Pacs.Data
         }
 
         /// <summary>
-        /// Reads the string form written by ToString ("clusterId:folderRef").
+        /// Reads the string form written by ToString ("clusterId:folderRef", then ":capability" where the id has one).
         /// </summary>
         public GlobalFolderId(string text)
         {
@@ -33,6 +34,12 @@ namespace ZenlaDex.Pacs.Data
             {
                 clusterId = text.Substring(0, index);
                 folderRef = text.Substring(index + 1);
+                index = folderRef.IndexOf(Separator);
+                if (index >= 0)
+                {
+                    capability = folderRef.Substring(index + 1);
+                    folderRef = folderRef.Substring(0, index);
+                }
             }
         }
 
@@ -57,9 +64,12 @@ namespace ZenlaDex.Pacs.Data
             set { capability = value; }
         }
 
+        /// <summary>
+        /// The id and the user's rights on the folder (a base64 capability holds no separator), so a folder row keeps both.
+        /// </summary>
         public override string ToString()
         {
-            return clusterId + Separator + folderRef;
+            return clusterId + Separator + folderRef + (string.IsNullOrEmpty(capability) ? "" : Separator + capability);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace AppServer
 				root.Add(folder);
 				data.Save("teachingfilepermissions");
 			}
-			return id;
+			return Signed(id);
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace AppServer
 
 		public TeachingFileData GetDefaultFoldersAndItems()
 		{
-			return data.ReadDataSet<TeachingFileData>("teachingfiles");
+			return Signed(data.ReadDataSet<TeachingFileData>("teachingfiles"));
 		}
 
 		/// <summary>
@@ -38,12 +38,32 @@ namespace AppServer
 				if ((string)row["FOLDER_REF"] != folder)
 					row.Delete();
 			all.AcceptChanges();
-			return all;
+			return Signed(all);
 		}
 
 		/// <summary>
-		/// Adds the item (a study, by its UID) to the folder: numbered by the server, last in the folder. Answers
-		/// the added item.
+		/// The folders answered with the user's rights on each signed into its id (GLOBAL_FOLDER_ID), as on studies.
+		/// </summary>
+		private static TeachingFileData Signed(TeachingFileData folders)
+		{
+			foreach (DataRow row in folders.DALTALIA_FOLDER.Rows)
+				row["GLOBAL_FOLDER_ID"] = Signed(new GlobalFolderId { ClusterId = row["CLUSTER_ID"] as string, FolderRef = (string)row["FOLDER_REF"] }).ToString();
+			folders.AcceptChanges();
+			return folders;
+		}
+
+		/// <summary>
+		/// The folder's id with the user's rights on it: every teaching function of the preferences.
+		/// </summary>
+		private static GlobalFolderId Signed(GlobalFolderId id)
+		{
+			id.Capability = WorkListServiceHandler.StudyCapability();
+			return id;
+		}
+
+		/// <summary>
+		/// Adds the item (a study, by its UID) to the folder the item names (else the folder id's): numbered by the server,
+		/// last in the folder. Answers the added item.
 		/// </summary>
 		public TeachingFileData AddFolderItem(TeachingFileData folderItemToAdd, string originalStudyUID, GlobalFolderId parentFolderId)
 		{
@@ -55,7 +75,7 @@ namespace AppServer
 				TeachingFileData all = data.ReadDataSet<TeachingFileData>("teachingfiles");
 				DataRow item = folderItemToAdd.DALTALIA_FOLDER_ITEM.Rows[0];
 				item["ITEM_REF"] = all.DALTALIA_FOLDER_ITEM.Rows.Cast<DataRow>().Select(r => (long)r["ITEM_REF"]).DefaultIfEmpty(0).Max() + 1;
-				item["FOLDER_REF"] = parentFolderId.FolderRef ?? item["FOLDER_REF"];
+				item["FOLDER_REF"] = item["FOLDER_REF"] as string ?? parentFolderId.FolderRef;
 				item["ITEM_ORDINAL"] = all.DALTALIA_FOLDER_ITEM.Rows.Cast<DataRow>().Count(r => (string)r["FOLDER_REF"] == (string)item["FOLDER_REF"]) + 1L;
 				item["OBJECT_REF"] = (long)study.Attribute("StudyRef");
 				item["ORIGINAL_REF"] = (long)study.Attribute("StudyRef");

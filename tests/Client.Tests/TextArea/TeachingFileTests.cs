@@ -62,6 +62,56 @@ namespace Client.Tests.TextArea
         }
     
         [Fact]
+        public void AStudyAddedToAFolderThroughTheBrowserIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var form = new System.Windows.Forms.Form();
+                var controller = new TeachingFileController { TFFoldersComponentContainer = form };
+                try
+                {
+                    // The user's rights, as the main window sets them; the browser's folders loaded from the server.
+                    ZenlaDex.Framework.LoginSessionManager.SetAuthorizationContext(new ZenlaDex.User.Web.Services.Proxy.UserWebService(ZenlaDex.Framework.LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences().SelectSingleNode("//authorization").OuterXml);
+                    controller.Initialize();
+                    IntPtr handle = controller.FoldersView.Handle;
+                    controller.LoadDefaultFoldersAndItems();
+                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller.FoldersView);
+                    Pump(() => All(tree.Nodes).Any(n => n.Text == "Head trauma"));
+                    var folder = All(tree.Nodes).Single(n => n.Text == "Head trauma");
+                    // The folder's rights come with its id from the server: the user may add to it (else a dialog would refuse).
+                    Assert.True(ZenlaDex.Framework.LoginSessionManager.IsAuthorizedForTeachingFolder("ZENLADEX.PACS_CLIENT.TEACHING_FILES.UPDATE_FOLDER", new GlobalFolderId((string)((DataRow)folder.Tag)["GLOBAL_FOLDER_ID"])));
+                    tree.SelectedNode = folder;
+
+                    controller.AddToTeachingFile(new ZenlaDex.Clinical.Data.GlobalStudyId { StudyUid = "1.2.826.0.1.3680043.2.1.5", StudyRef = 5, ClusterId = "1" });
+                    string kept = System.IO.Path.Combine(login.DataFolder, "teachingfiles.xml");
+                    Pump(() => System.IO.File.ReadAllText(kept).Contains("<OBJECT_REF>5</OBJECT_REF>"));
+                    var item = System.Xml.Linq.XDocument.Load(kept).Root.Elements().Single(e => e.Name.LocalName == "DALTALIA_FOLDER_ITEM" && e.Elements().Any(c => c.Name.LocalName == "OBJECT_REF" && c.Value == "5"));
+                    Assert.Equal("2", item.Elements().Single(c => c.Name.LocalName == "FOLDER_REF").Value);
+                }
+                finally
+                {
+                    controller.ShutDown();
+                    form.Dispose();
+                }
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<System.Windows.Forms.TreeNode> All(System.Windows.Forms.TreeNodeCollection nodes)
+        {
+            return nodes.Cast<System.Windows.Forms.TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+        }
+
+        private static void Pump(Func<bool> until)
+        {
+            DateTime end = DateTime.Now.AddSeconds(15);
+            while (!until() && DateTime.Now < end)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
         public void AStudyItemCutIntoAnotherFolderAndCopiedBackIsKeptByTheServerInBothFolders()
         {
             using (var login = new GrantedLogin())
