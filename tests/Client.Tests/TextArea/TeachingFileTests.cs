@@ -62,7 +62,7 @@ namespace Client.Tests.TextArea
         }
     
         [Fact]
-        public void AStudyAddedToAFolderThroughTheBrowserIsKeptByTheServer()
+        public void AStudyAddedToAFolderAndOneCopiedThroughTheBrowserAreKeptByTheServer()
         {
             using (var login = new GrantedLogin())
             {
@@ -87,6 +87,14 @@ namespace Client.Tests.TextArea
                     Pump(() => System.IO.File.ReadAllText(kept).Contains("<OBJECT_REF>5</OBJECT_REF>"));
                     var item = System.Xml.Linq.XDocument.Load(kept).Root.Elements().Single(e => e.Name.LocalName == "DALTALIA_FOLDER_ITEM" && e.Elements().Any(c => c.Name.LocalName == "OBJECT_REF" && c.Value == "5"));
                     Assert.Equal("2", item.Elements().Single(c => c.Name.LocalName == "FOLDER_REF").Value);
+
+                    // The folder's study copied and pasted into its parent folder through the browser's menu.
+                    tree.SelectedNode = All(tree.Nodes).Single(n => n.Text == "CT HEAD");
+                    typeof(TeachingFileView).GetMethod("Copy_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(controller.FoldersView, new object[] { null, EventArgs.Empty });
+                    tree.SelectedNode = folder.Parent;
+                    typeof(TeachingFileView).GetMethod("Paste_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(controller.FoldersView, new object[] { null, EventArgs.Empty });
+                    Assert.Contains(System.Xml.Linq.XDocument.Load(kept).Root.Elements().Where(e => e.Name.LocalName == "DALTALIA_FOLDER_ITEM" && e.Elements().Any(c => c.Name.LocalName == "ITEM_NAME" && c.Value == "CT HEAD")),
+                        e => e.Elements().Single(c => c.Name.LocalName == "FOLDER_REF").Value == "1");
                 }
                 finally
                 {
