@@ -68,6 +68,8 @@ namespace Client.Tests.TextArea
             {
                 var form = new System.Windows.Forms.Form();
                 var controller = new TeachingFileController { TFFoldersComponentContainer = form };
+                // No study cache queries here (an earlier test's may point at its server): the added study is not retrieved.
+                ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
                 try
                 {
                     // The user's rights, as the main window sets them; the browser's folders loaded from the server.
@@ -100,6 +102,7 @@ namespace Client.Tests.TextArea
                 {
                     controller.ShutDown();
                     form.Dispose();
+                    ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
                 }
             }
         }
