@@ -1,6 +1,6 @@
 // Stand-in for the RIS information service (RisGenericInfoService.asmx), the operations of the client's proxy
 // RisInfoService (030) that embedded reporting calls: RIS parameters, the calling user as report author,
-// reviewers, templates, standard reports and status names, all from data/ris.xml.
+// reviewers, templates and standard reports, all from data/ris.xml.
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -32,14 +32,6 @@ namespace AppServer
 		{
 			return topic.Select((t, i) => Ris.Elements("Parameter").Where(p => (string)p.Attribute("Topic") == t && (string)p.Attribute("Item") == item[i])
 				.Select(p => ((string)p.Attribute("Value")).Replace("{temp}", System.IO.Path.GetTempPath())).FirstOrDefault()).ToArray();
-		}
-
-		/// <summary>
-		/// The name the RIS gives a status code of a type (L: a report's), as data/ris.xml names it; none: null.
-		/// </summary>
-		public string GetStatusName(string StatusCode, string Type)
-		{
-			return Ris.Elements("Status").Where(s => (string)s.Attribute("Code") == StatusCode && (string)s.Attribute("Type") == Type).Select(s => (string)s.Attribute("Name")).FirstOrDefault();
 		}
 
 		public string[][] GetRisServerParameterValues(string workstation)
@@ -123,6 +115,15 @@ namespace AppServer
 			templateTypes = Ris.Elements("TemplateType").Select(t => new ReportTemplateType { ReportTemplateTypeRef = (long)t.Attribute("Key"), Code = (string)t.Attribute("Code"), Description = (string)t.Attribute("Name") }).ToArray();
 			allLinks = kept.Select(t => new[] { new[] { (int)t.Attribute("Key") }, ((string)t.Attribute("TypeKeys")).Split(';').Select(int.Parse).ToArray() }).ToArray();
 			return true;
+		}
+
+		/// <summary>
+		/// The name the RIS gives a status code of the type (L: a letter's status) in data/ris.xml; null for one it does not know.
+		/// </summary>
+		public string GetStatusName(string StatusCode, string Type)
+		{
+			return Ris.Elements("Status").Where(st => (string)st.Attribute("Code") == StatusCode && (string)st.Attribute("Type") == Type)
+				.Select(st => (string)st.Attribute("Name")).FirstOrDefault();
 		}
 
 		/// <summary>
