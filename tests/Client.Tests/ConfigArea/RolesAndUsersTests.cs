@@ -1,0 +1,86 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Client.Tests.ListArea;
+using ZenlaDex.ConfigArea;
+using ZenlaDex.LanguageResources;
+using Xunit;
+using static Client.Tests.ConfigArea.ConfigAreaTests;
+
+namespace Client.Tests.ConfigArea
+{
+    [Collection("Login session")]
+    public class RolesAndUsersTests
+    {
+        /// <summary>Chooses a command of the Users tree's context menu for the node selected.</summary>
+        private static void Command(UserConfigController users, string key)
+        {
+            UserConfigNavigatorView view = UserConfigController.Navigator.view;
+            var menu = (ContextMenuStrip)typeof(UserConfigNavigatorView).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            typeof(UserConfigNavigatorView).GetMethod("menu_Opening", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { menu, new System.ComponentModel.CancelEventArgs() });
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == LR.GetString(key)).PerformClick();
+            Application.DoEvents();
+            WaitForLicences(users);
+        }
+
+        /// <summary>Gives the node selected in the Users tree a new label, as editing it in place does; false when refused.</summary>
+        private static bool Rename(string label)
+        {
+            UserConfigNavigatorView view = UserConfigController.Navigator.view;
+            var tree = Field<Crownwood.Magic.Controls.TreeControl>(view, "tree");
+            var e = new Crownwood.Magic.Controls.LabelEditEventArgs(tree.SelectedNode, label);
+            typeof(UserConfigNavigatorView).GetMethod("tree_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { tree, e });
+            return !e.Cancel;
+        }
+
+        /// <summary>Waits (pumping messages) until the licences of the node chosen have been fetched in the background.</summary>
+        private static void WaitForLicences(UserConfigController users)
+        {
+            object agent = Field<object>(Field<object>(Field<object>(users, "userConfigDetailsController"), "licensingConfigController"), "model");
+            agent = agent == null ? null : Field<object>(agent, "agent");
+            var worker = agent == null ? null : Field<ZenlaDex.Threading.BackgroundWorker>(agent, "backgroundWorker");
+            for (int i = 0; worker != null && worker.IsBusy && i < 200; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        private static XElement[] Saved(GrantedLogin login, string file)
+        {
+            return XDocument.Load(Path.Combine(login.DataFolder, file + ".xml")).Root.Elements().ToArray();
+        }
+
+        [Fact]
+        public void ARoleIsAddedUnderTheRoleChosenRenamedAndDeleted()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    Command(users, "LR_ADD_ROLE");
+                    XElement added = Saved(login, "roles").Single(r => (string)r.Attribute("Name") == LR.GetString("LR_NEW_ROLE"));
+                    Assert.Equal(PreferencesTests.Radiologist, (string)added.Attribute("Parent"));
+
+                    UserConfigController.Navigator.SelectNode((string)added.Attribute("Id"));
+                    WaitForLicences(users);
+                    Assert.True(Rename("Cardiology"));
+                    Assert.Equal("Cardiology", (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == (string)added.Attribute("Id")).Attribute("Name"));
+
+                    Command(users, "LR_DELETE_ROLE");
+                    Assert.DoesNotContain(Saved(login, "roles"), r => (string)r.Attribute("Id") == (string)added.Attribute("Id"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+    }
+}
