@@ -689,7 +689,7 @@ namespace ZenlaDex.ConfigArea
         private void tree_AfterLabelEdit(TreeControl tc, Crownwood.Magic.Controls.LabelEditEventArgs e)
         {
             RoleData.RoleRow role = e.Node == null ? null : e.Node.Tag as RoleData.RoleRow;
-            if (role == null || string.IsNullOrEmpty(e.Label) || e.Label == role.Name)
+            if (role == null || e.Label == null || e.Label == role.Name)
             {
                 e.Cancel = role == null;
                 return;

@@ -82,5 +82,46 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void ARoleNamedAsItsParentIsRefusedWithTheCodesMessageAndAnEmptyNameIsRefused()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string shown = null;
+                var closer = new Timer { Interval = 50 };
+                closer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
+                    if (dialog != null)
+                    {
+                        shown = string.Join("|", dialog.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).Select(c => c.Text));
+                        dialog.Close();
+                    }
+                };
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    Command(users, "LR_ADD_ROLE");
+                    string added = (string)Saved(login, "roles").Single(r => (string)r.Attribute("Parent") == PreferencesTests.Radiologist).Attribute("Id");
+                    UserConfigController.Navigator.SelectNode(added);
+                    WaitForLicences(users);
+
+                    closer.Start();
+                    Assert.False(Rename("Radiologist"));
+                    Assert.Contains(LR.GetString("LR_ROLE_NAME_DUPLICATE_ERROR"), shown);
+                    Assert.False(Rename(""));
+                    Assert.Equal(LR.GetString("LR_NEW_ROLE"), (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == added).Attribute("Name"));
+                }
+                finally
+                {
+                    closer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
