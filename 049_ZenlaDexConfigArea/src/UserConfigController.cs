@@ -1772,6 +1772,7 @@ namespace ZenlaDex.ConfigArea
                     int iMaxUserProfileID = GetMaxId(localRoleCopy.UserProfile) + 1;
                     changedRoles.UserProfile.Rows[0]["ID"] = iMaxUserProfileID;
                     changedRoles.RoleUserProfile.Rows[0]["UserProfileID"] = iMaxUserProfileID;
+                    changedRoles.User.Rows[0]["ProfileId"] = iMaxUserProfileID;
 
 
                     // check to see whether we are adding a profile to a node with different case sensitivities

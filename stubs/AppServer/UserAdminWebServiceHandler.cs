@@ -112,9 +112,37 @@ namespace AppServer
 					}
 				}
 				data.Save("roles");
+				SaveLinks(roleData);
 			}
 			rc = 0;
 			return GetRolesExcludingUsers();
+		}
+
+		/// <summary>
+		/// A user added to or taken from a role (a link added or deleted): the role's name joins (first, if it is the
+		/// user's default role) or leaves the user's roles.
+		/// </summary>
+		private void SaveLinks(RoleData roleData)
+		{
+			foreach (RoleData.RoleUserProfileRow link in roleData.RoleUserProfile.Rows)
+			{
+				bool added = link.RowState == System.Data.DataRowState.Added;
+				if (!added && link.RowState != System.Data.DataRowState.Deleted)
+					continue;
+				var version = added ? System.Data.DataRowVersion.Current : System.Data.DataRowVersion.Original;
+				RoleData.RoleRow role = roleData.Role.FindByID((int)link["RoleID", version]);
+				RoleData.UserProfileRow profile = roleData.UserProfile.FindByID((int)link["UserProfileID", version]);
+				XElement roleElement = role == null ? null : RoleOf(role.DataSrcName);
+				XElement user = profile == null ? null : data["users"].Root.Elements("User").FirstOrDefault(u => string.Equals(ProfileDn(u), profile.DataSrcName, System.StringComparison.OrdinalIgnoreCase));
+				if (roleElement == null || user == null)
+					continue;
+				var names = ((string)user.Attribute("Roles")).Split(new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries).ToList();
+				names.Remove((string)roleElement.Attribute("Name"));
+				if (added)
+					names.Insert((bool)link["IsDefault"] ? 0 : names.Count, (string)roleElement.Attribute("Name"));
+				user.SetAttributeValue("Roles", string.Join(";", names));
+			}
+			data.Save("users");
 		}
 
 		public ZenlaDex.User.Administration.Data.LicenseData GetAllActiveLicenseInfo()
@@ -209,32 +237,96 @@ namespace AppServer
 		{
 			roleData = new RoleData();
 			userData = new UserData();
+			AddRoleUserProfiles(roleSource, roleData, userData);
+			roleData.AcceptChanges();
+			userData.AcceptChanges();
+		}
+
+		/// <summary>
+		/// The roles asked for (by distinguished name), each with its user profiles and their accounts.
+		/// </summary>
+		public RoleData GetRole(RoleData data)
+		{
+			var roleData = new RoleData();
+			foreach (RoleData.RoleRow asked in data.Role.Rows)
+				AddRoleUserProfiles(asked.DataSrcName, roleData, new UserData());
+			roleData.AcceptChanges();
+			return roleData;
+		}
+
+		/// <summary>
+		/// A new account (its login name unused, else rc -1) with its profile in the role; answers the role, the profile,
+		/// the link and the account, and gives the sent account its distinguished name.
+		/// </summary>
+		public int AddUser(ref UserData newUser, string roleDataSrcName, bool returnRoleData, bool returnUserData, out RoleData roleData, out UserData userData)
+		{
+			roleData = new RoleData();
+			userData = new UserData();
+			RoleData.RoleRow role = GetRolesExcludingUsers().Role.Cast<RoleData.RoleRow>().FirstOrDefault(r => string.Equals(r.DataSrcName, roleDataSrcName, System.StringComparison.OrdinalIgnoreCase));
+			UserData.UserRow row = newUser.User[0];
+			lock (data.SyncRoot)
+			{
+				if (role == null)
+					return -3;
+				if (data["users"].Root.Elements("User").Any(u => string.Equals((string)u.Attribute("Id"), row.LoginName, System.StringComparison.OrdinalIgnoreCase)))
+					return -1;
+				var user = new XElement("User", new XAttribute("Id", row.LoginName), new XAttribute("Password", row.IsNull("Password") ? "" : row.Password),
+					new XAttribute("Name", row.Name), new XAttribute("Domain", "HOSPITAL"), new XAttribute("Roles", role.Name), new XAttribute("Affiliations", ""), new XAttribute("ValidPasswordDays", "90"));
+				data["users"].Root.Add(user);
+				data.Save("users");
+				row.DataSrcName = AccountDn(user);
+				roleData.Role.ImportRow(role);
+				AddProfile(roleData, userData, role, user);
+			}
+			roleData.AcceptChanges();
+			userData.AcceptChanges();
+			return 0;
+		}
+
+		/// <summary>The stand-in keeps no alternate names.</summary>
+		public void SetNameVariations(string userProfileDn, System.Collections.ArrayList names)
+		{
+		}
+
+		private void AddRoleUserProfiles(string roleSource, RoleData roleData, UserData userData)
+		{
 			RoleData roles = GetRolesExcludingUsers();
 			lock (data.SyncRoot)
 			{
 				RoleData.RoleRow role = roles.Role.Cast<RoleData.RoleRow>().FirstOrDefault(r => string.Equals(r.DataSrcName, roleSource, System.StringComparison.OrdinalIgnoreCase));
-				if (role == null)
+				if (role == null || roleData.Role.FindByID(role.ID) != null)
 					return;
 				roleData.Role.ImportRow(role);
 				foreach (XElement user in UsersOf(role.Name))
-				{
-					string profileDn = "CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example";
-					int id = roleData.UserProfile.AddUserProfileRow((string)user.Attribute("Name"), profileDn, GuidOf(profileDn), false, (bool?)user.Attribute("Disabled") == true).ID;
-					roleData.RoleUserProfile.AddRoleUserProfileRow(role.ID, id, ((string)user.Attribute("Roles")).Split(';')[0] == role.Name);
-					RoleData.UserRow account = roleData.User.NewUserRow();
-					account.ID = id;
-					account.Name = (string)user.Attribute("Name");
-					account.DataSrcName = AccountDn(user);
-					account.DomainName = (string)user.Attribute("Domain");
-					account.ProfileId = id;
-					account.Guid = GuidOf(account.DataSrcName);
-					account.Type = "InternalAccount";
-					roleData.User.AddUserRow(account);
-					AddUser(userData, user);
-				}
+					AddProfile(roleData, userData, role, user);
 			}
-			roleData.AcceptChanges();
-			userData.AcceptChanges();
+		}
+
+		/// <summary>The user's profile (one per user, shared by its roles), its link to the role, and its one account.</summary>
+		private static void AddProfile(RoleData roleData, UserData userData, RoleData.RoleRow role, XElement user)
+		{
+			string profileDn = ProfileDn(user);
+			RoleData.UserProfileRow profile = roleData.UserProfile.Cast<RoleData.UserProfileRow>().FirstOrDefault(p => p.DataSrcName == profileDn);
+			if (profile == null)
+			{
+				profile = roleData.UserProfile.AddUserProfileRow((string)user.Attribute("Name"), profileDn, GuidOf(profileDn), false, (bool?)user.Attribute("Disabled") == true);
+				RoleData.UserRow account = roleData.User.NewUserRow();
+				account.ID = profile.ID;
+				account.Name = (string)user.Attribute("Name");
+				account.DataSrcName = AccountDn(user);
+				account.DomainName = (string)user.Attribute("Domain");
+				account.ProfileId = profile.ID;
+				account.Guid = GuidOf(account.DataSrcName);
+				account.Type = "Enterprise";
+				roleData.User.AddUserRow(account);
+				AddUser(userData, user);
+			}
+			roleData.RoleUserProfile.AddRoleUserProfileRow(role.ID, profile.ID, ((string)user.Attribute("Roles")).Split(';')[0] == role.Name);
+		}
+
+		private static string ProfileDn(XElement user)
+		{
+			return "CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example";
 		}
 
 		/// <summary>

@@ -123,5 +123,81 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        private const string Anna = "CN=radiologist,OU=Users,DC=hospital,DC=example";
+        private const string Referrer = "CN=Referring Physician,OU=Roles,DC=hospital,DC=example";
+        private const string Technologist = "CN=Technologist,OU=Roles,DC=hospital,DC=example";
+
+        /// <summary>Chooses the user's node under the role in the Users tree.</summary>
+        private static void SelectUser(UserConfigController users, string role, string profile)
+        {
+            UserConfigController.Navigator.SelectNode(role);
+            WaitForLicences(users);
+            UserConfigController.Navigator.SelectNode(role, profile);
+            Application.DoEvents();
+            WaitForLicences(users);
+        }
+
+        private static string RolesOf(GrantedLogin login, string id)
+        {
+            return (string)Saved(login, "users").Single(u => (string)u.Attribute("Id") == id).Attribute("Roles");
+        }
+
+        [Fact]
+        public void AUserIsTakenFromARoleAndMovedToAnother()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    SelectUser(users, Referrer, Anna);
+                    Command(users, "LR_DELETE_USER");
+                    Assert.Equal("Radiologist", RolesOf(login, "radiologist"));
+
+                    SelectUser(users, PreferencesTests.Radiologist, Anna);
+                    var data = UserConfigController.Navigator.UserRoleData;
+                    var profile = data.UserProfile.Cast<ZenlaDex.User.Data.RoleData.UserProfileRow>().Single(p => p.DataSrcName == Anna);
+                    var technologist = data.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().Single(r => r.DataSrcName == Technologist);
+                    typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(profile, technologist) });
+                    WaitForLicences(users);
+                    Assert.Equal("Technologist", RolesOf(login, "radiologist"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void AUserIsCopiedIntoTheRoleUnderTheNextFreeName()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    SelectUser(users, PreferencesTests.Radiologist, Anna);
+                    Command(users, "LR_COPY_USER");
+                    SelectUser(users, PreferencesTests.Radiologist, Anna);
+                    Command(users, "LR_COPY_USER");
+
+                    string copy = "AnnaBerg" + LR.GetString("LR_COPY");
+                    Assert.Equal("Radiologist", RolesOf(login, copy + "1"));
+                    Assert.Equal("Radiologist", RolesOf(login, copy + "2"));
+                    Assert.Equal("AnnaBerg " + LR.GetString("LR_COPY") + "2", (string)Saved(login, "users").Single(u => (string)u.Attribute("Id") == copy + "2").Attribute("Name"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
