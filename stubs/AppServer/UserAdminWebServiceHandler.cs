@@ -145,9 +145,71 @@ namespace AppServer
 			data.Save("users");
 		}
 
+		/// <summary>The site's licence pool (data/licenses.xml).</summary>
 		public ZenlaDex.User.Administration.Data.LicenseData GetAllActiveLicenseInfo()
 		{
-			return new ZenlaDex.User.Administration.Data.LicenseData();
+			var licenses = new ZenlaDex.User.Administration.Data.LicenseData();
+			lock (data.SyncRoot)
+			{
+				foreach (XElement license in data["licenses"].Root.Elements("License"))
+				{
+					var row = licenses.License.NewLicenseRow();
+					row.DataSrcName = (string)license.Attribute("DataSrcName");
+					row.Name = (string)license.Attribute("Name");
+					row.AdminName = (string)license.Attribute("AdminName");
+					row.TotalLicenseCount = (int)license.Attribute("TotalLicenseCount");
+					licenses.License.AddLicenseRow(row);
+				}
+			}
+			licenses.AcceptChanges();
+			return licenses;
+		}
+
+		/// <summary>The role (its row) with its own licences in their order, named as the pool names them.</summary>
+		public RoleData GetRoleLicenses(string sourceBase)
+		{
+			var roleData = new RoleData();
+			RoleData.RoleRow role = GetRolesExcludingUsers().Role.Cast<RoleData.RoleRow>().FirstOrDefault(r => string.Equals(r.DataSrcName, sourceBase, System.StringComparison.OrdinalIgnoreCase));
+			if (role == null)
+				return roleData;
+			roleData.Role.ImportRow(role);
+			lock (data.SyncRoot)
+			{
+				foreach (XElement own in RoleOf(sourceBase).Elements("License"))
+				{
+					XElement license = data["licenses"].Root.Elements("License").FirstOrDefault(l => (string)l.Attribute("DataSrcName") == (string)own.Attribute("DataSrcName"));
+					var row = roleData.License.NewLicenseRow();
+					row.DataSrcName = (string)own.Attribute("DataSrcName");
+					row.Ordinal = (int)own.Attribute("Ordinal");
+					if (license != null)
+					{
+						row.Name = (string)license.Attribute("Name");
+						row.AdminName = (string)license.Attribute("AdminName");
+						row.TotalLicenseCount = (int)license.Attribute("TotalLicenseCount");
+					}
+					roleData.License.AddLicenseRow(row);
+				}
+			}
+			roleData.AcceptChanges();
+			return roleData;
+		}
+
+		/// <summary>The role's own licences (those with an order) as they now stand, in place of the ones it had.</summary>
+		public void SaveRoleLicenses(RoleData data)
+		{
+			lock (this.data.SyncRoot)
+			{
+				foreach (RoleData.RoleRow row in data.Role.Rows)
+				{
+					XElement role = RoleOf(row.DataSrcName);
+					if (role == null)
+						continue;
+					role.Elements("License").Remove();
+					role.Add(data.License.Cast<RoleData.LicenseRow>().Where(l => l.RowState != System.Data.DataRowState.Deleted && !l.IsOrdinalNull()).OrderBy(l => l.Ordinal)
+						.Select(l => new XElement("License", new XAttribute("DataSrcName", l.DataSrcName), new XAttribute("Ordinal", l.Ordinal))));
+				}
+				this.data.Save("roles");
+			}
 		}
 
 		/// <summary>

@@ -199,5 +199,47 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        private static string[] LicencesOf(GrantedLogin login, string role)
+        {
+            return Saved(login, "roles").Single(r => (string)r.Attribute("Id") == role).Elements("License")
+                .OrderBy(l => (int)l.Attribute("Ordinal")).Select(l => (string)l.Attribute("DataSrcName")).ToArray();
+        }
+
+        [Fact]
+        public void LicencesOfThePoolGivenToARoleAndOneTakenBackAreSavedOnLeavingTheRole()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    var licences = Field<LicensingConfigModel>(Field<object>(Field<object>(users, "userConfigDetailsController"), "licensingConfigController"), "model");
+                    var pool = UserConfigController.Navigator.model.LicenseInfoData.License.Cast<System.Data.DataRow>().ToArray();
+                    string[] names = pool.Select(l => (string)l["DataSrcName"]).ToArray();
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    WaitForLicences(users);
+                    foreach (var licence in pool)
+                        licences.AddLicense(licence);
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    WaitForLicences(users);
+                    Assert.Equal(names, LicencesOf(login, PreferencesTests.Radiologist));
+
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    WaitForLicences(users);
+                    Assert.Equal(names, licences.RoleDataSet.License.Cast<ZenlaDex.User.Data.RoleData.LicenseRow>().Select(l => l.DataSrcName));
+                    licences.RemoveLicense(names[0]);
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    WaitForLicences(users);
+                    Assert.Equal(names.Skip(1), LicencesOf(login, PreferencesTests.Radiologist));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
