@@ -71,6 +71,7 @@ namespace Client.Tests.ConfigArea
                     UserConfigController.Navigator.SelectNode((string)added.Attribute("Id"));
                     WaitForLicences(users);
                     Assert.True(Rename("Cardiology"));
+                    WaitForLicences(users);
                     Assert.Equal("Cardiology", (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == (string)added.Attribute("Id")).Attribute("Name"));
 
                     Command(users, "LR_DELETE_ROLE");
@@ -115,6 +116,7 @@ namespace Client.Tests.ConfigArea
                     Assert.Contains(LR.GetString("LR_ROLE_NAME_DUPLICATE_ERROR"), shown);
                     Assert.False(Rename(""));
                     Assert.Equal(LR.GetString("LR_NEW_ROLE"), (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == added).Attribute("Name"));
+                    WaitForLicences(users);
                 }
                 finally
                 {
