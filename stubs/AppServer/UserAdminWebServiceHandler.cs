@@ -345,6 +345,25 @@ namespace AppServer
 			return 0;
 		}
 
+		/// <summary>
+		/// The entity's preference groups given to another in place of its own (only roles keep preferences here, so a
+		/// user's copy has none to take).
+		/// </summary>
+		public int CopyAllPreferences(string sourceName, string destName)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement source = RoleOf(sourceName), dest = RoleOf(destName);
+				if (source != null && dest != null && source.Element("groups") != null)
+				{
+					dest.Elements("groups").Remove();
+					dest.Add(new XElement(source.Element("groups")));
+					data.Save("roles");
+				}
+			}
+			return 0;
+		}
+
 		/// <summary>The stand-in keeps no alternate names.</summary>
 		public void SetNameVariations(string userProfileDn, System.Collections.ArrayList names)
 		{
