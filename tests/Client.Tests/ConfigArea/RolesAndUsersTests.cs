@@ -1,0 +1,247 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Client.Tests.ListArea;
+using ZenlaDex.ConfigArea;
+using ZenlaDex.LanguageResources;
+using Xunit;
+using static Client.Tests.ConfigArea.ConfigAreaTests;
+
+namespace Client.Tests.ConfigArea
+{
+    [Collection("Login session")]
+    public class RolesAndUsersTests
+    {
+        /// <summary>Chooses a command of the Users tree's context menu for the node selected.</summary>
+        private static void Command(UserConfigController users, string key)
+        {
+            UserConfigNavigatorView view = UserConfigController.Navigator.view;
+            var menu = (ContextMenuStrip)typeof(UserConfigNavigatorView).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+            typeof(UserConfigNavigatorView).GetMethod("menu_Opening", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { menu, new System.ComponentModel.CancelEventArgs() });
+            menu.Items.Cast<ToolStripItem>().Single(i => i.Text == LR.GetString(key)).PerformClick();
+            Application.DoEvents();
+            WaitForLicences(users);
+        }
+
+        /// <summary>Gives the node selected in the Users tree a new label, as editing it in place does; false when refused.</summary>
+        private static bool Rename(string label)
+        {
+            UserConfigNavigatorView view = UserConfigController.Navigator.view;
+            var tree = Field<Crownwood.Magic.Controls.TreeControl>(view, "tree");
+            var e = new Crownwood.Magic.Controls.LabelEditEventArgs(tree.SelectedNode, label);
+            typeof(UserConfigNavigatorView).GetMethod("tree_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { tree, e });
+            return !e.Cancel;
+        }
+
+        /// <summary>Waits (pumping messages) until the licences of the node chosen have been fetched in the background.</summary>
+        private static void WaitForLicences(UserConfigController users)
+        {
+            object agent = Field<object>(Field<object>(Field<object>(users, "userConfigDetailsController"), "licensingConfigController"), "model");
+            agent = agent == null ? null : Field<object>(agent, "agent");
+            var worker = agent == null ? null : Field<ZenlaDex.Threading.BackgroundWorker>(agent, "backgroundWorker");
+            for (int i = 0; worker != null && worker.IsBusy && i < 200; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        private static XElement[] Saved(GrantedLogin login, string file)
+        {
+            return XDocument.Load(Path.Combine(login.DataFolder, file + ".xml")).Root.Elements().ToArray();
+        }
+
+        [Fact]
+        public void ARoleIsAddedUnderTheRoleChosenRenamedAndDeleted()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    Command(users, "LR_ADD_ROLE");
+                    XElement added = Saved(login, "roles").Single(r => (string)r.Attribute("Name") == LR.GetString("LR_NEW_ROLE"));
+                    Assert.Equal(PreferencesTests.Radiologist, (string)added.Attribute("Parent"));
+
+                    UserConfigController.Navigator.SelectNode((string)added.Attribute("Id"));
+                    WaitForLicences(users);
+                    Assert.True(Rename("Cardiology"));
+                    WaitForLicences(users);
+                    Assert.Equal("Cardiology", (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == (string)added.Attribute("Id")).Attribute("Name"));
+
+                    Command(users, "LR_DELETE_ROLE");
+                    Assert.DoesNotContain(Saved(login, "roles"), r => (string)r.Attribute("Id") == (string)added.Attribute("Id"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void ARoleNamedAsItsParentIsRefusedWithTheCodesMessageAndAnEmptyNameIsRefused()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string shown = null;
+                var closer = new Timer { Interval = 50 };
+                closer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
+                    if (dialog != null)
+                    {
+                        shown = string.Join("|", dialog.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).Select(c => c.Text));
+                        dialog.Close();
+                    }
+                };
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    Command(users, "LR_ADD_ROLE");
+                    string added = (string)Saved(login, "roles").Single(r => (string)r.Attribute("Parent") == PreferencesTests.Radiologist).Attribute("Id");
+                    UserConfigController.Navigator.SelectNode(added);
+                    WaitForLicences(users);
+
+                    closer.Start();
+                    Assert.False(Rename("Radiologist"));
+                    Assert.Contains(LR.GetString("LR_ROLE_NAME_DUPLICATE_ERROR"), shown);
+                    Assert.False(Rename(""));
+                    Assert.Equal(LR.GetString("LR_NEW_ROLE"), (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == added).Attribute("Name"));
+                    WaitForLicences(users);
+                }
+                finally
+                {
+                    closer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        private const string Anna = "CN=radiologist,OU=Users,DC=hospital,DC=example";
+        private const string Referrer = "CN=Referring Physician,OU=Roles,DC=hospital,DC=example";
+        private const string Technologist = "CN=Technologist,OU=Roles,DC=hospital,DC=example";
+
+        /// <summary>Chooses the user's node under the role in the Users tree.</summary>
+        private static void SelectUser(UserConfigController users, string role, string profile)
+        {
+            UserConfigController.Navigator.SelectNode(role);
+            WaitForLicences(users);
+            UserConfigController.Navigator.SelectNode(role, profile);
+            Application.DoEvents();
+            WaitForLicences(users);
+        }
+
+        private static string RolesOf(GrantedLogin login, string id)
+        {
+            return (string)Saved(login, "users").Single(u => (string)u.Attribute("Id") == id).Attribute("Roles");
+        }
+
+        [Fact]
+        public void AUserIsTakenFromARoleAndMovedToAnother()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    SelectUser(users, Referrer, Anna);
+                    Command(users, "LR_DELETE_USER");
+                    Assert.Equal("Radiologist", RolesOf(login, "radiologist"));
+
+                    SelectUser(users, PreferencesTests.Radiologist, Anna);
+                    var data = UserConfigController.Navigator.UserRoleData;
+                    var profile = data.UserProfile.Cast<ZenlaDex.User.Data.RoleData.UserProfileRow>().Single(p => p.DataSrcName == Anna);
+                    var technologist = data.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().Single(r => r.DataSrcName == Technologist);
+                    typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(profile, technologist) });
+                    WaitForLicences(users);
+                    Assert.Equal("Technologist", RolesOf(login, "radiologist"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void AUserIsCopiedIntoTheRoleUnderTheNextFreeName()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    SelectUser(users, PreferencesTests.Radiologist, Anna);
+                    Command(users, "LR_COPY_USER");
+                    SelectUser(users, PreferencesTests.Radiologist, Anna);
+                    Command(users, "LR_COPY_USER");
+
+                    string copy = "AnnaBerg" + LR.GetString("LR_COPY");
+                    Assert.Equal("Radiologist", RolesOf(login, copy + "1"));
+                    Assert.Equal("Radiologist", RolesOf(login, copy + "2"));
+                    Assert.Equal("AnnaBerg " + LR.GetString("LR_COPY") + "2", (string)Saved(login, "users").Single(u => (string)u.Attribute("Id") == copy + "2").Attribute("Name"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        private static string[] LicencesOf(GrantedLogin login, string role)
+        {
+            return Saved(login, "roles").Single(r => (string)r.Attribute("Id") == role).Elements("License")
+                .OrderBy(l => (int)l.Attribute("Ordinal")).Select(l => (string)l.Attribute("DataSrcName")).ToArray();
+        }
+
+        [Fact]
+        public void LicencesOfThePoolGivenToARoleAndOneTakenBackAreSavedOnLeavingTheRole()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    var licences = Field<LicensingConfigModel>(Field<object>(Field<object>(users, "userConfigDetailsController"), "licensingConfigController"), "model");
+                    var pool = UserConfigController.Navigator.model.LicenseInfoData.License.Cast<System.Data.DataRow>().ToArray();
+                    string[] names = pool.Select(l => (string)l["DataSrcName"]).ToArray();
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    WaitForLicences(users);
+                    foreach (var licence in pool)
+                        licences.AddLicense(licence);
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    WaitForLicences(users);
+                    Assert.Equal(names, LicencesOf(login, PreferencesTests.Radiologist));
+
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    WaitForLicences(users);
+                    Assert.Equal(names, licences.RoleDataSet.License.Cast<ZenlaDex.User.Data.RoleData.LicenseRow>().Select(l => l.DataSrcName));
+                    licences.RemoveLicense(names[0]);
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    WaitForLicences(users);
+                    Assert.Equal(names.Skip(1), LicencesOf(login, PreferencesTests.Radiologist));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+    }
+}
