@@ -27,7 +27,6 @@ namespace AppServer
 		private class Operation
 		{
 			public MethodInfo Handler;
-			public object Target;
 			public XmlSerializer Request;
 			public XmlSerializer Response;
 			/// <summary>
@@ -41,6 +40,11 @@ namespace AppServer
 		/// </summary>
 		private readonly Dictionary<string, Dictionary<string, Operation>> services =
 			new Dictionary<string, Dictionary<string, Operation>>(StringComparer.OrdinalIgnoreCase);
+
+		/// <summary>
+		/// The handler object answering each service's operations, by service name.
+		/// </summary>
+		private readonly Dictionary<string, object> handlers = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 
 		/// <summary>
 		/// Services that take a plain POST body (not SOAP) and answer XML, by service name.
@@ -68,11 +72,13 @@ namespace AppServer
 		{
 			// The mappings of a proxy and handler class are built once per process (each build emits new serializer
 			// assemblies, which under Mono grew slower with every server started).
-			Dictionary<string, Operation> known;
+			var key = Tuple.Create(proxyType, handler.GetType());
+			Dictionary<string, Operation> operations;
 			lock (mapped)
-				if (!mapped.TryGetValue(Tuple.Create(proxyType, handler.GetType()), out known))
-					mapped[Tuple.Create(proxyType, handler.GetType())] = known = Map(proxyType, handler.GetType());
-			services[serviceName] = known.ToDictionary(o => o.Key, o => new Operation { Handler = o.Value.Handler, Target = handler, Request = o.Value.Request, Response = o.Value.Response, RefParameters = o.Value.RefParameters }, StringComparer.Ordinal);
+				if (!mapped.TryGetValue(key, out operations))
+					mapped[key] = operations = Map(proxyType, handler.GetType());
+			services[serviceName] = operations;
+			handlers[serviceName] = handler;
 		}
 
 		private static readonly Dictionary<Tuple<Type, Type>, Dictionary<string, Operation>> mapped = new Dictionary<Tuple<Type, Type>, Dictionary<string, Operation>>();
@@ -251,7 +257,7 @@ namespace AppServer
 					object result;
 					try
 					{
-						result = operation.Handler.Invoke(operation.Target, arguments);
+						result = operation.Handler.Invoke(handlers[service], arguments);
 					}
 					catch (TargetInvocationException e)
 					{

@@ -169,7 +169,7 @@ namespace AppServer
 		public RoleData GetRoleLicenses(string sourceBase)
 		{
 			var roleData = new RoleData();
-			RoleData.RoleRow role = GetRolesExcludingUsers().Role.Cast<RoleData.RoleRow>().FirstOrDefault(r => string.Equals(r.DataSrcName, sourceBase, System.StringComparison.OrdinalIgnoreCase));
+			RoleData.RoleRow role = RoleRowOf(sourceBase);
 			if (role == null)
 				return roleData;
 			roleData.Role.ImportRow(role);
@@ -324,7 +324,7 @@ namespace AppServer
 		{
 			roleData = new RoleData();
 			userData = new UserData();
-			RoleData.RoleRow role = GetRolesExcludingUsers().Role.Cast<RoleData.RoleRow>().FirstOrDefault(r => string.Equals(r.DataSrcName, roleDataSrcName, System.StringComparison.OrdinalIgnoreCase));
+			RoleData.RoleRow role = RoleRowOf(roleDataSrcName);
 			UserData.UserRow row = newUser.User[0];
 			lock (data.SyncRoot)
 			{
@@ -371,10 +371,9 @@ namespace AppServer
 
 		private void AddRoleUserProfiles(string roleSource, RoleData roleData, UserData userData)
 		{
-			RoleData roles = GetRolesExcludingUsers();
+			RoleData.RoleRow role = RoleRowOf(roleSource);
 			lock (data.SyncRoot)
 			{
-				RoleData.RoleRow role = roles.Role.Cast<RoleData.RoleRow>().FirstOrDefault(r => string.Equals(r.DataSrcName, roleSource, System.StringComparison.OrdinalIgnoreCase));
 				if (role == null || roleData.Role.FindByID(role.ID) != null)
 					return;
 				roleData.Role.ImportRow(role);
@@ -418,7 +417,7 @@ namespace AppServer
 			var userData = new UserData();
 			lock (data.SyncRoot)
 			{
-				XElement user = data["users"].Root.Elements("User").FirstOrDefault(u => string.Equals(AccountDn(u), sourceName, System.StringComparison.OrdinalIgnoreCase));
+				XElement user = AccountOf(sourceName);
 				if (user != null)
 					AddUser(userData, user);
 			}
@@ -437,7 +436,7 @@ namespace AppServer
 			{
 				foreach (UserData.UserRow row in userData.User.Rows.Cast<UserData.UserRow>().Where(r => r.RowState == System.Data.DataRowState.Modified))
 				{
-					XElement user = data["users"].Root.Elements("User").FirstOrDefault(u => string.Equals(AccountDn(u), row.DataSrcName, System.StringComparison.OrdinalIgnoreCase));
+					XElement user = AccountOf(row.DataSrcName);
 					if (user == null)
 					{
 						rc = -1;
@@ -457,6 +456,18 @@ namespace AppServer
 		private IEnumerable<XElement> UsersOf(string roleName)
 		{
 			return data["users"].Root.Elements("User").Where(u => ((string)u.Attribute("Roles")).Split(';').Contains(roleName)).ToList();
+		}
+
+		/// <summary>The role's row as GetRolesExcludingUsers answers it (null for an unknown distinguished name).</summary>
+		private RoleData.RoleRow RoleRowOf(string dataSrcName)
+		{
+			return GetRolesExcludingUsers().Role.Cast<RoleData.RoleRow>().FirstOrDefault(r => string.Equals(r.DataSrcName, dataSrcName, System.StringComparison.OrdinalIgnoreCase));
+		}
+
+		/// <summary>The user of data/users.xml whose account has the distinguished name (null for none).</summary>
+		private XElement AccountOf(string dn)
+		{
+			return data["users"].Root.Elements("User").FirstOrDefault(u => string.Equals(AccountDn(u), dn, System.StringComparison.OrdinalIgnoreCase));
 		}
 
 		private static string AccountDn(XElement user)
