@@ -60,3 +60,30 @@ int BringWindowToTop(int hwnd)
     (void)hwnd;
     return 0;
 }
+
+/*
+ * 068 WinWordBackgroundReportingService.RestartWord (the background service's Word, found by its caption to be made a
+ * child of the client's window): Word's stand-in has no window on this desktop, so none is found (NULL), none is
+ * re-parented, and a window that is not there belongs to no thread or process (0).
+ */
+void *FindWindow(const char *className, const char *windowName)
+{
+    (void)className;
+    (void)windowName;
+    return 0;
+}
+
+void *SetParent(void *child, void *newParent)
+{
+    (void)child;
+    (void)newParent;
+    return 0;
+}
+
+unsigned int GetWindowThreadProcessId(void *hwnd, unsigned int *processId)
+{
+    (void)hwnd;
+    if (processId)
+        *processId = 0;
+    return 0;
+}

@@ -7,7 +7,7 @@ namespace ZenlaDex.TextArea.Services.BackgroundService
     /// client reaches through <see cref="BackgroundReportingServiceWcfClient"/>: reports handed over are
     /// validated, uploaded and signed in the background; the outcome comes back on the callback.
     /// </summary>
-    [ServiceContract(CallbackContract = typeof(IBackgroundReportingServiceCallback))]
+    [ServiceContract]
     public interface IValidationLogic
     {
         /// <summary>Asks the host to stop; with wait true it first finishes the current job.</summary>
