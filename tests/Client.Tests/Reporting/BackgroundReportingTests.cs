@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data.Report;
 using ZenlaDex.TextArea;
+using ZenlaDex.TextArea.EmbeddedReporting.BackgroundReporting;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.Services.BackgroundService;
@@ -23,7 +25,7 @@ namespace Client.Tests.Reporting
         public void AReportHandedToTheBackgroundServiceIsSignedThroughTheServiceClientAndKeptSignedByTheServer()
         {
             using (var area = new ReportJobTests.ReportingArea())
-            using (new BackgroundReportingServiceHost(immediately => { }))
+            using (new InProcessHost())
             {
                 BackgroundReportingServiceClientController client = ControllerRegistry.Instance.BackgroundServiceClientController;
                 Assert.Equal(BackgroundReportingServiceStatus.Idle, client.ServiceStatus);
@@ -53,6 +55,48 @@ namespace Client.Tests.Reporting
                 Assert.Equal("PV", (string)report.Attribute("Status"));
                 Assert.Equal("", (string)report.Attribute("LockedBy"));
                 Assert.Contains("Normal kidneys.", (string)report.Element("Body"));
+            }
+        }
+
+        [Fact]
+        public void AReportTheServiceFailsToSignIsListedInTheFailedReportsDialog()
+        {
+            // A saved report of the study that another station has taken since.
+            using (var area = new ReportJobTests.ReportingArea(reports => reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"),
+                new XAttribute("Author", 11), new XAttribute("Reviewer", 12), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "NL"),
+                new XAttribute("LockedBy", "OTHER-STATION"), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")))))
+            using (new InProcessHost())
+            {
+                Assert.Empty(FailedReportsDialogController.GetFailedBRSItems());
+                BackgroundReportingServiceWcfClient.Current.UploadAndSign(new BackgroundReportingServiceItem
+                {
+                    StudyUid = "1.2.826.0.1.3680043.2.1.4", StudyKey = 104, ReportKey = 7, ReportInfo = TaskData.Instance.ShownReportInfo,
+                    ValidationMode = ValidationMode.Validation, Progress = BackgroundReportingProgress.ValidatingReport
+                });
+
+                List<ZenlaDex.Pacs.Framework.PacsStudy> failed = null;
+                Pump(() => (failed = FailedReportsDialogController.GetFailedBRSItems()).Count > 0);
+                var study = Assert.Single(failed);
+                Assert.Equal("1.2.826.0.1.3680043.2.1.4", study.GlobalStudyId.StudyUid);
+                Assert.Equal("SMITHERS^PAUL", study.Attributes["brs.patient_name"]);
+                Assert.Equal("A1004", study.Attributes["brs.accession_number"]);
+                Assert.Equal("NL", (string)area.Reports.Single().Attribute("Status"));
+            }
+        }
+
+        /// <summary>
+        /// The text service host's services, in this process; when they close, the client's connection to them goes
+        /// too (under Mono a channel to a closed host does not fault: the next host gets a new client).
+        /// </summary>
+        private sealed class InProcessHost : IDisposable
+        {
+            private readonly BackgroundReportingServiceHost host = new BackgroundReportingServiceHost(immediately => { });
+
+            public void Dispose()
+            {
+                host.Dispose();
+                typeof(ZenlaDex.TextArea.Services.SingletonAskForNewOne<BackgroundReportingServiceWcfClient>)
+                    .GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             }
         }
 
