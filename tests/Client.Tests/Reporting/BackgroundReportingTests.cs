@@ -81,6 +81,28 @@ namespace Client.Tests.Reporting
                 Assert.Equal("SMITHERS^PAUL", study.Attributes["brs.patient_name"]);
                 Assert.Equal("A1004", study.Attributes["brs.accession_number"]);
                 Assert.Equal("NL", (string)area.Reports.Single().Attribute("Status"));
+
+                // The dialog (as the main window's error button opens it, over the main window's work list model) shows
+                // the report's patient; closed.
+                ZenlaDex.Framework.MainWorkListModel.Create(new ZenlaDex.Pacs.Application.WorkListModel(ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current, new ZenlaDex.Framework.EventAggregator()));
+                var dialogController = new FailedReportsDialogController { ReportList = failed };
+                string shown = null;
+                area.Answer = dialog =>
+                {
+                    var grid = ((ZenlaDex.WorkList.WorkListContentView)dialogController.WorkListContentView).Grid;
+                    shown = grid.GetDataDisplay(grid.FindRowForItem(study), grid.GetColIndex("brs.patient_name"));
+                    dialog.Close();
+                    return dialog is FailedReportsDialog;
+                };
+                try
+                {
+                    dialogController.ShowFailedReportDialog();
+                }
+                finally
+                {
+                    ZenlaDex.Framework.MainWorkListModel.Create(null);
+                }
+                Assert.Equal("SMITHERS,PAUL", shown);
             }
         }
 
