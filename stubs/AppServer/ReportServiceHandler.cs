@@ -47,7 +47,9 @@ namespace AppServer
 					ReportUID = (string)report.Attribute("Key"),
 					// The RIS status as the client's model names it (NL new, PV partly, VL fully validated).
 					ReportStatus = StatusOf((string)report.Attribute("Status")),
-					ReportAuthor = new[] { new PersonInfoType { Id = new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" } } },
+					// Author and reviewer by their physician keys, among their other ids as the client reads them.
+					ReportAuthor = new[] { new PersonInfoType { Id = new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" }, OtherIds = new[] { new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" } } } },
+					ReportResponsible = new[] { new PersonInfoType { OtherIds = new[] { new IdType { IdText = (string)report.Attribute("Reviewer"), IdDomain = "KEY" } } } },
 					ReportBody = (string)body.Attribute("Format") == null ? null
 						: new ReportDetailsContainerReportBody { format = (ReportBodyFormat)System.Enum.Parse(typeof(ReportBodyFormat), (string)body.Attribute("Format")), Value = body.Value },
 					LastChangeDateTime = (string)report.Attribute("LastChange"),

@@ -97,7 +97,10 @@ namespace AppServer
 					return new ReportEditResult { key = ReportKey, resultCode = refused, LastChangeDateTime = (string)report.Attribute("LastChange") };
 				if (!string.IsNullOrEmpty(NewReportStatus))
 				{
-					// LB (letter busy) holds the report for the workstation; any other status ends its editing there.
+					// LB (letter busy) holds the report for the workstation (its status before kept for an unlock); any
+					// other status ends its editing there.
+					if (NewReportStatus == "LB" && (string)report.Attribute("Status") != "LB")
+						report.SetAttributeValue("StatusBeforeLock", (string)report.Attribute("Status"));
 					report.SetAttributeValue("Status", NewReportStatus);
 					report.SetAttributeValue("LockedBy", NewReportStatus == "LB" ? WorkStation : "");
 				}
@@ -178,7 +181,13 @@ namespace AppServer
 			{
 				XElement[] reports = ReportUID.Select(uid => Report(int.Parse(uid, CultureInfo.InvariantCulture))).Where(r => r != null).ToArray();
 				foreach (XElement report in reports)
+				{
+					// A report held as letter busy gets its status back.
+					if ((string)report.Attribute("Status") == "LB")
+						report.SetAttributeValue("Status", (string)report.Attribute("StatusBeforeLock"));
+					report.SetAttributeValue("StatusBeforeLock", null);
 					report.SetAttributeValue("LockedBy", "");
+				}
 				data.Save("reports");
 				return reports.Select(r => (string)r.Attribute("Key")).ToArray();
 			}

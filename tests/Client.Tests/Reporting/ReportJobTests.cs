@@ -30,6 +30,7 @@ namespace Client.Tests.Reporting
             private readonly Form form = new Form();
             private readonly Timer closer = new Timer { Interval = 100 };
             private StudyListView studyList;
+            private EmbeddedReportingUserControl reporting;
             /// <summary>The reviewer's physician key chosen in the report options (null: the first reviewer).</summary>
             public string Reviewer;
             /// <summary>Answers a dialog as the user does (true: answered; else the dialog is noted and closed).</summary>
@@ -142,18 +143,30 @@ namespace Client.Tests.Reporting
                 studyList = new StudyListView(events);
                 var postStudyModel = new PostStudyModel("radiologist");
                 new PostStudyController(events, postStudyModel, new PostStudyView(ZenlaDex.Ris.Framework.RisUtilities.Instance), null) { Parent = textAreaController };
-                var reporting = new EmbeddedReportingUserControl(false, new SpeechInteractive(), postStudyModel, null);
+                reporting = new EmbeddedReportingUserControl(false, new SpeechInteractive(), postStudyModel, null);
                 form.Controls.Add(reporting);
                 form.CreateControl();
                 reporting.Initialise();
-                // The study's report from the server (none: null), as the post-study view hands it over.
-                ReportInfo report = TaskData.Instance.ShownReportInfo;
-                reporting.DisplayReport(report, null, report == null ? ReportCycleStatus.NoReportNoCycleList : ReportCycleStatus.ReportNotInCycleList, true, false);
+                ShowReport();
 
                 // The site's report template in Word's templates folder of the station (Windows does not tell the
                 // letter case of a name: the options dialog looks for GEN.DOT, Word opens GEN.dot).
                 foreach (string name in new[] { "GEN.DOT", "GEN.dot" })
                     File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, name), "Findings: ");
+            }
+
+            /// <summary>The study's report asked for again from the server, as the text area does after a change.</summary>
+            public void ShowRefreshedReport()
+            {
+                Pump(() => TaskData.Instance.ShownReportInfo != null);
+                ShowReport();
+            }
+
+            /// <summary>The study's report from the server (none: null), as the post-study view hands it over.</summary>
+            private void ShowReport()
+            {
+                ReportInfo report = TaskData.Instance.ShownReportInfo;
+                reporting.DisplayReport(report, null, report == null ? ReportCycleStatus.NoReportNoCycleList : ReportCycleStatus.ReportNotInCycleList, true, false);
             }
 
             public AbstractApplicationState State
@@ -401,6 +414,46 @@ namespace Client.Tests.Reporting
                 Assert.Contains("EndSessionDialog", area.Dialogs);
                 Assert.IsType<InitializedState>(area.State);
                 Assert.Contains("Gallstones.", (string)area.Reports.Single().Element("Body"));
+            }
+        }
+
+        private static void ReportOfRadiologist(XElement reports)
+        {
+            reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"), new XAttribute("Author", 11), new XAttribute("Reviewer", 12),
+                new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "NL"), new XAttribute("LockedBy", ""),
+                new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")));
+        }
+
+        [Fact]
+        public void AReportPrintedToTheDefaultPrinterIsMarkedPrintedByTheServer()
+        {
+            using (var area = new ReportingArea(ReportOfRadiologist))
+            {
+                Assert.IsType<ViewReportState>(area.State);
+                // Printing without asking for a printer (the print dialog needs Windows: Mono has no printer DEVMODE).
+                area.State.PrintReportDirect(new PrintReportDirectEvent(this, EventArgs.Empty));
+
+                Assert.Equal("PL", (string)area.Reports.Single().Attribute("Status"));
+            }
+        }
+
+        [Fact]
+        public void AReportEditedIsLockedForThisStationAndUnlockedByTheServerWhenCancelled()
+        {
+            using (var area = new ReportingArea(ReportOfRadiologist))
+            {
+                area.NewReport();
+                Assert.IsType<EditReportOnTypedOnlyStationState>(area.State);
+                XElement locked = area.Reports.Single();
+                Assert.Equal(new[] { "LB", Environment.MachineName }, new[] { (string)locked.Attribute("Status"), (string)locked.Attribute("LockedBy") });
+
+                area.State.CancelReport(new CancelReportEvent(this, EventArgs.Empty));
+                area.ShowRefreshedReport();
+
+                Assert.IsType<ViewReportState>(area.State);
+                XElement unlocked = area.Reports.Single();
+                Assert.Equal(new[] { "NL", "" }, new[] { (string)unlocked.Attribute("Status"), (string)unlocked.Attribute("LockedBy") });
+                Assert.Contains("Liver normal.", area.Text);
             }
         }
     }

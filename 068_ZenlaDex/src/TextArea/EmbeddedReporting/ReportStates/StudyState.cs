@@ -24,6 +24,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             }
         }
 
+        /// <summary>A study's report and dictation handed over (again) by the post-study view.</summary>
+        public override void DisplayStudy(DisplayStudyEvent @event)
+        {
+            ControllerRegistry.Instance.ReportDisplayController.DisplayStudy(@event);
+        }
+
         /// <summary>
         /// Set while the SpeechMike's buttons must not drive this state (for example while a typed report
         /// or an addendum is being set up).

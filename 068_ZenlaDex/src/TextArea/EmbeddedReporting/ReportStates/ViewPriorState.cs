@@ -27,5 +27,16 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             base.Enter();
         }
 
+        /// <summary>Another study of the patient shown while dictating: its report (or dictation) shown as a prior.</summary>
+        public override void DisplayStudy(DisplayStudyEvent @event)
+        {
+            LogEvent(@event);
+            TypedOrOnlineController.SetPriorStudyDataOnModel(@event);
+            if (ReportingModel.PriorReport != null)
+                Controllers.ControllerRegistry.Instance.ReportDisplayController.DisplayPriorReportFromModel(false);
+            else if (ReportingModel.PriorDictation != null)
+                Controllers.ControllerRegistry.Instance.ReportDisplayController.DisplayPriorDictationFromModel();
+        }
+
     }
 }
