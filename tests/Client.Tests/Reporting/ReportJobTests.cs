@@ -456,5 +456,29 @@ namespace Client.Tests.Reporting
                 Assert.Contains("Liver normal.", area.Text);
             }
         }
+
+        [Fact]
+        public void TheSpeechMikeButtonsStopRewindAndPlayBackTheDictation()
+        {
+            using (var area = new ReportingArea())
+            {
+                var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
+                recorder.StartNewDictation();
+                var mike = ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.SpeechController.Mike;
+                Action<SMAUDIOLib.SmXAudioControlDeviceEvent> press = button => mike.UpdateObserverAudioControlDevice(button.ToString());
+                press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                System.Threading.Thread.Sleep(300);
+                press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                Assert.Equal(SMAUDIOLib.SmXAudioState.stop, recorder.SmAudio.CurrentState);
+                Assert.InRange(recorder.WaveLength, 250, 10000);
+
+                press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudFastRewindPressed);
+                press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudFastRewindReleased);
+                Assert.Equal(0, recorder.SmAudio.SoundPosition);
+                press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudPlayPressed);
+                Assert.Equal(recorder.WaveLength, recorder.SmAudio.SoundPosition);
+                recorder.CancelDictation();
+            }
+        }
     }
 }

@@ -554,6 +554,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder {
             try {
                 log.Debug("State changed " + newState);
                 context.CurrentState.DigitalOrOfflineStateChange(new DigitalOrOfflineStateChangeArgument(this, null, newState));
+                // The panel's speech controller follows the recorder too: it passes on only the buttons its state allows.
+                TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.SpeechController.State = speechMike.State;
             } catch (Exception ex) {
                 log.Error("SmRecorderController.SMStateChangedEventHandler(SmXAudioState newState)", ex);
             }
