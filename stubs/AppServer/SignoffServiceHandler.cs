@@ -11,7 +11,7 @@ using ZenlaDex.Clinical.Data.Report;
 
 namespace AppServer
 {
-	public class SignoffServiceHandler
+	public partial class SignoffServiceHandler
 	{
 		private readonly DataStore data;
 

@@ -33,6 +33,8 @@ namespace Client.Tests.Reporting
             private EmbeddedReportingUserControl reporting;
             /// <summary>The reviewer's physician key chosen in the report options (null: the first reviewer).</summary>
             public string Reviewer;
+            /// <summary>The kind of report chosen in the report options (typed, digital dictation...).</summary>
+            public string Radio = "_typedRadio";
             /// <summary>Answers a dialog as the user does (true: answered; else the dialog is noted and closed).</summary>
             public Func<Form, bool> Answer;
 
@@ -66,7 +68,7 @@ namespace Client.Tests.Reporting
                         Func<string, Control> named = n => dialog.Controls.Find(n, true).Single();
                         if (dialog is ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog.ReportOptionsDialogView)
                         {
-                            ((RadioButton)named("_typedRadio")).PerformClick();
+                            ((RadioButton)named(Radio)).PerformClick();
                             ((ComboBox)named("_reportTemplateCombo")).SelectedIndex = 1;
                             if (Reviewer == null)
                                 ((ComboBox)named("_reportReviewerCombo")).SelectedIndex = 1;
@@ -188,6 +190,12 @@ namespace Client.Tests.Reporting
             public void Type(string text)
             {
                 ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.ActiveDocument.Application.Selection.TypeText(text);
+            }
+
+            /// <summary>A SpeechMike button, as the speech layer hands the device's event to its observers.</summary>
+            public void Press(SMAUDIOLib.SmXAudioControlDeviceEvent button)
+            {
+                ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.SpeechController.Mike.UpdateObserverAudioControlDevice(button.ToString());
             }
 
             public XElement[] Reports
@@ -464,21 +472,53 @@ namespace Client.Tests.Reporting
             {
                 var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
                 recorder.StartNewDictation();
-                var mike = ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.SpeechController.Mike;
-                Action<SMAUDIOLib.SmXAudioControlDeviceEvent> press = button => mike.UpdateObserverAudioControlDevice(button.ToString());
-                press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
                 System.Threading.Thread.Sleep(300);
-                press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
                 Assert.Equal(SMAUDIOLib.SmXAudioState.stop, recorder.SmAudio.CurrentState);
                 Assert.InRange(recorder.WaveLength, 250, 10000);
 
-                press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudFastRewindPressed);
-                press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudFastRewindReleased);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudFastRewindPressed);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudFastRewindReleased);
                 Assert.Equal(0, recorder.SmAudio.SoundPosition);
-                press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudPlayPressed);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudPlayPressed);
                 Assert.Equal(recorder.WaveLength, recorder.SmAudio.SoundPosition);
                 recorder.CancelDictation();
             }
         }
+
+        [Fact]
+        public void ADigitalDictationEndedWithTheSpeechMikeIsSubmittedToTheServer()
+        {
+            using (var area = new ReportingArea { Radio = "_digitalRadio" })
+            {
+                // The finish-reporting dialog answered: submit, then OK (once the dialog has set itself up).
+                area.Answer = dialog =>
+                {
+                    if (dialog.Name != "FinishReportingDialogView")
+                        return false;
+                    var submit = (RadioButton)dialog.Controls.Find("radioButtonSubmitReport", true).Single();
+                    if (submit.Enabled)
+                    {
+                        submit.PerformClick();
+                        dialog.BeginInvoke(new Action(() => ((Button)dialog.Controls.Find("buttonOk", true).Single()).PerformClick()));
+                    }
+                    return true;
+                };
+                area.NewReport();
+                Assert.IsType<NewDigitalDictationState>(area.State);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                System.Threading.Thread.Sleep(300);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
+
+                Assert.IsType<ViewDigitalDictationState>(area.State);
+                XElement dictation = XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Elements("Dictation").Single();
+                Assert.Equal(new[] { "104", "11", "PND_RCG" }, new[] { "ExamKeys", "Author", "Status" }.Select(a => (string)dictation.Attribute(a)));
+                // The recording (a wave file longer than its header).
+                Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44);
+            }
+        }
+
     }
 }

@@ -1,0 +1,61 @@
+// Stand-in for the RIS sign-off service's dictation operations (030 SignoffService), as the client's digital or
+// offline recorder saves a new dictation at the end of dictation: the dictation kept in data/reports.xml (its exams,
+// author, reviewer, template, RIS action, mode, workstation and its recordings), the exams it was locked on freed; and
+// a report's reviewer changed from the finish-reporting dialog.
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using ZenlaDex.Clinical.Data;
+using ZenlaDex.Clinical.Data.Report;
+
+namespace AppServer
+{
+	public partial class SignoffServiceHandler
+	{
+		/// <summary>
+		/// A new dictation on exams the dictating workstation holds (refused where another workstation holds them).
+		/// </summary>
+		public ReportEditResult SaveNewDictation(int[] examKeys, DictationInfo dictationInfo, string newStatus, int authorKey, int templateKey, bool isPreliminary, int reviewerKey, string abnormalFlagCode)
+		{
+			lock (data.SyncRoot)
+			{
+				if (ExamsBusy(examKeys, dictationInfo.LastDictatingWorkstation))
+					return new ReportEditResult { resultCode = ReportEditResultCode.ExamInUseForReporting };
+				int key = Reports.Elements("Dictation").Select(d => (int)d.Attribute("Key")).DefaultIfEmpty(0).Max() + 1;
+				string now = Now();
+				Reports.Add(new XElement("Dictation", new XAttribute("Key", key), new XAttribute("ExamKeys", string.Join(";", examKeys)),
+					new XAttribute("Author", authorKey), new XAttribute("Reviewer", reviewerKey), new XAttribute("Template", templateKey),
+					new XAttribute("Status", newStatus), new XAttribute("Mode", dictationInfo.DictationMode), new XAttribute("Workstation", dictationInfo.LastDictatingWorkstation ?? ""),
+					new XAttribute("LastChange", now),
+					(dictationInfo.DictationBodies ?? new DictationBody[0]).Select(b => new XElement("Body", new XAttribute("Format", b.Format), Convert.ToBase64String(b.Value ?? new byte[0])))));
+				foreach (int exam in examKeys)
+				{
+					XElement examLock = Lock(exam);
+					if (examLock != null)
+						examLock.Remove();
+				}
+				data.Save("reports");
+				// The code the recorder's save looks for.
+				return new ReportEditResult { key = key, resultCode = ReportEditResultCode.New, LastChangeDateTime = now };
+			}
+		}
+
+		public ReportEditResult ChangeReportReviewer(int ReportKey, int reviewerKey, string WorkStation, string LastChangeDateTime)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(ReportKey);
+				if (report == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				ReportEditResultCode refused = Refused(report, WorkStation, LastChangeDateTime);
+				if (refused == ReportEditResultCode.OK)
+				{
+					report.SetAttributeValue("Reviewer", reviewerKey);
+					report.SetAttributeValue("LastChange", Now());
+					data.Save("reports");
+				}
+				return new ReportEditResult { key = ReportKey, resultCode = refused, LastChangeDateTime = (string)report.Attribute("LastChange") };
+			}
+		}
+	}
+}
