@@ -30,8 +30,11 @@ namespace Client.Tests.Reporting
             private readonly Form form = new Form();
             private readonly Timer closer = new Timer { Interval = 100 };
             private StudyListView studyList;
+            private EmbeddedReportingUserControl reporting;
             /// <summary>The reviewer's physician key chosen in the report options (null: the first reviewer).</summary>
             public string Reviewer;
+            /// <summary>The kind of report chosen in the report options (typed, digital dictation...).</summary>
+            public string Radio = "_typedRadio";
             /// <summary>Answers a dialog as the user does (true: answered; else the dialog is noted and closed).</summary>
             public Func<Form, bool> Answer;
 
@@ -65,7 +68,7 @@ namespace Client.Tests.Reporting
                         Func<string, Control> named = n => dialog.Controls.Find(n, true).Single();
                         if (dialog is ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog.ReportOptionsDialogView)
                         {
-                            ((RadioButton)named("_typedRadio")).PerformClick();
+                            ((RadioButton)named(Radio)).PerformClick();
                             ((ComboBox)named("_reportTemplateCombo")).SelectedIndex = 1;
                             if (Reviewer == null)
                                 ((ComboBox)named("_reportReviewerCombo")).SelectedIndex = 1;
@@ -142,18 +145,30 @@ namespace Client.Tests.Reporting
                 studyList = new StudyListView(events);
                 var postStudyModel = new PostStudyModel("radiologist");
                 new PostStudyController(events, postStudyModel, new PostStudyView(ZenlaDex.Ris.Framework.RisUtilities.Instance), null) { Parent = textAreaController };
-                var reporting = new EmbeddedReportingUserControl(false, new SpeechInteractive(), postStudyModel, null);
+                reporting = new EmbeddedReportingUserControl(false, new SpeechInteractive(), postStudyModel, null);
                 form.Controls.Add(reporting);
                 form.CreateControl();
                 reporting.Initialise();
-                // The study's report from the server (none: null), as the post-study view hands it over.
-                ReportInfo report = TaskData.Instance.ShownReportInfo;
-                reporting.DisplayReport(report, null, report == null ? ReportCycleStatus.NoReportNoCycleList : ReportCycleStatus.ReportNotInCycleList, true, false);
+                ShowReport();
 
                 // The site's report template in Word's templates folder of the station (Windows does not tell the
                 // letter case of a name: the options dialog looks for GEN.DOT, Word opens GEN.dot).
                 foreach (string name in new[] { "GEN.DOT", "GEN.dot" })
                     File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, name), "Findings: ");
+            }
+
+            /// <summary>The study's report asked for again from the server, as the text area does after a change.</summary>
+            public void ShowRefreshedReport()
+            {
+                Pump(() => TaskData.Instance.ShownReportInfo != null);
+                ShowReport();
+            }
+
+            /// <summary>The study's report from the server (none: null), as the post-study view hands it over.</summary>
+            private void ShowReport()
+            {
+                ReportInfo report = TaskData.Instance.ShownReportInfo;
+                reporting.DisplayReport(report, null, report == null ? ReportCycleStatus.NoReportNoCycleList : ReportCycleStatus.ReportNotInCycleList, true, false);
             }
 
             public AbstractApplicationState State
@@ -175,6 +190,12 @@ namespace Client.Tests.Reporting
             public void Type(string text)
             {
                 ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.ActiveDocument.Application.Selection.TypeText(text);
+            }
+
+            /// <summary>A SpeechMike button, as the speech layer hands the device's event to its observers.</summary>
+            public void Press(SMAUDIOLib.SmXAudioControlDeviceEvent button)
+            {
+                ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.SpeechController.Mike.UpdateObserverAudioControlDevice(button.ToString());
             }
 
             public XElement[] Reports
@@ -403,5 +424,101 @@ namespace Client.Tests.Reporting
                 Assert.Contains("Gallstones.", (string)area.Reports.Single().Element("Body"));
             }
         }
+
+        private static void ReportOfRadiologist(XElement reports)
+        {
+            reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"), new XAttribute("Author", 11), new XAttribute("Reviewer", 12),
+                new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "NL"), new XAttribute("LockedBy", ""),
+                new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")));
+        }
+
+        [Fact]
+        public void AReportPrintedToTheDefaultPrinterIsMarkedPrintedByTheServer()
+        {
+            using (var area = new ReportingArea(ReportOfRadiologist))
+            {
+                Assert.IsType<ViewReportState>(area.State);
+                // Printing without asking for a printer (the print dialog needs Windows: Mono has no printer DEVMODE).
+                area.State.PrintReportDirect(new PrintReportDirectEvent(this, EventArgs.Empty));
+
+                Assert.Equal("PL", (string)area.Reports.Single().Attribute("Status"));
+            }
+        }
+
+        [Fact]
+        public void AReportEditedIsLockedForThisStationAndUnlockedByTheServerWhenCancelled()
+        {
+            using (var area = new ReportingArea(ReportOfRadiologist))
+            {
+                area.NewReport();
+                Assert.IsType<EditReportOnTypedOnlyStationState>(area.State);
+                XElement locked = area.Reports.Single();
+                Assert.Equal(new[] { "LB", Environment.MachineName }, new[] { (string)locked.Attribute("Status"), (string)locked.Attribute("LockedBy") });
+
+                area.State.CancelReport(new CancelReportEvent(this, EventArgs.Empty));
+                area.ShowRefreshedReport();
+
+                Assert.IsType<ViewReportState>(area.State);
+                XElement unlocked = area.Reports.Single();
+                Assert.Equal(new[] { "NL", "" }, new[] { (string)unlocked.Attribute("Status"), (string)unlocked.Attribute("LockedBy") });
+                Assert.Contains("Liver normal.", area.Text);
+            }
+        }
+
+        [Fact]
+        public void TheSpeechMikeButtonsStopRewindAndPlayBackTheDictation()
+        {
+            using (var area = new ReportingArea())
+            {
+                var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
+                recorder.StartNewDictation();
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                System.Threading.Thread.Sleep(300);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                Assert.Equal(SMAUDIOLib.SmXAudioState.stop, recorder.SmAudio.CurrentState);
+                Assert.InRange(recorder.WaveLength, 250, 10000);
+
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudFastRewindPressed);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudFastRewindReleased);
+                Assert.Equal(0, recorder.SmAudio.SoundPosition);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudPlayPressed);
+                Assert.Equal(recorder.WaveLength, recorder.SmAudio.SoundPosition);
+                recorder.CancelDictation();
+            }
+        }
+
+        [Fact]
+        public void ADigitalDictationEndedWithTheSpeechMikeIsSubmittedToTheServer()
+        {
+            using (var area = new ReportingArea { Radio = "_digitalRadio" })
+            {
+                // The finish-reporting dialog answered: submit, then OK (once the dialog has set itself up).
+                area.Answer = dialog =>
+                {
+                    if (dialog.Name != "FinishReportingDialogView")
+                        return false;
+                    var submit = (RadioButton)dialog.Controls.Find("radioButtonSubmitReport", true).Single();
+                    if (submit.Enabled)
+                    {
+                        submit.PerformClick();
+                        dialog.BeginInvoke(new Action(() => ((Button)dialog.Controls.Find("buttonOk", true).Single()).PerformClick()));
+                    }
+                    return true;
+                };
+                area.NewReport();
+                Assert.IsType<NewDigitalDictationState>(area.State);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                System.Threading.Thread.Sleep(300);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
+
+                Assert.IsType<ViewDigitalDictationState>(area.State);
+                XElement dictation = XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Elements("Dictation").Single();
+                Assert.Equal(new[] { "104", "11", "PND_RCG" }, new[] { "ExamKeys", "Author", "Status" }.Select(a => (string)dictation.Attribute(a)));
+                // The recording (a wave file longer than its header).
+                Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44);
+            }
+        }
+
     }
 }
