@@ -1,7 +1,7 @@
 // Stand-in for the application server's user administration service (UserAdminWebService.asmx), the operations
 // of the client's proxy (036) the config area calls: the station tree of data/stations.xml, the roles of
 // data/roles.xml (each a root of the role tree), the licences handed out and the directory servers to map
-// users from (none: the users are the server's own); the preference groups of a role, kept in its element.
+// users from (none: the users are the server's own); the preference groups and permissions of a role, kept in its element.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -72,6 +72,8 @@ namespace AppServer
 					row.IsPreferenceConfigured = role.Element("groups") != null;
 					row.UserCount = UsersOf(row.Name).Count();
 					roleData.Role.AddRoleRow(row);
+					foreach (XElement permission in role.Elements("Permission"))
+						roleData.Permission.AddPermissionRow(row.ID, (string)permission.Attribute("Id"), (string)permission.Attribute("Name"), (string)permission.Attribute("Guid"));
 				}
 			}
 			roleData.AcceptChanges();

@@ -243,5 +243,59 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+    
+        [Fact]
+        public void AStudyRuleRenamedForARoleIsKeptByTheServerOnLeavingTheRole()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string shown = null;
+                var closer = new Timer { Interval = 50 };
+                closer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
+                    if (dialog != null)
+                    {
+                        shown += string.Join("|", dialog.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).Select(c => c.Text));
+                        dialog.Close();
+                    }
+                };
+                try
+                {
+                    closer.Start();
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    WaitForLicences(users);
+                    var rules = PrintersTests.All(Field<BaseConfigController>(users, "userConfigDetailsController").ComponentContainer).OfType<StudyRulesControl>().Single();
+                    var list = (ListBox)rules.StudyRulesListBox;
+                    for (int i = 0; list.Items.Count == 0 && i < 250; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    Assert.Equal("All studies", list.Items.Cast<StudyRule>().Single().Name);
+
+                    list.SetSelected(0, true);
+                    typeof(StudyRulesControl).GetField("lastSelectedIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rules, 0);
+                    typeof(StudyRulesControl).GetMethod("miRename_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, new object[] { null, System.EventArgs.Empty });
+                    Field<TextBox>(rules, "tbox").Text = "Studies of the radiologists";
+                    typeof(StudyRulesControl).GetMethod("HideTextBox", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, null);
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    WaitForLicences(users);
+
+                    Assert.Null(shown);
+                    XNamespace rule = "http://tempuri.org/AccessControlRuleData.xsd", permission = "http://tempuri.org/PermissionData.xsd";
+                    Assert.Equal("Studies of the radiologists", (string)Saved(login, "accesscontrolrules").Single().Element(rule + "Name"));
+                    Assert.Equal("Studies of the radiologists", (string)Saved(login, "permissions").Single().Element(permission + "Rule").Element(permission + "Name"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    closer.Dispose();
+                }
+            }
+        }
     }
 }
