@@ -109,8 +109,11 @@ namespace AppServer
 					}
 					else if (row.RowState == System.Data.DataRowState.Modified)
 					{
+						// a role moved under another names its new parent by ID (the sent roles hold every role)
+						RoleData.RoleRow parent = row.IsParentIDNull() ? null : roleData.Role.FindByID(row.ParentID);
+						string parentId = parent != null ? parent.DataSrcName : row.IsNull("Parent") ? null : row.Parent;
 						role.SetAttributeValue("Name", row.Name);
-						role.SetAttributeValue("Parent", row.IsNull("Parent") || row.Parent == (string)role.Attribute("Id") ? null : row.Parent);
+						role.SetAttributeValue("Parent", parentId == (string)role.Attribute("Id") ? null : parentId);
 					}
 				}
 				data.Save("roles");

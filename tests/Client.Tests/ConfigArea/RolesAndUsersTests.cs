@@ -297,5 +297,51 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+    
+        [Fact]
+        public void ARoleMovedOntoAnotherAfterTheWarningIsAnsweredYesIsKeptUnderIt()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string shown = null;
+                var answerer = new Timer { Interval = 50 };
+                System.DateTime until = System.DateTime.Now.AddSeconds(20);
+                answerer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
+                    if (dialog == null)
+                        return;
+                    var controls = PrintersTests.All(dialog).ToArray();
+                    shown += string.Join("|", controls.Select(c => c.Text));
+                    Button yes = controls.OfType<Button>().FirstOrDefault(b => Equals(b.Tag, ZenlaDex.Framework.GenericDialog.GenericDialogResult.Yes));
+                    if (yes != null && System.DateTime.Now < until)
+                        yes.PerformClick();
+                    else
+                        dialog.Close();
+                };
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    Command(users, "LR_ADD_ROLE");
+                    string added = (string)Saved(login, "roles").Single(r => (string)r.Attribute("Parent") == PreferencesTests.Radiologist).Attribute("Id");
+                    var roles = UserConfigController.Navigator.UserRoleData.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().ToArray();
+                    answerer.Start();
+                    typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(roles.Single(r => r.DataSrcName == added), roles.Single(r => r.DataSrcName == Technologist)) });
+                    WaitForLicences(users);
+
+                    Assert.Contains(LR.GetString("LR_ROLE_MOVE_WARNING"), shown);
+                    Assert.Equal(Technologist, (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == added).Attribute("Parent"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    answerer.Dispose();
+                }
+            }
+        }
     }
 }
