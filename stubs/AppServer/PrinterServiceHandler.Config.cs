@@ -1,5 +1,6 @@
 // Stand-in for the application server's print service (PrintWebService.asmx): what the config area's printer
-// and print preset pages (049) call: the installed printers and their presets (data/printers.xml); the options of
+// and print preset pages (049) call: the installed printers and their presets (data/printers.xml; a user's own
+// preset names its profile in user_id), presets added or changed; the options of
 // a composite layout: the film sizes and orientations of the presets there, matrices up to 4 x 4; the default
 // printers of a profile (USER_DEFAULT_PRINTER elements; the system's are SELECTED_*_PRINTER) and the split flag
 // and print date format (GLOBAL_PRINT_SETTINGS); the printer types supported (data/supportedprinters.xml) and a
@@ -13,7 +14,7 @@ namespace AppServer
 	public partial class PrinterServiceHandler
 	{
 		/// <summary>
-		/// The installed printers and their presets (the same for every user).
+		/// The installed printers and their presets: the system's (no user_id) and the user's own.
 		/// </summary>
 		public PrinterConfigInstalledData GetListOfPresets(string userProfileIDin)
 		{
@@ -82,6 +83,36 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// Keeps the presets of the data: a new one (preset ref -1) under its printer with the next free ref, owned by
+		/// its user unless it is the system's; a known one takes the new name, colour type and film size.
+		/// </summary>
+		public bool UpdatePrinter(PrinterConfigInstalledData printerConfigInstalledData)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement printers = data["printers"].Root.Element("PRINTERS");
+				foreach (PrinterConfigInstalledData.PresetsRow row in printerConfigInstalledData.Presets)
+				{
+					XElement preset = printers.Descendants("PRESET").FirstOrDefault(p => (long)p.Attribute("preset_ref") == row.PresetRef);
+					if (preset == null)
+					{
+						XElement printer = printers.Elements("PRINTER").First(p => (long)p.Attribute("printer_ae_ref") == row.RelatedAeRef);
+						if (printer.Element("PRESETS") == null)
+							printer.Add(new XElement("PRESETS"));
+						preset = new XElement("PRESET", new XAttribute("preset_ref", printers.Descendants("PRESET").Select(p => (long)p.Attribute("preset_ref")).DefaultIfEmpty(0).Max() + 1),
+							string.Equals(row.UserID, "system", System.StringComparison.OrdinalIgnoreCase) ? null : new XAttribute("user_id", row.UserID));
+						printer.Element("PRESETS").Add(preset);
+					}
+					preset.SetAttributeValue("name", row.Name);
+					preset.SetAttributeValue("is_colour", row.IsNull("IsColourPreset") ? "F" : row.IsColourPreset);
+					preset.SetAttributeValue("recommended_film_size", row.IsNull("FilmSize") ? null : row.FilmSize);
+				}
+				data.Save("printers");
+			}
+			return true;
+		}
+
+		/// <summary>
 		/// The printer types the server supports (data/supportedprinters.xml).
 		/// </summary>
 		public PrinterConfigSupportedData GetListOfSupportedPrinters()
@@ -140,12 +171,12 @@ namespace AppServer
 					long aeRef = (long)printer.Attribute("printer_ae_ref");
 					installed.InstalledPrinterConfig.AddInstalledPrinterConfigRow(aeRef, (string)printer.Attribute("name"), (string)printer.Attribute("alias") ?? (string)printer.Attribute("name"),
 						(string)printer.Attribute("host") ?? "", (int?)printer.Attribute("port") ?? 104, (string)printer.Attribute("type") ?? "", (string)printer.Attribute("type") ?? "", false, false);
-					foreach (XElement preset in printer.Elements("PRESETS").Elements("PRESET").Where(p => withPresets))
+					foreach (XElement preset in printer.Elements("PRESETS").Elements("PRESET").Where(p => withPresets && ((string)p.Attribute("user_id") ?? userId) == userId))
 					{
 						PrinterConfigInstalledData.PresetsRow row = installed.Presets.NewPresetsRow();
 						row.PresetRef = (long)preset.Attribute("preset_ref");
 						row.RelatedAeRef = aeRef;
-						row.UserID = userId;
+						row.UserID = (string)preset.Attribute("user_id") ?? "system";
 						row.Name = (string)preset.Attribute("name");
 						row.IsColourPreset = (string)preset.Attribute("is_colour");
 						row.FilmSize = (string)preset.Attribute("recommended_film_size");

@@ -343,5 +343,39 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+    
+        [Fact]
+        public void AUsersCopyGetsTheUsersOwnPrintPresets()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    SelectUser(users, PreferencesTests.Radiologist, Anna);
+                    string anna = UserConfigController.Navigator.UserRoleData.UserProfile.Cast<ZenlaDex.User.Data.RoleData.UserProfileRow>().Single(p => p.DataSrcName == Anna).Guid;
+                    var own = new ZenlaDex.Pacs.Data.PrinterConfigInstalledData();
+                    var preset = own.Presets.NewPresetsRow();
+                    preset.PresetRef = -1;
+                    preset.RelatedAeRef = 11;
+                    preset.UserID = anna;
+                    preset.Name = "Anna's chest";
+                    own.Presets.AddPresetsRow(preset);
+                    new ZenlaDex.Pacs.Web.Services.Proxy.PrinterService(ZenlaDex.Framework.LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/PrintWebService.asmx" }.UpdatePrinter(own);
+
+                    Command(users, "LR_COPY_USER");
+                    string[] owners = XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Descendants("PRESET")
+                        .Where(p => (string)p.Attribute("name") == "Anna's chest").Select(p => (string)p.Attribute("user_id")).ToArray();
+                    Assert.Equal(2, owners.Distinct().Count());
+                    Assert.Contains(anna, owners);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
