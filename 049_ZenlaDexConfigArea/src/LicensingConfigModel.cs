@@ -55,9 +55,18 @@ namespace ZenlaDex.ConfigArea
             base.ShutDown();
         }
 
+        /// <summary>
+        /// Fetches the licences of the role at once (LicensingDataReceived follows), so a licence the
+        /// controller adds right after selecting the role goes into them.
+        /// </summary>
         public void GetLicenses()
         {
-            RequestRoleDataAsynchronously();
+            if (EntityID == null)
+            {
+                return;
+            }
+            CurrentMaxOrdinal = 0;
+            agent.GetLicenses(EntityID, false);
         }
 
         /// <summary>

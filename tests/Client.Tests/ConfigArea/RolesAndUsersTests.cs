@@ -377,5 +377,33 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+    
+        [Fact]
+        public void ALicenceDroppedFromThePoolOntoARoleIsKeptForTheRole()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    WaitForLicences(users);
+                    var licence = UserConfigController.Navigator.model.LicenseInfoData.License.Cast<System.Data.DataRow>().First();
+                    // as the tree's drop does: the role it is dropped on chosen, then the licence handed on
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    typeof(UserConfigNavigatorController).GetMethod("OnLicenseAddRequested", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(UserConfigController.Navigator, new object[] { null, licence });
+                    WaitForLicences(users);
+
+                    Assert.Equal(new[] { (string)licence["DataSrcName"] }, LicencesOf(login, PreferencesTests.Radiologist));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
