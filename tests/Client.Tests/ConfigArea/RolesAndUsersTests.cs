@@ -243,5 +243,167 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+    
+        [Fact]
+        public void AStudyRuleRenamedForARoleIsKeptByTheServerOnLeavingTheRole()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string shown = null;
+                var closer = new Timer { Interval = 50 };
+                closer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
+                    if (dialog != null)
+                    {
+                        shown += string.Join("|", dialog.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).Select(c => c.Text));
+                        dialog.Close();
+                    }
+                };
+                try
+                {
+                    closer.Start();
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    WaitForLicences(users);
+                    var rules = PrintersTests.All(Field<BaseConfigController>(users, "userConfigDetailsController").ComponentContainer).OfType<StudyRulesControl>().Single();
+                    var list = (ListBox)rules.StudyRulesListBox;
+                    for (int i = 0; list.Items.Count == 0 && i < 250; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    Assert.Equal("All studies", list.Items.Cast<StudyRule>().Single().Name);
+
+                    list.SetSelected(0, true);
+                    typeof(StudyRulesControl).GetField("lastSelectedIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rules, 0);
+                    typeof(StudyRulesControl).GetMethod("miRename_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, new object[] { null, System.EventArgs.Empty });
+                    Field<TextBox>(rules, "tbox").Text = "Studies of the radiologists";
+                    typeof(StudyRulesControl).GetMethod("HideTextBox", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, null);
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    WaitForLicences(users);
+
+                    Assert.Null(shown);
+                    XNamespace rule = "http://tempuri.org/AccessControlRuleData.xsd", permission = "http://tempuri.org/PermissionData.xsd";
+                    Assert.Equal("Studies of the radiologists", (string)Saved(login, "accesscontrolrules").Single().Element(rule + "Name"));
+                    Assert.Equal("Studies of the radiologists", (string)Saved(login, "permissions").Single().Element(permission + "Rule").Element(permission + "Name"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    closer.Dispose();
+                }
+            }
+        }
+    
+        [Fact]
+        public void ARoleMovedOntoAnotherAfterTheWarningIsAnsweredYesIsKeptUnderIt()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string shown = null;
+                var answerer = new Timer { Interval = 50 };
+                System.DateTime until = System.DateTime.Now.AddSeconds(20);
+                answerer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
+                    if (dialog == null)
+                        return;
+                    var controls = PrintersTests.All(dialog).ToArray();
+                    shown += string.Join("|", controls.Select(c => c.Text));
+                    Button yes = controls.OfType<Button>().FirstOrDefault(b => Equals(b.Tag, ZenlaDex.Framework.GenericDialog.GenericDialogResult.Yes));
+                    if (yes != null && System.DateTime.Now < until)
+                        yes.PerformClick();
+                    else
+                        dialog.Close();
+                };
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    Command(users, "LR_ADD_ROLE");
+                    string added = (string)Saved(login, "roles").Single(r => (string)r.Attribute("Parent") == PreferencesTests.Radiologist).Attribute("Id");
+                    var roles = UserConfigController.Navigator.UserRoleData.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().ToArray();
+                    answerer.Start();
+                    typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(roles.Single(r => r.DataSrcName == added), roles.Single(r => r.DataSrcName == Technologist)) });
+                    WaitForLicences(users);
+
+                    Assert.Contains(LR.GetString("LR_ROLE_MOVE_WARNING"), shown);
+                    Assert.Equal(Technologist, (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == added).Attribute("Parent"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    answerer.Dispose();
+                }
+            }
+        }
+    
+        [Fact]
+        public void AUsersCopyGetsTheUsersOwnPrintPresets()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    SelectUser(users, PreferencesTests.Radiologist, Anna);
+                    string anna = UserConfigController.Navigator.UserRoleData.UserProfile.Cast<ZenlaDex.User.Data.RoleData.UserProfileRow>().Single(p => p.DataSrcName == Anna).Guid;
+                    var own = new ZenlaDex.Pacs.Data.PrinterConfigInstalledData();
+                    var preset = own.Presets.NewPresetsRow();
+                    preset.PresetRef = -1;
+                    preset.RelatedAeRef = 11;
+                    preset.UserID = anna;
+                    preset.Name = "Anna's chest";
+                    own.Presets.AddPresetsRow(preset);
+                    new ZenlaDex.Pacs.Web.Services.Proxy.PrinterService(ZenlaDex.Framework.LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/PrintWebService.asmx" }.UpdatePrinter(own);
+
+                    Command(users, "LR_COPY_USER");
+                    string[] owners = XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Descendants("PRESET")
+                        .Where(p => (string)p.Attribute("name") == "Anna's chest").Select(p => (string)p.Attribute("user_id")).ToArray();
+                    Assert.Equal(2, owners.Distinct().Count());
+                    Assert.Contains(anna, owners);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+    
+        [Fact]
+        public void ALicenceDroppedFromThePoolOntoARoleIsKeptForTheRole()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    WaitForLicences(users);
+                    var licence = UserConfigController.Navigator.model.LicenseInfoData.License.Cast<System.Data.DataRow>().First();
+                    // as the tree's drop does: the role it is dropped on chosen, then the licence handed on
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    typeof(UserConfigNavigatorController).GetMethod("OnLicenseAddRequested", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(UserConfigController.Navigator, new object[] { null, licence });
+                    WaitForLicences(users);
+
+                    Assert.Equal(new[] { (string)licence["DataSrcName"] }, LicencesOf(login, PreferencesTests.Radiologist));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
