@@ -15,14 +15,13 @@ namespace Client.Tests.ConfigArea
     public class RolesAndUsersTests
     {
         /// <summary>Chooses a command of the Users tree's context menu for the node selected.</summary>
-        private static void Command(UserConfigController users, string key)
+        private static void Command(string key)
         {
             UserConfigNavigatorView view = UserConfigController.Navigator.view;
             var menu = (ContextMenuStrip)typeof(UserConfigNavigatorView).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
             typeof(UserConfigNavigatorView).GetMethod("menu_Opening", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { menu, new System.ComponentModel.CancelEventArgs() });
             menu.Items.Cast<ToolStripItem>().Single(i => i.Text == LR.GetString(key)).PerformClick();
             Application.DoEvents();
-            WaitForLicences(users);
         }
 
         /// <summary>Gives the node selected in the Users tree a new label, as editing it in place does; false when refused.</summary>
@@ -33,19 +32,6 @@ namespace Client.Tests.ConfigArea
             var e = new Crownwood.Magic.Controls.LabelEditEventArgs(tree.SelectedNode, label);
             typeof(UserConfigNavigatorView).GetMethod("tree_AfterLabelEdit", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { tree, e });
             return !e.Cancel;
-        }
-
-        /// <summary>Waits (pumping messages) until the licences of the node chosen have been fetched in the background.</summary>
-        private static void WaitForLicences(UserConfigController users)
-        {
-            object agent = Field<object>(Field<object>(Field<object>(users, "userConfigDetailsController"), "licensingConfigController"), "model");
-            agent = agent == null ? null : Field<object>(agent, "agent");
-            var worker = agent == null ? null : Field<ZenlaDex.Threading.BackgroundWorker>(agent, "backgroundWorker");
-            for (int i = 0; worker != null && worker.IsBusy && i < 200; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
         }
 
         private static XElement[] Saved(GrantedLogin login, string file)
@@ -62,19 +48,16 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     Choose(controller, "Users");
-                    var users = (UserConfigController)Sections(controller)["Users"];
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
-                    Command(users, "LR_ADD_ROLE");
+                    Command("LR_ADD_ROLE");
                     XElement added = Saved(login, "roles").Single(r => (string)r.Attribute("Name") == LR.GetString("LR_NEW_ROLE"));
                     Assert.Equal(PreferencesTests.Radiologist, (string)added.Attribute("Parent"));
 
                     UserConfigController.Navigator.SelectNode((string)added.Attribute("Id"));
-                    WaitForLicences(users);
                     Assert.True(Rename("Cardiology"));
-                    WaitForLicences(users);
                     Assert.Equal("Cardiology", (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == (string)added.Attribute("Id")).Attribute("Name"));
 
-                    Command(users, "LR_DELETE_ROLE");
+                    Command("LR_DELETE_ROLE");
                     Assert.DoesNotContain(Saved(login, "roles"), r => (string)r.Attribute("Id") == (string)added.Attribute("Id"));
                 }
                 finally
@@ -104,19 +87,16 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     Choose(controller, "Users");
-                    var users = (UserConfigController)Sections(controller)["Users"];
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
-                    Command(users, "LR_ADD_ROLE");
+                    Command("LR_ADD_ROLE");
                     string added = (string)Saved(login, "roles").Single(r => (string)r.Attribute("Parent") == PreferencesTests.Radiologist).Attribute("Id");
                     UserConfigController.Navigator.SelectNode(added);
-                    WaitForLicences(users);
 
                     closer.Start();
                     Assert.False(Rename("Radiologist"));
                     Assert.Contains(LR.GetString("LR_ROLE_NAME_DUPLICATE_ERROR"), shown);
                     Assert.False(Rename(""));
                     Assert.Equal(LR.GetString("LR_NEW_ROLE"), (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == added).Attribute("Name"));
-                    WaitForLicences(users);
                 }
                 finally
                 {
@@ -131,13 +111,11 @@ namespace Client.Tests.ConfigArea
         private const string Technologist = "CN=Technologist,OU=Roles,DC=hospital,DC=example";
 
         /// <summary>Chooses the user's node under the role in the Users tree.</summary>
-        private static void SelectUser(UserConfigController users, string role, string profile)
+        private static void SelectUser(string role, string profile)
         {
             UserConfigController.Navigator.SelectNode(role);
-            WaitForLicences(users);
             UserConfigController.Navigator.SelectNode(role, profile);
             Application.DoEvents();
-            WaitForLicences(users);
         }
 
         private static string RolesOf(GrantedLogin login, string id)
@@ -154,18 +132,16 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     Choose(controller, "Users");
-                    var users = (UserConfigController)Sections(controller)["Users"];
-                    SelectUser(users, Referrer, Anna);
-                    Command(users, "LR_DELETE_USER");
+                    SelectUser(Referrer, Anna);
+                    Command("LR_DELETE_USER");
                     Assert.Equal("Radiologist", RolesOf(login, "radiologist"));
 
-                    SelectUser(users, PreferencesTests.Radiologist, Anna);
+                    SelectUser(PreferencesTests.Radiologist, Anna);
                     var data = UserConfigController.Navigator.UserRoleData;
                     var profile = data.UserProfile.Cast<ZenlaDex.User.Data.RoleData.UserProfileRow>().Single(p => p.DataSrcName == Anna);
                     var technologist = data.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().Single(r => r.DataSrcName == Technologist);
                     typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(profile, technologist) });
-                    WaitForLicences(users);
                     Assert.Equal("Technologist", RolesOf(login, "radiologist"));
                 }
                 finally
@@ -184,11 +160,10 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     Choose(controller, "Users");
-                    var users = (UserConfigController)Sections(controller)["Users"];
-                    SelectUser(users, PreferencesTests.Radiologist, Anna);
-                    Command(users, "LR_COPY_USER");
-                    SelectUser(users, PreferencesTests.Radiologist, Anna);
-                    Command(users, "LR_COPY_USER");
+                    SelectUser(PreferencesTests.Radiologist, Anna);
+                    Command("LR_COPY_USER");
+                    SelectUser(PreferencesTests.Radiologist, Anna);
+                    Command("LR_COPY_USER");
 
                     string copy = "AnnaBerg" + LR.GetString("LR_COPY");
                     Assert.Equal("Radiologist", RolesOf(login, copy + "1"));
@@ -222,19 +197,15 @@ namespace Client.Tests.ConfigArea
                     var pool = UserConfigController.Navigator.model.LicenseInfoData.License.Cast<System.Data.DataRow>().ToArray();
                     string[] names = pool.Select(l => (string)l["DataSrcName"]).ToArray();
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
-                    WaitForLicences(users);
                     foreach (var licence in pool)
                         licences.AddLicense(licence);
                     UserConfigController.Navigator.SelectNode(Technologist);
-                    WaitForLicences(users);
                     Assert.Equal(names, LicencesOf(login, PreferencesTests.Radiologist));
 
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
-                    WaitForLicences(users);
                     Assert.Equal(names, licences.RoleDataSet.License.Cast<ZenlaDex.User.Data.RoleData.LicenseRow>().Select(l => l.DataSrcName));
                     licences.RemoveLicense(names[0]);
                     UserConfigController.Navigator.SelectNode(Technologist);
-                    WaitForLicences(users);
                     Assert.Equal(names.Skip(1), LicencesOf(login, PreferencesTests.Radiologist));
                 }
                 finally
@@ -267,7 +238,6 @@ namespace Client.Tests.ConfigArea
                     Choose(controller, "Users");
                     var users = (UserConfigController)Sections(controller)["Users"];
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
-                    WaitForLicences(users);
                     var rules = PrintersTests.All(Field<BaseConfigController>(users, "userConfigDetailsController").ComponentContainer).OfType<StudyRulesControl>().Single();
                     var list = (ListBox)rules.StudyRulesListBox;
                     for (int i = 0; list.Items.Count == 0 && i < 250; i++)
@@ -283,7 +253,6 @@ namespace Client.Tests.ConfigArea
                     Field<TextBox>(rules, "tbox").Text = "Studies of the radiologists";
                     typeof(StudyRulesControl).GetMethod("HideTextBox", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, null);
                     UserConfigController.Navigator.SelectNode(Technologist);
-                    WaitForLicences(users);
 
                     Assert.Null(shown);
                     XNamespace rule = "http://tempuri.org/AccessControlRuleData.xsd", permission = "http://tempuri.org/PermissionData.xsd";
@@ -323,15 +292,13 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     Choose(controller, "Users");
-                    var users = (UserConfigController)Sections(controller)["Users"];
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
-                    Command(users, "LR_ADD_ROLE");
+                    Command("LR_ADD_ROLE");
                     string added = (string)Saved(login, "roles").Single(r => (string)r.Attribute("Parent") == PreferencesTests.Radiologist).Attribute("Id");
                     var roles = UserConfigController.Navigator.UserRoleData.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().ToArray();
                     answerer.Start();
                     typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(roles.Single(r => r.DataSrcName == added), roles.Single(r => r.DataSrcName == Technologist)) });
-                    WaitForLicences(users);
 
                     Assert.Contains(LR.GetString("LR_ROLE_MOVE_WARNING"), shown);
                     Assert.Equal(Technologist, (string)Saved(login, "roles").Single(r => (string)r.Attribute("Id") == added).Attribute("Parent"));
@@ -353,8 +320,7 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     Choose(controller, "Users");
-                    var users = (UserConfigController)Sections(controller)["Users"];
-                    SelectUser(users, PreferencesTests.Radiologist, Anna);
+                    SelectUser(PreferencesTests.Radiologist, Anna);
                     string anna = UserConfigController.Navigator.UserRoleData.UserProfile.Cast<ZenlaDex.User.Data.RoleData.UserProfileRow>().Single(p => p.DataSrcName == Anna).Guid;
                     var own = new ZenlaDex.Pacs.Data.PrinterConfigInstalledData();
                     var preset = own.Presets.NewPresetsRow();
@@ -365,7 +331,7 @@ namespace Client.Tests.ConfigArea
                     own.Presets.AddPresetsRow(preset);
                     new ZenlaDex.Pacs.Web.Services.Proxy.PrinterService(ZenlaDex.Framework.LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/PrintWebService.asmx" }.UpdatePrinter(own);
 
-                    Command(users, "LR_COPY_USER");
+                    Command("LR_COPY_USER");
                     string[] owners = XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Descendants("PRESET")
                         .Where(p => (string)p.Attribute("name") == "Anna's chest").Select(p => (string)p.Attribute("user_id")).ToArray();
                     Assert.Equal(2, owners.Distinct().Count());
@@ -387,15 +353,12 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     Choose(controller, "Users");
-                    var users = (UserConfigController)Sections(controller)["Users"];
                     UserConfigController.Navigator.SelectNode(Technologist);
-                    WaitForLicences(users);
                     var licence = UserConfigController.Navigator.model.LicenseInfoData.License.Cast<System.Data.DataRow>().First();
                     // as the tree's drop does: the role it is dropped on chosen, then the licence handed on
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
                     typeof(UserConfigNavigatorController).GetMethod("OnLicenseAddRequested", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(UserConfigController.Navigator, new object[] { null, licence });
-                    WaitForLicences(users);
 
                     Assert.Equal(new[] { (string)licence["DataSrcName"] }, LicencesOf(login, PreferencesTests.Radiologist));
                 }
