@@ -1,12 +1,69 @@
 /*
  * Stand-in for winmm.dll (Windows multimedia: wave audio devices and the mixer), with the functions that the
- * client's jobs call. There is no sound card here.
+ * client's jobs call. The sound card here is one wave device whose mixer has a speaker line with a volume fader;
+ * recording goes through DirectSound (stubs/DirectX/DirectSound.cs: a microphone that hears silence).
  * Mono finds this as libwinmm.so beside the exe for DllImport("winmm.dll").
  */
 
-/* 051 SystemSoundController.DeviceAvailable: the number of wave-out devices; none here, so the voice recorder
- * shows itself unavailable (its own "no audio device" branch) and comments are written as text. */
+#include <string.h>
+
+#define MMSYSERR_NOERROR 0
+#define SPEAKER_LINE 1
+#define VOLUME_CONTROL 1
+
+/* The layouts of the client's marshalled structs (051 IWindowsMultimedia.2.cs), as far as they are read here. */
+typedef struct { int cbStruct, dwDestination, dwSource, dwLineID; } MIXERLINE;
+typedef struct { int cbStruct, dwLineID, dwControl, cControls, cbmxctrl; void *pamxctrl; } MIXERLINECONTROLS;
+typedef struct { int cbStruct, dwControlID, cChannels, item, cbDetails; void *paDetails; } MIXERCONTROLDETAILS;
+typedef struct { int cbStruct, dwControlID, dwControlType, fdwControl, cMultipleItems; char szShortName[16], szName[64];
+                 int lMinimum, lMaximum; } MIXERCONTROL;
+
+static int volume = 0xC000;
+
+/* 051 SystemSoundController.DeviceAvailable: the number of wave-out devices. */
 unsigned int waveOutGetNumDevs(void)
 {
-    return 0;
+    return 1;
+}
+
+int mixerOpen(int *phmx, int uMxId, int dwCallback, int dwInstance, int fdwOpen)
+{
+    *phmx = 1;
+    return MMSYSERR_NOERROR;
+}
+
+int mixerClose(int hmx)
+{
+    return MMSYSERR_NOERROR;
+}
+
+int mixerGetLineInfoA(int hmxobj, MIXERLINE *line, int fdwInfo)
+{
+    line->dwLineID = SPEAKER_LINE;
+    return MMSYSERR_NOERROR;
+}
+
+int mixerGetLineControlsA(int hmxobj, MIXERLINECONTROLS *controls, int fdwControls)
+{
+    MIXERCONTROL *control = (MIXERCONTROL *)controls->pamxctrl;
+    control->cbStruct = controls->cbmxctrl;
+    control->dwControlID = VOLUME_CONTROL;
+    control->dwControlType = controls->dwControl;
+    strcpy(control->szShortName, "Volume");
+    strcpy(control->szName, "Speaker Volume");
+    control->lMinimum = 0;
+    control->lMaximum = 0xFFFF;
+    return MMSYSERR_NOERROR;
+}
+
+int mixerGetControlDetailsA(int hmxobj, MIXERCONTROLDETAILS *details, int fdwDetails)
+{
+    *(int *)details->paDetails = volume;
+    return MMSYSERR_NOERROR;
+}
+
+int mixerSetControlDetails(int hmxobj, MIXERCONTROLDETAILS *details, int fdwDetails)
+{
+    volume = *(int *)details->paDetails;
+    return MMSYSERR_NOERROR;
 }

@@ -202,6 +202,63 @@ namespace Client.Tests.TextArea
         }
 
         [Fact]
+        public void AVoiceClipRecordedThroughTheCommentsViewIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                // A site with advanced study comments: the comments view offers voice clips.
+                string site = System.IO.Path.Combine(login.DataFolder, "site.xml");
+                var siteXml = System.Xml.Linq.XDocument.Load(site);
+                siteXml.Root.Add(new System.Xml.Linq.XElement("AdvancedStudyCommentsEnabled", "true"));
+                siteXml.Save(site);
+                ApplicationController controller = null;
+                var closer = new System.Windows.Forms.Timer { Interval = 200 };
+                try
+                {
+                    controller = login.OpenInClientState();
+                    TextAreaTests.OpenCtStudy(controller);
+                    var add = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Single(c => c.CommentState == StudyCommentState.Create);
+                    typeof(StudyCommentControl).GetMethod("audioLinkLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, null });
+                    // Record about a second and a half through the recorder's buttons, stop, save.
+                    var record = (System.Windows.Forms.Button)add.Controls.Find("cmdRecord", true).Single();
+                    var stop = (System.Windows.Forms.Button)add.Controls.Find("cmdStop", true).Single();
+                    Assert.True(record.Enabled);
+                    record.PerformClick();
+                    DateTime until = DateTime.Now.AddSeconds(1.5);
+                    Pump(() => DateTime.Now > until);
+                    stop.PerformClick();
+                    // An error box of the save (modal) is closed and kept, so the test fails on it instead of hanging.
+                    string error = null;
+                    closer.Tick += (s, e) =>
+                    {
+                        var box = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                        if (box == null) return;
+                        error = string.Join(" ", TextAreaTests.All(box).Select(c => c.Text));
+                        box.Close();
+                    };
+                    closer.Start();
+                    typeof(StudyCommentControl).GetMethod("saveButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, EventArgs.Empty });
+                    Assert.Null(error);
+
+                    Comment voice = WebServices.Current.StudyService.GetStudy(TaskData.Instance.ShownStudyInfo.ID).PacsStudyComments.Single(c => c.Format == CommentFormat.Voice);
+                    Assert.Equal("Doctor Test", voice.Author);
+                    // The server's clip: an 8 kHz 8-bit mono wave file of silence, about as long as the recording.
+                    byte[] clip = System.IO.File.ReadAllBytes(System.IO.Path.Combine(login.DataFolder, "voicecomments", voice.SopInstanceUid + ".wav"));
+                    Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(clip, 0, 4));
+                    int length = BitConverter.ToInt32(clip, 40);
+                    Assert.InRange(length, 8000, 16000);
+                    Assert.Equal(44 + length, clip.Length);
+                    Assert.All(clip.Skip(44), b => Assert.Equal(0x80, b));
+                }
+                finally
+                {
+                    closer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void AFavouriteCommentAddedIsKeptByTheServerAndOfferedAgain()
         {
             using (var login = new GrantedLogin())
