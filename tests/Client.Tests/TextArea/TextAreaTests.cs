@@ -156,6 +156,43 @@ namespace Client.Tests.TextArea
             }
         }
 
+        [Fact]
+        public void AFieldRemovedInTheViewConfigurationDialogIsKeptInTheUsersPreferencesOnTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
+                    var highlights = ((System.Collections.Hashtable)typeof(TextAreaView).GetField("_childViewCollection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(textArea))["Highlights"];
+                    Func<string, MethodInfo> menu = name => typeof(TextAreaView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                    // "Configure" of the highlights' context menu; in the dialog, the field "Study" unticked; "apply".
+                    typeof(TextAreaView).GetField("_viewForWhichTheContextMenuIsShown", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(textArea, highlights);
+                    menu("OnMenuItemConfigClicked").Invoke(textArea, new object[] { null, EventArgs.Empty });
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigurationDialog>().Single();
+                    var study = All(dialog).OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigElement>().Single(e => e.DataInfo != null && e.DataInfo.ToString() == "{content:StudyInfo.StudyDescription}");
+                    Assert.Equal(1, study.ControlsWithThisBinding.Count);
+                    var box = (System.Drawing.Rectangle)typeof(ZenlaDex.TextArea.ViewConfiguration.ViewConfigElement).GetProperty("SelectionCheckBoxRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(study);
+                    typeof(System.Windows.Forms.Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(study, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, box.X + 2, box.Y + 2, 0) });
+                    menu("OnMenuItemApplyConfigClicked").Invoke(textArea, new object[] { null, EventArgs.Empty });
+                    ((TextAreaModel)textArea.Model).PersistFormDefinitions();
+                    ((ApplicationModel)typeof(ApplicationController).GetField("applicationModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller)).SaveUserPreferences("");
+
+                    // The definition of the use context configured (that of a performed study, the view's) without the field.
+                    string kept = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "preferences.xml")).Descendants("TextAreaFormDefinitionSetHighlightsView")
+                        .Single().Descendants("FormDefinition").Single(d => (string)d.Attribute("usecontext") == "PerformedStudies").ToString();
+                    Assert.DoesNotContain("value=\"Study\"", kept);
+                    Assert.Contains("value=\"Body part\"", kept);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         /// <summary>The controls of the control and of all its children.</summary>
         internal static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)
         {
