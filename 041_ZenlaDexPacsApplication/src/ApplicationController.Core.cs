@@ -456,6 +456,8 @@ namespace ZenlaDex.Pacs.Application
             textAreaController.ComponentContainer = applicationView.TextAreaPanel;
             textAreaController.ShowTextAreaCloseButton = ShowTextAreaButton;
             textAreaController.LoggedInUserID = LoggedInUserId;
+            // The modalities favourite study comments are kept for (the study comments' favourites dialog).
+            textAreaController.AllowedModalities = allowedModalities;
             textAreaController.cycleComplete += textAreaController_cycleComplete;
 
             bool initialized = teachingFileController != null

@@ -259,6 +259,56 @@ namespace Client.Tests.TextArea
         }
 
         [Fact]
+        public void AFavouriteAddedInTheCommentsViewsFavouritesDialogIsKeptByTheServerAndGoesIntoTheComment()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                // The favourites dialog (modal) used as the user does: a new favourite for the study's modality (CT)
+                // saved, then chosen with OK; closed after a while if it is still open.
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                DateTime until = DateTime.Now.AddSeconds(30);
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<FavouriteStudyCommentsDialog>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    timer.Stop();
+                    Func<string, System.Windows.Forms.Control> find = name => dialog.Controls.Find(name, true).Single();
+                    if (DateTime.Now < until)
+                    {
+                        find("cannedCommentText").Text = "No acute findings.";
+                        ((System.Windows.Forms.Button)find("upButton")).PerformClick();
+                        var list = (System.Windows.Forms.ListBox)find("cannedCommentList");
+                        list.SelectedIndex = list.Items.Cast<object>().Select(c => c.ToString()).ToList().IndexOf("No acute findings.");
+                        ((System.Windows.Forms.Button)find("okButton")).PerformClick();
+                    }
+                    dialog.Close();
+                };
+                try
+                {
+                    controller = login.OpenInClientState();
+                    TextAreaTests.OpenCtStudy(controller);
+                    var add = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Single(c => c.CommentState == StudyCommentState.Create);
+                    timer.Start();
+                    typeof(StudyCommentControl).GetMethod("favouriteCommentsLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, null });
+                    Assert.Contains("No acute findings.", add.Controls.Find("commentText", true).Single().Text);
+
+                    var later = new StudyCommentsModel(() => new AdminConfigService());
+                    System.Collections.ArrayList offered = null;
+                    later.commentsLoaded += (s, c) => offered = c;
+                    later.LoadComments();
+                    Pump(() => offered != null);
+                    Assert.Contains("No acute findings.", offered.Cast<object>().Select(c => c.ToString()));
+                }
+                finally
+                {
+                    timer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void AFavouriteCommentAddedIsKeptByTheServerAndOfferedAgain()
         {
             using (var login = new GrantedLogin())
