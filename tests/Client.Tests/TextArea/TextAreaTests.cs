@@ -101,23 +101,40 @@ namespace Client.Tests.TextArea
         }
 
         [Fact]
-        public void TheTextAreasRisParametersAreReadFromTheServer()
+        public void TheTextAreasRisParametersAreReadFromTheServerAndShownInTheRisParameterView()
         {
             using (var login = new GrantedLogin())
             {
-                WebServices.Current.Dispose();
-                var parameters = new RisParameters(WebServices.Current);
-                parameters.Initialize();
-                var serverParameters = new RisServerParameters(WebServices.Current);
-                serverParameters.Initialize();
+                ApplicationController controller = null;
+                try
+                {
+                    // The text area's data as the main window opens it, the RIS of the server's studies connected.
+                    string ris = System.IO.Path.Combine(login.DataFolder, "ris.xml");
+                    var risXml = System.Xml.Linq.XDocument.Load(ris);
+                    risXml.Root.SetAttributeValue("Connected", "Y");
+                    risXml.Save(ris);
+                    controller = login.OpenInClientState();
+                    RisParameters parameters = TaskData.Instance.RisParameters;
+                    RisServerParameters serverParameters = TaskData.Instance.RisServerParameters;
 
-                Assert.True(parameters.StorageFormatIsRTF);
-                Assert.Equal(System.IO.Path.GetTempPath() + "RisDocuments", parameters.TempPath);
-                Assert.True(parameters.AddendumEnabled);
-                Assert.False(parameters.ProtectDocument);
-                Assert.True(serverParameters.FullValidationEnabled);
-                Assert.True(serverParameters.PartialValidationEnabled);
-                Assert.Equal(4, serverParameters.BlobBufferSizeMax);
+                    Assert.True(parameters.StorageFormatIsRTF);
+                    Assert.Equal(System.IO.Path.GetTempPath() + "RisDocuments", parameters.TempPath);
+                    Assert.True(parameters.AddendumEnabled);
+                    Assert.False(parameters.ProtectDocument);
+                    Assert.True(serverParameters.FullValidationEnabled);
+                    Assert.True(serverParameters.PartialValidationEnabled);
+                    Assert.Equal(4, serverParameters.BlobBufferSizeMax);
+                    // The RIS parameters dialog lists the server's values.
+                    using (var view = new RISParameterView())
+                    {
+                        var grid = (System.Windows.Forms.DataGrid)typeof(RISParameterView).GetField("risServerParamGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                        Assert.Contains(((System.Data.DataTable)grid.DataSource).Rows.Cast<System.Data.DataRow>(), r => (string)r["Value"] == "4");
+                    }
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
             }
         }
 
