@@ -233,7 +233,7 @@ namespace Client.Tests.TextArea
         }
 
         [Fact]
-        public void TheTextAreaShowsThePatientBarStudyListAndTabsOfAStudyOpenedFromAWorkList()
+        public void TheTextAreaShowsThePatientBarStudyListHighlightsAndTabsOfAStudyOpenedFromAWorkList()
         {
             using (var login = new GrantedLogin())
             {
@@ -251,6 +251,10 @@ namespace Client.Tests.TextArea
                     var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
                     Assert.Contains(All(patientBar), c => c.Text == "P001");
                     Assert.Contains(All(patientBar), c => c.Text == "DOE,JOHN");
+                    // The highlights: the study's description and body part.
+                    var highlights = All(textArea).OfType<HighlightsView>().Single();
+                    Assert.Contains(All(highlights), c => c.Text == "CT HEAD");
+                    Assert.Contains(All(highlights), c => c.Text == "HEAD");
                     Assert.True(All(textArea).OfType<PreStudyView>().Single().Visible);
                     Assert.True(All(textArea).OfType<StudyView>().Single().Visible);
                     Assert.True(All(textArea).OfType<PostStudyView>().Single().Visible);
