@@ -202,6 +202,113 @@ namespace Client.Tests.TextArea
         }
 
         [Fact]
+        public void AVoiceClipRecordedThroughTheCommentsViewIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                // A site with advanced study comments: the comments view offers voice clips.
+                string site = System.IO.Path.Combine(login.DataFolder, "site.xml");
+                var siteXml = System.Xml.Linq.XDocument.Load(site);
+                siteXml.Root.Add(new System.Xml.Linq.XElement("AdvancedStudyCommentsEnabled", "true"));
+                siteXml.Save(site);
+                ApplicationController controller = null;
+                var closer = new System.Windows.Forms.Timer { Interval = 200 };
+                try
+                {
+                    controller = login.OpenInClientState();
+                    TextAreaTests.OpenCtStudy(controller);
+                    var add = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Single(c => c.CommentState == StudyCommentState.Create);
+                    typeof(StudyCommentControl).GetMethod("audioLinkLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, null });
+                    // Record about a second and a half through the recorder's buttons, stop, save.
+                    var record = (System.Windows.Forms.Button)add.Controls.Find("cmdRecord", true).Single();
+                    var stop = (System.Windows.Forms.Button)add.Controls.Find("cmdStop", true).Single();
+                    Assert.True(record.Enabled);
+                    // An error box (modal) of the recorder or the save is closed and kept, so the test fails on it instead of hanging.
+                    string error = null;
+                    closer.Tick += (s, e) =>
+                    {
+                        var box = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.Modal && f.Visible);
+                        if (box == null) return;
+                        error = string.Join(" ", TextAreaTests.All(box).Select(c => c.Text));
+                        box.Close();
+                    };
+                    closer.Start();
+                    record.PerformClick();
+                    DateTime until = DateTime.Now.AddSeconds(1.5);
+                    Pump(() => DateTime.Now > until);
+                    stop.PerformClick();
+                    typeof(StudyCommentControl).GetMethod("saveButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, EventArgs.Empty });
+                    Assert.Null(error);
+
+                    Comment voice = WebServices.Current.StudyService.GetStudy(TaskData.Instance.ShownStudyInfo.ID).PacsStudyComments.Single(c => c.Format == CommentFormat.Voice);
+                    Assert.Equal("Doctor Test", voice.Author);
+                    // The server's clip: an 8 kHz 8-bit mono wave file of silence, of a second at least.
+                    byte[] clip = System.IO.File.ReadAllBytes(System.IO.Path.Combine(login.DataFolder, "voicecomments", voice.SopInstanceUid + ".wav"));
+                    Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(clip, 0, 4));
+                    int length = BitConverter.ToInt32(clip, 40);
+                    Assert.True(length >= 8000, "recorded " + length + " bytes");
+                    Assert.Equal(44 + length, clip.Length);
+                    Assert.All(clip.Skip(44), b => Assert.Equal(0x80, b));
+                }
+                finally
+                {
+                    closer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void AFavouriteAddedInTheCommentsViewsFavouritesDialogIsKeptByTheServerAndGoesIntoTheComment()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                // The favourites dialog (modal) used as the user does: a new favourite for the study's modality (CT)
+                // saved, then chosen with OK; closed after a while if it is still open.
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                DateTime until = DateTime.Now.AddSeconds(30);
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<FavouriteStudyCommentsDialog>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    timer.Stop();
+                    Func<string, System.Windows.Forms.Control> find = name => dialog.Controls.Find(name, true).Single();
+                    if (DateTime.Now < until)
+                    {
+                        find("cannedCommentText").Text = "No acute findings.";
+                        ((System.Windows.Forms.Button)find("upButton")).PerformClick();
+                        var list = (System.Windows.Forms.ListBox)find("cannedCommentList");
+                        list.SelectedIndex = list.Items.Cast<object>().Select(c => c.ToString()).ToList().IndexOf("No acute findings.");
+                        ((System.Windows.Forms.Button)find("okButton")).PerformClick();
+                    }
+                    dialog.Close();
+                };
+                try
+                {
+                    controller = login.OpenInClientState();
+                    TextAreaTests.OpenCtStudy(controller);
+                    var add = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Single(c => c.CommentState == StudyCommentState.Create);
+                    timer.Start();
+                    typeof(StudyCommentControl).GetMethod("favouriteCommentsLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, null });
+                    Assert.Contains("No acute findings.", add.Controls.Find("commentText", true).Single().Text);
+
+                    var later = new StudyCommentsModel(() => new AdminConfigService());
+                    System.Collections.ArrayList offered = null;
+                    later.commentsLoaded += (s, c) => offered = c;
+                    later.LoadComments();
+                    Pump(() => offered != null);
+                    Assert.Contains("No acute findings.", offered.Cast<object>().Select(c => c.ToString()));
+                }
+                finally
+                {
+                    timer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void AFavouriteCommentAddedIsKeptByTheServerAndOfferedAgain()
         {
             using (var login = new GrantedLogin())

@@ -101,23 +101,40 @@ namespace Client.Tests.TextArea
         }
 
         [Fact]
-        public void TheTextAreasRisParametersAreReadFromTheServer()
+        public void TheTextAreasRisParametersAreReadFromTheServerAndShownInTheRisParameterView()
         {
             using (var login = new GrantedLogin())
             {
-                WebServices.Current.Dispose();
-                var parameters = new RisParameters(WebServices.Current);
-                parameters.Initialize();
-                var serverParameters = new RisServerParameters(WebServices.Current);
-                serverParameters.Initialize();
+                ApplicationController controller = null;
+                try
+                {
+                    // The text area's data as the main window opens it, the RIS of the server's studies connected.
+                    string ris = System.IO.Path.Combine(login.DataFolder, "ris.xml");
+                    var risXml = System.Xml.Linq.XDocument.Load(ris);
+                    risXml.Root.SetAttributeValue("Connected", "Y");
+                    risXml.Save(ris);
+                    controller = login.OpenInClientState();
+                    RisParameters parameters = TaskData.Instance.RisParameters;
+                    RisServerParameters serverParameters = TaskData.Instance.RisServerParameters;
 
-                Assert.True(parameters.StorageFormatIsRTF);
-                Assert.Equal(System.IO.Path.GetTempPath() + "RisDocuments", parameters.TempPath);
-                Assert.True(parameters.AddendumEnabled);
-                Assert.False(parameters.ProtectDocument);
-                Assert.True(serverParameters.FullValidationEnabled);
-                Assert.True(serverParameters.PartialValidationEnabled);
-                Assert.Equal(4, serverParameters.BlobBufferSizeMax);
+                    Assert.True(parameters.StorageFormatIsRTF);
+                    Assert.Equal(System.IO.Path.GetTempPath() + "RisDocuments", parameters.TempPath);
+                    Assert.True(parameters.AddendumEnabled);
+                    Assert.False(parameters.ProtectDocument);
+                    Assert.True(serverParameters.FullValidationEnabled);
+                    Assert.True(serverParameters.PartialValidationEnabled);
+                    Assert.Equal(4, serverParameters.BlobBufferSizeMax);
+                    // The RIS parameters dialog lists the server's values.
+                    using (var view = new RISParameterView())
+                    {
+                        var grid = (System.Windows.Forms.DataGrid)typeof(RISParameterView).GetField("risServerParamGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                        Assert.Contains(((System.Data.DataTable)grid.DataSource).Rows.Cast<System.Data.DataRow>(), r => (string)r["Value"] == "4");
+                    }
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
             }
         }
 
@@ -156,6 +173,43 @@ namespace Client.Tests.TextArea
             }
         }
 
+        [Fact]
+        public void AFieldRemovedInTheViewConfigurationDialogIsKeptInTheUsersPreferencesOnTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
+                    var highlights = ((System.Collections.Hashtable)typeof(TextAreaView).GetField("_childViewCollection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(textArea))["Highlights"];
+                    Func<string, MethodInfo> menu = name => typeof(TextAreaView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                    // "Configure" of the highlights' context menu; in the dialog, the field "Study" unticked; "apply".
+                    typeof(TextAreaView).GetField("_viewForWhichTheContextMenuIsShown", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(textArea, highlights);
+                    menu("OnMenuItemConfigClicked").Invoke(textArea, new object[] { null, EventArgs.Empty });
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigurationDialog>().Single();
+                    var study = All(dialog).OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigElement>().Single(e => e.DataInfo != null && e.DataInfo.ToString() == "{content:StudyInfo.StudyDescription}");
+                    Assert.Equal(1, study.ControlsWithThisBinding.Count);
+                    var box = (System.Drawing.Rectangle)typeof(ZenlaDex.TextArea.ViewConfiguration.ViewConfigElement).GetProperty("SelectionCheckBoxRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(study);
+                    typeof(System.Windows.Forms.Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(study, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, box.X + 2, box.Y + 2, 0) });
+                    menu("OnMenuItemApplyConfigClicked").Invoke(textArea, new object[] { null, EventArgs.Empty });
+                    ((TextAreaModel)textArea.Model).PersistFormDefinitions();
+                    ((ApplicationModel)typeof(ApplicationController).GetField("applicationModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller)).SaveUserPreferences("");
+
+                    // The definition of the use context configured (that of a performed study, the view's) without the field.
+                    string kept = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "preferences.xml")).Descendants("TextAreaFormDefinitionSetHighlightsView")
+                        .Single().Descendants("FormDefinition").Single(d => (string)d.Attribute("usecontext") == "PerformedStudies").ToString();
+                    Assert.DoesNotContain("value=\"Study\"", kept);
+                    Assert.Contains("value=\"Body part\"", kept);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         /// <summary>The controls of the control and of all its children.</summary>
         internal static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)
         {
@@ -179,7 +233,7 @@ namespace Client.Tests.TextArea
         }
 
         [Fact]
-        public void TheTextAreaShowsThePatientBarStudyListAndTabsOfAStudyOpenedFromAWorkList()
+        public void TheTextAreaShowsThePatientBarStudyListHighlightsAndTabsOfAStudyOpenedFromAWorkList()
         {
             using (var login = new GrantedLogin())
             {
@@ -197,6 +251,10 @@ namespace Client.Tests.TextArea
                     var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
                     Assert.Contains(All(patientBar), c => c.Text == "P001");
                     Assert.Contains(All(patientBar), c => c.Text == "DOE,JOHN");
+                    // The highlights: the study's description and body part.
+                    var highlights = All(textArea).OfType<HighlightsView>().Single();
+                    Assert.Contains(All(highlights), c => c.Text == "CT HEAD");
+                    Assert.Contains(All(highlights), c => c.Text == "HEAD");
                     Assert.True(All(textArea).OfType<PreStudyView>().Single().Visible);
                     Assert.True(All(textArea).OfType<StudyView>().Single().Visible);
                     Assert.True(All(textArea).OfType<PostStudyView>().Single().Visible);
