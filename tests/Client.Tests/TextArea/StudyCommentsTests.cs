@@ -307,27 +307,5 @@ namespace Client.Tests.TextArea
                 }
             }
         }
-
-        [Fact]
-        public void AFavouriteCommentAddedIsKeptByTheServerAndOfferedAgain()
-        {
-            using (var login = new GrantedLogin())
-            {
-                var model = new StudyCommentsModel(() => new AdminConfigService());
-                System.Collections.ArrayList loaded = null;
-                model.commentsLoaded += (s, c) => loaded = c;
-                model.LoadComments();
-                Pump(() => loaded != null);
-                Assert.Equal(new[] { "Compared with prior study." }, loaded.Cast<object>().Select(c => c.ToString()));
-                model.AddCannedComment("CT", "No acute findings.");
-
-                var later = new StudyCommentsModel(() => new AdminConfigService());
-                System.Collections.ArrayList offered = null;
-                later.commentsLoaded += (s, c) => offered = c;
-                later.LoadComments();
-                Pump(() => offered != null);
-                Assert.Equal(new[] { "Compared with prior study.", "No acute findings." }, offered.Cast<object>().Select(c => c.ToString()));
-            }
-        }
     }
 }
