@@ -60,15 +60,18 @@ namespace Client.Tests.ImageArea
             return timer;
         }
 
-        /// <summary>Pumps the window messages until the condition holds (by default at most 10 seconds).</summary>
-        internal static void PumpUntil(Func<bool> condition, int milliseconds = 10000)
+        /// <summary>Pumps the window messages until the condition holds (by default at most 20 seconds); whether it held.</summary>
+        internal static bool PumpUntil(Func<bool> condition, int milliseconds = 20000)
         {
             DateTime until = DateTime.Now.AddMilliseconds(milliseconds);
-            while (!condition() && DateTime.Now < until)
+            bool held;
+            while (!(held = condition()) && DateTime.Now < until)
             {
                 System.Windows.Forms.Application.DoEvents();
                 System.Threading.Thread.Sleep(20);
             }
+            System.Windows.Forms.Application.DoEvents();
+            return held;
         }
 
         /// <summary>The studies of the CT work list (A1001 of P001, A1005 of P004), queried as the list area does.</summary>

@@ -15,6 +15,7 @@ using ZenlaDex.Pacs.Application;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Web.Services.Proxy;
 using ZenlaDex.WorkList;
+using Client.Tests.ImageArea;
 using Xunit;
 
 namespace Client.Tests.Messaging
@@ -50,22 +51,22 @@ namespace Client.Tests.Messaging
 
                     // A claim elsewhere (sent until the client, connecting on its own thread, passes it on); the list
                     // shows no physician column, nor an image count below: the row's study holds them.
-                    Pump(() =>
+                    Assert.True(DisplayTests.PumpUntil(() =>
                     {
                         messaging.Publish(new StudyBulkUpdateMessage("Dr Other", "other", "ws2", new[] { uid }));
                         return (string)row().ColumnData["study.name_of_physicians_reading_study"] == "Dr Other";
-                    });
+                    }));
 
                     // Another client sets the study dictated, as the client's ApplicationModel.UpdateStudyStatus does.
                     var studyInfo = new EnterpriseStudyInfoService { Url = login.Prefix + "AppServer/StudyInfoService.asmx" };
                     StudyInfo study = studyInfo.GetStudy(new IdType { IdText = uid });
                     study.PacsStatus = PacsStudyStatus.Dictated;
                     studyInfo.UpdatePacsStudyStatus(study);
-                    Pump(() => cell("study.status") == "LR_DICTATED");
+                    Assert.True(DisplayTests.PumpUntil(() => cell("study.status") == "LR_DICTATED"));
 
                     // Another user lowers its priority.
                     messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, "LOW", "other@site"));
-                    Pump(() => cell("study.study_priority_id") == "LR_LOW");
+                    Assert.True(DisplayTests.PumpUntil(() => cell("study.study_priority_id") == "LR_LOW"));
 
                     // Two images of the study arrive at the server (a CD import elsewhere stores them there).
                     string disc = Path.Combine(Path.GetTempPath(), "impax-cd-" + Path.GetRandomFileName());
@@ -78,7 +79,7 @@ namespace Client.Tests.Messaging
                         progress.Show();
                         var import = new Thread(() => { if (cd.Initialize(disc, progress)) cd.TransmitStudyFromCD(uid); });
                         import.Start();
-                        Pump(() => !import.IsAlive && Convert.ToString(row().ColumnData["study.num_images"]) == "2");
+                        Assert.True(DisplayTests.PumpUntil(() => !import.IsAlive && Convert.ToString(row().ColumnData["study.num_images"]) == "2"));
                     }
                 }
                 finally
@@ -88,18 +89,5 @@ namespace Client.Tests.Messaging
             }
         }
 
-        /// <summary>
-        /// Pumps the window messages until the condition holds (what the messaging controller hands the window's thread).
-        /// </summary>
-        private static void Pump(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!condition())
-            {
-                Assert.True(DateTime.Now < end, "timed out");
-                System.Windows.Forms.Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-        }
     }
 }

@@ -10,6 +10,7 @@ using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.Services.BackgroundService;
 using ZenlaDex.TextArea.Services.Service;
+using Client.Tests.ImageArea;
 using Xunit;
 
 namespace Client.Tests.Reporting
@@ -37,7 +38,7 @@ namespace Client.Tests.Reporting
                 area.NewReport();
                 area.Type("Normal kidneys. ");
                 area.State.SaveReport(new SaveReportEvent(this, EventArgs.Empty));
-                Pump(() => TaskData.Instance.ShownReportInfo != null);
+                DisplayTests.PumpUntil(() => TaskData.Instance.ShownReportInfo != null);
                 int reportKey = (int)TaskData.Instance.ShownReportInfo.ReportRef;
 
                 // Signed in the background, as the view state's sign hands it over with background reporting on.
@@ -47,7 +48,7 @@ namespace Client.Tests.Reporting
                 var sent = (System.Collections.IDictionary)typeof(BackgroundReportingServiceClientController)
                     .GetProperty("CachedBRSItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client);
                 XElement report = null;
-                Pump(() => (report = Signed(area)) != null && sent.Count == 0);
+                DisplayTests.PumpUntil(() => (report = Signed(area)) != null && sent.Count == 0);
 
                 Assert.NotNull(report);
                 Assert.Empty(sent);
@@ -75,7 +76,7 @@ namespace Client.Tests.Reporting
                 });
 
                 List<ZenlaDex.Pacs.Framework.PacsStudy> failed = null;
-                Pump(() => (failed = FailedReportsDialogController.GetFailedBRSItems()).Count > 0);
+                DisplayTests.PumpUntil(() => (failed = FailedReportsDialogController.GetFailedBRSItems()).Count > 0);
                 var study = Assert.Single(failed);
                 Assert.Equal("1.2.826.0.1.3680043.2.1.4", study.GlobalStudyId.StudyUid);
                 Assert.Equal("SMITHERS^PAUL", study.Attributes["brs.patient_name"]);
@@ -135,14 +136,5 @@ namespace Client.Tests.Reporting
             }
         }
 
-        private static void Pump(Func<bool> until)
-        {
-            DateTime end = DateTime.Now.AddSeconds(20);
-            while (!until() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-        }
     }
 }

@@ -11,6 +11,7 @@ using ZenlaDex.TextArea;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using ZenlaDex.TextArea.EmbeddedReporting.Views;
+using Client.Tests.ImageArea;
 using Xunit;
 
 namespace Client.Tests.Reporting
@@ -125,12 +126,12 @@ namespace Client.Tests.Reporting
                     GlobalStudyId = new GlobalStudyId { StudyRef = 4, StudyUid = "1.2.826.0.1.3680043.2.1.4", ClusterId = "1" },
                     Order = new OrderInfo { Patient = new ZenlaDex.Clinical.Data.Patient { Id = new IdType { IdText = "P003", IdDomain = "" } } }
                 }));
-                Pump(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null && TaskData.Instance.ShownPatientInfo != null);
+                DisplayTests.PumpUntil(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null && TaskData.Instance.ShownPatientInfo != null);
                 if (reported)
                 {
                     // The study's report from the server, as the text area asks for it again after a save.
                     TaskData.Instance.ForceRefreshOfShownReportInfo();
-                    Pump(() => TaskData.Instance.ShownReportInfo != null);
+                    DisplayTests.PumpUntil(() => TaskData.Instance.ShownReportInfo != null);
                 }
 
                 var textArea = new TextAreaView();
@@ -160,7 +161,7 @@ namespace Client.Tests.Reporting
             /// <summary>The study's report asked for again from the server, as the text area does after a change.</summary>
             public void ShowRefreshedReport()
             {
-                Pump(() => TaskData.Instance.ShownReportInfo != null);
+                DisplayTests.PumpUntil(() => TaskData.Instance.ShownReportInfo != null);
                 ShowReport();
             }
 
@@ -201,17 +202,6 @@ namespace Client.Tests.Reporting
             public XElement[] Reports
             {
                 get { return XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml")).Root.Elements("Report").ToArray(); }
-            }
-
-            private static void Pump(Func<bool> until)
-            {
-                DateTime end = DateTime.Now.AddSeconds(15);
-                while (!until() && DateTime.Now < end)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(20);
-                }
-                Application.DoEvents();
             }
 
             public void Dispose()

@@ -11,6 +11,7 @@ using ZenlaDex.Pacs.Framework;
 using ZenlaDex.StudyComments;
 using ZenlaDex.TextArea;
 using ZenlaDex.WorkList;
+using Client.Tests.ImageArea;
 using Xunit;
 
 namespace Client.Tests.TextArea
@@ -18,29 +19,6 @@ namespace Client.Tests.TextArea
     [Collection("Login session")]
     public class StudyCommentsTests
     {
-        private static void Pump(Func<bool> until)
-        {
-            DateTime end = DateTime.Now.AddSeconds(15);
-            while (!until() && DateTime.Now < end)
-            {
-                System.Windows.Forms.Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            System.Windows.Forms.Application.DoEvents();
-        }
-
-        /// <summary>
-        /// The text area's data layer afresh, its service clients on this server (not on an earlier test's), its
-        /// answers posted to this thread's window messages as the text area's initialisation sets it up.
-        /// </summary>
-        private static void FreshTaskData()
-        {
-            TaskData.FlushInstance();
-            WebServices.Current.Dispose();
-            object store = typeof(TaskData).GetProperty("TaskDataStore", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(TaskData.Instance);
-            store.GetType().GetProperty("SynchronizationContext").SetValue(store, new System.Windows.Forms.WindowsFormsSynchronizationContext());
-        }
-
         [Fact]
         public void AStudyCommentAddedIsKeptByTheServerAndListedWithTheStudy()
         {
@@ -48,7 +26,7 @@ namespace Client.Tests.TextArea
             {
                 try
                 {
-                    FreshTaskData();
+                    TextAreaTests.FreshTaskData();
                     var study = new StudyInfo
                     {
                         ID = new IdType { IdDomain = "", IdText = "1.2.826.0.1.3680043.2.1.2" },
@@ -67,7 +45,7 @@ namespace Client.Tests.TextArea
                     var poll = new StudyCommentsModel(() => new AdminConfigService());
                     poll.pollingCommentsUpdated += (a, e, d) => added = a;
                     poll.CheckStudyCommentsForUpdates(study, new Comment[0]);
-                    Pump(() => added != null);
+                    DisplayTests.PumpUntil(() => added != null);
                     Assert.Equal(2, added.Length);
                     Assert.Equal("Doctor Test", added.Single(c => c.Text == "Fracture of the 5th rib.").Author);
                 }
@@ -88,7 +66,7 @@ namespace Client.Tests.TextArea
                 var controller = new StudyCommentsController { ComponentContainer = form };
                 try
                 {
-                    FreshTaskData();
+                    TextAreaTests.FreshTaskData();
                     var id = new IdType { IdDomain = "", IdText = "1.2.826.0.1.3680043.2.1.2" };
                     // The user's rights and the study cache they are read from (it queries the server), as the main window sets them up.
                     System.Xml.XmlNode preferences = new ZenlaDex.User.Web.Services.Proxy.UserWebService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences();
@@ -128,7 +106,7 @@ namespace Client.Tests.TextArea
             {
                 try
                 {
-                    FreshTaskData();
+                    TextAreaTests.FreshTaskData();
                     var study = new StudyInfo
                     {
                         ID = new IdType { IdDomain = "", IdText = "1.2.826.0.1.3680043.2.1.2" },
@@ -150,7 +128,7 @@ namespace Client.Tests.TextArea
                     bool polled = false;
                     model.pollingCommentsUpdated += (a, e, d) => { added = a; changed = e; deleted = d; polled = true; };
                     model.CheckStudyCommentsForUpdates(study, known);
-                    Pump(() => polled);
+                    DisplayTests.PumpUntil(() => polled);
                     Assert.Null(added);
                     Assert.Equal("Compared with prior chest film of 2025.", changed.Single().Text);
                     Assert.Equal("Second look.", deleted.Single().Text);
@@ -169,7 +147,7 @@ namespace Client.Tests.TextArea
             {
                 try
                 {
-                    FreshTaskData();
+                    TextAreaTests.FreshTaskData();
                     var study = new StudyInfo
                     {
                         ID = new IdType { IdDomain = "", IdText = "1.2.826.0.1.3680043.2.1.2" },
@@ -235,7 +213,7 @@ namespace Client.Tests.TextArea
                     closer.Start();
                     record.PerformClick();
                     DateTime until = DateTime.Now.AddSeconds(1.5);
-                    Pump(() => DateTime.Now > until);
+                    DisplayTests.PumpUntil(() => DateTime.Now > until);
                     stop.PerformClick();
                     typeof(StudyCommentControl).GetMethod("saveButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, EventArgs.Empty });
                     Assert.Null(error);
@@ -297,7 +275,7 @@ namespace Client.Tests.TextArea
                     System.Collections.ArrayList offered = null;
                     later.commentsLoaded += (s, c) => offered = c;
                     later.LoadComments();
-                    Pump(() => offered != null);
+                    DisplayTests.PumpUntil(() => offered != null);
                     Assert.Contains("No acute findings.", offered.Cast<object>().Select(c => c.ToString()));
                 }
                 finally

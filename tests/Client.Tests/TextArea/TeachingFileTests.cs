@@ -4,6 +4,7 @@ using System.Linq;
 using Client.Tests.ListArea;
 using ZenlaDex.Pacs.Data;
 using ZenlaDex.TeachingFile;
+using Client.Tests.ImageArea;
 using Xunit;
 
 namespace Client.Tests.TextArea
@@ -78,7 +79,7 @@ namespace Client.Tests.TextArea
                     IntPtr handle = controller.FoldersView.Handle;
                     controller.LoadDefaultFoldersAndItems();
                     var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller.FoldersView);
-                    Pump(() => All(tree.Nodes).Any(n => n.Text == "Head trauma"));
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "Head trauma"));
                     var folder = All(tree.Nodes).Single(n => n.Text == "Head trauma");
                     // The folder's rights come with its id from the server: the user may add to it (else a dialog would refuse).
                     Assert.True(ZenlaDex.Framework.LoginSessionManager.IsAuthorizedForTeachingFolder("ZENLADEX.PACS_CLIENT.TEACHING_FILES.UPDATE_FOLDER", new GlobalFolderId((string)((DataRow)folder.Tag)["GLOBAL_FOLDER_ID"])));
@@ -86,7 +87,7 @@ namespace Client.Tests.TextArea
 
                     controller.AddToTeachingFile(new ZenlaDex.Clinical.Data.GlobalStudyId { StudyUid = "1.2.826.0.1.3680043.2.1.5", StudyRef = 5, ClusterId = "1" });
                     string kept = System.IO.Path.Combine(login.DataFolder, "teachingfiles.xml");
-                    Pump(() => System.IO.File.ReadAllText(kept).Contains("<OBJECT_REF>5</OBJECT_REF>"));
+                    DisplayTests.PumpUntil(() => System.IO.File.ReadAllText(kept).Contains("<OBJECT_REF>5</OBJECT_REF>"));
                     var item = System.Xml.Linq.XDocument.Load(kept).Root.Elements().Single(e => e.Name.LocalName == "DALTALIA_FOLDER_ITEM" && e.Elements().Any(c => c.Name.LocalName == "OBJECT_REF" && c.Value == "5"));
                     Assert.Equal("2", item.Elements().Single(c => c.Name.LocalName == "FOLDER_REF").Value);
 
@@ -110,16 +111,6 @@ namespace Client.Tests.TextArea
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.TreeNode> All(System.Windows.Forms.TreeNodeCollection nodes)
         {
             return nodes.Cast<System.Windows.Forms.TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
-        }
-
-        private static void Pump(Func<bool> until)
-        {
-            DateTime end = DateTime.Now.AddSeconds(15);
-            while (!until() && DateTime.Now < end)
-            {
-                System.Windows.Forms.Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
         }
 
         [Fact]

@@ -11,6 +11,7 @@ using ZenlaDex.Pacs.Framework;
 using ZenlaDex.StudyComments;
 using ZenlaDex.TextArea;
 using ZenlaDex.WorkList;
+using Client.Tests.ImageArea;
 using Xunit;
 
 namespace Client.Tests.TextArea
@@ -18,22 +19,11 @@ namespace Client.Tests.TextArea
     [Collection("Login session")]
     public class TextAreaTests
     {
-        internal static void Pump(Func<bool> until)
-        {
-            DateTime end = DateTime.Now.AddSeconds(15);
-            while (!until() && DateTime.Now < end)
-            {
-                System.Windows.Forms.Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            System.Windows.Forms.Application.DoEvents();
-        }
-
         /// <summary>
         /// The text area's data layer afresh, its service clients on this server (not on an earlier test's), its
         /// answers posted to this thread's window messages as the text area's initialisation sets it up.
         /// </summary>
-        private static void FreshTaskData()
+        internal static void FreshTaskData()
         {
             TaskData.FlushInstance();
             WebServices.Current.Dispose();
@@ -46,7 +36,7 @@ namespace Client.Tests.TextArea
         {
             FreshTaskData();
             TaskData.Instance.SetFromWorkListItem(study);
-            Pump(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null);
+            DisplayTests.PumpUntil(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null);
         }
 
         [Fact]
@@ -229,7 +219,7 @@ namespace Client.Tests.TextArea
                 row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid;
             view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenImages, null);
             ((ApplicationView)controller.MainWindow).ShowTextArea();
-            Pump(() => ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView.StudyListView.GetAllItems().Count == 2);
+            DisplayTests.PumpUntil(() => ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView.StudyListView.GetAllItems().Count == 2);
         }
 
         [Fact]
