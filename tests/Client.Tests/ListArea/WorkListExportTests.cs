@@ -27,8 +27,6 @@ namespace Client.Tests.ListArea
                 string file = Path.Combine(login.DataFolder, "exported.xml");
                 try
                 {
-                    // The file dialogs' filter as the site's relabelled strings give it (the program's string table is not shipped).
-                    LR.RelabeledStrings["LR_XML_FILES_FILTER"] = "XML files (*.xml)|*.xml";
                     WorkListContentController ctList;
                     StudyOperationsTests.SelectA1005(controller, out ctList);
                     // The file dialogs (Mono's own): the file's name typed, Save or Open; the messages closed.
@@ -69,7 +67,6 @@ namespace Client.Tests.ListArea
                 finally
                 {
                     timer.Dispose();
-                    LR.RelabeledStrings.Remove("LR_XML_FILES_FILTER");
                     // The role cache the export filled in the session (RoleCache's keys).
                     ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().SessionData.Remove("RoleGuidCache");
                     ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().SessionData.Remove("RoleDnCache");
