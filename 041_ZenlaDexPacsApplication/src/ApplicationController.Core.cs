@@ -203,6 +203,8 @@ namespace ZenlaDex.Pacs.Application
 
             LicenseManager.LicenseInfo info = LicenseManager.GetSpecificLicenseInfo(session.LicenseId, LicenseManager.GetConfiguredLicenses(), LicenseManager.LicenseNameType.Lwsid);
             LicenseFullName = info != null ? info.FullName : "";
+            // The caption names the product line and the licensed product ("ProductLineName - *"), as the about box reads it.
+            ApplicationConfiguration.Current.GuiSetup.WindowCaption = ApplicationConfiguration.Current.GuiSetup.DefaultWindowCaption + " - " + LicenseFullName;
         }
 
         /// <summary>

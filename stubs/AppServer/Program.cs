@@ -70,6 +70,7 @@ namespace AppServer
 			server.Register("RisGenericInfoService", typeof(ZenlaDex.Ris.Web.Services.Proxy.RisInfoService), new RisInfoServiceHandler(data, login));
 			server.Register("RisSignoffService", typeof(ZenlaDex.Ris.Web.Services.Proxy.SignoffService), new SignoffServiceHandler(data));
 			server.Register("ReportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.ReportService), new ReportServiceHandler(data));
+			server.Register("AuditWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AuditWebService), new AuditWebServiceHandler(data));
 			return server;
 		}
 	}

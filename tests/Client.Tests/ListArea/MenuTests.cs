@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ZenlaDex.LanguageResources;
+using ZenlaDex.Pacs.Application;
+using Xunit;
+
+namespace Client.Tests.ListArea
+{
+    /// <summary>
+    /// The main window's menus (041 ApplicationView) behind the licence check.
+    /// </summary>
+    [Collection("Login session")]
+    public class MenuTests
+    {
+        private static IEnumerable<Control> All(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(All));
+        }
+
+        /// <summary>
+        /// Clicks the main window's menu item (menu, item by their string keys) while a timer reads and closes the
+        /// modal dialogs it opens (after 20 s at the latest). The dialogs' types and their controls' texts.
+        /// </summary>
+        internal static List<string> Click(ApplicationController controller, string menu, string item)
+        {
+            var shown = new List<string>();
+            var timer = new Timer { Interval = 200 };
+            DateTime until = DateTime.Now.AddSeconds(20);
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                {
+                    shown.Add(f.GetType().Name);
+                    shown.AddRange(All(f).Select(c => c.Text));
+                    f.Close();
+                }
+                if (DateTime.Now > until)
+                    timer.Stop();
+            };
+            timer.Start();
+            try
+            {
+                ((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(menu))
+                    .MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(item)).PerformClick();
+                Application.DoEvents();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return shown;
+        }
+
+        [Fact]
+        public void AboutFromTheHelpMenuShowsTheProductItsLicenceAndTheApplicationServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var gui = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.GuiSetup;
+                try
+                {
+                    // The licence the login checked out, as the Main state takes it (the stand-in offers none by name).
+                    controller.SetLicenseInfo();
+                    List<string> shown = Click(controller, "LR_HELP", "LR_HELP_ABOUT");
+                    Assert.Equal("AboutDialog", shown.FirstOrDefault());
+                    Assert.Contains(gui.DefaultWindowCaption + Environment.NewLine + LR.GetString("LR_VERSION"), string.Join("|", shown));
+                    // The server the last answer came from (its header).
+                    Assert.Contains(LR.GetString("LR_APPLICATION_SERVER") + ": " + Environment.MachineName, shown);
+                }
+                finally
+                {
+                    gui.WindowCaption = gui.DefaultWindowCaption;
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+        [Fact]
+        public void SendLogFilesFromTheHelpMenuPutsTheClientsLogFilesInTheServersLog()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var config = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current;
+                // The client's log files where the station's configuration names them, as a running client leaves them.
+                string[] files = { config.ApplicationLogFileName, config.ImageAreaLogFileName, config.WorkflowLogFileName, config.PerformanceLogFileName };
+                try
+                {
+                    foreach (string file in files)
+                        File.WriteAllText(file, "a line of " + Path.GetFileName(file));
+                    List<string> shown = Click(controller, "LR_HELP", "LR_HELP_SENDLOGFILES");
+                    Assert.Contains(LR.GetString("LR_LOG_FILES_SENT_TO_SERVER") + ".", shown);
+                    // Each file in the server's log with its name.
+                    var sent = XDocument.Load(Path.Combine(login.DataFolder, "serverlog.xml")).Root.Elements("Exception")
+                        .Where(e => e.Elements("Value").Any(v => (string)v.Attribute("Name") == "LogFile")).ToList();
+                    Assert.Equal(files.Select(f => "a line of " + Path.GetFileName(f)), sent.Select(e => e.Element("Text").Value));
+                }
+                finally
+                {
+                    foreach (string file in files)
+                        File.Delete(file);
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+    }
+}
