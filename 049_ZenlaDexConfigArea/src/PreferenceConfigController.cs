@@ -106,6 +106,8 @@ namespace ZenlaDex.ConfigArea
 			{
 				view.HideNavPanel();
 				detailsController.UpdateUserDN();
+				// The details hold the user's preferences now (no node is selected standalone): the dialog's OK saves them.
+				isValidationNeeded = true;
 			}
 			else
 			{

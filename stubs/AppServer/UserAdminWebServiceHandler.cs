@@ -213,7 +213,7 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The named preference groups of the role (none for any other entity).
+		/// The named preference groups of the role, or of a user's profile (the users' own preferences of data/preferences.xml).
 		/// </summary>
 		public XmlNode GetPreferences(string sourceName, string[] preferencesList)
 		{
@@ -221,8 +221,9 @@ namespace AppServer
 			lock (data.SyncRoot)
 			{
 				XElement role = RoleOf(sourceName);
-				if (role != null && role.Element("groups") != null)
-					preferences.Element("groups").Add(role.Element("groups").Elements("group").Where(g => preferencesList.Contains((string)g.Attribute("name"))));
+				XElement groups = role != null ? role.Element("groups") : data["preferences"].Root.Element("groups");
+				if (groups != null)
+					preferences.Element("groups").Add(groups.Elements("group").Where(g => preferencesList.Contains((string)g.Attribute("name"))));
 			}
 			var document = new XmlDocument();
 			document.LoadXml(preferences.ToString());
@@ -230,7 +231,7 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Each group sent replaces the role's group of its name; the count of groups saved (0: no such role).
+		/// Each group sent replaces the role's (or a user's profile's: data/preferences.xml) group of its name; the count of groups saved.
 		/// </summary>
 		public int UpdatePreferences(string sourceName, XmlNode preferences)
 		{
@@ -238,7 +239,10 @@ namespace AppServer
 			{
 				XElement role = RoleOf(sourceName);
 				if (role == null)
-					return 0;
+				{
+					new UserWebServiceHandler(data).UpdatePreferences(preferences);
+					return preferences.SelectNodes("//group").Count;
+				}
 				if (role.Element("groups") == null)
 					role.Add(new XElement("groups"));
 				int count = 0;

@@ -107,5 +107,85 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+        [Fact]
+        public void TheViewMenuBringsTheChosenAreaToTheFront()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                var window = (ApplicationView)controller.MainWindow;
+                try
+                {
+                    Click(controller, "LR_VIEW", "LR_TEXT_AREA");
+                    Assert.True(window.TextAreaPanel.Visible);
+                    Assert.True(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView.Visible);
+                    Click(controller, "LR_VIEW", "LR_IMAGE_AREA");
+                    Assert.True(window.DisplayAreaPanel.Visible);
+                    Assert.False(window.TextAreaPanel.Visible);
+                    Click(controller, "LR_VIEW", "LR_LIST_AREA");
+                    Assert.True(window.ListAreaPanel.Visible);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void ExitFromTheFileMenuClosesTheMainWindow()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    Click(controller, "LR_FILE", "LR_EXIT");
+                    Assert.True(controller.MainWindow.IsDisposed);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void PreferencesFromTheConfigureMenuSaveTheUsersOwnPreferencesOnOk()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    // The dialog on the user's own preferences: "include rounds" of the work list behaviour changed, then OK.
+                    string included = null;
+                    var timer = new Timer { Interval = 200 };
+                    timer.Tick += delegate
+                    {
+                        var dialog = Application.OpenForms.OfType<ZenlaDex.ConfigArea.StandaloneConfigurationDialog>().FirstOrDefault(d => d.Visible);
+                        if (dialog == null)
+                            return;
+                        timer.Stop();
+                        var rounds = All(dialog).OfType<CheckBox>().First(c => c.Name == "chkIncludeRonds");
+                        rounds.Checked = !rounds.Checked;
+                        included = rounds.Checked.ToString().ToLowerInvariant();
+                        dialog.DialogResult = DialogResult.OK;
+                    };
+                    timer.Start();
+                    List<string> shown = Click(controller, "LR_CONFIGURE", "LR_PREFERENCES");
+                    timer.Dispose();
+                    Assert.Empty(shown);
+                    XElement behaviour = XDocument.Load(Path.Combine(login.DataFolder, "preferences.xml")).Descendants("group")
+                        .Single(g => (string)g.Attribute("name") == "zenlaDex-PreferencesImpaxWorklistBehaviour");
+                    Assert.Equal("cn=doctor,ou=Users", (string)behaviour.Element("item").Attribute("levelID"));
+                    Assert.Equal(included, behaviour.Descendants("IncludeRonds").Single().Value);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
