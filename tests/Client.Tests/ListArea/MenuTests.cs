@@ -187,5 +187,30 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+        [Fact]
+        public void SwitchRoleFromTheFileMenuClosesTheMainWindowKeepingTheCredentialsForTheNextLogin()
+        {
+            using (var login = new GrantedLogin())
+            {
+                // A server that lets users switch roles.
+                string initialization = Path.Combine(login.DataFolder, "LoginInitialization.xml");
+                File.WriteAllText(initialization, File.ReadAllText(initialization).Replace("<IsRoleSwitchingEnabled>false<", "<IsRoleSwitchingEnabled>true<"));
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    Assert.True(((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_FILE"))
+                        .MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_SWITCH_ROLE")).Visible);
+                    Click(controller, "LR_FILE", "LR_SWITCH_ROLE");
+                    Assert.True(controller.MainWindow.IsDisposed);
+                    Assert.True(controller.SwitchingRoles);
+                    Assert.Equal(new[] { "doctor", "secret" }, new[] { controller.SavedRoleSwitchCredentials["userId"], controller.SavedRoleSwitchCredentials["password"] });
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().ResetLoginInitialization();
+                }
+            }
+        }
     }
 }
