@@ -21,31 +21,40 @@ namespace Client.Tests.ListArea
             return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(All));
         }
 
+        /// <summary>The main window's menu item (menu, item by their string keys).</summary>
+        private static MenuItem Item(ApplicationController controller, string menu, string item)
+        {
+            return ((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(menu))
+                .MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(item));
+        }
+
         /// <summary>
-        /// Clicks the main window's menu item (menu, item by their string keys) while a timer reads and closes the
-        /// modal dialogs it opens (after 20 s at the latest). The dialogs' types and their controls' texts.
+        /// Clicks the main window's menu item while a timer answers the first modal dialog it opens (when an answer is
+        /// given), then reads and closes the others. The dialogs' types and their controls' texts.
         /// </summary>
-        internal static List<string> Click(ApplicationController controller, string menu, string item)
+        private static List<string> Click(ApplicationController controller, string menu, string item, Action<Form> answer = null)
         {
             var shown = new List<string>();
             var timer = new Timer { Interval = 200 };
-            DateTime until = DateTime.Now.AddSeconds(20);
             timer.Tick += delegate
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
                 {
+                    if (answer != null)
+                    {
+                        answer(f);
+                        answer = null;
+                        continue;
+                    }
                     shown.Add(f.GetType().Name);
                     shown.AddRange(All(f).Select(c => c.Text));
                     f.Close();
                 }
-                if (DateTime.Now > until)
-                    timer.Stop();
             };
             timer.Start();
             try
             {
-                ((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(menu))
-                    .MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(item)).PerformClick();
+                Item(controller, menu, item).PerformClick();
                 Application.DoEvents();
             }
             finally
@@ -56,7 +65,7 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
-        public void AboutFromTheHelpMenuShowsTheProductItsLicenceAndTheApplicationServer()
+        public void AboutFromTheHelpMenuShowsTheVersionAndTheApplicationServer()
         {
             using (var login = new GrantedLogin())
             {
@@ -79,6 +88,7 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+
         [Fact]
         public void SendLogFilesFromTheHelpMenuPutsTheClientsLogFilesInTheServersLog()
         {
@@ -107,6 +117,7 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+
         [Fact]
         public void TheViewMenuBringsTheChosenAreaToTheFront()
         {
@@ -160,21 +171,13 @@ namespace Client.Tests.ListArea
                 {
                     // The dialog on the user's own preferences: "include rounds" of the work list behaviour changed, then OK.
                     string included = null;
-                    var timer = new Timer { Interval = 200 };
-                    timer.Tick += delegate
+                    List<string> shown = Click(controller, "LR_CONFIGURE", "LR_PREFERENCES", dialog =>
                     {
-                        var dialog = Application.OpenForms.OfType<ZenlaDex.ConfigArea.StandaloneConfigurationDialog>().FirstOrDefault(d => d.Visible);
-                        if (dialog == null)
-                            return;
-                        timer.Stop();
                         var rounds = All(dialog).OfType<CheckBox>().First(c => c.Name == "chkIncludeRonds");
                         rounds.Checked = !rounds.Checked;
                         included = rounds.Checked.ToString().ToLowerInvariant();
                         dialog.DialogResult = DialogResult.OK;
-                    };
-                    timer.Start();
-                    List<string> shown = Click(controller, "LR_CONFIGURE", "LR_PREFERENCES");
-                    timer.Dispose();
+                    });
                     Assert.Empty(shown);
                     XElement behaviour = XDocument.Load(Path.Combine(login.DataFolder, "preferences.xml")).Descendants("group")
                         .Single(g => (string)g.Attribute("name") == "zenlaDex-PreferencesImpaxWorklistBehaviour");
@@ -187,6 +190,7 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+
         [Fact]
         public void SwitchRoleFromTheFileMenuClosesTheMainWindowKeepingTheCredentialsForTheNextLogin()
         {
@@ -198,8 +202,7 @@ namespace Client.Tests.ListArea
                 var controller = login.OpenMainWindow();
                 try
                 {
-                    Assert.True(((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_FILE"))
-                        .MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_SWITCH_ROLE")).Visible);
+                    Assert.True(Item(controller, "LR_FILE", "LR_SWITCH_ROLE").Visible);
                     Click(controller, "LR_FILE", "LR_SWITCH_ROLE");
                     Assert.True(controller.MainWindow.IsDisposed);
                     Assert.True(controller.SwitchingRoles);
