@@ -215,5 +215,32 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+        [Fact]
+        public void ChangePasswordFromTheFileMenuChangesTheUsersPasswordOnTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var session = ZenlaDex.Framework.LoginSessionManager.GetDefaultSession();
+                try
+                {
+                    // A user of the server's data; the passwords typed into the change password dialog.
+                    session.SetCredentials("admin", "admin");
+                    List<string> shown = Click(controller, "LR_FILE", "LR_CHANGE_PASSWORD", dialog =>
+                    {
+                        dialog.Controls.Find("oldPWText", true)[0].Text = "admin";
+                        dialog.Controls.Find("newPWText", true)[0].Text = dialog.Controls.Find("retypePWText", true)[0].Text = "changed";
+                        ((Button)dialog.Controls.Find("changePWButton", true)[0]).PerformClick();
+                    });
+                    Assert.True(session.PasswordChanged);
+                    Assert.Equal("changed", (string)XDocument.Load(Path.Combine(login.DataFolder, "users.xml")).Root.Elements("User").Single(u => (string)u.Attribute("Id") == "admin").Attribute("Password"));
+                }
+                finally
+                {
+                    session.SetCredentials("doctor", "secret");
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
