@@ -81,6 +81,16 @@ namespace Client.Tests.ListArea
                 LicenseTicket = new LicenseTicket { TicketStatus = TicketStatusType.Valid, LicenseCheckoutStatus = LicenseCheckoutStatusType.LicenseObtained, LicensedFeatures = "" }
             };
             ApplicationConfiguration.Current.SetupWebServices(services, true);
+            ForgetAuditService();
+        }
+
+        /// <summary>
+        /// The exception logger sends to the audit service of the server it first met (its proxy made once per process):
+        /// forgotten, so it sends to this test's server, not to a stopped one.
+        /// </summary>
+        private static void ForgetAuditService()
+        {
+            typeof(ExceptionLogger).GetField("auditWebService", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         /// <summary>
@@ -179,6 +189,7 @@ namespace Client.Tests.ListArea
         {
             LoginSessionManager.GetDefaultSession().LoginResult = null;
             LoginSessionManager.ClearAuthorizationContext();
+            ForgetAuditService();
             server.Stop();
             if (messaging != null)
                 messaging.Stop();
