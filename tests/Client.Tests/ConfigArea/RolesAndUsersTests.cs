@@ -268,6 +268,54 @@ namespace Client.Tests.ConfigArea
         }
     
         [Fact]
+        public void AStudyRuleAddedForARoleThroughTheRuleDialogIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string shown = null;
+                System.DateTime until = System.DateTime.Now.AddSeconds(20);
+                var closer = new Timer { Interval = 50 };
+                closer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is AccessControlRuleDialog || f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
+                    if (dialog is AccessControlRuleDialog && System.DateTime.Now < until)
+                    {
+                        Field<TextBox>(dialog, "txtName").Text = "Chest studies";
+                        Field<Button>(dialog, "btnOk").PerformClick();
+                    }
+                    else if (dialog != null)
+                    {
+                        shown += dialog.GetType().Name + ":" + string.Join("|", PrintersTests.All(dialog).Select(c => c.Text));
+                        dialog.Close();
+                    }
+                };
+                try
+                {
+                    closer.Start();
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    var rules = PrintersTests.All(Field<BaseConfigController>(users, "userConfigDetailsController").ComponentContainer).OfType<StudyRulesControl>().Single();
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => ((ListBox)rules.StudyRulesListBox).Items.Count > 0, 5000));
+
+                    typeof(StudyRulesControl).GetMethod("miNew_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, new object[] { null, System.EventArgs.Empty });
+                    UserConfigController.Navigator.SelectNode(Technologist);
+
+                    Assert.Null(shown);
+                    XNamespace rule = "http://tempuri.org/AccessControlRuleData.xsd", permission = "http://tempuri.org/PermissionData.xsd";
+                    Assert.Contains("Chest studies", Saved(login, "accesscontrolrules").Select(r => (string)r.Element(rule + "Name")));
+                    Assert.Contains("Chest studies", Saved(login, "permissions").Single().Elements(permission + "Rule").Select(r => (string)r.Element(permission + "Name")));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    closer.Dispose();
+                }
+            }
+        }
+    
+        [Fact]
         public void ARoleMovedOntoAnotherAfterTheWarningIsAnsweredYesIsKeptUnderIt()
         {
             using (var login = new GrantedLogin())
