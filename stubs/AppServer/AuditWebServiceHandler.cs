@@ -1,6 +1,7 @@
 // Stand-in for the application server's audit web service (AuditWebService.asmx), the operation of the client's proxy
 // AuditWebService (014) that the help menu's "send log files" (041 LogFileTransfer) calls: the text is kept in the
-// server's log (data/serverlog.xml) with its named values (the log file's name, the station).
+// server's log (data/serverlog.xml) with its named values (the log file's name, the station); the audit events the client
+// sends (LogMapEvent: images shown, a card taken out) are kept there too.
 using System.Collections;
 using System.Xml.Linq;
 
@@ -25,6 +26,17 @@ namespace AppServer
 				data["serverlog"].Root.Add(entry);
 				data.Save("serverlog");
 			}
+		}
+
+		public ArrayList LogMapEvent(ZenlaDex.Security.Audit.Data.MapEventEntity[] mapEvents)
+		{
+			lock (data.SyncRoot)
+			{
+				foreach (var e in mapEvents ?? new ZenlaDex.Security.Audit.Data.MapEventEntity[0])
+					data["serverlog"].Root.Add(new XElement("MapEvent", new XAttribute("Class", e.EVENT_CLASS), new XAttribute("Type", e.EVENT_TYPE), new XAttribute("User", e.USER_ID ?? ""), new XAttribute("Host", e.HOST ?? "")));
+				data.Save("serverlog");
+			}
+			return new ArrayList();
 		}
 	}
 }

@@ -1,8 +1,8 @@
 // Stand-in for the application server's study operations service (StudyOpsService.asmx), the operations of the
 // client's proxy StudyOpsWebService (014) that the list area calls on the studies of data/studies.xml: claim and
 // unclaim (the reading physician), priority, the study's locations, delete with its reason (kept in
-// data/audit.xml), merge, fix-up, split and segment (QC: objects moved between studies) and routing. The server
-// keeps each change.
+// data/audit.xml), merge, fix-up, split and segment (QC: objects moved between studies, those it cannot copy) and
+// routing. The server keeps each change.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -98,6 +98,16 @@ namespace AppServer
 			lock (data.SyncRoot)
 				return Studies(new[] { gsid }).Elements("Object").Where(o => (string)o.Attribute("Displayable") == "N")
 					.Select(o => new NonDisplayableObjectElement { ObjectRef = (long)o.Attribute("ObjectRef"), SopClassUid = (string)o.Attribute("SopClassUid"), UidTitle = (string)o.Attribute("Title") }).ToArray();
+		}
+
+		/// <summary>
+		/// The objects of the study a split or segment cannot copy (its Object elements marked Cloneable="N").
+		/// </summary>
+		public List<NonDisplayableObjectElement> GetUncloneableObjects(GlobalStudyId gsid)
+		{
+			lock (data.SyncRoot)
+				return Studies(new[] { gsid }).Elements("Object").Where(o => (string)o.Attribute("Cloneable") == "N")
+					.Select(o => new NonDisplayableObjectElement { ObjectRef = (long)o.Attribute("ObjectRef"), SopClassUid = (string)o.Attribute("SopClassUid"), UidTitle = (string)o.Attribute("Title") }).ToList();
 		}
 
 		/// <summary>
