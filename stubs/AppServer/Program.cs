@@ -68,7 +68,7 @@ namespace AppServer
 			server.Register("UserAdminWebService", typeof(ZenlaDex.User.Administration.Web.Services.Proxy.UserAdminWebService), new UserAdminWebServiceHandler(data));
 			server.Register("AccessControlAdminWebService", typeof(ZenlaDex.User.Administration.Web.Services.Proxy.AccessControlAdminWebService), new AccessControlAdminWebServiceHandler(data));
 			server.Register("RisGenericInfoService", typeof(ZenlaDex.Ris.Web.Services.Proxy.RisInfoService), new RisInfoServiceHandler(data, login));
-			server.Register("RisSignoffService", typeof(ZenlaDex.Ris.Web.Services.Proxy.SignoffService), new SignoffServiceHandler(data));
+			server.Register("RisSignoffService", typeof(ZenlaDex.Ris.Web.Services.Proxy.SignoffService), new SignoffServiceHandler(data, login));
 			server.Register("ReportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.ReportService), new ReportServiceHandler(data));
 			return server;
 		}

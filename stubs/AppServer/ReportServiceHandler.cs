@@ -1,6 +1,7 @@
 // Stand-in for the application server's report service (ReportService.asmx), the operation the text area calls for
 // the report of a shown study: the RIS report (data/reports.xml) on the study's exam (RisStudyKey of studies.xml),
-// as a DIAGRAD report (the client's DiagnosticRadiologyReport as XML); no report: an empty list.
+// as a DIAGRAD report (the client's DiagnosticRadiologyReport as XML) with its lock (status, workstation, last changed by);
+// no report: an empty list.
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -46,7 +47,12 @@ namespace AppServer
 					ReportRefSpecified = true,
 					ReportUID = (string)report.Attribute("Key"),
 					// The RIS status as the client's model names it (NL new, PV partly, VL fully validated).
-					ReportStatus = StatusOf((string)report.Attribute("Status")),
+					ReportStatus = StatusOf((string)report.Attribute("Status"), (string)report.Attribute("LockedBy")),
+					// The workstation holding its lock and the user who last changed it.
+					LastReportingWorkstation = (string)report.Attribute("LockedBy"),
+					LastChangedBy = (string)report.Attribute("ChangedBy"),
+					// Its RIS status line (no background reporting action on it).
+					ReportingStatusInfo = new ReportingStatusInfo { Code = (string)report.Attribute("Status"), Owner = (string)report.Attribute("ChangedBy"), Date = (System.DateTime)report.Attribute("LastChange") },
 					// Author and reviewer by their physician keys, among their other ids as the client reads them.
 					ReportAuthor = new[] { new PersonInfoType { Id = new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" }, OtherIds = new[] { new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" } } } },
 					ReportResponsible = new[] { new PersonInfoType { OtherIds = new[] { new IdType { IdText = (string)report.Attribute("Reviewer"), IdDomain = "KEY" } } } },
@@ -60,10 +66,13 @@ namespace AppServer
 			};
 		}
 
-		private static ReportStatusCode StatusOf(string risStatus)
+		private static ReportStatusCode StatusOf(string risStatus, string lockedBy)
 		{
 			switch (risStatus)
 			{
+				// Held for editing (LB); a new report not yet saved, held by the workstation that created it.
+				case "LB": return ReportStatusCode.Locked;
+				case "Created": return lockedBy != "" ? ReportStatusCode.NewReportLocked : ReportStatusCode.Created;
 				case "PV": return ReportStatusCode.PartiallyValidated;
 				case "VL": return ReportStatusCode.Finalized;
 				case "NL":

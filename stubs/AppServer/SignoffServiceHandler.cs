@@ -14,10 +14,12 @@ namespace AppServer
 	public partial class SignoffServiceHandler
 	{
 		private readonly DataStore data;
+		private readonly LoginServiceHandler login;
 
-		public SignoffServiceHandler(DataStore data)
+		public SignoffServiceHandler(DataStore data, LoginServiceHandler login)
 		{
 			this.data = data;
+			this.login = login;
 		}
 
 		private XElement Reports
@@ -69,7 +71,7 @@ namespace AppServer
 					new XAttribute("Template", ReportDetails.Template == null ? 0 : ReportDetails.Template.ReportTemplateRef),
 					new XAttribute("TemplateType", ReportDetails.TemplateType == null ? 0 : ReportDetails.TemplateType.ReportTemplateTypeRef),
 					new XAttribute("Status", "Created"), new XAttribute("LockedBy", Workstation ?? ""), new XAttribute("LastChange", now),
-					new XElement("Body")));
+					new XAttribute("ChangedBy", User()), new XElement("Body")));
 				foreach (int exam in ExamKeys)
 				{
 					XElement examLock = Lock(exam);
@@ -110,6 +112,7 @@ namespace AppServer
 					report.Element("Body").ReplaceWith(new XElement("Body", new XAttribute("Format", ReportBody.format), ReportBody.Value));
 				report.SetAttributeValue("Preliminary", IsPreliminary);
 				report.SetAttributeValue("LastChange", Now());
+				report.SetAttributeValue("ChangedBy", User());
 				data.Save("reports");
 				return new ReportEditResult { key = ReportKey, resultCode = ReportEditResultCode.OK, LastChangeDateTime = (string)report.Attribute("LastChange") };
 			}
@@ -279,6 +282,14 @@ namespace AppServer
 		{
 			return people == null || people.Length == 0 || people[0].OtherIds == null ? 0
 				: people[0].OtherIds.Where(i => i.IdDomain == "KEY").Select(i => int.Parse(i.IdText, CultureInfo.InvariantCulture)).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// The user the caller's ticket logged in as.
+		/// </summary>
+		private string User()
+		{
+			return login.UserOfTicket(RequestContext.Current.Ticket) ?? "";
 		}
 
 		private static string Now()

@@ -456,6 +456,28 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
+        public void AReportLeftLockedByThisStationIsUnlockedWhenTheStudyIsShownAgain()
+        {
+            // The report this user held for editing at this station when the client went down.
+            using (var area = new ReportingArea(reports =>
+            {
+                ReportOfRadiologist(reports);
+                XElement held = reports.Element("Report");
+                held.SetAttributeValue("Status", "LB");
+                held.SetAttributeValue("StatusBeforeLock", "NL");
+                held.SetAttributeValue("LockedBy", Environment.MachineName);
+                held.SetAttributeValue("ChangedBy", LoginSessionManager.GetDefaultSession().UserId);
+            }))
+            {
+                area.ShowRefreshedReport();
+
+                Assert.IsType<ViewReportState>(area.State);
+                XElement report = area.Reports.Single();
+                Assert.Equal(new[] { "NL", "" }, new[] { (string)report.Attribute("Status"), (string)report.Attribute("LockedBy") });
+            }
+        }
+
+        [Fact]
         public void TheSpeechMikeButtonsStopRewindAndPlayBackTheDictation()
         {
             using (var area = new ReportingArea())

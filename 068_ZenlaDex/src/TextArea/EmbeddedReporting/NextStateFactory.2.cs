@@ -63,7 +63,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
                     }
                 }
 
-                if ((ReportingModel.ReportStatus == ReportStatusCode.LockedForReview))
+                if ((ReportingModel.ReportStatus == ReportStatusCode.Locked))
                 {
                     if (ReportingModel.CurrentStudyKey != 0 && ReportingModel.ReportKey > 0)
                     {
