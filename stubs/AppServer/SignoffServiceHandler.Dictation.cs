@@ -35,8 +35,8 @@ namespace AppServer
 						examLock.Remove();
 				}
 				data.Save("reports");
-				// The code the recorder's save looks for.
-				return new ReportEditResult { key = key, resultCode = ReportEditResultCode.New, LastChangeDateTime = now };
+				// The dictation created, with its key.
+				return new ReportEditResult { key = key, resultCode = ReportEditResultCode.DictationCreatedSuccess, LastChangeDateTime = now };
 			}
 		}
 

@@ -354,7 +354,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // imported, fails; a failed save keeps it true.
                 bool tryingOffline = true;
 
-                if (saveDictationResult.resultCode == ReportEditResultCode.New)
+                if (saveDictationResult.resultCode == ReportEditResultCode.DictationCreatedSuccess)
                 {
                     // Cache the result
                     info.DictationKey = saveDictationResult.key;

@@ -2145,7 +2145,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                     // A failed create is logged only; the dictation is still put on the model
                     // without a key.
-                    if (newDictResult.resultCode == ReportEditResultCode.ReportCreatedSuccess)
+                    if (newDictResult.resultCode == ReportEditResultCode.DictationCreatedSuccess)
                         dictationInfo.DictationKey = newDictResult.key;
                     else
                         log.Error("Failed to save new dictation");
