@@ -153,7 +153,6 @@ namespace ZenlaDex.Clinical.Data
 
         // Results no member above means
         OK = 26,
-        New = 27,
         Edited = 28,
         ReportEdited = 29,
         ReportAvailable = 30,

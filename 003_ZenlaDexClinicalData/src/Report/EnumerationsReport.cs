@@ -57,7 +57,6 @@ namespace ZenlaDex.Clinical.Data.Report
         Created = 25,
         New = 26,
         NewReportLocked = 27,
-        LockedForReview = 28,
         NoReport = 29,
         NoText = 30,
         None = 31,
