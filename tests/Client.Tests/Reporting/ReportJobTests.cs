@@ -206,6 +206,10 @@ namespace Client.Tests.Reporting
 
             public void Dispose()
             {
+                // A dictation state started the licence heartbeat: its refusal's dialog (which stops it) is closed here,
+                // not in a later test.
+                var heartbeat = typeof(ZenlaDex.TextArea.EmbeddedReporting.Licensing.LicenseManager).GetField("heartBeatTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                DisplayTests.PumpUntil(() => heartbeat.GetValue(ZenlaDex.TextArea.EmbeddedReporting.Licensing.LicenseManager.Instance) == null, 10000);
                 closer.Dispose();
                 // The study list's grids leave the static study-list broadcasts (a later text area's list is cleared through them).
                 studyList?.ShutDown();
