@@ -116,11 +116,38 @@ namespace AppServer
 						role.SetAttributeValue("Parent", parentId == (string)role.Attribute("Id") ? null : parentId);
 					}
 				}
+				SavePermissions(roleData);
 				data.Save("roles");
 				SaveLinks(roleData);
 			}
 			rc = 0;
 			return GetRolesExcludingUsers();
+		}
+
+		/// <summary>The role changes sent without an answer (the access control page's save of a role's permission links).</summary>
+		public void SaveRole(RoleData roleData)
+		{
+			int rc = 0;
+			SaveRole(roleData, ref rc);
+		}
+
+		/// <summary>A permission linked to a role (a row added) or taken from it (a row deleted), kept in the role's element.</summary>
+		private void SavePermissions(RoleData roleData)
+		{
+			foreach (RoleData.PermissionRow link in roleData.Permission.Rows)
+			{
+				bool added = link.RowState == System.Data.DataRowState.Added;
+				if (!added && link.RowState != System.Data.DataRowState.Deleted)
+					continue;
+				var version = added ? System.Data.DataRowVersion.Current : System.Data.DataRowVersion.Original;
+				RoleData.RoleRow role = roleData.Role.FindByID((int)link["RoleID", version]);
+				XElement roleElement = role == null || role.RowState == System.Data.DataRowState.Deleted ? null : RoleOf(role.DataSrcName);
+				if (roleElement == null)
+					continue;
+				roleElement.Elements("Permission").Where(p => (string)p.Attribute("Id") == (string)link["DataSrcName", version]).Remove();
+				if (added)
+					roleElement.Add(new XElement("Permission", new XAttribute("Name", link.Name), new XAttribute("Guid", link.Guid), new XAttribute("Id", link.DataSrcName)));
+			}
 		}
 
 		/// <summary>

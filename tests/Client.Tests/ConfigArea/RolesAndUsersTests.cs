@@ -416,5 +416,51 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+    
+        [Fact]
+        public void APermissionOfAnotherRolePastedAsALinkIsKeptForTheRoleOnLeavingIt()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string shown = null;
+                var closer = new Timer { Interval = 50 };
+                closer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
+                    if (dialog != null)
+                    {
+                        shown += dialog.GetType().Name + ":" + string.Join("|", PrintersTests.All(dialog).Select(c => c.Text));
+                        dialog.Close();
+                    }
+                };
+                try
+                {
+                    closer.Start();
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    var permissions = PrintersTests.All(Field<BaseConfigController>(users, "userConfigDetailsController").ComponentContainer).OfType<PermissionsControl>().ToArray();
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => permissions.Any(c => Field<ListBox>(c, "lbPermissions").Items.Count > 0), 5000));
+                    var control = permissions.First(c => Field<ListBox>(c, "lbPermissions").Items.Count > 0);
+                    Field<ListBox>(control, "lbPermissions").SelectedIndex = 0;
+                    typeof(PermissionsControl).GetField("lastSelectedIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(control, 0);
+                    typeof(PermissionsControl).GetMethod("miCopy_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
+
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => Field<string>(control, "displayedByRole") == Technologist, 5000));
+                    typeof(PermissionsControl).GetMethod("miPaste_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+
+                    Assert.Null(shown);
+                    Assert.Equal(new[] { "Radiologist studies" }, Saved(login, "roles").Single(r => (string)r.Attribute("Id") == Technologist).Elements("Permission").Select(e => (string)e.Attribute("Name")));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    closer.Dispose();
+                }
+            }
+        }
     }
 }

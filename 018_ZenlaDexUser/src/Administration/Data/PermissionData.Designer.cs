@@ -477,8 +477,6 @@ namespace ZenlaDex.User.Administration.Data {
                 this.Constraints.Add(new global::System.Data.UniqueConstraint("PermissionDataPermissionKey", new global::System.Data.DataColumn[] {
                             this.columnPermission_Id}, true));
                 this.columnPermission_Id.AutoIncrement = true;
-                this.columnPermission_Id.AutoIncrementSeed = -1;
-                this.columnPermission_Id.AutoIncrementStep = -1;
                 this.columnPermission_Id.AllowDBNull = false;
                 this.columnPermission_Id.Unique = true;
                 this.columnPermission_Id.ColumnMapping = global::System.Data.MappingType.Hidden;
