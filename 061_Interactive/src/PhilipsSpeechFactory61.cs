@@ -84,6 +84,7 @@ namespace Interactive
             versionIA = CheckInteractive.VersionSpeechInstalled() == InteractiveVersion.IaSpeech61
                             ? InteractiveVersion.IaSpeech61
                             : InteractiveVersion.IaNone;
+            observers = new ArrayList();
         }
 
         /// <summary>
@@ -148,6 +149,7 @@ namespace Interactive
                 }
                 audioWizardHandling = true;
                 audioWizard.StartAudioWizard(SmXAudioWizardPages.smxaudwdAll);
+                ShowTransparentForm();
             }
             catch (Exception e)
             {

@@ -53,6 +53,19 @@ namespace AppServer
 			return physician != null;
 		}
 
+		/// <summary>
+		/// Keeps the silence detection (VOR) level the audio wizard found for the calling physician's microphone.
+		/// </summary>
+		public void SetVorLevel(int vorlevel)
+		{
+			string user = login.UserOfTicket(RequestContext.Current.Ticket);
+			lock (data.SyncRoot)
+			{
+				Ris.Elements("Physician").Single(p => (string)p.Attribute("Login") == user).SetAttributeValue("VorLevel", vorlevel);
+				data.Save("ris");
+			}
+		}
+
 		public bool IsUserActiveInHospital()
 		{
 			PersonInfoType author;

@@ -26,6 +26,20 @@ unsigned int waveOutGetNumDevs(void)
     return 1;
 }
 
+/* 060 AbstractPhilipsLayer.GetDevCapsRecordingDefaultDevice: the one wave-in device (the microphone), whose name the
+ * speech layer keeps the audio wizard's levels under. szPname is ANSI or UTF-16 as the caller's struct size says. */
+int waveInGetDevCaps(int uDeviceID, unsigned char *caps, int cbwic)
+{
+    const char *name = "Microphone";
+    int i, wide = cbwic >= 80;
+    if (uDeviceID != 0)
+        return 2; /* MMSYSERR_BADDEVICEID */
+    memset(caps, 0, cbwic);
+    for (i = 0; name[i]; i++)
+        caps[8 + (wide ? 2 * i : i)] = name[i];
+    return MMSYSERR_NOERROR;
+}
+
 int mixerOpen(int *phmx, int uMxId, int dwCallback, int dwInstance, int fdwOpen)
 {
     *phmx = 1;

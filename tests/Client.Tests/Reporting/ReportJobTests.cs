@@ -415,7 +415,7 @@ namespace Client.Tests.Reporting
             }
         }
 
-        private static void ReportOfRadiologist(XElement reports)
+        internal static void ReportOfRadiologist(XElement reports)
         {
             reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"), new XAttribute("Author", 11), new XAttribute("Reviewer", 12),
                 new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "NL"), new XAttribute("LockedBy", ""),

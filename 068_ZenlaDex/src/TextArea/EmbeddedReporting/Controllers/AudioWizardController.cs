@@ -68,6 +68,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             try
             {
+                // Its results and failure reach this controller as an observer of the speech layer.
+                facadeInteractive.RegisterObserver(this);
                 facadeInteractive.StartAudioWizard();
             }
             catch (Exception ex)

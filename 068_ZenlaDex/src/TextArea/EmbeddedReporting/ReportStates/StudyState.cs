@@ -24,6 +24,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             }
         }
 
+        /// <summary>The microphone stopped (e.g. before the audio wizard replaces this state), as the standard text set-up does.</summary>
+        public override void Stop(StopEvent @event)
+        {
+            LogEvent(@event);
+            ControllerRegistry.Instance.ReportSpeechController.Stop();
+        }
+
         /// <summary>A study's report and dictation handed over (again) by the post-study view.</summary>
         public override void DisplayStudy(DisplayStudyEvent @event)
         {

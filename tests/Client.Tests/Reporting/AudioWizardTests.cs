@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Interactive;
+using SMXAUDWIZLib;
+using ZenlaDex.Framework;
+using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
+using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
+using Xunit;
+
+namespace Client.Tests.Reporting
+{
+    /// <summary>
+    /// The audio wizard of an interactive station (SpeechMagic 6.1), started from a report shown in embedded reporting.
+    /// </summary>
+    [Collection("Login session")]
+    public class AudioWizardTests
+    {
+        [Fact]
+        public void TheAudioWizardStartedFromAReportKeepsTheMicrophoneLevelsItFound()
+        {
+            // SpeechMagic 6.1 installed on the station: its version file under SMSystemRoot.
+            string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(root, "DATA"));
+            File.WriteAllText(Path.Combine(root, "DATA", "SMVERSION.INI"), "MAJOR=6.1\r\n");
+            string installed = Environment.GetEnvironmentVariable("SMSystemRoot");
+            // The user at the wizard's pages: the microphone's silence level and volumes it found.
+            Action<SmAudioWizardClass> user = wizard =>
+            {
+                wizard.SilenceDetectionLevel = 37;
+                wizard.InVolumeMaster = 20000;
+                wizard.RecordingDevice = "Microphone";
+            };
+            using (var area = new ReportJobTests.ReportingArea(ReportJobTests.ReportOfRadiologist))
+            {
+                FacadeInteractive.Instance().DisposeInstance();
+                Environment.SetEnvironmentVariable("SMSystemRoot", root);
+                SmAudioWizardClass.Started += user;
+                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                try
+                {
+                    // The speech layer opened and the interactive integration on, as the reporting view sets them up.
+                    FacadeInteractive.Instance().InitUserIndependent();
+                    model.UseInteractive = true;
+                    Assert.IsType<ViewReportState>(area.State);
+                    area.State.LaunchAudioWizard(new LaunchAudioWizardEvent(this, EventArgs.Empty));
+
+                    Assert.IsType<ViewReportState>(area.State);
+                    Assert.Equal(37, model.VorLevel);
+                    Assert.False(model.NeedToRunAudioWizard);
+                    Assert.Equal(37, ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl.SmAudio.VORLevel);
+                    Assert.Equal("Microphone", FacadeInteractive.Instance().RecordingDevice);
+                    // Kept for the station's default recording device, and by the RIS for the physician.
+                    Func<string, string> sticky = name => UserPreferences.Get("zenlaDex-PreferencesImpaxTextAreaSticky", name, true).InnerText;
+                    Assert.Equal(new[] { "Microphone", "37", "20000" }, new[] { sticky("SpeechGeneralRecordingDevice"), sticky("SpeechGeneralSilenceDetectionLevel"), sticky("SpeechGeneralInVolumeMaster") });
+                    XElement physician = XDocument.Load(Path.Combine(area.Login.DataFolder, "ris.xml")).Root.Elements("Physician").Single(p => (string)p.Attribute("Login") == "radiologist");
+                    Assert.Equal("37", (string)physician.Attribute("VorLevel"));
+                }
+                finally
+                {
+                    SmAudioWizardClass.Started -= user;
+                    model.UseInteractive = false;
+                    // The stand-ins are no COM objects for the layer's Dispose to release.
+                    AbstractPhilipsLayer layer = FacadeInteractive.Instance();
+                    foreach (string field in new[] { "smAudio", "audioWizard", "session" })
+                        typeof(PhilipsSpeechFactory61).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(layer, null);
+                    layer.DisposeInstance();
+                    Environment.SetEnvironmentVariable("SMSystemRoot", installed);
+                    Directory.Delete(root, true);
+                }
+            }
+        }
+    }
+}
