@@ -67,24 +67,60 @@ namespace Client.Tests.TextArea
         }
     
         [Fact]
-        public void KeywordsGivenToTheShownStudyAreKeptByTheServerAndComeBackWithTheStudy()
+        public void KeywordsAddedAndRemovedInTheTextAreasKeywordsDialogAreKeptByTheServer()
         {
             using (var login = new GrantedLogin())
             {
-                var controller = login.OpenMainWindow();
+                ApplicationController controller = null;
+                // The keywords dialog (modal) used as the user does: under "Customize...", the system keyword "Trauma" and
+                // the user's own "Lung nodule" added and the system keyword "Follow-up" removed, OK; then the study's
+                // "Fracture" unticked, the two new ones ticked, OK. Closed after a while if it is still open.
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                DateTime until = DateTime.Now.AddSeconds(30);
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.KeywordsForm>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    timer.Stop();
+                    Func<string, System.Windows.Forms.Control> find = name => dialog.Controls.Find(name, true).Single();
+                    MethodInfo raise = typeof(System.Windows.Forms.Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (DateTime.Now < until)
+                    {
+                        ((System.Windows.Forms.Button)find("editButton")).PerformClick();
+                        foreach (var keyword in new[] { Tuple.Create("Trauma", true), Tuple.Create("Lung nodule", false) })
+                        {
+                            ((System.Windows.Forms.CheckBox)find("systemKeywordCheck")).Checked = keyword.Item2;
+                            find("addText").Text = keyword.Item1;
+                            raise.Invoke(find("addText"), new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Return) });
+                        }
+                        var grid = (C1.Win.C1FlexGrid.C1FlexGrid)find("editGrid");
+                        grid.Select(grid.FindRow("Follow-up", 0, 1, true), 1);
+                        typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Delete) });
+                        ((System.Windows.Forms.Button)find("okButton")).PerformClick();
+                        var list = (System.Windows.Forms.CheckedListBox)find("keywordsList");
+                        foreach (string keyword in new[] { "Fracture", "Trauma", "Lung nodule" })
+                            list.SetItemChecked(list.Items.IndexOf(keyword), keyword != "Fracture");
+                        ((System.Windows.Forms.Button)find("okButton")).PerformClick();
+                    }
+                    if (dialog.Visible) dialog.Close();
+                };
                 try
                 {
-                    var study = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller)[0];
-                    Show(study);
-                    var model = new StudyModel();
-                    model.UpdateData(TaskData.Instance, false);
-                    model.SetStudyKeywords(new[] { "Fracture", "Trauma" });
+                    controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+                    var keywords = (System.Windows.Forms.ComboBox)ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView.Controls.Find("_comboKeywords", true).Single();
+                    Assert.Equal(new object[] { "Fracture", "..." }, keywords.Items.Cast<object>());
+                    timer.Start();
+                    keywords.SelectedItem = "...";
 
-                    Show(study);
-                    Assert.Equal(new[] { "Fracture", "Trauma" }, TaskData.Instance.ShownStudyInfo.Keywords);
+                    Assert.Equal(new[] { "Lung nodule", "Trauma" }, WebServices.Current.StudyService.GetStudy(TaskData.Instance.ShownStudyInfo.ID).Keywords);
+                    Assert.Equal(new[] { "Fracture", "Trauma" }, new ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/AdminConfigService.asmx" }.GetAllAssocKeywords());
+                    ((ApplicationModel)typeof(ApplicationController).GetField("applicationModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller)).SaveUserPreferences("");
+                    Assert.Contains("Lung nodule", System.IO.File.ReadAllText(System.IO.Path.Combine(login.DataFolder, "preferences.xml")));
                 }
                 finally
                 {
+                    timer.Dispose();
                     GrantedLogin.Close(controller);
                 }
             }
