@@ -67,7 +67,7 @@ namespace Client.Tests.TextArea
         }
     
         [Fact]
-        public void KeywordsAddedAndRemovedInTheTextAreasKeywordsDialogAreKeptByTheServer()
+        public void KeywordsGivenToTheShownStudyAreKeptByTheServerAndComeBackWithTheStudy()
         {
             using (var login = new GrantedLogin())
             {
