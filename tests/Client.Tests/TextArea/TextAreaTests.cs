@@ -67,7 +67,7 @@ namespace Client.Tests.TextArea
         }
     
         [Fact]
-        public void KeywordsGivenToTheShownStudyAreKeptByTheServerAndComeBackWithTheStudy()
+        public void KeywordsAddedAndRemovedInTheTextAreasKeywordsDialogAreKeptByTheServer()
         {
             using (var login = new GrantedLogin())
             {
