@@ -66,6 +66,37 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void ARolesFormatsAndReportingPreferencesAreSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    RoleWorkLists(controller, Radiologist);
+                    var details = Field<object>(Sections(controller)["Preferences"], "detailsController");
+                    var formats = Field<PatientDataFormatsController>(details, "patientDataFormatsController");
+                    var reporting = Field<ReportingController>(details, "reportingController");
+
+                    var phonetic = (RadioButton)Find(formats.ComponentContainer, "optPhonetic");
+                    phonetic.Checked = !phonetic.Checked;
+                    var singleClick = (CheckBox)Find(reporting.ComponentContainer, "chkSingleClickDictate");
+                    singleClick.Checked = !singleClick.Checked;
+                    Assert.True(formats.IsDirty && reporting.IsDirty);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    var saved = SavedGroups(login).Select(g => (string)g.Attribute("name")).ToArray();
+                    Assert.Contains("zenlaDex-PreferencesImpaxDisplayFormat", saved);
+                    Assert.Contains("zenlaDex-PreferencesImpaxReports", saved);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void APollingIntervalUnderAMinuteIsRefusedWithTheCodesMessageAndNotSaved()
         {
             using (var login = new GrantedLogin())
