@@ -97,6 +97,36 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void ARolesSearchAndTransmitLocationsAreSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    RoleWorkLists(controller, Radiologist);
+                    var details = Field<object>(Sections(controller)["Preferences"], "detailsController");
+                    foreach (string area in new[] { "searchController", "transmitController" })
+                    {
+                        var locations = Field<LocationsController>(details, area);
+                        var grid = (C1.Win.C1FlexGrid.C1FlexGrid)Find(locations.ComponentContainer, "LocationsDataGrid");
+                        grid.StartEditing(grid.Rows.Fixed, grid.Cols.IndexOf("Enabled"));
+                        Assert.True(locations.IsDirty);
+                    }
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    var saved = SavedGroups(login).Select(g => (string)g.Attribute("name")).ToArray();
+                    Assert.Contains("zenlaDex-PreferencesImpaxSearchLocations", saved);
+                    Assert.Contains("zenlaDex-PreferencesImpaxTransmitLocations", saved);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void APollingIntervalUnderAMinuteIsRefusedWithTheCodesMessageAndNotSaved()
         {
             using (var login = new GrantedLogin())
