@@ -182,9 +182,9 @@ namespace ZenlaDex.ConfigArea
                 agent.PreferenceData = clearedXML;
                 log.Debug("Agent's data is " + agent.PreferenceData);
             
-                // isDirty is cleared only when the wrapped call reports OK. Other results leave
+                // isDirty is cleared only when the wrapped call reports Success. Other results leave
                 // pending edits marked and throw nothing here.
-                if(callWrapper.WrapCall(new DelegateAgentClearPreferences(agent.ClearPreferences), EntityKey, childDNs) == ThrowableCallWrapperResult.OK)
+                if(callWrapper.WrapCall(new DelegateAgentClearPreferences(agent.ClearPreferences), EntityKey, childDNs) == ThrowableCallWrapperResult.Success)
                 {
                     isDirty = false;
                 }
@@ -218,7 +218,7 @@ namespace ZenlaDex.ConfigArea
                 agent.PreferenceData = clearedXML;
                 log.Debug("Agent's data is " + agent.PreferenceData);
             
-                if(callWrapper.WrapCall(new DelegateAgentClearPreferences(agent.ClearAllPreferences), EntityKey, childDNs) == ThrowableCallWrapperResult.OK)
+                if(callWrapper.WrapCall(new DelegateAgentClearPreferences(agent.ClearAllPreferences), EntityKey, childDNs) == ThrowableCallWrapperResult.Success)
                 {
                     isDirty = false;
                 }
@@ -278,7 +278,7 @@ namespace ZenlaDex.ConfigArea
                     agent.PreferenceData = savedXML;
                     log.Debug("Agent's data is " + agent.PreferenceData);
                     
-                    if(callWrapper.WrapCall(new DelegateAgentSetPreferences(agent.SetPreferences), EntityKey, childDNs) == ThrowableCallWrapperResult.OK)
+                    if(callWrapper.WrapCall(new DelegateAgentSetPreferences(agent.SetPreferences), EntityKey, childDNs) == ThrowableCallWrapperResult.Success)
                     {
                         isDirty = false;
                         // The tree is refreshed only after a successful save, so it reflects what

@@ -88,6 +88,7 @@ namespace Client.Tests.ConfigArea
                     var saved = SavedGroups(login).Select(g => (string)g.Attribute("name")).ToArray();
                     Assert.Contains("zenlaDex-PreferencesImpaxDisplayFormat", saved);
                     Assert.Contains("zenlaDex-PreferencesImpaxReports", saved);
+                    Assert.False(formats.IsDirty || reporting.IsDirty);
                 }
                 finally
                 {
