@@ -66,7 +66,7 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
-        public void ARolesFormatsAndReportingPreferencesAreSavedOnLeavingTheConfigArea()
+        public void ARolesFormatsReportingAndBehaviourPreferencesAreSavedOnLeavingTheConfigArea()
         {
             using (var login = new GrantedLogin())
             {
@@ -82,13 +82,16 @@ namespace Client.Tests.ConfigArea
                     phonetic.Checked = !phonetic.Checked;
                     var singleClick = (CheckBox)Find(reporting.ComponentContainer, "chkSingleClickDictate");
                     singleClick.Checked = !singleClick.Checked;
-                    Assert.True(formats.IsDirty && reporting.IsDirty);
+                    var behavior = Field<BehaviorController>(details, "behaviorController");
+                    ((RadioButton)Find(behavior.ComponentContainer, "StudyHasNoReportShowSticky")).Checked = true;
+                    Assert.True(formats.IsDirty && reporting.IsDirty && behavior.IsDirty);
                     ((ApplicationView)controller.MainWindow).HideConfigArea();
 
                     var saved = SavedGroups(login).Select(g => (string)g.Attribute("name")).ToArray();
                     Assert.Contains("zenlaDex-PreferencesImpaxDisplayFormat", saved);
                     Assert.Contains("zenlaDex-PreferencesImpaxReports", saved);
                     Assert.False(formats.IsDirty || reporting.IsDirty);
+                    Assert.Equal("ShowSticky", SavedGroups(login).Descendants("studyHasNoReport").Single().Value);
                 }
                 finally
                 {
