@@ -66,6 +66,71 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void ARolesFormatsReportingAndBehaviourPreferencesAreSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    RoleWorkLists(controller, Radiologist);
+                    var details = Field<object>(Sections(controller)["Preferences"], "detailsController");
+                    var formats = Field<PatientDataFormatsController>(details, "patientDataFormatsController");
+                    var reporting = Field<ReportingController>(details, "reportingController");
+
+                    var phonetic = (RadioButton)Find(formats.ComponentContainer, "optPhonetic");
+                    phonetic.Checked = !phonetic.Checked;
+                    var singleClick = (CheckBox)Find(reporting.ComponentContainer, "chkSingleClickDictate");
+                    singleClick.Checked = !singleClick.Checked;
+                    var behavior = Field<BehaviorController>(details, "behaviorController");
+                    ((RadioButton)Find(behavior.ComponentContainer, "StudyHasNoReportShowSticky")).Checked = true;
+                    Assert.True(formats.IsDirty && reporting.IsDirty && behavior.IsDirty);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    var saved = SavedGroups(login).Select(g => (string)g.Attribute("name")).ToArray();
+                    Assert.Contains("zenlaDex-PreferencesImpaxDisplayFormat", saved);
+                    Assert.Contains("zenlaDex-PreferencesImpaxReports", saved);
+                    Assert.False(formats.IsDirty || reporting.IsDirty);
+                    Assert.Equal("ShowSticky", SavedGroups(login).Descendants("studyHasNoReport").Single().Value);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void ARolesSearchAndTransmitLocationsAreSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    RoleWorkLists(controller, Radiologist);
+                    var details = Field<object>(Sections(controller)["Preferences"], "detailsController");
+                    foreach (string area in new[] { "searchController", "transmitController" })
+                    {
+                        var locations = Field<LocationsController>(details, area);
+                        var grid = (C1.Win.C1FlexGrid.C1FlexGrid)Find(locations.ComponentContainer, "LocationsDataGrid");
+                        grid.StartEditing(grid.Rows.Fixed, grid.Cols.IndexOf("Enabled"));
+                        Assert.True(locations.IsDirty);
+                    }
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    var saved = SavedGroups(login).Select(g => (string)g.Attribute("name")).ToArray();
+                    Assert.Contains("zenlaDex-PreferencesImpaxSearchLocations", saved);
+                    Assert.Contains("zenlaDex-PreferencesImpaxTransmitLocations", saved);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void APollingIntervalUnderAMinuteIsRefusedWithTheCodesMessageAndNotSaved()
         {
             using (var login = new GrantedLogin())
