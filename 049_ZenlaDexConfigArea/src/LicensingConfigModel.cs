@@ -69,19 +69,6 @@ namespace ZenlaDex.ConfigArea
             agent.GetLicenses(EntityID, false);
         }
 
-        /// <summary>
-        /// Fetches the licences of the role on a worker thread; LicensingDataReceived follows.
-        /// </summary>
-        public void RequestRoleDataAsynchronously()
-        {
-            if (EntityID == null)
-            {
-                return;
-            }
-            CurrentMaxOrdinal = 0;
-            agent.GetLicenses(EntityID, true);
-        }
-
         public void SaveLicenses()
         {
             if (EntityID != null && RoleDataSet != null)
