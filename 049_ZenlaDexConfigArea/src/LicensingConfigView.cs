@@ -244,7 +244,7 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// When data is received, <sa param = "LicensingConfigModel.RequestRoleDataAsynchronously()"/>, this method is transferring all of the 
+        /// When data is received, <sa param = "LicensingConfigModel.GetLicenses()"/>, this method is transferring all of the 
         /// database data into the licensingDataGrid.
         /// </summary>
         private void LoadData()
@@ -486,7 +486,7 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// Event handler for receiving data <sa param = "LicensingConfigModel.RequestRoleDataAsynchronously()"/>, as 
+        /// Event handler for receiving data <sa param = "LicensingConfigModel.GetLicenses()"/>, as 
         /// set up in the Model.  Clears licensingDataGrid, then populates it.
         ///  
         /// </summary>
