@@ -70,9 +70,9 @@ namespace AppServer
 		{
 			switch (risStatus)
 			{
-				// Held for editing (LB); a new report not yet saved, held by the workstation that created it.
+				// Held for editing (LB); a new report started (LS) not yet saved, held by the workstation that created it.
 				case "LB": return ReportStatusCode.Locked;
-				case "Created": return lockedBy != "" ? ReportStatusCode.NewReportLocked : ReportStatusCode.Created;
+				case "LS": return lockedBy != "" ? ReportStatusCode.NewReportLocked : ReportStatusCode.Created;
 				case "PV": return ReportStatusCode.PartiallyValidated;
 				case "VL": return ReportStatusCode.Finalized;
 				case "NL":

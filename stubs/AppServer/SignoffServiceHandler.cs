@@ -70,7 +70,7 @@ namespace AppServer
 					new XAttribute("Author", KeyOf(ReportDetails.ReportAuthor)), new XAttribute("Reviewer", KeyOf(ReportDetails.ReportResponsible)),
 					new XAttribute("Template", ReportDetails.Template == null ? 0 : ReportDetails.Template.ReportTemplateRef),
 					new XAttribute("TemplateType", ReportDetails.TemplateType == null ? 0 : ReportDetails.TemplateType.ReportTemplateTypeRef),
-					new XAttribute("Status", "Created"), new XAttribute("LockedBy", Workstation ?? ""), new XAttribute("LastChange", now),
+					new XAttribute("Status", "LS"), new XAttribute("LockedBy", Workstation ?? ""), new XAttribute("LastChange", now),
 					new XAttribute("ChangedBy", User()), new XElement("Body")));
 				foreach (int exam in ExamKeys)
 				{

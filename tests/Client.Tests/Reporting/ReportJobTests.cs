@@ -536,5 +536,31 @@ namespace Client.Tests.Reporting
             }
         }
 
+        [Fact]
+        public void ANewReportAnotherUserStartedMeanwhileIsShownLockedWithItsStatus()
+        {
+            using (var area = new ReportingArea())
+            {
+                // Another user starts a new report on the exam at another station after the study was shown here.
+                var admin = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = area.Login.Prefix + "AppServer/LoginService.asmx", Credentials = new System.Net.NetworkCredential("admin", "admin") };
+                var signoff = new ZenlaDex.Ris.Web.Services.Proxy.SignoffService(new Client.Tests.Messaging.ServerMessagesTests.Ticket(admin.Login().Ticket)) { Url = WebServices.Current.ReportSignOffService.Url };
+                var author = new[] { new PersonInfoType { OtherIds = new[] { new IdType { IdText = "12", IdDomain = "KEY" } } } };
+                signoff.MakeNewReport(new[] { 104 }, new ZenlaDex.Clinical.Data.Report.ReportDetailsContainer { ReportAuthor = author, ReportResponsible = author }, "OTHER-STATION", "test");
+
+                // The new report button: the report options find the report and refuse; the report is asked for again.
+                area.NewReport();
+                Assert.Contains("LR_REPORT_DETECTED", area.Dialogs);
+                area.ShowRefreshedReport();
+
+                // Shown read-only with the RIS status line of a started report; nothing changed at the server.
+                Assert.IsType<LockedState>(area.State);
+                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                Assert.Equal(ZenlaDex.Clinical.Data.Report.ReportStatusCode.NewReportLocked, model.ReportStatus);
+                Assert.Equal("LR_REPORTING_STATUS_REPORT_STARTED", ControllerRegistry.Instance.ReportingStatusController.GetReportingStatusText(model.ReportingStatusInfo));
+                Assert.Throws<ZenlaDex.TextArea.EmbeddedReporting.Infrastructure.StateCanNotHandleEventException>(() => area.NewReport());
+                Assert.Equal(new[] { "LS", "OTHER-STATION" }, new[] { "Status", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
+            }
+        }
+
     }
 }
