@@ -153,8 +153,6 @@ namespace ZenlaDex.Clinical.Data
 
         // Results no member above means
         OK = 26,
-        Edited = 28,
-        ReportEdited = 29,
         ReportAvailable = 30,
         ReportLocked = 31,
         Locked = 32,

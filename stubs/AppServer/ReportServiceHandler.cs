@@ -1,7 +1,7 @@
 // Stand-in for the application server's report service (ReportService.asmx), the operation the text area calls for
 // the report of a shown study: the RIS report (data/reports.xml) on the study's exam (RisStudyKey of studies.xml),
-// as a DIAGRAD report (the client's DiagnosticRadiologyReport as XML) with its lock (status, workstation, last changed by);
-// no report: an empty list.
+// as a DIAGRAD report (the client's DiagnosticRadiologyReport as XML) with its lock (status, workstation, last changed by),
+// and a dictation recorded on the exam with its recordings; no report: an empty list.
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -30,7 +30,9 @@ namespace AppServer
 				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_instance_uid") == uid);
 				string exam = study == null ? null : (string)study.Attribute("RisStudyKey");
 				xmlReport = data["reports"].Root.Elements("Report").Where(r => exam != null && ((string)r.Attribute("ExamKeys")).Split(';').Contains(exam))
-					.Select(r => Xml(Report(r, uid, long.Parse(exam, CultureInfo.InvariantCulture)))).ToArray();
+					.Select(r => Xml(Report(r, uid, long.Parse(exam, CultureInfo.InvariantCulture))))
+					.Concat(data["reports"].Root.Elements("Dictation").Where(d => exam != null && ((string)d.Attribute("ExamKeys")).Split(';').Contains(exam))
+						.Select(d => Xml(Dictation(d, uid, long.Parse(exam, CultureInfo.InvariantCulture))))).ToArray();
 			}
 			return true;
 		}
@@ -62,6 +64,43 @@ namespace AppServer
 					// Its remark, and whether its author is a resident (a resident's report can be sent back to them).
 					Comment = (string)report.Attribute("Comment"),
 					AuthorIsResident = data["ris"].Root.Elements("Physician").Any(p => (string)p.Attribute("Key") == (string)report.Attribute("Author") && (bool)p.Attribute("Resident"))
+				}
+			};
+		}
+
+		/// <summary>
+		/// A recorded dictation with no report yet, as the report of its exam: its RIS action as status, its recordings.
+		/// </summary>
+		private static DiagnosticRadiologyReport Dictation(XElement dictation, string uid, long exam)
+		{
+			string status = (string)dictation.Attribute("Status");
+			var mode = (DictationMode)System.Enum.Parse(typeof(DictationMode), (string)dictation.Attribute("Mode"));
+			return new DiagnosticRadiologyReport
+			{
+				OrderDetails = new[] { new OrderDetailsContainer { StudyDetails = new[] { new StudyDetailsContainer { StudyInstanceUID = uid, StudyRef = exam, StudyRefSpecified = true } } } },
+				ReportDetails = new ReportDetailsContainer
+				{
+					DictationMode = mode,
+					DictationRisStatus = status,
+					ReportResponsible = new[] { new PersonInfoType { OtherIds = new[] { new IdType { IdText = (string)dictation.Attribute("Reviewer"), IdDomain = "KEY" } } } },
+					ReportingStatusInfo = new ReportingStatusInfo { Code = status, Date = (System.DateTime)dictation.Attribute("LastChange") },
+					DictationDetails = new DictationInfo
+					{
+						DictationKey = (int)dictation.Attribute("Key"),
+						RisStatus = status,
+						// Saved by its author (DICT_SVD), else sent on for correction.
+						DictationStatus = status == "DICT_SVD" ? DictationStatus.Suspend : DictationStatus.PendingCorrection,
+						DictationMode = mode,
+						DictationAuthorKey = (int)dictation.Attribute("Author"),
+						ReportTemplateKey = (int)dictation.Attribute("Template"),
+						LastChangeDateString = (string)dictation.Attribute("LastChange"),
+						LastDictatingWorkstation = (string)dictation.Attribute("Workstation"),
+						DictationBodies = dictation.Elements("Body").Select(b => new DictationBody
+						{
+							Format = (DictationBodyFormat)System.Enum.Parse(typeof(DictationBodyFormat), (string)b.Attribute("Format")),
+							Value = System.Convert.FromBase64String(b.Value)
+						}).ToArray()
+					}
 				}
 			};
 		}

@@ -1,7 +1,8 @@
 // Stand-in for the RIS sign-off service's dictation operations (030 SignoffService), as the client's digital or
 // offline recorder saves a new dictation at the end of dictation: the dictation kept in data/reports.xml (its exams,
 // author, reviewer, template, RIS action, mode, workstation and its recordings), the exams it was locked on freed; and
-// a report's reviewer changed from the finish-reporting dialog.
+// a dictation held for editing and saved again (its recordings replaced); a report's reviewer changed from the
+// finish-reporting dialog.
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -37,6 +38,59 @@ namespace AppServer
 				data.Save("reports");
 				// The dictation created, with its key.
 				return new ReportEditResult { key = key, resultCode = ReportEditResultCode.DictationCreatedSuccess, LastChangeDateTime = now };
+			}
+		}
+
+		/// <summary>
+		/// A dictation held for editing by the workstation (refused where another one holds it or it changed since the caller read it).
+		/// </summary>
+		public ReportEditResult LockDictationAndExams(int DictationKey, string WorkStation, string Application, string LastChangeDateTime)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement dictation = Reports.Elements("Dictation").FirstOrDefault(d => (int)d.Attribute("Key") == DictationKey);
+				if (dictation == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				if (((string)dictation.Attribute("LockedBy") ?? "") != "" && (string)dictation.Attribute("LockedBy") != WorkStation)
+					return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.ReportLocked };
+				if (!string.IsNullOrEmpty(LastChangeDateTime) && LastChangeDateTime != (string)dictation.Attribute("LastChange"))
+					return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.DictationWasChanged };
+				dictation.SetAttributeValue("LockedBy", WorkStation);
+				data.Save("reports");
+				return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.Locked, LastChangeDateTime = (string)dictation.Attribute("LastChange") };
+			}
+		}
+
+		/// <summary>
+		/// A dictation saved again: its RIS action (when given), priority, typist, reviewer (when not -1) and mode, its recordings (when
+		/// given); its hold ends.
+		/// </summary>
+		public ReportEditResult EditDictation(int DictationKey, string NewStatus, int Priority, int Typist, DictationBody[] DictationBodies, bool isPreliminary, string workstation, int reviewerKey, DictationMode dictMode, DateTime recogDate, int waveLength)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement dictation = Reports.Elements("Dictation").FirstOrDefault(d => (int)d.Attribute("Key") == DictationKey);
+				if (dictation == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				if (((string)dictation.Attribute("LockedBy") ?? "") != "" && (string)dictation.Attribute("LockedBy") != workstation)
+					return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.ReportLocked };
+				if (!string.IsNullOrEmpty(NewStatus))
+					dictation.SetAttributeValue("Status", NewStatus);
+				dictation.SetAttributeValue("Priority", Priority);
+				dictation.SetAttributeValue("Typist", Typist);
+				if (reviewerKey != -1)
+					dictation.SetAttributeValue("Reviewer", reviewerKey);
+				dictation.SetAttributeValue("Mode", dictMode);
+				dictation.SetAttributeValue("Workstation", workstation);
+				dictation.SetAttributeValue("LockedBy", null);
+				if (DictationBodies != null)
+				{
+					dictation.Elements("Body").Remove();
+					dictation.Add(DictationBodies.Select(b => new XElement("Body", new XAttribute("Format", b.Format), Convert.ToBase64String(b.Value ?? new byte[0]))));
+				}
+				dictation.SetAttributeValue("LastChange", Now());
+				data.Save("reports");
+				return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.DictationEditedSuccess, LastChangeDateTime = (string)dictation.Attribute("LastChange") };
 			}
 		}
 

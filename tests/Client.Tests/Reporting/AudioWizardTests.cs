@@ -21,11 +21,6 @@ namespace Client.Tests.Reporting
         [Fact]
         public void TheAudioWizardStartedFromAReportKeepsTheMicrophoneLevelsItFound()
         {
-            // SpeechMagic 6.1 installed on the station: its version file under SMSystemRoot.
-            string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(root, "DATA"));
-            File.WriteAllText(Path.Combine(root, "DATA", "SMVERSION.INI"), "MAJOR=6.1\r\n");
-            string installed = Environment.GetEnvironmentVariable("SMSystemRoot");
             // The user at the wizard's pages: the microphone's silence level and volumes it found.
             Action<SmAudioWizardClass> user = wizard =>
             {
@@ -34,15 +29,13 @@ namespace Client.Tests.Reporting
                 wizard.RecordingDevice = "Microphone";
             };
             using (var area = new ReportJobTests.ReportingArea(ReportJobTests.ReportOfRadiologist))
+            using (new SpeechMagicStation())
             {
-                FacadeInteractive.Instance().DisposeInstance();
-                Environment.SetEnvironmentVariable("SMSystemRoot", root);
                 SmAudioWizardClass.Started += user;
                 var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
                 try
                 {
-                    // The speech layer opened and the interactive integration on, as the reporting view sets them up.
-                    FacadeInteractive.Instance().InitUserIndependent();
+                    // The interactive integration on, as the reporting view sets it up.
                     model.UseInteractive = true;
                     Assert.IsType<ViewReportState>(area.State);
                     area.State.LaunchAudioWizard(new LaunchAudioWizardEvent(this, EventArgs.Empty));
@@ -62,14 +55,37 @@ namespace Client.Tests.Reporting
                 {
                     SmAudioWizardClass.Started -= user;
                     model.UseInteractive = false;
-                    // The stand-ins are no COM objects for the layer's Dispose to release.
-                    AbstractPhilipsLayer layer = FacadeInteractive.Instance();
-                    foreach (string field in new[] { "smAudio", "audioWizard", "session" })
-                        typeof(PhilipsSpeechFactory61).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(layer, null);
-                    layer.DisposeInstance();
-                    Environment.SetEnvironmentVariable("SMSystemRoot", installed);
-                    Directory.Delete(root, true);
                 }
+            }
+        }
+
+        /// <summary>
+        /// SpeechMagic 6.1 installed on the station (its version file under SMSystemRoot) and its speech layer opened, as
+        /// the reporting view opens it; closed and put back at the end.
+        /// </summary>
+        internal sealed class SpeechMagicStation : IDisposable
+        {
+            private readonly string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            private readonly string installed = Environment.GetEnvironmentVariable("SMSystemRoot");
+
+            public SpeechMagicStation()
+            {
+                Directory.CreateDirectory(Path.Combine(root, "DATA"));
+                File.WriteAllText(Path.Combine(root, "DATA", "SMVERSION.INI"), "MAJOR=6.1\r\n");
+                FacadeInteractive.Instance().DisposeInstance();
+                Environment.SetEnvironmentVariable("SMSystemRoot", root);
+                FacadeInteractive.Instance().InitUserIndependent();
+            }
+
+            public void Dispose()
+            {
+                // The stand-ins are no COM objects for the layer's Dispose to release.
+                AbstractPhilipsLayer layer = FacadeInteractive.Instance();
+                foreach (string field in new[] { "smAudio", "audioWizard", "session" })
+                    typeof(PhilipsSpeechFactory61).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(layer, null);
+                layer.DisposeInstance();
+                Environment.SetEnvironmentVariable("SMSystemRoot", installed);
+                Directory.Delete(root, true);
             }
         }
     }

@@ -108,7 +108,7 @@ namespace Client.Tests.Reporting
                 {
                     XDocument kept = XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml"));
                     reports(kept.Root);
-                    reported = kept.Root.Elements("Report").Any();
+                    reported = kept.Root.Elements("Report").Concat(kept.Root.Elements("Dictation")).Any();
                     kept.Save(Path.Combine(Login.DataFolder, "reports.xml"));
                 }
                 TaskData.FlushInstance();
@@ -165,11 +165,11 @@ namespace Client.Tests.Reporting
                 ShowReport();
             }
 
-            /// <summary>The study's report from the server (none: null), as the post-study view hands it over.</summary>
+            /// <summary>The study's report from the server (none: null) and its dictation, as the post-study view hands them over.</summary>
             private void ShowReport()
             {
                 ReportInfo report = TaskData.Instance.ShownReportInfo;
-                reporting.DisplayReport(report, null, report == null ? ReportCycleStatus.NoReportNoCycleList : ReportCycleStatus.ReportNotInCycleList, true, false);
+                reporting.DisplayReport(report, report == null ? null : report.DictationDetails, report == null ? ReportCycleStatus.NoReportNoCycleList : ReportCycleStatus.ReportNotInCycleList, true, false);
             }
 
             public AbstractApplicationState State
@@ -559,6 +559,57 @@ namespace Client.Tests.Reporting
                 Assert.Equal("LR_REPORTING_STATUS_REPORT_STARTED", ControllerRegistry.Instance.ReportingStatusController.GetReportingStatusText(model.ReportingStatusInfo));
                 Assert.Throws<ZenlaDex.TextArea.EmbeddedReporting.Infrastructure.StateCanNotHandleEventException>(() => area.NewReport());
                 Assert.Equal(new[] { "LS", "OTHER-STATION" }, new[] { "Status", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
+            }
+        }
+
+        /// <summary>The study statuses the text area publishes.</summary>
+        private sealed class StudyStatuses : List<StatusUpdateEvent>, IHandleLocal<StatusUpdateEvent>
+        {
+            public void HandleEvent(StatusUpdateEvent status)
+            {
+                Add(status);
+            }
+        }
+
+        [Fact]
+        public void ADigitalDictationSavedEarlierIsEditedWithMoreRecordingAndSubmitted()
+        {
+            // A digital dictation this radiologist saved on the exam: half a second of recording (a wave file).
+            using (var area = new ReportingArea(reports => reports.Add(new XElement("Dictation", new XAttribute("Key", 3), new XAttribute("ExamKeys", "104"),
+                new XAttribute("Author", 11), new XAttribute("Reviewer", 11), new XAttribute("Template", 1), new XAttribute("Status", "DICT_SVD"), new XAttribute("Mode", "Digital"),
+                new XAttribute("Workstation", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "WAV"), Convert.ToBase64String(new byte[44 + 16000]))))))
+            using (new AudioWizardTests.SpeechMagicStation())
+            {
+                // A station using SpeechMagic (the reporting view's setting when it is installed).
+                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                var statuses = new StudyStatuses();
+                ControllerRegistry.Instance.PostStudyController.EventAggregator.Subscribe(statuses, typeof(StatusUpdateEvent));
+                model.UseSpeechMagic = true;
+                try
+                {
+                    area.ShowRefreshedReport();
+                    Assert.IsType<ViewDigitalDictationState>(area.State);
+                    // The edit button: the dictation held for this station, its recording opened; half a second more recorded.
+                    area.NewReport();
+                    Assert.IsType<EditDigitalDictationState>(area.State);
+                    Assert.Equal(Environment.MachineName, (string)XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Element("Dictation").Attribute("LockedBy"));
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                    System.Threading.Thread.Sleep(300);
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                    area.State.SubmitForCorrection(new SubmitForCorrectionEvent(this, EventArgs.Empty));
+
+                    // Saved by the server: the study is dictated.
+                    Assert.IsType<ViewDigitalDictationState>(area.State);
+                    Assert.Equal(PacsStudyStatus.Dictated, statuses.Last().Status);
+                    XElement dictation = XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Element("Dictation");
+                    Assert.Equal(new[] { "PND_RCG", "11", null }, new[] { "Status", "Reviewer", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
+                    // The recording saved again, with what was added.
+                    Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
+                }
+                finally
+                {
+                    model.UseSpeechMagic = false;
+                }
             }
         }
 

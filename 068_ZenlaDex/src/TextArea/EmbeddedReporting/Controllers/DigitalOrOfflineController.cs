@@ -181,7 +181,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                         ReportEditResult editResult = PostStudyModel.TaskData.EditDictationProperties(Model.DictationKey, editReportExamKeys, dictationInfo, null);
 
-                        if (editResult.resultCode == ReportEditResultCode.Edited)
+                        if (editResult.resultCode == ReportEditResultCode.DictationEditedSuccess)
                         {
                             DictationStatus dictStatus = Model.Dictation.DictationStatus;
                             // Study statuses, the model cache and the shown info are only updated
@@ -496,7 +496,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // ok - we can save to the database because we are not trying to send it offline or we can, in the case we send it offline.
                 var saveDictationResult = PostStudyModel.TaskData.EditDictation(Model.DictationKey, actionName, Model.DictationPriority, Model.Typist, body,
                       Model.IsPreliminary, Model.ReviewerKey, Model.Dictation.DictationMode, submitTime, wavlength);
-                if (saveDictationResult.resultCode == ReportEditResultCode.Edited)
+                if (saveDictationResult.resultCode == ReportEditResultCode.DictationEditedSuccess)
                 {
                     if (submitForCorrection)
                     {

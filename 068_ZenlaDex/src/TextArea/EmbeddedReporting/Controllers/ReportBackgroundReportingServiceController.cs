@@ -279,7 +279,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     return SignResult.Validated;
                 // Someone changed the report since it was loaded; locks are released before the
                 // error goes up.
-                case ReportEditResultCode.ReportEdited:
+                case ReportEditResultCode.ReportWasChanged:
                     TaskData.Instance.UnlockBackgroundReportingServiceReportsAndExams( new []{_model.ReportKey.ToString()});
                     throw new ApplicationException(LR.GetString("LR_REPORT_EDITED_WARNING"));
                 case ReportEditResultCode.ReportSizeExceededLimitation:

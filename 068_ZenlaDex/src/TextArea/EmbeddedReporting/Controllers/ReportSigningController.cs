@@ -253,9 +253,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.PartialyValidated);
                     return SignResult.PartialyValidated;
                 }
-                // Edited means the report changed elsewhere; the user is warned and nothing
+                // ReportWasChanged means the report changed elsewhere; the user is warned and nothing
                 // further happens.
-                if (editResult.resultCode == ReportEditResultCode.Edited)
+                if (editResult.resultCode == ReportEditResultCode.ReportWasChanged)
                 {
                     GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
                                        LR.GetString("LR_REPORT_EDITED_WARNING"), LR.GetString("LR_WARNING"),
