@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace ZenlaDex.ConfigArea
 {
-    public class PresetConfigDetailsController : BaseConfigController, IPresetConfigDetailsController, IHandle<PresetListingFetchedEvent>
+    public class PresetConfigDetailsController : BaseConfigController, IPresetConfigDetailsController, IHandleLocal<PresetListingFetchedEvent>
     {
 		private const string CACHE_KEY_PRINTER_PRESETS = "PrinterPresets";
 

@@ -834,7 +834,8 @@ namespace ZenlaDex.ConfigArea
 		/// </summary>
 		private void generalText_configValueChangedEvent(object sender, System.EventArgs e)
 		{
-			if (this.loadingData || editMode == PresetDetailsEditMode.EDIT)
+			// A new preset's row is built only on Next (GatherNewData): until then there is nothing to compare with.
+			if (this.loadingData || editMode == PresetDetailsEditMode.EDIT || this.newPciData.Presets.Count == 0)
 				return;
 
 			bool displayModifiedLabel = false;

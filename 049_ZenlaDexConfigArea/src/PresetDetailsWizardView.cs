@@ -161,6 +161,8 @@ namespace ZenlaDex.ConfigArea
             {
                 return;
             }
+            // The later pages keep only the preset being built (ref -1 from the identification page's Next).
+            presetRef = printerConfigInstalledData.Presets[0].PresetRef;
             filmView.LoadSupportedPrinterData(printerConfigSupportedData);
             filmView.LoadPresetData(printerConfigInstalledData, editMode, presetRef);
             magnificationView.LoadSupportedPrinterData(printerConfigSupportedData);

@@ -15,7 +15,7 @@ namespace ZenlaDex.ConfigArea
     /// area its entity key, and saves them as one unit. Each sub-controller may be null, so every
     /// use outside the save path is guarded.
     /// </summary>
-    internal class PreferenceConfigDetailsController : BaseConfigController, IHandle<PreferenceConfigDisplayAreaSelectedTabChangedEvent>
+    internal class PreferenceConfigDetailsController : BaseConfigController, IHandleLocal<PreferenceConfigDisplayAreaSelectedTabChangedEvent>
     {
         private static readonly ILog log = LogManager.GetLogger("ZenlaDex.ConfigArea.PreferenceConfigDetailsController");
         private IPreferenceConfigDetailsView preferenceConfigDetailsView;

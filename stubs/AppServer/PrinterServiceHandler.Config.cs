@@ -1,10 +1,13 @@
 // Stand-in for the application server's print service (PrintWebService.asmx): what the config area's printer
 // and print preset pages (049) call: the installed printers and their presets (data/printers.xml; a user's own
-// preset names its profile in user_id), presets added or changed; the options of
+// preset names its profile in user_id; its other settings in attributes named by their columns), presets added,
+// changed or removed, one printer's details; the options of
 // a composite layout: the film sizes and orientations of the presets there, matrices up to 4 x 4; the default
 // printers of a profile (USER_DEFAULT_PRINTER elements; the system's are SELECTED_*_PRINTER) and the split flag
 // and print date format (GLOBAL_PRINT_SETTINGS); the printer types supported (data/supportedprinters.xml) and a
-// printer added by the add-printer wizard (its alias, host, port and type kept beside its name).
+// printer added by the add-printer wizard (its alias, host, port and type kept beside its name, what it was set up
+// with in data/installedprinters.xml).
+using System.Data;
 using System.Linq;
 using System.Xml.Linq;
 using ZenlaDex.Pacs.Data;
@@ -106,6 +109,9 @@ namespace AppServer
 					preset.SetAttributeValue("name", row.Name);
 					preset.SetAttributeValue("is_colour", row.IsNull("IsColourPreset") ? "F" : row.IsColourPreset);
 					preset.SetAttributeValue("recommended_film_size", row.IsNull("FilmSize") ? null : row.FilmSize);
+					// the rest of the preset's settings under their column names
+					foreach (DataColumn column in row.Table.Columns.Cast<DataColumn>().Where(c => !KeptApart.Contains(c.ColumnName)))
+						preset.SetAttributeValue(column.ColumnName, row.IsNull(column) ? null : System.Convert.ToString(row[column], System.Globalization.CultureInfo.InvariantCulture));
 				}
 				data.Save("printers");
 			}
@@ -133,6 +139,40 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// One installed printer (with its presets) and what its type offers; no installed data when the ref is unknown.
+		/// </summary>
+		public PrinterConfigDataSets GetPrinterDetailsByAERef(long printerAERef)
+		{
+			var details = new PrinterConfigDataSets { PrinterConfigInstalledEntity = new PrinterConfigInstalledEntity(), PrinterConfigSupportedEntity = new PrinterConfigSupportedEntity() };
+			PrinterConfigInstalledData installed = details.PrinterConfigInstalledEntity.printerConfigInstalledData;
+			installed.Merge(Installed("", true));
+			foreach (DataTable table in installed.Tables)
+				foreach (DataRow row in table.Rows.Cast<DataRow>().ToList())
+					if (table.Columns.Contains("AeRef") && (long)row["AeRef"] != printerAERef || table == installed.Presets && (long)row["RelatedAeRef"] != printerAERef)
+						row.Delete();
+			installed.AcceptChanges();
+			if (installed.InstalledPrinterConfig.Count == 1)
+				details.PrinterConfigSupportedEntity.printerConfigSupportedData.Merge(GetPrinterDetailsByType(installed.InstalledPrinterConfig[0].PrinterType_DB));
+			return details;
+		}
+
+		/// <summary>
+		/// Removes a preset; false when no preset has the ref.
+		/// </summary>
+		public bool DeletePreset(long presetRef)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement preset = data["printers"].Root.Element("PRINTERS").Descendants("PRESET").FirstOrDefault(p => (long)p.Attribute("preset_ref") == presetRef);
+				if (preset == null)
+					return false;
+				preset.Remove();
+				data.Save("printers");
+			}
+			return true;
+		}
+
+		/// <summary>
 		/// Installs the printer of the wizard (its PrinterConfigInstalledData as XML) under a new AE ref; false when
 		/// its alias is taken.
 		/// </summary>
@@ -150,9 +190,23 @@ namespace AppServer
 				printers.Add(new XElement("PRINTER", new XAttribute("name", printer.Name), new XAttribute("printer_ae_ref", aeRef), new XAttribute("alias", printer.Alias),
 					new XAttribute("host", printer.Host), new XAttribute("port", printer.Port), new XAttribute("type", printer.PrinterType_DB)));
 				data.Save("printers");
+				// what the printer was set up with, under its AE ref
+				PrinterConfigInstalledData settings = data.ReadDataSet<PrinterConfigInstalledData>("installedprinters");
+				foreach (DataTable table in created.Tables.Cast<DataTable>().Where(t => t.TableName.StartsWith("Selected")))
+					foreach (DataRow row in table.Rows)
+					{
+						row["AeRef"] = aeRef;
+						settings.Tables[table.TableName].ImportRow(row);
+					}
+				data.WriteDataSet("installedprinters", settings);
 			}
 			return true;
 		}
+
+		/// <summary>
+		/// The preset columns kept in the print dialog's own attributes (preset_ref, name, user_id...).
+		/// </summary>
+		private static readonly string[] KeptApart = { "PresetRef", "RelatedAeRef", "UserID", "Name", "IsColourPreset", "FilmSize" };
 
 		private PrinterConfigInstalledData Installed(string userId, bool withPresets)
 		{
@@ -180,9 +234,12 @@ namespace AppServer
 						row.Name = (string)preset.Attribute("name");
 						row.IsColourPreset = (string)preset.Attribute("is_colour");
 						row.FilmSize = (string)preset.Attribute("recommended_film_size");
+						foreach (DataColumn column in installed.Presets.Columns.Cast<DataColumn>().Where(c => !KeptApart.Contains(c.ColumnName) && preset.Attribute(c.ColumnName) != null))
+							row[column] = System.Convert.ChangeType((string)preset.Attribute(column.ColumnName), column.DataType, System.Globalization.CultureInfo.InvariantCulture);
 						installed.Presets.AddPresetsRow(row);
 					}
 				}
+				installed.Merge(data.ReadDataSet<PrinterConfigInstalledData>("installedprinters"));
 			}
 			installed.AcceptChanges();
 			return installed;
