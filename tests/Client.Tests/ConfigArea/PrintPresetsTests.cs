@@ -27,47 +27,61 @@ namespace Client.Tests.ConfigArea
         private static void Press(PresetListPageView list, string preset, string button)
         {
             var grid = Field<C1FlexGrid>(list, "presetsGrid");
-            for (int row = grid.Rows.Fixed; row < grid.Rows.Count; row++)
-                grid.Rows[row].Selected = (string)grid.GetData(row, "PresetName") == preset;
+            grid.Select(Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Single(row => (string)grid.GetData(row, "PresetName") == preset), grid.Cols.Fixed);
             typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Down) });
             Field<Button>(list, button).PerformClick();
         }
 
+        /// <summary>The print presets tab of the role's image area drawer, as the user opens it; its preset list.</summary>
+        private static PresetConfigDetailsContainer RolePresets(ApplicationController controller, out Control drawers)
+        {
+            PreferencesTests.RoleWorkLists(controller, PreferencesTests.Radiologist);
+            var details = Field<object>(Sections(controller)["Preferences"], "detailsController");
+            drawers = Field<Control>(details, "preferenceConfigDetailsView");
+            Field<XPander>(drawers, "displayXPander").Maximize();
+            Field<BaseConfigDetailsTabView>(drawers, "preferenceConfigDisplayAreaView").SelectTab("printerPresets");
+            return Field<PresetConfigDetailsContainer>(Field<PresetConfigDetailsController>(details, "presetController"), "presetConfigContainer");
+        }
+
+        /// <summary>Answers the dialogs the preset pages show (Yes where asked, else closed), keeping their texts.</summary>
+        private static Timer Answering(Action<string> shown)
+        {
+            var answerer = new Timer { Interval = 50 };
+            DateTime until = DateTime.Now.AddSeconds(30);
+            answerer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
+                if (dialog == null)
+                    return;
+                var controls = PrintersTests.All(dialog).ToArray();
+                shown(string.Join("|", controls.Select(c => c.Text)));
+                Button yes = controls.OfType<Button>().FirstOrDefault(b => Equals(b.Tag, GenericDialog.GenericDialogResult.Yes));
+                if (yes != null && DateTime.Now < until)
+                    yes.PerformClick();
+                else
+                    dialog.Close();
+            };
+            answerer.Start();
+            return answerer;
+        }
+
         [Fact]
-        public void ARolesPrintPresetIsAddedChangedAndDeletedAndSavedOnLeavingTheConfigArea()
+        public void ARolesPrintPresetsAreAddedChangedAndDeletedAndSavedOnLeavingThem()
         {
             using (var login = new GrantedLogin())
             {
                 var controller = login.OpenInClientState();
                 string shown = null;
-                var answerer = new Timer { Interval = 50 };
-                DateTime until = DateTime.Now.AddSeconds(30);
-                answerer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
-                    if (dialog == null)
-                        return;
-                    var controls = PrintersTests.All(dialog).ToArray();
-                    shown += string.Join("|", controls.Select(c => c.Text));
-                    Button yes = controls.OfType<Button>().FirstOrDefault(b => Equals(b.Tag, GenericDialog.GenericDialogResult.Yes));
-                    if (yes != null && DateTime.Now < until)
-                        yes.PerformClick();
-                    else
-                        dialog.Close();
-                };
-                answerer.Start();
+                Timer answerer = Answering(text => shown += text);
                 try
                 {
-                    PreferencesTests.RoleWorkLists(controller, PreferencesTests.Radiologist);
-                    var details = Field<object>(Sections(controller)["Preferences"], "detailsController");
-                    var drawers = Field<Control>(details, "preferenceConfigDetailsView");
-                    Field<XPander>(drawers, "displayXPander").Maximize();
-                    Field<BaseConfigDetailsTabView>(drawers, "preferenceConfigDisplayAreaView").SelectTab("printerPresets");
-                    var container = Field<PresetConfigDetailsContainer>(Field<PresetConfigDetailsController>(details, "presetController"), "presetConfigContainer");
+                    Control drawers;
+                    var container = RolePresets(controller, out drawers);
                     var list = Field<PresetListPageView>(container, "presetListView");
                     Assert.True(list.Visible);
+                    Assert.Equal(2, Field<C1FlexGrid>(list, "presetsGrid").Rows.Count);
 
-                    // added through the wizard: a name, then each page as it comes, then Finish
+                    // added through the wizard: a name, each page as it comes, Finish; saved on leaving the drawer
                     Field<Button>(list, "cmdAdd").PerformClick();
                     var wizard = Field<PresetDetailsWizardView>(container, "wizardView");
                     Field<TextBox>(Field<Control>(wizard, "mainView"), "presetNameTextBox").Text = "Ward chest";
@@ -75,23 +89,27 @@ namespace Client.Tests.ConfigArea
                         Field<Button>(Field<Control>(wizard, page), "cmdNext").PerformClick();
                     Field<Button>(Field<Control>(wizard, "customView"), "cmdFinish").PerformClick();
                     Field<XPander>(drawers, "listXPander").Maximize();
-                    Console.WriteLine("AFTER FIRST " + string.Join(",", Saved(login).Select(p => (string)p.Attribute("name"))));
+                    Assert.Equal("CR", (string)Saved(login).Single(p => (string)p.Attribute("name") == "Ward chest").Attribute("Modality"));
 
-                    // changed on its film format tab, then another deleted
+                    // one changed on its density tab, the new one deleted; saved on leaving the config area
                     Field<XPander>(drawers, "displayXPander").Maximize();
                     Press(list, "Chest 14x17", "cmdEdit");
-                    var film = Field<Control>(Field<Control>(container, "presetTabView"), "filmView");
-                    Field<ComboBox>(film, "orientationComboBox").SelectedItem = ZenlaDex.LanguageResources.LR.GetString("LR_LANDSCAPE");
-                    Field<Button>(film, "cmdSave").PerformClick();
+                    var tabs = Field<BaseConfigDetailsTabView>(container, "presetTabView");
+                    tabs.SelectTab("tabPageDensity");
+                    Field<NumericUpDown>(Field<Control>(tabs, "densityView"), "maxDensityNumUpDown").Value = 250;
+                    Field<Button>(Field<Control>(tabs, "densityView"), "cmdSave").PerformClick();
                     Press(list, "Ward chest", "cmdRemove");
                     ((ApplicationView)controller.MainWindow).HideConfigArea();
-                    Console.WriteLine("SHOWN " + shown);
-                    Console.WriteLine(string.Join("\n", Saved(login).Select(p => p.ToString())));
+
+                    Assert.Contains(ZenlaDex.LanguageResources.LR.GetString("LR_CONFIRM_DELETE_PRESET"), shown);
+                    Assert.Equal("250", (string)Saved(login).Single().Attribute("DensityMaximum"));
                 }
                 finally
                 {
                     answerer.Dispose();
                     GrantedLogin.Close(controller);
+                    // The preset and printer lists this server gave leave the cache.
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
                 }
             }
         }
