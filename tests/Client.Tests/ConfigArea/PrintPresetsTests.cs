@@ -113,5 +113,37 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void ANewPresetNamedAsAnotherOfItsPrinterIsRefusedWithTheCodesMessage()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string shown = null;
+                Timer answerer = Answering(text => shown += text);
+                try
+                {
+                    Control drawers;
+                    var container = RolePresets(controller, out drawers);
+                    Field<Button>(Field<PresetListPageView>(container, "presetListView"), "cmdAdd").PerformClick();
+                    var wizard = Field<PresetDetailsWizardView>(container, "wizardView");
+                    Field<TextBox>(Field<Control>(wizard, "mainView"), "presetNameTextBox").Text = "Chest 14x17";
+                    Field<Button>(Field<Control>(wizard, "mainView"), "cmdNext").PerformClick();
+
+                    Assert.Contains(ZenlaDex.LanguageResources.LR.GetString("LR_PRESET_NAME_ALREADY_EXISTS", "") + "\n" + ZenlaDex.LanguageResources.LR.GetString("LR_ENTER_UNIQUE_PRESET_NAME"), shown);
+                    Assert.True(Field<Control>(wizard, "mainView").Visible);
+                    Assert.False(Field<Control>(wizard, "filmView").Visible);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+                    Assert.Single(Saved(login));
+                }
+                finally
+                {
+                    answerer.Dispose();
+                    GrantedLogin.Close(controller);
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
     }
 }
