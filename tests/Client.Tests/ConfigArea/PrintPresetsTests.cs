@@ -33,10 +33,10 @@ namespace Client.Tests.ConfigArea
         }
 
         /// <summary>The print presets tab of the role's image area drawer, as the user opens it; its preset list.</summary>
-        private static PresetConfigDetailsContainer RolePresets(ApplicationController controller, out Control drawers)
+        private static PresetConfigDetailsContainer RolePresets(ApplicationController controller, out Control drawers, out object details)
         {
             PreferencesTests.RoleWorkLists(controller, PreferencesTests.Radiologist);
-            var details = Field<object>(Sections(controller)["Preferences"], "detailsController");
+            details = Field<object>(Sections(controller)["Preferences"], "detailsController");
             drawers = Field<Control>(details, "preferenceConfigDetailsView");
             Field<XPander>(drawers, "displayXPander").Maximize();
             Field<BaseConfigDetailsTabView>(drawers, "preferenceConfigDisplayAreaView").SelectTab("printerPresets");
@@ -66,7 +66,7 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
-        public void ARolesPrintPresetsAreAddedChangedAndDeletedAndSavedOnLeavingThem()
+        public void ARolesPrintPresetsAndPrintPreferencesAreChangedAndSavedOnLeavingThem()
         {
             using (var login = new GrantedLogin())
             {
@@ -76,7 +76,8 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     Control drawers;
-                    var container = RolePresets(controller, out drawers);
+                    object details;
+                    var container = RolePresets(controller, out drawers, out details);
                     var list = Field<PresetListPageView>(container, "presetListView");
                     Assert.True(list.Visible);
                     Assert.Equal(2, Field<C1FlexGrid>(list, "presetsGrid").Rows.Count);
@@ -91,7 +92,8 @@ namespace Client.Tests.ConfigArea
                     Field<XPander>(drawers, "listXPander").Maximize();
                     Assert.Equal("CR", (string)Saved(login).Single(p => (string)p.Attribute("name") == "Ward chest").Attribute("Modality"));
 
-                    // one changed on its density tab, the new one deleted; saved on leaving the config area
+                    // one changed on its density tab, the new one deleted, the print preferences' split of colour and
+                    // grayscale jobs changed; saved on leaving the config area
                     Field<XPander>(drawers, "displayXPander").Maximize();
                     Press(list, "Chest 14x17", "cmdEdit");
                     var tabs = Field<BaseConfigDetailsTabView>(container, "presetTabView");
@@ -99,10 +101,13 @@ namespace Client.Tests.ConfigArea
                     Field<NumericUpDown>(Field<Control>(tabs, "densityView"), "maxDensityNumUpDown").Value = 250;
                     Field<Button>(Field<Control>(tabs, "densityView"), "cmdSave").PerformClick();
                     Press(list, "Ward chest", "cmdRemove");
+                    Field<BaseConfigDetailsTabView>(drawers, "preferenceConfigDisplayAreaView").SelectTab("printerPreferences");
+                    Field<RadioButton>(Field<Control>(Field<PrinterPreferencesController>(details, "printerPreferencesController"), "view"), "optDifferentPrinter").Checked = true;
                     ((ApplicationView)controller.MainWindow).HideConfigArea();
 
                     Assert.Contains(ZenlaDex.LanguageResources.LR.GetString("LR_CONFIRM_DELETE_PRESET"), shown);
                     Assert.Equal("250", (string)Saved(login).Single().Attribute("DensityMaximum"));
+                    Assert.Equal("T", (string)XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Root.Element("GLOBAL_PRINT_SETTINGS").Attribute("split_mixed_print_jobs"));
                 }
                 finally
                 {
@@ -125,7 +130,8 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     Control drawers;
-                    var container = RolePresets(controller, out drawers);
+                    object details;
+                    var container = RolePresets(controller, out drawers, out details);
                     Field<Button>(Field<PresetListPageView>(container, "presetListView"), "cmdAdd").PerformClick();
                     var wizard = Field<PresetDetailsWizardView>(container, "wizardView");
                     Field<TextBox>(Field<Control>(wizard, "mainView"), "presetNameTextBox").Text = "Chest 14x17";
