@@ -1018,7 +1018,7 @@ namespace ZenlaDex.ConfigArea
             RetrieveTabs(false, profileDn, null);
         }
 
-        #region IHandle<PreferenceConfigDisplayAreaSelectedTabChangedEvent> Members
+        #region IHandleLocal<PreferenceConfigDisplayAreaSelectedTabChangedEvent> Members
 
         /// <summary>
         /// A change of display-area tab reloads the preset list for the current entity.

@@ -80,7 +80,7 @@ namespace Client.Tests.ConfigArea
                     var container = RolePresets(controller, out drawers, out details);
                     var list = Field<PresetListPageView>(container, "presetListView");
                     Assert.True(list.Visible);
-                    Assert.Equal(2, Field<C1FlexGrid>(list, "presetsGrid").Rows.Count);
+                    Assert.Equal("Chest 14x17", Field<C1FlexGrid>(list, "presetsGrid").GetData(1, "PresetName"));
 
                     // added through the wizard: a name, each page as it comes, Finish; saved on leaving the drawer
                     Field<Button>(list, "cmdAdd").PerformClick();
