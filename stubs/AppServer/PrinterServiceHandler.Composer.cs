@@ -1,6 +1,7 @@
 // Stand-in for the application server's print service (PrintWebService.asmx): what the print composer (054's composite
 // layout chooser) calls: all printers (data/printers.xml), the composite layout templates and the text attributes they
-// may show (data/printtemplates.xml), and the preview of a composed film: the page of the printable area drawn with
+// may show (data/printtemplates.xml), the templates added, changed and deleted by the config area's layout editor (049),
+// and the preview of a composed film: the page of the printable area drawn with
 // each cell of the layout, the images placed in it and its texts.
 using System;
 using System.Drawing;
@@ -24,6 +25,52 @@ namespace AppServer
 		public WYSIWYGConfigData GetAllTemplates()
 		{
 			return data.ReadDataSet<WYSIWYGConfigData>("printtemplates");
+		}
+
+		/// <summary>A new template under its name; false where the name is taken.</summary>
+		public bool CreateWysiwygTemplates(string templateName, string templateXML)
+		{
+			lock (data.SyncRoot)
+			{
+				if (Template(templateName) != null)
+					return false;
+				XNamespace ns = data["printtemplates"].Root.Name.Namespace;
+				data["printtemplates"].Root.Add(new XElement(ns + "Templates", new XElement(ns + "Name", templateName), new XElement(ns + "XMLString", templateXML)));
+				data.Save("printtemplates");
+				return true;
+			}
+		}
+
+		public bool UpdateWysiwygTemplate(string templateName, string templateXML)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement template = Template(templateName);
+				if (template == null)
+					return false;
+				template.Element(template.Name.Namespace + "XMLString").Value = templateXML;
+				data.Save("printtemplates");
+				return true;
+			}
+		}
+
+		public bool DeleteWysiwygTemplate(string templateName)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement template = Template(templateName);
+				if (template == null)
+					return false;
+				template.Remove();
+				data.Save("printtemplates");
+				return true;
+			}
+		}
+
+		private XElement Template(string name)
+		{
+			XNamespace ns = data["printtemplates"].Root.Name.Namespace;
+			return data["printtemplates"].Root.Elements(ns + "Templates").FirstOrDefault(t => (string)t.Element(ns + "Name") == name);
 		}
 
 		public WYSIWYGConfigData GetTemplateTextAttributes()

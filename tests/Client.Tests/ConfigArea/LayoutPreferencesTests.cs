@@ -1,0 +1,68 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Client.Tests.ListArea;
+using ZenlaDex.ConfigArea;
+using ZenlaDex.Pacs.Application;
+using Xunit;
+using static Client.Tests.ConfigArea.ConfigAreaTests;
+using static Client.Tests.ConfigArea.PreferencesTests;
+
+namespace Client.Tests.ConfigArea
+{
+    [Collection("Login session")]
+    public class LayoutPreferencesTests
+    {
+        private static string[] SavedTemplates(GrantedLogin login)
+        {
+            return XDocument.Load(Path.Combine(login.DataFolder, "printtemplates.xml")).Root.Elements().Select(t => (string)t.Elements().First()).ToArray();
+        }
+
+        [Fact]
+        public void ARolesLayoutsLoadAndALayoutCopiedAndDeletedInTheEditorIsSaved()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                var answerer = new Timer { Interval = 50 };
+                System.DateTime until = System.DateTime.Now.AddSeconds(20);
+                answerer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
+                    Button yes = dialog == null ? null : PrintersTests.All(dialog).OfType<Button>().FirstOrDefault(b => Equals(b.Tag, ZenlaDex.Framework.GenericDialog.GenericDialogResult.Yes));
+                    if (yes != null && System.DateTime.Now < until)
+                        yes.PerformClick();
+                    else if (dialog != null)
+                        dialog.Close();
+                };
+                try
+                {
+                    RoleWorkLists(controller, Radiologist);
+                    var layouts = Field<CompositeLayoutEditorController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "compositeLayoutEditorController");
+                    var editor = Field<Control>(layouts, "view");
+                    ((TabControl)editor.Parent.Parent).SelectedTab = (TabPage)editor.Parent;
+                    var names = (ComboBox)Find(editor, "cmbTemplateNames");
+                    Assert.Equal(new[] { "Two images" }, names.Items.Cast<string>());
+
+                    names.SelectedIndex = 0;
+                    ((Button)Find(editor, "btnCopy")).PerformClick();
+                    string copy = Find(editor, "txtTemplateName").Text;
+                    ((Button)Find(editor, "btnSave")).PerformClick();
+                    Assert.Equal(new[] { "Two images", copy }, SavedTemplates(login));
+
+                    names.SelectedIndex = names.Items.IndexOf(copy);
+                    answerer.Start();
+                    ((Button)Find(editor, "btnDelete")).PerformClick();
+                    Assert.Equal(new[] { "Two images" }, SavedTemplates(login));
+                    Assert.Equal(new[] { "Two images" }, names.Items.Cast<string>());
+                }
+                finally
+                {
+                    answerer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+    }
+}
