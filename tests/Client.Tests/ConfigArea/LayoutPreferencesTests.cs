@@ -64,5 +64,34 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void ARolesConfigurationOptionsLoadAndTheirChangeIsSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    RoleWorkLists(controller, Radiologist);
+                    var options = Field<ConfigurationOptionsController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "configurationOptionsController");
+                    var assign = (CheckBox)Find(options.ComponentContainer, "assignToReportingRadiologistCheckbox");
+                    Assert.False(assign.Checked || options.IsDirty);
+
+                    assign.Checked = true;
+                    Assert.True(options.IsDirty);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    Assert.Equal("True", SavedGroups(login).Descendants("assignToReportingRadiologist").Single().Value);
+                    assign.Checked = false;
+                    options.DiscardChanges();
+                    Assert.True(assign.Checked);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }

@@ -35,7 +35,7 @@ namespace Client.Tests.ConfigArea
             return (ErrorProvider)view.GetType().GetField("errProvider").GetValue(view);
         }
 
-        private static XElement[] SavedGroups(GrantedLogin login)
+        internal static XElement[] SavedGroups(GrantedLogin login)
         {
             return XDocument.Load(Path.Combine(login.DataFolder, "roles.xml")).Root.Elements("Role").First().Descendants("group").ToArray();
         }
