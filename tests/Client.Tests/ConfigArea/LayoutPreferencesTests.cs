@@ -93,5 +93,34 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void ARolesStudyCommentsConfigurationLoadsAndItsChangeIsSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    RoleWorkLists(controller, Radiologist);
+                    var comments = Field<StudyCommentsConfigController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "studyCommentsConfigConfigController");
+                    var play = (CheckBox)Find(comments.ComponentContainer, "playReviewClipsCheckBox");
+                    Assert.True(play.Checked && !comments.IsDirty);
+
+                    play.Checked = false;
+                    Assert.True(comments.IsDirty);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    Assert.Equal("False", SavedGroups(login).Descendants("StudyCommentsConfig").Elements("PlayReviewClips").Single().Value);
+                    play.Checked = true;
+                    comments.DiscardChanges();
+                    Assert.False(play.Checked || comments.IsDirty);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
