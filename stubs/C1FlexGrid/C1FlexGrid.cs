@@ -18,6 +18,7 @@ namespace C1.Win.C1FlexGrid
         private readonly Dictionary<Tuple<Row, Column>, CheckEnum> cellChecks = new Dictionary<Tuple<Row, Column>, CheckEnum>();
         private readonly HashSet<Row> selectedRows = new HashSet<Row>();
         private object dataSource;
+        private DataView boundView;
         private int row = -1, col = -1, rowSel = -1, colSel = -1;
         private int topRow;
         private readonly VScrollBar vbar = new VScrollBar { Dock = DockStyle.Right, Visible = false };
@@ -269,6 +270,9 @@ namespace C1.Win.C1FlexGrid
             DataView view = dataSource as DataView;
             if (view == null && dataSource is DataTable) view = ((DataTable)dataSource).DefaultView;
             if (view == null && dataSource is DataSet && DataMember != null && ((DataSet)dataSource).Tables.Contains(DataMember)) view = ((DataSet)dataSource).Tables[DataMember].DefaultView;
+            if (boundView != null) boundView.ListChanged -= BoundListChanged;
+            boundView = view;
+            if (view != null) view.ListChanged += BoundListChanged;
             data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); selectedRows.Clear();
             if (view == null) { Rows.Count = Rows.Fixed; Invalidate(); return; }
             if (AutoGenerateColumns)
@@ -281,6 +285,19 @@ namespace C1.Win.C1FlexGrid
             row = Rows.Count > Rows.Fixed ? Rows.Fixed : -1; rowSel = row;
             col = Cols.Count > Cols.Fixed ? Cols.Fixed : -1; colSel = col;
             AfterDataRefresh?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
+            Invalidate();
+        }
+        // A bound grid follows its list: rows added, deleted or reloaded show at once (a changed value is read as drawn).
+        private void BoundListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemDeleted)
+            {
+                data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); selectedRows.Clear();
+                Rows.Count = Rows.Fixed;
+                foreach (DataRowView drv in boundView) { Row r = Rows.Add(); r.DataSource = drv; }
+                RowsChanged();
+                AfterDataRefresh?.Invoke(this, e);
+            }
             Invalidate();
         }
         internal void RowsChanged() { if (row >= Rows.Count) { row = Rows.Count - 1; rowSel = row; } }
