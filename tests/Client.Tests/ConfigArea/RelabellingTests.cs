@@ -41,6 +41,12 @@ namespace Client.Tests.ConfigArea
             grid.FinishEditing();
         }
 
+        /// <summary>A command of the view's context menu.</summary>
+        private static void Click(Control view, string handler)
+        {
+            view.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null, null });
+        }
+
         private static string[] Saved(GrantedLogin login)
         {
             return XDocument.Load(Path.Combine(login.DataFolder, "roles.xml")).Root.Elements("Role").Single(r => (string)r.Attribute("Id") == Administrator)
@@ -64,7 +70,7 @@ namespace Client.Tests.ConfigArea
                     Type(grid, "Submit", "Sign");
                     grid.Rows[RowOf(grid, "Set abnormal flag")].Selected = true;
                     Control view = grid.Parent;
-                    view.GetType().GetMethod("Delete_OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null, null });
+                    Click(view, "Delete_OnClick");
                     var timer = new Timer { Interval = 200 };
                     timer.Tick += delegate
                     {
@@ -72,14 +78,22 @@ namespace Client.Tests.ConfigArea
                         if (search == null)
                             return;
                         timer.Stop();
-                        Find(search, "txtSearchCriteria").Text = "wado";
-                        ((Button)Find(search, "cmdSearch")).PerformClick();
-                        var results = (C1FlexGrid)Find(search, "resultsDataGrid");
-                        results.StartEditing(results.Rows.Fixed, results.Cols.IndexOf("Return"));
-                        ((Button)Find(search, "cmdOk")).PerformClick();
+                        try
+                        {
+                            Find(search, "txtSearchCriteria").Text = "wado";
+                            ((Button)Find(search, "cmdSearch")).PerformClick();
+                            var results = (C1FlexGrid)Find(search, "resultsDataGrid");
+                            results.StartEditing(results.Rows.Fixed, results.Cols.IndexOf("Return"));
+                            ((Button)Find(search, "cmdOk")).PerformClick();
+                        }
+                        finally
+                        {
+                            if (search.Visible)
+                                search.Close();
+                        }
                     };
                     timer.Start();
-                    view.GetType().GetMethod("RequestSearch_OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null, null });
+                    Click(view, "RequestSearch_OnClick");
                     timer.Dispose();
                     Type(grid, "WADO URL:", "Image link:");
                     Assert.True(mappings.IsDirty);
