@@ -270,7 +270,10 @@ namespace C1.Win.C1FlexGrid
             if (view == null && dataSource is DataTable) view = ((DataTable)dataSource).DefaultView;
             if (view == null && dataSource is DataSet && DataMember != null && ((DataSet)dataSource).Tables.Contains(DataMember)) view = ((DataSet)dataSource).Tables[DataMember].DefaultView;
             data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); selectedRows.Clear();
+            if (boundView != null) boundView.ListChanged -= BoundListChanged;
+            boundView = view;
             if (view == null) { Rows.Count = Rows.Fixed; Invalidate(); return; }
+            view.ListChanged += BoundListChanged;
             if (AutoGenerateColumns)
             {
                 Cols.Count = Cols.Fixed;
@@ -282,6 +285,22 @@ namespace C1.Win.C1FlexGrid
             col = Cols.Count > Cols.Fixed ? Cols.Fixed : -1; colSel = col;
             AfterDataRefresh?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
             Invalidate();
+        }
+        private DataView boundView;
+        // As the real grid, the rows follow the bound list: a row added to it or gone from it (deleted, cleared) comes
+        // or goes; a row kept keeps its unbound cells.
+        private void BoundListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType != ListChangedType.ItemAdded && e.ListChangedType != ListChangedType.ItemDeleted && e.ListChangedType != ListChangedType.Reset) return;
+            var listed = new HashSet<DataRow>();
+            foreach (DataRowView drv in boundView) listed.Add(drv.Row);
+            var shown = new HashSet<DataRow>();
+            for (int i = Rows.Count - 1; i >= Rows.Fixed; i--)
+            {
+                DataRowView d = Rows[i].DataSource as DataRowView;
+                if (d != null && listed.Contains(d.Row)) shown.Add(d.Row); else if (d != null) Rows.Remove(i);
+            }
+            foreach (DataRowView drv in boundView) if (!shown.Contains(drv.Row)) Rows.Add().DataSource = drv;
         }
         internal void RowsChanged() { if (row >= Rows.Count) { row = Rows.Count - 1; rowSel = row; } }
 

@@ -1,9 +1,11 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Client.Tests.ListArea;
 using ZenlaDex.ConfigArea;
+using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Application;
 using Xunit;
 using static Client.Tests.ConfigArea.ConfigAreaTests;
@@ -14,6 +16,7 @@ namespace Client.Tests.ConfigArea
     public class PreferencesTests
     {
         internal const string Radiologist = "CN=Radiologist,OU=Roles,DC=hospital,DC=example";
+        private const string Technologist = "CN=Technologist,OU=Roles,DC=hospital,DC=example";
 
         internal static Control Find(Control parent, string name)
         {
@@ -122,6 +125,59 @@ namespace Client.Tests.ConfigArea
                     var saved = SavedGroups(login).Select(g => (string)g.Attribute("name")).ToArray();
                     Assert.Contains("zenlaDex-PreferencesImpaxSearchLocations", saved);
                     Assert.Contains("zenlaDex-PreferencesImpaxTransmitLocations", saved);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>The relevancy rules grid of the role chosen in the Preferences section's tree.</summary>
+        private static C1.Win.C1FlexGrid.C1FlexGrid RoleRelevancyRules(ApplicationController controller, string role)
+        {
+            RoleWorkLists(controller, role);
+            var priors = Field<RelevantPriorsController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "priorsController");
+            return (C1.Win.C1FlexGrid.C1FlexGrid)Find(priors.ComponentContainer, "priorsDataGrid");
+        }
+
+        /// <summary>Clicks an item of the grid's context menu as the menu shown over the grid builds it.</summary>
+        private static void ClickMenu(Control grid, string item)
+        {
+            var menu = grid.ContextMenu;
+            typeof(ContextMenu).GetField("src_control", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, grid);
+            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { System.EventArgs.Empty });
+            menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(item)).PerformClick();
+        }
+
+        private static void Edit(C1.Win.C1FlexGrid.C1FlexGrid grid, int row, string column, string text)
+        {
+            grid.StartEditing(row, grid.Cols.IndexOf(column));
+            grid.Editor.Text = text;
+            grid.FinishEditing();
+        }
+
+        [Fact]
+        public void ARolesRelevancyRulesLoadAndARuleAddedFromTheGridsMenuChangedAndDeletedIsSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    var grid = RoleRelevancyRules(controller, Technologist);
+                    Assert.Equal(new object[] { "Technologist", "CT", (short)365 }, new[] { grid[1, 0], grid[1, "Modality"], grid[1, "MaxDaysOld"] });
+
+                    ClickMenu(grid, "LR_ADD");
+                    Assert.Equal(new object[] { "Technologist", LR.GetString("LR_ANY_SPECIALTY") }, new[] { grid[2, 0], grid[2, "Specialty"] });
+                    Edit(grid, 2, "Modality", "MR");
+                    Edit(grid, 2, "MaxStudies", "5");
+                    grid.Select(1, 1);
+                    ClickMenu(grid, "LR_DELETE");
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    var rule = XDocument.Load(Path.Combine(login.DataFolder, "roles.xml")).Descendants("RelevantPriorRule").Single();
+                    Assert.Equal(new[] { "MR", "", "5" }, new[] { "Modality", "Specialty", "MaxStudies" }.Select(e => (string)rule.Element(e)));
                 }
                 finally
                 {
