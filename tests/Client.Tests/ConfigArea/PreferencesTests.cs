@@ -187,6 +187,39 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void ARolesVirtualSearchLocationsOfAnEnterpriseSiteLoadAndALocationEnabledIsSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                var site = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.SiteInformation;
+                try
+                {
+                    site.EnterpriseEnabled = true;
+                    RoleWorkLists(controller, Radiologist);
+                    var locations = Field<VirtualLocationsController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "virtualSearchController");
+                    var grid = Field<C1.Win.C1FlexGrid.C1FlexGrid>(Field<object>(locations, "view"), "physicalLocationsGrid");
+                    Assert.Equal(new object[] { "ARCHIVE2", "SYSTEM" }, Enumerable.Range(1, grid.Rows.Count - 1).Select(r => grid[r, "AeTitle"]).OrderBy(t => t));
+                    int archive = Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "AeTitle"] == "ARCHIVE2");
+                    grid.StartEditing(archive, grid.Cols.IndexOf("Enabled"));
+                    Assert.True(locations.IsDirty);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    var saved = SavedGroups(login).Where(g => (string)g.Attribute("name") == "zenlaDex-PreferencesImpaxVirtualSearchLocations").Descendants("Location");
+                    Assert.Equal(new[] { "SYSTEM", "ARCHIVE2" }, saved.Select(l => (string)l.Attribute("aeTitle")));
+                    RoleWorkLists(controller, Technologist);
+                    RoleWorkLists(controller, Radiologist);
+                    Assert.Equal(true, grid[archive, "Enabled"]);
+                }
+                finally
+                {
+                    site.EnterpriseEnabled = false;
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void APollingIntervalUnderAMinuteIsRefusedWithTheCodesMessageAndNotSaved()
         {
             using (var login = new GrantedLogin())
