@@ -187,6 +187,26 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void ANegativeOrNonNumericCountOfARelevancyRuleBecomesZero()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    var grid = RoleRelevancyRules(controller, Technologist);
+                    Edit(grid, 1, "MaxDaysOld", "-30");
+                    Edit(grid, 1, "MaxStudies", "many");
+                    Assert.Equal(new object[] { (short)0, (short)0 }, new[] { grid[1, "MaxDaysOld"], grid[1, "MaxStudies"] });
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void ARolesVirtualSearchLocationsOfAnEnterpriseSiteLoadAndALocationEnabledIsSavedOnLeavingTheConfigArea()
         {
             using (var login = new GrantedLogin())
