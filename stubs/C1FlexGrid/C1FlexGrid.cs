@@ -302,6 +302,11 @@ namespace C1.Win.C1FlexGrid
             }
             foreach (DataRowView drv in boundView) if (!shown.Contains(drv.Row)) Rows.Add().DataSource = drv;
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && boundView != null) boundView.ListChanged -= BoundListChanged;
+            base.Dispose(disposing);
+        }
         internal void RowsChanged() { if (row >= Rows.Count) { row = Rows.Count - 1; rowSel = row; } }
 
         // ---- sorting ----
