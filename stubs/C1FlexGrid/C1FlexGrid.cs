@@ -18,7 +18,6 @@ namespace C1.Win.C1FlexGrid
         private readonly Dictionary<Tuple<Row, Column>, CheckEnum> cellChecks = new Dictionary<Tuple<Row, Column>, CheckEnum>();
         private readonly HashSet<Row> selectedRows = new HashSet<Row>();
         private object dataSource;
-        private DataView boundView;
         private int row = -1, col = -1, rowSel = -1, colSel = -1;
         private int topRow;
         private readonly VScrollBar vbar = new VScrollBar { Dock = DockStyle.Right, Visible = false };
@@ -270,11 +269,11 @@ namespace C1.Win.C1FlexGrid
             DataView view = dataSource as DataView;
             if (view == null && dataSource is DataTable) view = ((DataTable)dataSource).DefaultView;
             if (view == null && dataSource is DataSet && DataMember != null && ((DataSet)dataSource).Tables.Contains(DataMember)) view = ((DataSet)dataSource).Tables[DataMember].DefaultView;
+            data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); selectedRows.Clear();
             if (boundView != null) boundView.ListChanged -= BoundListChanged;
             boundView = view;
-            if (view != null) view.ListChanged += BoundListChanged;
-            data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); selectedRows.Clear();
             if (view == null) { Rows.Count = Rows.Fixed; Invalidate(); return; }
+            view.ListChanged += BoundListChanged;
             if (AutoGenerateColumns)
             {
                 Cols.Count = Cols.Fixed;
@@ -287,18 +286,26 @@ namespace C1.Win.C1FlexGrid
             AfterDataRefresh?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1));
             Invalidate();
         }
-        // A bound grid follows its list: rows added, deleted or reloaded show at once (a changed value is read as drawn).
+        private DataView boundView;
+        // As the real grid, the rows follow the bound list: a row added to it or gone from it (deleted, cleared) comes
+        // or goes; a row kept keeps its unbound cells.
         private void BoundListChanged(object sender, ListChangedEventArgs e)
         {
-            if (e.ListChangedType == ListChangedType.Reset || e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemDeleted)
+            if (e.ListChangedType != ListChangedType.ItemAdded && e.ListChangedType != ListChangedType.ItemDeleted && e.ListChangedType != ListChangedType.Reset) return;
+            var listed = new HashSet<DataRow>();
+            foreach (DataRowView drv in boundView) listed.Add(drv.Row);
+            var shown = new HashSet<DataRow>();
+            for (int i = Rows.Count - 1; i >= Rows.Fixed; i--)
             {
-                data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); selectedRows.Clear();
-                Rows.Count = Rows.Fixed;
-                foreach (DataRowView drv in boundView) { Row r = Rows.Add(); r.DataSource = drv; }
-                RowsChanged();
-                AfterDataRefresh?.Invoke(this, e);
+                DataRowView d = Rows[i].DataSource as DataRowView;
+                if (d != null && listed.Contains(d.Row)) shown.Add(d.Row); else if (d != null) Rows.Remove(i);
             }
-            Invalidate();
+            foreach (DataRowView drv in boundView) if (!shown.Contains(drv.Row)) Rows.Add().DataSource = drv;
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && boundView != null) boundView.ListChanged -= BoundListChanged;
+            base.Dispose(disposing);
         }
         internal void RowsChanged() { if (row >= Rows.Count) { row = Rows.Count - 1; rowSel = row; } }
 

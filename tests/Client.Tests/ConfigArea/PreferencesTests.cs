@@ -1,9 +1,11 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Client.Tests.ListArea;
 using ZenlaDex.ConfigArea;
+using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Application;
 using Xunit;
 using static Client.Tests.ConfigArea.ConfigAreaTests;
@@ -14,6 +16,7 @@ namespace Client.Tests.ConfigArea
     public class PreferencesTests
     {
         internal const string Radiologist = "CN=Radiologist,OU=Roles,DC=hospital,DC=example";
+        private const string Technologist = "CN=Technologist,OU=Roles,DC=hospital,DC=example";
 
         internal static Control Find(Control parent, string name)
         {
@@ -125,6 +128,112 @@ namespace Client.Tests.ConfigArea
                 }
                 finally
                 {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>The relevancy rules grid of the role chosen in the Preferences section's tree.</summary>
+        private static C1.Win.C1FlexGrid.C1FlexGrid RoleRelevancyRules(ApplicationController controller, string role)
+        {
+            RoleWorkLists(controller, role);
+            var priors = Field<RelevantPriorsController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "priorsController");
+            return (C1.Win.C1FlexGrid.C1FlexGrid)Find(priors.ComponentContainer, "priorsDataGrid");
+        }
+
+        /// <summary>Clicks an item of the grid's context menu as the menu shown over the grid builds it.</summary>
+        private static void ClickMenu(Control grid, string item)
+        {
+            var menu = grid.ContextMenu;
+            typeof(ContextMenu).GetField("src_control", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(menu, grid);
+            typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, new object[] { System.EventArgs.Empty });
+            menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(item)).PerformClick();
+        }
+
+        private static void Edit(C1.Win.C1FlexGrid.C1FlexGrid grid, int row, string column, string text)
+        {
+            grid.StartEditing(row, grid.Cols.IndexOf(column));
+            grid.Editor.Text = text;
+            grid.FinishEditing();
+        }
+
+        [Fact]
+        public void ARolesRelevancyRulesLoadAndARuleAddedFromTheGridsMenuChangedAndDeletedIsSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    var grid = RoleRelevancyRules(controller, Technologist);
+                    Assert.Equal(new object[] { "Technologist", "CT", (short)365 }, new[] { grid[1, 0], grid[1, "Modality"], grid[1, "MaxDaysOld"] });
+
+                    ClickMenu(grid, "LR_ADD");
+                    Assert.Equal(new object[] { "Technologist", LR.GetString("LR_ANY_SPECIALTY") }, new[] { grid[2, 0], grid[2, "Specialty"] });
+                    Edit(grid, 2, "Modality", "MR");
+                    Edit(grid, 2, "MaxStudies", "5");
+                    grid.Select(1, 1);
+                    ClickMenu(grid, "LR_DELETE");
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    var rule = XDocument.Load(Path.Combine(login.DataFolder, "roles.xml")).Descendants("RelevantPriorRule").Single();
+                    Assert.Equal(new[] { "MR", "", "5" }, new[] { "Modality", "Specialty", "MaxStudies" }.Select(e => (string)rule.Element(e)));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void ANegativeOrNonNumericCountOfARelevancyRuleBecomesZero()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    var grid = RoleRelevancyRules(controller, Technologist);
+                    Edit(grid, 1, "MaxDaysOld", "-30");
+                    Edit(grid, 1, "MaxStudies", "many");
+                    Assert.Equal(new object[] { (short)0, (short)0 }, new[] { grid[1, "MaxDaysOld"], grid[1, "MaxStudies"] });
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void ARolesVirtualSearchLocationsOfAnEnterpriseSiteLoadAndALocationEnabledIsSavedOnLeavingTheConfigArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                var site = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.SiteInformation;
+                try
+                {
+                    site.EnterpriseEnabled = true;
+                    RoleWorkLists(controller, Radiologist);
+                    var locations = Field<VirtualLocationsController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "virtualSearchController");
+                    var grid = Field<C1.Win.C1FlexGrid.C1FlexGrid>(Field<object>(locations, "view"), "physicalLocationsGrid");
+                    Assert.Equal(new object[] { "ARCHIVE2", "SYSTEM" }, Enumerable.Range(1, grid.Rows.Count - 1).Select(r => grid[r, "AeTitle"]).OrderBy(t => t));
+                    int archive = Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "AeTitle"] == "ARCHIVE2");
+                    grid.StartEditing(archive, grid.Cols.IndexOf("Enabled"));
+                    Assert.True(locations.IsDirty);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    var saved = SavedGroups(login).Where(g => (string)g.Attribute("name") == "zenlaDex-PreferencesImpaxVirtualSearchLocations").Descendants("Location");
+                    Assert.Equal(new[] { "SYSTEM", "ARCHIVE2" }, saved.Select(l => (string)l.Attribute("aeTitle")));
+                    RoleWorkLists(controller, Technologist);
+                    RoleWorkLists(controller, Radiologist);
+                    Assert.Equal(true, grid[archive, "Enabled"]);
+                }
+                finally
+                {
+                    site.EnterpriseEnabled = false;
                     GrantedLogin.Close(controller);
                 }
             }
