@@ -34,6 +34,8 @@ namespace ZenlaDex.ConfigArea
 
         private UserData userData;
         private UserData.UserRow userRow;
+        // The role a new user (the navigator's "NEW_USER" node) is added to; null for an existing user.
+        private RoleData.RoleRow newUserRole;
         private string pendingUserProfile;
         private bool loading;
         private bool modified;
@@ -112,6 +114,7 @@ namespace ZenlaDex.ConfigArea
                 userRow = null;
                 modified = false;
                 errorProvider.SetError(nameText, "");
+                errorProvider.SetError(loginNameText, "");
                 errorProvider.SetError(confirmPasswordText, "");
                 RoleData.UserProfileRow profile = UserConfigController.Navigator.CurrentDataRow as RoleData.UserProfileRow;
                 RoleData.RoleRow role = UserConfigController.Navigator.ParentDataRow as RoleData.RoleRow;
@@ -134,6 +137,13 @@ namespace ZenlaDex.ConfigArea
                     }
                 }
                 Show(userRow);
+                Crownwood.Magic.Controls.Node node = UserConfigController.Navigator.view.SelectedNode;
+                newUserRole = node != null && Equals(node.Key, "NEW_USER") ? role : null;
+                if (newUserRole != null)
+                {
+                    userData = new UserData();
+                    userRow = userData.User.NewUserRow();
+                }
                 Enabled = userRow != null;
             }
             finally
@@ -191,6 +201,10 @@ namespace ZenlaDex.ConfigArea
             userRow.Company = companyText.Text;
             userRow.Address = addressText.Text;
             userRow.Disabled = disabledCheck.Checked;
+            if (newUserRole != null)
+            {
+                return AddUser();
+            }
             UserData changes = (UserData)userData.GetChanges();
             if (changes == null)
             {
@@ -207,6 +221,37 @@ namespace ZenlaDex.ConfigArea
             userData.AcceptChanges();
             modified = false;
             return true;
+        }
+
+        /// <summary>
+        /// Adds the new user to its role; a login name the server already has (rc -1/-2) is refused.
+        /// </summary>
+        private bool AddUser()
+        {
+            RoleData.RoleRow role = newUserRole;
+            UserData added = userData;
+            if (userRow.IsNull("Password"))
+            {
+                userRow.Password = "";
+            }
+            userData.User.AddUserRow(userRow);
+            // the add selects the new user's node, which shows it in this form
+            newUserRole = null;
+            modified = false;
+            int result = UserConfigController.ControllerWSAddUser(ref added, role, true, null, null);
+            log.Debug("AddUser(): user " + loginNameText.Text + " added with result " + result);
+            if (result >= 0)
+            {
+                return true;
+            }
+            userData.RejectChanges();
+            newUserRole = role;
+            modified = true;
+            if (result == -1 || result == -2)
+            {
+                errorProvider.SetError(loginNameText, LR.GetString("LR_VALUE_ALREADY_EXISTS"));
+            }
+            return false;
         }
     }
 }

@@ -278,7 +278,8 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// Adds a node under the node with parentKey (at the top when there is none) and returns it.
+        /// Adds a node under the node with parentKey (at the top when there is none) and returns it; under a role, with a
+        /// new user profile row.
         /// </summary>
         public object AddNode(string text, object parentKey, object key)
         {
@@ -290,6 +291,16 @@ namespace ZenlaDex.ConfigArea
             }
             else
             {
+                RoleData.RoleRow role = parent.Tag as RoleData.RoleRow;
+                if (role != null)
+                {
+                    // the row of a user added under a role: a profile kept out of the tables until the user is saved
+                    RoleData.UserProfileRow profile = ((RoleData)role.Table.DataSet).UserProfile.NewUserProfileRow();
+                    profile.Name = text;
+                    profile.DataSrcName = key.ToString();
+                    profile.Guid = "";
+                    node.Tag = profile;
+                }
                 parent.Nodes.Add(node);
                 parent.Expand();
             }

@@ -353,13 +353,13 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// A new account (its login name unused, else rc -1) with its profile in the role; answers the role, the profile,
+		/// A new account (its login name unused, else rc -1 and no answer) with its profile in the role; answers the role, the profile,
 		/// the link and the account, and gives the sent account its distinguished name.
 		/// </summary>
 		public int AddUser(ref UserData newUser, string roleDataSrcName, bool returnRoleData, bool returnUserData, out RoleData roleData, out UserData userData)
 		{
-			roleData = new RoleData();
-			userData = new UserData();
+			roleData = null;
+			userData = null;
 			RoleData.RoleRow role = RoleRowOf(roleDataSrcName);
 			UserData.UserRow row = newUser.User[0];
 			lock (data.SyncRoot)
@@ -368,6 +368,8 @@ namespace AppServer
 					return -3;
 				if (data["users"].Root.Elements("User").Any(u => string.Equals((string)u.Attribute("Id"), row.LoginName, System.StringComparison.OrdinalIgnoreCase)))
 					return -1;
+				roleData = new RoleData();
+				userData = new UserData();
 				var user = new XElement("User", new XAttribute("Id", row.LoginName), new XAttribute("Password", row.IsNull("Password") ? "" : row.Password),
 					new XAttribute("Name", row.Name), new XAttribute("Domain", "HOSPITAL"), new XAttribute("Roles", role.Name), new XAttribute("Affiliations", ""), new XAttribute("ValidPasswordDays", "90"));
 				data["users"].Root.Add(user);

@@ -462,5 +462,75 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        /// <summary>Adds a user under the role through the Users tree's menu and fills the new user's form.</summary>
+        private static UserConfigEditUser NewUser(ZenlaDex.Pacs.Application.ApplicationController controller, string role, string name, string login)
+        {
+            UserConfigController.Navigator.SelectNode(role);
+            Command("LR_ADD_USER");
+            var form = PrintersTests.All(((UserConfigController)Sections(controller)["Users"]).ComponentContainer).OfType<UserConfigEditUser>().Single();
+            Field<TextBox>(form, "nameText").Text = name;
+            Field<TextBox>(form, "loginNameText").Text = login;
+            return form;
+        }
+
+        [Fact]
+        public void ANewUserFilledInUnderARoleIsAddedToItOnLeavingTheForm()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    NewUser(controller, PreferencesTests.Radiologist, "Nils Ek", "nek");
+                    UserConfigController.Navigator.SelectNode(Technologist);
+
+                    Assert.Equal("Radiologist", RolesOf(login, "nek"));
+                    Assert.Equal("Nils Ek", (string)Saved(login, "users").Single(u => (string)u.Attribute("Id") == "nek").Attribute("Name"));
+                    Assert.Contains(UserConfigController.Navigator.UserRoleData.UserProfile.Cast<ZenlaDex.User.Data.RoleData.UserProfileRow>(), p => p.Name == "Nils Ek");
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void ANewUserWithTheLoginNameOfAnotherIsRefusedWithTheCodesMessage()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                string shown = null;
+                var closer = new Timer { Interval = 50 };
+                closer.Tick += delegate
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
+                    if (dialog != null)
+                    {
+                        shown += string.Join("|", PrintersTests.All(dialog).Select(c => c.Text));
+                        dialog.Close();
+                    }
+                };
+                try
+                {
+                    closer.Start();
+                    Choose(controller, "Users");
+                    var form = NewUser(controller, PreferencesTests.Radiologist, "Anna Again", "radiologist");
+
+                    Assert.False(((UserConfigController)Sections(controller)["Users"]).ValidateAndSave());
+                    Assert.Equal(LR.GetString("LR_VALUE_ALREADY_EXISTS"), ((ErrorProvider)typeof(BaseConfigDetailsPageView).GetField("errorProvider", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form)).GetError(Field<TextBox>(form, "loginNameText")));
+                    Assert.Null(shown);
+                    Assert.DoesNotContain(Saved(login, "users"), u => (string)u.Attribute("Name") == "Anna Again");
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    closer.Dispose();
+                }
+            }
+        }
     }
 }
