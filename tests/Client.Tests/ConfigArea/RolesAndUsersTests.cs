@@ -498,6 +498,42 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void ANewUserIsRenamedAndDeletedFromASecondRole()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var form = NewUser(controller, PreferencesTests.Radiologist, "Nils Ek", "nek");
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    const string nils = "CN=nek,OU=Users,DC=hospital,DC=example";
+                    SelectUser(PreferencesTests.Radiologist, nils);
+                    Field<TextBox>(form, "nameText").Text = "Nils Berg";
+                    UserConfigController.Navigator.SelectNode(Technologist);
+
+                    Assert.Equal("Nils Berg", (string)Saved(login, "users").Single(u => (string)u.Attribute("Id") == "nek").Attribute("Name"));
+                    SelectUser(PreferencesTests.Radiologist, nils);
+                    Assert.Equal("Nils Berg", UserConfigController.Navigator.CurrentNodeName);
+
+                    var account = UserConfigController.Navigator.UserInfoData.User.Cast<ZenlaDex.User.Data.UserData.UserRow>().First(u => u.LoginName == "nek");
+                    var technologist = UserConfigController.Navigator.UserRoleData.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().Single(r => r.DataSrcName == Technologist);
+                    typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(account, technologist) });
+                    Assert.Equal("Radiologist;Technologist", RolesOf(login, "nek"));
+                    SelectUser(Technologist, nils);
+                    Command("LR_DELETE_USER");
+                    Assert.Equal("Radiologist", RolesOf(login, "nek"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void ANewUserWithTheLoginNameOfAnotherIsRefusedWithTheCodesMessage()
         {
             using (var login = new GrantedLogin())
