@@ -230,10 +230,6 @@ namespace ZenlaDex.ConfigArea
         {
             RoleData.RoleRow role = newUserRole;
             UserData added = userData;
-            if (userRow.IsNull("Password"))
-            {
-                userRow.Password = "";
-            }
             userData.User.AddUserRow(userRow);
             // the add selects the new user's node, which shows it in this form
             newUserRole = null;
