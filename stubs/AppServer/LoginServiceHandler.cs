@@ -317,6 +317,17 @@ namespace AppServer
 				return sessions.Values.Where(s => s.Ticket == ticket).Select(s => s.UserId).FirstOrDefault();
 		}
 
+		/// <summary>
+		/// The role a ticket login handed out works in (the one chosen, else the user's default), or null.
+		/// </summary>
+		public string RoleOfTicket(string ticket)
+		{
+			Session session;
+			lock (sessions)
+				session = sessions.Values.FirstOrDefault(s => s.Ticket == ticket);
+			return session == null ? null : session.RoleId ?? RoleIds(User(session.UserId)).FirstOrDefault();
+		}
+
 		private Session Find(string ticketId, string ticket)
 		{
 			Session session;

@@ -50,7 +50,7 @@ namespace AppServer
 			server.Register("JobMonitorWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.JobMonitorWebService), new JobMonitorServiceHandler(data));
 			server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), new PrinterServiceHandler(data));
 			StudyMessages.Register(data, Messaging.Register(server, login));
-			server.Register("UserWebService", typeof(ZenlaDex.User.Web.Services.Proxy.UserWebService), new UserWebServiceHandler(data));
+			server.Register("UserWebService", typeof(ZenlaDex.User.Web.Services.Proxy.UserWebService), new UserWebServiceHandler(data, login));
 			var adminConfig = new AdminConfigHandler(data, dataFolder);
 			server.Register("AdminConfigService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
 			server.Register("EnumeratedValuesWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);

@@ -1,6 +1,6 @@
 // Stand-in for the application server's user service (UserWebService.asmx), the operations of the client's
 // proxy UserWebService (021) that the client calls after login: the user's preferences from data/preferences.xml
-// (the same for every user), and the groups the client saves back into it.
+// (the same for every user) with the groups of the ticket's role it has none of, and the groups the client saves back into it.
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
@@ -10,10 +10,12 @@ namespace AppServer
 	public class UserWebServiceHandler
 	{
 		private readonly DataStore data;
+		private readonly LoginServiceHandler login;
 
-		public UserWebServiceHandler(DataStore data)
+		public UserWebServiceHandler(DataStore data, LoginServiceHandler login = null)
 		{
 			this.data = data;
+			this.login = login;
 		}
 
 		public XmlNode GetPreferences()
@@ -21,6 +23,13 @@ namespace AppServer
 			var document = new XmlDocument();
 			lock (data.SyncRoot)
 				document.LoadXml(data["preferences"].ToString());
+			// The groups the role of the caller's ticket (or a role above it) holds and the user's own preferences lack.
+			string role = login != null && RequestContext.Current != null ? login.RoleOfTicket(RequestContext.Current.Ticket) : null;
+			XmlNode groups = document.SelectSingleNode("preferences/groups");
+			if (role != null)
+				foreach (XmlElement group in new UserAdminWebServiceHandler(data).GetInheritedPreferences(role).SelectNodes("groups/group"))
+					if (groups.SelectNodes("group").Cast<XmlElement>().All(g => g.GetAttribute("name") != group.GetAttribute("name")))
+						groups.AppendChild(document.ImportNode(group, true));
 			return document.DocumentElement;
 		}
 

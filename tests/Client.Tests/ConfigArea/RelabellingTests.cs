@@ -111,6 +111,29 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void TheRelabellingOfTheUsersRoleIsInForceAfterLogin()
+        {
+            Hashtable relabelled = LR.RelabeledStrings;
+            using (var login = new GrantedLogin())
+            {
+                // The session of a user the server knows, in the default role Administrator.
+                var service = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = login.Prefix + "AppServer/LoginService.asmx", Credentials = new System.Net.NetworkCredential("admin", "admin") };
+                ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().LoginResult.Ticket = service.Login().Ticket;
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenMainWindow();
+                    Assert.Equal("Flag as abnormal", LR.GetString("Set abnormal flag"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    LR.RelabeledStrings = relabelled;
+                }
+            }
+        }
+
+        [Fact]
         public void AMappingWithoutTheTokensOfItsOriginalIsRefusedWithTheCodesMessageAndNotSaved()
         {
             Hashtable relabelled = LR.RelabeledStrings;
