@@ -19,6 +19,46 @@ namespace Client.Tests.ConfigArea
             return XDocument.Load(Path.Combine(login.DataFolder, "printtemplates.xml")).Root.Elements().Select(t => (string)t.Elements().First()).ToArray();
         }
 
+        /// <summary>The layout editor of the Radiologist role's preferences, its tab chosen.</summary>
+        private static Control Editor(ApplicationController controller)
+        {
+            RoleWorkLists(controller, Radiologist);
+            var layouts = Field<CompositeLayoutEditorController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "compositeLayoutEditorController");
+            var editor = Field<Control>(layouts, "view");
+            ((TabControl)editor.Parent.Parent).SelectedTab = (TabPage)editor.Parent;
+            return editor;
+        }
+
+        [Fact]
+        public void ALayoutEditedInTheEditorIsSavedUnderItsName()
+        {
+            using (var login = new GrantedLogin())
+            {
+                Client.Tests.ContextServer.RunningClientContextTests.Grant(login, "ZENLADEX.PACS_CLIENT.PRINT.EDIT_COMPOSITE_LAYOUTS");
+                var controller = login.OpenInClientState();
+                try
+                {
+                    var editor = Editor(controller);
+                    ((Button)Find(editor, "btnEdit")).PerformClick();
+                    // The first image frame chosen with the mouse and deleted with the context menu.
+                    var frame = editor.Controls.OfType<PictureBox>().First(c => c.Tag != null);
+                    editor.GetType().GetMethod("Frame_MouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(editor, new object[] { frame, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+                    editor.GetType().GetMethod("mnuItemDelete_Click").Invoke(editor, new object[] { null, null });
+                    ((Button)Find(editor, "btnSave")).PerformClick();
+
+                    XElement saved = XElement.Parse(XDocument.Load(Path.Combine(login.DataFolder, "printtemplates.xml")).Root.Elements().Single().Elements().Last().Value);
+                    Assert.Equal(1, saved.Descendants("TEMPLATE_DATA_ELEMENT").Count());
+                    Assert.Equal(new[] { "Two images" }, ((ComboBox)Find(editor, "cmbTemplateNames")).Items.Cast<string>());
+                    Assert.True(((Button)Find(editor, "btnEdit")).Enabled);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void ARolesLayoutsLoadAndALayoutCopiedAndDeletedInTheEditorIsSaved()
         {
@@ -38,10 +78,7 @@ namespace Client.Tests.ConfigArea
                 };
                 try
                 {
-                    RoleWorkLists(controller, Radiologist);
-                    var layouts = Field<CompositeLayoutEditorController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "compositeLayoutEditorController");
-                    var editor = Field<Control>(layouts, "view");
-                    ((TabControl)editor.Parent.Parent).SelectedTab = (TabPage)editor.Parent;
+                    var editor = Editor(controller);
                     var names = (ComboBox)Find(editor, "cmbTemplateNames");
                     Assert.Equal(new[] { "Two images" }, names.Items.Cast<string>());
 
