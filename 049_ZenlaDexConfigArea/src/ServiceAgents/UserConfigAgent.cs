@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Threading;
 using ZenlaDex.Cache;
 using ZenlaDex.Cache.Expirations;
 using ZenlaDex.Framework;
@@ -141,8 +142,13 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
 
             IAsyncResult asyncResultLicenses = null;
 
+            // The requests are begun without the caller's (UI thread's) context: under Mono a web request
+            // resumes its work on the context it was begun on, which the waits below would block until
+            // the request times out.
+            SynchronizationContext callerContext = SynchronizationContext.Current;
             try
             {
+                SynchronizationContext.SetSynchronizationContext(null);
                 if (getRoles)
                 {
                     // No callback is passed, so OnRoleDataDone never runs for these calls and
@@ -192,6 +198,10 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             {
                 log.Error("Exception " + exception.Message + " in GetData(): ");
                 throw exceptionFactory.Create(LanguageResources.LR.GetString("LR_COULD_NOT_RETRIEVE_ENTERPRISE_DATA"), exception, null, "UserAdminWebService.GetData", userAdminWebService.Url);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(callerContext);
             }
         }
 
