@@ -1,7 +1,7 @@
 // Stand-in for the application server's report service (ReportService.asmx), the operation the text area calls for
 // the report of a shown study: the RIS report (data/reports.xml) on the study's exam (RisStudyKey of studies.xml),
 // as a DIAGRAD report (the client's DiagnosticRadiologyReport as XML) with its lock (status, workstation, last changed by),
-// and a dictation recorded on the exam with its recordings; no report: an empty list.
+// and a dictation recorded on the exam with its priority, typist and recordings; no report: an empty list.
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -93,6 +93,8 @@ namespace AppServer
 						DictationMode = mode,
 						DictationAuthorKey = (int)dictation.Attribute("Author"),
 						ReportTemplateKey = (int)dictation.Attribute("Template"),
+						DictationPriority = (int?)dictation.Attribute("Priority") ?? 0,
+						DictationTypist = (int?)dictation.Attribute("Typist") ?? 0,
 						LastChangeDateString = (string)dictation.Attribute("LastChange"),
 						LastDictatingWorkstation = (string)dictation.Attribute("Workstation"),
 						DictationBodies = dictation.Elements("Body").Select(b => new DictationBody

@@ -86,7 +86,7 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The studies (exams) of the order, each with the report kept for it (data/reports.xml).
+		/// The studies (exams) of the order, each with the report and the dictation kept for it (data/reports.xml).
 		/// </summary>
 		public bool GetProceduresForServiceRequest(int requestKey, out StudyReportInfo[] StudyReportInfos)
 		{
@@ -98,9 +98,16 @@ namespace AppServer
 					StudyName = (string)s.Attribute("study.study_description"),
 					AccessionNumber = (string)s.Attribute("study.accession_number"),
 					ReportKey = data["reports"].Root.Elements("Report").Where(r => ((string)r.Attribute("ExamKeys")).Split(';').Contains((string)s.Attribute("RisStudyKey")))
-						.Select(r => (int)r.Attribute("Key")).DefaultIfEmpty(0).Max()
+						.Select(r => (int)r.Attribute("Key")).DefaultIfEmpty(0).Max(),
+					DictationKey = Dictation(s) == null ? 0 : (int)Dictation(s).Attribute("Key"),
+					DictationStatus = Dictation(s) == null ? null : (string)Dictation(s).Attribute("Status")
 				}).ToArray();
 			return true;
+		}
+
+		private XElement Dictation(XElement study)
+		{
+			return data["reports"].Root.Elements("Dictation").FirstOrDefault(d => ((string)d.Attribute("ExamKeys")).Split(';').Contains((string)study.Attribute("RisStudyKey")));
 		}
 
 		/// <summary>

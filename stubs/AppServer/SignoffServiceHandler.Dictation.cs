@@ -1,8 +1,9 @@
 // Stand-in for the RIS sign-off service's dictation operations (030 SignoffService), as the client's digital or
 // offline recorder saves a new dictation at the end of dictation: the dictation kept in data/reports.xml (its exams,
 // author, reviewer, template, RIS action, mode, workstation and its recordings), the exams it was locked on freed; and
-// a dictation held for editing and saved again (its recordings replaced); a report's reviewer changed from the
-// finish-reporting dialog.
+// a dictation held for editing and saved again (its recordings replaced), its hold ended (its RIS action put back) or its
+// properties changed from the report options (exams, template, priority, typist, RIS action); a report's reviewer changed
+// from the finish-reporting dialog.
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -88,6 +89,73 @@ namespace AppServer
 					dictation.Elements("Body").Remove();
 					dictation.Add(DictationBodies.Select(b => new XElement("Body", new XAttribute("Format", b.Format), Convert.ToBase64String(b.Value ?? new byte[0]))));
 				}
+				dictation.SetAttributeValue("LastChange", Now());
+				data.Save("reports");
+				return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.DictationEditedSuccess, LastChangeDateTime = (string)dictation.Attribute("LastChange") };
+			}
+		}
+
+		/// <summary>
+		/// A dictation's hold ended: its RIS action put back (when given), the exams held for it freed.
+		/// </summary>
+		public void UnlockDictationAndExams(int DictationKey, string PreviousStatus)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement dictation = Reports.Elements("Dictation").FirstOrDefault(d => (int)d.Attribute("Key") == DictationKey);
+				if (dictation == null)
+					return;
+				if (!string.IsNullOrEmpty(PreviousStatus))
+					dictation.SetAttributeValue("Status", PreviousStatus);
+				dictation.SetAttributeValue("LockedBy", null);
+				foreach (string exam in ((string)dictation.Attribute("ExamKeys")).Split(';'))
+				{
+					XElement examLock = Lock(int.Parse(exam, System.Globalization.CultureInfo.InvariantCulture));
+					if (examLock != null)
+						examLock.Remove();
+				}
+				data.Save("reports");
+			}
+		}
+
+		/// <summary>
+		/// A dictation's editing ended without a save: its hold ends (ChangedStatus).
+		/// </summary>
+		public ReportEditResult CancelEditDictation(int DictationKey)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement dictation = Reports.Elements("Dictation").FirstOrDefault(d => (int)d.Attribute("Key") == DictationKey);
+				if (dictation == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				dictation.SetAttributeValue("LockedBy", null);
+				data.Save("reports");
+				return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.ChangedStatus, LastChangeDateTime = (string)dictation.Attribute("LastChange") };
+			}
+		}
+
+		/// <summary>
+		/// A dictation's properties from the report options: its exams, template, priority, typist and RIS action (refused where
+		/// another workstation holds it or it changed since the caller read it).
+		/// </summary>
+		public ReportEditResult EditDictationProperties(int DictationKey, int[] ExamKeys, DictationInfo DictationInfo, string WorkStation, string Application, string LastChangeDateTime)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement dictation = Reports.Elements("Dictation").FirstOrDefault(d => (int)d.Attribute("Key") == DictationKey);
+				if (dictation == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				if (((string)dictation.Attribute("LockedBy") ?? "") != "" && (string)dictation.Attribute("LockedBy") != WorkStation)
+					return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.ReportLocked };
+				if (!string.IsNullOrEmpty(LastChangeDateTime) && LastChangeDateTime != (string)dictation.Attribute("LastChange"))
+					return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.DictationWasChanged };
+				if (ExamKeys != null && ExamKeys.Length > 0)
+					dictation.SetAttributeValue("ExamKeys", string.Join(";", ExamKeys));
+				dictation.SetAttributeValue("Template", DictationInfo.ReportTemplateKey);
+				dictation.SetAttributeValue("Priority", DictationInfo.DictationPriority);
+				dictation.SetAttributeValue("Typist", DictationInfo.DictationTypist);
+				if (!string.IsNullOrEmpty(DictationInfo.RisStatus))
+					dictation.SetAttributeValue("Status", DictationInfo.RisStatus);
 				dictation.SetAttributeValue("LastChange", Now());
 				data.Save("reports");
 				return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.DictationEditedSuccess, LastChangeDateTime = (string)dictation.Attribute("LastChange") };

@@ -34,6 +34,8 @@ namespace Client.Tests.Reporting
             private EmbeddedReportingUserControl reporting;
             /// <summary>The reviewer's physician key chosen in the report options (null: the first reviewer).</summary>
             public string Reviewer;
+            /// <summary>The dictation priority chosen in the report options (null: the one it proposes).</summary>
+            public string Priority;
             /// <summary>The kind of report chosen in the report options (typed, digital dictation...).</summary>
             public string Radio = "_typedRadio";
             /// <summary>Answers a dialog as the user does (true: answered; else the dialog is noted and closed).</summary>
@@ -75,6 +77,8 @@ namespace Client.Tests.Reporting
                                 ((ComboBox)named("_reportReviewerCombo")).SelectedIndex = 1;
                             else
                                 ((ComboBox)named("_reportReviewerCombo")).SelectedValue = Reviewer;
+                            if (Priority != null)
+                                ((ComboBox)named("dictationPriority")).SelectedValue = Priority;
                             ((Button)named("_newButton")).PerformClick();
                         }
                         else if (dialog.Name == "EndSessionDialog")
@@ -571,13 +575,23 @@ namespace Client.Tests.Reporting
             }
         }
 
+        /// <summary>A digital dictation this radiologist saved on the exam: half a second of recording (a wave file).</summary>
+        private static void SavedDictation(XElement reports)
+        {
+            reports.Add(new XElement("Dictation", new XAttribute("Key", 3), new XAttribute("ExamKeys", "104"),
+                new XAttribute("Author", 11), new XAttribute("Reviewer", 11), new XAttribute("Template", 1), new XAttribute("Status", "DICT_SVD"), new XAttribute("Mode", "Digital"),
+                new XAttribute("Workstation", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "WAV"), Convert.ToBase64String(new byte[44 + 16000]))));
+        }
+
+        private static XElement Dictation(ReportingArea area)
+        {
+            return XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Element("Dictation");
+        }
+
         [Fact]
         public void ADigitalDictationSavedEarlierIsEditedWithMoreRecordingAndSubmitted()
         {
-            // A digital dictation this radiologist saved on the exam: half a second of recording (a wave file).
-            using (var area = new ReportingArea(reports => reports.Add(new XElement("Dictation", new XAttribute("Key", 3), new XAttribute("ExamKeys", "104"),
-                new XAttribute("Author", 11), new XAttribute("Reviewer", 11), new XAttribute("Template", 1), new XAttribute("Status", "DICT_SVD"), new XAttribute("Mode", "Digital"),
-                new XAttribute("Workstation", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "WAV"), Convert.ToBase64String(new byte[44 + 16000]))))))
+            using (var area = new ReportingArea(SavedDictation))
             using (new AudioWizardTests.SpeechMagicStation())
             {
                 // A station using SpeechMagic (the reporting view's setting when it is installed).
@@ -592,7 +606,7 @@ namespace Client.Tests.Reporting
                     // The edit button: the dictation held for this station, its recording opened; half a second more recorded.
                     area.NewReport();
                     Assert.IsType<EditDigitalDictationState>(area.State);
-                    Assert.Equal(Environment.MachineName, (string)XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Element("Dictation").Attribute("LockedBy"));
+                    Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
                     area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
                     System.Threading.Thread.Sleep(300);
                     area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
@@ -601,7 +615,7 @@ namespace Client.Tests.Reporting
                     // Saved by the server: the study is dictated.
                     Assert.IsType<ViewDigitalDictationState>(area.State);
                     Assert.Equal(PacsStudyStatus.Dictated, statuses.Last().Status);
-                    XElement dictation = XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Element("Dictation");
+                    XElement dictation = Dictation(area);
                     Assert.Equal(new[] { "PND_RCG", "11", null }, new[] { "Status", "Reviewer", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
                     // The recording saved again, with what was added.
                     Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
@@ -613,5 +627,57 @@ namespace Client.Tests.Reporting
             }
         }
 
+        [Fact]
+        public void TheReportOptionsOfADigitalDictationSavedEarlierAreChangedAtTheServer()
+        {
+            using (var area = new ReportingArea(SavedDictation) { Radio = "_digitalRadio", Priority = "2" })
+            using (new AudioWizardTests.SpeechMagicStation())
+            {
+                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                model.UseSpeechMagic = true;
+                try
+                {
+                    area.ShowRefreshedReport();
+                    Assert.IsType<ViewDigitalDictationState>(area.State);
+                    // The report options button: the dictation held while the dialog is open; another priority chosen.
+                    area.State.ChangeReportAttributes(new ReportAttributesEvent(this, EventArgs.Empty));
+                    area.ShowRefreshedReport();
+
+                    Assert.IsType<ViewDigitalDictationState>(area.State);
+                    Assert.Equal(new[] { "DICT_SVD", "2", "1", null }, new[] { "Status", "Priority", "Template", "LockedBy" }.Select(a => (string)Dictation(area).Attribute(a)));
+                }
+                finally
+                {
+                    model.UseSpeechMagic = false;
+                }
+            }
+        }
+
+        [Fact]
+        public void ADigitalDictationWhoseEditIsCancelledIsReleasedByTheServerUnchanged()
+        {
+            using (var area = new ReportingArea(SavedDictation))
+            using (new AudioWizardTests.SpeechMagicStation())
+            {
+                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                model.UseSpeechMagic = true;
+                try
+                {
+                    area.ShowRefreshedReport();
+                    area.NewReport();
+                    Assert.IsType<EditDigitalDictationState>(area.State);
+                    area.State.CancelReport(new CancelReportEvent(this, EventArgs.Empty));
+                    area.ShowRefreshedReport();
+
+                    Assert.IsType<ViewDigitalDictationState>(area.State);
+                    XElement dictation = Dictation(area);
+                    Assert.Equal(new[] { "DICT_SVD", "2026-12-10T09:00:00.000", null }, new[] { "Status", "LastChange", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
+                }
+                finally
+                {
+                    model.UseSpeechMagic = false;
+                }
+            }
+        }
     }
 }

@@ -178,6 +178,19 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
         public override void Enter()
         {
         }
+
+        /// <summary>
+        /// Filling the dialog (its lists, its dictation mode) raises the view's change events: nothing the user modified yet.
+        /// </summary>
+        public override void ModifyData(ModifyDataEvent @event)
+        {
+            LogEvent(@event);
+        }
+
+        public override void ChangeDictationModeSelection(ChangeDictationModeSelectionArguments @event)
+        {
+            LogEvent(@event);
+        }
     }
 
     internal class NewExistingState : ReportOptionsState
@@ -233,10 +246,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
             {
                 switch (Context.Controller.SelectedDictationMode)
                 {
-                    case Clinical.Data.DictationMode.Dictaphone:
+                    case Clinical.Data.DictationMode.Online:
                         Context.ReportOptionsCurrentState.NewExistingState = FlyweightStateFactory<OnlineNewState>.GetFlyweight(Context);
                         break;
-                    case Clinical.Data.DictationMode.QDS:
+                    case Clinical.Data.DictationMode.Digital:
                         Context.ReportOptionsCurrentState.NewExistingState = FlyweightStateFactory<DigitalNewState>.GetFlyweight(Context);
                         break;
                     case Clinical.Data.DictationMode.Offline:
@@ -389,7 +402,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
                 // new-report branch that falls back to typed.
                 switch (Context.Controller.SelectedDictationMode)
                 {
-                    case Clinical.Data.DictationMode.Dictaphone:
+                    case Clinical.Data.DictationMode.Online:
                         Context.ReportOptionsCurrentState.NewExistingState = new OnlineExistingState(Context);
                         break;
                     case Clinical.Data.DictationMode.Offline:
@@ -398,7 +411,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
                     case Clinical.Data.DictationMode.Typed:
                         Context.ReportOptionsCurrentState.NewExistingState = new TypedExistingState(Context);
                         break;
-                    case Clinical.Data.DictationMode.QDS:
+                    case Clinical.Data.DictationMode.Digital:
                         Context.ReportOptionsCurrentState.NewExistingState = new DigitalExistingState(Context);
                         break;
                 }
