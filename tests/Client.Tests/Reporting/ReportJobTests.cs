@@ -162,10 +162,10 @@ namespace Client.Tests.Reporting
                     File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, name), "Findings: ");
             }
 
-            /// <summary>The study's report asked for again from the server, as the text area does after a change.</summary>
-            public void ShowRefreshedReport()
+            /// <summary>The study's report asked for again from the server (none: reported false), as the text area does after a change.</summary>
+            public void ShowRefreshedReport(bool reported = true)
             {
-                DisplayTests.PumpUntil(() => TaskData.Instance.ShownReportInfo != null);
+                DisplayTests.PumpUntil(() => (TaskData.Instance.ShownReportInfo != null) == reported);
                 ShowReport();
             }
 
@@ -677,6 +677,30 @@ namespace Client.Tests.Reporting
                 {
                     model.UseSpeechMagic = false;
                 }
+            }
+        }
+
+        [Fact]
+        public void ANewReportLeftLockedByThisUserAtThisStationIsDeletedWhenTheStudyIsShownAgain()
+        {
+            // The new report this user started at this station (never saved) when the client went down.
+            using (var area = new ReportingArea(reports =>
+            {
+                ReportOfRadiologist(reports);
+                XElement started = reports.Element("Report");
+                started.SetAttributeValue("Status", "LS");
+                started.SetAttributeValue("LockedBy", Environment.MachineName);
+                started.SetAttributeValue("ChangedBy", LoginSessionManager.GetDefaultSession().UserId);
+                started.Element("Body").ReplaceWith(new XElement("Body"));
+            }))
+            {
+                Assert.Empty(area.Reports);
+                area.ShowRefreshedReport(false);
+
+                // No report: a new one can be started.
+                Assert.IsType<NoReportState>(area.State);
+                area.NewReport();
+                Assert.IsType<NewTypedReportState>(area.State);
             }
         }
     }
