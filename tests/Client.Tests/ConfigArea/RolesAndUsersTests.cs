@@ -74,16 +74,7 @@ namespace Client.Tests.ConfigArea
             {
                 var controller = login.OpenInClientState();
                 string shown = null;
-                var closer = new Timer { Interval = 50 };
-                closer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
-                    if (dialog != null)
-                    {
-                        shown = string.Join("|", dialog.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).Select(c => c.Text));
-                        dialog.Close();
-                    }
-                };
+                var closer = DialogCloser(text => shown += text);
                 try
                 {
                     Choose(controller, "Users");
@@ -104,6 +95,22 @@ namespace Client.Tests.ConfigArea
                     GrantedLogin.Close(controller);
                 }
             }
+        }
+
+        /// <summary>A timer that closes each error or message box shown, handing on its texts.</summary>
+        private static Timer DialogCloser(System.Action<string> shown)
+        {
+            var closer = new Timer { Interval = 50 };
+            closer.Tick += delegate
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
+                if (dialog != null)
+                {
+                    shown(dialog.GetType().Name + ":" + string.Join("|", PrintersTests.All(dialog).Select(c => c.Text)));
+                    dialog.Close();
+                }
+            };
+            return closer;
         }
 
         private const string Anna = "CN=radiologist,OU=Users,DC=hospital,DC=example";
@@ -222,16 +229,7 @@ namespace Client.Tests.ConfigArea
             {
                 var controller = login.OpenInClientState();
                 string shown = null;
-                var closer = new Timer { Interval = 50 };
-                closer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
-                    if (dialog != null)
-                    {
-                        shown += string.Join("|", dialog.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<Control>())).Select(c => c.Text));
-                        dialog.Close();
-                    }
-                };
+                var closer = DialogCloser(text => shown += text);
                 try
                 {
                     closer.Start();
@@ -424,16 +422,7 @@ namespace Client.Tests.ConfigArea
             {
                 var controller = login.OpenInClientState();
                 string shown = null;
-                var closer = new Timer { Interval = 50 };
-                closer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
-                    if (dialog != null)
-                    {
-                        shown += dialog.GetType().Name + ":" + string.Join("|", PrintersTests.All(dialog).Select(c => c.Text));
-                        dialog.Close();
-                    }
-                };
+                var closer = DialogCloser(text => shown += text);
                 try
                 {
                     closer.Start();
@@ -540,16 +529,7 @@ namespace Client.Tests.ConfigArea
             {
                 var controller = login.OpenInClientState();
                 string shown = null;
-                var closer = new Timer { Interval = 50 };
-                closer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
-                    if (dialog != null)
-                    {
-                        shown += string.Join("|", PrintersTests.All(dialog).Select(c => c.Text));
-                        dialog.Close();
-                    }
-                };
+                var closer = DialogCloser(text => shown += text);
                 try
                 {
                     closer.Start();
