@@ -43,6 +43,21 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// Why the workstation may not change the dictation: gone, held by another workstation, or changed since the caller read it
+		/// (when it says when); null where it may.
+		/// </summary>
+		private static ReportEditResult Refusal(XElement dictation, int key, string workStation, string lastChange)
+		{
+			if (dictation == null)
+				return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+			if (((string)dictation.Attribute("LockedBy") ?? "") != "" && (string)dictation.Attribute("LockedBy") != workStation)
+				return new ReportEditResult { key = key, resultCode = ReportEditResultCode.ReportLocked };
+			if (!string.IsNullOrEmpty(lastChange) && lastChange != (string)dictation.Attribute("LastChange"))
+				return new ReportEditResult { key = key, resultCode = ReportEditResultCode.DictationWasChanged };
+			return null;
+		}
+
+		/// <summary>
 		/// A dictation held for editing by the workstation (refused where another one holds it or it changed since the caller read it).
 		/// </summary>
 		public ReportEditResult LockDictationAndExams(int DictationKey, string WorkStation, string Application, string LastChangeDateTime)
@@ -50,12 +65,9 @@ namespace AppServer
 			lock (data.SyncRoot)
 			{
 				XElement dictation = Reports.Elements("Dictation").FirstOrDefault(d => (int)d.Attribute("Key") == DictationKey);
-				if (dictation == null)
-					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
-				if (((string)dictation.Attribute("LockedBy") ?? "") != "" && (string)dictation.Attribute("LockedBy") != WorkStation)
-					return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.ReportLocked };
-				if (!string.IsNullOrEmpty(LastChangeDateTime) && LastChangeDateTime != (string)dictation.Attribute("LastChange"))
-					return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.DictationWasChanged };
+				ReportEditResult refused = Refusal(dictation, DictationKey, WorkStation, LastChangeDateTime);
+				if (refused != null)
+					return refused;
 				dictation.SetAttributeValue("LockedBy", WorkStation);
 				data.Save("reports");
 				return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.Locked, LastChangeDateTime = (string)dictation.Attribute("LastChange") };
@@ -71,10 +83,9 @@ namespace AppServer
 			lock (data.SyncRoot)
 			{
 				XElement dictation = Reports.Elements("Dictation").FirstOrDefault(d => (int)d.Attribute("Key") == DictationKey);
-				if (dictation == null)
-					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
-				if (((string)dictation.Attribute("LockedBy") ?? "") != "" && (string)dictation.Attribute("LockedBy") != workstation)
-					return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.ReportLocked };
+				ReportEditResult refused = Refusal(dictation, DictationKey, workstation, null);
+				if (refused != null)
+					return refused;
 				if (!string.IsNullOrEmpty(NewStatus))
 					dictation.SetAttributeValue("Status", NewStatus);
 				dictation.SetAttributeValue("Priority", Priority);
@@ -143,12 +154,9 @@ namespace AppServer
 			lock (data.SyncRoot)
 			{
 				XElement dictation = Reports.Elements("Dictation").FirstOrDefault(d => (int)d.Attribute("Key") == DictationKey);
-				if (dictation == null)
-					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
-				if (((string)dictation.Attribute("LockedBy") ?? "") != "" && (string)dictation.Attribute("LockedBy") != WorkStation)
-					return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.ReportLocked };
-				if (!string.IsNullOrEmpty(LastChangeDateTime) && LastChangeDateTime != (string)dictation.Attribute("LastChange"))
-					return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.DictationWasChanged };
+				ReportEditResult refused = Refusal(dictation, DictationKey, WorkStation, LastChangeDateTime);
+				if (refused != null)
+					return refused;
 				if (ExamKeys != null && ExamKeys.Length > 0)
 					dictation.SetAttributeValue("ExamKeys", string.Join(";", ExamKeys));
 				dictation.SetAttributeValue("Template", DictationInfo.ReportTemplateKey);
