@@ -59,7 +59,7 @@ namespace Client.Tests.Messaging
             Assert.Equal(new[] { "anna", "bob" }, contacts.Select(u => u.UserId).OrderBy(u => u).ToArray());
             Service("bob").SendSimpleTextMessage("ws2", contacts.Single(u => u.UserId == "anna"), "hello", MessagingStatus.Available);
 
-            ServerMessagesTests.WaitFor(() => chats.Count == 1);
+            ServerMessagesTests.WaitFor(() => { lock (chats) return chats.Count == 1; });
             Assert.Equal("hello", chats[0].Message);
             Assert.Equal("bob", chats[0].Sender.UserId);
         }
@@ -77,13 +77,13 @@ namespace Client.Tests.Messaging
             var study = new GlobalStudyId { StudyUid = "1.2.3", ClusterId = "C1" };
 
             Service("bob").SendSharePatientTextMessage("ws2", new MessagingUser { UserId = "anna" }, study, new GlobalFolderId(), null, "look", MessagingStatus.Available);
-            ServerMessagesTests.WaitFor(() => offers.Count == 1);
+            ServerMessagesTests.WaitFor(() => { lock (offers) return offers.Count == 1; });
             Assert.Equal("look", offers[0].Message);
             Service("anna").AcceptShareRequest("ws1", offers[0].Sender, study, "ok");
-            ServerMessagesTests.WaitFor(() => answers.Count == 1);
+            ServerMessagesTests.WaitFor(() => { lock (answers) return answers.Count == 1; });
             Service("anna").DeclineShareRequest("ws1", offers[0].Sender, study, "busy");
 
-            ServerMessagesTests.WaitFor(() => answers.Count == 2);
+            ServerMessagesTests.WaitFor(() => { lock (answers) return answers.Count == 2; });
             Assert.Equal(new[] { "accepted anna", "declined anna" }, answers.ToArray());
         }
 
@@ -99,7 +99,7 @@ namespace Client.Tests.Messaging
 
             Service("anna").SendHeartbeat("ws1", "guid-1");
 
-            ServerMessagesTests.WaitFor(() => heartbeats.Contains("guid-1"));
+            ServerMessagesTests.WaitFor(() => { lock (heartbeats) return heartbeats.Contains("guid-1"); });
         }
 
         private MessagingController Client(string user, string station)

@@ -55,7 +55,7 @@ namespace Client.Tests.Messaging
             server.Publish(new StudyPriorityChangedMessage(new[] { "1.2.3" }, "STAT", "bob"));
             server.Publish(new StudyBulkUpdateMessage("bob", "bob", "ws2", new[] { "1.2.3" }));
 
-            WaitFor(() => received.Count == 4);
+            WaitFor(() => { lock (received) return received.Count == 4; });
             Assert.Equal(new[] { "1.2.3 Dictated", "1.2.3 images 5", "1.2.3 STAT", "claimed by bob" }, received.ToArray());
             controller.ShutDown();
         }
@@ -73,7 +73,7 @@ namespace Client.Tests.Messaging
             WaitUntilConnected(server, receiver);
             server.Publish(new StudyStatusChangedMessage(1, "1.2.3", "C1", PacsStudyStatus.Reported, "bob", "ws2"));
 
-            WaitFor(() => statuses.Count == 1);
+            WaitFor(() => { lock (statuses) return statuses.Count == 1; });
             Assert.Equal(PacsStudyStatus.Reported, statuses[0]);
         }
 
@@ -94,7 +94,7 @@ namespace Client.Tests.Messaging
             server.Publish(chat);
             server.Publish(new NewImagesArrivedMessage(1, "1.2.3", "C1", 1, 2, 2, StudyLocation.FullyLocal));
 
-            WaitFor(() => received.Contains("images 2"));
+            WaitFor(() => { lock (received) return received.Contains("images 2"); });
             Assert.Equal(new[] { "hello", "images 2" }, received.ToArray());
             controller.ShutDown();
         }
