@@ -91,7 +91,10 @@ namespace AppServer
 		public bool GetProceduresForServiceRequest(int requestKey, out StudyReportInfo[] StudyReportInfos)
 		{
 			lock (data.SyncRoot)
-				StudyReportInfos = data["studies"].Root.Elements("Study").Where(s => (int?)s.Attribute("RisOrderKey") == requestKey).Select(s => new StudyReportInfo
+				StudyReportInfos = (from s in data["studies"].Root.Elements("Study")
+					where (int?)s.Attribute("RisOrderKey") == requestKey
+					let dictation = Dictation(s)
+					select new StudyReportInfo
 				{
 					StudyKey = (int)s.Attribute("RisStudyKey"),
 					StudyUID = (string)s.Attribute("study.study_instance_uid"),
@@ -99,8 +102,8 @@ namespace AppServer
 					AccessionNumber = (string)s.Attribute("study.accession_number"),
 					ReportKey = data["reports"].Root.Elements("Report").Where(r => ((string)r.Attribute("ExamKeys")).Split(';').Contains((string)s.Attribute("RisStudyKey")))
 						.Select(r => (int)r.Attribute("Key")).DefaultIfEmpty(0).Max(),
-					DictationKey = Dictation(s) == null ? 0 : (int)Dictation(s).Attribute("Key"),
-					DictationStatus = Dictation(s) == null ? null : (string)Dictation(s).Attribute("Status")
+					DictationKey = dictation == null ? 0 : (int)dictation.Attribute("Key"),
+					DictationStatus = dictation == null ? null : (string)dictation.Attribute("Status")
 				}).ToArray();
 			return true;
 		}
