@@ -65,17 +65,7 @@ namespace Client.Tests.ConfigArea
             using (var login = new GrantedLogin())
             {
                 var controller = login.OpenInClientState();
-                var answerer = new Timer { Interval = 50 };
-                System.DateTime until = System.DateTime.Now.AddSeconds(20);
-                answerer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
-                    Button yes = dialog == null ? null : PrintersTests.All(dialog).OfType<Button>().FirstOrDefault(b => Equals(b.Tag, ZenlaDex.Framework.GenericDialog.GenericDialogResult.Yes));
-                    if (yes != null && System.DateTime.Now < until)
-                        yes.PerformClick();
-                    else if (dialog != null)
-                        dialog.Close();
-                };
+                Timer answerer = PrintPresetsTests.Answering(text => { });
                 try
                 {
                     var editor = Editor(controller);
@@ -89,7 +79,6 @@ namespace Client.Tests.ConfigArea
                     Assert.Equal(new[] { "Two images", copy }, SavedTemplates(login));
 
                     names.SelectedIndex = names.Items.IndexOf(copy);
-                    answerer.Start();
                     ((Button)Find(editor, "btnDelete")).PerformClick();
                     Assert.Equal(new[] { "Two images" }, SavedTemplates(login));
                     Assert.Equal(new[] { "Two images" }, names.Items.Cast<string>());

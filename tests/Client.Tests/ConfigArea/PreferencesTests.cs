@@ -150,7 +150,7 @@ namespace Client.Tests.ConfigArea
             menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(item)).PerformClick();
         }
 
-        private static void Edit(C1.Win.C1FlexGrid.C1FlexGrid grid, int row, string column, string text)
+        internal static void Edit(C1.Win.C1FlexGrid.C1FlexGrid grid, int row, string column, string text)
         {
             grid.StartEditing(row, grid.Cols.IndexOf(column));
             grid.Editor.Text = text;

@@ -43,8 +43,8 @@ namespace Client.Tests.ConfigArea
             return Field<PresetConfigDetailsContainer>(Field<PresetConfigDetailsController>(details, "presetController"), "presetConfigContainer");
         }
 
-        /// <summary>Answers the dialogs the preset pages show (Yes where asked, else closed), keeping their texts.</summary>
-        private static Timer Answering(Action<string> shown)
+        /// <summary>Answers the message boxes shown (Yes where asked, else closed), keeping their texts.</summary>
+        internal static Timer Answering(Action<string> shown)
         {
             var answerer = new Timer { Interval = 50 };
             DateTime until = DateTime.Now.AddSeconds(30);

@@ -36,9 +36,7 @@ namespace Client.Tests.ConfigArea
 
         private static void Type(C1FlexGrid grid, string constantName, string mapping)
         {
-            grid.StartEditing(RowOf(grid, constantName), grid.Cols.IndexOf("Mapping"));
-            grid.Editor.Text = mapping;
-            grid.FinishEditing();
+            PreferencesTests.Edit(grid, RowOf(grid, constantName), "Mapping", mapping);
         }
 
         /// <summary>A command of the view's context menu.</summary>

@@ -320,21 +320,7 @@ namespace Client.Tests.ConfigArea
             {
                 var controller = login.OpenInClientState();
                 string shown = null;
-                var answerer = new Timer { Interval = 50 };
-                System.DateTime until = System.DateTime.Now.AddSeconds(20);
-                answerer.Tick += delegate
-                {
-                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
-                    if (dialog == null)
-                        return;
-                    var controls = PrintersTests.All(dialog).ToArray();
-                    shown += string.Join("|", controls.Select(c => c.Text));
-                    Button yes = controls.OfType<Button>().FirstOrDefault(b => Equals(b.Tag, ZenlaDex.Framework.GenericDialog.GenericDialogResult.Yes));
-                    if (yes != null && System.DateTime.Now < until)
-                        yes.PerformClick();
-                    else
-                        dialog.Close();
-                };
+                Timer answerer = PrintPresetsTests.Answering(text => shown += text);
                 try
                 {
                     Choose(controller, "Users");
@@ -342,7 +328,6 @@ namespace Client.Tests.ConfigArea
                     Command("LR_ADD_ROLE");
                     string added = (string)Saved(login, "roles").Single(r => (string)r.Attribute("Parent") == PreferencesTests.Radiologist).Attribute("Id");
                     var roles = UserConfigController.Navigator.UserRoleData.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().ToArray();
-                    answerer.Start();
                     typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(roles.Single(r => r.DataSrcName == added), roles.Single(r => r.DataSrcName == Technologist)) });
 
