@@ -125,6 +125,11 @@ namespace Client.Tests.Reporting
                 LoginSessionManager.SetAuthorizationContext(preferences.SelectSingleNode("//authorization").OuterXml);
                 object store = typeof(TaskData).GetProperty("TaskDataStore", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TaskData.Instance);
                 store.GetType().GetProperty("SynchronizationContext").SetValue(store, new WindowsFormsSynchronizationContext());
+                // The text area's study list joined to the task data as the text area controller joins it at start-up: its
+                // model follows the searches the task data announces around a shown report.
+                var events = new EventAggregator();
+                studyList = new StudyListView(events);
+                new StudyListController(events, new StudyListModel(), studyList).UpdateData(TaskData.Instance);
                 TaskData.Instance.SetFromWorkListItem(new ZenlaDex.Pacs.Framework.PacsStudy(new StudyInfo
                 {
                     GlobalStudyId = new GlobalStudyId { StudyRef = 4, StudyUid = "1.2.826.0.1.3680043.2.1.4", ClusterId = "1" },
@@ -141,13 +146,11 @@ namespace Client.Tests.Reporting
                 var textArea = new TextAreaView();
                 form.Controls.Add(textArea);
                 new StudyView();
-                var events = new EventAggregator();
                 var textAreaController = new TextAreaController(events, new TextAreaModel(), textArea, null) { Parent = new BaseController() };
                 textArea.Initialize();
                 // Its handle, as in the shown main window: without it a heartbeat's dialog runs on the timer's pool thread.
                 IntPtr handle = textArea.Handle;
                 TaskData.Instance.Synchronizer = textArea;
-                studyList = new StudyListView(events);
                 var postStudyModel = new PostStudyModel("radiologist");
                 new PostStudyController(events, postStudyModel, new PostStudyView(ZenlaDex.Ris.Framework.RisUtilities.Instance), null) { Parent = textAreaController };
                 reporting = new EmbeddedReportingUserControl(false, new SpeechInteractive(), postStudyModel, null);
