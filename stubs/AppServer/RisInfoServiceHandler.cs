@@ -150,11 +150,21 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The RIS keeps no speech recognition or digital dictation settings for its users.
+		/// The calling physician's SpeechMagic settings (the Speech of the physician in data/ris.xml: the speech user, its context,
+		/// its resolution (1 high, 2 advanced), recognition on or not); none where the physician has no Speech (SpeechMagic not used).
 		/// </summary>
 		public SpeechInteractive GetSpeechSettingsForCurrentUser()
 		{
-			return new SpeechInteractive();
+			string user = login.UserOfTicket(RequestContext.Current.Ticket);
+			XElement speech = Ris.Elements("Physician").Where(p => user != null && (string)p.Attribute("Login") == user).Elements("Speech").FirstOrDefault();
+			return speech == null ? new SpeechInteractive() : new SpeechInteractive
+			{
+				UseSpeechMagic = true,
+				SmUserName = (string)speech.Attribute("User"),
+				SmContext = (string)speech.Attribute("Context"),
+				SmResolution = (int)speech.Attribute("Resolution"),
+				Recognition = (bool)speech.Attribute("Recognition")
+			};
 		}
 
 		/// <summary>

@@ -1,6 +1,7 @@
 // Stand-in for the RIS sign-off service's dictation operations (030 SignoffService), as the client's digital or
 // offline recorder saves a new dictation at the end of dictation: the dictation kept in data/reports.xml (its exams,
-// author, reviewer, template, RIS action, mode, workstation and its recordings), the exams it was locked on freed; and
+// author, reviewer, template, RIS action, mode, workstation, recognition context and its recordings), the exams it was
+// locked on freed, and marked imported where the workstation handed it to recognition itself; and
 // a dictation held for editing and saved again (its recordings replaced), its hold ended (its RIS action put back) or its
 // properties changed from the report options (exams, template, priority, typist, RIS action); a report's reviewer changed
 // from the finish-reporting dialog.
@@ -28,6 +29,7 @@ namespace AppServer
 				Reports.Add(new XElement("Dictation", new XAttribute("Key", key), new XAttribute("ExamKeys", string.Join(";", examKeys)),
 					new XAttribute("Author", authorKey), new XAttribute("Reviewer", reviewerKey), new XAttribute("Template", templateKey),
 					new XAttribute("Status", newStatus), new XAttribute("Mode", dictationInfo.DictationMode), new XAttribute("Workstation", dictationInfo.LastDictatingWorkstation ?? ""),
+					dictationInfo.Context == null ? null : new XAttribute("Context", dictationInfo.Context),
 					new XAttribute("LastChange", now),
 					(dictationInfo.DictationBodies ?? new DictationBody[0]).Select(b => new XElement("Body", new XAttribute("Format", b.Format), Convert.ToBase64String(b.Value ?? new byte[0])))));
 				foreach (int exam in examKeys)
@@ -39,6 +41,22 @@ namespace AppServer
 				data.Save("reports");
 				// The dictation created, with its key.
 				return new ReportEditResult { key = key, resultCode = ReportEditResultCode.DictationCreatedSuccess, LastChangeDateTime = now };
+			}
+		}
+
+		/// <summary>
+		/// A dictation the workstation handed to speech recognition itself (offline recognition): marked imported, when.
+		/// </summary>
+		public ReportEditResultCode MarkDictationImportedForRecognition(int DictationKey)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement dictation = Reports.Elements("Dictation").FirstOrDefault(d => (int)d.Attribute("Key") == DictationKey);
+				if (dictation == null)
+					return ReportEditResultCode.ReportOrDictationDeleted;
+				dictation.SetAttributeValue("ImportedForRecognition", Now());
+				data.Save("reports");
+				return ReportEditResultCode.DictationStatusUpdated;
 			}
 		}
 

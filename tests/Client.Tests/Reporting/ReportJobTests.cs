@@ -45,11 +45,11 @@ namespace Client.Tests.Reporting
             /// The text area's views and controllers with the embedded reporting control, as the text area controller
             /// builds them, on the study opened from a work list, for a radiologist logged in at the server.
             /// </summary>
-            public ReportingArea(Action<XElement> reports = null)
+            public ReportingArea(Action<XElement> reports = null, Action<XElement> ris = null)
             {
                 try
                 {
-                    Open(reports);
+                    Open(reports, ris);
                 }
                 catch
                 {
@@ -59,7 +59,7 @@ namespace Client.Tests.Reporting
                 }
             }
 
-            private void Open(Action<XElement> reports)
+            private void Open(Action<XElement> reports, Action<XElement> risData)
             {
                 // Modal dialogs: the report options are filled in as the user does (typed report, the General
                 // template, the first reviewer), any other dialog is noted and closed.
@@ -104,6 +104,7 @@ namespace Client.Tests.Reporting
                 // The RIS of the server's studies connected; the study cache queries this server (as the main window sets it).
                 XDocument ris = XDocument.Load(Path.Combine(Login.DataFolder, "ris.xml"));
                 ris.Root.SetAttributeValue("Connected", "Y");
+                risData?.Invoke(ris.Root);
                 ris.Save(Path.Combine(Login.DataFolder, "ris.xml"));
                 ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().Cleanup();
                 ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = new ZenlaDex.WorkList.QueryStudyInterface();
@@ -150,7 +151,8 @@ namespace Client.Tests.Reporting
                 studyList = new StudyListView(events);
                 var postStudyModel = new PostStudyModel("radiologist");
                 new PostStudyController(events, postStudyModel, new PostStudyView(ZenlaDex.Ris.Framework.RisUtilities.Instance), null) { Parent = textAreaController };
-                reporting = new EmbeddedReportingUserControl(false, new SpeechInteractive(), postStudyModel, null);
+                // The user's speech settings from the server, as the post-study view hands them on (SpeechMagic installed).
+                reporting = new EmbeddedReportingUserControl(false, postStudyModel.getSpeechUserSettings(), postStudyModel, null);
                 form.Controls.Add(reporting);
                 form.CreateControl();
                 reporting.Initialise();
@@ -507,24 +509,26 @@ namespace Client.Tests.Reporting
             }
         }
 
+        /// <summary>The finish-reporting dialog answered: submit, then OK (once the dialog has set itself up).</summary>
+        private static bool Submitting(Form dialog)
+        {
+            if (dialog.Name != "FinishReportingDialogView")
+                return false;
+            var submit = (RadioButton)dialog.Controls.Find("radioButtonSubmitReport", true).Single();
+            if (submit.Enabled)
+            {
+                submit.PerformClick();
+                dialog.BeginInvoke(new Action(() => ((Button)dialog.Controls.Find("buttonOk", true).Single()).PerformClick()));
+            }
+            return true;
+        }
+
         [Fact]
         public void ADigitalDictationEndedWithTheSpeechMikeIsSubmittedToTheServer()
         {
             using (var area = new ReportingArea { Radio = "_digitalRadio" })
             {
-                // The finish-reporting dialog answered: submit, then OK (once the dialog has set itself up).
-                area.Answer = dialog =>
-                {
-                    if (dialog.Name != "FinishReportingDialogView")
-                        return false;
-                    var submit = (RadioButton)dialog.Controls.Find("radioButtonSubmitReport", true).Single();
-                    if (submit.Enabled)
-                    {
-                        submit.PerformClick();
-                        dialog.BeginInvoke(new Action(() => ((Button)dialog.Controls.Find("buttonOk", true).Single()).PerformClick()));
-                    }
-                    return true;
-                };
+                area.Answer = Submitting;
                 area.NewReport();
                 Assert.IsType<NewDigitalDictationState>(area.State);
                 area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
@@ -537,6 +541,41 @@ namespace Client.Tests.Reporting
                 Assert.Equal(new[] { "104", "11", "PND_RCG" }, new[] { "ExamKeys", "Author", "Status" }.Select(a => (string)dictation.Attribute(a)));
                 // The recording (a wave file longer than its header).
                 Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44);
+            }
+        }
+
+        /// <summary>The radiologist's SpeechMagic settings at the RIS: speech user ABERG, context RADIOLOGY, high resolution, recognition on.</summary>
+        private static void RecognitionUser(XElement ris)
+        {
+            ris.Elements("Physician").Single(p => (string)p.Attribute("Login") == "radiologist").Add(new XElement("Speech",
+                new XAttribute("User", "ABERG"), new XAttribute("Context", "RADIOLOGY"), new XAttribute("Resolution", 1), new XAttribute("Recognition", true)));
+        }
+
+        [Fact]
+        public void ANewOfflineDictationEndedWithTheSpeechMikeIsSubmittedForRecognitionWithItsContext()
+        {
+            using (new AudioWizardTests.SpeechMagicStation())
+            {
+                // The speech user's contexts at the station's SpeechMagic system.
+                string speechMagic = Environment.GetEnvironmentVariable("SMSystemRoot");
+                Directory.CreateDirectory(Path.Combine(speechMagic, "USERS", "ABERG", "RADIOLOGY"));
+                Directory.CreateDirectory(Path.Combine(speechMagic, "USERS", "ABERG", "CARDIOLOGY"));
+                using (var area = new ReportingArea(ris: RecognitionUser) { Radio = "_offlineRadio", Answer = Submitting })
+                {
+                    area.NewReport();
+                    Assert.IsType<NewOfflineDictationState>(area.State);
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                    System.Threading.Thread.Sleep(300);
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
+
+                    Assert.IsType<ViewOfflineDictationState>(area.State);
+                    XElement dictation = Dictation(area);
+                    Assert.Equal(new[] { "104", "PND_RCG", "Offline", "RADIOLOGY" }, new[] { "ExamKeys", "Status", "Mode", "Context" }.Select(a => (string)dictation.Attribute(a)));
+                    // Queued for recognition at SpeechMagic by the station (the RIS not in server mode), marked imported at the server.
+                    Assert.Contains("Context=RADIOLOGY", File.ReadAllText(Path.Combine(speechMagic, "JOBS", "Dictation" + (string)dictation.Attribute("Key") + ".JOB")));
+                    Assert.NotNull(dictation.Attribute("ImportedForRecognition"));
+                }
             }
         }
 

@@ -58,7 +58,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
 
             // Get the typist selected by the user
-            if (reportOptionsController.ReportOptionsDialogModel.DictationMode == DictationMode.OfflineRecognition)
+            if (reportOptionsController.ReportOptionsDialogModel.DictationMode == DictationMode.Offline)
             {
                 Model.OfflineContext = reportOptionsController.ReportOptionsDialogModel.DictationContext;
                 // A typist of 0 means no named typist, so an offline dictation is never assigned
@@ -97,7 +97,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(Model.UserIsResident ? PacsStudyStatus.Preliminary : PacsStudyStatus.Approved);
             }
 
-            if (reportOptionsController.ReportOptionsDialogModel.DictationMode == DictationMode.OfflineRecognition)
+            if (reportOptionsController.ReportOptionsDialogModel.DictationMode == DictationMode.Offline)
             {
                 return InitializeReportResult.Offline;
             }
@@ -330,7 +330,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 }
 
                 //add context
-                if (Model.CurrentDictationMode == DictationMode.OfflineRecognition)
+                if (Model.CurrentDictationMode == DictationMode.Offline)
                 {
                     string context = Model.OfflineContext;
                     if (string.IsNullOrEmpty(context))
@@ -367,13 +367,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         // Only in offline mode without server mode does the client send the wave
                         // itself; after that the record must be marked as imported for
                         // recognition, or it counts as failed.
-                        if (Model.CurrentDictationMode == DictationMode.OfflineRecognition && !PostStudyModel.TaskData.RisParameters.UseServerMode)
+                        if (Model.CurrentDictationMode == DictationMode.Offline && !PostStudyModel.TaskData.RisParameters.UseServerMode)
                         {
                             tryingOffline = ControllerRegistry.Instance.PhilipsController.SubmitOfflineToPhilips(saveDictationResult.key, db.Value);
                             if (tryingOffline)
                             {
                                 ReportEditResultCode submitResult = PostStudyModel.TaskData.MarkDictationImportedForRecognition(info.DictationKey);
-                                if (submitResult != ReportEditResultCode.ImportedForRecognition)
+                                if (submitResult != ReportEditResultCode.DictationStatusUpdated)
                                 {
                                     tryingOffline = false;
                                 }
@@ -477,7 +477,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 var submitTime = DateTime.MinValue;
 
                 // Check if results has to be offline submitted
-                if (submitForCorrection && Model.Dictation.DictationMode == DictationMode.OfflineRecognition && !PostStudyModel.TaskData.RisParameters.UseServerMode)
+                if (submitForCorrection && Model.Dictation.DictationMode == DictationMode.Offline && !PostStudyModel.TaskData.RisParameters.UseServerMode)
                 {
                     tryingOffline = ControllerRegistry.Instance.PhilipsController.SubmitOfflineToPhilips(Model.DictationKey, db.Value);
                     if (tryingOffline)

@@ -391,8 +391,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Models
 
 		/// <summary>
 		/// Dictating is only stored when interactive mode is on; otherwise it is stored as
-		/// Recording. Values other than None, Typing, Recording and Dictating are ignored and leave
-		/// the mode unchanged.
+		/// Recording. Values other than None, Typing, Recording, Dictating and the recorder's modes
+		/// (Digital, Offline) are ignored and leave the mode unchanged.
 		/// </summary>
 		public DictationMode CurrentDictationMode
 		{
@@ -407,6 +407,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Models
 					case DictationMode.None:
 					case DictationMode.Typing:
 					case DictationMode.Recording:
+					case DictationMode.Digital:
+					case DictationMode.Offline:
 						currentDictationMode = value;
 						break;
 				}
