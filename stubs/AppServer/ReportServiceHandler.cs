@@ -69,7 +69,7 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// A recorded dictation with no report yet, as the report of its exam: its RIS action as status, its recordings.
+		/// A recorded dictation with no report yet, as the report of its exam: its RIS action as status, its recognition context, its recordings.
 		/// </summary>
 		private static DiagnosticRadiologyReport Dictation(XElement dictation, string uid, long exam)
 		{
@@ -91,6 +91,7 @@ namespace AppServer
 						// Saved by its author (DICT_SVD), else sent on for correction.
 						DictationStatus = status == "DICT_SVD" ? DictationStatus.Suspend : DictationStatus.PendingCorrection,
 						DictationMode = mode,
+						Context = (string)dictation.Attribute("Context"),
 						DictationAuthorKey = (int)dictation.Attribute("Author"),
 						ReportTemplateKey = (int)dictation.Attribute("Template"),
 						DictationPriority = (int?)dictation.Attribute("Priority") ?? 0,

@@ -667,6 +667,56 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
+        public void AnOfflineDictationSavedEarlierIsEditedAndQueuedForRecognitionInItsContext()
+        {
+            // An offline dictation saved in the context CARDIOLOGY (the user's own being RADIOLOGY).
+            Action<XElement> saved = reports =>
+            {
+                SavedDictation(reports);
+                reports.Element("Dictation").SetAttributeValue("Mode", "Offline");
+                reports.Element("Dictation").SetAttributeValue("Context", "CARDIOLOGY");
+            };
+            using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea(saved, RecognitionUser))
+            {
+                area.ShowRefreshedReport();
+                Assert.IsType<ViewOfflineDictationState>(area.State);
+                // The edit button: the audio wizard first, the station's sound levels never set (its question answered yes, a
+                // silence level found at its pages), then the dictation held for this station.
+                area.Answer = dialog =>
+                {
+                    if (dialog.GetType().Name != "ConfirmRunAudioWizardDialog")
+                        return false;
+                    ((Button)dialog.Controls.Find("buttonYes", true).Single()).PerformClick();
+                    return true;
+                };
+                Action<SMXAUDWIZLib.SmAudioWizardClass> user = wizard => wizard.SilenceDetectionLevel = 37;
+                SMXAUDWIZLib.SmAudioWizardClass.Started += user;
+                try
+                {
+                    area.NewReport();
+                }
+                finally
+                {
+                    SMXAUDWIZLib.SmAudioWizardClass.Started -= user;
+                }
+                Assert.IsType<EditOfflineDictationState>(area.State);
+                Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                System.Threading.Thread.Sleep(300);
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                area.State.SubmitForCorrection(new SubmitForCorrectionEvent(this, EventArgs.Empty));
+
+                // Saved again with what was added, sent for recognition, and queued at SpeechMagic in the dictation's own context.
+                Assert.IsType<ViewOfflineDictationState>(area.State);
+                XElement dictation = Dictation(area);
+                Assert.Equal(new[] { "PND_RCG", "Offline", "CARDIOLOGY", null }, new[] { "Status", "Mode", "Context", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
+                Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
+                Assert.Contains("Context=CARDIOLOGY", File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("SMSystemRoot"), "JOBS", "Dictation3.JOB")));
+            }
+        }
+
+        [Fact]
         public void TheReportOptionsOfADigitalDictationSavedEarlierAreChangedAtTheServer()
         {
             using (var area = new ReportingArea(SavedDictation) { Radio = "_digitalRadio", Priority = "2" })
