@@ -1,7 +1,7 @@
 // Stand-in for the RIS sign-off service's dictation operations (030 SignoffService), as the client's digital or
 // offline recorder saves a new dictation at the end of dictation: the dictation kept in data/reports.xml (its exams,
 // author, reviewer, template, RIS action, mode, workstation, recognition context and its recordings), the exams it was
-// locked on freed, and marked imported where the workstation handed it to recognition itself; and
+// locked on freed, marked imported where the workstation handed it to recognition itself, or deleted again; and
 // a dictation held for editing and saved again (its recordings replaced), its hold ended (its RIS action put back) or its
 // properties changed from the report options (exams, template, priority, typist, RIS action); a report's reviewer changed
 // from the finish-reporting dialog.
@@ -57,6 +57,22 @@ namespace AppServer
 				dictation.SetAttributeValue("ImportedForRecognition", Now());
 				data.Save("reports");
 				return ReportEditResultCode.DictationStatusUpdated;
+			}
+		}
+
+		/// <summary>
+		/// A dictation deleted (its recordings with it).
+		/// </summary>
+		public ReportEditResult DeleteDictation(int DictationKey)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement dictation = Reports.Elements("Dictation").FirstOrDefault(d => (int)d.Attribute("Key") == DictationKey);
+				if (dictation == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				dictation.Remove();
+				data.Save("reports");
+				return new ReportEditResult { key = DictationKey, resultCode = ReportEditResultCode.DictationDeletedSuccess };
 			}
 		}
 

@@ -580,6 +580,33 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
+        public void ANewOfflineDictationSpeechMagicCannotQueueIsDeletedAgainAtTheServer()
+        {
+            using (new AudioWizardTests.SpeechMagicStation())
+            {
+                string speechMagic = Environment.GetEnvironmentVariable("SMSystemRoot");
+                Directory.CreateDirectory(Path.Combine(speechMagic, "USERS", "ABERG", "RADIOLOGY"));
+                // SpeechMagic's job queue unusable (a file where its folder should be).
+                File.WriteAllText(Path.Combine(speechMagic, "JOBS"), "");
+                using (var area = new ReportingArea(ris: RecognitionUser) { Radio = "_offlineRadio", Answer = Submitting })
+                {
+                    area.NewReport();
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                    System.Threading.Thread.Sleep(300);
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
+
+                    // The hand-off refused, its retry question cancelled: the dictation just saved is deleted, none waits for
+                    // a recognition that never comes; the study has no report again.
+                    Assert.Contains("LR_SUBMIT_DICTATION_FAILED", area.Dialogs);
+                    Assert.Null(Dictation(area));
+                    area.ShowRefreshedReport(false);
+                    Assert.IsType<NoReportState>(area.State);
+                }
+            }
+        }
+
+        [Fact]
         public void ANewReportAnotherUserStartedMeanwhileIsShownLockedWithItsStatus()
         {
             using (var area = new ReportingArea())
