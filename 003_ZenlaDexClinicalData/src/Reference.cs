@@ -160,7 +160,6 @@ namespace ZenlaDex.Clinical.Data
         DictationStatusUpdated = 34,
         ExamInUseForReporting = 35,
         ExamsLockedForDictation = 36,
-        ImportedForRecognition = 37,
         BlobSizeExceededMaximum = 38,
         ReportContentTooBigFailed = 39,
         ReportDeletedOnServer = 40,

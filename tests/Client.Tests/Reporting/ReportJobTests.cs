@@ -541,7 +541,7 @@ namespace Client.Tests.Reporting
 
                 Assert.IsType<ViewDigitalDictationState>(area.State);
                 XElement dictation = XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Elements("Dictation").Single();
-                Assert.Equal(new[] { "104", "11", "PND_RCG" }, new[] { "ExamKeys", "Author", "Status" }.Select(a => (string)dictation.Attribute(a)));
+                Assert.Equal(new[] { "104", "11", "PND_GROUP" }, new[] { "ExamKeys", "Author", "Status" }.Select(a => (string)dictation.Attribute(a)));
                 // The recording (a wave file longer than its header).
                 Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44);
             }
@@ -685,7 +685,7 @@ namespace Client.Tests.Reporting
                     Assert.IsType<ViewDigitalDictationState>(area.State);
                     Assert.Equal(PacsStudyStatus.Dictated, statuses.Last().Status);
                     XElement dictation = Dictation(area);
-                    Assert.Equal(new[] { "PND_RCG", "11", null }, new[] { "Status", "Reviewer", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
+                    Assert.Equal(new[] { "PND_GROUP", "11", null }, new[] { "Status", "Reviewer", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
                     // The recording saved again, with what was added.
                     Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
                 }

@@ -309,7 +309,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 string actionName;
                 if (submitForCorrection)
                 {
-                    if (Model.CurrentDictationMode == DictationMode.DigitalRecognition)
+                    if (Model.CurrentDictationMode == DictationMode.Digital)
                     {
                         info.DictationStatus = DictationStatus.Active;
                         // Action names: digital submit goes to PND_GROUP with no typist or
@@ -456,7 +456,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 {
                     if (submitForCorrection)
                     {
-                        if (Model.Dictation.DictationMode == DictationMode.DigitalRecognition)
+                        if (Model.Dictation.DictationMode == DictationMode.Digital)
                         {
                             actionName = Model.Typist == 0 ? "PND_GROUP" : "PND_ASSIGN";
                         }
