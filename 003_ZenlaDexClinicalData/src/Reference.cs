@@ -117,7 +117,6 @@ namespace ZenlaDex.Clinical.Data
         AddendumNotSet = 7,
         LOCKED_BY_LOCAL_USER = 8,
         LOCK_LOST = 9,
-        LockUpdateError = 10,
         ReportAlreadyValidated = 11
     }
 
@@ -160,8 +159,6 @@ namespace ZenlaDex.Clinical.Data
         DictationStatusUpdated = 34,
         ExamInUseForReporting = 35,
         ExamsLockedForDictation = 36,
-        BlobSizeExceededMaximum = 38,
-        ReportContentTooBigFailed = 39,
         ReportDeletedOnServer = 40,
         ReportOrDictationDeleted = 41,
         SaveEmptyDictationBodyError = 42,

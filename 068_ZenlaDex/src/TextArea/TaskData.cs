@@ -2737,11 +2737,11 @@ namespace ZenlaDex.TextArea
             string workstationName = Environment.MachineName;
             AddendumLock addendumLock = TaskDataStore.UnlockReportAndAssociatedExamsForAddendum(reportKey, workstationName, "TEXTAREA", dictationMode);
 
-            // Only LockUpdateError is retried on unlock.
-            if (addendumLock.resultCode == AddendumLockResultCode.LockUpdateError)
+            // Only UnlockedFailedUnknownReason is retried on unlock.
+            if (addendumLock.resultCode == AddendumLockResultCode.UnlockedFailedUnknownReason)
             {
                 bool retry = true;
-                while (retry && addendumLock.resultCode == AddendumLockResultCode.LockUpdateError)
+                while (retry && addendumLock.resultCode == AddendumLockResultCode.UnlockedFailedUnknownReason)
                 {
                     if (GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_ERROR_DO_RETRY"), LR.GetString("LR_ERROR"),
                         GenericDialog.GenericDialogButtons.YesNo) == GenericDialog.GenericDialogResult.Yes)

@@ -9,7 +9,7 @@ namespace ZenlaDex.TextArea.Addendum
 	/// </summary>
 	public class EditOnlineAddendumDictationOnOnlineEnabledStationState : AbstractEditOnlineAddendumDictationState
 	{
-        public EditOnlineAddendumDictationOnOnlineEnabledStationState(AbstractContext context) : base(context, DictationMode.OnlineEnabled)
+        public EditOnlineAddendumDictationOnOnlineEnabledStationState(AbstractContext context) : base(context, DictationMode.Online)
         {
 		}
 	}

@@ -119,7 +119,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
                             // A non-author, or a status not listed here, ends in the locked state
                             // below.
                             break;
-                        case DictationStatus.PendingVerification:
+                        case DictationStatus.PendingCorrection:
                             if (ReportingModel.IsCurrentUserReportAuthor)
                             {
                                 return FlyweightStateFactory<ViewPendingCorrectionOnlineDictationState>.GetFlyweight(context);

@@ -10,7 +10,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum
 	/// </summary>
 	public class ViewOfflineAddendumDictationState : AbstractViewDigitalOrOfllineAddendumDictationState
 	{
-        public ViewOfflineAddendumDictationState(AbstractContext context) : base(context, DictationMode.OfflineEnabled)
+        public ViewOfflineAddendumDictationState(AbstractContext context) : base(context, DictationMode.Offline)
         {
         }
 

@@ -196,7 +196,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         {
             String newRISReportStatus;
             string risDictationStatus = string.Empty;
-            if (reportInfo.DictationMode != DictationMode.ReportTyping &&
+            if (reportInfo.DictationMode != DictationMode.Typed &&
                 reportInfo.DictationDetails != null)
             {
                 risDictationStatus = reportInfo.DictationDetails.RisStatus;
@@ -284,7 +284,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     throw new ApplicationException(LR.GetString("LR_REPORT_EDITED_WARNING"));
                 case ReportEditResultCode.ReportSizeExceededLimitation:
                     // unlock report and dictation before exit the function
-                    if (reportInfo.DictationMode != DictationMode.ReportTyping &&
+                    if (reportInfo.DictationMode != DictationMode.Typed &&
                         reportInfo.DictationDetails.DictationKey != 0)
                     {
                         ControllerRegistry.Instance.LockingController.UnlockDictationAndExams(
@@ -1386,7 +1386,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 case ReportEditResultCode.ReportSizeExceededLimitation:
                     // unlock report and dictation before exit the function
                     if (!saveReportParams.NewReport && _model.Dictation != null &&
-                        _model.Dictation.DictationMode != DictationMode.ReportTyping)
+                        _model.Dictation.DictationMode != DictationMode.Typed)
                     {
                         ControllerRegistry.Instance.LockingController.UnlockDictationAndExams(_model.Dictation.DictationKey, risReportMark);
                     }

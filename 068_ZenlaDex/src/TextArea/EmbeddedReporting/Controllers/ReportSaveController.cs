@@ -466,7 +466,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         // audio dictation is unlocked here before the report.
                         if (!saveReportParams.NewReport && // relocked in GetTextData of PostStudyModel
                             Model.Dictation != null &&
-                            Model.Dictation.DictationMode != DictationMode.noAudio)
+                            Model.Dictation.DictationMode != DictationMode.Typed)
                         {
                             // Unlock in GetTextData of PostStudyModel only handles the case DictationKey
                             ControllerRegistry.Instance.LockingController.UnlockDictationAndExams(

@@ -263,7 +263,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     return SignResult.NoAction;
                 }
 
-                if (editResult.resultCode == ReportEditResultCode.BlobSizeExceededMaximum)
+                if (editResult.resultCode == ReportEditResultCode.ReportSizeExceededLimitation)
                 {
                     // On a size overflow the dictation and exams are unlocked only for a non-typed
                     // dictation with a key, while the report itself is always unlocked.

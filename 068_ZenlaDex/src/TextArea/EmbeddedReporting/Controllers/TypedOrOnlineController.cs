@@ -1624,7 +1624,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             Model.Report = report;
             Model.ReportStatus = Report.ReportStatusCode.Finalized;
             Model.IsPreliminary = false;
-            if (result.resultCode == ReportEditResultCode.ReportContentTooBigFailed)
+            if (result.resultCode == ReportEditResultCode.ReportSizeExceededLimitation)
             {
                 // show failed dialog
                 PostStudyModel.TaskData.UnlockReport(Model.ReportKey);
@@ -2861,7 +2861,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                             {DictationMode.Digital, typeof(NewDigitalAddendumDictationState)},
                             {DictationMode.Interactive, typeof(NewOnlineAddendumDictationState)},
                             {DictationMode.Offline, typeof(NewOfflineAddendumDictationState)},
-                            {DictationMode.Pacs, typeof(NewOnlineAddendumDictationState)},
+                            {DictationMode.Online, typeof(NewOnlineAddendumDictationState)},
                             {DictationMode.Typed, typeof(NewTypedAddendumState)}
                         };
 

@@ -97,8 +97,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.EndSessionDialog
                 {
                     ControllerRegistry.Instance.ReportSpeechController.RecordStandby();
                 }
-                else if (DictationMode.DIGITAL_ONLINE == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode ||
-                    DictationMode.DIGITAL_OFFLINE == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode)
+                else if (DictationMode.Digital == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode ||
+                    DictationMode.Offline == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode)
                 {
                     ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl.SMRecordStandBy();
                 }
