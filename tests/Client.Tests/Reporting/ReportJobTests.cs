@@ -40,6 +40,8 @@ namespace Client.Tests.Reporting
             public string Radio = "_typedRadio";
             /// <summary>Answers a dialog as the user does (true: answered; else the dialog is noted and closed).</summary>
             public Func<Form, bool> Answer;
+            /// <summary>The end-session dialog's button the user presses (Yes: the patient change accepted).</summary>
+            public string EndSession = "buttonYes";
 
             /// <summary>
             /// The text area's views and controllers with the embedded reporting control, as the text area controller
@@ -84,7 +86,7 @@ namespace Client.Tests.Reporting
                         else if (dialog.Name == "EndSessionDialog")
                         {
                             Dialogs.Add("EndSessionDialog");
-                            ((Button)named("buttonYes")).PerformClick();
+                            ((Button)named(EndSession)).PerformClick();
                         }
                         else if (dialog.Controls.Find("messageRichTextBox", true).Any(c => c.Text == "LR_CONFIRM_ADDENDUM"))
                         {
@@ -425,6 +427,25 @@ namespace Client.Tests.Reporting
                 Assert.Contains("EndSessionDialog", area.Dialogs);
                 Assert.IsType<InitializedState>(area.State);
                 Assert.Contains("Gallstones.", (string)area.Reports.Single().Element("Body"));
+            }
+        }
+
+        [Fact]
+        public void ADigitalDictationBeingRecordedIsPutOnStandbyWhenTheEndSessionDialogIsAnsweredNo()
+        {
+            using (var area = new ReportingArea { Radio = "_digitalRadio", EndSession = "buttonNo" })
+            {
+                area.NewReport();
+                var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                Assert.Equal(SMAUDIOLib.SmXAudioState.smxRecord, recorder.SmAudio.CurrentState);
+                // Another patient opened from the work list while dictating; the user stays with this one.
+                Assert.False(new ZenlaDex.TextArea.EmbeddedReporting.EndSessionDialog.EndSessionDialogController().DoShow());
+
+                Assert.Contains("EndSessionDialog", area.Dialogs);
+                Assert.IsType<NewDigitalDictationState>(area.State);
+                Assert.Equal(SMAUDIOLib.SmXAudioState.smxRecordPause, recorder.SmAudio.CurrentState);
+                recorder.CancelDictation();
             }
         }
 
