@@ -1,7 +1,8 @@
 // Stand-in for the application server's report service (ReportService.asmx), the operation the text area calls for
 // the report of a shown study: the RIS report (data/reports.xml) on the study's exam (RisStudyKey of studies.xml),
 // as a DIAGRAD report (the client's DiagnosticRadiologyReport as XML) with its lock (status, workstation, last changed by),
-// and a dictation recorded on the exam with its priority, typist and recordings; no report: an empty list.
+// and a dictation recorded on the exam with its priority, typist and recordings (an addendum's dictation in place of the report
+// it amends, which goes with it); no report: an empty list.
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -29,10 +30,14 @@ namespace AppServer
 				string uid = studyInfo.ID.IdText;
 				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_instance_uid") == uid);
 				string exam = study == null ? null : (string)study.Attribute("RisStudyKey");
-				xmlReport = data["reports"].Root.Elements("Report").Where(r => exam != null && ((string)r.Attribute("ExamKeys")).Split(';').Contains(exam))
-					.Select(r => Xml(Report(r, uid, long.Parse(exam, CultureInfo.InvariantCulture))))
-					.Concat(data["reports"].Root.Elements("Dictation").Where(d => exam != null && ((string)d.Attribute("ExamKeys")).Split(';').Contains(exam))
-						.Select(d => Xml(Dictation(d, uid, long.Parse(exam, CultureInfo.InvariantCulture))))).ToArray();
+				long key = exam == null ? 0 : long.Parse(exam, CultureInfo.InvariantCulture);
+				XElement root = data["reports"].Root;
+				System.Func<XElement, bool> onExam = e => exam != null && ((string)e.Attribute("ExamKeys")).Split(';').Contains(exam);
+				// An addendum dictation is the exam's report, with the report it amends (which is not served apart).
+				XElement[] addenda = root.Elements("Dictation").Where(d => onExam(d) && d.Attribute("Report") != null).ToArray();
+				xmlReport = addenda.Select(d => Xml(Dictation(d, uid, key, Report(root.Elements("Report").Single(r => (string)r.Attribute("Key") == (string)d.Attribute("Report")), uid, key).ReportDetails)))
+					.Concat(root.Elements("Report").Where(r => onExam(r) && !addenda.Any(d => (string)d.Attribute("Report") == (string)r.Attribute("Key"))).Select(r => Xml(Report(r, uid, key))))
+					.Concat(root.Elements("Dictation").Where(d => onExam(d) && d.Attribute("Report") == null).Select(d => Xml(Dictation(d, uid, key, null)))).ToArray();
 			}
 			return true;
 		}
@@ -69,22 +74,19 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// A recorded dictation with no report yet, as the report of its exam: its RIS action as status, its recordings.
+		/// A recorded dictation with no report yet, as the report of its exam: its RIS action as status, its recordings; an
+		/// addendum's with the report it amends (original).
 		/// </summary>
-		private static DiagnosticRadiologyReport Dictation(XElement dictation, string uid, long exam)
+		private static DiagnosticRadiologyReport Dictation(XElement dictation, string uid, long exam, ReportDetailsContainer original)
 		{
 			string status = (string)dictation.Attribute("Status");
 			var mode = (DictationMode)System.Enum.Parse(typeof(DictationMode), (string)dictation.Attribute("Mode"));
-			return new DiagnosticRadiologyReport
-			{
-				OrderDetails = new[] { new OrderDetailsContainer { StudyDetails = new[] { new StudyDetailsContainer { StudyInstanceUID = uid, StudyRef = exam, StudyRefSpecified = true } } } },
-				ReportDetails = new ReportDetailsContainer
-				{
-					DictationMode = mode,
-					DictationRisStatus = status,
-					ReportResponsible = new[] { new PersonInfoType { OtherIds = new[] { new IdType { IdText = (string)dictation.Attribute("Reviewer"), IdDomain = "KEY" } } } },
-					ReportingStatusInfo = new ReportingStatusInfo { Code = status, Date = (System.DateTime)dictation.Attribute("LastChange") },
-					DictationDetails = new DictationInfo
+			ReportDetailsContainer details = original == null ? new ReportDetailsContainer() : new ExtendedAddendumInfo { OriginalReport = original };
+			details.DictationMode = mode;
+			details.DictationRisStatus = status;
+			details.ReportResponsible = new[] { new PersonInfoType { OtherIds = new[] { new IdType { IdText = (string)dictation.Attribute("Reviewer"), IdDomain = "KEY" } } } };
+			details.ReportingStatusInfo = new ReportingStatusInfo { Code = status, Date = (System.DateTime)dictation.Attribute("LastChange") };
+			details.DictationDetails = new DictationInfo
 					{
 						DictationKey = (int)dictation.Attribute("Key"),
 						RisStatus = status,
@@ -102,8 +104,11 @@ namespace AppServer
 							Format = (DictationBodyFormat)System.Enum.Parse(typeof(DictationBodyFormat), (string)b.Attribute("Format")),
 							Value = System.Convert.FromBase64String(b.Value)
 						}).ToArray()
-					}
-				}
+					};
+			return new DiagnosticRadiologyReport
+			{
+				OrderDetails = new[] { new OrderDetailsContainer { StudyDetails = new[] { new StudyDetailsContainer { StudyInstanceUID = uid, StudyRef = exam, StudyRefSpecified = true } } } },
+				ReportDetails = details
 			};
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for the RIS sign-off service's dictation operations (030 SignoffService), as the client's digital or
 // offline recorder saves a new dictation at the end of dictation: the dictation kept in data/reports.xml (its exams,
-// author, reviewer, template, RIS action, mode, workstation and its recordings), the exams it was locked on freed; and
+// author, reviewer, template, RIS action, mode, workstation and its recordings; an addendum's report), the exams it was locked on freed; and
 // a dictation held for editing and saved again (its recordings replaced), its hold ended (its RIS action put back) or its
 // properties changed from the report options (exams, template, priority, typist, RIS action); a report's reviewer changed
 // from the finish-reporting dialog.
@@ -25,10 +25,14 @@ namespace AppServer
 					return new ReportEditResult { resultCode = ReportEditResultCode.ExamInUseForReporting };
 				int key = Reports.Elements("Dictation").Select(d => (int)d.Attribute("Key")).DefaultIfEmpty(0).Max() + 1;
 				string now = Now();
+				// An addendum (type A): of the report on its exams that the dictating workstation holds for it.
+				XElement original = dictationInfo.Type != "A" ? null : Reports.Elements("Report").FirstOrDefault(r => (string)r.Attribute("LockedBy") == dictationInfo.LastDictatingWorkstation
+					&& ((string)r.Attribute("ExamKeys")).Split(';').Intersect(examKeys.Select(e => e.ToString(System.Globalization.CultureInfo.InvariantCulture))).Any());
 				Reports.Add(new XElement("Dictation", new XAttribute("Key", key), new XAttribute("ExamKeys", string.Join(";", examKeys)),
 					new XAttribute("Author", authorKey), new XAttribute("Reviewer", reviewerKey), new XAttribute("Template", templateKey),
 					new XAttribute("Status", newStatus), new XAttribute("Mode", dictationInfo.DictationMode), new XAttribute("Workstation", dictationInfo.LastDictatingWorkstation ?? ""),
 					new XAttribute("LastChange", now),
+					original == null ? null : new XAttribute("Type", "A"), original == null ? null : new XAttribute("Report", (string)original.Attribute("Key")),
 					(dictationInfo.DictationBodies ?? new DictationBody[0]).Select(b => new XElement("Body", new XAttribute("Format", b.Format), Convert.ToBase64String(b.Value ?? new byte[0])))));
 				foreach (int exam in examKeys)
 				{

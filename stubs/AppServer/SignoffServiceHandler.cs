@@ -158,7 +158,7 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The addendum's hold ended (AddendumNotSet: the report no longer marked for an addendum).
+		/// The addendum's hold ended (AddendumNotSet: the report no longer marked for an addendum), the report freed.
 		/// </summary>
 		public AddendumLock UnlockReportAndAssociatedExamsForAddendum(int ReportKey, string workStation, string application, DictationMode dictationMode)
 		{
@@ -167,8 +167,8 @@ namespace AppServer
 				XElement report = Report(ReportKey);
 				if (report == null || ((string)report.Attribute("LockedBy") != "" && (string)report.Attribute("LockedBy") != workStation))
 					return new AddendumLock { key = ReportKey, resultCode = AddendumLockResultCode.UnlockedFailedUnknownReason };
-				report.SetAttributeValue("LockedBy", "");
-				data.Save("reports");
+				// Freed as any report (held as letter busy while an addendum dictation was edited: its status back).
+				UnlockReports(new[] { (string)report.Attribute("Key") });
 				return new AddendumLock { key = ReportKey, resultCode = AddendumLockResultCode.AddendumNotSet };
 			}
 		}

@@ -45,11 +45,11 @@ namespace Client.Tests.Reporting
             /// The text area's views and controllers with the embedded reporting control, as the text area controller
             /// builds them, on the study opened from a work list, for a radiologist logged in at the server.
             /// </summary>
-            public ReportingArea(Action<XElement> reports = null)
+            public ReportingArea(Action<XElement> reports = null, Action<XElement> risSettings = null)
             {
                 try
                 {
-                    Open(reports);
+                    Open(reports, risSettings);
                 }
                 catch
                 {
@@ -59,7 +59,7 @@ namespace Client.Tests.Reporting
                 }
             }
 
-            private void Open(Action<XElement> reports)
+            private void Open(Action<XElement> reports, Action<XElement> risSettings)
             {
                 // Modal dialogs: the report options are filled in as the user does (typed report, the General
                 // template, the first reviewer), any other dialog is noted and closed.
@@ -104,6 +104,7 @@ namespace Client.Tests.Reporting
                 // The RIS of the server's studies connected; the study cache queries this server (as the main window sets it).
                 XDocument ris = XDocument.Load(Path.Combine(Login.DataFolder, "ris.xml"));
                 ris.Root.SetAttributeValue("Connected", "Y");
+                risSettings?.Invoke(ris.Root);
                 ris.Save(Path.Combine(Login.DataFolder, "ris.xml"));
                 ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().Cleanup();
                 ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = new ZenlaDex.WorkList.QueryStudyInterface();
@@ -340,12 +341,18 @@ namespace Client.Tests.Reporting
             }
         }
 
+        /// <summary>A report this radiologist wrote and fully validated on the exam.</summary>
+        private static void ValidatedReport(XElement reports)
+        {
+            reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"),
+                new XAttribute("Author", 11), new XAttribute("Reviewer", 11), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "VL"),
+                new XAttribute("LockedBy", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")));
+        }
+
         [Fact]
         public void AnAddendumSignedToAValidatedReportIsKeptByTheServerWithTheReport()
         {
-            using (var area = new ReportingArea(reports => reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"),
-                new XAttribute("Author", 11), new XAttribute("Reviewer", 11), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "VL"),
-                new XAttribute("LockedBy", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")))))
+            using (var area = new ReportingArea(ValidatedReport))
             {
                 Assert.IsType<ViewValidatedReportState>(area.State);
                 // The edit button of a validated report is the addendum button; the confirmation answered yes.
@@ -507,24 +514,25 @@ namespace Client.Tests.Reporting
             }
         }
 
+        /// <summary>The finish-reporting dialog answered: submit, then OK (once the dialog has set itself up).</summary>
+        private static bool Submitting(Form dialog)
+        {
+            if (dialog.Name != "FinishReportingDialogView")
+                return false;
+            var submit = (RadioButton)dialog.Controls.Find("radioButtonSubmitReport", true).Single();
+            if (submit.Enabled)
+            {
+                submit.PerformClick();
+                dialog.BeginInvoke(new Action(() => ((Button)dialog.Controls.Find("buttonOk", true).Single()).PerformClick()));
+            }
+            return true;
+        }
+
         [Fact]
         public void ADigitalDictationEndedWithTheSpeechMikeIsSubmittedToTheServer()
         {
-            using (var area = new ReportingArea { Radio = "_digitalRadio" })
+            using (var area = new ReportingArea { Radio = "_digitalRadio", Answer = Submitting })
             {
-                // The finish-reporting dialog answered: submit, then OK (once the dialog has set itself up).
-                area.Answer = dialog =>
-                {
-                    if (dialog.Name != "FinishReportingDialogView")
-                        return false;
-                    var submit = (RadioButton)dialog.Controls.Find("radioButtonSubmitReport", true).Single();
-                    if (submit.Enabled)
-                    {
-                        submit.PerformClick();
-                        dialog.BeginInvoke(new Action(() => ((Button)dialog.Controls.Find("buttonOk", true).Single()).PerformClick()));
-                    }
-                    return true;
-                };
                 area.NewReport();
                 Assert.IsType<NewDigitalDictationState>(area.State);
                 area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
@@ -537,6 +545,48 @@ namespace Client.Tests.Reporting
                 Assert.Equal(new[] { "104", "11", "PND_RCG" }, new[] { "ExamKeys", "Author", "Status" }.Select(a => (string)dictation.Attribute(a)));
                 // The recording (a wave file longer than its header).
                 Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44);
+            }
+        }
+
+        /// <summary>The RIS keeps addenda as reports of their own (extended addenda), as it does for dictated ones.</summary>
+        private static void ExtendedAddenda(XElement ris)
+        {
+            ris.Add(new XElement("ServerParameter", new XAttribute("Name", "TEXTAREA.ADDENDUM_EXTENDED"), new XAttribute("Value", "Y")));
+        }
+
+        [Fact]
+        public void ADigitalAddendumDictationEndedWithTheSpeechMikeIsKeptByTheServerWithTheValidatedReport()
+        {
+            using (var area = new ReportingArea(ValidatedReport, ExtendedAddenda) { Radio = "_digitalRadio", Answer = Submitting })
+            using (new AudioWizardTests.SpeechMagicStation())
+            {
+                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                model.UseSpeechMagic = true;
+                try
+                {
+                    // The site's addendum template in Word's templates folder; the addendum button of the validated report,
+                    // a digital dictation chosen in the report options.
+                    File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, "ADD.DOT"), "Addendum: ");
+                    area.NewReport();
+                    Assert.Equal("NewDigitalAddendumDictationState", area.State.GetType().Name);
+                    Assert.Equal(Environment.MachineName, (string)area.Reports.Single().Attribute("LockedBy"));
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                    System.Threading.Thread.Sleep(300);
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
+
+                    // Kept by the server as an addendum of the report, which it freed; the study is shown with the addendum.
+                    XElement dictation = Dictation(area);
+                    Assert.Equal(new[] { "104", "11", "A", "7" }, new[] { "ExamKeys", "Author", "Type", "Report" }.Select(a => (string)dictation.Attribute(a)));
+                    Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44);
+                    Assert.Equal("", (string)area.Reports.Single().Attribute("LockedBy"));
+                    area.ShowRefreshedReport();
+                    Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
+                }
+                finally
+                {
+                    model.UseSpeechMagic = false;
+                }
             }
         }
 
@@ -619,6 +669,47 @@ namespace Client.Tests.Reporting
                     Assert.Equal(new[] { "PND_RCG", "11", null }, new[] { "Status", "Reviewer", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
                     // The recording saved again, with what was added.
                     Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
+                }
+                finally
+                {
+                    model.UseSpeechMagic = false;
+                }
+            }
+        }
+
+        [Fact]
+        public void ADigitalAddendumDictationSavedEarlierIsEditedWithMoreRecordingAndSubmitted()
+        {
+            // The dictation saved earlier is an addendum of the validated report.
+            using (var area = new ReportingArea(reports =>
+            {
+                ValidatedReport(reports);
+                SavedDictation(reports);
+                reports.Element("Dictation").Add(new XAttribute("Type", "A"), new XAttribute("Report", 7));
+            }, ExtendedAddenda))
+            using (new AudioWizardTests.SpeechMagicStation())
+            {
+                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                model.UseSpeechMagic = true;
+                try
+                {
+                    area.ShowRefreshedReport();
+                    Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
+                    // The edit button: the dictation held for this station; half a second more recorded, then submitted.
+                    area.NewReport();
+                    Assert.Equal("EditDigitalAddendumDictationState", area.State.GetType().Name);
+                    Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                    System.Threading.Thread.Sleep(300);
+                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                    area.State.SubmitForCorrection(new SubmitForCorrectionEvent(this, EventArgs.Empty));
+
+                    Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
+                    XElement dictation = Dictation(area);
+                    Assert.Equal(new[] { "PND_RCG", "A", "7", null }, new[] { "Status", "Type", "Report", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
+                    Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
+                    // The report, held while the addendum was edited, freed with its status.
+                    Assert.Equal(new[] { "VL", "" }, new[] { "Status", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
                 }
                 finally
                 {
