@@ -3,7 +3,7 @@
 // author, reviewer, template, RIS action, mode, workstation and its recordings; an addendum's report), the exams it was locked on freed; and
 // a dictation held for editing and saved again (its recordings replaced), its hold ended (its RIS action put back) or its
 // properties changed from the report options (exams, template, priority, typist, RIS action); a report's reviewer changed
-// from the finish-reporting dialog.
+// from the finish-reporting dialog (to a physician of the RIS).
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -174,6 +174,9 @@ namespace AppServer
 			}
 		}
 
+		/// <summary>
+		/// A report's reviewer changed (refused where the key is no physician of the RIS, e.g. none chosen: 0).
+		/// </summary>
 		public ReportEditResult ChangeReportReviewer(int ReportKey, int reviewerKey, string WorkStation, string LastChangeDateTime)
 		{
 			lock (data.SyncRoot)
@@ -181,6 +184,8 @@ namespace AppServer
 				XElement report = Report(ReportKey);
 				if (report == null)
 					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				if (!data["ris"].Root.Elements("Physician").Any(p => (int)p.Attribute("Key") == reviewerKey))
+					return new ReportEditResult { key = ReportKey, resultCode = ReportEditResultCode.NoValidReviewer };
 				ReportEditResultCode refused = Refused(report, WorkStation, LastChangeDateTime);
 				if (refused == ReportEditResultCode.OK)
 				{

@@ -579,7 +579,8 @@ namespace Client.Tests.Reporting
                     XElement dictation = Dictation(area);
                     Assert.Equal(new[] { "104", "11", "A", "7" }, new[] { "ExamKeys", "Author", "Type", "Report" }.Select(a => (string)dictation.Attribute(a)));
                     Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44);
-                    Assert.Equal("", (string)area.Reports.Single().Attribute("LockedBy"));
+                    // The report freed, its reviewer kept (the finish-reporting dialog offers none for a dictated addendum).
+                    Assert.Equal(new[] { "VL", "11", "" }, new[] { "Status", "Reviewer", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
                     area.ShowRefreshedReport();
                     Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
                 }
