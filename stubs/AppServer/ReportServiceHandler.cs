@@ -87,24 +87,24 @@ namespace AppServer
 			details.ReportResponsible = new[] { new PersonInfoType { OtherIds = new[] { new IdType { IdText = (string)dictation.Attribute("Reviewer"), IdDomain = "KEY" } } } };
 			details.ReportingStatusInfo = new ReportingStatusInfo { Code = status, Date = (System.DateTime)dictation.Attribute("LastChange") };
 			details.DictationDetails = new DictationInfo
-					{
-						DictationKey = (int)dictation.Attribute("Key"),
-						RisStatus = status,
-						// Saved by its author (DICT_SVD), else sent on for correction.
-						DictationStatus = status == "DICT_SVD" ? DictationStatus.Suspend : DictationStatus.PendingCorrection,
-						DictationMode = mode,
-						DictationAuthorKey = (int)dictation.Attribute("Author"),
-						ReportTemplateKey = (int)dictation.Attribute("Template"),
-						DictationPriority = (int?)dictation.Attribute("Priority") ?? 0,
-						DictationTypist = (int?)dictation.Attribute("Typist") ?? 0,
-						LastChangeDateString = (string)dictation.Attribute("LastChange"),
-						LastDictatingWorkstation = (string)dictation.Attribute("Workstation"),
-						DictationBodies = dictation.Elements("Body").Select(b => new DictationBody
-						{
-							Format = (DictationBodyFormat)System.Enum.Parse(typeof(DictationBodyFormat), (string)b.Attribute("Format")),
-							Value = System.Convert.FromBase64String(b.Value)
-						}).ToArray()
-					};
+			{
+				DictationKey = (int)dictation.Attribute("Key"),
+				RisStatus = status,
+				// Saved by its author (DICT_SVD), else sent on for correction.
+				DictationStatus = status == "DICT_SVD" ? DictationStatus.Suspend : DictationStatus.PendingCorrection,
+				DictationMode = mode,
+				DictationAuthorKey = (int)dictation.Attribute("Author"),
+				ReportTemplateKey = (int)dictation.Attribute("Template"),
+				DictationPriority = (int?)dictation.Attribute("Priority") ?? 0,
+				DictationTypist = (int?)dictation.Attribute("Typist") ?? 0,
+				LastChangeDateString = (string)dictation.Attribute("LastChange"),
+				LastDictatingWorkstation = (string)dictation.Attribute("Workstation"),
+				DictationBodies = dictation.Elements("Body").Select(b => new DictationBody
+				{
+					Format = (DictationBodyFormat)System.Enum.Parse(typeof(DictationBodyFormat), (string)b.Attribute("Format")),
+					Value = System.Convert.FromBase64String(b.Value)
+				}).ToArray()
+			};
 			return new DiagnosticRadiologyReport
 			{
 				OrderDetails = new[] { new OrderDetailsContainer { StudyDetails = new[] { new StudyDetailsContainer { StudyInstanceUID = uid, StudyRef = exam, StudyRefSpecified = true } } } },
