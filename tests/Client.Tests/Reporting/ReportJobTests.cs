@@ -210,6 +210,14 @@ namespace Client.Tests.Reporting
                 ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.SpeechController.Mike.UpdateObserverAudioControlDevice(button.ToString());
             }
 
+            /// <summary>The SpeechMike's record button, a third of a second of dictation, then its stop button.</summary>
+            public void Record()
+            {
+                Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
+                System.Threading.Thread.Sleep(300);
+                Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+            }
+
             public XElement[] Reports
             {
                 get { return XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml")).Root.Elements("Report").ToArray(); }
@@ -524,9 +532,7 @@ namespace Client.Tests.Reporting
             {
                 var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
                 recorder.StartNewDictation();
-                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
-                System.Threading.Thread.Sleep(300);
-                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                area.Record();
                 Assert.Equal(SMAUDIOLib.SmXAudioState.stop, recorder.SmAudio.CurrentState);
                 Assert.InRange(recorder.WaveLength, 250, 10000);
 
@@ -561,9 +567,7 @@ namespace Client.Tests.Reporting
                 area.Answer = Submitting;
                 area.NewReport();
                 Assert.IsType<NewDigitalDictationState>(area.State);
-                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
-                System.Threading.Thread.Sleep(300);
-                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                area.Record();
                 area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
 
                 Assert.IsType<ViewDigitalDictationState>(area.State);
@@ -594,9 +598,7 @@ namespace Client.Tests.Reporting
                 {
                     area.NewReport();
                     Assert.IsType<NewOfflineDictationState>(area.State);
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
-                    System.Threading.Thread.Sleep(300);
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                    area.Record();
                     area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
 
                     Assert.IsType<ViewOfflineDictationState>(area.State);
@@ -621,9 +623,7 @@ namespace Client.Tests.Reporting
                 using (var area = new ReportingArea(ris: RecognitionUser) { Radio = "_offlineRadio", Answer = Submitting })
                 {
                     area.NewReport();
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
-                    System.Threading.Thread.Sleep(300);
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                    area.Record();
                     area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
 
                     // The hand-off refused, its retry question cancelled: the dictation just saved is deleted, none waits for
@@ -658,9 +658,7 @@ namespace Client.Tests.Reporting
                     area.NewReport();
                     Assert.Equal("NewDigitalAddendumDictationState", area.State.GetType().Name);
                     Assert.Equal(Environment.MachineName, (string)area.Reports.Single().Attribute("LockedBy"));
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
-                    System.Threading.Thread.Sleep(300);
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                    area.Record();
                     area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
 
                     // Kept by the server as an addendum of the report, which it freed; the study is shown with the addendum.
@@ -746,9 +744,7 @@ namespace Client.Tests.Reporting
                     area.NewReport();
                     Assert.IsType<EditDigitalDictationState>(area.State);
                     Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
-                    System.Threading.Thread.Sleep(300);
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                    area.Record();
                     area.State.SubmitForCorrection(new SubmitForCorrectionEvent(this, EventArgs.Empty));
 
                     // Saved by the server: the study is dictated.
@@ -802,9 +798,7 @@ namespace Client.Tests.Reporting
                 }
                 Assert.IsType<EditOfflineDictationState>(area.State);
                 Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
-                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
-                System.Threading.Thread.Sleep(300);
-                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                area.Record();
                 area.State.SubmitForCorrection(new SubmitForCorrectionEvent(this, EventArgs.Empty));
 
                 // Saved again with what was added, sent for recognition, and queued at SpeechMagic in the dictation's own context.
@@ -838,9 +832,7 @@ namespace Client.Tests.Reporting
                     area.NewReport();
                     Assert.Equal("EditDigitalAddendumDictationState", area.State.GetType().Name);
                     Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed);
-                    System.Threading.Thread.Sleep(300);
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
+                    area.Record();
                     area.State.SubmitForCorrection(new SubmitForCorrectionEvent(this, EventArgs.Empty));
 
                     Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
