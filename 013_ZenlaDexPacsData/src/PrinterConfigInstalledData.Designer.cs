@@ -38,6 +38,8 @@ namespace ZenlaDex.Pacs.Data {
 
         private PrinterDefaultsDataTable tablePrinterDefaults;
 
+        private global::System.Data.DataRelation relationInstalledPrinterConfigPresets;
+
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public PrinterConfigInstalledData() {
             this.BeginInit();
@@ -318,6 +320,7 @@ namespace ZenlaDex.Pacs.Data {
             if ((this.tablePrinterDefaults != null)) {
                 this.tablePrinterDefaults.InitVars();
             }
+            this.relationInstalledPrinterConfigPresets = this.Relations["InstalledPrinterConfigPresets"];
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -350,6 +353,10 @@ namespace ZenlaDex.Pacs.Data {
             base.Tables.Add(this.tablePresets);
             this.tablePrinterDefaults = new PrinterDefaultsDataTable();
             base.Tables.Add(this.tablePrinterDefaults);
+            this.relationInstalledPrinterConfigPresets = new global::System.Data.DataRelation("InstalledPrinterConfigPresets", new global::System.Data.DataColumn[] {
+                        this.tableInstalledPrinterConfig.AeRefColumn}, new global::System.Data.DataColumn[] {
+                        this.tablePresets.RelatedAeRefColumn}, false);
+            this.Relations.Add(this.relationInstalledPrinterConfigPresets);
         }
 
         public delegate void InstalledPrinterConfigRowChangeEventHandler(object sender, InstalledPrinterConfigRowChangeEvent e);

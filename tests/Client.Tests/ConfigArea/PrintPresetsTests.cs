@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using C1.Win.C1FlexGrid;
@@ -73,6 +74,10 @@ namespace Client.Tests.ConfigArea
                 var controller = login.OpenInClientState();
                 string shown = null;
                 Timer answerer = Answering(text => shown += text);
+                // where the preset model writes what its save threw
+                TextWriter console = Console.Out;
+                var thrown = new StringWriter();
+                Console.SetOut(thrown);
                 try
                 {
                     Control drawers;
@@ -108,9 +113,12 @@ namespace Client.Tests.ConfigArea
                     Assert.Contains(ZenlaDex.LanguageResources.LR.GetString("LR_CONFIRM_DELETE_PRESET"), shown);
                     Assert.Equal("250", (string)Saved(login).Single().Attribute("DensityMaximum"));
                     Assert.Equal("T", (string)XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Root.Element("GLOBAL_PRINT_SETTINGS").Attribute("split_mixed_print_jobs"));
+                    // the console held the stand-in server's requests (each after its time), no message of a save that threw
+                    Assert.Empty(thrown.ToString().Split('\n').Where(line => line.Trim().Length > 0 && !Regex.IsMatch(line, @"^\d\d:\d\d:\d\d ")));
                 }
                 finally
                 {
+                    Console.SetOut(console);
                     answerer.Dispose();
                     GrantedLogin.Close(controller);
                     // The preset and printer lists this server gave leave the cache.
