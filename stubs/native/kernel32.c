@@ -3,8 +3,11 @@
  * Mono finds this as libkernel32.so beside the exe for DllImport("kernel32.dll").
  */
 #include <dlfcn.h>
+#include <fcntl.h>
+#include <stdint.h>
 #include <stdio.h>
 #include <string.h>
+#include <unistd.h>
 
 /* 059 ImpaxClient.PreloadOpenSsl: loads a library by name; a handle, or 0 when there is no such library here. */
 void *LoadLibrary(const char *name)
@@ -31,4 +34,18 @@ int GetDriveTypeA(const char *root)
             kind = strcmp(type, "iso9660") == 0 || strcmp(type, "udf") == 0 ? 5 : 3;
     fclose(mounts);
     return kind;
+}
+
+/* 041 Win32Com.Available (the station's COM ports, probed at login): opens an existing file or device by name with the
+   access asked (GENERIC_READ 0x80000000, GENERIC_WRITE 0x40000000); its handle, or -1 (INVALID_HANDLE_VALUE). */
+intptr_t CreateFile(const char *name, unsigned access, unsigned share, void *security, unsigned disposition, unsigned flags, void *template)
+{
+    int reading = (access & 0x80000000u) != 0, writing = (access & 0x40000000u) != 0;
+    return open(name, reading && writing ? O_RDWR : writing ? O_WRONLY : O_RDONLY);
+}
+
+/* A handle of CreateFile closed: nonzero when closed. */
+int CloseHandle(intptr_t handle)
+{
+    return close((int)handle) == 0;
 }

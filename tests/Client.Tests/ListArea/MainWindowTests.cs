@@ -1,5 +1,6 @@
 using System.Linq;
 using ZenlaDex.Framework;
+using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.Application;
 using Xunit;
 
@@ -21,6 +22,8 @@ namespace Client.Tests.ListArea
                 Assert.True(window.Visible);
                 Assert.True(window.ListAreaPanel.Visible);
                 Assert.NotEmpty(window.ListAreaPanel.Controls);
+                // The station's custom settings (a new station's defaults).
+                Assert.Equal(7, ApplicationConfiguration.Current.SerialMaxPatientIdLength);
                 controller.MainWindow.Close();
                 controller.ShutDown();
             }
