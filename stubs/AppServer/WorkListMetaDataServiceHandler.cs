@@ -1,8 +1,8 @@
 // Stand-in for the application server's work list metadata service (WorkListMetaDataWebService.asmx), the
 // operations of the client's proxy WorkListMetaDataService (014) that the client calls: the default columns of a
-// kind of work list from data/listcolumns.xml, the work lists of data/worklists.xml, and the data dictionary
-// entries of attributes ("class.name") or of whole classes from data/DataDictionary.xml (local CD query, CD import),
-// and the role tree of data/roles.xml.
+// kind of work list from data/listcolumns.xml, the work lists of data/worklists.xml (saved, several by uid, those of
+// groups), and the data dictionary entries of attributes ("class.name") or of whole classes from
+// data/DataDictionary.xml (local CD query, CD import), and the role tree of data/roles.xml.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -70,6 +70,16 @@ namespace AppServer
 				listRef = newRef;
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Saves a work list as UpdateWorkListMetaDataWithListRef does (the create-work-list model's save, the personal
+		/// cycle list made at login).
+		/// </summary>
+		public bool UpdateWorkListMetaData(WorkListMetaDataData data)
+		{
+			long listRef = 0;
+			return UpdateWorkListMetaDataWithListRef(data, ref listRef);
 		}
 
 		/// <summary>

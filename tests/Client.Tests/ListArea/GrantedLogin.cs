@@ -72,6 +72,7 @@ namespace Client.Tests.ListArea
                 Name = "Doctor Test",
                 UserAccount = "doctor",
                 ProfileDn = "cn=doctor,ou=Users",
+                ProfileGuid = Guid.NewGuid().ToString(),
                 Roles = new[] { new Role { Id = "CN=Radiologist,OU=Roles,DC=hospital,DC=example", Name = "Radiologist", DefaultRole = true } },
                 Ticket = Convert.ToBase64String(Guid.NewGuid().ToByteArray()),
                 TicketId = Guid.NewGuid().ToString(),
