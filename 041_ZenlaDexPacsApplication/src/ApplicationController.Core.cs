@@ -683,8 +683,9 @@ namespace ZenlaDex.Pacs.Application
         /// </summary>
         private WorkListMetaData GetPersonalCycleListMetaData(long listRef)
         {
-            WorkListLoader loader = new WorkListLoader(new WorklistMetaDataService(), PriorityGroupingRulesModel.Instance, LoginSessionStore.Instance);
-            List<WorkListMetaData> lists = loader.LoadWorkListDetails(new List<string> { listRef.ToString(System.Globalization.CultureInfo.InvariantCulture) });
+            List<WorkListMetaData> lists;
+            using (WorklistMetaDataService service = new WorklistMetaDataService())
+                lists = WorkListMetaData.ExtractWorkListData(service.GetSingleWorkListMetaData(listRef));
             return lists.Find(delegate(WorkListMetaData m) { return m.WorkListType == Clinical.Data.WorkListTypes.PersonalCycle; });
         }
 
@@ -716,6 +717,7 @@ namespace ZenlaDex.Pacs.Application
                 list.listType = Clinical.Data.WorkListTypes.PersonalCycle;
                 list.Caption = LR.GetString("LR_PERSONAL_CYCLE_LIST");
                 list.Constraint = string.Empty;
+                list.DefaultSortColumnsXml = string.Empty;
                 list.Columns = new ArrayList();
                 list.SecurityIDs.Add(LoginSessionManager.ImpersonationMode == ImpersonationModes.None
                     ? LoginSessionManager.GetDefaultSession().LoginResult.ProfileGuid

@@ -1,7 +1,7 @@
 // Stand-in for the application server's work list metadata service (WorkListMetaDataWebService.asmx), the
 // operations of the client's proxy WorkListMetaDataService (014) that the client calls: the default columns of a
-// kind of work list from data/listcolumns.xml, the work lists of data/worklists.xml (saved, several by uid, those of
-// groups), and the data dictionary entries of attributes ("class.name") or of whole classes from
+// kind of work list from data/listcolumns.xml, the work lists of data/worklists.xml (saved, one by its ref, several
+// by uid, those of groups), and the data dictionary entries of attributes ("class.name") or of whole classes from
 // data/DataDictionary.xml (local CD query, CD import), and the role tree of data/roles.xml.
 using System;
 using System.Collections.Generic;
@@ -74,10 +74,12 @@ namespace AppServer
 
 		/// <summary>
 		/// Saves a work list as UpdateWorkListMetaDataWithListRef does (the create-work-list model's save, the personal
-		/// cycle list made at login).
+		/// cycle list made at login); one sent without a user's row is kept as the caller's.
 		/// </summary>
 		public bool UpdateWorkListMetaData(WorkListMetaDataData data)
 		{
+			if (data.UserList.Count == 0)
+				data.UserList.AddUserListRow(data.WorkListMetaData[0], RequestContext.Current?.UserName, true, true, DateTime.Now);
 			long listRef = 0;
 			return UpdateWorkListMetaDataWithListRef(data, ref listRef);
 		}
@@ -95,6 +97,15 @@ namespace AppServer
 					row.Delete();
 			lists.AcceptChanges();
 			return lists;
+		}
+
+		/// <summary>
+		/// The work list with the ref, with its rows of the other tables (null for an unknown ref).
+		/// </summary>
+		public WorkListMetaDataData GetSingleWorkListMetaData(long listRef)
+		{
+			DataRow found = data.ReadDataSet<WorkListMetaDataData>("worklists").WorkListMetaData.Rows.Cast<DataRow>().FirstOrDefault(r => (long)r["ListRef"] == listRef);
+			return found == null ? null : GetMultipleWorkListMetaDataByUid(new List<string> { (string)found["ListUid"] }).Single();
 		}
 
 		/// <summary>

@@ -83,6 +83,7 @@ namespace Client.Tests.ListArea
             };
             ApplicationConfiguration.Current.SetupWebServices(services, true);
             ForgetAuditService();
+            ForgetPriorityGroupingRules();
         }
 
         /// <summary>
@@ -92,6 +93,16 @@ namespace Client.Tests.ListArea
         private static void ForgetAuditService()
         {
             typeof(ExceptionLogger).GetField("auditWebService", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
+
+        /// <summary>
+        /// The priority grouping rules model (made once per process on the server it first met, its rules read once):
+        /// made anew, on this test's server.
+        /// </summary>
+        private static void ForgetPriorityGroupingRules()
+        {
+            typeof(PriorityGroupingRulesModel).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null,
+                new Lazy<IPriorityGroupingRulesModel>(() => new PriorityGroupingRulesModel(ApplicationConfiguration.Current, new ZenlaDex.Framework.Services.AsyncWorkListService())));
         }
 
         /// <summary>

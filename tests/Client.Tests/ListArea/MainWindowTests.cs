@@ -22,7 +22,8 @@ namespace Client.Tests.ListArea
                 Assert.True(window.Visible);
                 Assert.True(window.ListAreaPanel.Visible);
                 Assert.NotEmpty(window.ListAreaPanel.Controls);
-                // The station's custom settings (a new station's defaults).
+                // The user's personal cycle list (made at this first login) and the station's custom settings (a new station's defaults).
+                Assert.Equal(ZenlaDex.Clinical.Data.WorkListTypes.PersonalCycle, ApplicationConfiguration.Current.PersonalCycleListMetaData.WorkListType);
                 Assert.Equal(7, ApplicationConfiguration.Current.SerialMaxPatientIdLength);
                 controller.MainWindow.Close();
                 controller.ShutDown();
