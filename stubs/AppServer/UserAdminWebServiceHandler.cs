@@ -354,7 +354,7 @@ namespace AppServer
 
 		/// <summary>
 		/// A new account (its login name unused, else rc -1 and no answer) with its profile in the role; answers the role, the profile,
-		/// the link and the account, and gives the sent account its distinguished name.
+		/// the link and the account, and gives the sent account its distinguished name and GUID.
 		/// </summary>
 		public int AddUser(ref UserData newUser, string roleDataSrcName, bool returnRoleData, bool returnUserData, out RoleData roleData, out UserData userData)
 		{
@@ -375,6 +375,7 @@ namespace AppServer
 				data["users"].Root.Add(user);
 				data.Save("users");
 				row.DataSrcName = AccountDn(user);
+				row.GUID = GuidOf(row.DataSrcName);
 				roleData.Role.ImportRow(role);
 				AddProfile(roleData, userData, role, user);
 			}

@@ -491,7 +491,7 @@ namespace Client.Tests.ConfigArea
                     SelectUser(PreferencesTests.Radiologist, nils);
                     Assert.Equal("Nils Berg", UserConfigController.Navigator.CurrentNodeName);
 
-                    var account = UserConfigController.Navigator.UserInfoData.User.Cast<ZenlaDex.User.Data.UserData.UserRow>().First(u => u.LoginName == "nek");
+                    var account = Assert.Single(UserConfigController.Navigator.UserInfoData.User.Cast<ZenlaDex.User.Data.UserData.UserRow>(), u => u.LoginName == "nek");
                     var technologist = UserConfigController.Navigator.UserRoleData.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().Single(r => r.DataSrcName == Technologist);
                     typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
                         .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(account, technologist) });
