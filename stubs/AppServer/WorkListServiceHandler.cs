@@ -32,19 +32,24 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The studies of a work list: its criteria (as the client sends them, in constraint text), in its columns.
+		/// The studies of a work list: its criteria (as the client sends them, in constraint text), in its columns; a
+		/// user's own list (user, personal cycle) shows the studies put on it (data/userworklists.xml) too.
 		/// </summary>
 		public ArrayList GetWorkList(ZenlaDex.Pacs.Data.WorkListMetaDataData workListMetaData, GlobalStudyId[] globalStudyIds)
 		{
 			System.Data.DataRow list = workListMetaData.WorkListMetaData.Rows[0];
 			string[] columns = workListMetaData.UserListColumn.Rows.Cast<System.Data.DataRow>()
 				.OrderBy(r => r["Ordinal"] as int? ?? 0).Select(r => r["AttributeClass"] + "." + r["AttributeName"]).ToArray();
-			return Rows((long)list["ListRef"], list["Criteria"] as string, columns, globalStudyIds, null);
+			var type = (WorkListTypes)(list["ListType"] as int? ?? 0);
+			bool own = type == WorkListTypes.User || type == WorkListTypes.PersonalCycle || type == WorkListTypes.RisUser;
+			return Rows((long)list["ListRef"], list["Criteria"] as string, columns, globalStudyIds, null, own ? KeptStudies(list["ListUid"] as string) : null);
 		}
 
 		/// <param name="archive">The AE ref of the remote archive searched (null: this server); a study an archive
 		/// holds names it in its Archive attribute.</param>
-		private ArrayList Rows(long listRef, string criteria, string[] visibleColumns, GlobalStudyId[] globalStudyIds, string archive)
+		/// <param name="kept">The uids of the studies put on a user's own list, which it shows besides those of its
+		/// criteria (if it has any); null: a list of criteria only.</param>
+		private ArrayList Rows(long listRef, string criteria, string[] visibleColumns, GlobalStudyId[] globalStudyIds, string archive, ICollection<string> kept = null)
 		{
 			var constraint = new Criteria(criteria);
 			List<XElement> studies;
@@ -65,7 +70,8 @@ namespace AppServer
 				if ((string)study.Attribute("Archive") != archive)
 					continue;
 				bool given = globalStudyIds != null && globalStudyIds.Any(g => g != null && g.StudyRef == gsid.StudyRef);
-				if (string.IsNullOrEmpty(criteria) && globalStudyIds != null && globalStudyIds.Length > 0 ? !given : !constraint.IsMetBy(a => (string)study.Attribute(a)))
+				bool put = kept != null && kept.Contains(gsid.StudyUid);
+				if (!put && (kept != null && string.IsNullOrEmpty(criteria) || (string.IsNullOrEmpty(criteria) && globalStudyIds != null && globalStudyIds.Length > 0 ? !given : !constraint.IsMetBy(a => (string)study.Attribute(a)))))
 					continue;
 				if (study.Attribute("Restricted") != null && !given)
 				{
