@@ -126,6 +126,8 @@ namespace ZenlaDex.WorkList
             grid.workListPopupMenuSelected += grid_WorklistMenuSelection;
             // A click on a row's view button (the action column) opens its item, as the grid's Open menu does.
             grid.workListButtonClicked += (sender, e) => { if (e.ActionId == "View" && OpenItems != null) OpenItems(this, new OpenItemsEventArgs(new ArrayList { e.Item }, WorkListItemOpenActions.TabActivate, false, false, e.AccelerateViewing)); };
+            // The view button's icon, value and tooltip from the study's state, as the other grids of work list items set them.
+            grid.workListCellPaintQuery += (sender, e) => WorkListActionCellFormatter.FormatActionCell(e, StudyRetrieveManager.Instance, LoginSessionStore.Instance, null);
         }
         #endregion
 
