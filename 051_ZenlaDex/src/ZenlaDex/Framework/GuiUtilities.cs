@@ -165,10 +165,13 @@ namespace ZenlaDex.Framework
 		}
 
 		/// <summary>
-		/// The width the grid's visible columns take, with its borders and vertical scroll bar.
+		/// The width the grid's visible columns take, with its borders and vertical scroll bar; none for
+		/// a grid not made (the column selector's RIS grid in its single-grid layout).
 		/// </summary>
 		public static int GetGridWidth(C1FlexGrid grid)
 		{
+			if (grid == null)
+				return 0;
 			int width = 0;
 			foreach (Column column in grid.Cols)
 			{
