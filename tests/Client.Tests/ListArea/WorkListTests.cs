@@ -40,6 +40,13 @@ namespace Client.Tests.ListArea
 
                     var found = ctList.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"]).OrderBy(a => a);
                     Assert.Equal("A1001 A1005", string.Join(" ", found));
+                    // Shown and painted, each row's view button says what a click on it does for its study.
+                    foreach (var workList in listArea.WorkLists)
+                        workList.Show(workList == ctList);
+                    var grid = ((WorkListContentView)ctList.WorkListContentView).Grid;
+                    grid.Refresh();
+                    grid.Update();
+                    Assert.All(Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed), row => Assert.NotEqual(ViewState.Blank, grid[row, "View"]));
                 }
                 finally
                 {
