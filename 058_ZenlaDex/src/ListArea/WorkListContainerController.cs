@@ -144,6 +144,9 @@ namespace ZenlaDex.ListArea
                 if (!resized) workList.DoQuery(workList.WorkListDefinition);
             };
             ((IController)workList).Initialize();
+            // The cycle list's grid is the one the display and the cycle controls put the cycled studies in.
+            if (type == WorkListControllerTypes.PersonalCycle)
+                workListModel.PersonalCycleListWorklist = ((WorkListContentController)workList).WorkListContentView.Grid;
             workLists.Add(workList);
             if (expandedWorkList == null)
             {

@@ -43,12 +43,15 @@ namespace Client.Tests.ListArea
                 var controller = login.OpenMainWindow();
                 try
                 {
-                    // A study put on the user's cycle list (as the list area puts studies on a user's own list), shown by its
-                    // query; the user's display preference keeps the cycle list when the main window shuts down.
+                    // A study opened in the display to cycle goes on the user's cycle list; the user's display preference
+                    // keeps the cycle list when the main window shuts down.
                     PacsStudy study = DisplayTests.CtWorkListStudies(controller)[0];
                     var cycle = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListControllerType == WorkListControllerTypes.PersonalCycle);
-                    Assert.True(((IWorkListStudyManager)MainWorkListModel.Instance).AddStudiesToUserWorkList(cycle.WorkListDefinition.ListUid, new List<GlobalStudyId> { study.GlobalStudyId }));
-                    GrantedLogin.RunQuery(cycle, () => cycle.DoQuery(cycle.WorkListDefinition));
+                    var display = DisplayTests.Display(controller);
+                    Assert.True(display.IsInitialized || display.Initialize());
+                    study.WorkListItemOpenAction = WorkListItemOpenActions.LoadAndCycleStudy;
+                    display.AddItems(new List<PacsStudy> { study });
+                    Assert.True(DisplayTests.PumpUntil(() => cycle.GetCurrentDataItems().Count > 0));
                     UserPreferences.Set("zenlaDex-PreferencesImpaxCycleViewGeneral", "save_cycle_list", "true");
                     GrantedLogin.Close(controller);
                     controller = null;
