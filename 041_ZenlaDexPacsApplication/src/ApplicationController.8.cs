@@ -203,9 +203,9 @@ namespace ZenlaDex.Pacs.Application
 					switch (action)
 					{
 						case WorkListItemOpenActions.TabActivate:
-						case WorkListItemOpenActions.AlwaysPhysicallyAddItemsToDisplayer:
-						case WorkListItemOpenActions.LogicallyAddItemsToDisplayer:
-						case WorkListItemOpenActions.LogicallyAddTextItemsToDisplayer:
+						case WorkListItemOpenActions.Cycle:
+						case WorkListItemOpenActions.CycleList:
+						case WorkListItemOpenActions.TextOnly:
 							{
 								bool turnOnPatientSwitchFlag = false;
 								var patientIdentifierFromWorklist = workList[0].PatientId;
@@ -261,15 +261,15 @@ namespace ZenlaDex.Pacs.Application
                 {
                     // Without the view-studies right, every request is downgraded to text-only, so
                     // no later branch can place images on the displayer.
-                    action = WorkListItemOpenActions.LogicallyAddTextItemsToDisplayer;
+                    action = WorkListItemOpenActions.TextOnly;
                 }
                 else if (ApplicationConfiguration.Current.AlwaysSync)
                 {
                     // With AlwaysSync, a text-only open of a displayable study, or of a report
                     // when sign-off sync is on, is upgraded to open the images as well. The
                     // forcing context pushes the study into view.
-                    if (action == WorkListItemOpenActions.LogicallyAddTextItemsToDisplayer
-                        || action == WorkListItemOpenActions.AlwaysPhysicallyAddTextItemsToDisplayer)
+                    if (action == WorkListItemOpenActions.TextOnly
+                        || action == WorkListItemOpenActions.CycleText)
                     {
                         if (workList.Count > 0)
                         {
@@ -291,11 +291,11 @@ namespace ZenlaDex.Pacs.Application
 					case WorkListItemOpenActions.TabActivate:
 					case WorkListItemOpenActions.WorkListItemOpenCurrentAndMarkTabNotAccessed:
 					case WorkListItemOpenActions.UnspecifiedForLogicallyAddingToDisplayer:
-					case WorkListItemOpenActions.AlwaysPhysicallyAddItemsToDisplayer:
-					case WorkListItemOpenActions.LogicallyAddItemsToDisplayer:
+					case WorkListItemOpenActions.Cycle:
+					case WorkListItemOpenActions.CycleList:
 						// The cycle timer is restarted only for physical adds, so the logged time
 						// covers the cycle open alone.
-						if (action == WorkListItemOpenActions.AlwaysPhysicallyAddItemsToDisplayer && ClientPerformanceLogger.IsEnabled())
+						if (action == WorkListItemOpenActions.Cycle && ClientPerformanceLogger.IsEnabled())
 						{
 							t.Reset();
 							ClientPerformanceLogger.WorkListCyclePatientBegin(
@@ -314,8 +314,8 @@ namespace ZenlaDex.Pacs.Application
 
 				switch (action)
 				{
-					case WorkListItemOpenActions.AlwaysPhysicallyAddTextItemsToDisplayer:
-					case WorkListItemOpenActions.LogicallyAddTextItemsToDisplayer:
+					case WorkListItemOpenActions.CycleText:
+					case WorkListItemOpenActions.TextOnly:
 						if (ClientPerformanceLogger.IsEnabled())
 						{
 							t.Reset();
@@ -331,8 +331,8 @@ namespace ZenlaDex.Pacs.Application
 
 						OpenTextItems(workList);
 						break;
-					case WorkListItemOpenActions.AlwaysPhysicallyAddItemsToDisplayer:
-					case WorkListItemOpenActions.LogicallyAddItemsToDisplayer:
+					case WorkListItemOpenActions.Cycle:
+					case WorkListItemOpenActions.CycleList:
 					case WorkListItemOpenActions.UnspecifiedForLogicallyAddingToDisplayer:
 						OpenCycleItems(workList, action, args);
 						break;
@@ -527,8 +527,8 @@ namespace ZenlaDex.Pacs.Application
 							// && binds tighter than ||. The display is cleared for a physical text
 							// add, or for a report whose action is anything other than a logical
 							// text add.
-							if (firstItem.WorkListItemOpenAction == WorkListItemOpenActions.AlwaysPhysicallyAddTextItemsToDisplayer ||
-								firstItem.WorkListItemOpenAction != WorkListItemOpenActions.LogicallyAddTextItemsToDisplayer &&
+							if (firstItem.WorkListItemOpenAction == WorkListItemOpenActions.CycleText ||
+								firstItem.WorkListItemOpenAction != WorkListItemOpenActions.TextOnly &&
 								firstItem is Report)
 							{
 
@@ -669,7 +669,7 @@ namespace ZenlaDex.Pacs.Application
 						ClientPerformanceLogger.LogCycleStep(t, "PrepareViewForCycling");
 						// The text area is brought up only for physical adds. Logical adds leave
 						// the current view alone.
-						PrepareViewForCycling(action == WorkListItemOpenActions.AlwaysPhysicallyAddItemsToDisplayer);
+						PrepareViewForCycling(action == WorkListItemOpenActions.Cycle);
 
 						foreach (IWorkListItem item in workList)
 						{

@@ -43,13 +43,13 @@ namespace Client.Tests.ListArea
                 var controller = login.OpenMainWindow();
                 try
                 {
-                    // A study opened in the display to cycle goes on the user's cycle list; the user's display preference
-                    // keeps the cycle list when the main window shuts down.
+                    // A study opened in the display to cycle, as the work list menu's Add to cycle list opens it, goes on the
+                    // user's cycle list; the user's display preference keeps the cycle list when the main window shuts down.
                     PacsStudy study = DisplayTests.CtWorkListStudies(controller)[0];
                     var cycle = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListControllerType == WorkListControllerTypes.PersonalCycle);
                     var display = DisplayTests.Display(controller);
                     Assert.True(display.IsInitialized || display.Initialize());
-                    study.WorkListItemOpenAction = WorkListItemOpenActions.LoadAndCycleStudy;
+                    study.WorkListItemOpenAction = WorkListItemOpenActions.CycleList;
                     display.AddItems(new List<PacsStudy> { study });
                     Assert.True(DisplayTests.PumpUntil(() => cycle.GetCurrentDataItems().Count > 0));
                     UserPreferences.Set("zenlaDex-PreferencesImpaxCycleViewGeneral", "save_cycle_list", "true");

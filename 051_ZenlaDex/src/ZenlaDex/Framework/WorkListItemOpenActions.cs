@@ -52,17 +52,10 @@ namespace ZenlaDex.Framework
         ReplaceDisplay = 34,
         AddInAliases = 35,
         NewAlias = 36,
-        LoadAndCycleStudy = 37,
-        LoadAndDoNOTCycleStudy = 38,
         LoadAndDoNOTCycleStudyButMakeVisibleInPatientHPC = 39,
         DONTLoadAndDoNOTCycleStudyAsItIsAnUnknownPatient = 40,
         UpdateAndCycleStudy = 41,
-        AlwaysPhysicallyAddItemsToDisplayer = 42,
-        AlwaysPhysicallyAddTextItemsToDisplayer = 43,
-        LogicallyAddItemsToDisplayer = 44,
-        LogicallyAddTextItemsToDisplayer = 45,
         UnspecifiedForLogicallyAddingToDisplayer = 46,
-        WorkListItemOpenCurrent = 47,
         WorkListItemOpenCurrentAndMarkTabNotAccessed = 48
     }
 }

@@ -59,7 +59,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 						// promoted to their cycling equivalents.
 						if (workListItem.WorkListItemOpenAction == WorkListItemOpenActions.LoadAndDoNOTCycleStudyButMakeVisibleInPatientHPC)
 						{
-							workListItem.WorkListItemOpenAction = WorkListItemOpenActions.LoadAndCycleStudy;
+							workListItem.WorkListItemOpenAction = WorkListItemOpenActions.CycleList;
 						}
 						else if (workListItem.WorkListItemOpenAction == WorkListItemOpenActions.TabActivate ||
 						         workListItem.WorkListItemOpenAction == WorkListItemOpenActions.DONTLoadAndDoNOTCycleStudyAsItIsAnUnknownPatient) 
@@ -78,7 +78,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					// has raised the flag and the batch is not an automatic-refresh retrieval.
 					if (!unknownPatientIdFound && !isStudyRetrieved && displayCycleController.IsPatientSetAside(workListItem.PatientId))
 					{
-						if (workListItem.WorkListItemOpenAction == WorkListItemOpenActions.LoadAndCycleStudy ||
+						if (workListItem.WorkListItemOpenAction == WorkListItemOpenActions.CycleList ||
 						    workListItem.WorkListItemOpenAction == WorkListItemOpenActions.UpdateAndCycleStudy || 
 						    workListItem.WorkListItemOpenAction == WorkListItemOpenActions.OpenInSeparateTabAndCycle)
 						{
@@ -266,7 +266,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
  						case WorkListItemOpenActions.LoadAndDoNOTCycleStudyButMakeVisibleInPatientHPC:
 							setAsideItems.Add(resultSetItem);
 							break;
-						case WorkListItemOpenActions.LoadAndCycleStudy:
+						case WorkListItemOpenActions.CycleList:
+						case WorkListItemOpenActions.Cycle:
 						case WorkListItemOpenActions.UpdateAndCycleStudy:
 						case WorkListItemOpenActions.OpenInSeparateTabAndCycle:
 							cycleItems.Add(resultSetItem);
@@ -303,10 +304,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		{
 			if (studyToActivate == null) return;
 
-			// LoadAndCycleStudy never activates anything here. With no current patient, any action
+			// CycleList never activates anything here. With no current patient, any action
 			// other than UpdateAndCycleStudy activates the first cycle item. Otherwise everything
 			// except OpenInSeparateTabAndCycle activates the given study.
-			if (studyToActivate.WorkListItemOpenAction != WorkListItemOpenActions.LoadAndCycleStudy)
+			if (studyToActivate.WorkListItemOpenAction != WorkListItemOpenActions.CycleList)
 			{
 				if (displayModel.CurrentPatient == null && studyToActivate.WorkListItemOpenAction != WorkListItemOpenActions.UpdateAndCycleStudy)
 				{
