@@ -2,6 +2,7 @@
 // RisInfoService (030) that embedded reporting calls: RIS parameters, the calling user as report author,
 // reviewers, templates and standard reports, all from data/ris.xml.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
@@ -93,24 +94,26 @@ namespace AppServer
 			lock (data.SyncRoot)
 				StudyReportInfos = (from s in data["studies"].Root.Elements("Study")
 					where (int?)s.Attribute("RisOrderKey") == requestKey
-					let dictation = Dictation(s)
+					let dictation = OnExam("Dictation", s).FirstOrDefault()
 					select new StudyReportInfo
 				{
 					StudyKey = (int)s.Attribute("RisStudyKey"),
 					StudyUID = (string)s.Attribute("study.study_instance_uid"),
 					StudyName = (string)s.Attribute("study.study_description"),
 					AccessionNumber = (string)s.Attribute("study.accession_number"),
-					ReportKey = data["reports"].Root.Elements("Report").Where(r => ((string)r.Attribute("ExamKeys")).Split(';').Contains((string)s.Attribute("RisStudyKey")))
-						.Select(r => (int)r.Attribute("Key")).DefaultIfEmpty(0).Max(),
+					ReportKey = OnExam("Report", s).Select(r => (int)r.Attribute("Key")).DefaultIfEmpty(0).Max(),
 					DictationKey = dictation == null ? 0 : (int)dictation.Attribute("Key"),
 					DictationStatus = dictation == null ? null : (string)dictation.Attribute("Status")
 				}).ToArray();
 			return true;
 		}
 
-		private XElement Dictation(XElement study)
+		/// <summary>
+		/// The reports or dictations (element name) of data/reports.xml on the study's exam.
+		/// </summary>
+		private IEnumerable<XElement> OnExam(string name, XElement study)
 		{
-			return data["reports"].Root.Elements("Dictation").FirstOrDefault(d => ((string)d.Attribute("ExamKeys")).Split(';').Contains((string)study.Attribute("RisStudyKey")));
+			return data["reports"].Root.Elements(name).Where(e => ((string)e.Attribute("ExamKeys")).Split(';').Contains((string)study.Attribute("RisStudyKey")));
 		}
 
 		/// <summary>

@@ -36,12 +36,7 @@ namespace AppServer
 					new XAttribute("LastChange", now),
 					original == null ? null : new XAttribute("Type", "A"), original == null ? null : new XAttribute("Report", (string)original.Attribute("Key")),
 					(dictationInfo.DictationBodies ?? new DictationBody[0]).Select(b => new XElement("Body", new XAttribute("Format", b.Format), Convert.ToBase64String(b.Value ?? new byte[0])))));
-				foreach (int exam in examKeys)
-				{
-					XElement examLock = Lock(exam);
-					if (examLock != null)
-						examLock.Remove();
-				}
+				FreeExams(examKeys);
 				data.Save("reports");
 				// The dictation created, with its key.
 				return new ReportEditResult { key = key, resultCode = ReportEditResultCode.DictationCreatedSuccess, LastChangeDateTime = now };
@@ -157,12 +152,7 @@ namespace AppServer
 				if (!string.IsNullOrEmpty(PreviousStatus))
 					dictation.SetAttributeValue("Status", PreviousStatus);
 				dictation.SetAttributeValue("LockedBy", null);
-				foreach (string exam in ((string)dictation.Attribute("ExamKeys")).Split(';'))
-				{
-					XElement examLock = Lock(int.Parse(exam, System.Globalization.CultureInfo.InvariantCulture));
-					if (examLock != null)
-						examLock.Remove();
-				}
+				FreeExams(((string)dictation.Attribute("ExamKeys")).Split(';').Select(e => int.Parse(e, System.Globalization.CultureInfo.InvariantCulture)));
 				data.Save("reports");
 			}
 		}

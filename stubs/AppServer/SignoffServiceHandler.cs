@@ -3,6 +3,7 @@
 // RIS status and body), signed, locked and unlocked, deleted, their remarks; kept in data/reports.xml. A report or exam locked by
 // another workstation is refused; a save or lock that names an older last change than the report's is refused.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
@@ -44,12 +45,7 @@ namespace AppServer
 		{
 			lock (data.SyncRoot)
 			{
-				foreach (int exam in examKeys)
-				{
-					XElement examLock = Lock(exam);
-					if (examLock != null)
-						examLock.Remove();
-				}
+				FreeExams(examKeys);
 				data.Save("reports");
 			}
 			return new ReportEditResult { resultCode = ReportEditResultCode.ExamsUnlockedSuccess };
@@ -72,12 +68,7 @@ namespace AppServer
 					new XAttribute("TemplateType", ReportDetails.TemplateType == null ? 0 : ReportDetails.TemplateType.ReportTemplateTypeRef),
 					new XAttribute("Status", "LS"), new XAttribute("LockedBy", Workstation ?? ""), new XAttribute("LastChange", now),
 					new XAttribute("ChangedBy", User()), new XElement("Body")));
-				foreach (int exam in ExamKeys)
-				{
-					XElement examLock = Lock(exam);
-					if (examLock != null)
-						examLock.Remove();
-				}
+				FreeExams(ExamKeys);
 				data.Save("reports");
 				return new ReportEditResult { key = key, resultCode = ReportEditResultCode.OK, LastChangeDateTime = now };
 			}
@@ -266,6 +257,15 @@ namespace AppServer
 		{
 			return examKeys.Any(e => Lock(e) != null && (string)Lock(e).Attribute("Workstation") != workstation
 				|| Reports.Elements("Report").Any(r => (string)r.Attribute("LockedBy") != "" && (string)r.Attribute("LockedBy") != workstation && ((string)r.Attribute("ExamKeys")).Split(';').Contains(e.ToString(CultureInfo.InvariantCulture))));
+		}
+
+		/// <summary>
+		/// The exams' locks (for dictation) ended.
+		/// </summary>
+		private void FreeExams(IEnumerable<int> examKeys)
+		{
+			foreach (int exam in examKeys)
+				Lock(exam)?.Remove();
 		}
 
 		private XElement Lock(int exam)
