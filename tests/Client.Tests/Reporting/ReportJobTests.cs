@@ -218,6 +218,12 @@ namespace Client.Tests.Reporting
                 Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
             }
 
+            /// <summary>A station using SpeechMagic (the reporting view's setting when it is installed), until the area is disposed.</summary>
+            public void UseSpeechMagic()
+            {
+                EmbeddedReportingContext.Instance.EmbeddedReportingModel.UseSpeechMagic = true;
+            }
+
             public XElement[] Reports
             {
                 get { return XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml")).Root.Elements("Report").ToArray(); }
@@ -230,6 +236,7 @@ namespace Client.Tests.Reporting
                 var heartbeat = typeof(ZenlaDex.TextArea.EmbeddedReporting.Licensing.LicenseManager).GetField("heartBeatTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                 DisplayTests.PumpUntil(() => heartbeat.GetValue(ZenlaDex.TextArea.EmbeddedReporting.Licensing.LicenseManager.Instance) == null, 10000);
                 closer.Dispose();
+                ZenlaDex.TextArea.Services.Shared.Context.ApplicationContext.Current.UseSpeechMagic = false;
                 // The study list's grids leave the static study-list broadcasts (a later text area's list is cleared through them).
                 studyList?.ShutDown();
                 EmbeddedReportingContext.Instance.CurrentState = new UnInitializedState(EmbeddedReportingContext.Instance);
@@ -648,32 +655,24 @@ namespace Client.Tests.Reporting
             using (var area = new ReportingArea(ValidatedReport, ExtendedAddenda) { Radio = "_digitalRadio", Answer = Submitting })
             using (new AudioWizardTests.SpeechMagicStation())
             {
-                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
-                model.UseSpeechMagic = true;
-                try
-                {
-                    // The site's addendum template in Word's templates folder; the addendum button of the validated report,
-                    // a digital dictation chosen in the report options.
-                    File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, "ADD.DOT"), "Addendum: ");
-                    area.NewReport();
-                    Assert.Equal("NewDigitalAddendumDictationState", area.State.GetType().Name);
-                    Assert.Equal(Environment.MachineName, (string)area.Reports.Single().Attribute("LockedBy"));
-                    area.Record();
-                    area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
+                area.UseSpeechMagic();
+                // The site's addendum template in Word's templates folder; the addendum button of the validated report,
+                // a digital dictation chosen in the report options.
+                File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, "ADD.DOT"), "Addendum: ");
+                area.NewReport();
+                Assert.Equal("NewDigitalAddendumDictationState", area.State.GetType().Name);
+                Assert.Equal(Environment.MachineName, (string)area.Reports.Single().Attribute("LockedBy"));
+                area.Record();
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
 
-                    // Kept by the server as an addendum of the report, which it freed; the study is shown with the addendum.
-                    XElement dictation = Dictation(area);
-                    Assert.Equal(new[] { "104", "11", "A", "7" }, new[] { "ExamKeys", "Author", "Type", "Report" }.Select(a => (string)dictation.Attribute(a)));
-                    Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44);
-                    // The report freed, its reviewer kept (the finish-reporting dialog offers none for a dictated addendum).
-                    Assert.Equal(new[] { "VL", "11", "" }, new[] { "Status", "Reviewer", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
-                    area.ShowRefreshedReport();
-                    Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
-                }
-                finally
-                {
-                    model.UseSpeechMagic = false;
-                }
+                // Kept by the server as an addendum of the report, which it freed; the study is shown with the addendum.
+                XElement dictation = Dictation(area);
+                Assert.Equal(new[] { "104", "11", "A", "7" }, new[] { "ExamKeys", "Author", "Type", "Report" }.Select(a => (string)dictation.Attribute(a)));
+                Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44);
+                // The report freed, its reviewer kept (the finish-reporting dialog offers none for a dictated addendum).
+                Assert.Equal(new[] { "VL", "11", "" }, new[] { "Status", "Reviewer", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
+                area.ShowRefreshedReport();
+                Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
             }
         }
 
@@ -731,34 +730,25 @@ namespace Client.Tests.Reporting
             using (var area = new ReportingArea(SavedDictation))
             using (new AudioWizardTests.SpeechMagicStation())
             {
-                // A station using SpeechMagic (the reporting view's setting when it is installed).
-                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
                 var statuses = new StudyStatuses();
                 ControllerRegistry.Instance.PostStudyController.EventAggregator.Subscribe(statuses, typeof(StatusUpdateEvent));
-                model.UseSpeechMagic = true;
-                try
-                {
-                    area.ShowRefreshedReport();
-                    Assert.IsType<ViewDigitalDictationState>(area.State);
-                    // The edit button: the dictation held for this station, its recording opened; half a second more recorded.
-                    area.NewReport();
-                    Assert.IsType<EditDigitalDictationState>(area.State);
-                    Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
-                    area.Record();
-                    area.State.SubmitForCorrection(new SubmitForCorrectionEvent(this, EventArgs.Empty));
+                area.UseSpeechMagic();
+                area.ShowRefreshedReport();
+                Assert.IsType<ViewDigitalDictationState>(area.State);
+                // The edit button: the dictation held for this station, its recording opened; half a second more recorded.
+                area.NewReport();
+                Assert.IsType<EditDigitalDictationState>(area.State);
+                Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
+                area.Record();
+                area.State.SubmitForCorrection(new SubmitForCorrectionEvent(this, EventArgs.Empty));
 
-                    // Saved by the server: the study is dictated.
-                    Assert.IsType<ViewDigitalDictationState>(area.State);
-                    Assert.Equal(PacsStudyStatus.Dictated, statuses.Last().Status);
-                    XElement dictation = Dictation(area);
-                    Assert.Equal(new[] { "PND_GROUP", "11", null }, new[] { "Status", "Reviewer", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
-                    // The recording saved again, with what was added.
-                    Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
-                }
-                finally
-                {
-                    model.UseSpeechMagic = false;
-                }
+                // Saved by the server: the study is dictated.
+                Assert.IsType<ViewDigitalDictationState>(area.State);
+                Assert.Equal(PacsStudyStatus.Dictated, statuses.Last().Status);
+                XElement dictation = Dictation(area);
+                Assert.Equal(new[] { "PND_GROUP", "11", null }, new[] { "Status", "Reviewer", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
+                // The recording saved again, with what was added.
+                Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
             }
         }
 
@@ -822,30 +812,22 @@ namespace Client.Tests.Reporting
             }, ExtendedAddenda))
             using (new AudioWizardTests.SpeechMagicStation())
             {
-                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
-                model.UseSpeechMagic = true;
-                try
-                {
-                    area.ShowRefreshedReport();
-                    Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
-                    // The edit button: the dictation held for this station; half a second more recorded, then submitted.
-                    area.NewReport();
-                    Assert.Equal("EditDigitalAddendumDictationState", area.State.GetType().Name);
-                    Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
-                    area.Record();
-                    area.State.SubmitForCorrection(new SubmitForCorrectionEvent(this, EventArgs.Empty));
+                area.UseSpeechMagic();
+                area.ShowRefreshedReport();
+                Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
+                // The edit button: the dictation held for this station; half a second more recorded, then submitted.
+                area.NewReport();
+                Assert.Equal("EditDigitalAddendumDictationState", area.State.GetType().Name);
+                Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
+                area.Record();
+                area.State.SubmitForCorrection(new SubmitForCorrectionEvent(this, EventArgs.Empty));
 
-                    Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
-                    XElement dictation = Dictation(area);
-                    Assert.Equal(new[] { "PND_GROUP", "A", "7", null }, new[] { "Status", "Type", "Report", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
-                    Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
-                    // The report, held while the addendum was edited, freed with its status.
-                    Assert.Equal(new[] { "VL", "" }, new[] { "Status", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
-                }
-                finally
-                {
-                    model.UseSpeechMagic = false;
-                }
+                Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
+                XElement dictation = Dictation(area);
+                Assert.Equal(new[] { "PND_GROUP", "A", "7", null }, new[] { "Status", "Type", "Report", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
+                Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
+                // The report, held while the addendum was edited, freed with its status.
+                Assert.Equal(new[] { "VL", "" }, new[] { "Status", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
             }
         }
 
@@ -855,23 +837,15 @@ namespace Client.Tests.Reporting
             using (var area = new ReportingArea(SavedDictation) { Radio = "_digitalRadio", Priority = "2" })
             using (new AudioWizardTests.SpeechMagicStation())
             {
-                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
-                model.UseSpeechMagic = true;
-                try
-                {
-                    area.ShowRefreshedReport();
-                    Assert.IsType<ViewDigitalDictationState>(area.State);
-                    // The report options button: the dictation held while the dialog is open; another priority chosen.
-                    area.State.ChangeReportAttributes(new ReportAttributesEvent(this, EventArgs.Empty));
-                    area.ShowRefreshedReport();
+                area.UseSpeechMagic();
+                area.ShowRefreshedReport();
+                Assert.IsType<ViewDigitalDictationState>(area.State);
+                // The report options button: the dictation held while the dialog is open; another priority chosen.
+                area.State.ChangeReportAttributes(new ReportAttributesEvent(this, EventArgs.Empty));
+                area.ShowRefreshedReport();
 
-                    Assert.IsType<ViewDigitalDictationState>(area.State);
-                    Assert.Equal(new[] { "DICT_SVD", "2", "1", null }, new[] { "Status", "Priority", "Template", "LockedBy" }.Select(a => (string)Dictation(area).Attribute(a)));
-                }
-                finally
-                {
-                    model.UseSpeechMagic = false;
-                }
+                Assert.IsType<ViewDigitalDictationState>(area.State);
+                Assert.Equal(new[] { "DICT_SVD", "2", "1", null }, new[] { "Status", "Priority", "Template", "LockedBy" }.Select(a => (string)Dictation(area).Attribute(a)));
             }
         }
 
@@ -881,24 +855,16 @@ namespace Client.Tests.Reporting
             using (var area = new ReportingArea(SavedDictation))
             using (new AudioWizardTests.SpeechMagicStation())
             {
-                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
-                model.UseSpeechMagic = true;
-                try
-                {
-                    area.ShowRefreshedReport();
-                    area.NewReport();
-                    Assert.IsType<EditDigitalDictationState>(area.State);
-                    area.State.CancelReport(new CancelReportEvent(this, EventArgs.Empty));
-                    area.ShowRefreshedReport();
+                area.UseSpeechMagic();
+                area.ShowRefreshedReport();
+                area.NewReport();
+                Assert.IsType<EditDigitalDictationState>(area.State);
+                area.State.CancelReport(new CancelReportEvent(this, EventArgs.Empty));
+                area.ShowRefreshedReport();
 
-                    Assert.IsType<ViewDigitalDictationState>(area.State);
-                    XElement dictation = Dictation(area);
-                    Assert.Equal(new[] { "DICT_SVD", "2026-12-10T09:00:00.000", null }, new[] { "Status", "LastChange", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
-                }
-                finally
-                {
-                    model.UseSpeechMagic = false;
-                }
+                Assert.IsType<ViewDigitalDictationState>(area.State);
+                XElement dictation = Dictation(area);
+                Assert.Equal(new[] { "DICT_SVD", "2026-12-10T09:00:00.000", null }, new[] { "Status", "LastChange", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
             }
         }
 
