@@ -131,6 +131,14 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// The version of the RIS's auto-text package (AutoTextPackage Version of data/ris.xml).
+		/// </summary>
+		public string GetAtextgenVersion()
+		{
+			return (string)Ris.Elements("AutoTextPackage").Select(p => p.Attribute("Version")).FirstOrDefault();
+		}
+
+		/// <summary>
 		/// The templates of the kind (Kinds: TemplateType names), the types, and per template its types
 		/// ({ template }, { types... }).
 		/// </summary>
