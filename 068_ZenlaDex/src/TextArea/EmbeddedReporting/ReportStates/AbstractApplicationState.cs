@@ -9,8 +9,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
 {
     /// <summary>
     /// Base of every state of the reporting state machines (embedded reporting, report options dialog,
-    /// speech control, recorder). A state handles the events it overrides; any other event is logged and
-    /// refused with <see cref="StateCanNotHandleEventException"/>.
+    /// speech control, recorder). A state handles the events it overrides; any other event (but ClearTextArea and
+    /// ShowAddendumTab, which the text area raises in any state) is logged and refused with
+    /// <see cref="StateCanNotHandleEventException"/>.
     /// </summary>
     public abstract class AbstractApplicationState
     {
@@ -109,7 +110,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
         public virtual void ChangeFont(ChangeFontEvent @event) { NotHandled(@event); }
         public virtual void ChangeReportAttributes(ReportAttributesEvent @event) { NotHandled(@event); }
         public virtual void ChangeReviewer(ChangeReviewerArgument @event) { NotHandled(@event); }
-        public virtual void ClearTextArea(ClearTextAreaEvent @event) { NotHandled(@event); }
+        /// <summary>Taken in every state: the text area's data raises it on each study it clears.</summary>
+        public virtual void ClearTextArea(ClearTextAreaEvent @event) { }
         public virtual void CycleNext(CycleNextEvent @event) { NotHandled(@event); }
         public virtual void CyclePrevious(CyclePreviousEvent @event) { NotHandled(@event); }
         public virtual void DeleteDigitalOrOfflineEnd(DeleteDigitalOrOfflineEndArgument @event) { NotHandled(@event); }
@@ -144,7 +146,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
         public virtual void SendBackReport(SendBackReportEvent @event) { NotHandled(@event); }
         public virtual void SetAsDefault(SetAsDefaultEvent @event) { NotHandled(@event); }
         public virtual void SetInitialisationComplete(InitialisationCompleteEvent @event) { NotHandled(@event); }
-        public virtual void ShowAddendumTab(ShowAddendumTabEvent @event) { NotHandled(@event); }
+        /// <summary>Taken in every state: the post-study view raises it whenever the report goes to the addendum tab (as a new addendum starts).</summary>
+        public virtual void ShowAddendumTab(ShowAddendumTabEvent @event) { }
         public virtual void ShowOriginalReportTab(ShowOriginalReportTabEvent @event) { NotHandled(@event); }
         public virtual void SignReport(SignReportEvent @event) { NotHandled(@event); }
         public virtual void SkipReportOptions(SkipReportOptionsEvent @event) { NotHandled(@event); }
