@@ -45,8 +45,11 @@ namespace Crownwood.Magic.Controls
             pages.Add(page);
             foreach (TabPage p in after) pages.Add(p);
         }
-        public void Remove(TabPage page) { pages.Remove(page); }
-        public void Clear() { pages.Clear(); }
+        public void Remove(TabPage page) { FocusOffPages(); pages.Remove(page); }
+        public void Clear() { FocusOffPages(); pages.Clear(); }
+        // Mono moves the focus off a removed page that holds it while the tab control still names the page selected (its
+        // SelectedTab then throws ArgumentOutOfRangeException): the focus goes to the tab control first.
+        private void FocusOffPages() { if (owner != null && owner.ContainsFocus) owner.Focus(); }
         public bool Contains(TabPage page) { return pages.Contains(page); }
         public int IndexOf(TabPage page) { return pages.IndexOf(page); }
         public IEnumerator GetEnumerator() { return pages.GetEnumerator(); }
