@@ -226,6 +226,9 @@ namespace Interactive
             transparentForm.Opacity = 1d;
             transparentForm.ShowInTaskbar = false;
             transparentForm.ShowDialog();
+            // Disposed once its modal loop has ended: under Mono a modal form disposed inside its own loop ends that loop
+            // with a quit message, which a dialog opened meanwhile (the report options of the resumed report) takes.
+            transparentForm.Dispose();
         }
 
         /// <summary>
@@ -3200,7 +3203,6 @@ namespace Interactive
             try
             {
                 transparentForm.Close();
-                transparentForm.Dispose();
 
 
                 // The wizard also counts as finished when it reports an invalid playback or

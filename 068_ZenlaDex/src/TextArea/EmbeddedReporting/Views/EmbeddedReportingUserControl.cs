@@ -15,13 +15,19 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
     {
         /// <summary>
         /// Registers itself first: the typed or online controller it creates reads the patient key
-        /// mismatch handler from the registered control.
+        /// mismatch handler from the registered control; on a SpeechMagic station it opens the speech layer.
         /// </summary>
         public EmbeddedReportingUserControl(bool useInteractive, SpeechInteractive speechUserSettings, IPostStudyModel postStudyModel, OnPatientKeyMismatch onPatientKeyMismatch)
         {
             ViewRegistry.Instance.EmbeddedReportingUserControl = this;
             this.postStudyModel = postStudyModel;
             OnPatientKeyMismatch = onPatientKeyMismatch;
+            // A SpeechMagic station: the speech layer (recorder and microphone) is opened before the controllers
+            // set the microphone's LEDs.
+            if (speechUserSettings.UseSpeechMagic)
+            {
+                Interactive.FacadeInteractive.Instance().InitUserIndependent();
+            }
             new TypedOrOnlineController(useInteractive, speechUserSettings, postStudyModel, onPatientKeyMismatch);
             EmbeddedReportingView view = ViewRegistry.Instance.EmbeddedReportingView;
             view.Dock = DockStyle.Fill;
