@@ -2,7 +2,8 @@
 // Mono cannot start Word through COM and no Word is installed here, so `new ApplicationClass()` makes this
 // in-process stand-in. It keeps the open documents, the active document and its selection, one window, the
 // templates and add-ins loaded, the options with their default file paths (folders under the temp folder), and
-// the command bars. VBA macros (Run/RunOld) are not run here: they return null.
+// the command bars. VBA macros (Run/RunOld) are not run here: they return null (the RIS template's UpdateAutoTexts
+// and PutPanelHandle are done as the template does them).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -102,6 +103,13 @@ namespace Microsoft.Office.Interop.Word
                     if (true.Equals(varg4))
                         field.Unlink();
                 }
+            }
+            // The RIS template's PutPanelHandle macro: Word's window goes into the report panel of the handle given.
+            if (MacroName == "PutPanelHandle" && varg1 is IntPtr)
+            {
+                System.Windows.Forms.Control panel = System.Windows.Forms.Control.FromHandle((IntPtr)varg1);
+                if (panel != null && window.Editor.Parent != panel)
+                    panel.Controls.Add(window.Editor);
             }
             return null;
         }
@@ -215,11 +223,19 @@ namespace Microsoft.Office.Interop.Word
     {
         private readonly _Application app;
 
+        private WindowEditor editor;
+
         internal Window(_Application application)
         {
             app = application;
             View = new View();
             ActivePane = new Pane(View);
+        }
+
+        /// <summary>The window's editing surface (made on the thread that first asks for it).</summary>
+        internal WindowEditor Editor
+        {
+            get { return editor ?? (editor = new WindowEditor(app)); }
         }
 
         public string Caption { get { return app.Caption; } set { app.Caption = value; } }
@@ -234,7 +250,7 @@ namespace Microsoft.Office.Interop.Word
         public bool DisplayRulers { get; set; }
         public Selection Selection { get { return app.Selection; } }
         public void Activate() { }
-        public void SetFocus() { }
+        public void SetFocus() { Editor.Focus(); }
         public void ScrollIntoView(object obj, ref object Start) { }
         /// <summary>Scrolls the window by lines (down, up, right, left); the stand-in has no scroll position to move.</summary>
         public void SmallScroll(ref object Down, ref object Up, ref object ToRight, ref object ToLeft) { }

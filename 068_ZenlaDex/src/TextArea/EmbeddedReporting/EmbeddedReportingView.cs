@@ -117,13 +117,19 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
         /// <summary>The speech control (SpeechMike) of the panel.</summary>
         public SpeechController SpeechController { get; private set; }
 
-        /// <summary>Set while the controllers change many settings at once; the panel then does not relayout.</summary>
+        /// <summary>
+        /// Cleared while the controllers change many settings at once: the panel then does not relayout. Set again, it
+        /// shows the report editor (Word's window), which a change of the watermark hides while the panel is not updated.
+        /// </summary>
         public bool UpdateUserInterface
         {
             get { return updateUserInterface; }
             set
             {
                 updateUserInterface = value;
+                if (value)
+                    foreach (Control editor in editorPanel.Controls)
+                        editor.Visible = true;
                 if (value) ResumeLayout(true); else SuspendLayout();
             }
         }
