@@ -16,8 +16,8 @@ namespace Client.Tests.ListArea
 {
     /// <summary>
     /// What a granted login leaves behind, set up in the test only: the stand-in server in-process on a free
-    /// port (with a copy of its data), and the default session holding a successful login result with its
-    /// ticket, the service URLs of the server and a checked-out licence, with every function of the user's
+    /// port (with a copy of its data), and the default session holding a successful login result with the
+    /// ticket the server gave the radiologist, the service URLs of the server and a checked-out licence, with every function of the user's
     /// preferences allowed. The server itself still refuses every licence.
     /// </summary>
     public sealed class GrantedLogin : IDisposable
@@ -59,6 +59,8 @@ namespace Client.Tests.ListArea
             for (int i = 0; i < functions.Length; i++)
                 capability[i] = !withheld.Contains(functions[i]);
 
+            // The ticket the server hands its user (radiologist) at login, its licence refused: its services know the caller by it.
+            LoginResult given = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = Prefix + "AppServer/LoginService.asmx", Credentials = new NetworkCredential("radiologist", "radiologist") }.Login();
             LoginSession session = LoginSessionManager.GetDefaultSession();
             session.LoginModule = basic;
             if (basic.Settings != null)
@@ -74,8 +76,8 @@ namespace Client.Tests.ListArea
                 ProfileDn = "cn=doctor,ou=Users",
                 ProfileGuid = Guid.NewGuid().ToString(),
                 Roles = new[] { new Role { Id = "CN=Radiologist,OU=Roles,DC=hospital,DC=example", Name = "Radiologist", DefaultRole = true } },
-                Ticket = Convert.ToBase64String(Guid.NewGuid().ToByteArray()),
-                TicketId = Guid.NewGuid().ToString(),
+                Ticket = given.Ticket,
+                TicketId = given.TicketId,
                 CurrentTime = DateTime.Now,
                 Capability = capability.Encode(),
                 EnterpriseUrls = services,

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Linq;
 using Interactive;
 using SMXAUDWIZLib;
@@ -28,8 +27,8 @@ namespace Client.Tests.Reporting
                 wizard.InVolumeMaster = 20000;
                 wizard.RecordingDevice = "Microphone";
             };
-            using (var area = new ReportJobTests.ReportingArea(ReportJobTests.ReportOfRadiologist))
             using (new SpeechMagicStation())
+            using (var area = new ReportJobTests.ReportingArea(ReportJobTests.ReportOfRadiologist))
             {
                 SmAudioWizardClass.Started += user;
                 var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
@@ -60,31 +59,40 @@ namespace Client.Tests.Reporting
         }
 
         /// <summary>
-        /// SpeechMagic 6.1 installed on the station (its version file under SMSystemRoot) and its speech layer opened, as
-        /// the reporting view opens it; closed and put back at the end.
+        /// A SpeechMagic station (README): SpeechMagic 6.1's system folder (its version file) named by SMSystemRoot, its
+        /// API smapi.dll (the stand-in's library under that name) on the Path, a microphone whose silence level the audio
+        /// wizard finds; put back at the end, its speech layer closed.
         /// </summary>
         internal sealed class SpeechMagicStation : IDisposable
         {
             private readonly string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             private readonly string installed = Environment.GetEnvironmentVariable("SMSystemRoot");
+            private readonly string path = Environment.GetEnvironmentVariable("Path");
 
             public SpeechMagicStation()
             {
                 Directory.CreateDirectory(Path.Combine(root, "DATA"));
+                Directory.CreateDirectory(Path.Combine(root, "BIN"));
                 File.WriteAllText(Path.Combine(root, "DATA", "SMVERSION.INI"), "MAJOR=6.1\r\n");
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libsmapi.so"), Path.Combine(root, "BIN", "smapi.dll"));
+                // The layer of a station before this one goes (it knows the SpeechMagic version it was made with).
                 FacadeInteractive.Instance().DisposeInstance();
                 Environment.SetEnvironmentVariable("SMSystemRoot", root);
-                FacadeInteractive.Instance().InitUserIndependent();
+                Environment.SetEnvironmentVariable("Path", Path.Combine(root, "BIN"));
+                SmAudioWizardClass.Started += Microphone;
+            }
+
+            private static void Microphone(SmAudioWizardClass wizard)
+            {
+                wizard.SilenceDetectionLevel = 37;
             }
 
             public void Dispose()
             {
-                // The stand-ins are no COM objects for the layer's Dispose to release.
-                AbstractPhilipsLayer layer = FacadeInteractive.Instance();
-                foreach (string field in new[] { "smAudio", "audioWizard", "session" })
-                    typeof(PhilipsSpeechFactory61).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(layer, null);
-                layer.DisposeInstance();
+                SmAudioWizardClass.Started -= Microphone;
+                FacadeInteractive.Instance().DisposeInstance();
                 Environment.SetEnvironmentVariable("SMSystemRoot", installed);
+                Environment.SetEnvironmentVariable("Path", path);
                 Directory.Delete(root, true);
             }
         }

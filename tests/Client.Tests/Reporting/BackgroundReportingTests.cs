@@ -30,9 +30,6 @@ namespace Client.Tests.Reporting
             {
                 BackgroundReportingServiceClientController client = ControllerRegistry.Instance.BackgroundServiceClientController;
                 Assert.Equal(BackgroundReportingServiceStatus.Idle, client.ServiceStatus);
-                // The post-study view's "sent for background reporting" label, as it makes it for embedded reporting.
-                var label = typeof(PostStudyView).GetField("lblSentForBRS", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                label.SetValue(ZenlaDex.TextArea.Views.ViewRegistry.Instance.PostStudyView, Activator.CreateInstance(label.FieldType));
                 // Subscribed at the host's notifier, as the controller's start does once the host runs.
                 BackgroundReportingServiceWcfClient.InitializeCallback(client);
                 area.NewReport();

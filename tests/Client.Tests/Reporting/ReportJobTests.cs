@@ -10,7 +10,8 @@ using ZenlaDex.Framework;
 using ZenlaDex.TextArea;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
-using ZenlaDex.TextArea.EmbeddedReporting.Views;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.WorkList;
 using Client.Tests.ImageArea;
 using Xunit;
 
@@ -28,10 +29,10 @@ namespace Client.Tests.Reporting
         {
             public readonly GrantedLogin Login = new GrantedLogin();
             public readonly List<string> Dialogs = new List<string>();
-            private readonly Form form = new Form();
             private readonly Timer closer = new Timer { Interval = 100 };
-            private StudyListView studyList;
-            private EmbeddedReportingUserControl reporting;
+            private ZenlaDex.Pacs.Application.ApplicationController controller;
+            /// <summary>Word's program id, registered by this area where the station had none.</summary>
+            private bool wordRegistered;
             /// <summary>The reviewer's physician key chosen in the report options (null: the first reviewer).</summary>
             public string Reviewer;
             /// <summary>The dictation priority chosen in the report options (null: the one it proposes).</summary>
@@ -44,8 +45,8 @@ namespace Client.Tests.Reporting
             public string EndSession = "buttonYes";
 
             /// <summary>
-            /// The text area's views and controllers with the embedded reporting control, as the text area controller
-            /// builds them, on the study opened from a work list, for a radiologist logged in at the server.
+            /// The main window in the client state, for the radiologist of the server, with US ABDOMEN (A1004) opened from
+            /// the New studies list in its text area, on a station with Word.
             /// </summary>
             public ReportingArea(Action<XElement> reports = null, Action<XElement> ris = null)
             {
@@ -68,7 +69,7 @@ namespace Client.Tests.Reporting
                 closer.Tick += (sender, e) =>
                 {
                     closer.Stop();
-                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => controller == null || f != controller.MainWindow).ToList())
                     {
                         Func<string, Control> named = n => dialog.Controls.Find(n, true).Single();
                         if (dialog is ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog.ReportOptionsDialogView)
@@ -82,6 +83,11 @@ namespace Client.Tests.Reporting
                             if (Priority != null)
                                 ((ComboBox)named("dictationPriority")).SelectedValue = Priority;
                             ((Button)named("_newButton")).PerformClick();
+                        }
+                        else if (dialog.GetType().Name == "ConfirmRunAudioWizardDialog")
+                        {
+                            // The station's sound levels never set: the audio wizard run first, as it asks.
+                            ((Button)named("buttonYes")).PerformClick();
                         }
                         else if (dialog.Name == "EndSessionDialog")
                         {
@@ -103,13 +109,11 @@ namespace Client.Tests.Reporting
                     closer.Start();
                 };
                 closer.Start();
-                // The RIS of the server's studies connected; the study cache queries this server (as the main window sets it).
+                // The RIS of the server's studies connected.
                 XDocument ris = XDocument.Load(Path.Combine(Login.DataFolder, "ris.xml"));
                 ris.Root.SetAttributeValue("Connected", "Y");
                 risData?.Invoke(ris.Root);
                 ris.Save(Path.Combine(Login.DataFolder, "ris.xml"));
-                ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().Cleanup();
-                ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = new ZenlaDex.WorkList.QueryStudyInterface();
                 bool reported = false;
                 if (reports != null)
                 {
@@ -118,50 +122,26 @@ namespace Client.Tests.Reporting
                     reported = kept.Root.Elements("Report").Concat(kept.Root.Elements("Dictation")).Any();
                     kept.Save(Path.Combine(Login.DataFolder, "reports.xml"));
                 }
-                TaskData.FlushInstance();
-                WebServices.Current.Dispose();
-                var loginService = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = Login.Prefix + "AppServer/LoginService.asmx", Credentials = new System.Net.NetworkCredential("radiologist", "radiologist") };
-                LoginSessionManager.GetDefaultSession().LoginResult.Ticket = loginService.Login().Ticket;
-                // The user's preferences and authorization context, as the main window's model loads them.
-                System.Xml.XmlNode preferences = new ZenlaDex.User.Web.Services.Proxy.UserWebService(LoginSessionManager.GetDefaultSession()) { Url = Login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences();
-                UserPreferences.SetPreferences(new Preferences(preferences));
-                LoginSessionManager.SetAuthorizationContext(preferences.SelectSingleNode("//authorization").OuterXml);
-                object store = typeof(TaskData).GetProperty("TaskDataStore", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(TaskData.Instance);
-                store.GetType().GetProperty("SynchronizationContext").SetValue(store, new WindowsFormsSynchronizationContext());
-                // The text area's study list joined to the task data as the text area controller joins it at start-up: its
-                // model follows the searches the task data announces around a shown report.
-                var events = new EventAggregator();
-                studyList = new StudyListView(events);
-                new StudyListController(events, new StudyListModel(), studyList).UpdateData(TaskData.Instance);
-                TaskData.Instance.SetFromWorkListItem(new ZenlaDex.Pacs.Framework.PacsStudy(new StudyInfo
-                {
-                    GlobalStudyId = new GlobalStudyId { StudyRef = 4, StudyUid = "1.2.826.0.1.3680043.2.1.4", ClusterId = "1" },
-                    Order = new OrderInfo { Patient = new ZenlaDex.Clinical.Data.Patient { Id = new IdType { IdText = "P003", IdDomain = "" } } }
-                }));
-                DisplayTests.PumpUntil(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null && TaskData.Instance.ShownPatientInfo != null);
-                if (reported)
-                {
-                    // The study's report from the server, as the text area asks for it again after a save.
-                    TaskData.Instance.ForceRefreshOfShownReportInfo();
-                    DisplayTests.PumpUntil(() => TaskData.Instance.ShownReportInfo != null);
-                }
+                // Word installed on the station (its program id registered).
+                using (Microsoft.Win32.RegistryKey word = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("Word.Application"))
+                    wordRegistered = word == null;
+                if (wordRegistered)
+                    Microsoft.Win32.Registry.ClassesRoot.CreateSubKey("Word.Application").Close();
 
-                var textArea = new TextAreaView();
-                form.Controls.Add(textArea);
-                new StudyView();
-                var textAreaController = new TextAreaController(events, new TextAreaModel(), textArea, null) { Parent = new BaseController() };
-                textArea.Initialize();
-                // Its handle, as in the shown main window: without it a heartbeat's dialog runs on the timer's pool thread.
-                IntPtr handle = textArea.Handle;
-                TaskData.Instance.Synchronizer = textArea;
-                var postStudyModel = new PostStudyModel("radiologist");
-                new PostStudyController(events, postStudyModel, new PostStudyView(ZenlaDex.Ris.Framework.RisUtilities.Instance), null) { Parent = textAreaController };
-                // The user's speech settings from the server, as the post-study view hands them on (SpeechMagic installed).
-                reporting = new EmbeddedReportingUserControl(false, postStudyModel.getSpeechUserSettings(), postStudyModel, null);
-                form.Controls.Add(reporting);
-                form.CreateControl();
-                reporting.Initialise();
-                ShowReport();
+                controller = Login.OpenInClientState();
+                // US ABDOMEN opened as text from the New studies list; shown once the reporting area took it with the report
+                // the server gave (asked for once more where the display deleted it).
+                int loaded = 0;
+                TaskData.ShownDataChangeEventHandler counted = item => loaded += item == TextAreaItem.ReportInfo ? 1 : 0;
+                TaskData.Instance.ShownDataModified += counted;
+                PacsStudy study = DisplayTests.CtWorkListStudies(controller, 102).Single(s => (string)s.ColumnData["study.accession_number"] == "A1004");
+                var list = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 102);
+                var view = (WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
+                foreach (C1.Win.C1FlexGrid.Row row in view.grid.Rows)
+                    row.Selected = row.UserData == study;
+                view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenText, null);
+                DisplayTests.PumpUntil(() => Shown && loaded > 0 && (TaskData.Instance.ShownReportInfo != null || !reported || loaded > 1));
+                TaskData.Instance.ShownDataModified -= counted;
 
                 // The site's report template in Word's templates folder of the station (Windows does not tell the
                 // letter case of a name: the options dialog looks for GEN.DOT, Word opens GEN.dot).
@@ -169,18 +149,16 @@ namespace Client.Tests.Reporting
                     File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, name), "Findings: ");
             }
 
-            /// <summary>The study's report asked for again from the server (none: reported false), as the text area does after a change.</summary>
+            /// <summary>The study's report asked for again from the server (none: reported false) and shown by the text area.</summary>
             public void ShowRefreshedReport(bool reported = true)
             {
-                DisplayTests.PumpUntil(() => (TaskData.Instance.ShownReportInfo != null) == reported);
-                ShowReport();
+                DisplayTests.PumpUntil(() => Shown && (TaskData.Instance.ShownReportInfo != null) == reported);
             }
 
-            /// <summary>The study's report from the server (none: null) and its dictation, as the post-study view hands them over.</summary>
-            private void ShowReport()
+            /// <summary>The study shown in the reporting area (past its initialisation and the study's own state).</summary>
+            private bool Shown
             {
-                ReportInfo report = TaskData.Instance.ShownReportInfo;
-                reporting.DisplayReport(report, report == null ? null : report.DictationDetails, report == null ? ReportCycleStatus.NoReportNoCycleList : ReportCycleStatus.ReportNotInCycleList, true, false);
+                get { return TaskData.Instance.ShownStudyInfo != null && State.GetType() != typeof(StudyState) && !(State is InitializedState); }
             }
 
             public AbstractApplicationState State
@@ -218,12 +196,6 @@ namespace Client.Tests.Reporting
                 Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
             }
 
-            /// <summary>A station using SpeechMagic (the reporting view's setting when it is installed), until the area is disposed.</summary>
-            public void UseSpeechMagic()
-            {
-                EmbeddedReportingContext.Instance.EmbeddedReportingModel.UseSpeechMagic = true;
-            }
-
             public XElement[] Reports
             {
                 get { return XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml")).Root.Elements("Report").ToArray(); }
@@ -237,16 +209,14 @@ namespace Client.Tests.Reporting
                 DisplayTests.PumpUntil(() => heartbeat.GetValue(ZenlaDex.TextArea.EmbeddedReporting.Licensing.LicenseManager.Instance) == null, 10000);
                 closer.Dispose();
                 ZenlaDex.TextArea.Services.Shared.Context.ApplicationContext.Current.UseSpeechMagic = false;
-                // The study list's grids leave the static study-list broadcasts (a later text area's list is cleared through them).
-                studyList?.ShutDown();
+                GrantedLogin.Close(controller);
                 EmbeddedReportingContext.Instance.CurrentState = new UnInitializedState(EmbeddedReportingContext.Instance);
                 ControllerRegistry.Instance.Clear();
                 // The recorder stays in its static context with this view's SpeechMike; the next view makes its own.
                 ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderContext.Instance.DigitalOrOfflineRecorderController = null;
-                TaskData.FlushInstance();
-                ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
                 UserPreferences.CleanUp();
-                form.Dispose();
+                if (wordRegistered)
+                    Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree("Word.Application", false);
                 Login.Dispose();
             }
         }
@@ -454,6 +424,7 @@ namespace Client.Tests.Reporting
         [Fact]
         public void ADigitalDictationBeingRecordedIsPutOnStandbyWhenTheEndSessionDialogIsAnsweredNo()
         {
+            using (new AudioWizardTests.SpeechMagicStation())
             using (var area = new ReportingArea { Radio = "_digitalRadio", EndSession = "buttonNo" })
             {
                 area.NewReport();
@@ -569,6 +540,7 @@ namespace Client.Tests.Reporting
         [Fact]
         public void ADigitalDictationEndedWithTheSpeechMikeIsSubmittedToTheServer()
         {
+            using (new AudioWizardTests.SpeechMagicStation())
             using (var area = new ReportingArea { Radio = "_digitalRadio" })
             {
                 area.Answer = Submitting;
@@ -585,11 +557,10 @@ namespace Client.Tests.Reporting
             }
         }
 
-        /// <summary>The radiologist's SpeechMagic settings at the RIS: speech user ABERG, context RADIOLOGY, high resolution, recognition on.</summary>
+        /// <summary>The radiologist's SpeechMagic settings at the RIS (speech user ABERG, context RADIOLOGY) with recognition on.</summary>
         private static void RecognitionUser(XElement ris)
         {
-            ris.Elements("Physician").Single(p => (string)p.Attribute("Login") == "radiologist").Add(new XElement("Speech",
-                new XAttribute("User", "ABERG"), new XAttribute("Context", "RADIOLOGY"), new XAttribute("Resolution", 1), new XAttribute("Recognition", true)));
+            ris.Elements("Physician").Single(p => (string)p.Attribute("Login") == "radiologist").Element("Speech").SetAttributeValue("Recognition", true);
         }
 
         [Fact]
@@ -652,10 +623,9 @@ namespace Client.Tests.Reporting
         [Fact]
         public void ADigitalAddendumDictationEndedWithTheSpeechMikeIsKeptByTheServerWithTheValidatedReport()
         {
-            using (var area = new ReportingArea(ValidatedReport, ExtendedAddenda) { Radio = "_digitalRadio", Answer = Submitting })
             using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea(ValidatedReport, ExtendedAddenda) { Radio = "_digitalRadio", Answer = Submitting })
             {
-                area.UseSpeechMagic();
                 // The site's addendum template in Word's templates folder; the addendum button of the validated report,
                 // a digital dictation chosen in the report options.
                 File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, "ADD.DOT"), "Addendum: ");
@@ -727,12 +697,11 @@ namespace Client.Tests.Reporting
         [Fact]
         public void ADigitalDictationSavedEarlierIsEditedWithMoreRecordingAndSubmitted()
         {
-            using (var area = new ReportingArea(SavedDictation))
             using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea(SavedDictation))
             {
                 var statuses = new StudyStatuses();
                 ControllerRegistry.Instance.PostStudyController.EventAggregator.Subscribe(statuses, typeof(StatusUpdateEvent));
-                area.UseSpeechMagic();
                 area.ShowRefreshedReport();
                 Assert.IsType<ViewDigitalDictationState>(area.State);
                 // The edit button: the dictation held for this station, its recording opened; half a second more recorded.
@@ -767,25 +736,9 @@ namespace Client.Tests.Reporting
             {
                 area.ShowRefreshedReport();
                 Assert.IsType<ViewOfflineDictationState>(area.State);
-                // The edit button: the audio wizard first, the station's sound levels never set (its question answered yes, a
-                // silence level found at its pages), then the dictation held for this station.
-                area.Answer = dialog =>
-                {
-                    if (dialog.GetType().Name != "ConfirmRunAudioWizardDialog")
-                        return false;
-                    ((Button)dialog.Controls.Find("buttonYes", true).Single()).PerformClick();
-                    return true;
-                };
-                Action<SMXAUDWIZLib.SmAudioWizardClass> user = wizard => wizard.SilenceDetectionLevel = 37;
-                SMXAUDWIZLib.SmAudioWizardClass.Started += user;
-                try
-                {
-                    area.NewReport();
-                }
-                finally
-                {
-                    SMXAUDWIZLib.SmAudioWizardClass.Started -= user;
-                }
+                // The edit button: the audio wizard first (the station's sound levels never set), then the dictation held
+                // for this station.
+                area.NewReport();
                 Assert.IsType<EditOfflineDictationState>(area.State);
                 Assert.Equal(Environment.MachineName, (string)Dictation(area).Attribute("LockedBy"));
                 area.Record();
@@ -804,15 +757,14 @@ namespace Client.Tests.Reporting
         public void ADigitalAddendumDictationSavedEarlierIsEditedWithMoreRecordingAndSubmitted()
         {
             // The dictation saved earlier is an addendum of the validated report.
+            using (new AudioWizardTests.SpeechMagicStation())
             using (var area = new ReportingArea(reports =>
             {
                 ValidatedReport(reports);
                 SavedDictation(reports);
                 reports.Element("Dictation").Add(new XAttribute("Type", "A"), new XAttribute("Report", 7));
             }, ExtendedAddenda))
-            using (new AudioWizardTests.SpeechMagicStation())
             {
-                area.UseSpeechMagic();
                 area.ShowRefreshedReport();
                 Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
                 // The edit button: the dictation held for this station; half a second more recorded, then submitted.
@@ -834,10 +786,9 @@ namespace Client.Tests.Reporting
         [Fact]
         public void TheReportOptionsOfADigitalDictationSavedEarlierAreChangedAtTheServer()
         {
-            using (var area = new ReportingArea(SavedDictation) { Radio = "_digitalRadio", Priority = "2" })
             using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea(SavedDictation) { Radio = "_digitalRadio", Priority = "2" })
             {
-                area.UseSpeechMagic();
                 area.ShowRefreshedReport();
                 Assert.IsType<ViewDigitalDictationState>(area.State);
                 // The report options button: the dictation held while the dialog is open; another priority chosen.
@@ -852,10 +803,9 @@ namespace Client.Tests.Reporting
         [Fact]
         public void ADigitalDictationWhoseEditIsCancelledIsReleasedByTheServerUnchanged()
         {
-            using (var area = new ReportingArea(SavedDictation))
             using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea(SavedDictation))
             {
-                area.UseSpeechMagic();
                 area.ShowRefreshedReport();
                 area.NewReport();
                 Assert.IsType<EditDigitalDictationState>(area.State);

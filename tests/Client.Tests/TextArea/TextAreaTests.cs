@@ -31,41 +31,6 @@ namespace Client.Tests.TextArea
             store.GetType().GetProperty("SynchronizationContext").SetValue(store, new System.Windows.Forms.WindowsFormsSynchronizationContext());
         }
 
-        /// <summary>The study (of a work list) shown afresh in the text area's data, as opening it from the work list does.</summary>
-        private static void Show(PacsStudy study)
-        {
-            FreshTaskData();
-            TaskData.Instance.SetFromWorkListItem(study);
-            DisplayTests.PumpUntil(() => TaskData.Instance.ShownStudyInfo != null && TaskData.Instance.ShownOrderInfo != null);
-        }
-
-        [Fact]
-        public void TheTextAreasDataShowsTheStudyOpenedFromAWorkList()
-        {
-            using (var login = new GrantedLogin())
-            {
-                var controller = login.OpenMainWindow();
-                try
-                {
-                    var study = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller)[0];
-                    Show(study);
-
-                    Assert.Equal(TaskType.StudyToRead, TaskData.Instance.Type);
-                    Assert.Equal(study.GlobalStudyId.StudyUid, TaskData.Instance.ShownStudyUid);
-                    Assert.NotNull(TaskData.Instance.ShownStudyInfo);
-                    Assert.Equal("HEAD", TaskData.Instance.ShownStudyInfo.BodyPart);
-                    Assert.Equal("A1001", TaskData.Instance.ShownOrderInfo.AccessionNumber);
-                }
-                finally
-                {
-                    TaskData.FlushInstance();
-                    ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
-                    controller.MainWindow.Close();
-                    controller.ShutDown();
-                }
-            }
-        }
-    
         [Fact]
         public void KeywordsAddedAndRemovedInTheTextAreasKeywordsDialogAreKeptByTheServer()
         {
@@ -273,6 +238,8 @@ namespace Client.Tests.TextArea
 
                     OpenCtStudy(controller);
 
+                    Assert.Equal(TaskType.StudyToRead, TaskData.Instance.Type);
+                    Assert.Equal("A1001", TaskData.Instance.ShownOrderInfo.AccessionNumber);
                     Assert.Equal(new[] { "A1001", "A1002" }, textArea.StudyListView.GetAllItems().Select(i => i.StudyInfo.Order.AccessionNumber).OrderBy(a => a));
                     var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
                     Assert.Contains(All(patientBar), c => c.Text == "P001");
