@@ -166,10 +166,16 @@ namespace Client.Tests.Reporting
                 get { return EmbeddedReportingContext.Instance.CurrentState; }
             }
 
-            /// <summary>The new report button, the report options dialog answered.</summary>
+            /// <summary>The tab of the report (or addendum) chosen, its new report (edit, addendum) button clicked; the report options dialog answered.</summary>
             public void NewReport()
             {
-                State.EditReport(new EditReportEvent(this, EventArgs.Empty));
+                var button = (Button)typeof(ZenlaDex.TextArea.EmbeddedReporting.EmbeddedReportingView).GetField("newOrEditButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .GetValue(ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView);
+                for (Control tab = button; tab != null; tab = tab.Parent)
+                    if (tab is Crownwood.Magic.Controls.TabPage)
+                        ZenlaDex.TextArea.Views.ViewRegistry.Instance.PostStudyView.PostStudyTabs.SelectedTab = (Crownwood.Magic.Controls.TabPage)tab;
+                button.Focus();
+                button.PerformClick();
             }
 
             public string Text
@@ -667,7 +673,8 @@ namespace Client.Tests.Reporting
                 var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
                 Assert.Equal(ZenlaDex.Clinical.Data.Report.ReportStatusCode.NewReportLocked, model.ReportStatus);
                 Assert.Equal("LR_REPORTING_STATUS_REPORT_STARTED", ControllerRegistry.Instance.ReportingStatusController.GetReportingStatusText(model.ReportingStatusInfo));
-                Assert.Throws<ZenlaDex.TextArea.EmbeddedReporting.Infrastructure.StateCanNotHandleEventException>(() => area.NewReport());
+                area.NewReport();
+                Assert.IsType<LockedState>(area.State);
                 Assert.Equal(new[] { "LS", "OTHER-STATION" }, new[] { "Status", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
             }
         }
