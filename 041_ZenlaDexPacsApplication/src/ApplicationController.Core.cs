@@ -727,7 +727,9 @@ namespace ZenlaDex.Pacs.Application
         }
 
         /// <summary>
-        /// Starts the dictation controller of the reporting facility the user's preferences chose.
+        /// Starts the dictation controller of the reporting facility the user's preferences chose, on the application's
+        /// model (the study status changes of its dictations), its events handled by this controller, logged on as the
+        /// user where it takes logons.
         /// </summary>
         private bool SetupDictationController()
         {
@@ -748,7 +750,19 @@ namespace ZenlaDex.Pacs.Application
             }
 
             dictationController.Parent = this;
-            return dictationController.Initialize();
+            dictationController.ThisApplicationModel = applicationModel;
+            dictationController.ApplicationEvent += OnApplicationEventOccured;
+            if (!dictationController.Initialize())
+            {
+                return false;
+            }
+            // A dictation system that takes logons (TalkStation) is logged on with the user's own session.
+            if (dictationController.ActionSupported(DictationActions.Login))
+            {
+                LoginSession session = LoginSessionManager.GetDefaultSession();
+                dictationController.Login(session.UserId, session.Password);
+            }
+            return true;
         }
 
         #endregion

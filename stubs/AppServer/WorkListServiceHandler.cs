@@ -85,6 +85,20 @@ namespace AppServer
 			return rows;
 		}
 
+		/// <summary>
+		/// The id of the study of the accession number (or, with none, of the study UID); an empty id where data/studies.xml
+		/// has no such study.
+		/// </summary>
+		public GlobalStudyId GetGlobalStudyId(string accessionNumber, string studyUid)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => string.IsNullOrEmpty(accessionNumber)
+					? (string)s.Attribute("study.study_instance_uid") == studyUid : (string)s.Attribute("study.accession_number") == accessionNumber);
+				return study == null ? new GlobalStudyId() : GsidOf(study);
+			}
+		}
+
 		private static GlobalStudyId GsidOf(XElement study)
 		{
 			return new GlobalStudyId

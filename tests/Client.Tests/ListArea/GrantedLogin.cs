@@ -60,7 +60,7 @@ namespace Client.Tests.ListArea
                 capability[i] = !withheld.Contains(functions[i]);
 
             // The ticket the server hands its user (radiologist) at login, its licence refused: its services know the caller by it.
-            LoginResult given = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = Prefix + "AppServer/LoginService.asmx", Credentials = new NetworkCredential("radiologist", "radiologist") }.Login();
+            LoginResult given = ServerLogin("radiologist", "radiologist");
             LoginSession session = LoginSessionManager.GetDefaultSession();
             session.LoginModule = basic;
             if (basic.Settings != null)
@@ -86,6 +86,21 @@ namespace Client.Tests.ListArea
             ApplicationConfiguration.Current.SetupWebServices(services, true);
             ForgetAuditService();
             ForgetPriorityGroupingRules();
+        }
+
+        private LoginResult ServerLogin(string user, string password)
+        {
+            return new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = Prefix + "AppServer/LoginService.asmx", Credentials = new NetworkCredential(user, password) }.Login();
+        }
+
+        /// <summary>Another user of the server logged in instead: the session's credentials and the ticket the server gave that user.</summary>
+        public void LogIn(string user, string password)
+        {
+            LoginResult given = ServerLogin(user, password);
+            LoginSession session = LoginSessionManager.GetDefaultSession();
+            session.SetCredentials(user, password);
+            session.LoginResult.Ticket = given.Ticket;
+            session.LoginResult.TicketId = given.TicketId;
         }
 
         /// <summary>

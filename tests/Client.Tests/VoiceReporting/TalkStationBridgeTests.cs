@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using Interop.TalkStation;
 using Microsoft.Win32;
 using Client.Tests.Messaging;
@@ -12,6 +13,7 @@ namespace Client.Tests.VoiceReporting
     /// The client's TalkStation bridge (VoiceReporting.Integration.Controller) against the TalkStation stand-in,
     /// with the registry entries a TalkStation install makes (removed again afterwards).
     /// </summary>
+    [Collection("Login session")]
     public class TalkStationBridgeTests : IDisposable
     {
         private const string ServerKey = @"SOFTWARE\Talk Technology\TS_Radiology";
@@ -58,6 +60,35 @@ namespace Client.Tests.VoiceReporting
                 Controller.LoginComplete -= loginComplete;
                 Controller.Logoff();
                 Controller.Uninitialize();
+            }
+        }
+
+        [Fact]
+        public void AReportATalkStationUserSignsInTalkStationLeavesItsStudyDictatedAtTheServer()
+        {
+            using (var login = new Client.Tests.ListArea.GrantedLogin())
+            {
+                login.LogIn("talk", "talk");
+                ZenlaDex.Pacs.Application.ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    // TalkStation, which the client logged on as the user; the report of CT HEAD (A1001) signed there.
+                    var talkStation = (CApplicationClass)new CConnectorClass().TSApp;
+                    Assert.Equal("talk", talkStation.UserID);
+                    talkStation.NewReport("A1001");
+                    talkStation.SignCurrentReport();
+
+                    Func<string> status = () => (string)System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study")
+                        .Single(s => (string)s.Attribute("study.accession_number") == "A1001").Attribute("study.status");
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => status() == "D"));
+                }
+                finally
+                {
+                    Client.Tests.ListArea.GrantedLogin.Close(controller);
+                    Controller.Logoff();
+                    Controller.Uninitialize();
+                }
             }
         }
     }
