@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using log4net;
 using ZenlaDex.PACS.Client.Updater;
@@ -33,7 +34,7 @@ namespace ZenlaDex.PACS.Client.Setup.Commands
             {
                 log.Debug("Execute: " + assembly.FullName + " does not exist, not available for registration");
             }
-            else if (!COMRegistrationHelper.RegisterAssembly(assembly))
+            else if (!RegisterAssembly())
             {
                 log.Debug("Execute: " + assembly.Name + " was not registered (COM registration failure)");
             }
@@ -47,6 +48,19 @@ namespace ZenlaDex.PACS.Client.Setup.Commands
                 log.Debug("Execute: Registered " + assembly.Name);
             }
             return true;
+        }
+
+        private bool RegisterAssembly()
+        {
+            try
+            {
+                return COMRegistrationHelper.RegisterAssembly(assembly);
+            }
+            catch (Exception ex)
+            {
+                log.Error("Execute: " + assembly.Name + " could not be registered for COM", ex);
+                return false;
+            }
         }
     }
 }

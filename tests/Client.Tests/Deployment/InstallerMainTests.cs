@@ -145,6 +145,22 @@ namespace Client.Tests.Deployment
         }
 
         [Fact]
+        public void AViewerControlThatCannotBeRegisteredForComDoesNotFailTheInstall()
+        {
+            string folder = installer.Folder.Path;
+            using (var machine = new Machine(folder))
+            {
+                // The version folder holds the built viewer control, as an install does (Mono has no COM to register it in).
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "impax-client-integrated-viewer.dll"), Path.Combine(machine.Client, "6.0", "impax-client-integrated-viewer.dll"));
+
+                Assert.Equal(0, machine.Run(folder, "-install -d " + machine.Client + " -v 6.0 -as pacs.example"));
+
+                Assert.Contains("impax-client-integrated-viewer.dll was not registered", machine.Log);
+                Assert.True(File.Exists(Path.Combine(machine.Client, "6.0", "ReplaceUpdater.exe")));
+            }
+        }
+
+        [Fact]
         public void UninstallRemovesTheUrlProtocolAndUnregistersTheServers()
         {
             string folder = installer.Folder.Path;
