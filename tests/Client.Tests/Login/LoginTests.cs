@@ -7,6 +7,8 @@ using lanrovel;
 using ZenlaDex.Authentication;
 using ZenlaDex.Framework;
 using ZenlaDex.LoginConstraints;
+using ZenlaDex.Pacs.Application;
+using ZenlaDex.Pacs.Application.ApplicationStates;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.User.Security.Data;
 using Xunit;
@@ -63,6 +65,21 @@ namespace Client.Tests.Login
             };
             session.Login();
             return new[] { session.LoginResult.Status.ToString(), session.LicenseCheckoutStatus.ToString(), session.Url, session.IsValid().ToString() };
+        }
+
+        /// <summary>
+        /// Runs the client's main state as a start with -user, -password and -domain does (the instance check left out, as
+        /// at a restart) and closes the login window it shows: the user id the window showed, whether the session
+        /// was left logged in, and how the run ended.
+        /// </summary>
+        public string[] StartWithCredentials(string user, string password)
+        {
+            ApplicationConfiguration.ApplicationState = ApplicationConfiguration.ApplicationStates.ImpaxClientState;
+            var application = new ImpaxClientApplication { UserID = user, Password = password, Domain = "HOSPITAL", RestartApplication = true };
+            Assert.True(application.Initialize());
+            string shown = null;
+            RunState end = AnsweringDialogs(form => { shown = Find(form, "userIDText").Text; return form.Close; }, application.RunApplication);
+            return new[] { shown, LoginSessionManager.GetDefaultSession().IsValid().ToString(), end.ToString() };
         }
 
         /// <summary>
@@ -246,12 +263,11 @@ namespace Client.Tests.Login
         }
 
         [Fact]
-        public void AWrongPasswordIsRefused()
+        public void AWrongPasswordOnTheCommandLineIsRefusedAndTheLoginWindowAsksAgain()
         {
-            string[] result = runner.LogIn("radiologist", "wrong");
+            string[] result = runner.StartWithCredentials("radiologist", "wrong");
 
-            Assert.Equal(AuthenticationStatus.Failure.ToString(), result[0]);
-            Assert.Equal("False", result[3]);
+            Assert.Equal(new[] { "", "False", RunState.LoginFailed.ToString() }, result);
         }
 
         [Fact]

@@ -325,7 +325,9 @@ namespace ZenlaDex.Framework
 		#region Login through the login plug-in
 
 		/// <summary>
-		/// Logs in through the login plug-in (which asks for credentials as needed).
+		/// Logs in through the login plug-in (which asks for credentials as needed); false when it
+		/// was cancelled. A refused login leaves no login result: the run states read a result as a
+		/// login and no result as a failed one (and ask for the credentials again).
 		/// </summary>
 		public bool Login()
 		{
@@ -334,7 +336,12 @@ namespace ZenlaDex.Framework
 				log.Error("Login: no login module loaded");
 				return false;
 			}
-			return LoginModule.Login(this);
+			bool loggedIn = LoginModule.Login(this);
+			if (LoginResult != null && LoginResult.Status == AuthenticationStatus.Failure)
+			{
+				LoginResult = null;
+			}
+			return loggedIn;
 		}
 
 		/// <summary>
