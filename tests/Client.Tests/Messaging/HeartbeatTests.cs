@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Windows.Forms;
-using Client.Tests.ContextServer;
 using Client.Tests.ImageArea;
 using Client.Tests.ListArea;
 using ZenlaDex.Framework;
@@ -12,7 +11,7 @@ namespace Client.Tests.Messaging
 {
     /// <summary>
     /// The running client's messaging health check and contact list (behind the licence check, with the instant
-    /// messaging right).
+    /// messaging right the stand-in's data gives).
     /// </summary>
     [Collection("Login session")]
     public class HeartbeatTests
@@ -22,7 +21,6 @@ namespace Client.Tests.Messaging
         {
             using (var login = new GrantedLogin())
             {
-                RunningClientContextTests.Grant(login, "ZENLADEX.PACS_CLIENT.MESSAGING.INSTANT_MESSAGING");
                 login.StartMessaging();
                 ApplicationConfiguration.Current.ConnectedToMessaging = false;
                 var controller = login.OpenMainWindow();
