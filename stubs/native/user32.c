@@ -87,3 +87,13 @@ unsigned int GetWindowThreadProcessId(void *hwnd, unsigned int *processId)
         *processId = 0;
     return 0;
 }
+
+/*
+ * 051 Win32Window.FlashWindow (a chat window that wants the user's attention): there is no task bar or caption to
+ * flash here; FALSE, as for a window that was not active before the call.
+ */
+int FlashWindowEx(void *flashInfo)
+{
+    (void)flashInfo;
+    return 0;
+}
