@@ -562,12 +562,14 @@ namespace ZenlaDex.Pacs.Application
             msgController.OnTextMessageReceived += new SimpleTextMessageHandler(msgController_OnTextMessageReceived);
             msgController.OnSharePatientMessageReceived += new SharePatientTextMessageHandler(msgController_OnSharePatientMessageReceived);
             msgController.OnSharePatientDeclinedMessageReceived += new SharePatientDeclinedMessageHandler(msgController_OnSharePatientDeclinedMessageReceived);
+            msgController.OnSharePatientAcceptedMessageReceived += new SharePatientAcceptedMessageHandler(msgController_OnSharePatientAcceptedMessageReceived);
             msgController.OnInstantMessagingUserUpdateMessageReceived += new InstantMessagingUserUpdateMessageHandler(msgController_OnInstantMessagingUserUpdateMessageReceived);
             // Chat and patient sharing (the contact list) for a user who may message, told when messaging is up.
             if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.MESSAGING.INSTANT_MESSAGING"))
             {
                 sharingController = new SharingController(MessagingStatus.Available, EventAggregator, new SharingModel(), new UserPreferencesStore()) { ApplicationView = applicationView };
                 sharingController.Initialize();
+                sharingController.OnAcceptShareRequest += sharingController_OnAcceptShareRequest;
                 msgController.OnMessagingConnectionStatusUpdated += (sender, connected) => sharingController.ConnectedToMessaging = connected;
             }
             if (!msgController.Initialize())
@@ -598,6 +600,31 @@ namespace ZenlaDex.Pacs.Application
             if (sharingController != null)
             {
                 sharingController.OnSharePatientDeclinedMessageReceived(msg);
+            }
+        }
+
+        private void msgController_OnSharePatientAcceptedMessageReceived(SharePatientAcceptedMessage msg)
+        {
+            if (sharingController != null)
+            {
+                sharingController.OnSharePatientAcceptedMessageReceived(msg);
+            }
+        }
+
+        /// <summary>
+        /// The user accepted a patient shared with him: the study opens in the display (as a study a
+        /// host or a second start hands on does), and the sender is told whether it did.
+        /// </summary>
+        private void sharingController_OnAcceptShareRequest(object sender, AcceptShareRequestEventArgs args)
+        {
+            InitializeDisplayController();
+            if (displayController != null && displayController.AddToDisplayListWithStudyUid(args.Study.GlobalStudyId.StudyUid, StudyOpenActions.DoNotOverride))
+            {
+                sharingController.OnSharePatientSucceeded(args);
+            }
+            else
+            {
+                sharingController.OnSharePatientFailed(args.Study, args.User, ShareFailureType.GeneralFailure);
             }
         }
 
