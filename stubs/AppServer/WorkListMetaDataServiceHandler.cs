@@ -23,14 +23,37 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The roles of data/roles.xml as the client's role tree: each role's name, DN and id (Guid: the group its work
-		/// lists name).
+		/// The roles of data/roles.xml as the client's role tree, the directory's: from the top of the roles' DNs down, a
+		/// node per part of a DN (named by its value, its id its DN), the roles as CHILD nodes of the part that holds
+		/// them, each with its name, DN and id (Guid: the group its work lists name).
 		/// </summary>
 		public string GetLDAPRoleList()
 		{
 			lock (data.SyncRoot)
-				return new XElement("LDAP", new XElement("ROLES", data["roles"].Root.Elements("Role").Select(r => new XElement("ROLE",
-					new XAttribute("NAME", (string)r.Attribute("Name")), new XAttribute("DN", (string)r.Attribute("Id")), new XAttribute("ID", (string)r.Attribute("Guid") ?? (string)r.Attribute("Id")))))).ToString();
+			{
+				var roles = new XElement("ROLES");
+				foreach (XElement role in data["roles"].Root.Elements("Role"))
+				{
+					string dn = (string)role.Attribute("Id");
+					string[] parts = dn.Split(',');
+					XElement parent = roles;
+					for (int i = parts.Length - 1; i > 0; i--)
+					{
+						string partDn = string.Join(",", parts, i, parts.Length - i);
+						XElement part = parent.Elements().FirstOrDefault(e => (string)e.Attribute("DN") == partDn);
+						if (part == null)
+							parent.Add(part = RoleNode(parent == roles, parts[i].Substring(parts[i].IndexOf('=') + 1), partDn, partDn));
+						parent = part;
+					}
+					parent.Add(RoleNode(parent == roles, (string)role.Attribute("Name"), dn, (string)role.Attribute("Guid") ?? dn));
+				}
+				return new XElement("LDAP", roles).ToString();
+			}
+		}
+
+		private static XElement RoleNode(bool top, string name, string dn, string id)
+		{
+			return new XElement(top ? "ROLE" : "CHILD", new XAttribute("NAME", name), new XAttribute("DN", dn), new XAttribute("ID", id));
 		}
 
 		/// <summary>

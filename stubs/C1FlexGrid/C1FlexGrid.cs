@@ -202,7 +202,7 @@ namespace C1.Win.C1FlexGrid
         {
             if (!InRange(r, c)) return null;
             Row rw = Rows[r]; Column cl = Cols[c];
-            if (r == 0 && Rows.Fixed > 0) return cl.Caption;
+            if (r == 0 && Rows.Fixed > 0) return cl.CaptionData;
             DataRowView drv = rw.DataSource as DataRowView;
             if (drv != null && cl.Name != null && drv.Row.Table.Columns.Contains(cl.Name)) return drv[cl.Name];
             object v; return data.TryGetValue(Key(r, c), out v) ? v : null;

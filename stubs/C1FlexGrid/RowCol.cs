@@ -78,6 +78,8 @@ namespace C1.Win.C1FlexGrid
         public override int Index { get { return grid != null ? grid.Cols.IndexOf(this) : -1; } }
         public string Name { get { return name; } set { name = value; } }
         public string Caption { get { return caption ?? string.Empty; } set { caption = value; grid?.Invalidate(); } }
+        // The header cell's data: none where no caption was given.
+        internal string CaptionData { get { return caption; } }
         public int Width { get { return size; } set { size = value; grid?.Invalidate(); } }
         public int WidthDisplay { get { return size >= 0 ? size : (grid != null ? grid.Cols.DefaultSize : 80); } set { Width = value; } }
         public SortFlags Sort { get { return sort; } set { sort = value; } }

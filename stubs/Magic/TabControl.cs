@@ -22,6 +22,7 @@ namespace Crownwood.Magic.Controls
             get { TabControl tc = Parent as TabControl; return tc != null && tc.SelectedTab == this; }
             set { TabControl tc = Parent as TabControl; if (tc != null && value) tc.SelectedTab = this; }
         }
+        internal void MakeWindowAgain() { RecreateHandle(); }
     }
 
     public class TabPageCollection : ICollection
@@ -126,6 +127,15 @@ namespace Crownwood.Magic.Controls
         public event DoubleClickTabHandler DoubleClickTab;
         public event PageDropHandler PageDragEnd;
         public event TabClickedHandler OnTabClicked;
+        // A page whose window was made before the tab control's (one that measured itself on the screen while it was
+        // built) stays where Mono parked it, unseen: its window is made again, in the tab control.
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            foreach (TabPage page in TabPages)
+                if (page.IsHandleCreated)
+                    page.MakeWindowAgain();
+        }
         protected override void OnControlAdded(ControlEventArgs e)
         {
             base.OnControlAdded(e);

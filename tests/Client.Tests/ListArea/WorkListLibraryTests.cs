@@ -1,6 +1,10 @@
 using System.Collections;
 using System.Linq;
+using System.Windows.Forms;
+using C1.Win.C1FlexGrid;
+using Client.Tests.ImageArea;
 using ZenlaDex.Clinical.Data;
+using ZenlaDex.Framework;
 using ZenlaDex.WorkListSelector;
 using Xunit;
 
@@ -32,6 +36,47 @@ namespace Client.Tests.ListArea
                     controller.MainWindow.Close();
                     controller.ShutDown();
                 }
+            }
+        }
+
+        [Fact]
+        public void TheLibraryOpensOnTheStandardWorkListsOfTheUsersRole()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string[] checkedGroups = null, shown = null;
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        // The role tree of the directory, the user's role (and the parts of its DN) chosen; its lists shown with their role.
+                        var page = (StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single();
+                        var grid = (C1FlexGrid)page.Controls.Find("standardWorklistGrid", true).Single();
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 1);
+                        checkedGroups = Checked(page.FilterTree.Nodes).ToArray();
+                        shown = Enumerable.Range(1, grid.Rows.Count - 1).Select(r => grid[r, "Name"] + " " + grid[r, "Role"]).OrderBy(s => s).ToArray();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+                    Assert.Equal(new[] { "example", "hospital", "Roles", "Radiologist" }, checkedGroups);
+                    Assert.Equal(new[] { "CT studies Radiologist", "New studies Radiologist" }, shown);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<string> Checked(Crownwood.DotNetMagic.Controls.NodeCollection nodes)
+        {
+            foreach (Crownwood.DotNetMagic.Controls.Node node in nodes)
+            {
+                if (node.Checked)
+                    yield return node.Text;
+                foreach (string child in Checked(node.Nodes))
+                    yield return child;
             }
         }
     }
