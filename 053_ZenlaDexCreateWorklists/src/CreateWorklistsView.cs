@@ -89,7 +89,7 @@ namespace ZenlaDex.CreateWorklists
         WorklistStruct activeWorklist = new WorklistStruct();
 
         // the worklist group currently selected
-        WorkListGroups selectedWorklistGroup = WorkListGroups.Custom;
+        WorkListGroups selectedWorklistGroup = WorkListGroups.Standard;
 
         // whether the proxy sign-off checkbox is shown
         bool proxyVisible;
@@ -184,13 +184,13 @@ namespace ZenlaDex.CreateWorklists
                     case WorkListTypes.DictationSchedule:
                         selectedWorklistGroup = WorkListGroups.Scheduled;
                         break;
+                    case WorkListTypes.StandardInterpretation:
                     case WorkListTypes.CustomView:
                     case WorkListTypes.UserCustom:
                     case WorkListTypes.LocalCache:
-                        selectedWorklistGroup = WorkListGroups.Custom;
+                        selectedWorklistGroup = WorkListGroups.Standard;
                         break;
                     case WorkListTypes.UserStandard:
-                    case WorkListTypes.StandardInterpretation:
                     case WorkListTypes.UserView:
                         selectedWorklistGroup = WorkListGroups.Personal;
                         break;
@@ -757,7 +757,7 @@ namespace ZenlaDex.CreateWorklists
                 // signature group appears only when a RIS is present.
                 if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.STANDARD.CREATE"))
                 {
-                    groupCombo.Items.Add(new WorklistComboBoxElement(WorkListGroups.Custom));
+                    groupCombo.Items.Add(new WorklistComboBoxElement(WorkListGroups.Standard));
                 }
 
                 if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.CREATE"))
@@ -1473,7 +1473,7 @@ namespace ZenlaDex.CreateWorklists
                     }
                     break;
 
-                case WorkListGroups.Custom:
+                case WorkListGroups.Standard:
                     ShowSearchTab(true);
                     ShowScheduleTab(false);
                     ShowSignatureTab(false);
@@ -1949,7 +1949,7 @@ namespace ZenlaDex.CreateWorklists
                         // A schedule needs at least one day.
                         return scheduleView.SelectedDays != null && scheduleView.SelectedDays.Count > 0;
 
-                    case WorkListGroups.Custom:
+                    case WorkListGroups.Standard:
                         // For custom lists the presenter decides whether search constraints exist.
                         // The event must have a subscriber before this group can be selected.
                         return worklistConstraintsExist();

@@ -2,8 +2,10 @@
 // AdminConfigService (014) that the client calls after login; the client reaches it as AdminConfigService
 // and as EnumeratedValuesWebService. Enumerated values come from data/enumeratedvalues.xml, the site
 // configuration from data/site.xml, the columns a work list (of a kind) can show from data/availablecolumns.xml.
+using System;
 using System.IO;
 using System.Linq;
+using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Data;
 
 namespace AppServer
@@ -23,9 +25,23 @@ namespace AppServer
 			return data.ReadDataSet<EnumeratedValuesData>("enumeratedvalues");
 		}
 
+		/// <summary>
+		/// Every column with the kinds of work list that can show it: a row of kind 0 (any kind) once for each kind the
+		/// client names (the client keeps the rows of the kind it asks for).
+		/// </summary>
 		public AvailableColumnsData GetAllAvailableColumns()
 		{
-			return data.ReadDataSet<AvailableColumnsData>("availablecolumns");
+			AvailableColumnsData columns = data.ReadDataSet<AvailableColumnsData>("availablecolumns");
+			int[] kinds = Enum.GetValues(typeof(WorkListTypes)).Cast<int>().Where(k => k != 0).Distinct().ToArray();
+			foreach (AvailableColumnsData.AvailableColumnsRow row in columns.AvailableColumns.Where(r => r.AttributeListType == 0).ToList())
+				foreach (int kind in kinds)
+				{
+					AvailableColumnsData.AvailableColumnsRow copy = columns.AvailableColumns.NewAvailableColumnsRow();
+					copy.ItemArray = row.ItemArray;
+					copy.AttributeListType = kind;
+					columns.AvailableColumns.AddAvailableColumnsRow(copy);
+				}
+			return columns;
 		}
 
 		/// <summary>
@@ -33,7 +49,7 @@ namespace AppServer
 		/// </summary>
 		public AvailableColumnsData GetAvailableColumns(AvailableColumnsConstraint[] acConstraints)
 		{
-			AvailableColumnsData columns = GetAllAvailableColumns();
+			AvailableColumnsData columns = data.ReadDataSet<AvailableColumnsData>("availablecolumns");
 			foreach (AvailableColumnsData.AvailableColumnsRow row in columns.AvailableColumns.Rows.Cast<AvailableColumnsData.AvailableColumnsRow>().ToList())
 				if (!(acConstraints ?? new AvailableColumnsConstraint[0]).Any(c => row.AttributeListType == 0 || row.AttributeListType == c.ListType))
 					row.Delete();

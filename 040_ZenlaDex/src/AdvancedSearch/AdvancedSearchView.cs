@@ -348,13 +348,16 @@ namespace ZenlaDex.AdvancedSearch
             criteriaCombo.Enabled = !cd;
             if (AdvancedSearchQueryCDEvent != null)
                 AdvancedSearchQueryCDEvent(cd);
-            if (SearchLocationsChangedEvent != null)
-                SearchLocationsChangedEvent();
         }
 
+        /// <summary>
+        /// The locations offered changed: told on, so that a chosen location is chosen again.
+        /// </summary>
         public void searchLocationsUpdated(ArrayList availableLocations, SearchLocations.SearchLocationInfo searchLocationInfo)
         {
             this.searchLocationInfo = searchLocationInfo;
+            if (SearchLocationsChangedEvent != null)
+                SearchLocationsChangedEvent();
         }
         #endregion
 

@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
 using System.Xml.Serialization;
+using Client.Tests.ImageArea;
 using ZenlaDex.CreateWorklists;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
@@ -10,6 +14,7 @@ using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.WorkList;
 using ZenlaDex.WorkListConstraints;
+using ZenlaDex.WorkListSelector;
 using Xunit;
 
 namespace Client.Tests.ListArea
@@ -58,6 +63,91 @@ namespace Client.Tests.ListArea
                     controller.ShutDown();
                 }
             }
+        }
+
+        [Fact]
+        public void ANewWorkListMadeInTheLibraryIsKeptByTheServerWithItsCriteriaAndGroup()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string[] listed = null;
+                    using (OnCreateDialog(dialog =>
+                    {
+                        // Named, a criterion added from the list of criteria and given a value, the user's role chosen: OK.
+                        Find<TextBox>(dialog, "nameText").Text = "MR studies";
+                        var criteria = Find<ComboBox>(dialog, "criteriaCombo");
+                        criteria.SelectedIndex = criteria.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "LR_MODALITY");
+                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(criteria, new object[] { EventArgs.Empty });
+                        Find<TextBox>(All<Query>(dialog).Single(), "valueText").Text = "MR";
+                        Node(All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
+                        Find<Button>(dialog, "okButton").PerformClick();
+                        if (dialog.Visible)
+                            dialog.Close();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        var page = (StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single();
+                        page.Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(page, "standardWorklistGrid");
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 3);
+                        listed = Enumerable.Range(1, grid.Rows.Count - 1).Select(r => (string)grid[r, "Name"]).OrderBy(n => n).ToArray();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    Assert.Equal(new[] { "CT studies", "MR studies", "New studies" }, listed);
+                    XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
+                    XElement lists = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root;
+                    XElement saved = lists.Elements(ns + "WorkListMetaData").Single(w => (string)w.Element(ns + "Caption") == "MR studies");
+                    Assert.Equal((int)ZenlaDex.Clinical.Data.WorkListTypes.StandardInterpretation, (int)saved.Element(ns + "ListType"));
+                    Assert.Contains("<valueText>MR</valueText>", (string)saved.Element(ns + "Criteria"));
+                    Assert.Equal("radiologists", (string)lists.Elements(ns + "ListGroup").Single(g => (string)g.Element(ns + "ListRef") == (string)saved.Element(ns + "ListRef")).Element(ns + "GroupSecurityID"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>Runs the action on the library's create or edit dialog once it shows; dispose the timer after.</summary>
+        internal static Timer OnCreateDialog(Action<Form> action)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "CreateWorklistsViewDialog" && f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                action(dialog);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        internal static T Find<T>(Control parent, string name) where T : Control
+        {
+            return parent.Controls.Find(name, true).OfType<T>().First();
+        }
+
+        internal static IEnumerable<T> All<T>(Control parent) where T : Control
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All<Control>(c))).OfType<T>();
+        }
+
+        internal static Crownwood.DotNetMagic.Controls.Node Node(Crownwood.DotNetMagic.Controls.NodeCollection nodes, string text)
+        {
+            foreach (Crownwood.DotNetMagic.Controls.Node node in nodes)
+            {
+                Crownwood.DotNetMagic.Controls.Node found = node.Text == text ? node : Node(node.Nodes, text);
+                if (found != null)
+                    return found;
+            }
+            return null;
         }
 
         private static WorkListMetaDataData.WorkListMetaDataRow NewRow(WorkListMetaDataData list, string caption, string criteria)

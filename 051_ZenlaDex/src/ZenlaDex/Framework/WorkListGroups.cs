@@ -27,7 +27,6 @@ namespace ZenlaDex.Framework
         LocalCache,
 
         // Groups no member above means
-        Custom = 5,
         CdImport = 6,
         CdPrepared = 7,
         CdSearch = 8,
