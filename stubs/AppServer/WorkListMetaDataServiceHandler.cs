@@ -57,13 +57,15 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Saves a work list: a new one (list ref 0) gets the next list ref (and a new uid when it brings none); an existing one is replaced.
+		/// Saves a work list: a new one (list ref 0) gets the next list ref (and a new uid when it brings none); an existing one is replaced
+		/// (its rows of every table by the rows sent, without those the client deleted).
 		/// </summary>
 		public bool UpdateWorkListMetaDataWithListRef(WorkListMetaDataData workList, ref long listRef)
 		{
 			lock (data.SyncRoot)
 			{
 				WorkListMetaDataData lists = data.ReadDataSet<WorkListMetaDataData>("worklists");
+				workList.AcceptChanges();
 				DataRow sent = workList.WorkListMetaData.Rows[0];
 				long oldRef = (long)sent["ListRef"];
 				long newRef = oldRef;
@@ -75,8 +77,10 @@ namespace AppServer
 				}
 				else
 				{
-					foreach (DataRow row in lists.WorkListMetaData.Rows.Cast<DataRow>().Where(r => (long)r["ListRef"] == oldRef).ToList())
-						row.Delete();
+					foreach (DataTable table in lists.Tables)
+						if (table.Columns.Contains("ListRef"))
+							foreach (DataRow row in table.Rows.Cast<DataRow>().Where(r => (long)r["ListRef"] == oldRef).ToList())
+								row.Delete();
 					lists.AcceptChanges();
 				}
 				workList.EnforceConstraints = false;

@@ -40,6 +40,10 @@ namespace ZenlaDex.AdvancedSearch
         /// Set while the list type combo is filled or set from code, so no change event is raised.
         /// </summary>
         private bool updatingTypeCombo;
+        /// <summary>
+        /// Set once the criteria of the list type's search type are loaded (the sticky ones, or the edited list's).
+        /// </summary>
+        private bool criteriaLoaded;
 
         private Panel toolPanel;
         private ComboBox worklistTypeCombo;
@@ -153,9 +157,19 @@ namespace ZenlaDex.AdvancedSearch
             get { return worklistType; }
             set
             {
+                bool changed = value != worklistType;
                 worklistType = value;
                 favouriteSearches.WorkListType = value;
                 SelectTypeInCombo(value);
+                // A new type is told as the type combo tells it (a group of the create dialog chooses its type).
+                if (changed && WorklistTypeChangeEvent != null)
+                    WorklistTypeChangeEvent(value);
+                // The type the controller gives at the end of its Initialize brings the criteria of its search type.
+                if (!criteriaLoaded && LoadWorklistStickyEvent != null)
+                {
+                    criteriaLoaded = true;
+                    LoadCriteria(Utilities.GetSearchType(value));
+                }
             }
         }
 
@@ -335,9 +349,27 @@ namespace ZenlaDex.AdvancedSearch
             }
         }
 
+        /// <summary>
+        /// The kind of work list of the group, for the search type chosen (RIS lists for a RIS search).
+        /// </summary>
         public WorkListTypes GetWorkListTypeForGroup(WorkListGroups group)
         {
-            return worklistType;
+            bool ris = Utilities.GetSearchType(worklistType) == SearchTypes.Ris;
+            switch (group)
+            {
+                case WorkListGroups.Scheduled:
+                    return ris ? WorkListTypes.RisScheduled : WorkListTypes.Scheduled;
+                case WorkListGroups.Standard:
+                    return ris ? WorkListTypes.RisStandardInterpretation : WorkListTypes.StandardInterpretation;
+                case WorkListGroups.Personal:
+                    return ris ? WorkListTypes.RisUser : WorkListTypes.User;
+                case WorkListGroups.Signature:
+                    return WorkListTypes.StandardSignature;
+                case WorkListGroups.LocalCache:
+                    return WorkListTypes.LocalCache;
+                default:
+                    return worklistType;
+            }
         }
 
         public void searchLocationsChanged(SearchLocations.SearchLocationInfo searchLocationInfo)
@@ -409,19 +441,22 @@ namespace ZenlaDex.AdvancedSearch
                 SaveStickySettings(oldSearchType);
 
             WorklistType = newType;
-            if (WorklistTypeChangeEvent != null)
-                WorklistTypeChangeEvent(newType);
 
             if (oldSearchType != newSearchType)
             {
                 if (SearchTypeChangedEvent != null)
                     SearchTypeChangedEvent(newSearchType);
-                string constraint = "";
-                if (LoadWorklistStickyEvent != null)
-                    LoadWorklistStickyEvent(newSearchType, out constraint);
-                GenerateQueryControlsFromXML(constraint);
+                LoadCriteria(newSearchType);
             }
             UpdateCriteriaCombo();
+        }
+
+        private void LoadCriteria(SearchTypes searchType)
+        {
+            string constraint = "";
+            if (LoadWorklistStickyEvent != null)
+                LoadWorklistStickyEvent(searchType, out constraint);
+            GenerateQueryControlsFromXML(constraint);
         }
 
         private void AddQuery(Query query)

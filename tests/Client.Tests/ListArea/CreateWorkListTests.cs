@@ -84,8 +84,6 @@ namespace Client.Tests.ListArea
                         Find<TextBox>(All<Query>(dialog).Single(), "valueText").Text = "MR";
                         Node(All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
                         Find<Button>(dialog, "okButton").PerformClick();
-                        if (dialog.Visible)
-                            dialog.Close();
                     }))
                     using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
                     {
@@ -113,7 +111,52 @@ namespace Client.Tests.ListArea
             }
         }
 
-        /// <summary>Runs the action on the library's create or edit dialog once it shows; dispose the timer after.</summary>
+        [Fact]
+        public void AWorkListEditedInTheLibraryShowsItsCriteriaAndIsSavedChanged()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string group = null, shown = null;
+                    using (OnCreateDialog(dialog =>
+                    {
+                        // The list's kind and criteria shown; its criterion's value changed: OK.
+                        group = Find<ComboBox>(dialog, "groupCombo").Text;
+                        TextBox value = Find<TextBox>(All<Query>(dialog).Single(), "valueText");
+                        shown = value.Text;
+                        value.Text = "MR";
+                        Find<Button>(dialog, "okButton").PerformClick();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        // The CT list chosen, Edit from its menu.
+                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(library, "standardWorklistGrid");
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 2);
+                        grid.Rows[Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == "CT studies")].Selected = true;
+                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
+                        grid.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "LR_EDIT...").PerformClick();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    Assert.Equal("LR_STANDARD_WORKLISTS", group);
+                    Assert.Equal("CT", shown);
+                    XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
+                    XElement saved = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root.Elements(ns + "WorkListMetaData").Single(w => (int)w.Element(ns + "ListRef") == 101);
+                    Assert.Equal("CT studies", (string)saved.Element(ns + "Caption"));
+                    Assert.Contains("<valueText>MR</valueText>", (string)saved.Element(ns + "Criteria"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>Runs the action on the library's create or edit dialog once it shows, then closes the dialog if the action left
+        /// it open; dispose the timer after.</summary>
         internal static Timer OnCreateDialog(Action<Form> action)
         {
             var timer = new Timer { Interval = 100 };
@@ -123,7 +166,15 @@ namespace Client.Tests.ListArea
                 if (dialog == null)
                     return;
                 timer.Stop();
-                action(dialog);
+                try
+                {
+                    action(dialog);
+                }
+                finally
+                {
+                    if (dialog.Visible)
+                        dialog.Close();
+                }
             };
             timer.Start();
             return timer;

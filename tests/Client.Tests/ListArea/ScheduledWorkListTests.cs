@@ -95,6 +95,48 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
+        public void AScheduledWorkListMadeInTheLibraryIsKeptWithItsDays()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    using (CreateWorkListTests.OnCreateDialog(dialog =>
+                    {
+                        // Named, of the scheduled kind, a criterion, Mondays, the user's role: OK.
+                        CreateWorkListTests.Find<TextBox>(dialog, "nameText").Text = "MR round";
+                        var group = CreateWorkListTests.Find<ComboBox>(dialog, "groupCombo");
+                        group.SelectedItem = group.Items.Cast<object>().Single(i => i.ToString() == "LR_SCHEDULED_WORKLISTS");
+                        var criteria = CreateWorkListTests.Find<ComboBox>(dialog, "criteriaCombo");
+                        criteria.SelectedIndex = criteria.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "LR_MODALITY");
+                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(criteria, new object[] { EventArgs.Empty });
+                        CreateWorkListTests.Find<TextBox>(CreateWorkListTests.All<ZenlaDex.Framework.Query>(dialog).Single(), "valueText").Text = "MR";
+                        CreateWorkListTests.Find<CheckBox>(dialog, "dayOfWeekCheck[Monday]").Checked = true;
+                        CreateWorkListTests.Node(CreateWorkListTests.All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
+                        CreateWorkListTests.Find<Button>(dialog, "okButton").PerformClick();
+                    }))
+                    using (Client.Tests.ImageArea.DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        ((StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single()).Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    var model = new WorkListContentSelectorModel();
+                    WorklistsLoadedEventArgs loaded = null;
+                    model.workListsLoaded += (sender, args) => loaded = args;
+                    model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.Scheduled, false);
+                    Assert.Equal(new[] { 1 }, loaded.ScheduledWorkLists.Single(w => w.WorkListName == "MR round").WorkListRepeat);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void AScheduledWorkListIsNotDueOnAHoliday()
         {
             using (var container = new Panel())
