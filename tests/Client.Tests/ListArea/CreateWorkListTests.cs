@@ -74,7 +74,7 @@ namespace Client.Tests.ListArea
                 try
                 {
                     string[] listed = null;
-                    using (OnCreateDialog(dialog =>
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
                     {
                         // Named, a criterion added from the list of criteria and given a value, the user's role chosen: OK.
                         Find<TextBox>(dialog, "nameText").Text = "MR studies";
@@ -120,7 +120,7 @@ namespace Client.Tests.ListArea
                 try
                 {
                     string group = null, shown = null;
-                    using (OnCreateDialog(dialog =>
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
                     {
                         // The list's kind and criteria shown; its criterion's value changed: OK.
                         group = Find<ComboBox>(dialog, "groupCombo").Text;
@@ -155,14 +155,59 @@ namespace Client.Tests.ListArea
             }
         }
 
-        /// <summary>Runs the action on the library's create or edit dialog once it shows, then closes the dialog if the action left
-        /// it open; dispose the timer after.</summary>
-        internal static Timer OnCreateDialog(Action<Form> action)
+        [Fact]
+        public void ARuleMadeInThePriorityGroupingRulesEditorIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    // The rules editor of a new work list's priority grouping tab: a new rule, named, with a criterion: Save (a
+                    // failure's message closed).
+                    using (OnForm("GenericDialogBox", message => { }))
+                    using (OnForm("PriorityGroupingRulesEditorForm", editor =>
+                    {
+                        Find<Button>(editor, "cmdNew").PerformClick();
+                        Find<TextBox>(editor, "txtRuleName").Text = "CT first";
+                        Find<TextBox>(editor, "txtRuleDescription").Text = "CT studies on top";
+                        var criteria = Find<ComboBox>(editor, "criteriaCombo");
+                        criteria.SelectedIndex = criteria.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "LR_MODALITY");
+                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(criteria, new object[] { EventArgs.Empty });
+                        Find<TextBox>(All<Query>(editor).Single(), "valueText").Text = "CT";
+                        Find<Button>(editor, "cmdSave").PerformClick();
+                    }))
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        Find<TabControl>(dialog, "worklistTab").SelectedTab = Find<TabPage>(dialog, "priorityGroupingRulesPage");
+                        Find<Button>(dialog, "cmdEditRules").PerformClick();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        ((StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single()).Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    var rule = new PriorityGroupingRulesModel(ApplicationConfiguration.Current, new AsyncWorkListService()).Rules.Single();
+                    Assert.Equal(new object[] { 1L, "CT first", "CT studies on top" }, new object[] { rule.RuleRef, rule.Name, rule.Description });
+                    Assert.Contains("study.modality LIKE \"%CT%\"", rule.RuleText);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>Runs the action on the form of the name (a dialog) once it shows, then closes the form if the action left it open;
+        /// dispose the timer after.</summary>
+        internal static Timer OnForm(string name, Action<Form> action)
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "CreateWorklistsViewDialog" && f.Visible);
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == name && f.Visible);
                 if (dialog == null)
                     return;
                 timer.Stop();

@@ -102,7 +102,7 @@ namespace Client.Tests.ListArea
                 var controller = login.OpenMainWindow();
                 try
                 {
-                    using (CreateWorkListTests.OnCreateDialog(dialog =>
+                    using (CreateWorkListTests.OnForm("CreateWorklistsViewDialog", dialog =>
                     {
                         // Named, of the scheduled kind, a criterion, Mondays, the user's role: OK.
                         CreateWorkListTests.Find<TextBox>(dialog, "nameText").Text = "MR round";
