@@ -71,7 +71,7 @@ namespace AppServer
 					continue;
 				bool given = globalStudyIds != null && globalStudyIds.Any(g => g != null && g.StudyRef == gsid.StudyRef);
 				bool put = kept != null && kept.Contains(gsid.StudyUid);
-				if (!put && (kept != null && string.IsNullOrEmpty(criteria) || (string.IsNullOrEmpty(criteria) && globalStudyIds != null && globalStudyIds.Length > 0 ? !given : !constraint.IsMetBy(a => (string)study.Attribute(a)))))
+				if (!put && (kept != null && string.IsNullOrEmpty(criteria) || (string.IsNullOrEmpty(criteria) && globalStudyIds != null && globalStudyIds.Length > 0 ? !given : !MeetsCriteria(constraint, study))))
 					continue;
 				if (study.Attribute("Restricted") != null && !given)
 				{
@@ -83,6 +83,16 @@ namespace AppServer
 			}
 			((object[])rows[0])[2] = withheld;
 			return rows;
+		}
+
+		/// <summary>
+		/// Whether the study meets the criteria: joined with each of its keywords (study_keyword.keywords: its Keywords,
+		/// separated by ";"), as a search joins a study's keywords, it meets them when one of the joined rows does.
+		/// </summary>
+		private static bool MeetsCriteria(Criteria constraint, XElement study)
+		{
+			string[] keywords = ((string)study.Attribute("Keywords") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(k => k.Trim()).ToArray();
+			return keywords.DefaultIfEmpty(null).Any(keyword => constraint.IsMetBy(a => a == "study_keyword.keywords" ? keyword : (string)study.Attribute(a)));
 		}
 
 		private static GlobalStudyId GsidOf(XElement study)

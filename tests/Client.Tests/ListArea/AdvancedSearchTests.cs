@@ -49,6 +49,29 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
+        public void TheAdvancedFinderFindsTheStudiesOfAKeywordChosenFromItsCriteria()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    CreateWorkListTests.AddCriterion(((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel, "LR_KEYWORDS", "Fracture");
+
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+
+                    // A1001 (study 1) has the keyword.
+                    Assert.Equal(new[] { 1L }, finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void AnEmptyAdvancedSearchClearsTheResultsAndRunsNoQuery()
         {
             using (var login = new GrantedLogin())

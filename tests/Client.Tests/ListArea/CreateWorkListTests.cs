@@ -78,10 +78,7 @@ namespace Client.Tests.ListArea
                     {
                         // Named, a criterion added from the list of criteria and given a value, the user's role chosen: OK.
                         Find<TextBox>(dialog, "nameText").Text = "MR studies";
-                        var criteria = Find<ComboBox>(dialog, "criteriaCombo");
-                        criteria.SelectedIndex = criteria.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "LR_MODALITY");
-                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(criteria, new object[] { EventArgs.Empty });
-                        Find<TextBox>(All<Query>(dialog).Single(), "valueText").Text = "MR";
+                        AddCriterion(dialog, "LR_MODALITY", "MR");
                         Node(All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
                         Find<Button>(dialog, "okButton").PerformClick();
                     }))
@@ -171,10 +168,7 @@ namespace Client.Tests.ListArea
                         Find<Button>(editor, "cmdNew").PerformClick();
                         Find<TextBox>(editor, "txtRuleName").Text = "CT first";
                         Find<TextBox>(editor, "txtRuleDescription").Text = "CT studies on top";
-                        var criteria = Find<ComboBox>(editor, "criteriaCombo");
-                        criteria.SelectedIndex = criteria.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "LR_MODALITY");
-                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(criteria, new object[] { EventArgs.Empty });
-                        Find<TextBox>(All<Query>(editor).Single(), "valueText").Text = "CT";
+                        AddCriterion(editor, "LR_MODALITY", "CT");
                         Find<Button>(editor, "cmdSave").PerformClick();
                     }))
                     using (OnForm("CreateWorklistsViewDialog", dialog =>
@@ -223,6 +217,17 @@ namespace Client.Tests.ListArea
             };
             timer.Start();
             return timer;
+        }
+
+        /// <summary>
+        /// The criterion chosen from the advanced search's list of criteria (in the parent), its value typed.
+        /// </summary>
+        internal static void AddCriterion(Control parent, string criterion, string value)
+        {
+            var criteria = Find<ComboBox>(parent, "criteriaCombo");
+            criteria.SelectedIndex = criteria.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == criterion);
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(criteria, new object[] { EventArgs.Empty });
+            Find<TextBox>(All<Query>(parent).Last(), "valueText").Text = value;
         }
 
         internal static T Find<T>(Control parent, string name) where T : Control

@@ -108,10 +108,7 @@ namespace Client.Tests.ListArea
                         CreateWorkListTests.Find<TextBox>(dialog, "nameText").Text = "MR round";
                         var group = CreateWorkListTests.Find<ComboBox>(dialog, "groupCombo");
                         group.SelectedItem = group.Items.Cast<object>().Single(i => i.ToString() == "LR_SCHEDULED_WORKLISTS");
-                        var criteria = CreateWorkListTests.Find<ComboBox>(dialog, "criteriaCombo");
-                        criteria.SelectedIndex = criteria.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == "LR_MODALITY");
-                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(criteria, new object[] { EventArgs.Empty });
-                        CreateWorkListTests.Find<TextBox>(CreateWorkListTests.All<ZenlaDex.Framework.Query>(dialog).Single(), "valueText").Text = "MR";
+                        CreateWorkListTests.AddCriterion(dialog, "LR_MODALITY", "MR");
                         CreateWorkListTests.Find<CheckBox>(dialog, "dayOfWeekCheck[Monday]").Checked = true;
                         CreateWorkListTests.Node(CreateWorkListTests.All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
                         CreateWorkListTests.Find<Button>(dialog, "okButton").PerformClick();
