@@ -22,6 +22,10 @@ namespace Crownwood.Magic.Controls
             get { TabControl tc = Parent as TabControl; return tc != null && tc.SelectedTab == this; }
             set { TabControl tc = Parent as TabControl; if (tc != null && value) tc.SelectedTab = this; }
         }
+        // Whether the page's window was made while the page had no parent (Mono parks it, and does not move it into the tab
+        // control that takes the page later).
+        internal bool Parked { get; private set; }
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); Parked = Parent == null; }
         internal void MakeWindowAgain() { RecreateHandle(); }
     }
 
@@ -127,13 +131,13 @@ namespace Crownwood.Magic.Controls
         public event DoubleClickTabHandler DoubleClickTab;
         public event PageDropHandler PageDragEnd;
         public event TabClickedHandler OnTabClicked;
-        // A page whose window was made before the tab control's (one that measured itself on the screen while it was
-        // built) stays where Mono parked it, unseen: its window is made again, in the tab control.
+        // A page whose window was made before it was put in the tab control (one that measured itself on the screen while
+        // it was built) stays where Mono parked it, unseen: its window is made again, in the tab control.
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
             foreach (TabPage page in TabPages)
-                if (page.IsHandleCreated)
+                if (page.IsHandleCreated && page.Parked)
                     page.MakeWindowAgain();
         }
         protected override void OnControlAdded(ControlEventArgs e)
