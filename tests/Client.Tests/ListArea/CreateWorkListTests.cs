@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
 using System.Xml.Serialization;
+using Client.Tests.ImageArea;
 using ZenlaDex.CreateWorklists;
 using ZenlaDex.Framework;
 using ZenlaDex.Framework.Services;
@@ -10,6 +14,7 @@ using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.WorkList;
 using ZenlaDex.WorkListConstraints;
+using ZenlaDex.WorkListSelector;
 using Xunit;
 
 namespace Client.Tests.ListArea
@@ -58,6 +63,192 @@ namespace Client.Tests.ListArea
                     controller.ShutDown();
                 }
             }
+        }
+
+        [Fact]
+        public void ANewWorkListMadeInTheLibraryIsKeptByTheServerWithItsCriteriaAndGroup()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string[] listed = null;
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        // Named, a criterion added from the list of criteria and given a value, the user's role chosen: OK.
+                        Find<TextBox>(dialog, "nameText").Text = "MR studies";
+                        AddCriterion(dialog, "LR_MODALITY", "MR");
+                        Node(All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
+                        Find<Button>(dialog, "okButton").PerformClick();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        var page = (StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single();
+                        page.Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(page, "standardWorklistGrid");
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 3);
+                        listed = Enumerable.Range(1, grid.Rows.Count - 1).Select(r => (string)grid[r, "Name"]).OrderBy(n => n).ToArray();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    Assert.Equal(new[] { "CT studies", "MR studies", "New studies" }, listed);
+                    XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
+                    XElement lists = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root;
+                    XElement saved = lists.Elements(ns + "WorkListMetaData").Single(w => (string)w.Element(ns + "Caption") == "MR studies");
+                    Assert.Equal((int)ZenlaDex.Clinical.Data.WorkListTypes.StandardInterpretation, (int)saved.Element(ns + "ListType"));
+                    Assert.Contains("<valueText>MR</valueText>", (string)saved.Element(ns + "Criteria"));
+                    Assert.Equal("radiologists", (string)lists.Elements(ns + "ListGroup").Single(g => (string)g.Element(ns + "ListRef") == (string)saved.Element(ns + "ListRef")).Element(ns + "GroupSecurityID"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void AWorkListEditedInTheLibraryShowsItsCriteriaAndIsSavedChanged()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string group = null, shown = null;
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        // The list's kind and criteria shown; its criterion's value changed: OK.
+                        group = Find<ComboBox>(dialog, "groupCombo").Text;
+                        TextBox value = Find<TextBox>(All<Query>(dialog).Single(), "valueText");
+                        shown = value.Text;
+                        value.Text = "MR";
+                        Find<Button>(dialog, "okButton").PerformClick();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        // The CT list chosen, Edit from its menu.
+                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(library, "standardWorklistGrid");
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 2);
+                        grid.Rows[Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == "CT studies")].Selected = true;
+                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
+                        grid.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "LR_EDIT...").PerformClick();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    Assert.Equal("LR_STANDARD_WORKLISTS", group);
+                    Assert.Equal("CT", shown);
+                    XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
+                    XElement saved = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root.Elements(ns + "WorkListMetaData").Single(w => (int)w.Element(ns + "ListRef") == 101);
+                    Assert.Equal("CT studies", (string)saved.Element(ns + "Caption"));
+                    Assert.Contains("<valueText>MR</valueText>", (string)saved.Element(ns + "Criteria"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void ARuleMadeInThePriorityGroupingRulesEditorIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    // The rules editor of a new work list's priority grouping tab: a new rule, named, with a criterion: Save (a
+                    // failure's message closed).
+                    using (OnForm("GenericDialogBox", message => { }))
+                    using (OnForm("PriorityGroupingRulesEditorForm", editor =>
+                    {
+                        Find<Button>(editor, "cmdNew").PerformClick();
+                        Find<TextBox>(editor, "txtRuleName").Text = "CT first";
+                        Find<TextBox>(editor, "txtRuleDescription").Text = "CT studies on top";
+                        AddCriterion(editor, "LR_MODALITY", "CT");
+                        Find<Button>(editor, "cmdSave").PerformClick();
+                    }))
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        Find<TabControl>(dialog, "worklistTab").SelectedTab = Find<TabPage>(dialog, "priorityGroupingRulesPage");
+                        Find<Button>(dialog, "cmdEditRules").PerformClick();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        ((StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single()).Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    var rule = new PriorityGroupingRulesModel(ApplicationConfiguration.Current, new AsyncWorkListService()).Rules.Single();
+                    Assert.Equal(new object[] { 1L, "CT first", "CT studies on top" }, new object[] { rule.RuleRef, rule.Name, rule.Description });
+                    Assert.Contains("study.modality LIKE \"%CT%\"", rule.RuleText);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>Runs the action on the form of the name (a dialog) once it shows, then closes the form if the action left it open;
+        /// dispose the timer after.</summary>
+        internal static Timer OnForm(string name, Action<Form> action)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == name && f.Visible);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                try
+                {
+                    action(dialog);
+                }
+                finally
+                {
+                    if (dialog.Visible)
+                        dialog.Close();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
+        /// The criterion chosen from the advanced search's list of criteria (in the parent), its value typed.
+        /// </summary>
+        internal static void AddCriterion(Control parent, string criterion, string value)
+        {
+            var criteria = Find<ComboBox>(parent, "criteriaCombo");
+            criteria.SelectedIndex = criteria.Items.Cast<object>().ToList().FindIndex(i => i.ToString() == criterion);
+            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(criteria, new object[] { EventArgs.Empty });
+            Find<TextBox>(All<Query>(parent).Last(), "valueText").Text = value;
+        }
+
+        internal static T Find<T>(Control parent, string name) where T : Control
+        {
+            return parent.Controls.Find(name, true).OfType<T>().First();
+        }
+
+        internal static IEnumerable<T> All<T>(Control parent) where T : Control
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All<Control>(c))).OfType<T>();
+        }
+
+        internal static Crownwood.DotNetMagic.Controls.Node Node(Crownwood.DotNetMagic.Controls.NodeCollection nodes, string text)
+        {
+            foreach (Crownwood.DotNetMagic.Controls.Node node in nodes)
+            {
+                Crownwood.DotNetMagic.Controls.Node found = node.Text == text ? node : Node(node.Nodes, text);
+                if (found != null)
+                    return found;
+            }
+            return null;
         }
 
         private static WorkListMetaDataData.WorkListMetaDataRow NewRow(WorkListMetaDataData list, string caption, string criteria)
