@@ -221,7 +221,8 @@ namespace ZenlaDex.Pacs.Application
 
             areaMenu.Text = LR.GetString("LR_VIEW");
             MenuItem listAreaMenuItem = new MenuItem(LR.GetString("LR_LIST_AREA"));
-            listAreaMenuItem.Click += delegate { ShowListArea(); };
+            // From the config area through its collapsing (the config area saves what was changed, or keeps an invalid page).
+            listAreaMenuItem.Click += delegate { if (configAreaPanel.Visible) HideConfigArea(); else ShowListArea(); };
             textAreaMenuItem.Text = LR.GetString("LR_TEXT_AREA");
             textAreaMenuItem.Visible = IncludeTextArea;
             textAreaMenuItem.Click += delegate { if (showTextAreaEvent != null) showTextAreaEvent(this); ShowTextArea(); };

@@ -204,7 +204,8 @@ namespace ZenlaDex.ConfigArea
             }
 
             bool isValid = true;
-            foreach (Control ctl in container.Controls)
+            // A copy: under Mono the error provider adds its icon control beside each control it is asked about.
+            foreach (Control ctl in new System.Collections.ArrayList(container.Controls))
             {
                 if (ctl.CausesValidation && errorProvider.GetError(ctl) != "")
                 {

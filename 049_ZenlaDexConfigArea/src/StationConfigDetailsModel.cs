@@ -92,10 +92,14 @@ namespace ZenlaDex.ConfigArea
                 new ConfigListItem(LR.GetString("LR_ACCESSION_NUMBER"), "study.accession_number"),
                 new ConfigListItem(LR.GetString("LR_PATIENT_ID"), "patient.patient_id")
             };
+            // The actions the application reads from the station (ApplicationModel), by their names.
             BarCodeActionDataSource = new ArrayList
             {
-                new ConfigListItem(LR.GetString("LR_OPEN_STUDY"), "OpenStudy"),
-                new ConfigListItem(LR.GetString("LR_SEARCH"), "Search")
+                new ConfigListItem(LR.GetString("LR_STUDY_ID"), BarCodeActions.StudyID.ToString()),
+                new ConfigListItem(LR.GetString("LR_ACCESSION_NUMBER"), BarCodeActions.AccessionNumber.ToString()),
+                new ConfigListItem(LR.GetString("LR_STUDY_UID"), BarCodeActions.StudyUid.ToString()),
+                new ConfigListItem(LR.GetString("LR_ORDER_ID"), BarCodeActions.OrderID.ToString()),
+                new ConfigListItem(LR.GetString("LR_ORDER_REFERENCE"), BarCodeActions.OrderReference.ToString())
             };
             MonitorCalibrationDataSource = new ArrayList
             {
@@ -407,15 +411,14 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// The views bind before a station is loaded (under Mono at once): until then they read the defaults, the
-        /// monitors numbered from the first, as the views count them.
+        /// The views bind before a station is loaded (under Mono at once): until then they read the defaults.
         /// </summary>
         private StationConfigEntity Common
         {
             get
             {
                 if (stationConfig.StationConfigData.Count == 0)
-                    stationConfig.StationConfigData.Add(new StationConfigEntity { MonitorListArea = 1, MonitorImageAreaStarting = 1, DisplayExtendedMonitorNumber = 1 });
+                    stationConfig.StationConfigData.Add(new StationConfigEntity());
                 return stationConfig.StationConfigData[0];
             }
         }
@@ -525,7 +528,8 @@ namespace ZenlaDex.ConfigArea
 
         public string BarCodeAction
         {
-            get { return Common.BarCodeAction; }
+            // A station without an action scans study IDs (as the application reads it).
+            get { return Common.BarCodeAction ?? BarCodeActions.StudyID.ToString(); }
             set { Common.BarCodeAction = value; Changed(BarCodeActionChanged); }
         }
 
@@ -634,16 +638,20 @@ namespace ZenlaDex.ConfigArea
             set { Custom.MonitorsTotal = value; IsModified = true; }
         }
 
+        /// <summary>
+        /// The monitors as the views count them, from one; the station keeps the screen's index (as the
+        /// application reads it).
+        /// </summary>
         public int ListAreaMonitor
         {
-            get { return Common.MonitorListArea; }
-            set { Common.MonitorListArea = value; IsModified = true; }
+            get { return Common.MonitorListArea + 1; }
+            set { Common.MonitorListArea = value - 1; IsModified = true; }
         }
 
         public int DisplayAreaStartingMonitor
         {
-            get { return Common.MonitorImageAreaStarting; }
-            set { Common.MonitorImageAreaStarting = value; IsModified = true; }
+            get { return Common.MonitorImageAreaStarting + 1; }
+            set { Common.MonitorImageAreaStarting = value - 1; IsModified = true; }
         }
 
         public int DisplayAreaNumberOfMonitors
@@ -654,8 +662,8 @@ namespace ZenlaDex.ConfigArea
 
         public int DisplayExtendedMonitorNumber
         {
-            get { return Common.DisplayExtendedMonitorNumber; }
-            set { Common.DisplayExtendedMonitorNumber = value; IsModified = true; }
+            get { return Common.DisplayExtendedMonitorNumber + 1; }
+            set { Common.DisplayExtendedMonitorNumber = value - 1; IsModified = true; }
         }
 
         public double PixelSize

@@ -106,6 +106,37 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void AStationWithoutSettingsShowsItsPagesAndTheMonitorChosenIsSavedOnGoingToTheListArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Clients");
+                    var pages = PrintersTests.All(((BaseConfigController)Sections(controller)["Clients"]).ComponentContainer).ToList();
+                    Assert.NotEmpty(pages.OfType<StationConfigGeneralAreaView>().Single().Controls.OfType<Crownwood.Magic.Controls.TabControl>().Single().TabPages);
+                    var action = (ConfigListItem)Field<ConfigComboBox>(pages.OfType<GeneralBarcodePageView>().Single(), "barcodeActionCombo").SelectedItem;
+                    Assert.Equal("StudyID", action.ValueMember);
+                    var listMonitor = Field<ConfigNumUpDownItem>(pages.OfType<GeneralMonitorPageView>().Single(), "listAreaMonitor");
+                    Assert.Equal(1, listMonitor.ConfigValue);
+
+                    listMonitor.ConfigValue = 2;
+                    ((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>())
+                        .Single(m => m.Text == ZenlaDex.LanguageResources.LR.GetString("LR_LIST_AREA")).PerformClick();
+                    Assert.True(((ApplicationView)controller.MainWindow).ListAreaPanel.Visible);
+                    var stations = new ZenlaDex.User.Web.Services.Proxy.StationWebService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/StationWebService.asmx" };
+                    var saved = new StationConfig { XmlString = stations.GetStation(ApplicationConfiguration.Current.StationDN).CommonConfigXml };
+                    Assert.Equal(1, saved.StationConfigData[0].MonitorListArea);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void TheStandaloneStationDialogSavesTheStationOnOk()
         {
             using (var login = new GrantedLogin())
