@@ -24,11 +24,22 @@ namespace AppServer
 		/// </summary>
 		public StationListData GetStationList()
 		{
+			return GetStationList((string)null);
+		}
+
+		/// <summary>
+		/// The branch of the tree from the station or container named (its DataSrcName) down; the whole tree for null.
+		/// </summary>
+		public StationListData GetStationList(string sourceBase)
+		{
 			var list = new StationListData();
 			lock (data.SyncRoot)
 			{
 				var stations = data["stations"].Root.Elements("station").ToList();
-				foreach (XElement station in stations)
+				var branch = stations.Where(s => sourceBase == null ? s.Attribute("ParentID") == null : (string)s.Attribute("DataSrcName") == sourceBase).ToList();
+				for (int i = 0; i < branch.Count; i++)
+					branch.AddRange(stations.Where(s => (string)s.Attribute("ParentID") == (string)branch[i].Attribute("ID")));
+				foreach (XElement station in stations.Where(branch.Contains))
 				{
 					StationListData.StationListRow row = list.StationList.NewStationListRow();
 					row.ID = (int)station.Attribute("ID");

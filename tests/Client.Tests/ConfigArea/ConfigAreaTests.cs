@@ -2,6 +2,7 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Client.Tests.ListArea;
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.ConfigArea;
@@ -128,6 +129,34 @@ namespace Client.Tests.ConfigArea
                     var stations = new ZenlaDex.User.Web.Services.Proxy.StationWebService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/StationWebService.asmx" };
                     var saved = new StationConfig { XmlString = stations.GetStation(ApplicationConfiguration.Current.StationDN).CommonConfigXml };
                     Assert.Equal(1, saved.StationConfigData[0].MonitorListArea);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void ChoosingAnotherStationSavesTheChangedOneAndShowsItInTheTreeAsConfigured()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Clients");
+                    var container = ((BaseConfigController)Sections(controller)["Clients"]).ComponentContainer;
+                    var tree = Field<TreeviewMS>(PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single(), "treeView");
+                    System.Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == name);
+                    string station = node("Reading room").NextNode.Text;
+                    Field<ConfigNumUpDownItem>(PrintersTests.All(container).OfType<GeneralMonitorPageView>().Single(), "listAreaMonitor").ConfigValue = 2;
+
+                    tree.SelectedNode = node("Reading room");
+                    Assert.Equal("Reading room", Field<Label>(PrintersTests.All(container).OfType<StationConfigDetailsView>().Single(), "stationNameLabel").Text);
+                    Assert.True(((NodeItemArgs)node(station).Tag).IsItemConfigured);
+                    var saved = XDocument.Load(System.IO.Path.Combine(login.DataFolder, "stations.xml")).Root.Elements("station").Single(s => (string)s.Attribute("Name") == station);
+                    Assert.Contains("&lt;MonitorListArea&gt;1&lt;", saved.ToString());
                 }
                 finally
                 {
