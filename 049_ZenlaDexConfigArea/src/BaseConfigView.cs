@@ -6,8 +6,8 @@ namespace ZenlaDex.ConfigArea
     using ZenlaDex.Framework;
 
     /// <summary>
-    /// Base of the configuration area's views: a navigator panel on the left, a splitter and a
-    /// details panel filling the rest. The controllers place their navigator and details
+    /// Base of the configuration area's views, filling their container: a navigator panel on the left,
+    /// a splitter and a details panel filling the rest. The controllers place their navigator and details
     /// components in the two panels.
     /// </summary>
     public class BaseConfigView : BaseComponentView
@@ -31,6 +31,7 @@ namespace ZenlaDex.ConfigArea
             cooperSplitter = new CooperSplitter();
             detailsPanel = new Panel();
             SuspendLayout();
+            Dock = DockStyle.Fill;
             navigatorPanel.Dock = DockStyle.Left;
             navigatorPanel.Location = new System.Drawing.Point(0, 0);
             cooperSplitter.Dock = DockStyle.Left;

@@ -57,7 +57,8 @@ namespace ZenlaDex.ConfigArea
             disabledCheck.Location = new Point(150, top);
             disabledCheck.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             disabledCheck.CheckedChanged += delegate { Changed(); };
-            Controls.Add(disabledCheck);
+            panelLeft.Controls.Add(disabledCheck);
+            panelLeft.Height = disabledCheck.Bottom + 10;
             Enabled = false;
         }
 
@@ -73,8 +74,9 @@ namespace ZenlaDex.ConfigArea
             box.BackColor = GuiColors.ConfigAreaUserControlBackColor;
             box.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             box.TextChanged += delegate { Changed(); };
-            Controls.Add(label);
-            Controls.Add(box);
+            // In the page's left panel (the page's panels cover what is added beside them).
+            panelLeft.Controls.Add(label);
+            panelLeft.Controls.Add(box);
             top += 28;
         }
 

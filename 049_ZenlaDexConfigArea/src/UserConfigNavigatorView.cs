@@ -95,6 +95,8 @@ namespace ZenlaDex.ConfigArea
             Controls.Add(searchBox);
             Controls.Add(showDifferencesCheckBox);
             BackColor = GuiColors.ConfigAreaBackground;
+            // The navigator fills its panel of the config view.
+            Dock = DockStyle.Fill;
         }
 
         public NavigatorTypes NavigatorType { get; set; }
