@@ -373,6 +373,8 @@ namespace C1.Win.C1FlexGrid
         public void Select(int r1, int c1, int r2, int c2) { Select(r1, c1, r2, c2, true); }
         private void Select(int r1, int c1, int r2, int c2, bool show)
         {
+            // Nothing changes: no events (a SelChange handler may set the cell it is on again).
+            if (r1 == row && c1 == col && r2 == rowSel && c2 == colSel) return;
             CellRange old = Selection;
             CellRange nw = new CellRange(this, r1, c1, r2, c2);
             var re = new RangeEventArgs(old, nw);
@@ -579,7 +581,7 @@ namespace C1.Win.C1FlexGrid
         public void AutoSizeCol(int c, int extraSpace) { AutoSizeCols(c, c, extraSpace); }
         public void AutoSizeRows() { }
         public void AutoSizeRow(int r) { }
-        // ---- editing: a text box over the cell; boolean cells toggle ----
+        // ---- editing: a text box over the cell; boolean and check box cells toggle ----
         public void StartEditing() { StartEditing(row, col); }
         public void StartEditing(int r, int c)
         {
@@ -588,6 +590,17 @@ namespace C1.Win.C1FlexGrid
             var be = new RowColEventArgs(r, c);
             BeforeEdit?.Invoke(this, be);
             if (be.Cancel) return;
+            CheckEnum check = GetCellCheck(r, c);
+            if (check != CheckEnum.None)
+            {
+                // A check box cell toggles; a tri-state one goes from checked to unchecked to grayed.
+                StartEdit?.Invoke(this, be);
+                if (be.Cancel) return;
+                SetCellCheck(r, c, check == CheckEnum.TSChecked ? CheckEnum.TSUnchecked : check == CheckEnum.TSUnchecked ? CheckEnum.TSGrayed
+                    : check == CheckEnum.TSGrayed ? CheckEnum.TSChecked : check == CheckEnum.Checked ? CheckEnum.Unchecked : CheckEnum.Checked);
+                AfterEdit?.Invoke(this, new RowColEventArgs(r, c));
+                return;
+            }
             object v = GetData(r, c);
             if (v is bool || Cols[c].DataType == typeof(bool))
             {
@@ -735,7 +748,7 @@ namespace C1.Win.C1FlexGrid
                     if (SelectionMode == SelectionModeEnum.ListBox && (ModifierKeys & Keys.Control) != 0) SetRowSelected(h.Row, !IsRowSelected(h.Row));
                     else if ((ModifierKeys & Keys.Shift) != 0 && row >= 0) Select(row, col, h.Row, h.Column);
                     else { if (SelectionMode == SelectionModeEnum.ListBox) selectedRows.Clear(); Select(h.Row, h.Column); if (SelectionMode == SelectionModeEnum.ListBox) SetRowSelected(h.Row, true); }
-                    if (e.Button == MouseButtons.Left && GetData(h.Row, h.Column) is bool) StartEditing(h.Row, h.Column);
+                    if (e.Button == MouseButtons.Left && (GetData(h.Row, h.Column) is bool || GetCellCheck(h.Row, h.Column) != CheckEnum.None)) StartEditing(h.Row, h.Column);
                 }
                 else if (h.Type == HitTestTypeEnum.ColumnHeader && e.Button == MouseButtons.Left && AllowSorting != AllowSortingEnum.None && Cols[h.Column].AllowSorting)
                     SortFromHeader(h.Column);

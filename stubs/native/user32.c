@@ -87,3 +87,15 @@ unsigned int GetWindowThreadProcessId(void *hwnd, unsigned int *processId)
         *processId = 0;
     return 0;
 }
+
+/*
+ * 049 ConfigAreaHelper.IsVerticalScrollBarVisible / IsHorizontalScrollBarVisible: a window's style (GWL_STYLE), read
+ * for its scroll bar bits. Mono's controls have no native window whose style could be read: no style bits (0), so no
+ * scroll bar is counted.
+ */
+int GetWindowLong(void *hwnd, int index)
+{
+    (void)hwnd;
+    (void)index;
+    return 0;
+}

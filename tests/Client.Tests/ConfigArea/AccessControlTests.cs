@@ -1,0 +1,69 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using C1.Win.C1FlexGrid;
+using Client.Tests.ListArea;
+using ZenlaDex.ConfigArea;
+using Xunit;
+using static Client.Tests.ConfigArea.ConfigAreaTests;
+
+namespace Client.Tests.ConfigArea
+{
+    [Collection("Login session")]
+    public class AccessControlTests
+    {
+        /// <summary>A mouse event on a control, at a point of its own, as the mouse gives it.</summary>
+        private static void Mouse(Control control, string handler, int x, int y)
+        {
+            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        [Fact]
+        public void AnOperationClickedAndCheckedForARoleIsKeptByTheServerOnLeavingTheRole()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    var details = Field<BaseConfigController>(users, "userConfigDetailsController").ComponentContainer;
+                    C1FlexGrid grid = null;
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => (grid = PrintersTests.All(details).OfType<OperationsControl>()
+                        .Select(c => Field<C1FlexGrid>(c, "operationsGrid")).FirstOrDefault(g => g.Rows.Count > 1)) != null, 5000));
+                    int row = Enumerable.Range(1, grid.Rows.Count - 1).Single(r => ((Operation)grid[r, 1]).Name == "ZENLADEX.PACS_CLIENT.EDIT_STUDY_PRIORITY");
+                    // The permission panel opened on its study based page, as clicking their headers does.
+                    for (Control c = grid; c != null; c = c.Parent)
+                        if (c is Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)
+                            ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)c).Maximize();
+                        else if (c is TabPage)
+                            ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+                    Application.DoEvents();
+
+                    System.Drawing.Rectangle operation = grid.GetCellRect(row, 1, true), check = grid.GetCellRect(row, 0, true);
+                    Mouse(grid, "OnMouseDown", operation.X + 2, operation.Y + 2);
+                    Assert.Equal(new[] { row, 0 }, new[] { grid.Row, grid.Col });
+                    Mouse(grid, "OnMouseDown", check.X + 2, check.Y + 2);
+                    Assert.Equal(CheckEnum.TSChecked, grid.GetCellCheck(row, 0));
+                    var rules = PrintersTests.All(details).OfType<StudyRulesControl>().Single();
+                    Control list = rules.StudyRulesListBox;
+                    Mouse(rules, "OnMouseMove", list.Right - 2, list.Top + 2);
+                    UserConfigController.Navigator.SelectNode("CN=Technologist,OU=Roles,DC=hospital,DC=example");
+
+                    XNamespace permission = "http://tempuri.org/PermissionData.xsd";
+                    Assert.Contains("ZENLADEX.PACS_CLIENT.EDIT_STUDY_PRIORITY.STUDY_NEW", XDocument.Load(Path.Combine(login.DataFolder, "permissions.xml"))
+                        .Descendants(permission + "Operation").Select(o => (string)o.Element(permission + "Key")));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+    }
+}
