@@ -272,6 +272,7 @@ namespace Client.Tests.ConfigArea
             {
                 var controller = login.OpenInClientState();
                 string shown = null;
+                string[] criteria = null;
                 System.DateTime until = System.DateTime.Now.AddSeconds(20);
                 var closer = new Timer { Interval = 50 };
                 closer.Tick += delegate
@@ -279,6 +280,7 @@ namespace Client.Tests.ConfigArea
                     Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is AccessControlRuleDialog || f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
                     if (dialog is AccessControlRuleDialog && System.DateTime.Now < until)
                     {
+                        criteria = Field<ComboBox>(dialog, "cbAddCriteria").Items.OfType<ZenlaDex.Framework.AttributeStruct>().Select(a => a.attributeName).ToArray();
                         Field<TextBox>(dialog, "txtName").Text = "Chest studies";
                         Field<Button>(dialog, "btnOk").PerformClick();
                     }
@@ -302,6 +304,7 @@ namespace Client.Tests.ConfigArea
 
                     Assert.Null(shown);
                     XNamespace rule = "http://tempuri.org/AccessControlRuleData.xsd", permission = "http://tempuri.org/PermissionData.xsd";
+                    Assert.Contains("modality", criteria);
                     Assert.Contains("Chest studies", Saved(login, "accesscontrolrules").Select(r => (string)r.Element(rule + "Name")));
                     Assert.Contains("Chest studies", Saved(login, "permissions").Single().Elements(permission + "Rule").Select(r => (string)r.Element(permission + "Name")));
                 }
