@@ -39,6 +39,8 @@ namespace ZenlaDex.ConfigArea
             // the view exists when templates arrive.
             view = new CompositeLayoutEditorView();
             view.Parent = ComponentContainer;
+            // The view takes the height of its container (its width is its own): it grows with it.
+            view.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Bottom;
             view.OnSaveTemplate += new CompositeLayoutEditorView.OnSaveTemplateEventHandler(view_OnSaveTemplate);
             view.OnDeleteTemplate += new CompositeLayoutEditorView.OnDeleteTemplateEventHandler(view_OnDeleteTemplate);
 

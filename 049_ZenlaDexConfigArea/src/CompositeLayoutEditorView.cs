@@ -2227,6 +2227,8 @@ namespace ZenlaDex.ConfigArea
         private void CompositeLayoutEditorView_Resize(object sender, EventArgs e)
         {
             if (!initialized) return;
+            // The templates box and the legend follow the height the view was given.
+            ResizeHeight();
 
             if (isDirty)
             {

@@ -19,13 +19,17 @@ namespace Client.Tests.ConfigArea
             return XDocument.Load(Path.Combine(login.DataFolder, "printtemplates.xml")).Root.Elements().Select(t => (string)t.Elements().First()).ToArray();
         }
 
-        /// <summary>The layout editor of the Radiologist role's preferences, its tab chosen.</summary>
+        /// <summary>The layout editor of the Radiologist role's preferences, its panel opened and its tab chosen.</summary>
         private static Control Editor(ApplicationController controller)
         {
             RoleWorkLists(controller, Radiologist);
             var layouts = Field<CompositeLayoutEditorController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "compositeLayoutEditorController");
             var editor = Field<Control>(layouts, "view");
+            for (Control c = editor; c != null; c = c.Parent)
+                if (c is Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)
+                    ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)c).Maximize();
             ((TabControl)editor.Parent.Parent).SelectedTab = (TabPage)editor.Parent;
+            Application.DoEvents();
             return editor;
         }
 
@@ -69,6 +73,8 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     var editor = Editor(controller);
+                    var cancel = Find(editor, "btnCancel");
+                    Assert.True(cancel.Parent.ClientRectangle.Contains(cancel.Bounds) && editor.Parent.ClientRectangle.Contains(cancel.Parent.Bounds));
                     var names = (ComboBox)Find(editor, "cmbTemplateNames");
                     Assert.Equal(new[] { "Two images" }, names.Items.Cast<string>());
 
