@@ -373,14 +373,14 @@ namespace C1.Win.C1FlexGrid
         public void Select(int r1, int c1, int r2, int c2) { Select(r1, c1, r2, c2, true); }
         private void Select(int r1, int c1, int r2, int c2, bool show)
         {
-            // Nothing changes: no events (a SelChange handler may set the cell it is on again).
-            if (r1 == row && c1 == col && r2 == rowSel && c2 == colSel) return;
             CellRange old = Selection;
             CellRange nw = new CellRange(this, r1, c1, r2, c2);
             var re = new RangeEventArgs(old, nw);
             BeforeSelChange?.Invoke(this, re);
             if (re.Cancel) return;
             bool cellChange = r1 != row || c1 != col;
+            // SelChange only when the selection changes (a handler may set the cell it is on again).
+            bool selChange = cellChange || r2 != rowSel || c2 != colSel;
             if (cellChange)
             {
                 var rc = new RangeEventArgs(GetCellRange(row, col), GetCellRange(r1, c1));
@@ -392,7 +392,7 @@ namespace C1.Win.C1FlexGrid
             if (show && row >= 0) ShowCell(row, col);
             if (cellChange) EnterCell?.Invoke(this, EventArgs.Empty);
             AfterSelChange?.Invoke(this, re);
-            SelChange?.Invoke(this, EventArgs.Empty);
+            if (selChange) SelChange?.Invoke(this, EventArgs.Empty);
             Invalidate();
         }
         internal bool IsRowSelected(int r)
