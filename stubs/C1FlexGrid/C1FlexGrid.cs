@@ -379,6 +379,8 @@ namespace C1.Win.C1FlexGrid
             BeforeSelChange?.Invoke(this, re);
             if (re.Cancel) return;
             bool cellChange = r1 != row || c1 != col;
+            // SelChange only when the selection changes (a handler may set the cell it is on again).
+            bool selChange = cellChange || r2 != rowSel || c2 != colSel;
             if (cellChange)
             {
                 var rc = new RangeEventArgs(GetCellRange(row, col), GetCellRange(r1, c1));
@@ -390,7 +392,7 @@ namespace C1.Win.C1FlexGrid
             if (show && row >= 0) ShowCell(row, col);
             if (cellChange) EnterCell?.Invoke(this, EventArgs.Empty);
             AfterSelChange?.Invoke(this, re);
-            SelChange?.Invoke(this, EventArgs.Empty);
+            if (selChange) SelChange?.Invoke(this, EventArgs.Empty);
             Invalidate();
         }
         internal bool IsRowSelected(int r)
@@ -579,7 +581,7 @@ namespace C1.Win.C1FlexGrid
         public void AutoSizeCol(int c, int extraSpace) { AutoSizeCols(c, c, extraSpace); }
         public void AutoSizeRows() { }
         public void AutoSizeRow(int r) { }
-        // ---- editing: a text box over the cell; boolean cells toggle ----
+        // ---- editing: a text box over the cell; boolean and check box cells toggle ----
         public void StartEditing() { StartEditing(row, col); }
         public void StartEditing(int r, int c)
         {
@@ -588,6 +590,17 @@ namespace C1.Win.C1FlexGrid
             var be = new RowColEventArgs(r, c);
             BeforeEdit?.Invoke(this, be);
             if (be.Cancel) return;
+            CheckEnum check = GetCellCheck(r, c);
+            if (check != CheckEnum.None)
+            {
+                // A check box cell toggles; a tri-state one goes from checked to unchecked to grayed.
+                StartEdit?.Invoke(this, be);
+                if (be.Cancel) return;
+                SetCellCheck(r, c, check == CheckEnum.TSChecked ? CheckEnum.TSUnchecked : check == CheckEnum.TSUnchecked ? CheckEnum.TSGrayed
+                    : check == CheckEnum.TSGrayed ? CheckEnum.TSChecked : check == CheckEnum.Checked ? CheckEnum.Unchecked : CheckEnum.Checked);
+                AfterEdit?.Invoke(this, new RowColEventArgs(r, c));
+                return;
+            }
             object v = GetData(r, c);
             if (v is bool || Cols[c].DataType == typeof(bool))
             {
@@ -735,7 +748,7 @@ namespace C1.Win.C1FlexGrid
                     if (SelectionMode == SelectionModeEnum.ListBox && (ModifierKeys & Keys.Control) != 0) SetRowSelected(h.Row, !IsRowSelected(h.Row));
                     else if ((ModifierKeys & Keys.Shift) != 0 && row >= 0) Select(row, col, h.Row, h.Column);
                     else { if (SelectionMode == SelectionModeEnum.ListBox) selectedRows.Clear(); Select(h.Row, h.Column); if (SelectionMode == SelectionModeEnum.ListBox) SetRowSelected(h.Row, true); }
-                    if (e.Button == MouseButtons.Left && GetData(h.Row, h.Column) is bool) StartEditing(h.Row, h.Column);
+                    if (e.Button == MouseButtons.Left && (GetData(h.Row, h.Column) is bool || GetCellCheck(h.Row, h.Column) != CheckEnum.None)) StartEditing(h.Row, h.Column);
                 }
                 else if (h.Type == HitTestTypeEnum.ColumnHeader && e.Button == MouseButtons.Left && AllowSorting != AllowSortingEnum.None && Cols[h.Column].AllowSorting)
                     SortFromHeader(h.Column);

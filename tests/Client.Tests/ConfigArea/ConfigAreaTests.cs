@@ -2,6 +2,7 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Client.Tests.ListArea;
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.ConfigArea;
@@ -97,6 +98,65 @@ namespace Client.Tests.ConfigArea
                     var stations = new ZenlaDex.User.Web.Services.Proxy.StationWebService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/StationWebService.asmx" };
                     var saved = new StationConfig { XmlString = stations.GetStation(model.NodeID).CommonConfigXml };
                     Assert.Equal(45, saved.StationConfigData[0].SecurityAutomaticLogoffMins);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void AStationWithoutSettingsShowsItsPagesAndTheMonitorChosenIsSavedOnGoingToTheListArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Clients");
+                    var pages = PrintersTests.All(((BaseConfigController)Sections(controller)["Clients"]).ComponentContainer).ToList();
+                    Assert.NotEmpty(pages.OfType<StationConfigGeneralAreaView>().Single().Controls.OfType<Crownwood.Magic.Controls.TabControl>().Single().TabPages);
+                    var action = (ConfigListItem)Field<ConfigComboBox>(pages.OfType<GeneralBarcodePageView>().Single(), "barcodeActionCombo").SelectedItem;
+                    Assert.Equal("StudyID", action.ValueMember);
+                    var listMonitor = Field<ConfigNumUpDownItem>(pages.OfType<GeneralMonitorPageView>().Single(), "listAreaMonitor");
+                    Assert.Equal(1, listMonitor.ConfigValue);
+
+                    listMonitor.ConfigValue = 2;
+                    ((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>())
+                        .Single(m => m.Text == ZenlaDex.LanguageResources.LR.GetString("LR_LIST_AREA")).PerformClick();
+                    Assert.True(((ApplicationView)controller.MainWindow).ListAreaPanel.Visible);
+                    var stations = new ZenlaDex.User.Web.Services.Proxy.StationWebService(LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/StationWebService.asmx" };
+                    var saved = new StationConfig { XmlString = stations.GetStation(ApplicationConfiguration.Current.StationDN).CommonConfigXml };
+                    Assert.Equal(1, saved.StationConfigData[0].MonitorListArea);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void ChoosingAnotherStationSavesTheChangedOneAndShowsItInTheTreeAsConfigured()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Clients");
+                    var container = ((BaseConfigController)Sections(controller)["Clients"]).ComponentContainer;
+                    var tree = Field<TreeviewMS>(PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single(), "treeView");
+                    System.Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == name);
+                    string station = node("Reading room").NextNode.Text;
+                    Field<ConfigNumUpDownItem>(PrintersTests.All(container).OfType<GeneralMonitorPageView>().Single(), "listAreaMonitor").ConfigValue = 2;
+
+                    tree.SelectedNode = node("Reading room");
+                    Assert.Equal("Reading room", Field<Label>(PrintersTests.All(container).OfType<StationConfigDetailsView>().Single(), "stationNameLabel").Text);
+                    Assert.True(((NodeItemArgs)node(station).Tag).IsItemConfigured);
+                    var saved = XDocument.Load(System.IO.Path.Combine(login.DataFolder, "stations.xml")).Root.Elements("station").Single(s => (string)s.Attribute("Name") == station);
+                    Assert.Contains("&lt;MonitorListArea&gt;1&lt;", saved.ToString());
                 }
                 finally
                 {
