@@ -159,9 +159,10 @@ namespace ZenlaDex.DataGrid
 				if (colExists)
 				{
 					var count = Rows.Count;
-					// Row 0 is the header row, so data rows start at 1. Each pass resets rows to
-					// rank 0 and the normal style before any rule is applied.
-					for (int i = 1; i < count; i++)
+					// Row 0 is the header row (and row 1 the filter row, where there is one), so data
+					// rows start after them. Each pass resets rows to rank 0 and the normal style
+					// before any rule is applied.
+					for (int i = GetFirstDataRowIndex(); i < count; i++)
 					{
 						Rows[i]["Rank"] = 0;
 						Rows[i].Style = Styles[CellStyleEnum.Normal];
