@@ -115,12 +115,13 @@ namespace Client.Tests.ImageArea
             }
         }
 
+        /// <summary>In the client state, where the text area follows the display's patient.</summary>
         [Fact]
         public void NextAndPreviousPatientMoveTheDisplayBetweenTheOpenedPatients()
         {
             using (var login = new GrantedLogin())
             {
-                var controller = login.OpenMainWindow();
+                var controller = login.OpenInClientState();
                 try
                 {
                     var studies = CtWorkListStudies(controller);
@@ -134,6 +135,9 @@ namespace Client.Tests.ImageArea
                     PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P001");
                     Assert.Equal("P001", display.CurrentPatient.ThisPatient.PatientId.PatientId);
                     Assert.Equal("P001", DisplayController.ImageViewer.GetCurrentPatient());
+                    // The text area shows the display's study.
+                    PumpUntil(() => ZenlaDex.TextArea.TaskData.Instance.ShownStudyUid == studies[0].GlobalStudyId.StudyUid);
+                    Assert.Equal(studies[0].GlobalStudyId.StudyUid, ZenlaDex.TextArea.TaskData.Instance.ShownStudyUid);
 
                     cycle.NextPatient();
                     PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P004");
@@ -142,8 +146,7 @@ namespace Client.Tests.ImageArea
                 }
                 finally
                 {
-                    controller.MainWindow.Close();
-                    controller.ShutDown();
+                    GrantedLogin.Close(controller);
                 }
             }
         }
