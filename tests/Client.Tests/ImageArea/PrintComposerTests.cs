@@ -71,6 +71,27 @@ namespace Client.Tests.ImageArea
         }
 
         [Fact]
+        public void ThePrintComposersCloseLeavesTheComposerMode()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    CompositeLayoutChooserView view;
+                    var composer = ComposeAnImage(controller, out view);
+                    ((Button)composer.Controls.Find("btnClose", true).Single()).PerformClick();
+                    Assert.False(composer.Visible);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        [Fact]
         public void ThePrintComposerSendsTheComposedFilmToTheServersPrintService()
         {
             using (var login = new GrantedLogin())
