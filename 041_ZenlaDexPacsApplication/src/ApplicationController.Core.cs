@@ -706,7 +706,8 @@ namespace ZenlaDex.Pacs.Application
 
         /// <summary>
         /// The personal cycle list created for a user who has none: owned by the user (or the
-        /// impersonated user), with the captions and columns of a new personal cycle list.
+        /// impersonated user), with the caption of a new personal cycle list and the server's
+        /// default columns of its kind.
         /// </summary>
         private WorklistStruct DefaultPersonalCycleList
         {
@@ -719,6 +720,14 @@ namespace ZenlaDex.Pacs.Application
                 list.Constraint = string.Empty;
                 list.DefaultSortColumnsXml = string.Empty;
                 list.Columns = new ArrayList();
+                using (WorklistMetaDataService service = new WorklistMetaDataService())
+                {
+                    foreach (ZenlaDex.Pacs.Data.WorkListTypeMetaDataData.DefaultListColumnRow row in service.GetUserColumnsByListType(Clinical.Data.WorkListTypes.PersonalCycle).DefaultListColumn.Rows)
+                    {
+                        list.Columns.Add(new ZenlaDex.Client.Core.Data.WorkListDataColumn { Mapping = row.AttributeClass + "." + row.AttributeName, Ordinal = row.Ordinal,
+                            Caption = LR.GetString(row.DisplayText), LRConstant = row.DisplayText });
+                    }
+                }
                 list.SecurityIDs.Add(LoginSessionManager.ImpersonationMode == ImpersonationModes.None
                     ? LoginSessionManager.GetDefaultSession().LoginResult.ProfileGuid
                     : LoginSessionManager.ImpersonationGuid);

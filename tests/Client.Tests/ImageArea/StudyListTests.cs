@@ -20,6 +20,7 @@ namespace Client.Tests.ImageArea
             {
                 var controller = login.OpenMainWindow();
                 List<long> listed = null;
+                string[] shownNames = null;
                 try
                 {
                     var display = DisplayTests.Display(controller);
@@ -35,6 +36,9 @@ namespace Client.Tests.ImageArea
                     {
                         var list = (StudyListEprControl)dialog.Controls.Find("studyListControl", true).Single();
                         listed = list.GetAllItems().Select(s => s.GlobalStudyId.StudyRef).OrderBy(r => r).ToList();
+                        var grid = list.Controls.OfType<WrappedDataGrid>().Single();
+                        Column name = grid.Cols["patient.patient_name"];
+                        shownNames = grid.Rows.Cast<Row>().Where(r => r.UserData is PacsStudy && name != null && name.Visible).Select(r => grid.GetDataDisplay(r.Index, name.Index)).ToArray();
                         foreach (Row row in list.Controls.OfType<WrappedDataGrid>().Single().Rows)
                             row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyRef == 2;
                         ((Button)dialog.Controls.Find("okButton", true).Single()).PerformClick();
@@ -44,6 +48,8 @@ namespace Client.Tests.ImageArea
                             .Invoke(display, new object[] { null, 0 });
                     }
                     Assert.Equal(new long[] { 1, 2 }, listed);
+                    // Its rows show the studies' text in the personal cycle list's columns.
+                    Assert.Equal(new[] { "DOE,JOHN", "DOE,JOHN" }, shownNames);
                     DisplayTests.PumpUntil(() => DisplayController.ImageViewer.IsStudySelected(shown) == 1);
                     Assert.Equal(1, DisplayController.ImageViewer.IsStudySelected(shown));
                 }
