@@ -291,5 +291,42 @@ namespace Client.Tests.TextArea
                 }
             }
         }
+
+        /// <summary>
+        /// The highlights' Configure... (its header's context menu): a field ticked in the view configuration dialog
+        /// gets its control in the highlights.
+        /// </summary>
+        [Fact]
+        public void AFieldTickedInTheHighlightsConfigurationGetsItsControlInTheHighlights()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
+                    var highlights = All(textArea).OfType<HighlightsView>().Single();
+                    typeof(TextAreaView).GetField("_viewForWhichTheContextMenuIsShown", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(textArea, highlights);
+                    typeof(TextAreaView).GetMethod("OnMenuItemConfigClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(textArea, new object[] { null, EventArgs.Empty });
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigurationDialog>().Single();
+
+                    // The first field not in the highlights, ticked on its selection box.
+                    var field = All(dialog).OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigElement>().First(e => !e.IsGroup && !e.Checked && e.VisInfo != null);
+                    var box = (System.Drawing.Rectangle)typeof(ZenlaDex.TextArea.ViewConfiguration.ViewConfigElement).GetProperty("SelectionCheckBoxRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(field);
+                    typeof(System.Windows.Forms.Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(field,
+                        new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, box.X + 2, box.Y + 2, 0) });
+
+                    Assert.True(field.Checked);
+                    Assert.Contains("type=\"" + field.VisInfo.ControlName + "\"", ((IConfigurableView)highlights).GetShownFormDefinitionXml());
+                    dialog.Close();
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
