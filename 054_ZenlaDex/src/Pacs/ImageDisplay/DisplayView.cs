@@ -52,15 +52,25 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			DisplayBaseToolbar.InitializeToolbars(new DisplayButtonFactory(displayConfig, false), displayConfig, false);
 			topToolbar = new DisplayTopToolbar("TOP_TOOLBAR");
 			topToolbar.Dock = DockStyle.Top;
+			// The place of its container (the top edge, its collapsed height), which it grows and shrinks as it expands;
+			// its buttons show the feature states of the first screen (setting it sizes the toolbar to its tools).
+			topToolbar.ContainerDetail = new ContainerDetail(0, 0, 1, 0, 0, 0, 0, topToolbar.Height, topToolbar, this);
+			topToolbar.ScreenNumber = 0;
+			topToolbar.ContainerDetail.UpdateContainerLocationAndSize();
 			AttachHandlers(topToolbar);
 			Controls.Add(topToolbar);
 			if (Containers == null)
 			{
-				// Without a layout the view makes its own: the image viewer above the cycle control and status bar.
+				// Without a layout the view makes its own: the image viewer above the cycle control and status bar, these
+				// two placed by their edges as a layout places its containers (whatever the controller docks or anchors).
 				Panel bottom = new Panel { Name = "CYCLE_AND_STATUS", Dock = DockStyle.Bottom, Height = 40 };
 				Controls.Add(bottom);
-				bottom.Controls.Add(OwnContainer("CYCLE_CONTROL", DockStyle.Fill));
-				bottom.Controls.Add(OwnContainer("STATUS_BAR0", DockStyle.Right));
+				Control cycle = OwnContainer("CYCLE_CONTROL", DockStyle.None);
+				Control status = OwnContainer("STATUS_BAR0", DockStyle.None);
+				bottom.Controls.Add(cycle);
+				bottom.Controls.Add(status);
+				ContainerDetail[] places = { new ContainerDetail(0, 0, 1, -200, 0, 0, 1, 0, cycle, bottom), new ContainerDetail(1, -200, 1, 0, 0, 0, 1, 0, status, bottom) };
+				bottom.Layout += delegate { foreach (ContainerDetail place in places) place.UpdateContainerLocationAndSize(); };
 				GetContainer("STUDY_IMAGE_VIEWER");
 			}
 		}
@@ -353,6 +363,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			if (!string.IsNullOrEmpty(info.StudyNavToolbarXml))
 			{
 				navToolbar.SetupButtons(info.StudyNavToolbarXml);
+				navToolbar.ResizeWindowToFitTools();
 			}
 			contextMenus[info.ScreenIndex].UpdateContextToolbar(info);
 			PacsStudy study = (ImageAreaStudies != null && info.StudyContext != null) ? ImageAreaStudies.GetStudy(info.StudyContext) : null;
@@ -478,6 +489,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				examToolbars.Add(examToolbar);
 				navToolbars.Add(navToolbar);
 				contextMenus.Add(contextMenu);
+				// Docked in reverse order: the top toolbar stays at the top edge, the screens' toolbars below it.
+				topToolbar.SendToBack();
 			}
 		}
 
