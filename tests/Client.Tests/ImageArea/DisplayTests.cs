@@ -115,6 +115,52 @@ namespace Client.Tests.ImageArea
             }
         }
 
+        /// <summary>
+        /// The display's bars as its view lays them out, each with its button: the top toolbar at the top (the mouse over
+        /// it and away expands and collapses it in its container), the study navigation and exam toolbars below it, the
+        /// cycle bar beside the status bar. The top toolbar's button (the histogram) works.
+        /// </summary>
+        [Fact]
+        public void TheDisplaysToolbarsAndCycleBarAreShownWithTheirButtons()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                bool histogram = false;
+                var closer = OnDialog<HistogramView>(view => { histogram = true; view.Close(); });
+                try
+                {
+                    var display = Display(controller);
+                    Open(display, CtWorkListStudies(controller)[0]);
+                    var controls = DisplayController.DisplayViewControl.Controls.Cast<System.Windows.Forms.Control>();
+                    var top = controls.OfType<DisplayTopToolbar>().Single();
+                    Func<DisplayBaseToolbar, DisplayToolbarButton> button = toolbar => toolbar.Controls.OfType<DisplayToolbarButton>().Single(b => b.Visible && b.Bottom <= toolbar.Height);
+                    Assert.Equal(0, top.Top);
+                    foreach (DisplayBaseToolbar toolbar in new DisplayBaseToolbar[] { controls.OfType<DisplayStudyNavToolbar>().Single(), controls.OfType<DisplayExamToolbar>().Single() })
+                    {
+                        Assert.True(toolbar.Top >= top.Bottom);
+                        button(toolbar);
+                    }
+                    var cycle = ((DisplayView)DisplayController.DisplayViewControl).GetContainer("CYCLE_CONTROL");
+                    Assert.True(cycle.Width > cycle.Parent.Width / 2);
+
+                    int height = top.Height;
+                    typeof(System.Windows.Forms.Control).GetMethod("OnMouseEnter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(top, new object[] { EventArgs.Empty });
+                    typeof(DisplayBaseToolbar).GetMethod("m_collapseTimer_Tick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(top, new object[] { null, EventArgs.Empty });
+                    Assert.Equal(height, top.Height);
+                    typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(button(top), new object[] { EventArgs.Empty });
+                    PumpUntil(() => histogram);
+                    Assert.True(histogram);
+                }
+                finally
+                {
+                    closer.Dispose();
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
         /// <summary>In the client state, where the text area follows the display's patient.</summary>
         [Fact]
         public void NextAndPreviousPatientMoveTheDisplayBetweenTheOpenedPatients()
