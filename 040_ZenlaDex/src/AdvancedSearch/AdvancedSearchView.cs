@@ -355,6 +355,10 @@ namespace ZenlaDex.AdvancedSearch
         public void searchLocationsUpdated(ArrayList availableLocations, SearchLocations.SearchLocationInfo searchLocationInfo)
         {
             this.searchLocationInfo = searchLocationInfo;
+            // The locations view lists its radio buttons under its CD drive list: room for each location and the
+            // system and enterprise ones, as the simple finder's locations drop-down gives them.
+            if (availableLocations != null)
+                locationsPanel.Height = (int)(searchButton.Height + (availableLocations.Count + 2 + 3.5) * searchButton.Height);
         }
         #endregion
 

@@ -54,12 +54,16 @@ namespace ZenlaDex.ListArea
 
         #region Properties
         /// <summary>
-        /// The work list the user has open.
+        /// The work list the user has open: its expander fills the list area, the others show their captions.
         /// </summary>
         public IWorkList ExpandedWorkList
         {
             get { return expandedWorkList; }
-            set { expandedWorkList = value; }
+            set
+            {
+                expandedWorkList = value;
+                LayoutWorkLists();
+            }
         }
 
         public List<IWorkList> WorkLists
@@ -111,8 +115,12 @@ namespace ZenlaDex.ListArea
             IWorkList workList = WorkListFactory.CreateWorkList(this, type, metaData, workListModel);
             // Each work list shows in an expander of the list area, under its caption; the expander's action
             // button opens the work list's action menu.
-            workList.XpanderWorklist = new XPanderWorklist { Dock = DockStyle.Fill, Parent = ComponentContainer };
+            workList.XpanderWorklist = new XPanderWorklist { Dock = DockStyle.Top, Parent = ComponentContainer };
             workList.XpanderWorklist.AddWorkList(metaData, metaData.WorkListCaption ?? "");
+            // Expanding a work list by its caption makes it the expanded one (the one before collapses); the expanded
+            // one stays open.
+            workList.XpanderWorklist.XPanderExpanded += x => { if (workList != expandedWorkList) ExpandedWorkList = workList; };
+            workList.XpanderWorklist.XPanderCollapsing += (sender, e) => e.Cancel = workList == expandedWorkList;
             workList.XpanderWorklist.AddActionButton();
             workList.XpanderWorklist.actionButtonClick += (sender, popupMenu) =>
                 new WorkListActionMenuHelper(this, workLists, workList, priorityUpdater, LoginSessionStore.Instance, PatientLinkManager.Instance).AddAllMenuItems(popupMenu);
@@ -126,6 +134,7 @@ namespace ZenlaDex.ListArea
                         workList.DoEmergencyQuery(form.Reason);
             };
             workList.ComponentContainer = workList.XpanderWorklist;
+            ((WorkListContentController)workList).ShowContextMenu = true;
             ((WorkListContentController)workList).AllowedModalities = AllowedModalities;
             ((WorkListContentController)workList).OpenItems += workList_OpenItems;
             // A QC operation started from the work list is the main controller's to hear (it clears the UID conflicts).
@@ -148,12 +157,8 @@ namespace ZenlaDex.ListArea
             if (type == WorkListControllerTypes.PersonalCycle)
                 workListModel.PersonalCycleListWorklist = ((WorkListContentController)workList).WorkListContentView.Grid;
             workLists.Add(workList);
-            if (expandedWorkList == null)
-            {
-                expandedWorkList = workList;
-            }
-            // The list area shows the expanded work list.
-            workList.Show(workList == expandedWorkList);
+            workList.Show(true);
+            ExpandedWorkList = expandedWorkList ?? workList;
             return workList;
         }
 
@@ -165,11 +170,8 @@ namespace ZenlaDex.ListArea
                 return;
             }
             workLists.Remove(workList);
-            if (expandedWorkList == workList)
-            {
-                expandedWorkList = workLists.FirstOrDefault();
-            }
             workList.ShutDown();
+            ExpandedWorkList = expandedWorkList == workList ? workLists.FirstOrDefault() : expandedWorkList;
         }
 
         /// <summary>
@@ -265,8 +267,8 @@ namespace ZenlaDex.ListArea
         }
 
         /// <summary>
-        /// Runs the query of every loaded work list (the cycle list only when asked for); the first
-        /// fill after login makes the work lists.
+        /// Runs the query of every loaded work list (the cycle list only when asked for; the finders query
+        /// the user's searches); the first fill after login makes the work lists.
         /// </summary>
         public void FillWorkLists(FillWorkListsOption option)
         {
@@ -276,13 +278,18 @@ namespace ZenlaDex.ListArea
             }
             foreach (IWorkList workList in workLists.ToList())
             {
-                if (workList.WorkListControllerType == WorkListControllerTypes.PersonalCycle &&
-                    option == FillWorkListsOption.DoNotIncludeCycleList)
+                if ((workList.WorkListControllerType == WorkListControllerTypes.PersonalCycle &&
+                    option == FillWorkListsOption.DoNotIncludeCycleList) || IsFinder(workList))
                 {
                     continue;
                 }
                 workList.DoQuery(workList.WorkListDefinition);
             }
+        }
+
+        private static bool IsFinder(IWorkList workList)
+        {
+            return workList.WorkListControllerType == WorkListControllerTypes.SimpleFinder || workList.WorkListControllerType == WorkListControllerTypes.AdvancedFinder;
         }
 
         /// <summary>
@@ -293,12 +300,12 @@ namespace ZenlaDex.ListArea
             // The user's choice of work lists changed: the lists besides the finder are made anew from the model.
             if (workLists.Count > 0)
             {
-                foreach (IWorkList workList in workLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.SimpleFinder && w.WorkListControllerType != WorkListControllerTypes.AdvancedFinder).ToList())
+                foreach (IWorkList workList in workLists.Where(w => !IsFinder(w)).ToList())
                 {
                     workLists.Remove(workList);
                     workList.ShutDown();
                 }
-                expandedWorkList = workLists.FirstOrDefault();
+                ExpandedWorkList = workLists.FirstOrDefault();
                 AddModelWorkLists();
             }
             FillWorkLists(reBuildCycleList == RebuildWorklistsOption.RebuildCycleList
@@ -348,8 +355,40 @@ namespace ZenlaDex.ListArea
         {
             foreach (IWorkList workList in workLists)
             {
-                workList.Show(workList == expandedWorkList);
+                workList.Show(true);
             }
+            LayoutWorkLists();
+        }
+
+        /// <summary>
+        /// Lays the work lists' expanders out in the list area under the at-a-glance drawer, in their order: the
+        /// expanded work list fills what the captions of the collapsed ones above and below it leave.
+        /// </summary>
+        private void LayoutWorkLists()
+        {
+            if (ComponentContainer == null)
+            {
+                return;
+            }
+            ComponentContainer.SuspendLayout();
+            // Docked controls are laid out from the back: the drawer (behind them all) first, then the lists above the
+            // expanded one from the top, those below it from the bottom, the expanded one last (in front).
+            int expanded = workLists.IndexOf(expandedWorkList);
+            List<IWorkList> above = expanded < 0 ? workLists.ToList() : workLists.Take(expanded).ToList();
+            foreach (IWorkList workList in above.Concat(workLists.Skip(above.Count + 1).Reverse()))
+            {
+                workList.XpanderWorklist.Collapse();
+                workList.XpanderWorklist.Dock = above.Contains(workList) ? DockStyle.Top : DockStyle.Bottom;
+                workList.XpanderWorklist.Height = workList.XpanderWorklist.CaptionHeight;
+                workList.XpanderWorklist.BringToFront();
+            }
+            if (expandedWorkList != null)
+            {
+                expandedWorkList.XpanderWorklist.Expand();
+                expandedWorkList.XpanderWorklist.Dock = DockStyle.Fill;
+                expandedWorkList.XpanderWorklist.BringToFront();
+            }
+            ComponentContainer.ResumeLayout(true);
         }
         #endregion
 
@@ -486,7 +525,7 @@ namespace ZenlaDex.ListArea
             {
                 return;
             }
-            expandedWorkList = finder;
+            ExpandedWorkList = finder;
             finder.DoQuery(query);
         }
         #endregion
@@ -508,7 +547,9 @@ namespace ZenlaDex.ListArea
             if (LoginSessionManager.IsAuthorized(LoginSessionManager.ZENLADEX_PACS_CLIENT_AT_A_GLANCE_SHOW))
             {
                 var options = new ZenlaDex.AtAGlance.AtAGlanceOptions { DaysToPasswordExpiry = -1, RequestedLicenseType = "" };
-                atAGlanceController = new ZenlaDex.AtAGlance.AtAGlanceController(EventAggregator, new ZenlaDex.AtAGlance.Contents.AtAGlanceContentsController(options, EventAggregator), new ZenlaDex.AtAGlance.AtAGlanceView()) { ComponentContainer = ComponentContainer };
+                // The drawer lies at the top of the list area, above the work lists: its strip while closed, the whole area
+                // while open.
+                atAGlanceController = new ZenlaDex.AtAGlance.AtAGlanceController(EventAggregator, new ZenlaDex.AtAGlance.Contents.AtAGlanceContentsController(options, EventAggregator), new ZenlaDex.AtAGlance.AtAGlanceView { Dock = DockStyle.Top }) { ComponentContainer = ComponentContainer };
                 atAGlanceController.Initialize();
             }
             return true;

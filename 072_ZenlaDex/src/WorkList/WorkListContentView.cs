@@ -18,8 +18,8 @@ using ZenlaDex.Scripting;
 namespace ZenlaDex.WorkList
 {
     /// <summary>
-    /// The view of a work list: a WrappedDataGrid filling the control, with a label shown when a
-    /// query found nothing. It passes the grid's events on to its controller and turns the grid's
+    /// The view of a work list, filling its container: a WrappedDataGrid filling the control, with a
+    /// label shown when a query found nothing. It passes the grid's events on to its controller and turns the grid's
     /// context menu choices into the view's open, retrieve, import, keyword and claim events.
     /// </summary>
     public class WorkListContentView : BaseComponentView, IWorkListContentView
@@ -97,6 +97,7 @@ namespace ZenlaDex.WorkList
         public WorkListContentView()
             : base()
         {
+            Dock = DockStyle.Fill;
             grid = new WrappedDataGrid(MainEventAggregator.Instance);
             grid.Dock = DockStyle.Fill;
             noResultsLabel = new Label();

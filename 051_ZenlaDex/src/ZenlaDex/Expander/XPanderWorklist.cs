@@ -152,6 +152,8 @@ namespace ZenlaDex.Expander
             captionPanel.panelClicked += captionPanel_panelClicked;
 
             Controls.Add(captionPanel);
+            // The worklist docked in the panel sits below the caption (XPander keeps DockPadding.Top at this sum).
+            DockPadding.Top = CaptionHeight + TopPadding;
 
             XPanderCollapsed += XPanderWorklist_XPanderCollapsed;
             XPanderExpanded += XPanderWorklist_XPanderExpanded;
