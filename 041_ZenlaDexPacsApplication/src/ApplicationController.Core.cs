@@ -20,6 +20,7 @@ using ZenlaDex.Messaging.PacsClient;
 using ZenlaDex.MessengerUI;
 using ZenlaDex.Pacs.Application.DictationControllers;
 using ZenlaDex.Pacs.ClientMessaging;
+using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
 using ZenlaDex.Scripting;
@@ -678,15 +679,25 @@ namespace ZenlaDex.Pacs.Application
         }
 
         /// <summary>
-        /// The meta-data of the personal cycle list with the given list reference (null when the
-        /// server does not return it).
+        /// The meta-data of the personal cycle list with the given list reference, with the groups it
+        /// is shared with (its owner's profile, which the cycle checks), or null when the server does
+        /// not return it.
         /// </summary>
         private WorkListMetaData GetPersonalCycleListMetaData(long listRef)
         {
-            List<WorkListMetaData> lists;
+            WorkListMetaDataData data;
             using (WorklistMetaDataService service = new WorklistMetaDataService())
-                lists = WorkListMetaData.ExtractWorkListData(service.GetSingleWorkListMetaData(listRef));
-            return lists.Find(delegate(WorkListMetaData m) { return m.WorkListType == Clinical.Data.WorkListTypes.PersonalCycle; });
+                data = service.GetSingleWorkListMetaData(listRef);
+            WorkListMetaData cycleList = WorkListMetaData.ExtractWorkListData(data).Find(delegate(WorkListMetaData m) { return m.WorkListType == Clinical.Data.WorkListTypes.PersonalCycle; });
+            if (cycleList != null)
+            {
+                foreach (WorkListMetaDataData.ListGroupRow group in data.ListGroup)
+                {
+                    if (group.ListRef == listRef)
+                        cycleList.WorkListGroups.Add(group.GroupSecurityID);
+                }
+            }
+            return cycleList;
         }
 
         /// <summary>
