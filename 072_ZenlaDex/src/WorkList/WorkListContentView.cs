@@ -112,6 +112,12 @@ namespace ZenlaDex.WorkList
             grid.StudyAttributeUpdated += (sender, e) => { if (StudyAttributeUpdated != null) StudyAttributeUpdated(this, e); };
             grid.workListItemDoubleClickEvent += (sender, item) => { if (workListItemDoubleClickEvent != null) workListItemDoubleClickEvent(this, item); };
             grid.rowSelectionEvent += (sender, rows) => { if (rowSelectionEvent != null) rowSelectionEvent(this, rows); };
+            // The selection moved to a row: its item is the changed item (the QC dialogs mark or show it).
+            grid.AfterSelChange += (sender, e) =>
+            {
+                IWorkListItem item = grid.Row >= grid.Rows.Fixed && grid.Row < grid.Rows.Count ? grid.Rows[grid.Row].UserData as IWorkListItem : null;
+                if (item != null && itemChangedEvent != null) itemChangedEvent(this, item);
+            };
             grid.RequestGridRefresh += (sender, e) => { if (RequestGridRefreshEvent != null) RequestGridRefreshEvent(this, e); };
             grid.AfterDatabind += (sender, e) => { if (AfterDataBind != null) AfterDataBind(this, e); };
             grid.LaunchColumnSelectorEvent += sender => { if (LaunchColumnSelectorEvent != null) LaunchColumnSelectorEvent(this); };
