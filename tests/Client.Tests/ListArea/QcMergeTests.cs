@@ -53,7 +53,7 @@ namespace Client.Tests.ListArea
                 timer.Dispose();
 
                 var left = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study").Where(s => s.Attribute("Archive") == null && s.Attribute("Restricted") == null).Select(s => (string)s.Attribute("StudyRef"));
-                Assert.Equal(new[] { "1", "3", "4", "5" }, left);
+                Assert.Equal(new[] { "1", "3", "4", "5", "8" }, left);
                 controller.MainWindow.Close();
                 controller.ShutDown();
             }

@@ -22,9 +22,9 @@ namespace Client.Tests.ListArea
         }
 
         /// <summary>
-        /// Split or segment (the action menu's item) of study 5 (A1005, cached) into the study of patient P002 (study 3) found
-        /// on the PACS, with the study's report object (the viewer does not show it) marked for it; the studies on the
-        /// server afterwards.
+        /// Split or segment (the action menu's item) of study 8 (A1008 of the New studies list, in the server's cache) into
+        /// the study of patient P002 (study 3) found on the PACS, with the study's report object (the viewer does not show
+        /// it) marked for it by a click on its row; the studies on the server afterwards.
         /// </summary>
         private static XElement[] SplitOrSegmentIntoStudy3(string menuItem)
         {
@@ -34,14 +34,13 @@ namespace Client.Tests.ListArea
                 var timer = new Timer { Interval = 100 };
                 try
                 {
-                    WorkListContentController ctList;
-                    StudyOperationsTests.SelectA1005(controller, out ctList);
-                    // The study is in the client's cache (as a retrieve leaves it): the menu offers split and segment for it.
-                    ((PacsStudy)ctList.SelectedWorkListItems[0]).BestLocation = StudyLocation.FullyCached;
+                    var newStudies = ListAreaLayoutTests.LoadLists(controller)[1];
+                    foreach (C1.Win.C1FlexGrid.Row row in ((WorkListContentView)newStudies.WorkListContentView).Grid.Rows)
+                        row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyRef == 8;
                     // The messages (warnings, the operation is done) are closed as they show.
                     timer.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
                     timer.Start();
-                    ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(menuItem)).PerformClick();
+                    ActionMenuTests.ActionMenu(newStudies).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(menuItem)).PerformClick();
                     var dialog = Application.OpenForms.OfType<QcDialog>().Single();
 
                     // The destination found on the PACS, chosen; the dialog's button.
@@ -60,8 +59,7 @@ namespace Client.Tests.ListArea
                     var objects = Field<NonDisplayableObjectsControl>(typeof(SplitDetailDialog), detail, "nonDisplayableObjectsControl");
                     var list = Field<NonDisplayableObjectsWorkList>(typeof(NonDisplayableObjectsControl), objects, "worklist");
                     var grid = Field<WorkListContentView>(typeof(WorkListContentController), list, "workListContentView").grid;
-                    grid.Row = grid.Rows.Fixed;
-                    typeof(NonDisplayableObjectsControl).GetMethod("worklist_itemChangedEvent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(objects, new object[] { list, list.GetCurrentDataItems()[0] });
+                    grid.Select(grid.Rows.Fixed, grid.Cols.Fixed);
                     Field<Button>(typeof(SplitDetailDialog), detail, "doneButton").PerformClick();
                     DisplayTests.PumpUntil(() => detail.IsDisposed || !detail.Visible, 5000);
 
@@ -86,16 +84,16 @@ namespace Client.Tests.ListArea
         public void AStudySplitFromTheActionMenuLeavesTheChosenObjectInTheStudyChosenAsDestinationOnTheServer()
         {
             XElement studies = SplitOrSegmentIntoStudy3("LR_SPLIT")[0];
-            Assert.Equal("503", ObjectsOf(studies, "3"));
-            Assert.Equal("501 502", ObjectsOf(studies, "5"));
+            Assert.Equal("803", ObjectsOf(studies, "3"));
+            Assert.Equal("801 802", ObjectsOf(studies, "8"));
         }
 
         [Fact]
         public void AStudySegmentedFromTheActionMenuLeavesTheChosenObjectInTheDestinationWhichTheServerRoutes()
         {
             XElement[] data = SplitOrSegmentIntoStudy3("LR_SEGMENT");
-            Assert.Equal("503", ObjectsOf(data[0], "3"));
-            Assert.Equal("501 502", ObjectsOf(data[0], "5"));
+            Assert.Equal("803", ObjectsOf(data[0], "3"));
+            Assert.Equal("801 802", ObjectsOf(data[0], "8"));
             Assert.Equal(new[] { "1.2.826.0.1.3680043.2.1.3" }, data[1].Elements("RouteStudy").Select(r => (string)r.Attribute("StudyUid")));
         }
     }

@@ -23,7 +23,8 @@ namespace Client.Tests.ListArea
         [Fact]
         public void AChosenWorkListRunsItsQueryAndShowsExactlyTheMatchingStudies()
         {
-            using (var login = new GrantedLogin())
+            // Without the at-a-glance drawer, which opens over the whole list area on new messages.
+            using (var login = new GrantedLogin("ZENLADEX.PACS_CLIENT.AT_A_GLANCE.SHOW"))
             {
                 var controller = login.OpenMainWindow();
                 var listArea = GrantedLogin.ListArea(controller);
@@ -40,9 +41,8 @@ namespace Client.Tests.ListArea
 
                     var found = ctList.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"]).OrderBy(a => a);
                     Assert.Equal("A1001 A1005", string.Join(" ", found));
-                    // Shown and painted, each row's view button says what a click on it does for its study.
-                    foreach (var workList in listArea.WorkLists)
-                        workList.Show(workList == ctList);
+                    // Expanded by its caption and painted, each row's view button says what a click on it does for its study.
+                    ctList.XpanderWorklist.Expand();
                     var grid = ((WorkListContentView)ctList.WorkListContentView).Grid;
                     grid.Refresh();
                     grid.Update();
