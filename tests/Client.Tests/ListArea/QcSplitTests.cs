@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Client.Tests.ImageArea;
-using ZenlaDex.Clinical.Data;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.QC;
