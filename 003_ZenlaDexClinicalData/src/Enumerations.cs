@@ -702,7 +702,10 @@ namespace ZenlaDex.Clinical.Data
         NearWeb = 42,
         NearInProgress = 43,
         Fragments = 44,
-        Stored = 45,
+        // The study stored at the server's work list cache, where the display shows it from: the export and print
+        // rules (051 LoginSessionManager) count it as fetched, the availability rules (PacsStudy) as available.
+        [XmlIgnore]
+        Stored = Worklist,
         StoredHSM = 46,
         WebCache = 47,
         CacheAndRemote = 48,

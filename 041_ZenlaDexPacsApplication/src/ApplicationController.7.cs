@@ -381,6 +381,12 @@ namespace ZenlaDex.Pacs.Application
         /// <param name="args"></param>
         public void HandleEvent(ExportWorkListItemsEvent args)
         {
+            // The event comes on a thread pool thread; the dialog is a window of the UI thread.
+            if (applicationView.InvokeRequired)
+            {
+                applicationView.BeginInvoke(new System.Action<ExportWorkListItemsEvent>(HandleEvent), args);
+                return;
+            }
             // A dialog that already exists is reused without being rebuilt, so its original
             // selection and settings stay in place.
             if (exportDialog == null)

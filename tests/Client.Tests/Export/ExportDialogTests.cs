@@ -1,0 +1,93 @@
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Client.Tests.ImageArea;
+using Client.Tests.ListArea;
+using ZenlaDex.LanguageResources;
+using ZenlaDex.Pacs.Application;
+using ZenlaDex.WorkList;
+using Xunit;
+
+namespace Client.Tests.Export
+{
+    /// <summary>
+    /// The export dialog as the list area opens it: a study selected in the CT work list, LR_EXPORT_IMAGES of the work
+    /// list's action menu.
+    /// </summary>
+    [Collection("Login session")]
+    public class ExportDialogTests
+    {
+        /// <summary>
+        /// Picks LR_EXPORT_IMAGES in the action menu of the CT work list with A1005 selected and runs the step on the
+        /// export dialog the main controller opens for it (modal), then closes the dialog.
+        /// </summary>
+        internal static void FromWorkList(ApplicationController controller, Action<ZenlaDex.ExportDlg.ExportDlg> step)
+        {
+            WorkListContentController ctList;
+            StudyOperationsTests.SelectA1005(controller, out ctList);
+            bool done = false;
+            var closer = DisplayTests.OnDialog<ZenlaDex.ExportDlg.ExportDlg>(dialog =>
+            {
+                try { step(dialog); }
+                finally { dialog.Close(); done = true; }
+            });
+            try
+            {
+                ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_EXPORT_IMAGES")).PerformClick();
+                Assert.True(DisplayTests.PumpUntil(() => done), "no export dialog");
+            }
+            finally
+            {
+                closer.Dispose();
+            }
+        }
+
+        /// <summary>A click on the button of the dialog's slide bar that shows the page named (Print, CD, JPEG, AVI, Clipboard).</summary>
+        internal static void Pick(ZenlaDex.ExportDlg.ExportDlg dialog, string page)
+        {
+            var slideBar = dialog.Controls.OfType<ZenlaDex.SlideBar.SlideBar>().Single();
+            object button = ((IEnumerable)typeof(ZenlaDex.SlideBar.SlideBar).GetField("buttonList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(slideBar))
+                .Cast<object>().Single(b => (string)Field(b, "buttonName") == page);
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(slideBar, new object[] { new MouseEventArgs(MouseButtons.Left, 1,
+                ((int)Field(button, "left") + (int)Field(button, "right")) / 2, ((int)Field(button, "top") + (int)Field(button, "bottom")) / 2, 0) });
+        }
+
+        private static object Field(object owner, string name)
+        {
+            return owner.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        [Fact]
+        public void TheWorkListsExportItemOpensTheExportDialogOnTheWindowsThreadWithTheStudysPrintAndDiscPages()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string[] pages = null;
+                    bool onWindowsThread = false;
+
+                    FromWorkList(controller, dialog =>
+                    {
+                        onWindowsThread = !dialog.InvokeRequired && dialog.Owner == controller.MainWindow;
+                        pages = new[] { dialog.PrintDlgIsCreated ? "Print" : "", dialog.CdDlgIsCreated ? "CD" : "" };
+                        Pick(dialog, "CD");
+                        Assert.True(dialog.Controls.OfType<ZenlaDex.CDDlg.CdDialogView>().Single().Visible);
+                    });
+
+                    Assert.True(onWindowsThread);
+                    // A1005 (dictated): the user may print it and export it to disc here and at a burning station.
+                    Assert.Equal(new[] { "Print", "CD" }, pages);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+    }
+}
