@@ -164,7 +164,7 @@ namespace ZenlaDex.Pacs.Application
         public Panel ListAreaPanel { get { return listAreaPanel; } }
 
         /// <summary>
-        /// The job monitor's view, docked at the foot of the window above the status bar.
+        /// The job monitor's view, at the foot of the window above the status bar.
         /// </summary>
         public JobMonitorView JobMonitorView
         {
@@ -176,8 +176,12 @@ namespace ZenlaDex.Pacs.Application
                 jobMonitorView = value;
                 if (jobMonitorView != null)
                 {
-                    jobMonitorView.Dock = DockStyle.Bottom;
+                    // Placed, not docked: the view sizes itself as it paints (docked, its paints never ended).
+                    jobMonitorView.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
+                    jobMonitorView.Location = new Point(0, statusStrip.Top - jobMonitorView.Height);
+                    jobMonitorView.Visible = true;
                     Controls.Add(jobMonitorView);
+                    jobMonitorView.BringToFront();
                 }
             }
         }

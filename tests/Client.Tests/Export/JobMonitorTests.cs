@@ -1,6 +1,11 @@
-using System;
-using System.Threading;
-using AppServer;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Client.Tests.ImageArea;
+using Client.Tests.ListArea;
+using ZenlaDex.ImpaxClientJobMonitor;
+using ZenlaDex.LanguageResources;
+using ZenlaDex.Pacs.Application;
 using Xunit;
 
 namespace Client.Tests.Export
@@ -8,29 +13,65 @@ namespace Client.Tests.Export
     [Collection("Login session")]
     public class JobMonitorTests
     {
-        [Fact]
-        public void TheJobMonitorCountsTheServersRunningAndFailedJobs()
+        private static T Field<T>(object owner, string name)
         {
-            SoapServer server = ExportTestServer.StartLoggedIn(new MediaExportServiceHandler(null));
-            try
-            {
-                var model = new ZenlaDex.ImpaxClientJobMonitor.JobMonitorModel();
-                int happy = -2, sad = -2;
-                var both = new ManualResetEvent(false);
-                model.updateHappyCounts += n => happy = n;
-                model.updateSadCounts += n => { sad = n; both.Set(); };
-                model.Initialize();
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
 
-                model.GetCurrentCounts();
-
-                Assert.True(both.WaitOne(TimeSpan.FromSeconds(20)));
-                // data/jobs.xml: a job in progress and a done one; one in error.
-                Assert.Equal(2, happy);
-                Assert.Equal(1, sad);
-            }
-            finally
+        /// <summary>
+        /// A click on the monitor's drop button, then on the item of the menu it shows (the menu runs a loop of its own
+        /// until it is hidden, where only posted calls reach it).
+        /// </summary>
+        private static void DropMenuClick(JobMonitorView monitor, string item)
+        {
+            ContextMenu menu = null;
+            var picker = new System.Threading.Thread(() =>
             {
-                server.Stop();
+                while ((menu = Field<ContextMenu>(monitor, "popupMenu")) == null)
+                    System.Threading.Thread.Sleep(50);
+                System.Threading.Thread.Sleep(200);
+                monitor.BeginInvoke(new System.Action(() =>
+                {
+                    typeof(ContextMenu).GetMethod("Hide", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu, null);
+                    menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(item)).PerformClick();
+                }));
+            });
+            picker.Start();
+            Field<Button>(monitor, "dropButton").PerformClick();
+            picker.Join();
+        }
+
+        /// <summary>
+        /// The job monitor at the foot of the main window: its drop button's Refresh counts the server's running and
+        /// failed jobs, its Job manager lists the jobs.
+        /// </summary>
+        [Fact]
+        public void TheMainWindowsJobMonitorCountsTheServersJobsAndItsJobManagerListsThem()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    JobMonitorView monitor = ((ApplicationView)controller.MainWindow).JobMonitorView;
+                    Assert.True(monitor.Visible);
+
+                    DropMenuClick(monitor, "LR_REFRESH");
+                    // data/jobs.xml: a job in progress and a done one; one in error.
+                    DisplayTests.PumpUntil(() => Field<Label>(monitor, "sadCountLabel").Text == "1");
+                    Assert.Equal(new[] { "2", "1" }, new[] { Field<Label>(monitor, "happyCountLabel").Text, Field<Label>(monitor, "sadCountLabel").Text });
+
+                    DropMenuClick(monitor, "LR_JOB_MANAGER");
+                    JobManager manager = Application.OpenForms.OfType<JobManager>().Single();
+                    var grid = Field<C1.Win.C1FlexGrid.C1FlexGrid>(manager, "jobsDataGrid");
+                    DisplayTests.PumpUntil(() => grid.Rows.Count > 1);
+                    Assert.Equal(3, grid.Rows.Count - 1);
+                    manager.Close();
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
             }
         }
     }
