@@ -415,6 +415,8 @@ namespace ZenlaDex.Pacs.Application
             displayController.Parent = this;
             displayController.ComponentContainer = container;
             displayController.ApplicationEvent += OnApplicationEventOccured;
+            // The display counts an image as of a banned station while it has no station controller to ask.
+            SetupTeachingFileController();
         }
 
         /// <summary>
