@@ -1,6 +1,14 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Client.Tests.ImageArea;
+using Client.Tests.ListArea;
 using ZenlaDex.LocalCDQuery;
+using ZenlaDex.Pacs.Framework;
+using ZenlaDex.SearchLocations;
+using ZenlaDex.SimpleFinder;
 using Xunit;
 
 namespace Client.Tests.Export
@@ -19,27 +27,43 @@ namespace Client.Tests.Export
             return disc;
         }
 
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>
+        /// The simple finder's search of a disc: the drive picked in its search locations (a CD-ROM drive of the system,
+        /// here the disc's folder: no drive of this system is one), Query CD checked, Search.
+        /// </summary>
         [Fact]
-        public void TheLocalCDQueryListsTheDiscsStudiesInTheColumnsTheServerDescribes()
+        public void TheFindersSearchOfADiscListsItsStudies()
         {
             string disc = WriteDisc();
-            var server = ExportTestServer.StartLoggedIn(new AppServer.MediaExportServiceHandler(null));
-            try
+            using (var login = new GrantedLogin("ZENLADEX.PACS_CLIENT.FINDER.ADVANCED"))
             {
-                var rows = new QueryController { DicomDirLocation = disc }.QueryCD();
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<FinderController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    var locations = Field<Control>(Field<LocationsController>(finder, "locationsController"), "view");
+                    var drives = Field<ComboBox>(locations, "cdDrivesComboBox");
+                    drives.Items.Add(Activator.CreateInstance(locations.GetType().GetNestedType("CDDropDownEntry", BindingFlags.NonPublic), disc));
+                    drives.SelectedIndex = 0;
+                    Field<CheckBox>(locations, "queryCdCheckBox").Checked = true;
 
-                // A time stamp row, the column names, their types, then one row per study.
-                Assert.Equal(5, rows.Count);
-                object[] names = (object[])rows[1];
-                Assert.Equal("patient.patient_name", names[0]);
-                object[] study = rows.Cast<object[]>().Skip(3).Single(r => (string)r[6] == "1.2.3.2");
-                Assert.Equal(new object[] { "ROE^JOHN", "P2", "20260102", "101500", "ACC2", "CHEST", "1.2.3.2", "1", "MR", "1" }, study.Take(10).ToArray());
-                var id = (ZenlaDex.Clinical.Data.GlobalStudyId)study[11];
-                Assert.Equal("LOCALCLUSTER", id.ClusterId);
-            }
-            finally
-            {
-                server.Stop();
+                    Field<Button>(Field<FinderView>(finder, "finderView"), "searchButton").PerformClick();
+
+                    DisplayTests.PumpUntil(() => finder.GetCurrentDataItems().Count > 0);
+                    PacsStudy[] found = finder.GetCurrentDataItems().Cast<PacsStudy>().OrderBy(s => s.GlobalStudyId.StudyUid).ToArray();
+                    Assert.Equal(new[] { "DOE^JANE/ACC1", "ROE^JOHN/ACC2" }, found.Select(s => s.ColumnData["patient.patient_name"] + "/" + s.ColumnData["study.accession_number"]));
+                    Assert.All(found, s => Assert.Equal("LOCALCLUSTER", s.GlobalStudyId.ClusterId));
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
             }
         }
 
