@@ -172,16 +172,16 @@ namespace ZenlaDex.Pacs.Application
             set
             {
                 if (jobMonitorView != null)
-                    Controls.Remove(jobMonitorView);
+                    Controls.Remove(jobMonitorView.Parent);
                 jobMonitorView = value;
                 if (jobMonitorView != null)
                 {
-                    // Placed, not docked: the view sizes itself as it paints (docked, its paints never ended).
-                    jobMonitorView.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
-                    jobMonitorView.Location = new Point(0, statusStrip.Top - jobMonitorView.Height);
+                    // In a strip of its own: the view sizes itself as it paints (docked itself, its paints never ended).
+                    Panel strip = new Panel { Dock = DockStyle.Bottom, AutoSize = true };
                     jobMonitorView.Visible = true;
-                    Controls.Add(jobMonitorView);
-                    jobMonitorView.BringToFront();
+                    strip.Controls.Add(jobMonitorView);
+                    Controls.Add(strip);
+                    Controls.SetChildIndex(strip, Controls.GetChildIndex(statusStrip));
                 }
             }
         }
