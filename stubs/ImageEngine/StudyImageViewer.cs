@@ -88,18 +88,22 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// </summary>
         public virtual string getSelectionXML(SelectionModeEnum mode)
         {
-            return SelectionXml("IMAGE_SELECTION", study => "");
+            return SelectionXml("IMAGE_SELECTION", mode, study => "");
         }
 
+        /// <summary>
+        /// The selection in the mode asked for, each study with its description and its one image (the engine's picture).
+        /// </summary>
         public virtual string getSelectionDescriptionXML(SelectionModeEnum mode)
         {
-            return SelectionXml("IMAGE_SELECTION_DESCRIPTION", study => " study_description=\"" + Escape(StudyColumn(study, "study.study_description"))
-                + "\" number_of_grayscale_images=\"" + Escape(StudyColumn(study, "study.num_images")) + "\"");
+            return SelectionXml("IMAGE_SELECTION_DESCRIPTION", mode, study => " study_description=\"" + Escape(StudyColumn(study, "study.study_description"))
+                + "\" number_of_grayscale_images=\"1\"");
         }
 
-        private string SelectionXml(string root, Func<ShownStudy, string> details)
+        private string SelectionXml(string root, SelectionModeEnum mode, Func<ShownStudy, string> details)
         {
-            StringBuilder xml = new StringBuilder("<" + root + " mode=\"STUDY\">");
+            string modeName = Array.Find(new[] { "IMAGE", "SERIES", "SELECTED_IMAGES", "KEY_IMAGES" }, name => Enum.Parse(typeof(SelectionModeEnum), name).Equals(mode)) ?? "STUDY";
+            StringBuilder xml = new StringBuilder("<" + root + " mode=\"" + modeName + "\">");
             foreach (ShownStudy s in SelectedStudies())
                 xml.AppendFormat("<STUDY gsid_study_uid=\"{0}\" gsid_capability=\"{1}\" gsid_cluster_id=\"{2}\" gsid_signature=\"{3}\" gsid_study_ref=\"{4}\"{5}/>",
                     Escape(s.Gsid.StudyUid), Escape(s.Gsid.Capability), Escape(s.Gsid.ClusterId), Escape(s.Gsid.Signature), s.Gsid.StudyRef, details(s));

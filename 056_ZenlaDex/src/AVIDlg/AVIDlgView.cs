@@ -94,7 +94,9 @@ namespace ZenlaDex.AVIDlg
 			int iTxtHeight = 0;
 			{
 				// gotta use a Graphics object to determine how big this static text will be
-				using (Graphics g = CreateGraphics())
+				// (the browse button's, as below: under Mono a view whose own window is made before it has a parent
+				// stays a window of its own, never shown in the export dialog)
+				using (Graphics g = System.Drawing.Graphics.FromHwnd(btnBrowse.Handle))
 				{
 					// "Aq" covers ascender and descender height; "999" plus the arrow width fits
 					// the largest frame rate, 24.

@@ -44,13 +44,26 @@ namespace Client.Tests.Export
             }
         }
 
-        /// <summary>A click on the button of the dialog's slide bar that shows the page named (Print, CD, JPEG, AVI, Clipboard).</summary>
+        /// <summary>The pages the dialog's slide bar offers, in its order.</summary>
+        internal static string[] Pages(ZenlaDex.ExportDlg.ExportDlg dialog)
+        {
+            return Buttons(dialog).Select(b => (string)Field(b, "buttonName")).ToArray();
+        }
+
+        private static object[] Buttons(ZenlaDex.ExportDlg.ExportDlg dialog)
+        {
+            var slideBar = dialog.Controls.OfType<ZenlaDex.SlideBar.SlideBar>().Single();
+            return ((IEnumerable)typeof(ZenlaDex.SlideBar.SlideBar).GetField("buttonList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(slideBar)).Cast<object>().ToArray();
+        }
+
+        /// <summary>A click on the button of the dialog's slide bar (drawn on its slider) that shows the page named (Print, CD, JPEG, AVI, Clipboard).</summary>
         internal static void Pick(ZenlaDex.ExportDlg.ExportDlg dialog, string page)
         {
             var slideBar = dialog.Controls.OfType<ZenlaDex.SlideBar.SlideBar>().Single();
-            object button = ((IEnumerable)typeof(ZenlaDex.SlideBar.SlideBar).GetField("buttonList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(slideBar))
-                .Cast<object>().Single(b => (string)Field(b, "buttonName") == page);
-            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(slideBar, new object[] { new MouseEventArgs(MouseButtons.Left, 1,
+            // Where a button is, is known once the slide bar has drawn it.
+            object button = null;
+            DisplayTests.PumpUntil(() => (int)Field(button = Buttons(dialog).Single(b => (string)Field(b, "buttonName") == page), "bottom") > 0);
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field(slideBar, "lblSlider"), new object[] { new MouseEventArgs(MouseButtons.Left, 1,
                 ((int)Field(button, "left") + (int)Field(button, "right")) / 2, ((int)Field(button, "top") + (int)Field(button, "bottom")) / 2, 0) });
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -18,26 +19,38 @@ namespace Client.Tests.Export
     public class ImageExportTests
     {
         /// <summary>
-        /// Fires the display's context action on the shown study as its context menu does, and runs the given step
-        /// on the form (of the type named) the main controller opens for it as a modal dialog, then closes that form.
+        /// Runs fire, then the step on the form of the type named that it opens (modal), then closes that form.
         /// </summary>
-        internal static void OnContextAction(DisplayController display, ContextActionEventArgs.ActionType action, string formType, Action<Form> step)
+        internal static void OnForm(string formType, Action fire, Action<Form> step)
         {
             var timer = new Timer { Interval = 100 };
             DateTime until = DateTime.Now.AddSeconds(20);
             timer.Tick += (s, e) =>
             {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == formType);
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == formType && f.Visible);
                 if (form == null && DateTime.Now < until) return;
                 timer.Stop();
                 try { if (form != null) step(form); }
                 finally { if (form != null && !form.IsDisposed) form.Close(); }
             };
             timer.Start();
-            typeof(DisplayController).GetMethod("contextActionOccurred", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(display, new object[] { action, SelectionModeEnum.STUDY });
+            fire();
             DisplayTests.PumpUntil(() => !timer.Enabled);
             timer.Dispose();
+        }
+
+        /// <summary>
+        /// A right click on the shown study, then the item for the scope given in the strip named (exportStrip,
+        /// transmitStrip) of the context menu that opens.
+        /// </summary>
+        internal static void FromContextMenu(string strip, SelectionModeEnum scope)
+        {
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(DisplayController.ImageViewer, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0) });
+            var menu = Application.OpenForms.OfType<ZenlaDex.Pacs.ImageDisplay.ContextMenu.DisplayMenuForm>().Single(f => f.Visible);
+            var item = (ToolStripMenuItem)((MenuStrip)typeof(ZenlaDex.Pacs.ImageDisplay.ContextMenu.DisplayMenuForm)
+                .GetField(strip, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(menu)).Items[0];
+            item.DropDownItems.Cast<ToolStripItem>().Single(i => scope.Equals(i.Tag.GetType().GetField("extra").GetValue(i.Tag))).PerformClick();
         }
 
         /// <summary>A study of the CT work list (0: A1001, CT HEAD, new; 1: A1005, dictated), opened and shown on the display's screen.</summary>
@@ -51,8 +64,12 @@ namespace Client.Tests.Export
             return study;
         }
 
+        /// <summary>
+        /// The context menu's export of the image: the dialog offers every page (print and disc too: the user may export
+        /// the study), and its OK writes the image of each of the JPEG, AVI and clipboard pages.
+        /// </summary>
         [Fact]
-        public void TheExportDialogOfTheImageAreaWritesTheShownStudyAsJpegAndAviAndToTheClipboard()
+        public void TheContextMenusExportOfAnImageOffersEveryPageAndWritesItAsJpegAviAndToTheClipboard()
         {
             using (var login = new GrantedLogin())
             {
@@ -60,22 +77,29 @@ namespace Client.Tests.Export
                 try
                 {
                     var study = ShowStudy(controller);
-                    var display = DisplayTests.Display(controller);
                     string folder = Path.Combine(login.DataFolder, "export") + Path.DirectorySeparatorChar;
                     UserPreferences.Set("zenlaDex-PreferencesImpaxExportDialogSticky", "LastJpegExportDirectory", folder, true);
                     UserPreferences.Set("zenlaDex-PreferencesImpaxExportDialogSticky", "LastAviExportDirectory", folder, true);
-                    bool[] exported = null;
+                    string[] pages = null;
+                    var placed = new System.Collections.Generic.List<string>();
                     Clipboard.Clear();
 
-                    // The dialog's OK button exports its current view; each of the three is exported in turn.
-                    OnContextAction(display, ContextActionEventArgs.ActionType.ExportImages, "ExportDlg", dialog => exported = new[]
+                    OnForm("ExportDlg", () => FromContextMenu("exportStrip", SelectionModeEnum.IMAGE), form =>
                     {
-                        dialog.Controls.OfType<ZenlaDex.JPEGDlg.JPEGDlgView>().Single().Export(),
-                        dialog.Controls.OfType<ZenlaDex.AVIDlg.AVIDlgView>().Single().Export(),
-                        dialog.Controls.OfType<ZenlaDex.ClipboardDlg.ClipboardDlgView>().Single().Export()
+                        var dialog = (ZenlaDex.ExportDlg.ExportDlg)form;
+                        pages = ExportDialogTests.Pages(dialog);
+                        foreach (string page in new[] { "JPEG", "AVI", "Clipboard" })
+                        {
+                            ExportDialogTests.Pick(dialog, page);
+                            Control shown = dialog.Controls.OfType<ExportOptionDlg>().Single(v => v.Visible);
+                            // The page lies in the dialog, where the user sees and clicks it.
+                            placed.Add(dialog.PointToScreen(shown.Location) == shown.PointToScreen(Point.Empty) ? page : "");
+                            ((Button)dialog.Controls["btnOK"]).PerformClick();
+                        }
                     });
 
-                    Assert.Equal(new[] { true, true, true }, exported);
+                    Assert.Equal(new[] { "Print", "CD", "JPEG", "AVI", "Clipboard" }, pages);
+                    Assert.Equal(new[] { "JPEG", "AVI", "Clipboard" }, placed);
                     // A folder per study, named after its description and reference.
                     string studyFolder = Path.Combine(folder, "CT HEAD_" + study.GlobalStudyId.StudyRef);
                     Assert.True(File.Exists(Path.Combine(studyFolder, study.GlobalStudyId.StudyUid + ".jpg")));
@@ -104,7 +128,7 @@ namespace Client.Tests.Export
                     var study = ShowStudy(controller);
                     string[] destinations = null;
 
-                    OnContextAction(DisplayTests.Display(controller), ContextActionEventArgs.ActionType.Transmit, "TransmitView", view =>
+                    OnForm("TransmitView", () => FromContextMenu("transmitStrip", SelectionModeEnum.STUDY), view =>
                     {
                         var picked = (ComboBox)view.Controls["transmitLocations"];
                         destinations = picked.Items.Cast<object>().Select(d => d.ToString()).ToArray();
@@ -139,7 +163,10 @@ namespace Client.Tests.Export
                     ShowStudy(controller, 1);
                     string message = null;
 
-                    OnContextAction(DisplayTests.Display(controller), ContextActionEventArgs.ActionType.Transmit, "GenericDialogBox",
+                    // (The menu offers no transmit for it: the transmit as the display fires it.)
+                    var display = DisplayTests.Display(controller);
+                    OnForm("GenericDialogBox", () => typeof(DisplayController).GetMethod("contextActionOccurred", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(display, new object[] { ContextActionEventArgs.ActionType.Transmit, SelectionModeEnum.STUDY }),
                         box => message = (string)box.GetType().GetProperty("Message").GetValue(box));
 
                     Assert.Equal("LR_TRANSMIT_STUDIES_REJECTED", message);
