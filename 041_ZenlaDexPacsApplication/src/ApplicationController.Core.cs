@@ -175,6 +175,9 @@ namespace ZenlaDex.Pacs.Application
         {
             EventAggregator = MainEventAggregator.Instance;
             EventAggregator.Subscribe(this);
+            // The events it fires itself (a remote burn the export dialog asks for, a script's event) are handled as its
+            // areas' are (theirs reach OnApplicationEventOccured directly).
+            ApplicationEvent += (source, args) => { if (source == this) OnApplicationEventOccured(source, args); };
 
             if (contextServerController == null)
             {

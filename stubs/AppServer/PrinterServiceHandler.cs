@@ -56,11 +56,18 @@ namespace AppServer
 			return Take(new PrintRequest { Document = documentToPrint, PrinterAeRef = grayscalePrinterAeRef, PresetRef = grayscalePresetRef, Copies = numCopies });
 		}
 
+		/// <summary>
+		/// The printers and presets, the global settings' flags (kept T/F, as the config area saves them) as the XML
+		/// booleans the print dialog reads.
+		/// </summary>
 		private XmlNode Printers()
 		{
 			var document = new XmlDocument();
 			lock (data.SyncRoot)
 				document.LoadXml(data["printers"].ToString());
+			foreach (XmlAttribute flag in document.DocumentElement.SelectSingleNode("GLOBAL_PRINT_SETTINGS").Attributes)
+				if (flag.Value == "T" || flag.Value == "F")
+					flag.Value = flag.Value == "T" ? "true" : "false";
 			return document.DocumentElement;
 		}
 

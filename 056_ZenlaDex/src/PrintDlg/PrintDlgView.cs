@@ -172,8 +172,10 @@ namespace ZenlaDex.PrintDlg
             this.upDwnNumCopies = new System.Windows.Forms.NumericUpDown();
             this.lblNumCopies = new System.Windows.Forms.Label();
             this.lblNoPrinters = new System.Windows.Forms.Label();
-            // Get the height of a line in one of the labels
-            using (Graphics dlgGraphics = CreateGraphics())
+            // Get the height of a line in one of the labels (on a bitmap: under Mono the view's own window, made before it
+            // has a parent, stays a window of its own, never shown in the export dialog, nor reached by the printer data)
+            using (Bitmap line = new Bitmap(1, 1))
+            using (Graphics dlgGraphics = Graphics.FromImage(line))
             {
                 // The height is measured from a sample with a tall and a descending letter, with a
                 // floor of 10 px so the layout still works with tiny fonts.

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using AppServer;
 using Client.Tests.ImageArea;
 using Client.Tests.ListArea;
 using ZenlaDex.LanguageResources;
@@ -94,6 +95,83 @@ namespace Client.Tests.Export
                     Assert.True(onWindowsThread);
                     // A1005 (dictated): the user may print it and export it to disc here and at a burning station.
                     Assert.Equal(new[] { "Print", "CD" }, pages);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Print: the dialog's print page loads the server's printers and presets; OK prints the study to the preset shown.
+        /// </summary>
+        [Fact]
+        public void ThePrintPagesOKPrintsTheStudyToTheServersPreset()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var printer = new PrinterServiceHandler(new DataStore(login.DataFolder));
+                login.Server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), printer);
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string told = null;
+                    FromWorkList(controller, dialog =>
+                    {
+                        var ok = (Button)dialog.Controls["btnOK"];
+                        DisplayTests.PumpUntil(() => ok.Enabled);
+                        // The message box it tells the outcome in (Mono's, its text in msgbox_text).
+                        ImageExportTests.OnForm("MessageBoxForm", ok.PerformClick, box => told = (string)Field(box, "msgbox_text"));
+                    });
+
+                    Assert.Equal("LR_PRINT_JOB_SUCCESS", told);
+                    PrinterServiceHandler.PrintRequest request = Assert.Single(printer.Requests);
+                    Assert.Equal(new[] { "1.2.826.0.1.3680043.2.1.5" }, request.StudyUids);
+                    // data/printers.xml: the first printer (11) and its first preset (21), one copy.
+                    Assert.Equal(new long[] { 11, 21, 1 }, new[] { request.PrinterAeRef, request.PresetRef, request.Copies });
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Remote burn: the disc page's remote burn tab offers the network's destinations; Burn has the server send the
+        /// study there with the burn's media parameters.
+        /// </summary>
+        [Fact]
+        public void TheDiscPagesRemoteBurnSendsTheStudyToTheStationPicked()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var studyOps = new StudyOpsServiceHandler(new DataStore(login.DataFolder));
+                login.Server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), studyOps);
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string[] stations = null;
+                    FromWorkList(controller, dialog =>
+                    {
+                        Pick(dialog, "CD");
+                        var disc = dialog.Controls.OfType<ZenlaDex.CDDlg.CdDialogView>().Single();
+                        var tabs = (TabControl)Field(disc, "burnTab");
+                        tabs.SelectedTab = tabs.TabPages["remoteBurnPage"];
+                        var remote = (ZenlaDex.CDDlg.RemoteBurnLocationView)Field(disc, "remoteBurnLocationView");
+                        stations = remote.RemoteCombo.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                        remote.RemoteCombo.SelectedIndex = 0;
+                        ((Button)Field(remote, "burnButton")).PerformClick();
+                        DisplayTests.PumpUntil(() => studyOps.Transmissions.Count > 0);
+                    });
+
+                    // The destinations of data/searchlocations.xml.
+                    Assert.Equal(new[] { "Remote PACS" }, stations);
+                    StudyOpsServiceHandler.Transmission sent = Assert.Single(studyOps.Transmissions);
+                    Assert.Equal(new[] { "1.2.826.0.1.3680043.2.1.5", "REMOTE_PACS", "CD_EXPORT^DICOM^english" }, new[] { sent.StudyUid, sent.Destination, sent.MediaParameters });
                 }
                 finally
                 {
