@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -172,6 +173,50 @@ namespace Client.Tests.Export
                     Assert.Equal(new[] { "Remote PACS" }, stations);
                     StudyOpsServiceHandler.Transmission sent = Assert.Single(studyOps.Transmissions);
                     Assert.Equal(new[] { "1.2.826.0.1.3680043.2.1.5", "REMOTE_PACS", "CD_EXPORT^DICOM^english" }, new[] { sent.StudyUid, sent.Destination, sent.MediaParameters });
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Local burn: the disc page's labelling Prepare has the server make the study's volume, which its local burn page
+        /// lists with the recorder; Burn downloads it and starts the burner, which burns it.
+        /// </summary>
+        [Fact]
+        public void TheDiscPagesLocalBurnHasTheBurnerBurnTheStudysVolume()
+        {
+            using (var login = new GrantedLogin())
+            {
+                string folder = Path.Combine(login.DataFolder, "burn");
+                LocalBurnTests.Store(folder, "P004", "MILLER^EVA", "1.2.826.0.1.3680043.2.1.5", 2);
+                var mediaExport = new MediaExportServiceHandler(null, folder);
+                login.Server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);
+                login.Server.RegisterDownload("ImagePixelDataService", mediaExport.Volume);
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string[] burnt = null;
+                    FromWorkList(controller, dialog =>
+                    {
+                        Pick(dialog, "CD");
+                        var disc = dialog.Controls.OfType<ZenlaDex.CDDlg.CdDialogView>().Single();
+                        var labelling = Field(disc, "labellingView");
+                        ((CheckBox)Field(labelling, "includeViewerCheckBox")).Checked = false;
+                        ((Button)Field(labelling, "prepareButton")).PerformClick();
+                        var jobs = (ZenlaDex.CDDlg.LocalJobManagerView)Field(disc, "localJobManagerView");
+                        var volumes = (ListView)Field(jobs, "lstVolumes");
+                        DisplayTests.PumpUntil(() => volumes.Items.Count > 0);
+                        volumes.Items[0].Selected = true;
+                        burnt = LocalBurnTests.Burn(folder, mediaExport, ((Button)Field(jobs, "burnButton")).PerformClick, jobs.SelectedJobRef);
+                    });
+
+                    string burntDisc = Assert.Single(burnt);
+                    Assert.True(File.Exists(Path.Combine(burntDisc, "DICOMDIR")));
+                    Assert.Equal(2, Directory.GetFiles(Path.Combine(burntDisc, "DICOM")).Length);
                 }
                 finally
                 {

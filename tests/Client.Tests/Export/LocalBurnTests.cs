@@ -50,6 +50,12 @@ namespace Client.Tests.Export
 
         private void Store(string patientId, string patientName, string studyUid, int images)
         {
+            Store(folder, patientId, patientName, studyUid, images);
+        }
+
+        /// <summary>The study's images in the DICOM store of the media export stand-in's folder (2 KB each).</summary>
+        internal static void Store(string folder, string patientId, string patientName, string studyUid, int images)
+        {
             for (int i = 1; i <= images; i++)
             {
                 string image = Path.Combine(folder, "dicomstore", studyUid + "." + i + ".dcm");
@@ -69,10 +75,10 @@ namespace Client.Tests.Export
         }
 
         /// <summary>
-        /// The dialog's Burn, run with the burner started from the program's folder (with the program's public
-        /// folder); the discs it burnt, once it has had the server drop the job.
+        /// The disc page's Burn, run with the burner started from the program's folder (with the program's public
+        /// folder, under the folder given); the discs it burnt, once it has had the server drop the job.
         /// </summary>
-        private string[] Burn(Action burn, long jobRef)
+        internal static string[] Burn(string folder, MediaExportServiceHandler mediaExport, Action burn, long jobRef)
         {
             string publicFolder = Path.Combine(folder, "public");
             Directory.CreateDirectory(Path.Combine(publicFolder, "Impax"));
@@ -115,29 +121,6 @@ namespace Client.Tests.Export
             ZenlaDex.Framework.UserPreferences.CleanUp();
             server.Stop();
             Directory.Delete(folder, true);
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
-        [Fact]
-        public void TheDialogsLocalBurnPreparesTheStudyDownloadsItsVolumeAndStartsTheBurnerWhichBurnsIt()
-        {
-            CdDialogView view = Dialog(John).View;
-            // The labelling page without the viewer, its Prepare; the local burn page lists the job and offers the recorder.
-            Field<CheckBox>(Field<CDLabellingView>(view, "labellingView"), "includeViewerCheckBox").Checked = false;
-            typeof(CdDialogView).GetMethod("prepareJobEvent", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { null });
-            var jobs = Field<LocalJobManagerView>(view, "localJobManagerView");
-            Field<ListView>(jobs, "lstVolumes").Items.Cast<ListViewItem>().Single().Selected = true;
-            Assert.Equal(DiscBurnTests.Recorder + Path.DirectorySeparatorChar, jobs.LocalBurnDriveSelected);
-
-            // Its Burn.
-            string burnt = Assert.Single(Burn(() => typeof(CdDialogView).GetMethod("jobManagerView_initiateBurn", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(view, new object[] { null }), jobs.SelectedJobRef));
-            Assert.True(File.Exists(Path.Combine(burnt, "DICOMDIR")));
-            Assert.Equal(2, Directory.GetFiles(Path.Combine(burnt, "DICOM")).Length);
         }
 
         [Fact]
