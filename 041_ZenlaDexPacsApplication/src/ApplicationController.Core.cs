@@ -175,6 +175,9 @@ namespace ZenlaDex.Pacs.Application
         {
             EventAggregator = MainEventAggregator.Instance;
             EventAggregator.Subscribe(this);
+            // The events it fires itself (a remote burn the export dialog asks for, a script's event) are handled as its
+            // areas' are (theirs reach OnApplicationEventOccured directly).
+            ApplicationEvent += (source, args) => { if (source == this) OnApplicationEventOccured(source, args); };
 
             if (contextServerController == null)
             {
@@ -415,6 +418,8 @@ namespace ZenlaDex.Pacs.Application
             displayController.Parent = this;
             displayController.ComponentContainer = container;
             displayController.ApplicationEvent += OnApplicationEventOccured;
+            // The display counts an image as of a banned station while it has no station controller to ask.
+            SetupTeachingFileController();
         }
 
         /// <summary>
