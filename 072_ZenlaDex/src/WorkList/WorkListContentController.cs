@@ -2868,7 +2868,7 @@ namespace ZenlaDex.WorkList
         protected virtual void UpdatePriorityGroupingRules() {
             // Search and remote controllers build rules for all studies. Other controllers use
             // rules for this definition.
-            bool newAll = worklistControllerType == WorkListControllerTypes.Search ||
+            bool newAll = worklistControllerType == WorkListControllerTypes.AdvancedFinder || worklistControllerType == WorkListControllerTypes.SimpleFinder ||
                           worklistControllerType == WorkListControllerTypes.Remote;
 
             List<WorklistPriorityGroupingRule> rules = PriorityGroupingRulesModel.Instance.BuildRules(newAll, WorkListDefinition);
@@ -2970,7 +2970,7 @@ namespace ZenlaDex.WorkList
             String originalCriteria;
             // Search and remote lists export the last constraint string. Other lists export the
             // saved criteria of their first metadata row.
-            if (worklistControllerType == WorkListControllerTypes.Search || worklistControllerType == WorkListControllerTypes.Remote) {
+            if (worklistControllerType == WorkListControllerTypes.AdvancedFinder || worklistControllerType == WorkListControllerTypes.SimpleFinder || worklistControllerType == WorkListControllerTypes.Remote) {
                 originalCriteria = prevConstraint;
             } else {
                 var md = WorkListDefinition.WorkListDetails.WorkListMetaData[0];

@@ -29,6 +29,12 @@ namespace Client.Tests.Export
         {
             WorkListContentController ctList;
             StudyOperationsTests.SelectA1005(controller, out ctList);
+            FromList(ctList, step);
+        }
+
+        /// <summary>Picks LR_EXPORT_IMAGES in the action menu of the list (its selection made) and runs the step on the dialog.</summary>
+        private static void FromList(WorkListContentController list, Action<ZenlaDex.ExportDlg.ExportDlg> step)
+        {
             bool done = false;
             var closer = DisplayTests.OnDialog<ZenlaDex.ExportDlg.ExportDlg>(dialog =>
             {
@@ -37,7 +43,7 @@ namespace Client.Tests.Export
             });
             try
             {
-                ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_EXPORT_IMAGES")).PerformClick();
+                ActionMenuTests.ActionMenu(list).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_EXPORT_IMAGES")).PerformClick();
                 Assert.True(DisplayTests.PumpUntil(() => done), "no export dialog");
             }
             finally
@@ -101,6 +107,36 @@ namespace Client.Tests.Export
                 {
                     controller.MainWindow.Close();
                     controller.ShutDown();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The finder's results have no saved criteria of their own: its export sends its last query with A1005, found by
+        /// patient id and selected.
+        /// </summary>
+        [Fact]
+        public void TheFindersExportItemOpensTheExportDialogForTheStudyFound()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<ZenlaDex.AdvancedSearch.AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    finder.SetQueryCriteria(AdvancedSearchTests.Criteria(new ZenlaDex.WorkListConstraints.QueryItemData { attributeClass = "patient", attributeName = "patient_id", valueText = "P004", attributeDataType = "STRING" }));
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+                    foreach (C1.Win.C1FlexGrid.Row row in ((WorkListContentView)finder.WorkListContentView).Grid.Rows)
+                        row.Selected = row.UserData is ZenlaDex.Pacs.Framework.PacsStudy;
+                    string[] pages = null;
+
+                    FromList(finder, dialog => pages = new[] { dialog.PrintDlgIsCreated ? "Print" : "", dialog.CdDlgIsCreated ? "CD" : "" });
+
+                    Assert.Equal(new[] { "Print", "CD" }, pages);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
                 }
             }
         }

@@ -26,7 +26,6 @@ namespace ZenlaDex.Framework
         QC = 15,
         Radiology = 16,
         Remote = 17,
-        Research = 18,
-        Search = 19
+        Research = 18
     }
 }
