@@ -739,6 +739,9 @@ namespace C1.Win.C1FlexGrid
         {
             var be = new BeforeMouseDownEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
             BeforeMouseDown?.Invoke(this, be);
+            // MouseDown is heard before the grid selects the cell: its handlers see the selection the press found (the
+            // column selector starts a drag only from a row not selected).
+            base.OnMouseDown(e);
             if (!be.Cancel)
             {
                 Focus();
@@ -753,7 +756,6 @@ namespace C1.Win.C1FlexGrid
                 else if (h.Type == HitTestTypeEnum.ColumnHeader && e.Button == MouseButtons.Left && AllowSorting != AllowSortingEnum.None && Cols[h.Column].AllowSorting)
                     SortFromHeader(h.Column);
             }
-            base.OnMouseDown(e);
         }
         protected override void OnMouseWheel(MouseEventArgs e) { TopRow = TopRow - Math.Sign(e.Delta) * 3; base.OnMouseWheel(e); }
         protected override bool IsInputKey(Keys keyData) { return (keyData & Keys.KeyCode) == Keys.Up || (keyData & Keys.KeyCode) == Keys.Down || base.IsInputKey(keyData); }
