@@ -20,6 +20,7 @@ using ZenlaDex.Messaging.PacsClient;
 using ZenlaDex.MessengerUI;
 using ZenlaDex.Pacs.Application.DictationControllers;
 using ZenlaDex.Pacs.ClientMessaging;
+using ZenlaDex.Pacs.Data;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
 using ZenlaDex.Scripting;
@@ -174,6 +175,9 @@ namespace ZenlaDex.Pacs.Application
         {
             EventAggregator = MainEventAggregator.Instance;
             EventAggregator.Subscribe(this);
+            // The events it fires itself (a remote burn the export dialog asks for, a script's event) are handled as its
+            // areas' are (theirs reach OnApplicationEventOccured directly).
+            ApplicationEvent += (source, args) => { if (source == this) OnApplicationEventOccured(source, args); };
 
             if (contextServerController == null)
             {
@@ -414,6 +418,8 @@ namespace ZenlaDex.Pacs.Application
             displayController.Parent = this;
             displayController.ComponentContainer = container;
             displayController.ApplicationEvent += OnApplicationEventOccured;
+            // The display counts an image as of a banned station while it has no station controller to ask.
+            SetupTeachingFileController();
         }
 
         /// <summary>
@@ -562,12 +568,14 @@ namespace ZenlaDex.Pacs.Application
             msgController.OnTextMessageReceived += new SimpleTextMessageHandler(msgController_OnTextMessageReceived);
             msgController.OnSharePatientMessageReceived += new SharePatientTextMessageHandler(msgController_OnSharePatientMessageReceived);
             msgController.OnSharePatientDeclinedMessageReceived += new SharePatientDeclinedMessageHandler(msgController_OnSharePatientDeclinedMessageReceived);
+            msgController.OnSharePatientAcceptedMessageReceived += new SharePatientAcceptedMessageHandler(msgController_OnSharePatientAcceptedMessageReceived);
             msgController.OnInstantMessagingUserUpdateMessageReceived += new InstantMessagingUserUpdateMessageHandler(msgController_OnInstantMessagingUserUpdateMessageReceived);
             // Chat and patient sharing (the contact list) for a user who may message, told when messaging is up.
             if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.MESSAGING.INSTANT_MESSAGING"))
             {
                 sharingController = new SharingController(MessagingStatus.Available, EventAggregator, new SharingModel(), new UserPreferencesStore()) { ApplicationView = applicationView };
                 sharingController.Initialize();
+                sharingController.OnAcceptShareRequest += sharingController_OnAcceptShareRequest;
                 msgController.OnMessagingConnectionStatusUpdated += (sender, connected) => sharingController.ConnectedToMessaging = connected;
             }
             if (!msgController.Initialize())
@@ -598,6 +606,31 @@ namespace ZenlaDex.Pacs.Application
             if (sharingController != null)
             {
                 sharingController.OnSharePatientDeclinedMessageReceived(msg);
+            }
+        }
+
+        private void msgController_OnSharePatientAcceptedMessageReceived(SharePatientAcceptedMessage msg)
+        {
+            if (sharingController != null)
+            {
+                sharingController.OnSharePatientAcceptedMessageReceived(msg);
+            }
+        }
+
+        /// <summary>
+        /// The user accepted a patient shared with him: the study opens in the display (as a study a
+        /// host or a second start hands on does), and the sender is told whether it did.
+        /// </summary>
+        private void sharingController_OnAcceptShareRequest(object sender, AcceptShareRequestEventArgs args)
+        {
+            InitializeDisplayController();
+            if (displayController != null && displayController.AddToDisplayListWithStudyUid(args.Study.GlobalStudyId.StudyUid, StudyOpenActions.DoNotOverride))
+            {
+                sharingController.OnSharePatientSucceeded(args);
+            }
+            else
+            {
+                sharingController.OnSharePatientFailed(args.Study, args.User, ShareFailureType.GeneralFailure);
             }
         }
 
@@ -678,15 +711,25 @@ namespace ZenlaDex.Pacs.Application
         }
 
         /// <summary>
-        /// The meta-data of the personal cycle list with the given list reference (null when the
-        /// server does not return it).
+        /// The meta-data of the personal cycle list with the given list reference, with the groups it
+        /// is shared with (its owner's profile, which the cycle checks), or null when the server does
+        /// not return it.
         /// </summary>
         private WorkListMetaData GetPersonalCycleListMetaData(long listRef)
         {
-            List<WorkListMetaData> lists;
+            WorkListMetaDataData data;
             using (WorklistMetaDataService service = new WorklistMetaDataService())
-                lists = WorkListMetaData.ExtractWorkListData(service.GetSingleWorkListMetaData(listRef));
-            return lists.Find(delegate(WorkListMetaData m) { return m.WorkListType == Clinical.Data.WorkListTypes.PersonalCycle; });
+                data = service.GetSingleWorkListMetaData(listRef);
+            WorkListMetaData cycleList = WorkListMetaData.ExtractWorkListData(data).Find(delegate(WorkListMetaData m) { return m.WorkListType == Clinical.Data.WorkListTypes.PersonalCycle; });
+            if (cycleList != null)
+            {
+                foreach (WorkListMetaDataData.ListGroupRow group in data.ListGroup)
+                {
+                    if (group.ListRef == listRef)
+                        cycleList.WorkListGroups.Add(group.GroupSecurityID);
+                }
+            }
+            return cycleList;
         }
 
         /// <summary>
@@ -706,7 +749,8 @@ namespace ZenlaDex.Pacs.Application
 
         /// <summary>
         /// The personal cycle list created for a user who has none: owned by the user (or the
-        /// impersonated user), with the captions and columns of a new personal cycle list.
+        /// impersonated user), with the caption of a new personal cycle list and the server's
+        /// default columns of its kind.
         /// </summary>
         private WorklistStruct DefaultPersonalCycleList
         {
@@ -719,6 +763,14 @@ namespace ZenlaDex.Pacs.Application
                 list.Constraint = string.Empty;
                 list.DefaultSortColumnsXml = string.Empty;
                 list.Columns = new ArrayList();
+                using (WorklistMetaDataService service = new WorklistMetaDataService())
+                {
+                    foreach (ZenlaDex.Pacs.Data.WorkListTypeMetaDataData.DefaultListColumnRow row in service.GetUserColumnsByListType(Clinical.Data.WorkListTypes.PersonalCycle).DefaultListColumn.Rows)
+                    {
+                        list.Columns.Add(new ZenlaDex.Client.Core.Data.WorkListDataColumn { Mapping = row.AttributeClass + "." + row.AttributeName, Ordinal = row.Ordinal,
+                            Caption = LR.GetString(row.DisplayText), LRConstant = row.DisplayText });
+                    }
+                }
                 list.SecurityIDs.Add(LoginSessionManager.ImpersonationMode == ImpersonationModes.None
                     ? LoginSessionManager.GetDefaultSession().LoginResult.ProfileGuid
                     : LoginSessionManager.ImpersonationGuid);

@@ -164,7 +164,7 @@ namespace ZenlaDex.Pacs.Application
         public Panel ListAreaPanel { get { return listAreaPanel; } }
 
         /// <summary>
-        /// The job monitor's view, docked at the foot of the window above the status bar.
+        /// The job monitor's view, at the foot of the window above the status bar.
         /// </summary>
         public JobMonitorView JobMonitorView
         {
@@ -172,12 +172,16 @@ namespace ZenlaDex.Pacs.Application
             set
             {
                 if (jobMonitorView != null)
-                    Controls.Remove(jobMonitorView);
+                    Controls.Remove(jobMonitorView.Parent);
                 jobMonitorView = value;
                 if (jobMonitorView != null)
                 {
-                    jobMonitorView.Dock = DockStyle.Bottom;
-                    Controls.Add(jobMonitorView);
+                    // In a strip of its own: the view sizes itself as it paints (docked itself, its paints never ended).
+                    Panel strip = new Panel { Dock = DockStyle.Bottom, AutoSize = true };
+                    jobMonitorView.Visible = true;
+                    strip.Controls.Add(jobMonitorView);
+                    Controls.Add(strip);
+                    Controls.SetChildIndex(strip, Controls.GetChildIndex(statusStrip));
                 }
             }
         }
@@ -221,7 +225,8 @@ namespace ZenlaDex.Pacs.Application
 
             areaMenu.Text = LR.GetString("LR_VIEW");
             MenuItem listAreaMenuItem = new MenuItem(LR.GetString("LR_LIST_AREA"));
-            listAreaMenuItem.Click += delegate { ShowListArea(); };
+            // From the config area through its collapsing (the config area saves what was changed, or keeps an invalid page).
+            listAreaMenuItem.Click += delegate { if (configAreaPanel.Visible) HideConfigArea(); else ShowListArea(); };
             textAreaMenuItem.Text = LR.GetString("LR_TEXT_AREA");
             textAreaMenuItem.Visible = IncludeTextArea;
             textAreaMenuItem.Click += delegate { if (showTextAreaEvent != null) showTextAreaEvent(this); ShowTextArea(); };

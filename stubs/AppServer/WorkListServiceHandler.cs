@@ -24,7 +24,8 @@ namespace AppServer
 		/// The studies that meet the criteria (or, with no criteria, the studies of the ids), as the client reads a
 		/// work list: a row with the list ref (0: no list), the time of the answer and whether studies withheld from
 		/// the user (Restricted, unless their ids are given: emergency access) meet the criteria, a row of column
-		/// names (the visible columns and GSID), a row of their types, then one row per study.
+		/// names (the visible columns, the study's location, which the client keeps with every study it holds, and GSID), a
+		/// row of their types, then one row per study.
 		/// </summary>
 		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
 		{
@@ -55,7 +56,8 @@ namespace AppServer
 			List<XElement> studies;
 			lock (data.SyncRoot)
 				studies = data["studies"].Root.Elements("Study").ToList();
-			string[] columns = (visibleColumns ?? new string[0]).Where(c => c != "GSID").ToArray();
+			string[] columns = (visibleColumns ?? new string[0]).Where(c => c != "GSID" && c != "study_location.best_location")
+				.Concat(new[] { "study_location.best_location" }).ToArray();
 
 			bool withheld = false;
 			var rows = new ArrayList
@@ -71,7 +73,7 @@ namespace AppServer
 					continue;
 				bool given = globalStudyIds != null && globalStudyIds.Any(g => g != null && g.StudyRef == gsid.StudyRef);
 				bool put = kept != null && kept.Contains(gsid.StudyUid);
-				if (!put && (kept != null && string.IsNullOrEmpty(criteria) || (string.IsNullOrEmpty(criteria) && globalStudyIds != null && globalStudyIds.Length > 0 ? !given : !constraint.IsMetBy(a => (string)study.Attribute(a)))))
+				if (!put && (kept != null && string.IsNullOrEmpty(criteria) || (string.IsNullOrEmpty(criteria) && globalStudyIds != null && globalStudyIds.Length > 0 ? !given : !MeetsCriteria(constraint, study))))
 					continue;
 				if (study.Attribute("Restricted") != null && !given)
 				{
@@ -97,6 +99,16 @@ namespace AppServer
 					? (string)s.Attribute("study.study_instance_uid") == studyUid : (string)s.Attribute("study.accession_number") == accessionNumber);
 				return study == null ? new GlobalStudyId() : GsidOf(study);
 			}
+		}
+
+		/// <summary>
+		/// Whether the study meets the criteria: joined with each of its keywords (study_keyword.keywords: its Keywords,
+		/// separated by ";"), as a search joins a study's keywords, it meets them when one of the joined rows does.
+		/// </summary>
+		private static bool MeetsCriteria(Criteria constraint, XElement study)
+		{
+			string[] keywords = ((string)study.Attribute("Keywords") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(k => k.Trim()).ToArray();
+			return keywords.DefaultIfEmpty(null).Any(keyword => constraint.IsMetBy(a => a == "study_keyword.keywords" ? keyword : (string)study.Attribute(a)));
 		}
 
 		private static GlobalStudyId GsidOf(XElement study)
