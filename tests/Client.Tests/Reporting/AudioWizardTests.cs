@@ -12,34 +12,32 @@ using Xunit;
 namespace Client.Tests.Reporting
 {
     /// <summary>
-    /// The audio wizard of an interactive station (SpeechMagic 6.1), started from a report shown in embedded reporting.
+    /// The audio wizard of a SpeechMagic 6.1 station, run from embedded reporting before the station's first dictation.
     /// </summary>
     [Collection("Login session")]
     public class AudioWizardTests
     {
         [Fact]
-        public void TheAudioWizardStartedFromAReportKeepsTheMicrophoneLevelsItFound()
+        public void TheAudioWizardRunBeforeAStationsFirstDictationKeepsTheMicrophoneLevelsItFound()
         {
-            // The user at the wizard's pages: the microphone's silence level and volumes it found.
+            // The user at the wizard's pages: the microphone's volume and recording device (its silence level: the station's).
             Action<SmAudioWizardClass> user = wizard =>
             {
-                wizard.SilenceDetectionLevel = 37;
                 wizard.InVolumeMaster = 20000;
                 wizard.RecordingDevice = "Microphone";
             };
             using (new SpeechMagicStation())
-            using (var area = new ReportJobTests.ReportingArea(ReportJobTests.ReportOfRadiologist))
+            using (var area = new ReportJobTests.ReportingArea { Radio = "_digitalRadio" })
             {
                 SmAudioWizardClass.Started += user;
-                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
                 try
                 {
-                    // The interactive integration on, as the reporting view sets it up.
-                    model.UseInteractive = true;
-                    Assert.IsType<ViewReportState>(area.State);
-                    area.State.LaunchAudioWizard(new LaunchAudioWizardEvent(this, EventArgs.Empty));
+                    var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                    Assert.True(model.NeedToRunAudioWizard);
+                    // The new report button: the audio wizard first, then the digital dictation.
+                    area.NewReport();
 
-                    Assert.IsType<ViewReportState>(area.State);
+                    Assert.IsType<NewDigitalDictationState>(area.State);
                     Assert.Equal(37, model.VorLevel);
                     Assert.False(model.NeedToRunAudioWizard);
                     Assert.Equal(37, ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl.SmAudio.VORLevel);
@@ -53,7 +51,6 @@ namespace Client.Tests.Reporting
                 finally
                 {
                     SmAudioWizardClass.Started -= user;
-                    model.UseInteractive = false;
                 }
             }
         }

@@ -80,6 +80,8 @@ namespace Client.Tests.TextArea
                     Assert.Contains("Please add the liver size.", (string)report.Attribute("Comment"));
                     // Its signature taken off: kept as invalidated (IL).
                     Assert.Equal("IL", (string)report.Attribute("Status"));
+                    // The main window takes input again.
+                    Assert.True(ZenlaDex.TextArea.Views.ViewRegistry.Instance.ApplicationForm.Enabled);
                 }
                 finally
                 {

@@ -58,10 +58,11 @@ namespace ZenlaDex.TextArea.ReportRemark
         /// <summary>
         /// Any close not started by CloseFromController (title-bar X, Alt+F4) is vetoed and passed
         /// to the current state as a cancel, so only the state decides when the form really closes.
+        /// A hidden window's close is let through: it ends the modal window's dialog (see OnVisibleChanged).
         /// </summary>
         protected override void OnClosing(CancelEventArgs e)
         {
-            if (!this.closing)
+            if (!this.closing && this.Visible)
             {
                 this.context.CurrentState.Cancel(new CancelEvent(this, e));
                 e.Cancel = true;
@@ -74,13 +75,19 @@ namespace ZenlaDex.TextArea.ReportRemark
 
         /// <summary>
         /// Under Mono a window shown once and then shown modal (as the send-back remark is) comes up disabled, as
-        /// its owner is disabled for the modal loop; the modal remark window takes input again.
+        /// its owner is disabled for the modal loop; the modal remark window takes input again. Hidden, its dialog
+        /// ends cancelled, as in .NET: Mono gives the owner (the main window) its input back only when a dialog closes
+        /// with a result.
         /// </summary>
         protected override void OnVisibleChanged(EventArgs e)
         {
             if (Visible && Modal)
             {
                 Enabled = true;
+            }
+            else if (Modal)
+            {
+                DialogResult = DialogResult.Cancel;
             }
             base.OnVisibleChanged(e);
         }

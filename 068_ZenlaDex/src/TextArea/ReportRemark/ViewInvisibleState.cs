@@ -28,14 +28,6 @@ namespace ZenlaDex.TextArea.ReportRemark
         }
 
         /// <summary>
-        /// The modal window hidden ends its dialog, whose closing comes here: it is hidden already.
-        /// </summary>
-        public override void Cancel(CancelEvent @event)
-        {
-            LogEvent(@event);
-        }
-
-        /// <summary>
         /// Toggling while hidden only opens the window; ViewVisibleState then picks the concrete
         /// state.
         /// </summary>
