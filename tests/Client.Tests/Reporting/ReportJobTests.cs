@@ -294,38 +294,6 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
-        public void TheDigitalDictationRecorderRecordsAndPlaysBack()
-        {
-            using (var area = new ReportingArea())
-            {
-                var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
-                recorder.StartNewDictation();
-                recorder.Record();
-                System.Threading.Thread.Sleep(300);
-                recorder.Stop();
-                Assert.InRange(recorder.WaveLength, 250, 10000);
-                recorder.Play();
-                Assert.Equal(recorder.WaveLength, recorder.SmAudio.SoundPosition);
-                Assert.True(recorder.FinishAndGetWave().Value.Length > 44);
-            }
-        }
-
-        [Fact]
-        public void TheRecordButtonOfTheSpeechMikeStartsTheDictationRecorder()
-        {
-            using (var area = new ReportingArea())
-            {
-                var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
-                recorder.StartNewDictation();
-                // The microphone's button as the speech layer hands the device's event to its observers.
-                var mike = ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.SpeechController.Mike;
-                mike.UpdateObserverAudioControlDevice(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudRecordPressed.ToString());
-                Assert.Equal(SMAUDIOLib.SmXAudioState.smxRecord, recorder.SmAudio.CurrentState);
-                recorder.CancelDictation();
-            }
-        }
-
-        [Fact]
         public void ANewReportOnExamsAnotherStationLockedIsRefused()
         {
             using (var area = new ReportingArea(reports => reports.Add(new XElement("ExamLock", new XAttribute("ExamKey", 104), new XAttribute("Workstation", "OTHER-STATION")))))
@@ -512,10 +480,12 @@ namespace Client.Tests.Reporting
         [Fact]
         public void TheSpeechMikeButtonsStopRewindAndPlayBackTheDictation()
         {
-            using (var area = new ReportingArea())
+            using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea { Radio = "_digitalRadio" })
             {
+                // A new digital dictation, recorded with the SpeechMike.
+                area.NewReport();
                 var recorder = ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl;
-                recorder.StartNewDictation();
                 area.Record();
                 Assert.Equal(SMAUDIOLib.SmXAudioState.stop, recorder.SmAudio.CurrentState);
                 Assert.InRange(recorder.WaveLength, 250, 10000);
