@@ -57,6 +57,7 @@ namespace ZenlaDex.ConfigArea
         {
             this.agent = new PreferencesAgent(PreferenceTypes.Reporting);
             this.agent.LocationUri = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.GetUri("UserAdminWebService");
+            this.configuration = DeserializeConfiguration(this.agent.PreferenceData);
             this.configurationOptionsView = new ConfigurationOptionsView();
             this.configurationOptionsView.Parent = ComponentContainer;
             return this.callWrapper.WrapCall(new DelegateViewInitialize(this.configurationOptionsView.Initialize)) == ThrowableCallWrapperResult.Success;

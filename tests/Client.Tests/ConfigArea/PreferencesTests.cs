@@ -43,6 +43,26 @@ namespace Client.Tests.ConfigArea
             return XDocument.Load(Path.Combine(login.DataFolder, "roles.xml")).Root.Elements("Role").First().Descendants("group").ToArray();
         }
 
+        /// <summary>No role or user chosen yet: opening another section of the details validates what is loaded, nothing.</summary>
+        [Fact]
+        public void WithNoRoleChosenTheDetailsValidateWithoutChanges()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Preferences");
+                    var details = Field<object>(Sections(controller)["Preferences"], "detailsController");
+                    Assert.True((bool)details.GetType().GetMethod("ValidateAndSave", new System.Type[0]).Invoke(details, null));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void ARolesWorkListPreferencesLoadAndTheirChangeIsSavedOnLeavingTheConfigArea()
         {
