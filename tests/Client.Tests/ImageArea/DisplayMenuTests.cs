@@ -21,7 +21,7 @@ namespace Client.Tests.ImageArea
         /// <summary>
         /// The study shown on screen 0 gets its study toolbar (the default layout: a snapshot button) and, on a right
         /// click in the viewer, the display's context menu (the default context toolbar: a histogram button) with the
-        /// image's actions; a click on either reaches the display controller.
+        /// image's actions, each row in its place; a click on either reaches the display controller.
         /// </summary>
         [Fact]
         public void TheStudyToolbarAndTheContextMenuOfTheDisplayReachItsController()
@@ -48,6 +48,8 @@ namespace Client.Tests.ImageArea
                     var menu = Application.OpenForms.OfType<DisplayMenuForm>().Single(f => f.Visible);
                     // What the user may do with the image (its station is not banned): export, key image, transmit.
                     Assert.Equal(new[] { true, true, true }, new[] { menu.ExportStripAvailable, menu.KeyImageStripAvailable, menu.TransmitStripAvailable });
+                    // Their rows are drawn and take the mouse: each strip gives its item a place.
+                    Assert.All(new[] { "exportStrip", "keyImageStrip", "transmitStrip" }, name => Assert.Equal(ToolStripItemPlacement.Main, ((ToolStrip)menu.Controls[name]).Items[0].Placement));
                     var histogramButton = All(menu).OfType<ToolStrip>().SelectMany(s => s.Items.Cast<ToolStripItem>())
                         .Single(i => i.GetType().Name == "FeatureButton" && (int)i.GetType().GetProperty("FeatureID").GetValue(i) == (int)ImageAreaFeature.Histogram);
                     typeof(ToolStripItem).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)

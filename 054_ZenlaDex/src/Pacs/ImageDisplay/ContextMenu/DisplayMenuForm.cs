@@ -1795,6 +1795,8 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
                 {
                     height = arrowImage.Height;
                 }
+                // A menu strip does not overflow: under Mono an item taller than the strip gets no place (not drawn, not hit).
+                height = Math.Max(height, keyImageStrip.Items[0].GetPreferredSize(Size.Empty).Height);
                 height += keyImageStrip.Padding.Top +
                           keyImageStrip.Padding.Bottom + Padding.Top + Padding.Bottom;
                 keyImageStrip.Width = Width - 5;
