@@ -47,6 +47,9 @@ namespace Client.Tests.ListArea
                     grid.Refresh();
                     grid.Update();
                     Assert.All(Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed), row => Assert.NotEqual(ViewState.Blank, grid[row, "View"]));
+                    // Each row shows its study's status (texts are their resource keys here): A1001 new, A1005 dictated.
+                    Assert.Equal(new[] { "LR_DICTATED", "LR_NEW" }, Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                        .Select(row => grid.GetDataDisplay(row, grid.GetColIndex("study.status"))).OrderBy(s => s));
                 }
                 finally
                 {

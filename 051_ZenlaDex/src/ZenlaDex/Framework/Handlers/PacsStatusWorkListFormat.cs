@@ -3,7 +3,8 @@ using System;
 namespace ZenlaDex.Framework.Handlers
 {
 	/// <summary>
-	/// Shows the PACS status code of a study (study.status) as its user friendly description.
+	/// Shows the PACS status of a study (study.status: the grid hands the study's PacsStudyStatus, a list its code)
+	/// as its user friendly description.
 	/// </summary>
 	public class PacsStatusWorkListFormat : IWorkListFormat
 	{
@@ -14,6 +15,8 @@ namespace ZenlaDex.Framework.Handlers
 
 		public object Format(object rawData)
 		{
+			if (rawData is Clinical.Data.PacsStudyStatus)
+				rawData = Pacs.Framework.PACSStudyStatusElement.GetElement((Clinical.Data.PacsStudyStatus)rawData).DatabaseValue;
 			return Utilities.FormatData(Pacs.Framework.DataTypes.PacsStatusCode, "study.status", rawData as string);
 		}
 	}
