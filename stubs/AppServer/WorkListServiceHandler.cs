@@ -88,6 +88,20 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// The id of the study of the accession number (or, with none, of the study UID); an empty id where data/studies.xml
+		/// has no such study.
+		/// </summary>
+		public GlobalStudyId GetGlobalStudyId(string accessionNumber, string studyUid)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => string.IsNullOrEmpty(accessionNumber)
+					? (string)s.Attribute("study.study_instance_uid") == studyUid : (string)s.Attribute("study.accession_number") == accessionNumber);
+				return study == null ? new GlobalStudyId() : GsidOf(study);
+			}
+		}
+
+		/// <summary>
 		/// Whether the study meets the criteria: joined with each of its keywords (study_keyword.keywords: its Keywords,
 		/// separated by ";"), as a search joins a study's keywords, it meets them when one of the joined rows does.
 		/// </summary>

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Xml.Linq;
 using Interactive;
 using SMXAUDWIZLib;
@@ -13,34 +12,32 @@ using Xunit;
 namespace Client.Tests.Reporting
 {
     /// <summary>
-    /// The audio wizard of an interactive station (SpeechMagic 6.1), started from a report shown in embedded reporting.
+    /// The audio wizard of a SpeechMagic 6.1 station, run from embedded reporting before the station's first dictation.
     /// </summary>
     [Collection("Login session")]
     public class AudioWizardTests
     {
         [Fact]
-        public void TheAudioWizardStartedFromAReportKeepsTheMicrophoneLevelsItFound()
+        public void TheAudioWizardRunBeforeAStationsFirstDictationKeepsTheMicrophoneLevelsItFound()
         {
-            // The user at the wizard's pages: the microphone's silence level and volumes it found.
+            // The user at the wizard's pages: the microphone's volume and recording device (its silence level: the station's).
             Action<SmAudioWizardClass> user = wizard =>
             {
-                wizard.SilenceDetectionLevel = 37;
                 wizard.InVolumeMaster = 20000;
                 wizard.RecordingDevice = "Microphone";
             };
-            using (var area = new ReportJobTests.ReportingArea(ReportJobTests.ReportOfRadiologist))
             using (new SpeechMagicStation())
+            using (var area = new ReportJobTests.ReportingArea { Radio = "_digitalRadio" })
             {
                 SmAudioWizardClass.Started += user;
-                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
                 try
                 {
-                    // The interactive integration on, as the reporting view sets it up.
-                    model.UseInteractive = true;
-                    Assert.IsType<ViewReportState>(area.State);
-                    area.State.LaunchAudioWizard(new LaunchAudioWizardEvent(this, EventArgs.Empty));
+                    var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                    Assert.True(model.NeedToRunAudioWizard);
+                    // The new report button: the audio wizard first, then the digital dictation.
+                    area.NewReport();
 
-                    Assert.IsType<ViewReportState>(area.State);
+                    Assert.IsType<NewDigitalDictationState>(area.State);
                     Assert.Equal(37, model.VorLevel);
                     Assert.False(model.NeedToRunAudioWizard);
                     Assert.Equal(37, ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl.SmAudio.VORLevel);
@@ -54,37 +51,45 @@ namespace Client.Tests.Reporting
                 finally
                 {
                     SmAudioWizardClass.Started -= user;
-                    model.UseInteractive = false;
                 }
             }
         }
 
         /// <summary>
-        /// SpeechMagic 6.1 installed on the station (its version file under SMSystemRoot) and its speech layer opened, as
-        /// the reporting view opens it; closed and put back at the end.
+        /// A SpeechMagic station (README): SpeechMagic 6.1's system folder (its version file) named by SMSystemRoot, its
+        /// API smapi.dll (the stand-in's library under that name) on the Path, a microphone whose silence level the audio
+        /// wizard finds; put back at the end, its speech layer closed.
         /// </summary>
         internal sealed class SpeechMagicStation : IDisposable
         {
             private readonly string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             private readonly string installed = Environment.GetEnvironmentVariable("SMSystemRoot");
+            private readonly string path = Environment.GetEnvironmentVariable("Path");
 
             public SpeechMagicStation()
             {
                 Directory.CreateDirectory(Path.Combine(root, "DATA"));
+                Directory.CreateDirectory(Path.Combine(root, "BIN"));
                 File.WriteAllText(Path.Combine(root, "DATA", "SMVERSION.INI"), "MAJOR=6.1\r\n");
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libsmapi.so"), Path.Combine(root, "BIN", "smapi.dll"));
+                // The layer of a station before this one goes (it knows the SpeechMagic version it was made with).
                 FacadeInteractive.Instance().DisposeInstance();
                 Environment.SetEnvironmentVariable("SMSystemRoot", root);
-                FacadeInteractive.Instance().InitUserIndependent();
+                Environment.SetEnvironmentVariable("Path", Path.Combine(root, "BIN"));
+                SmAudioWizardClass.Started += Microphone;
+            }
+
+            private static void Microphone(SmAudioWizardClass wizard)
+            {
+                wizard.SilenceDetectionLevel = 37;
             }
 
             public void Dispose()
             {
-                // The stand-ins are no COM objects for the layer's Dispose to release.
-                AbstractPhilipsLayer layer = FacadeInteractive.Instance();
-                foreach (string field in new[] { "smAudio", "audioWizard", "session" })
-                    typeof(PhilipsSpeechFactory61).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(layer, null);
-                layer.DisposeInstance();
+                SmAudioWizardClass.Started -= Microphone;
+                FacadeInteractive.Instance().DisposeInstance();
                 Environment.SetEnvironmentVariable("SMSystemRoot", installed);
+                Environment.SetEnvironmentVariable("Path", path);
                 Directory.Delete(root, true);
             }
         }
