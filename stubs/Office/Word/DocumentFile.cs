@@ -1,6 +1,7 @@
 // Stand-in for Microsoft Word's file formats: the stand-in writes a document (.doc/.dot) as a small XML file
 // holding its text, bookmarks, fields, protection and custom properties, an .rtf as plain RTF of its text and a
-// .txt as its text; it reads all three back (an RTF of other origin is read for its text).
+// .txt as its text; it reads all three back (an RTF of other origin is read for its text). A file or folder named in
+// another letter case is the one on disk, as on the case-insensitive file system Word writes to.
 using System;
 using System.IO;
 using System.Linq;
@@ -15,6 +16,7 @@ namespace Microsoft.Office.Interop.Word
 
         internal static void Write(_Document document, string fileName, WdSaveFormat format)
         {
+            fileName = OnDisk(fileName);
             string text = document.Store.Text.ToString();
             if (format == WdSaveFormat.wdFormatText)
             {
@@ -39,6 +41,7 @@ namespace Microsoft.Office.Interop.Word
 
         internal static Document Read(_Application app, string fileName)
         {
+            fileName = OnDisk(fileName);
             if (!File.Exists(fileName)) throw new System.Runtime.InteropServices.COMException("This file could not be found. (" + fileName + ")");
             Document document = new Document(app);
             string content = File.ReadAllText(fileName);
@@ -68,6 +71,19 @@ namespace Microsoft.Office.Interop.Word
             document.Name = Path.GetFileName(fileName);
             document.Saved = true;
             return document;
+        }
+
+        /// <summary>The file's path with each folder or file that is there in another letter case named as it is there.</summary>
+        private static string OnDisk(string fileName)
+        {
+            string full = Path.GetFullPath(fileName), found = Path.GetPathRoot(full);
+            foreach (string part in full.Substring(found.Length).Split(Path.DirectorySeparatorChar))
+            {
+                string exact = Path.Combine(found, part);
+                found = File.Exists(exact) || Directory.Exists(exact) || !Directory.Exists(found) ? exact
+                    : Directory.EnumerateFileSystemEntries(found).FirstOrDefault(e => string.Equals(Path.GetFileName(e), part, StringComparison.OrdinalIgnoreCase)) ?? exact;
+            }
+            return found;
         }
 
         private static string ToRtf(string text)
