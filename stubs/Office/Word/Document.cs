@@ -11,7 +11,7 @@ namespace Microsoft.Office.Interop.Word
 {
     public abstract class _Document
     {
-        internal readonly TextStore Store = new TextStore();
+        internal readonly TextStore Store = new TextStore(true);
         internal readonly _Application app;
         internal string password;
         private object attachedTemplate;

@@ -44,6 +44,7 @@ namespace Microsoft.Office.Interop.Word
             fileName = OnDisk(fileName);
             if (!File.Exists(fileName)) throw new System.Runtime.InteropServices.COMException("This file could not be found. (" + fileName + ")");
             Document document = new Document(app);
+            document.Store.Text.Clear();
             string content = File.ReadAllText(fileName);
             if (content.TrimStart().StartsWith("<" + Root))
             {
@@ -67,6 +68,7 @@ namespace Microsoft.Office.Interop.Word
             {
                 document.Store.Text.Append(content.Replace("\r\n", "\r").Replace('\n', '\r'));
             }
+            document.Store.KeepFinalMark();
             document.Path = Path.GetDirectoryName(Path.GetFullPath(fileName));
             document.Name = Path.GetFileName(fileName);
             document.Saved = true;

@@ -1,6 +1,7 @@
 // Stand-in for Microsoft Word (Microsoft.Office.Interop.Word): the text of one document or header/footer story,
 // its bookmarks and fields as positions in that text, kept in step when text is inserted or removed. Word's
-// own Range/Bookmark/Field objects of the stand-in read and write through it.
+// own Range/Bookmark/Field objects of the stand-in read and write through it. A document's main story ends in a
+// paragraph mark, as in Word: text put after it or taking it is followed by a new one.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -12,6 +13,19 @@ namespace Microsoft.Office.Interop.Word
         internal readonly StringBuilder Text = new StringBuilder();
         internal readonly List<Bookmark> Bookmarks = new List<Bookmark>();
         internal readonly List<Field> Fields = new List<Field>();
+        private readonly bool finalMark;
+
+        internal TextStore(bool keepsFinalMark = false)
+        {
+            finalMark = keepsFinalMark;
+            KeepFinalMark();
+        }
+
+        /// <summary>A story that keeps a final paragraph mark gets one where its text does not end in one.</summary>
+        internal void KeepFinalMark()
+        {
+            if (finalMark && (Text.Length == 0 || Text[Text.Length - 1] != '\r')) Text.Append('\r');
+        }
 
         internal string Get(int start, int end)
         {
@@ -33,6 +47,7 @@ namespace Microsoft.Office.Interop.Word
             Fields.RemoveAll(f => end > start && f.start >= start && f.end <= end && !(f.start == start && f.end == end));
             Text.Remove(start, end - start);
             Text.Insert(start, text);
+            KeepFinalMark();
             int delta = text.Length - (end - start);
             foreach (Bookmark b in Bookmarks) { b.start = Shift(b.start, start, end, text.Length); b.end = Math.Max(b.start, Shift(b.end, start, end, text.Length)); }
             foreach (Field f in Fields) { f.start = Shift(f.start, start, end, text.Length); f.end = Shift(f.end, start, end, text.Length); }

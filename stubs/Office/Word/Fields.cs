@@ -82,7 +82,7 @@ namespace Microsoft.Office.Interop.Word
             get
             {
                 Document codeDocument = new Document(doc.app);
-                codeDocument.Store.Text.Append(CodeText);
+                codeDocument.Store.Text.Insert(0, CodeText);
                 return new Range(codeDocument, codeDocument.Store, 0, CodeText.Length);
             }
             set { CodeText = value == null ? "" : value.Text; }

@@ -94,7 +94,7 @@ namespace Microsoft.Office.Interop.Word
         {
             Document inserted = DocumentFile.Read(doc.app, FileName);
             int at = start;
-            Text = inserted.Store.Text.ToString();
+            Text = inserted.Store.Get(0, inserted.Store.Text.Length - 1);
             foreach (Bookmark b in inserted.Store.Bookmarks)
                 if (!store.Bookmarks.Any(x => x.Name == b.Name)) store.Bookmarks.Add(new Bookmark(doc, store, b.Name, b.start + at, b.end + at));
             foreach (Field f in inserted.Store.Fields)
