@@ -115,8 +115,11 @@ namespace ZenlaDex.ListArea
             IWorkList workList = WorkListFactory.CreateWorkList(this, type, metaData, workListModel);
             // Each work list shows in an expander of the list area, under its caption; the expander's action
             // button opens the work list's action menu.
-            workList.XpanderWorklist = new XPanderWorklist { Dock = DockStyle.Top, Parent = ComponentContainer };
+            workList.XpanderWorklist = new XPanderWorklist { Dock = DockStyle.Top };
             workList.XpanderWorklist.AddWorkList(metaData, metaData.WorkListCaption ?? "");
+            // Placed in the list area once its caption has a state to paint (added under a modal dialog, the disabled
+            // area repaints the expander at once).
+            workList.XpanderWorklist.Parent = ComponentContainer;
             // Expanding a work list by its caption makes it the expanded one (the one before collapses); the expanded
             // one stays open.
             workList.XpanderWorklist.XPanderExpanded += x => { if (workList != expandedWorkList) ExpandedWorkList = workList; };
