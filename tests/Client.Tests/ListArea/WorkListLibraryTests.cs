@@ -69,6 +69,42 @@ namespace Client.Tests.ListArea
             }
         }
 
+        [Fact]
+        public void TheListsTickedInTheLibraryShowInTheListAreaOnOk()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    bool failed = false;
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        // The user ticks the Active box of each list shown and presses OK.
+                        var grid = (C1FlexGrid)library.Controls.Find("standardWorklistGrid", true).Single();
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 1);
+                        for (int row = 1; row < grid.Rows.Count; row++)
+                        {
+                            var cell = grid.GetCellRect(row, 1, false);
+                            typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                                .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0) });
+                        }
+                        ((Button)library.Controls.Find("okButton", true).Single()).PerformClick();
+                    }))
+                    // An exception (as of a paint) shows the client's error dialog; it is closed and counted.
+                    using (DisplayTests.OnDialog<ErrorDialog>(error => { failed = true; error.Close(); }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+                    Assert.False(failed);
+                    Assert.Equal(new long[] { 101, 102 }, GrantedLogin.ListArea(controller).WorkLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.PersonalCycle).Select(w => w.WorkListDefinition.ListRef).Where(r => r > 0).OrderBy(r => r));
+                }
+                finally
+                {
+                    ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<string> Checked(Crownwood.DotNetMagic.Controls.NodeCollection nodes)
         {
             foreach (Crownwood.DotNetMagic.Controls.Node node in nodes)
