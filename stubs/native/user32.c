@@ -3,6 +3,9 @@
  * call. What only a Windows desktop has gets a plain answer.
  * Mono finds this as libuser32.so beside the exe for DllImport("user32") / DllImport("user32.dll").
  */
+#define _GNU_SOURCE
+#include <dlfcn.h>
+#include <string.h>
 
 /* 059 ImpaxClient: no "not responding" ghost windows to turn off here. */
 void DisableProcessWindowsGhosting(void)
@@ -108,4 +111,78 @@ int GetWindowLong(void *hwnd, int index)
     (void)hwnd;
     (void)index;
     return 0;
+}
+
+/* A function of libgdiplus (Mono's System.Drawing, loaded already) or of the gdi32 stand-in built beside this file. */
+static void *gdiplus(const char *name)
+{
+    static void *library;
+    if (!library)
+        library = dlopen("libgdiplus.so.0", RTLD_LAZY);
+    return library ? dlsym(library, name) : NULL;
+}
+
+static void *gdi32(const char *name)
+{
+    static void *library;
+    Dl_info self;
+    char path[4096];
+    char *slash;
+    if (library)
+        return dlsym(library, name);
+    if (!dladdr((void *)gdi32, &self) || strlen(self.dli_fname) + sizeof "libgdi32.so" > sizeof path)
+        return NULL;
+    strcpy(path, self.dli_fname);
+    slash = strrchr(path, '/');
+    strcpy(slash ? slash + 1 : path, "libgdi32.so");
+    library = dlopen(path, RTLD_LAZY);
+    return library ? dlsym(library, name) : NULL;
+}
+
+/*
+ * 043 RondListItem: draws an item's caption through the DC of its Graphics, in the font and text colour the gdi32
+ * stand-in keeps for it. Mono's HDC is libgdiplus's graphics object and its HFONT the font object, so the text is drawn
+ * by libgdiplus, transparently (the label has painted its background), with the formats the caller asks for:
+ * DT_SINGLELINE (no wrap), DT_VCENTER (centred vertically) and DT_END_ELLIPSIS. The height of the text comes back
+ * (with DT_VCENTER the offset of its bottom from the top), 0 when nothing could be drawn.
+ */
+typedef struct { int left, top, right, bottom; } RECT;
+typedef struct { float x, y, width, height; } RECTF;
+
+int DrawTextW(void *hdc, const unsigned short *text, int count, RECT *rect, unsigned int format)
+{
+    int (*createFormat)(int, int, void **) = gdiplus("GdipCreateStringFormat");
+    int (*lineAlign)(void *, int) = gdiplus("GdipSetStringFormatLineAlign");
+    int (*trimming)(void *, int) = gdiplus("GdipSetStringFormatTrimming");
+    int (*createBrush)(unsigned int, void **) = gdiplus("GdipCreateSolidFill");
+    int (*drawString)(void *, const unsigned short *, int, void *, const RECTF *, void *, void *) = gdiplus("GdipDrawString");
+    int (*fontHeight)(void *, void *, float *) = gdiplus("GdipGetFontHeight");
+    int (*deleteBrush)(void *) = gdiplus("GdipDeleteBrush");
+    int (*deleteFormat)(void *) = gdiplus("GdipDeleteStringFormat");
+    unsigned int (*textColor)(void *) = gdi32("GetTextColor");
+    void *(*currentObject)(void *, unsigned int) = gdi32("GetCurrentObject");
+    RECTF layout = { rect->left, rect->top, rect->right - rect->left, rect->bottom - rect->top };
+    void *font, *stringFormat = NULL, *brush = NULL;
+    unsigned int color;
+    float height = 0;
+    int drawn;
+
+    if (!createFormat || !lineAlign || !trimming || !createBrush || !drawString || !fontHeight || !deleteBrush
+        || !deleteFormat || !textColor || !currentObject || !(font = currentObject(hdc, 6 /* OBJ_FONT */)))
+        return 0;
+    color = textColor(hdc);
+    /* StringFormatFlagsNoWrap, StringAlignmentCenter, StringTrimmingEllipsisCharacter; COLORREF to opaque ARGB. */
+    drawn = createFormat((format & 0x20) ? 0x1000 : 0, 0, &stringFormat) == 0
+        && ((format & 0x24) != 0x24 || lineAlign(stringFormat, 1) == 0)
+        && (!(format & 0x8000) || trimming(stringFormat, 3) == 0)
+        && createBrush(0xFF000000 | (color & 0xFF) << 16 | (color & 0xFF00) | (color >> 16 & 0xFF), &brush) == 0
+        && drawString(hdc, text, count, font, &layout, stringFormat, brush) == 0
+        && fontHeight(font, hdc, &height) == 0;
+    if (brush)
+        deleteBrush(brush);
+    if (stringFormat)
+        deleteFormat(stringFormat);
+    if (!drawn)
+        return 0;
+    return (format & 0x24) == 0x24 ? (int)(layout.height + height) / 2 : (int)height;
 }

@@ -42,6 +42,35 @@ namespace Client.Tests.ListArea
             }
         }
 
+        [Fact]
+        public void TheDrawerClosedAndReopenedPaintsItsRounds()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    var drawer = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel.Controls.OfType<AtAGlanceView>().Single();
+                    var drawerButton = (Button)drawer.Controls.Find("drawerButton", false).Single();
+                    drawerButton.PerformClick();
+                    drawerButton.PerformClick();
+                    Application.DoEvents();
+                    // A round's caption is drawn through the DC of its Graphics (gdi32 and user32's DrawTextW): its text shows.
+                    var caption = AllOf(drawer).OfType<RondListItem>().First(r => r.Visible && r.Width > 0).Controls[0];
+                    using (var picture = new System.Drawing.Bitmap(caption.Width, caption.Height))
+                    {
+                        caption.DrawToBitmap(picture, new System.Drawing.Rectangle(0, 0, caption.Width, caption.Height));
+                        Assert.Contains(Enumerable.Range(0, picture.Width * picture.Height).Select(i => picture.GetPixel(i % picture.Width, i / picture.Width)),
+                            c => c.GetBrightness() < 0.3);
+                    }
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         private static Control[] AllOf(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllOf(c))).ToArray();
