@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Client.Tests.ImageArea;
+using ZenlaDex.DataGrid;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.QC;
@@ -23,7 +24,8 @@ namespace Client.Tests.ListArea
         /// <summary>
         /// Split or segment (the action menu's item) of study 8 (A1008 of the New studies list, in the server's cache) into
         /// the study of patient P002 (study 3) found on the PACS, with the study's report object (the viewer does not show
-        /// it) marked for it by a click on its row; the studies on the server afterwards.
+        /// it) marked for it by a click on its row; the studies on the server afterwards (the study, opened again from
+        /// the list, shows in the display).
         /// </summary>
         private static XElement[] SplitOrSegmentIntoStudy3(string menuItem)
         {
@@ -61,6 +63,13 @@ namespace Client.Tests.ListArea
                     grid.Select(grid.Rows.Fixed, grid.Cols.Fixed);
                     Field<Button>(typeof(SplitDetailDialog), detail, "doneButton").PerformClick();
                     DisplayTests.PumpUntil(() => detail.IsDisposed || !detail.Visible, 5000);
+
+                    // The study opened from the list afterwards (a double click on its row) shows in the display.
+                    var view = (WorkListContentView)newStudies.WorkListContentView;
+                    ((System.Delegate)typeof(WrappedDataGrid).GetField("workListItemDoubleClickEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view.grid))
+                        .DynamicInvoke(view.grid, view.grid.Rows.Cast<C1.Win.C1FlexGrid.Row>().Select(r => r.UserData).OfType<PacsStudy>().Single(s => s.GlobalStudyId.StudyRef == 8));
+                    DisplayTests.PumpUntil(() => DisplayTests.Display(controller).CurrentPatient != null, 5000);
+                    Assert.Equal("P007", DisplayTests.Display(controller).CurrentPatient?.ThisPatient.PatientId.PatientId);
 
                     return new[] { "studies", "audit" }.Select(f => XDocument.Load(Path.Combine(login.DataFolder, f + ".xml")).Root).ToArray();
                 }

@@ -419,6 +419,7 @@ namespace ZenlaDex.Pacs.Framework
                     switch (this.BestLocation)
                     {
                         case StudyLocation.Worklist:
+                        case StudyLocation.FullyCached:
                         case StudyLocation.Mitra:
                             availability = StudyAvailability.NeedsPrepare;
                             break;
@@ -448,6 +449,7 @@ namespace ZenlaDex.Pacs.Framework
                     switch (this.BestLocation)
                     {
                         case StudyLocation.Worklist:
+                        case StudyLocation.FullyCached:
                         case StudyLocation.ThinClient:
                         case StudyLocation.ThinClient2:
                             availability = StudyAvailability.Available;
