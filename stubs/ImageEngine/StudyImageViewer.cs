@@ -121,14 +121,16 @@ namespace ZenlaDex.Pacs.ImageDisplay
         }
 
         /// <summary>
-        /// Writes the engine's picture of each selected study (512 pixels square at 100%) as JpegPath/STUDYUID.jpg.
+        /// Writes the engine's picture of each selected study (512 pixels square at 100%) as JpegPath/STUDYUID.jpg
+        /// (through a stream: the path may hold the client's backslashes, which only Mono's file classes map).
         /// </summary>
         public virtual void ExportSelectionToJpeg(string JpegPath, int iScalingPercentage, ImageCodecInfo encoder, EncoderParameters encoderParams)
         {
             int size = 512 * iScalingPercentage / 100;
             foreach (ShownStudy study in SelectedStudies())
                 using (Bitmap picture = DrawStudy(study, size, size))
-                    picture.Save(System.IO.Path.Combine(JpegPath, study.Gsid.StudyUid + ".jpg"), encoder, encoderParams);
+                using (var file = System.IO.File.Create(System.IO.Path.Combine(JpegPath, study.Gsid.StudyUid + ".jpg")))
+                    picture.Save(file, encoder, encoderParams);
         }
 
         public virtual void ExportKeyImageToJpeg(GlobalStudyId globalStudyId, long keyObjectRef, string JpegPath, int iScalingPercentage, ImageCodecInfo encoder, EncoderParameters encoderParams)
