@@ -1,8 +1,11 @@
 // Stand-in for the application server's study operations service (StudyOpsService.asmx), the operations of the
 // client's proxy StudyOpsWebService (014) that the export jobs call: sending a study, series or object to a
 // destination (transmit) and sending a study to a disc burning station (remote burn). The server takes each
-// request and answers that it is under way; the requests are kept, in order, for whoever hosts the server.
+// request and answers that it is under way; the requests are kept, in order, for whoever hosts the server, and queued
+// as send jobs (data/jobs.xml).
 using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
 
 namespace AppServer
@@ -55,10 +58,22 @@ namespace AppServer
 			return Take(new Transmission { StudyUid = studyId.StudyUid, ObjectRef = objectRef, Destination = destinationAETitle, Priority = priority });
 		}
 
+		/// <summary>
+		/// Keeps the request and queues it as a new send job of the study's patient (data/jobs.xml, the job monitor's).
+		/// </summary>
 		private bool Take(Transmission transmission)
 		{
 			lock (Transmissions)
 				Transmissions.Add(transmission);
+			lock (data.SyncRoot)
+			{
+				XElement jobs = data["jobs"].Root;
+				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_uid") == transmission.StudyUid);
+				jobs.Add(new XElement("Job", new XAttribute("job_ref", jobs.Elements("Job").Select(j => (int)j.Attribute("job_ref")).DefaultIfEmpty(0).Max() + 1),
+					new XAttribute("status", "NEW"), new XAttribute("type", "SEND"), new XAttribute("identifier", study == null ? "" : (string)study.Attribute("patient.patient_name")),
+					new XAttribute("source", "PACS"), new XAttribute("destination", transmission.Destination), new XAttribute("priority", transmission.Priority)));
+				data.Save("jobs");
+			}
 			return true;
 		}
 	}
