@@ -77,7 +77,8 @@ namespace Client.Tests.Export
                 try
                 {
                     var study = ShowStudy(controller);
-                    string folder = Path.Combine(login.DataFolder, "export") + Path.DirectorySeparatorChar;
+                    // A folder named as the client names its own (JPEG\ under the program).
+                    string folder = Path.Combine(login.DataFolder, "export") + "\\";
                     UserPreferences.Set("zenlaDex-PreferencesImpaxExportDialogSticky", "LastJpegExportDirectory", folder, true);
                     UserPreferences.Set("zenlaDex-PreferencesImpaxExportDialogSticky", "LastAviExportDirectory", folder, true);
                     string[] pages = null;
