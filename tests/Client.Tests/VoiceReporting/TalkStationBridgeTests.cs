@@ -64,7 +64,7 @@ namespace Client.Tests.VoiceReporting
         }
 
         [Fact]
-        public void AReportATalkStationUserSignsInTalkStationLeavesItsStudyDictatedAtTheServer()
+        public void AStudyATalkStationUserDictatesFromTheDisplayAndSignsInTalkStationIsDictatedAtTheServer()
         {
             using (var login = new Client.Tests.ListArea.GrantedLogin())
             {
@@ -73,10 +73,16 @@ namespace Client.Tests.VoiceReporting
                 try
                 {
                     controller = login.OpenInClientState();
-                    // TalkStation, which the client logged on as the user; the report of CT HEAD (A1001) signed there.
+                    // CT HEAD (A1001) opened in the display, its dictate button clicked: the study goes to TalkStation,
+                    // which the client logged on as the user; the report signed there.
+                    var display = Client.Tests.ImageArea.DisplayTests.Display(controller);
+                    Client.Tests.ImageArea.DisplayTests.Open(display, Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller)[0]);
+                    ZenlaDex.Pacs.ImageDisplay.DisplayToolbarButtonDictation dictate = null;
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => (dictate = ((ZenlaDex.Pacs.ImageDisplay.DisplayView)ZenlaDex.Pacs.ImageDisplay.DisplayController.DisplayViewControl).GetActiveDictationButton()) != null));
+                    typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(dictate, new object[] { EventArgs.Empty });
                     var talkStation = (CApplicationClass)new CConnectorClass().TSApp;
                     Assert.Equal("talk", talkStation.UserID);
-                    talkStation.NewReport("A1001");
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => talkStation.CountOrders == 1 && talkStation.get_Order(1) == "A1001"));
                     talkStation.SignCurrentReport();
 
                     Func<string> status = () => (string)System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study")
@@ -86,6 +92,10 @@ namespace Client.Tests.VoiceReporting
                 finally
                 {
                     Client.Tests.ListArea.GrantedLogin.Close(controller);
+                    // The program's talk dictation controller (left on the bridge's events when the main window shuts
+                    // down) unhooked, TalkStation logged off.
+                    if (controller != null)
+                        ((ZenlaDex.Framework.BaseController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("dictationController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller))?.ShutDown();
                     Controller.Logoff();
                     Controller.Uninitialize();
                 }
