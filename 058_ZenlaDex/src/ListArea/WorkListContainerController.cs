@@ -232,14 +232,14 @@ namespace ZenlaDex.ListArea
         /// <summary>
         /// Makes the work lists of the model's lists to load, each by its kind.
         /// </summary>
-        private void AddModelWorkLists()
+        private void AddModelWorkLists(bool withCycleList = true)
         {
             var toLoad = new List<WorkListMetaData>();
             toLoad.AddRange(workListModel.StandardWorkListsToLoad ?? new List<WorkListMetaData>());
             toLoad.AddRange(workListModel.UserWorkListsToLoad ?? new List<WorkListMetaData>());
             toLoad.AddRange(workListModel.SelectedScheduledWorkListsToLoad ?? new List<WorkListMetaData>());
             toLoad.AddRange(workListModel.LocalCacheWorkListsToLoad ?? new List<WorkListMetaData>());
-            if (workListModel.PersonalCycleListMetaData != null)
+            if (withCycleList && workListModel.PersonalCycleListMetaData != null)
             {
                 toLoad.Add(workListModel.PersonalCycleListMetaData);
             }
@@ -300,16 +300,25 @@ namespace ZenlaDex.ListArea
         /// </summary>
         public void RebuildWorklists(RebuildWorklistsOption reBuildCycleList = RebuildWorklistsOption.DoNotRebuildCycleList)
         {
-            // The user's choice of work lists changed: the lists besides the finder are made anew from the model.
+            // The user's choice of work lists changed: the lists besides the finder are made anew from the model; the
+            // cycle list (whose shutdown empties it at the server) only when its rebuild is asked for, else it is kept,
+            // last as it was made.
             if (workLists.Count > 0)
             {
+                IWorkList cycleList = reBuildCycleList == RebuildWorklistsOption.RebuildCycleList ? null : workLists.FirstOrDefault(w => w.WorkListControllerType == WorkListControllerTypes.PersonalCycle);
                 foreach (IWorkList workList in workLists.Where(w => !IsFinder(w)).ToList())
                 {
                     workLists.Remove(workList);
-                    workList.ShutDown();
+                    if (workList != cycleList)
+                        workList.ShutDown();
                 }
                 ExpandedWorkList = workLists.FirstOrDefault();
-                AddModelWorkLists();
+                AddModelWorkLists(cycleList == null);
+                if (cycleList != null)
+                {
+                    workLists.Add(cycleList);
+                    LayoutWorkLists();
+                }
             }
             FillWorkLists(reBuildCycleList == RebuildWorklistsOption.RebuildCycleList
                               ? FillWorkListsOption.IncludeCycleList

@@ -1,10 +1,12 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using Client.Tests.ImageArea;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
+using ZenlaDex.Pacs.Framework;
 using ZenlaDex.WorkListSelector;
 using Xunit;
 
@@ -77,6 +79,15 @@ namespace Client.Tests.ListArea
                 var controller = login.OpenMainWindow();
                 try
                 {
+                    // A study on the user's cycle list (opened in the display to cycle, as Add to cycle list opens it).
+                    PacsStudy study = DisplayTests.CtWorkListStudies(controller)[0];
+                    var cycle = GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListControllerType == WorkListControllerTypes.PersonalCycle);
+                    var display = DisplayTests.Display(controller);
+                    Assert.True(display.IsInitialized || display.Initialize());
+                    study.WorkListItemOpenAction = WorkListItemOpenActions.CycleList;
+                    display.AddItems(new List<PacsStudy> { study });
+                    Assert.True(DisplayTests.PumpUntil(() => cycle.GetCurrentDataItems().Count > 0));
+
                     bool failed = false;
                     using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
                     {
@@ -96,6 +107,9 @@ namespace Client.Tests.ListArea
                         controller.HandleEvent(new ShowWorkListsDialogEvent());
                     Assert.False(failed);
                     Assert.Equal(new long[] { 101, 102 }, GrantedLogin.ListArea(controller).WorkLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.PersonalCycle).Select(w => w.WorkListDefinition.ListRef).Where(r => r > 0).OrderBy(r => r));
+                    // The cycle list is kept with its study, shown last.
+                    Assert.Same(cycle, GrantedLogin.ListArea(controller).WorkLists.Last());
+                    Assert.Equal(new[] { study.GlobalStudyId.StudyUid }, cycle.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyUid));
                 }
                 finally
                 {
