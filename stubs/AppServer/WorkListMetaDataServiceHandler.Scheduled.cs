@@ -80,7 +80,8 @@ namespace AppServer
 
 		/// <summary>
 		/// Saves the scheduled work lists sent: a deleted list goes with its rows; any other replaces the kept one
-		/// (a new one, with a ref below 1, gets the next ref).
+		/// (a new one, with a ref below 1, gets the next ref, as do the rows that name it or ref 0, the list being made:
+		/// its priority grouping rule set).
 		/// </summary>
 		public bool UpdateScheduledWorkListMetaData(ScheduledWorkListLibraryMetaDataData data)
 		{
@@ -99,7 +100,7 @@ namespace AppServer
 						long next = lists.ScheduledList.Rows.Cast<DataRow>().Select(r => (long)r["ScheduledListRef", r.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current]).DefaultIfEmpty(200).Max() + 1;
 						foreach (DataTable table in data.Tables)
 							foreach (DataRow row in table.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted))
-								foreach (string column in new[] { "ScheduledListRef", "SchedListRef" }.Where(c => table.Columns.Contains(c) && Equals(row[c], listRef)))
+								foreach (string column in new[] { "ScheduledListRef", "SchedListRef", "ListRef" }.Where(c => table.Columns.Contains(c) && (Equals(row[c], listRef) || Equals(row[c], 0L))))
 									row[column] = next;
 					}
 				}
@@ -108,6 +109,9 @@ namespace AppServer
 				data.HOLIDAYS.Clear();
 				lists.EnforceConstraints = false;
 				lists.Merge(data);
+				// The rule set rows sent with a deleted list go with it.
+				foreach (ScheduledWorkListLibraryMetaDataData.PriorityRuleSetRow rule in lists.PriorityRuleSet.Where(r => lists.ScheduledList.FindByScheduledListRef(r.ListRef) == null).ToList())
+					lists.PriorityRuleSet.RemovePriorityRuleSetRow(rule);
 				this.data.WriteDataSet("scheduledworklists", lists);
 			}
 			return true;
@@ -125,7 +129,9 @@ namespace AppServer
 
 		private static void DeleteList(ScheduledWorkListLibraryMetaDataData.ScheduledListRow list)
 		{
-			foreach (DataRow row in list.GetChildRows("ScheduledListScheduledListGroup").Concat(list.GetChildRows("ScheduledListScheduledDay")).Concat(list.GetChildRows("ScheduledListScheduledListColumn")))
+			// Its priority grouping rule set names it by ListRef (no relation).
+			var ruleSet = ((ScheduledWorkListLibraryMetaDataData)list.Table.DataSet).PriorityRuleSet.Where(r => r.RowState != DataRowState.Deleted && r.ListRef == list.ScheduledListRef);
+			foreach (DataRow row in list.GetChildRows("ScheduledListScheduledListGroup").Concat(list.GetChildRows("ScheduledListScheduledDay")).Concat(list.GetChildRows("ScheduledListScheduledListColumn")).Concat(ruleSet).ToList())
 				row.Delete();
 			list.Delete();
 		}

@@ -102,12 +102,25 @@ namespace Client.Tests.ListArea
                 var controller = login.OpenMainWindow();
                 try
                 {
+                    // A priority grouping rule made in the rules editor of the dialog's priority grouping tab.
+                    using (CreateWorkListTests.OnForm("PriorityGroupingRulesEditorForm", editor =>
+                    {
+                        CreateWorkListTests.Find<Button>(editor, "cmdNew").PerformClick();
+                        CreateWorkListTests.Find<TextBox>(editor, "txtRuleName").Text = "CT first";
+                        CreateWorkListTests.AddCriterion(editor, "LR_MODALITY", "CT");
+                        CreateWorkListTests.Find<Button>(editor, "cmdSave").PerformClick();
+                    }))
                     using (CreateWorkListTests.OnForm("CreateWorklistsViewDialog", dialog =>
                     {
-                        // Named, of the scheduled kind, a criterion, Mondays, the user's role: OK.
+                        // Named, of the scheduled kind, the rule picked, a criterion, Mondays, the user's role: OK.
                         CreateWorkListTests.Find<TextBox>(dialog, "nameText").Text = "MR round";
                         var group = CreateWorkListTests.Find<ComboBox>(dialog, "groupCombo");
                         group.SelectedItem = group.Items.Cast<object>().Single(i => i.ToString() == "LR_SCHEDULED_WORKLISTS");
+                        CreateWorkListTests.Find<TabControl>(dialog, "worklistTab").SelectedTab = CreateWorkListTests.Find<TabPage>(dialog, "priorityGroupingRulesPage");
+                        CreateWorkListTests.Find<Button>(dialog, "cmdEditRules").PerformClick();
+                        var rules = CreateWorkListTests.Find<ListBox>(dialog, "lstAllRules");
+                        rules.SelectedItem = rules.Items.Cast<WorklistPriorityGroupingRule>().Single(r => r.Name == "CT first");
+                        CreateWorkListTests.Find<Button>(dialog, "cmdAddSelected").PerformClick();
                         CreateWorkListTests.AddCriterion(dialog, "LR_MODALITY", "MR");
                         CreateWorkListTests.Find<CheckBox>(dialog, "dayOfWeekCheck[Monday]").Checked = true;
                         CreateWorkListTests.Node(CreateWorkListTests.All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
@@ -124,7 +137,15 @@ namespace Client.Tests.ListArea
                     WorklistsLoadedEventArgs loaded = null;
                     model.workListsLoaded += (sender, args) => loaded = args;
                     model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.Scheduled, false);
-                    Assert.Equal(new[] { 1 }, loaded.ScheduledWorkLists.Single(w => w.WorkListName == "MR round").WorkListRepeat);
+                    var round = loaded.ScheduledWorkLists.Single(w => w.WorkListName == "MR round");
+                    Assert.Equal(new[] { 1 }, round.WorkListRepeat);
+                    // The rule is kept as the new list's.
+                    var service = new WorklistMetaDataService();
+                    Assert.Equal(new[] { round.ListRef + ":1" }, service.GetScheduledWorkListMetaDataByRef(round.ListRef).PriorityRuleSet.Select(r => r.ListRef + ":" + r.RuleRef));
+
+                    // Deleted from the library, the list goes with its rule set.
+                    Assert.True(model.DeleteScheduledWorklist(round.ListRef));
+                    Assert.Empty(service.GetScheduledWorkListMetaData(DateTime.Today, DateTime.Today).PriorityRuleSet);
                 }
                 finally
                 {
