@@ -119,7 +119,9 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
 			DocumentTitle documentTitle = ((ToolStripItem)sender).Tag as DocumentTitle;
 			if (documentTitle != null && documentTitleSelected != null)
 			{
-				documentTitleSelected(documentTitle);
+				// The title itself, not the list's display form of it (GuiFormattedTitle), which the key object service
+				// cannot write into the note.
+				documentTitleSelected(new DocumentTitle { CodingId = documentTitle.CodingId, Modifiers = documentTitle.Modifiers, SelectedModifiers = documentTitle.SelectedModifiers });
 			}
 		}
 
