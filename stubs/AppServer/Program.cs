@@ -44,7 +44,7 @@ namespace AppServer
 			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementServiceHandler(data));
 			server.RegisterPost("DicomScuService", new DicomScuServiceHandler(data, dataFolder).Store);
 			server.RegisterDownload("VoiceCommentService", new VoiceCommentServiceHandler(dataFolder).Answer);
-			var staticData = new StaticDataServiceHandler(dataFolder);
+			var staticData = new StaticDataServiceHandler(data, dataFolder);
 			server.RegisterPost("ImageMetaDataService", staticData.DataDictionary);
 			server.RegisterPost("LastUpdatedService", staticData.LastUpdated);
 			server.Register("JobMonitorWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.JobMonitorWebService), new JobMonitorServiceHandler(data));

@@ -1,5 +1,6 @@
 // Stand-in for the application server's two plain-POST services of static data: ImageMetaDataService.asmx answers
-// the GetDataDictionary request with the server's data dictionary (data/DataDictionary.xml), LastUpdatedService.asmx
+// the GetDataDictionary request with the server's data dictionary (data/DataDictionary.xml) and the image engine's
+// GetStudyImages request with the images of a study (its Object elements in data/studies.xml the viewer shows), LastUpdatedService.asmx
 // answers when each kind of static data last changed (the modification time of the data file that holds it).
 using System.IO;
 using System.Linq;
@@ -10,15 +11,23 @@ namespace AppServer
 {
 	public class StaticDataServiceHandler
 	{
+		private readonly DataStore data;
 		private readonly string dataFolder;
 
-		public StaticDataServiceHandler(string dataFolder)
+		public StaticDataServiceHandler(DataStore data, string dataFolder)
 		{
+			this.data = data;
 			this.dataFolder = dataFolder;
 		}
 
 		public string DataDictionary(Stream body)
 		{
+			XElement request = XElement.Load(body);
+			XElement studyImages = request.Element(request.Name.Namespace + "GetStudyImages");
+			if (studyImages != null)
+				lock (data.SyncRoot)
+					return new XElement("Images", data["studies"].Root.Elements("Study").Where(s => (string)s.Attribute("study.study_instance_uid") == (string)studyImages.Attribute("study_uid"))
+						.Elements("Object").Where(o => (string)o.Attribute("Displayable") != "N")).ToString();
 			return File.ReadAllText(Path.Combine(dataFolder, "DataDictionary.xml"));
 		}
 

@@ -1,7 +1,7 @@
 // Stand-in for the native image engine behind 066's StudyImageViewer (the control window that loads, lays out and draws the
 // studies): the viewer members whose code sits in the engine, not in the part. It holds no images:
 // a selection is the studies shown on a screen, exported as the pictures the engine draws of them; thumbnails have
-// nothing to give, customization has no settings.
+// nothing to give; its settings are the display preferences it was given.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -17,12 +17,17 @@ namespace ZenlaDex.Pacs.ImageDisplay
     {
         #region ISelection
 
+        /// <summary>
+        /// Starts a selection: a left click on a screen marks the image it shows (the QC tools' selection).
+        /// </summary>
         public virtual void StartSelectionMode()
         {
+            selecting = true;
         }
 
         public virtual void EndSelectionMode()
         {
+            selecting = false;
             raise_SelectionComplete();
         }
 
@@ -84,11 +89,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
         }
 
         /// <summary>
-        /// The studies shown on a screen, whole (the engine holds no series or images to select).
+        /// The studies shown on a screen, whole; in the selected images mode each with the image marked on it (by its
+        /// object reference).
         /// </summary>
         public virtual string getSelectionXML(SelectionModeEnum mode)
         {
-            return SelectionXml("IMAGE_SELECTION", mode, study => "");
+            return SelectionXml("IMAGE_SELECTION", mode, study => "", study => mode != SelectionModeEnum.SelectedImages || !study.Marked ? ""
+                : "<IMAGE ref=\"" + Escape(ShownImage(study)?.GetAttribute("ObjectRef")) + "\"/>");
         }
 
         /// <summary>
@@ -97,16 +104,16 @@ namespace ZenlaDex.Pacs.ImageDisplay
         public virtual string getSelectionDescriptionXML(SelectionModeEnum mode)
         {
             return SelectionXml("IMAGE_SELECTION_DESCRIPTION", mode, study => " study_description=\"" + Escape(StudyColumn(study, "study.study_description"))
-                + "\" number_of_grayscale_images=\"1\"");
+                + "\" number_of_grayscale_images=\"1\"", study => "");
         }
 
-        private string SelectionXml(string root, SelectionModeEnum mode, Func<ShownStudy, string> details)
+        private string SelectionXml(string root, SelectionModeEnum mode, Func<ShownStudy, string> details, Func<ShownStudy, string> images)
         {
             string modeName = Array.Find(new[] { "IMAGE", "SERIES", "SELECTED_IMAGES", "KEY_IMAGES" }, name => Enum.Parse(typeof(SelectionModeEnum), name).Equals(mode)) ?? "STUDY";
             StringBuilder xml = new StringBuilder("<" + root + " mode=\"" + modeName + "\">");
             foreach (ShownStudy s in SelectedStudies())
-                xml.AppendFormat("<STUDY gsid_study_uid=\"{0}\" gsid_capability=\"{1}\" gsid_cluster_id=\"{2}\" gsid_signature=\"{3}\" gsid_study_ref=\"{4}\"{5}/>",
-                    Escape(s.Gsid.StudyUid), Escape(s.Gsid.Capability), Escape(s.Gsid.ClusterId), Escape(s.Gsid.Signature), s.Gsid.StudyRef, details(s));
+                xml.AppendFormat("<STUDY gsid_study_uid=\"{0}\" gsid_capability=\"{1}\" gsid_cluster_id=\"{2}\" gsid_signature=\"{3}\" gsid_study_ref=\"{4}\"{5}>{6}</STUDY>",
+                    Escape(s.Gsid.StudyUid), Escape(s.Gsid.Capability), Escape(s.Gsid.ClusterId), Escape(s.Gsid.Signature), s.Gsid.StudyRef, details(s), images(s));
             return xml.Append("</" + root + ">").ToString();
         }
 
@@ -243,9 +250,23 @@ namespace ZenlaDex.Pacs.ImageDisplay
             raise_CustomizationComplete();
         }
 
+        /// <summary>
+        /// The engine's settings: the display's preference groups it was given (SetUserPreferences), under groups.
+        /// </summary>
         public virtual string GetSettings()
         {
-            return string.Empty;
+            StringBuilder groups = new StringBuilder();
+            try
+            {
+                System.Xml.XmlDocument preferences = new System.Xml.XmlDocument();
+                preferences.LoadXml(userPreferences);
+                foreach (System.Xml.XmlNode group in preferences.DocumentElement.SelectNodes("group"))
+                    groups.Append(group.OuterXml);
+            }
+            catch (System.Xml.XmlException)
+            {
+            }
+            return "<settings><groups>" + groups + "</groups></settings>";
         }
 
         public virtual bool IsUpdated()
