@@ -1,6 +1,9 @@
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using ZenlaDex.DataGrid;
+using ZenlaDex.CycleControl;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
@@ -42,6 +45,57 @@ namespace Client.Tests.ImageArea
                     controller.ShutDown();
                 }
             }
+        }
+
+        /// <summary>
+        /// P001 and then P004 opened with LR_OPEN_IMAGES, P004's tab closed (P001 shows again), and P004 opened again: the
+        /// display shows P004's study on its screen and the text area follows it.
+        /// </summary>
+        [Fact]
+        public void APatientWhoseTabWasClosedShowsAgainWhenOpenedAgain()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    var studies = DisplayTests.CtWorkListStudies(controller);
+                    var ctList = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);
+                    var view = (WorkListContentView)typeof(WorkListContentController)
+                        .GetField("workListContentView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctList);
+                    var display = DisplayTests.Display(controller);
+                    System.Action<PacsStudy> openImages = study =>
+                    {
+                        foreach (Row row in view.grid.Rows)
+                            row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyUid == study.GlobalStudyId.StudyUid;
+                        view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenImages, null);
+                        DisplayTests.PumpUntil(() => display.SelectedStudyOnScreen[0]?.GlobalStudyId.StudyUid == study.GlobalStudyId.StudyUid);
+                    };
+                    openImages(studies[0]);
+                    openImages(studies[1]);
+
+                    var tab = All(DisplayController.DisplayViewControl).OfType<OpenItemPanel>().Single(p => p.CurrentPatient?.ThisPatient.PatientId.PatientId == "P004");
+                    ((Button)typeof(OpenItemPanel).GetField("closeButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab)).PerformClick();
+                    DisplayTests.PumpUntil(() => display.SelectedStudyOnScreen[0]?.GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid);
+
+                    openImages(studies[1]);
+                    Assert.Equal("P004", DisplayController.ImageViewer.GetCurrentPatient());
+                    Assert.Equal(studies[1].GlobalStudyId.StudyUid, display.SelectedStudyOnScreen[0]?.GlobalStudyId.StudyUid);
+                    var textArea = (ZenlaDex.TextArea.TextAreaController)typeof(ZenlaDex.Pacs.Application.ApplicationController)
+                        .GetField("textAreaController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
+                    DisplayTests.PumpUntil(() => (textArea.ActiveWorkListItem as PacsStudy)?.PatientId.PatientId == "P004");
+                    Assert.Equal("P004", ((PacsStudy)textArea.ActiveWorkListItem).PatientId.PatientId);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
     }
 }
