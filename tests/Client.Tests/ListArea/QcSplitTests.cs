@@ -24,10 +24,10 @@ namespace Client.Tests.ListArea
         /// <summary>
         /// Split or segment (the action menu's item) of study 8 (A1008 of the New studies list, in the server's cache) into
         /// the study of patient P002 (study 3) found on the PACS, with the study's report object (the viewer does not show
-        /// it) marked for it by a click on its row; the studies on the server afterwards (the study, opened again from
-        /// the list, shows in the display).
+        /// it) marked for it by a click on its row, or the image the viewer shows (the study opens in it) marked by a click
+        /// on it; the studies on the server afterwards (the study, opened again from the list, shows in the display).
         /// </summary>
-        private static XElement[] SplitOrSegmentIntoStudy3(string menuItem)
+        private static XElement[] SplitOrSegmentIntoStudy3(string menuItem, bool markTheImageShown = false)
         {
             using (var login = new GrantedLogin())
             {
@@ -55,12 +55,21 @@ namespace Client.Tests.ListArea
                     Field<Button>(typeof(QcDialog), dialog, "qcButton").PerformClick();
                     DisplayTests.PumpUntil(() => Application.OpenForms.OfType<SplitDetailDialog>().Any(), 5000);
 
-                    // In the detail dialog the report object is marked for the destination; Done.
+                    // In the detail dialog the report object, or the image in the viewer, is marked for the destination; Done.
                     var detail = Application.OpenForms.OfType<SplitDetailDialog>().Single();
-                    var objects = Field<NonDisplayableObjectsControl>(typeof(SplitDetailDialog), detail, "nonDisplayableObjectsControl");
-                    var list = Field<NonDisplayableObjectsWorkList>(typeof(NonDisplayableObjectsControl), objects, "worklist");
-                    var grid = Field<WorkListContentView>(typeof(WorkListContentController), list, "workListContentView").grid;
-                    grid.Select(grid.Rows.Fixed, grid.Cols.Fixed);
+                    if (markTheImageShown)
+                    {
+                        DisplayTests.PumpUntil(() => ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer.GetCurrentPatient() == "P007");
+                        typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
+                    }
+                    else
+                    {
+                        var objects = Field<NonDisplayableObjectsControl>(typeof(SplitDetailDialog), detail, "nonDisplayableObjectsControl");
+                        var list = Field<NonDisplayableObjectsWorkList>(typeof(NonDisplayableObjectsControl), objects, "worklist");
+                        var grid = Field<WorkListContentView>(typeof(WorkListContentController), list, "workListContentView").grid;
+                        grid.Select(grid.Rows.Fixed, grid.Cols.Fixed);
+                    }
                     Field<Button>(typeof(SplitDetailDialog), detail, "doneButton").PerformClick();
                     DisplayTests.PumpUntil(() => detail.IsDisposed || !detail.Visible, 5000);
 
@@ -97,11 +106,11 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
-        public void AStudySegmentedFromTheActionMenuLeavesTheChosenObjectInTheDestinationWhichTheServerRoutes()
+        public void AStudySegmentedFromTheActionMenuLeavesTheImageMarkedInTheViewerInTheDestinationWhichTheServerRoutes()
         {
-            XElement[] data = SplitOrSegmentIntoStudy3("LR_SEGMENT");
-            Assert.Equal("803", ObjectsOf(data[0], "3"));
-            Assert.Equal("801 802", ObjectsOf(data[0], "8"));
+            XElement[] data = SplitOrSegmentIntoStudy3("LR_SEGMENT", true);
+            Assert.Equal("801", ObjectsOf(data[0], "3"));
+            Assert.Equal("802 803", ObjectsOf(data[0], "8"));
             Assert.Equal(new[] { "1.2.826.0.1.3680043.2.1.3" }, data[1].Elements("RouteStudy").Select(r => (string)r.Attribute("StudyUid")));
         }
     }
