@@ -314,5 +314,35 @@ namespace Client.Tests.ImageArea
                 }
             }
         }
+
+        /// <summary>
+        /// A key pressed with the mouse over the display is matched against the keyboard shortcuts of the display's
+        /// settings, which the image engine holds from the preferences the display gave it: they are read without error.
+        /// </summary>
+        [Fact]
+        public void AKeyPressedOverTheDisplayIsMatchedAgainstTheDisplaysSettings()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var errors = new log4net.Appender.MemoryAppender { Threshold = log4net.Core.Level.Error };
+                try
+                {
+                    var display = Display(controller);
+                    Open(display, CtWorkListStudies(controller)[0]);
+                    var view = DisplayController.DisplayViewControl;
+                    System.Windows.Forms.Cursor.Position = view.PointToScreen(new System.Drawing.Point(view.Width / 4, view.Height / 2));
+                    log4net.Config.BasicConfigurator.Configure(errors);
+                    display.MappedKeystrokeProcessed(new IntPtr((int)System.Windows.Forms.Keys.D), 0);
+                    Assert.Empty(errors.GetEvents().Where(e => e.LoggerName == typeof(DisplayController).FullName).Select(e => e.RenderedMessage));
+                }
+                finally
+                {
+                    log4net.LogManager.GetRepository().ResetConfiguration();
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
     }
 }
