@@ -436,6 +436,8 @@ namespace C1.Win.C1FlexGrid
             int r = -1, y = 0;
             for (int i = 0; i < Rows.Fixed && i < Rows.Count; i++) { if (!Rows[i].Visible) continue; int h = Rows[i].HeightDisplay; if (pt.Y >= y && pt.Y < y + h) { r = i; break; } y += h; }
             if (r < 0) for (int i = TopRow; i < Rows.Count; i++) { if (!Rows[i].Visible) continue; int h = Rows[i].HeightDisplay; if (pt.Y >= y && pt.Y < y + h) { r = i; break; } y += h; }
+            // a point right of the last column is in no cell, so in no row either (callers read the column of row 0)
+            if (c < 0) r = -1;
             HitTestTypeEnum t = HitTestTypeEnum.None;
             if (r >= 0 && c >= 0) t = r < Rows.Fixed ? (c < Cols.Fixed ? HitTestTypeEnum.TopLeftCell : HitTestTypeEnum.ColumnHeader) : (c < Cols.Fixed ? HitTestTypeEnum.RowHeader : HitTestTypeEnum.Cell);
             return new HitTestInfo(r, c, t, pt);
