@@ -40,7 +40,7 @@ namespace AppServer
 			server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);
 			server.RegisterDownload("ImagePixelDataService", mediaExport.Volume);
 			server.RegisterDownload("FileDownloadService", new FileDownloadServiceHandler(dataFolder).Download);
-			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data));
+			server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), new StudyOpsServiceHandler(data, login));
 			server.Register("NetworkManagementWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.NetworkManagementWebService), new NetworkManagementServiceHandler(data));
 			server.RegisterPost("DicomScuService", new DicomScuServiceHandler(data, dataFolder).Store);
 			server.RegisterDownload("VoiceCommentService", new VoiceCommentServiceHandler(dataFolder).Answer);
