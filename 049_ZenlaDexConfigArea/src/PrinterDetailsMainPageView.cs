@@ -249,9 +249,9 @@ namespace ZenlaDex.ConfigArea
 			// The combo box is bound only once, so reloading the page keeps the data source.
 			if (cbPrinterType.DataSource == null)
 			{
-				cbPrinterType.DataSource = pcsData.AvailablePrinterData.DataSet;
-				cbPrinterType.DisplayMember = "AvailablePrinterData.PrinterType_GUI";
-				cbPrinterType.ValueMember = "AvailablePrinterData.PrinterType_DB";
+				cbPrinterType.DataSource = pcsData.AvailablePrinterData;
+				cbPrinterType.DisplayMember = "PrinterType_GUI";
+				cbPrinterType.ValueMember = "PrinterType_DB";
 			}
 		}
 

@@ -57,14 +57,17 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The printers and presets, the global settings' flags (kept T/F, as the config area saves them) as the XML
-		/// booleans the print dialog reads.
+		/// The printers with presets (a printer without one, as the add-printer wizard leaves it, cannot print) and their
+		/// presets, the global settings' flags (kept T/F, as the config area saves them) as the XML booleans the print
+		/// dialog reads.
 		/// </summary>
 		private XmlNode Printers()
 		{
 			var document = new XmlDocument();
 			lock (data.SyncRoot)
 				document.LoadXml(data["printers"].ToString());
+			foreach (XmlNode printer in document.DocumentElement.SelectNodes("PRINTERS/PRINTER[not(PRESETS/PRESET)]"))
+				printer.ParentNode.RemoveChild(printer);
 			foreach (XmlAttribute flag in document.DocumentElement.SelectSingleNode("GLOBAL_PRINT_SETTINGS").Attributes)
 				if (flag.Value == "T" || flag.Value == "F")
 					flag.Value = flag.Value == "T" ? "true" : "false";
