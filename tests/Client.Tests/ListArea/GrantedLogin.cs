@@ -40,11 +40,22 @@ namespace Client.Tests.ListArea
 
             DataFolder = Path.Combine(Path.GetTempPath(), "hbehind-data-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(DataFolder);
-            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data")))
-                File.Copy(file, Path.Combine(DataFolder, Path.GetFileName(file)));
+            // with its folders (the DICOM store's objects, the disc viewer package)
+            string shipped = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
+            foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(DataFolder, file.Substring(shipped.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PUBLIC")))
                 Environment.SetEnvironmentVariable("PUBLIC", DataFolder);
             File.Copy("ImpaxSettings.template", Path.Combine(DataFolder, "ImpaxSettings.config"));
+            // and where the client's first start leaves them, in the public folder's Impax folder, for the programs it
+            // starts (the disc burner reads them there)
+            string impax = Path.Combine(Environment.GetEnvironmentVariable("PUBLIC"), "Impax");
+            if (Directory.Exists(impax) && !File.Exists(Path.Combine(impax, "ImpaxSettings.config")))
+                File.Copy("ImpaxSettings.template", Path.Combine(impax, "ImpaxSettings.config"));
             // The login plug-ins of the test's .config, read before the settings file is opened (under Mono a
             // section first read after ImpaxSettings opened its own file comes back null).
             ImpaxSettings.PublicConfigFile = Path.Combine(DataFolder, "ImpaxSettings.config");
