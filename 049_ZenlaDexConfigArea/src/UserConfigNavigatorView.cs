@@ -718,7 +718,8 @@ namespace ZenlaDex.ConfigArea
             Node node = e.Item as Node;
             if (NavigatorType == NavigatorTypes.UserManagement && node != null && (node.Tag is RoleData.RoleRow || node.Tag is RoleData.UserProfileRow || node.Tag is LicenseData.LicenseRow))
             {
-                tree.DoDragDrop(node, DragDropEffects.Move);
+                // a user dropped with Ctrl held joins the role it is dropped on and keeps its own
+                tree.DoDragDrop(node, node.Tag is RoleData.UserProfileRow ? DragDropEffects.Move | DragDropEffects.Copy : DragDropEffects.Move);
             }
         }
 
@@ -726,7 +727,8 @@ namespace ZenlaDex.ConfigArea
         {
             Point point = tree.PointToClient(new Point(e.X, e.Y));
             Node target = tree.GetNodeAt(point.X, point.Y);
-            e.Effect = target != null && target.Tag is RoleData.RoleRow && e.Data.GetDataPresent(typeof(Node)) ? DragDropEffects.Move : DragDropEffects.None;
+            e.Effect = target == null || !(target.Tag is RoleData.RoleRow) || !e.Data.GetDataPresent(typeof(Node)) ? DragDropEffects.None
+                : (e.KeyState & 8) != 0 && (e.AllowedEffect & DragDropEffects.Copy) != 0 ? DragDropEffects.Copy : DragDropEffects.Move;
         }
 
         private void tree_DragDrop(object sender, DragEventArgs e)
@@ -744,6 +746,13 @@ namespace ZenlaDex.ConfigArea
                 if (LicenseAddRequested != null)
                 {
                     LicenseAddRequested(this, moving.Tag);
+                }
+            }
+            else if ((e.KeyState & 8) != 0 && moving.Tag is RoleData.UserProfileRow)
+            {
+                if (UserSpecificAddRequested != null)
+                {
+                    UserSpecificAddRequested(this, target.Tag, moving.Tag);
                 }
             }
             else if (NodeMoveRequested != null)
@@ -822,7 +831,6 @@ namespace ZenlaDex.ConfigArea
                 else if (row is RoleData.UserProfileRow)
                 {
                     AddItem("LR_COPY_USER", delegate { if (UserCopyRequested != null) UserCopyRequested(this, parentRow, row); });
-                    AddItem("LR_ADD_SPECIFIC_USER", delegate { if (UserSpecificAddRequested != null) UserSpecificAddRequested(this, parentRow, row); });
                     AddItem("LR_DELETE_USER", delegate { if (UserDeleteRequested != null) UserDeleteRequested(this, row, parentRow); });
                 }
             }

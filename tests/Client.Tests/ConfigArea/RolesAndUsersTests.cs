@@ -118,10 +118,31 @@ namespace Client.Tests.ConfigArea
         private const string Technologist = "CN=Technologist,OU=Roles,DC=hospital,DC=example";
 
         /// <summary>Chooses the user's node under the role in the Users tree.</summary>
-        private static void SelectUser(string role, string profile)
+        internal static void SelectUser(string role, string profile)
         {
             UserConfigController.Navigator.SelectNode(role);
             UserConfigController.Navigator.SelectNode(role, profile);
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Drops the user's node under the first role on the second role's node, as the tree's drop of a dragged node does
+        /// (with Ctrl held: the user joins that role).
+        /// </summary>
+        internal static void Drop(string role, string profile, string onRole, bool ctrl)
+        {
+            UserConfigNavigatorView view = UserConfigController.Navigator.view;
+            var tree = Field<Crownwood.Magic.Controls.TreeControl>(view, "tree");
+            var moving = tree.GetNodeFromKey(role).Nodes.Cast<Crownwood.Magic.Controls.Node>().Single(n => Equals(n.Key, profile));
+            var target = tree.GetNodeFromKey(onRole);
+            var at = tree.PointToScreen(new System.Drawing.Point(target.Bounds.X + 2, target.Bounds.Y + target.Bounds.Height / 2));
+            var data = new DataObject(moving);
+            var allowed = DragDropEffects.Move | DragDropEffects.Copy;
+            var over = new DragEventArgs(data, ctrl ? 8 : 0, at.X, at.Y, allowed, DragDropEffects.None);
+            typeof(UserConfigNavigatorView).GetMethod("tree_DragOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { tree, over });
+            Assert.Equal(ctrl ? DragDropEffects.Copy : DragDropEffects.Move, over.Effect);
+            typeof(UserConfigNavigatorView).GetMethod("tree_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(view, new object[] { tree, new DragEventArgs(data, ctrl ? 8 : 0, at.X, at.Y, allowed, over.Effect) });
             Application.DoEvents();
         }
 
@@ -144,11 +165,7 @@ namespace Client.Tests.ConfigArea
                     Assert.Equal("Radiologist", RolesOf(login, "radiologist"));
 
                     SelectUser(PreferencesTests.Radiologist, Anna);
-                    var data = UserConfigController.Navigator.UserRoleData;
-                    var profile = data.UserProfile.Cast<ZenlaDex.User.Data.RoleData.UserProfileRow>().Single(p => p.DataSrcName == Anna);
-                    var technologist = data.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().Single(r => r.DataSrcName == Technologist);
-                    typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(profile, technologist) });
+                    Drop(PreferencesTests.Radiologist, Anna, Technologist, false);
                     Assert.Equal("Technologist", RolesOf(login, "radiologist"));
                 }
                 finally
@@ -494,10 +511,8 @@ namespace Client.Tests.ConfigArea
                     SelectUser(PreferencesTests.Radiologist, nils);
                     Assert.Equal("Nils Berg", UserConfigController.Navigator.CurrentNodeName);
 
-                    var account = Assert.Single(UserConfigController.Navigator.UserInfoData.User.Cast<ZenlaDex.User.Data.UserData.UserRow>(), u => u.LoginName == "nek");
-                    var technologist = UserConfigController.Navigator.UserRoleData.Role.Cast<ZenlaDex.User.Data.RoleData.RoleRow>().Single(r => r.DataSrcName == Technologist);
-                    typeof(UserConfigNavigatorController).GetMethod("OnNodeMoveRequested", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(UserConfigController.Navigator, new object[] { null, new MoveRequestedEventArgs(account, technologist) });
+                    // dropped on another role with Ctrl held: the user joins it and keeps its own
+                    Drop(PreferencesTests.Radiologist, nils, Technologist, true);
                     Assert.Equal("Radiologist;Technologist", RolesOf(login, "nek"));
                     SelectUser(Technologist, nils);
                     Command("LR_DELETE_USER");
