@@ -1652,6 +1652,11 @@ namespace ZenlaDex.User.Data {
                 base.Columns.Add(this.columnName);
                 this.columnGuid = new global::System.Data.DataColumn("Guid", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnGuid);
+                this.Constraints.Add(new global::System.Data.UniqueConstraint("RoleDataPermissionKey", new global::System.Data.DataColumn[] {
+                            this.columnRoleID,
+                    this.columnDataSrcName}, true));
+                this.columnRoleID.AllowDBNull = false;
+                this.columnDataSrcName.AllowDBNull = false;
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -21,6 +21,13 @@ namespace Client.Tests.ConfigArea
                 .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
 
+        /// <summary>The study based permissions the role's permission list shows.</summary>
+        private static string[] Permissions(Control details)
+        {
+            return PrintersTests.All(details).OfType<PermissionsControl>().SelectMany(p => Field<ListBox>(p, "lbPermissions").Items.Cast<object>())
+                .Select(p => p.ToString()).ToArray();
+        }
+
         [Fact]
         public void AnOperationClickedAndCheckedForARoleIsKeptByTheServerOnLeavingTheRole()
         {
@@ -48,12 +55,21 @@ namespace Client.Tests.ConfigArea
                     System.Drawing.Rectangle operation = grid.GetCellRect(row, 1, true), check = grid.GetCellRect(row, 0, true);
                     Mouse(grid, "OnMouseDown", operation.X + 2, operation.Y + 2);
                     Assert.Equal(new[] { row, 0 }, new[] { grid.Row, grid.Col });
+                    // the row chosen is drawn in the highlight's text colour on its back colour
+                    Assert.NotEqual(grid.Styles.Highlight.BackColor.ToArgb(), grid.Styles.Highlight.ForeColor.ToArgb());
                     Mouse(grid, "OnMouseDown", check.X + 2, check.Y + 2);
                     Assert.Equal(CheckEnum.TSChecked, grid.GetCellCheck(row, 0));
                     var rules = PrintersTests.All(details).OfType<StudyRulesControl>().Single();
                     Control list = rules.StudyRulesListBox;
                     Mouse(rules, "OnMouseMove", list.Right - 2, list.Top + 2);
                     UserConfigController.Navigator.SelectNode("CN=Technologist,OU=Roles,DC=hospital,DC=example");
+                    // Back on the role after its permissions and then its users were saved (one moved to another role by the
+                    // tree's drop): its one permission is listed once.
+                    RolesAndUsersTests.SelectUser(PreferencesTests.Radiologist, "CN=newuser,OU=Users,DC=hospital,DC=example");
+                    RolesAndUsersTests.Drop(PreferencesTests.Radiologist, "CN=newuser,OU=Users,DC=hospital,DC=example", "CN=Technologist,OU=Roles,DC=hospital,DC=example", false);
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => Permissions(details).Length > 0, 5000));
+                    Assert.Equal(new[] { "Radiologist studies" }, Permissions(details));
 
                     XNamespace permission = "http://tempuri.org/PermissionData.xsd";
                     Assert.Contains("ZENLADEX.PACS_CLIENT.EDIT_STUDY_PRIORITY.STUDY_NEW", XDocument.Load(Path.Combine(login.DataFolder, "permissions.xml"))
