@@ -20,7 +20,7 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
-        public void APrinterAddedThroughTheWizardIsKeptByTheServer()
+        public void APrinterAddedThroughTheWizardIsKeptByTheServerAndPrintingGoesOn()
         {
             using (var login = new GrantedLogin())
             {
@@ -43,6 +43,8 @@ namespace Client.Tests.ConfigArea
                     Field<Button>(All(printers).OfType<PrinterListPageView>().Single(), "cmdAdd").PerformClick();
 
                     var main = All(printers).OfType<PrinterDetailsMainPageView>().Single();
+                    // data/supportedprinters.xml: the one type offered, by the name it shows
+                    Assert.Equal("Dry film printer", Field<ComboBox>(main, "cbPrinterType").Text);
                     Field<ConfigTextItem>(main, "aeTitleText").ConfigValue = "WARDPRINTER";
                     Field<ConfigTextItem>(main, "aliasText").ConfigValue = "Ward printer";
                     Field<ConfigTextItem>(main, "hostText").ConfigValue = "printhost";
@@ -63,6 +65,17 @@ namespace Client.Tests.ConfigArea
                     var saved = XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Descendants("PRINTER").Single(p => (string)p.Attribute("alias") == "Ward printer");
                     Assert.Equal("WARDPRINTER", (string)saved.Attribute("name"));
                     Assert.Equal("printhost", (string)saved.Attribute("host"));
+
+                    // The export dialog's print page then offers the printers that have presets.
+                    timer.Stop();
+                    string[] offered = null;
+                    Client.Tests.Export.ExportDialogTests.FromWorkList(controller, dialog =>
+                    {
+                        var ok = (Button)dialog.Controls["btnOK"];
+                        Client.Tests.ImageArea.DisplayTests.PumpUntil(() => ok.Enabled);
+                        offered = All(dialog).OfType<ComboBox>().Single(c => c.Name == "cmbGrayPrinter").Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                    });
+                    Assert.Equal(new[] { "FILMPRINTER" }, offered);
                 }
                 finally
                 {
