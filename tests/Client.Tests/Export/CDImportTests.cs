@@ -38,7 +38,9 @@ namespace Client.Tests.Export
                 DisplayTests.PumpUntil(() => !import.IsAlive);
 
                 Assert.True(initialized && sent);
-                string[] stored = Directory.GetFiles(Path.Combine(login.DataFolder, "dicomstore")).Select(Path.GetFileName).OrderBy(n => n).ToArray();
+                // beside the objects the store ships
+                string[] shipped = Directory.GetFiles(Path.Combine(ExportTestServer.DataFolder, "dicomstore")).Select(Path.GetFileName).ToArray();
+                string[] stored = Directory.GetFiles(Path.Combine(login.DataFolder, "dicomstore")).Select(Path.GetFileName).Except(shipped).OrderBy(n => n).ToArray();
                 Assert.Equal(new[] { "1.2.3.1.1.1.dcm", "1.2.3.1.1.2.dcm" }, stored);
             }
         }

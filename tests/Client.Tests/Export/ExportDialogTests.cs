@@ -113,7 +113,7 @@ namespace Client.Tests.Export
 
         /// <summary>
         /// The finder's results have no saved criteria of their own: its export sends its last query with A1005, found by
-        /// patient id and selected.
+        /// patient id and selected; the pointer left on the results' header right of their last column ends nothing.
         /// </summary>
         [Fact]
         public void TheFindersExportItemOpensTheExportDialogForTheStudyFound()
@@ -133,6 +133,12 @@ namespace Client.Tests.Export
                     FromList(finder, dialog => pages = new[] { dialog.PrintDlgIsCreated ? "Print" : "", dialog.CdDlgIsCreated ? "CD" : "" });
 
                     Assert.Equal(new[] { "Print", "CD" }, pages);
+                    // The pointer, back from the action menu, rests on the header right of the last column: no cell, no tip.
+                    var grid = ((WorkListContentView)finder.WorkListContentView).Grid;
+                    int right = grid.Cols.Cast<C1.Win.C1FlexGrid.Column>().Where(c => c.Visible).Sum(c => c.WidthDisplay) + 10;
+                    typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.None, 0, right, grid.Rows[0].HeightDisplay / 2, 0) });
+                    Assert.True(controller.MainWindow.Visible);
                 }
                 finally
                 {
@@ -219,8 +225,9 @@ namespace Client.Tests.Export
         }
 
         /// <summary>
-        /// Local burn: the disc page's labelling Prepare has the server make the study's volume, which its local burn page
-        /// lists with the recorder; Burn downloads it and starts the burner, which burns it.
+        /// Local burn of a shipped study: the disc page's labelling Prepare has the server make the study's volume of the
+        /// objects it holds, which its local burn page lists with the recorder; Burn downloads it and starts the burner,
+        /// which burns it.
         /// </summary>
         [Fact]
         public void TheDiscPagesLocalBurnHasTheBurnerBurnTheStudysVolume()
@@ -228,8 +235,8 @@ namespace Client.Tests.Export
             using (var login = new GrantedLogin())
             {
                 string folder = Path.Combine(login.DataFolder, "burn");
-                LocalBurnTests.Store(folder, "P004", "MILLER^EVA", "1.2.826.0.1.3680043.2.1.5", 2);
-                var mediaExport = new MediaExportServiceHandler(null, folder);
+                // the server's media export over its shipped data (the study's objects in its DICOM store)
+                var mediaExport = new MediaExportServiceHandler(null, login.DataFolder);
                 login.Server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);
                 login.Server.RegisterDownload("ImagePixelDataService", mediaExport.Volume);
                 var controller = login.OpenMainWindow();
@@ -252,7 +259,8 @@ namespace Client.Tests.Export
 
                     string burntDisc = Assert.Single(burnt);
                     Assert.True(File.Exists(Path.Combine(burntDisc, "DICOMDIR")));
-                    Assert.Equal(2, Directory.GetFiles(Path.Combine(burntDisc, "DICOM")).Length);
+                    // data/studies.xml: the CT CHEST study's two images and its report
+                    Assert.Equal(3, Directory.GetFiles(Path.Combine(burntDisc, "DICOM")).Length);
                 }
                 finally
                 {

@@ -43,7 +43,8 @@ namespace Client.Tests.Export
 
         /// <summary>
         /// The job monitor at the foot of the main window: its drop button's Refresh counts the server's running and
-        /// failed jobs, its Job manager lists the jobs.
+        /// failed jobs, its Job manager lists the jobs, the study the user transmitted from the image area among them as
+        /// the session's user's send job, which a click chooses (the manager reads the user of each job chosen).
         /// </summary>
         [Fact]
         public void TheMainWindowsJobMonitorCountsTheServersJobsAndItsJobManagerListsThem()
@@ -55,17 +56,26 @@ namespace Client.Tests.Export
                 {
                     JobMonitorView monitor = ((ApplicationView)controller.MainWindow).JobMonitorView;
                     Assert.True(monitor.Visible);
+                    ImageExportTests.ShowStudy(controller);
+                    ImageExportTests.OnForm("TransmitView", () => ImageExportTests.FromContextMenu("transmitStrip", ZenlaDex.Pacs.ImageDisplay.SelectionModeEnum.STUDY),
+                        view => { ((ComboBox)view.Controls["transmitLocations"]).SelectedIndex = 0; ((Button)view.Controls["transmitButton"]).PerformClick(); });
 
                     DropMenuClick(monitor, "LR_REFRESH");
-                    // data/jobs.xml: a job in progress and a done one; one in error.
+                    // data/jobs.xml: a job in progress and a done one, and the new send job; one in error.
                     DisplayTests.PumpUntil(() => Field<Label>(monitor, "sadCountLabel").Text == "1");
-                    Assert.Equal(new[] { "2", "1" }, new[] { Field<Label>(monitor, "happyCountLabel").Text, Field<Label>(monitor, "sadCountLabel").Text });
+                    Assert.Equal(new[] { "3", "1" }, new[] { Field<Label>(monitor, "happyCountLabel").Text, Field<Label>(monitor, "sadCountLabel").Text });
 
                     DropMenuClick(monitor, "LR_JOB_MANAGER");
                     JobManager manager = Application.OpenForms.OfType<JobManager>().Single();
                     var grid = Field<C1.Win.C1FlexGrid.C1FlexGrid>(manager, "jobsDataGrid");
                     DisplayTests.PumpUntil(() => grid.Rows.Count > 1);
-                    Assert.Equal(3, grid.Rows.Count - 1);
+                    Assert.Equal(4, grid.Rows.Count - 1);
+                    int sent = Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, 0] == "NEW");
+                    Assert.Equal("radiologist", grid[sent, 1]);
+                    var cell = grid.GetCellRect(sent, 2, true);
+                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0) });
+                    Assert.True(grid.Rows[sent].Selected);
                     manager.Close();
                 }
                 finally

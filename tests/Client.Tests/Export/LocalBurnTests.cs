@@ -17,7 +17,7 @@ namespace Client.Tests.Export
     [Collection("Login session")]
     public class LocalBurnTests : IDisposable
     {
-        private const string John = "1.2.826.0.1.3680043.2.1.1", Anna = "1.2.826.0.1.3680043.2.1.3";
+        private const string Eva = "1.2.826.0.1.3680043.2.1.5", Rose = "1.2.826.0.1.3680043.2.1.8";
         private readonly string folder = Path.Combine(Path.GetTempPath(), "impax-mediaexport-" + Path.GetRandomFileName());
         private readonly MediaExportServiceHandler mediaExport;
         private readonly SoapServer server;
@@ -26,13 +26,14 @@ namespace Client.Tests.Export
         private string modal;
 
         /// <summary>
-        /// The stand-in server with the given studies' images in its DICOM store (2 KB each: the dialog leaves out
-        /// objects under 1 KB); modal boxes the dialog opens are closed and their text kept.
+        /// The stand-in server's media export with the DICOM store it ships; modal boxes the dialog opens are closed and
+        /// their text kept.
         /// </summary>
         public LocalBurnTests()
         {
-            Store("P001", "DOE^JOHN", John, 2);
-            Store("P002", "SMITH^ANNA", Anna, 1);
+            Directory.CreateDirectory(Path.Combine(folder, "dicomstore"));
+            foreach (string file in Directory.GetFiles(Path.Combine(ExportTestServer.DataFolder, "dicomstore")))
+                File.Copy(file, Path.Combine(folder, "dicomstore", Path.GetFileName(file)));
             mediaExport = new MediaExportServiceHandler(null, folder);
             server = ExportTestServer.StartLoggedIn(mediaExport);
             // The user's preferences as the program loads them after login (the dialog keeps its sticky choices there).
@@ -46,23 +47,6 @@ namespace Client.Tests.Export
         private static string Texts(Control control)
         {
             return control.Text + string.Concat(control.Controls.Cast<Control>().Select(c => "|" + Texts(c)));
-        }
-
-        private void Store(string patientId, string patientName, string studyUid, int images)
-        {
-            Store(folder, patientId, patientName, studyUid, images);
-        }
-
-        /// <summary>The study's images in the DICOM store of the media export stand-in's folder (2 KB each).</summary>
-        internal static void Store(string folder, string patientId, string patientName, string studyUid, int images)
-        {
-            for (int i = 1; i <= images; i++)
-            {
-                string image = Path.Combine(folder, "dicomstore", studyUid + "." + i + ".dcm");
-                DicomFiles.WriteImage(image, patientId, patientName, studyUid, "A" + patientId, studyUid + ".1", "CT", studyUid + ".1." + i);
-                using (var file = new FileStream(image, FileMode.Append))
-                    file.Write(new byte[] { 0xE0, 0x7F, 0x10, 0x00, (byte)'O', (byte)'B', 0, 0, 0, 8, 0, 0 }.Concat(new byte[2048]).ToArray(), 0, 2060);
-            }
         }
 
         /// <summary>
@@ -131,7 +115,7 @@ namespace Client.Tests.Export
             try
             {
                 // The labelling page's Prepare with the viewer, the job list's download of the job.
-                CDDlgController controller = Dialog(John, Anna);
+                CDDlgController controller = Dialog(Eva, Rose);
                 controller.PrepareLocalVolumes(true, false, true, "Site", "", "", "", "", "", "", "", 699000, "english", "DICOM");
                 RootNode disc = controller.DownloadVolume(Assert.Single(controller.GetBurnExportJobs()).BurnJobRef);
                 Assert.True(disc != null, modal);
@@ -145,10 +129,11 @@ namespace Client.Tests.Export
                 string[] discs = Directory.GetDirectories(download, "CD *").Select(d => Query(Path.Combine(d, "BIN", "MVF.DAT"),
                     "select (select group_concat(patient_id) from dosr_study) || '/' || (select count(*) from dosr_object) || '/' || " +
                     "(select language_of_choice from mitra_ae_config) || '/' || (select count(*) from sqlite_master where name like 'tmp_%')")).OrderBy(d => d).ToArray();
-                Assert.Equal(new[] { "P001/2/english/0", "P002/1/english/0" }, discs);
+                // data/studies.xml: each study's two images and its report
+                Assert.Equal(new[] { "P004/3/english/0", "P007/3/english/0" }, discs);
                 Assert.True(File.Exists(Path.Combine(download, "CD 1", "BIN", "LR32_ENGLISHU.DLL")));
                 // The download's own database keeps every object for the next disc.
-                Assert.Equal("3", Query(Path.Combine(download, "MVF.MDB"), "select count(*) from dosr_object"));
+                Assert.Equal("6", Query(Path.Combine(download, "MVF.MDB"), "select count(*) from dosr_object"));
             }
             finally
             {
@@ -160,7 +145,7 @@ namespace Client.Tests.Export
         [Fact]
         public void AVolumeTheServerNoLongerHasGetsTheDownloadErrorAndNothingToBurn()
         {
-            CDDlgController controller = Dialog(John);
+            CDDlgController controller = Dialog(Eva);
             controller.PrepareLocalVolumes(false, false, true, "Site", "", "", "", "", "", "", "", 699000, "english", "DICOM");
             long jobRef = Assert.Single(controller.GetBurnExportJobs()).BurnJobRef;
             foreach (string zip in Directory.GetFiles(Path.Combine(folder, "mediaexport"), "*.zip"))
