@@ -728,7 +728,13 @@ namespace ZenlaDex.ConfigArea
             Point point = tree.PointToClient(new Point(e.X, e.Y));
             Node target = tree.GetNodeAt(point.X, point.Y);
             e.Effect = target == null || !(target.Tag is RoleData.RoleRow) || !e.Data.GetDataPresent(typeof(Node)) ? DragDropEffects.None
-                : (e.KeyState & 8) != 0 && (e.AllowedEffect & DragDropEffects.Copy) != 0 ? DragDropEffects.Copy : DragDropEffects.Move;
+                : CtrlHeld(e) && (e.AllowedEffect & DragDropEffects.Copy) != 0 ? DragDropEffects.Copy : DragDropEffects.Move;
+        }
+
+        /// <summary>Ctrl held during the drag (Mono's drag reports no key state: then the keyboard's).</summary>
+        private static bool CtrlHeld(DragEventArgs e)
+        {
+            return (e.KeyState & 8) != 0 || (ModifierKeys & Keys.Control) != 0;
         }
 
         private void tree_DragDrop(object sender, DragEventArgs e)
@@ -748,7 +754,7 @@ namespace ZenlaDex.ConfigArea
                     LicenseAddRequested(this, moving.Tag);
                 }
             }
-            else if ((e.KeyState & 8) != 0 && moving.Tag is RoleData.UserProfileRow)
+            else if (CtrlHeld(e) && moving.Tag is RoleData.UserProfileRow)
             {
                 if (UserSpecificAddRequested != null)
                 {
