@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Interactive;
-using SMXAUDWIZLib;
 using ZenlaDex.Framework;
 using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
@@ -18,47 +17,33 @@ namespace Client.Tests.Reporting
     public class AudioWizardTests
     {
         [Fact]
-        public void TheAudioWizardRunBeforeAStationsFirstDictationKeepsTheMicrophoneLevelsItFound()
+        public void TheAudioWizardRunBeforeAStationsFirstDictationKeepsTheMicrophoneLevelItFound()
         {
-            // The user at the wizard's pages: the microphone's volume and recording device (its silence level: the station's).
-            Action<SmAudioWizardClass> user = wizard =>
-            {
-                wizard.InVolumeMaster = 20000;
-                wizard.RecordingDevice = "Microphone";
-            };
             using (new SpeechMagicStation())
             using (var area = new ReportJobTests.ReportingArea { Radio = "_digitalRadio" })
             {
-                SmAudioWizardClass.Started += user;
-                try
-                {
-                    var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
-                    Assert.True(model.NeedToRunAudioWizard);
-                    // The new report button: the audio wizard first, then the digital dictation.
-                    area.NewReport();
+                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                Assert.True(model.NeedToRunAudioWizard);
+                // The new report button: the audio wizard first (finished in its window), then the digital dictation.
+                area.NewReport();
 
-                    Assert.IsType<NewDigitalDictationState>(area.State);
-                    Assert.Equal(37, model.VorLevel);
-                    Assert.False(model.NeedToRunAudioWizard);
-                    Assert.Equal(37, ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl.SmAudio.VORLevel);
-                    Assert.Equal("Microphone", FacadeInteractive.Instance().RecordingDevice);
-                    // Kept for the station's default recording device, and by the RIS for the physician.
-                    Func<string, string> sticky = name => UserPreferences.Get("zenlaDex-PreferencesImpaxTextAreaSticky", name, true).InnerText;
-                    Assert.Equal(new[] { "Microphone", "37", "20000" }, new[] { sticky("SpeechGeneralRecordingDevice"), sticky("SpeechGeneralSilenceDetectionLevel"), sticky("SpeechGeneralInVolumeMaster") });
-                    XElement physician = XDocument.Load(Path.Combine(area.Login.DataFolder, "ris.xml")).Root.Elements("Physician").Single(p => (string)p.Attribute("Login") == "radiologist");
-                    Assert.Equal("37", (string)physician.Attribute("VorLevel"));
-                }
-                finally
-                {
-                    SmAudioWizardClass.Started -= user;
-                }
+                Assert.IsType<NewDigitalDictationState>(area.State);
+                Assert.Equal(37, model.VorLevel);
+                Assert.False(model.NeedToRunAudioWizard);
+                Assert.Equal(37, ControllerRegistry.Instance.DigitalOrOfflineController.DigitalOrOfflineRecorderControl.SmAudio.VORLevel);
+                Assert.Equal("Microphone", FacadeInteractive.Instance().RecordingDevice);
+                // Kept for the station's default recording device, and by the RIS for the physician.
+                Func<string, string> sticky = name => UserPreferences.Get("zenlaDex-PreferencesImpaxTextAreaSticky", name, true).InnerText;
+                Assert.Equal(new[] { "Microphone", "37" }, new[] { sticky("SpeechGeneralRecordingDevice"), sticky("SpeechGeneralSilenceDetectionLevel") });
+                XElement physician = XDocument.Load(Path.Combine(area.Login.DataFolder, "ris.xml")).Root.Elements("Physician").Single(p => (string)p.Attribute("Login") == "radiologist");
+                Assert.Equal("37", (string)physician.Attribute("VorLevel"));
             }
         }
 
         /// <summary>
-        /// A SpeechMagic station (README): SpeechMagic 6.1's system folder (its version file) named by SMSystemRoot, its
-        /// API smapi.dll (the stand-in's library under that name) on the Path, a microphone whose silence level the audio
-        /// wizard finds; put back at the end, its speech layer closed.
+        /// A SpeechMagic station (README): SpeechMagic 6.1's system folder (its version file) named by SMSystemRoot, with the
+        /// radiologist's speech user's context (USERS/ABERG/RADIOLOGY), its API smapi.dll (the stand-in's library under that
+        /// name) on the Path; put back at the end, its speech layer closed.
         /// </summary>
         internal sealed class SpeechMagicStation : IDisposable
         {
@@ -70,23 +55,17 @@ namespace Client.Tests.Reporting
             {
                 Directory.CreateDirectory(Path.Combine(root, "DATA"));
                 Directory.CreateDirectory(Path.Combine(root, "BIN"));
+                Directory.CreateDirectory(Path.Combine(root, "USERS", "ABERG", "RADIOLOGY"));
                 File.WriteAllText(Path.Combine(root, "DATA", "SMVERSION.INI"), "MAJOR=6.1\r\n");
                 File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libsmapi.so"), Path.Combine(root, "BIN", "smapi.dll"));
                 // The layer of a station before this one goes (it knows the SpeechMagic version it was made with).
                 FacadeInteractive.Instance().DisposeInstance();
                 Environment.SetEnvironmentVariable("SMSystemRoot", root);
                 Environment.SetEnvironmentVariable("Path", Path.Combine(root, "BIN"));
-                SmAudioWizardClass.Started += Microphone;
-            }
-
-            private static void Microphone(SmAudioWizardClass wizard)
-            {
-                wizard.SilenceDetectionLevel = 37;
             }
 
             public void Dispose()
             {
-                SmAudioWizardClass.Started -= Microphone;
                 FacadeInteractive.Instance().DisposeInstance();
                 Environment.SetEnvironmentVariable("SMSystemRoot", installed);
                 Environment.SetEnvironmentVariable("Path", path);

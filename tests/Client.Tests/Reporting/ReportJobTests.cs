@@ -69,7 +69,8 @@ namespace Client.Tests.Reporting
                 closer.Tick += (sender, e) =>
                 {
                     closer.Stop();
-                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => controller == null || f != controller.MainWindow).ToList())
+                    // (Not the speech layer's invisible form, held open while the audio wizard runs.)
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => (controller == null || f != controller.MainWindow) && f.TransparencyKey != f.BackColor).ToList())
                     {
                         Func<string, Control> named = n => dialog.Controls.Find(n, true).Single();
                         if (dialog is ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog.ReportOptionsDialogView)
@@ -88,6 +89,11 @@ namespace Client.Tests.Reporting
                         {
                             // The station's sound levels never set: the audio wizard run first, as it asks.
                             ((Button)named("buttonYes")).PerformClick();
+                        }
+                        else if (dialog.Name == "SmAudioWizard")
+                        {
+                            // The audio wizard's window: the silence level it found for the microphone kept.
+                            ((Button)named("finishButton")).PerformClick();
                         }
                         else if (dialog.Name == "EndSessionDialog")
                         {
@@ -339,18 +345,28 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
-        public void AStandardTextOfTheDepartmentInsertedIsSavedWithTheReport()
+        public void AStandardTextOfTheDepartmentPickedInTheTreeIsSavedWithTheReport()
         {
             using (var area = new ReportingArea())
             {
                 area.NewReport();
-                // The standard text chosen in the standard text tree (its code).
-                area.State.InsertStandardText(new InsertStandardTextEvent(this, EventArgs.Empty, "NORM"));
+                // The standard text tree shown beside the report (the Radiologist role's preference); its department's
+                // text "Normal findings" double-clicked.
+                var standardTexts = ControllerRegistry.Instance.StandardTextController.StandardTextControl;
+                Assert.True(standardTexts.Visible);
+                var tree = (TreeView)typeof(ZenlaDex.TextArea.EmbeddedReporting.StandardText.StandardTextControl).GetField("tree", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(standardTexts);
+                tree.SelectedNode = Nodes(tree.Nodes).Single(n => n.Text == "Normal findings");
+                typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { EventArgs.Empty });
                 Assert.Contains("No abnormality detected.", area.Text);
                 area.State.SaveReport(new SaveReportEvent(this, EventArgs.Empty));
 
                 Assert.Contains("No abnormality detected.", (string)area.Reports.Single().Element("Body"));
             }
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
         }
 
         [Fact]
@@ -533,22 +549,13 @@ namespace Client.Tests.Reporting
             }
         }
 
-        /// <summary>The radiologist's SpeechMagic settings at the RIS (speech user ABERG, context RADIOLOGY) with recognition on.</summary>
-        private static void RecognitionUser(XElement ris)
-        {
-            ris.Elements("Physician").Single(p => (string)p.Attribute("Login") == "radiologist").Element("Speech").SetAttributeValue("Recognition", true);
-        }
-
         [Fact]
         public void ANewOfflineDictationEndedWithTheSpeechMikeIsSubmittedForRecognitionWithItsContext()
         {
             using (new AudioWizardTests.SpeechMagicStation())
             {
-                // The speech user's contexts at the station's SpeechMagic system.
                 string speechMagic = Environment.GetEnvironmentVariable("SMSystemRoot");
-                Directory.CreateDirectory(Path.Combine(speechMagic, "USERS", "ABERG", "RADIOLOGY"));
-                Directory.CreateDirectory(Path.Combine(speechMagic, "USERS", "ABERG", "CARDIOLOGY"));
-                using (var area = new ReportingArea(ris: RecognitionUser) { Radio = "_offlineRadio", Answer = Submitting })
+                using (var area = new ReportingArea { Radio = "_offlineRadio", Answer = Submitting })
                 {
                     area.NewReport();
                     Assert.IsType<NewOfflineDictationState>(area.State);
@@ -571,10 +578,9 @@ namespace Client.Tests.Reporting
             using (new AudioWizardTests.SpeechMagicStation())
             {
                 string speechMagic = Environment.GetEnvironmentVariable("SMSystemRoot");
-                Directory.CreateDirectory(Path.Combine(speechMagic, "USERS", "ABERG", "RADIOLOGY"));
                 // SpeechMagic's job queue unusable (a file where its folder should be).
                 File.WriteAllText(Path.Combine(speechMagic, "JOBS"), "");
-                using (var area = new ReportingArea(ris: RecognitionUser) { Radio = "_offlineRadio", Answer = Submitting })
+                using (var area = new ReportingArea { Radio = "_offlineRadio", Answer = Submitting })
                 {
                     area.NewReport();
                     area.Record();
@@ -709,7 +715,7 @@ namespace Client.Tests.Reporting
                 reports.Element("Dictation").SetAttributeValue("Context", "CARDIOLOGY");
             };
             using (new AudioWizardTests.SpeechMagicStation())
-            using (var area = new ReportingArea(saved, RecognitionUser))
+            using (var area = new ReportingArea(saved))
             {
                 area.ShowRefreshedReport();
                 Assert.IsType<ViewOfflineDictationState>(area.State);
