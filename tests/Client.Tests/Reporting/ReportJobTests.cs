@@ -350,10 +350,11 @@ namespace Client.Tests.Reporting
             using (var area = new ReportingArea())
             {
                 area.NewReport();
-                // The standard text tree shown beside the report (the Radiologist role's preference); its department's
-                // text "Normal findings" double-clicked.
+                // The standard text tree shown beside the report (the Radiologist role's preference), as high as the
+                // report; its department's text "Normal findings" double-clicked.
                 var standardTexts = ControllerRegistry.Instance.StandardTextController.StandardTextControl;
                 Assert.True(standardTexts.Visible);
+                Assert.InRange(standardTexts.Height, 100, int.MaxValue);
                 var tree = (TreeView)typeof(ZenlaDex.TextArea.EmbeddedReporting.StandardText.StandardTextControl).GetField("tree", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(standardTexts);
                 tree.SelectedNode = Nodes(tree.Nodes).Single(n => n.Text == "Normal findings");
                 typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { EventArgs.Empty });

@@ -206,7 +206,24 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
         public int SpeechVolume { get { return volumeIndicator.Value; } set { volumeIndicator.Value = value; } }
         public bool ReportViewsEnabled { get { return reportViews.Enabled; } set { reportViews.Enabled = value; } }
         public bool ReportViewsVisible { get { return reportViews.Visible; } set { reportViews.Visible = value; } }
-        public bool StandardTextVisible { get { return standardTextPanel.Visible; } set { standardTextPanel.Visible = value; } }
+        /// <summary>
+        /// The standard text tree beside the editor, laid out when shown even while the panel's layout is held (a new
+        /// typed report holds it from the report options on; the tree kept the place of the view's first, small
+        /// layout, a line 1 px high).
+        /// </summary>
+        public bool StandardTextVisible
+        {
+            get { return standardTextPanel.Visible; }
+            set
+            {
+                standardTextPanel.Visible = value;
+                if (value && !updateUserInterface)
+                {
+                    ResumeLayout(true);
+                    SuspendLayout();
+                }
+            }
+        }
         public bool SkipEOLDialogMenuChecked { get; set; }
         public bool SkipReportOptionsMenuChecked { get; set; }
 
