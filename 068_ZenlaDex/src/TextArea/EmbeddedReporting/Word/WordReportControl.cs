@@ -1228,8 +1228,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 		protected string GetCurrentFileName()
 		{
 			// The extension is swapped to match the storage format. For example, "X.IADOC" becomes
-			// "X.DOC" when the format is not RTF, or "X.RTF" when it is.
-			string fileName = ActiveDocument.FullName.ToUpper();
+			// "X.DOC" when the format is not RTF, or "X.RTF" when it is. Only the file's name is
+			// upper-cased: its folder keeps the letters Word names it with.
+			string fileName = Path.Combine(ActiveDocument.Path, ActiveDocument.Name.ToUpper());
 
 			if (!EmbeddedReportingContext.Instance.EmbeddedReportingModel.StorageFormatIsRTF)
 			{
