@@ -102,7 +102,9 @@ namespace AppServer
 				if (ReportBody != null)
 					report.Element("Body").ReplaceWith(new XElement("Body", new XAttribute("Format", ReportBody.format), ReportBody.Value));
 				report.SetAttributeValue("Preliminary", IsPreliminary);
-				report.SetAttributeValue("LastChange", Now());
+				// Holding the report (LB) does not change it: the holder's next save names the last change it read.
+				if (NewReportStatus != "LB")
+					report.SetAttributeValue("LastChange", Now());
 				report.SetAttributeValue("ChangedBy", User());
 				data.Save("reports");
 				return new ReportEditResult { key = ReportKey, resultCode = ReportEditResultCode.OK, LastChangeDateTime = (string)report.Attribute("LastChange") };

@@ -456,6 +456,25 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
+        public void AReportSavedBeforeEditedAndSignedIsKeptSignedWithTheTextTyped()
+        {
+            using (var area = new ReportingArea(ReportOfRadiologist))
+            {
+                // The edit button of the report the server gave; more text typed, then signed.
+                area.NewReport();
+                Assert.IsType<EditReportOnTypedOnlyStationState>(area.State);
+                area.Type("Small cyst. ");
+                area.State.SignReport(new SignReportEvent(this, EventArgs.Empty));
+
+                Assert.IsType<ViewReportState>(area.State);
+                XElement report = area.Reports.Single();
+                Assert.Equal(new[] { "PV", "" }, new[] { "Status", "LockedBy" }.Select(a => (string)report.Attribute(a)));
+                Assert.Contains("Liver normal.", (string)report.Element("Body"));
+                Assert.Contains("Small cyst.", (string)report.Element("Body"));
+            }
+        }
+
+        [Fact]
         public void AReportLeftLockedByThisStationIsUnlockedWhenTheStudyIsShownAgain()
         {
             // The report this user held for editing at this station when the client went down.
