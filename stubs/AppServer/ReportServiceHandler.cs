@@ -53,7 +53,7 @@ namespace AppServer
 					ReportRef = (long)report.Attribute("Key"),
 					ReportRefSpecified = true,
 					ReportUID = (string)report.Attribute("Key"),
-					// The RIS status as the client's model names it (NL new, PV partly, VL fully validated).
+					// The RIS status as the client's model names it (NL new, PV partly, VL fully validated, AV validated with an addendum).
 					ReportStatus = StatusOf((string)report.Attribute("Status"), (string)report.Attribute("LockedBy")),
 					// The workstation holding its lock and the user who last changed it.
 					LastReportingWorkstation = (string)report.Attribute("LockedBy"),
@@ -121,7 +121,8 @@ namespace AppServer
 				case "LB": return ReportStatusCode.Locked;
 				case "LS": return lockedBy != "" ? ReportStatusCode.NewReportLocked : ReportStatusCode.Created;
 				case "PV": return ReportStatusCode.PartiallyValidated;
-				case "VL": return ReportStatusCode.Finalized;
+				case "VL":
+				case "AV": return ReportStatusCode.Finalized;
 				case "NL":
 				case "ML": return ReportStatusCode.NW;
 				default: return ReportStatusCode.Created;

@@ -1,8 +1,9 @@
 // Stand-in for Microsoft Word itself (Microsoft.Office.Interop.Word._Application / Application / ApplicationClass):
 // Mono cannot start Word through COM and no Word is installed here, so `new ApplicationClass()` makes this
 // in-process stand-in. It keeps the open documents, the active document and its selection, one window, the
-// templates and add-ins loaded, the options with their default file paths (folders under the temp folder), and
-// the command bars. VBA macros (Run/RunOld) are not run here: they return null (the RIS template's UpdateAutoTexts
+// templates and add-ins loaded, the options with their default file paths (folders under the temp folder; the user
+// templates folder is WordTemplates beside the stand-in, where the build puts the site's templates of
+// Office/Templates), and the command bars. VBA macros (Run/RunOld) are not run here: they return null (the RIS template's UpdateAutoTexts
 // and PutPanelHandle are done as the template does them).
 using System;
 using System.Collections;
@@ -291,7 +292,7 @@ namespace Microsoft.Office.Interop.Word
         public IEnumerator GetEnumerator() { return new[] { pane }.GetEnumerator(); }
     }
 
-    /// <summary>Word's options; the default file paths are folders under the temp folder (made on first read).</summary>
+    /// <summary>Word's options; the default file paths are folders under the temp folder, the user templates one beside the stand-in (made on first read).</summary>
     public class Options
     {
         private readonly Dictionary<WdDefaultFilePath, string> paths = new Dictionary<WdDefaultFilePath, string>();
@@ -308,7 +309,8 @@ namespace Microsoft.Office.Interop.Word
             string path;
             if (!paths.TryGetValue(Path, out path))
             {
-                path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "WordStandIn", Path.ToString());
+                path = Path == WdDefaultFilePath.wdUserTemplatesPath ? System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Options).Assembly.Location), "WordTemplates")
+                    : System.IO.Path.Combine(System.IO.Path.GetTempPath(), "WordStandIn", Path.ToString());
                 Directory.CreateDirectory(path);
                 paths[Path] = path;
             }

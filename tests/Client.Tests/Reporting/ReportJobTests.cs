@@ -142,11 +142,6 @@ namespace Client.Tests.Reporting
                 view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenText, null);
                 DisplayTests.PumpUntil(() => Shown && loaded > 0 && (TaskData.Instance.ShownReportInfo != null || !reported || loaded > 1));
                 TaskData.Instance.ShownDataModified -= counted;
-
-                // The site's report template in Word's templates folder of the station (Windows does not tell the
-                // letter case of a name: the options dialog looks for GEN.DOT, Word opens GEN.dot).
-                foreach (string name in new[] { "GEN.DOT", "GEN.dot" })
-                    File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, name), "Findings: ");
             }
 
             /// <summary>The study's report asked for again from the server (none: reported false) and shown by the text area.</summary>
@@ -335,6 +330,15 @@ namespace Client.Tests.Reporting
                 Assert.Contains("Small cyst.", (string)report.Element("Body"));
                 // The addendum's status line names its status as the RIS does.
                 Assert.Contains("Addendum validated", (string)report.Element("Body"));
+                Assert.Equal("AV", (string)report.Attribute("Status"));
+
+                // Shown again from the server (AV): a validated report, whose edit button asks for a further addendum.
+                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                DisplayTests.PumpUntil(() => model.ReportStatus != ZenlaDex.Clinical.Data.Report.ReportStatusCode.AV);
+                Assert.Equal(ZenlaDex.Clinical.Data.Report.ReportStatusCode.Finalized, model.ReportStatus);
+                Assert.IsType<ViewValidatedReportState>(area.State);
+                area.NewReport();
+                Assert.Equal(2, area.Dialogs.Count(d => d == "LR_CONFIRM_ADDENDUM"));
             }
         }
 
@@ -358,10 +362,7 @@ namespace Client.Tests.Reporting
         {
             using (var area = new ReportingArea())
             {
-                // The site's template with an AUTOTEXT field for the patient's name.
-                File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, "GEN.dot"),
-                    new XElement("WordStandInDocument", new XElement("Text", "Patient: ?\rFindings: "), new XElement("Field", new XAttribute("Type", "wdFieldAutoText"),
-                        new XAttribute("Start", 9), new XAttribute("End", 10), new XAttribute("Code", "AUTOTEXT PATIENT_NAME"))).ToString());
+                // The site's template General has an AUTOTEXT field for the patient's name.
                 area.NewReport();
 
                 Assert.Contains("Patient: SMITHERS^PAUL", area.Text);
@@ -621,9 +622,7 @@ namespace Client.Tests.Reporting
             using (new AudioWizardTests.SpeechMagicStation())
             using (var area = new ReportingArea(ValidatedReport, ExtendedAddenda) { Radio = "_digitalRadio", Answer = Submitting })
             {
-                // The site's addendum template in Word's templates folder; the addendum button of the validated report,
-                // a digital dictation chosen in the report options.
-                File.WriteAllText(Path.Combine(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.TemplatePath, "ADD.DOT"), "Addendum: ");
+                // The addendum button of the validated report, a digital dictation chosen in the report options.
                 area.NewReport();
                 Assert.Equal("NewDigitalAddendumDictationState", area.State.GetType().Name);
                 Assert.Equal(Environment.MachineName, (string)area.Reports.Single().Attribute("LockedBy"));
