@@ -500,20 +500,20 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     }
 
                     // The study status is set only for non-addendum reports that saved
-                    // successfully: SV after full validation, SE otherwise.
+                    // successfully: approved (SV) after full validation, reported (SE) otherwise.
                     if (!TypedOrOnlineController.IsAddendum && reportEditResult.resultCode == ReportEditResultCode.OK)
                     {
                         if (isValidation)
                         {
                             // status in impax will get set to "SV" so that other clients request report status,
                             // grab finalized report from db and can update manual reports in fat client
-                            ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.SV);
+                            ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Approved);
                         }
                         else
                         {
                             // status in impax will get set to "SE" so that other clients request report status,
                             // grab preliminary report from db and can update manual reports in fat client
-                            ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.SE);
+                            ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Reported);
                         }
                     }
                     // Printing runs only after a successful save, never after a conflict or size

@@ -241,16 +241,16 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     ClientPerformanceLogger.TextAreaValidateReportEnd(new Timestamp(), description);
                 }
 
-                // The study status is set only on a successful save: Validated for a full sign,
-                // partially validated otherwise.
+                // The study status is set only on a successful save: approved for a full sign,
+                // reported (partially validated) otherwise.
                 if (editResult.resultCode == ReportEditResultCode.OK)
                 {
                     if (isFullySigned)
                     {
-                        ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Validated);
+                        ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Approved);
                         return SignResult.Validated;
                     }
-                    ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.PartialyValidated);
+                    ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Reported);
                     return SignResult.PartialyValidated;
                 }
                 // ReportWasChanged means the report changed elsewhere; the user is warned and nothing
