@@ -81,7 +81,7 @@ namespace AppServer
 		/// <summary>
 		/// Saves the scheduled work lists sent: a deleted list goes with its rows; any other replaces the kept one
 		/// (a new one, with a ref below 1, gets the next ref, as do the rows that name it or ref 0, the list being made:
-		/// its priority grouping rule set).
+		/// its priority grouping rule set; a new day gets the next day ref).
 		/// </summary>
 		public bool UpdateScheduledWorkListMetaData(ScheduledWorkListLibraryMetaDataData data)
 		{
@@ -104,6 +104,10 @@ namespace AppServer
 									row[column] = next;
 					}
 				}
+				// A new day (a ref below 1: the client numbers each save's new days from -1) gets the next day ref.
+				long day = lists.ScheduledDay.Rows.Cast<DataRow>().Select(r => (long)r["ScheduledDayRef", r.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current]).DefaultIfEmpty(0).Max();
+				foreach (ScheduledWorkListLibraryMetaDataData.ScheduledDayRow newDay in data.ScheduledDay.Where(d => d.RowState != DataRowState.Deleted && d.ScheduledDayRef < 1).ToList())
+					newDay.ScheduledDayRef = ++day;
 				lists.AcceptChanges();
 				data.AcceptChanges();
 				data.HOLIDAYS.Clear();

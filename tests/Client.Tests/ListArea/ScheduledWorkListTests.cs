@@ -85,6 +85,8 @@ namespace Client.Tests.ListArea
                     model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.Scheduled, false);
                     Assert.Equal(203, listRef);
                     Assert.Equal(new[] { 1 }, loaded.ScheduledWorkLists.Single(w => w.ListRef == 203).WorkListRepeat);
+                    // The copy keeps its days (the new list's days, numbered by the client as the copy's were, are others).
+                    Assert.Equal(round.WorkListRepeat, loaded.ScheduledWorkLists.Single(w => w.ListRef == 202).WorkListRepeat);
                 }
                 finally
                 {
