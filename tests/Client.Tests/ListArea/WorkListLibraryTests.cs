@@ -7,6 +7,8 @@ using Client.Tests.ImageArea;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Pacs.ImageDisplay;
+using ZenlaDex.Pacs.ImageDisplay.ContextMenu;
 using ZenlaDex.WorkListSelector;
 using Xunit;
 
@@ -49,6 +51,7 @@ namespace Client.Tests.ListArea
                 var controller = login.OpenMainWindow();
                 try
                 {
+                    DisplayTests.Open(DisplayTests.Display(controller), DisplayTests.CtWorkListStudies(controller)[0]);
                     string[] checkedGroups = null, shown = null;
                     using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
                     {
@@ -60,7 +63,7 @@ namespace Client.Tests.ListArea
                         shown = Enumerable.Range(1, grid.Rows.Count - 1).Select(r => grid[r, "Name"] + " " + grid[r, "Role"]).OrderBy(s => s).ToArray();
                         library.Close();
                     }))
-                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+                        OpenLibraryFromTheDisplaysMenu();
                     Assert.Equal(new[] { "example", "hospital", "Roles", "Radiologist" }, checkedGroups);
                     Assert.Equal(new[] { "CT studies Radiologist", "New studies Radiologist" }, shown);
                 }
@@ -87,6 +90,8 @@ namespace Client.Tests.ListArea
                     study.WorkListItemOpenAction = WorkListItemOpenActions.CycleList;
                     display.AddItems(new List<PacsStudy> { study });
                     Assert.True(DisplayTests.PumpUntil(() => cycle.GetCurrentDataItems().Count > 0));
+                    // Its images opened in the display, where the library is opened from.
+                    DisplayTests.Open(display, study);
 
                     bool failed = false;
                     using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
@@ -104,7 +109,7 @@ namespace Client.Tests.ListArea
                     }))
                     // An exception (as of a paint) shows the client's error dialog; it is closed and counted.
                     using (DisplayTests.OnDialog<ErrorDialog>(error => { failed = true; error.Close(); }))
-                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+                        OpenLibraryFromTheDisplaysMenu();
                     Assert.False(failed);
                     Assert.Equal(new long[] { 101, 102 }, GrantedLogin.ListArea(controller).WorkLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.PersonalCycle).Select(w => w.WorkListDefinition.ListRef).Where(r => r > 0).OrderBy(r => r));
                     // The cycle list is kept with its study, shown last.
@@ -117,6 +122,19 @@ namespace Client.Tests.ListArea
                     GrantedLogin.Close(controller);
                 }
             }
+        }
+
+        /// <summary>
+        /// Opens the library as a user does: a right click on the image the display shows, then LR_ADD_TO_WORKLIST in its menu.
+        /// </summary>
+        private static void OpenLibraryFromTheDisplaysMenu()
+        {
+            typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(DisplayController.ImageViewer, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0) });
+            var menu = Application.OpenForms.OfType<DisplayMenuForm>().Single(f => f.Visible);
+            // The item is shown to a user who may add studies to scheduled lists (the shipped data grants it).
+            Assert.True(menu.WorklistStripAvailable);
+            ((ToolStrip)menu.Controls["worklistStrip"]).Items["worklistMenuItem"].PerformClick();
         }
 
         private static System.Collections.Generic.IEnumerable<string> Checked(Crownwood.DotNetMagic.Controls.NodeCollection nodes)
