@@ -736,8 +736,8 @@ namespace C1.Win.C1FlexGrid
             if ((flags & DrawCellFlags.Border) != 0) using (var p = new Pen(s.Border.Color)) { g.DrawLine(p, rc.Left, rc.Bottom - 1, rc.Right - 1, rc.Bottom - 1); g.DrawLine(p, rc.Right - 1, rc.Top, rc.Right - 1, rc.Bottom - 1); }
         }
         // Mono counts the presses of a control and resets the count on its button up: when a double click hides the
-        // grid (the display opens on it) the up goes elsewhere and the next single press came as Clicks 2. A press
-        // counts two only when it is the double click message, as the grid's Windows counterpart hears it.
+        // grid (the display opens on it) the up goes elsewhere and the next presses came as Clicks 2, 3, 4. A press
+        // counts two when it is the double click message and one otherwise, as the grid's Windows counterpart hears it.
         private bool doublePress;
         protected override void WndProc(ref Message m)
         {
@@ -747,7 +747,7 @@ namespace C1.Win.C1FlexGrid
         }
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            if (e.Clicks > 1 && !doublePress) e = new MouseEventArgs(e.Button, 1, e.X, e.Y, e.Delta);
+            if (e.Clicks > 1) e = new MouseEventArgs(e.Button, doublePress ? 2 : 1, e.X, e.Y, e.Delta);
             var be = new BeforeMouseDownEventArgs(e.Button, e.Clicks, e.X, e.Y, e.Delta);
             BeforeMouseDown?.Invoke(this, be);
             // MouseDown is heard before the grid selects the cell: its handlers see the selection the press found (the
