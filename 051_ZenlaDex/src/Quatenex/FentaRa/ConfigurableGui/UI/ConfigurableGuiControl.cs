@@ -41,6 +41,8 @@ namespace Quatenex.FentaRa.ConfigurableGui.UI
             }
             _view = view;
             _outerWrapper = (IComposedWrapper)WrapperFactory.Create(view, null, _id, Context);
+            // The form takes the control's width (and follows it, OnResize); its layout gives it on to the columns and rows.
+            _outerWrapper.PreferredWidth = Width;
             _outerWrapper.SetProperties();
             _outerWrapper.CancelLayouting();
             Controls.Add(_outerWrapper.WrapperControl);
@@ -61,6 +63,15 @@ namespace Quatenex.FentaRa.ConfigurableGui.UI
             }
             _outerWrapper = null;
             _view = null;
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            if (_outerWrapper != null)
+            {
+                _outerWrapper.PreferredWidth = Width;
+            }
         }
 
         protected virtual void OnBeforeFormLayouting()

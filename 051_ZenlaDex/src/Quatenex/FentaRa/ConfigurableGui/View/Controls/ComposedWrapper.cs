@@ -18,6 +18,8 @@ namespace Quatenex.FentaRa.ConfigurableGui.View.Controls
             : base(view, parentWrapper, containerId, context)
         {
             _view = view;
+            // The wrapped control is the children's work area: it takes the size the layout gives the wrapper.
+            WrappedControl.Dock = System.Windows.Forms.DockStyle.Fill;
             foreach (IControlDefinition childDefinition in view.ControlDefinitions)
             {
                 AttachChildWrapper(WrapperFactory.Create(childDefinition, this, containerId, context));
