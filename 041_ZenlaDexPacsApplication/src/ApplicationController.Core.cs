@@ -464,6 +464,7 @@ namespace ZenlaDex.Pacs.Application
             textAreaController.ComponentContainer = applicationView.TextAreaPanel;
             textAreaController.ShowTextAreaCloseButton = ShowTextAreaButton;
             textAreaController.LoggedInUserID = LoggedInUserId;
+            textAreaController.ApplicationEvent += OnApplicationEventOccured;
             // The modalities favourite study comments are kept for (the study comments' favourites dialog).
             textAreaController.AllowedModalities = allowedModalities;
             textAreaController.cycleComplete += textAreaController_cycleComplete;

@@ -201,6 +201,23 @@ namespace Client.Tests.TextArea
             }
         }
 
+        /// <summary>
+        /// Whether the control shows some of itself in the view: visible, and not cut away by its own size or by a
+        /// container between it and the view.
+        /// </summary>
+        internal static bool Shown(System.Windows.Forms.Control control, System.Windows.Forms.Control view)
+        {
+            var shown = new System.Drawing.Rectangle(System.Drawing.Point.Empty, control.Size);
+            for (var c = control; c != view; c = c.Parent)
+            {
+                if (!c.Visible)
+                    return false;
+                shown.Offset(c.Location);
+                shown.Intersect(new System.Drawing.Rectangle(System.Drawing.Point.Empty, c.Parent.ClientSize));
+            }
+            return shown.Width > 0 && shown.Height > 0;
+        }
+
         /// <summary>The controls of the control and of all its children.</summary>
         internal static IEnumerable<System.Windows.Forms.Control> All(System.Windows.Forms.Control control)
         {
@@ -244,13 +261,19 @@ namespace Client.Tests.TextArea
                     var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
                     Assert.Contains(All(patientBar), c => c.Text == "P001");
                     Assert.Contains(All(patientBar), c => c.Text == "DOE,JOHN");
-                    // The highlights: the study's description and body part.
+                    // The highlights (their panel opened): the study's description and body part, shown.
                     var highlights = All(textArea).OfType<HighlightsView>().Single();
-                    Assert.Contains(All(highlights), c => c.Text == "CT HEAD");
-                    Assert.Contains(All(highlights), c => c.Text == "HEAD");
+                    var panel = (Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)highlights.Parent;
+                    ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPanderList)panel.Parent).MaximizeExpander(panel);
+                    Assert.True(Shown(All(highlights).Single(c => c.Text == "CT HEAD"), highlights));
+                    Assert.True(Shown(All(highlights).Single(c => c.Text == "HEAD"), highlights));
                     Assert.True(All(textArea).OfType<PreStudyView>().Single().Visible);
                     Assert.True(All(textArea).OfType<StudyView>().Single().Visible);
                     Assert.True(All(textArea).OfType<PostStudyView>().Single().Visible);
+
+                    // The patient bar's LR_IMAGE shows the image area.
+                    ((System.Windows.Forms.Button)All(patientBar).Single(c => c is System.Windows.Forms.Button && c.Text == "LR_IMAGE")).PerformClick();
+                    Assert.Equal(WhatHasFocusEnum.Display, window.WhatHasFocus);
                 }
                 finally
                 {
@@ -275,6 +298,9 @@ namespace Client.Tests.TextArea
                     OpenCtStudy(controller);
                     var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
                     var highlights = All(textArea).OfType<HighlightsView>().Single();
+                    var panel = (Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)highlights.Parent;
+                    ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPanderList)panel.Parent).MaximizeExpander(panel);
+                    int shownBefore = All(highlights).Count(c => c.GetType().Name == "ControlWrapper" && Shown(c, highlights));
                     typeof(TextAreaView).GetField("_viewForWhichTheContextMenuIsShown", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(textArea, highlights);
                     typeof(TextAreaView).GetMethod("OnMenuItemConfigClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(textArea, new object[] { null, EventArgs.Empty });
                     var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigurationDialog>().Single();
@@ -287,6 +313,10 @@ namespace Client.Tests.TextArea
 
                     Assert.True(field.Checked);
                     Assert.Contains("type=\"" + field.VisInfo.ControlName + "\"", ((IConfigurableView)highlights).GetShownFormDefinitionXml());
+                    // Shown in the highlights with the fields before it: a field (its wrapper) more than before, each shown.
+                    var fields = All(highlights).Where(c => c.GetType().Name == "ControlWrapper").ToList();
+                    Assert.Equal(shownBefore + 1, fields.Count);
+                    Assert.All(fields, f => Assert.True(Shown(f, highlights)));
                     dialog.Close();
                 }
                 finally
