@@ -80,8 +80,13 @@ namespace Client.Tests.ImageArea
                 {
                     CompositeLayoutChooserView view;
                     var composer = ComposeAnImage(controller, out view);
-                    ((Button)composer.Controls.Find("btnClose", true).Single()).PerformClick();
+                    // The click on LR_CLOSE focuses it; the composer hidden, the keyboard is the display window's again.
+                    var close = (Button)composer.Controls.Find("btnClose", true).Single();
+                    Assert.True(close.Focus());
+                    close.PerformClick();
                     Assert.False(composer.Visible);
+                    Assert.False(composer.ContainsFocus);
+                    Assert.True(DisplayController.DisplayViewControl.FindForm().ContainsFocus);
                 }
                 finally
                 {

@@ -36,6 +36,14 @@ namespace Client.Tests.ImageArea
                     Assert.Equal(0.7f, center, 3);
                     Assert.Equal(0.4f, width, 3);
 
+                    // Its LR_CLOSE (focused by the click) hides it and the keyboard is the display window's again.
+                    var close = (Button)tool.Controls["CloseButton"];
+                    Assert.True(close.Focus());
+                    close.PerformClick();
+                    Assert.False(tool.Visible);
+                    Assert.False(tool.ContainsFocus);
+                    Assert.True(DisplayController.DisplayViewControl.FindForm().ContainsFocus);
+
                     DisplayController.ImageViewer.SetFeatureState(0, 0, (uint)Feature.DRWindowLevel, 0);
                     Assert.Empty(Application.OpenForms.OfType<DisplayWindowLevelDR>());
                 }

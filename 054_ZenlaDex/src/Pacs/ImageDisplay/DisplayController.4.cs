@@ -233,6 +233,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 else
                 {
                     displayWindowLevelDR = new DisplayWindowLevelDR(LUTValues);
+                    displayWindowLevelDR.VisibleChanged += toolWindow_VisibleChanged;
                     displayWindowLevelDR.Show();
                 }
             }
@@ -827,6 +828,20 @@ namespace ZenlaDex.Pacs.ImageDisplay
             }
         }
 
+        /// <summary>
+        /// A tool window of the display (the print composer, the window/level tool) hidden while it holds the keyboard
+        /// focus gives it back to the display's window, as Windows does when it activates the window left (under Mono
+        /// the hidden window kept it: keys went nowhere and a click in the window focused nothing).
+        /// </summary>
+        private void toolWindow_VisibleChanged(object sender, EventArgs e)
+        {
+            Form toolWindow = (Form)sender;
+            if (!toolWindow.Visible && toolWindow.ContainsFocus && displayView.ParentForm != null)
+            {
+                displayView.ParentForm.Focus();
+            }
+        }
+
         private void studyImageViewer_SetWysiwygControlVisible(int visible)
         {
             // Only 1 counts as visible. With an existing chooser, values other than 0 and 1 leave
@@ -861,6 +876,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     chooser.OnSetWysiwygMarker += chooser_OnSetWysiwygMarker;
                     chooser.OnResetWysiwygMarkers += chooser_OnResetWysiwygMarkers;
                     chooser.OnResetToDefaultMode += chooser_OnResetToDefaultMode;
+                    chooser.VisibleChanged += toolWindow_VisibleChanged;
                     chooser.Show();
                 }
             }
