@@ -134,7 +134,7 @@ namespace Client.Tests.ImageArea
                     Open(display, CtWorkListStudies(controller)[0]);
                     var controls = DisplayController.DisplayViewControl.Controls.Cast<System.Windows.Forms.Control>();
                     var top = controls.OfType<DisplayTopToolbar>().Single();
-                    Func<DisplayBaseToolbar, DisplayToolbarButton> button = toolbar => toolbar.Controls.OfType<DisplayToolbarButton>().Single(b => b.Visible && b.Bottom <= toolbar.Height);
+                    Func<DisplayBaseToolbar, DisplayToolbarButton> button = toolbar => toolbar.Controls.OfType<DisplayToolbarButton>().First(b => b.Visible && b.Bottom <= toolbar.Height);
                     Assert.Equal(0, top.Top);
                     foreach (DisplayBaseToolbar toolbar in new DisplayBaseToolbar[] { controls.OfType<DisplayStudyNavToolbar>().Single(), controls.OfType<DisplayExamToolbar>().Single() })
                     {
@@ -175,6 +175,11 @@ namespace Client.Tests.ImageArea
                     Open(display, studies[0]);
                     Open(display, studies[1]);
                     Assert.Equal(new[] { "P001", "P004" }, display.SetAsidePatientStudyList.Select(p => p.ThisPatient.PatientId.PatientId));
+                    // The set-aside patient's tab (inactive) names the patient in a colour other than the back it paints.
+                    var tab = Client.Tests.TextArea.TextAreaTests.All(DisplayController.DisplayViewControl).OfType<OpenItemPanel>().Single(p => p.Visible && !p.Activated);
+                    var name = (System.Windows.Forms.Label)typeof(OpenItemPanel).GetField("identificationOneLabel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(tab);
+                    Assert.StartsWith("DOE", name.Text);
+                    Assert.NotEqual(GuiColors.ButtonBackColor.ToArgb(), name.ForeColor.ToArgb());
 
                     var cycle = (CycleController)display.displayCycleController;
                     cycle.PreviousPatient();

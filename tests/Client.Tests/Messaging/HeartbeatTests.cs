@@ -5,6 +5,7 @@ using Client.Tests.ListArea;
 using ZenlaDex.Framework;
 using ZenlaDex.MessengerUI;
 using ZenlaDex.Pacs.Framework;
+using ZenlaDex.Pacs.ImageDisplay;
 using Xunit;
 
 namespace Client.Tests.Messaging
@@ -29,8 +30,13 @@ namespace Client.Tests.Messaging
                     DisplayTests.PumpUntil(() => ApplicationConfiguration.Current.ConnectedToMessaging);
                     Assert.True(ApplicationConfiguration.Current.ConnectedToMessaging);
 
-                    // The contact button (the display's toolbar publishes this event).
-                    MainEventAggregator.Instance.Publish(new ShowContactListEvent());
+                    // The contact button of the display's study navigation toolbar, a study shown.
+                    var display = DisplayTests.Display(controller);
+                    DisplayTests.Open(display, DisplayTests.CtWorkListStudies(controller)[0]);
+                    var toolbar = DisplayController.DisplayViewControl.Controls.OfType<DisplayStudyNavToolbar>().Single();
+                    var contact = toolbar.Controls.OfType<DisplayToolbarButton>().Single(b => b.FeatureID == (int)ImageAreaFeature.SendEmail);
+                    Assert.True(contact.Visible);
+                    typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(contact, new object[] { System.EventArgs.Empty });
                     ContactListDialog dialog = null;
                     DisplayTests.PumpUntil(() => (dialog = Application.OpenForms.OfType<ContactListDialog>().FirstOrDefault()) != null && Users(dialog).OnlineUsers.Count > 0);
                     Assert.Equal(new[] { "doctor" }, Users(dialog).OnlineUsers.Select(u => u.UserId).ToArray());
