@@ -48,10 +48,13 @@ namespace Client.Tests.Reporting
             /// The main window in the client state, for the radiologist of the server, with US ABDOMEN (A1004) opened from
             /// the New studies list in its text area, on a station with Word.
             /// </summary>
-            public ReportingArea(Action<XElement> reports = null, Action<XElement> ris = null)
+            public ReportingArea(Action<XElement> reports = null, Action<XElement> ris = null, string user = null)
             {
                 try
                 {
+                    // Another user of the server (its password the same as its login id) logged in instead.
+                    if (user != null)
+                        Login.LogIn(user, user);
                     Open(reports, ris);
                 }
                 catch

@@ -57,9 +57,10 @@ namespace Client.Tests.TextArea
         }
     
         [Fact]
-        public void AResidentsSignedReportSentBackForCorrectionAsksForARemarkThatTheServerKeeps()
+        public void AResidentsSignedReportSentBackForCorrectionAsksForARemarkThatTheServerKeepsAndTheResidentCorrectsAndSigns()
         {
             // Report 7 of the resident (13), partly validated, sent back by the radiologist with a remark.
+            XElement sentBack;
             using (var area = new ReportJobTests.ReportingArea(Report("PV", 13)))
             {
                 Form remarks = null;
@@ -82,11 +83,25 @@ namespace Client.Tests.TextArea
                     Assert.Equal("IL", (string)report.Attribute("Status"));
                     // The main window takes input again.
                     Assert.True(ZenlaDex.TextArea.Views.ViewRegistry.Instance.ApplicationForm.Enabled);
+                    sentBack = report;
                 }
                 finally
                 {
                     remarks?.Dispose();
                 }
+            }
+            // The resident, at the study again, edits the report sent back, corrects it and signs it to the radiologist.
+            using (var area = new ReportJobTests.ReportingArea(reports => reports.Add(sentBack), user: "resident"))
+            {
+                area.NewReport();
+                Assert.IsType<EditReportOnTypedOnlyStationState>(area.State);
+                area.Type("Liver 14 cm. ");
+                area.State.SignReport(new SignReportEvent(this, EventArgs.Empty));
+
+                Assert.IsType<ViewReportState>(area.State);
+                XElement report = area.Reports.Single();
+                Assert.Equal(new[] { "PV", "", "13", "11" }, new[] { "Status", "LockedBy", "Author", "Reviewer" }.Select(a => (string)report.Attribute(a)));
+                Assert.Contains("Liver 14 cm.", (string)report.Element("Body"));
             }
         }
     }
