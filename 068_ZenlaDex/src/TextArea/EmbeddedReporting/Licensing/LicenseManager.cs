@@ -41,7 +41,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Licensing
                     log.InfoFormat("Checking license.");
                 }
 
-                heartBeatTimer = new Timer(state => ManageLicenses(), null, 0, OneMinute);
+                // Started once held: its first check runs at once and pauses it through heartBeatTimer.
+                heartBeatTimer = new Timer(state => ManageLicenses(), null, Timeout.Infinite, OneMinute);
+                heartBeatTimer.Change(0, OneMinute);
             }
         }
 
