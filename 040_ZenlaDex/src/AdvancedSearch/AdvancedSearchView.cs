@@ -639,6 +639,8 @@ namespace ZenlaDex.AdvancedSearch
             criteriaCombo.DropDownStyle = ComboBoxStyle.DropDownList;
             criteriaCombo.Width = 180;
             criteriaCombo.SelectionChangeCommitted += criteriaCombo_SelectionChangeCommitted;
+            // Mono commits only a mouse choice; a choice by the arrow keys is committed by Enter.
+            criteriaCombo.KeyDown += (sender, e) => { if (e.KeyCode == Keys.Enter) criteriaCombo_SelectionChangeCommitted(sender, e); };
 
             addToResultsCheckBox.Name = "addToResultsCheckBox";
             addToResultsCheckBox.Text = LR.GetString("LR_ADD_TO_SEARCH_RESULTS");

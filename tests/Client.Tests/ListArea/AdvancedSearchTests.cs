@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using System.Xml.Serialization;
 using ZenlaDex.AdvancedSearch;
 using ZenlaDex.Pacs.Framework;
@@ -57,7 +58,14 @@ namespace Client.Tests.ListArea
                 try
                 {
                     var finder = Assert.IsType<AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
-                    CreateWorkListTests.AddCriterion(((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel, "LR_KEYWORDS", "Fracture");
+                    // Chosen by keys: the arrow keys move to the criterion, Enter adds it.
+                    var panel = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel;
+                    var criteria = CreateWorkListTests.Find<ComboBox>(panel, "criteriaCombo");
+                    var keyDown = typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    for (int i = 0; i < criteria.Items.Count && criteria.SelectedItem.ToString() != "LR_KEYWORDS"; i++)
+                        keyDown.Invoke(criteria, new object[] { new KeyEventArgs(Keys.Down) });
+                    keyDown.Invoke(criteria, new object[] { new KeyEventArgs(Keys.Enter) });
+                    CreateWorkListTests.Find<TextBox>(CreateWorkListTests.All<ZenlaDex.Framework.Query>(panel).Single(), "valueText").Text = "Fracture";
 
                     GrantedLogin.RunQuery(finder, finder.PerformSearch);
 
