@@ -30,13 +30,18 @@ namespace Client.Tests.ImageArea
                         .GetField("workListContentView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ctList);
                     foreach (Row row in view.grid.Rows)
                         row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid;
+                    // Added to the cycle list first (the display takes its images without showing them), then opened.
+                    var cycle = GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListControllerType == WorkListControllerTypes.PersonalCycle);
+                    view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.AddToCycleList, null);
+                    Assert.True(DisplayTests.PumpUntil(() => cycle.GetCurrentDataItems().Count > 0));
 
                     view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenImages, null);
-                    DisplayTests.PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P001");
+                    DisplayTests.PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P001" && DisplayController.ImageViewer.Visible);
 
                     var display = DisplayTests.Display(controller);
                     Assert.Equal("P001", display.CurrentPatient.ThisPatient.PatientId.PatientId);
                     Assert.Equal("P001", DisplayController.ImageViewer.GetCurrentPatient());
+                    Assert.True(DisplayController.ImageViewer.Visible);
                     Assert.Contains(display.CurrentPatient.StudyList, s => s.GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid);
                 }
                 finally
