@@ -53,6 +53,7 @@ namespace Client.Tests.ListArea
                 {
                     DisplayTests.Open(DisplayTests.Display(controller), DisplayTests.CtWorkListStudies(controller)[0]);
                     string[] checkedGroups = null, shown = null;
+                    float headerContrast = 0;
                     using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
                     {
                         // The role tree of the directory, the user's role (and the parts of its DN) chosen; its lists shown with their role.
@@ -61,11 +62,14 @@ namespace Client.Tests.ListArea
                         DisplayTests.PumpUntil(() => grid.Rows.Count > 1);
                         checkedGroups = Checked(page.FilterTree.Nodes).ToArray();
                         shown = Enumerable.Range(1, grid.Rows.Count - 1).Select(r => grid[r, "Name"] + " " + grid[r, "Role"]).OrderBy(s => s).ToArray();
+                        // The header row's captions stand out from its back.
+                        headerContrast = System.Math.Abs(grid.Styles.Fixed.BackColor.GetBrightness() - grid.Styles.Fixed.ForeColor.GetBrightness());
                         library.Close();
                     }))
                         OpenLibraryFromTheDisplaysMenu();
                     Assert.Equal(new[] { "example", "hospital", "Roles", "Radiologist" }, checkedGroups);
                     Assert.Equal(new[] { "CT studies Radiologist", "New studies Radiologist" }, shown);
+                    Assert.True(headerContrast > 0.3f);
                 }
                 finally
                 {
