@@ -143,14 +143,20 @@ namespace Client.Tests.Reporting
                 int loaded = 0;
                 TaskData.ShownDataChangeEventHandler counted = item => loaded += item == TextAreaItem.ReportInfo ? 1 : 0;
                 TaskData.Instance.ShownDataModified += counted;
-                PacsStudy study = DisplayTests.CtWorkListStudies(controller, 102).Single(s => (string)s.ColumnData["study.accession_number"] == "A1004");
+                OpenText("A1004");
+                DisplayTests.PumpUntil(() => Shown && loaded > 0 && (TaskData.Instance.ShownReportInfo != null || !reported || loaded > 1));
+                TaskData.Instance.ShownDataModified -= counted;
+            }
+
+            /// <summary>The study of the accession number given opened as text from the New studies list.</summary>
+            public void OpenText(string accession)
+            {
+                PacsStudy study = DisplayTests.CtWorkListStudies(controller, 102).Single(s => (string)s.ColumnData["study.accession_number"] == accession);
                 var list = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 102);
                 var view = (WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
                 foreach (C1.Win.C1FlexGrid.Row row in view.grid.Rows)
                     row.Selected = row.UserData == study;
                 view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenText, null);
-                DisplayTests.PumpUntil(() => Shown && loaded > 0 && (TaskData.Instance.ShownReportInfo != null || !reported || loaded > 1));
-                TaskData.Instance.ShownDataModified -= counted;
             }
 
             /// <summary>The study's report asked for again from the server (none: reported false) and shown by the text area.</summary>
@@ -270,7 +276,7 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
-        public void AnExistingReportOfTheStudyIsShownFromTheServer()
+        public void AnExistingReportOfTheStudyIsShownFromTheServerAndNotForAnotherStudyOpenedNext()
         {
             using (var area = new ReportingArea(reports => reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"),
                 new XAttribute("Author", 11), new XAttribute("Reviewer", 12), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "NL"),
@@ -278,6 +284,13 @@ namespace Client.Tests.Reporting
             {
                 Assert.IsType<ViewReportState>(area.State);
                 Assert.Contains("Liver normal.", area.Text);
+                var editor = (Control)ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl;
+                Assert.True(editor.Visible);
+
+                // CT HEAD (A1001, another patient, no report) opened next: the panel is left empty, without the report before.
+                area.OpenText("A1001");
+                DisplayTests.PumpUntil(() => area.State is NoReportState);
+                Assert.False(editor.Visible);
             }
         }
 

@@ -119,7 +119,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
 
         /// <summary>
         /// Cleared while the controllers change many settings at once: the panel then does not relayout. Set again, it
-        /// shows the report editor (Word's window), which a change of the watermark hides while the panel is not updated.
+        /// shows the report editor (Word's window), which a change of the watermark hides while the panel is not updated,
+        /// unless the study has no report or dictation to show (NewMode).
         /// </summary>
         public bool UpdateUserInterface
         {
@@ -129,14 +130,25 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
                 updateUserInterface = value;
                 if (value)
                     foreach (Control editor in editorPanel.Controls)
-                        editor.Visible = true;
+                        editor.Visible = !NewMode;
                 if (value) ResumeLayout(true); else SuspendLayout();
             }
         }
         private bool updateUserInterface = true;
 
         public bool InInit { get; set; }
-        public bool NewMode { get; set; }
+        /// <summary>Set while the study has no report or dictation to show: the report editor is hidden, the panel left empty.</summary>
+        public bool NewMode
+        {
+            get { return newMode; }
+            set
+            {
+                newMode = value;
+                foreach (Control editor in editorPanel.Controls)
+                    editor.Visible = !value;
+            }
+        }
+        private bool newMode;
         public bool PriorityInFront { get; set; }
         public ReportDisplayMode ReportDisplayMode { get; set; }
 
