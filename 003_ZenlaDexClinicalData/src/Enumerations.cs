@@ -177,7 +177,6 @@ namespace ZenlaDex.Clinical.Data
         PreliminaryBefore = 37,
         PreliminaryAfter = 38,
         Revised = 39,
-        ReportComplete = 40,
         Prebooked = 41,
         Unchanged = 42,
         InProgress = 45,

@@ -359,6 +359,11 @@ namespace Client.Tests.Reporting
                 DisplayTests.PumpUntil(() => model.ReportStatus != ZenlaDex.Clinical.Data.Report.ReportStatusCode.AV);
                 Assert.Equal(ZenlaDex.Clinical.Data.Report.ReportStatusCode.Finalized, model.ReportStatus);
                 Assert.IsType<ViewValidatedReportState>(area.State);
+                // The study approved at the server, as before the addendum (not unknown).
+                Func<string> studyStatus = () => (string)XDocument.Load(Path.Combine(area.Login.DataFolder, "studies.xml")).Root.Elements("Study")
+                    .Single(s => (string)s.Attribute("study.accession_number") == "A1004").Attribute("study.status");
+                DisplayTests.PumpUntil(() => studyStatus() != "N");
+                Assert.Equal("R", studyStatus());
                 area.NewReport();
                 Assert.Equal(2, area.Dialogs.Count(d => d == "LR_CONFIRM_ADDENDUM"));
             }

@@ -1568,7 +1568,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             }
             ReportEditControl.StopReport(false, false);
             ControllerRegistry.Instance.PhilipsController.EnsureIADocumentIsClosed();
-            ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.ReportComplete);
+            ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Approved);
             Model.StatusUpdateEvent.DoAutoNavigation = false;
             // A failed unlock is logged only; the reload below still runs.
             if (!PostStudyModel.TaskData.UnlockReport(Model.ReportKey))
@@ -1634,7 +1634,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             }
             else
             {
-                ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.ReportComplete);
+                ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Approved);
                 if (printAllowed)
                 {
                     // print report
