@@ -287,9 +287,9 @@ namespace Client.Tests.Reporting
                 var editor = (Control)ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl;
                 Assert.True(editor.Visible);
 
-                // CT HEAD (A1001, another patient, no report) opened next: the panel is left empty, without the report before.
-                area.OpenText("A1001");
-                DisplayTests.PumpUntil(() => area.State is NoReportState);
+                // DX HAND (A1008, another patient, no RIS exam: locked, nothing to show) opened next: the panel is left empty, without the report before.
+                area.OpenText("A1008");
+                DisplayTests.PumpUntil(() => area.State is LockedState);
                 Assert.False(editor.Visible);
             }
         }
