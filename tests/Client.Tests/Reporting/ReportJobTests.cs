@@ -206,6 +206,19 @@ namespace Client.Tests.Reporting
                 Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudStopPressed);
             }
 
+            /// <summary>
+            /// A third of a second of dictation recorded with the record and stop buttons of the recorder, shown in the
+            /// report panel in the report editor's place.
+            /// </summary>
+            public void RecordInTheRecorder()
+            {
+                Func<string, Button> shown = name => (Button)ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.Controls.Find(name, true).Single(b => b.Visible);
+                Assert.False(ZenlaDex.TextArea.Views.ViewRegistry.Instance.WordEditReportControl.Visible);
+                shown("recordButton").PerformClick();
+                System.Threading.Thread.Sleep(300);
+                shown("stopButton").PerformClick();
+            }
+
             public XElement[] Reports
             {
                 get { return XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml")).Root.Elements("Report").ToArray(); }
@@ -222,8 +235,6 @@ namespace Client.Tests.Reporting
                 GrantedLogin.Close(controller);
                 EmbeddedReportingContext.Instance.CurrentState = new UnInitializedState(EmbeddedReportingContext.Instance);
                 ControllerRegistry.Instance.Clear();
-                // The recorder stays in its static context with this view's SpeechMike; the next view makes its own.
-                ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderContext.Instance.DigitalOrOfflineRecorderController = null;
                 UserPreferences.CleanUp();
                 if (wordRegistered)
                     Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree("Word.Application", false);
@@ -562,7 +573,7 @@ namespace Client.Tests.Reporting
                 area.Answer = Submitting;
                 area.NewReport();
                 Assert.IsType<NewDigitalDictationState>(area.State);
-                area.Record();
+                area.RecordInTheRecorder();
                 area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
 
                 Assert.IsType<ViewDigitalDictationState>(area.State);
@@ -583,7 +594,7 @@ namespace Client.Tests.Reporting
                 {
                     area.NewReport();
                     Assert.IsType<NewOfflineDictationState>(area.State);
-                    area.Record();
+                    area.RecordInTheRecorder();
                     area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
 
                     Assert.IsType<ViewOfflineDictationState>(area.State);

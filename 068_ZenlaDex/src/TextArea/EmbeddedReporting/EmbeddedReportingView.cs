@@ -12,6 +12,7 @@ using ZenlaDex.TextArea.EmbeddedReporting.StandardText;
 using ZenlaDex.TextArea.EmbeddedReporting.Word;
 using ZenlaDex.TextArea.SpeechControl;
 using ZenlaDex.TextArea.EmbeddedReporting.SpeechControl;
+using ZenlaDex.TextArea.Views;
 using Interactive;
 
 namespace ZenlaDex.TextArea.EmbeddedReporting
@@ -138,7 +139,28 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
         public bool InInit { get; set; }
         public bool NewMode { get; set; }
         public bool PriorityInFront { get; set; }
-        public ReportDisplayMode ReportDisplayMode { get; set; }
+        /// <summary>
+        /// What the report area shows: in dictation mode the recorder of the digital or offline dictation (its record,
+        /// stop and play buttons) in the report editor's place, else the report editor.
+        /// </summary>
+        public ReportDisplayMode ReportDisplayMode
+        {
+            get { return reportDisplayMode; }
+            set
+            {
+                reportDisplayMode = value;
+                Control recorder = ViewRegistry.Instance.DigitalOrOfflineRecorderView;
+                if (recorder != null)
+                {
+                    recorder.Dock = DockStyle.Fill;
+                    borderPanel.Controls.Add(recorder);
+                    recorder.BringToFront();
+                    recorder.Visible = value == ReportDisplayMode.Dictation;
+                }
+                editorPanel.Visible = value != ReportDisplayMode.Dictation;
+            }
+        }
+        private ReportDisplayMode reportDisplayMode;
 
         /// <summary>The colour of the frame around the editor (edit, dictation or spelling mode).</summary>
         public Color BorderColor

@@ -26,13 +26,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         public bool IsSmReportOptionsDialogOpen { get; set; }
 
         /// <summary>
-        /// Takes the recorder control of the digital or offline recorder context (null while no recorder is
-        /// registered there).
+        /// The recorder control of this reporting view (its SpeechMike and status label; its recorder view is shown in
+        /// the view), registered in the digital or offline recorder context.
         /// </summary>
         internal void InitialiseDigitalOrOfflineRecorderControl()
         {
-            DigitalOrOfflineRecorderControl = EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderContext.Instance.DigitalOrOfflineRecorderController
-                ?? new EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderController { SpeechMike = View.SpeechController.Mike, StatusLabel = View.SpeechController.StatusLabel };
+            DigitalOrOfflineRecorderControl = new EmbeddedReporting.DigitalOrOfflineRecorder.DigitalOrOfflineRecorderController { SpeechMike = View.SpeechController.Mike, StatusLabel = View.SpeechController.StatusLabel };
         }
 
         /// <summary>
