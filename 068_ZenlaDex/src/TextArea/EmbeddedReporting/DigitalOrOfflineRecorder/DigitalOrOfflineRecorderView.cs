@@ -227,6 +227,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
 
         protected override void OnSizeChanged(EventArgs e)
         {
+            base.OnSizeChanged(e);
             // Track bar width follows the panel width minus the two labels, clamped: under 240 it
             // stays 120, over 460 it stays 309, otherwise Width - 131 (e.g. 300 gives 169).
             positionBar.RealWidth = Width  < 240? 120: Width > 460 ? 309 : Width - 131;
