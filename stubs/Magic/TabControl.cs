@@ -52,9 +52,17 @@ namespace Crownwood.Magic.Controls
         }
         public void Remove(TabPage page) { FocusOffPages(); pages.Remove(page); }
         public void Clear() { FocusOffPages(); pages.Clear(); }
-        // Mono moves the focus off a removed page that holds it while the tab control still names the page selected (its
-        // SelectedTab then throws ArgumentOutOfRangeException): the focus goes to the tab control first.
-        private void FocusOffPages() { if (owner != null && owner.ContainsFocus) owner.Focus(); }
+        // Mono moves the focus off a removed page that holds it, or holds its container's active control (a button of the
+        // page clicked before a dialog took the focus), while the tab control still names the page selected (its
+        // SelectedTab then throws ArgumentOutOfRangeException): the focus or the active control goes to the tab control first.
+        private void FocusOffPages()
+        {
+            if (owner == null) return;
+            if (owner.ContainsFocus) owner.Focus();
+            IContainerControl container = owner.GetContainerControl();
+            if (container != null && container.ActiveControl != null && container.ActiveControl != owner && owner.Contains(container.ActiveControl))
+                container.ActiveControl = owner;
+        }
         public bool Contains(TabPage page) { return pages.Contains(page); }
         public int IndexOf(TabPage page) { return pages.IndexOf(page); }
         public IEnumerator GetEnumerator() { return pages.GetEnumerator(); }
