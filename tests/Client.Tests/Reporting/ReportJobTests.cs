@@ -44,18 +44,22 @@ namespace Client.Tests.Reporting
             /// <summary>The end-session dialog's button the user presses (Yes: the patient change accepted).</summary>
             public string EndSession = "buttonYes";
 
+            /// <summary>The RIS exam of the study opened.</summary>
+            private string exam;
+
             /// <summary>
-            /// The main window in the client state, for the radiologist of the server, with US ABDOMEN (A1004) opened from
-            /// the New studies list in its text area, on a station with Word.
+            /// The main window in the client state, for the radiologist of the server, with US ABDOMEN (A1004; or CT HEAD,
+            /// A1001, with the radiologist's report saved before) opened from the New studies list in its text area, on a
+            /// station with Word.
             /// </summary>
-            public ReportingArea(Action<XElement> reports = null, Action<XElement> ris = null, string user = null)
+            public ReportingArea(Action<XElement> reports = null, Action<XElement> ris = null, string user = null, string accession = "A1004")
             {
                 try
                 {
                     // Another user of the server (its password the same as its login id) logged in instead.
                     if (user != null)
                         Login.LogIn(user, user);
-                    Open(reports, ris);
+                    Open(reports, ris, accession);
                 }
                 catch
                 {
@@ -65,7 +69,7 @@ namespace Client.Tests.Reporting
                 }
             }
 
-            private void Open(Action<XElement> reports, Action<XElement> risData)
+            private void Open(Action<XElement> reports, Action<XElement> risData, string accession)
             {
                 // Modal dialogs: the report options are filled in as the user does (typed report, the General
                 // template, the first reviewer), any other dialog is noted and closed.
@@ -118,19 +122,17 @@ namespace Client.Tests.Reporting
                     closer.Start();
                 };
                 closer.Start();
-                // The RIS of the server's studies connected.
-                XDocument ris = XDocument.Load(Path.Combine(Login.DataFolder, "ris.xml"));
-                ris.Root.SetAttributeValue("Connected", "Y");
-                risData?.Invoke(ris.Root);
-                ris.Save(Path.Combine(Login.DataFolder, "ris.xml"));
-                bool reported = false;
-                if (reports != null)
+                if (risData != null)
                 {
-                    XDocument kept = XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml"));
-                    reports(kept.Root);
-                    reported = kept.Root.Elements("Report").Concat(kept.Root.Elements("Dictation")).Any();
-                    kept.Save(Path.Combine(Login.DataFolder, "reports.xml"));
+                    XDocument ris = XDocument.Load(Path.Combine(Login.DataFolder, "ris.xml"));
+                    risData(ris.Root);
+                    ris.Save(Path.Combine(Login.DataFolder, "ris.xml"));
                 }
+                exam = (string)XDocument.Load(Path.Combine(Login.DataFolder, "studies.xml")).Root.Elements("Study").Single(s => (string)s.Attribute("study.accession_number") == accession).Attribute("RisStudyKey");
+                XDocument kept = XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml"));
+                reports?.Invoke(kept.Root);
+                bool reported = kept.Root.Elements("Report").Concat(kept.Root.Elements("Dictation")).Any(r => (string)r.Attribute("ExamKeys") == exam);
+                kept.Save(Path.Combine(Login.DataFolder, "reports.xml"));
                 // Word installed on the station (its program id registered).
                 using (Microsoft.Win32.RegistryKey word = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey("Word.Application"))
                     wordRegistered = word == null;
@@ -143,7 +145,7 @@ namespace Client.Tests.Reporting
                 int loaded = 0;
                 TaskData.ShownDataChangeEventHandler counted = item => loaded += item == TextAreaItem.ReportInfo ? 1 : 0;
                 TaskData.Instance.ShownDataModified += counted;
-                PacsStudy study = DisplayTests.CtWorkListStudies(controller, 102).Single(s => (string)s.ColumnData["study.accession_number"] == "A1004");
+                PacsStudy study = DisplayTests.CtWorkListStudies(controller, 102).Single(s => (string)s.ColumnData["study.accession_number"] == accession);
                 var list = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 102);
                 var view = (WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
                 foreach (C1.Win.C1FlexGrid.Row row in view.grid.Rows)
@@ -208,7 +210,7 @@ namespace Client.Tests.Reporting
 
             public XElement[] Reports
             {
-                get { return XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml")).Root.Elements("Report").ToArray(); }
+                get { return XDocument.Load(Path.Combine(Login.DataFolder, "reports.xml")).Root.Elements("Report").Where(r => (string)r.Attribute("ExamKeys") == exam).ToArray(); }
             }
 
             public void Dispose()
@@ -272,12 +274,10 @@ namespace Client.Tests.Reporting
         [Fact]
         public void AnExistingReportOfTheStudyIsShownFromTheServer()
         {
-            using (var area = new ReportingArea(reports => reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"),
-                new XAttribute("Author", 11), new XAttribute("Reviewer", 12), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "NL"),
-                new XAttribute("LockedBy", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")))))
+            using (var area = new ReportingArea(accession: "A1001"))
             {
                 Assert.IsType<ViewReportState>(area.State);
-                Assert.Contains("Liver normal.", area.Text);
+                Assert.Contains("No intracranial abnormality.", area.Text);
             }
         }
 
@@ -436,17 +436,10 @@ namespace Client.Tests.Reporting
             }
         }
 
-        internal static void ReportOfRadiologist(XElement reports)
-        {
-            reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"), new XAttribute("Author", 11), new XAttribute("Reviewer", 12),
-                new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", "NL"), new XAttribute("LockedBy", ""),
-                new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")));
-        }
-
         [Fact]
         public void AReportPrintedToTheDefaultPrinterIsMarkedPrintedByTheServer()
         {
-            using (var area = new ReportingArea(ReportOfRadiologist))
+            using (var area = new ReportingArea(accession: "A1001"))
             {
                 Assert.IsType<ViewReportState>(area.State);
                 // Printing without asking for a printer (the print dialog needs Windows: Mono has no printer DEVMODE).
@@ -459,7 +452,7 @@ namespace Client.Tests.Reporting
         [Fact]
         public void AReportEditedIsLockedForThisStationAndUnlockedByTheServerWhenCancelled()
         {
-            using (var area = new ReportingArea(ReportOfRadiologist))
+            using (var area = new ReportingArea(accession: "A1001"))
             {
                 area.NewReport();
                 Assert.IsType<EditReportOnTypedOnlyStationState>(area.State);
@@ -472,14 +465,14 @@ namespace Client.Tests.Reporting
                 Assert.IsType<ViewReportState>(area.State);
                 XElement unlocked = area.Reports.Single();
                 Assert.Equal(new[] { "NL", "" }, new[] { (string)unlocked.Attribute("Status"), (string)unlocked.Attribute("LockedBy") });
-                Assert.Contains("Liver normal.", area.Text);
+                Assert.Contains("No intracranial abnormality.", area.Text);
             }
         }
 
         [Fact]
         public void AReportSavedBeforeEditedAndSignedIsKeptSignedWithTheTextTyped()
         {
-            using (var area = new ReportingArea(ReportOfRadiologist))
+            using (var area = new ReportingArea(accession: "A1001"))
             {
                 // The edit button of the report the server gave; more text typed, then signed.
                 area.NewReport();
@@ -490,7 +483,7 @@ namespace Client.Tests.Reporting
                 Assert.IsType<ViewReportState>(area.State);
                 XElement report = area.Reports.Single();
                 Assert.Equal(new[] { "PV", "" }, new[] { "Status", "LockedBy" }.Select(a => (string)report.Attribute(a)));
-                Assert.Contains("Liver normal.", (string)report.Element("Body"));
+                Assert.Contains("No intracranial abnormality.", (string)report.Element("Body"));
                 Assert.Contains("Small cyst.", (string)report.Element("Body"));
             }
         }
@@ -501,13 +494,12 @@ namespace Client.Tests.Reporting
             // The report this user held for editing at this station when the client went down.
             using (var area = new ReportingArea(reports =>
             {
-                ReportOfRadiologist(reports);
                 XElement held = reports.Element("Report");
                 held.SetAttributeValue("Status", "LB");
                 held.SetAttributeValue("StatusBeforeLock", "NL");
                 held.SetAttributeValue("LockedBy", Environment.MachineName);
                 held.SetAttributeValue("ChangedBy", LoginSessionManager.GetDefaultSession().UserId);
-            }))
+            }, accession: "A1001"))
             {
                 area.ShowRefreshedReport();
 
@@ -829,13 +821,12 @@ namespace Client.Tests.Reporting
             // The new report this user started at this station (never saved) when the client went down.
             using (var area = new ReportingArea(reports =>
             {
-                ReportOfRadiologist(reports);
                 XElement started = reports.Element("Report");
                 started.SetAttributeValue("Status", "LS");
                 started.SetAttributeValue("LockedBy", Environment.MachineName);
                 started.SetAttributeValue("ChangedBy", LoginSessionManager.GetDefaultSession().UserId);
                 started.Element("Body").ReplaceWith(new XElement("Body"));
-            }))
+            }, accession: "A1001"))
             {
                 Assert.Empty(area.Reports);
                 area.ShowRefreshedReport(false);

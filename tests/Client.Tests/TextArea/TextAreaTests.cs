@@ -100,10 +100,6 @@ namespace Client.Tests.TextArea
                 try
                 {
                     // The text area's data as the main window opens it, the RIS of the server's studies connected.
-                    string ris = System.IO.Path.Combine(login.DataFolder, "ris.xml");
-                    var risXml = System.Xml.Linq.XDocument.Load(ris);
-                    risXml.Root.SetAttributeValue("Connected", "Y");
-                    risXml.Save(ris);
                     controller = login.OpenInClientState();
                     RisParameters parameters = TaskData.Instance.RisParameters;
                     RisServerParameters serverParameters = TaskData.Instance.RisServerParameters;
