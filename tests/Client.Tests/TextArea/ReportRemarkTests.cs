@@ -10,8 +10,8 @@ using Xunit;
 namespace Client.Tests.TextArea
 {
     /// <summary>
-    /// The report remark of embedded reporting (its Remark button and remark window) on the stand-in's report 7 of
-    /// exam 104, kept by the server's RIS sign-off service.
+    /// The report remark of embedded reporting (its Remark button and remark window) on the radiologist's report saved
+    /// before (CT HEAD, shipped) or the stand-in's report 7 of exam 104, kept by the server's RIS sign-off service.
     /// </summary>
     [Collection("Login session")]
     public class ReportRemarkTests
@@ -37,7 +37,7 @@ namespace Client.Tests.TextArea
         [Fact]
         public void ARemarkAddedToTheShownReportIsKeptByTheServer()
         {
-            using (var area = new ReportJobTests.ReportingArea(Report("NL")))
+            using (var area = new ReportJobTests.ReportingArea(accession: "A1001"))
             {
                 Form window = null;
                 try
