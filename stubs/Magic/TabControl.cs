@@ -60,7 +60,7 @@ namespace Crownwood.Magic.Controls
             if (owner == null) return;
             if (owner.ContainsFocus) owner.Focus();
             IContainerControl container = owner.GetContainerControl();
-            if (container != null && container.ActiveControl != null && container.ActiveControl != owner && owner.Contains(container.ActiveControl))
+            if (container != null && owner.Contains(container.ActiveControl))
                 container.ActiveControl = owner;
         }
         public bool Contains(TabPage page) { return pages.Contains(page); }

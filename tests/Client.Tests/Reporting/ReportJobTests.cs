@@ -183,11 +183,17 @@ namespace Client.Tests.Reporting
             {
                 var button = (Button)typeof(ZenlaDex.TextArea.EmbeddedReporting.EmbeddedReportingView).GetField("newOrEditButton", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .GetValue(ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView);
-                for (Control tab = button; tab != null; tab = tab.Parent)
-                    if (tab is Crownwood.Magic.Controls.TabPage)
-                        ZenlaDex.TextArea.Views.ViewRegistry.Instance.PostStudyView.PostStudyTabs.SelectedTab = (Crownwood.Magic.Controls.TabPage)tab;
+                ChooseTabOf(button);
                 button.Focus();
                 button.PerformClick();
+            }
+
+            /// <summary>The text area's tab that holds the control chosen, as a user clicks it.</summary>
+            internal static void ChooseTabOf(Control control)
+            {
+                for (Control tab = control; tab != null; tab = tab.Parent)
+                    if (tab is Crownwood.Magic.Controls.TabPage)
+                        ZenlaDex.TextArea.Views.ViewRegistry.Instance.PostStudyView.PostStudyTabs.SelectedTab = (Crownwood.Magic.Controls.TabPage)tab;
             }
 
             public string Text

@@ -197,9 +197,7 @@ namespace Client.Tests.TextArea
                     TextAreaTests.OpenCtStudy(controller);
                     var add = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Single(c => c.CommentState == StudyCommentState.Create);
                     // The study comments tab chosen (the study's report, saved before, is on top).
-                    for (System.Windows.Forms.Control tab = add; tab != null; tab = tab.Parent)
-                        if (tab is Crownwood.Magic.Controls.TabPage)
-                            ZenlaDex.TextArea.Views.ViewRegistry.Instance.PostStudyView.PostStudyTabs.SelectedTab = (Crownwood.Magic.Controls.TabPage)tab;
+                    Client.Tests.Reporting.ReportJobTests.ReportingArea.ChooseTabOf(add);
                     typeof(StudyCommentControl).GetMethod("audioLinkLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, null });
                     // Record about a second and a half through the recorder's buttons, stop, save.
                     var record = (System.Windows.Forms.Button)add.Controls.Find("cmdRecord", true).Single();
