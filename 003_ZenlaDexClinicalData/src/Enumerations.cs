@@ -183,7 +183,6 @@ namespace ZenlaDex.Clinical.Data
         Rejected = 46,
         Reading = 47,
         ReadingAndDictating = 48,
-        Addendum = 51,
         NotArchived = 52,
         OnCdOnly = 53,
         UNASSIGNED = 54,

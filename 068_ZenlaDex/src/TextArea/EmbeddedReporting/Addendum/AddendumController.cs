@@ -134,7 +134,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum {
             // this method.
             IgnoreSpeechMikeEvents = true;
             TypedOrOnlineController.IsCancelling = true;
-            TypedOrOnlineController.CancelNewReport(PacsStudyStatus.Addendum);
+            TypedOrOnlineController.CancelNewReport(PacsStudyStatus.Approved);
             // Runs after CancelNewReport, so the original report is restored once the addendum is
             // dropped.
             ReturnFromExtendedAddendum2OriginalReport();
