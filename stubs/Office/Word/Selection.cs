@@ -59,6 +59,7 @@ namespace Microsoft.Office.Interop.Word
         public void InsertFile(string FileName, ref object Range, ref object ConfirmConversions, ref object Link, ref object Attachment)
         {
             this.Range.InsertFile(FileName, ref Range, ref ConfirmConversions, ref Link, ref Attachment);
+            this.Range.Start = this.Range.End;
         }
         public void Copy() { Range.Copy(); }
         public void Paste() { Range.Paste(); Range.Start = Range.End; }

@@ -1,7 +1,8 @@
 // Stand-in for the editing surface of Microsoft Word's window, which the RIS template's PutPanelHandle macro puts
 // into the report panel: it shows the active document's text (paragraph marks as line breaks) and types what the
-// user types (characters, Enter, Backspace, Delete) at the selection of the document, as Word does; a document
-// protected for reading takes no typing. Text the program changes through the object model shows within a moment.
+// user types (characters, Enter, Backspace, Delete) at the selection of the document, which is where the user puts the
+// caret by mouse or keys, as in Word; a document protected for reading takes no typing. Text the program changes
+// through the object model shows within a moment.
 using System;
 using System.Windows.Forms;
 
@@ -57,6 +58,26 @@ namespace Microsoft.Office.Interop.Word
             e.Handled = true;
             if (e.KeyChar == '\b' || e.KeyChar == '\r' || !char.IsControl(e.KeyChar))
                 Type(e.KeyChar);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            Follow();
+        }
+
+        protected override void OnKeyUp(KeyEventArgs e)
+        {
+            base.OnKeyUp(e);
+            Follow();
+        }
+
+        /// <summary>The caret (or span) the user puts in the window by mouse or keys is the document's selection, as in Word.</summary>
+        private void Follow()
+        {
+            _Document document = app.activeDocument;
+            if (document != null)
+                new Range(document, document.Store, ToDocument(SelectionStart), ToDocument(SelectionStart + SelectionLength)).Select();
         }
 
         protected override void OnKeyDown(KeyEventArgs e)

@@ -393,17 +393,20 @@ namespace Client.Tests.Reporting
             {
                 area.NewReport();
                 // The standard text tree shown beside the report (the Radiologist role's preference), as high as the
-                // report; its department's text "Normal findings" double-clicked.
+                // report; its department's texts "Normal findings", then "Fracture" double-clicked: one after the other.
                 var standardTexts = ControllerRegistry.Instance.StandardTextController.StandardTextControl;
                 Assert.True(standardTexts.Visible);
                 Assert.InRange(standardTexts.Height, 100, int.MaxValue);
                 var tree = (TreeView)typeof(ZenlaDex.TextArea.EmbeddedReporting.StandardText.StandardTextControl).GetField("tree", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(standardTexts);
-                tree.SelectedNode = Nodes(tree.Nodes).Single(n => n.Text == "Normal findings");
-                typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { EventArgs.Empty });
-                Assert.Contains("No abnormality detected.", area.Text);
+                foreach (string text in new[] { "Normal findings", "Fracture" })
+                {
+                    tree.SelectedNode = Nodes(tree.Nodes).Single(n => n.Text == text);
+                    typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(tree, new object[] { EventArgs.Empty });
+                }
+                Assert.Contains("No abnormality detected.Fracture without displacement.", area.Text);
                 area.State.SaveReport(new SaveReportEvent(this, EventArgs.Empty));
 
-                Assert.Contains("No abnormality detected.", (string)area.Reports.Single().Element("Body"));
+                Assert.Contains("No abnormality detected.Fracture without displacement.", (string)area.Reports.Single().Element("Body"));
             }
         }
 
