@@ -195,6 +195,8 @@ namespace Client.Tests.TextArea
                 {
                     controller = login.OpenInClientState();
                     TextAreaTests.OpenCtStudy(controller);
+                    // The comments view gets the study with the study's report (after the study list), on a busy machine later.
+                    DisplayTests.PumpUntil(() => TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Any(c => c.CommentState == StudyCommentState.Create));
                     var add = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Single(c => c.CommentState == StudyCommentState.Create);
                     // The study comments tab chosen (the study's report, saved before, is on top).
                     Client.Tests.Reporting.ReportJobTests.ReportingArea.ChooseTabOf(add);
@@ -245,9 +247,9 @@ namespace Client.Tests.TextArea
             {
                 ApplicationController controller = null;
                 // The favourites dialog (modal) used as the user does: a new favourite for the study's modality (CT)
-                // saved, then chosen with OK; closed after a while if it is still open.
+                // saved, then chosen with OK; closed after a while (from its opening) if it is still open.
                 var timer = new System.Windows.Forms.Timer { Interval = 200 };
-                DateTime until = DateTime.Now.AddSeconds(30);
+                DateTime until = DateTime.MaxValue;
                 timer.Tick += (s, e) =>
                 {
                     var dialog = System.Windows.Forms.Application.OpenForms.OfType<FavouriteStudyCommentsDialog>().FirstOrDefault(f => f.Visible);
@@ -268,7 +270,10 @@ namespace Client.Tests.TextArea
                 {
                     controller = login.OpenInClientState();
                     TextAreaTests.OpenCtStudy(controller);
+                    // The comments view gets the study with the study's report (after the study list), on a busy machine later.
+                    DisplayTests.PumpUntil(() => TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Any(c => c.CommentState == StudyCommentState.Create));
                     var add = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Single(c => c.CommentState == StudyCommentState.Create);
+                    until = DateTime.Now.AddSeconds(30);
                     timer.Start();
                     typeof(StudyCommentControl).GetMethod("favouriteCommentsLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, null });
                     Assert.Contains("No acute findings.", add.Controls.Find("commentText", true).Single().Text);
