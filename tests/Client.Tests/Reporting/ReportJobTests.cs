@@ -150,11 +150,19 @@ namespace Client.Tests.Reporting
                 TaskData.Instance.ShownDataModified -= counted;
             }
 
-            /// <summary>The study of the accession number given opened as text from the New studies list.</summary>
+            /// <summary>The study of the accession number given opened as text from the New studies list (one not new: from the finder, by its accession number).</summary>
             public void OpenText(string accession)
             {
-                PacsStudy study = DisplayTests.CtWorkListStudies(controller, 102).Single(s => (string)s.ColumnData["study.accession_number"] == accession);
+                PacsStudy study = DisplayTests.CtWorkListStudies(controller, 102).SingleOrDefault(s => (string)s.ColumnData["study.accession_number"] == accession);
                 var list = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 102);
+                if (study == null)
+                {
+                    var finder = (ZenlaDex.AdvancedSearch.AdvancedSearchController)GrantedLogin.ListArea(controller).WorkLists[0];
+                    finder.SetQueryCriteria(AdvancedSearchTests.Criteria(new ZenlaDex.WorkListConstraints.QueryItemData { attributeClass = "study", attributeName = "accession_number", valueText = accession, attributeDataType = "STRING" }));
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+                    study = finder.GetCurrentDataItems().Cast<PacsStudy>().Single();
+                    list = finder;
+                }
                 var view = (WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
                 foreach (C1.Win.C1FlexGrid.Row row in view.grid.Rows)
                     row.Selected = row.UserData == study;
