@@ -42,6 +42,8 @@ namespace AppServer
 			string[] columns = workListMetaData.UserListColumn.Rows.Cast<System.Data.DataRow>()
 				.OrderBy(r => r["Ordinal"] as int? ?? 0).Select(r => r["AttributeClass"] + "." + r["AttributeName"]).ToArray();
 			var type = (WorkListTypes)(list["ListType"] as int? ?? 0);
+			if (type == WorkListTypes.StandardSignature)
+				return ReportRows((long)list["ListRef"], list["Criteria"] as string, columns);
 			bool own = type == WorkListTypes.User || type == WorkListTypes.PersonalCycle || type == WorkListTypes.RisUser;
 			return Rows((long)list["ListRef"], list["Criteria"] as string, columns, globalStudyIds, null, own ? KeptStudies(list["ListUid"] as string) : null);
 		}
@@ -84,6 +86,46 @@ namespace AppServer
 				rows.Add(columns.Select(c => (object)(System.Xml.XmlReader.IsName(c ?? "") ? (string)study.Attribute(c) : null)).Concat(new object[] { gsid }).ToArray());
 			}
 			((object[])rows[0])[2] = withheld;
+			return rows;
+		}
+
+		/// <summary>
+		/// A sign-off list's rows: the reports of data/reports.xml signed for sign-off (PV, partly validated) to the
+		/// reviewer its criteria name (physician_id, a physician key of data/ris.xml), in its columns (report.report_status
+		/// the report's status, report.patient_name and report.patient_id its patient's, other report.* and study.* of its
+		/// exam's study), each with the report's uid (its key) and its study's uid, by which the client opens it.
+		/// </summary>
+		private ArrayList ReportRows(long listRef, string criteria, string[] visibleColumns)
+		{
+			var constraint = new Criteria(criteria);
+			List<XElement> studies, reports;
+			lock (data.SyncRoot)
+			{
+				studies = data["studies"].Root.Elements("Study").ToList();
+				reports = data["reports"].Root.Elements("Report").ToList();
+			}
+			string[] columns = (visibleColumns ?? new string[0]).Where(c => c != "report.report_uid" && c != "report.study_instance_uid")
+				.Concat(new[] { "report.report_uid", "report.study_instance_uid" }).ToArray();
+			var rows = new ArrayList
+			{
+				new object[] { listRef, DateTime.Now, false },
+				columns.Cast<object>().ToArray(),
+				columns.Select(c => (object)"string").ToArray()
+			};
+			foreach (XElement report in reports.Where(r => (string)r.Attribute("Status") == "PV"))
+			{
+				string exam = ((string)report.Attribute("ExamKeys")).Split(';')[0];
+				XElement study = studies.FirstOrDefault(s => (string)s.Attribute("RisStudyKey") == exam);
+				if (study == null)
+					continue;
+				Func<string, string> value = c => c == "physician_id" ? (string)report.Attribute("Reviewer")
+					: c == "report.report_uid" ? (string)report.Attribute("Key")
+					: c == "report.report_status" ? (string)report.Attribute("Status")
+					: (string)study.Attribute(c.StartsWith("report.", StringComparison.Ordinal) ? "study." + c.Substring(7) : c)
+						?? (string)study.Attribute(c.StartsWith("report.", StringComparison.Ordinal) ? "patient." + c.Substring(7) : c);
+				if (constraint.IsMetBy(value))
+					rows.Add(columns.Select(c => (object)value(c)).ToArray());
+			}
 			return rows;
 		}
 

@@ -862,8 +862,8 @@ namespace ZenlaDex.WorkList
             WorkListMetaData sqlMD = new WorkListMetaData(queryMetaData);
             WorkListMetaDataData wlmd = sqlMD.WorkListDetails;
             // The metadata is copied, so writing SQL into the criteria does not change the saved
-            // definition. Integrated-report lists keep their criteria.
-            if (wlmd != null && sqlMD.WorkListType != WorkListTypes.IntegratedReports) {
+            // definition. Integrated-report (sign-off) lists keep their criteria.
+            if (wlmd != null && sqlMD.WorkListType != WorkListTypes.IntegratedReports && sqlMD.WorkListType != WorkListTypes.StandardSignature) {
                 WorkListMetaDataData.WorkListMetaDataRow md = wlmd.WorkListMetaData[0];
                 md.Criteria = GetCriteria();
             }
@@ -2261,6 +2261,8 @@ namespace ZenlaDex.WorkList
                                 
                                 break;
                             case WorkListTypes.IntegratedReports:
+                            // The server's sign-off list kind (ListType) whose rows are reports.
+                            case WorkListTypes.StandardSignature:
                                 Report report = new Report();
                                 int indexCounter = 0;
                                 foreach (object datum in row) {
