@@ -77,15 +77,21 @@ namespace Client.Tests.ImageArea
         /// <summary>The studies of the CT work list (A1001 of P001, A1005 of P004), or of another list of the server, queried as the list area does.</summary>
         internal static List<PacsStudy> CtWorkListStudies(ApplicationController controller, int listRef = 101)
         {
+            return WorkListItems(controller, listRef).Cast<PacsStudy>().OrderBy(s => (string)s.ColumnData["study.accession_number"]).ToList();
+        }
+
+        /// <summary>The items of the shipped work list of the ref (its studies, or a sign-off list's reports), the list chosen and queried.</summary>
+        internal static List<IWorkListItem> WorkListItems(ApplicationController controller, int listRef)
+        {
             var listArea = GrantedLogin.ListArea(controller);
             ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
             new WorkListLoader(new WorklistMetaDataService(), PriorityGroupingRulesModel.Instance, LoginSessionStore.Instance)
                 .LoadWorkListDetails(new List<string> { "1.2.826.0.1.3680043.2.9." + listRef });
             listArea.RebuildWorklists(RebuildWorklistsOption.SameThread);
-            var ctList = (WorkListContentController)listArea.WorkLists.Single(w => w.WorkListDefinition.ListRef == listRef);
-            GrantedLogin.RunQuery(ctList, () => ctList.DoQuery(ctList.WorkListDefinition));
+            var list = (WorkListContentController)listArea.WorkLists.Single(w => w.WorkListDefinition.ListRef == listRef);
+            GrantedLogin.RunQuery(list, () => list.DoQuery(list.WorkListDefinition));
             ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
-            return ctList.GetCurrentDataItems().Cast<PacsStudy>().OrderBy(s => (string)s.ColumnData["study.accession_number"]).ToList();
+            return list.GetCurrentDataItems();
         }
 
         [Fact]

@@ -52,14 +52,16 @@ namespace Client.Tests.Reporting
             /// A1001, with the radiologist's report saved before) opened from the New studies list in its text area, on a
             /// station with Word.
             /// </summary>
-            public ReportingArea(Action<XElement> reports = null, Action<XElement> ris = null, string user = null, string accession = "A1004")
+            /// <param name="list">The shipped work list the study is opened from (102: New studies; 103: the radiologist's Reports
+            /// to sign off, its report opened).</param>
+            public ReportingArea(Action<XElement> reports = null, Action<XElement> ris = null, string user = null, string accession = "A1004", int list = 102)
             {
                 try
                 {
                     // Another user of the server (its password the same as its login id) logged in instead.
                     if (user != null)
                         Login.LogIn(user, user);
-                    Open(reports, ris, accession);
+                    Open(reports, ris, accession, list);
                 }
                 catch
                 {
@@ -69,7 +71,7 @@ namespace Client.Tests.Reporting
                 }
             }
 
-            private void Open(Action<XElement> reports, Action<XElement> risData, string accession)
+            private void Open(Action<XElement> reports, Action<XElement> risData, string accession, int list)
             {
                 // Modal dialogs: the report options are filled in as the user does (typed report, the General
                 // template, the first reviewer), any other dialog is noted and closed.
@@ -145,16 +147,16 @@ namespace Client.Tests.Reporting
                 int loaded = 0;
                 TaskData.ShownDataChangeEventHandler counted = item => loaded += item == TextAreaItem.ReportInfo ? 1 : 0;
                 TaskData.Instance.ShownDataModified += counted;
-                OpenText(accession);
+                OpenText(accession, list);
                 DisplayTests.PumpUntil(() => Shown && loaded > 0 && (TaskData.Instance.ShownReportInfo != null || !reported || loaded > 1));
                 TaskData.Instance.ShownDataModified -= counted;
             }
 
-            /// <summary>The study of the accession number given opened as text from the New studies list.</summary>
-            public void OpenText(string accession)
+            /// <summary>The study (or report) of the accession number given opened as text from the list (New studies).</summary>
+            public void OpenText(string accession, int listRef = 102)
             {
-                PacsStudy study = DisplayTests.CtWorkListStudies(controller, 102).Single(s => (string)s.ColumnData["study.accession_number"] == accession);
-                var list = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 102);
+                IWorkListItem study = DisplayTests.WorkListItems(controller, listRef).Single(s => (string)s.Attributes["study.accession_number"] == accession);
+                var list = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == listRef);
                 var view = (WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(list);
                 foreach (C1.Win.C1FlexGrid.Row row in view.grid.Rows)
                     row.Selected = row.UserData == study;

@@ -11,18 +11,12 @@ namespace Client.Tests.TextArea
 {
     /// <summary>
     /// The report remark of embedded reporting (its Remark button and remark window) on the radiologist's report saved
-    /// before (CT HEAD, shipped) or the stand-in's report 7 of exam 104, kept by the server's RIS sign-off service.
+    /// before (CT HEAD, shipped), and on the resident's report signed to the radiologist (CT CHEST, shipped) sent back from
+    /// the radiologist's Reports to sign off list, kept by the server's RIS sign-off service.
     /// </summary>
     [Collection("Login session")]
     public class ReportRemarkTests
     {
-        private static Action<XElement> Report(string status, int author = 12)
-        {
-            return reports => reports.Add(new XElement("Report", new XAttribute("Key", 7), new XAttribute("ExamKeys", "104"),
-                new XAttribute("Author", author), new XAttribute("Reviewer", 11), new XAttribute("Template", 1), new XAttribute("TemplateType", 1), new XAttribute("Status", status),
-                new XAttribute("LockedBy", ""), new XAttribute("LastChange", "2026-12-10T09:00:00.000"), new XElement("Body", new XAttribute("Format", "RTF"), @"{\rtf1\ansi Liver normal.}")));
-        }
-
         /// <summary>The remark window (a form of its own, kept by the remark controller).</summary>
         private static Form RemarkWindow
         {
@@ -59,26 +53,32 @@ namespace Client.Tests.TextArea
         [Fact]
         public void AResidentsSignedReportSentBackForCorrectionAsksForARemarkThatTheServerKeepsAndTheResidentCorrectsAndSigns()
         {
-            // Report 7 of the resident (13), partly validated, sent back by the radiologist with a remark.
+            // The resident's report (13) of CT CHEST, partly validated, signed to the radiologist: opened from the radiologist's
+            // Reports to sign off list and sent back with a remark.
             XElement sentBack;
-            using (var area = new ReportJobTests.ReportingArea(Report("PV", 13)))
+            using (var area = new ReportJobTests.ReportingArea(accession: "A1005", list: 103))
             {
                 Form remarks = null;
                 area.Answer = window =>
                 {
                     if (window.GetType().Name != "ReportRemarkView") return false;
                     remarks = window;
-                    Part<TextBox>(window, "newRemarkBox").Text = "Please add the liver size.";
+                    Part<TextBox>(window, "newRemarkBox").Text = "Please measure the nodule.";
                     Part<Button>(window, "addButton").PerformClick();
                     Part<Button>(window, "closeButton").PerformClick();
                     return true;
                 };
                 try
                 {
-                    area.State.SendBackReport(new SendBackReportEvent(this, EventArgs.Empty));
+                    Assert.IsType<ZenlaDex.Ris.Framework.Report>(ZenlaDex.TextArea.TaskData.Instance.WorkListItem);
+                    var view = ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView;
+                    Assert.True(view.SendBackButtonVisible && view.SendBackButtonEnabled);
+                    var sendBack = (Button)typeof(ZenlaDex.TextArea.EmbeddedReporting.EmbeddedReportingView).GetField("sendBackButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                    ReportJobTests.ReportingArea.ChooseTabOf(sendBack);
+                    sendBack.PerformClick();
 
                     XElement report = area.Reports.Single();
-                    Assert.Contains("Please add the liver size.", (string)report.Attribute("Comment"));
+                    Assert.Contains("Please measure the nodule.", (string)report.Attribute("Comment"));
                     // Its signature taken off: kept as invalidated (IL).
                     Assert.Equal("IL", (string)report.Attribute("Status"));
                     // The main window takes input again.
@@ -90,18 +90,20 @@ namespace Client.Tests.TextArea
                     remarks?.Dispose();
                 }
             }
-            // The resident, at the study again, edits the report sent back, corrects it and signs it to the radiologist.
-            using (var area = new ReportJobTests.ReportingArea(reports => reports.Add(sentBack), user: "resident"))
+            // The resident, at the study again (kept at the server as the radiologist sent it back), edits the report,
+            // corrects it and signs it to the radiologist.
+            using (var area = new ReportJobTests.ReportingArea(reports => reports.Elements("Report").Single(r => (string)r.Attribute("Key") == (string)sentBack.Attribute("Key")).ReplaceWith(sentBack),
+                user: "resident", accession: "A1005", list: 101))
             {
                 area.NewReport();
                 Assert.IsType<EditReportOnTypedOnlyStationState>(area.State);
-                area.Type("Liver 14 cm. ");
+                area.Type("Nodule 6 mm. ");
                 area.State.SignReport(new SignReportEvent(this, EventArgs.Empty));
 
                 Assert.IsType<ViewReportState>(area.State);
                 XElement report = area.Reports.Single();
                 Assert.Equal(new[] { "PV", "", "13", "11" }, new[] { "Status", "LockedBy", "Author", "Reviewer" }.Select(a => (string)report.Attribute(a)));
-                Assert.Contains("Liver 14 cm.", (string)report.Element("Body"));
+                Assert.Contains("Nodule 6 mm.", (string)report.Element("Body"));
             }
         }
     }
