@@ -395,6 +395,7 @@ namespace ZenlaDex.Pacs.Application
 
 								if (displayController != null)
 								{
+									InitializeDisplayController();
 									var context = args.Context;
 									if (context != null)
 										displayController.AddItem(pStudy, context);
