@@ -1,6 +1,6 @@
 // Stand-in for the application server's report service (ReportService.asmx), the operation the text area calls for
 // the report of a shown study: the RIS report (data/reports.xml) on the study's exam (RisStudyKey of studies.xml),
-// as a DIAGRAD report (the client's DiagnosticRadiologyReport as XML) with its lock (status, workstation, last changed by),
+// as a DIAGRAD report (the client's DiagnosticRadiologyReport as XML: author and reviewer named from ris.xml, template and type) with its lock (status, workstation, last changed by),
 // and a dictation recorded on the exam with its priority, typist and recordings (an addendum's dictation in place of the report
 // it amends, which goes with it); no report: an empty list.
 using System.Globalization;
@@ -60,9 +60,12 @@ namespace AppServer
 					LastChangedBy = (string)report.Attribute("ChangedBy"),
 					// Its RIS status line (no background reporting action on it).
 					ReportingStatusInfo = new ReportingStatusInfo { Code = (string)report.Attribute("Status"), Owner = (string)report.Attribute("ChangedBy"), Date = (System.DateTime)report.Attribute("LastChange") },
-					// Author and reviewer by their physician keys, among their other ids as the client reads them.
-					ReportAuthor = new[] { new PersonInfoType { Id = new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" }, OtherIds = new[] { new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" } } } },
-					ReportResponsible = new[] { new PersonInfoType { OtherIds = new[] { new IdType { IdText = (string)report.Attribute("Reviewer"), IdDomain = "KEY" } } } },
+					// Author and reviewer by their physician keys, among their other ids as the client reads them, with their names (ris.xml).
+					ReportAuthor = new[] { new PersonInfoType { Id = new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" }, OtherIds = new[] { new IdType { IdText = (string)report.Attribute("Author"), IdDomain = "KEY" } }, Name = NameOf((string)report.Attribute("Author")) } },
+					ReportResponsible = new[] { new PersonInfoType { OtherIds = new[] { new IdType { IdText = (string)report.Attribute("Reviewer"), IdDomain = "KEY" } }, Name = NameOf((string)report.Attribute("Reviewer")) } },
+					// Its template and template type by their keys, as the client sends them.
+					Template = new ReportTemplate { ReportTemplateRef = (long)report.Attribute("Template") },
+					TemplateType = new ReportTemplateType { ReportTemplateTypeRef = (long)report.Attribute("TemplateType") },
 					ReportBody = (string)body.Attribute("Format") == null ? null
 						: new ReportDetailsContainerReportBody { format = (ReportBodyFormat)System.Enum.Parse(typeof(ReportBodyFormat), (string)body.Attribute("Format")), Value = body.Value },
 					LastChangeDateTime = (string)report.Attribute("LastChange"),
@@ -71,6 +74,12 @@ namespace AppServer
 					AuthorIsResident = data["ris"].Root.Elements("Physician").Any(p => (string)p.Attribute("Key") == (string)report.Attribute("Author") && (bool)p.Attribute("Resident"))
 				}
 			};
+		}
+
+		private PersonNameType NameOf(string physicianKey)
+		{
+			XElement physician = data["ris"].Root.Elements("Physician").FirstOrDefault(p => (string)p.Attribute("Key") == physicianKey);
+			return physician == null ? null : new PersonNameType { SingleByteName = new NameType { FirstName = (string)physician.Attribute("FirstName"), LastName = (string)physician.Attribute("LastName") } };
 		}
 
 		/// <summary>

@@ -1,6 +1,6 @@
 // Stand-in for the RIS sign-off service (RisSignoffService.asmx), the operations of the client's proxy
 // SignoffService (030) that embedded reporting calls: exams locked for dictation, reports created, saved (a new
-// RIS status and body), signed, locked and unlocked, deleted, their remarks; kept in data/reports.xml. A report or exam locked by
+// RIS status and body), their properties changed (exams, author, reviewer, template), signed, locked and unlocked, deleted, their remarks; kept in data/reports.xml. A report or exam locked by
 // another workstation is refused; a save or lock that names an older last change than the report's is refused.
 using System;
 using System.Collections.Generic;
@@ -122,6 +122,33 @@ namespace AppServer
 				if (refused == ReportEditResultCode.OK)
 				{
 					report.SetAttributeValue("LockedBy", WorkStation);
+					data.Save("reports");
+				}
+				return new ReportEditResult { key = ReportKey, resultCode = refused, LastChangeDateTime = (string)report.Attribute("LastChange") };
+			}
+		}
+
+		/// <summary>
+		/// The report's properties as the report options dialog changed them: its exams, author, reviewer, template and type.
+		/// </summary>
+		public ReportEditResult EditReportProperties(int ReportKey, int[] ExamKeys, ReportDetailsContainer ReportDetails, string WorkStation, string Application, string LastChangeDateTime)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(ReportKey);
+				if (report == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				ReportEditResultCode refused = Refused(report, WorkStation, LastChangeDateTime);
+				if (refused == ReportEditResultCode.OK)
+				{
+					if (ExamKeys != null && ExamKeys.Length > 0)
+						report.SetAttributeValue("ExamKeys", string.Join(";", ExamKeys));
+					report.SetAttributeValue("Author", ReportDetails.ReportAuthor[0].OtherIds[0].IdText);
+					report.SetAttributeValue("Reviewer", ReportDetails.ReportResponsible[0].OtherIds[0].IdText);
+					report.SetAttributeValue("Template", ReportDetails.Template.ReportTemplateRef);
+					report.SetAttributeValue("TemplateType", ReportDetails.TemplateType.ReportTemplateTypeRef);
+					report.SetAttributeValue("LastChange", Now());
+					report.SetAttributeValue("ChangedBy", User());
 					data.Save("reports");
 				}
 				return new ReportEditResult { key = ReportKey, resultCode = refused, LastChangeDateTime = (string)report.Attribute("LastChange") };

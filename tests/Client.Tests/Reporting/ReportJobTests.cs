@@ -39,6 +39,8 @@ namespace Client.Tests.Reporting
             public string Priority;
             /// <summary>The kind of report chosen in the report options (typed, digital dictation...).</summary>
             public string Radio = "_typedRadio";
+            /// <summary>The author the report options showed.</summary>
+            public string Author;
             /// <summary>Answers a dialog as the user does (true: answered; else the dialog is noted and closed).</summary>
             public Func<Form, bool> Answer;
             /// <summary>The end-session dialog's button the user presses (Yes: the patient change accepted).</summary>
@@ -82,6 +84,7 @@ namespace Client.Tests.Reporting
                         Func<string, Control> named = n => dialog.Controls.Find(n, true).Single();
                         if (dialog is ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog.ReportOptionsDialogView)
                         {
+                            Author = named("_reportAuthor").Text;
                             ((RadioButton)named(Radio)).PerformClick();
                             ((ComboBox)named("_reportTemplateCombo")).SelectedIndex = 1;
                             if (Reviewer == null)
@@ -829,6 +832,20 @@ namespace Client.Tests.Reporting
 
                 Assert.IsType<ViewDigitalDictationState>(area.State);
                 Assert.Equal(new[] { "DICT_SVD", "2", "1", null }, new[] { "Status", "Priority", "Template", "LockedBy" }.Select(a => (string)Dictation(area).Attribute(a)));
+            }
+        }
+
+        [Fact]
+        public void TheReportOptionsOfTheReportSavedBeforeNameItsAuthorAndKeepTheReviewerChosenAtTheServer()
+        {
+            using (var area = new ReportingArea(accession: "A1001") { Reviewer = "11" })
+            {
+                // CT HEAD's report by Anna Berg (General template): the report options button, the author as reviewer chosen.
+                area.State.ChangeReportAttributes(new ReportAttributesEvent(this, EventArgs.Empty));
+                area.ShowRefreshedReport();
+
+                Assert.Equal("Berg Anna", area.Author);
+                Assert.Equal(new[] { "11", "11", "1", "" }, new[] { "Author", "Reviewer", "Template", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
             }
         }
 
