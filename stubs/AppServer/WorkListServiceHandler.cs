@@ -30,6 +30,11 @@ namespace AppServer
 		/// </summary>
 		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
 		{
+			// No columns asked (the client's study cache fetching a study it does not hold): the studies' patient and study attributes.
+			if (visibleColumns == null || visibleColumns.Length == 0)
+				lock (data.SyncRoot)
+					visibleColumns = data["studies"].Root.Elements("Study").Attributes().Select(a => a.Name.LocalName)
+						.Where(n => n.StartsWith("patient.", StringComparison.Ordinal) || n.StartsWith("study.", StringComparison.Ordinal)).Distinct().ToArray();
 			return Rows(0L, criteria, visibleColumns, globalStudyIds, location == null || location.AeRef == 0 ? null : location.AeRef.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 
