@@ -39,7 +39,7 @@ namespace Client.Tests.ContextServer
                     // The user opens another patient's study from a work list: the context follows it.
                     PacsStudy a1001 = DisplayTests.CtWorkListStudies(controller).Single(s => (string)s.ColumnData["study.accession_number"] == "A1001");
                     DisplayTests.Open(display, a1001);
-                    DisplayTests.PumpUntil(() => otherProgram.StudyId == a1001.GlobalStudyId.StudyUid);
+                    DisplayTests.PumpUntil(() => otherProgram.StudyId == a1001.GlobalStudyId.StudyUid && otherProgram.AccessionNumber == "A1001");
                     Assert.Equal(new[] { a1001.GlobalStudyId.StudyUid, "P001", "A1001" }, new[] { otherProgram.StudyId, otherProgram.PatientId, otherProgram.AccessionNumber });
                 }
                 finally
