@@ -79,7 +79,7 @@ namespace AppServer
 		private PersonNameType NameOf(string physicianKey)
 		{
 			XElement physician = data["ris"].Root.Elements("Physician").FirstOrDefault(p => (string)p.Attribute("Key") == physicianKey);
-			return physician == null ? null : new PersonNameType { SingleByteName = new NameType { FirstName = (string)physician.Attribute("FirstName"), LastName = (string)physician.Attribute("LastName") } };
+			return physician == null ? null : RisInfoServiceHandler.Person(physician).Name;
 		}
 
 		/// <summary>

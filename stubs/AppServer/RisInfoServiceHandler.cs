@@ -222,7 +222,8 @@ namespace AppServer
 			};
 		}
 
-		private static PersonInfoType Person(XElement physician)
+		/// <summary>A physician of ris.xml as the client reads a person: by key, with the name.</summary>
+		internal static PersonInfoType Person(XElement physician)
 		{
 			return new PersonInfoType
 			{

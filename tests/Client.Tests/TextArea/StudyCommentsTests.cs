@@ -19,6 +19,17 @@ namespace Client.Tests.TextArea
     [Collection("Login session")]
     public class StudyCommentsTests
     {
+        /// <summary>
+        /// The comments view's control that adds a comment to the shown study; the view gets the study with the study's
+        /// report (after the study list), on a busy machine later.
+        /// </summary>
+        private static StudyCommentControl AddControl()
+        {
+            Func<IEnumerable<StudyCommentControl>> adds = () => TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Where(c => c.CommentState == StudyCommentState.Create);
+            DisplayTests.PumpUntil(() => adds().Any());
+            return adds().Single();
+        }
+
         [Fact]
         public void AStudyCommentAddedIsKeptByTheServerAndListedWithTheStudy()
         {
@@ -195,9 +206,7 @@ namespace Client.Tests.TextArea
                 {
                     controller = login.OpenInClientState();
                     TextAreaTests.OpenCtStudy(controller);
-                    // The comments view gets the study with the study's report (after the study list), on a busy machine later.
-                    DisplayTests.PumpUntil(() => TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Any(c => c.CommentState == StudyCommentState.Create));
-                    var add = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Single(c => c.CommentState == StudyCommentState.Create);
+                    var add = AddControl();
                     // The study comments tab chosen (the study's report, saved before, is on top).
                     Client.Tests.Reporting.ReportJobTests.ReportingArea.ChooseTabOf(add);
                     typeof(StudyCommentControl).GetMethod("audioLinkLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, null });
@@ -270,9 +279,7 @@ namespace Client.Tests.TextArea
                 {
                     controller = login.OpenInClientState();
                     TextAreaTests.OpenCtStudy(controller);
-                    // The comments view gets the study with the study's report (after the study list), on a busy machine later.
-                    DisplayTests.PumpUntil(() => TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Any(c => c.CommentState == StudyCommentState.Create));
-                    var add = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyCommentControl>().Single(c => c.CommentState == StudyCommentState.Create);
+                    var add = AddControl();
                     until = DateTime.Now.AddSeconds(30);
                     timer.Start();
                     typeof(StudyCommentControl).GetMethod("favouriteCommentsLabel_LinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { null, null });
