@@ -507,16 +507,13 @@ namespace ZenlaDex.ListArea
         #endregion
 
         #region Keyboard and barcode
+        /// <summary>
+        /// A key of the main window let go. It opens no study: Enter in a finder's criterion runs its search (the
+        /// finders' own key handlers), and the open a work list's OpenImage raises (ForceOpenStudy) is none the main
+        /// controller opens; it only left the selected row marked so, and the row's double click was refused too.
+        /// </summary>
         public void ProcessKeyUp(Keys keyCode)
         {
-            if (expandedWorkList == null)
-            {
-                return;
-            }
-            if (keyCode == Keys.Enter)
-            {
-                expandedWorkList.OpenImage();
-            }
         }
 
         public void BarcodeStart()

@@ -80,6 +80,38 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
+        public void EnterInTheFinderRunsItsSearchAndLeavesTheSelectedRowToOpenByADoubleClick()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    var panel = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel;
+                    CreateWorkListTests.AddCriterion(panel, "LR_PATIENT_NAME", "smith");
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    // Enter in the criterion's box runs the search; the main window sees each Enter let go (the second
+                    // one in the results' grid, a row selected).
+                    GrantedLogin.RunQuery(finder, () => typeof(Control).GetMethod("OnKeyPress", flags).Invoke(CreateWorkListTests.Find<TextBox>(panel, "valueText"), new object[] { new KeyPressEventArgs('\r') }));
+                    typeof(Control).GetMethod("OnKeyUp", flags).Invoke(controller.MainWindow, new object[] { new KeyEventArgs(Keys.Enter) });
+                    finder.SelectRow(1);
+                    typeof(Control).GetMethod("OnKeyUp", flags).Invoke(controller.MainWindow, new object[] { new KeyEventArgs(Keys.Enter) });
+
+                    // The row double clicked (as the grid raises it) opens in the display.
+                    var study = (PacsStudy)finder.SelectedWorkListItems.Single();
+                    var grid = ((ZenlaDex.WorkList.WorkListContentView)typeof(ZenlaDex.WorkList.WorkListContentController).GetField("workListContentView", flags).GetValue(finder)).grid;
+                    ((System.Delegate)typeof(ZenlaDex.DataGrid.WrappedDataGrid).GetField("workListItemDoubleClickEvent", flags).GetValue(grid)).DynamicInvoke(grid, study);
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer != null && ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer.GetCurrentPatient() == study.PatientId.PatientId));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void AnEmptyAdvancedSearchClearsTheResultsAndRunsNoQuery()
         {
             using (var login = new GrantedLogin())
