@@ -65,6 +65,8 @@ namespace ZenlaDex.AdvancedSearch
             this.configuration = configuration;
             this.favouriteSearches = favouriteSearches;
             InitializeComponent();
+            // The finders' font, as the simple finder (FinderView) takes it: the criteria's buttons are sized for it.
+            Font = ApplicationConfiguration.Current.UseNormalFonts ? GuiFonts.NormalRegular(this) : GuiFonts.SmallRegular(this);
         }
 
         #region Delegates and events

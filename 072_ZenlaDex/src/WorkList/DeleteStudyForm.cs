@@ -86,6 +86,7 @@ namespace ZenlaDex.WorkList
 			this.Icon = ImpaxGraphics.GetIcon("ICON_Application.ico");
 
 			this.BackColor = GuiColors.WorklistLightBackground;
+			this.Font = GuiFonts.NormalRegular(this);
 
 			reasonLabel.Text = LR.GetString("LR_REASON_FOR_DELETING_STUDY");
 			warningLabel.Text = LR.GetString("LR_WARNING") + ": " + LR.GetString("LR_DELETE_ALL_STUDY_WARNING");
@@ -100,6 +101,8 @@ namespace ZenlaDex.WorkList
 			this.cancelButton.ForeColor = GuiColors.ButtonForeColor;
 			this.cancelButton.BackColor = GuiColors.ButtonBackColor;
 			this.cancelButton.Text = LR.GetString("LR_CANCEL");
+			GuiUtilities.SizeButton(this, this.okButton);
+			GuiUtilities.SizeButton(this, this.cancelButton);
 			this.reasonTextBox.BackColor = GuiColors.ThreeDLineLight;
 			// The form is not yet visible here, so this call may not give the box focus. Its
 			// TabIndex of 0 also makes it the first control in tab order.

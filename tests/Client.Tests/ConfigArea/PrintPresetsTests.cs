@@ -127,6 +127,26 @@ namespace Client.Tests.ConfigArea
             }
         }
 
+        /// <summary>
+        /// Mono leaves out a caption that does not fit its button: the inside of the button is then all its back colour.
+        /// </summary>
+        internal static bool ShowsItsCaption(Button button)
+        {
+            using (var drawn = new System.Drawing.Bitmap(button.Width, button.Height))
+            {
+                button.DrawToBitmap(drawn, new System.Drawing.Rectangle(0, 0, button.Width, button.Height));
+                int inked = 0;
+                for (int x = 5; x < button.Width - 5; x++)
+                    for (int y = 5; y < button.Height - 5; y++)
+                    {
+                        System.Drawing.Color pixel = drawn.GetPixel(x, y);
+                        if (Math.Abs(pixel.R - button.BackColor.R) + Math.Abs(pixel.G - button.BackColor.G) + Math.Abs(pixel.B - button.BackColor.B) > 200)
+                            inked++;
+                    }
+                return inked > 20;
+            }
+        }
+
         [Fact]
         public void TheWizardsButtonsShowTheirCaptionsInTheFontTheyAreSizedFor()
         {
@@ -142,22 +162,8 @@ namespace Client.Tests.ConfigArea
                     var main = Field<Control>(Field<PresetDetailsWizardView>(container, "wizardView"), "mainView");
                     foreach (string name in new[] { "cmdNext", "cmdCancel" })
                     {
-                        // Mono leaves out a caption that does not fit its button: the inside of the button is then all
-                        // its back colour.
                         var button = Field<Button>(main, name);
-                        using (var drawn = new System.Drawing.Bitmap(button.Width, button.Height))
-                        {
-                            button.DrawToBitmap(drawn, new System.Drawing.Rectangle(0, 0, button.Width, button.Height));
-                            int inked = 0;
-                            for (int x = 5; x < button.Width - 5; x++)
-                                for (int y = 5; y < button.Height - 5; y++)
-                                {
-                                    System.Drawing.Color pixel = drawn.GetPixel(x, y);
-                                    if (Math.Abs(pixel.R - button.BackColor.R) + Math.Abs(pixel.G - button.BackColor.G) + Math.Abs(pixel.B - button.BackColor.B) > 200)
-                                        inked++;
-                                }
-                            Assert.True(inked > 20, button.Text + " in " + button.Font + " on a button " + button.Height + " px high shows no caption");
-                        }
+                        Assert.True(ShowsItsCaption(button), button.Text + " in " + button.Font + " on a button " + button.Height + " px high shows no caption");
                     }
                     ((ApplicationView)controller.MainWindow).HideConfigArea();
                 }

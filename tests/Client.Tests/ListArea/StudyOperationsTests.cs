@@ -113,6 +113,7 @@ namespace Client.Tests.ListArea
                     WorkListContentController ctList;
                     SelectA1005(controller, out ctList);
                     bool? deleteEnabledWithoutReason = null;
+                    bool captionsShown = false;
                     var timer = new Timer { Interval = 100 };
                     timer.Tick += delegate
                     {
@@ -123,6 +124,7 @@ namespace Client.Tests.ListArea
                         var delete = (Button)form.Controls.Find("okButton", true).Single();
                         deleteEnabledWithoutReason = delete.Enabled;
                         form.Controls.Find("reasonTextBox", true).Single().Text = "Wrong patient";
+                        captionsShown = new[] { delete, form.Controls.Find("cancelButton", true).Single() }.All(b => ConfigArea.PrintPresetsTests.ShowsItsCaption((Button)b));
                         delete.PerformClick();
                     };
                     timer.Start();
@@ -131,6 +133,8 @@ namespace Client.Tests.ListArea
                     timer.Dispose();
 
                     Assert.False(deleteEnabledWithoutReason);
+                    // Delete and Cancel show their captions (in the font the dialog is laid out for).
+                    Assert.True(captionsShown);
                     Assert.Null(ServerStudy(login, 5));
                     var audit = XDocument.Load(Path.Combine(login.DataFolder, "audit.xml")).Root.Elements("DeleteStudy").Single();
                     Assert.Equal(new[] { "5", "Wrong patient" }, new[] { (string)audit.Attribute("StudyRef"), (string)audit.Attribute("Reason") });
