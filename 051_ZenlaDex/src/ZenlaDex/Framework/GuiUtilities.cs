@@ -42,7 +42,9 @@ namespace ZenlaDex.Framework
 		private static extern int GetGuiResources(IntPtr hProcess, int uiFlags);
 
 		/// <summary>
-		/// Sizes the button to its text in the parent's font, at least the standard button width.
+		/// Sizes the button to its text in the parent's font, at least the standard button width. A push button grows
+		/// with a text or font it gets later (callers set their strings after sizing; a button not yet placed takes
+		/// the parent's font once placed), so its caption is never cut short; a check box sized so would shrink to it.
 		/// </summary>
 		public static void SizeButton(Control parent, ButtonBase button)
 		{
@@ -51,6 +53,8 @@ namespace ZenlaDex.Framework
 			int imageWidth = button.Image != null ? button.Image.Width + 4 : 0;
 			button.Width = Math.Max(ButtonMinimumWidth, text.Width + imageWidth + ButtonPadding);
 			button.Height = Math.Max(button.Height, Math.Max(text.Height, button.Image != null ? button.Image.Height : 0) + 10);
+			if (button is Button)
+				button.AutoSize = true;
 		}
 
 		/// <summary>
