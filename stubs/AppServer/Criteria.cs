@@ -2,7 +2,7 @@
 // finder controls), evaluated on one study's attributes. Grammar: OR of ANDs of (expression), NOT, and comparisons
 // "class.attribute OP value" with OP one of = != <> < > <= >= LIKE, NOT LIKE, IS NULL, IS NOT NULL, and IN (values). Values compare
 // without regard to case (but the status letter); LIKE takes % and _ as wildcards. Dates (YYYYMMDD) compare as text; "=" a date
-// value of the client's date criteria (DATE^, RANGE^, LAST^, OLDER^) is met by the dates it takes in.
+// value of the client's date criteria (DATE^, RANGE^, LAST^, OLDER^, LASTnDAYS) is met by the dates it takes in.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -157,13 +157,14 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The date values of the client's date criteria (008 ConstraintUtilities): DATE^YYYYMMDD, DATE^TODAY,
-		/// DATE^YESTERDAY, RANGE^from^to, LAST^n^UNIT (from n units ago to today), OLDER^n^UNIT (before n units ago),
-		/// as the first and last day (YYYYMMDD) they take in.
+		/// The date values of the client's date criteria (008 ConstraintUtilities, 058 finder): DATE^YYYYMMDD, DATE^TODAY,
+		/// DATE^YESTERDAY, RANGE^from^to (either end first: an age range gives the later date first), LAST^n^UNIT (from n
+		/// units ago to today), OLDER^n^UNIT (before n units ago), UNIT one of HOURS (by the day they fall on), DAYS, WEEKS,
+		/// MONTHS, YEARS, and LASTnDAYS (072 QC order search), as the first and last day (YYYYMMDD) they take in.
 		/// </summary>
 		private static bool DateValue(string operand, out string from, out string to)
 		{
-			string[] parts = operand.Split('^');
+			string[] parts = Regex.Replace(operand, "^LAST([0-9]+)DAYS$", "LAST^$1^DAYS").Split('^');
 			DateTime today = DateTime.Today;
 			from = to = parts.Length > 1 ? parts[1] : null;
 			switch (parts.Length > 1 ? parts[0] : "")
@@ -174,11 +175,16 @@ namespace AppServer
 					return true;
 				case "RANGE":
 					to = parts[2];
+					if (string.CompareOrdinal(from, to) > 0)
+					{
+						from = to;
+						to = parts[1];
+					}
 					return true;
 				case "LAST":
 				case "OLDER":
 					int count = int.Parse(parts[1]);
-					DateTime ago = parts[2] == "YEARS" ? today.AddYears(-count) : parts[2] == "MONTHS" ? today.AddMonths(-count) : today.AddDays(parts[2] == "WEEKS" ? -7 * count : -count);
+					DateTime ago = parts[2] == "HOURS" ? DateTime.Now.AddHours(-count).Date : parts[2] == "YEARS" ? today.AddYears(-count) : parts[2] == "MONTHS" ? today.AddMonths(-count) : today.AddDays(parts[2] == "WEEKS" ? -7 * count : -count);
 					from = parts[0] == "LAST" ? ago.ToString("yyyyMMdd") : "0";
 					to = (parts[0] == "LAST" ? today : ago.AddDays(-1)).ToString("yyyyMMdd");
 					return true;

@@ -1,7 +1,7 @@
 // Stand-in for the application server's DICOM store over HTTP (DicomScuService.asmx): the client (056 CD import)
 // posts one DICOM Part 10 file per request and reads a DicomScuResponse back (Code 0: stored). The objects are kept
 // in the data folder under dicomstore/, one file each, named after their SOP instance UID. A new object of a study
-// of data/studies.xml adds one to its image count (study.num_images): the server's messaging tells the clients.
+// of data/studies.xml is added to its objects, and its image count (study.num_images) follows: the server's messaging tells the clients.
 using System;
 using System.IO;
 using System.Linq;
@@ -38,7 +38,8 @@ namespace AppServer
 				bool added = !File.Exists(file);
 				File.WriteAllBytes(file, dicom);
 				if (added)
-					CountImage(Value(dicom, 0x0020000D));
+					AddObject(Value(dicom, 0x0020000D), new XElement("Object", new XAttribute("SeriesUid", Value(dicom, 0x0020000E) ?? ""),
+						new XAttribute("SopInstanceUid", uid), new XAttribute("SopClassUid", Value(dicom, 0x00020002) ?? "")));
 			}
 			return new XElement(Hc + "DicomScuResponse",
 				new XElement(Hc + "Code", uid == null ? 1 : 0),
@@ -46,16 +47,19 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// One more image for the study of the data with this study instance UID (none for a study it does not hold).
+		/// One more object (with a new object ref) for the study of the data with this study instance UID (none for a
+		/// study it does not hold); its image count follows.
 		/// </summary>
-		private void CountImage(string studyUid)
+		private void AddObject(string studyUid, XElement added)
 		{
 			lock (data.SyncRoot)
 			{
 				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_instance_uid") == studyUid);
 				if (study == null)
 					return;
-				study.SetAttributeValue("study.num_images", ((int?)study.Attribute("study.num_images") ?? 0) + 1);
+				added.SetAttributeValue("ObjectRef", data["studies"].Root.Descendants("Object").Select(o => (long)o.Attribute("ObjectRef")).DefaultIfEmpty(0).Max() + 1);
+				study.Add(added);
+				StudyOpsServiceHandler.CountImages(study);
 				data.Save("studies");
 			}
 		}

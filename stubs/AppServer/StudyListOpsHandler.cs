@@ -91,6 +91,15 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// The AE title of the RIS (data/ris.xml) whose orders a fix-up, split or segment of the study searches; null for an unknown study.
+		/// </summary>
+		public string GetHisAeTitle(GlobalStudyId gsid)
+		{
+			lock (data.SyncRoot)
+				return Studies(new[] { gsid }).Any() ? (string)data["ris"].Root.Attribute("AeTitle") : null;
+		}
+
+		/// <summary>
 		/// The objects of the study the viewer cannot show (its Object elements marked Displayable="N").
 		/// </summary>
 		public NonDisplayableObjectElement[] GetNonDisplayableObjects(GlobalStudyId gsid)
@@ -138,7 +147,7 @@ namespace AppServer
 					XElement destination = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_instance_uid") == newStudies[i].StudyUID);
 					if (destination == null)
 					{
-						destination = new XElement("Study", source.Attributes(), new XAttribute("study.num_images", 0));
+						destination = new XElement("Study", source.Attributes());
 						destination.SetAttributeValue("StudyRef", data["studies"].Root.Elements("Study").Max(s => (long)s.Attribute("StudyRef")) + 1);
 						destination.SetAttributeValue("study.study_instance_uid", newStudies[i].StudyUID);
 						destination.SetAttributeValue("study.study_uid", newStudies[i].StudyUID);
@@ -150,8 +159,8 @@ namespace AppServer
 						o.Remove();
 						destination.Add(o);
 					}
-					destination.SetAttributeValue("study.num_images", ((int?)destination.Attribute("study.num_images") ?? 0) + objects[i].Count);
-					source.SetAttributeValue("study.num_images", ((int?)source.Attribute("study.num_images") ?? 0) - objects[i].Count);
+					CountImages(destination);
+					CountImages(source);
 				}
 				data.Save("studies");
 				return FixUpStudyStatus.Success;
@@ -171,6 +180,14 @@ namespace AppServer
 				data.Save("audit");
 				return true;
 			}
+		}
+
+		/// <summary>
+		/// The study's image count (study.num_images) follows its objects.
+		/// </summary>
+		internal static void CountImages(XElement study)
+		{
+			study.SetAttributeValue("study.num_images", study.Elements("Object").Count());
 		}
 
 		private int Update(GlobalStudyId[] studyIds, string attribute, string value)

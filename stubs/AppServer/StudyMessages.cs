@@ -2,7 +2,7 @@
 // data/studies.xml, the messaging server sends every connected client what the client expects for it: a study
 // status change (study.status), a priority change (study.study_priority_id) or a claim, the reading physician
 // set or cleared (study.name_of_physicians_reading_study), naming the user of the request as its initiator, or new
-// images arrived (study.num_images, the study's image count; the study is on the server).
+// images arrived (study.num_images, the study's image count, at its location: study_location.best_location).
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Messaging.PacsClient;
@@ -47,7 +47,7 @@ namespace AppServer
 					break;
 				case "study.num_images":
 					long images = long.Parse(value);
-					messaging.Publish(new NewImagesArrivedMessage((long)study.Attribute("StudyRef"), uid, "1", NewImagesArrivedMessage.SrAndImagesFlagUndefined, images, images, StudyLocation.FullyLocal));
+					messaging.Publish(new NewImagesArrivedMessage((long)study.Attribute("StudyRef"), uid, "1", NewImagesArrivedMessage.SrAndImagesFlagUndefined, images, images, (StudyLocation)((int?)study.Attribute("study_location.best_location") ?? (int)StudyLocation.FullyLocal)));
 					break;
 			}
 		}

@@ -18,11 +18,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
         #region ISelection
 
         /// <summary>
-        /// Starts a selection: a left click on a screen marks the image it shows (the QC tools' selection).
+        /// Starts a selection, no image marked: a left click on a screen marks the image it shows (the QC tools' selection).
         /// </summary>
         public virtual void StartSelectionMode()
         {
             selecting = true;
+            shownStudies.ForEach(study => study.Marked = false);
+            Invalidate();
         }
 
         public virtual void EndSelectionMode()

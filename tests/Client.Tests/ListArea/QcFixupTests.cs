@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Client.Tests.ImageArea;
@@ -15,7 +14,7 @@ namespace Client.Tests.ListArea
     public class QcFixupTests
     {
         [Fact]
-        public void AStudyFixedUpFromTheActionMenuTakesThePatientAndOrderOfTheStudyChosenInTheFixupDialog()
+        public void AStudyFixedUpFromTheActionMenuTakesThePatientAndOrderOfTheRisOrderChosenInTheFixupDialog()
         {
             using (var login = new GrantedLogin())
             {
@@ -31,13 +30,9 @@ namespace Client.Tests.ListArea
                     ActionMenuTests.ActionMenu(ctList).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_FIXUP")).PerformClick();
                     var dialog = Application.OpenForms.OfType<QcFixupDialog>().Single();
 
-                    // The destination's PACS search for the right patient, its study chosen, Fix-up.
-                    var results = (QcSearchResults)typeof(QcDialog).GetField("results", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-                    var found = (WorkListContentController)typeof(QcSearchResults).GetField("resultsWorklist", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(results);
-                    GrantedLogin.RunQuery(found, () => typeof(QcDialog).GetMethod("destination_OnSearchPacs", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, "patient.patient_id = \"P002\"" }));
-                    DisplayTests.PumpUntil(() => found.GetCurrentDataItems().Count > 0, 5000);
-                    found.SelectAll();
-                    ((Button)typeof(QcDialog).GetField("qcButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                    // The destination's RIS order search (its only tab) for the right patient within 30 days, the order chosen, Fix-up.
+                    QcSplitTests.FindOrdersOfP002(dialog).SelectAll();
+                    QcSplitTests.Field<Button>(typeof(QcDialog), dialog, "qcButton").PerformClick();
                     DisplayTests.PumpUntil(() => dialog.IsDisposed || !dialog.Visible, 5000);
 
                     var study = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study").Single(s => (string)s.Attribute("StudyRef") == "5");
