@@ -1,8 +1,8 @@
 // Stand-in for the application server's job monitor service (JobMonitorWebService.asmx), the operations of the
 // client's proxy JobMonitorWebService (014) that the job monitor (056) calls: job counts and the job list for
 // the query XML the client sends (FILTER_CRITERIA with job_type and JOB_STATUS children), and retry, priority
-// and delete of the jobs a JOBS_LIST names. The jobs are those of data/jobs.xml; changes are kept while the
-// server runs. Users are not told apart: the stand-in's jobs are everyone's.
+// and delete of the jobs a JOBS_LIST names. The jobs are those of data/jobs.xml, where changes are kept. Users are
+// not told apart: the stand-in's jobs are everyone's.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -94,6 +94,7 @@ namespace AppServer
 			{
 				foreach (XElement job in Jobs().Where(j => refs.Contains((string)j.Attribute("job_ref"))).ToArray())
 					change(job);
+				data.Save("jobs");
 			}
 			return Success;
 		}

@@ -1,13 +1,15 @@
 // Stand-in for the application server's login service (LoginService.asmx) and role selection service,
 // the operations of the client's proxies LoginService and RoleSelectionService (020). Users, their passwords
 // and roles come from data/users.xml and data/roles.xml, domains and the login message from
-// data/LoginInitialization.xml, the service list of the login answer from data/services.xml.
+// data/LoginInitialization.xml, the service list of the login answer from data/services.xml, the user functions the
+// session's role holds (its capability) from data/preferences.xml and data/permissions.xml.
 // It also stands in for the licence server: the licence part of every answer refuses, always.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using ZenlaDex.Licensing.Data;
+using ZenlaDex.User.Administration.Data;
 using ZenlaDex.LoginConstraints;
 using ZenlaDex.User.Security.Data;
 
@@ -193,6 +195,9 @@ namespace AppServer
 				Status = AuthenticationStatus.Success,
 				Name = (string)user.Attribute("Name"),
 				UserAccount = (string)user.Attribute("Id"),
+				ProfileDn = UserAdminWebServiceHandler.ProfileDn(user),
+				ProfileGuid = UserAdminWebServiceHandler.GuidOf(UserAdminWebServiceHandler.ProfileDn(user)),
+				Capability = Capability(defaultRole),
 				Ticket = session.Ticket,
 				TicketId = ticketId,
 				CurrentTime = DateTime.Now,
@@ -204,6 +209,25 @@ namespace AppServer
 				EnterpriseUrls = ServiceUrls(),
 				LicenseTicket = RefusedLicense(licenseInfo)
 			};
+		}
+
+		/// <summary>
+		/// The user functions of data/preferences.xml the role holds, in their order: a function that a permission of
+		/// data/permissions.xml names is held by that permission's roles only, any other by every user.
+		/// </summary>
+		private string Capability(string roleId)
+		{
+			PermissionData permissions = data.ReadDataSet<PermissionData>("permissions");
+			string[] functions;
+			lock (data.SyncRoot)
+				functions = data["preferences"].Descendants("userfunctions").Elements("function").Select(f => (string)f.Attribute("name")).ToArray();
+			var capability = new ZenlaDex.Security.Client.ClientCapability(functions.Length);
+			for (int i = 0; i < functions.Length; i++)
+			{
+				PermissionData.PermissionRow[] naming = permissions.Operation.Where(o => o.Key == functions[i]).Select(o => o.PermissionRow).ToArray();
+				capability[i] = naming.Length == 0 || naming.Any(p => p.GetRoleRows().Any(r => r.Key == roleId));
+			}
+			return capability.Encode();
 		}
 
 		/// <summary>
@@ -315,6 +339,16 @@ namespace AppServer
 		{
 			lock (sessions)
 				return sessions.Values.Where(s => s.Ticket == ticket).Select(s => s.UserId).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// The name of the user of a ticket login handed out (the name its login answered, the client's user name), or null.
+		/// </summary>
+		public string NameOfTicket(string ticket)
+		{
+			string id = UserOfTicket(ticket);
+			XElement user = id == null ? null : User(id);
+			return user == null ? null : (string)user.Attribute("Name");
 		}
 
 		/// <summary>

@@ -33,7 +33,7 @@ namespace AppServer
 
 		public List<Transmission> Transmissions { get; private set; }
 
-		/// <param name="login">Who holds the caller's ticket (the user of a send job); without it, the caller's credentials.</param>
+		/// <param name="login">Who holds the caller's ticket (the user named in a send job); without it, the caller's credentials.</param>
 		public StudyOpsServiceHandler(DataStore data, LoginServiceHandler login = null)
 		{
 			this.data = data;
@@ -62,7 +62,7 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Keeps the request and queues it as a new send job of the study's patient for the calling user (data/jobs.xml, the job monitor's).
+		/// Keeps the request and queues it as a new send job of the study's patient for the calling user, named as the login named the user (data/jobs.xml, the job monitor's).
 		/// </summary>
 		private bool Take(Transmission transmission)
 		{
@@ -73,7 +73,7 @@ namespace AppServer
 				XElement jobs = data["jobs"].Root;
 				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_uid") == transmission.StudyUid);
 				jobs.Add(new XElement("Job", new XAttribute("job_ref", jobs.Elements("Job").Select(j => (int)j.Attribute("job_ref")).DefaultIfEmpty(0).Max() + 1),
-					new XAttribute("status", "NEW"), new XAttribute("type", "SEND"), new XAttribute("user", (login == null ? null : login.UserOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? ""), new XAttribute("identifier", study == null ? "" : (string)study.Attribute("patient.patient_name")),
+					new XAttribute("status", "NEW"), new XAttribute("type", "SEND"), new XAttribute("user", (login == null ? null : login.NameOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? ""), new XAttribute("identifier", study == null ? "" : (string)study.Attribute("patient.patient_name")),
 					new XAttribute("source", "PACS"), new XAttribute("destination", transmission.Destination), new XAttribute("priority", transmission.Priority)));
 				data.Save("jobs");
 			}

@@ -454,7 +454,7 @@ namespace AppServer
 			roleData.RoleUserProfile.AddRoleUserProfileRow(role.ID, profile.ID, ((string)user.Attribute("Roles")).Split(';')[0] == role.Name);
 		}
 
-		private static string ProfileDn(XElement user)
+		internal static string ProfileDn(XElement user)
 		{
 			return "CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example";
 		}
@@ -544,7 +544,7 @@ namespace AppServer
 		/// <summary>
 		/// The same GUID for a distinguished name each time it is asked (roles and users whose data gives none).
 		/// </summary>
-		private static string GuidOf(string dn)
+		internal static string GuidOf(string dn)
 		{
 			using (var md5 = System.Security.Cryptography.MD5.Create())
 				return new System.Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(dn.ToUpperInvariant()))).ToString();

@@ -21,7 +21,7 @@ namespace Client.Tests.ConfigArea
                 .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
 
-        /// <summary>The study based permissions the role's permission list shows.</summary>
+        /// <summary>The permissions the role's permission lists show.</summary>
         private static string[] Permissions(Control details)
         {
             return PrintersTests.All(details).OfType<PermissionsControl>().SelectMany(p => Field<ListBox>(p, "lbPermissions").Items.Cast<object>())
@@ -42,7 +42,7 @@ namespace Client.Tests.ConfigArea
                     var details = Field<BaseConfigController>(users, "userConfigDetailsController").ComponentContainer;
                     C1FlexGrid grid = null;
                     Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => (grid = PrintersTests.All(details).OfType<OperationsControl>()
-                        .Select(c => Field<C1FlexGrid>(c, "operationsGrid")).FirstOrDefault(g => g.Rows.Count > 1)) != null, 5000));
+                        .Select(c => Field<C1FlexGrid>(c, "operationsGrid")).FirstOrDefault(g => Enumerable.Range(1, g.Rows.Count - 1).Any(r => (g[r, 1] as Operation)?.Name == "ZENLADEX.PACS_CLIENT.EDIT_STUDY_PRIORITY"))) != null, 5000));
                     int row = Enumerable.Range(1, grid.Rows.Count - 1).Single(r => ((Operation)grid[r, 1]).Name == "ZENLADEX.PACS_CLIENT.EDIT_STUDY_PRIORITY");
                     // The permission panel opened on its study based page, as clicking their headers does.
                     for (Control c = grid; c != null; c = c.Parent)
@@ -69,7 +69,7 @@ namespace Client.Tests.ConfigArea
                     RolesAndUsersTests.Drop(PreferencesTests.Radiologist, "CN=newuser,OU=Users,DC=hospital,DC=example", "CN=Technologist,OU=Roles,DC=hospital,DC=example", false);
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
                     Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => Permissions(details).Length > 0, 5000));
-                    Assert.Equal(new[] { "Radiologist studies" }, Permissions(details));
+                    Assert.Single(Permissions(details), "Radiologist studies");
 
                     XNamespace permission = "http://tempuri.org/PermissionData.xsd";
                     Assert.Contains("ZENLADEX.PACS_CLIENT.EDIT_STUDY_PRIORITY.STUDY_NEW", XDocument.Load(Path.Combine(login.DataFolder, "permissions.xml"))

@@ -38,7 +38,6 @@ namespace Client.Tests.ConfigArea
         {
             using (var login = new GrantedLogin())
             {
-                Client.Tests.ContextServer.RunningClientContextTests.Grant(login, "ZENLADEX.PACS_CLIENT.PRINT.EDIT_COMPOSITE_LAYOUTS");
                 var controller = login.OpenInClientState();
                 try
                 {

@@ -272,7 +272,7 @@ namespace Client.Tests.ConfigArea
                     Assert.Null(shown);
                     XNamespace rule = "http://tempuri.org/AccessControlRuleData.xsd", permission = "http://tempuri.org/PermissionData.xsd";
                     Assert.Equal("Studies of the radiologists", (string)Saved(login, "accesscontrolrules").Single().Element(rule + "Name"));
-                    Assert.Equal("Studies of the radiologists", (string)Saved(login, "permissions").Single().Element(permission + "Rule").Element(permission + "Name"));
+                    Assert.Equal("Studies of the radiologists", (string)Saved(login, "permissions").Single(p => p.Element(permission + "Rule") != null).Element(permission + "Rule").Element(permission + "Name"));
                 }
                 finally
                 {
@@ -323,7 +323,7 @@ namespace Client.Tests.ConfigArea
                     XNamespace rule = "http://tempuri.org/AccessControlRuleData.xsd", permission = "http://tempuri.org/PermissionData.xsd";
                     Assert.Contains("modality", criteria);
                     Assert.Contains("Chest studies", Saved(login, "accesscontrolrules").Select(r => (string)r.Element(rule + "Name")));
-                    Assert.Contains("Chest studies", Saved(login, "permissions").Single().Elements(permission + "Rule").Select(r => (string)r.Element(permission + "Name")));
+                    Assert.Contains("Chest studies", Saved(login, "permissions").Single(p => p.Element(permission + "Rule") != null).Elements(permission + "Rule").Select(r => (string)r.Element(permission + "Name")));
                 }
                 finally
                 {
@@ -435,8 +435,9 @@ namespace Client.Tests.ConfigArea
                     var users = (UserConfigController)Sections(controller)["Users"];
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
                     var permissions = PrintersTests.All(Field<BaseConfigController>(users, "userConfigDetailsController").ComponentContainer).OfType<PermissionsControl>().ToArray();
-                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => permissions.Any(c => Field<ListBox>(c, "lbPermissions").Items.Count > 0), 5000));
-                    var control = permissions.First(c => Field<ListBox>(c, "lbPermissions").Items.Count > 0);
+                    System.Func<PermissionsControl, bool> studyBased = c => Field<ListBox>(c, "lbPermissions").Items.Cast<object>().Any(p => p.ToString() == "Radiologist studies");
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => permissions.Any(studyBased), 5000));
+                    var control = permissions.First(studyBased);
                     Field<ListBox>(control, "lbPermissions").SelectedIndex = 0;
                     typeof(PermissionsControl).GetField("lastSelectedIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(control, 0);
                     typeof(PermissionsControl).GetMethod("miCopy_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });

@@ -1,10 +1,6 @@
-using System.IO;
 using System.Linq;
-using System.Xml.Linq;
 using allaro;
-using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
-using ZenlaDex.Security.Client;
 using Client.Tests.ImageArea;
 using Client.Tests.ListArea;
 using Xunit;
@@ -23,7 +19,6 @@ namespace Client.Tests.ContextServer
         {
             using (var login = new GrantedLogin())
             {
-                Grant(login, "ZENLADEX.PACS_CLIENT.CONTEXT_SERVER.ENABLE");
                 var controller = login.OpenMainWindow();
                 try
                 {
@@ -48,23 +43,6 @@ namespace Client.Tests.ContextServer
                     controller.ShutDown();
                 }
             }
-        }
-
-        /// <summary>
-        /// The function added to the rights of the stand-in's preferences (after the others, whose bits keep their
-        /// places) and granted in the session's capability.
-        /// </summary>
-        internal static void Grant(GrantedLogin login, string function)
-        {
-            string file = Path.Combine(login.DataFolder, "preferences.xml");
-            XDocument preferences = XDocument.Load(file);
-            XElement functions = preferences.Descendants("userfunctions").Single();
-            functions.Add(new XElement("function", new XAttribute("name", function)));
-            preferences.Save(file);
-            var capability = new ClientCapability(functions.Elements().Count());
-            for (int i = 0; i < functions.Elements().Count(); i++)
-                capability[i] = true;
-            LoginSessionManager.GetDefaultSession().LoginResult.Capability = capability.Encode();
         }
     }
 }

@@ -44,7 +44,8 @@ namespace Client.Tests.Export
         /// <summary>
         /// The job monitor at the foot of the main window: its drop button's Refresh counts the server's running and
         /// failed jobs, its Job manager lists the jobs, the study the user transmitted from the image area among them as
-        /// the session's user's send job, which a click chooses (the manager reads the user of each job chosen).
+        /// the session's user's send job, which a click chooses (the manager reads the user of each job chosen): the user's own,
+        /// whose priority the user raises.
         /// </summary>
         [Fact]
         public void TheMainWindowsJobMonitorCountsTheServersJobsAndItsJobManagerListsThem()
@@ -71,11 +72,19 @@ namespace Client.Tests.Export
                     DisplayTests.PumpUntil(() => grid.Rows.Count > 1);
                     Assert.Equal(4, grid.Rows.Count - 1);
                     int sent = Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, 0] == "NEW");
-                    Assert.Equal("radiologist", grid[sent, 1]);
+                    Assert.Equal("Anna Berg", grid[sent, 1]);
                     var cell = grid.GetCellRect(sent, 2, true);
-                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0) });
+                    foreach (string press in new[] { "OnMouseDown", "OnMouseUp" })
+                        typeof(Control).GetMethod(press, BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0) });
                     Assert.True(grid.Rows[sent].Selected);
+                    // The user's own job: its row not greyed, its actions offered; a higher priority is kept at the server.
+                    Assert.NotEqual(System.Drawing.Color.Gray, grid.Rows[sent].Style.ForeColor);
+                    Assert.All(new[] { "retryButton", "incPriorityButton", "decPriorityButton", "deleteButton" }, b => Assert.True(Field<Button>(manager, b).Enabled, b));
+                    string raised = (int.Parse((string)grid[sent, 6]) + 1).ToString();
+                    Field<Button>(manager, "incPriorityButton").PerformClick();
+                    Assert.True(DisplayTests.PumpUntil(() => System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "jobs.xml")).Root.Elements("Job")
+                        .Any(j => (string)j.Attribute("status") == "NEW" && (string)j.Attribute("priority") == raised)));
                     manager.Close();
                 }
                 finally

@@ -45,8 +45,8 @@ namespace Client.Tests.ListArea
                     Assert.Contains(LR.GetString("LR_FIXUP"), menu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
                     Assert.DoesNotContain(LR.GetString("LR_MERGE"), menu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
                     menu.MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_CLAIM")).PerformClick();
-                    DisplayTests.PumpUntil(() => StudyOperationsTests.ReadingPhysician(login) == "Doctor Test");
-                    Assert.Equal("Doctor Test", StudyOperationsTests.ReadingPhysician(login));
+                    DisplayTests.PumpUntil(() => StudyOperationsTests.ReadingPhysician(login) == "Anna Berg");
+                    Assert.Equal("Anna Berg", StudyOperationsTests.ReadingPhysician(login));
                 }
                 finally
                 {

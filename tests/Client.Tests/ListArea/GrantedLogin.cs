@@ -16,9 +16,9 @@ namespace Client.Tests.ListArea
 {
     /// <summary>
     /// What a granted login leaves behind, set up in the test only: the stand-in server in-process on a free
-    /// port (with a copy of its data), and the default session holding a successful login result with the
-    /// ticket the server gave the radiologist, the service URLs of the server and a checked-out licence, with every function of the user's
-    /// preferences allowed. The server itself still refuses every licence.
+    /// port (with a copy of its data), and the default session holding the login result the server gave the
+    /// radiologist (her ticket, functions and service URLs) with a checked-out licence. The server itself still
+    /// refuses every licence.
     /// </summary>
     public sealed class GrantedLogin : IDisposable
     {
@@ -63,38 +63,24 @@ namespace Client.Tests.ListArea
             server = AppServer.Program.CreateServer(Prefix, DataFolder);
             server.Start();
 
-            Service[] services = XDocument.Load(Path.Combine(DataFolder, "services.xml")).Root.Elements("Service")
-                .Select(s => new Service { Name = (string)s.Attribute("Name"), Url = Prefix.TrimEnd('/') + (string)s.Attribute("Url") }).ToArray();
             string[] functions = XDocument.Load(Path.Combine(DataFolder, "preferences.xml")).Descendants("userfunctions").Elements("function").Select(f => (string)f.Attribute("name")).ToArray();
-            var capability = new ClientCapability(functions.Length);
-            for (int i = 0; i < functions.Length; i++)
-                capability[i] = !withheld.Contains(functions[i]);
 
-            // The ticket the server hands its user (radiologist) at login, its licence refused: its services know the caller by it.
+            // The login result the server gives its user (the radiologist), only its licence granted: its services know the caller by its ticket.
             LoginResult given = ServerLogin("radiologist", "radiologist");
+            var capability = new ClientCapability(given.Capability);
+            foreach (string function in withheld)
+                capability[Array.IndexOf(functions, function)] = false;
+            given.Capability = capability.Encode();
+            given.LicenseTicket = new LicenseTicket { TicketStatus = TicketStatusType.Valid, LicenseCheckoutStatus = LicenseCheckoutStatusType.LicenseObtained, LicensedFeatures = "" };
             LoginSession session = LoginSessionManager.GetDefaultSession();
             session.LoginModule = basic;
             if (basic.Settings != null)
                 basic.Settings.AppServer = "127.0.0.1:" + port;
             session.Url = Prefix + "AppServer/LoginService.asmx";
             session.ResetLoginInitialization();
-            session.SetCredentials("doctor", "secret");
-            session.LoginResult = new LoginResult
-            {
-                Status = AuthenticationStatus.Success,
-                Name = "Doctor Test",
-                UserAccount = "doctor",
-                ProfileDn = "cn=doctor,ou=Users",
-                ProfileGuid = Guid.NewGuid().ToString(),
-                Roles = new[] { new Role { Id = "CN=Radiologist,OU=Roles,DC=hospital,DC=example", Name = "Radiologist", DefaultRole = true } },
-                Ticket = given.Ticket,
-                TicketId = given.TicketId,
-                CurrentTime = DateTime.Now,
-                Capability = capability.Encode(),
-                EnterpriseUrls = services,
-                LicenseTicket = new LicenseTicket { TicketStatus = TicketStatusType.Valid, LicenseCheckoutStatus = LicenseCheckoutStatusType.LicenseObtained, LicensedFeatures = "" }
-            };
-            ApplicationConfiguration.Current.SetupWebServices(services, true);
+            session.SetCredentials("radiologist", "radiologist");
+            session.LoginResult = given;
+            ApplicationConfiguration.Current.SetupWebServices(given.EnterpriseUrls, true);
             ForgetAuditService();
             ForgetPriorityGroupingRules();
         }
@@ -104,14 +90,14 @@ namespace Client.Tests.ListArea
             return new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = Prefix + "AppServer/LoginService.asmx", Credentials = new NetworkCredential(user, password) }.Login();
         }
 
-        /// <summary>Another user of the server logged in instead: the session's credentials and the ticket the server gave that user.</summary>
+        /// <summary>Another user of the server logged in instead: the session's credentials and the login result the server gave that user, its licence granted.</summary>
         public void LogIn(string user, string password)
         {
             LoginResult given = ServerLogin(user, password);
             LoginSession session = LoginSessionManager.GetDefaultSession();
             session.SetCredentials(user, password);
-            session.LoginResult.Ticket = given.Ticket;
-            session.LoginResult.TicketId = given.TicketId;
+            given.LicenseTicket = session.LoginResult.LicenseTicket;
+            session.LoginResult = given;
         }
 
         /// <summary>
@@ -153,8 +139,14 @@ namespace Client.Tests.ListArea
         /// </summary>
         public ZenlaDex.Pacs.Application.ApplicationController OpenMainWindow()
         {
-            // The user's DN as the Main state gives it (the level of the user's own preferences).
-            var controller = new ZenlaDex.Pacs.Application.ApplicationController { ShowProgressView = false, Services = LoginSessionManager.GetDefaultSession().EnterpriseUrls, UserDn = LoginSessionManager.GetDefaultSession().LoginResult.ProfileDn };
+            // The user as the Main state's AuthenticateUser gives it after the licence check (the DN: the level of the user's own preferences).
+            LoginSession session = LoginSessionManager.GetDefaultSession();
+            var controller = new ZenlaDex.Pacs.Application.ApplicationController
+            {
+                ShowProgressView = false, Services = session.EnterpriseUrls, UserDn = session.LoginResult.ProfileDn, LoggedInUserName = session.LoginResult.Name,
+                LoggedInUserId = session.UserId, LoggedInUserPassword = session.Password, LoggedInUserDaysToPasswordExpire = session.LoginResult.ValidPasswordDays,
+                LoggedInUserFailedLoginsCount = session.LoginResult.BadPasswordCount
+            };
             controller.Initialize();
             controller.PrepareApplication();
             controller.ShowApplication(true, true, true);

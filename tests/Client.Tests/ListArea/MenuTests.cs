@@ -181,7 +181,7 @@ namespace Client.Tests.ListArea
                     Assert.Empty(shown);
                     XElement behaviour = XDocument.Load(Path.Combine(login.DataFolder, "preferences.xml")).Descendants("group")
                         .Single(g => (string)g.Attribute("name") == "zenlaDex-PreferencesImpaxWorklistBehaviour");
-                    Assert.Equal("cn=doctor,ou=Users", (string)behaviour.Element("item").Attribute("levelID"));
+                    Assert.Equal("CN=radiologist,OU=Users,DC=hospital,DC=example", (string)behaviour.Element("item").Attribute("levelID"));
                     Assert.Equal(included, behaviour.Descendants("IncludeRonds").Single().Value);
                 }
                 finally
@@ -206,7 +206,7 @@ namespace Client.Tests.ListArea
                     Click(controller, "LR_FILE", "LR_SWITCH_ROLE");
                     Assert.True(controller.MainWindow.IsDisposed);
                     Assert.True(controller.SwitchingRoles);
-                    Assert.Equal(new[] { "doctor", "secret" }, new[] { controller.SavedRoleSwitchCredentials["userId"], controller.SavedRoleSwitchCredentials["password"] });
+                    Assert.Equal(new[] { "radiologist", "radiologist" }, new[] { controller.SavedRoleSwitchCredentials["userId"], controller.SavedRoleSwitchCredentials["password"] });
                 }
                 finally
                 {
@@ -224,20 +224,18 @@ namespace Client.Tests.ListArea
                 var session = ZenlaDex.Framework.LoginSessionManager.GetDefaultSession();
                 try
                 {
-                    // A user of the server's data; the passwords typed into the change password dialog.
-                    session.SetCredentials("admin", "admin");
+                    // The passwords typed into the change password dialog.
                     List<string> shown = Click(controller, "LR_FILE", "LR_CHANGE_PASSWORD", dialog =>
                     {
-                        dialog.Controls.Find("oldPWText", true)[0].Text = "admin";
+                        dialog.Controls.Find("oldPWText", true)[0].Text = "radiologist";
                         dialog.Controls.Find("newPWText", true)[0].Text = dialog.Controls.Find("retypePWText", true)[0].Text = "changed";
                         ((Button)dialog.Controls.Find("changePWButton", true)[0]).PerformClick();
                     });
                     Assert.True(session.PasswordChanged);
-                    Assert.Equal("changed", (string)XDocument.Load(Path.Combine(login.DataFolder, "users.xml")).Root.Elements("User").Single(u => (string)u.Attribute("Id") == "admin").Attribute("Password"));
+                    Assert.Equal("changed", (string)XDocument.Load(Path.Combine(login.DataFolder, "users.xml")).Root.Elements("User").Single(u => (string)u.Attribute("Id") == "radiologist").Attribute("Password"));
                 }
                 finally
                 {
-                    session.SetCredentials("doctor", "secret");
                     GrantedLogin.Close(controller);
                 }
             }

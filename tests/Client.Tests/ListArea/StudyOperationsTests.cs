@@ -63,8 +63,8 @@ namespace Client.Tests.ListArea
                     var view = SelectA1005(controller, out ctList);
 
                     GridMenuItem(view, "LR_CLAIM").PerformClick();
-                    DisplayTests.PumpUntil(() => ReadingPhysician(login) == "Doctor Test");
-                    Assert.Equal("Doctor Test", ReadingPhysician(login));
+                    DisplayTests.PumpUntil(() => ReadingPhysician(login) == "Anna Berg");
+                    Assert.Equal("Anna Berg", ReadingPhysician(login));
 
                     GridMenuItem(view, "LR_UNCLAIM").PerformClick();
                     DisplayTests.PumpUntil(() => ReadingPhysician(login) == null);

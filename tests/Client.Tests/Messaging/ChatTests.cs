@@ -29,7 +29,7 @@ namespace Client.Tests.Messaging
         private readonly MessagingServer messaging;
         private readonly PersistentMessageReceiver annasReceiver;
         private readonly InstantMessagingService anna;
-        private readonly MessagingUser doctor = new MessagingUser { UserId = "doctor" };
+        private readonly MessagingUser doctor = new MessagingUser { UserId = "radiologist" };
         private readonly List<string> annaGot = new List<string>();
         private readonly ApplicationController controller;
 
@@ -61,7 +61,7 @@ namespace Client.Tests.Messaging
         [Fact]
         public void TwoUsersChatInTheChatWindowAndTheConnectionStaysUp()
         {
-            MessagingServer.Connection doctorsConnection = messaging.Connections.Single(c => c.User.UserId == "doctor");
+            MessagingServer.Connection doctorsConnection = messaging.Connections.Single(c => c.User.UserId == "radiologist");
 
             anna.SendSimpleTextMessage("ws-anna", doctor, "hello", MessagingStatus.Available);
             ChatDialog chat = null;
@@ -76,7 +76,7 @@ namespace Client.Tests.Messaging
             string page = Page(chat);
             int hello = page.IndexOf("hello"), hi = page.IndexOf("hi anna"), thanks = page.IndexOf("thanks");
             Assert.True(0 <= hello && hello < hi && hi < thanks, page);
-            Assert.Same(doctorsConnection, messaging.Connections.Single(c => c.User.UserId == "doctor"));
+            Assert.Same(doctorsConnection, messaging.Connections.Single(c => c.User.UserId == "radiologist"));
         }
 
         [Fact]
@@ -94,7 +94,7 @@ namespace Client.Tests.Messaging
             var display = DisplayTests.Display(controller);
             Assert.True(DisplayTests.PumpUntil(() => display.CurrentPatient != null));
             Assert.Equal("P003", display.CurrentPatient.ThisPatient.PatientId.PatientId);
-            Assert.True(DisplayTests.PumpUntil(() => { lock (annaGot) return annaGot.Contains("accepted by doctor"); }));
+            Assert.True(DisplayTests.PumpUntil(() => { lock (annaGot) return annaGot.Contains("accepted by radiologist"); }));
             Assert.Contains("LR_SHARE_REQUEST_ACCEPTED_CONFIRMATION", chat.ConversationXml);
 
             // The doctor shares it back from the chat window; anna accepts and the doctor's window says so.

@@ -39,7 +39,7 @@ namespace Client.Tests.Messaging
                     typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(contact, new object[] { System.EventArgs.Empty });
                     ContactListDialog dialog = null;
                     DisplayTests.PumpUntil(() => (dialog = Application.OpenForms.OfType<ContactListDialog>().FirstOrDefault()) != null && Users(dialog).OnlineUsers.Count > 0);
-                    Assert.Equal(new[] { "doctor" }, Users(dialog).OnlineUsers.Select(u => u.UserId).ToArray());
+                    Assert.Equal(new[] { "radiologist" }, Users(dialog).OnlineUsers.Select(u => u.UserId).ToArray());
                 }
                 finally
                 {

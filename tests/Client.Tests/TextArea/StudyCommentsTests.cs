@@ -232,7 +232,7 @@ namespace Client.Tests.TextArea
                     Assert.Null(error);
 
                     Comment voice = WebServices.Current.StudyService.GetStudy(TaskData.Instance.ShownStudyInfo.ID).PacsStudyComments.Single(c => c.Format == CommentFormat.Voice);
-                    Assert.Equal("Doctor Test", voice.Author);
+                    Assert.Equal("Anna Berg", voice.Author);
                     // The server's clip: an 8 kHz 8-bit mono wave file of silence, of a second at least.
                     byte[] clip = System.IO.File.ReadAllBytes(System.IO.Path.Combine(login.DataFolder, "voicecomments", voice.SopInstanceUid + ".wav"));
                     Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(clip, 0, 4));
