@@ -16,7 +16,8 @@ void *LoadLibrary(const char *name)
 }
 
 /* 072 LocationsView: the kind of a drive (a root from Directory.GetLogicalDrives, a mount point here): 5 (CD-ROM) for a
-   mounted disc file system (iso9660, udf), 3 (fixed) for any other mount point, 1 (no root directory) otherwise. */
+   mounted disc file system (iso9660, udf, or a disc image mounted by fuseiso where the kernel has no iso9660), 3 (fixed)
+   for any other mount point, 1 (no root directory) otherwise. */
 int GetDriveTypeA(const char *root)
 {
     char want[4096], point[4096], type[64];
@@ -31,7 +32,7 @@ int GetDriveTypeA(const char *root)
         return kind;
     while (kind == 1 && fscanf(mounts, "%*s %4095s %63s %*[^\n]", point, type) == 2)
         if (strcmp(point, want) == 0)
-            kind = strcmp(type, "iso9660") == 0 || strcmp(type, "udf") == 0 ? 5 : 3;
+            kind = strcmp(type, "iso9660") == 0 || strcmp(type, "udf") == 0 || strcmp(type, "fuse.fuseiso") == 0 ? 5 : 3;
     fclose(mounts);
     return kind;
 }

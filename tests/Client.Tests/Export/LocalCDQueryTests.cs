@@ -16,7 +16,7 @@ namespace Client.Tests.Export
     [Collection("Login session")]
     public class LocalCDQueryTests
     {
-        private static string WriteDisc()
+        internal static string WriteDisc()
         {
             string disc = Path.Combine(Path.GetTempPath(), "impax-cd-" + Path.GetRandomFileName());
             DicomFiles.WriteImage(Path.Combine(disc, "DICOM", "A0", "IM1"), "P1", "DOE^JANE", "1.2.3.1", "ACC1", "1.2.3.1.1", "CT", "1.2.3.1.1.1");
@@ -36,6 +36,21 @@ namespace Client.Tests.Export
         /// The simple finder's search of a disc: the drive picked in its search locations (a CD-ROM drive of the system,
         /// here the disc's folder: no drive of this system is one), Query CD checked, Search.
         /// </summary>
+        internal static FinderController SearchDisc(ZenlaDex.Pacs.Application.ApplicationController controller, string disc)
+        {
+            var finder = Assert.IsType<FinderController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+            var locations = Field<Control>(Field<LocationsController>(finder, "locationsController"), "view");
+            var drives = Field<ComboBox>(locations, "cdDrivesComboBox");
+            drives.Items.Add(Activator.CreateInstance(locations.GetType().GetNestedType("CDDropDownEntry", BindingFlags.NonPublic), disc));
+            drives.SelectedIndex = 0;
+            Field<CheckBox>(locations, "queryCdCheckBox").Checked = true;
+
+            Field<Button>(Field<FinderView>(finder, "finderView"), "searchButton").PerformClick();
+
+            DisplayTests.PumpUntil(() => finder.GetCurrentDataItems().Count > 0);
+            return finder;
+        }
+
         [Fact]
         public void TheFindersSearchOfADiscListsItsStudies()
         {
@@ -45,16 +60,7 @@ namespace Client.Tests.Export
                 var controller = login.OpenMainWindow();
                 try
                 {
-                    var finder = Assert.IsType<FinderController>(GrantedLogin.ListArea(controller).WorkLists[0]);
-                    var locations = Field<Control>(Field<LocationsController>(finder, "locationsController"), "view");
-                    var drives = Field<ComboBox>(locations, "cdDrivesComboBox");
-                    drives.Items.Add(Activator.CreateInstance(locations.GetType().GetNestedType("CDDropDownEntry", BindingFlags.NonPublic), disc));
-                    drives.SelectedIndex = 0;
-                    Field<CheckBox>(locations, "queryCdCheckBox").Checked = true;
-
-                    Field<Button>(Field<FinderView>(finder, "finderView"), "searchButton").PerformClick();
-
-                    DisplayTests.PumpUntil(() => finder.GetCurrentDataItems().Count > 0);
+                    var finder = SearchDisc(controller, disc);
                     PacsStudy[] found = finder.GetCurrentDataItems().Cast<PacsStudy>().OrderBy(s => s.GlobalStudyId.StudyUid).ToArray();
                     Assert.Equal(new[] { "DOE^JANE/ACC1", "ROE^JOHN/ACC2" }, found.Select(s => s.ColumnData["patient.patient_name"] + "/" + s.ColumnData["study.accession_number"]));
                     Assert.All(found, s => Assert.Equal("LOCALCLUSTER", s.GlobalStudyId.ClusterId));
