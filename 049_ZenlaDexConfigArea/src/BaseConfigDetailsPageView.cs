@@ -136,11 +136,17 @@ namespace ZenlaDex.ConfigArea
             // BindingContext creates a manager on demand for the data source, so edits pending in
             // bound controls are pushed into dataSource here.
             BindingManagerBase bm = this.BindingContext[dataSource];
-            if (bm != null)
+            if (bm != null && !ReadingValues)
             {
                 bm.EndCurrentEdit();
             }
         }
+
+        /// <summary>
+        /// While a newly loaded item's values are read into the bound controls, the controls' change handlers store
+        /// nothing (EndCurrentEdit would store the controls not read yet, the last item's values, into the new one).
+        /// </summary>
+        public static bool ReadingValues { get; set; }
 
         /// <summary>
         /// Clears any existing error flags for all child controls

@@ -252,7 +252,7 @@ namespace ZenlaDex.ConfigArea
             // to it.
             stationConfigDetailsView.ResetErrorProviders();
             stationConfigDetailsModel.CurrentStationEntity = stationEntity;
-            bool retVal = stationConfigDetailsModel.LoadItem();
+            bool retVal = stationConfigDetailsView.DisplayStation(stationEntity.DataSrcName);
             // Editable items are toggled after loading, based on the station entity.
             stationConfigDetailsView.ToggleConfigurableItems(stationEntity);
             return retVal;

@@ -187,7 +187,8 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// Reads the current station entity's configuration; missing parts get their defaults.
+        /// Reads the current station entity's configuration, as the server keeps it (the navigator's entity names the
+        /// node only); missing parts get their defaults.
         /// </summary>
         public bool LoadItem()
         {
@@ -199,6 +200,7 @@ namespace ZenlaDex.ConfigArea
             }
             try
             {
+                entity = CurrentStationEntity = agent.GetStation(entity.DataSrcName);
                 stationConfig = new StationConfig();
                 if (!string.IsNullOrEmpty(entity.CommonConfigXml))
                 {
@@ -251,10 +253,6 @@ namespace ZenlaDex.ConfigArea
         /// </summary>
         public void ReloadItem()
         {
-            if (NodeID != null)
-            {
-                CurrentStationEntity = agent.GetStation(NodeID);
-            }
             LoadItem();
         }
 

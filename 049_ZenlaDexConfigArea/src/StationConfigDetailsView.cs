@@ -234,10 +234,30 @@ namespace ZenlaDex.ConfigArea
       this.stationModifiedLabel.Text = modifiedFlag ? LR.GetString("LR_MODIFIED") : "";
     }
 
-    public void DisplayStation(string nodeID)
+    public bool DisplayStation(string nodeID)
     {
-      // Reloads the model that both area views were built with.
-      this.stationConfigDetailsModel.LoadItem();
+      // Reloads the model that both area views were built with and shows its values in their bound controls (the
+      // controls' change handlers mark it modified meanwhile: it is as loaded).
+      BaseConfigDetailsPageView.ReadingValues = true;
+      try
+      {
+        bool loaded = this.stationConfigDetailsModel.LoadItem();
+        StationConfigDetailsView.ReadValues((Control) this);
+        this.stationConfigDetailsModel.IsModified = false;
+        return loaded;
+      }
+      finally
+      {
+        BaseConfigDetailsPageView.ReadingValues = false;
+      }
+    }
+
+    private static void ReadValues(Control control)
+    {
+      foreach (Binding binding in (BaseCollection) control.DataBindings)
+        binding.ReadValue();
+      foreach (Control child in control.Controls)
+        StationConfigDetailsView.ReadValues(child);
     }
 
     public void EndCurrentEdit()

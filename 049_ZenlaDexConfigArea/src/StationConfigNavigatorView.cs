@@ -1393,9 +1393,14 @@ namespace ZenlaDex.ConfigArea
 		/// <param name="e"></param>
 		private void treeView_BeforeSelect(object sender, TreeViewCancelEventArgs e)
 		{
-			// Selections made from treeView_MouseDown were already handled there;
+			// Selections made from treeView_MouseDown were already handled there (Mono's tree selects the
+			//  pressed node again on the button's release: it stands only if treeView_MouseDown selected it);
 			//  all other selections are handled here and may be canceled.
-			if (!doingMouseDownNowCruft)
+			if (e.Action == TreeViewAction.ByMouse)
+			{
+				e.Cancel = e.Node != treeView.SelectedNode;
+			}
+			else if (!doingMouseDownNowCruft)
 			{
 				// Selections that do not come from a mouse down (keyboard, code assigning
 				// SelectedNode) are vetted here. A listener that sets Cancel on the event

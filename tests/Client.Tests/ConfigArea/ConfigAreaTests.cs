@@ -137,8 +137,19 @@ namespace Client.Tests.ConfigArea
             }
         }
 
+        /// <summary>A click on a tree node as Mono gives it: the press, then the tree's own selection on the release.</summary>
+        internal static void Click(Control tree, TreeNode node)
+        {
+            var click = new MouseEventArgs(MouseButtons.Left, 1, node.Bounds.X + 2, node.Bounds.Y + 2, 0);
+            foreach (string raise in new[] { "OnMouseDown", "OnMouseUp" })
+            {
+                typeof(Control).GetMethod(raise, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { click });
+            }
+            Application.DoEvents();
+        }
+
         [Fact]
-        public void ChoosingAnotherStationSavesTheChangedOneAndShowsItInTheTreeAsConfigured()
+        public void ClickingAnotherStationSavesTheChangedOneIntoItAndShowsTheChosenOnesSettings()
         {
             using (var login = new GrantedLogin())
             {
@@ -150,13 +161,21 @@ namespace Client.Tests.ConfigArea
                     var tree = Field<TreeviewMS>(PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single(), "treeView");
                     System.Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == name);
                     string station = node("Reading room").NextNode.Text;
+                    var pixelSize = Field<ConfigNumUpDownItem>(PrintersTests.All(container).OfType<DisplayPixelSizePageView>().Single(), "pixelSizeConfigNumUpDown");
                     Field<ConfigNumUpDownItem>(PrintersTests.All(container).OfType<GeneralMonitorPageView>().Single(), "listAreaMonitor").ConfigValue = 2;
+                    pixelSize.ConfigValue = 140;
+                    System.Func<string, string> saved = name => XDocument.Load(System.IO.Path.Combine(login.DataFolder, "stations.xml")).Root.Elements("station").Single(s => (string)s.Attribute("Name") == name).ToString();
 
-                    tree.SelectedNode = node("Reading room");
+                    Click(tree, node("Reading room"));
+                    Assert.DoesNotContain("PixelSize", saved("Reading room"));
                     Assert.Equal("Reading room", Field<Label>(PrintersTests.All(container).OfType<StationConfigDetailsView>().Single(), "stationNameLabel").Text);
                     Assert.True(((NodeItemArgs)node(station).Tag).IsItemConfigured);
-                    var saved = XDocument.Load(System.IO.Path.Combine(login.DataFolder, "stations.xml")).Root.Elements("station").Single(s => (string)s.Attribute("Name") == station);
-                    Assert.Contains("&lt;MonitorListArea&gt;1&lt;", saved.ToString());
+                    pixelSize.ConfigValue = 150;
+                    Click(tree, node(station));
+                    Assert.Equal(140, pixelSize.ConfigValue);
+                    Assert.Contains("&lt;MonitorListArea&gt;1&lt;", saved(station));
+                    Assert.Contains("&lt;PixelSize&gt;140&lt;", saved(station));
+                    Assert.Contains("&lt;PixelSize&gt;150&lt;", saved("Reading room"));
                 }
                 finally
                 {
