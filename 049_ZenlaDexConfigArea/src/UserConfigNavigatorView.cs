@@ -763,6 +763,8 @@ namespace ZenlaDex.ConfigArea
             }
             else if (NodeMoveRequested != null)
             {
+                // the move takes its source from the selected node: the one dragged, as Windows' tree selects it on the press
+                tree.SelectedNode = moving;
                 NodeMoveRequested(this, new MoveRequestedEventArgs(moving.Tag, target.Tag));
             }
         }

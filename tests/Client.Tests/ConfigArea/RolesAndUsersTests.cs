@@ -165,6 +165,8 @@ namespace Client.Tests.ConfigArea
                     Assert.Equal("Radiologist", RolesOf(login, "radiologist"));
 
                     SelectUser(PreferencesTests.Radiologist, Anna);
+                    // the user dragged is not the node selected
+                    UserConfigController.Navigator.SelectNode(Referrer);
                     Drop(PreferencesTests.Radiologist, Anna, Technologist, false);
                     Assert.Equal("Technologist", RolesOf(login, "radiologist"));
                 }
