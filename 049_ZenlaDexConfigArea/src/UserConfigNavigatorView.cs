@@ -566,11 +566,11 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// Shows a user profile's new name; a null name keeps the old one.
+        /// Shows a user profile's new name; a null name keeps the old one, a null profile names no node.
         /// </summary>
         public void UpdateUserNameInTree(string userProfileDn, string newName)
         {
-            if (newName == null)
+            if (newName == null || userProfileDn == null)
             {
                 return;
             }

@@ -454,9 +454,10 @@ namespace AppServer
 			roleData.RoleUserProfile.AddRoleUserProfileRow(role.ID, profile.ID, ((string)user.Attribute("Roles")).Split(';')[0] == role.Name);
 		}
 
+		/// <summary>The user's profile: CN=login id, after a rename CN=its name (the directory renames it as the client's RolesEntity does).</summary>
 		private static string ProfileDn(XElement user)
 		{
-			return "CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example";
+			return (string)user.Attribute("Profile") ?? "CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example";
 		}
 
 		/// <summary>
@@ -492,6 +493,8 @@ namespace AppServer
 						rc = -1;
 						return null;
 					}
+					if (!row.IsNull("Name") && row.Name != (string)user.Attribute("Name"))
+						user.SetAttributeValue("Profile", RolesEntity.buildNewDn("OU=Users,DC=hospital,DC=example", row.Name));
 					foreach (string column in new[] { "Name", "Email", "Phone", "Company", "Address", "Disabled", "Password" })
 						if (!row.IsNull(column) && (column != "Password" || row.Password.Length > 0))
 							user.SetAttributeValue(column, column == "Disabled" ? (row.Disabled ? "true" : "false") : (string)row[column]);

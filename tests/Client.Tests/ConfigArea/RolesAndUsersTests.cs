@@ -510,13 +510,18 @@ namespace Client.Tests.ConfigArea
                     UserConfigController.Navigator.SelectNode(Technologist);
 
                     Assert.Equal("Nils Berg", (string)Saved(login, "users").Single(u => (string)u.Attribute("Id") == "nek").Attribute("Name"));
-                    SelectUser(PreferencesTests.Radiologist, nils);
+                    // the profile renamed as the directory names it: shown once in its role, the licences keep their node's name
+                    const string renamed = "CN=Nils Berg,OU=Users,DC=hospital,DC=example";
+                    var tree = Field<Crownwood.Magic.Controls.TreeControl>(UserConfigController.Navigator.view, "tree");
+                    Assert.Single(tree.GetNodeFromKey(PreferencesTests.Radiologist).Nodes.Cast<Crownwood.Magic.Controls.Node>(), n => n.Text == "Nils Berg");
+                    Assert.Equal(LR.GetString("LR_LICENSES"), tree.Nodes.Cast<Crownwood.Magic.Controls.Node>().Last().Text);
+                    SelectUser(PreferencesTests.Radiologist, renamed);
                     Assert.Equal("Nils Berg", UserConfigController.Navigator.CurrentNodeName);
 
                     // dropped on another role with Ctrl held: the user joins it and keeps its own
-                    Drop(PreferencesTests.Radiologist, nils, Technologist, true);
+                    Drop(PreferencesTests.Radiologist, renamed, Technologist, true);
                     Assert.Equal("Radiologist;Technologist", RolesOf(login, "nek"));
-                    SelectUser(Technologist, nils);
+                    SelectUser(Technologist, renamed);
                     Command("LR_DELETE_USER");
                     Assert.Equal("Radiologist", RolesOf(login, "nek"));
                 }
