@@ -213,12 +213,13 @@ namespace ZenlaDex.ConfigArea
             // 
             // pixelSizeConfigNumUpDown
             // 
-            this.pixelSizeConfigNumUpDown.ConfigDecimalPlaces = 0;
+            // a monitor's pixel size in mm is a fraction of a millimetre (0.28): whole numbers showed it as 0
+            this.pixelSizeConfigNumUpDown.ConfigDecimalPlaces = 2;
             this.pixelSizeConfigNumUpDown.ConfigIncrement = new decimal(new int[] {
             1,
             0,
             0,
-            0});
+            131072});
             this.pixelSizeConfigNumUpDown.ConfigMaxValue = new decimal(new int[] {
             500,
             0,

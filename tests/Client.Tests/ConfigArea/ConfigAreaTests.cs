@@ -163,19 +163,19 @@ namespace Client.Tests.ConfigArea
                     string station = node("Reading room").NextNode.Text;
                     var pixelSize = Field<ConfigNumUpDownItem>(PrintersTests.All(container).OfType<DisplayPixelSizePageView>().Single(), "pixelSizeConfigNumUpDown");
                     Field<ConfigNumUpDownItem>(PrintersTests.All(container).OfType<GeneralMonitorPageView>().Single(), "listAreaMonitor").ConfigValue = 2;
-                    pixelSize.ConfigValue = 140;
+                    pixelSize.ConfigValue = 0.28m;
                     System.Func<string, string> saved = name => XDocument.Load(System.IO.Path.Combine(login.DataFolder, "stations.xml")).Root.Elements("station").Single(s => (string)s.Attribute("Name") == name).ToString();
 
                     Click(tree, node("Reading room"));
                     Assert.DoesNotContain("PixelSize", saved("Reading room"));
                     Assert.Equal("Reading room", Field<Label>(PrintersTests.All(container).OfType<StationConfigDetailsView>().Single(), "stationNameLabel").Text);
                     Assert.True(((NodeItemArgs)node(station).Tag).IsItemConfigured);
-                    pixelSize.ConfigValue = 150;
+                    pixelSize.ConfigValue = 0.31m;
                     Click(tree, node(station));
-                    Assert.Equal(140, pixelSize.ConfigValue);
+                    Assert.Equal("0.28", Field<NumericUpDown>(pixelSize, "configNumericUpDown").Text);
                     Assert.Contains("&lt;MonitorListArea&gt;1&lt;", saved(station));
-                    Assert.Contains("&lt;PixelSize&gt;140&lt;", saved(station));
-                    Assert.Contains("&lt;PixelSize&gt;150&lt;", saved("Reading room"));
+                    Assert.Contains("&lt;PixelSize&gt;0.28&lt;", saved(station));
+                    Assert.Contains("&lt;PixelSize&gt;0.31&lt;", saved("Reading room"));
                 }
                 finally
                 {
