@@ -566,11 +566,11 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// Shows a user profile's new name; a null name keeps the old one.
+        /// Shows a user profile's new name; a null name keeps the old one, a null profile names no node.
         /// </summary>
         public void UpdateUserNameInTree(string userProfileDn, string newName)
         {
-            if (newName == null)
+            if (newName == null || userProfileDn == null)
             {
                 return;
             }
@@ -763,6 +763,8 @@ namespace ZenlaDex.ConfigArea
             }
             else if (NodeMoveRequested != null)
             {
+                // the move takes its source from the selected node: the one dragged, as Windows' tree selects it on the press
+                tree.SelectedNode = moving;
                 NodeMoveRequested(this, new MoveRequestedEventArgs(moving.Tag, target.Tag));
             }
         }
