@@ -235,15 +235,18 @@ namespace Client.Tests.Reporting
 
             /// <summary>
             /// A third of a second of dictation recorded with the record and stop buttons of the recorder, shown in the
-            /// report panel in the report editor's place.
+            /// report panel in the report editor's place; the panel's status label shows the recording, then the stop.
             /// </summary>
             public void RecordInTheRecorder()
             {
                 Func<string, Button> shown = name => (Button)ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.Controls.Find(name, true).Single(b => b.Visible);
                 Assert.False(ZenlaDex.TextArea.Views.ViewRegistry.Instance.WordEditReportControl.Visible);
+                Func<string> status = () => ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView.Controls.Find("speechStatusLabel", true).Single().Text;
                 shown("recordButton").PerformClick();
+                Assert.Equal("LR_RECORD", status());
                 System.Threading.Thread.Sleep(300);
                 shown("stopButton").PerformClick();
+                Assert.Equal("LR_STOP", status());
             }
 
             public XElement[] Reports

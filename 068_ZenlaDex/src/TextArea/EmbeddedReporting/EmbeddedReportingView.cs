@@ -64,6 +64,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
         private readonly TextBox progressTextBox = new TextBox { ReadOnly = true, Width = 200 };
         private readonly Interactive.IASpeechSoundBar volumeIndicator = new Interactive.IASpeechSoundBar { Width = 100, Height = 20, Maximum = 100 };
         private readonly TabControl reportViews = new TabControl { Height = 24 };
+        private readonly Label speechStatusLabel = new Label { Name = "speechStatusLabel", AutoSize = true, Padding = new Padding(0, 6, 0, 0) };
 
         public EmbeddedReportingView(bool enableTwoValidationButtons, bool enablePreliminary, Action refreshShownReportInfo)
         {
@@ -98,7 +99,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
 
             actionBar.Dock = DockStyle.Top;
             actionBar.AutoSize = true;
-            actionBar.Controls.AddRange(new Control[] { previousButton, nextButton, preliminaryCheckBox, recognizerCheckBox, reviewerCombo, abnormalFlagCombo, priorityUpDown, progressTextBox, volumeIndicator });
+            actionBar.Controls.AddRange(new Control[] { previousButton, nextButton, preliminaryCheckBox, recognizerCheckBox, reviewerCombo, abnormalFlagCombo, priorityUpDown, progressTextBox, volumeIndicator, speechStatusLabel });
             standardTextPanel.Dock = DockStyle.Right;
             standardTextPanel.Width = 250;
             editorPanel.Dock = DockStyle.Fill;
@@ -112,10 +113,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
             Controls.Add(actionBar);
             SpeechController = new SpeechController();
             SpeechController.Mike = new SpeechMike();
+            SpeechController.StatusLabel = new SpeechStatusLabel(speechStatusLabel);
             SpeechController.ControlEvent += speechController_ControlEvent;
         }
 
-        /// <summary>The speech control (SpeechMike) of the panel.</summary>
+        /// <summary>The speech control of the panel: its SpeechMike, and its status label that shows the state of the
+        /// dictation (recording, playing...) at the end of the action bar.</summary>
         public SpeechController SpeechController { get; private set; }
 
         /// <summary>
