@@ -1554,6 +1554,10 @@ namespace ZenlaDex.TextArea
                     layout.HeightStudyList = xPanderStudyList.Height;
                     layout.HeightStudyHighLights = xPanderHighlights.Height;
                 }
+                // The study list on top keeps its height too (else a layout chosen then left it as high as before:
+                // none, where the layout before had no top list).
+                if (topContent.Contains(xPanderStudyList))
+                    _xPanderListTop.Height = layout.SplitterTop;
             }
             // The protection form is managed again because the positions of the report pane may
             // have changed.

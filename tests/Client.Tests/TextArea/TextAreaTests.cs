@@ -126,31 +126,35 @@ namespace Client.Tests.TextArea
         }
 
         [Fact]
-        public void ALayoutChosenInTheLayoutDialogIsKeptInTheUsersPreferencesOnTheServer()
+        public void ALayoutChosenInTheLayoutDialogShowsTheStudyListOnTopAndIsKeptInTheUsersPreferencesOnTheServer()
         {
             using (var login = new GrantedLogin())
             {
                 ApplicationController controller = null;
-                // The layout dialog (modal) answered as the user does: the two-column layout, OK.
+                // The layout dialog (modal) answered as the user does, a study shown: the first layout (the study list
+                // on top), OK.
                 var timer = new System.Windows.Forms.Timer { Interval = 100 };
                 timer.Tick += (s, e) =>
                 {
                     var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.TextAreaLayout.TextAreaLayoutDialog>().FirstOrDefault();
                     if (dialog == null) return;
-                    dialog.SelectedLayout = ZenlaDex.TextArea.TextAreaLayout.TextAreaLayouts.Two;
+                    dialog.SelectedLayout = ZenlaDex.TextArea.TextAreaLayout.TextAreaLayouts.One;
                     dialog.DialogResult = System.Windows.Forms.DialogResult.OK;
                 };
                 try
                 {
                     controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
                     timer.Start();
                     typeof(TextAreaView).GetMethod("OnMenuItemConfigLayoutClicked", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView, new object[] { null, EventArgs.Empty });
+                        .Invoke(textArea, new object[] { null, EventArgs.Empty });
                     timer.Stop();
+                    Assert.True(Shown(textArea.StudyListView, textArea));
                     ((ApplicationModel)typeof(ApplicationController).GetField("applicationModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller)).SaveUserPreferences("");
 
                     var kept = System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "preferences.xml"));
-                    Assert.Equal("Two", kept.Descendants("TextAreaCannedLayout").Single().Value);
+                    Assert.Equal("One", kept.Descendants("TextAreaCannedLayout").Single().Value);
                 }
                 finally
                 {
