@@ -130,13 +130,18 @@ namespace ZenlaDex.DataGrid
         {
             // Columns with a fixed size keep their absolute width. The rest share what is left in
             // proportion to their relative weights. A column without WrappedDataGridColumn data
-            // counts as weight 1.
+            // counts as weight 1. Hidden columns (the essential ones the grid adds) take no room.
             float totalRelativeWidths = 0;
             int totalAbsoluteWidths = 0;
+            int lastVisible = Cols.Count - 1;
+            while (lastVisible > 0 && !Cols[lastVisible].Visible)
+                lastVisible--;
 
             for (int i = 0; i < Cols.Count; i++)
             {
                 Column col = Cols[i];
+                if (!col.Visible)
+                    continue;
 
                 if (col.UserData is WrappedDataGridColumn)
                 {
@@ -169,9 +174,11 @@ namespace ZenlaDex.DataGrid
             for (int i = 0; i < Cols.Count; i++)
             {
                 Column col = Cols[i];
+                if (!col.Visible)
+                    continue;
 
                 // determine width to set the column to
-                if (i < Cols.Count - 1)
+                if (i < lastVisible)
                 {
                     if (col.UserData is WrappedDataGridColumn)
                     {

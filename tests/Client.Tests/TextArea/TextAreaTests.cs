@@ -258,6 +258,9 @@ namespace Client.Tests.TextArea
                     Assert.Equal(TaskType.StudyToRead, TaskData.Instance.Type);
                     Assert.Equal("A1001", TaskData.Instance.ShownOrderInfo.AccessionNumber);
                     Assert.Equal(new[] { "A1001", "A1002" }, textArea.StudyListView.GetAllItems().Select(i => i.StudyInfo.Order.AccessionNumber).OrderBy(a => a));
+                    // Its shown columns share its width (the hidden ones the grid adds take none).
+                    var grid = All(textArea.StudyListView).OfType<ZenlaDex.DataGrid.WrappedDataGrid>().First();
+                    Assert.Equal(grid.ClientSize.Width, grid.Cols.Cast<C1.Win.C1FlexGrid.Column>().Where(c => c.Visible).Sum(c => c.Width));
                     var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
                     Assert.Contains(All(patientBar), c => c.Text == "P001");
                     Assert.Contains(All(patientBar), c => c.Text == "DOE,JOHN");
