@@ -209,11 +209,13 @@ namespace ZenlaDex.TextArea
 
 			tabControl.Font = GuiFonts.NormalRegular( this.screenIndex );
 
-			comboStudyStatus.BackColor = CooperColors.Grey3;
-			comboStudyStatus.ForeColor = CooperColors.Black;
+			// The combos take the palette's editable back and its text colour (the text area's palette gives Grey3 its
+			// regular border and Black its background: in a light theme their text was light on black).
+			comboStudyStatus.BackColor = CooperColors.Grey1;
+			comboStudyStatus.ForeColor = CooperColors.Grey4;
 
-			comboKeywords.BackColor = CooperColors.Grey3;
-			comboKeywords.ForeColor = CooperColors.Black;
+			comboKeywords.BackColor = CooperColors.Grey1;
+			comboKeywords.ForeColor = CooperColors.Grey4;
 			// Keywords stay disabled until a study is shown, so the user cannot pick "..." and
 			// associate keywords with nothing.
 			comboKeywords.Enabled = (studyModel.ShownStudyInfo != null); //to avoid user attempting to associate keywords before study is loaded
