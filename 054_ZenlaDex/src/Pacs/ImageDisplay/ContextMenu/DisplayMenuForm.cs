@@ -1396,6 +1396,9 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
             {
                 return;
             }
+            // The submenu is drawn in its strip's menu colours (Mono does not hand a strip's renderer on to its items'
+            // drop-downs: their light text stood on white).
+            item.DropDown.Renderer = item.Owner.Renderer;
 
             ToolStripDropDownDirection dir = ToolStripDropDownDirection.Default;
             int dropDownMaxWidth = 0;
