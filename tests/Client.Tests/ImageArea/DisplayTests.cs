@@ -124,7 +124,7 @@ namespace Client.Tests.ImageArea
         /// <summary>
         /// The display's bars as its view lays them out, each with its button: the top toolbar at the top (the mouse over
         /// it and away expands and collapses it in its container), the study navigation and exam toolbars below it, the
-        /// cycle bar beside the status bar. The top toolbar's button (the histogram) works.
+        /// cycle bar beside the status bar. The top toolbar's button (the histogram, its tooltip naming it) works.
         /// </summary>
         [Fact]
         public void TheDisplaysToolbarsAndCycleBarAreShownWithTheirButtons()
@@ -154,6 +154,7 @@ namespace Client.Tests.ImageArea
                     typeof(System.Windows.Forms.Control).GetMethod("OnMouseEnter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(top, new object[] { EventArgs.Empty });
                     typeof(DisplayBaseToolbar).GetMethod("m_collapseTimer_Tick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(top, new object[] { null, EventArgs.Empty });
                     Assert.Equal(height, top.Height);
+                    Assert.Equal("LR_HISTOGRAM", button(top).TooltipText);
                     typeof(System.Windows.Forms.Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(button(top), new object[] { EventArgs.Empty });
                     PumpUntil(() => histogram);
                     Assert.True(histogram);
