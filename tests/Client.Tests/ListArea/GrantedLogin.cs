@@ -59,6 +59,8 @@ namespace Client.Tests.ListArea
             // The login plug-ins of the test's .config, read before the settings file is opened (under Mono a
             // section first read after ImpaxSettings opened its own file comes back null).
             ImpaxSettings.PublicConfigFile = Path.Combine(DataFolder, "ImpaxSettings.config");
+            // The client's start configures its logs from the settings file first (closed again at Dispose).
+            ZenlaDex.Configuration.Manager.ClientConfigurationManager.ConfigureSystem();
 
             server = AppServer.Program.CreateServer(Prefix, DataFolder);
             server.Start();
@@ -231,6 +233,7 @@ namespace Client.Tests.ListArea
             LoginSessionManager.ClearAuthorizationContext();
             ForgetAuditService();
             server.Stop();
+            log4net.LogManager.GetRepository().ResetConfiguration();
             if (messaging != null)
                 messaging.Stop();
             try { Directory.Delete(DataFolder, true); } catch (IOException) { }

@@ -94,25 +94,22 @@ namespace Client.Tests.ListArea
         {
             using (var login = new GrantedLogin())
             {
-                var controller = login.OpenMainWindow();
+                // The logs of the shipped settings, and the image engine's once a study is opened (the image area made).
+                var controller = login.OpenInClientState();
                 var config = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current;
-                // The client's log files where the station's configuration names them, as a running client leaves them.
                 string[] files = { config.ApplicationLogFileName, config.ImageAreaLogFileName, config.WorkflowLogFileName, config.PerformanceLogFileName };
                 try
                 {
-                    foreach (string file in files)
-                        File.WriteAllText(file, "a line of " + Path.GetFileName(file));
+                    Client.Tests.TextArea.TextAreaTests.OpenCtStudy(controller);
                     List<string> shown = Click(controller, "LR_HELP", "LR_HELP_SENDLOGFILES");
                     Assert.Contains(LR.GetString("LR_LOG_FILES_SENT_TO_SERVER") + ".", shown);
                     // Each file in the server's log with its name.
                     var sent = XDocument.Load(Path.Combine(login.DataFolder, "serverlog.xml")).Root.Elements("Exception")
-                        .Where(e => e.Elements("Value").Any(v => (string)v.Attribute("Name") == "LogFile")).ToList();
-                    Assert.Equal(files.Select(f => "a line of " + Path.GetFileName(f)), sent.Select(e => e.Element("Text").Value));
+                        .SelectMany(e => e.Elements("Value").Where(v => (string)v.Attribute("Name") == "LogFile")).Select(v => v.Value);
+                    Assert.Equal(files.Select(Path.GetFileName), sent);
                 }
                 finally
                 {
-                    foreach (string file in files)
-                        File.Delete(file);
                     GrantedLogin.Close(controller);
                 }
             }
