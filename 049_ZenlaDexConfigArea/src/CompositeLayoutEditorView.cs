@@ -586,6 +586,8 @@ namespace ZenlaDex.ConfigArea
         private void SetupFontsAndColours()
         {
             this.BackColor = Color.Black;
+            // The font of the tab page it is shown on, known before RedrawView sizes the buttons to their captions.
+            this.Font = GuiFonts.NormalRegular(this);
 
             this.cmbPageSizes.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             this.cmbPageSizes.BackColor = GuiColors.ConfigAreaUserControlBackColor;
@@ -594,7 +596,7 @@ namespace ZenlaDex.ConfigArea
             this.cmbMatrixSizes.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             this.cmbMatrixSizes.BackColor = GuiColors.ConfigAreaUserControlBackColor;
 
-            this.cmbTemplateNames.ForeColor = System.Drawing.Color.WhiteSmoke;
+            this.cmbTemplateNames.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             this.cmbTemplateNames.BackColor = GuiColors.ConfigAreaUserControlBackColor;
             this.txtTemplateName.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             this.txtTemplateName.BackColor = GuiColors.ConfigAreaUserControlBackColor;
@@ -604,17 +606,17 @@ namespace ZenlaDex.ConfigArea
             this.lblPageSize.BackColor = System.Drawing.Color.Transparent;
             this.lblOrientation.BackColor = System.Drawing.Color.Transparent;
 
-            this.btnNew.ForeColor = System.Drawing.SystemColors.ControlLight;
+            this.btnNew.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             this.btnNew.BackColor = GuiColors.ConfigAreaUserControlBackColor;
-            this.btnEdit.ForeColor = System.Drawing.SystemColors.ControlLight;
+            this.btnEdit.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             this.btnEdit.BackColor = GuiColors.ConfigAreaUserControlBackColor;
-            this.btnCopy.ForeColor = System.Drawing.SystemColors.ControlLight;
+            this.btnCopy.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             this.btnCopy.BackColor = GuiColors.ConfigAreaUserControlBackColor;
-            this.btnDelete.ForeColor = System.Drawing.SystemColors.ControlLight;
+            this.btnDelete.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             this.btnDelete.BackColor = GuiColors.ConfigAreaUserControlBackColor;
-            this.btnSave.ForeColor = System.Drawing.SystemColors.ControlLight;
+            this.btnSave.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             this.btnSave.BackColor = GuiColors.ConfigAreaUserControlBackColor;
-            this.btnCancel.ForeColor = System.Drawing.SystemColors.ControlLight;
+            this.btnCancel.ForeColor = GuiColors.ConfigAreaRegularTextColor;
             this.btnCancel.BackColor = GuiColors.ConfigAreaUserControlBackColor;
 
             this.grpPrintTemplates.ForeColor = System.Drawing.SystemColors.ControlLight;
@@ -679,9 +681,11 @@ namespace ZenlaDex.ConfigArea
             foreach (Control c in grpPrintTemplates.Controls)
             {
                 controlType = c.GetType();
-                if (controlType.Name == "Button" && c.Width > maxWidth)
+                // as wide as its caption, with a margin
+                int width = Math.Max(c.Width, TextRenderer.MeasureText(c.Text, c.Font).Width + fontHeight);
+                if (controlType.Name == "Button" && width > maxWidth)
                 {
-                    maxWidth = c.Width;
+                    maxWidth = width;
                 }
             }
             btnNew.Width = maxWidth;
