@@ -27,14 +27,14 @@ namespace AppServer
 
 		/// <summary>
 		/// Every column with the kinds of work list that can show it: a row of kind 0 (any kind) once for each kind the
-		/// client names (the client keeps the rows of the kind it asks for).
+		/// client names (the client keeps the rows of the kind it asks for), but for a kind with a row of its own for the attribute.
 		/// </summary>
 		public AvailableColumnsData GetAllAvailableColumns()
 		{
 			AvailableColumnsData columns = data.ReadDataSet<AvailableColumnsData>("availablecolumns");
 			int[] kinds = Enum.GetValues(typeof(WorkListTypes)).Cast<int>().Where(k => k != 0).Distinct().ToArray();
 			foreach (AvailableColumnsData.AvailableColumnsRow row in columns.AvailableColumns.Where(r => r.AttributeListType == 0).ToList())
-				foreach (int kind in kinds)
+				foreach (int kind in kinds.Where(k => !columns.AvailableColumns.Any(r => r.AttributeListType == k && r.AttributeClass == row.AttributeClass && r.AttributeName == row.AttributeName)))
 				{
 					AvailableColumnsData.AvailableColumnsRow copy = columns.AvailableColumns.NewAvailableColumnsRow();
 					copy.ItemArray = row.ItemArray;

@@ -321,7 +321,7 @@ namespace Client.Tests.ConfigArea
 
                     Assert.Null(shown);
                     XNamespace rule = "http://tempuri.org/AccessControlRuleData.xsd", permission = "http://tempuri.org/PermissionData.xsd";
-                    Assert.Contains("modality", criteria);
+                    Assert.Single(criteria, "modality");
                     Assert.Contains("Chest studies", Saved(login, "accesscontrolrules").Select(r => (string)r.Element(rule + "Name")));
                     Assert.Contains("Chest studies", Saved(login, "permissions").Single().Elements(permission + "Rule").Select(r => (string)r.Element(permission + "Name")));
                 }
