@@ -235,7 +235,7 @@ namespace Client.Tests.Deployment
             {
                 XDocument old = XDocument.Load(Path.Combine(folder, "ImpaxSettings.template"));
                 old.Root.Element("appServers").Element("appServer").SetAttributeValue("name", "old-pacs.example");
-                old.Root.Descendants("logger").Single().Element("level").SetAttributeValue("value", "DEBUG");
+                old.Root.Descendants("logger").Single(l => (string)l.Attribute("name") == "ImpaxCDBurn").Element("level").SetAttributeValue("value", "DEBUG");
                 Directory.CreateDirectory(Path.GetDirectoryName(machine.SettingsFile));
                 old.Save(machine.SettingsFile);
 
@@ -245,7 +245,7 @@ namespace Client.Tests.Deployment
                 XElement[] servers = settings.Root.Element("appServers").Elements("appServer").ToArray();
                 Assert.Equal(new[] { "old-pacs.example", "pacs.example" }, servers.Select(s => (string)s.Attribute("name")));
                 Assert.Equal("true", ((string)servers[1].Attribute("current")).ToLower());
-                Assert.Equal("DEBUG", (string)settings.Root.Descendants("logger").Single().Element("level").Attribute("value"));
+                Assert.Equal("DEBUG", (string)settings.Root.Descendants("logger").Single(l => (string)l.Attribute("name") == "ImpaxCDBurn").Element("level").Attribute("value"));
             }
         }
 
