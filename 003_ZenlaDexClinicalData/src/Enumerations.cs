@@ -247,16 +247,7 @@ namespace ZenlaDex.Clinical.Data
         ReportRefSpecified, 
         ReportStatus, 
         ReportUID, 
-        Transcriber,
-
-        // Properties no member above means
-        DvC = 26,
-        IsReportPartiallyValidated = 27,
-        Verifier = 28,
-        DCOnIsDefinedDate = 29,
-        DCOnDate = 30,
-        DCOnIsDefinedTime = 31,
-        DCOnTime = 32
+        Transcriber
     }
 
     // applicable to type - OrderInfo

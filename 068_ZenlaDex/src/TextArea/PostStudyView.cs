@@ -1289,7 +1289,7 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
 
                 object reportStatus = postStudyModel.RetrieveReportProperty(ReportInfoProperty.ReportStatus);
                 PersonInfoType[] authors = (PersonInfoType[])postStudyModel.RetrieveReportProperty(ReportInfoProperty.ReportAuthor);
-                PersonInfoType[] verifiers = (PersonInfoType[])postStudyModel.RetrieveReportProperty(ReportInfoProperty.Verifier);
+                PersonInfoType[] verifiers = (PersonInfoType[])postStudyModel.RetrieveReportProperty(ReportInfoProperty.ReportResponsible);
 
                 // Without a single-byte name the author stays empty, and each case below then uses
                 // its text without a name.
@@ -1308,7 +1308,7 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
                 }
                 else
                 {
-                    PersonNameType verifierName = (PersonNameType)postStudyModel.RetrieveReportProperty(ReportInfoProperty.DvC);
+                    PersonNameType verifierName = (PersonNameType)postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationRecorder);
 
                     if (verifierName != null && verifierName.SingleByteName != null)
                     {
@@ -1321,10 +1321,10 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
                 object approvedOnIsDefinedTime = postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationApprovedTimeSpecified);
                 object approvedOnTime = postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationApprovedTime);
 
-                object dcOnIsDefinedDate = postStudyModel.RetrieveReportProperty(ReportInfoProperty.DCOnIsDefinedDate);
-                object dcOnDate = postStudyModel.RetrieveReportProperty(ReportInfoProperty.DCOnDate);
-                object dcOnIsDefinedTime = postStudyModel.RetrieveReportProperty(ReportInfoProperty.DCOnIsDefinedTime);
-                object dcOnTime = postStudyModel.RetrieveReportProperty(ReportInfoProperty.DCOnTime);
+                object dcOnIsDefinedDate = postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationRecordDateSpecified);
+                object dcOnDate = postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationRecordDate);
+                object dcOnIsDefinedTime = postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationRecordTimeSpecified);
+                object dcOnTime = postStudyModel.RetrieveReportProperty(ReportInfoProperty.InterpretationRecordTime);
 
                 // ReportStatusCode is not always correctly loaded
                 if (reportStatus == null)
@@ -1403,7 +1403,7 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
                         case Clinical.Data.Report.ReportStatusCode.TraineeApproved:
                             if (!string.IsNullOrEmpty(authorSingle))
                             {
-                                object partialValidation = postStudyModel.RetrieveReportProperty(ReportInfoProperty.IsReportPartiallyValidated);
+                                object partialValidation = postStudyModel.RetrieveReportProperty(ReportInfoProperty.AuthorIsResident);
                                 if (partialValidation == null || !(bool)partialValidation)
                                 {
                                     caption = LanguageResources.LR.GetString("LR_PARTIALLY_VALIDATED_BY", authorSingle);
