@@ -34,11 +34,19 @@ namespace AppServer
 			{
 				ID = new IdType { IdText = (string)study.Attribute("study.accession_number"), IdDomain = "" },
 				AccessionNumber = (string)study.Attribute("study.accession_number"),
-				Identifiers = new[] { new InternalIdType { Type = "QuadratRIS_Key", Value = (string)study.Attribute("RisOrderKey") } },
+				Identifiers = RisKey(study, "RisOrderKey"),
 				Patient = new Patient { Id = new IdType { IdText = (string)study.Attribute("patient.patient_id"), IdDomain = "" },
 					Name = new PersonNameType { SingleByteName = new NameType { LastName = ((string)study.Attribute("patient.patient_name")).Split('^')[0], FirstName = ((string)study.Attribute("patient.patient_name")).Split('^').Last() } },
-					Identifiers = new[] { new InternalIdType { Type = "QuadratRIS_Key", Value = (string)study.Attribute("RisPatientKey") } } }
+					Identifiers = RisKey(study, "RisPatientKey") }
 			};
+		}
+
+		/// <summary>
+		/// The RIS key of the study's attribute (its order, patient or exam in ris.xml) as its identifier; none for a study the RIS does not hold (A1008).
+		/// </summary>
+		public static InternalIdType[] RisKey(XElement study, string attribute)
+		{
+			return study.Attribute(attribute) == null ? new InternalIdType[0] : new[] { new InternalIdType { Type = "QuadratRIS_Key", Value = (string)study.Attribute(attribute) } };
 		}
 	}
 }

@@ -157,7 +157,7 @@ namespace AppServer
 				StudyDateSpecified = true,
 				Keywords = ((string)study.Attribute("Keywords"))?.Split(';'),
 				Order = OrderInfoServiceHandler.OrderOf(study),
-				Identifiers = new[] { new InternalIdType { Type = "QuadratRIS_Key", Value = (string)study.Attribute("RisStudyKey") } },
+				Identifiers = OrderInfoServiceHandler.RisKey(study, "RisStudyKey"),
 				InstitutionalDepartment = new Department { Code = (string)study.Attribute("Department") },
 				PacsStudyComments = CommentsOf(uid)
 			};

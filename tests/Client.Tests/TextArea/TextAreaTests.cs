@@ -221,19 +221,48 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
-        /// A1001 of P001 (who has a prior study A1002) opened from the CT work list's menu and shown in the text area
-        /// of the main window.
+        /// A1001 of P001 (who has a prior study A1002), or another study of the CT work list with its patient's number of
+        /// studies, opened from the CT work list's menu and shown in the text area of the main window.
         /// </summary>
-        internal static void OpenCtStudy(ApplicationController controller)
+        internal static void OpenCtStudy(ApplicationController controller, int study = 0, int patientsStudies = 2)
         {
             var studies = Client.Tests.ImageArea.DisplayTests.CtWorkListStudies(controller);
             var ctList = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == 101);
             var view = (WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctList);
             foreach (C1.Win.C1FlexGrid.Row row in view.grid.Rows)
-                row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyUid == studies[0].GlobalStudyId.StudyUid;
+                row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyUid == studies[study].GlobalStudyId.StudyUid;
             view.grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenImages, null);
             ((ApplicationView)controller.MainWindow).ShowTextArea();
-            DisplayTests.PumpUntil(() => ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView.StudyListView.GetAllItems().Count == 2);
+            DisplayTests.PumpUntil(() => ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView.StudyListView.GetAllItems().Count == patientsStudies);
+        }
+
+        /// <summary>
+        /// A change of patient after a study whose report the text area showed: MILLER,EVA's CT CHEST (A1005) opened from
+        /// the CT work list after DOE,JOHN's CT HEAD (A1001, its report) brings the text area to her study and report.
+        /// </summary>
+        [Fact]
+        public void AnotherPatientsStudyOpenedAfterOneWithAReportBringsTheTextAreaToThatPatient()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+                    Assert.Equal("1", TaskData.Instance.ShownReportInfo.ReportUID);
+                    OpenCtStudy(controller, 1, 1);
+
+                    Assert.Equal("A1005", TaskData.Instance.ShownOrderInfo.AccessionNumber);
+                    Assert.Equal("3", TaskData.Instance.ShownReportInfo.ReportUID);
+                    var patientBar = All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<PatientInfoBarView>().Single();
+                    Assert.Contains(All(patientBar), c => c.Text == "P004");
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
         }
 
         [Fact]
