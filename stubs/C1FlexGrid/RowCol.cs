@@ -108,6 +108,8 @@ namespace C1.Win.C1FlexGrid
         {
             while (items.Count > count) RemoveAtCore(items.Count - 1);
             while (items.Count < count) InsertCore(items.Count, new T());
+            // The fixed rows or columns are never more than there are.
+            if (fixedCount > count) fixedCount = count;
             grid.Invalidate();
         }
         internal virtual void InsertCore(int index, T item) { item.grid = grid; items.Insert(index, item); }
