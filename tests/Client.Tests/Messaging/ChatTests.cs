@@ -7,6 +7,7 @@ using AppServer;
 using Client.Tests.ImageArea;
 using Client.Tests.ListArea;
 using ZenlaDex.Clinical.Data;
+using ZenlaDex.Framework;
 using ZenlaDex.Messaging.Client;
 using ZenlaDex.Messaging.Common;
 using ZenlaDex.Messaging.Server.WebServices.Proxy;
@@ -65,7 +66,7 @@ namespace Client.Tests.Messaging
 
             anna.SendSimpleTextMessage("ws-anna", doctor, "hello", MessagingStatus.Available);
             ChatDialog chat = null;
-            Assert.True(DisplayTests.PumpUntil(() => (chat = Application.OpenForms.OfType<ChatDialog>().FirstOrDefault()) != null));
+            Assert.True(DisplayTests.PumpUntil(() => (chat = Chat()) != null));
             chat.Controls.Find("messageText", true)[0].Text = "hi anna";
             ((Button)chat.Controls.Find("sendButton", true)[0]).PerformClick();
             Assert.True(DisplayTests.PumpUntil(() => { lock (annaGot) return annaGot.Contains("hi anna"); }));
@@ -80,12 +81,30 @@ namespace Client.Tests.Messaging
         }
 
         [Fact]
+        public void AChatStartedFromTheContactListIsAWindowOfTheMainThreadAndSends()
+        {
+            // The display's contact button, then LR_CHAT (or a double click) on anna: the list publishes the chat.
+            MainEventAggregator.Instance.Publish(new ShowContactListEvent());
+            IUserListView contacts = null;
+            Assert.True(DisplayTests.PumpUntil(() => (contacts = HeartbeatTests.ContactList(controller)) != null && contacts.OnlineUsers.Any(u => u.UserId == "anna")));
+            MainEventAggregator.Instance.Publish(new StartChatEvent(null, contacts.OnlineUsers.Single(u => u.UserId == "anna"), false));
+
+            ChatDialog chat = null;
+            Assert.True(DisplayTests.PumpUntil(() => (chat = Chat()) != null));
+            // Only the main window's thread draws it and gives it keys.
+            Assert.False(chat.InvokeRequired);
+            chat.Controls.Find("messageText", true)[0].Text = "hi from the list";
+            ((Button)chat.Controls.Find("sendButton", true)[0]).PerformClick();
+            Assert.True(DisplayTests.PumpUntil(() => { lock (annaGot) return annaGot.Contains("hi from the list"); }));
+        }
+
+        [Fact]
         public void ASharedPatientAcceptedOpensInTheDisplayAndTheSenderIsTold()
         {
             const string uid = "1.2.826.0.1.3680043.2.1.4";
             anna.SendSharePatientTextMessage("ws-anna", doctor, new GlobalStudyId { StudyUid = uid }, new GlobalFolderId(), null, "look", MessagingStatus.Available);
             ChatDialog chat = null;
-            Assert.True(DisplayTests.PumpUntil(() => (chat = Application.OpenForms.OfType<ChatDialog>().FirstOrDefault()) != null && chat.ConversationXml.Contains(uid)));
+            Assert.True(DisplayTests.PumpUntil(() => (chat = Chat()) != null && chat.ConversationXml.Contains(uid)));
             Assert.Contains("OnAcceptLinkClicked('" + uid + "')", Page(chat));
 
             // The page's Accept link.
@@ -102,6 +121,12 @@ namespace Client.Tests.Messaging
             Assert.True(DisplayTests.PumpUntil(() => { lock (annaGot) return annaGot.Contains("share " + uid); }));
             anna.AcceptShareRequest("ws-anna", doctor, new GlobalStudyId { StudyUid = uid }, "got it");
             Assert.True(DisplayTests.PumpUntil(() => chat.ConversationXml.Contains("got it")));
+        }
+
+        /// <summary>The chat window of this main window (one of an earlier test may have left its own).</summary>
+        private ChatDialog Chat()
+        {
+            return Application.OpenForms.OfType<ChatDialog>().FirstOrDefault(d => d.ApplicationView == controller.MainWindow);
         }
 
         private void Got(string message)

@@ -37,9 +37,9 @@ namespace Client.Tests.Messaging
                     var contact = toolbar.Controls.OfType<DisplayToolbarButton>().Single(b => b.FeatureID == (int)ImageAreaFeature.SendEmail);
                     Assert.True(contact.Visible);
                     typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(contact, new object[] { System.EventArgs.Empty });
-                    ContactListDialog dialog = null;
-                    DisplayTests.PumpUntil(() => (dialog = Application.OpenForms.OfType<ContactListDialog>().FirstOrDefault()) != null && Users(dialog).OnlineUsers.Count > 0);
-                    Assert.Equal(new[] { "doctor" }, Users(dialog).OnlineUsers.Select(u => u.UserId).ToArray());
+                    IUserListView users = null;
+                    DisplayTests.PumpUntil(() => (users = ContactList(controller)) != null);
+                    Assert.Equal(new[] { "doctor" }, users.OnlineUsers.Select(u => u.UserId).ToArray());
                 }
                 finally
                 {
@@ -49,9 +49,15 @@ namespace Client.Tests.Messaging
             }
         }
 
-        private static IUserListView Users(ContactListDialog dialog)
+        /// <summary>
+        /// The users of the main window's contact list once it lists some (null till then; a main window of an earlier
+        /// test may have left a contact list of its own).
+        /// </summary>
+        internal static IUserListView ContactList(ZenlaDex.Pacs.Application.ApplicationController controller)
         {
-            return (IUserListView)typeof(ContactListDialog).GetField("userList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+            ContactListDialog dialog = Application.OpenForms.OfType<ContactListDialog>().FirstOrDefault(d => d.Owner == controller.MainWindow);
+            var users = dialog == null ? null : (IUserListView)typeof(ContactListDialog).GetField("userList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dialog);
+            return users != null && users.OnlineUsers != null && users.OnlineUsers.Count > 0 ? users : null;
         }
     }
 }

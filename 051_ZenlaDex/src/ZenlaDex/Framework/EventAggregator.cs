@@ -5,12 +5,14 @@ namespace ZenlaDex.Framework
 	using System;
 	using System.Collections.Generic;
 	using System.Threading;
+	using System.Windows.Forms;
 	using log4net;
 
 	/// <summary>
 	/// Dispatches published events to their subscribers: an <see cref="IHandleLocal{TEvent}"/>
 	/// subscriber is called on the publishing thread, an <see cref="IHandle{TEvent}"/> subscriber
-	/// on a thread pool thread, so Publish does not wait for it.
+	/// later, so Publish does not wait for it: on the window thread it subscribed on (where it
+	/// may touch its windows), else on a thread pool thread.
 	/// </summary>
 	public class EventAggregator : IEventAggregator
 	{
@@ -20,7 +22,21 @@ namespace ZenlaDex.Framework
 		{
 			public object Subscriber;
 			public Type EventType;
+			public SubscriberThread Thread;
 		}
+
+		/// <summary>
+		/// The thread subscribers subscribed on; once it shows windows, a control of it through
+		/// which their handlers are called (Mono's WindowsFormsSynchronizationContext posts to the
+		/// first window thread only).
+		/// </summary>
+		private class SubscriberThread
+		{
+			public Control Window;
+		}
+
+		[ThreadStatic]
+		private static SubscriberThread subscriberThread;
 
 		private readonly List<Subscription> subscriptions = new List<Subscription>();
 		private readonly object syncRoot = new object();
@@ -33,6 +49,17 @@ namespace ZenlaDex.Framework
 			if (subscriber == null)
 				throw new ArgumentNullException("subscriber");
 
+			// Windows Forms gives a thread that creates a control its synchronization context; a
+			// thread that has none again (a new test, a message loop ended) starts afresh.
+			bool windowThread = SynchronizationContext.Current is WindowsFormsSynchronizationContext;
+			if (subscriberThread == null || (!windowThread && subscriberThread.Window != null))
+				subscriberThread = new SubscriberThread();
+			if (windowThread && subscriberThread.Window == null)
+			{
+				subscriberThread.Window = new Control();
+				subscriberThread.Window.CreateControl();
+			}
+
 			lock (syncRoot)
 			{
 				foreach (Subscription s in subscriptions)
@@ -40,7 +67,7 @@ namespace ZenlaDex.Framework
 					if (ReferenceEquals(s.Subscriber, subscriber) && s.EventType == eventType)
 						return;
 				}
-				subscriptions.Add(new Subscription { Subscriber = subscriber, EventType = eventType });
+				subscriptions.Add(new Subscription { Subscriber = subscriber, EventType = eventType, Thread = subscriberThread });
 			}
 		}
 
@@ -65,30 +92,30 @@ namespace ZenlaDex.Framework
 
 		public void Publish<TEvent>(TEvent eventToPublish)
 		{
-			List<object> receivers = new List<object>();
+			List<Subscription> receivers = new List<Subscription>();
 			lock (syncRoot)
 			{
 				foreach (Subscription s in subscriptions)
 				{
 					if (s.EventType != null && !s.EventType.IsAssignableFrom(typeof(TEvent)))
 						continue;
-					if (!receivers.Contains(s.Subscriber))
-						receivers.Add(s.Subscriber);
+					if (!receivers.Exists(r => ReferenceEquals(r.Subscriber, s.Subscriber)))
+						receivers.Add(s);
 				}
 			}
 
-			foreach (object receiver in receivers)
+			foreach (Subscription receiver in receivers)
 			{
-				IHandleLocal<TEvent> localHandler = receiver as IHandleLocal<TEvent>;
+				IHandleLocal<TEvent> localHandler = receiver.Subscriber as IHandleLocal<TEvent>;
 				if (localHandler != null)
 				{
 					localHandler.HandleEvent(eventToPublish);
 				}
 
-				IHandle<TEvent> handler = receiver as IHandle<TEvent>;
+				IHandle<TEvent> handler = receiver.Subscriber as IHandle<TEvent>;
 				if (handler != null)
 				{
-					ThreadPool.QueueUserWorkItem(state =>
+					WaitCallback call = state =>
 					{
 						try
 						{
@@ -98,7 +125,11 @@ namespace ZenlaDex.Framework
 						{
 							log.Error("Publish: handler " + handler.GetType().Name + " failed for " + typeof(TEvent).Name, ex);
 						}
-					});
+					};
+					if (receiver.Thread.Window != null)
+						receiver.Thread.Window.BeginInvoke(call, new object[] { null });
+					else
+						ThreadPool.QueueUserWorkItem(call);
 				}
 			}
 		}

@@ -9,7 +9,8 @@ namespace ZenlaDex.Framework
 	public interface IHandle<in TEvent>
 	{
 		/// <summary>
-		/// Called on another thread, so the handler must not touch UI controls directly.
+		/// Called later on the window thread the subscriber subscribed on, else on another thread,
+		/// where the handler must not touch UI controls directly.
 		/// </summary>
 		void HandleEvent(TEvent e);
 	}

@@ -229,12 +229,6 @@ namespace ZenlaDex.MessengerUI
         /// </summary>
         public void HandleEvent(ShowContactListEvent e)
         {
-            // Events come on a worker thread: the dialog lives on the main window's thread.
-            if (this.ApplicationView != null && this.ApplicationView.InvokeRequired)
-            {
-                this.ApplicationView.Invoke(new Action<ShowContactListEvent>(HandleEvent), e);
-                return;
-            }
             Form owner = this.ApplicationView;
             
             // The display window owns the dialog only when the request came from the display area
