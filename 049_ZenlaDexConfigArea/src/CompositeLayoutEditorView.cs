@@ -682,10 +682,9 @@ namespace ZenlaDex.ConfigArea
             {
                 controlType = c.GetType();
                 // as wide as its caption, with a margin
-                int width = Math.Max(c.Width, TextRenderer.MeasureText(c.Text, c.Font).Width + fontHeight);
-                if (controlType.Name == "Button" && width > maxWidth)
+                if (controlType.Name == "Button")
                 {
-                    maxWidth = width;
+                    maxWidth = Math.Max(maxWidth, Math.Max(c.Width, TextRenderer.MeasureText(c.Text, c.Font).Width + fontHeight));
                 }
             }
             btnNew.Width = maxWidth;
