@@ -66,14 +66,20 @@ namespace AppServer
 				XElement kept = Studies(new[] { studyForOverwrite }).FirstOrDefault();
 				if (kept == null)
 					return null;
-				Studies(studiesToMerge).Where(s => s != kept).Remove();
+				foreach (XElement merged in Studies(studiesToMerge).Where(s => s != kept).ToList())
+				{
+					kept.Add(merged.Elements("Object"));
+					merged.Remove();
+				}
+				CountImages(kept);
 				data.Save("studies");
 				return studyForOverwrite;
 			}
 		}
 
 		/// <summary>
-		/// Gives the study the patient and order of the fix-up (patient id and name, accession number).
+		/// Gives the study the patient and order of the fix-up (patient id and name, accession number): the patient's data
+		/// (global id, birth date, sex...) are those of the patient's other studies the server holds.
 		/// </summary>
 		public FixUpStudyStatus FixUpStudy(GlobalStudyId studyID, FixUpStudyParams fixupParams)
 		{
@@ -82,6 +88,9 @@ namespace AppServer
 				XElement study = Studies(new[] { studyID }).FirstOrDefault();
 				if (study == null)
 					return FixUpStudyStatus.Failed;
+				foreach (XAttribute a in data["studies"].Root.Elements("Study").Where(s => s != study && (string)s.Attribute("patient.patient_id") == fixupParams.PatientID).Take(1)
+					.Attributes().Where(a => a.Name.LocalName.StartsWith("patient.")))
+					study.SetAttributeValue(a.Name, a.Value);
 				study.SetAttributeValue("patient.patient_id", fixupParams.PatientID);
 				study.SetAttributeValue("patient.patient_name", fixupParams.PatientName);
 				study.SetAttributeValue("study.accession_number", fixupParams.AccessionNumber);
