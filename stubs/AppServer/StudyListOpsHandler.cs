@@ -3,8 +3,10 @@
 // unclaim (the reading physician), priority, the study's locations, delete with its reason (kept in
 // data/audit.xml), merge, fix-up, split and segment (QC: objects moved between studies, those it cannot copy) and
 // routing. The server keeps each change.
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Numerics;
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Data;
@@ -125,6 +127,49 @@ namespace AppServer
 		public FixUpStudyStatus SplitStudy(GlobalStudyId studyID, SegmentSplitStudy newStudy)
 		{
 			return SplitSegment(studyID, new[] { newStudy });
+		}
+
+		/// <summary>
+		/// Moves the chosen objects of the study into a new study the server makes (a new UID) for the request's patient:
+		/// the source study's attributes but its order's, with the request's patient (id, name, birth date, sex),
+		/// accession number, description, referring physician, specialty and body part where it gives them. Failed,
+		/// nothing moved, for an unknown study or object, or no object.
+		/// </summary>
+		public FixUpStudyStatus SplitStudyNoOrder(GlobalStudyId studyID, SegmentSplitStudyNoOrder newStudy)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement source = Studies(new[] { studyID }).FirstOrDefault();
+				if (source == null || newStudy == null || newStudy.ObjectRefs == null || newStudy.ObjectRefs.Length == 0)
+					return FixUpStudyStatus.Failed;
+				List<XElement> objects = newStudy.ObjectRefs.Select(o => source.Elements("Object").FirstOrDefault(e => (long)e.Attribute("ObjectRef") == o)).ToList();
+				if (objects.Contains(null))
+					return FixUpStudyStatus.Failed;
+				string uid = "2.25." + new BigInteger(Guid.NewGuid().ToByteArray().Concat(new byte[1]).ToArray());
+				XElement destination = new XElement("Study", source.Attributes().Where(a => !a.Name.LocalName.StartsWith("Ris")));
+				destination.SetAttributeValue("StudyRef", data["studies"].Root.Elements("Study").Max(s => (long)s.Attribute("StudyRef")) + 1);
+				var values = new Dictionary<string, string>
+				{
+					{ "study.study_instance_uid", uid }, { "study.study_uid", uid },
+					{ "patient.patient_id", newStudy.PatientId }, { "patient.patient_name", newStudy.PatientName },
+					{ "patient.patient_birth_date", newStudy.DateOfBirth }, { "patient.patient_sex", newStudy.Gender },
+					{ "study.accession_number", newStudy.AccessionNumber }, { "study.study_description", newStudy.StudyDescription },
+					{ "study.referring_physician_name", newStudy.ReferringPhysician }, { "study.specialty", newStudy.Speciality },
+					{ "study.body_part", newStudy.BodyPart }
+				};
+				foreach (var value in values.Where(v => v.Value != null))
+					destination.SetAttributeValue(value.Key, value.Value);
+				data["studies"].Root.Add(destination);
+				foreach (XElement o in objects)
+				{
+					o.Remove();
+					destination.Add(o);
+				}
+				CountImages(destination);
+				CountImages(source);
+				data.Save("studies");
+				return FixUpStudyStatus.Success;
+			}
 		}
 
 		/// <summary>

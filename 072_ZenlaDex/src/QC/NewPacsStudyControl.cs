@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -13,7 +14,8 @@ namespace ZenlaDex.QC
     /// <summary>
     /// Destination panel of a QC split or segment that creates a new PACS study: the user checks
     /// the accession number, date and time taken from the source study and creates the study,
-    /// which is handed on through OnCreateNewStudy with a newly made study UID.
+    /// which is handed on through OnCreateNewStudy with a newly made study UID and the source
+    /// study's patient.
     /// </summary>
     public class NewPacsStudyControl : BaseQCControl
     {
@@ -39,6 +41,7 @@ namespace ZenlaDex.QC
 
             createButton.Text = LR.GetString("LR_CREATE");
             createButton.Location = new Point(130, top);
+            GuiUtilities.SizeButton(this, createButton);
             createButton.Click += new EventHandler(createButton_Click);
             Controls.Add(createButton);
             Height = createButton.Bottom + 5;
@@ -75,6 +78,11 @@ namespace ZenlaDex.QC
             set { studyTimeText.Text = value; }
         }
 
+        /// <summary>
+        /// The study split: the new study is its patient's.
+        /// </summary>
+        public PacsStudy SourceStudy { get; set; }
+
         public override bool Initialize()
         {
             return base.Initialize();
@@ -89,6 +97,17 @@ namespace ZenlaDex.QC
         private void createButton_Click(object sender, EventArgs e)
         {
             PacsStudy study = new PacsStudy();
+            if (SourceStudy != null)
+            {
+                // The source study's patient columns (its id, name, birth date, sex).
+                foreach (DictionaryEntry entry in SourceStudy.ColumnData)
+                {
+                    if (((string)entry.Key).StartsWith("patient."))
+                    {
+                        study.ColumnData[entry.Key] = entry.Value;
+                    }
+                }
+            }
             study.GlobalStudyId.StudyUid = NewStudyUid();
             study.ColumnData["study.study_uid"] = study.GlobalStudyId.StudyUid;
             study.ColumnData["study.accession_number"] = accessionNumberText.Text.Trim();

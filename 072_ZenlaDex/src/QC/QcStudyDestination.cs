@@ -71,6 +71,7 @@ namespace ZenlaDex.QC
                }
                if (newPacs != null)
                {
+                  newPacs.SourceStudy = sourceStudy;
                   string accessionNumber = sourceStudy.ColumnData["study.accession_number"] as string;
                   // A missing or non-string accession number keeps whatever newPacs already had,
                   // while date and time below are overwritten even with null.

@@ -39,7 +39,8 @@ namespace Client.Tests.ListArea
 
         /// <summary>
         /// Splits or segments (the action menu's items, one after the other) of study 8 (A1008 of the New studies list, in
-        /// the server's cache) into the order of patient P002 (study 3) found by the RIS order search; a split with the
+        /// the server's cache) into the order of patient P002 (study 3) found by the RIS order search, or (LR_NEW_PACS_STUDY)
+        /// a split into a new study made on that tab; a split with the
         /// study's report object (the viewer does not show it) marked for it by a click on its row, a segment with the image
         /// the viewer shows (the study opens in it) marked by a click on it. The server's messaging tells the client the
         /// study's image count after each. The studies on the server afterwards (the study, opened again from the list,
@@ -63,14 +64,26 @@ namespace Client.Tests.ListArea
                     {
                         foreach (C1.Win.C1FlexGrid.Row row in ((WorkListContentView)newStudies.WorkListContentView).Grid.Rows)
                             row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyRef == 8;
-                        ActionMenuTests.ActionMenu(newStudies).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(menuItem)).PerformClick();
+                        bool newStudy = menuItem == "LR_NEW_PACS_STUDY";
+                        ActionMenuTests.ActionMenu(newStudies).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(newStudy ? "LR_SPLIT" : menuItem)).PerformClick();
                         var dialog = Application.OpenForms.OfType<QcDialog>().Single();
 
-                        // The destination found among the RIS orders, chosen; the dialog's button.
-                        var found = FindOrdersOfP002(dialog);
-                        found.SelectAll();
-                        foreach (C1.Win.C1FlexGrid.Row row in Field<WorkListContentView>(typeof(WorkListContentController), found, "workListContentView").grid.Rows)
-                            row.Selected = row.UserData is PacsStudy;
+                        if (newStudy)
+                        {
+                            // The tab LR_NEW_PACS_STUDY (a click on its link), its button that creates the study.
+                            var destination = Field<QcStudyDestination>(typeof(QcDialog), dialog, "destination");
+                            var tab = Field<LinkLabel>(typeof(LabelOrLinkLabel), Field<LabelOrLinkLabel>(typeof(QcStudyDestination), destination, "newPacsStudyLabel"), "linkLabel");
+                            typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tab, new object[] { new LinkLabelLinkClickedEventArgs(tab.Links[0]) });
+                            Field<Button>(typeof(NewPacsStudyControl), Field<NewPacsStudyControl>(typeof(QcStudyDestination), destination, "newPacs"), "createButton").PerformClick();
+                        }
+                        else
+                        {
+                            // The destination found among the RIS orders, chosen.
+                            var found = FindOrdersOfP002(dialog);
+                            found.SelectAll();
+                            foreach (C1.Win.C1FlexGrid.Row row in Field<WorkListContentView>(typeof(WorkListContentController), found, "workListContentView").grid.Rows)
+                                row.Selected = row.UserData is PacsStudy;
+                        }
                         Field<Button>(typeof(QcDialog), dialog, "qcButton").PerformClick();
                         DisplayTests.PumpUntil(() => Application.OpenForms.OfType<SplitDetailDialog>().Any(), 5000);
 
@@ -127,6 +140,16 @@ namespace Client.Tests.ListArea
             XElement studies = SplitOrSegmentIntoStudy3("LR_SPLIT")[0];
             Assert.Equal("803", ObjectsOf(studies, "3"));
             Assert.Equal("801 802", ObjectsOf(studies, "8"));
+        }
+
+        [Fact]
+        public void AStudySplitIntoANewStudyLeavesTheChosenObjectInANewStudyOfItsPatientOnTheServer()
+        {
+            XElement studies = SplitOrSegmentIntoStudy3("LR_NEW_PACS_STUDY")[0];
+            Assert.Equal("801 802", ObjectsOf(studies, "8"));
+            XElement created = studies.Elements("Study").Single(s => s.Elements("Object").Any(o => (string)o.Attribute("ObjectRef") == "803"));
+            Assert.Equal(new[] { "P007", "WHITE^ROSE", "A1008", "1" }, new[] { "patient.patient_id", "patient.patient_name", "study.accession_number", "study.num_images" }.Select(a => (string)created.Attribute(a)));
+            Assert.NotEqual("1.2.826.0.1.3680043.2.1.8", (string)created.Attribute("study.study_instance_uid"));
         }
 
         [Fact]
