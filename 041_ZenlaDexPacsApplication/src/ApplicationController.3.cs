@@ -509,6 +509,7 @@ namespace ZenlaDex.Pacs.Application
                     ApplicationConfiguration.Current.SelectedScheduledWorkListsToLoad.Clear();
                 }
                 ApplicationConfiguration.Current.LocalCacheWorkListsToLoad.Clear();
+                ActiveWorklists.SetActiveUids(selectedWorkLists);
 
                 WorkListLoader loader = new WorkListLoader(
                     new WorklistMetaDataService(),

@@ -39,6 +39,10 @@ namespace Client.Tests.ListArea
                     GrantedLogin.RunQuery(ctList, () => typeof(WrappedDataGrid).GetMethod("DropColumn", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view.grid, new object[] { drop, 3 }));
                     Assert.True(view.grid.GetColIndex("study.study_description") > 0);
                     Assert.Equal("CT CHEST", ctList.GetCurrentDataItems().Cast<PacsStudy>().Single(s => s.GlobalStudyId.StudyRef == 5).ColumnData["study.study_description"]);
+                    // The keywords column shows the keyword given DOE,JOHN's study.
+                    drop = new DragEventArgs(new DataObject(columns.Single(c => c.attributeName == "keywords")), 0, 0, 0, DragDropEffects.All, DragDropEffects.All);
+                    GrantedLogin.RunQuery(ctList, () => typeof(WrappedDataGrid).GetMethod("DropColumn", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view.grid, new object[] { drop, 3 }));
+                    Assert.Equal("Fracture", ctList.GetCurrentDataItems().Cast<PacsStudy>().Single(s => s.GlobalStudyId.StudyRef == 1).ColumnData["study_keyword.keywords"]);
                 }
                 finally
                 {

@@ -119,6 +119,11 @@ namespace Client.Tests.ListArea
                     // The cycle list is kept with its study, shown last.
                     Assert.Same(cycle, GrantedLogin.ListArea(controller).WorkLists.Last());
                     Assert.Equal(new[] { study.GlobalStudyId.StudyUid }, cycle.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyUid));
+
+                    // The choice is kept for the next login on the server: closed, the main window opened again shows the lists.
+                    GrantedLogin.Close(controller);
+                    controller = login.OpenMainWindow();
+                    Assert.Equal(new long[] { 101, 102 }, GrantedLogin.ListArea(controller).WorkLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.PersonalCycle).Select(w => w.WorkListDefinition.ListRef).Where(r => r > 0).OrderBy(r => r));
                 }
                 finally
                 {
