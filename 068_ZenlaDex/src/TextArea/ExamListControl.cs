@@ -593,8 +593,10 @@ namespace ZenlaDex.TextArea
             grid.Styles["Normal"].Font = guiFont;
 
             // SynchronizedStudy
+            // The palette's text colour behind the palette's background colour (204,204,204 behind black in the Cooper default):
+            // the shown study inverted in any palette.
             grid.Styles.Add("SynchronizedStudy");
-            grid.Styles["SynchronizedStudy"].BackColor = Color.FromArgb(204, 204, 204);
+            grid.Styles["SynchronizedStudy"].BackColor = CooperColors.Grey4;
             grid.Styles["SynchronizedStudy"].ForeColor = CooperColors.Black;
             grid.Styles["SynchronizedStudy"].Border.Style = BorderStyleEnum.None;
             grid.Styles["SynchronizedStudy"].Font = guiFont;

@@ -31,7 +31,7 @@ namespace ZenlaDex.DataGrid
 			RegisterHandler("report.patient_name",					DataTypeString);
 
 			// Data Type Worklist Format - DateTime
-			DataTypesWorkListFormat DataTypeDateTime = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.DATATYPE_DATETIME);
+			DataTypesWorkListFormat DataTypeDateTime = new DataTypesWorkListFormat(ZenlaDex.Pacs.Framework.DataTypes.Date);
 			// Each alias of the study date needs its own entry, since lookup is by exact column
 			// name.
 			RegisterHandler("study.study_date",						DataTypeDateTime);

@@ -147,6 +147,10 @@ namespace Client.Tests.ImageArea
                         Assert.True(toolbar.Top >= top.Bottom);
                         button(toolbar);
                     }
+                    // The exam toolbar's button (the snapshot, from the display configuration) shows its tooltip on hover.
+                    var exam = controls.OfType<DisplayExamToolbar>().Single();
+                    var tips = (CustomToolTip)typeof(DisplayBaseToolbar).GetField("m_toolTip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(exam);
+                    Assert.Equal("LR_SNAPSHOT", tips.GetBalloonText(button(exam)));
                     var cycle = ((DisplayView)DisplayController.DisplayViewControl).GetContainer("CYCLE_CONTROL");
                     Assert.True(cycle.Width > cycle.Parent.Width / 2);
 

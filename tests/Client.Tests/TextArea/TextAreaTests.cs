@@ -290,6 +290,14 @@ namespace Client.Tests.TextArea
                     // Its shown columns share its width (the hidden ones the grid adds take none).
                     var grid = All(textArea.StudyListView).OfType<ZenlaDex.DataGrid.WrappedDataGrid>().First();
                     Assert.Equal(grid.ClientSize.Width, grid.Cols.Cast<C1.Win.C1FlexGrid.Column>().Where(c => c.Visible).Sum(c => c.Width));
+                    // Both grids: each study's LR_STUDY_DATE is its date, as the list area shows it; the shown study's row reads.
+                    foreach (var g in All(textArea.StudyListView).OfType<ZenlaDex.DataGrid.WrappedDataGrid>())
+                    {
+                        var rows = g.Rows.Cast<C1.Win.C1FlexGrid.Row>().Where(r => r.UserData is ZenlaDex.Ris.Framework.StudyListItem).ToList();
+                        Assert.All(rows, r => Assert.Equal(((ZenlaDex.Ris.Framework.StudyListItem)r.UserData).StudyInfo.StudyDate.Date, g.GetData(r.Index, "study.StudyDate")));
+                        var shown = rows.Single(r => r.Style != null && r.Style.Name == "SynchronizedStudy").Style;
+                        Assert.True(Math.Abs(shown.ForeColor.GetBrightness() - shown.BackColor.GetBrightness()) > 0.3f);
+                    }
                     var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
                     Assert.Contains(All(patientBar), c => c.Text == "P001");
                     Assert.Contains(All(patientBar), c => c.Text == "DOE,JOHN");

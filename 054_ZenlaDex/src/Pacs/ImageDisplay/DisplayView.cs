@@ -482,6 +482,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				foreach (DisplayBaseToolbar toolbar in new DisplayBaseToolbar[] { examToolbar, navToolbar })
 				{
 					toolbar.ScreenNumber = index;
+					// Its buttons' tooltips, as the palette factory gives a toolbar it builds from the configuration.
+					toolbar.ResetTooltips();
 					toolbar.Dock = DockStyle.Top;
 					AttachHandlers(toolbar);
 					Controls.Add(toolbar);

@@ -24,7 +24,6 @@ namespace ZenlaDex.Pacs.Framework
         Priority,
 
         // Data types no member above means
-        DATATYPE_DATETIME = 15,
         DATATYPE_YESNO = 16,
         Enumerated = 17,
         GlobalFolderId = 18
