@@ -196,7 +196,7 @@ namespace AppServer
 				Name = (string)user.Attribute("Name"),
 				UserAccount = (string)user.Attribute("Id"),
 				ProfileDn = UserAdminWebServiceHandler.ProfileDn(user),
-				ProfileGuid = UserAdminWebServiceHandler.GuidOf(UserAdminWebServiceHandler.ProfileDn(user)),
+				ProfileGuid = UserAdminWebServiceHandler.ProfileGuid(user),
 				Capability = Capability(defaultRole),
 				Ticket = session.Ticket,
 				TicketId = ticketId,

@@ -54,7 +54,7 @@ namespace AppServer
 			var adminConfig = new AdminConfigHandler(data, dataFolder);
 			server.Register("AdminConfigService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
 			server.Register("EnumeratedValuesWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);
-			server.Register("WorkListWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListService), new WorkListServiceHandler(data));
+			server.Register("WorkListWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListService), new WorkListServiceHandler(data, login));
 			server.Register("WorkListMetaDataWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService), new WorkListMetaDataServiceHandler(data));
 			LicenseManagerServiceHandler.Register(server, prefix);
 			server.Register("KeyObjectWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.KeyObjectService), new KeyObjectServiceHandler(data));

@@ -49,7 +49,7 @@ namespace AppServer
 				if (study == null || string.IsNullOrEmpty(auditMessage))
 					return false;
 				study.Remove();
-				data["audit"].Root.Add(new XElement("DeleteStudy", new XAttribute("StudyRef", (string)study.Attribute("StudyRef")), new XAttribute("User", RequestContext.Current.UserName ?? ""), new XAttribute("Reason", auditMessage)));
+				data["audit"].Root.Add(new XElement("DeleteStudy", new XAttribute("StudyRef", (string)study.Attribute("StudyRef")), new XAttribute("User", (login == null ? null : login.UserOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? ""), new XAttribute("Reason", auditMessage)));
 				data.Save("studies");
 				data.Save("audit");
 				return true;
@@ -176,7 +176,7 @@ namespace AppServer
 			{
 				if (!data["studies"].Root.Elements("Study").Any(s => (string)s.Attribute("study.study_instance_uid") == studyUID))
 					return false;
-				data["audit"].Root.Add(new XElement("RouteStudy", new XAttribute("StudyUid", studyUID), new XAttribute("User", RequestContext.Current.UserName ?? "")));
+				data["audit"].Root.Add(new XElement("RouteStudy", new XAttribute("StudyUid", studyUID), new XAttribute("User", (login == null ? null : login.UserOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? "")));
 				data.Save("audit");
 				return true;
 			}

@@ -33,7 +33,7 @@ namespace AppServer
 
 		public List<Transmission> Transmissions { get; private set; }
 
-		/// <param name="login">Who holds the caller's ticket (the user named in a send job); without it, the caller's credentials.</param>
+		/// <param name="login">Who holds the caller's ticket (the user named in a send job and the audit trail); without it, the caller's credentials.</param>
 		public StudyOpsServiceHandler(DataStore data, LoginServiceHandler login = null)
 		{
 			this.data = data;

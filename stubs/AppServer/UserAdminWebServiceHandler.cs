@@ -439,7 +439,7 @@ namespace AppServer
 			RoleData.UserProfileRow profile = roleData.UserProfile.Cast<RoleData.UserProfileRow>().FirstOrDefault(p => p.DataSrcName == profileDn);
 			if (profile == null)
 			{
-				profile = roleData.UserProfile.AddUserProfileRow((string)user.Attribute("Name"), profileDn, GuidOf(profileDn), false, (bool?)user.Attribute("Disabled") == true);
+				profile = roleData.UserProfile.AddUserProfileRow((string)user.Attribute("Name"), profileDn, ProfileGuid(user), false, (bool?)user.Attribute("Disabled") == true);
 				RoleData.UserRow account = roleData.User.NewUserRow();
 				account.ID = profile.ID;
 				account.Name = (string)user.Attribute("Name");
@@ -458,6 +458,12 @@ namespace AppServer
 		internal static string ProfileDn(XElement user)
 		{
 			return (string)user.Attribute("Profile") ?? "CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example";
+		}
+
+		/// <summary>The profile's GUID, that of its first distinguished name (CN=login id): a rename keeps it.</summary>
+		internal static string ProfileGuid(XElement user)
+		{
+			return GuidOf("CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example");
 		}
 
 		/// <summary>

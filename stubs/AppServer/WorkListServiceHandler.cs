@@ -15,10 +15,13 @@ namespace AppServer
 	public partial class WorkListServiceHandler
 	{
 		private readonly DataStore data;
+		private readonly LoginServiceHandler login;
 
-		public WorkListServiceHandler(DataStore data)
+		/// <param name="login">Who holds the caller's ticket (the user the audit trail names); without it, the caller's credentials.</param>
+		public WorkListServiceHandler(DataStore data, LoginServiceHandler login = null)
 		{
 			this.data = data;
+			this.login = login;
 		}
 
 		/// <summary>

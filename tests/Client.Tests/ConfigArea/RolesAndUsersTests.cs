@@ -518,6 +518,11 @@ namespace Client.Tests.ConfigArea
                     Assert.Equal(LR.GetString("LR_LICENSES"), tree.Nodes.Cast<Crownwood.Magic.Controls.Node>().Last().Text);
                     SelectUser(PreferencesTests.Radiologist, renamed);
                     Assert.Equal("Nils Berg", UserConfigController.Navigator.CurrentNodeName);
+                    // and once after the role is read again (LR_REFRESH): the profile keeps its GUID
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    Command("LR_REFRESH");
+                    tree = Field<Crownwood.Magic.Controls.TreeControl>(UserConfigController.Navigator.view, "tree");
+                    Assert.Single(tree.GetNodeFromKey(PreferencesTests.Radiologist).Nodes.Cast<Crownwood.Magic.Controls.Node>(), n => n.Text == "Nils Berg");
 
                     // dropped on another role with Ctrl held: the user joins it and keeps its own
                     Drop(PreferencesTests.Radiologist, renamed, Technologist, true);

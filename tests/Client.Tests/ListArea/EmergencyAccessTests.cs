@@ -53,7 +53,7 @@ namespace Client.Tests.ListArea
 
                     Assert.Equal("7", string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef)));
                     var audit = XDocument.Load(Path.Combine(login.DataFolder, "audit.xml")).Root.Elements("EmergencyAccess").Single();
-                    Assert.Equal(new[] { "7", "Patient in the emergency room" }, new[] { (string)audit.Attribute("StudyRef"), (string)audit.Attribute("Reason") });
+                    Assert.Equal(new[] { "7", "Patient in the emergency room", "radiologist" }, new[] { (string)audit.Attribute("StudyRef"), (string)audit.Attribute("Reason"), (string)audit.Attribute("User") });
                 }
                 finally
                 {

@@ -137,7 +137,8 @@ namespace Client.Tests.ListArea
                     Assert.True(captionsShown);
                     Assert.Null(ServerStudy(login, 5));
                     var audit = XDocument.Load(Path.Combine(login.DataFolder, "audit.xml")).Root.Elements("DeleteStudy").Single();
-                    Assert.Equal(new[] { "5", "Wrong patient" }, new[] { (string)audit.Attribute("StudyRef"), (string)audit.Attribute("Reason") });
+                    // the user of the ticket named
+                    Assert.Equal(new[] { "5", "Wrong patient", "radiologist" }, new[] { (string)audit.Attribute("StudyRef"), (string)audit.Attribute("Reason"), (string)audit.Attribute("User") });
                     Assert.DoesNotContain(ctList.GetCurrentDataItems().Cast<PacsStudy>(), s => s.GlobalStudyId.StudyRef == 5);
                 }
                 finally
