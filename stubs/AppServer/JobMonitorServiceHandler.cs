@@ -1,8 +1,8 @@
 // Stand-in for the application server's job monitor service (JobMonitorWebService.asmx), the operations of the
 // client's proxy JobMonitorWebService (014) that the job monitor (056) calls: job counts and the job list for
 // the query XML the client sends (FILTER_CRITERIA with job_type and JOB_STATUS children), and retry, priority
-// and delete of the jobs a JOBS_LIST names. The jobs are those of data/jobs.xml, where changes are kept. Users are
-// not told apart: the stand-in's jobs are everyone's.
+// and delete of the jobs a JOBS_LIST names. The jobs are those of data/jobs.xml, where changes are kept. A query for
+// the user IMPAX_CURRENT_USER has the jobs of the ticket's user (named as login names the user), IMPAX_ALL_USERS all.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,10 +15,12 @@ namespace AppServer
 		private const int Success = 0;
 
 		private readonly DataStore data;
+		private readonly LoginServiceHandler login;
 
-		public JobMonitorServiceHandler(DataStore data)
+		public JobMonitorServiceHandler(DataStore data, LoginServiceHandler login)
 		{
 			this.data = data;
+			this.login = login;
 		}
 
 		/// <summary>
@@ -83,7 +85,8 @@ namespace AppServer
 		{
 			string type = (string)criteria.Attribute("job_type") ?? "ALL";
 			string[] statuses = criteria.Elements("JOB_STATUS").Select(s => (string)s.Attribute("status")).ToArray();
-			return Jobs().Where(j => (type == "ALL" || (string)j.Attribute("type") == type)
+			string user = (string)criteria.Attribute("user") == "IMPAX_CURRENT_USER" ? login.NameOfTicket(RequestContext.Current.Ticket) ?? "" : null;
+			return Jobs().Where(j => (type == "ALL" || (string)j.Attribute("type") == type) && (user == null || (string)j.Attribute("user") == user)
 				&& (statuses.Length == 0 || statuses.Contains("ALL") || statuses.Contains((string)j.Attribute("status")))).ToArray();
 		}
 

@@ -22,6 +22,7 @@ namespace AppServer
 			public string UserId;
 			public string Ticket;
 			public string RoleId;
+			public string Domain;
 		}
 
 		private readonly DataStore data;
@@ -87,7 +88,7 @@ namespace AppServer
 			if ((bool?)user.Attribute("MustChangePassword") == true)
 				return new LoginResult { Status = AuthenticationStatus.MustChangePassword, Name = (string)user.Attribute("Name"), CurrentTime = DateTime.Now };
 
-			var session = new Session { UserId = (string)user.Attribute("Id"), Ticket = Convert.ToBase64String(Guid.NewGuid().ToByteArray()), RoleId = role };
+			var session = new Session { UserId = (string)user.Attribute("Id"), Ticket = Convert.ToBase64String(Guid.NewGuid().ToByteArray()), RoleId = role, Domain = domain };
 			string ticketId = Guid.NewGuid().ToString();
 			lock (sessions)
 				sessions[ticketId] = session;
@@ -349,6 +350,17 @@ namespace AppServer
 			string id = UserOfTicket(ticket);
 			XElement user = id == null ? null : User(id);
 			return user == null ? null : (string)user.Attribute("Name");
+		}
+
+		/// <summary>
+		/// The user of a ticket as the client names its session's user with its domain (user@domain): the name its login
+		/// answered and the domain it logged in to, or null.
+		/// </summary>
+		public string NameAtDomainOfTicket(string ticket)
+		{
+			string name = NameOfTicket(ticket);
+			lock (sessions)
+				return name == null ? null : name + "@" + sessions.Values.First(s => s.Ticket == ticket).Domain;
 		}
 
 		/// <summary>

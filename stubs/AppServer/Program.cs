@@ -47,9 +47,9 @@ namespace AppServer
 			var staticData = new StaticDataServiceHandler(data, dataFolder);
 			server.RegisterPost("ImageMetaDataService", staticData.DataDictionary);
 			server.RegisterPost("LastUpdatedService", staticData.LastUpdated);
-			server.Register("JobMonitorWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.JobMonitorWebService), new JobMonitorServiceHandler(data));
+			server.Register("JobMonitorWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.JobMonitorWebService), new JobMonitorServiceHandler(data, login));
 			server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), new PrinterServiceHandler(data));
-			StudyMessages.Register(data, Messaging.Register(server, login));
+			StudyMessages.Register(data, Messaging.Register(server, login), login);
 			server.Register("UserWebService", typeof(ZenlaDex.User.Web.Services.Proxy.UserWebService), new UserWebServiceHandler(data, login));
 			var adminConfig = new AdminConfigHandler(data, dataFolder);
 			server.Register("AdminConfigService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.AdminConfigService), adminConfig);

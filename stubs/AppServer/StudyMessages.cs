@@ -1,8 +1,9 @@
 // Stand-in application server: the messages its study data changes cause. Whenever a handler changes a study of
 // data/studies.xml, the messaging server sends every connected client what the client expects for it: a study
 // status change (study.status), a priority change (study.study_priority_id) or a claim, the reading physician
-// set or cleared (study.name_of_physicians_reading_study), naming the user of the request as its initiator, or new
-// images arrived (study.num_images, the study's image count, at its location: study_location.best_location).
+// set or cleared (study.name_of_physicians_reading_study), naming the user of the request as its initiator (a priority
+// change: the user of the request's ticket as the client names its session's user), or new images arrived
+// (study.num_images, the study's image count, at its location: study_location.best_location).
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Messaging.PacsClient;
@@ -15,15 +16,15 @@ namespace AppServer
 		/// <summary>
 		/// From now on each change of a study attribute in the data is published through the messaging server.
 		/// </summary>
-		public static void Register(DataStore data, MessagingServer messaging)
+		public static void Register(DataStore data, MessagingServer messaging, LoginServiceHandler login)
 		{
 			XDocument studies = data["studies"];
-			studies.Changed += (sender, e) => Publish(messaging, sender as XAttribute, false);
+			studies.Changed += (sender, e) => Publish(messaging, login, sender as XAttribute, false);
 			// A removed attribute (a claim released) is told while it still has its study.
-			studies.Changing += (sender, e) => Publish(messaging, e.ObjectChange == XObjectChange.Remove ? sender as XAttribute : null, true);
+			studies.Changing += (sender, e) => Publish(messaging, login, e.ObjectChange == XObjectChange.Remove ? sender as XAttribute : null, true);
 		}
 
-		private static void Publish(MessagingServer messaging, XAttribute changed, bool removed)
+		private static void Publish(MessagingServer messaging, LoginServiceHandler login, XAttribute changed, bool removed)
 		{
 			if (changed == null || changed.Parent == null || changed.Parent.Name != "Study")
 				return;
@@ -32,7 +33,7 @@ namespace AppServer
 			string uid = (string)study.Attribute("study.study_instance_uid");
 			RequestContext request = RequestContext.Current;
 			string user = request != null && request.UserName != null ? request.UserName : "";
-			// Status and priority changes name their initiator as user@domain.
+			// Status and priority changes name their initiator as user@domain (a priority change by the ticket's login).
 			string userAtDomain = user.Length > 0 ? user + "@" + request.Domain : "";
 			switch (changed.Name.LocalName)
 			{
@@ -40,7 +41,7 @@ namespace AppServer
 					messaging.Publish(new StudyStatusChangedMessage((long)study.Attribute("StudyRef"), uid, "1", PACSStudyStatusElement.GetElement(value).Status, userAtDomain, ""));
 					break;
 				case "study.study_priority_id":
-					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, value, userAtDomain));
+					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, value, (request == null ? null : login.NameAtDomainOfTicket(request.Ticket)) ?? userAtDomain));
 					break;
 				case "study.name_of_physicians_reading_study":
 					messaging.Publish(new StudyBulkUpdateMessage(value, user, "", new[] { uid }));

@@ -42,10 +42,10 @@ namespace Client.Tests.Export
         }
 
         /// <summary>
-        /// The job monitor at the foot of the main window: its drop button's Refresh counts the server's running and
-        /// failed jobs, its Job manager lists the jobs, the study the user transmitted from the image area among them as
-        /// the session's user's send job, which a click chooses (the manager reads the user of each job chosen): the user's own,
-        /// whose priority the user raises.
+        /// The job monitor at the foot of the main window: its drop button's Refresh counts the user's running and
+        /// failed jobs at the server, its Job manager lists the user's jobs (all users' when asked), the study the user
+        /// transmitted from the image area among them as the session's user's send job, which a click chooses (the manager
+        /// reads the user of each job chosen): the user's own, whose priority the user raises.
         /// </summary>
         [Fact]
         public void TheMainWindowsJobMonitorCountsTheServersJobsAndItsJobManagerListsThem()
@@ -62,15 +62,15 @@ namespace Client.Tests.Export
                         view => { ((ComboBox)view.Controls["transmitLocations"]).SelectedIndex = 0; ((Button)view.Controls["transmitButton"]).PerformClick(); });
 
                     DropMenuClick(monitor, "LR_REFRESH");
-                    // data/jobs.xml: a job in progress and a done one, and the new send job; one in error.
-                    DisplayTests.PumpUntil(() => Field<Label>(monitor, "sadCountLabel").Text == "1");
-                    Assert.Equal(new[] { "3", "1" }, new[] { Field<Label>(monitor, "happyCountLabel").Text, Field<Label>(monitor, "sadCountLabel").Text });
+                    // data/jobs.xml: her job in progress and her done one, and the new send job; the one in error is Ben Carter's.
+                    DisplayTests.PumpUntil(() => Field<Label>(monitor, "happyCountLabel").Text == "3");
+                    Assert.Equal(new[] { "3", "0" }, new[] { Field<Label>(monitor, "happyCountLabel").Text, Field<Label>(monitor, "sadCountLabel").Text });
 
                     DropMenuClick(monitor, "LR_JOB_MANAGER");
                     JobManager manager = Application.OpenForms.OfType<JobManager>().Single();
                     var grid = Field<C1.Win.C1FlexGrid.C1FlexGrid>(manager, "jobsDataGrid");
                     DisplayTests.PumpUntil(() => grid.Rows.Count > 1);
-                    Assert.Equal(4, grid.Rows.Count - 1);
+                    Assert.Equal(3, grid.Rows.Count - 1);
                     int sent = Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, 0] == "NEW");
                     Assert.Equal("Anna Berg", grid[sent, 1]);
                     var cell = grid.GetCellRect(sent, 2, true);
@@ -85,6 +85,9 @@ namespace Client.Tests.Export
                     Field<Button>(manager, "incPriorityButton").PerformClick();
                     Assert.True(DisplayTests.PumpUntil(() => System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "jobs.xml")).Root.Elements("Job")
                         .Any(j => (string)j.Attribute("status") == "NEW" && (string)j.Attribute("priority") == raised)));
+                    Field<RadioButton>(manager, "allUsersRadioButton").Checked = true;
+                    Field<Button>(manager, "refreshButton").PerformClick();
+                    Assert.True(DisplayTests.PumpUntil(() => grid.Rows.Count - 1 == 4));
                     manager.Close();
                 }
                 finally

@@ -28,6 +28,8 @@ namespace Client.Tests.ListArea
         /// <summary>The stand-in server, for a test that answers a service with a handler of its own.</summary>
         public AppServer.SoapServer Server { get { return server; } }
         private AppServer.MessagingServer messaging;
+        /// <summary>The domain the login dialog offers (data/LoginInitialization.xml), which a login goes to and the session keeps.</summary>
+        private const string Domain = "HOSPITAL";
 
         /// <param name="withheld">Functions of the preferences the user does not hold.</param>
         public GrantedLogin(params string[] withheld)
@@ -80,6 +82,7 @@ namespace Client.Tests.ListArea
                 basic.Settings.AppServer = "127.0.0.1:" + port;
             session.Url = Prefix + "AppServer/LoginService.asmx";
             session.ResetLoginInitialization();
+            session.Domain = Domain;
             session.SetCredentials("radiologist", "radiologist");
             session.LoginResult = given;
             ApplicationConfiguration.Current.SetupWebServices(given.EnterpriseUrls, true);
@@ -89,7 +92,7 @@ namespace Client.Tests.ListArea
 
         private LoginResult ServerLogin(string user, string password)
         {
-            return new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = Prefix + "AppServer/LoginService.asmx", Credentials = new NetworkCredential(user, password) }.Login();
+            return new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = Prefix + "AppServer/LoginService.asmx", Credentials = new NetworkCredential(user, password) }.LoginToDomain(Domain);
         }
 
         /// <summary>Another user of the server logged in instead: the session's credentials and the login result the server gave that user, its licence granted.</summary>

@@ -30,7 +30,7 @@ namespace Client.Tests.ListArea
         }
 
         /// <summary>The grid's right-click menu for its selection, built as the grid builds it.</summary>
-        private static MenuItem GridMenuItem(WorkListContentView view, string text)
+        internal static MenuItem GridMenuItem(WorkListContentView view, string text)
         {
             var menu = new ContextMenu();
             var updater = (PriorityUpdater)typeof(WrappedDataGrid).GetField("priorityUpdater", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view.grid);

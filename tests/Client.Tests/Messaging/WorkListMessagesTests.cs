@@ -68,6 +68,16 @@ namespace Client.Tests.Messaging
                     messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, "LOW", "other@site"));
                     Assert.True(DisplayTests.PumpUntil(() => cell("study.study_priority_id") == "LR_LOW"));
 
+                    // The user raises it from the list's menu: the server's message of it names the initiator as the
+                    // session names its user, and the client takes it for the user's own.
+                    var debug = new log4net.Appender.MemoryAppender();
+                    ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root.Level = log4net.Core.Level.Debug;
+                    log4net.Config.BasicConfigurator.Configure(debug);
+                    foreach (C1.Win.C1FlexGrid.Row r in grid.Rows)
+                        r.Selected = r.UserData is PacsStudy && ((PacsStudy)r.UserData).GlobalStudyId.StudyUid == uid;
+                    StudyOperationsTests.GridMenuItem((WorkListContentView)ctList.WorkListContentView, "LR_CHANGE_STUDY_PRIORITY").MenuItems[0].PerformClick();
+                    Assert.True(DisplayTests.PumpUntil(() => debug.GetEvents().Any(e => e.RenderedMessage.EndsWith("current user initiated priority change - ignorning"))));
+
                     // Two images of the study arrive at the server (a CD import elsewhere stores them there).
                     string disc = Path.Combine(Path.GetTempPath(), "impax-cd-" + Path.GetRandomFileName());
                     DicomFiles.WriteImage(Path.Combine(disc, "DICOM", "IM1"), "P001", "DOE^JOHN", uid, "A1001", uid + ".9", "CT", uid + ".9.1");
