@@ -85,6 +85,8 @@ namespace Client.Tests.Export
                     Field<Button>(manager, "incPriorityButton").PerformClick();
                     Assert.True(DisplayTests.PumpUntil(() => System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "jobs.xml")).Root.Elements("Job")
                         .Any(j => (string)j.Attribute("status") == "NEW" && (string)j.Attribute("priority") == raised)));
+                    // The refresh after the change shown first: a later answer of its own jobs would replace all users' jobs.
+                    DisplayTests.PumpUntil(() => Enumerable.Range(1, grid.Rows.Count - 1).Any(r => (string)grid[r, 0] == "NEW" && (string)grid[r, 6] == raised));
                     Field<RadioButton>(manager, "allUsersRadioButton").Checked = true;
                     Field<Button>(manager, "refreshButton").PerformClick();
                     Assert.True(DisplayTests.PumpUntil(() => grid.Rows.Count - 1 == 4));
