@@ -155,6 +155,8 @@ namespace AppServer
 				StudyDescription = (string)study.Attribute("study.study_description"),
 				StudyDate = DateTime.ParseExact((string)study.Attribute("study.study_date"), "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
 				StudyDateSpecified = true,
+				StudyTime = DateTime.ParseExact((string)study.Attribute("study.study_time"), "HHmmss", System.Globalization.CultureInfo.InvariantCulture),
+				StudyTimeSpecified = true,
 				Keywords = ((string)study.Attribute("Keywords"))?.Split(';'),
 				Order = OrderInfoServiceHandler.OrderOf(study),
 				Identifiers = OrderInfoServiceHandler.RisKey(study, "RisStudyKey"),

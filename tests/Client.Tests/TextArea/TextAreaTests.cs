@@ -290,11 +290,13 @@ namespace Client.Tests.TextArea
                     // Its shown columns share its width (the hidden ones the grid adds take none).
                     var grid = All(textArea.StudyListView).OfType<ZenlaDex.DataGrid.WrappedDataGrid>().First();
                     Assert.Equal(grid.ClientSize.Width, grid.Cols.Cast<C1.Win.C1FlexGrid.Column>().Where(c => c.Visible).Sum(c => c.Width));
-                    // Both grids: each study's LR_STUDY_DATE is its date, as the list area shows it; the shown study's row reads.
+                    // Both grids: each study's LR_STUDY_DATE is its date, as the list area shows it, its LR_STUDY_TIME its time
+                    // (studies.xml: A1001 101500, A1002 083000); the shown study's row reads.
                     foreach (var g in All(textArea.StudyListView).OfType<ZenlaDex.DataGrid.WrappedDataGrid>())
                     {
                         var rows = g.Rows.Cast<C1.Win.C1FlexGrid.Row>().Where(r => r.UserData is ZenlaDex.Ris.Framework.StudyListItem).ToList();
                         Assert.All(rows, r => Assert.Equal(((ZenlaDex.Ris.Framework.StudyListItem)r.UserData).StudyInfo.StudyDate.Date, g.GetData(r.Index, "study.StudyDate")));
+                        Assert.All(rows, r => Assert.Equal(ZenlaDex.Framework.Utilities.FormatTime(((ZenlaDex.Ris.Framework.StudyListItem)r.UserData).StudyInfo.Order.AccessionNumber == "A1001" ? "101500" : "083000"), g.GetData(r.Index, "study.StudyTime")));
                         var shown = rows.Single(r => r.Style != null && r.Style.Name == "SynchronizedStudy").Style;
                         Assert.True(Math.Abs(shown.ForeColor.GetBrightness() - shown.BackColor.GetBrightness()) > 0.3f);
                     }
