@@ -77,6 +77,7 @@ namespace Client.Tests.Messaging
                         r.Selected = r.UserData is PacsStudy && ((PacsStudy)r.UserData).GlobalStudyId.StudyUid == uid;
                     StudyOperationsTests.GridMenuItem((WorkListContentView)ctList.WorkListContentView, "LR_CHANGE_STUDY_PRIORITY").MenuItems[0].PerformClick();
                     Assert.True(DisplayTests.PumpUntil(() => debug.GetEvents().Any(e => e.RenderedMessage.EndsWith("current user initiated priority change - ignorning"))));
+                    log4net.LogManager.GetRepository().ResetConfiguration();
 
                     // Two images of the study arrive at the server (a CD import elsewhere stores them there).
                     string disc = Path.Combine(Path.GetTempPath(), "impax-cd-" + Path.GetRandomFileName());
