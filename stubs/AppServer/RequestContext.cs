@@ -1,5 +1,5 @@
 // Stand-in application server: what the handlers know of the request being answered (the caller's
-// credentials from HTTP basic authentication, and the host name and port the client reached the server by).
+// credentials from HTTP basic authentication, the station it came from, and the host name and port the client reached the server by).
 using System;
 using System.Net;
 using System.Text;
@@ -21,6 +21,8 @@ namespace AppServer
 		{
 			Host = request.Headers["Host"] ?? request.Url.Authority;
 			Ticket = request.Headers["ZenlaDex"];
+			// A request from this machine comes from its host name, as its clients name their station.
+			Station = IPAddress.IsLoopback(request.RemoteEndPoint.Address) ? Dns.GetHostName() : request.RemoteEndPoint.Address.ToString();
 			string authorization = request.Headers["Authorization"];
 			if (authorization != null && authorization.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
 			{
@@ -42,6 +44,11 @@ namespace AppServer
 		/// Host name and port of the request, as the client wrote them (its settings).
 		/// </summary>
 		public string Host { get; private set; }
+
+		/// <summary>
+		/// The station (host) the request came from.
+		/// </summary>
+		public string Station { get; private set; }
 
 		public string UserName { get; private set; }
 

@@ -1,9 +1,10 @@
 // Stand-in application server: the messages its study data changes cause. Whenever a handler changes a study of
 // data/studies.xml, the messaging server sends every connected client what the client expects for it: a study
 // status change (study.status), a priority change (study.study_priority_id) or a claim, the reading physician
-// set or cleared (study.name_of_physicians_reading_study), naming the user of the request as its initiator (a priority
-// change: the user of the request's ticket as the client names its session's user), or new images arrived
-// (study.num_images, the study's image count, at its location: study_location.best_location).
+// set or cleared (study.name_of_physicians_reading_study), naming the user of the request as its initiator (a status or
+// priority change: the user of the request's ticket as the client names its session's user; a status change also
+// the request's station), or new images arrived (study.num_images, the study's image count, at its location:
+// study_location.best_location).
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Messaging.PacsClient;
@@ -33,15 +34,15 @@ namespace AppServer
 			string uid = (string)study.Attribute("study.study_instance_uid");
 			RequestContext request = RequestContext.Current;
 			string user = request != null && request.UserName != null ? request.UserName : "";
-			// Status and priority changes name their initiator as user@domain (a priority change by the ticket's login).
-			string userAtDomain = user.Length > 0 ? user + "@" + request.Domain : "";
+			// Status and priority changes name their initiator as user@domain: the ticket's login, else the credentials.
+			string userAtDomain = (request == null ? null : login.NameAtDomainOfTicket(request.Ticket)) ?? (user.Length > 0 ? user + "@" + request.Domain : "");
 			switch (changed.Name.LocalName)
 			{
 				case "study.status":
-					messaging.Publish(new StudyStatusChangedMessage((long)study.Attribute("StudyRef"), uid, "1", PACSStudyStatusElement.GetElement(value).Status, userAtDomain, ""));
+					messaging.Publish(new StudyStatusChangedMessage((long)study.Attribute("StudyRef"), uid, "1", PACSStudyStatusElement.GetElement(value).Status, userAtDomain, request == null ? "" : request.Station));
 					break;
 				case "study.study_priority_id":
-					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, value, (request == null ? null : login.NameAtDomainOfTicket(request.Ticket)) ?? userAtDomain));
+					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, value, userAtDomain));
 					break;
 				case "study.name_of_physicians_reading_study":
 					messaging.Publish(new StudyBulkUpdateMessage(value, user, "", new[] { uid }));

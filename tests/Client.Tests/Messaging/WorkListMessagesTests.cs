@@ -77,6 +77,10 @@ namespace Client.Tests.Messaging
                         r.Selected = r.UserData is PacsStudy && ((PacsStudy)r.UserData).GlobalStudyId.StudyUid == uid;
                     StudyOperationsTests.GridMenuItem((WorkListContentView)ctList.WorkListContentView, "LR_CHANGE_STUDY_PRIORITY").MenuItems[0].PerformClick();
                     Assert.True(DisplayTests.PumpUntil(() => debug.GetEvents().Any(e => e.RenderedMessage.EndsWith("current user initiated priority change - ignorning"))));
+                    // The user reports it (as the text area's sign publishes it): the server's message of it names the
+                    // user and this station, and the client takes it for the user's own.
+                    controller.Publish(new StatusUpdateEvent(controller, row(), PacsStudyStatus.Reported));
+                    Assert.True(DisplayTests.PumpUntil(() => debug.GetEvents().Any(e => e.RenderedMessage.EndsWith("this message came from this user on this station"))));
                     log4net.LogManager.GetRepository().ResetConfiguration();
 
                     // Two images of the study arrive at the server (a CD import elsewhere stores them there).
