@@ -353,14 +353,12 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The user of a ticket as the client names its session's user with its domain (user@domain): the name its login
-		/// answered and the domain it logged in to, or null.
+		/// The domain a ticket's login went to (the client's session's domain), or null.
 		/// </summary>
-		public string NameAtDomainOfTicket(string ticket)
+		public string DomainOfTicket(string ticket)
 		{
-			string name = NameOfTicket(ticket);
 			lock (sessions)
-				return name == null ? null : name + "@" + sessions.Values.First(s => s.Ticket == ticket).Domain;
+				return sessions.Values.Where(s => s.Ticket == ticket).Select(s => s.Domain).FirstOrDefault();
 		}
 
 		/// <summary>

@@ -34,15 +34,18 @@ namespace AppServer
 			string uid = (string)study.Attribute("study.study_instance_uid");
 			RequestContext request = RequestContext.Current;
 			string user = request != null && request.UserName != null ? request.UserName : "";
-			// Status and priority changes name their initiator as user@domain: the ticket's login, else the credentials.
-			string userAtDomain = (request == null ? null : login.NameAtDomainOfTicket(request.Ticket)) ?? (user.Length > 0 ? user + "@" + request.Domain : "");
+			// Status and priority changes name their initiator as user@domain, as the client names its session's user: a
+			// status change by its user id, a priority change by its user name, at the domain the ticket's login went to;
+			// without a ticket's login, the credentials.
+			string domain = request == null ? null : login.DomainOfTicket(request.Ticket);
+			string userAtDomain = user.Length > 0 ? user + "@" + request.Domain : "";
 			switch (changed.Name.LocalName)
 			{
 				case "study.status":
-					messaging.Publish(new StudyStatusChangedMessage((long)study.Attribute("StudyRef"), uid, "1", PACSStudyStatusElement.GetElement(value).Status, userAtDomain, request == null ? "" : request.Station));
+					messaging.Publish(new StudyStatusChangedMessage((long)study.Attribute("StudyRef"), uid, "1", PACSStudyStatusElement.GetElement(value).Status, domain == null ? userAtDomain : login.UserOfTicket(request.Ticket) + "@" + domain, request == null ? "" : request.Station));
 					break;
 				case "study.study_priority_id":
-					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, value, userAtDomain));
+					messaging.Publish(new StudyPriorityChangedMessage(new[] { uid }, value, domain == null ? userAtDomain : login.NameOfTicket(request.Ticket) + "@" + domain));
 					break;
 				case "study.name_of_physicians_reading_study":
 					messaging.Publish(new StudyBulkUpdateMessage(value, user, "", new[] { uid }));

@@ -503,7 +503,7 @@ namespace ZenlaDex.Framework
 			if (message == null || session == null)
 				return false;
 
-			string user = session.UserName + "@" + session.Domain;
+			string user = session.UserId + "@" + session.Domain;
 			if (!string.Equals(user, message.UserNameOfChangeInitiator, StringComparison.OrdinalIgnoreCase))
 				return false;
 
