@@ -81,7 +81,8 @@ namespace AppServer
 
 		/// <summary>
 		/// Gives the study the patient and order of the fix-up (patient id and name, accession number): the patient's data
-		/// (global id, birth date, sex...) are those of the patient's other studies the server holds.
+		/// (global id, birth date, sex...) are those of the patient's other studies the server holds, the RIS keys
+		/// (RisStudyKey, RisOrderKey, RisPatientKey) those of the order's own study.
 		/// </summary>
 		public FixUpStudyStatus FixUpStudy(GlobalStudyId studyID, FixUpStudyParams fixupParams)
 		{
@@ -96,6 +97,12 @@ namespace AppServer
 				study.SetAttributeValue("patient.patient_id", fixupParams.PatientID);
 				study.SetAttributeValue("patient.patient_name", fixupParams.PatientName);
 				study.SetAttributeValue("study.accession_number", fixupParams.AccessionNumber);
+				XElement order = data["studies"].Root.Elements("Study").FirstOrDefault(s => s != study && (string)s.Attribute("study.accession_number") == fixupParams.AccessionNumber);
+				if (order != null)
+				{
+					study.Attributes().Where(a => a.Name.LocalName.StartsWith("Ris")).Remove();
+					study.Add(order.Attributes().Where(a => a.Name.LocalName.StartsWith("Ris")).Select(a => new XAttribute(a)));
+				}
 				data.Save("studies");
 				return FixUpStudyStatus.Success;
 			}

@@ -45,14 +45,33 @@ namespace ZenlaDex.QC
             createButton.Click += new EventHandler(createButton_Click);
             Controls.Add(createButton);
             Height = createButton.Bottom + 5;
+            Layout += new LayoutEventHandler(NewPacsStudyControl_Layout);
+        }
+
+        /// <summary>
+        /// The text boxes and the create button start after the widest label, in the font the control is shown in.
+        /// </summary>
+        private void NewPacsStudyControl_Layout(object sender, LayoutEventArgs e)
+        {
+            int left = 0;
+            foreach (Control control in Controls)
+            {
+                if (control is Label)
+                    left = Math.Max(left, control.Right + 5);
+            }
+            foreach (Control control in Controls)
+            {
+                if (!(control is Label))
+                    control.Left = left;
+            }
         }
 
         private void AddRow(string caption, TextBox textBox, ref int top)
         {
             Label label = new Label();
+            label.AutoSize = true;
             label.Text = caption;
             label.Location = new Point(5, top + 3);
-            label.Width = 120;
             textBox.Location = new Point(130, top);
             textBox.Width = 150;
             Controls.Add(label);

@@ -36,8 +36,8 @@ namespace Client.Tests.ListArea
                     DisplayTests.PumpUntil(() => dialog.IsDisposed || !dialog.Visible, 5000);
 
                     var study = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study").Single(s => (string)s.Attribute("StudyRef") == "5");
-                    Assert.Equal(new[] { "P002", "SMITH^ANNA", "P002", "19751230", "F", "A1003" }, new[] { "patient.patient_id", "patient.patient_name", "patient.global_patient_id",
-                        "patient.patient_birth_date", "patient.patient_sex", "study.accession_number" }.Select(a => (string)study.Attribute(a)));
+                    Assert.Equal(new[] { "P002", "SMITH^ANNA", "P002", "19751230", "F", "A1003", "203", "2" }, new[] { "patient.patient_id", "patient.patient_name", "patient.global_patient_id",
+                        "patient.patient_birth_date", "patient.patient_sex", "study.accession_number", "RisOrderKey", "RisPatientKey" }.Select(a => (string)study.Attribute(a)));
                 }
                 finally
                 {

@@ -74,7 +74,11 @@ namespace Client.Tests.ListArea
                             var destination = Field<QcStudyDestination>(typeof(QcDialog), dialog, "destination");
                             var tab = Field<LinkLabel>(typeof(LabelOrLinkLabel), Field<LabelOrLinkLabel>(typeof(QcStudyDestination), destination, "newPacsStudyLabel"), "linkLabel");
                             typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tab, new object[] { new LinkLabelLinkClickedEventArgs(tab.Links[0]) });
-                            Field<Button>(typeof(NewPacsStudyControl), Field<NewPacsStudyControl>(typeof(QcStudyDestination), destination, "newPacs"), "createButton").PerformClick();
+                            var newPacs = Field<NewPacsStudyControl>(typeof(QcStudyDestination), destination, "newPacs");
+                            // Its labels show their whole captions, left of the text boxes.
+                            foreach (Label label in newPacs.Controls.OfType<Label>())
+                                Assert.True(label.Width >= label.PreferredWidth && label.Right <= newPacs.Controls.OfType<TextBox>().Min(t => t.Left), label.Text);
+                            Field<Button>(typeof(NewPacsStudyControl), newPacs, "createButton").PerformClick();
                         }
                         else
                         {
