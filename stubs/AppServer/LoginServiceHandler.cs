@@ -343,6 +343,15 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// The user id of the request being answered: its ticket's login (given a login handler), else its credentials' user
+		/// name, else "".
+		/// </summary>
+		public static string UserOfRequest(LoginServiceHandler login)
+		{
+			return (login == null ? null : login.UserOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? "";
+		}
+
+		/// <summary>
 		/// The name of the user of a ticket login handed out (the name its login answered, the client's user name), or null.
 		/// </summary>
 		public string NameOfTicket(string ticket)

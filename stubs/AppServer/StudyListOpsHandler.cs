@@ -51,7 +51,7 @@ namespace AppServer
 				if (study == null || string.IsNullOrEmpty(auditMessage))
 					return false;
 				study.Remove();
-				data["audit"].Root.Add(new XElement("DeleteStudy", new XAttribute("StudyRef", (string)study.Attribute("StudyRef")), new XAttribute("User", (login == null ? null : login.UserOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? ""), new XAttribute("Reason", auditMessage)));
+				data["audit"].Root.Add(new XElement("DeleteStudy", new XAttribute("StudyRef", (string)study.Attribute("StudyRef")), new XAttribute("User", LoginServiceHandler.UserOfRequest(login)), new XAttribute("Reason", auditMessage)));
 				data.Save("studies");
 				data.Save("audit");
 				return true;
@@ -237,7 +237,7 @@ namespace AppServer
 			{
 				if (!data["studies"].Root.Elements("Study").Any(s => (string)s.Attribute("study.study_instance_uid") == studyUID))
 					return false;
-				data["audit"].Root.Add(new XElement("RouteStudy", new XAttribute("StudyUid", studyUID), new XAttribute("User", (login == null ? null : login.UserOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? "")));
+				data["audit"].Root.Add(new XElement("RouteStudy", new XAttribute("StudyUid", studyUID), new XAttribute("User", LoginServiceHandler.UserOfRequest(login))));
 				data.Save("audit");
 				return true;
 			}

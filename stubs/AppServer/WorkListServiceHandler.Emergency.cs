@@ -25,7 +25,7 @@ namespace AppServer
 					.Where(s => s.Attribute("Restricted") != null && (string)s.Attribute("Archive") == archive && constraint.IsMetBy(a => (string)s.Attribute(a)))
 					.Select(GsidOf).ToArray();
 				foreach (GlobalStudyId gsid in opened)
-					data["audit"].Root.Add(new XElement("EmergencyAccess", new XAttribute("StudyRef", gsid.StudyRef), new XAttribute("User", (login == null ? null : login.UserOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? ""), new XAttribute("Reason", reason)));
+					data["audit"].Root.Add(new XElement("EmergencyAccess", new XAttribute("StudyRef", gsid.StudyRef), new XAttribute("User", LoginServiceHandler.UserOfRequest(login)), new XAttribute("Reason", reason)));
 				data.Save("audit");
 				return (globalStudyIds ?? new GlobalStudyId[0]).Concat(opened).ToArray();
 			}
