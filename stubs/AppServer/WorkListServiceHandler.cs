@@ -28,7 +28,8 @@ namespace AppServer
 		/// The studies that meet the criteria (or, with no criteria, the studies of the ids), as the client reads a
 		/// work list: a row with the list ref (0: no list), the time of the answer and whether studies withheld from
 		/// the user (Restricted, unless their ids are given: emergency access) meet the criteria, a row of column
-		/// names (the visible columns, the study's location and uid, which the client keeps with every study it holds, and GSID), a
+		/// names (the visible columns, what the client reads of every study it holds: its location, uid, image count and,
+		/// with the patient id, the global patient id; and GSID), a
 		/// row of their types, then one row per study.
 		/// </summary>
 		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
@@ -67,8 +68,12 @@ namespace AppServer
 			List<XElement> studies;
 			lock (data.SyncRoot)
 				studies = data["studies"].Root.Elements("Study").ToList();
-			string[] columns = (visibleColumns ?? new string[0]).Where(c => c != "GSID" && c != "study_location.best_location" && c != "study.study_uid")
-				.Concat(new[] { "study_location.best_location", "study.study_uid" }).ToArray();
+			// The global patient id goes only with the patient id: the client reads the two into one patient identifier,
+			// kept under the patient id's column, which a row with the global id alone would replace.
+			string[] always = { "study_location.best_location", "study.study_uid", "study.num_images", "patient.global_patient_id" };
+			bool patient = visibleColumns != null && visibleColumns.Contains("patient.patient_id");
+			string[] columns = (visibleColumns ?? new string[0]).Where(c => c != "GSID" && !always.Contains(c))
+				.Concat(always.Where(c => patient || c != "patient.global_patient_id")).ToArray();
 
 			bool withheld = false;
 			var rows = new ArrayList

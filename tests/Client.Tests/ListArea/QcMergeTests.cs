@@ -28,6 +28,7 @@ namespace Client.Tests.ListArea
 
                 // The merge dialog: the first study chosen to keep, Merge; then the message that it is done.
                 bool merged = false;
+                string[] shown = null;
                 System.DateTime giveUp = System.DateTime.Now.AddSeconds(30);
                 var timer = new Timer { Interval = 200 };
                 timer.Tick += delegate
@@ -41,6 +42,8 @@ namespace Client.Tests.ListArea
                         merged = true;
                         var list = (WorkListContentController)typeof(MergeView).GetField("mergeWorklist", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
                         var grid = ((WorkListContentView)typeof(WorkListContentController).GetField("workListContentView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(list)).grid;
+                        // The finder's studies show their global patient id and image count, which the finder shows not.
+                        shown = studies.Select(s => grid.GetDataDisplay(grid.FindRowForItem(s), grid.GetColIndex("patient.global_patient_id")) + " " + grid.GetDataDisplay(grid.FindRowForItem(s), grid.GetColIndex("study.num_images"))).ToArray();
                         foreach (C1.Win.C1FlexGrid.Row row in grid.Rows)
                             row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyRef == 1;
                         var merge = (Button)typeof(MergeView).GetField("mergeButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
@@ -51,6 +54,7 @@ namespace Client.Tests.ListArea
 
                 new FixupController(controller.MainWindow) { SourceStudies = studies }.Merge();
                 timer.Dispose();
+                Assert.Equal(new[] { "P001 ", "P001 1" }, shown);
 
                 var stored = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study").ToList();
                 var left = stored.Where(s => s.Attribute("Archive") == null && s.Attribute("Restricted") == null).Select(s => (string)s.Attribute("StudyRef"));
