@@ -165,6 +165,71 @@ namespace Client.Tests.ListArea
             Assert.Equal(new[] { "1.2.826.0.1.3680043.2.1.3" }, data[1].Elements("RouteStudy").Select(r => (string)r.Attribute("StudyUid")));
         }
 
+        /// <summary>
+        /// A1008 fixed up to P002 (into the order of study 3) and opened in the display after P002's MR KNEE: one screen
+        /// shows both, A1008's box under MR KNEE's. A right click on A1008's box gives its menu; A1008 segmented into study 3
+        /// with its image marked by a click on its box, the image goes there.
+        /// </summary>
+        [Fact]
+        public void AClickOnTheSecondStudysBoxOfAScreenActsOnThatStudy()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var timer = new Timer { Interval = 100 };
+                try
+                {
+                    var newStudies = ListAreaLayoutTests.LoadLists(controller)[1];
+                    timer.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+                    timer.Start();
+                    foreach (string menuItem in new[] { "LR_FIXUP", "LR_SEGMENT" })
+                    {
+                        foreach (C1.Win.C1FlexGrid.Row row in ((WorkListContentView)newStudies.WorkListContentView).Grid.Rows)
+                            row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyRef == 8;
+                        ActionMenuTests.ActionMenu(newStudies).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(menuItem)).PerformClick();
+                        var dialog = Application.OpenForms.OfType<QcDialog>().Single();
+                        var found = FindOrdersOfP002(dialog);
+                        foreach (C1.Win.C1FlexGrid.Row row in Field<WorkListContentView>(typeof(WorkListContentController), found, "workListContentView").grid.Rows)
+                            row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyRef == 3;
+                        Field<Button>(typeof(QcDialog), dialog, "qcButton").PerformClick();
+                        if (menuItem == "LR_FIXUP")
+                        {
+                            DisplayTests.PumpUntil(() => dialog.IsDisposed || !dialog.Visible, 5000);
+                            var display = DisplayTests.Display(controller);
+                            foreach (PacsStudy study in PacsStudyCache.GetInstance().GetPacsStudies("patient.patient_id = \"P002\"", PacsStudy.StudyQueryAttributes).OrderBy(s => s.GlobalStudyId.StudyRef))
+                                DisplayTests.Open(display, study);
+                            DisplayTests.PumpUntil(() => ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer.IsStudySelected(new ZenlaDex.Pacs.ImageDisplay.ClientStudyId { StudyUid = "1.2.826.0.1.3680043.2.1.8", StudyRef = 8 }) == 1);
+                        }
+                    }
+                    DisplayTests.PumpUntil(() => Application.OpenForms.OfType<SplitDetailDialog>().Any(), 5000);
+                    var detail = Application.OpenForms.OfType<SplitDetailDialog>().Single();
+                    var viewer = ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer;
+
+                    // The second box: under the first, each box as high as its four lines of text (and a margin), 8 pixels apart.
+                    int y = 24 + 6 * viewer.Font.Height;
+                    typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 20, y, 0) });
+                    var menu = Application.OpenForms.OfType<ZenlaDex.Pacs.ImageDisplay.ContextMenu.DisplayMenuForm>().Single(f => f.Visible);
+                    Assert.Equal(8, menu.Gsid.StudyRef);
+                    menu.Hide();
+                    typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 20, y, 0) });
+                    Field<Button>(typeof(SplitDetailDialog), detail, "doneButton").PerformClick();
+                    DisplayTests.PumpUntil(() => detail.IsDisposed || !detail.Visible, 5000);
+
+                    XElement studies = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root;
+                    Assert.Equal("801", ObjectsOf(studies, "3"));
+                    Assert.Equal("802 803", ObjectsOf(studies, "8"));
+                }
+                finally
+                {
+                    timer.Dispose();
+                    foreach (Form f in Application.OpenForms.OfType<Form>().Where(f => f is QcDialog || f is SplitDetailDialog).ToList()) f.Close();
+                    FixupController.QCSelection = null;
+                    PacsStudyCache.GetInstance().Cleanup();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void AStudySplitAfterASegmentLeavesTheChosenObjectInTheDestinationAndTheStudyItsOtherImage()
         {
