@@ -23,6 +23,8 @@ namespace AppServer
 			public string Ticket;
 			public string RoleId;
 			public string Domain;
+			// The user's name its login answered: the client keeps it for the session, a rename in users.xml aside.
+			public string Name;
 		}
 
 		private readonly DataStore data;
@@ -88,7 +90,7 @@ namespace AppServer
 			if ((bool?)user.Attribute("MustChangePassword") == true)
 				return new LoginResult { Status = AuthenticationStatus.MustChangePassword, Name = (string)user.Attribute("Name"), CurrentTime = DateTime.Now };
 
-			var session = new Session { UserId = (string)user.Attribute("Id"), Ticket = Convert.ToBase64String(Guid.NewGuid().ToByteArray()), RoleId = role, Domain = domain };
+			var session = new Session { UserId = (string)user.Attribute("Id"), Ticket = Convert.ToBase64String(Guid.NewGuid().ToByteArray()), RoleId = role, Domain = domain, Name = (string)user.Attribute("Name") };
 			string ticketId = Guid.NewGuid().ToString();
 			lock (sessions)
 				sessions[ticketId] = session;
@@ -194,7 +196,7 @@ namespace AppServer
 			return new LoginResult
 			{
 				Status = AuthenticationStatus.Success,
-				Name = (string)user.Attribute("Name"),
+				Name = session.Name,
 				UserAccount = (string)user.Attribute("Id"),
 				ProfileDn = UserAdminWebServiceHandler.ProfileDn(user),
 				ProfileGuid = UserAdminWebServiceHandler.ProfileGuid(user),
@@ -356,9 +358,8 @@ namespace AppServer
 		/// </summary>
 		public string NameOfTicket(string ticket)
 		{
-			string id = UserOfTicket(ticket);
-			XElement user = id == null ? null : User(id);
-			return user == null ? null : (string)user.Attribute("Name");
+			lock (sessions)
+				return sessions.Values.Where(s => s.Ticket == ticket).Select(s => s.Name).FirstOrDefault();
 		}
 
 		/// <summary>

@@ -1,8 +1,10 @@
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Client.Tests.ConfigArea;
 using Client.Tests.ImageArea;
 using Client.Tests.ListArea;
+using ZenlaDex.ConfigArea;
 using ZenlaDex.ImpaxClientJobMonitor;
 using ZenlaDex.LanguageResources;
 using ZenlaDex.Pacs.Application;
@@ -45,7 +47,8 @@ namespace Client.Tests.Export
         /// The job monitor at the foot of the main window: its drop button's Refresh counts the user's running and
         /// failed jobs at the server, its Job manager lists the user's jobs (all users' when asked), the study the user
         /// transmitted from the image area among them as the session's user's send job, which a click chooses (the manager
-        /// reads the user of each job chosen): the user's own, whose priority the user raises.
+        /// reads the user of each job chosen): the user's own, whose priority the user raises. All this after she renamed
+        /// herself in the config area: her session keeps the name its login answered.
         /// </summary>
         [Fact]
         public void TheMainWindowsJobMonitorCountsTheServersJobsAndItsJobManagerListsThem()
@@ -57,6 +60,12 @@ namespace Client.Tests.Export
                 {
                     JobMonitorView monitor = ((ApplicationView)controller.MainWindow).JobMonitorView;
                     Assert.True(monitor.Visible);
+                    ConfigAreaTests.Choose(controller, "Users");
+                    RolesAndUsersTests.SelectUser(PreferencesTests.Radiologist, "CN=radiologist,OU=Users,DC=hospital,DC=example");
+                    var user = PrintersTests.All(((UserConfigController)ConfigAreaTests.Sections(controller)["Users"]).ComponentContainer).OfType<UserConfigEditUser>().Single();
+                    Field<TextBox>(user, "nameText").Text = "Anna Berg Lund";
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    Assert.Contains(System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "users.xml")).Root.Elements("User"), u => (string)u.Attribute("Name") == "Anna Berg Lund");
                     ImageExportTests.ShowStudy(controller);
                     ImageExportTests.OnForm("TransmitView", () => ImageExportTests.FromContextMenu("transmitStrip", ZenlaDex.Pacs.ImageDisplay.SelectionModeEnum.STUDY),
                         view => { ((ComboBox)view.Controls["transmitLocations"]).SelectedIndex = 0; ((Button)view.Controls["transmitButton"]).PerformClick(); });
