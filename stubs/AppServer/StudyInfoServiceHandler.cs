@@ -157,6 +157,8 @@ namespace AppServer
 				StudyDateSpecified = true,
 				StudyTime = DateTime.ParseExact((string)study.Attribute("study.study_time"), "HHmmss", System.Globalization.CultureInfo.InvariantCulture),
 				StudyTimeSpecified = true,
+				NrOfImages = StudyOpsServiceHandler.ImagesOf(study),
+				NrOfImagesSpecified = true,
 				Keywords = ((string)study.Attribute("Keywords"))?.Split(';'),
 				Order = OrderInfoServiceHandler.OrderOf(study),
 				Identifiers = OrderInfoServiceHandler.RisKey(study, "RisStudyKey"),

@@ -248,7 +248,15 @@ namespace AppServer
 		/// </summary>
 		internal static void CountImages(XElement study)
 		{
-			study.SetAttributeValue("study.num_images", study.Elements("Object").Count());
+			study.SetAttributeValue("study.num_images", ImagesOf(study));
+		}
+
+		/// <summary>
+		/// The study's image count: the number of its objects (none: 0).
+		/// </summary>
+		internal static int ImagesOf(XElement study)
+		{
+			return study.Elements("Object").Count();
 		}
 
 		private int Update(GlobalStudyId[] studyIds, string attribute, string value)

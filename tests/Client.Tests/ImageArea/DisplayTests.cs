@@ -112,6 +112,8 @@ namespace Client.Tests.ImageArea
                     // The viewer shows it on its screen and reports so (its toolbar change): the display's study of screen 0.
                     PumpUntil(() => display.SelectedStudyOnScreen[0] != null);
                     Assert.Equal(studies[0].GlobalStudyId.StudyUid, display.SelectedStudyOnScreen[0].GlobalStudyId.StudyUid);
+                    // Its image count as the display shows it from the study cache: A1001 holds no objects.
+                    Assert.Equal("0", Convert.ToString(PacsStudyCache.GetInstance().GetPacsStudy(studies[0].GlobalStudyId).ColumnData["study.num_images"]));
                 }
                 finally
                 {

@@ -54,7 +54,7 @@ namespace Client.Tests.ListArea
 
                 new FixupController(controller.MainWindow) { SourceStudies = studies }.Merge();
                 timer.Dispose();
-                Assert.Equal(new[] { "P001 ", "P001 1" }, shown);
+                Assert.Equal(new[] { "P001 0", "P001 1" }, shown);
 
                 var stored = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study").ToList();
                 var left = stored.Where(s => s.Attribute("Archive") == null && s.Attribute("Restricted") == null).Select(s => (string)s.Attribute("StudyRef"));

@@ -261,6 +261,10 @@ namespace Client.Tests.TextArea
                     Assert.Equal("3", TaskData.Instance.ShownReportInfo.ReportUID);
                     var patientBar = All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<PatientInfoBarView>().Single();
                     Assert.Contains(All(patientBar), c => c.Text == "P004");
+                    // The LR_STUDY panel's image count: her study's three objects (studies.xml).
+                    var images = All(All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyView>().Single())
+                        .OfType<ZenlaDex.TextArea.FormViewer.Controls.NameValueControl>().Single(c => All(c).Any(l => l.Text == "Images"));
+                    Assert.Contains(All(images), c => c.Text == "3");
                 }
                 finally
                 {
