@@ -696,7 +696,7 @@ namespace C1.Win.C1FlexGrid
                         if (rc.Left > ClientSize.Width) break;
                         CellStyle s = GetCellStyleDisplay(r, c);
                         if (r >= Rows.Fixed && c >= Cols.Fixed && (HighLight == HighLightEnum.Always || (HighLight == HighLightEnum.WithFocus && ContainsFocus)) && IsRowSelected(r) && (SelectionMode == SelectionModeEnum.Row || SelectionMode == SelectionModeEnum.RowRange || SelectionMode == SelectionModeEnum.ListBox || SelectionMode == SelectionModeEnum.MultiRowRange || Selection.Contains(r, c)))
-                            s = Styles.Highlight;
+                            s = Styles.Highlight.Over(s);
                         string text = GetDataDisplay(r, c);
                         Image img = GetCellImage(r, c);
                         object value = r >= Rows.Fixed ? GetData(r, c) : null;

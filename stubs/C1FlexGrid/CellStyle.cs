@@ -25,11 +25,16 @@ namespace C1.Win.C1FlexGrid
         public Color ForeColor { get { return foreColor ?? (parent != null ? parent.ForeColor : SystemColors.WindowText); } set { foreColor = value; } }
         public Font Font { get { return font ?? (parent != null ? parent.Font : System.Windows.Forms.Control.DefaultFont); } set { font = value; } }
         public TextAlignEnum TextAlign { get { return textAlign ?? (parent != null ? parent.TextAlign : TextAlignEnum.LeftCenter); } set { textAlign = value; } }
-        public CellBorder Border { get; } = new CellBorder();
+        public CellBorder Border { get; private set; } = new CellBorder();
         public ImageAlignEnum ImageAlign { get; set; } = ImageAlignEnum.LeftCenter;
         public bool WordWrap { get; set; }
         public StringTrimming Trimming { get; set; } = StringTrimming.EllipsisCharacter;
         public void Clear() { backColor = null; foreColor = null; font = null; textAlign = null; }
+        // This style drawn over another (the Highlight over a selected cell's own): what it does not define comes from the one under.
+        internal CellStyle Over(CellStyle under)
+        {
+            return new CellStyle(Name, under) { backColor = backColor, foreColor = foreColor, font = font, textAlign = textAlign, Border = Border, ImageAlign = ImageAlign, WordWrap = WordWrap, Trimming = Trimming };
+        }
     }
 
     public class CellStyleCollection : IEnumerable
