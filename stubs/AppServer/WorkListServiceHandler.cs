@@ -72,7 +72,9 @@ namespace AppServer
 			// kept under the patient id's column, which a row with the global id alone would replace.
 			string[] always = { "study_location.best_location", "study.study_uid", "study.num_images", "patient.global_patient_id" };
 			bool patient = visibleColumns != null && visibleColumns.Contains("patient.patient_id");
-			string[] columns = (visibleColumns ?? new string[0]).Where(c => c != "GSID" && !always.Contains(c))
+			// A column without a name (a QC dialog asks one for its grid's first and action columns when it reads its study
+			// again through the client's study cache) is not answered: the cache then asks each time, for the study as it is now.
+			string[] columns = (visibleColumns ?? new string[0]).Where(c => !string.IsNullOrEmpty(c) && c != "GSID" && !always.Contains(c))
 				.Concat(always.Where(c => patient || c != "patient.global_patient_id")).ToArray();
 
 			bool withheld = false;
@@ -96,7 +98,7 @@ namespace AppServer
 					withheld = true;
 					continue;
 				}
-				// A column that names no attribute (empty, or not a name) has no value; the keywords column is its Keywords.
+				// A column that names no attribute (not a name) has no value; the keywords column is its Keywords.
 				rows.Add(columns.Select(c => (object)(System.Xml.XmlReader.IsName(c ?? "") ? (string)study.Attribute(c == "study_keyword.keywords" ? "Keywords" : c) : null)).Concat(new object[] { gsid }).ToArray());
 			}
 			((object[])rows[0])[2] = withheld;

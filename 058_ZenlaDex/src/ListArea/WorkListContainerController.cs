@@ -142,6 +142,8 @@ namespace ZenlaDex.ListArea
             ((WorkListContentController)workList).OpenItems += workList_OpenItems;
             // A QC operation started from the work list is the main controller's to hear (it clears the UID conflicts).
             ((WorkListContentController)workList).OnQcStarted += (sender, e) => FireApplicationEvent(this, e);
+            // A QC operation done (a fix-up, a merge) has the work lists query their studies again.
+            ((WorkListContentController)workList).RefreshAllWorklists += RefreshAllWorklists;
             // Its menu's export writes the work list to the XML file the user names; import reads the work lists of the
             // XML files the user picks into the list area.
             ((WorkListContentController)workList).OnExportWorklist += (sender, listRef) => new WorklistImporterExporter().Export(workList, null);

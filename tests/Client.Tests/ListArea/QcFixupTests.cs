@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using Client.Tests.ImageArea;
 using ZenlaDex.LanguageResources;
+using ZenlaDex.Pacs.Framework;
 using ZenlaDex.QC;
 using ZenlaDex.WorkList;
 using Xunit;
@@ -45,6 +46,49 @@ namespace Client.Tests.ListArea
                     foreach (Form f in Application.OpenForms.OfType<QcDialog>().ToList()) f.Close();
                     controller.MainWindow.Close();
                     controller.ShutDown();
+                }
+            }
+        }
+
+        [Fact]
+        public void AfterAFixupTheWorkListAndTheNextQcDialogShowTheStudyWithThePatientAndOrderItWasFixedUpTo()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var timer = new Timer { Interval = 100 };
+                try
+                {
+                    var newStudies = ListAreaLayoutTests.LoadLists(controller)[1];
+                    var grid = ((WorkListContentView)newStudies.WorkListContentView).Grid;
+                    System.Func<PacsStudy> study8 = () => grid.Rows.Cast<C1.Win.C1FlexGrid.Row>().Select(r => r.UserData).OfType<PacsStudy>().Single(s => s.GlobalStudyId.StudyRef == 8);
+                    System.Func<QcDialog> fixup = () =>
+                    {
+                        foreach (C1.Win.C1FlexGrid.Row row in grid.Rows)
+                            row.Selected = row.UserData == study8();
+                        ActionMenuTests.ActionMenu(newStudies).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_FIXUP")).PerformClick();
+                        return Application.OpenForms.OfType<QcDialog>().Single();
+                    };
+                    timer.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+                    timer.Start();
+                    // DX HAND (A1008, WHITE,ROSE) of the New studies list fixed up to SMITH,ANNA's order A1003.
+                    var dialog = fixup();
+                    QcSplitTests.FindOrdersOfP002(dialog).SelectAll();
+                    QcSplitTests.Field<Button>(typeof(QcDialog), dialog, "qcButton").PerformClick();
+                    DisplayTests.PumpUntil(() => dialog.IsDisposed || !dialog.Visible, 5000);
+
+                    // The list, queried again, and the fix-up dialog opened again for the study show it as the server holds it now.
+                    DisplayTests.PumpUntil(() => study8().PatientId.PatientId == "P002", 5000);
+                    Assert.Equal("A1003", study8().AccessionNumber);
+                    var source = QcSplitTests.Field<QcStudySource>(typeof(QcDialog), fixup(), "source").CurrentStudy;
+                    Assert.Equal(new[] { "P002", "A1003" }, new[] { source.PatientId.PatientId, source.AccessionNumber });
+                }
+                finally
+                {
+                    timer.Dispose();
+                    foreach (Form f in Application.OpenForms.OfType<QcDialog>().ToList()) f.Close();
+                    PacsStudyCache.GetInstance().Cleanup();
+                    GrantedLogin.Close(controller);
                 }
             }
         }
