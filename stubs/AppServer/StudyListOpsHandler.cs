@@ -176,13 +176,7 @@ namespace AppServer
 				foreach (var value in values.Where(v => v.Value != null))
 					destination.SetAttributeValue(value.Key, value.Value);
 				data["studies"].Root.Add(destination);
-				foreach (XElement o in objects)
-				{
-					o.Remove();
-					destination.Add(o);
-				}
-				CountImages(destination);
-				CountImages(source);
+				MoveObjects(objects, source, destination);
 				data.Save("studies");
 				return FixUpStudyStatus.Success;
 			}
@@ -215,13 +209,7 @@ namespace AppServer
 						destination.SetAttributeValue("study.accession_number", newStudies[i].AccessionNumber);
 						data["studies"].Root.Add(destination);
 					}
-					foreach (XElement o in objects[i])
-					{
-						o.Remove();
-						destination.Add(o);
-					}
-					CountImages(destination);
-					CountImages(source);
+					MoveObjects(objects[i], source, destination);
 				}
 				data.Save("studies");
 				return FixUpStudyStatus.Success;
@@ -241,6 +229,20 @@ namespace AppServer
 				data.Save("audit");
 				return true;
 			}
+		}
+
+		/// <summary>
+		/// Moves the objects out of the source study into the destination; both counts follow.
+		/// </summary>
+		private static void MoveObjects(IEnumerable<XElement> objects, XElement source, XElement destination)
+		{
+			foreach (XElement o in objects)
+			{
+				o.Remove();
+				destination.Add(o);
+			}
+			CountImages(destination);
+			CountImages(source);
 		}
 
 		/// <summary>
