@@ -457,13 +457,18 @@ namespace AppServer
 		/// <summary>The user's profile: CN=login id, after a rename CN=its name (the directory renames it as the client's RolesEntity does).</summary>
 		internal static string ProfileDn(XElement user)
 		{
-			return (string)user.Attribute("Profile") ?? "CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example";
+			return (string)user.Attribute("Profile") ?? FirstDn(user);
 		}
 
 		/// <summary>The profile's GUID, that of its first distinguished name (CN=login id): a rename keeps it.</summary>
 		internal static string ProfileGuid(XElement user)
 		{
-			return GuidOf("CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example");
+			return GuidOf(FirstDn(user));
+		}
+
+		private static string FirstDn(XElement user)
+		{
+			return "CN=" + (string)user.Attribute("Id") + ",OU=Users,DC=hospital,DC=example";
 		}
 
 		/// <summary>

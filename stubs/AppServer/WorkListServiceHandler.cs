@@ -100,7 +100,7 @@ namespace AppServer
 				}
 				// A column that names no attribute (not a name) has no value; the keywords column is its Keywords,
 				// the image count the number of its objects.
-				rows.Add(columns.Select(c => (object)(c == "study.num_images" ? StudyOpsServiceHandler.ImagesOf(study).ToString(System.Globalization.CultureInfo.InvariantCulture) : System.Xml.XmlReader.IsName(c ?? "") ? (string)study.Attribute(c == "study_keyword.keywords" ? "Keywords" : c) : null)).Concat(new object[] { gsid }).ToArray());
+				rows.Add(columns.Select(c => (object)(c == "study.num_images" ? StudyOpsServiceHandler.ImagesOf(study).ToString(System.Globalization.CultureInfo.InvariantCulture) : System.Xml.XmlReader.IsName(c) ? (string)study.Attribute(c == "study_keyword.keywords" ? "Keywords" : c) : null)).Concat(new object[] { gsid }).ToArray());
 			}
 			((object[])rows[0])[2] = withheld;
 			return rows;
