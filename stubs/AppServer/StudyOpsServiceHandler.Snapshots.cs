@@ -12,11 +12,11 @@ namespace AppServer
 	public partial class StudyOpsServiceHandler
 	{
 		/// <summary>
-		/// Keeps each snapshot under a new ref, made by the calling user.
+		/// Keeps each snapshot under a new ref, made by the calling user (the user of the caller's ticket).
 		/// </summary>
 		public bool AddSnapshotsToStudies(StudySnapshotInfo[] studySnapshotInfos)
 		{
-			string creator = RequestContext.Current != null ? RequestContext.Current.UserName ?? "" : "";
+			string creator = RequestContext.Current != null ? (login == null ? null : login.NameOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? "" : "";
 			lock (data.SyncRoot)
 			{
 				XElement root = data["snapshots"].Root;

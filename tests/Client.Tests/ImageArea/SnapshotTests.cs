@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -76,6 +77,49 @@ namespace Client.Tests.ImageArea
                     controller.ShutDown();
                 }
             }
+        }
+
+        /// <summary>
+        /// Two snapshots taken with the study navigation toolbar's snapshot button enable its snapshots button (made from the
+        /// display configuration); the button's menu lists them, and the one chosen is the layout the display loads.
+        /// </summary>
+        [Fact]
+        public void TheSnapshotsButtonsMenuListsTheSnapshotsTakenAndLoadsTheOneChosen()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    var display = DisplayTests.Display(controller);
+                    DisplayTests.Open(display, DisplayTests.CtWorkListStudies(controller)[1]);
+                    DisplayTests.PumpUntil(() => display.SelectedStudyOnScreen[0] != null);
+                    Func<IEnumerable<DisplayToolbarButton>> buttons = () => DisplayController.DisplayViewControl.Controls.OfType<DisplayStudyNavToolbar>().Single().Controls.OfType<DisplayToolbarButton>();
+                    for (int i = 0; i < 2; i++)
+                        Click(buttons().Single(b => b.FeatureID == (int)ImageAreaFeature.SnapShot));
+                    Assert.Equal(2, OnServer(display.SelectedStudyOnScreen[0].GlobalStudyId, s => s.Length == 2).Length);
+                    SnapshotMenuButton snapshots = buttons().OfType<SnapshotMenuButton>().Single();
+                    Assert.True(snapshots.Feature.Enabled);
+                    Click(snapshots);
+                    Form menu = Application.OpenForms.OfType<DisplayMenuContainer>().Single(f => f.GetType().Name == "SnapshotMenu" && f.Visible);
+                    var items = ((DisplayMenu)menu.Controls[0]).MenuItems.Cast<DisplayMenuItem>().ToList();
+                    Assert.Equal(2, items.Count);
+                    Click(items[0]);
+                    // The display loaded it: the patient's studies are the snapshot's, each opened as the patient's (set aside
+                    // in the cycle list) where the work list had opened it to activate its tab.
+                    Assert.Same(items[0].Tag, SnapshotManager.GetInstance(0).SnapshotInUse);
+                    Assert.All(display.CurrentPatient.StudyList, s => Assert.Equal(WorkListItemOpenActions.OpenStudy, s.WorkListItemOpenAction));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
         }
 
         /// <summary>A layout without exactly one patient (here none) makes no snapshot; one with its patient names its studies.</summary>

@@ -274,21 +274,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 hideTimer.Stop();
                 // Clears any pause left by a popup so the next showing hides normally again.
                 this.pauseTimer = false;
-
-                if (DisplayController.DisplayViewControl == null)
-                {
-                    log.Error("OnVisibleChanged(): DisplayView cannot be null!");
-                    return;
-                }
-
-                Form windowForm = DisplayController.DisplayViewControl.FindForm();
-                if(windowForm != null)
-                {
-                    log.Debug("OnVisibleChanged(): Removing the owned form.");
-                    // Releases the ownership set up by Show(owner) in the button, so the menu is
-                    // not tied to the view's form while hidden.
-                    windowForm.RemoveOwnedForm(this);
-                }
+                // The menu stays owned by the view's form while hidden: under Mono a form whose
+                // owner is taken away (RemoveOwnedForm) is never shown again.
             }
 
             log.Debug("OnVisibleChanged(): Finishing VisibilityChanged event.");

@@ -113,8 +113,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     return;
                 }
 
-                // Shown with the view's form as owner; OnVisibleChanged removes that ownership on
-                // hide.
+                // Shown with the view's form as owner, which it keeps while hidden.
                 menu.Show( DisplayController.DisplayViewControl.FindForm() );
             }
             else
