@@ -78,6 +78,45 @@ namespace Client.Tests.ImageArea
             }
         }
 
+        /// <summary>
+        /// With another patient opened before, the snapshot holds only this patient's shown study; the display shows it
+        /// again on coming back to the patient, and when it is chosen (as the snapshot menu sets it in use).
+        /// </summary>
+        [Fact]
+        public void ASnapshotHoldsOnlyItsPatientsShownStudiesAndShowsThemAgain()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var display = DisplayTests.Display(controller);
+                    var studies = DisplayTests.CtWorkListStudies(controller);
+                    DisplayTests.Open(display, studies[0]);
+                    DisplayTests.Open(display, studies[1]);
+                    DisplayTests.PumpUntil(() => display.SelectedStudyOnScreen[0] == studies[1]);
+                    DisplayTests.FeatureClick(display, ImageAreaFeature.SnapShot);
+                    OnServer(studies[1].GlobalStudyId, s => s.Length > 0);
+                    SnapshotManager manager = SnapshotManager.GetInstance(0);
+                    SnapshotInfo snapshot = (SnapshotInfo)Assert.Single(manager.CurrentSnapshots.Snapshots);
+                    Assert.Equal("P004", Assert.Single(snapshot.Studies).PatientId.PatientId);
+
+                    string taken = snapshot.XMLSnapshot.Replace(" />", "/>");
+                    DisplayTests.Open(display, studies[0]);
+                    Assert.Equal("P001", DisplayController.ImageViewer.GetCurrentPatient());
+                    DisplayTests.Open(display, studies[1]);
+                    Assert.Equal(taken, DisplayController.ImageViewer.GetSnapShot(0));
+                    manager.SnapshotInUse = snapshot;
+                    Assert.Equal(taken, DisplayController.ImageViewer.GetSnapShot(0));
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
         /// <summary>A layout without exactly one patient (here none) makes no snapshot; one with its patient names its studies.</summary>
         [Fact]
         public void ALayoutWithoutItsPatientMakesNoSnapshot()
