@@ -339,6 +339,11 @@ namespace ZenlaDex.ListArea
         public void RefreshAllWorklists()
         {
             FillWorkLists(FillWorkListsOption.IncludeCycleList);
+            // A finder runs its last search again (FillWorkLists leaves the finders out); one that never searched stays empty.
+            foreach (IWorkList finder in workLists.Where(w => (w as SimpleFinder.FinderController)?.LastQuery != null || (w as AdvancedSearch.AdvancedSearchController)?.LastQuery != null).ToList())
+            {
+                finder.RefreshQuery();
+            }
         }
 
         public int GetNextAvailablePatientLinkId()

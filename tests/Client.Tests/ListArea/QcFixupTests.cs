@@ -92,5 +92,41 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+
+        [Fact]
+        public void AfterAFixupStartedFromTheFinderTheFinderSearchesAgainAndItsRowShowsTheStudyFixedUp()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var timer = new Timer { Interval = 100 };
+                try
+                {
+                    // The finder's search for DX finds DX HAND (A1008, WHITE,ROSE); it is fixed up from the finder's action menu to A1003.
+                    var finder = (ZenlaDex.AdvancedSearch.AdvancedSearchController)GrantedLogin.ListArea(controller).WorkLists[0];
+                    finder.SetQueryCriteria(AdvancedSearchTests.Criteria(new ZenlaDex.WorkListConstraints.QueryItemData { attributeClass = "study", attributeName = "modality", valueText = "DX" }));
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+                    foreach (C1.Win.C1FlexGrid.Row row in ((WorkListContentView)finder.WorkListContentView).Grid.Rows)
+                        row.Selected = row.UserData is PacsStudy;
+                    timer.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+                    timer.Start();
+                    ActionMenuTests.ActionMenu(finder).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString("LR_FIXUP")).PerformClick();
+                    var dialog = Application.OpenForms.OfType<QcDialog>().Single();
+                    QcSplitTests.FindOrdersOfP002(dialog).SelectAll();
+                    QcSplitTests.Field<Button>(typeof(QcDialog), dialog, "qcButton").PerformClick();
+
+                    DisplayTests.PumpUntil(() => finder.GetCurrentDataItems().OfType<PacsStudy>().Any(s => s.PatientId.PatientId == "P002"), 5000);
+                    var study = finder.GetCurrentDataItems().Cast<PacsStudy>().Single();
+                    Assert.Equal(new[] { "P002", "A1003" }, new[] { study.PatientId.PatientId, study.AccessionNumber });
+                }
+                finally
+                {
+                    timer.Dispose();
+                    foreach (Form f in Application.OpenForms.OfType<QcDialog>().ToList()) f.Close();
+                    PacsStudyCache.GetInstance().Cleanup();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
