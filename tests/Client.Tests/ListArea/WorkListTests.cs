@@ -59,5 +59,35 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+
+        [Fact]
+        public void TheNewStudiesListShowsEachStudysBestLocation()
+        {
+            using (var login = new GrantedLogin("ZENLADEX.PACS_CLIENT.AT_A_GLANCE.SHOW"))
+            {
+                var controller = login.OpenMainWindow();
+                var listArea = GrantedLogin.ListArea(controller);
+                try
+                {
+                    ClearListsToLoad();
+                    new WorkListLoader(new WorklistMetaDataService(), PriorityGroupingRulesModel.Instance, LoginSessionStore.Instance)
+                        .LoadWorkListDetails(new List<string> { "1.2.826.0.1.3680043.2.9.102" });
+                    listArea.RebuildWorklists(RebuildWorklistsOption.SameThread);
+                    var newList = (WorkListContentController)listArea.WorkLists.Single(w => w.WorkListDefinition.ListRef == 102);
+                    GrantedLogin.RunQuery(newList, () => newList.DoQuery(newList.WorkListDefinition));
+
+                    // The LR_BEST_LOCATION column reads where each study is: A1001 and A1004 stored, A1008 fully cached.
+                    var grid = ((WorkListContentView)newList.WorkListContentView).Grid;
+                    Assert.Equal(new[] { "A1001 Stored", "A1004 Stored", "A1008 FullyCached" }, Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                        .Select(row => grid[row, "study.accession_number"] + " " + grid[row, "study_location.best_location"]).OrderBy(s => s));
+                }
+                finally
+                {
+                    ClearListsToLoad();
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
     }
 }

@@ -3,7 +3,7 @@ using System;
 namespace ZenlaDex.Framework.Handlers
 {
 	/// <summary>
-	/// Shows a work list value as it is (study UIDs, patient ids...).
+	/// Shows a work list value as its Object.ToString() text (study UIDs, patient ids, a study's best location...).
 	/// </summary>
 	public class IdentityWorkListFormat : IWorkListFormat
 	{
@@ -21,7 +21,7 @@ namespace ZenlaDex.Framework.Handlers
 		{
 			if (DefaultValue != null && (rawData == null || (rawData is string && ((string)rawData).Length == 0)))
 				return DefaultValue;
-			return rawData;
+			return Convert.ToString(rawData);
 		}
 	}
 }
