@@ -88,6 +88,8 @@ namespace Client.Tests.ListArea
             ApplicationConfiguration.Current.SetupWebServices(given.EnterpriseUrls, true);
             ForgetAuditService();
             ForgetPriorityGroupingRules();
+            // The snapshot lists the display keeps per study (once per process) were another server's.
+            ZenlaDex.Pacs.Framework.SnapshotManager.ClearStudySnapshotLists();
         }
 
         private LoginResult ServerLogin(string user, string password)
