@@ -43,6 +43,30 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
+        public void AHolidayIsDeletedWhenItsQuestionIsAnsweredDeleteAndKeptOnCancel()
+        {
+            using (var login = new GrantedLogin())
+            using (var form = new Form())
+            {
+                var holidays = new WorklistHolidaysController();
+                holidays.Initialize();
+                form.Controls.Add(holidays.View);
+                form.Show();
+                // The holiday clicked in the list (its name shown, Delete enabled), Delete asked: Cancel, then Delete.
+                foreach (var answer in new[] { GenericDialog.GenericDialogResult.Cancel, GenericDialog.GenericDialogResult.Delete })
+                    using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2", "cmdButton3" }
+                        .SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>().FirstOrDefault(b => b.Visible && Equals(b.Tag, answer))?.PerformClick()))
+                    {
+                        Control holiday = holidays.View.Controls.Find("holidayListGroup", true)[0].Controls[0].Controls.OfType<CheckBox>().Single(c => c.Text == "Closed for moving");
+                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(holiday, new object[] { EventArgs.Empty });
+                        ((Button)holidays.View.Controls.Find("deleteButton", true)[0]).PerformClick();
+                        Assert.Equal(answer == GenericDialog.GenericDialogResult.Cancel, Shown(holidays.View).Contains("Closed for moving"));
+                    }
+                Assert.DoesNotContain("Closed for moving", System.IO.File.ReadAllText(System.IO.Path.Combine(login.DataFolder, "holidays.xml")));
+            }
+        }
+
+        [Fact]
         public void TheLibraryListsCreatesCopiesAndDeletesTheGroupsScheduledWorkLists()
         {
             using (var login = new GrantedLogin())

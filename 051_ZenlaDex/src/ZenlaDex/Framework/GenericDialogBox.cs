@@ -520,6 +520,60 @@ namespace ZenlaDex.Framework
                 CancelButton = cmdButton1;
 
             }
+			else if(this.buttons == GenericDialog.GenericDialogButtons.CancelRetryOk)
+			{
+				this.cmdButton1.Text = LR.GetString("LR_CANCEL");
+				this.cmdButton2.Text = LR.GetString("LR_RETRY");
+				this.cmdButton3.Text = LR.GetString("LR_OK");
+
+				this.cmdButton1.Tag = GenericDialog.GenericDialogResult.Cancel;
+				this.cmdButton2.Tag = GenericDialog.GenericDialogResult.Retry;
+				this.cmdButton3.Tag = GenericDialog.GenericDialogResult.OK;
+
+				this.cmdButton1.Visible = true;
+				this.cmdButton2.Visible = true;
+				this.cmdButton3.Visible = true;
+				this.checkBox1.Visible = false;
+
+				this.AcceptButton = this.cmdButton2;
+				this.CancelButton = this.cmdButton1;
+			}
+			else if(this.buttons == GenericDialog.GenericDialogButtons.DeleteCancel ||
+				this.buttons == GenericDialog.GenericDialogButtons.IGNORE_CANCEL)
+			{
+				bool delete = this.buttons == GenericDialog.GenericDialogButtons.DeleteCancel;
+
+				this.cmdButton1.Text = LR.GetString("LR_CANCEL");
+				this.cmdButton2.Text = LR.GetString(delete ? "LR_DELETE" : "LR_IGNORE");
+
+				this.cmdButton1.Tag = GenericDialog.GenericDialogResult.Cancel;
+				this.cmdButton2.Tag = delete ? GenericDialog.GenericDialogResult.Delete : GenericDialog.GenericDialogResult.Ignore;
+				this.cmdButton3.Tag = null;
+
+				this.cmdButton1.Visible = true;
+				this.cmdButton2.Visible = true;
+				this.cmdButton3.Visible = false;
+				this.checkBox1.Visible = false;
+
+				this.AcceptButton = this.cmdButton2;
+				this.CancelButton = this.cmdButton1;
+			}
+			else if(this.buttons == GenericDialog.GenericDialogButtons.Close)
+			{
+				this.cmdButton1.Text = LR.GetString("LR_CLOSE");
+
+				this.cmdButton1.Tag = GenericDialog.GenericDialogResult.Cancel;
+				this.cmdButton2.Tag = null;
+				this.cmdButton3.Tag = null;
+
+				this.cmdButton1.Visible = true;
+				this.cmdButton2.Visible = false;
+				this.cmdButton3.Visible = false;
+				this.checkBox1.Visible = false;
+
+				this.AcceptButton = this.cmdButton1;
+				this.CancelButton = this.cmdButton1;
+			}
 			else // GenericDialog.GenericDialogButtons.OK - default condition
 			{
 
