@@ -1172,9 +1172,9 @@ namespace ZenlaDex.ConfigArea
                 }
             }
             
-			if (callWrapperResult == ThrowableCallWrapperResult.OK)
+			if (callWrapperResult == ThrowableCallWrapperResult.Success)
 			{
-				// args[1] is only read when the wrapper reports OK. On any other result it may
+				// args[1] is only read when the wrapper reports success. On any other result it may
 				// never have been set.
 				bool containerRemoved = (bool)args[1];
 				if (containerRemoved)
@@ -1645,7 +1645,7 @@ namespace ZenlaDex.ConfigArea
                 ThrowableCallWrapperResult callWrapperResult = throwableCallWrapper.InvokeMethodWrapper(ref args);
                 this.Cursor = Cursors.Default;
 
-                if (callWrapperResult == ThrowableCallWrapperResult.OK)
+                if (callWrapperResult == ThrowableCallWrapperResult.Success)
                 {
 					// Get the value of the status.
 					bool status = (bool) args[3];
@@ -1956,9 +1956,11 @@ namespace ZenlaDex.ConfigArea
 
                     if (retrySelection == GenericDialog.GenericDialogResult.Retry)
                     {
-                        // Retry keeps label editing on and reopens the edit box on the same node.
+                        // Retry keeps label editing on and reopens the edit box on the same node, once this
+                        // edit has ended (cancelled: the node keeps its label).
                         allowLabelEdit = true;
-                        mySelectedNode.BeginEdit();
+                        e.CancelEdit = true;
+                        BeginInvoke(new MethodInvoker(mySelectedNode.BeginEdit));
                     }
                     else
                     {
@@ -1983,7 +1985,8 @@ namespace ZenlaDex.ConfigArea
 					if (retrySelection == GenericDialog.GenericDialogResult.Retry)
 					{
 						allowLabelEdit = true;
-						mySelectedNode.BeginEdit();
+						e.CancelEdit = true;
+						BeginInvoke(new MethodInvoker(mySelectedNode.BeginEdit));
 					}
 					else
 					{
@@ -2008,7 +2011,7 @@ namespace ZenlaDex.ConfigArea
                 ThrowableCallWrapperResult callWrapperResult = throwableCallWrapper.InvokeMethodWrapper(ref args);
                 this.Cursor = Cursors.Default;
 
-                if (callWrapperResult == ThrowableCallWrapperResult.OK)
+                if (callWrapperResult == ThrowableCallWrapperResult.Success)
 				{
 					bool renamed = (bool) args[2];
 					if (renamed)
@@ -2062,7 +2065,8 @@ namespace ZenlaDex.ConfigArea
                         if (retrySelection == GenericDialog.GenericDialogResult.Retry)
                         {
                             allowLabelEdit = true;
-                            mySelectedNode.BeginEdit();
+                            e.CancelEdit = true;
+                            BeginInvoke(new MethodInvoker(mySelectedNode.BeginEdit));
                         }
                         else
                         {
@@ -2091,7 +2095,8 @@ namespace ZenlaDex.ConfigArea
 						if (retrySelection == GenericDialog.GenericDialogResult.Retry)
 						{
 							allowLabelEdit = true;
-							mySelectedNode.BeginEdit();
+							e.CancelEdit = true;
+							BeginInvoke(new MethodInvoker(mySelectedNode.BeginEdit));
 						}
 						else
 						{
@@ -2120,7 +2125,7 @@ namespace ZenlaDex.ConfigArea
                     ThrowableCallWrapperResult callWrapperResult = throwableCallWrapper.InvokeMethodWrapper(ref args);
                     this.Cursor = Cursors.Default;
 
-                    if (callWrapperResult == ThrowableCallWrapperResult.OK)
+                    if (callWrapperResult == ThrowableCallWrapperResult.Success)
 					{
 						bool containerCreated = (bool) args[2];
 						if (containerCreated)

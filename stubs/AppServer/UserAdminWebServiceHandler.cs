@@ -1,5 +1,5 @@
 // Stand-in for the application server's user administration service (UserAdminWebService.asmx), the operations
-// of the client's proxy (036) the config area calls: the station tree of data/stations.xml, the roles of
+// of the client's proxy (036) the config area calls: the station tree of data/stations.xml (read and changed), the roles of
 // data/roles.xml (each a root of the role tree), the licences handed out and the directory servers to map
 // users from (none: the users are the server's own); the preference groups and permissions of a role, kept in its element.
 using System.Collections.Generic;
@@ -39,7 +39,7 @@ namespace AppServer
 				var branch = stations.Where(s => sourceBase == null ? s.Attribute("ParentID") == null : (string)s.Attribute("DataSrcName") == sourceBase).ToList();
 				for (int i = 0; i < branch.Count; i++)
 					branch.AddRange(stations.Where(s => (string)s.Attribute("ParentID") == (string)branch[i].Attribute("ID")));
-				foreach (XElement station in stations.Where(branch.Contains))
+				foreach (XElement station in branch)
 				{
 					StationListData.StationListRow row = list.StationList.NewStationListRow();
 					row.ID = (int)station.Attribute("ID");
@@ -60,6 +60,50 @@ namespace AppServer
 			}
 			list.AcceptChanges();
 			return list;
+		}
+
+		/// <summary>
+		/// Takes the changed rows of the tree: a new container under its parent (DN cn=name,parent DN, the next ID), a new
+		/// name, a new parent (the row and the rows sent below it take DNs under it), a deleted row; answers the rows as
+		/// stored, a new one as a change of the row the client sent (its ID), so that the client's merge finds it.
+		/// </summary>
+		public StationListData UpdateStationList(StationListData data)
+		{
+			lock (this.data.SyncRoot)
+			{
+				XElement root = this.data["stations"].Root;
+				foreach (StationListData.StationListRow row in data.StationList.Rows)
+				{
+					if (row.RowState == System.Data.DataRowState.Deleted)
+					{
+						root.Elements("station").Where(s => (string)s.Attribute("DataSrcName") == (string)row["DataSrcName", System.Data.DataRowVersion.Original]).Remove();
+						continue;
+					}
+					XElement station = root.Elements("station").FirstOrDefault(s => (int)s.Attribute("ID") == row.ID);
+					string rdn = station == null ? "cn=" + row.Name : ((string)station.Attribute("DataSrcName")).Split(',')[0];
+					if (row.RowState == System.Data.DataRowState.Added)
+					{
+						station = new XElement("station", new XAttribute("ID", root.Elements("station").Max(s => (int)s.Attribute("ID")) + 1),
+							new XAttribute("ObjectClass", row.ObjectClass), new XAttribute("IsConfigured", row.IsConfigured), new XAttribute("IsParentConfig", row.IsParentConfig));
+						root.Add(station);
+						row.AcceptChanges();
+						row.ID = (int)station.Attribute("ID");
+					}
+					XElement parent = row.IsParentIDNull() ? null : root.Elements("station").FirstOrDefault(s => (int)s.Attribute("ID") == row.ParentID)
+						?? root.Elements("station").FirstOrDefault(s => (string)s.Attribute("DataSrcName") == row.ParentDataSrcName);
+					station.SetAttributeValue("Name", row.Name);
+					if (parent != null)
+					{
+						station.SetAttributeValue("ParentID", (string)parent.Attribute("ID"));
+						station.SetAttributeValue("DataSrcName", rdn + "," + (string)parent.Attribute("DataSrcName"));
+						row.ParentID = (int)parent.Attribute("ID");
+						row.ParentDataSrcName = (string)parent.Attribute("DataSrcName");
+					}
+					row.DataSrcName = (string)station.Attribute("DataSrcName");
+				}
+				this.data.Save("stations");
+			}
+			return data;
 		}
 
 		public RoleData GetRolesExcludingUsers()

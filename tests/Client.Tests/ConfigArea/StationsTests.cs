@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Client.Tests.ListArea;
+using ZenlaDex.ConfigArea;
+using ZenlaDex.Framework;
+using Xunit;
+
+namespace Client.Tests.ConfigArea
+{
+    [Collection("Login session")]
+    public class StationsTests
+    {
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+        }
+
+        private static TreeNode Node(TreeView tree, string name)
+        {
+            return Nodes(tree.Nodes).Single(n => ((NodeItemArgs)n.Tag).ItemName == name);
+        }
+
+        /// <summary>The node clicked, its context menu's command chosen (the right click names the node the menu is for).</summary>
+        private static void Choose(StationConfigNavigatorView navigator, TreeView tree, string node, string command)
+        {
+            ConfigAreaTests.Click(tree, Node(tree, node));
+            typeof(StationConfigNavigatorView).GetField("currentTreeNodeSelected", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(navigator, Node(tree, node));
+            ConfigAreaTests.Field<MenuItem>(navigator, command).PerformClick();
+        }
+
+        /// <summary>The command chosen on the node and the name typed into the tree's edit box (Return).</summary>
+        private static void Edit(StationConfigNavigatorView navigator, TreeView tree, string node, string command, string name)
+        {
+            Choose(navigator, tree, node, command);
+            Type(tree, name);
+        }
+
+        private static void Type(TreeView tree, string name)
+        {
+            Application.DoEvents();
+            tree.Controls.OfType<TextBox>().Single().Text = name;
+            Nodes(tree.Nodes).Single(n => n.IsEditing).EndEdit(false);
+            Application.DoEvents();
+        }
+
+        private static XElement Station(GrantedLogin login, string name)
+        {
+            return XDocument.Load(System.IO.Path.Combine(login.DataFolder, "stations.xml")).Root.Elements("station").SingleOrDefault(s => (string)s.Attribute("Name") == name);
+        }
+
+        [Fact]
+        public void TheTreeRenamesAddsAndRemovesContainersAndMovesAStationAndTheServerKeepsIt()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    ConfigAreaTests.Choose(controller, "Clients");
+                    var navigator = PrintersTests.All(((BaseConfigController)ConfigAreaTests.Sections(controller)["Clients"]).ComponentContainer).OfType<StationConfigNavigatorView>().Single();
+                    var tree = ConfigAreaTests.Field<TreeView>(navigator, "treeView");
+
+                    Edit(navigator, tree, "Reading room", "renameMenuItem", "Reading room 2");
+                    Assert.Equal("cn=Reading room,ou=Workstations", (string)Station(login, "Reading room 2").Attribute("DataSrcName"));
+
+                    Edit(navigator, tree, "Sites", "createContainerMenuItem", "Wing B");
+                    Assert.Equal("cn=Wing B,cn=Sites", ((NodeItemArgs)Node(tree, "Wing B").Tag).NodeID);
+                    Assert.Equal("3", (string)Station(login, "Wing B").Attribute("ParentID"));
+
+                    Choose(navigator, tree, "Empty", "removeContainerMenuItem");
+                    Assert.DoesNotContain(Nodes(tree.Nodes), n => ((NodeItemArgs)n.Tag).ItemName == "Empty");
+                    Assert.Null(Station(login, "Empty"));
+
+                    // Reading room 2 dragged onto the station container Emergency.
+                    typeof(StationConfigNavigatorView).GetField("startDragDropTreeNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(navigator, Node(tree, "Reading room 2"));
+                    Rectangle target = Node(tree, "Emergency").Bounds;
+                    Point drop = tree.PointToScreen(new Point(target.X + 2, target.Y + 2));
+                    typeof(StationConfigNavigatorView).GetMethod("treeView_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(navigator, new object[] { tree, new DragEventArgs(null, 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                    Assert.Equal("Emergency", ((NodeItemArgs)Node(tree, "Reading room 2").Parent.Tag).ItemName);
+                    Assert.Equal("cn=Reading room,cn=Emergency,cn=Sites", ((NodeItemArgs)Node(tree, "Reading room 2").Tag).NodeID);
+                    Assert.Equal("cn=Reading room,cn=Emergency,cn=Sites", (string)Station(login, "Reading room 2").Attribute("DataSrcName"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void RetryAfterABlankNameOpensAnEditWhoseNameIsKept()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    ConfigAreaTests.Choose(controller, "Clients");
+                    var navigator = PrintersTests.All(((BaseConfigController)ConfigAreaTests.Sections(controller)["Clients"]).ComponentContainer).OfType<StationConfigNavigatorView>().Single();
+                    var tree = ConfigAreaTests.Field<TreeView>(navigator, "treeView");
+                    using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2", "cmdButton3" }
+                        .SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>().Single(b => b.Visible && Equals(b.Tag, GenericDialog.GenericDialogResult.Retry)).PerformClick()))
+                        Edit(navigator, tree, "Reading room", "renameMenuItem", "   ");
+                    Type(tree, "Reading room 2");
+                    Assert.Equal("Reading room 2", ((NodeItemArgs)Node(tree, "Reading room 2").Tag).ItemName);
+                    Assert.NotNull(Station(login, "Reading room 2"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+    }
+}
