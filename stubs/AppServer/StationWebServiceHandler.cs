@@ -1,6 +1,6 @@
 // Stand-in for the application server's station service (StationWebService.asmx), the operations the client's
 // proxy (021) calls at login and in the config area's Clients section: the stations of data/stations.xml, a computer not known
-// yet added to the default container, and the configuration the client stores.
+// yet added to the default container, and the configuration the client stores (the station allocator's IP ranges too).
 using System.Linq;
 using System.Xml.Linq;
 using ZenlaDex.Client.Core.Data;
@@ -56,6 +56,20 @@ namespace AppServer
 			}
 		}
 
+		/// <summary>
+		/// The station tree with every station and container as GetStation gives it (the station allocator reads the
+		/// containers' IP ranges from their StationContainerConfigXml).
+		/// </summary>
+		public StationContainerData GetStations()
+		{
+			lock (data.SyncRoot)
+				return new StationContainerData
+				{
+					StationListData = new UserAdminWebServiceHandler(data).GetStationList(),
+					StationEntities = data["stations"].Root.Elements("station").Select(s => GetStation((string)s.Attribute("DataSrcName"))).ToList()
+				};
+		}
+
 		private string DefaultServiceUrlXml()
 		{
 			var services = new StationContainerCustomData();
@@ -90,6 +104,16 @@ namespace AppServer
 				data.Save("stations");
 				return 1;
 			}
+		}
+
+		/// <summary>
+		/// Stores each station's configuration (the station allocator's containers with their IP ranges).
+		/// </summary>
+		public bool UpdateStations(System.Collections.Generic.List<StationEntity> stationEntities)
+		{
+			foreach (StationEntity entity in stationEntities)
+				UpdateStation(entity);
+			return true;
 		}
 	}
 }

@@ -116,5 +116,43 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void TheAllocatorOfAPlainContainerShowsTheIpRangesAndSavesOneAdded()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    ConfigAreaTests.Choose(controller, "Clients");
+                    var container = ((BaseConfigController)ConfigAreaTests.Sections(controller)["Clients"]).ComponentContainer;
+                    var tree = ConfigAreaTests.Field<TreeView>(PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single(), "treeView");
+                    ConfigAreaTests.Click(tree, Node(tree, "Sites"));
+                    var allocator = PrintersTests.All(container).OfType<NoConfigurationView>().Single();
+                    typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(ConfigAreaTests.Field<Control>(allocator, "workstationXpander"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                    var grid = ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(allocator, "workstationIPGrid");
+                    Assert.Equal("Workstations", grid[1, 0]);
+
+                    using (CreateWorkListTests.OnForm("StationContainerMapping", dialog =>
+                    {
+                        var names = ConfigAreaTests.Field<ComboBox>(dialog, "cmbContainerNames");
+                        names.SelectedIndex = names.Items.IndexOf("Emergency");
+                        ConfigAreaTests.Field<MaskedTextBox>(dialog, "txtStartIPAddress").Text = "10.1.2.1";
+                        ConfigAreaTests.Field<MaskedTextBox>(dialog, "txtEndIPAddress").Text = "10.1.2.50";
+                        ConfigAreaTests.Field<Button>(dialog, "btnIPVerifyAndAdd").PerformClick();
+                    }))
+                        ConfigAreaTests.Field<Button>(allocator, "addContainerIPScope").PerformClick();
+                    ConfigAreaTests.Field<Button>(allocator, "saveListButton").PerformClick();
+                    Assert.Contains("&lt;StartIPAddress&gt;10.1.2.1&lt;", Station(login, "Emergency").ToString());
+                    Assert.Contains("&lt;EndIPAddress&gt;10.1.2.50&lt;", Station(login, "Emergency").ToString());
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
