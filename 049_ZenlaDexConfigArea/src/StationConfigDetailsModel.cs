@@ -82,6 +82,7 @@ namespace ZenlaDex.ConfigArea
         private string cacheLocation;
         private string cacheSize;
         private bool clearCacheOnLogout;
+        private string newStationContainerAeTitle;
 
         public StationConfigDetailsModel(StationConfigAgent stationConfigAgent)
         {
@@ -270,6 +271,11 @@ namespace ZenlaDex.ConfigArea
             try
             {
                 Custom.Description = StationDescription;
+                if (UseGlobalAeId && string.IsNullOrEmpty(SCAeTitle) && !string.IsNullOrEmpty(newStationContainerAeTitle))
+                {
+                    GlobalAeId aeId = agent.GetGlobalAeIdForStationContainer(newStationContainerAeTitle);
+                    SCAeTitle = aeId != null ? aeId.AeTitle : newStationContainerAeTitle;
+                }
                 entity.CommonConfigXml = stationConfig.XmlString;
                 entity.StationConfigXml = stationCustomData.XmlString;
                 stationContainerData.AcceptChanges();
@@ -943,24 +949,12 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// A new AE title typed for the container: the server gives it a global AE id, which
-        /// becomes the container's storage commitment AE title.
+        /// A new AE title typed for the container (the page sets it on each keystroke): on saving,
+        /// the server gives it a global AE id, which becomes the container's storage commitment AE title.
         /// </summary>
         public string NewStationContainerAeTitle
         {
-            set
-            {
-                if (string.IsNullOrEmpty(value) || value == SCAeTitle)
-                {
-                    return;
-                }
-                GlobalAeId aeId = agent.GetGlobalAeIdForStationContainer(value);
-                SCAeTitle = aeId != null ? aeId.AeTitle : value;
-                if (stationContainerGlobalAeIdChangedEvent != null)
-                {
-                    stationContainerGlobalAeIdChangedEvent(this);
-                }
-            }
+            set { newStationContainerAeTitle = value; }
         }
 
         public string WadoUrl

@@ -1,10 +1,12 @@
 // Stand-in for the application server's admin configuration service, the operations of the client's proxy
 // AdminConfigService (014) that the client calls after login; the client reaches it as AdminConfigService
 // and as EnumeratedValuesWebService. Enumerated values come from data/enumeratedvalues.xml, the site
-// configuration from data/site.xml, the columns a work list (of a kind) can show from data/availablecolumns.xml.
+// configuration from data/site.xml, the columns a work list (of a kind) can show from data/availablecolumns.xml,
+// the global AE ids of station containers' AE titles in data/networklocations.xml.
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Pacs.Data;
 
@@ -55,6 +57,27 @@ namespace AppServer
 					row.Delete();
 			columns.AcceptChanges();
 			return columns;
+		}
+
+		/// <summary>
+		/// The global AE id of an AE title (a station container's storage commitment AE): the one data/networklocations.xml
+		/// keeps for it, else a new one there with the next AE ref (after the search locations' refs too) in the site's cluster.
+		/// </summary>
+		public GlobalAeId CreateGlobalAeId(string aeTitle)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement root = data["networklocations"].Root;
+				XElement ae = root.Elements("ae").FirstOrDefault(a => (string)a.Attribute("AeTitle") == aeTitle);
+				if (ae == null)
+				{
+					long aeRef = root.Elements("ae").Select(a => (long)a.Attribute("AeRef")).Concat(data["searchlocations"].Root.Descendants("AeRef").Select(r => (long)r)).DefaultIfEmpty().Max() + 1;
+					ae = new XElement("ae", new XAttribute("AeTitle", aeTitle), new XAttribute("AeRef", aeRef), new XAttribute("ClusterId", GetSiteConfiguration().ClusterId));
+					root.Add(ae);
+					data.Save("networklocations");
+				}
+				return new GlobalAeId { AeTitle = aeTitle, AeRef = (long)ae.Attribute("AeRef"), ClusterId = (string)ae.Attribute("ClusterId") };
+			}
 		}
 
 		public SiteInformation GetSiteConfiguration()

@@ -1,5 +1,6 @@
 // Stand-in for the application server's user administration service (UserAdminWebService.asmx), the operations
-// of the client's proxy (036) the config area calls: the station tree of data/stations.xml (read and changed), the roles of
+// of the client's proxy (036) the config area calls: the station tree of data/stations.xml (read and changed), the services and
+// storage groups a station container lists, the roles of
 // data/roles.xml (each a root of the role tree), the licences handed out and the directory servers to map
 // users from (none: the users are the server's own); the preference groups and permissions of a role, kept in its element.
 using System.Collections.Generic;
@@ -104,6 +105,18 @@ namespace AppServer
 				this.data.Save("stations");
 			}
 			return data;
+		}
+
+		/// <summary>The services of data/services.xml (name and path) a station container's services access page lists.</summary>
+		public ServiceListEntity[] GetServiceList()
+		{
+			return data.Read<ZenlaDex.User.Security.Data.Service[]>("services").Select(s => new ServiceListEntity("cn=" + s.Name + ",ou=Services", s.Name, s.Url)).ToArray();
+		}
+
+		/// <summary>The site's storage groups (data/storagegroups.xml).</summary>
+		public StorageGroupData GetStorageGroup()
+		{
+			return data.ReadDataSet<StorageGroupData>("storagegroups");
 		}
 
 		public RoleData GetRolesExcludingUsers()

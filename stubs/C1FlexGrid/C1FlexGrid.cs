@@ -1,5 +1,5 @@
 // Stand-in for ComponentOne C1FlexGrid (C1.Win.C1FlexGrid.C1FlexGridBase / C1FlexGrid): a WinForms grid that
-// keeps rows, columns and cells itself, binds to a DataTable/DataView, sorts, selects and draws its cells.
+// keeps rows, columns and cells itself, binds to a DataTable/DataView (or a list of objects), sorts, selects and draws its cells.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -205,7 +205,14 @@ namespace C1.Win.C1FlexGrid
             if (r == 0 && Rows.Fixed > 0) return cl.CaptionData;
             DataRowView drv = rw.DataSource as DataRowView;
             if (drv != null && cl.Name != null && drv.Row.Table.Columns.Contains(cl.Name)) return drv[cl.Name];
+            System.Reflection.PropertyInfo p = Property(rw, cl);
+            if (p != null) return p.GetValue(rw.DataSource, null);
             object v; return data.TryGetValue(Key(r, c), out v) ? v : null;
+        }
+        /// <summary>The property of a row bound to an object (not a DataRowView) that the column names.</summary>
+        private static System.Reflection.PropertyInfo Property(Row rw, Column cl)
+        {
+            return rw.DataSource == null || rw.DataSource is DataRowView || cl.Name == null ? null : rw.DataSource.GetType().GetProperty(cl.Name);
         }
         public object GetData(int r, string colName) { return GetData(r, Cols.IndexOf(colName)); }
         public bool SetData(int r, int c, object value) { return SetData(r, c, value, true); }
@@ -218,6 +225,7 @@ namespace C1.Win.C1FlexGrid
             // A cell given the value it holds (as owner-draw handlers do while painting) needs no new paint.
             bool changed = !Equals(GetData(r, c), value);
             if (drv != null && cl.Name != null && drv.Row.Table.Columns.Contains(cl.Name)) drv[cl.Name] = value ?? DBNull.Value;
+            else if (Property(rw, cl) != null) Property(rw, cl).SetValue(rw.DataSource, value, null);
             else data[Key(r, c)] = value;
             CellChanged?.Invoke(this, new RowColEventArgs(r, c));
             if (Redraw && changed) Invalidate();
@@ -272,7 +280,13 @@ namespace C1.Win.C1FlexGrid
             data.Clear(); cellStyles.Clear(); cellImages.Clear(); cellChecks.Clear(); selectedRows.Clear();
             if (boundView != null) boundView.ListChanged -= BoundListChanged;
             boundView = view;
-            if (view == null) { Rows.Count = Rows.Fixed; Invalidate(); return; }
+            if (view == null)
+            {
+                Rows.Count = Rows.Fixed;
+                // As the real grid, a list of objects binds too: a row for each, its cells the properties named as the columns.
+                if (dataSource is IList) foreach (object item in (IList)dataSource) Rows.Add().DataSource = item;
+                Invalidate(); return;
+            }
             view.ListChanged += BoundListChanged;
             if (AutoGenerateColumns)
             {

@@ -154,5 +154,49 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        private static IEnumerable<string> Column(C1.Win.C1FlexGrid.C1FlexGrid grid, string name)
+        {
+            return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => grid.GetDataDisplay(r, grid.Cols.IndexOf(name)));
+        }
+
+        [Fact]
+        public void AStationContainersPagesListTheServicesAndStorageGroupsAndItsNewAeTitleGetsAGlobalAeIdOnSaving()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    ConfigAreaTests.Choose(controller, "Clients");
+                    var container = ((BaseConfigController)ConfigAreaTests.Sections(controller)["Clients"]).ComponentContainer;
+                    var tree = ConfigAreaTests.Field<TreeView>(PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single(), "treeView");
+                    ConfigAreaTests.Click(tree, Node(tree, "Emergency"));
+                    var general = PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single();
+                    general.SelectTab("tabPageServicesAccess");
+                    Assert.Contains("LoginService", Column(ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(PrintersTests.All(container).OfType<ServicesAccessPageView>().Single(), "servicesFlexGrid"), "Name"));
+                    general.SelectTab("tabPageImageAccess");
+                    var image = PrintersTests.All(container).OfType<ImageAccessPageView>().Single();
+                    Assert.Contains("Main storage", Column(ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(image, "storageGroupsFlexGrid"), "Name"));
+
+                    // LR_USE_STATION_CONTAINER_AET unticked and ticked, an AE title typed key by key, then another station clicked (which saves this one).
+                    var useAeTitle = ConfigAreaTests.Field<CheckBox>(image, "useGlobalAeCheck");
+                    useAeTitle.Checked = false;
+                    useAeTitle.Checked = true;
+                    var aeTitle = ConfigAreaTests.Field<TextBox>(image, "aeTitleText");
+                    for (int typed = 1; typed <= "CS_ER".Length; typed++)
+                        aeTitle.Text = "CS_ER".Substring(0, typed);
+                    Assert.True(aeTitle.Enabled);
+                    ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
+                    var ae = XDocument.Load(System.IO.Path.Combine(login.DataFolder, "networklocations.xml")).Root.Elements("ae").Single();
+                    Assert.Equal("CS_ER", (string)ae.Attribute("AeTitle"));
+                    Assert.Contains("&lt;SCAeTitle&gt;CS_ER&lt;", Station(login, "Emergency").ToString());
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
