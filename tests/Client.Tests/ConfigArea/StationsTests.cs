@@ -52,73 +52,8 @@ namespace Client.Tests.ConfigArea
             return XDocument.Load(System.IO.Path.Combine(login.DataFolder, "stations.xml")).Root.Elements("station").SingleOrDefault(s => (string)s.Attribute("Name") == name);
         }
 
-        [Fact]
-        public void TheTreeRenamesAddsAndRemovesContainersAndMovesAStationAndTheServerKeepsIt()
-        {
-            using (var login = new GrantedLogin())
-            {
-                var controller = login.OpenInClientState();
-                try
-                {
-                    ConfigAreaTests.Choose(controller, "Clients");
-                    var navigator = PrintersTests.All(((BaseConfigController)ConfigAreaTests.Sections(controller)["Clients"]).ComponentContainer).OfType<StationConfigNavigatorView>().Single();
-                    var tree = ConfigAreaTests.Field<TreeView>(navigator, "treeView");
-
-                    Edit(navigator, tree, "Reading room", "renameMenuItem", "Reading room 2");
-                    Assert.Equal("cn=Reading room,ou=Workstations", (string)Station(login, "Reading room 2").Attribute("DataSrcName"));
-
-                    Edit(navigator, tree, "Sites", "createContainerMenuItem", "Wing B");
-                    Assert.Equal("cn=Wing B,cn=Sites", ((NodeItemArgs)Node(tree, "Wing B").Tag).NodeID);
-                    Assert.Equal("3", (string)Station(login, "Wing B").Attribute("ParentID"));
-
-                    Choose(navigator, tree, "Empty", "removeContainerMenuItem");
-                    Assert.DoesNotContain(Nodes(tree.Nodes), n => ((NodeItemArgs)n.Tag).ItemName == "Empty");
-                    Assert.Null(Station(login, "Empty"));
-
-                    // Reading room 2 dragged onto the station container Emergency.
-                    typeof(StationConfigNavigatorView).GetField("startDragDropTreeNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(navigator, Node(tree, "Reading room 2"));
-                    Rectangle target = Node(tree, "Emergency").Bounds;
-                    Point drop = tree.PointToScreen(new Point(target.X + 2, target.Y + 2));
-                    typeof(StationConfigNavigatorView).GetMethod("treeView_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(navigator, new object[] { tree, new DragEventArgs(null, 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move) });
-                    Assert.Equal("Emergency", ((NodeItemArgs)Node(tree, "Reading room 2").Parent.Tag).ItemName);
-                    Assert.Equal("cn=Reading room,cn=Emergency,cn=Sites", ((NodeItemArgs)Node(tree, "Reading room 2").Tag).NodeID);
-                    Assert.Equal("cn=Reading room,cn=Emergency,cn=Sites", (string)Station(login, "Reading room 2").Attribute("DataSrcName"));
-                }
-                finally
-                {
-                    GrantedLogin.Close(controller);
-                }
-            }
-        }
-
-        [Fact]
-        public void RetryAfterABlankNameOpensAnEditWhoseNameIsKept()
-        {
-            using (var login = new GrantedLogin())
-            {
-                var controller = login.OpenInClientState();
-                try
-                {
-                    ConfigAreaTests.Choose(controller, "Clients");
-                    var navigator = PrintersTests.All(((BaseConfigController)ConfigAreaTests.Sections(controller)["Clients"]).ComponentContainer).OfType<StationConfigNavigatorView>().Single();
-                    var tree = ConfigAreaTests.Field<TreeView>(navigator, "treeView");
-                    using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2", "cmdButton3" }
-                        .SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>().Single(b => b.Visible && Equals(b.Tag, GenericDialog.GenericDialogResult.Retry)).PerformClick()))
-                        Edit(navigator, tree, "Reading room", "renameMenuItem", "   ");
-                    Type(tree, "Reading room 2");
-                    Assert.Equal("Reading room 2", ((NodeItemArgs)Node(tree, "Reading room 2").Tag).ItemName);
-                    Assert.NotNull(Station(login, "Reading room 2"));
-                }
-                finally
-                {
-                    GrantedLogin.Close(controller);
-                }
-            }
-        }
-
-        [Fact]
-        public void TheAllocatorOfAPlainContainerShowsTheIpRangesAndSavesOneAdded()
+        /// <summary>The Clients section opened behind a granted login; the job gets its container, navigator and tree.</summary>
+        private static void InClients(System.Action<GrantedLogin, Control, StationConfigNavigatorView, TreeView> job)
         {
             using (var login = new GrantedLogin())
             {
@@ -127,32 +62,83 @@ namespace Client.Tests.ConfigArea
                 {
                     ConfigAreaTests.Choose(controller, "Clients");
                     var container = ((BaseConfigController)ConfigAreaTests.Sections(controller)["Clients"]).ComponentContainer;
-                    var tree = ConfigAreaTests.Field<TreeView>(PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single(), "treeView");
-                    ConfigAreaTests.Click(tree, Node(tree, "Sites"));
-                    var allocator = PrintersTests.All(container).OfType<NoConfigurationView>().Single();
-                    typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                        .Invoke(ConfigAreaTests.Field<Control>(allocator, "workstationXpander"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
-                    var grid = ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(allocator, "workstationIPGrid");
-                    Assert.Equal("Workstations", grid[1, 0]);
-
-                    using (CreateWorkListTests.OnForm("StationContainerMapping", dialog =>
-                    {
-                        var names = ConfigAreaTests.Field<ComboBox>(dialog, "cmbContainerNames");
-                        names.SelectedIndex = names.Items.IndexOf("Emergency");
-                        ConfigAreaTests.Field<MaskedTextBox>(dialog, "txtStartIPAddress").Text = "10.1.2.1";
-                        ConfigAreaTests.Field<MaskedTextBox>(dialog, "txtEndIPAddress").Text = "10.1.2.50";
-                        ConfigAreaTests.Field<Button>(dialog, "btnIPVerifyAndAdd").PerformClick();
-                    }))
-                        ConfigAreaTests.Field<Button>(allocator, "addContainerIPScope").PerformClick();
-                    ConfigAreaTests.Field<Button>(allocator, "saveListButton").PerformClick();
-                    Assert.Contains("&lt;StartIPAddress&gt;10.1.2.1&lt;", Station(login, "Emergency").ToString());
-                    Assert.Contains("&lt;EndIPAddress&gt;10.1.2.50&lt;", Station(login, "Emergency").ToString());
+                    var navigator = PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single();
+                    job(login, container, navigator, ConfigAreaTests.Field<TreeView>(navigator, "treeView"));
                 }
                 finally
                 {
                     GrantedLogin.Close(controller);
                 }
             }
+        }
+
+        [Fact]
+        public void TheTreeRenamesAddsAndRemovesContainersAndMovesAStationAndTheServerKeepsIt()
+        {
+            InClients((login, container, navigator, tree) =>
+            {
+                Edit(navigator, tree, "Reading room", "renameMenuItem", "Reading room 2");
+                Assert.Equal("cn=Reading room,ou=Workstations", (string)Station(login, "Reading room 2").Attribute("DataSrcName"));
+
+                Edit(navigator, tree, "Sites", "createContainerMenuItem", "Wing B");
+                Assert.Equal("cn=Wing B,cn=Sites", ((NodeItemArgs)Node(tree, "Wing B").Tag).NodeID);
+                Assert.Equal("3", (string)Station(login, "Wing B").Attribute("ParentID"));
+
+                Choose(navigator, tree, "Empty", "removeContainerMenuItem");
+                Assert.DoesNotContain(Nodes(tree.Nodes), n => ((NodeItemArgs)n.Tag).ItemName == "Empty");
+                Assert.Null(Station(login, "Empty"));
+
+                // Reading room 2 dragged onto the station container Emergency.
+                typeof(StationConfigNavigatorView).GetField("startDragDropTreeNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(navigator, Node(tree, "Reading room 2"));
+                Rectangle target = Node(tree, "Emergency").Bounds;
+                Point drop = tree.PointToScreen(new Point(target.X + 2, target.Y + 2));
+                typeof(StationConfigNavigatorView).GetMethod("treeView_DragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(navigator, new object[] { tree, new DragEventArgs(null, 0, drop.X, drop.Y, DragDropEffects.Move, DragDropEffects.Move) });
+                Assert.Equal("Emergency", ((NodeItemArgs)Node(tree, "Reading room 2").Parent.Tag).ItemName);
+                Assert.Equal("cn=Reading room,cn=Emergency,cn=Sites", ((NodeItemArgs)Node(tree, "Reading room 2").Tag).NodeID);
+                Assert.Equal("cn=Reading room,cn=Emergency,cn=Sites", (string)Station(login, "Reading room 2").Attribute("DataSrcName"));
+            });
+        }
+
+        [Fact]
+        public void RetryAfterABlankNameOpensAnEditWhoseNameIsKept()
+        {
+            InClients((login, container, navigator, tree) =>
+            {
+                using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2", "cmdButton3" }
+                    .SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>().Single(b => b.Visible && Equals(b.Tag, GenericDialog.GenericDialogResult.Retry)).PerformClick()))
+                    Edit(navigator, tree, "Reading room", "renameMenuItem", "   ");
+                Type(tree, "Reading room 2");
+                Assert.Equal("Reading room 2", ((NodeItemArgs)Node(tree, "Reading room 2").Tag).ItemName);
+                Assert.NotNull(Station(login, "Reading room 2"));
+            });
+        }
+
+        [Fact]
+        public void TheAllocatorOfAPlainContainerShowsTheIpRangesAndSavesOneAdded()
+        {
+            InClients((login, container, navigator, tree) =>
+            {
+                ConfigAreaTests.Click(tree, Node(tree, "Sites"));
+                var allocator = PrintersTests.All(container).OfType<NoConfigurationView>().Single();
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(ConfigAreaTests.Field<Control>(allocator, "workstationXpander"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                var grid = ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(allocator, "workstationIPGrid");
+                Assert.Equal("Workstations", grid[1, 0]);
+
+                using (CreateWorkListTests.OnForm("StationContainerMapping", dialog =>
+                {
+                    var names = ConfigAreaTests.Field<ComboBox>(dialog, "cmbContainerNames");
+                    names.SelectedIndex = names.Items.IndexOf("Emergency");
+                    ConfigAreaTests.Field<MaskedTextBox>(dialog, "txtStartIPAddress").Text = "10.1.2.1";
+                    ConfigAreaTests.Field<MaskedTextBox>(dialog, "txtEndIPAddress").Text = "10.1.2.50";
+                    ConfigAreaTests.Field<Button>(dialog, "btnIPVerifyAndAdd").PerformClick();
+                }))
+                    ConfigAreaTests.Field<Button>(allocator, "addContainerIPScope").PerformClick();
+                ConfigAreaTests.Field<Button>(allocator, "saveListButton").PerformClick();
+                Assert.Contains("&lt;StartIPAddress&gt;10.1.2.1&lt;", Station(login, "Emergency").ToString());
+                Assert.Contains("&lt;EndIPAddress&gt;10.1.2.50&lt;", Station(login, "Emergency").ToString());
+            });
         }
 
         private static IEnumerable<string> Column(C1.Win.C1FlexGrid.C1FlexGrid grid, string name)
@@ -163,40 +149,29 @@ namespace Client.Tests.ConfigArea
         [Fact]
         public void AStationContainersPagesListTheServicesAndStorageGroupsAndItsNewAeTitleGetsAGlobalAeIdOnSaving()
         {
-            using (var login = new GrantedLogin())
+            InClients((login, container, navigator, tree) =>
             {
-                var controller = login.OpenInClientState();
-                try
-                {
-                    ConfigAreaTests.Choose(controller, "Clients");
-                    var container = ((BaseConfigController)ConfigAreaTests.Sections(controller)["Clients"]).ComponentContainer;
-                    var tree = ConfigAreaTests.Field<TreeView>(PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single(), "treeView");
-                    ConfigAreaTests.Click(tree, Node(tree, "Emergency"));
-                    var general = PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single();
-                    general.SelectTab("tabPageServicesAccess");
-                    Assert.Contains("LoginService", Column(ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(PrintersTests.All(container).OfType<ServicesAccessPageView>().Single(), "servicesFlexGrid"), "Name"));
-                    general.SelectTab("tabPageImageAccess");
-                    var image = PrintersTests.All(container).OfType<ImageAccessPageView>().Single();
-                    Assert.Contains("Main storage", Column(ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(image, "storageGroupsFlexGrid"), "Name"));
+                ConfigAreaTests.Click(tree, Node(tree, "Emergency"));
+                var general = PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single();
+                general.SelectTab("tabPageServicesAccess");
+                Assert.Contains("LoginService", Column(ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(PrintersTests.All(container).OfType<ServicesAccessPageView>().Single(), "servicesFlexGrid"), "Name"));
+                general.SelectTab("tabPageImageAccess");
+                var image = PrintersTests.All(container).OfType<ImageAccessPageView>().Single();
+                Assert.Contains("Main storage", Column(ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(image, "storageGroupsFlexGrid"), "Name"));
 
-                    // LR_USE_STATION_CONTAINER_AET unticked and ticked, an AE title typed key by key, then another station clicked (which saves this one).
-                    var useAeTitle = ConfigAreaTests.Field<CheckBox>(image, "useGlobalAeCheck");
-                    useAeTitle.Checked = false;
-                    useAeTitle.Checked = true;
-                    var aeTitle = ConfigAreaTests.Field<TextBox>(image, "aeTitleText");
-                    for (int typed = 1; typed <= "CS_ER".Length; typed++)
-                        aeTitle.Text = "CS_ER".Substring(0, typed);
-                    Assert.True(aeTitle.Enabled);
-                    ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
-                    var ae = XDocument.Load(System.IO.Path.Combine(login.DataFolder, "networklocations.xml")).Root.Elements("ae").Single();
-                    Assert.Equal("CS_ER", (string)ae.Attribute("AeTitle"));
-                    Assert.Contains("&lt;SCAeTitle&gt;CS_ER&lt;", Station(login, "Emergency").ToString());
-                }
-                finally
-                {
-                    GrantedLogin.Close(controller);
-                }
-            }
+                // LR_USE_STATION_CONTAINER_AET unticked and ticked, an AE title typed key by key, then another station clicked (which saves this one).
+                var useAeTitle = ConfigAreaTests.Field<CheckBox>(image, "useGlobalAeCheck");
+                useAeTitle.Checked = false;
+                useAeTitle.Checked = true;
+                var aeTitle = ConfigAreaTests.Field<TextBox>(image, "aeTitleText");
+                for (int typed = 1; typed <= "CS_ER".Length; typed++)
+                    aeTitle.Text = "CS_ER".Substring(0, typed);
+                Assert.True(aeTitle.Enabled);
+                ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
+                var ae = XDocument.Load(System.IO.Path.Combine(login.DataFolder, "networklocations.xml")).Root.Elements("ae").Single();
+                Assert.Equal("CS_ER", (string)ae.Attribute("AeTitle"));
+                Assert.Contains("&lt;SCAeTitle&gt;CS_ER&lt;", Station(login, "Emergency").ToString());
+            });
         }
     }
 }
