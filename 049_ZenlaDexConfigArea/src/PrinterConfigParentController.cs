@@ -304,7 +304,7 @@ namespace ZenlaDex.ConfigArea
             }
 
             // check what type of node has been selected
-            if (PrinterNodeItemArgs.NodeItemType == PrinterNodeItemArgs.ENodeItemType.Printer)
+            if (PrinterNodeItemArgs.NodeItemType == PrinterNodeItemArgs.ENodeItemType.Container)
             {
                 // Selecting the printer node clears any "Edit:" caption left over from a
                 // previously selected item.

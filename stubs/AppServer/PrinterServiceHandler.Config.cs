@@ -6,7 +6,7 @@
 // printers of a profile (USER_DEFAULT_PRINTER elements; the system's are SELECTED_*_PRINTER) and the split flag
 // and print date format (GLOBAL_PRINT_SETTINGS); the printer types supported (data/supportedprinters.xml) and a
 // printer added by the add-printer wizard (its alias, host, port and type kept beside its name, what it was set up
-// with in data/installedprinters.xml).
+// with in data/installedprinters.xml), a printer removed, its test pages printed.
 using System.Data;
 using System.Linq;
 using System.Xml.Linq;
@@ -192,7 +192,7 @@ namespace AppServer
 				data.Save("printers");
 				// what the printer was set up with, under its AE ref
 				PrinterConfigInstalledData settings = data.ReadDataSet<PrinterConfigInstalledData>("installedprinters");
-				foreach (DataTable table in created.Tables.Cast<DataTable>().Where(t => t.TableName.StartsWith("Selected")))
+				foreach (DataTable table in created.Tables.Cast<DataTable>().Where(t => t.Columns.Contains("AeRef") && t != created.InstalledPrinterConfig))
 					foreach (DataRow row in table.Rows)
 					{
 						row["AeRef"] = aeRef;
@@ -201,6 +201,40 @@ namespace AppServer
 				data.WriteDataSet("installedprinters", settings);
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Removes the installed printer with its presets and what it was set up with; false when no printer has the ref.
+		/// </summary>
+		public bool DeletePrinter(long printerAERef)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement printer = data["printers"].Root.Element("PRINTERS").Elements("PRINTER").FirstOrDefault(p => (long)p.Attribute("printer_ae_ref") == printerAERef);
+				if (printer == null)
+					return false;
+				printer.Remove();
+				data.Save("printers");
+				PrinterConfigInstalledData settings = data.ReadDataSet<PrinterConfigInstalledData>("installedprinters");
+				foreach (DataTable table in settings.Tables.Cast<DataTable>().Where(t => t.Columns.Contains("AeRef")))
+					foreach (DataRow row in table.Select("AeRef = " + printerAERef))
+						row.Delete();
+				settings.AcceptChanges();
+				data.WriteDataSet("installedprinters", settings);
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Takes the test pages of an installed printer on one of its film sizes as a print request; false for an unknown
+		/// printer.
+		/// </summary>
+		public bool PrintTestPages(long printerAeRef, string filmSize)
+		{
+			lock (data.SyncRoot)
+				if (!data["printers"].Root.Element("PRINTERS").Elements("PRINTER").Any(p => (long)p.Attribute("printer_ae_ref") == printerAeRef))
+					return false;
+			return Take(new PrintRequest { Document = "TEST_PAGES", PrinterAeRef = printerAeRef, FilmSize = filmSize, Copies = 1 });
 		}
 
 		/// <summary>

@@ -21,6 +21,7 @@ namespace AppServer
 			public long PrinterAeRef;
 			public long PresetRef;
 			public int Copies;
+			public string FilmSize;
 		}
 
 		private readonly DataStore data;

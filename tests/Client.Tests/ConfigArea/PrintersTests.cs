@@ -86,5 +86,51 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void APrintersDetailsShowAndPrintItsTestPagesAndTheRootListsThePrintersOneOfWhichIsRemoved()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var printer = new AppServer.PrinterServiceHandler(new AppServer.DataStore(login.DataFolder));
+                login.Server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), printer);
+                var controller = login.OpenInClientState();
+                string shown = "";
+                Timer answerer = PrintPresetsTests.Answering(text => shown += text);
+                try
+                {
+                    Choose(controller, "Printers");
+                    Control printers = ((BaseConfigController)Sections(controller)["Printers"]).ComponentContainer;
+                    var tree = Field<TreeView>(All(printers).OfType<PrinterNavigatorView>().Single(), "treeView");
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                    Application.DoEvents();
+                    Assert.False(Field<CheckBox>(All(printers).OfType<PrinterDetailsMainPageView>().Single(), "acceptsColorCheckBox").Checked);
+                    All(printers).OfType<PrinterDetailsTabView>().Single().SelectTab("tabPagePrintArea");
+                    Field<Button>(All(printers).OfType<PrinterDetailsBorderPageView>().Single(), "cmdPrintTest").PerformClick();
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => printer.Requests.Count > 0));
+                    Assert.Equal("14INX17IN", printer.Requests.Single().FilmSize);
+
+                    // the root node lists the printers; FILMPRINTER chosen there, LR_REMOVE, LR_YES
+                    tree.SelectedNode = tree.Nodes[0];
+                    Application.DoEvents();
+                    var list = All(printers).OfType<PrinterListPageView>().Single();
+                    Assert.True(list.Visible);
+                    var grid = Field<C1.Win.C1FlexGrid.C1FlexGrid>(list, "printersGrid");
+                    // the list box grid's row chosen, then a key as the user's
+                    grid.Rows[1].Selected = true;
+                    typeof(Control).GetMethod("OnKeyUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Down) });
+                    Field<Button>(list, "cmdRemove").PerformClick();
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => tree.Nodes[0].Nodes.Count == 0));
+                    Assert.Empty(XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Descendants("PRINTER"));
+                    Assert.DoesNotContain("LR_UNEXPECTED_ERROR", shown);
+                }
+                finally
+                {
+                    answerer.Dispose();
+                    GrantedLogin.Close(controller);
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
     }
 }
