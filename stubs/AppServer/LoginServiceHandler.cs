@@ -218,7 +218,7 @@ namespace AppServer
 		/// The user functions of data/preferences.xml the role holds, in their order: a function that a permission of
 		/// data/permissions.xml names is held by that permission's roles only, any other by every user.
 		/// </summary>
-		private string Capability(string roleId)
+		internal string Capability(string roleId)
 		{
 			PermissionData permissions = data.ReadDataSet<PermissionData>("permissions");
 			string[] functions;

@@ -1,7 +1,8 @@
 // Stand-in for the application server's user administration service (UserAdminWebService.asmx), the operations
 // of the client's proxy (036) the config area calls: the station tree of data/stations.xml, the roles of
 // data/roles.xml (each a root of the role tree), the licences handed out and the directory servers to map
-// users from (none: the users are the server's own); the preference groups and permissions of a role, kept in its element.
+// users from (none: the users are the server's own); the preference groups and permissions of a role, kept in its element;
+// the users a search finds, and the capability and preferences of a user or role the administrator impersonates.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -412,6 +413,53 @@ namespace AppServer
 				}
 			}
 			return 0;
+		}
+
+		/// <summary>
+		/// The users whose name or login id holds the expression (any case), each under its roles with its account.
+		/// </summary>
+		public void SearchUsers(string expression, out RoleData roleData, out UserData userData)
+		{
+			roleData = new RoleData();
+			userData = new UserData();
+			lock (data.SyncRoot)
+				foreach (RoleData.RoleRow role in GetRolesExcludingUsers().Role)
+				{
+					var found = UsersOf(role.Name).Where(u => new[] { (string)u.Attribute("Name"), (string)u.Attribute("Id") }.Any(n => n.IndexOf(expression, System.StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
+					if (found.Count > 0)
+						roleData.Role.ImportRow(role);
+					foreach (XElement user in found)
+						AddProfile(roleData, userData, role, user);
+				}
+			roleData.AcceptChanges();
+			userData.AcceptChanges();
+		}
+
+		/// <summary>
+		/// The capability of a user's profile (that of its default role, as its login gets it) or of a role.
+		/// </summary>
+		public string GetCapability(string sourceBase)
+		{
+			return new LoginServiceHandler(data).Capability(RoleIdOf(sourceBase));
+		}
+
+		/// <summary>
+		/// The preferences of a user's profile or a role, as the user gets them at login in that role (UserWebService).
+		/// </summary>
+		public XmlNode GetPreferences(string sourceName)
+		{
+			return new UserWebServiceHandler(data).PreferencesIn(RoleIdOf(sourceName));
+		}
+
+		/// <summary>The role of the distinguished name, or the default role (the first) of the user whose profile it names.</summary>
+		private string RoleIdOf(string dn)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement user = data["users"].Root.Elements("User").FirstOrDefault(u => string.Equals(ProfileDn(u), dn, System.StringComparison.OrdinalIgnoreCase));
+				XElement role = user == null ? RoleOf(dn) : data["roles"].Root.Elements("Role").FirstOrDefault(r => (string)r.Attribute("Name") == ((string)user.Attribute("Roles")).Split(';')[0]);
+				return role == null ? null : (string)role.Attribute("Id");
+			}
 		}
 
 		/// <summary>The stand-in keeps no alternate names.</summary>

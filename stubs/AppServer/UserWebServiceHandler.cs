@@ -20,11 +20,17 @@ namespace AppServer
 
 		public XmlNode GetPreferences()
 		{
+			return PreferencesIn(login != null && RequestContext.Current != null ? login.RoleOfTicket(RequestContext.Current.Ticket) : null);
+		}
+
+		/// <summary>
+		/// The user's preferences with the groups the role (or a role above it) holds and the user's own preferences lack.
+		/// </summary>
+		internal XmlNode PreferencesIn(string role)
+		{
 			var document = new XmlDocument();
 			lock (data.SyncRoot)
 				document.LoadXml(data["preferences"].ToString());
-			// The groups the role of the caller's ticket (or a role above it) holds and the user's own preferences lack.
-			string role = login != null && RequestContext.Current != null ? login.RoleOfTicket(RequestContext.Current.Ticket) : null;
 			XmlNode groups = document.SelectSingleNode("preferences/groups");
 			if (role != null)
 				foreach (XmlElement group in new UserAdminWebServiceHandler(data).GetInheritedPreferences(role).SelectNodes("groups/group"))

@@ -15,7 +15,7 @@ namespace Client.Tests.ConfigArea
     public class RolesAndUsersTests
     {
         /// <summary>Chooses a command of the Users tree's context menu for the node selected.</summary>
-        private static void Command(string key)
+        internal static void Command(string key)
         {
             UserConfigNavigatorView view = UserConfigController.Navigator.view;
             var menu = (ContextMenuStrip)typeof(UserConfigNavigatorView).GetField("menu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);

@@ -46,5 +46,46 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void TheSearchFindsUsersByTheirNameAndAUserFoundIsImpersonatedWithHerDefaultRolesRightsAndPreferences()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    UserConfigNavigatorView view = UserConfigController.Navigator.view;
+                    var tree = Field<Crownwood.Magic.Controls.TreeControl>(view, "tree");
+                    var search = Field<TextBox>(view, "searchBox");
+                    System.Func<string, string> find = text =>
+                    {
+                        search.Text = text;
+                        typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(search, new object[] { new KeyEventArgs(Keys.Enter) });
+                        Application.DoEvents();
+                        return tree.SelectedNode.Text;
+                    };
+                    Assert.Equal("Ben Holm", find("Ben"));
+                    Assert.Contains(tree.GetNodeFromKey("CN=Technologist,OU=Roles,DC=hospital,DC=example").Nodes.Cast<Crownwood.Magic.Controls.Node>(), n => n.Text == "Ben Carter");
+
+                    // Clara Diaz (Administrator, then Radiologist) impersonated: the Administrator's rights and preferences
+                    Assert.Equal("Clara Diaz", find("clara"));
+                    RolesAndUsersTests.Command("LR_IMPERSONATE");
+                    Assert.Equal("Clara Diaz", ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ImpersonationUserName);
+                    var functions = XDocument.Load(Path.Combine(login.DataFolder, "preferences.xml")).Descendants("userfunctions").Elements("function").Select(f => (string)f.Attribute("name")).ToList();
+                    var rights = new ZenlaDex.Security.Client.ClientCapability(ZenlaDex.Framework.LoginSessionManager.ImpersonationUserCapability);
+                    Assert.False(rights[functions.IndexOf("ZENLADEX.PACS_CLIENT.EXTERNAL_MEDIA.IMPORT")]);
+                    Assert.NotNull(ZenlaDex.Framework.UserPreferences.GetGroup("zenlaDex-PreferencesImpaxLRMappings"));
+                }
+                finally
+                {
+                    // the impersonation's end as the main controller has it (the window offers none)
+                    if (controller != null)
+                        controller.GetType().GetMethod("applicationView_ImpersonationEndedEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(controller, new object[] { null, System.EventArgs.Empty });
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
