@@ -202,11 +202,12 @@ namespace ZenlaDex.ListArea
         }
 
         /// <summary>
-        /// A double-clicked item opens by its own open action, in the context the work list gives.
+        /// A double-clicked item opens as the grid menu's LR_OPEN_IMAGES opens it, in the context the work list gives (its
+        /// own open action is the display's, as a snapshot loaded sets it, which the main controller does not open by).
         /// </summary>
         private void workList_workListItemDoubleClickEvent(WorkListContentController sender, EventContext context, IWorkListItem item)
         {
-            workList_OpenItems(sender, new OpenItemsEventArgs(new ArrayList { item }, item.WorkListItemOpenAction) { Context = context, IsQcActive = sender.QcFunctionActive });
+            workList_OpenItems(sender, new OpenItemsEventArgs(new ArrayList { item }, WorkListItemOpenActions.TabActivate) { Context = context, IsQcActive = sender.QcFunctionActive });
         }
 
         private IWorkList FindWorkList(long listRef)

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reflection;
 using Client.Tests.ImageArea;
 using ZenlaDex.DataGrid;
+using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Pacs.ImageDisplay;
 using ZenlaDex.WorkList;
 using Xunit;
@@ -24,10 +25,21 @@ namespace Client.Tests.ListArea
 
                     // What the grid raises for a double click on the study's row (outside the action columns).
                     var doubleClick = (System.Delegate)typeof(WrappedDataGrid).GetField("workListItemDoubleClickEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view.grid);
-                    doubleClick.DynamicInvoke(view.grid, ctList.SelectedWorkListItems[0]);
+                    var a1005 = ctList.SelectedWorkListItems[0];
+                    doubleClick.DynamicInvoke(view.grid, a1005);
                     DisplayTests.PumpUntil(() => DisplayController.ImageViewer != null && DisplayController.ImageViewer.GetCurrentPatient() == "P004");
+                    var display = DisplayTests.Display(controller);
+                    Assert.Equal("P004", display.CurrentPatient.ThisPatient.PatientId.PatientId);
 
-                    Assert.Equal("P004", DisplayTests.Display(controller).CurrentPatient.ThisPatient.PatientId.PatientId);
+                    // The patient's snapshot chosen (its studies, the rows' own, take the snapshot's open action), another
+                    // patient opened: the row's double click opens it again.
+                    DisplayTests.FeatureClick(display, ImageAreaFeature.SnapShot);
+                    SnapshotManager manager = SnapshotManager.GetInstance(0);
+                    DisplayTests.PumpUntil(() => manager.CurrentSnapshots != null && manager.CurrentSnapshots.Snapshots.Count > 0);
+                    manager.SnapshotInUse = (SnapshotInfo)manager.CurrentSnapshots.Snapshots[0];
+                    DisplayTests.Open(display, ctList.GetCurrentDataItems().Cast<PacsStudy>().Single(s => s.PatientId.PatientId == "P001"));
+                    doubleClick.DynamicInvoke(view.grid, a1005);
+                    Assert.True(DisplayTests.PumpUntil(() => DisplayController.ImageViewer.GetCurrentPatient() == "P004"));
                 }
                 finally
                 {
