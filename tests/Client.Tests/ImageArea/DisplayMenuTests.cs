@@ -56,6 +56,15 @@ namespace Client.Tests.ImageArea
                         .Invoke(histogramButton, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
                     DisplayTests.PumpUntil(() => histogram);
                     Assert.True(histogram);
+
+                    // The mouse on its key image row focuses the menu; the mouse gone, the menu hides and the keyboard is the
+                    // display window's again.
+                    typeof(Control).GetMethod("OnMouseEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(menu.Controls["keyImageStrip"], new object[] { EventArgs.Empty });
+                    Assert.True(menu.ContainsFocus);
+                    Cursor.Position = new System.Drawing.Point(menu.Right + 50, menu.Bottom + 50);
+                    DisplayTests.PumpUntil(() => !menu.Visible);
+                    Assert.False(menu.ContainsFocus);
+                    Assert.True(DisplayController.DisplayViewControl.FindForm().ContainsFocus);
                 }
                 finally
                 {

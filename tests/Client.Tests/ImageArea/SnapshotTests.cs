@@ -104,7 +104,12 @@ namespace Client.Tests.ImageArea
                     Form menu = Application.OpenForms.OfType<DisplayMenuContainer>().Single(f => f.GetType().Name == "SnapshotMenu" && f.Visible);
                     var items = ((DisplayMenu)menu.Controls[0]).MenuItems.Cast<DisplayMenuItem>().ToList();
                     Assert.Equal(2, items.Count);
+                    // The menu has the keyboard (its keys choose); hidden by the choice, it gives it back to the display window.
+                    menu.Focus();
+                    Assert.True(menu.ContainsFocus);
                     Click(items[0]);
+                    Assert.False(menu.ContainsFocus);
+                    Assert.True(DisplayController.DisplayViewControl.FindForm().ContainsFocus);
                     // The display loaded it: the patient's studies are the snapshot's, each opened as the patient's (set aside
                     // in the cycle list) where the work list had opened it to activate its tab.
                     Assert.Same(items[0].Tag, SnapshotManager.GetInstance(0).SnapshotInUse);

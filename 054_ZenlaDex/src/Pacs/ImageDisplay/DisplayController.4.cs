@@ -829,16 +829,17 @@ namespace ZenlaDex.Pacs.ImageDisplay
         }
 
         /// <summary>
-        /// A tool window of the display (the print composer, the window/level tool) hidden while it holds the keyboard
-        /// focus gives it back to the display's window, as Windows does when it activates the window left (under Mono
-        /// the hidden window kept it: keys went nowhere and a click in the window focused nothing).
+        /// A tool window of the display (the print composer, the window/level tool, the snapshot menu, the context menu)
+        /// hidden while it holds the keyboard focus gives it back to the display's window, as Windows does when it
+        /// activates the window left (under Mono the hidden window kept it: keys went nowhere and a click in the window
+        /// focused nothing).
         /// </summary>
-        private void toolWindow_VisibleChanged(object sender, EventArgs e)
+        internal static void toolWindow_VisibleChanged(object sender, EventArgs e)
         {
             Form toolWindow = (Form)sender;
-            if (!toolWindow.Visible && toolWindow.ContainsFocus && displayView.ParentForm != null)
+            if (!toolWindow.Visible && toolWindow.ContainsFocus && DisplayViewControl?.ParentForm != null)
             {
-                displayView.ParentForm.Focus();
+                DisplayViewControl.ParentForm.Focus();
             }
         }
 

@@ -351,6 +351,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
             {
                 timer.Stop();
                 bounds.Clear();
+                DisplayController.toolWindow_VisibleChanged(sender, e);
             }
         }
 
