@@ -630,7 +630,9 @@ namespace ZenlaDex.SimpleFinder
             SimpleFinderQueryCDEvent(true);
           }
         }
-        else if (searchButton.Enabled == false)
+        // No search while the finder has its button disabled (one under way); a button that reads disabled only with the
+        // window around it (Mono disables the main window under a modal dialog, as the merge's success) does not stop it.
+        else if (searchButton.Enabled == false && Enabled)
         {
           return;
         }

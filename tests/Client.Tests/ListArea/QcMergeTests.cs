@@ -66,5 +66,49 @@ namespace Client.Tests.ListArea
                 controller.ShutDown();
             }
         }
+
+        /// <summary>
+        /// A1001 and A1002 found by the simple finder, merged from it (A1001 kept): the finder searches again while the
+        /// merge's dialog is still up, and the study merged away leaves its rows.
+        /// </summary>
+        [Fact]
+        public void AfterAMergeStartedFromTheSimpleFinderTheFinderNoLongerListsTheStudyMergedAway()
+        {
+            using (var login = new GrantedLogin("ZENLADEX.PACS_CLIENT.FINDER.ADVANCED"))
+            {
+                var controller = login.OpenMainWindow();
+                var finder = Assert.IsType<ZenlaDex.SimpleFinder.FinderController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                // P001 typed in its patient id box, LR_SEARCH.
+                var view = (ZenlaDex.SimpleFinder.FinderView)typeof(ZenlaDex.SimpleFinder.FinderController).GetField("finderView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(finder);
+                var patientId = view.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>().Concat(new[] { c })).OfType<ZenlaDex.SimpleFinder.PatientIdControl>().Single();
+                ((TextBox)typeof(ZenlaDex.SimpleFinder.FinderTextBox).GetField("textBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(patientId)).Text = "P001";
+                GrantedLogin.RunQuery(finder, ((Button)typeof(ZenlaDex.SimpleFinder.FinderView).GetField("searchButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick);
+                foreach (C1.Win.C1FlexGrid.Row row in ((WorkListContentView)finder.WorkListContentView).Grid.Rows)
+                    row.Selected = row.UserData is PacsStudy;
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += delegate
+                {
+                    var view = Application.OpenForms.OfType<MergeView>().FirstOrDefault(f => f.Visible && f.Tag == null);
+                    var other = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !(f is MergeView));
+                    if (other != null)
+                        other.Close();
+                    else if (view != null)
+                    {
+                        view.Tag = "merging";
+                        var list = (WorkListContentController)typeof(MergeView).GetField("mergeWorklist", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view);
+                        foreach (C1.Win.C1FlexGrid.Row row in ((WorkListContentView)list.WorkListContentView).Grid.Rows)
+                            row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyRef == 1;
+                        view.BeginInvoke((MethodInvoker)((Button)typeof(MergeView).GetField("mergeButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(view)).PerformClick);
+                    }
+                };
+                timer.Start();
+                finder.mergeMenuItem_Click(null, System.EventArgs.Empty);
+                Client.Tests.ImageArea.DisplayTests.PumpUntil(() => finder.GetCurrentDataItems().Count == 1, 5000);
+                timer.Dispose();
+
+                Assert.Equal("A1001", finder.GetCurrentDataItems().Cast<PacsStudy>().Single().AccessionNumber);
+                GrantedLogin.Close(controller);
+            }
+        }
     }
 }
