@@ -2,7 +2,7 @@
 // operations of the client's proxy WorkListMetaDataService (014) that the client calls: the default columns of a
 // kind of work list from data/listcolumns.xml, the work lists of data/worklists.xml (saved, one by its ref, several
 // by uid, those of groups), and the data dictionary entries of attributes ("class.name") or of whole classes from
-// data/DataDictionary.xml (local CD query, CD import), and the role tree of data/roles.xml.
+// data/DataDictionary.xml (local CD query, CD import, the finder's queryable fields), and the role tree of data/roles.xml.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -196,6 +196,15 @@ namespace AppServer
 				.ToArray();
 		}
 
+		/// <summary>
+		/// The queryable fields: one data dictionary per attribute of the dictionary, with its constraint separator (the
+		/// advanced finder's further value lines of a criterion).
+		/// </summary>
+		public DataDictionaryData[] GetQueryableDataDictionaryItems()
+		{
+			return Attributes().Select(a => Dictionary(new[] { a })).ToArray();
+		}
+
 		private IEnumerable<XElement> Attributes()
 		{
 			lock (data.SyncRoot)
@@ -213,6 +222,8 @@ namespace AppServer
 				row.DataFormat = (string)attribute.Attribute("DataFormat");
 				row.Type = (string)attribute.Attribute("Type");
 				row.DicomTag = (int)attribute.Attribute("DicomTag");
+				if (attribute.Attribute("ConstraintSeperator") != null)
+					row.ConstraintSeperator = (string)attribute.Attribute("ConstraintSeperator");
 				dictionary.DataDictionary.AddDataDictionaryRow(row);
 			}
 			return dictionary;

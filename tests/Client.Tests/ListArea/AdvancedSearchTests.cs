@@ -80,6 +80,33 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
+        public void TheCriterionsPlusAddsASecondValueLineThatTheSearchTakesAsWell()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    var panel = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel;
+                    CreateWorkListTests.AddCriterion(panel, "LR_ACCESSION_NUMBER", "A1001");
+                    var criterion = CreateWorkListTests.All<ZenlaDex.Framework.Query>(panel).Last();
+                    CreateWorkListTests.Find<Button>(criterion, "addButton").PerformClick();
+                    // The second line (its controls named after the field).
+                    CreateWorkListTests.All<ZenlaDex.Framework.QueryItem>(criterion).Last().Controls.OfType<TextBox>().Single().Text = "A1005";
+
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+
+                    Assert.Equal(new[] { 1L, 5L }, finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef).OrderBy(n => n));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void EnterInTheFinderRunsItsSearchAndLeavesTheSelectedRowToOpenByADoubleClick()
         {
             using (var login = new GrantedLogin())
