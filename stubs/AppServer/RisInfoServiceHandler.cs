@@ -1,6 +1,6 @@
 // Stand-in for the RIS information service (RisGenericInfoService.asmx), the operations of the client's proxy
 // RisInfoService (030) that embedded reporting calls: RIS parameters, the calling user as report author,
-// reviewers, templates and standard reports, all from data/ris.xml.
+// reviewers, physicians, templates and standard reports, all from data/ris.xml.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -84,6 +84,14 @@ namespace AppServer
 			reviewers = Ris.Elements("Physician").Where(p => !(bool)p.Attribute("Resident") && ((string)p.Attribute("Departments")).Split(';').Contains(DepartmentCode))
 				.Select(Person).ToArray();
 			return true;
+		}
+
+		/// <summary>
+		/// The physicians of the RIS (a sign-off list's signature tab); the client asks with no filter or sorting.
+		/// </summary>
+		public PersonType[] GetPhysicians(string filter, string sorting)
+		{
+			return Ris.Elements("Physician").Select(p => new PersonType { Id = (string)p.Attribute("Key"), Name = Person(p).Name }).ToArray();
 		}
 
 		/// <summary>

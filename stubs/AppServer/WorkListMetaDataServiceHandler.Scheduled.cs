@@ -122,6 +122,14 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// Saves each scheduled work list sent (the library's new order of the lists, in their criteria).
+		/// </summary>
+		public bool UpdateScheduledWorkListMetaDataItems(ScheduledWorkListLibraryMetaDataData[] metaDataItems)
+		{
+			return metaDataItems.Select(UpdateScheduledWorkListMetaData).ToList().All(saved => saved);
+		}
+
+		/// <summary>
 		/// Saves the scheduled work list sent, and gives back its ref.
 		/// </summary>
 		public bool UpdateScheduledWorkListMetaDataWithListRef(ScheduledWorkListLibraryMetaDataData data, ref long scheduledListRef)

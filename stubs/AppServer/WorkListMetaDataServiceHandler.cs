@@ -1,7 +1,7 @@
 // Stand-in for the application server's work list metadata service (WorkListMetaDataWebService.asmx), the
 // operations of the client's proxy WorkListMetaDataService (014) that the client calls: the default columns of a
 // kind of work list from data/listcolumns.xml, the work lists of data/worklists.xml (saved, one by its ref, several
-// by uid, those of groups), and the data dictionary entries of attributes ("class.name") or of whole classes from
+// by uid or ref, those of groups; a user list deleted), and the data dictionary entries of attributes ("class.name") or of whole classes from
 // data/DataDictionary.xml (local CD query, CD import, the finder's queryable fields), and the role tree of data/roles.xml.
 using System;
 using System.Collections.Generic;
@@ -112,6 +112,32 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// Deletes each user work list sent deleted (with its rows of every table); one sent otherwise is saved as
+		/// UpdateWorkListMetaDataWithListRef saves it.
+		/// </summary>
+		public UpdateUserWorkListMetaDataResult UpdateUserWorkListMetaData(WorkListMetaDataData data)
+		{
+			DataRow sent = data.WorkListMetaData.Rows[0];
+			if (sent.RowState != DataRowState.Deleted)
+			{
+				long listRef = (long)sent["ListRef"];
+				return UpdateWorkListMetaDataWithListRef(data, ref listRef) ? UpdateUserWorkListMetaDataResult.Success : UpdateUserWorkListMetaDataResult.Failure;
+			}
+			lock (this.data.SyncRoot)
+			{
+				WorkListMetaDataData lists = this.data.ReadDataSet<WorkListMetaDataData>("worklists");
+				var deleted = new HashSet<long>(data.WorkListMetaData.Rows.Cast<DataRow>().Select(r => (long)r["ListRef", DataRowVersion.Original]));
+				foreach (DataTable table in lists.Tables)
+					if (table.Columns.Contains("ListRef"))
+						foreach (DataRow row in table.Rows.Cast<DataRow>().Where(r => deleted.Contains((long)r["ListRef"])).ToList())
+							row.Delete();
+				lists.AcceptChanges();
+				this.data.WriteDataSet("worklists", lists);
+			}
+			return UpdateUserWorkListMetaDataResult.Success;
+		}
+
+		/// <summary>
 		/// The work lists shared with any of the groups (security ids): the work list library.
 		/// </summary>
 		public WorkListMetaDataData GetWorkListMetaDataByGuid(string[] guids)
@@ -133,6 +159,14 @@ namespace AppServer
 		{
 			DataRow found = data.ReadDataSet<WorkListMetaDataData>("worklists").WorkListMetaData.Rows.Cast<DataRow>().FirstOrDefault(r => (long)r["ListRef"] == listRef);
 			return found == null ? null : GetMultipleWorkListMetaDataByUid(new List<string> { (string)found["ListUid"] }).Single();
+		}
+
+		/// <summary>
+		/// Each work list with one of the refs, with its rows of the other tables (the library's export); unknown refs give nothing.
+		/// </summary>
+		public WorkListMetaDataData[] GetMultipleWorkListMetaData(long[] listRefs)
+		{
+			return listRefs.Select(GetSingleWorkListMetaData).Where(l => l != null).ToArray();
 		}
 
 		/// <summary>

@@ -67,6 +67,38 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
+        public void ScheduledWorkListsReorderedInTheLibraryKeepTheirNewOrderOnOk()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var model = new WorkListContentSelectorModel();
+                    WorklistsLoadedEventArgs loaded = null;
+                    model.workListsLoaded += (sender, args) => loaded = args;
+                    model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.Scheduled, false);
+                    Assert.True(model.DuplicateScheduledWorklist(loaded.ScheduledWorkLists.Single(), "radiologists"));
+                    model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.Scheduled, false);
+                    var shown = model.SortScheduledWorklist(loaded.ScheduledWorkLists);
+                    Assert.Equal(new long[] { 201, 202 }, shown.Select(w => w.ListRef));
+
+                    // The copy dragged above the round, then LR_OK: the order is saved, and read again the same.
+                    shown.Reverse();
+                    Assert.True(model.SaveScheduledWorklistOrders(shown));
+                    var again = new WorkListContentSelectorModel();
+                    again.workListsLoaded += (sender, args) => loaded = args;
+                    again.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.Scheduled, false);
+                    Assert.Equal(new long[] { 202, 201 }, again.SortScheduledWorklist(loaded.ScheduledWorkLists).Select(w => w.ListRef));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void TheLibraryListsCreatesCopiesAndDeletesTheGroupsScheduledWorkLists()
         {
             using (var login = new GrantedLogin())

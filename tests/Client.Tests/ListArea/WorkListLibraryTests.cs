@@ -133,6 +133,65 @@ namespace Client.Tests.ListArea
             }
         }
 
+        [Fact]
+        public void TheUsersOwnListIsExportedAndDeletedFromThePersonalTab()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                string file = System.IO.Path.Combine(login.DataFolder, "mine.xml");
+                // The file dialog (Mono's own) saves to the file; the delete question is answered LR_YES, messages closed.
+                var timer = new Timer { Interval = 200 };
+                timer.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !(f is WorkListContentSelectorView)).ToList())
+                    {
+                        var buttons = CreateWorkListTests.All<Button>(f).ToList();
+                        Button save = buttons.FirstOrDefault(b => b.Text == "Save"), yes = buttons.FirstOrDefault(b => b.Text == "LR_YES");
+                        if (save != null)
+                            CreateWorkListTests.All<ComboBox>(f).Last(c => c.GetType() == typeof(ComboBox)).Text = file;
+                        if ((save ?? yes) != null)
+                            (save ?? yes).PerformClick();
+                        else
+                            f.Close();
+                    }
+                };
+                try
+                {
+                    DisplayTests.Open(DisplayTests.Display(controller), DisplayTests.CtWorkListStudies(controller)[0]);
+                    string[] left = null;
+                    timer.Start();
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        // The personal tab (the user may keep lists of his own) lists "My MR studies": exported, then deleted.
+                        var page = library.Controls.Find("UserWorklistTabPage", true).Single();
+                        var grid = (C1FlexGrid)page.Controls.Find("userWorklistGrid", true).Single();
+                        System.Func<string[]> names = () => Enumerable.Range(1, grid.Rows.Count - 1).Select(r => (string)grid[r, "Name"]).ToArray();
+                        DisplayTests.PumpUntil(() => names().Contains("My MR studies"));
+                        grid.Rows[System.Array.IndexOf(names(), "My MR studies") + 1].Selected = true;
+                        foreach (string item in new[] { "LR_EXPORT...", "LR_DELETE" })
+                        {
+                            // The row clicked: its menu is built for it.
+                            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { System.EventArgs.Empty });
+                            grid.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == item).PerformClick();
+                        }
+                        DisplayTests.PumpUntil(() => !names().Contains("My MR studies"));
+                        left = names();
+                        library.Close();
+                    }))
+                        OpenLibraryFromTheDisplaysMenu();
+                    Assert.Contains("My MR studies", System.IO.File.ReadAllText(file));
+                    Assert.DoesNotContain("My MR studies", left);
+                    Assert.DoesNotContain("<ListRef>104</ListRef>", System.IO.File.ReadAllText(System.IO.Path.Combine(login.DataFolder, "worklists.xml")));
+                }
+                finally
+                {
+                    timer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         /// <summary>
         /// Opens the library as a user does: a right click on the image the display shows, then LR_ADD_TO_WORKLIST in its menu.
         /// </summary>
