@@ -109,6 +109,38 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
+        public void ANewLocalCacheWorkListOffersTheNetworksCacheLocations()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string[] offered = null;
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        // The local cache kind chosen: its location combo lists the remote caches.
+                        var group = Find<ComboBox>(dialog, "groupCombo");
+                        group.SelectedItem = group.Items.Cast<object>().Single(i => i.ToString() == "LR_LOCAL_CACHE_WORKLISTS");
+                        offered = Find<ComboBox>(dialog, "localCacheCombo").Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                        Find<Button>(dialog, "cancelButton").PerformClick();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        library.Controls.Find("StandardWorklistTabPage", true).Single().Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+                    Assert.Equal(new[] { "LR_CHOOSE_DESTINATION", "READING_CACHE" }, offered);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void AWorkListEditedInTheLibraryShowsItsCriteriaAndIsSavedChanged()
         {
             using (var login = new GrantedLogin())
