@@ -101,12 +101,21 @@ namespace ZenlaDex.Pacs.ImageDisplay
         }
 
         /// <summary>
-        /// The selection in the mode asked for, each study with its description and its one image (the engine's picture).
+        /// The selection in the mode asked for, each study with its id, description, modality, date and its one image (the
+        /// engine's picture); by the mode, the series of the image the engine shows of it (no key image series) and, in the
+        /// image modes, that image (in the selected images mode only a marked one).
         /// </summary>
         public virtual string getSelectionDescriptionXML(SelectionModeEnum mode)
         {
-            return SelectionXml("IMAGE_SELECTION_DESCRIPTION", mode, study => " study_description=\"" + Escape(StudyColumn(study, "study.study_description"))
-                + "\" number_of_grayscale_images=\"1\"", study => "");
+            return SelectionXml("IMAGE_SELECTION_DESCRIPTION", mode, study => string.Format(" study_ref=\"{0}\" study_uid=\"{1}\" cluster_id=\"{2}\" capability=\"{3}\" signature=\"{4}\""
+                + " study_description=\"{5}\" modality_type=\"{6}\" study_date=\"{7}\" number_of_grayscale_images=\"1\"", study.Gsid.StudyRef, Escape(study.Gsid.StudyUid),
+                Escape(study.Gsid.ClusterId), Escape(study.Gsid.Capability), Escape(study.Gsid.Signature), Escape(StudyColumn(study, "study.study_description")),
+                Escape(StudyColumn(study, "study.modality")), Escape(study.Date)), study =>
+                {
+                    System.Xml.XmlElement image = mode == SelectionModeEnum.STUDY || (mode == SelectionModeEnum.SelectedImages && !study.Marked) ? null : ShownImage(study);
+                    return image == null ? "" : "<SERIES series_uid=\"" + Escape(image.GetAttribute("SeriesUid")) + "\" kosd_ref=\"-1\">" + (mode == SelectionModeEnum.SERIES ? ""
+                        : "<IMAGE_ELEMENT sop_instance_uid=\"" + Escape(image.GetAttribute("SopInstanceUid")) + "\"/>") + "</SERIES>";
+                });
         }
 
         private string SelectionXml(string root, SelectionModeEnum mode, Func<ShownStudy, string> details, Func<ShownStudy, string> images)

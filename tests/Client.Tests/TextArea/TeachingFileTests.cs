@@ -108,6 +108,52 @@ namespace Client.Tests.TextArea
             }
         }
 
+        /// <summary>
+        /// Study A1005 on the display, the folder Neuro chosen in the teaching file browser: the display's menu's
+        /// LR_ADD_TO_TEACHING_FILE > LR_SERIES, then > LR_IMAGE, adds the shown image's series, then the image, each as a new
+        /// item of the study in Neuro, which the server keeps. (The menu offers it with the teaching files right the shipped
+        /// preferences give the radiologist.)
+        /// </summary>
+        [Fact]
+        public void TheSeriesAndTheImageAddedFromTheDisplaysMenuAreKeptByTheServerInTheChosenFolder()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                bool failed = false;
+                var errors = DisplayTests.OnDialog<ZenlaDex.Framework.ErrorDialog>(error => { failed = true; error.Close(); });
+                try
+                {
+                    const System.Reflection.BindingFlags hidden = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    var teaching = (TeachingFileController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("teachingFileController", hidden).GetValue(controller);
+                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", hidden).GetValue(teaching.FoldersView);
+                    teaching.LoadDefaultFoldersAndItems();
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "Neuro"));
+                    DisplayTests.Open(DisplayTests.Display(controller), DisplayTests.CtWorkListStudies(controller)[1]);
+                    string kept = System.IO.Path.Combine(login.DataFolder, "teachingfiles.xml");
+                    foreach (string scope in new[] { "SERIES", "IMAGE" })
+                    {
+                        tree.SelectedNode = All(tree.Nodes).Single(n => n.Text == "Neuro");
+                        typeof(System.Windows.Forms.Control).GetMethod("OnMouseUp", hidden).Invoke(ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer,
+                            new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Right, 1, 10, 10, 0) });
+                        var menu = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.Pacs.ImageDisplay.ContextMenu.DisplayMenuForm>().Single(f => f.Visible);
+                        Assert.True(menu.TeachingFileStripAvailable);
+                        ((System.Windows.Forms.ToolStripMenuItem)((System.Windows.Forms.ToolStrip)menu.Controls["teachingFileStrip"]).Items[0]).DropDownItems
+                            .Cast<System.Windows.Forms.ToolStripItem>().Single(i => i.Text == "LR_" + scope).PerformClick();
+                        DisplayTests.PumpUntil(() => failed || System.IO.File.ReadAllText(kept).Contains("<OBJECT_TYPE>" + scope + "</OBJECT_TYPE>"));
+                        Assert.False(failed);
+                        var item = System.Xml.Linq.XDocument.Load(kept).Root.Elements().Single(e => e.Name.LocalName == "DALTALIA_FOLDER_ITEM" && e.Elements().Any(c => c.Name.LocalName == "OBJECT_TYPE" && c.Value == scope));
+                        Assert.Equal(new[] { "1", "5" }, new[] { "FOLDER_REF", "OBJECT_REF" }.Select(column => item.Elements().Single(c => c.Name.LocalName == column).Value));
+                    }
+                }
+                finally
+                {
+                    errors.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.TreeNode> All(System.Windows.Forms.TreeNodeCollection nodes)
         {
             return nodes.Cast<System.Windows.Forms.TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
