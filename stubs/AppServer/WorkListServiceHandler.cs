@@ -195,8 +195,8 @@ namespace AppServer
 		/// </summary>
 		internal static string StudyCapability()
 		{
-			var capability = new ZenlaDex.Security.Client.ClientCapability(64);
-			for (int i = 0; i < 64; i++)
+			var capability = new ZenlaDex.Security.Client.ClientCapability(65);
+			for (int i = 0; i < 65; i++)
 				capability[i] = true;
 			return capability.Encode();
 		}

@@ -13,6 +13,26 @@ namespace Client.Tests.TextArea
     public class TeachingFileTests
     {
         [Fact]
+        public void TheShippedRadiologistIsOfferedTheTeachingFilesTabInTheTextAreasStudyList()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ZenlaDex.Pacs.Application.ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    var tabs = (System.Windows.Forms.TabControl)typeof(ZenlaDex.TextArea.StudyListView).GetField("tabControl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .GetValue(ZenlaDex.TextArea.Views.ViewRegistry.Instance.StudyListView);
+                    Assert.Contains(tabs.TabPages.Cast<System.Windows.Forms.TabPage>(), p => p.Name == "tabPageTeachingFiles");
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void TheTeachingFileBrowserLoadsTheUsersFoldersAndTheirStudiesFromTheServer()
         {
             using (var login = new GrantedLogin())
