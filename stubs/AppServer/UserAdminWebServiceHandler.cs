@@ -62,6 +62,12 @@ namespace AppServer
 			return list;
 		}
 
+		/// <summary>The roles (the teaching file access dialog's role grid), as GetRolesExcludingUsers gives them.</summary>
+		public RoleData GetRoles()
+		{
+			return GetRolesExcludingUsers();
+		}
+
 		public RoleData GetRolesExcludingUsers()
 		{
 			var roleData = new RoleData();

@@ -128,6 +128,79 @@ namespace Client.Tests.TextArea
             }
         }
 
+        [Fact]
+        public void TheBrowsersItemAndFolderActionsAreKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var form = new System.Windows.Forms.Form();
+                var controller = new TeachingFileController { TFFoldersComponentContainer = form };
+                ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                // The delete question answered OK; an error closed.
+                var answerer = new System.Windows.Forms.Timer { Interval = 50 };
+                answerer.Tick += delegate
+                {
+                    System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.Framework.ErrorDialog>().FirstOrDefault(f => f.Visible)?.Close();
+                    var dialog = System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name == "GenericDialogBox" && f.Visible);
+                    dialog?.Controls.Cast<System.Windows.Forms.Control>().SelectMany(c => new[] { c }.Concat(c.Controls.Cast<System.Windows.Forms.Control>())).OfType<System.Windows.Forms.Button>()
+                        .First(b => Equals(b.Tag, ZenlaDex.Framework.GenericDialog.GenericDialogResult.OK)).PerformClick();
+                };
+                answerer.Start();
+                try
+                {
+                    ZenlaDex.Framework.LoginSessionManager.SetAuthorizationContext(new ZenlaDex.User.Web.Services.Proxy.UserWebService(ZenlaDex.Framework.LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences().SelectSingleNode("//authorization").OuterXml);
+                    controller.Initialize();
+                    IntPtr handle = controller.FoldersView.Handle;
+                    controller.LoadDefaultFoldersAndItems();
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", flags).GetValue(controller.FoldersView);
+                    Func<string, System.Windows.Forms.TreeNode> node = text => All(tree.Nodes).First(n => n.Text == text);
+                    Action<string, object[]> call = (name, args) => typeof(TeachingFileView).GetMethod(name, flags).Invoke(controller.FoldersView, args);
+                    Action<string, string> menu = (text, name) => { tree.SelectedNode = node(text); call(name, new object[] { null, EventArgs.Empty }); };
+                    Action<string> named = label => call("teachingFileFolders_AfterLabelEdit", new object[] { tree, new System.Windows.Forms.NodeLabelEditEventArgs(tree.SelectedNode, label) });
+                    string kept = System.IO.Path.Combine(login.DataFolder, "teachingfiles.xml");
+                    Func<string, string, string[]> rows = (table, columns) => System.Xml.Linq.XDocument.Load(kept).Root.Elements().Where(e => e.Name.LocalName == table)
+                        .Select(e => string.Join("|", columns.Split('|').Select(c => e.Elements().Where(v => v.Name.LocalName == c).Select(v => v.Value).FirstOrDefault()))).OrderBy(r => r).ToArray();
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "CT HEAD"));
+
+                    // The item clicked shows the study it names and stays; renamed, commented.
+                    tree.SelectedNode = node("CT HEAD");
+                    call("DisplayTeachingFileDetails", new object[] { node("CT HEAD") });
+                    Assert.Equal(new[] { "DOE^JOHN", "1.2.826.0.1.3680043.2.1.1" }, new[] { "PATIENT_NAME", "STUDY_UID" }.Select(c => (string)((DataRow)node("CT HEAD").Tag)[c]));
+                    named("CT HEAD bleed");
+                    ((System.Windows.Forms.RichTextBox)typeof(TeachingFileCommentsView).GetField("teachingFileComments", flags).GetValue(controller.CommentsView)).Text = "Epidural";
+                    controller.CommentsView.Save();
+                    Assert.Equal(new[] { "CT HEAD bleed|Epidural|2" }, rows("DALTALIA_FOLDER_ITEM", "ITEM_NAME|TF_COMMENT|FOLDER_REF"));
+
+                    // A new folder in Head trauma, renamed, cut and pasted into Neuro; Head trauma copied into it.
+                    menu("Head trauma", "Add_Click");
+                    named("Subdural");
+                    tree.SelectedNode = node("Subdural");
+                    named("Subdural haematoma");
+                    Assert.Equal(new[] { "1|Neuro|TEACHING FILE", "2|Head trauma|1", "3|Subdural haematoma|2" }, rows("DALTALIA_FOLDER", "FOLDER_REF|FOLDER_NAME|PARENT_FOLDER_REF"));
+                    menu("Subdural haematoma", "Cut_Click");
+                    menu("Neuro", "Paste_Click");
+                    menu("Head trauma", "Copy_Click");
+                    menu("Subdural haematoma", "Paste_Click");
+                    Assert.Equal(new[] { "1|Neuro|TEACHING FILE", "2|Head trauma|1", "3|Subdural haematoma|1", "4|Head trauma|3" }, rows("DALTALIA_FOLDER", "FOLDER_REF|FOLDER_NAME|PARENT_FOLDER_REF"));
+                    Assert.Equal(new[] { "CT HEAD bleed|2", "CT HEAD bleed|4" }, rows("DALTALIA_FOLDER_ITEM", "ITEM_NAME|FOLDER_REF"));
+
+                    // The folder deleted with what it holds; then the item.
+                    menu("Subdural haematoma", "Delete_Click");
+                    Assert.Equal(new[] { "1|Neuro", "2|Head trauma" }, rows("DALTALIA_FOLDER", "FOLDER_REF|FOLDER_NAME"));
+                    menu("CT HEAD bleed", "Delete_Click");
+                    Assert.Empty(rows("DALTALIA_FOLDER_ITEM", "ITEM_NAME"));
+                }
+                finally
+                {
+                    answerer.Dispose();
+                    controller.ShutDown();
+                    form.Dispose();
+                    ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                }
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.TreeNode> All(System.Windows.Forms.TreeNodeCollection nodes)
         {
             return nodes.Cast<System.Windows.Forms.TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
@@ -185,6 +258,10 @@ namespace Client.Tests.TextArea
                 };
                 const string radiologist = "CN=Radiologist,OU=Roles,DC=hospital,DC=example";
                 object model = open(), access = read(model);
+                // The roles the dialog offers.
+                modelType.GetMethod("RetrieveRoles").Invoke(model, null);
+                object roles = modelType.GetProperty("Roles").GetValue(model);
+                Assert.NotEmpty((System.Collections.ICollection)roles.GetType().GetProperty("Values").GetValue(roles));
                 Assert.False((bool)access.GetType().GetMethod("ContainsRole").Invoke(access, new object[] { radiologist }));
 
                 access.GetType().GetMethod("AddRole").Invoke(access, new object[] { radiologist });
