@@ -62,10 +62,30 @@ namespace AppServer
 			return list;
 		}
 
-		/// <summary>The roles (the teaching file access dialog's role grid), as GetRolesExcludingUsers gives them.</summary>
+		/// <summary>
+		/// The roles as the teaching file access dialog reads them, whose top rows stand for the roles under them: those of
+		/// GetRolesExcludingUsers, each top role under its directory container (the rest of its DN: OU=Roles,...).
+		/// </summary>
 		public RoleData GetRoles()
 		{
-			return GetRolesExcludingUsers();
+			RoleData roles = GetRolesExcludingUsers();
+			foreach (RoleData.RoleRow role in roles.Role.Where(r => r.IsParentIDNull()).ToList())
+			{
+				string container = role.DataSrcName.Substring(role.DataSrcName.IndexOf(',') + 1);
+				RoleData.RoleRow parent = roles.Role.FirstOrDefault(r => r.DataSrcName == container);
+				if (parent == null)
+				{
+					parent = roles.Role.NewRoleRow();
+					parent.ID = roles.Role.Max(r => r.ID) + 1;
+					parent.Name = container.Substring(3, container.IndexOf(',') - 3);
+					parent.DataSrcName = parent.Guid = container;
+					roles.Role.AddRoleRow(parent);
+				}
+				role.ParentID = parent.ID;
+				role.Parent = container;
+			}
+			roles.AcceptChanges();
+			return roles;
 		}
 
 		public RoleData GetRolesExcludingUsers()

@@ -258,10 +258,11 @@ namespace Client.Tests.TextArea
                 };
                 const string radiologist = "CN=Radiologist,OU=Roles,DC=hospital,DC=example";
                 object model = open(), access = read(model);
-                // The roles the dialog offers.
+                // The roles the dialog offers: it gives access to those under its top rows.
                 modelType.GetMethod("RetrieveRoles").Invoke(model, null);
-                object roles = modelType.GetProperty("Roles").GetValue(model);
-                Assert.NotEmpty((System.Collections.ICollection)roles.GetType().GetProperty("Values").GetValue(roles));
+                Func<object, System.Collections.Generic.IEnumerable<object>> values = c => ((System.Collections.ICollection)c.GetType().GetProperty("Values").GetValue(c)).Cast<object>();
+                Assert.Contains(radiologist, values(modelType.GetProperty("Roles").GetValue(model)).SelectMany(top => values(top.GetType().GetProperty("Children").GetValue(top)))
+                    .Select(r => (string)r.GetType().GetField("ProfileDN").GetValue(r)));
                 Assert.False((bool)access.GetType().GetMethod("ContainsRole").Invoke(access, new object[] { radiologist }));
 
                 access.GetType().GetMethod("AddRole").Invoke(access, new object[] { radiologist });
