@@ -582,6 +582,7 @@ namespace ZenlaDex.Pacs.Application
 
             if (displayController != null)
             {
+                InitializeDisplayController();
                 //force the type to a value compatible with teaching files
                 foreach (var displayItem in teachingFiles)
                 {
@@ -607,6 +608,7 @@ namespace ZenlaDex.Pacs.Application
 
             if (displayController != null)
             {
+                InitializeDisplayController();
                 // With no current patient, the teaching files are opened as a new context instead
                 // of being added to one.
                 if (displayController.CurrentPatient != null)
