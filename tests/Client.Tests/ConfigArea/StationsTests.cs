@@ -101,6 +101,17 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void ADeletedStationLeavesTheTreeAndTheServer()
+        {
+            InClients((login, container, navigator, tree) =>
+            {
+                Choose(navigator, tree, "Reading room", "removeContainerMenuItem");
+                Assert.DoesNotContain(Nodes(tree.Nodes), n => ((NodeItemArgs)n.Tag).ItemName == "Reading room");
+                Assert.Null(Station(login, "Reading room"));
+            });
+        }
+
+        [Fact]
         public void RetryAfterABlankNameOpensAnEditWhoseNameIsKept()
         {
             InClients((login, container, navigator, tree) =>
