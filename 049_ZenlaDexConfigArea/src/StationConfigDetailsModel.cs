@@ -83,6 +83,7 @@ namespace ZenlaDex.ConfigArea
         private string cacheSize;
         private bool clearCacheOnLogout;
         private string newStationContainerAeTitle;
+        private string loadedXml;
 
         public StationConfigDetailsModel(StationConfigAgent stationConfigAgent)
         {
@@ -245,6 +246,7 @@ namespace ZenlaDex.ConfigArea
             loadedTimingLogLevel = TimingLogLevel;
             IsStorageGroupModified = false;
             RaiseAllChanged();
+            loadedXml = stationConfig.XmlString + stationCustomData.XmlString + stationContainerData.GetXml();
             IsModified = false;
             return true;
         }
@@ -281,7 +283,7 @@ namespace ZenlaDex.ConfigArea
                 stationContainerData.AcceptChanges();
                 entity.StationContainerConfigXml = stationContainerData.GetXml();
                 entity.Description = StationDescription;
-                entity.IsConfigured = true;
+                entity.IsConfigured |= entity.CommonConfigXml + entity.StationConfigXml + entity.StationContainerConfigXml != loadedXml;
                 int result = agent.UpdateStation(entity);
                 log.Debug("SaveItem(): station " + entity.DataSrcName + " stored, result " + result);
                 savedNodeID = entity.DataSrcName;

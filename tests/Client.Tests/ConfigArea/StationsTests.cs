@@ -112,6 +112,23 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void AStationVisitedUnchangedStaysUnconfiguredAndAChangedOneIsConfigured()
+        {
+            InClients((login, container, navigator, tree) =>
+            {
+                ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
+                ConfigAreaTests.Click(tree, Node(tree, "Reading room").NextNode);
+                Assert.Equal("false", (string)Station(login, "Reading room").Attribute("IsConfigured"));
+
+                // Changed, it is configured.
+                ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
+                ConfigAreaTests.Field<ConfigNumUpDownItem>(PrintersTests.All(container).OfType<DisplayPixelSizePageView>().Single(), "pixelSizeConfigNumUpDown").ConfigValue = 0.28m;
+                ConfigAreaTests.Click(tree, Node(tree, "Reading room").NextNode);
+                Assert.Equal("true", (string)Station(login, "Reading room").Attribute("IsConfigured"));
+            });
+        }
+
+        [Fact]
         public void RetryAfterABlankNameOpensAnEditWhoseNameIsKept()
         {
             InClients((login, container, navigator, tree) =>
