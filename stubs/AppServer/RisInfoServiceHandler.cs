@@ -10,7 +10,7 @@ using ZenlaDex.Clinical.Data.Report;
 
 namespace AppServer
 {
-	public class RisInfoServiceHandler
+	public partial class RisInfoServiceHandler
 	{
 		private readonly DataStore data;
 		private readonly LoginServiceHandler login;
@@ -216,9 +216,15 @@ namespace AppServer
 				Key = (int)report.Attribute("Key"),
 				Code = (string)report.Attribute("Code"),
 				Name = (string)report.Attribute("Name"),
-				DataType = "TXT",
+				DataType = (string)report.Attribute("DataType") ?? "TXT",
 				Text = System.Text.Encoding.UTF8.GetBytes((string)report.Attribute("Text")),
-				UserKey = (int?)report.Attribute("User") ?? 0
+				UserKey = (int?)report.Attribute("User") ?? 0,
+				// A text or folder the caller saved: its folder (Parent), its voice command, phonetics and language.
+				Parent = (int?)report.Attribute("Parent") ?? 0,
+				IsGroup = (bool?)report.Attribute("IsGroup") ?? false,
+				Spoken = (string)report.Attribute("Spoken"),
+				Phonetic = (string)report.Attribute("Phonetic"),
+				LanguageId = (int?)report.Attribute("LanguageId") ?? 0
 			};
 		}
 

@@ -46,7 +46,8 @@ namespace Microsoft.Office.Interop.Word
             Document document = new Document(app);
             document.Store.Text.Clear();
             string content = File.ReadAllText(fileName);
-            if (content.TrimStart().StartsWith("<" + Root))
+            // (Write saves it with its XML declaration first.)
+            if (content.TrimStart().StartsWith("<" + Root) || content.TrimStart().StartsWith("<?xml"))
             {
                 XElement root = XElement.Parse(content, LoadOptions.PreserveWhitespace);
                 document.Store.Text.Append((string)root.Element("Text") ?? "");

@@ -58,6 +58,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.StandardText{
             tree.MouseMove += TreeMouseMove;
             treeUser.GotFocus += TreeUserGotFocus;
             treeUser.AfterSelect += TreeUserAfterSelect;            
+            // A click focuses the personal tree, which LR_DELETE asks for (Mono focuses a clicked control only while its form holds the focus).
+            treeUser.MouseDown += (sender, e) => treeUser.Focus();
             treeUser.DoubleClick += InsertStandartText;
             treeUser.MouseMove += TreeUserMouseMove;
             treeUser.AfterExpand += TreeUserAfterExpand;

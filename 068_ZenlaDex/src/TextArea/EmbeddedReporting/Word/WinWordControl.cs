@@ -159,7 +159,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             }
         }
 
-        /// <summary>Opens a new, empty document in Word (starting Word if needed).</summary>
+        /// <summary>
+        /// Opens a new, empty document in Word (starting Word if needed), with Word's window in the control (the RIS
+        /// template's PutPanelHandle macro), where the user types the document.
+        /// </summary>
         public void NewDocument()
         {
             if (wordApplication == null)
@@ -168,6 +171,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             }
             ActiveDocument = wordApplication.Documents.Add(ref oMissing, ref oMissing, ref oMissing, ref oMissing);
             ActiveDocument.Activate();
+            object handle = Handle;
+            wordApplication.Run("PutPanelHandle", ref handle, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
+                ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
+                ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing,
+                ref oMissing, ref oMissing);
         }
 
         /// <summary>Opens a file in Word as the control's document.</summary>

@@ -1,0 +1,80 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using ZenlaDex.TextArea.EmbeddedReporting;
+using ZenlaDex.TextArea.EmbeddedReporting.Controllers;
+using ZenlaDex.TextArea.EmbeddedReporting.StandardText;
+using Client.Tests.ImageArea;
+using Xunit;
+
+namespace Client.Tests.Reporting
+{
+    [Collection("Login session")]
+    public class StandardTextTests
+    {
+        private static T Field<T>(object owner, string name)
+        {
+            for (Type type = owner.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        /// <summary>
+        /// Beside a new report, under the personal header of the standard text tree: LR_NEW, the editor's code, name and
+        /// a text typed into its Word area, OK: the server keeps the text as the radiologist's and the tree lists it; the
+        /// text clicked in the tree, LR_DELETE, LR_YES: the server no longer holds it.
+        /// </summary>
+        [Fact]
+        public void APersonalStandardTextMadeInTheEditorIsKeptByTheServerAndDeletedFromTheTree()
+        {
+            using (var area = new ReportJobTests.ReportingArea())
+            {
+                area.Answer = dialog =>
+                {
+                    if (dialog is StandardTextEditor)
+                    {
+                        Field<TextBox>(dialog, "codeField").Text = "MYGB";
+                        Field<TextBox>(dialog, "nameField").Text = "My gallbladder";
+                        // Typed into the Word area, as the user types there.
+                        var editor = Field<Control>(dialog, "standardTextWordControl").Controls.Cast<Control>().SingleOrDefault();
+                        foreach (char c in editor == null ? "" : "Gallbladder normal.")
+                            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { new KeyPressEventArgs(c) });
+                        Field<Button>(dialog, "okButton").PerformClick();
+                        return true;
+                    }
+                    if (!dialog.Controls.Find("messageRichTextBox", true).Any(c => c.Text == "LR_STANDARD_TEXT_DELETE"))
+                        return false;
+                    new[] { "cmdButton1", "cmdButton2", "cmdButton3" }.SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>()
+                        .Single(b => Equals(b.Tag, ZenlaDex.Framework.GenericDialog.GenericDialogResult.Yes)).PerformClick();
+                    return true;
+                };
+                area.NewReport();
+                StandardTextControl standardTexts = ControllerRegistry.Instance.StandardTextController.StandardTextControl;
+                var personal = Field<TreeView>(standardTexts, "treeUser");
+                Func<TreeNode> node = () => personal.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).SingleOrDefault(n => n.Text == "My gallbladder");
+                Func<XElement> kept = () => XDocument.Load(Path.Combine(area.Login.DataFolder, "ris.xml")).Root.Elements("StandardReport").SingleOrDefault(r => (string)r.Attribute("Code") == "MYGB");
+
+                personal.SelectedNode = personal.Nodes[0];
+                Field<Button>(standardTexts, "btnNew").PerformClick();
+                DisplayTests.PumpUntil(() => node() != null);
+                Assert.Equal("11", (string)kept().Attribute("User"));
+                Assert.Contains("Gallbladder normal.", (string)kept().Attribute("Text"));
+
+                // The text clicked (the tree takes the focus, then the node).
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(personal, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                personal.SelectedNode = node();
+                Assert.True(Field<Button>(standardTexts, "btnDelete").Enabled);
+                Field<Button>(standardTexts, "btnDelete").PerformClick();
+                DisplayTests.PumpUntil(() => node() == null);
+                Assert.Null(kept());
+            }
+        }
+    }
+}
