@@ -71,6 +71,7 @@ namespace AppServer
 					LastChangeDateTime = (string)report.Attribute("LastChange"),
 					// Its remark, and whether its author is a resident (a resident's report can be sent back to them).
 					Comment = (string)report.Attribute("Comment"),
+					AbnormalFlagCode = (string)report.Attribute("AbnormalFlag"),
 					AuthorIsResident = data["ris"].Root.Elements("Physician").Any(p => (string)p.Attribute("Key") == (string)report.Attribute("Author") && (bool)p.Attribute("Resident"))
 				}
 			};

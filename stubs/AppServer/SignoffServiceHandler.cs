@@ -232,6 +232,22 @@ namespace AppServer
 			}
 		}
 
+		/// <summary>
+		/// The report's abnormal flag (its code), as the finish reporting dialog and a save change it.
+		/// </summary>
+		public ReportEditResult ChangeReportAbnormalFlag(int reportKey, string abnormalFlagCode, string workStation, string lastChangeDateTime)
+		{
+			lock (data.SyncRoot)
+			{
+				XElement report = Report(reportKey);
+				if (report == null)
+					return new ReportEditResult { resultCode = ReportEditResultCode.ReportOrDictationDeleted };
+				report.SetAttributeValue("AbnormalFlag", abnormalFlagCode ?? "");
+				data.Save("reports");
+				return new ReportEditResult { key = reportKey, resultCode = ReportEditResultCode.ReportEditedSuccess, LastChangeDateTime = (string)report.Attribute("LastChange") };
+			}
+		}
+
 		public bool IsDictationOrReportLocked(int dictationKey, int reportKey)
 		{
 			lock (data.SyncRoot)

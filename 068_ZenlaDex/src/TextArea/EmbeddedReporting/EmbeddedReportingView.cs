@@ -264,12 +264,18 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
         public bool SkipEOLDialogMenuChecked { get; set; }
         public bool SkipReportOptionsMenuChecked { get; set; }
 
-        /// <summary>The abnormal flag chosen (the value of the abnormal flag list; empty when none).</summary>
+        /// <summary>
+        /// The abnormal flag chosen, named by its text in the list as the finish reporting dialog names it (empty when none:
+        /// the list's first entry, "Set abnormal flag").
+        /// </summary>
         public string SelectedAbnormalFlagValue
         {
-            get { return abnormalFlagCombo.SelectedValue == null ? string.Empty : abnormalFlagCombo.SelectedValue.ToString(); }
-            set { abnormalFlagCombo.SelectedValue = value ?? string.Empty; }
+            get { return abnormalFlagCombo.SelectedIndex > 0 ? abnormalFlagCombo.Text : string.Empty; }
+            set { abnormalFlagCombo.SelectedIndex = abnormalFlagCombo.FindStringExact(value ?? string.Empty); }
         }
+
+        /// <summary>The abnormal flag list, which the controller fills with the RIS's flags.</summary>
+        public ComboBox AbnormalFlagCombo { get { return abnormalFlagCombo; } }
 
         /// <summary>The key of the reviewer chosen.</summary>
         public int SelectedReportReviewerValue

@@ -151,6 +151,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             // Speech, submit and suspend controls start hidden; the state handlers show them as
             // needed.
             EmbeddedReportingView.SpeechGUIVisible = EmbeddedReportingView.SubmitCorrectionVisible = EmbeddedReportingView.SuspendDictationVisible = false;
+            // The RIS's abnormal flags in the view's list, where a report's flag is chosen and shown.
+            if (PostStudyModel.AbnormalFlagMode != AbnormalFlagMode.Disabled)
+                FillAbnormalFlags(EmbeddedReportingView.AbnormalFlagCombo);
 
             CurrentState.SetInitialisationComplete(new InitialisationCompleteEvent(this, null));
 
