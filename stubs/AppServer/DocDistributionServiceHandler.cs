@@ -1,7 +1,8 @@
 // Stand-in for the RIS document distribution service (RisDistributionService.asmx), the operation of the client's
-// proxy DocDistributionService (030) that the text area's send on demand calls: a report sent to an address by a
-// carrier (fax, e-mail, printer...), kept as a distribution request in data/distributions.xml.
+// proxy DocDistributionService (030) that the text area's send on demand calls: the carriers it offers, and a report sent
+// to an address by a carrier (fax, e-mail, printer...), kept as a distribution request in data/distributions.xml.
 using System;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace AppServer
@@ -13,6 +14,15 @@ namespace AppServer
 		public DocDistributionServiceHandler(DataStore data)
 		{
 			this.data = data;
+		}
+
+		/// <summary>
+		/// The carriers a report can be sent by (Carrier elements of data/distributions.xml: code, name).
+		/// </summary>
+		public System.Collections.DictionaryEntry[] GetAvailableCarriers()
+		{
+			lock (data.SyncRoot)
+				return data["distributions"].Root.Elements("Carrier").Select(c => new System.Collections.DictionaryEntry((string)c.Attribute("Code"), (string)c.Attribute("Name"))).ToArray();
 		}
 
 		/// <summary>
