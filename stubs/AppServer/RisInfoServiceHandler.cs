@@ -10,7 +10,7 @@ using ZenlaDex.Clinical.Data.Report;
 
 namespace AppServer
 {
-	public class RisInfoServiceHandler
+	public partial class RisInfoServiceHandler
 	{
 		private readonly DataStore data;
 		private readonly LoginServiceHandler login;
@@ -87,7 +87,8 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The studies (exams) of the order, each with the report and the dictation kept for it (data/reports.xml).
+		/// The studies (exams) of the order, each with the report and the dictation kept for it (data/reports.xml) and its performing and
+		/// invoicing physicians.
 		/// </summary>
 		public bool GetProceduresForServiceRequest(int requestKey, out StudyReportInfo[] StudyReportInfos)
 		{
@@ -103,7 +104,9 @@ namespace AppServer
 					AccessionNumber = (string)s.Attribute("study.accession_number"),
 					ReportKey = OnExam("Report", s).Select(r => (int)r.Attribute("Key")).DefaultIfEmpty(0).Max(),
 					DictationKey = dictation == null ? 0 : (int)dictation.Attribute("Key"),
-					DictationStatus = dictation == null ? null : (string)dictation.Attribute("Status")
+					DictationStatus = dictation == null ? null : (string)dictation.Attribute("Status"),
+					ExecutingPhysicianKey = (int?)s.Attribute("PerformingPhysician") ?? 0,
+					InvoicingPhysicianKey = (int?)s.Attribute("InvoicingPhysician") ?? 0
 				}).ToArray();
 			return true;
 		}

@@ -1,0 +1,32 @@
+// Stand-in for the RIS information service's study updates (030 RisInfoService), as a new report's options change the
+// performing physician (PROTOCOL.SAMEAUTHORANDDONEBY) or invoicing physician (PROTOCOL.SAMEREVIEWERINVOICINGPHYS) of
+// its studies: kept on the study in data/studies.xml (PerformingPhysician, InvoicingPhysician: physician keys of data/ris.xml).
+using System.Linq;
+using System.Xml.Linq;
+using ZenlaDex.Clinical.Data;
+
+namespace AppServer
+{
+	public partial class RisInfoServiceHandler
+	{
+		/// <summary>
+		/// Keeps the properties named of each study (by its RIS key): its performing and invoicing physicians.
+		/// </summary>
+		public bool UpdateStudiesPartially(StudyInfo[] Studies, StudyProperty[] UpdatedProperties)
+		{
+			lock (data.SyncRoot)
+			{
+				foreach (StudyInfo study in Studies)
+				{
+					XElement kept = data["studies"].Root.Elements("Study").Single(s => (string)s.Attribute("RisStudyKey") == study.ID.IdText);
+					if (UpdatedProperties.Contains(StudyProperty.PerformingPhysician))
+						kept.SetAttributeValue("PerformingPhysician", study.PerformingPhysician.Id);
+					if (UpdatedProperties.Contains(StudyProperty.InvoicingPhysician))
+						kept.SetAttributeValue("InvoicingPhysician", study.InvoicingPhysician.Id);
+				}
+				data.Save("studies");
+			}
+			return true;
+		}
+	}
+}
