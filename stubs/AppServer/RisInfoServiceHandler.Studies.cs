@@ -1,6 +1,7 @@
 // Stand-in for the RIS information service's study updates (030 RisInfoService), as a new report's options change the
 // performing physician (PROTOCOL.SAMEAUTHORANDDONEBY) or invoicing physician (PROTOCOL.SAMEREVIEWERINVOICINGPHYS) of
-// its studies: kept on the study in data/studies.xml (PerformingPhysician, InvoicingPhysician: physician keys of data/ris.xml).
+// its studies: kept on the study in data/studies.xml (PerformingPhysician, InvoicingPhysician: physician keys of data/ris.xml);
+// the text of a code (a study's protocol status, Code of data/ris.xml).
 using System.Linq;
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
@@ -27,6 +28,15 @@ namespace AppServer
 				data.Save("studies");
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// The text the RIS gives a code of the search type (a Code of data/ris.xml, as a protocol's status); null for one it does not know.
+		/// </summary>
+		public string TranslateCode(string code, string searchType)
+		{
+			return Ris.Elements("Code").Where(c => (string)c.Attribute("Code") == code && (string)c.Attribute("SearchType") == searchType)
+				.Select(c => (string)c.Attribute("Text")).FirstOrDefault();
 		}
 	}
 }

@@ -2,7 +2,7 @@
 // client's proxy EnterpriseStudyInfoService (025/051) that the text area calls: the study information of a
 // study of data/studies.xml (by its study instance UID), and the study comments (PACS study comments) of
 // data/studycomments.xml, which the server keeps: add, edit and delete answer the study's comments. A PACS
-// status change is kept in data/studies.xml.
+// status change is kept in data/studies.xml. A study's procedure protocol is its Protocol there.
 using System;
 using System.Linq;
 using System.Xml.Linq;
@@ -163,7 +163,10 @@ namespace AppServer
 				Order = OrderInfoServiceHandler.OrderOf(study),
 				Identifiers = OrderInfoServiceHandler.RisKey(study, "RisStudyKey"),
 				InstitutionalDepartment = new Department { Code = (string)study.Attribute("Department") },
-				PacsStudyComments = CommentsOf(uid)
+				PacsStudyComments = CommentsOf(uid),
+				ProcedureProtocol = study.Elements("Protocol").Select(p => new ProcedureProtocol { Key = (int)p.Attribute("Key"), Text = (string)p.Attribute("Text"), Remark = (string)p.Attribute("Remark"),
+					Status = (string)p.Attribute("Status"), ChangedBy = (string)p.Attribute("ChangedBy"), ChangeDate = (DateTime)p.Attribute("ChangeDate") }).FirstOrDefault(),
+				ProcedureProtocolDefinition = study.Elements("Protocol").Select(p => new ProcedureProtocolDefinition { Code = (string)p.Attribute("Code"), Name = (string)p.Attribute("Name") }).FirstOrDefault()
 			};
 		}
 	}

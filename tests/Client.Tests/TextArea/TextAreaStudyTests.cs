@@ -1,0 +1,44 @@
+using System.Linq;
+using Client.Tests.ListArea;
+using ZenlaDex.Pacs.Application;
+using ZenlaDex.TextArea;
+using Client.Tests.ImageArea;
+using Xunit;
+
+namespace Client.Tests.TextArea
+{
+    /// <summary>
+    /// What the text area shows of a study from the shipped data of the stand-in server.
+    /// </summary>
+    [Collection("Login session")]
+    public class TextAreaStudyTests
+    {
+        /// <summary>
+        /// CT CHEST (A1005) has a procedure protocol in the RIS: the LR_STUDY panel shows its protocol tab, with its
+        /// definition and its status in the RIS's words.
+        /// </summary>
+        [Fact]
+        public void AStudyWithAProcedureProtocolShowsItsProtocolTabWithTheRisTextOfItsStatus()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    TextAreaTests.OpenCtStudy(controller, 1, 1);
+                    var tabs = TextAreaTests.All(TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyView>().Single())
+                        .OfType<Crownwood.Magic.Controls.TabControl>().Single();
+                    Assert.True(DisplayTests.PumpUntil(() => tabs.TabPages.Cast<Crownwood.Magic.Controls.TabPage>().Any(p => p.Controls.OfType<ProtocolTabControl>().Any())));
+                    var protocol = tabs.TabPages.Cast<Crownwood.Magic.Controls.TabPage>().SelectMany(p => p.Controls.OfType<ProtocolTabControl>()).Single();
+                    Assert.Contains(protocol.Controls.Cast<System.Windows.Forms.Control>(), c => c.Text == "CTCHC CT chest with contrast");
+                    Assert.Contains(protocol.Controls.Cast<System.Windows.Forms.Control>(), c => c.Text == "Performed as protocolled");
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+    }
+}
