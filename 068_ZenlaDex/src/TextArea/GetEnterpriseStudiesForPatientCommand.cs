@@ -10,8 +10,8 @@ namespace ZenlaDex.TextArea
             IEnterpriseStudyInfoService studyInfoService, Patient patient, GlobalAeId location)
             : base(commandKey, progressHandler, studyInfoService, patient, location)
         {
-            // Marks this command as a query for the enterprise command handling in the base class.
-            commandType = Enterprise.CommandType.QUERY;
+            // A remote location's command: the agent runs its system and remote commands.
+            commandType = Enterprise.CommandType.REMOTE;
         }
 
         public override string CommandName

@@ -14,6 +14,34 @@ namespace Client.Tests.TextArea
     public class TextAreaStudyTests
     {
         /// <summary>
+        /// The Administrator's enterprise search (its role's locations: the system and the second archive): for DOE,JOHN,
+        /// whose MR BRAIN (B2002) the second archive holds, the study list's automatic enterprise search (the role's
+        /// preference) lists it with the system's studies.
+        /// </summary>
+        [Fact]
+        public void TheStudyListsEnterpriseSearchFindsThePatientsStudiesAtTheRolesEnterpriseLocations()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    login.LogIn("admin", "admin");
+                    controller = login.OpenInClientState();
+                    TextAreaTests.OpenCtStudy(controller, 0, 3);
+
+                    var list = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView.StudyListView;
+                    Assert.Equal(new[] { "A1001", "A1002", "B2002" }, list.GetAllItems().Select(i => i.StudyInfo.Order.AccessionNumber).OrderBy(a => a));
+                    Assert.False(list.Controls.Find("picSearchCompletedErrors", true).Single().Visible);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>
         /// CT CHEST (A1005) has a procedure protocol in the RIS: the LR_STUDY panel shows its protocol tab, with its
         /// definition and its status in the RIS's words.
         /// </summary>
