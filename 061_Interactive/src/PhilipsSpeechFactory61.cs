@@ -96,7 +96,7 @@ namespace Interactive
         }
 
         /// <summary>
-        /// Opens the user-independent part of the engine: the Interactive session with its editor and
+        /// Opens the user-independent part of the engine: the Interactive session with its editor and dictation recognizer, and
         /// the SpeechMagic recorder with the microphone's control device.
         /// </summary>
         public override bool InitUserIndependent()
@@ -113,6 +113,8 @@ namespace Interactive
                     session = new SessionClass();
                     var guidEditor = typeof(Philips.PSP.SmIa.Editor.IEditor).GUID;
                     editor = (Philips.PSP.SmIa.Editor.IEditor)session.CreateComponent(ref guidEditor);
+                    var guidDictationRecognizer = typeof(IDictationRecognizer).GUID;
+                    dictationRecognizer = (DictationRecognizer)session.CreateComponent(ref guidDictationRecognizer);
                 }
                 if (smAudio == null)
                 {

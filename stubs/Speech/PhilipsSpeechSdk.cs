@@ -79,6 +79,7 @@ namespace Philips.PSP.SmIa
             set { activeDocument = value; State = SessionState.NoDictation; }
         }
 
+        /// <summary>The component of the interface asked for (by its Guid, as COM's interfaces carry one).</summary>
         public object CreateComponent(ref Guid riid)
         {
             if (riid == typeof(Editor.IEditor).GUID) return new Editor.EditorClass();
@@ -125,6 +126,7 @@ namespace Philips.PSP.SmIa
         }
     }
 
+    [System.Runtime.InteropServices.Guid("3b25eef1-811b-4028-adad-584a1408d315")]
     public interface IDictationRecognizer
     {
     }
@@ -148,6 +150,7 @@ namespace Philips.PSP.SmIa
         public void Close() { IsOpen = false; }
     }
 
+    [System.Runtime.InteropServices.Guid("ee52c7a7-e0e5-446d-a485-796b3d70e0fa")]
     public interface ISpellingRecognizer
     {
     }
@@ -171,6 +174,7 @@ namespace Philips.PSP.SmIa
         void Close();
     }
 
+    [System.Runtime.InteropServices.Guid("f0546899-8027-44b6-8543-544231b9ae51")]
     public interface IStandardDocument : IDocument
     {
         int AudioFileLength { get; }
@@ -222,6 +226,7 @@ namespace Philips.PSP.SmIa
 
 namespace Philips.PSP.SmIa.Editor
 {
+    [System.Runtime.InteropServices.Guid("e54175ad-80f1-4bed-a440-373bd8e333ed")]
     public interface IEditor
     {
         TextInterface.ITextDocument NewDocument(string name, object wordDocument, object reserved);
