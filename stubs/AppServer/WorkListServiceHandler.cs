@@ -28,8 +28,8 @@ namespace AppServer
 		/// The studies that meet the criteria (or, with no criteria, the studies of the ids), as the client reads a
 		/// work list: a row with the list ref (0: no list), the time of the answer and whether studies withheld from
 		/// the user (Restricted, unless their ids are given: emergency access) meet the criteria, a row of column
-		/// names (the visible columns, what the client reads of every study it holds: its location, uid, image count and,
-		/// with the patient id, the global patient id; and GSID), a
+		/// names (the visible columns, what the client reads of every study it holds: its location, uid, image count, patient
+		/// id and global patient id; and GSID), a
 		/// row of their types, then one row per study.
 		/// </summary>
 		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
@@ -68,14 +68,13 @@ namespace AppServer
 			List<XElement> studies;
 			lock (data.SyncRoot)
 				studies = data["studies"].Root.Elements("Study").ToList();
-			// The global patient id goes only with the patient id: the client reads the two into one patient identifier,
-			// kept under the patient id's column, which a row with the global id alone would replace.
-			string[] always = { "study_location.best_location", "study.study_uid", "study.num_images", "patient.global_patient_id" };
-			bool patient = visibleColumns != null && visibleColumns.Contains("patient.patient_id");
+			// The patient id goes with the global patient id: the client reads the two into one patient identifier, kept
+			// under the patient id's column (a row with the global id alone would replace it), the patient of every study it holds.
+			string[] always = { "study_location.best_location", "study.study_uid", "study.num_images", "patient.patient_id", "patient.global_patient_id" };
 			// A column without a name (a QC dialog asks one for its grid's first and action columns when it reads its study
 			// again through the client's study cache) is not answered: the cache then asks each time, for the study as it is now.
 			string[] columns = (visibleColumns ?? new string[0]).Where(c => !string.IsNullOrEmpty(c) && c != "GSID" && !always.Contains(c))
-				.Concat(always.Where(c => patient || c != "patient.global_patient_id")).ToArray();
+				.Concat(always).ToArray();
 
 			bool withheld = false;
 			var rows = new ArrayList
@@ -161,13 +160,13 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Whether the study meets the criteria: joined with each of its keywords (study_keyword.keywords: its Keywords,
+		/// Whether the study meets the criteria (study.study_ref: its StudyRef): joined with each of its keywords (study_keyword.keywords: its Keywords,
 		/// separated by ";"), as a search joins a study's keywords, it meets them when one of the joined rows does.
 		/// </summary>
 		private static bool MeetsCriteria(Criteria constraint, XElement study)
 		{
 			string[] keywords = ((string)study.Attribute("Keywords") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(k => k.Trim()).ToArray();
-			return keywords.DefaultIfEmpty(null).Any(keyword => constraint.IsMetBy(a => a == "study_keyword.keywords" ? keyword : (string)study.Attribute(a)));
+			return keywords.DefaultIfEmpty(null).Any(keyword => constraint.IsMetBy(a => a == "study_keyword.keywords" ? keyword : (string)study.Attribute(a == "study.study_ref" ? "StudyRef" : a)));
 		}
 
 		private static GlobalStudyId GsidOf(XElement study)

@@ -201,6 +201,38 @@ namespace Client.Tests.TextArea
             }
         }
 
+        /// <summary>
+        /// The browser's item clicked (its key images asked for its study), then LR_OPEN_ORIGINAL_STUDY: the display
+        /// starts and the image engine shows the study's patient.
+        /// </summary>
+        [Fact]
+        public void AStudyOpenedFromTheBrowserShowsInTheDisplay()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ZenlaDex.Pacs.Application.ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    var browser = (TeachingFileController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("teachingFileController", flags).GetValue(controller);
+                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", flags).GetValue(browser.FoldersView);
+                    browser.LoadDefaultFoldersAndItems();
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "CT HEAD"));
+                    tree.SelectedNode = All(tree.Nodes).Single(n => n.Text == "CT HEAD");
+                    typeof(TeachingFileView).GetMethod("DisplayTeachingFileDetails", flags).Invoke(browser.FoldersView, new object[] { tree.SelectedNode });
+                    typeof(TeachingFileView).GetMethod("OriginalStudy_Click", flags).Invoke(browser.FoldersView, new object[] { null, EventArgs.Empty });
+
+                    DisplayTests.PumpUntil(() => ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer?.GetCurrentPatient() == "P001");
+                    Assert.Equal("P001", ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer?.GetCurrentPatient());
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.TreeNode> All(System.Windows.Forms.TreeNodeCollection nodes)
         {
             return nodes.Cast<System.Windows.Forms.TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));

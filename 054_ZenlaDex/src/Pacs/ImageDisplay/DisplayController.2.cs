@@ -141,6 +141,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					setAsideItems.FirstOrDefault(
 							s =>
 							s.WorkListItemOpenAction == WorkListItemOpenActions.TabActivate ||
+							s.WorkListItemOpenAction == WorkListItemOpenActions.OpenOriginal ||
 							s.WorkListItemOpenAction == WorkListItemOpenActions.DONTLoadAndDoNOTCycleStudyAsItIsAnUnknownPatient);
 
 				attributesOriginalItemsToCycle = new List<PacsStudy>(setAsideItems);
@@ -263,6 +264,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					{
 						case WorkListItemOpenActions.DONTLoadAndDoNOTCycleStudyAsItIsAnUnknownPatient:
 						case WorkListItemOpenActions.TabActivate:
+						case WorkListItemOpenActions.OpenOriginal:
  						case WorkListItemOpenActions.LoadAndDoNOTCycleStudyButMakeVisibleInPatientHPC:
 							setAsideItems.Add(resultSetItem);
 							break;
