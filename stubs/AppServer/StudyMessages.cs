@@ -3,8 +3,8 @@
 // status change (study.status), a priority change (study.study_priority_id) or a claim, the reading physician
 // set or cleared (study.name_of_physicians_reading_study), naming the user of the request as its initiator (a status or
 // priority change: the user of the request's ticket as the client names its session's user; a status change also
-// the request's station), or new images arrived (study.num_images, the study's image count, at its location:
-// study_location.best_location).
+// the request's station), new images arrived (study.num_images, the study's image count, at its location:
+// study_location.best_location), or the study retrieved from the archive (study_location.best_location changed).
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Messaging.PacsClient;
@@ -53,6 +53,10 @@ namespace AppServer
 				case "study.num_images":
 					long images = long.Parse(value);
 					messaging.Publish(new NewImagesArrivedMessage((long)study.Attribute("StudyRef"), uid, "1", NewImagesArrivedMessage.SrAndImagesFlagUndefined, images, images, (StudyLocation)((int?)study.Attribute("study_location.best_location") ?? (int)StudyLocation.FullyLocal)));
+					break;
+				case "study_location.best_location":
+					long count = (long?)study.Attribute("study.num_images") ?? 0;
+					messaging.Publish(new StudyRetrievedFromArchiveMessage((long)study.Attribute("StudyRef"), uid, "1", count, count, (StudyLocation)int.Parse(value)));
 					break;
 			}
 		}

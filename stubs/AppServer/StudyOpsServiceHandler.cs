@@ -2,11 +2,12 @@
 // client's proxy StudyOpsWebService (014) that the export jobs call: sending a study, series or object to a
 // destination (transmit) and sending a study to a disc burning station (remote burn). The server takes each
 // request and answers that it is under way; the requests are kept, in order, for whoever hosts the server, and queued
-// as send jobs (data/jobs.xml).
+// as send jobs (data/jobs.xml). A study opened from the archive is retrieved into the cache (a retrieve job).
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
+using ZenlaDex.Pacs.Data;
 
 namespace AppServer
 {
@@ -62,22 +63,50 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Keeps the request and queues it as a new send job of the study's patient for the calling user, named as the login named the user (data/jobs.xml, the job monitor's).
+		/// Keeps the request and queues it as a new send job of the study's patient (data/jobs.xml, the job monitor's).
 		/// </summary>
 		private bool Take(Transmission transmission)
 		{
 			lock (Transmissions)
 				Transmissions.Add(transmission);
 			lock (data.SyncRoot)
-			{
-				XElement jobs = data["jobs"].Root;
-				XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_uid") == transmission.StudyUid);
-				jobs.Add(new XElement("Job", new XAttribute("job_ref", jobs.Elements("Job").Select(j => (int)j.Attribute("job_ref")).DefaultIfEmpty(0).Max() + 1),
-					new XAttribute("status", "NEW"), new XAttribute("type", "SEND"), new XAttribute("user", (login == null ? null : login.NameOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? ""), new XAttribute("identifier", study == null ? "" : (string)study.Attribute("patient.patient_name")),
-					new XAttribute("source", "PACS"), new XAttribute("destination", transmission.Destination), new XAttribute("priority", transmission.Priority)));
-				data.Save("jobs");
-			}
+				Queue(data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_uid") == transmission.StudyUid), "SEND", "PACS",
+					transmission.Destination, transmission.Priority);
 			return true;
+		}
+
+		/// <summary>
+		/// Retrieves each study from the archive into the cache: a retrieve job of the study's patient is queued, the
+		/// study's best location becomes fully cached (4), and each request comes back with its job's ref.
+		/// </summary>
+		public List<StudyRetrieveData> RetrieveStudies(List<StudyRetrieveData> studyRetrieveData)
+		{
+			lock (data.SyncRoot)
+			{
+				foreach (StudyRetrieveData retrieve in studyRetrieveData)
+				{
+					XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_uid") == retrieve.StudyId.StudyUid);
+					retrieve.JobRef = Queue(study, "RETRIEVE", "ARCHIVE", "PACS", retrieve.Priority);
+					if (study != null)
+						study.SetAttributeValue("study_location.best_location", (int)StudyLocation.FullyCached);
+				}
+				data.Save("studies");
+			}
+			return studyRetrieveData;
+		}
+
+		/// <summary>
+		/// Queues a new job of the study's patient for the calling user, named as the login named the user; gives its ref.
+		/// </summary>
+		private int Queue(XElement study, string type, string source, string destination, int priority)
+		{
+			XElement jobs = data["jobs"].Root;
+			int jobRef = jobs.Elements("Job").Select(j => (int)j.Attribute("job_ref")).DefaultIfEmpty(0).Max() + 1;
+			jobs.Add(new XElement("Job", new XAttribute("job_ref", jobRef),
+				new XAttribute("status", "NEW"), new XAttribute("type", type), new XAttribute("user", (login == null ? null : login.NameOfTicket(RequestContext.Current.Ticket)) ?? RequestContext.Current.UserName ?? ""), new XAttribute("identifier", study == null ? "" : (string)study.Attribute("patient.patient_name")),
+				new XAttribute("source", source), new XAttribute("destination", destination), new XAttribute("priority", priority)));
+			data.Save("jobs");
+			return jobRef;
 		}
 	}
 }

@@ -98,6 +98,38 @@ namespace Client.Tests.ImageArea
             }
         }
 
+        /// <summary>
+        /// A1009, held only in the archive (best location 35), found in the finder and opened with LR_OPEN_IMAGES: the
+        /// server retrieves it into its cache (a retrieve job of its patient; its best location fully cached).
+        /// </summary>
+        [Fact]
+        public void AStudyHeldOnlyInTheArchiveIsRetrievedWhenOpened()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<ZenlaDex.AdvancedSearch.AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    finder.SetQueryCriteria(AdvancedSearchTests.Criteria(new ZenlaDex.WorkListConstraints.QueryItemData { attributeClass = "study", attributeName = "accession_number", valueText = "A1009", attributeDataType = "STRING" }));
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+                    var grid = ((WorkListContentView)finder.WorkListContentView).Grid;
+                    foreach (Row row in grid.Rows)
+                        row.Selected = row.UserData is PacsStudy;
+                    grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenImages, null);
+
+                    System.Func<string, System.Xml.Linq.XDocument> data = name => System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, name));
+                    Assert.True(DisplayTests.PumpUntil(() => data("studies.xml").Root.Elements("Study")
+                        .Any(s => (string)s.Attribute("study.accession_number") == "A1009" && (string)s.Attribute("study_location.best_location") == "4")));
+                    Assert.Contains(data("jobs.xml").Root.Elements("Job"), j => (string)j.Attribute("type") == "RETRIEVE" && (string)j.Attribute("identifier") == "GREEN^TOM");
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
