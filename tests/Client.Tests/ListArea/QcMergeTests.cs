@@ -58,7 +58,7 @@ namespace Client.Tests.ListArea
 
                 var stored = XDocument.Load(Path.Combine(login.DataFolder, "studies.xml")).Root.Elements("Study").ToList();
                 var left = stored.Where(s => s.Attribute("Archive") == null && s.Attribute("Restricted") == null).Select(s => (string)s.Attribute("StudyRef"));
-                Assert.Equal(new[] { "1", "3", "4", "5", "8" }, left);
+                Assert.Equal(new[] { "1", "3", "4", "5", "8", "9" }, left);
                 // The merged study's object is the kept one's now, and counted.
                 var kept = stored.Single(s => (string)s.Attribute("StudyRef") == "1");
                 Assert.Equal(new[] { "201", "1" }, new[] { string.Join(" ", kept.Elements("Object").Select(o => (string)o.Attribute("ObjectRef"))), (string)kept.Attribute("study.num_images") });
