@@ -28,6 +28,21 @@ namespace AppServer
 		}
 
 		/// <summary>
+		/// Keeps the changed master list rows (a finder favourite's LR_EDIT...): added, changed and deleted values by
+		/// class, name and value.
+		/// </summary>
+		public void UpdateEnumeratedValues(EnumeratedValuesData updates)
+		{
+			lock (data.SyncRoot)
+			{
+				EnumeratedValuesData values = GetEnumeratedValues();
+				values.Merge(updates);
+				values.AcceptChanges();
+				data.WriteDataSet("enumeratedvalues", values);
+			}
+		}
+
+		/// <summary>
 		/// Every column with the kinds of work list that can show it: a row of kind 0 (any kind) once for each kind the
 		/// client names (the client keeps the rows of the kind it asks for), but for a kind with a row of its own for the attribute.
 		/// </summary>

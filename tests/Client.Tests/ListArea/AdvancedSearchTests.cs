@@ -79,6 +79,51 @@ namespace Client.Tests.ListArea
             }
         }
 
+        /// <summary>
+        /// The finder favourite criterion (current patient location) shows its combo; its LR_EDIT..., the master list,
+        /// LR_ADD "WARD 3", LR_OK: the stand-in keeps the value.
+        /// </summary>
+        [Fact]
+        public void AFinderFavouritesComboEditsItsMasterListAtTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var masterList = Client.Tests.ImageArea.DisplayTests.OnDialog<ZenlaDex.Framework.EditEnumeratedValuesView>(view =>
+                {
+                    ((Button)typeof(ZenlaDex.Framework.EditEnumeratedValuesView).GetField("addFlatButton", flags).GetValue(view)).PerformClick();
+                    var values = (ListView)typeof(ZenlaDex.Framework.EditEnumeratedValuesView).GetField("flatListView", flags).GetValue(view);
+                    typeof(ListView).GetMethod("OnAfterLabelEdit", flags).Invoke(values, new object[] { new LabelEditEventArgs(values.Items.Count - 1, "WARD 3") });
+                    // LR_OK after the value the edit hands on (the view's BeginInvoke)
+                    view.BeginInvoke((System.Action)((Button)typeof(ZenlaDex.Framework.EditEnumeratedValuesView).GetField("okButton", flags).GetValue(view)).PerformClick);
+                });
+                var favourites = Client.Tests.ImageArea.DisplayTests.OnDialog<ZenlaDex.Framework.EditFinderFavouritesView>(view =>
+                {
+                    ((Button)typeof(ZenlaDex.Framework.EditFinderFavouritesView).GetField("editButton", flags).GetValue(view)).PerformClick();
+                    view.Close();
+                });
+                try
+                {
+                    var panel = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel;
+                    CreateWorkListTests.AddCriterion(panel, "LR_CURRENT_PATIENT_LOCATION", "");
+                    var combo = (ComboBox)typeof(ZenlaDex.Framework.QueryItem).GetField("valueCombo", flags).GetValue(CreateWorkListTests.All<ZenlaDex.Framework.QueryItem>(panel).Single());
+                    Assert.True(combo.Visible);
+
+                    combo.SelectedIndex = combo.Items.Count - 1;
+
+                    var stored = System.Xml.Linq.XDocument.Load(Path.Combine(login.DataFolder, "enumeratedvalues.xml")).Root.Elements().Select(v => string.Join(" ", v.Elements().Take(3).Select(e => e.Value)));
+                    Assert.Contains("patient current_patient_location WARD 3", stored);
+                }
+                finally
+                {
+                    masterList.Dispose();
+                    favourites.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void TheCriterionsPlusAddsASecondValueLineThatTheSearchTakesAsWell()
         {

@@ -350,6 +350,8 @@ namespace ZenlaDex.Framework
                         dateControl.Visible = false;
                         break;
                     case InputType.SelectOnString:
+                    case InputType.FinderFavourite:
+                    case InputType.FinderFavouriteEditableNoNewValues:
                         valueCombo.DropDownStyle = ComboBoxStyle.DropDownList;
                         valueText.Visible = false;
                         valueCombo.Visible = true;
@@ -358,6 +360,8 @@ namespace ZenlaDex.Framework
                     case InputType.SelectOnStringDynamic:
                     case InputType.PartialStringMatch:
                     case InputType.SelectOnNumberDynamic:
+                    case InputType.FinderFavouriteEditable:
+                    case InputType.FinderFavouriteEditableWithCurrentUser:
                         valueCombo.DropDownStyle = ComboBoxStyle.DropDown;
                         valueText.Visible = false;
                         valueCombo.Visible = true;
