@@ -626,6 +626,12 @@ namespace ZenlaDex.Authentication.Ixlelia
         /// </summary>
         public void CloseOK()
         {
+            // The re-authentication thread calls this: the form is closed on its own thread, where its modal loop runs.
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(CloseOK));
+                return;
+            }
             // Allowed before the result is set: Mono's modal dialog closes as soon as it gets a result, and a close
             // the Closing handler cancels leaves it with no result, which ends it as a logout.
             preventFormClose = false;
@@ -638,6 +644,12 @@ namespace ZenlaDex.Authentication.Ixlelia
         /// </summary>
         public void ForceAbort()
         {
+            // The re-authentication thread calls this: the form is closed on its own thread, where its modal loop runs.
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(ForceAbort));
+                return;
+            }
             this.DialogResult = DialogResult.Abort;
             preventFormClose = false;
             this.Close();
