@@ -4,7 +4,8 @@
 // set or cleared (study.name_of_physicians_reading_study), naming the user of the request as its initiator (a status or
 // priority change: the user of the request's ticket as the client names its session's user; a status change also
 // the request's station), new images arrived (study.num_images, the study's image count, at its location:
-// study_location.best_location), or the study retrieved from the archive (study_location.best_location changed).
+// study_location.best_location), the study retrieved from the archive (study_location.best_location changed) or prepared
+// for the web viewer (changed to a fully web location).
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Messaging.PacsClient;
@@ -56,7 +57,10 @@ namespace AppServer
 					break;
 				case "study_location.best_location":
 					long count = (long?)study.Attribute("study.num_images") ?? 0;
-					messaging.Publish(new StudyRetrievedFromArchiveMessage((long)study.Attribute("StudyRef"), uid, "1", count, count, (StudyLocation)int.Parse(value)));
+					if (((StudyLocation)int.Parse(value)).IsFullyWeb())
+						messaging.Publish(new ImagesAvailableForWebMessage((long)study.Attribute("StudyRef"), uid, "1", (StudyLocation)int.Parse(value)));
+					else
+						messaging.Publish(new StudyRetrievedFromArchiveMessage((long)study.Attribute("StudyRef"), uid, "1", count, count, (StudyLocation)int.Parse(value)));
 					break;
 			}
 		}

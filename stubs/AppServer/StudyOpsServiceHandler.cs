@@ -2,7 +2,8 @@
 // client's proxy StudyOpsWebService (014) that the export jobs call: sending a study, series or object to a
 // destination (transmit) and sending a study to a disc burning station (remote burn). The server takes each
 // request and answers that it is under way; the requests are kept, in order, for whoever hosts the server, and queued
-// as send jobs (data/jobs.xml). A study opened from the archive is retrieved into the cache (a retrieve job).
+// as send jobs (data/jobs.xml). A study opened from the archive is retrieved into the cache (a retrieve job); one opened
+// with the image compression Web is prepared for the web viewer (a send job).
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -93,6 +94,28 @@ namespace AppServer
 				data.Save("studies");
 			}
 			return studyRetrieveData;
+		}
+
+		/// <summary>
+		/// Prepares each study for the web viewer: a send job of the study's patient to the destination the client names is
+		/// queued, the study's best location becomes fully cached and fully web (27), and each request comes back prepared.
+		/// </summary>
+		public StudyPrepareData[] PrepareStudies(StudyPrepareData[] studyPrepareData)
+		{
+			lock (data.SyncRoot)
+			{
+				foreach (StudyPrepareData prepare in studyPrepareData)
+				{
+					XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_uid") == prepare.StudyId.StudyUid);
+					if (study == null)
+						continue;
+					Queue(study, "SEND", "PACS", prepare.DestinationAETitle, prepare.Priority);
+					study.SetAttributeValue("study_location.best_location", (int)StudyLocation.FullyCachedFullyWeb);
+					prepare.Prepared = true;
+				}
+				data.Save("studies");
+			}
+			return studyPrepareData;
 		}
 
 		/// <summary>

@@ -130,6 +130,43 @@ namespace Client.Tests.ImageArea
             }
         }
 
+        /// <summary>
+        /// The technologist, whose role's image compression is Web, finds A1001 in the finder and opens it with
+        /// LR_OPEN_IMAGES: the server prepares it for the web viewer (a send job to the client's web destination, its best
+        /// location fully cached and fully web) and, told so, the display shows it.
+        /// </summary>
+        [Fact]
+        public void AStudyOpenedWithWebCompressionIsPreparedAndShown()
+        {
+            using (var login = new GrantedLogin())
+            {
+                login.StartMessaging();
+                login.LogIn("technologist", "technologist");
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    Assert.Equal(CompressionTypes.Web, UserPreferences.CompressionType);
+                    var finder = Assert.IsType<ZenlaDex.AdvancedSearch.AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    finder.SetQueryCriteria(AdvancedSearchTests.Criteria(new ZenlaDex.WorkListConstraints.QueryItemData { attributeClass = "study", attributeName = "accession_number", valueText = "A1001", attributeDataType = "STRING" }));
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+                    var grid = ((WorkListContentView)finder.WorkListContentView).Grid;
+                    foreach (Row row in grid.Rows)
+                        row.Selected = row.UserData is PacsStudy;
+                    grid.HandleMenuItemSelection(WorkListMenuItemSelections.OpenImages, null);
+
+                    var display = DisplayTests.Display(controller);
+                    Assert.True(DisplayTests.PumpUntil(() => display.SelectedStudyOnScreen[0]?.ColumnData["study.accession_number"] as string == "A1001"));
+                    System.Func<string, System.Xml.Linq.XDocument> data = name => System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, name));
+                    Assert.Equal("27", (string)data("studies.xml").Root.Elements("Study").Single(s => (string)s.Attribute("study.accession_number") == "A1001").Attribute("study_location.best_location"));
+                    Assert.Contains(data("jobs.xml").Root.Elements("Job"), j => (string)j.Attribute("type") == "SEND" && (string)j.Attribute("destination") == "CURATOR" && (string)j.Attribute("identifier") == "DOE^JOHN");
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));

@@ -427,6 +427,9 @@ namespace ZenlaDex.Pacs.Framework
                         case StudyLocation.Mitra4:
                         case StudyLocation.ThinClient:
                         case StudyLocation.ThinClient2:
+                        case StudyLocation.FullyWeb:
+                        case StudyLocation.FullyCachedFullyWeb:
+                        case StudyLocation.PartiallyCachedFullyWeb:
                             availability = StudyAvailability.Available;
                             break;
 
