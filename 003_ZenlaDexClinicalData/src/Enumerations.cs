@@ -556,7 +556,7 @@ namespace ZenlaDex.Clinical.Data
         UserCustom = 62,
         UserStandard = 63,
         UserView = 64,
-        DictationCustomView = 65,
+        LocalCacheSearchList = 65,
         EditableView = 66,
         AnyProxyView = 67,
         AdvancedStudySearch = 68,

@@ -187,7 +187,7 @@ namespace ZenlaDex.CreateWorklists
                     case WorkListTypes.StandardInterpretation:
                     case WorkListTypes.CustomView:
                     case WorkListTypes.UserCustom:
-                    case WorkListTypes.LocalCache:
+                    case WorkListTypes.LocalCacheSearchList:
                         selectedWorklistGroup = WorkListGroups.Standard;
                         break;
                     case WorkListTypes.UserStandard:
@@ -197,7 +197,7 @@ namespace ZenlaDex.CreateWorklists
                     case WorkListTypes.StandardSignature:
                         selectedWorklistGroup = WorkListGroups.Signature;
                         break;
-                    case WorkListTypes.DictationCustomView:
+                    case WorkListTypes.LocalCache:
                         selectedWorklistGroup = WorkListGroups.LocalCache;
                         break;
                     case WorkListTypes.User:
@@ -871,7 +871,7 @@ namespace ZenlaDex.CreateWorklists
 
                 chkActiveSort.Checked = activeWorklist.ActiveSort;
 
-                if (activeWorklist.ListType == WorkListTypes.DictationCustomView)
+                if (activeWorklist.ListType == WorkListTypes.LocalCache)
                 {
                     chkAllowDictatedStudies.Checked = AllowDictatedCriteriaParser.AllowsDictatedStudies(activeWorklist.Constraint);
 
@@ -1209,7 +1209,7 @@ namespace ZenlaDex.CreateWorklists
             if (!activeWorklist.ListType.IsScheduled()
                 && !activeWorklist.ListType.IsUser()
                 && activeWorklist.ListType != WorkListTypes.StandardSignature
-                && activeWorklist.ListType != WorkListTypes.DictationCustomView
+                && activeWorklist.ListType != WorkListTypes.LocalCache
                 && activeWorklist.ListType != WorkListTypes.StandardInterpretation)
             {
                 bool queryblock = true;
@@ -1255,7 +1255,7 @@ namespace ZenlaDex.CreateWorklists
                         SaveWorklistEvent(activeWorklist, null, "", 0, "");
                         break;
 
-                    case WorkListTypes.DictationCustomView:
+                    case WorkListTypes.LocalCache:
                         activeWorklist.Constraint = AllowDictatedCriteriaBuilder.BuildCriteria(chkAllowDictatedStudies.Checked);
                         // OK is enabled for this group only when an item other than the first,
                         // placeholder entry is selected. The selected item is therefore a
@@ -1264,7 +1264,7 @@ namespace ZenlaDex.CreateWorklists
                         SaveWorklistEvent(activeWorklist, null, "", 0, "");
                         break;
 
-                    case WorkListTypes.LocalCache:
+                    case WorkListTypes.LocalCacheSearchList:
                         SaveWorklistEvent(activeWorklist, null, "", 0, "");
                         break;
 

@@ -109,29 +109,44 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
-        public void ANewLocalCacheWorkListOffersTheNetworksCacheLocations()
+        public void ANewLocalCacheWorkListIsSavedWithTheCacheChosenOfTheNetworksCacheLocations()
         {
             using (var login = new GrantedLogin())
             {
                 var controller = login.OpenMainWindow();
                 try
                 {
-                    string[] offered = null;
+                    string[] offered = null, listed = null;
+                    using (OnForm("GenericDialogBox", message => { }))
                     using (OnForm("CreateWorklistsViewDialog", dialog =>
                     {
-                        // The local cache kind chosen: its location combo lists the remote caches.
+                        // The local cache kind chosen: its location combo lists the remote caches; READING_CACHE saved.
+                        Find<TextBox>(dialog, "nameText").Text = "Cached reads";
                         var group = Find<ComboBox>(dialog, "groupCombo");
                         group.SelectedItem = group.Items.Cast<object>().Single(i => i.ToString() == "LR_LOCAL_CACHE_WORKLISTS");
-                        offered = Find<ComboBox>(dialog, "localCacheCombo").Items.Cast<object>().Select(i => i.ToString()).ToArray();
-                        Find<Button>(dialog, "cancelButton").PerformClick();
+                        var cache = Find<ComboBox>(dialog, "localCacheCombo");
+                        offered = cache.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                        cache.SelectedIndex = 1;
+                        Node(All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
+                        Find<Button>(dialog, "okButton").PerformClick();
                     }))
                     using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
                     {
-                        library.Controls.Find("StandardWorklistTabPage", true).Single().Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        var page = (Crownwood.Magic.Controls.TabPage)library.Controls.Find("LocalCacheWorklistTabPage", true).Single();
+                        All<Crownwood.Magic.Controls.TabControl>(library).Single().SelectedTab = page;
+                        page.Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(page, "localCacheWorklistGrid");
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 1);
+                        listed = Enumerable.Range(1, grid.Rows.Count - 1).Select(r => (string)grid[r, "Name"]).ToArray();
                         library.Close();
                     }))
                         controller.HandleEvent(new ShowWorkListsDialogEvent());
                     Assert.Equal(new[] { "LR_CHOOSE_DESTINATION", "READING_CACHE" }, offered);
+                    Assert.Equal(new[] { "Cached reads" }, listed);
+                    XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
+                    XElement saved = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root.Elements(ns + "WorkListMetaData").Single(w => (string)w.Element(ns + "Caption") == "Cached reads");
+                    Assert.Equal((int)ZenlaDex.Clinical.Data.WorkListTypes.LocalCache, (int)saved.Element(ns + "ListType"));
+                    Assert.Equal(41, (int)saved.Element(ns + "AeRef"));
                 }
                 finally
                 {
