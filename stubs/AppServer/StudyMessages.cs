@@ -57,10 +57,11 @@ namespace AppServer
 					break;
 				case "study_location.best_location":
 					long count = (long?)study.Attribute("study.num_images") ?? 0;
-					if (((StudyLocation)int.Parse(value)).IsFullyWeb())
-						messaging.Publish(new ImagesAvailableForWebMessage((long)study.Attribute("StudyRef"), uid, "1", (StudyLocation)int.Parse(value)));
+					StudyLocation location = (StudyLocation)int.Parse(value);
+					if (location.IsFullyWeb())
+						messaging.Publish(new ImagesAvailableForWebMessage((long)study.Attribute("StudyRef"), uid, "1", location));
 					else
-						messaging.Publish(new StudyRetrievedFromArchiveMessage((long)study.Attribute("StudyRef"), uid, "1", count, count, (StudyLocation)int.Parse(value)));
+						messaging.Publish(new StudyRetrievedFromArchiveMessage((long)study.Attribute("StudyRef"), uid, "1", count, count, location));
 					break;
 			}
 		}

@@ -71,8 +71,7 @@ namespace AppServer
 			lock (Transmissions)
 				Transmissions.Add(transmission);
 			lock (data.SyncRoot)
-				Queue(data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_uid") == transmission.StudyUid), "SEND", "PACS",
-					transmission.Destination, transmission.Priority);
+				Queue(Study(transmission.StudyUid), "SEND", "PACS", transmission.Destination, transmission.Priority);
 			return true;
 		}
 
@@ -86,7 +85,7 @@ namespace AppServer
 			{
 				foreach (StudyRetrieveData retrieve in studyRetrieveData)
 				{
-					XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_uid") == retrieve.StudyId.StudyUid);
+					XElement study = Study(retrieve.StudyId.StudyUid);
 					retrieve.JobRef = Queue(study, "RETRIEVE", "ARCHIVE", "PACS", retrieve.Priority);
 					if (study != null)
 						study.SetAttributeValue("study_location.best_location", (int)StudyLocation.FullyCached);
@@ -106,7 +105,7 @@ namespace AppServer
 			{
 				foreach (StudyPrepareData prepare in studyPrepareData)
 				{
-					XElement study = data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_uid") == prepare.StudyId.StudyUid);
+					XElement study = Study(prepare.StudyId.StudyUid);
 					if (study == null)
 						continue;
 					Queue(study, "SEND", "PACS", prepare.DestinationAETitle, prepare.Priority);
@@ -116,6 +115,14 @@ namespace AppServer
 				data.Save("studies");
 			}
 			return studyPrepareData;
+		}
+
+		/// <summary>
+		/// The study of the uid in data/studies.xml, or null.
+		/// </summary>
+		private XElement Study(string studyUid)
+		{
+			return data["studies"].Root.Elements("Study").FirstOrDefault(s => (string)s.Attribute("study.study_uid") == studyUid);
 		}
 
 		/// <summary>
