@@ -469,6 +469,9 @@ namespace ZenlaDex.Pacs.Application
             textAreaController.AllowedModalities = allowedModalities;
             textAreaController.cycleComplete += textAreaController_cycleComplete;
 
+            // The text area lays out its panes as it is set up, in its panel, which is not docked while hidden: the panel
+            // gets the area's size first (else its panes and their restore states were folded to their headers).
+            applicationView.TextAreaPanel.Size = applicationView.TextAreaPanel.Parent.ClientSize;
             bool initialized = teachingFileController != null
                 ? textAreaController.Initialize(teachingFileController.FoldersView, teachingFileController.SummaryView, teachingFileController.DetailsView, teachingFileController.CommentsView, keyImageController.KeyImageView, null, null)
                 : textAreaController.Initialize(null, null, null, null, keyImageController.KeyImageView, null, null);

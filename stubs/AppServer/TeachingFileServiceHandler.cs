@@ -97,6 +97,8 @@ namespace AppServer
 				item["OBJECT_REF"] = (long)study.Attribute("StudyRef");
 				item["ORIGINAL_REF"] = (long)study.Attribute("StudyRef");
 				item["CLUSTER_ID"] = "1";
+				// its comments, empty, in the XML the client writes them in (the comments view edits no other)
+				item["ITEM_COMMENTS"] = "<TEACHING_FILE><COMMENTS VALUE=\"\" /></TEACHING_FILE>";
 				all.DALTALIA_FOLDER_ITEM.ImportRow(item);
 				all.AcceptChanges();
 				data.WriteDataSet("teachingfiles", all);

@@ -651,6 +651,9 @@ namespace ZenlaDex.DataGrid
 				if (Cols["Group"] != null)
 					Cols["Group"].Width = Cols["View"].Width + 20;
 			}
+			// A grid that fills its columns shares its width again (else the widths sized here stood until its next resize).
+			if (AutoResize == AutoResizeTypes.FillColumns && Cols.Count > 0)
+				ReFillColumns();
 		}
 
 		/// <summary>

@@ -279,6 +279,51 @@ namespace Client.Tests.TextArea
             }
         }
 
+        /// <summary>
+        /// The text area shown, CT HEAD clicked in its teaching file browser, LR_DESCRIPTION maximized (a double click on its
+        /// header), then a click on the LR_COMMENTS header (which restores the panes): the comments open, editable, and the
+        /// comment typed there is kept by the server.
+        /// </summary>
+        [Fact]
+        public void TheCommentsPaneOfATeachingFileItemOpensAtItsHeaderAndTheCommentTypedIsKeptByTheServer()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ZenlaDex.Pacs.Application.ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ShowTextArea();
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    var browser = (TeachingFileController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("teachingFileController", flags).GetValue(controller);
+                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", flags).GetValue(browser.FoldersView);
+                    browser.LoadDefaultFoldersAndItems();
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "CT HEAD"));
+                    tree.SelectedNode = All(tree.Nodes).Single(n => n.Text == "CT HEAD");
+                    typeof(TeachingFileView).GetMethod("DisplayTeachingFileDetails", flags).Invoke(browser.FoldersView, new object[] { tree.SelectedNode });
+
+                    Func<string, Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander> pane = name => (Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)
+                        typeof(ZenlaDex.TextArea.TextAreaView).GetField(name, flags).GetValue(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView);
+                    var comments = pane("xPanderStudy");
+                    var panes = (Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPanderList)comments.Parent;
+                    panes.MaximizeExpander(pane("xPanderOrder"));
+                    panes.RestoreExpanders();
+                    Assert.Equal(new[] { "LR_COMMENTS", "Normal" }, new[] { comments.Caption, comments.State.ToString() });
+                    Assert.True(comments.Height > comments.MinHeight);
+
+                    var box = (System.Windows.Forms.RichTextBox)typeof(TeachingFileCommentsView).GetField("teachingFileComments", flags).GetValue(browser.CommentsView);
+                    Assert.False(box.ReadOnly);
+                    box.Text = "Lens sign";
+                    browser.CommentsView.Save();
+                    Assert.Contains("<TF_COMMENT>Lens sign</TF_COMMENT>", System.IO.File.ReadAllText(System.IO.Path.Combine(login.DataFolder, "teachingfiles.xml")));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.TreeNode> All(System.Windows.Forms.TreeNodeCollection nodes)
         {
             return nodes.Cast<System.Windows.Forms.TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
