@@ -1,7 +1,7 @@
 // Stand-in for the native image engine behind 066's StudyImageViewer (the control window that loads, lays out and draws the
 // studies): the viewer members whose code sits in the engine, not in the part. It holds no images:
-// a selection is the studies shown on a screen, exported as the pictures the engine draws of them; thumbnails have
-// nothing to give; its settings are the display preferences it was given.
+// a selection is the studies shown on a screen, exported as the pictures the engine draws of them, as is a key image's
+// thumbnail (other thumbnails have nothing to give); its settings are the display preferences it was given.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -219,9 +219,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
         #region IThumbnail, IThumbnailAffineTransform
 
+        /// <summary>
+        /// A key image's thumbnail (the key image list's): the engine's picture of the shown study that holds it.
+        /// </summary>
         public virtual Image GetKeyImageBitmap(GlobalStudyId globalStudyId, long koRef, int width, int height)
         {
-            return null;
+            ShownStudy study = shownStudies.Find(s => s.Gsid.StudyUid == globalStudyId.StudyUid);
+            return study == null ? null : DrawStudy(study, width, height);
         }
 
         public virtual Image GetCompletedBitmapRequest(string identifier, int width, int height)

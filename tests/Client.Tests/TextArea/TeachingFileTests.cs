@@ -324,6 +324,76 @@ namespace Client.Tests.TextArea
             }
         }
 
+        /// <summary>
+        /// Head trauma chosen in the browser, A1005 opened, its image made a key image titled For Report Attachment (a
+        /// favourite title) from the display's menu: the text area's key image list shows its thumbnail, and the thumbnail's
+        /// menu item LR_TEACHING_FILE adds the image to the folder, kept by the server.
+        /// </summary>
+        [Fact]
+        public void AKeyImageOfTheKeyImageListAddedToATeachingFileIsKeptByTheServerInTheChosenFolder()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                Func<object, string, object> field = (owner, name) => owner.GetType().GetField(name, flags).GetValue(owner);
+                var favourites = DisplayTests.OnDialog<ZenlaDex.Framework.EditFavoritesListView>(view =>
+                {
+                    var available = (System.Windows.Forms.ListBox)field(view, "availableItemsListBox");
+                    available.SelectedItem = available.Items.Cast<object>().Single(i => available.GetItemText(i).StartsWith("LR_FOR_REPORT_ATTACHMENT"));
+                    ((System.Windows.Forms.Button)field(view, "addButton")).PerformClick();
+                    ((System.Windows.Forms.Button)field(view, "okButton")).PerformClick();
+                });
+                try
+                {
+                    // The text area's LR_TEACHING_FILES tab chosen, the folder clicked in its browser.
+                    ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ShowTextArea();
+                    var tabs = (System.Windows.Forms.TabControl)field(ZenlaDex.TextArea.Views.ViewRegistry.Instance.StudyListView, "tabControl");
+                    tabs.SelectedTab = tabs.TabPages.Cast<System.Windows.Forms.TabPage>().Single(p => p.Name == "tabPageTeachingFiles");
+                    var browser = (TeachingFileController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("teachingFileController", flags).GetValue(controller);
+                    var tree = (System.Windows.Forms.TreeView)field(browser.FoldersView, "teachingFileFolders");
+                    browser.LoadDefaultFoldersAndItems();
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "Head trauma"));
+                    tree.SelectedNode = All(tree.Nodes).Single(n => n.Text == "Head trauma");
+                    DisplayTests.Open(DisplayTests.Display(controller), DisplayTests.CtWorkListStudies(controller)[1]);
+                    Func<System.Windows.Forms.ToolStripMenuItem> keyImage = () =>
+                    {
+                        typeof(System.Windows.Forms.Control).GetMethod("OnMouseUp", flags).Invoke(ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer,
+                            new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Right, 1, 10, 10, 0) });
+                        var menu = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.Pacs.ImageDisplay.ContextMenu.DisplayMenuForm>().Single(f => f.Visible);
+                        return ((System.Windows.Forms.ToolStrip)menu.Controls["keyImageStrip"]).Items.OfType<ZenlaDex.Pacs.ImageDisplay.ContextMenu.KeyImageToolStripMenuItem>().Single();
+                    };
+                    keyImage().DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Last().PerformClick();
+                    keyImage().DropDownItems.OfType<System.Windows.Forms.ToolStripMenuItem>().Single(i => i.Text == "LR_FOR_REPORT_ATTACHMENT").PerformClick();
+
+                    // The study opened from the list (its text shown too): the key image list beside the report shows the note's
+                    // thumbnail, its picture drawn by the image engine (without it the thumbnail has no size on screen).
+                    TextAreaTests.OpenCtStudy(controller, 1, 1);
+                    var list = (System.Windows.Forms.Control)field(field(ZenlaDex.TextArea.Views.ViewRegistry.Instance.PostStudyView, "keyImagePanel"), "thumbViewPanel");
+                    Func<ZenlaDex.Pacs.ImageDisplay.KINListView> note = () => list.Controls.OfType<ZenlaDex.Pacs.ImageDisplay.KINListView>().SingleOrDefault();
+                    Func<System.Windows.Forms.Control, bool> pictured = item => ((System.Windows.Forms.PictureBox)item.Controls["PictureBox"]).Image != null;
+                    Assert.True(DisplayTests.PumpUntil(() => note() != null && note().Controls.Cast<System.Windows.Forms.Control>().Any(pictured)));
+                    var thumbnail = note().Controls.Cast<System.Windows.Forms.Control>().First(pictured);
+
+                    // Its menu, as a right click on it shows it, and the menu's LR_TEACHING_FILE.
+                    var menuOfIt = (System.Windows.Forms.ContextMenu)field(note(), "cm");
+                    typeof(System.Windows.Forms.ContextMenu).GetField("src_control", flags).SetValue(menuOfIt, thumbnail);
+                    menuOfIt.MenuItems.Add((System.Windows.Forms.MenuItem)field(note(), "teachingImage"));
+                    menuOfIt.MenuItems.Cast<System.Windows.Forms.MenuItem>().Single(m => m.Text == "LR_TEACHING_FILE").PerformClick();
+
+                    string kept = System.IO.Path.Combine(login.DataFolder, "teachingfiles.xml");
+                    DisplayTests.PumpUntil(() => System.IO.File.ReadAllText(kept).Contains("<OBJECT_TYPE>IMAGE</OBJECT_TYPE>"));
+                    var item = System.Xml.Linq.XDocument.Load(kept).Root.Elements().Single(e => e.Name.LocalName == "DALTALIA_FOLDER_ITEM" && e.Elements().Any(c => c.Name.LocalName == "OBJECT_TYPE" && c.Value == "IMAGE"));
+                    Assert.Equal(new[] { "2", "5" }, new[] { "FOLDER_REF", "OBJECT_REF" }.Select(column => item.Elements().Single(c => c.Name.LocalName == column).Value));
+                }
+                finally
+                {
+                    favourites.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.TreeNode> All(System.Windows.Forms.TreeNodeCollection nodes)
         {
             return nodes.Cast<System.Windows.Forms.TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
