@@ -313,9 +313,10 @@ namespace ZenlaDex.CreateWorklists
         private void createWorklistsView_SaveWorklist(WorklistStruct worklistToSave, System.Collections.ArrayList days, string expireUnit, int expireValue, string comments)
         {
             // Only query-based worklists take their constraint, comment, order number and search
-            // location from the embedded search. Stored worklists and favorites keep theirs as
-            // passed.
-            if ((worklistToSave.ListType != Clinical.Data.WorkListTypes.STORED_WORKLIST) && (worklistToSave.ListType != Clinical.Data.WorkListTypes.FAVORITES_SEARCH_RESULTS))
+            // location from the embedded search. Stored worklists, favorites and sign-off lists (the
+            // view's physician constraint) keep theirs as passed.
+            if ((worklistToSave.ListType != Clinical.Data.WorkListTypes.STORED_WORKLIST) && (worklistToSave.ListType != Clinical.Data.WorkListTypes.FAVORITES_SEARCH_RESULTS)
+                && (worklistToSave.ListType != Clinical.Data.WorkListTypes.StandardSignature))
             {
                 if (advancedSearchController != null)
                 {

@@ -48,12 +48,18 @@ namespace AppServer
 
 		/// <summary>
 		/// The RIS, where data/ris.xml says one is connected (Connected="Y"): its studies have reports, dictations and
-		/// sign-off; else no answer (the client cannot tell, as with a server that has no such operation).
+		/// sign-off; with its work list service too where it says WorkListService="Y" (the create dialog's sign-off
+		/// lists); else no answer (the client cannot tell, as with a server that has no such operation).
 		/// </summary>
 		public ApplicationServiceType[] GetAccessedApplicationServices()
 		{
 			lock (data.SyncRoot)
-				return (string)data["ris"].Root.Attribute("Connected") == "Y" ? new[] { ApplicationServiceType.QuadratClinical } : null;
+			{
+				XElement ris = data["ris"].Root;
+				if ((string)ris.Attribute("Connected") != "Y")
+					return null;
+				return (string)ris.Attribute("WorkListService") == "Y" ? new[] { ApplicationServiceType.QuadratClinical, ApplicationServiceType.DalmeTro } : new[] { ApplicationServiceType.QuadratClinical };
+			}
 		}
 
 		public Comment[] AddPacsStudyComment(StudyInfo study, Comment newComment)

@@ -319,7 +319,7 @@ namespace ZenlaDex.WorkListSelector
 
         /// <summary>
         /// Keeps standard and study reminder lists. InformationToReview lists are kept only with
-        /// RIS worklists, and RIS lists only with the RIS. Only the standard slot of the event is
+        /// RIS worklists, and sign-off lists only with the RIS. Only the standard slot of the event is
         /// filled, so subscribers must treat a null slot as not part of this load.
         /// </summary>
         private void ProcessStandardWorklistResult(WorkListMetaDataData workListListStandard)
@@ -332,7 +332,7 @@ namespace ZenlaDex.WorkListSelector
             {
                 if (row.ListType == (int) WorkListTypes.StandardInterpretation
                     || (row.ListType == (int) WorkListTypes.InformationToReview && this.workListModel.UsingImpaxRisWorklists)
-                    || (row.ListType == (int) WorkListTypes.RisStandardInterpretation && usingImpaxRIS)
+                    || (row.ListType == (int) WorkListTypes.StandardSignature && usingImpaxRIS)
                     || (row.ListType == (int)WorkListTypes.StudyReminder))
                 {
                     standardList.Add(ParseWorkList(row));
@@ -1247,7 +1247,7 @@ namespace ZenlaDex.WorkListSelector
         }
 
         /// <summary>
-        /// Sign-off (RIS) lists are never exported. If any were chosen, one notice is shown, and
+        /// Sign-off lists are never exported. If any were chosen, one notice is shown, and
         /// the result is None when nothing else is left to export.
         /// </summary>
         public DialogResult ExportWorklist(object sender, WorkListTypes worklistType, long[] listRef, string[] worklistRoleDn)
@@ -1276,7 +1276,7 @@ namespace ZenlaDex.WorkListSelector
                         WorklistCache.AddToCache(currentData);
                         if (currentDataWorkListRow != null)
                         {
-                            if (currentDataWorkListRow.ListType == (int)WorkListTypes.RisStandardInterpretation)
+                            if (currentDataWorkListRow.ListType == (int)WorkListTypes.StandardSignature)
                             {
                                 signOffWorklistCount++;
                             }

@@ -87,13 +87,13 @@ namespace Client.Tests.ListArea
                         var page = (StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single();
                         page.Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
                         var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(page, "standardWorklistGrid");
-                        DisplayTests.PumpUntil(() => grid.Rows.Count > 3);
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 4);
                         listed = Enumerable.Range(1, grid.Rows.Count - 1).Select(r => (string)grid[r, "Name"]).OrderBy(n => n).ToArray();
                         library.Close();
                     }))
                         controller.HandleEvent(new ShowWorkListsDialogEvent());
 
-                    Assert.Equal(new[] { "CT studies", "MR studies", "New studies" }, listed);
+                    Assert.Equal(new[] { "CT studies", "MR studies", "New studies", "Reports to sign off" }, listed);
                     XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
                     XElement lists = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root;
                     XElement saved = lists.Elements(ns + "WorkListMetaData").Single(w => (string)w.Element(ns + "Caption") == "MR studies");
@@ -103,6 +103,66 @@ namespace Client.Tests.ListArea
                 }
                 finally
                 {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void ANewSignOffListOfAPhysicianOfTheRisIsKeptListedInTheLibraryAndOpensInTheListArea()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    string[] physicians = null, listed = null;
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        // The sign-off kind (the RIS's work list service is there), its physicians tab: Berg chosen, the role: OK.
+                        Find<TextBox>(dialog, "nameText").Text = "Berg sign-off";
+                        var group = Find<ComboBox>(dialog, "groupCombo");
+                        group.SelectedItem = group.Items.Cast<object>().Single(i => i.ToString() == "LR_SIGNATURE_WORKLISTS");
+                        Find<TabControl>(dialog, "worklistTab").SelectedTab = Find<TabPage>(dialog, "signaturePage");
+                        var box = Find<ListBox>(dialog, "physicanListBox");
+                        physicians = box.Items.Cast<object>().Select(p => p.ToString()).ToArray();
+                        box.SelectedItem = box.Items.Cast<object>().Single(p => p.ToString() == "Berg, Anna");
+                        Node(All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
+                        Find<Button>(dialog, "okButton").PerformClick();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        var page = (StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single();
+                        page.Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        // Listed back: its Active box ticked, OK.
+                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(page, "standardWorklistGrid");
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 4);
+                        listed = Enumerable.Range(1, grid.Rows.Count - 1).Select(r => (string)grid[r, "Name"]).OrderBy(n => n).ToArray();
+                        var cell = grid.GetCellRect(Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == "Berg sign-off"), 1, false);
+                        typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                            .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0) });
+                        Find<Button>(library, "okButton").PerformClick();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    Assert.Equal(new[] { "Berg, Anna", "Diaz, Clara", "Holm, Ben" }, physicians);
+                    Assert.Equal(new[] { "Berg sign-off", "CT studies", "New studies", "Reports to sign off" }, listed);
+                    XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
+                    XElement lists = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root;
+                    XElement saved = lists.Elements(ns + "WorkListMetaData").Single(w => (string)w.Element(ns + "Caption") == "Berg sign-off");
+                    Assert.Equal((int)ZenlaDex.Clinical.Data.WorkListTypes.StandardSignature, (int)saved.Element(ns + "ListType"));
+                    Assert.Equal("physician_id = \"11\"", (string)saved.Element(ns + "Criteria"));
+                    Assert.Equal("radiologists", (string)lists.Elements(ns + "ListGroup").Single(g => (string)g.Element(ns + "ListRef") == (string)saved.Element(ns + "ListRef")).Element(ns + "GroupSecurityID"));
+
+                    // In the list area: the report signed to Berg for sign-off (CT CHEST's).
+                    var signOff = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.ListRef == (long)saved.Element(ns + "ListRef"));
+                    GrantedLogin.RunQuery(signOff, () => signOff.DoQuery(signOff.WorkListDefinition));
+                    Assert.Equal(WorkListControllerTypes.StandardSignature, signOff.WorkListControllerType);
+                    Assert.Single(signOff.GetCurrentDataItems());
+                }
+                finally
+                {
+                    ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
                     GrantedLogin.Close(controller);
                 }
             }

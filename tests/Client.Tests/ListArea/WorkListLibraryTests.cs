@@ -30,7 +30,7 @@ namespace Client.Tests.ListArea
                     model.workListsLoaded += (sender, args) => loaded = args;
 
                     model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.StandardInterpretation, false);
-                    Assert.Equal(new[] { "CT studies", "New studies" }, loaded.StandardWorklists.Select(w => w.WorkListCaption).OrderBy(c => c));
+                    Assert.Equal(new[] { "CT studies", "New studies", "Reports to sign off" }, loaded.StandardWorklists.Select(w => w.WorkListCaption).OrderBy(c => c));
 
                     model.LoadWorkListsBySecurityIDs(new ArrayList { "cardiologists" }, WorkListTypes.StandardInterpretation, false);
                     Assert.Empty(loaded.StandardWorklists);
@@ -68,7 +68,7 @@ namespace Client.Tests.ListArea
                     }))
                         OpenLibraryFromTheDisplaysMenu();
                     Assert.Equal(new[] { "example", "hospital", "Roles", "Radiologist" }, checkedGroups);
-                    Assert.Equal(new[] { "CT studies Radiologist", "New studies Radiologist" }, shown);
+                    Assert.Equal(new[] { "CT studies Radiologist", "New studies Radiologist", "Reports to sign off Radiologist" }, shown);
                     Assert.True(headerContrast > 0.3f);
                 }
                 finally
@@ -115,7 +115,7 @@ namespace Client.Tests.ListArea
                     using (DisplayTests.OnDialog<ErrorDialog>(error => { failed = true; error.Close(); }))
                         OpenLibraryFromTheDisplaysMenu();
                     Assert.False(failed);
-                    Assert.Equal(new long[] { 101, 102 }, GrantedLogin.ListArea(controller).WorkLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.PersonalCycle).Select(w => w.WorkListDefinition.ListRef).Where(r => r > 0).OrderBy(r => r));
+                    Assert.Equal(new long[] { 101, 102, 103 }, GrantedLogin.ListArea(controller).WorkLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.PersonalCycle).Select(w => w.WorkListDefinition.ListRef).Where(r => r > 0).OrderBy(r => r));
                     // The cycle list is kept with its study, shown last.
                     Assert.Same(cycle, GrantedLogin.ListArea(controller).WorkLists.Last());
                     Assert.Equal(new[] { study.GlobalStudyId.StudyUid }, cycle.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyUid));
@@ -123,7 +123,7 @@ namespace Client.Tests.ListArea
                     // The choice is kept for the next login on the server: closed, the main window opened again shows the lists.
                     GrantedLogin.Close(controller);
                     controller = login.OpenMainWindow();
-                    Assert.Equal(new long[] { 101, 102 }, GrantedLogin.ListArea(controller).WorkLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.PersonalCycle).Select(w => w.WorkListDefinition.ListRef).Where(r => r > 0).OrderBy(r => r));
+                    Assert.Equal(new long[] { 101, 102, 103 }, GrantedLogin.ListArea(controller).WorkLists.Where(w => w.WorkListControllerType != WorkListControllerTypes.PersonalCycle).Select(w => w.WorkListDefinition.ListRef).Where(r => r > 0).OrderBy(r => r));
                 }
                 finally
                 {
