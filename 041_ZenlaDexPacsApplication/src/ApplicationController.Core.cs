@@ -461,6 +461,8 @@ namespace ZenlaDex.Pacs.Application
 
             textAreaController = new TextAreaController(EventAggregator, new TextAreaModel(), new TextAreaView(), keyImageController);
             textAreaController.Parent = this;
+            // The shown study's key image notes go to the key image list beside the report.
+            textAreaController.KeyImageSyncController = keyImageController;
             textAreaController.ComponentContainer = applicationView.TextAreaPanel;
             textAreaController.ShowTextAreaCloseButton = ShowTextAreaButton;
             textAreaController.LoggedInUserID = LoggedInUserId;

@@ -325,9 +325,10 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
-        /// Head trauma chosen in the browser, A1005 opened, its image made a key image titled For Report Attachment (a
-        /// favourite title) from the display's menu: the text area's key image list shows its thumbnail, and the thumbnail's
-        /// menu item LR_TEACHING_FILE adds the image to the folder, kept by the server.
+        /// A1005 opened in the display, its image made a key image titled For Report Attachment (a favourite title) from the
+        /// display's menu: the text area then shown lists its thumbnail beside the report, with no change of its study list
+        /// tab; Head trauma chosen in the browser, the thumbnail's menu item LR_TEACHING_FILE adds the image to the folder,
+        /// kept by the server.
         /// </summary>
         [Fact]
         public void AKeyImageOfTheKeyImageListAddedToATeachingFileIsKeptByTheServerInTheChosenFolder()
@@ -346,15 +347,6 @@ namespace Client.Tests.TextArea
                 });
                 try
                 {
-                    // The text area's LR_TEACHING_FILES tab chosen, the folder clicked in its browser.
-                    ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ShowTextArea();
-                    var tabs = (System.Windows.Forms.TabControl)field(ZenlaDex.TextArea.Views.ViewRegistry.Instance.StudyListView, "tabControl");
-                    tabs.SelectedTab = tabs.TabPages.Cast<System.Windows.Forms.TabPage>().Single(p => p.Name == "tabPageTeachingFiles");
-                    var browser = (TeachingFileController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("teachingFileController", flags).GetValue(controller);
-                    var tree = (System.Windows.Forms.TreeView)field(browser.FoldersView, "teachingFileFolders");
-                    browser.LoadDefaultFoldersAndItems();
-                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "Head trauma"));
-                    tree.SelectedNode = All(tree.Nodes).Single(n => n.Text == "Head trauma");
                     DisplayTests.Open(DisplayTests.Display(controller), DisplayTests.CtWorkListStudies(controller)[1]);
                     Func<System.Windows.Forms.ToolStripMenuItem> keyImage = () =>
                     {
@@ -366,14 +358,23 @@ namespace Client.Tests.TextArea
                     keyImage().DropDownItems.Cast<System.Windows.Forms.ToolStripItem>().Last().PerformClick();
                     keyImage().DropDownItems.OfType<System.Windows.Forms.ToolStripMenuItem>().Single(i => i.Text == "LR_FOR_REPORT_ATTACHMENT").PerformClick();
 
-                    // The study opened from the list (its text shown too): the key image list beside the report shows the note's
+                    // The text area shown (LR_VIEW > LR_TEXT_AREA): the key image list beside the report shows the note's
                     // thumbnail, its picture drawn by the image engine (without it the thumbnail has no size on screen).
-                    TextAreaTests.OpenCtStudy(controller, 1, 1);
+                    ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ShowTextArea();
                     var list = (System.Windows.Forms.Control)field(field(ZenlaDex.TextArea.Views.ViewRegistry.Instance.PostStudyView, "keyImagePanel"), "thumbViewPanel");
                     Func<ZenlaDex.Pacs.ImageDisplay.KINListView> note = () => list.Controls.OfType<ZenlaDex.Pacs.ImageDisplay.KINListView>().SingleOrDefault();
                     Func<System.Windows.Forms.Control, bool> pictured = item => ((System.Windows.Forms.PictureBox)item.Controls["PictureBox"]).Image != null;
                     Assert.True(DisplayTests.PumpUntil(() => note() != null && note().Controls.Cast<System.Windows.Forms.Control>().Any(pictured)));
                     var thumbnail = note().Controls.Cast<System.Windows.Forms.Control>().First(pictured);
+
+                    // The text area's LR_TEACHING_FILES tab chosen, the folder clicked in its browser.
+                    var tabs = (System.Windows.Forms.TabControl)field(ZenlaDex.TextArea.Views.ViewRegistry.Instance.StudyListView, "tabControl");
+                    tabs.SelectedTab = tabs.TabPages.Cast<System.Windows.Forms.TabPage>().Single(p => p.Name == "tabPageTeachingFiles");
+                    var browser = (TeachingFileController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("teachingFileController", flags).GetValue(controller);
+                    var tree = (System.Windows.Forms.TreeView)field(browser.FoldersView, "teachingFileFolders");
+                    browser.LoadDefaultFoldersAndItems();
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "Head trauma"));
+                    tree.SelectedNode = All(tree.Nodes).Single(n => n.Text == "Head trauma");
 
                     // Its menu, as a right click on it shows it, and the menu's LR_TEACHING_FILE.
                     var menuOfIt = (System.Windows.Forms.ContextMenu)field(note(), "cm");
