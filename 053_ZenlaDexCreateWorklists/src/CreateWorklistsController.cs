@@ -314,8 +314,9 @@ namespace ZenlaDex.CreateWorklists
         {
             // Only query-based worklists take their constraint, comment, order number and search
             // location from the embedded search. Local cache worklists (the cache chosen in the
-            // view) and favorites keep theirs as passed.
-            if ((worklistToSave.ListType != Clinical.Data.WorkListTypes.LocalCache) && (worklistToSave.ListType != Clinical.Data.WorkListTypes.FAVORITES_SEARCH_RESULTS))
+            // view), favorites and sign-off lists (the view's physician constraint) keep theirs as passed.
+            if ((worklistToSave.ListType != Clinical.Data.WorkListTypes.LocalCache) && (worklistToSave.ListType != Clinical.Data.WorkListTypes.FAVORITES_SEARCH_RESULTS)
+                && (worklistToSave.ListType != Clinical.Data.WorkListTypes.StandardSignature))
             {
                 if (advancedSearchController != null)
                 {
