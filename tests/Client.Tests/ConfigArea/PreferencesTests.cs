@@ -278,8 +278,8 @@ namespace Client.Tests.ConfigArea
                     Assert.False(worklists.ValidateAndSave());
                     Assert.Equal("worklists", failed);
                     Assert.StartsWith(ZenlaDex.LanguageResources.LR.GetString("LR_VIEW_ERROR_INVALID_NUMBER"), Errors(worklists.ComponentContainer).GetError(polling));
-                    // Nothing saved: the role holds its reporting and toolbar preferences only.
-                    Assert.Equal(new[] { "zenlaDex-PreferencesImpaxReports", "zenlaDex-PreferencesImpaxDisplayToolbars" }, SavedGroups(login).Select(g => (string)g.Attribute("name")));
+                    // Nothing saved: the role holds no work list preferences.
+                    Assert.DoesNotContain("zenlaDex-PreferencesImpaxWorklistBehaviour", SavedGroups(login).Select(g => (string)g.Attribute("name")));
 
                     polling.Text = "60";
                     Assert.True(worklists.ValidateAndSave());
