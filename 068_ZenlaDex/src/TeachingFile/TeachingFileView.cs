@@ -2149,7 +2149,8 @@ namespace ZenlaDex.TeachingFile
 		
 		private void teachingFileFolders_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
 		{
-			// A blank name is rejected and editing restarts with the saved name. A null label
+			// A blank name is rejected and editing restarts with the saved name once this edit has
+			// ended (cancelled). A null label
 			// means the edit was cancelled and falls through to the save path with the current
 			// text.
 			if(e.Label != null && e.Label.Trim().Length == 0)
@@ -2158,7 +2159,7 @@ namespace ZenlaDex.TeachingFile
 
 				e.CancelEdit = true;
 				teachingFileFolders.SelectedNode.Text = savedNodeName;
-				teachingFileFolders.SelectedNode.BeginEdit();
+				BeginInvoke(new MethodInvoker(teachingFileFolders.SelectedNode.BeginEdit));
 				return;
 			}
 			else
@@ -2182,7 +2183,7 @@ namespace ZenlaDex.TeachingFile
 
 					e.CancelEdit = true;
 					teachingFileFolders.SelectedNode.Text = savedNodeName;
-					teachingFileFolders.SelectedNode.BeginEdit();
+					BeginInvoke(new MethodInvoker(teachingFileFolders.SelectedNode.BeginEdit));
 					return;
 				}
 				else

@@ -325,6 +325,58 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
+        /// LR_ADD on Neuro in the text area's teaching file browser, the new folder's name cleared: LR_NAME_CANNOT_BE_BLANK,
+        /// LR_OK, and the edit opens again; the name typed then is the new folder's, kept by the server.
+        /// </summary>
+        [Fact]
+        public void ANewFolderLeftBlankIsEditedAgainAndKeptUnderTheNameTypedThen()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ZenlaDex.Pacs.Application.ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ShowTextArea();
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    var tabs = (System.Windows.Forms.TabControl)typeof(ZenlaDex.TextArea.StudyListView).GetField("tabControl", flags).GetValue(ZenlaDex.TextArea.Views.ViewRegistry.Instance.StudyListView);
+                    tabs.SelectedTab = tabs.TabPages.Cast<System.Windows.Forms.TabPage>().Single(p => p.Name == "tabPageTeachingFiles");
+                    var browser = (TeachingFileController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("teachingFileController", flags).GetValue(controller);
+                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", flags).GetValue(browser.FoldersView);
+                    browser.LoadDefaultFoldersAndItems();
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "Head trauma"));
+                    tree.SelectedNode = All(tree.Nodes).Single(n => n.Text == "Neuro");
+                    typeof(TeachingFileView).GetMethod("Add_Click", flags).Invoke(browser.FoldersView, new object[] { null, EventArgs.Empty });
+
+                    // A name typed in the edit box and Return.
+                    Action<string> type = name =>
+                    {
+                        System.Windows.Forms.Application.DoEvents();
+                        var box = tree.Controls.OfType<System.Windows.Forms.TextBox>().Single(b => b.Visible);
+                        box.Text = name;
+                        box.Focus();
+                        typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", flags).Invoke(box, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Return) });
+                    };
+                    using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2", "cmdButton3" }.SelectMany(n => dialog.Controls.Find(n, true))
+                        .Cast<System.Windows.Forms.Button>().Single(b => b.Visible && Equals(b.Tag, ZenlaDex.Framework.GenericDialog.GenericDialogResult.OK)).PerformClick()))
+                        type("  ");
+                    // LR_OK: the window gives the focus back to the tree, which had it when the question was asked.
+                    tree.Focus();
+                    type("Stroke");
+
+                    string kept = System.IO.Path.Combine(login.DataFolder, "teachingfiles.xml");
+                    DisplayTests.PumpUntil(() => System.IO.File.ReadAllText(kept).Contains("Stroke"));
+                    Assert.Equal(new[] { "Head trauma", "Neuro", "Stroke" }, System.Xml.Linq.XDocument.Load(kept).Root.Elements().Where(e => e.Name.LocalName == "DALTALIA_FOLDER")
+                        .Select(e => e.Elements().Single(c => c.Name.LocalName == "FOLDER_NAME").Value).OrderBy(n => n));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>
         /// A1005 opened in the display, its image made a key image titled For Report Attachment (a favourite title) from the
         /// display's menu: the text area then shown lists its thumbnail beside the report, with no change of its study list
         /// tab; Head trauma chosen in the browser, the thumbnail's menu item LR_TEACHING_FILE adds the image to the folder,
