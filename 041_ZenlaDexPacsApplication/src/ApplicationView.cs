@@ -77,6 +77,7 @@ namespace ZenlaDex.Pacs.Application
         private readonly MenuItem licenseMenu = new MenuItem();
         private readonly MenuItem helpMenu = new MenuItem();
         private readonly MenuItem switchRoleMenuItem = new MenuItem();
+        private readonly MenuItem endImpersonationMenuItem = new MenuItem();
         private readonly MenuItem textAreaMenuItem = new MenuItem();
         private readonly MenuItem configAreaMenuItem = new MenuItem();
         private readonly StatusStrip statusStrip = new StatusStrip();
@@ -95,6 +96,7 @@ namespace ZenlaDex.Pacs.Application
         private string loggedInUserName = "";
         private string loggedInUserRole = "";
         private string impersonationUserName = "";
+        private ImpersonationModes impersonationMode;
 
         public ApplicationView(IEventAggregator eventAggregator)
         {
@@ -116,7 +118,12 @@ namespace ZenlaDex.Pacs.Application
         public string BarcodeAttributeName { get; set; }
         public int CycleControlHeight { get; set; }
         public bool DisplayAreaPrepared { get; private set; }
-        public ImpersonationModes ImpersonationMode { get; set; }
+        /// <summary>While a user or role is impersonated, the user label names it and LR_FILE offers its end.</summary>
+        public ImpersonationModes ImpersonationMode
+        {
+            get { return impersonationMode; }
+            set { impersonationMode = value; endImpersonationMenuItem.Visible = value != ImpersonationModes.None; UpdateUserLabel(); }
+        }
 
         public string LoggedInUserName
         {
@@ -221,7 +228,10 @@ namespace ZenlaDex.Pacs.Application
             changePassword.Click += delegate { if (passwordChangeRequestedEvent != null) passwordChangeRequestedEvent(this); };
             MenuItem exit = new MenuItem(LR.GetString("LR_EXIT"));
             exit.Click += delegate { if (closeMe != null) closeMe(); else Close(); };
-            fileMenu.MenuItems.AddRange(new MenuItem[] { switchRoleMenuItem, changePassword, exit });
+            endImpersonationMenuItem.Text = LR.GetString("LR_END_IMPERSONATION");
+            endImpersonationMenuItem.Visible = ImpersonationMode != ImpersonationModes.None;
+            endImpersonationMenuItem.Click += delegate { if (ImpersonationEnded != null) ImpersonationEnded(this, EventArgs.Empty); };
+            fileMenu.MenuItems.AddRange(new MenuItem[] { switchRoleMenuItem, endImpersonationMenuItem, changePassword, exit });
 
             areaMenu.Text = LR.GetString("LR_VIEW");
             MenuItem listAreaMenuItem = new MenuItem(LR.GetString("LR_LIST_AREA"));
@@ -422,7 +432,7 @@ namespace ZenlaDex.Pacs.Application
             string text = loggedInUserName;
             if (loggedInUserRole.Length > 0)
                 text += " (" + loggedInUserRole + ")";
-            if (impersonationUserName.Length > 0)
+            if (impersonationMode != ImpersonationModes.None && impersonationUserName.Length > 0)
                 text += " - " + impersonationUserName;
             userLabel.Text = text;
         }

@@ -47,8 +47,13 @@ namespace Client.Tests.ConfigArea
             }
         }
 
+        private static MenuItem EndImpersonation(ZenlaDex.Pacs.Application.ApplicationController controller)
+        {
+            return controller.MainWindow.Menu.MenuItems[0].MenuItems.Cast<MenuItem>().Single(m => m.Text == "LR_END_IMPERSONATION");
+        }
+
         [Fact]
-        public void TheSearchFindsUsersByTheirNameAndAUserFoundIsImpersonatedWithHerDefaultRolesRightsAndPreferences()
+        public void TheSearchFindsUsersByTheirNameAndAUserFoundIsImpersonatedWithHerDefaultRolesRightsAndPreferencesUntilTheImpersonationEnds()
         {
             using (var login = new GrantedLogin())
             {
@@ -77,12 +82,17 @@ namespace Client.Tests.ConfigArea
                     var rights = new ZenlaDex.Security.Client.ClientCapability(ZenlaDex.Framework.LoginSessionManager.ImpersonationUserCapability);
                     Assert.False(rights[functions.IndexOf("ZENLADEX.PACS_CLIENT.EXTERNAL_MEDIA.IMPORT")]);
                     Assert.NotNull(ZenlaDex.Framework.UserPreferences.GetGroup("zenlaDex-PreferencesImpaxLRMappings"));
+
+                    // LR_FILE > LR_END_IMPERSONATION: the radiologist's own session again, and the item gone
+                    EndImpersonation(controller).PerformClick();
+                    Assert.Equal(ZenlaDex.Framework.ImpersonationModes.None, ZenlaDex.Framework.LoginSessionManager.ImpersonationMode);
+                    Assert.Equal("", ZenlaDex.Framework.LoginSessionManager.ImpersonationUserName);
+                    Assert.False(EndImpersonation(controller).Visible);
                 }
                 finally
                 {
-                    // the impersonation's end as the main controller has it (the window offers none)
-                    if (controller != null)
-                        controller.GetType().GetMethod("applicationView_ImpersonationEndedEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(controller, new object[] { null, System.EventArgs.Empty });
+                    if (controller != null && EndImpersonation(controller).Visible)
+                        EndImpersonation(controller).PerformClick();
                     GrantedLogin.Close(controller);
                 }
             }
