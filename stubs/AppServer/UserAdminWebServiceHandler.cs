@@ -348,7 +348,7 @@ namespace AppServer
 			lock (data.SyncRoot)
 			{
 				XElement role = RoleOf(sourceName);
-				XElement groups = role != null ? role.Element("groups") : data["preferences"].Root.Element("groups");
+				XElement groups = role != null ? role.Element("groups") : XElement.Parse(new UserWebServiceHandler(data).PreferencesIn(null, sourceName).OuterXml).Element("groups");
 				if (groups != null)
 					preferences.Element("groups").Add(groups.Elements("group").Where(g => preferencesList.Contains((string)g.Attribute("name"))));
 			}
@@ -367,7 +367,7 @@ namespace AppServer
 				XElement role = RoleOf(sourceName);
 				if (role == null)
 				{
-					new UserWebServiceHandler(data).UpdatePreferences(preferences);
+					new UserWebServiceHandler(data).UpdatePreferences(sourceName, preferences);
 					return preferences.SelectNodes("//group").Count;
 				}
 				if (role.Element("groups") == null)
@@ -531,7 +531,7 @@ namespace AppServer
 		/// </summary>
 		public XmlNode GetPreferences(string sourceName)
 		{
-			return new UserWebServiceHandler(data).PreferencesIn(RoleIdOf(sourceName));
+			return new UserWebServiceHandler(data).PreferencesIn(RoleIdOf(sourceName), sourceName);
 		}
 
 		/// <summary>The role of the distinguished name, or the default role (the first) of the user whose profile it names.</summary>

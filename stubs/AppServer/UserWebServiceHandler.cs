@@ -1,6 +1,7 @@
 // Stand-in for the application server's user service (UserWebService.asmx), the operations of the client's
 // proxy UserWebService (021) that the client calls after login: the user's preferences from data/preferences.xml
-// (the same for every user) with the groups of the ticket's role it has none of, and the groups the client saves back into it.
+// (the groups every user starts from, under them the groups the user saved) with the groups of the ticket's role it has
+// none of, and the groups the client saves back, kept for the user.
 using System.Linq;
 using System.Xml;
 using System.Xml.Linq;
@@ -20,18 +21,40 @@ namespace AppServer
 
 		public XmlNode GetPreferences()
 		{
-			return PreferencesIn(login != null && RequestContext.Current != null ? login.RoleOfTicket(RequestContext.Current.Ticket) : null);
+			return PreferencesIn(login != null && RequestContext.Current != null ? login.RoleOfTicket(RequestContext.Current.Ticket) : null, ProfileOfTicket());
+		}
+
+		/// <summary>The profile of the ticket's user, or null.</summary>
+		private string ProfileOfTicket()
+		{
+			if (login == null || RequestContext.Current == null)
+				return null;
+			string id = login.UserOfTicket(RequestContext.Current.Ticket);
+			lock (data.SyncRoot)
+				return data["users"].Root.Elements("User").Where(u => (string)u.Attribute("Id") == id).Select(UserAdminWebServiceHandler.ProfileDn).FirstOrDefault();
 		}
 
 		/// <summary>
-		/// The user's preferences with the groups the role (or a role above it) holds and the user's own preferences lack.
+		/// The user's preferences (the common groups, each the user saved in its place) with the groups the role (or a role
+		/// above it) holds and these lack.
 		/// </summary>
-		internal XmlNode PreferencesIn(string role)
+		internal XmlNode PreferencesIn(string role, string profile)
 		{
 			var document = new XmlDocument();
 			lock (data.SyncRoot)
 				document.LoadXml(data["preferences"].ToString());
 			XmlNode groups = document.SelectSingleNode("preferences/groups");
+			foreach (XmlElement user in document.SelectNodes("preferences/user").Cast<XmlElement>().ToList())
+			{
+				if (string.Equals(user.GetAttribute("dn"), profile, System.StringComparison.OrdinalIgnoreCase))
+					foreach (XmlElement saved in user.SelectNodes("group").Cast<XmlElement>().ToList())
+					{
+						foreach (XmlElement common in groups.SelectNodes("group").Cast<XmlElement>().Where(g => g.GetAttribute("name") == saved.GetAttribute("name")).ToList())
+							groups.RemoveChild(common);
+						groups.AppendChild(saved);
+					}
+				user.ParentNode.RemoveChild(user);
+			}
 			if (role != null)
 				foreach (XmlElement group in new UserAdminWebServiceHandler(data).GetInheritedPreferences(role).SelectNodes("groups/group"))
 					if (groups.SelectNodes("group").Cast<XmlElement>().All(g => g.GetAttribute("name") != group.GetAttribute("name")))
@@ -54,13 +77,25 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Each group sent replaces the group of its name.
+		/// Each group sent replaces the group of its name the ticket's user saved.
 		/// </summary>
 		public int UpdatePreferences(XmlNode preferences)
 		{
+			return UpdatePreferences(ProfileOfTicket(), preferences);
+		}
+
+		/// <summary>
+		/// Each group sent replaces the group of its name the user of the profile saved (without a profile: the common one).
+		/// </summary>
+		internal int UpdatePreferences(string profile, XmlNode preferences)
+		{
 			lock (data.SyncRoot)
 			{
-				XElement groups = data["preferences"].Root.Element("groups");
+				XElement root = data["preferences"].Root;
+				XElement groups = profile == null ? root.Element("groups")
+					: root.Elements("user").FirstOrDefault(u => string.Equals((string)u.Attribute("dn"), profile, System.StringComparison.OrdinalIgnoreCase));
+				if (groups == null)
+					root.Add(groups = new XElement("user", new XAttribute("dn", profile)));
 				foreach (XmlElement sent in preferences.SelectNodes("//group").Cast<XmlElement>())
 				{
 					XElement group = XElement.Parse(sent.OuterXml);

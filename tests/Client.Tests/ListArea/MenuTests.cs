@@ -176,7 +176,7 @@ namespace Client.Tests.ListArea
                         dialog.DialogResult = DialogResult.OK;
                     });
                     Assert.Empty(shown);
-                    XElement behaviour = XDocument.Load(Path.Combine(login.DataFolder, "preferences.xml")).Descendants("group")
+                    XElement behaviour = XDocument.Load(Path.Combine(login.DataFolder, "preferences.xml")).Root.Elements("user").Elements("group")
                         .Single(g => (string)g.Attribute("name") == "zenlaDex-PreferencesImpaxWorklistBehaviour");
                     Assert.Equal("CN=radiologist,OU=Users,DC=hospital,DC=example", (string)behaviour.Element("item").Attribute("levelID"));
                     Assert.Equal(included, behaviour.Descendants("IncludeRonds").Single().Value);
