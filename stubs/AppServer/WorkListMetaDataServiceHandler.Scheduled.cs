@@ -81,7 +81,7 @@ namespace AppServer
 		/// <summary>
 		/// Saves the scheduled work lists sent: a deleted list goes with its rows; any other replaces the kept one
 		/// (a new one, with a ref below 1, gets the next ref, as do the rows that name it or ref 0, the list being made:
-		/// its priority grouping rule set; a new day gets the next day ref).
+		/// its priority grouping rule set; a new day gets the next day ref, a new column the next column ref).
 		/// </summary>
 		public bool UpdateScheduledWorkListMetaData(ScheduledWorkListLibraryMetaDataData data)
 		{
@@ -108,6 +108,10 @@ namespace AppServer
 				long day = lists.ScheduledDay.Rows.Cast<DataRow>().Select(r => (long)r["ScheduledDayRef", r.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current]).DefaultIfEmpty(0).Max();
 				foreach (ScheduledWorkListLibraryMetaDataData.ScheduledDayRow newDay in data.ScheduledDay.Where(d => d.RowState != DataRowState.Deleted && d.ScheduledDayRef < 1).ToList())
 					newDay.ScheduledDayRef = ++day;
+				// A new column (the client sends each with ref 0) gets the next column ref.
+				long columnRef = lists.ScheduledListColumn.Rows.Cast<DataRow>().Select(r => (long)r["ScheduledListColumnRef", r.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current]).DefaultIfEmpty(0).Max();
+				foreach (ScheduledWorkListLibraryMetaDataData.ScheduledListColumnRow newColumn in data.ScheduledListColumn.Where(c => c.RowState != DataRowState.Deleted && c.ScheduledListColumnRef < 1).ToList())
+					newColumn.ScheduledListColumnRef = ++columnRef;
 				lists.AcceptChanges();
 				data.AcceptChanges();
 				data.HOLIDAYS.Clear();

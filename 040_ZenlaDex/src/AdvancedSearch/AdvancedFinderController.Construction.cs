@@ -665,7 +665,7 @@ namespace ZenlaDex.AdvancedSearch
                     LoadDefaultColumns();
                 }
             }
-            else if (mode == WorklistModes.Edit ||
+            else if (mode == WorklistModes.Edit || mode == WorklistModes.Create ||
                 mode ==WorklistModes.RemoteSearch)
             {
                 if (WorkListDefinition.WorkListType == WorkListTypes.Knowledge)

@@ -109,6 +109,49 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
+        public void ANewWorkListMadeActiveInTheLibraryOpensInTheListAreaWithItsColumns()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        Find<TextBox>(dialog, "nameText").Text = "CT reads";
+                        AddCriterion(dialog, "LR_MODALITY", "CT");
+                        Node(All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
+                        Find<Button>(dialog, "okButton").PerformClick();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        // LR_NEW, the new list's Active box ticked, OK.
+                        var page = (StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single();
+                        page.Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(page, "standardWorklistGrid");
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 4);
+                        var cell = grid.GetCellRect(Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == "CT reads"), 1, false);
+                        typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                            .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0) });
+                        Find<Button>(library, "okButton").PerformClick();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    // In the list area: its rows (the CT studies) under its column headers.
+                    var list = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.WorkListCaption == "CT reads");
+                    GrantedLogin.RunQuery(list, () => list.DoQuery(list.WorkListDefinition));
+                    Assert.NotEmpty(list.GetCurrentDataItems());
+                    Assert.Contains("LR_PATIENT_NAME", list.WorkListDefinition.WorkListColumns.OfType<ZenlaDex.Client.Core.Data.WorkListDataColumn>().Select(c => c.Caption));
+                }
+                finally
+                {
+                    ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void ANewSignOffListOfAPhysicianOfTheRisIsKeptListedInTheLibraryAndOpensInTheListArea()
         {
             using (var login = new GrantedLogin())
