@@ -307,7 +307,7 @@ namespace AppServer
 			return User(userId);
 		}
 
-		private XElement User(string id)
+		internal XElement User(string id)
 		{
 			lock (data.SyncRoot)
 				return data["users"].Root.Elements("User").FirstOrDefault(u => string.Equals((string)u.Attribute("Id"), id, StringComparison.OrdinalIgnoreCase));

@@ -29,9 +29,8 @@ namespace AppServer
 		{
 			if (login == null || RequestContext.Current == null)
 				return null;
-			string id = login.UserOfTicket(RequestContext.Current.Ticket);
-			lock (data.SyncRoot)
-				return data["users"].Root.Elements("User").Where(u => (string)u.Attribute("Id") == id).Select(UserAdminWebServiceHandler.ProfileDn).FirstOrDefault();
+			XElement user = login.User(login.UserOfTicket(RequestContext.Current.Ticket));
+			return user == null ? null : UserAdminWebServiceHandler.ProfileDn(user);
 		}
 
 		/// <summary>

@@ -104,14 +104,9 @@ namespace AppServer
 									row[column] = next;
 					}
 				}
-				// A new day (a ref below 1: the client numbers each save's new days from -1) gets the next day ref.
-				long day = lists.ScheduledDay.Rows.Cast<DataRow>().Select(r => (long)r["ScheduledDayRef", r.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current]).DefaultIfEmpty(0).Max();
-				foreach (ScheduledWorkListLibraryMetaDataData.ScheduledDayRow newDay in data.ScheduledDay.Where(d => d.RowState != DataRowState.Deleted && d.ScheduledDayRef < 1).ToList())
-					newDay.ScheduledDayRef = ++day;
-				// A new column (the client sends each with ref 0) gets the next column ref.
-				long columnRef = lists.ScheduledListColumn.Rows.Cast<DataRow>().Select(r => (long)r["ScheduledListColumnRef", r.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current]).DefaultIfEmpty(0).Max();
-				foreach (ScheduledWorkListLibraryMetaDataData.ScheduledListColumnRow newColumn in data.ScheduledListColumn.Where(c => c.RowState != DataRowState.Deleted && c.ScheduledListColumnRef < 1).ToList())
-					newColumn.ScheduledListColumnRef = ++columnRef;
+				// A new day (the client numbers each save's new days from -1) and a new column (each sent with ref 0).
+				NumberNewRows(lists.ScheduledDay, data.ScheduledDay, "ScheduledDayRef");
+				NumberNewRows(lists.ScheduledListColumn, data.ScheduledListColumn, "ScheduledListColumnRef");
 				lists.AcceptChanges();
 				data.AcceptChanges();
 				data.HOLIDAYS.Clear();
@@ -123,6 +118,16 @@ namespace AppServer
 				this.data.WriteDataSet("scheduledworklists", lists);
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// Each new row sent (a ref below 1) gets the next ref after the highest kept.
+		/// </summary>
+		private static void NumberNewRows(DataTable kept, DataTable sent, string refColumn)
+		{
+			long next = kept.Rows.Cast<DataRow>().Select(r => (long)r[refColumn, r.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current]).DefaultIfEmpty(0).Max();
+			foreach (DataRow row in sent.Rows.Cast<DataRow>().Where(r => r.RowState != DataRowState.Deleted && (long)r[refColumn] < 1).ToList())
+				row[refColumn] = ++next;
 		}
 
 		/// <summary>
