@@ -65,9 +65,10 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Takes the changed rows of the tree: a new container under its parent (DN cn=name,parent DN, the next ID), a new
-		/// name, a new parent (the row and the rows sent below it take DNs under it), a deleted row; answers the rows as
-		/// stored, a new one as a change of the row the client sent (its ID), so that the client's merge finds it.
+		/// Takes the changed rows of the tree, each station found by its DN (the client's IDs are its own): a new container
+		/// under its parent (DN cn=name,parent DN, the next ID), a new name, a new parent (the row and the rows sent below it
+		/// take DNs under it), a deleted row; answers the rows as stored, a new one as a change of the row the client sent
+		/// (its ID), so that the client's merge finds it.
 		/// </summary>
 		public StationListData UpdateStationList(StationListData data)
 		{
@@ -81,7 +82,7 @@ namespace AppServer
 						root.Elements("station").Where(s => (string)s.Attribute("DataSrcName") == (string)row["DataSrcName", System.Data.DataRowVersion.Original]).Remove();
 						continue;
 					}
-					XElement station = root.Elements("station").FirstOrDefault(s => (int)s.Attribute("ID") == row.ID);
+					XElement station = root.Elements("station").FirstOrDefault(s => (string)s.Attribute("DataSrcName") == row.DataSrcName);
 					string rdn = station == null ? "cn=" + row.Name : ((string)station.Attribute("DataSrcName")).Split(',')[0];
 					if (row.RowState == System.Data.DataRowState.Added)
 					{

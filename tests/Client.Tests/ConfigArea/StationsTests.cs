@@ -77,6 +77,9 @@ namespace Client.Tests.ConfigArea
         {
             InClients((login, container, navigator, tree) =>
             {
+                // Leaving Workstations' page reloads its branch, whose rows come back with new IDs (the server knows them by DN).
+                ConfigAreaTests.Click(tree, Node(tree, "Workstations"));
+                ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
                 Edit(navigator, tree, "Reading room", "renameMenuItem", "Reading room 2");
                 Assert.Equal("cn=Reading room,ou=Workstations", (string)Station(login, "Reading room 2").Attribute("DataSrcName"));
 
