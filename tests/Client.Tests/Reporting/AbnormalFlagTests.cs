@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using Xunit;
 
@@ -39,6 +41,32 @@ namespace Client.Tests.Reporting
                 Assert.Equal(new[] { "Normal", "Abnormal", "Critical" }, listed.Skip(1));
                 // The dialog names the flag chosen by its text.
                 Assert.Equal("Abnormal", (string)area.Reports.Single().Attribute("AbnormalFlag"));
+            }
+        }
+
+        /// <summary>
+        /// CT HEAD's report (A1001) edited, Abnormal chosen in the report panel's flag list and saved; CT CHEST (A1005,
+        /// report 3, no flag) opened next and signed: the panel shows no flag for it and the server keeps none on it.
+        /// </summary>
+        [Fact]
+        public void AFlagChosenForOneReportIsNotShownNorSignedWithTheReportOpenedNext()
+        {
+            using (var area = new ReportJobTests.ReportingArea(accession: "A1001"))
+            {
+                var panel = ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView;
+                area.NewReport();
+                panel.AbnormalFlagCombo.SelectedIndex = panel.AbnormalFlagCombo.FindStringExact("Abnormal");
+                area.State.SaveReport(new SaveReportEvent(this, EventArgs.Empty));
+                Assert.Equal("Abnormal", (string)area.Reports.Single().Attribute("AbnormalFlag"));
+
+                area.OpenText("A1005");
+                Client.Tests.ImageArea.DisplayTests.PumpUntil(() => area.State is ViewReportState && ZenlaDex.TextArea.TaskData.Instance.ShownReportInfo?.ReportRef == 3);
+                Assert.Equal("", panel.SelectedAbnormalFlagValue);
+                area.State.SignReport(new SignReportEvent(this, EventArgs.Empty));
+
+                XElement chest = XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Elements("Report").Single(r => (string)r.Attribute("Key") == "3");
+                Assert.Equal("PV", (string)chest.Attribute("Status"));
+                Assert.Equal("", (string)chest.Attribute("AbnormalFlag") ?? "");
             }
         }
     }

@@ -1168,6 +1168,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // treats only -1 as "not yet fetched".
                 Model.PatientKey = 0; // it's null by default
             }
+            // The panel shows the flag of the report shown (none for a study without one), not the one chosen before.
+            View.SelectedAbnormalFlagValue = Model.AbnormalFlagCode;
 
             // The dictation
             Model.Dictation = displayEvent.dictation;
