@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using Xunit;
 
@@ -10,22 +12,24 @@ namespace Client.Tests.Reporting
     public class AbnormalFlagTests
     {
         /// <summary>
-        /// The radiologist's validated report on MR KNEE (A1003) given an inline addendum; End of letter: the finish
-        /// reporting dialog lists the RIS's abnormal flags (REPORTING.ABNORMAL_FLAG Optional in the shipped ris.xml),
-        /// one chosen with validate, OK: the server keeps the flag with the report.
+        /// The radiologist's validated report on MR KNEE (A1003, flagged Critical) given an inline addendum; End of letter:
+        /// the finish reporting dialog lists the RIS's abnormal flags (REPORTING.ABNORMAL_FLAG Optional in the shipped
+        /// ris.xml) with the report's own chosen, another chosen with validate, OK: the server keeps the flag with the report.
         /// </summary>
         [Fact]
         public void AnAbnormalFlagChosenInTheFinishReportingDialogIsKeptWithTheReport()
         {
-            using (var area = new ReportJobTests.ReportingArea(accession: "A1003"))
+            using (var area = new ReportJobTests.ReportingArea(r => r.Elements("Report").Single(k => (string)k.Attribute("Key") == "2").SetAttributeValue("AbnormalFlag", "Critical"), accession: "A1003"))
             {
                 string[] listed = null;
+                string preselected = null;
                 area.Answer = dialog =>
                 {
                     if (dialog.Name != "FinishReportingDialogView")
                         return false;
                     var flags = (ComboBox)dialog.Controls.Find("abnormalFlagCombo", true).Single();
                     listed = flags.Items.Cast<object>().Select(flags.GetItemText).ToArray();
+                    preselected = flags.Text;
                     flags.SelectedIndex = Array.IndexOf(listed, "Abnormal");
                     dialog.Controls.Find("radioButtonValidateReport", true).Cast<RadioButton>().Single(r => r.Visible).PerformClick();
                     dialog.BeginInvoke(new Action(() => ((Button)dialog.Controls.Find("buttonOk", true).Single()).PerformClick()));
@@ -37,8 +41,35 @@ namespace Client.Tests.Reporting
                 area.State.EndOfLetter(new EndOfLetterEvent(this, EventArgs.Empty));
 
                 Assert.Equal(new[] { "Normal", "Abnormal", "Critical" }, listed.Skip(1));
+                Assert.Equal("Critical", preselected);
                 // The dialog names the flag chosen by its text.
                 Assert.Equal("Abnormal", (string)area.Reports.Single().Attribute("AbnormalFlag"));
+            }
+        }
+
+        /// <summary>
+        /// CT HEAD's report (A1001) edited, Abnormal chosen in the report panel's flag list and saved; CT CHEST (A1005,
+        /// report 3, no flag) opened next and signed: the panel shows no flag for it and the server keeps none on it.
+        /// </summary>
+        [Fact]
+        public void AFlagChosenForOneReportIsNotShownNorSignedWithTheReportOpenedNext()
+        {
+            using (var area = new ReportJobTests.ReportingArea(accession: "A1001"))
+            {
+                var panel = ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView;
+                area.NewReport();
+                panel.AbnormalFlagCombo.SelectedIndex = panel.AbnormalFlagCombo.FindStringExact("Abnormal");
+                area.State.SaveReport(new SaveReportEvent(this, EventArgs.Empty));
+                Assert.Equal("Abnormal", (string)area.Reports.Single().Attribute("AbnormalFlag"));
+
+                area.OpenText("A1005");
+                Client.Tests.ImageArea.DisplayTests.PumpUntil(() => area.State is ViewReportState && ZenlaDex.TextArea.TaskData.Instance.ShownReportInfo?.ReportRef == 3);
+                Assert.Equal("", panel.SelectedAbnormalFlagValue);
+                area.State.SignReport(new SignReportEvent(this, EventArgs.Empty));
+
+                XElement chest = XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Elements("Report").Single(r => (string)r.Attribute("Key") == "3");
+                Assert.Equal("PV", (string)chest.Attribute("Status"));
+                Assert.Equal("", (string)chest.Attribute("AbnormalFlag") ?? "");
             }
         }
     }
