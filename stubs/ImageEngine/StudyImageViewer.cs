@@ -91,13 +91,23 @@ namespace ZenlaDex.Pacs.ImageDisplay
         }
 
         /// <summary>
-        /// The studies shown on a screen, whole; in the selected images mode each with the image marked on it (by its
-        /// object reference).
+        /// The studies shown on a screen, each with its uid and its one image (the engine's picture, 512 pixels square as
+        /// its JPEG export writes it at 100%) in the series of the image the engine shows of it (refs 0 and no series when
+        /// it shows none; no key image series), as the export dialogs read it; in the selected images mode only the image
+        /// marked on a study, also by its object reference (IMAGE ref).
         /// </summary>
         public virtual string getSelectionXML(SelectionModeEnum mode)
         {
-            return SelectionXml("IMAGE_SELECTION", mode, study => "", study => mode != SelectionModeEnum.SelectedImages || !study.Marked ? ""
-                : "<IMAGE ref=\"" + Escape(ShownImage(study)?.GetAttribute("ObjectRef")) + "\"/>");
+            return SelectionXml("IMAGE_SELECTION", mode, study => " study_uid=\"" + Escape(study.Gsid.StudyUid) + "\"", study =>
+            {
+                if (mode == SelectionModeEnum.SelectedImages && !study.Marked)
+                    return "";
+                System.Xml.XmlElement image = ShownImage(study);
+                string objectRef = image?.GetAttribute("ObjectRef"), seriesUid = Escape(image?.GetAttribute("SeriesUid"));
+                return "<SERIES series_uid=\"" + seriesUid + "\" kosd_ref=\"-1\"><IMAGE_ELEMENT object_ref=\"" + Escape(objectRef ?? "0") + "\" series_uid=\"" + seriesUid
+                    + "\" sop_instance_uid=\"" + Escape(image?.GetAttribute("SopInstanceUid")) + "\" image_type=\"\" image_width=\"512\" image_height=\"512\"/></SERIES>"
+                    + (mode != SelectionModeEnum.SelectedImages ? "" : "<IMAGE ref=\"" + Escape(objectRef) + "\"/>");
+            });
         }
 
         /// <summary>

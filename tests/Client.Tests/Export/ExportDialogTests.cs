@@ -75,7 +75,24 @@ namespace Client.Tests.Export
                 ((int)Field(button, "left") + (int)Field(button, "right")) / 2, ((int)Field(button, "top") + (int)Field(button, "bottom")) / 2, 0) });
         }
 
-        private static object Field(object owner, string name)
+        /// <summary>
+        /// The disc page's labelling Prepare (no viewer), then Burn of the volume its local burn page lists; the discs burnt.
+        /// </summary>
+        internal static string[] BurnHere(ZenlaDex.ExportDlg.ExportDlg dialog, string folder, MediaExportServiceHandler mediaExport)
+        {
+            Pick(dialog, "CD");
+            var disc = dialog.Controls.OfType<ZenlaDex.CDDlg.CdDialogView>().Single();
+            var labelling = Field(disc, "labellingView");
+            ((CheckBox)Field(labelling, "includeViewerCheckBox")).Checked = false;
+            ((Button)Field(labelling, "prepareButton")).PerformClick();
+            var jobs = (ZenlaDex.CDDlg.LocalJobManagerView)Field(disc, "localJobManagerView");
+            var volumes = (ListView)Field(jobs, "lstVolumes");
+            Assert.True(DisplayTests.PumpUntil(() => volumes.Items.Count > 0), "no volume prepared");
+            volumes.Items[0].Selected = true;
+            return LocalBurnTests.Burn(folder, mediaExport, ((Button)Field(jobs, "burnButton")).PerformClick, jobs.SelectedJobRef);
+        }
+
+        internal static object Field(object owner, string name)
         {
             return owner.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
@@ -243,19 +260,7 @@ namespace Client.Tests.Export
                 try
                 {
                     string[] burnt = null;
-                    FromWorkList(controller, dialog =>
-                    {
-                        Pick(dialog, "CD");
-                        var disc = dialog.Controls.OfType<ZenlaDex.CDDlg.CdDialogView>().Single();
-                        var labelling = Field(disc, "labellingView");
-                        ((CheckBox)Field(labelling, "includeViewerCheckBox")).Checked = false;
-                        ((Button)Field(labelling, "prepareButton")).PerformClick();
-                        var jobs = (ZenlaDex.CDDlg.LocalJobManagerView)Field(disc, "localJobManagerView");
-                        var volumes = (ListView)Field(jobs, "lstVolumes");
-                        DisplayTests.PumpUntil(() => volumes.Items.Count > 0);
-                        volumes.Items[0].Selected = true;
-                        burnt = LocalBurnTests.Burn(folder, mediaExport, ((Button)Field(jobs, "burnButton")).PerformClick, jobs.SelectedJobRef);
-                    });
+                    FromWorkList(controller, dialog => burnt = BurnHere(dialog, folder, mediaExport));
 
                     string burntDisc = Assert.Single(burnt);
                     Assert.True(File.Exists(Path.Combine(burntDisc, "DICOMDIR")));

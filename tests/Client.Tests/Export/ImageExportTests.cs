@@ -82,6 +82,7 @@ namespace Client.Tests.Export
                     UserPreferences.Set("zenlaDex-PreferencesImpaxExportDialogSticky", "LastJpegExportDirectory", folder, true);
                     UserPreferences.Set("zenlaDex-PreferencesImpaxExportDialogSticky", "LastAviExportDirectory", folder, true);
                     string[] pages = null;
+                    string size = null;
                     var placed = new System.Collections.Generic.List<string>();
                     Clipboard.Clear();
 
@@ -95,12 +96,15 @@ namespace Client.Tests.Export
                             Control shown = dialog.Controls.OfType<ExportOptionDlg>().Single(v => v.Visible);
                             // The page lies in the dialog, where the user sees and clicks it.
                             placed.Add(dialog.PointToScreen(shown.Location) == shown.PointToScreen(Point.Empty) ? page : "");
+                            size = size ?? ((Label)ExportDialogTests.Field(shown, "lblImageSize")).Text;
                             ((Button)dialog.Controls["btnOK"]).PerformClick();
                         }
                     });
 
                     Assert.Equal(new[] { "Print", "CD", "JPEG", "AVI", "Clipboard" }, pages);
                     Assert.Equal(new[] { "JPEG", "AVI", "Clipboard" }, placed);
+                    // The size of the image the JPEG page writes (the engine's picture at 100%).
+                    Assert.Equal("LR_IMAGE_SIZE: 512 x 512", size);
                     // A folder per study, named after its description and reference.
                     string studyFolder = Path.Combine(folder, "CT HEAD_" + study.GlobalStudyId.StudyRef);
                     Assert.True(File.Exists(Path.Combine(studyFolder, study.GlobalStudyId.StudyUid + ".jpg")));
@@ -108,6 +112,37 @@ namespace Client.Tests.Export
                     Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(avi, 0, 4));
                     Assert.Equal(256 * 256 * 4, BitConverter.ToInt32(avi, avi.Length - 4));
                     Assert.True(Clipboard.ContainsImage());
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The disc page of the display's export of an image: Prepare has the server make the volume of the shown study
+        /// (A1005, CT CHEST), which Burn burns.
+        /// </summary>
+        [Fact]
+        public void TheDiscPageOfTheDisplaysExportOfAnImageBurnsTheShownStudy()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var mediaExport = new MediaExportServiceHandler(null, login.DataFolder);
+                login.Server.Register("MediaExportService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.MediaExportWebService), mediaExport);
+                login.Server.RegisterDownload("ImagePixelDataService", mediaExport.Volume);
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    ShowStudy(controller, 1);
+                    string[] burnt = null;
+
+                    OnForm("ExportDlg", () => FromContextMenu("exportStrip", SelectionModeEnum.IMAGE),
+                        form => burnt = ExportDialogTests.BurnHere((ZenlaDex.ExportDlg.ExportDlg)form, Path.Combine(login.DataFolder, "burn"), mediaExport));
+
+                    // data/studies.xml: the CT CHEST study's two images and its report
+                    Assert.Equal(3, Directory.GetFiles(Path.Combine(Assert.Single(burnt), "DICOM")).Length);
                 }
                 finally
                 {
