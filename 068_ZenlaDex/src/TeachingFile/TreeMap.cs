@@ -16,7 +16,8 @@ namespace ZenlaDex.TeachingFile
         private readonly Dictionary<string, TreeNode> folders = new Dictionary<string, TreeNode>();
         private readonly Dictionary<string, TreeNode> items = new Dictionary<string, TreeNode>();
         /// <summary>
-        /// Maps a node's ImageIndex to the dictionary it belongs in: 0 for folders and 2 for items.
+        /// Maps a node's ImageIndex to the dictionary it belongs in: 0 for folders and 2 to 5 for items
+        /// (an item's index changes while it is shown, unavailable or in progress).
         /// </summary>
         private readonly Dictionary<int, Dictionary<string, TreeNode>> treeMapDictionaries;
 
@@ -25,12 +26,15 @@ namespace ZenlaDex.TeachingFile
             treeMapDictionaries = new Dictionary<int, Dictionary<string, TreeNode>>
                                       {
                                           { 0, folders}, 
-                                          { 2, items}
+                                          { 2, items},
+                                          { 3, items},
+                                          { 4, items},
+                                          { 5, items}
                                       };
         }
 
         /// <summary>
-        /// Write-only indexer. A node whose ImageIndex is neither 0 nor 2 throws
+        /// Write-only indexer. A node whose ImageIndex has no entry (1, or above 5) throws
         /// KeyNotFoundException; an existing key is overwritten.
         /// </summary>
         public TreeNode this[string key]

@@ -280,6 +280,42 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
+        /// The text area's teaching file browser: CT HEAD's icon clicked shows its study in the display and marks the item
+        /// as shown; its folder renamed then keeps its place in the tree with the item, and the server keeps the name.
+        /// </summary>
+        [Fact]
+        public void AFolderRenamedWhileItsItemIsShownKeepsItsPlaceWithTheItem()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ZenlaDex.Pacs.Application.ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    System.Windows.Forms.TreeView tree;
+                    TeachingFileView browser = ShownBrowser(controller, out tree);
+                    var item = All(tree.Nodes).Single(n => n.Text == "CT HEAD");
+                    item.EnsureVisible();
+                    var click = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, item.Bounds.Left - 10, item.Bounds.Top + 2, 0);
+                    foreach (string handler in new[] { "teachingFileFolders_MouseMove", "teachingFileFolders_MouseDown" })
+                        typeof(TeachingFileView).GetMethod(handler, flags).Invoke(browser, new object[] { tree, click });
+                    DisplayTests.PumpUntil(() => ZenlaDex.Pacs.ImageDisplay.DisplayController.ImageViewer?.GetCurrentPatient() == "P001");
+                    Assert.Equal(3, item.ImageIndex);
+
+                    tree.SelectedNode = item.Parent;
+                    typeof(TeachingFileView).GetMethod("teachingFileFolders_AfterLabelEdit", flags).Invoke(browser, new object[] { tree, new System.Windows.Forms.NodeLabelEditEventArgs(tree.SelectedNode, "Head injury") });
+                    Assert.Equal("CT HEAD", All(tree.Nodes).Single(n => n.Text == "Head injury").Nodes.Cast<System.Windows.Forms.TreeNode>().Single().Text);
+                    Assert.Contains("<FOLDER_NAME>Head injury</FOLDER_NAME>", System.IO.File.ReadAllText(System.IO.Path.Combine(login.DataFolder, "teachingfiles.xml")));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>
         /// The text area shown, CT HEAD clicked in its teaching file browser, LR_DESCRIPTION maximized (a double click on its
         /// header), then a click on the LR_COMMENTS header (which restores the panes): the comments open, editable, and the
         /// comment typed there is kept by the server.
@@ -337,16 +373,11 @@ namespace Client.Tests.TextArea
                 try
                 {
                     controller = login.OpenInClientState();
-                    ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ShowTextArea();
                     var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-                    var tabs = (System.Windows.Forms.TabControl)typeof(ZenlaDex.TextArea.StudyListView).GetField("tabControl", flags).GetValue(ZenlaDex.TextArea.Views.ViewRegistry.Instance.StudyListView);
-                    tabs.SelectedTab = tabs.TabPages.Cast<System.Windows.Forms.TabPage>().Single(p => p.Name == "tabPageTeachingFiles");
-                    var browser = (TeachingFileController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("teachingFileController", flags).GetValue(controller);
-                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", flags).GetValue(browser.FoldersView);
-                    browser.LoadDefaultFoldersAndItems();
-                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "Head trauma"));
+                    System.Windows.Forms.TreeView tree;
+                    TeachingFileView browser = ShownBrowser(controller, out tree);
                     tree.SelectedNode = All(tree.Nodes).Single(n => n.Text == "Neuro");
-                    typeof(TeachingFileView).GetMethod("Add_Click", flags).Invoke(browser.FoldersView, new object[] { null, EventArgs.Empty });
+                    typeof(TeachingFileView).GetMethod("Add_Click", flags).Invoke(browser, new object[] { null, EventArgs.Empty });
 
                     // A name typed in the edit box and Return.
                     Action<string> type = name =>
@@ -445,6 +476,23 @@ namespace Client.Tests.TextArea
                     GrantedLogin.Close(controller);
                 }
             }
+        }
+
+        /// <summary>
+        /// The text area shown (LR_VIEW > LR_TEXT_AREA) on its LR_TEACHING_FILES tab, the browser's folders and items loaded
+        /// from the server: the browser's view, its tree in <paramref name="tree"/>.
+        /// </summary>
+        private static TeachingFileView ShownBrowser(ZenlaDex.Pacs.Application.ApplicationController controller, out System.Windows.Forms.TreeView tree)
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ShowTextArea();
+            var tabs = (System.Windows.Forms.TabControl)typeof(ZenlaDex.TextArea.StudyListView).GetField("tabControl", flags).GetValue(ZenlaDex.TextArea.Views.ViewRegistry.Instance.StudyListView);
+            tabs.SelectedTab = tabs.TabPages.Cast<System.Windows.Forms.TabPage>().Single(p => p.Name == "tabPageTeachingFiles");
+            var browser = (TeachingFileController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("teachingFileController", flags).GetValue(controller);
+            var loaded = tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", flags).GetValue(browser.FoldersView);
+            browser.LoadDefaultFoldersAndItems();
+            DisplayTests.PumpUntil(() => All(loaded.Nodes).Any(n => n.Text == "CT HEAD"));
+            return browser.FoldersView;
         }
 
         private static System.Collections.Generic.IEnumerable<System.Windows.Forms.TreeNode> All(System.Windows.Forms.TreeNodeCollection nodes)
