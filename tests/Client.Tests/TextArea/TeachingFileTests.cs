@@ -567,6 +567,34 @@ namespace Client.Tests.TextArea
             }
         }
 
+        /// <summary>
+        /// LR_CONFIGURE_ACCESS on Neuro in the main window's teaching file browser, then LR_OK: the main window takes clicks again.
+        /// </summary>
+        [Fact]
+        public void TheAccessDialogLeftWithOKGivesTheMainWindowBack()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ZenlaDex.Pacs.Application.ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    System.Windows.Forms.TreeView tree;
+                    TeachingFileView browser = ShownBrowser(controller, out tree);
+                    tree.SelectedNode = All(tree.Nodes).Single(n => n.Text == "Neuro");
+                    using (CreateWorkListTests.OnForm("ConfigureAccessView", dialog => ((System.Windows.Forms.Button)dialog.Controls.Find("btnOK", true).Single()).PerformClick()))
+                        typeof(TeachingFileView).GetMethod("Configure_Click", flags).Invoke(browser, new object[] { null, EventArgs.Empty });
+
+                    Assert.True(controller.MainWindow.Enabled);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void KeyImagesSentToTheLanratixTeachingFileAreKeptByTheServerAndItsPageOpensForTheStudy()
         {

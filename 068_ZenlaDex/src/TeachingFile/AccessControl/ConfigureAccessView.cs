@@ -644,7 +644,8 @@ namespace ZenlaDex.TeachingFile.AccessControl
                     isDirty = false;
                     ViewRegistry.Instance.ApplicationForm.Activate();
                     // Hidden rather than closed, so the same form is shown again and refilled by
-                    // model_SecurityRefreshed.
+                    // model_SecurityRefreshed. The result ends ShowDialog, as LR_CANCEL's does.
+                    this.DialogResult = DialogResult.OK;
                     this.Hide();
                     retry = false;
                 }
