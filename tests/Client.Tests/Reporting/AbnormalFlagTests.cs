@@ -48,19 +48,23 @@ namespace Client.Tests.Reporting
         }
 
         /// <summary>
-        /// CT HEAD's report (A1001) edited, Abnormal chosen in the report panel's flag list and saved; CT CHEST (A1005,
-        /// report 3, no flag) opened next and signed: the panel shows no flag for it and the server keeps none on it.
+        /// MR KNEE's validated report (A1003, read-only: no flag list) shown first; CT HEAD's report (A1001) edited, Abnormal
+        /// chosen in the report panel's flag list (shown again) and saved; CT CHEST (A1005, report 3, no flag) opened next
+        /// and signed: the panel shows no flag for it and the server keeps none on it.
         /// </summary>
         [Fact]
         public void AFlagChosenForOneReportIsNotShownNorSignedWithTheReportOpenedNext()
         {
-            using (var area = new ReportJobTests.ReportingArea(accession: "A1001"))
+            using (var area = new ReportJobTests.ReportingArea(accession: "A1003"))
             {
                 var panel = ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView;
+                area.OpenText("A1001");
+                Client.Tests.ImageArea.DisplayTests.PumpUntil(() => area.State is ViewReportState && ZenlaDex.TextArea.TaskData.Instance.ShownReportInfo?.ReportRef == 1);
                 area.NewReport();
+                Assert.True(panel.AbnormalFlagComboVisible);
                 panel.AbnormalFlagCombo.SelectedIndex = panel.AbnormalFlagCombo.FindStringExact("Abnormal");
                 area.State.SaveReport(new SaveReportEvent(this, EventArgs.Empty));
-                Assert.Equal("Abnormal", (string)area.Reports.Single().Attribute("AbnormalFlag"));
+                Assert.Equal("Abnormal", (string)XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Elements("Report").Single(r => (string)r.Attribute("Key") == "1").Attribute("AbnormalFlag"));
 
                 area.OpenText("A1005");
                 Client.Tests.ImageArea.DisplayTests.PumpUntil(() => area.State is ViewReportState && ZenlaDex.TextArea.TaskData.Instance.ShownReportInfo?.ReportRef == 3);

@@ -1168,8 +1168,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // treats only -1 as "not yet fetched".
                 Model.PatientKey = 0; // it's null by default
             }
-            // The panel shows the flag of the report shown (none for a study without one), not the one chosen before.
+            // The panel shows the flag of the report shown (none for a study without one), not the one chosen before,
+            // and its flag list again where a validated report shown before hid it (ViewValidatedReportState).
             View.SelectedAbnormalFlagValue = Model.AbnormalFlagCode;
+            View.AbnormalFlagComboVisible = PostStudyModel.AbnormalFlagMode != AbnormalFlagMode.Disabled;
 
             // The dictation
             Model.Dictation = displayEvent.dictation;
