@@ -316,6 +316,9 @@ namespace ZenlaDex.WorkList
         public void UpdateGridColumns()
         {
             grid.GridColumns = workListColumns;
+            grid.RefreshGrid();
+            // The grid builds its columns undrawn (its data bind draws it again); no rows follow here.
+            grid.Redraw = true;
         }
 
         public bool UpdateStudyAttribute(IWorkListItem item, StudyUpdateAttributes attribute, object valueToUpdate)
@@ -448,7 +451,8 @@ namespace ZenlaDex.WorkList
         public override bool Initialize()
         {
             base.Initialize();
-            UpdateGridColumns();
+            // The grid builds its columns as it initializes.
+            grid.GridColumns = workListColumns;
             return grid.Initialize();
         }
 

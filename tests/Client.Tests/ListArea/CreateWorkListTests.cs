@@ -159,13 +159,18 @@ namespace Client.Tests.ListArea
                 var controller = login.OpenMainWindow();
                 try
                 {
-                    string[] physicians = null, listed = null;
+                    string[] physicians = null, listed = null, headers = null;
+                    bool drawn = false;
                     using (OnForm("CreateWorklistsViewDialog", dialog =>
                     {
                         // The sign-off kind (the RIS's work list service is there), its physicians tab: Berg chosen, the role: OK.
                         Find<TextBox>(dialog, "nameText").Text = "Berg sign-off";
                         var group = Find<ComboBox>(dialog, "groupCombo");
                         group.SelectedItem = group.Items.Cast<object>().Single(i => i.ToString() == "LR_SIGNATURE_WORKLISTS");
+                        // The dialog's own result grid shows the kind's columns.
+                        var results = All<ZenlaDex.DataGrid.WrappedDataGrid>(dialog).First();
+                        headers = Enumerable.Range(0, results.Cols.Count).Select(c => results.Cols[c].Caption).ToArray();
+                        drawn = results.Redraw;
                         Find<TabControl>(dialog, "worklistTab").SelectedTab = Find<TabPage>(dialog, "signaturePage");
                         var box = Find<ListBox>(dialog, "physicanListBox");
                         physicians = box.Items.Cast<object>().Select(p => p.ToString()).ToArray();
@@ -189,6 +194,8 @@ namespace Client.Tests.ListArea
                         controller.HandleEvent(new ShowWorkListsDialogEvent());
 
                     Assert.Equal(new[] { "Berg, Anna", "Diaz, Clara", "Holm, Ben" }, physicians);
+                    Assert.Contains("LR_PATIENT_NAME", headers);
+                    Assert.True(drawn);
                     Assert.Equal(new[] { "Berg sign-off", "CT studies", "New studies", "Reports to sign off" }, listed);
                     XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
                     XElement lists = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root;
@@ -202,6 +209,7 @@ namespace Client.Tests.ListArea
                     GrantedLogin.RunQuery(signOff, () => signOff.DoQuery(signOff.WorkListDefinition));
                     Assert.Equal(WorkListControllerTypes.StandardSignature, signOff.WorkListControllerType);
                     Assert.Single(signOff.GetCurrentDataItems());
+                    Assert.Contains("LR_PATIENT_NAME", signOff.WorkListDefinition.WorkListColumns.OfType<ZenlaDex.Client.Core.Data.WorkListDataColumn>().Select(c => c.Caption));
                 }
                 finally
                 {
@@ -247,9 +255,12 @@ namespace Client.Tests.ListArea
                     Assert.Equal(new[] { "LR_CHOOSE_DESTINATION", "READING_CACHE" }, offered);
                     Assert.Equal(new[] { "Cached reads" }, listed);
                     XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
-                    XElement saved = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root.Elements(ns + "WorkListMetaData").Single(w => (string)w.Element(ns + "Caption") == "Cached reads");
+                    XElement lists = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root;
+                    XElement saved = lists.Elements(ns + "WorkListMetaData").Single(w => (string)w.Element(ns + "Caption") == "Cached reads");
                     Assert.Equal((int)ZenlaDex.Clinical.Data.WorkListTypes.LocalCache, (int)saved.Element(ns + "ListType"));
                     Assert.Equal(41, (int)saved.Element(ns + "AeRef"));
+                    // kept with the columns of its kind
+                    Assert.Contains(lists.Elements(ns + "UserListColumn"), c => (string)c.Element(ns + "ListRef") == (string)saved.Element(ns + "ListRef") && (string)c.Element(ns + "DisplayText") == "LR_PATIENT_NAME");
                 }
                 finally
                 {
