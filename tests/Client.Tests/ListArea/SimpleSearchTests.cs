@@ -47,5 +47,36 @@ namespace Client.Tests.ListArea
                 controller.ShutDown();
             }
         }
+
+        /// <summary>
+        /// LR_EDIT... of each favourites combo the finder shows opens the favourites dialog of its attribute.
+        /// </summary>
+        [Fact]
+        public void LrEditOfEachFavouritesComboOfTheFinderOpensItsFavourites()
+        {
+            using (var login = new GrantedLogin(AdvancedFinder))
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var view = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => x.Controls.OfType<FinderView>()).Single();
+                    var opened = new System.Collections.Generic.List<string>();
+                    foreach (FinderComboBox finderCombo in CreateWorkListTests.All<FinderComboBox>(view))
+                    {
+                        finderCombo.SelectedIndex = finderCombo.Combo.Items.Count - 1;
+                        if (finderCombo.Text != "LR_EDIT...")
+                            continue;
+                        using (Client.Tests.ImageArea.DisplayTests.OnDialog<ZenlaDex.Framework.EditFinderFavouritesView>(d => { opened.Add(finderCombo.Name); d.Close(); }))
+                            typeof(System.Windows.Forms.ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(finderCombo.Combo, new object[] { System.EventArgs.Empty });
+                    }
+
+                    Assert.Equal(new[] { "patientLocationCombo", "referringPhysicianCombo" }, opened.OrderBy(n => n));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
