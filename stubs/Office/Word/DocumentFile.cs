@@ -50,7 +50,8 @@ namespace Microsoft.Office.Interop.Word
             if (content.TrimStart().StartsWith("<" + Root) || content.TrimStart().StartsWith("<?xml"))
             {
                 XElement root = XElement.Parse(content, LoadOptions.PreserveWhitespace);
-                document.Store.Text.Append((string)root.Element("Text") ?? "");
+                // (XML gives line ends back as "\n": the paragraph marks Write saved.)
+                document.Store.Text.Append(((string)root.Element("Text") ?? "").Replace("\r\n", "\r").Replace('\n', '\r'));
                 foreach (XElement b in root.Elements("Bookmark"))
                     document.Store.Bookmarks.Add(new Bookmark(document, document.Store, (string)b.Attribute("Name"), (int)b.Attribute("Start"), (int)b.Attribute("End")));
                 foreach (XElement f in root.Elements("Field"))

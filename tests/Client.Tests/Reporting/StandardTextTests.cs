@@ -29,7 +29,8 @@ namespace Client.Tests.Reporting
         /// <summary>
         /// Beside a new report, under the personal header of the standard text tree: LR_NEW, the editor's code, name and
         /// a text typed into its Word area, OK: the server keeps the text as the radiologist's and the tree lists it; the
-        /// text clicked in the tree, LR_DELETE, LR_YES: the server no longer holds it.
+        /// text clicked in the tree, LR_EDIT, more typed after the text read back: kept after it; LR_DELETE, LR_YES: the
+        /// server no longer holds it.
         /// </summary>
         [Fact]
         public void APersonalStandardTextMadeInTheEditorIsKeptByTheServerAndDeletedFromTheTree()
@@ -42,9 +43,15 @@ namespace Client.Tests.Reporting
                     {
                         Field<TextBox>(dialog, "codeField").Text = "MYGB";
                         Field<TextBox>(dialog, "nameField").Text = "My gallbladder";
-                        // Typed into the Word area, as the user types there.
-                        var editor = Field<Control>(dialog, "standardTextWordControl").Controls.Cast<Control>().SingleOrDefault();
-                        foreach (char c in editor == null ? "" : "Gallbladder normal.")
+                        // Typed into the Word area, as the user types there (in LR_EDIT: after the text read back).
+                        var editor = Field<Control>(dialog, "standardTextWordControl").Controls.Cast<Control>().SingleOrDefault() as TextBox;
+                        string typed = "Gallbladder normal.";
+                        if (dialog.Text == "LR_STANDARD_TEXT_EDIT" && DisplayTests.PumpUntil(() => editor.Text.Contains(typed)))
+                        {
+                            editor.SelectionStart = editor.TextLength;
+                            typed = " Follow-up advised.";
+                        }
+                        foreach (char c in editor == null ? "" : typed)
                             typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { new KeyPressEventArgs(c) });
                         Field<Button>(dialog, "okButton").PerformClick();
                         return true;
@@ -67,9 +74,17 @@ namespace Client.Tests.Reporting
                 Assert.Equal("11", (string)kept().Attribute("User"));
                 Assert.Contains("Gallbladder normal.", (string)kept().Attribute("Text"));
 
-                // The text clicked (the tree takes the focus, then the node).
-                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(personal, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
-                personal.SelectedNode = node();
+                // The text clicked (the tree takes the focus, then the node), LR_EDIT: more typed at its end is kept after it.
+                Action click = () =>
+                {
+                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(personal, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                    personal.SelectedNode = node();
+                };
+                click();
+                Field<Button>(standardTexts, "btnEdit").PerformClick();
+                DisplayTests.PumpUntil(() => ((string)kept().Attribute("Text")).Contains("advised"));
+                Assert.Contains("Follow-up advised.", (string)kept().Attribute("Text"));
+                click();
                 Assert.True(Field<Button>(standardTexts, "btnDelete").Enabled);
                 Field<Button>(standardTexts, "btnDelete").PerformClick();
                 DisplayTests.PumpUntil(() => node() == null);
