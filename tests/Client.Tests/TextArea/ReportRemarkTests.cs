@@ -3,6 +3,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Client.Tests.ImageArea;
 using Client.Tests.Reporting;
 using ZenlaDex.TextArea.EmbeddedReporting.ReportStates;
 using Xunit;
@@ -84,6 +85,18 @@ namespace Client.Tests.TextArea
                     // The main window takes input again.
                     Assert.True(ZenlaDex.TextArea.Views.ViewRegistry.Instance.ApplicationForm.Enabled);
                     sentBack = report;
+
+                    // CT HEAD opened next, its report pane (left folded) maximised by its header, its report edited: the
+                    // standard text tree has its height beside the report.
+                    area.OpenText("A1001");
+                    var controllers = ZenlaDex.TextArea.EmbeddedReporting.Controllers.ControllerRegistry.Instance;
+                    DisplayTests.PumpUntil(() => area.State is ViewReportState && controllers.TypedOrOnlineController.ReportEditControl.ActiveDocument?.Content.Text.Contains("No intracranial abnormality.") == true);
+                    var standardTexts = controllers.StandardTextController.StandardTextControl;
+                    Control pane = standardTexts;
+                    while (!(pane is Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)) pane = pane.Parent;
+                    ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)pane).Maximize();
+                    area.NewReport();
+                    Assert.InRange(standardTexts.Height, 100, int.MaxValue);
                 }
                 finally
                 {

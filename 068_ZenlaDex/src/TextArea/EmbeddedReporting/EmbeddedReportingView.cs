@@ -131,11 +131,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
             get { return updateUserInterface; }
             set
             {
+                bool changed = value != updateUserInterface;
                 updateUserInterface = value;
                 if (value)
                     foreach (Control editor in editorPanel.Controls)
                         editor.Visible = !NewMode;
-                if (value) ResumeLayout(true); else SuspendLayout();
+                // Held once however often it is cleared, so that setting it lays the panel out again.
+                if (changed) { if (value) ResumeLayout(true); else SuspendLayout(); }
             }
         }
         private bool updateUserInterface = true;
