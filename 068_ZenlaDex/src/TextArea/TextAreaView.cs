@@ -1584,6 +1584,9 @@ namespace ZenlaDex.TextArea
             // report keeps the current panes; any other state applies the stored layout.
             if (textAreaModel == null || textAreaModel.TaskDataContainer.ShownStudyInfo == null)
             {
+                // The stored layout is applied (or the panes kept): a skip asked for the study shown before (its report
+                // reloaded, then the study left, as by a send back's cycle) is spent, not left to the next study opened.
+                XPanderSettings.Instance.MustResizePanes = true;
                 // restore layout 
                 if ((EmbeddedReportingContext.Instance).CurrentState is NewTypedReportState)
                 {

@@ -86,16 +86,19 @@ namespace Client.Tests.TextArea
                     Assert.True(ZenlaDex.TextArea.Views.ViewRegistry.Instance.ApplicationForm.Enabled);
                     sentBack = report;
 
-                    // CT HEAD opened next, its report pane (left folded) maximised by its header, its report edited: the
-                    // standard text tree has its height beside the report.
+                    // CT HEAD opened next: its report pane maximised (as without a send back). Folded by its header, its report
+                    // edited, maximised again: the standard text tree has its height beside the report.
                     area.OpenText("A1001");
                     var controllers = ZenlaDex.TextArea.EmbeddedReporting.Controllers.ControllerRegistry.Instance;
                     DisplayTests.PumpUntil(() => area.State is ViewReportState && controllers.TypedOrOnlineController.ReportEditControl.ActiveDocument?.Content.Text.Contains("No intracranial abnormality.") == true);
                     var standardTexts = controllers.StandardTextController.StandardTextControl;
                     Control pane = standardTexts;
                     while (!(pane is Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)) pane = pane.Parent;
-                    ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)pane).Maximize();
+                    var reportPane = (Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)pane;
+                    Assert.True(reportPane.IsMaximised);
+                    reportPane.Minimize();
                     area.NewReport();
+                    reportPane.Maximize();
                     Assert.InRange(standardTexts.Height, 100, int.MaxValue);
                 }
                 finally

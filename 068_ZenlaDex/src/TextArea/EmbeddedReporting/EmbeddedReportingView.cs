@@ -122,7 +122,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
         public SpeechController SpeechController { get; private set; }
 
         /// <summary>
-        /// Cleared while the controllers change many settings at once: the panel then does not relayout. Set again, it
+        /// Cleared while the controllers change many settings at once (and left so through an edit, or a study left by
+        /// a cycle; the panel's layout is not held by it, so the panel follows its pane). Set again, it
         /// shows the report editor (Word's window), which a change of the watermark hides while the panel is not updated,
         /// unless the study has no report or dictation to show (NewMode).
         /// </summary>
@@ -131,13 +132,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
             get { return updateUserInterface; }
             set
             {
-                bool changed = value != updateUserInterface;
                 updateUserInterface = value;
                 if (value)
                     foreach (Control editor in editorPanel.Controls)
                         editor.Visible = !NewMode;
-                // Held once however often it is cleared, so that setting it lays the panel out again.
-                if (changed) { if (value) ResumeLayout(true); else SuspendLayout(); }
             }
         }
         private bool updateUserInterface = true;
@@ -245,24 +243,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
         public int SpeechVolume { get { return volumeIndicator.Value; } set { volumeIndicator.Value = value; } }
         public bool ReportViewsEnabled { get { return reportViews.Enabled; } set { reportViews.Enabled = value; } }
         public bool ReportViewsVisible { get { return reportViews.Visible; } set { reportViews.Visible = value; } }
-        /// <summary>
-        /// The standard text tree beside the editor, laid out when shown even while the panel's layout is held (a new
-        /// typed report holds it from the report options on; the tree kept the place of the view's first, small
-        /// layout, a line 1 px high).
-        /// </summary>
-        public bool StandardTextVisible
-        {
-            get { return standardTextPanel.Visible; }
-            set
-            {
-                standardTextPanel.Visible = value;
-                if (value && !updateUserInterface)
-                {
-                    ResumeLayout(true);
-                    SuspendLayout();
-                }
-            }
-        }
+        public bool StandardTextVisible { get { return standardTextPanel.Visible; } set { standardTextPanel.Visible = value; } }
         public bool SkipEOLDialogMenuChecked { get; set; }
         public bool SkipReportOptionsMenuChecked { get; set; }
 
