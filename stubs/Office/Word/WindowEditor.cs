@@ -35,7 +35,8 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Shows the document's text (when it changed), with the caret at the document position given (-1: where it is).</summary>
         private void ShowDocument(int caret)
         {
-            string text = DocumentText.Replace("\r", "\r\n");
+            // (Word's caret never goes past the document's final paragraph mark: no line is shown after it.)
+            string text = DocumentText.Substring(0, Math.Max(0, DocumentText.Length - 1)).Replace("\r", "\r\n");
             if (Text != text)
             {
                 int at = SelectionStart;

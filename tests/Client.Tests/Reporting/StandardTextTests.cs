@@ -41,6 +41,9 @@ namespace Client.Tests.Reporting
                 {
                     if (dialog is StandardTextEditor)
                     {
+                        // (Not while a notice shown over it, the licence's, waits: the user answers that first.)
+                        if (!dialog.Enabled)
+                            return true;
                         Field<TextBox>(dialog, "codeField").Text = "MYGB";
                         Field<TextBox>(dialog, "nameField").Text = "My gallbladder";
                         // Typed into the Word area, as the user types there (in LR_EDIT: after the text read back).
@@ -83,7 +86,7 @@ namespace Client.Tests.Reporting
                 click();
                 Field<Button>(standardTexts, "btnEdit").PerformClick();
                 DisplayTests.PumpUntil(() => ((string)kept().Attribute("Text")).Contains("advised"));
-                Assert.Contains("Follow-up advised.", (string)kept().Attribute("Text"));
+                Assert.Matches(">Gallbladder normal\\. Follow-up advised\\.\\s*<", (string)kept().Attribute("Text"));
                 click();
                 Assert.True(Field<Button>(standardTexts, "btnDelete").Enabled);
                 Field<Button>(standardTexts, "btnDelete").PerformClick();
