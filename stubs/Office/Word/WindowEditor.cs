@@ -35,8 +35,9 @@ namespace Microsoft.Office.Interop.Word
         /// <summary>Shows the document's text (when it changed), with the caret at the document position given (-1: where it is).</summary>
         private void ShowDocument(int caret)
         {
+            string document = DocumentText;
             // (Word's caret never goes past the document's final paragraph mark: no line is shown after it.)
-            string text = DocumentText.Substring(0, Math.Max(0, DocumentText.Length - 1)).Replace("\r", "\r\n");
+            string text = document.Substring(0, Math.Max(0, document.Length - 1)).Replace("\r", "\r\n");
             if (Text != text)
             {
                 int at = SelectionStart;
@@ -44,7 +45,7 @@ namespace Microsoft.Office.Interop.Word
                 SelectionStart = Math.Min(at, text.Length);
             }
             if (caret >= 0)
-                Select(caret + DocumentText.Substring(0, caret).Split('\r').Length - 1, 0);
+                Select(caret + document.Substring(0, caret).Split('\r').Length - 1, 0);
         }
 
         /// <summary>The document position of a position in the shown text (each line break stands for one paragraph mark).</summary>
