@@ -30,10 +30,12 @@ namespace AppServer
 		/// the user (Restricted, unless their ids are given: emergency access) meet the criteria, a row of column
 		/// names (the visible columns, what the client reads of every study it holds: its location, uid, image count, patient
 		/// id and global patient id; and GSID), a
-		/// row of their types, then one row per study.
+		/// row of their types, then one row per study. A search of the sign-off kind (StandardSignature, the new list dialog's) is answered as a sign-off list.
 		/// </summary>
 		public ArrayList GetAdhocWorklist(WorkListTypes workListType, string criteria, string[] visibleColumns, ZenlaDex.Pacs.Data.GlobalAeId location, GlobalStudyId[] globalStudyIds)
 		{
+			if (workListType == WorkListTypes.StandardSignature)
+				return ReportRows(0L, criteria, visibleColumns);
 			// No columns asked (the client's study cache fetching a study it does not hold): the studies' patient and study attributes.
 			if (visibleColumns == null || visibleColumns.Length == 0)
 				lock (data.SyncRoot)

@@ -159,7 +159,7 @@ namespace Client.Tests.ListArea
                 var controller = login.OpenMainWindow();
                 try
                 {
-                    string[] physicians = null, listed = null, headers = null;
+                    string[] physicians = null, listed = null, headers = null, found = null;
                     bool drawn = false;
                     using (OnForm("CreateWorklistsViewDialog", dialog =>
                     {
@@ -171,6 +171,12 @@ namespace Client.Tests.ListArea
                         var results = All<ZenlaDex.DataGrid.WrappedDataGrid>(dialog).First();
                         headers = Enumerable.Range(0, results.Cols.Count).Select(c => results.Cols[c].Caption).ToArray();
                         drawn = results.Redraw;
+                        // LR_SEARCH for CT: its rows, the reports signed for sign-off (CT CHEST's), show their patient.
+                        AddCriterion(dialog, "LR_MODALITY", "CT");
+                        Find<Button>(dialog, "searchButton").PerformClick();
+                        DisplayTests.PumpUntil(() => results.Rows.Count > results.Rows.Fixed);
+                        found = Enumerable.Range(results.Rows.Fixed, results.Rows.Count - results.Rows.Fixed)
+                            .Select(r => results.GetData(r, "report.patient_name") + " " + results.GetData(r, "report.patient_id")).ToArray();
                         Find<TabControl>(dialog, "worklistTab").SelectedTab = Find<TabPage>(dialog, "signaturePage");
                         var box = Find<ListBox>(dialog, "physicanListBox");
                         physicians = box.Items.Cast<object>().Select(p => p.ToString()).ToArray();
@@ -196,6 +202,7 @@ namespace Client.Tests.ListArea
                     Assert.Equal(new[] { "Berg, Anna", "Diaz, Clara", "Holm, Ben" }, physicians);
                     Assert.Contains("LR_PATIENT_NAME", headers);
                     Assert.True(drawn);
+                    Assert.Equal(new[] { "MILLER,EVA P004" }, found);
                     Assert.Equal(new[] { "Berg sign-off", "CT studies", "New studies", "Reports to sign off" }, listed);
                     XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
                     XElement lists = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root;
