@@ -48,9 +48,10 @@ namespace Client.Tests.Reporting
         }
 
         /// <summary>
-        /// MR KNEE's validated report (A1003, read-only: no flag list) shown first; CT HEAD's report (A1001) edited, Abnormal
-        /// chosen in the report panel's flag list (shown again) and saved; CT CHEST (A1005, report 3, no flag) opened next
-        /// and signed: the panel shows no flag for it and the server keeps none on it.
+        /// MR KNEE's validated report (A1003, read-only: no flag list) shown first; CT HEAD's report (A1001, no flag: the report
+        /// panel's flag list, shown again, shows its first entry, Set abnormal flag) edited, Abnormal chosen in the list and saved;
+        /// CT CHEST (A1005, report 3, no flag) opened next and signed: the list shows Set abnormal flag for it again and the
+        /// server keeps no flag on it.
         /// </summary>
         [Fact]
         public void AFlagChosenForOneReportIsNotShownNorSignedWithTheReportOpenedNext()
@@ -60,6 +61,7 @@ namespace Client.Tests.Reporting
                 var panel = ZenlaDex.TextArea.Views.ViewRegistry.Instance.EmbeddedReportingView;
                 area.OpenText("A1001");
                 Client.Tests.ImageArea.DisplayTests.PumpUntil(() => area.State is ViewReportState && ZenlaDex.TextArea.TaskData.Instance.ShownReportInfo?.ReportRef == 1);
+                Assert.Equal(ZenlaDex.LanguageResources.LR.GetString("Set abnormal flag"), panel.AbnormalFlagCombo.Text);
                 area.NewReport();
                 Assert.True(panel.AbnormalFlagComboVisible);
                 panel.AbnormalFlagCombo.SelectedIndex = panel.AbnormalFlagCombo.FindStringExact("Abnormal");
@@ -69,6 +71,7 @@ namespace Client.Tests.Reporting
                 area.OpenText("A1005");
                 Client.Tests.ImageArea.DisplayTests.PumpUntil(() => area.State is ViewReportState && ZenlaDex.TextArea.TaskData.Instance.ShownReportInfo?.ReportRef == 3);
                 Assert.Equal("", panel.SelectedAbnormalFlagValue);
+                Assert.Equal(ZenlaDex.LanguageResources.LR.GetString("Set abnormal flag"), panel.AbnormalFlagCombo.Text);
                 area.State.SignReport(new SignReportEvent(this, EventArgs.Empty));
 
                 XElement chest = XDocument.Load(Path.Combine(area.Login.DataFolder, "reports.xml")).Root.Elements("Report").Single(r => (string)r.Attribute("Key") == "3");

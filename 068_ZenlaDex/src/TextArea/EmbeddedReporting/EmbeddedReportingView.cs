@@ -254,7 +254,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
         public string SelectedAbnormalFlagValue
         {
             get { return abnormalFlagCombo.SelectedIndex > 0 ? abnormalFlagCombo.Text : string.Empty; }
-            set { abnormalFlagCombo.SelectedIndex = abnormalFlagCombo.FindStringExact(value ?? string.Empty); }
+            set { abnormalFlagCombo.SelectedIndex = string.IsNullOrEmpty(value) && abnormalFlagCombo.Items.Count > 0 ? 0 : abnormalFlagCombo.FindStringExact(value ?? string.Empty); }
         }
 
         /// <summary>The abnormal flag list, which the controller fills with the RIS's flags.</summary>
