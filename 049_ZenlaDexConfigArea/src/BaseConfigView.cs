@@ -44,23 +44,20 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// The navigator's share of the view's width, in percent.
+        /// The navigator's width, in pixels (the controllers' positions: 250, 300 by default), so a
+        /// position read from a view of another width, or one not laid out yet, fits every view.
         /// </summary>
         public int SplitterPosition
         {
             get
             {
-                if (Width <= 0)
-                {
-                    return 0;
-                }
-                return navigatorPanel.Width * 100 / Width;
+                return navigatorPanel.Width;
             }
             set
             {
-                if (value > 0 && value < 100 && Width > 0)
+                if (value > 0)
                 {
-                    navigatorPanel.Width = Width * value / 100;
+                    navigatorPanel.Width = value;
                 }
             }
         }

@@ -557,6 +557,7 @@ namespace ZenlaDex.ConfigArea
         {
             // The section is switched before the modal dialog opens so its controller is already
             // placed in the dialog's container.
+            string previousView = currentView;
             SetCurrentConfigArea(configAreaType);
             try
             {
@@ -573,6 +574,9 @@ namespace ZenlaDex.ConfigArea
                 {
                     DiscardChanges(configAreaType);
                 }
+                // The config area in the main window shows again the section it showed before.
+                SwitchConfigAreas(previousView);
+                currentView = previousView;
             }
             catch (Exception)
             {

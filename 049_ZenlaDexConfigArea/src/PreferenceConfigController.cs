@@ -240,7 +240,8 @@ namespace ZenlaDex.ConfigArea
 			if(null != view)
 			{
 				view.Hide(); 
-				StickySettings.SplitterPosition = SplitterPosition;
+				// Standalone, the navigator is hidden: its width is not the one the config area shows.
+				if (!standalone) StickySettings.SplitterPosition = SplitterPosition;
 			}
 		}
 		public override void RefreshViewContent()

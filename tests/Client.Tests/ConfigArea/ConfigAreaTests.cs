@@ -185,6 +185,43 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void TheOwnPreferencesDialogClosedGivesTheConfigAreaItsPreferencesBackAtTheirWidth()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Preferences");
+                    var view = Field<BaseConfigView>(Sections(controller)["Preferences"], "view");
+                    // The navigator widened by its splitter, as a drag does.
+                    view.Controls.OfType<Splitter>().Single().SplitPosition = view.SplitterPosition + 150;
+                    int width = view.SplitterPosition;
+                    foreach (DialogResult result in new[] { DialogResult.Cancel, DialogResult.OK })
+                    {
+                        var timer = new Timer { Interval = 200 };
+                        timer.Tick += delegate
+                        {
+                            timer.Stop();
+                            Application.OpenForms.OfType<StandaloneConfigurationDialog>().Single().DialogResult = result;
+                        };
+                        timer.Start();
+                        ((Form)controller.MainWindow).Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>())
+                            .Single(m => m.Text == ZenlaDex.LanguageResources.LR.GetString("LR_PREFERENCES")).PerformClick();
+                        timer.Dispose();
+                        Assert.True(view.Visible);
+                        Choose(controller, "Preferences");
+                        Assert.Equal(width, view.SplitterPosition);
+                    }
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void TheStandaloneStationDialogSavesTheStationOnOk()
         {
             using (var login = new GrantedLogin())
