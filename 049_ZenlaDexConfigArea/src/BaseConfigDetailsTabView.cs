@@ -63,6 +63,14 @@ namespace ZenlaDex.ConfigArea
             get { return currentTabPage; }
         }
 
+        /// <summary>
+        /// Every page added, whether the filters show it in the tab control or not.
+        /// </summary>
+        public ICollection AllTabPages
+        {
+            get { return tabPageList; }
+        }
+
         public string CurrentTabPageName
         {
             get

@@ -258,6 +258,16 @@ namespace ZenlaDex.ConfigArea
         binding.ReadValue();
       foreach (Control child in control.Controls)
         StationConfigDetailsView.ReadValues(child);
+      // A tab view's pages of another kind of node are out of its tab control here (the tabs are toggled after the load):
+      // they are read as well, or they keep the values last read into them, which the next save pulls into the model.
+      if (control is BaseConfigDetailsTabView)
+      {
+        foreach (Control page in ((BaseConfigDetailsTabView) control).AllTabPages)
+        {
+          if (page.Parent == null)
+            StationConfigDetailsView.ReadValues(page);
+        }
+      }
     }
 
     public void EndCurrentEdit()

@@ -171,11 +171,20 @@ namespace Client.Tests.ConfigArea
                     Assert.Equal("Reading room", Field<Label>(PrintersTests.All(container).OfType<StationConfigDetailsView>().Single(), "stationNameLabel").Text);
                     Assert.True(((NodeItemArgs)node(station).Tag).IsItemConfigured);
                     pixelSize.ConfigValue = 0.31m;
+                    var description = Field<TextBox>(PrintersTests.All(container).OfType<GeneralDescriptionPageView>().Single(), "stationDescriptionTextBox");
+                    description.Text = "North wing";
                     Click(tree, node(station));
                     Assert.Equal("0.28", Field<NumericUpDown>(pixelSize, "configNumericUpDown").Text);
                     Assert.Contains("&lt;MonitorListArea&gt;1&lt;", saved(station));
                     Assert.Contains("&lt;PixelSize&gt;0.28&lt;", saved(station));
                     Assert.Contains("&lt;PixelSize&gt;0.31&lt;", saved("Reading room"));
+
+                    // The room again after its container: the description page, out of the tabs while the container was shown, shows and keeps the room's own.
+                    Click(tree, tree.Nodes.Cast<TreeNode>().Single(n => n.Text.StartsWith("Workstations")));
+                    Click(tree, node("Reading room"));
+                    Assert.Equal("North wing", description.Text);
+                    Click(tree, node(station));
+                    Assert.Contains("<Description>North wing</Description>", saved("Reading room"));
                 }
                 finally
                 {
