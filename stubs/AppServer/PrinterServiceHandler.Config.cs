@@ -250,15 +250,17 @@ namespace AppServer
 				XElement root = data["printers"].Root;
 				XElement user = root.Elements("USER_DEFAULT_PRINTER").FirstOrDefault(d => (string)d.Attribute("profile_id") == userId);
 				XElement settings = root.Element("GLOBAL_PRINT_SETTINGS");
-				installed.PrinterDefaults.AddPrinterDefaultsRow(
-					user != null ? (long)user.Attribute("colour_ae_ref") : (long)root.Element("SELECTED_COLOUR_PRINTER").Attribute("printer_ae_ref"),
-					user != null ? (long)user.Attribute("grayscale_ae_ref") : (long)root.Element("SELECTED_GRAYSCALE_PRINTER").Attribute("printer_ae_ref"),
+				long systemColour = (long)root.Element("SELECTED_COLOUR_PRINTER").Attribute("printer_ae_ref"), systemGrey = (long)root.Element("SELECTED_GRAYSCALE_PRINTER").Attribute("printer_ae_ref");
+				long colour = user != null ? (long)user.Attribute("colour_ae_ref") : systemColour, grey = user != null ? (long)user.Attribute("grayscale_ae_ref") : systemGrey;
+				installed.PrinterDefaults.AddPrinterDefaultsRow(colour, grey,
 					(string)settings.Attribute("split_mixed_print_jobs") == "T", (string)settings.Attribute("print_date_format") ?? "%d/%m/%Y");
 				foreach (XElement printer in data["printers"].Root.Element("PRINTERS").Elements("PRINTER"))
 				{
 					long aeRef = (long)printer.Attribute("printer_ae_ref");
+					// flagged as the profile's default colour and grayscale printer: its own, or the system's where it keeps 0
 					installed.InstalledPrinterConfig.AddInstalledPrinterConfigRow(aeRef, (string)printer.Attribute("name"), (string)printer.Attribute("alias") ?? (string)printer.Attribute("name"),
-						(string)printer.Attribute("host") ?? "", (int?)printer.Attribute("port") ?? 104, (string)printer.Attribute("type") ?? "", (string)printer.Attribute("type") ?? "", false, false);
+						(string)printer.Attribute("host") ?? "", (int?)printer.Attribute("port") ?? 104, (string)printer.Attribute("type") ?? "", (string)printer.Attribute("type") ?? "",
+						aeRef == (colour != 0 ? colour : systemColour), aeRef == (grey != 0 ? grey : systemGrey));
 					foreach (XElement preset in printer.Elements("PRESETS").Elements("PRESET").Where(p => withPresets && ((string)p.Attribute("user_id") ?? userId) == userId))
 					{
 						PrinterConfigInstalledData.PresetsRow row = installed.Presets.NewPresetsRow();

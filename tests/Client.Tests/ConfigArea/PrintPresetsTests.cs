@@ -127,6 +127,50 @@ namespace Client.Tests.ConfigArea
             }
         }
 
+        [Fact]
+        public void AUsersOwnDefaultPrinterIsShownForHerAgainAndNotForAnotherUser()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    const string anna = "CN=radiologist,OU=Users,DC=hospital,DC=example", ben = "CN=resident,OU=Users,DC=hospital,DC=example";
+                    Choose(controller, "Preferences");
+                    var navigator = Field<UserConfigNavigatorController>(Sections(controller)["Preferences"], "navigatorController");
+                    navigator.SelectNode(PreferencesTests.Radiologist);
+                    navigator.SelectNode(PreferencesTests.Radiologist, anna);
+                    Application.DoEvents();
+                    object details = Field<object>(Sections(controller)["Preferences"], "detailsController");
+                    Control drawers = Field<Control>(details, "preferenceConfigDetailsView");
+                    Field<XPander>(drawers, "displayXPander").Maximize();
+                    Field<BaseConfigDetailsTabView>(drawers, "preferenceConfigDisplayAreaView").SelectTab("printerPreferences");
+                    Control view = Field<Control>(Field<PrinterPreferencesController>(details, "printerPreferencesController"), "view");
+                    var specify = Field<RadioButton>(view, "optSpecifyGrayscale");
+                    var printer = Field<ComboBox>(view, "cboUserGrayscalePrinter");
+
+                    // Anna Berg's own grayscale printer, LASERFILM (the system's is FILMPRINTER), kept on leaving her
+                    specify.Checked = true;
+                    printer.SelectedIndex = printer.FindStringExact("LASERFILM");
+                    navigator.SelectNode(PreferencesTests.Radiologist, ben);
+                    Application.DoEvents();
+                    Assert.Equal("12", (string)XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Root.Element("USER_DEFAULT_PRINTER").Attribute("grayscale_ae_ref"));
+                    // Ben Holm has none of his own; Anna Berg's is shown again
+                    Assert.True(Field<RadioButton>(view, "optUseSystemGrayscale").Checked);
+                    navigator.SelectNode(PreferencesTests.Radiologist, anna);
+                    Application.DoEvents();
+                    Assert.True(specify.Checked);
+                    Assert.Equal("LASERFILM", printer.Text);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
+
         /// <summary>
         /// Mono leaves out a caption that does not fit its button: the inside of the button is then all its back colour.
         /// </summary>

@@ -120,8 +120,8 @@ namespace Client.Tests.ConfigArea
                     grid.Rows[1].Selected = true;
                     typeof(Control).GetMethod("OnKeyUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Down) });
                     Field<Button>(list, "cmdRemove").PerformClick();
-                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => tree.Nodes[0].Nodes.Count == 0));
-                    Assert.Empty(XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Descendants("PRINTER"));
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => tree.Nodes[0].Nodes.Count == 1));
+                    Assert.Equal(new[] { "LASERFILM" }, XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Descendants("PRINTER").Select(p => (string)p.Attribute("name")));
                     Assert.DoesNotContain("LR_UNEXPECTED_ERROR", shown);
                 }
                 finally
