@@ -159,7 +159,9 @@ namespace ZenlaDex.ConfigArea
         public bool LoadImageAccessData { get; set; }
 
         /// <summary>
-        /// True when something was changed since the item was loaded or saved.
+        /// True when something was changed since the item was loaded or saved. The values the pages bind mark it only
+        /// when they differ: a binding stores its control's value again each time the control is validated (under Mono,
+        /// closing the window validates every control), and a node shown unchanged is not modified by that.
         /// </summary>
         public bool IsModified
         {
@@ -503,7 +505,7 @@ namespace ZenlaDex.ConfigArea
         public string StationDescription
         {
             get { return Custom.Description; }
-            set { Custom.Description = value; IsModified = true; }
+            set { IsModified |= StationDescription != value; Custom.Description = value; }
         }
 
         public string StationIdentifier
@@ -542,13 +544,13 @@ namespace ZenlaDex.ConfigArea
         public string BarCodeStartChar
         {
             get { return Common.BarcodeStartChar; }
-            set { Common.BarcodeStartChar = value; IsModified = true; }
+            set { IsModified |= BarCodeStartChar != value; Common.BarcodeStartChar = value; }
         }
 
         public string BarCodeEndChar
         {
             get { return Common.BarcodeStopChar; }
-            set { Common.BarcodeStopChar = value; IsModified = true; }
+            set { IsModified |= BarCodeEndChar != value; Common.BarcodeStopChar = value; }
         }
 
         public string MonitorCalibration
@@ -560,25 +562,25 @@ namespace ZenlaDex.ConfigArea
         public double GammaValueMonitor1
         {
             get { return Common.MonitorCalibrationGammaValue1; }
-            set { Common.MonitorCalibrationGammaValue1 = value; IsModified = true; }
+            set { IsModified |= GammaValueMonitor1 != value; Common.MonitorCalibrationGammaValue1 = value; }
         }
 
         public double GammaValueMonitor2
         {
             get { return Common.MonitorCalibrationGammaValue2; }
-            set { Common.MonitorCalibrationGammaValue2 = value; IsModified = true; }
+            set { IsModified |= GammaValueMonitor2 != value; Common.MonitorCalibrationGammaValue2 = value; }
         }
 
         public double GammaValueMonitor3
         {
             get { return Common.MonitorCalibrationGammaValue3; }
-            set { Common.MonitorCalibrationGammaValue3 = value; IsModified = true; }
+            set { IsModified |= GammaValueMonitor3 != value; Common.MonitorCalibrationGammaValue3 = value; }
         }
 
         public double GammaValueMonitor4
         {
             get { return Common.MonitorCalibrationGammaValue4; }
-            set { Common.MonitorCalibrationGammaValue4 = value; IsModified = true; }
+            set { IsModified |= GammaValueMonitor4 != value; Common.MonitorCalibrationGammaValue4 = value; }
         }
 
         public string LogLevel
@@ -622,7 +624,7 @@ namespace ZenlaDex.ConfigArea
         public int DirectXUtilization
         {
             get { return Common.VideoCardDirectX; }
-            set { Common.VideoCardDirectX = value; IsModified = true; }
+            set { IsModified |= DirectXUtilization != value; Common.VideoCardDirectX = value; }
         }
 
         /// <summary>
@@ -641,7 +643,7 @@ namespace ZenlaDex.ConfigArea
         public int MonitorsTotal
         {
             get { return Custom.MonitorsTotal; }
-            set { Custom.MonitorsTotal = value; IsModified = true; }
+            set { IsModified |= MonitorsTotal != value; Custom.MonitorsTotal = value; }
         }
 
         /// <summary>
@@ -651,13 +653,13 @@ namespace ZenlaDex.ConfigArea
         public int ListAreaMonitor
         {
             get { return Common.MonitorListArea + 1; }
-            set { Common.MonitorListArea = value - 1; IsModified = true; }
+            set { IsModified |= ListAreaMonitor != value; Common.MonitorListArea = value - 1; }
         }
 
         public int DisplayAreaStartingMonitor
         {
             get { return Common.MonitorImageAreaStarting + 1; }
-            set { Common.MonitorImageAreaStarting = value - 1; IsModified = true; }
+            set { IsModified |= DisplayAreaStartingMonitor != value; Common.MonitorImageAreaStarting = value - 1; }
         }
 
         public int DisplayAreaNumberOfMonitors
@@ -669,13 +671,13 @@ namespace ZenlaDex.ConfigArea
         public int DisplayExtendedMonitorNumber
         {
             get { return Common.DisplayExtendedMonitorNumber + 1; }
-            set { Common.DisplayExtendedMonitorNumber = value - 1; IsModified = true; }
+            set { IsModified |= DisplayExtendedMonitorNumber != value; Common.DisplayExtendedMonitorNumber = value - 1; }
         }
 
         public double PixelSize
         {
             get { return Common.PixelSize; }
-            set { Common.PixelSize = value; IsModified = true; }
+            set { IsModified |= PixelSize != value; Common.PixelSize = value; }
         }
 
         public bool IsSmallButton
@@ -693,13 +695,13 @@ namespace ZenlaDex.ConfigArea
         public bool VoxarIntegrationOnExtendedMonitor
         {
             get { return Common.VoxarIntegrationOnExtendedMonitor; }
-            set { Common.VoxarIntegrationOnExtendedMonitor = value; IsModified = true; }
+            set { IsModified |= VoxarIntegrationOnExtendedMonitor != value; Common.VoxarIntegrationOnExtendedMonitor = value; }
         }
 
         public bool OrthopaedicApplicationOnExtendedMonitor
         {
             get { return Common.OrthopaedicApplicationOnExtendedMonitor; }
-            set { Common.OrthopaedicApplicationOnExtendedMonitor = value; IsModified = true; }
+            set { IsModified |= OrthopaedicApplicationOnExtendedMonitor != value; Common.OrthopaedicApplicationOnExtendedMonitor = value; }
         }
 
         public string JlCooperComPort
@@ -1133,7 +1135,7 @@ namespace ZenlaDex.ConfigArea
         public bool WebServicesCompression
         {
             get { return Common.WebServicesCompression; }
-            set { Common.WebServicesCompression = value; IsModified = true; }
+            set { IsModified |= WebServicesCompression != value; Common.WebServicesCompression = value; }
         }
 
         /// <summary>

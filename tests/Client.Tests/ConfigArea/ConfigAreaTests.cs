@@ -194,6 +194,48 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void ExitingWithAStationContainerShownAsksNothingAndStoresItAsLeavingItDoes()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                System.Func<string> saved = () => XDocument.Load(System.IO.Path.Combine(login.DataFolder, "stations.xml")).Root.Elements("station").Single(s => (string)s.Attribute("Name") == "Workstations").ToString();
+                string left;
+                int asked = 0;
+                // A dialog asking on exit is counted and closed.
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Name == "GenericDialogBox" && f.Visible).ToList())
+                    {
+                        asked++;
+                        dialog.Close();
+                    }
+                };
+                try
+                {
+                    Choose(controller, "Clients");
+                    var container = ((BaseConfigController)Sections(controller)["Clients"]).ComponentContainer;
+                    var tree = Field<TreeviewMS>(PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single(), "treeView");
+                    System.Func<TreeNode> workstations = () => tree.Nodes.Cast<TreeNode>().Single(n => n.Text.StartsWith("Workstations"));
+                    // The container shown, left for a station (which stores it) and shown again, nothing changed: then LR_EXIT.
+                    Click(tree, workstations());
+                    Click(tree, workstations().Nodes.Cast<TreeNode>().Single(n => n.Text == "Reading room"));
+                    left = saved();
+                    Click(tree, workstations());
+                    timer.Start();
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    timer.Dispose();
+                }
+                Assert.Equal(0, asked);
+                Assert.Equal(left, saved());
+            }
+        }
+
+        [Fact]
         public void TheOwnPreferencesDialogClosedGivesTheConfigAreaItsPreferencesBackAtTheirWidth()
         {
             using (var login = new GrantedLogin())
