@@ -72,7 +72,7 @@ namespace ZenlaDex.Client.Core.Data {
                 this.columnEnableStationConfiguration.DefaultValue = false;
                 base.Columns.Add(this.columnEnableStationConfiguration);
                 this.columnUseGlobalAeId = new global::System.Data.DataColumn("UseGlobalAeId", typeof(bool), null, global::System.Data.MappingType.Element);
-                this.columnUseGlobalAeId.DefaultValue = true;
+                this.columnUseGlobalAeId.DefaultValue = false;
                 base.Columns.Add(this.columnUseGlobalAeId);
                 this.columnSCAeTitle = new global::System.Data.DataColumn("SCAeTitle", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnSCAeTitle);

@@ -182,8 +182,23 @@ namespace Client.Tests.ConfigArea
         {
             InClients((login, container, navigator, tree) =>
             {
-                ConfigAreaTests.Click(tree, Node(tree, "Emergency"));
+                // Workstations has no container settings of its own: LR_USE_STATION_CONTAINER_AET is unticked, so a change
+                // (LR_ENABLE_STATION_CONFIGURATION ticked) after a visit of its image access page is valid and stored on leaving.
+                ConfigAreaTests.Click(tree, Node(tree, "Workstations"));
                 var general = PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single();
+                general.SelectTab("tabPageImageAccess");
+                var page = PrintersTests.All(container).OfType<ImageAccessPageView>().Single();
+                Assert.False(ConfigAreaTests.Field<CheckBox>(page, "useGlobalAeCheck").Checked);
+                ConfigAreaTests.Field<Control>(page, "storageGroupsFlexGrid").Focus();
+                general.SelectTab("tabPageConfigAccess");
+                var enable = ConfigAreaTests.Field<CheckBox>(PrintersTests.All(container).OfType<LocalConfigurationPageView>().Single(), "enableStationConfigurationCheck");
+                enable.Focus();
+                enable.Checked = true;
+                ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
+                Assert.Contains("&lt;EnableStationConfiguration&gt;true&lt;", Station(login, "Workstations").ToString());
+
+                ConfigAreaTests.Click(tree, Node(tree, "Emergency"));
+                general = PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single();
                 general.SelectTab("tabPageServicesAccess");
                 Assert.Contains("LoginService", Column(ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(PrintersTests.All(container).OfType<ServicesAccessPageView>().Single(), "servicesFlexGrid"), "Name"));
                 general.SelectTab("tabPageImageAccess");
