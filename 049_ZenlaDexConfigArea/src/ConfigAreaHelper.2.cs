@@ -587,7 +587,7 @@ namespace ZenlaDex.ConfigArea
 					maxWidth = control.Width;
 				}
 				SizeF maxSize = new SizeF(maxWidth, 5000);
-				using (Graphics g = Graphics.FromHwnd(control.Handle))
+				using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
 				{
 					SizeF currentSize = g.MeasureString(control.Text, control.Font, maxSize);
 					if (currentSize.Height > 0 )
@@ -683,7 +683,7 @@ namespace ZenlaDex.ConfigArea
 			{
 				// calculate the width of the control based on its text
 				SizeF maxSize = new SizeF(5000f, control.Height);
-				using (Graphics g = Graphics.FromHwnd(control.Handle))
+				using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
 				{
 					SizeF currentSize = g.MeasureString(measureString,
 						control.Font, maxSize);
