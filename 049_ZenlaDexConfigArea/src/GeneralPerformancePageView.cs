@@ -162,7 +162,7 @@ namespace ZenlaDex.ConfigArea
 
             prefetchSeparator.Size = new Size(labelHint.Width, 2);
 
-            using (var g = prefetchDispositionComboBox.CreateGraphics())
+            using (var g = Graphics.FromHwnd(IntPtr.Zero))
             {
                 prefetchDispositionComboBox.SizeToWidestItem(g);
             }

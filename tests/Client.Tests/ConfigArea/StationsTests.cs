@@ -182,10 +182,18 @@ namespace Client.Tests.ConfigArea
         {
             InClients((login, container, navigator, tree) =>
             {
+                // The section opens on a station, whose performance page has no prefetch option (a container's has).
+                PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single().SelectTab("tabPagePerformance");
                 // Workstations has no container settings of its own: LR_USE_STATION_CONTAINER_AET is unticked, so a change
-                // (LR_ENABLE_STATION_CONFIGURATION ticked) after a visit of its image access page is valid and stored on leaving.
+                // (LR_ENABLE_STATION_CONFIGURATION ticked, the prefetch option chosen) after a visit of its image access page
+                // is valid and stored on leaving.
                 ConfigAreaTests.Click(tree, Node(tree, "Workstations"));
                 var general = PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single();
+                general.SelectTab("tabPagePerformance");
+                var prefetch = ConfigAreaTests.Field<ConfigComboBox>(PrintersTests.All(container).OfType<GeneralPerformancePageView>().Single(), "prefetchDispositionComboBox");
+                // The option lies in its page, where the user sees and picks it.
+                Assert.Equal(prefetch.Parent.PointToScreen(prefetch.Location), prefetch.PointToScreen(Point.Empty));
+                prefetch.ConfigSelectedIndex = 1;
                 general.SelectTab("tabPageImageAccess");
                 var page = PrintersTests.All(container).OfType<ImageAccessPageView>().Single();
                 Assert.False(ConfigAreaTests.Field<CheckBox>(page, "useGlobalAeCheck").Checked);
@@ -196,6 +204,7 @@ namespace Client.Tests.ConfigArea
                 enable.Checked = true;
                 ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
                 Assert.Contains("&lt;EnableStationConfiguration&gt;true&lt;", Station(login, "Workstations").ToString());
+                Assert.Contains("&lt;PrefetchDisposition&gt;Discard&lt;", Station(login, "Workstations").ToString());
 
                 ConfigAreaTests.Click(tree, Node(tree, "Emergency"));
                 general = PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single();
