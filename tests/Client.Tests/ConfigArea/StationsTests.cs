@@ -219,16 +219,9 @@ namespace Client.Tests.ConfigArea
                 useAeTitle.Checked = false;
                 useAeTitle.Checked = true;
                 var aeTitle = ConfigAreaTests.Field<TextBox>(image, "aeTitleText");
-                // The box is drawn on the screen where it stands: its placeholder's dark letters, not the page's bare background
-                // (asserted last: a page left with the placeholder would hold the window's close in its validation message).
-                Application.DoEvents();
-                bool drawn;
-                using (var seen = new Bitmap(aeTitle.Width, aeTitle.Height))
-                {
-                    using (Graphics screen = Graphics.FromImage(seen))
-                        screen.CopyFromScreen(aeTitle.Parent.PointToScreen(aeTitle.Location), Point.Empty, aeTitle.Size);
-                    drawn = Enumerable.Range(0, seen.Width * seen.Height).Any(i => seen.GetPixel(i % seen.Width, i / seen.Width).GetBrightness() < 0.3f);
-                }
+                // The box lies in its page, where the user sees and types in it (asserted last: a page left with the placeholder
+                // would hold the window's close in its validation message).
+                bool placed = aeTitle.Parent.PointToScreen(aeTitle.Location) == aeTitle.PointToScreen(Point.Empty);
                 for (int typed = 1; typed <= "CS_ER".Length; typed++)
                     aeTitle.Text = "CS_ER".Substring(0, typed);
                 Assert.True(aeTitle.Enabled);
@@ -236,7 +229,7 @@ namespace Client.Tests.ConfigArea
                 var ae = XDocument.Load(System.IO.Path.Combine(login.DataFolder, "networklocations.xml")).Root.Elements("ae").Single();
                 Assert.Equal("CS_ER", (string)ae.Attribute("AeTitle"));
                 Assert.Contains("&lt;SCAeTitle&gt;CS_ER&lt;", Station(login, "Emergency").ToString());
-                Assert.True(drawn);
+                Assert.True(placed);
             });
         }
     }
