@@ -318,7 +318,7 @@ namespace ZenlaDex.ConfigArea
             configNumericUpDown.Location = new Point(0, (configLabel.Bottom + 5));
             // Width is the client width less twice the left offset; with a left of 0 it fills the
             // full width.
-            configNumericUpDown.Size = new Size(this.ClientSize.Width - (configNumericUpDown.Left * 2), ConfigAreaHelper.ControlHeight(configNumericUpDown));
+            configNumericUpDown.Size = new Size(this.ClientSize.Width - (configNumericUpDown.Left * 2), configNumericUpDown.PreferredHeight);
 
             if (SetAsLabel)
             {

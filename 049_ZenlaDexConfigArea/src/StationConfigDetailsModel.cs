@@ -243,7 +243,15 @@ namespace ZenlaDex.ConfigArea
                 return false;
             }
 
-            resolutionSettings = null;
+            // The resolution page keeps the items it was given first: the station loaded sets its choices into them.
+            if (resolutionSettings != null)
+            {
+                Hashtable stored = ParseResolutionSettings(Common.ResolutionSettings);
+                foreach (DictionaryEntry entry in resolutionSettings)
+                {
+                    ((ModalityResolutionItem)entry.Value).SelectedResolution = stored.ContainsKey(entry.Key) ? (int)stored[entry.Key] : DisplayModalityResolutionPageView.OPTIMAL_RESOLUTION;
+                }
+            }
             loadedImageViewerLogLevel = ImageViewerLogLevel;
             loadedTimingLogLevel = TimingLogLevel;
             IsStorageGroupModified = false;

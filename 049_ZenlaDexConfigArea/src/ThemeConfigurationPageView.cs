@@ -207,7 +207,7 @@ namespace ZenlaDex.ConfigArea
             // This page uses only the left panel, taking the parent's full width and collapsing
             // the others.
             panelLeft.Width = Parent.ClientSize.Width;
-            panelRight.Width = 0;
+            panelRight.Visible = false;
             panelMain.Width = 0;
             this.ResumeLayout();
         }

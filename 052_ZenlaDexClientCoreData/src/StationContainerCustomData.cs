@@ -257,14 +257,21 @@ namespace ZenlaDex.Client.Core.Data {
             }
         }
         
+        /// <summary>
+        /// An IP range of the container's stations. Its key column comes first: the station
+        /// allocator reads a range's start and end addresses as the row's items 1 and 2.
+        /// </summary>
         [global::System.Serializable()]
         public partial class IPScopeDataTable : global::System.Data.TypedTableBase<IPScopeRow> {
             
+            private global::System.Data.DataColumn columnIPScopeId;
             private global::System.Data.DataColumn columnStartIPAddress;
             private global::System.Data.DataColumn columnEndIPAddress;
             
             public IPScopeDataTable() {
                 this.TableName = "IPScope";
+                this.columnIPScopeId = new global::System.Data.DataColumn("IPScopeId", typeof(string), null, global::System.Data.MappingType.Element);
+                base.Columns.Add(this.columnIPScopeId);
                 this.columnStartIPAddress = new global::System.Data.DataColumn("StartIPAddress", typeof(string), null, global::System.Data.MappingType.Element);
                 base.Columns.Add(this.columnStartIPAddress);
                 this.columnEndIPAddress = new global::System.Data.DataColumn("EndIPAddress", typeof(string), null, global::System.Data.MappingType.Element);

@@ -21,13 +21,13 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
         }
 
         /// <summary>
-        /// The attribute's values in the order the server gave them; none when the cache holds no
-        /// enumerated values.
+        /// The attribute's values in the order the server gave them; when the cache's copy is stale,
+        /// the values login loaded into the application configuration.
         /// </summary>
         public List<string> GetData()
         {
             List<string> values = new List<string>();
-            EnumeratedValuesData data = cache.GetData(StaticDataTypes.EnumeratedValues) as EnumeratedValuesData;
+            EnumeratedValuesData data = cache.GetData<EnumeratedValuesData>(StaticDataTypes.EnumeratedValues, () => ApplicationConfiguration.Current.CachedEnumeratedValues);
             if (data != null)
             {
                 foreach (EnumeratedValuesData.EnumeratedValuesRow row in data.EnumeratedValues)

@@ -123,11 +123,32 @@ namespace Client.Tests.ConfigArea
                 ConfigAreaTests.Click(tree, Node(tree, "Reading room").NextNode);
                 Assert.Equal("false", (string)Station(login, "Reading room").Attribute("IsConfigured"));
 
-                // Changed, it is configured.
+                // Changed, it is configured: a pixel size typed in its spinner (as high as the spinner's text box needs, its
+                // value shown whole) and LR_OPTIMAL_PERFORMANCE chosen for CT among the server's modalities; the next
+                // station, with no choice of its own, shows LR_OPTIMAL_RESOLUTION for CT.
                 ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
-                ConfigAreaTests.Field<ConfigNumUpDownItem>(PrintersTests.All(container).OfType<DisplayPixelSizePageView>().Single(), "pixelSizeConfigNumUpDown").ConfigValue = 0.28m;
+                var pixelSize = ConfigAreaTests.Field<ConfigNumUpDownItem>(PrintersTests.All(container).OfType<DisplayPixelSizePageView>().Single(), "pixelSizeConfigNumUpDown");
+                pixelSize.ConfigValue = 0.28m;
+                var spinner = ConfigAreaTests.Field<NumericUpDown>(pixelSize, "configNumericUpDown");
+                Assert.Equal(spinner.PreferredHeight, spinner.Height);
+                var resolutions = ConfigAreaTests.Field<Panel>(PrintersTests.All(container).OfType<DisplayModalityResolutionPageView>().Single(), "panelLeft").Controls;
+                Assert.Equal(new[] { "CR", "CT", "MR", "US" }, resolutions.OfType<Label>().Select(l => l.Text).OrderBy(m => m));
+                var ct = resolutions.OfType<ComboBox>().ElementAt(resolutions.OfType<Label>().ToList().FindIndex(l => l.Text == "CT"));
+                ct.SelectedIndex = 1;
                 ConfigAreaTests.Click(tree, Node(tree, "Reading room").NextNode);
                 Assert.Equal("true", (string)Station(login, "Reading room").Attribute("IsConfigured"));
+                Assert.Contains("CT=-1;", Station(login, "Reading room").ToString());
+                Assert.Equal(0, ct.SelectedIndex);
+
+                // Its LR_THEMES page shows only its left panel: no other panel lies over the theme combo.
+                ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
+                PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single().SelectTab("tabPageThemes");
+                Application.DoEvents();
+                var themes = PrintersTests.All(container).OfType<ThemeConfigurationPageView>().Single();
+                var combo = ConfigAreaTests.Field<ComboBox>(themes, "themeCombo");
+                var panelMain = ConfigAreaTests.Field<Panel>(themes, "panelMain");
+                Point at = panelMain.PointToClient(combo.PointToScreen(Point.Empty));
+                Assert.Equal(new[] { combo.Parent }, panelMain.Controls.Cast<Control>().Where(panel => panel.Visible && panel.Bounds.Contains(at)));
             });
         }
 
@@ -156,6 +177,7 @@ namespace Client.Tests.ConfigArea
                     .Invoke(ConfigAreaTests.Field<Control>(allocator, "workstationXpander"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
                 var grid = ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(allocator, "workstationIPGrid");
                 Assert.Equal("Workstations", grid[1, 0]);
+                Assert.Equal(new object[] { "Emergency", "10.0.5.1", "10.0.5.99" }, new[] { grid[2, 0], grid[2, 2], grid[2, 3] });
 
                 using (CreateWorkListTests.OnForm("StationContainerMapping", dialog =>
                 {
