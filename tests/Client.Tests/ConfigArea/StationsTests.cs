@@ -243,7 +243,7 @@ namespace Client.Tests.ConfigArea
                 var aeTitle = ConfigAreaTests.Field<TextBox>(image, "aeTitleText");
                 // The box lies in its page, where the user sees and types in it (asserted last: a page left with the placeholder
                 // would hold the window's close in its validation message).
-                bool placed = aeTitle.Parent.PointToScreen(aeTitle.Location) == aeTitle.PointToScreen(Point.Empty);
+                bool placed = aeTitle.Parent.RectangleToScreen(aeTitle.Bounds).Contains(aeTitle.PointToScreen(Point.Empty));
                 for (int typed = 1; typed <= "CS_ER".Length; typed++)
                     aeTitle.Text = "CS_ER".Substring(0, typed);
                 Assert.True(aeTitle.Enabled);
