@@ -106,13 +106,15 @@ namespace ZenlaDex.ConfigArea
 			{
 				view.HideNavPanel();
 				detailsController.UpdateUserDN();
-				// The details hold the user's preferences now (no node is selected standalone): the dialog's OK saves them.
-				isValidationNeeded = true;
 			}
 			else
 			{
-				navigatorController.SelectActiveNode();
+				// The tree's first node is chosen and loaded: the details never stand without a role
+				// or user (their areas save under its key).
+				navigatorController.view.SelectRootNode();
 			}
+			// The details hold the user's or the node's preferences now: the next validation saves them.
+			isValidationNeeded = true;
 			isInitializing = false;
 			return result;
 		}

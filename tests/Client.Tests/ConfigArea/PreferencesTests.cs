@@ -43,9 +43,9 @@ namespace Client.Tests.ConfigArea
             return XDocument.Load(Path.Combine(login.DataFolder, "roles.xml")).Root.Elements("Role").First().Descendants("group").ToArray();
         }
 
-        /// <summary>No role or user chosen yet: opening another section of the details validates what is loaded, nothing.</summary>
+        /// <summary>Opening the Preferences section shows the tree's first role: a reporting change made before choosing one is its own, saved on leaving the config area.</summary>
         [Fact]
-        public void WithNoRoleChosenTheDetailsValidateWithoutChanges()
+        public void WithNoRoleChosenTheFirstRolesReportingChangeIsSavedOnLeavingTheConfigArea()
         {
             using (var login = new GrantedLogin())
             {
@@ -54,7 +54,14 @@ namespace Client.Tests.ConfigArea
                 {
                     Choose(controller, "Preferences");
                     var details = Field<object>(Sections(controller)["Preferences"], "detailsController");
-                    Assert.True((bool)details.GetType().GetMethod("ValidateAndSave", new System.Type[0]).Invoke(details, null));
+                    var reporting = Field<ReportingController>(details, "reportingController");
+                    Assert.Equal(Radiologist, reporting.EntityKey);
+
+                    ((RadioButton)Find(reporting.ComponentContainer, "optTalkstation")).Checked = true;
+                    Assert.True(reporting.IsDirty);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    Assert.Contains("zenlaDex-PreferencesImpaxReports", SavedGroups(login).Select(g => (string)g.Attribute("name")));
                 }
                 finally
                 {
