@@ -246,11 +246,7 @@ namespace ZenlaDex.ConfigArea
             // The resolution page keeps the items it was given first: the station loaded sets its choices into them.
             if (resolutionSettings != null)
             {
-                Hashtable stored = ParseResolutionSettings(Common.ResolutionSettings);
-                foreach (DictionaryEntry entry in resolutionSettings)
-                {
-                    ((ModalityResolutionItem)entry.Value).SelectedResolution = stored.ContainsKey(entry.Key) ? (int)stored[entry.Key] : DisplayModalityResolutionPageView.OPTIMAL_RESOLUTION;
-                }
+                SetStoredResolutions();
             }
             loadedImageViewerLogLevel = ImageViewerLogLevel;
             loadedTimingLogLevel = TimingLogLevel;
@@ -729,14 +725,12 @@ namespace ZenlaDex.ConfigArea
                 if (resolutionSettings == null)
                 {
                     resolutionSettings = new Hashtable();
-                    Hashtable stored = ParseResolutionSettings(Common.ResolutionSettings);
                     EnumeratedValuesAgent modalities = new EnumeratedValuesAgent(StaticDataCache.Instance, EnumeratedValueType.Modality);
                     foreach (string modality in modalities.GetData())
                     {
-                        ModalityResolutionItem item = new ModalityResolutionItem(modality);
-                        item.SelectedResolution = stored.ContainsKey(modality) ? (int)stored[modality] : DisplayModalityResolutionPageView.OPTIMAL_RESOLUTION;
-                        resolutionSettings[modality] = item;
+                        resolutionSettings[modality] = new ModalityResolutionItem(modality);
                     }
+                    SetStoredResolutions();
                 }
                 return resolutionSettings;
             }
@@ -757,6 +751,18 @@ namespace ZenlaDex.ConfigArea
                 }
                 Common.ResolutionSettings = text.ToString();
                 Changed(ResolutionSettingChanged);
+            }
+        }
+
+        /// <summary>
+        /// Sets each item's resolution to the one stored for its modality, the optimal one where none is stored.
+        /// </summary>
+        private void SetStoredResolutions()
+        {
+            Hashtable stored = ParseResolutionSettings(Common.ResolutionSettings);
+            foreach (DictionaryEntry entry in resolutionSettings)
+            {
+                ((ModalityResolutionItem)entry.Value).SelectedResolution = stored.ContainsKey(entry.Key) ? (int)stored[entry.Key] : DisplayModalityResolutionPageView.OPTIMAL_RESOLUTION;
             }
         }
 
