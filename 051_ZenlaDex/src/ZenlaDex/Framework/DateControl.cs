@@ -209,7 +209,7 @@ namespace ZenlaDex.Framework
 			InitializeComponent();
 
             // inistialise control fonts
-            this.Font = GuiFonts.NormalRegular(this);
+            this.Font = GuiFonts.NormalRegular();
 
             // inistialise control colours
             this.dateIsTextBox.BackColor = GuiColors.WorklistEditControlsBackColor;
@@ -587,7 +587,7 @@ namespace ZenlaDex.Framework
 			int textBoxHeight = this.dateIsTextBox.Height;
 			int textBoxWidth;
 
-			using (Graphics g = this.CreateGraphics ())
+			using (Graphics g = Graphics.FromHwnd (IntPtr.Zero))
 			{
 				// Width is measured from a sample of wide digits in the box font, plus padding, so
 				// a full short date fits whatever the font size.
@@ -613,7 +613,7 @@ namespace ZenlaDex.Framework
 			int textBoxHeight = this.fromDateTextBox.Height;
 			int textBoxWidth;
 
-			using (Graphics g = this.CreateGraphics ())
+			using (Graphics g = Graphics.FromHwnd (IntPtr.Zero))
 			{
 				textBoxWidth = Convert.ToInt32 (g.MeasureString ("88/88/8888", this.toDateTextBox.Font).Width) + dateTextBoxPadding;
 			}
@@ -640,7 +640,7 @@ namespace ZenlaDex.Framework
 			int comboWidth;
 			int textBoxWidth;
 
-			using (Graphics g = this.CreateGraphics ())
+			using (Graphics g = Graphics.FromHwnd (IntPtr.Zero))
 			{
 				comboWidth = (int) (ControlExtensions.GetWidestItemWidth (this.ageTypeComboBox, g) + SystemInformation.VerticalScrollBarWidth);
 				// The up-down width fits four digits, enough for the maximum of 1000, plus room
@@ -664,7 +664,7 @@ namespace ZenlaDex.Framework
 			int comboWidth;
 			int textBoxWidth;
 
-			using (Graphics g = this.CreateGraphics ())
+			using (Graphics g = Graphics.FromHwnd (IntPtr.Zero))
 			{
 				// Both range combos take their width from ageTypeComboBox. Its items match theirs
 				// because all three share one item array.
