@@ -775,20 +775,25 @@ namespace ZenlaDex.ConfigArea
 
 		private void StudyRulesControl_MouseUp(object sender, MouseEventArgs e)
 		{
-			if (e.Button == MouseButtons.Right && IsWithinListBox(new Point(e.X, e.Y)))
+			// The pointer is read in this control's coordinates, as in MouseDown.
+			Point p = PointToClient(MousePosition);
+			if (e.Button == MouseButtons.Right && IsWithinListBox(p))
 			{
 				// The menu is shown at list-box coordinates but with this control as owner. This
 				// works because the list box's left and top margins are small.
-				contextMenu.Show(this, GetOffset(e.X, e.Y));
+				contextMenu.Show(this, GetOffset(p.X, p.Y));
 			}
 			// lastMouseUpOn is recorded after the menu is shown, and double-click uses it to skip
 			// editing a rule that has a validation error.
-			lastMouseUpOn = this.lbStudyRules.IndexFromPoint(GetOffset(e.X, e.Y));
+			lastMouseUpOn = this.lbStudyRules.IndexFromPoint(GetOffset(p.X, p.Y));
 		}
 
 		private void StudyRulesControl_MouseDown(object sender, MouseEventArgs e)
 		{
-			int index = lbStudyRules.IndexFromPoint(GetOffset(e.X, e.Y));
+			// Mono hands a click on the disabled list box to this control at the list box's own
+			// coordinates, so the pointer is read in this control's.
+			Point p = PointToClient(MousePosition);
+			int index = lbStudyRules.IndexFromPoint(GetOffset(p.X, p.Y));
 			// The Popup handler reads this flag to decide between the item menu and the empty-area
 			// menu.
 			this.buildSelectedItemPopup = (index != -1);

@@ -290,18 +290,35 @@ namespace Client.Tests.ConfigArea
             using (var login = new GrantedLogin())
             {
                 var controller = login.OpenInClientState();
-                string shown = null;
+                string shown = null, reopened = null;
                 string[] criteria = null;
+                string december = new System.DateTime(2026, 12, 1).ToShortDateString();
                 System.DateTime until = System.DateTime.Now.AddSeconds(20);
                 var closer = new Timer { Interval = 50 };
                 closer.Tick += delegate
                 {
                     Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => (f is AccessControlRuleDialog || f is ZenlaDex.Framework.ErrorDialog || f.GetType().Name == "GenericDialogBox") && f.Visible);
-                    if (dialog is AccessControlRuleDialog && System.DateTime.Now < until)
+                    if (dialog is AccessControlRuleDialog && System.DateTime.Now < until && Field<TextBox>(dialog, "txtName").Text.Length == 0)
                     {
-                        criteria = Field<ComboBox>(dialog, "cbAddCriteria").Items.OfType<ZenlaDex.Framework.AttributeStruct>().Select(a => a.attributeName).ToArray();
+                        var add = Field<ComboBox>(dialog, "cbAddCriteria");
+                        criteria = add.Items.OfType<ZenlaDex.Framework.AttributeStruct>().Select(a => a.attributeName).ToArray();
                         Field<TextBox>(dialog, "txtName").Text = "Chest studies";
+                        // LR_STUDY_DATE chosen in the open drop-down, the date typed into its box and the box left for OK
+                        add.DroppedDown = true;
+                        add.SelectedItem = add.Items.OfType<ZenlaDex.Framework.AttributeStruct>().Single(a => a.attributeName == "study_date");
+                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { System.EventArgs.Empty });
+                        add.DroppedDown = false;
+                        var date = Field<TextBox>(PrintersTests.All(dialog).OfType<ZenlaDex.Framework.DateControl>().Single(), "dateIsTextBox");
+                        date.Text = december;
+                        typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(date, new object[] { System.EventArgs.Empty });
                         Field<Button>(dialog, "btnOk").PerformClick();
+                    }
+                    else if (dialog is AccessControlRuleDialog && System.DateTime.Now < until)
+                    {
+                        var item = PrintersTests.All(dialog).OfType<ZenlaDex.Framework.QueryItem>().SingleOrDefault();
+                        reopened = Field<TextBox>(dialog, "txtName").Text + ": " + (item == null ? "" : Field<ComboBox>(item, "operatorCombo").Text + " "
+                            + Field<TextBox>(Field<ZenlaDex.Framework.DateControl>(item, "dateControl"), "dateIsTextBox").Text);
+                        dialog.Close();
                     }
                     else if (dialog != null)
                     {
@@ -316,7 +333,8 @@ namespace Client.Tests.ConfigArea
                     var users = (UserConfigController)Sections(controller)["Users"];
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
                     var rules = PrintersTests.All(Field<BaseConfigController>(users, "userConfigDetailsController").ComponentContainer).OfType<StudyRulesControl>().Single();
-                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => ((ListBox)rules.StudyRulesListBox).Items.Count > 0, 5000));
+                    var list = (ListBox)rules.StudyRulesListBox;
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => list.Items.Count > 0, 5000));
 
                     typeof(StudyRulesControl).GetMethod("miNew_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, new object[] { null, System.EventArgs.Empty });
                     UserConfigController.Navigator.SelectNode(Technologist);
@@ -324,8 +342,29 @@ namespace Client.Tests.ConfigArea
                     Assert.Null(shown);
                     XNamespace rule = "http://tempuri.org/AccessControlRuleData.xsd", permission = "http://tempuri.org/PermissionData.xsd";
                     Assert.Single(criteria, "modality");
-                    Assert.Contains("Chest studies", Saved(login, "accesscontrolrules").Select(r => (string)r.Element(rule + "Name")));
+                    XElement kept = Saved(login, "accesscontrolrules").Single(r => (string)r.Element(rule + "Name") == "Chest studies");
+                    XElement studyDate = XElement.Parse((string)kept.Element(rule + "Configuration")).Descendants("QueryItem").Single(q => (string)q.Element("attributeName") == "study_date");
+                    Assert.Equal("dateExactMatch 2026-12-01T00:00:00", (string)studyDate.Element("operatorType") + " " + (string)studyDate.Element("dateControlData")?.Element("StaticDate"));
                     Assert.Contains("Chest studies", Saved(login, "permissions").Single(p => p.Element(permission + "Rule") != null).Elements(permission + "Rule").Select(r => (string)r.Element(permission + "Name")));
+
+                    // Back on the role, its study based page shown as clicking their headers does: the rule, second in the list,
+                    // is pressed (Mono gives a press on the disabled list to the rules control at the list's own coordinates)
+                    // and double-clicked.
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => list.Items.Count > 1, 5000));
+                    for (Control c = list; c != null; c = c.Parent)
+                        if (c is Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)
+                            ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)c).Maximize();
+                        else if (c is TabPage)
+                            ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+                    Application.DoEvents();
+                    System.Drawing.Rectangle row = list.GetItemRectangle(list.Items.Cast<object>().Select(r => r.ToString()).ToList().IndexOf("Chest studies"));
+                    Cursor.Position = list.PointToScreen(new System.Drawing.Point(row.X + 5, row.Y + row.Height / 2));
+                    foreach (string press in new[] { "OnMouseDown", "OnMouseUp" })
+                        typeof(Control).GetMethod(press, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, new object[] { new MouseEventArgs(MouseButtons.Left, 1, row.X + 5, row.Y + row.Height / 2, 0) });
+                    Application.DoEvents();
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, new object[] { System.EventArgs.Empty });
+                    Assert.Equal("Chest studies: " + LR.GetString("LR_DATE_IS") + " " + december, reopened);
                 }
                 finally
                 {
