@@ -21,7 +21,10 @@ namespace C1.Win.C1FlexGrid
         private int row = -1, col = -1, rowSel = -1, colSel = -1;
         private int topRow;
         private readonly VScrollBar vbar = new VScrollBar { Dock = DockStyle.Right, Visible = false };
-        private TextBox editor;
+        // The editor in use: the text box, or for a column with a ComboList ("A|B|C") the drop-down list of its choices (no other text is taken).
+        private Control editor;
+        private TextBox textEditor;
+        private ComboBox listEditor;
         private int editRow = -1, editCol = -1;
 
         public C1FlexGridBase()
@@ -597,7 +600,7 @@ namespace C1.Win.C1FlexGrid
         public void AutoSizeCol(int c, int extraSpace) { AutoSizeCols(c, c, extraSpace); }
         public void AutoSizeRows() { }
         public void AutoSizeRow(int r) { }
-        // ---- editing: a text box over the cell; boolean and check box cells toggle ----
+        // ---- editing: a text box over the cell, or a drop-down list of a ComboList's choices; boolean and check box cells toggle ----
         public void StartEditing() { StartEditing(row, col); }
         public void StartEditing(int r, int c)
         {
@@ -626,27 +629,35 @@ namespace C1.Win.C1FlexGrid
             }
             StartEdit?.Invoke(this, be);
             if (be.Cancel) return;
-            if (editor == null)
+            if (textEditor == null)
             {
-                editor = new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.None, Visible = false };
-                editor.KeyDown += (s, e) =>
+                textEditor = new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.None, Visible = false };
+                textEditor.TextChanged += (s, e) => { if (editRow >= 0) ChangeEdit?.Invoke(this, EventArgs.Empty); };
+                listEditor = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Visible = false };
+                listEditor.SelectedIndexChanged += (s, e) => { if (editRow >= 0) ChangeEdit?.Invoke(this, EventArgs.Empty); };
+                foreach (Control control in new Control[] { textEditor, listEditor })
                 {
-                    KeyDownEdit?.Invoke(this, new KeyEditEventArgs(editRow, editCol, e.KeyData));
-                    if (e.KeyCode == Keys.Enter) { FinishEditing(false); e.Handled = true; }
-                    else if (e.KeyCode == Keys.Escape) { FinishEditing(true); e.Handled = true; }
-                };
-                editor.KeyPress += (s, e) => KeyPressEdit?.Invoke(this, new KeyPressEditEventArgs(editRow, editCol, e.KeyChar));
-                editor.TextChanged += (s, e) => { if (editRow >= 0) ChangeEdit?.Invoke(this, EventArgs.Empty); };
-                editor.Leave += (s, e) => FinishEditing(false);
-                Controls.Add(editor);
+                    control.KeyDown += (s, e) =>
+                    {
+                        KeyDownEdit?.Invoke(this, new KeyEditEventArgs(editRow, editCol, e.KeyData));
+                        if (e.KeyCode == Keys.Enter) { FinishEditing(false); e.Handled = true; }
+                        else if (e.KeyCode == Keys.Escape) { FinishEditing(true); e.Handled = true; }
+                    };
+                    control.KeyPress += (s, e) => KeyPressEdit?.Invoke(this, new KeyPressEditEventArgs(editRow, editCol, e.KeyChar));
+                    control.Leave += (s, e) => { if (s == editor) FinishEditing(false); };
+                    Controls.Add(control);
+                }
             }
+            string list = Cols[c].ComboList;
+            editor = string.IsNullOrEmpty(list) ? (Control)textEditor : listEditor;
+            if (editor == listEditor) { listEditor.Items.Clear(); listEditor.Items.AddRange(list.Split('|')); }
             editRow = r; editCol = c;
             editor.Text = GetDataDisplay(r, c);
             editor.Bounds = GetCellRect(r, c);
             SetupEditor?.Invoke(this, new RowColEventArgs(r, c));
             editor.Visible = true;
             editor.Focus();
-            editor.SelectAll();
+            textEditor.SelectAll();
         }
         public bool FinishEditing() { return FinishEditing(false); }
         internal bool FinishEditing(bool cancel)
@@ -802,7 +813,9 @@ namespace C1.Win.C1FlexGrid
             if (!e.Handled && !char.IsControl(e.KeyChar) && row >= Rows.Fixed && col >= Cols.Fixed && AllowEditing)
             {
                 StartEditing(row, col);
-                if (editRow >= 0) { editor.Text = e.KeyChar.ToString(); editor.SelectionStart = 1; e.Handled = true; }
+                if (editor == textEditor && editRow >= 0) { textEditor.Text = e.KeyChar.ToString(); textEditor.SelectionStart = 1; e.Handled = true; }
+                // A list's key picks the first choice it begins.
+                else if (editRow >= 0) { int i = listEditor.FindString(e.KeyChar.ToString()); if (i >= 0) listEditor.SelectedIndex = i; e.Handled = true; }
             }
         }
         protected override void OnGotFocus(EventArgs e) { Invalidate(); base.OnGotFocus(e); }

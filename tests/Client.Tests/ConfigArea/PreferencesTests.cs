@@ -197,14 +197,20 @@ namespace Client.Tests.ConfigArea
 
                     ClickMenu(grid, "LR_ADD");
                     Assert.Equal(new object[] { "Technologist", LR.GetString("LR_ANY_SPECIALTY") }, new[] { grid[2, 0], grid[2, "Specialty"] });
-                    Edit(grid, 2, "Modality", "MR");
+                    grid.StartEditing(2, grid.Cols.IndexOf("Modality"));
+                    var modalities = (ComboBox)grid.Editor;
+                    Assert.Equal(new[] { LR.GetString("LR_ANY_MODALITY"), "CR", "CT", "MR", "US" }, modalities.Items.Cast<string>());
+                    modalities.SelectedItem = "MR";
+                    grid.FinishEditing();
+                    Edit(grid, 2, "Modality", "XA");
+                    Edit(grid, 2, "Specialty", "NEUROLOGY");
                     Edit(grid, 2, "MaxStudies", "5");
                     grid.Select(1, 1);
                     ClickMenu(grid, "LR_DELETE");
                     ((ApplicationView)controller.MainWindow).HideConfigArea();
 
                     var rule = XDocument.Load(Path.Combine(login.DataFolder, "roles.xml")).Descendants("RelevantPriorRule").Single();
-                    Assert.Equal(new[] { "MR", "", "5" }, new[] { "Modality", "Specialty", "MaxStudies" }.Select(e => (string)rule.Element(e)));
+                    Assert.Equal(new[] { "MR", "NEUROLOGY", "5" }, new[] { "Modality", "Specialty", "MaxStudies" }.Select(e => (string)rule.Element(e)));
                 }
                 finally
                 {
