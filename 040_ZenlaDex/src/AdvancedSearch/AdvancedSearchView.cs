@@ -516,6 +516,17 @@ namespace ZenlaDex.AdvancedSearch
                 queries[i].Location = new Point(2, top);
                 top += queries[i].Height + 2;
             }
+            // Their lines in the columns measured over all criteria (a QueryItem lays out nothing without them: its
+            // value column stood at the remove button, narrower than a date range), as the access rule dialog does.
+            QueryControlLayoutDetails layoutDetails = new QueryControlLayoutDetails { ControlPadding = 10, FillOperatorColumn = true, MaxOperatorColumnRatio = 0.4 };
+            using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
+            {
+                foreach (Query query in queries)
+                    query.SetupLayoutDetails(layoutDetails, g);
+            }
+            layoutDetails.MinOperatorComboWidth += SystemInformation.VerticalScrollBarWidth;
+            foreach (Query query in queries)
+                query.ApplyLayoutDetails(layoutDetails);
         }
 
         private void SaveFavourites()

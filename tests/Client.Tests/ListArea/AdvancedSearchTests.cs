@@ -124,6 +124,49 @@ namespace Client.Tests.ListArea
             }
         }
 
+        /// <summary>
+        /// The study date chosen from the criteria shows its date box in its line's value column (clear of its operator
+        /// combo and its -); the search finds the studies of the date typed there, and with LR_DATE_BETWEEN those from
+        /// the one date to the other.
+        /// </summary>
+        [Fact]
+        public void TheStudyDateCriterionFindsTheStudiesOfTheDateOrRangeTypedInItsDateBoxes()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    var panel = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel;
+                    CreateWorkListTests.AddCriterion(panel, "LR_STUDY_DATE", "");
+                    var line = CreateWorkListTests.All<ZenlaDex.Framework.QueryItem>(panel).Single();
+                    var operators = CreateWorkListTests.Find<ComboBox>(line, "operatorCombo");
+                    var dates = CreateWorkListTests.Find<ZenlaDex.Framework.DateControl>(line, "dateControl");
+                    CreateWorkListTests.Find<TextBox>(line, "dateIsTextBox").Text = new System.DateTime(2026, 12, 5).ToShortDateString();
+
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+
+                    Assert.Equal(new[] { 3L }, finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef));
+                    Assert.InRange(dates.Left, operators.Right, CreateWorkListTests.Find<Button>(line, "removeButton").Left - dates.Width);
+
+                    // 5 to 12 December: A1003 to A1005 (A1001 is of the 1st, A1008 of the 13th; A1007, of the 11th, is withheld).
+                    operators.SelectedIndex = operators.Items.Cast<object>().ToList().FindIndex(o => o.ToString() == "LR_DATE_BETWEEN");
+                    CreateWorkListTests.Find<TextBox>(line, "fromDateTextBox").Text = new System.DateTime(2026, 12, 5).ToShortDateString();
+                    CreateWorkListTests.Find<TextBox>(line, "toDateTextBox").Text = new System.DateTime(2026, 12, 12).ToShortDateString();
+
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+
+                    Assert.Equal(new[] { 3L, 4L, 5L }, finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef).OrderBy(n => n));
+                    Assert.InRange(dates.Left, operators.Right, CreateWorkListTests.Find<Button>(line, "removeButton").Left - dates.Width);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void TheCriterionsPlusAddsASecondValueLineThatTheSearchTakesAsWell()
         {

@@ -721,7 +721,9 @@ namespace ZenlaDex.Framework
 			//We don't use the RenderComponent MeasureDimensions as here we only have a graphics
 			//object, & don't get access to parent control
 			Font boldFont = new Font(this.Font, FontStyle.Bold);
-			int minAttributeLabelWidth = Convert.ToInt32(g.MeasureString(LR.GetString(this.AttributeMessageIdentifier) + "i", boldFont).Width);
+			//A criterion saved without its message identifier is labelled with its attribute name (QueryItem.SetAttributeLabel)
+			string label = string.IsNullOrEmpty(this.AttributeMessageIdentifier) ? this.AttributeName : LR.GetString(this.AttributeMessageIdentifier);
+			int minAttributeLabelWidth = Convert.ToInt32(g.MeasureString(label + "i", boldFont).Width);
 			boldFont.Dispose();
 			
 			if (layoutDetails.MinAttributeLabelWidth < minAttributeLabelWidth)
