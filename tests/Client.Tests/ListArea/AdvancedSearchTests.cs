@@ -127,7 +127,7 @@ namespace Client.Tests.ListArea
         /// <summary>
         /// The study date chosen from the criteria shows its date box in its line's value column (clear of its operator
         /// combo and its -); the search finds the studies of the date typed there, and with LR_DATE_BETWEEN those from
-        /// the one date to the other.
+        /// the one date to the other, run by Enter in its date box.
         /// </summary>
         [Fact]
         public void TheStudyDateCriterionFindsTheStudiesOfTheDateOrRangeTypedInItsDateBoxes()
@@ -153,9 +153,11 @@ namespace Client.Tests.ListArea
                     // 5 to 12 December: A1003 to A1005 (A1001 is of the 1st, A1008 of the 13th; A1007, of the 11th, is withheld).
                     operators.SelectedIndex = operators.Items.Cast<object>().ToList().FindIndex(o => o.ToString() == "LR_DATE_BETWEEN");
                     CreateWorkListTests.Find<TextBox>(line, "fromDateTextBox").Text = new System.DateTime(2026, 12, 5).ToShortDateString();
-                    CreateWorkListTests.Find<TextBox>(line, "toDateTextBox").Text = new System.DateTime(2026, 12, 12).ToShortDateString();
+                    var to = CreateWorkListTests.Find<TextBox>(line, "toDateTextBox");
+                    to.Text = new System.DateTime(2026, 12, 12).ToShortDateString();
 
-                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+                    // Enter in a date box runs the search, as in a value box
+                    GrantedLogin.RunQuery(finder, () => typeof(Control).GetMethod("OnKeyPress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(to, new object[] { new KeyPressEventArgs('\r') }));
 
                     Assert.Equal(new[] { 3L, 4L, 5L }, finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef).OrderBy(n => n));
                     Assert.InRange(dates.Left, operators.Right, CreateWorkListTests.Find<Button>(line, "removeButton").Left - dates.Width);

@@ -240,6 +240,7 @@ namespace ZenlaDex.Framework
             dateControl.TabIndex = 4;
             dateControl.Visible = false;
             dateControl.Changed += new System.EventHandler(dateControl_Changed);
+            dateControl.performQuery += new DateControl.PerformQuery(dateControl_performQuery);
             // 
             // operatorCombo
             // 
@@ -271,6 +272,15 @@ namespace ZenlaDex.Framework
             if (Changed != null)
             {
                 Changed(this, e);
+            }
+        }
+
+        private void dateControl_performQuery()
+        {
+            // Enter in a date box searches as Enter in the value box does
+            if (performSearchEvent != null)
+            {
+                performSearchEvent(null, null);
             }
         }
 
