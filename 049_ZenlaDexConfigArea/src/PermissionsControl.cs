@@ -879,9 +879,11 @@ namespace ZenlaDex.ConfigArea
 
         private void PermissionsControl_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            // Mouse events come in this control's coordinates; the list box position is subtracted
-            // first.
-            int index = lbPermissions.IndexFromPoint(GetOffset(e.X, e.Y));
+            // Mono hands a press on the disabled list box to this control at the list box's own
+            // coordinates, so the pointer is read in this control's; the list box position is
+            // subtracted first.
+            Point p = PointToClient(MousePosition);
+            int index = lbPermissions.IndexFromPoint(GetOffset(p.X, p.Y));
             this.buildSelectedItemPopup = (index != -1);
             // While a rename is invalid, listeners cancel the change and the selection stays on
             // the invalid item.

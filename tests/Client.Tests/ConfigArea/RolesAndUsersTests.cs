@@ -490,6 +490,28 @@ namespace Client.Tests.ConfigArea
 
                     Assert.Null(shown);
                     Assert.Equal(new[] { "Radiologist studies" }, Saved(login, "roles").Single(r => (string)r.Attribute("Id") == Technologist).Elements("Permission").Select(e => (string)e.Attribute("Name")));
+
+                    // Pasted again into its own role, shown on its study based page, the permission comes as a copy after it, and a
+                    // press at each one's place chooses it (Mono gives a press on the disabled list to the permissions control at the
+                    // list's own coordinates).
+                    var list = Field<ListBox>(control, "lbPermissions");
+                    for (Control c = list; c != null; c = c.Parent)
+                        if (c is Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)
+                            ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)c).Maximize();
+                        else if (c is TabPage)
+                            ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+                    Application.DoEvents();
+                    typeof(PermissionsControl).GetMethod("miCopy_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
+                    typeof(PermissionsControl).GetMethod("miPaste_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
+                    Assert.Equal(2, list.Items.Count);
+                    foreach (int i in new[] { 0, 1 })
+                    {
+                        System.Drawing.Rectangle row = list.GetItemRectangle(i);
+                        Cursor.Position = list.PointToScreen(new System.Drawing.Point(row.X + 5, row.Y + row.Height / 2));
+                        typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, row.X + 5, row.Y + row.Height / 2, 0) });
+                        Assert.Equal(list.Items[i], list.SelectedItem);
+                    }
+                    Assert.Null(shown);
                 }
                 finally
                 {
