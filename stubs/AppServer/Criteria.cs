@@ -1,8 +1,8 @@
 // Stand-in application server: the work list constraint text the client sends (built by its QueryContentData and
 // finder controls), evaluated on one study's attributes. Grammar: OR of ANDs of (expression), NOT, and comparisons
 // "class.attribute OP value" with OP one of = != <> < > <= >= LIKE, NOT LIKE, IS NULL, IS NOT NULL, and IN (values). Values compare
-// without regard to case (but the status letter); LIKE takes % and _ as wildcards. Dates (YYYYMMDD) compare as text; "=" a date
-// value of the client's date criteria (DATE^, RANGE^, LAST^, OLDER^, LASTnDAYS) is met by the dates it takes in.
+// without regard to case (but the status letter), numbers as numbers; LIKE takes % and _ as wildcards. Dates (YYYYMMDD) compare as
+// text; "=" a date value of the client's date criteria (DATE^, RANGE^, LAST^, OLDER^, LASTnDAYS) is met by the dates it takes in.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -135,8 +135,11 @@ namespace AppServer
 			}
 			string operand = Unquote(Next());
 			value = value ?? "";
-			// The study status is a letter whose case carries meaning (d: dictation started, D: dictated).
-			int compare = string.Compare(value, operand, name == "study.status" ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
+			// The study status is a letter whose case carries meaning (d: dictation started, D: dictated); numbers (an age in
+			// days) compare as numbers.
+			long number, other;
+			int compare = long.TryParse(value, out number) && long.TryParse(operand, out other) ? number.CompareTo(other)
+				: string.Compare(value, operand, name == "study.status" ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase);
 			bool met;
 			string from, to;
 			if (op == "=" && DateValue(operand, out from, out to))

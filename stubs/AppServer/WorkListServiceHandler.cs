@@ -6,6 +6,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using ZenlaDex.Clinical.Data;
@@ -162,13 +163,21 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// Whether the study meets the criteria (study.study_ref: its StudyRef): joined with each of its keywords (study_keyword.keywords: its Keywords,
+		/// Whether the study meets the criteria (study.study_ref: its StudyRef; study_location_view.age_at_study: its patient's age at
+		/// the study, the days from the birth date to the study date): joined with each of its keywords (study_keyword.keywords: its Keywords,
 		/// separated by ";"), as a search joins a study's keywords, it meets them when one of the joined rows does.
 		/// </summary>
 		private static bool MeetsCriteria(Criteria constraint, XElement study)
 		{
 			string[] keywords = ((string)study.Attribute("Keywords") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(k => k.Trim()).ToArray();
-			return keywords.DefaultIfEmpty(null).Any(keyword => constraint.IsMetBy(a => a == "study_keyword.keywords" ? keyword : (string)study.Attribute(a == "study.study_ref" ? "StudyRef" : a)));
+			return keywords.DefaultIfEmpty(null).Any(keyword => constraint.IsMetBy(a => a == "study_keyword.keywords" ? keyword
+				: a == "study_location_view.age_at_study" ? (Date(study, "study.study_date") - Date(study, "patient.patient_birth_date")).Days.ToString(CultureInfo.InvariantCulture)
+				: (string)study.Attribute(a == "study.study_ref" ? "StudyRef" : a)));
+		}
+
+		private static DateTime Date(XElement study, string attribute)
+		{
+			return DateTime.ParseExact((string)study.Attribute(attribute), "yyyyMMdd", CultureInfo.InvariantCulture);
 		}
 
 		private static GlobalStudyId GsidOf(XElement study)

@@ -30,6 +30,41 @@ namespace Client.Tests.ListArea
             }
         }
 
+        /// <summary>
+        /// The patient age combo's LR_AGE_BETWEEN...: its dialog's date control given 20 to 40 years, LR_OK, LR_SEARCH: the
+        /// studies of patients of those ages at the study (A1005: 36, A1008: 32; A1007, 38, is withheld; the others 44 to 67).
+        /// </summary>
+        [Fact]
+        public void ThePatientAgeChosenInItsDialogFindsTheStudiesOfPatientsOfThoseAges()
+        {
+            using (var login = new GrantedLogin(AdvancedFinder))
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<FinderController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    var view = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => x.Controls.OfType<FinderView>()).Single();
+                    var age = CreateWorkListTests.All<PatientAgeControl>(view).Single();
+                    age.Combo.SelectedIndex = age.Combo.Items.Count - 1;
+                    using (Client.Tests.ImageArea.DisplayTests.OnDialog<DateControlForm>(dialog =>
+                    {
+                        CreateWorkListTests.Find<System.Windows.Forms.NumericUpDown>(dialog, "fromAgeUpDown").Value = 20;
+                        CreateWorkListTests.Find<System.Windows.Forms.NumericUpDown>(dialog, "toAgeUpDown").Value = 40;
+                        CreateWorkListTests.All<System.Windows.Forms.Button>(dialog).Single(b => b.Text == "LR_OK").PerformClick();
+                    }))
+                        typeof(System.Windows.Forms.ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(age.Combo, new object[] { System.EventArgs.Empty });
+
+                    GrantedLogin.RunQuery(finder, CreateWorkListTests.Find<System.Windows.Forms.Button>(view, "searchButton").PerformClick);
+
+                    Assert.Equal("A1005 A1008", string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"]).OrderBy(n => n)));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void AnEmptySearchAsksForCriteriaAndRunsNoQuery()
         {
