@@ -127,7 +127,8 @@ namespace Client.Tests.ListArea
         /// <summary>
         /// The study date chosen from the criteria shows its date box in its line's value column (clear of its operator
         /// combo and its -); the search finds the studies of the date typed there, and with LR_DATE_BETWEEN those from
-        /// the one date to the other, run by Enter in its date box.
+        /// the one date to the other, run by Enter in its date box; with LR_WITHIN_THE_LAST those of the days typed in its
+        /// number box.
         /// </summary>
         [Fact]
         public void TheStudyDateCriterionFindsTheStudiesOfTheDateOrRangeTypedInItsDateBoxes()
@@ -161,6 +162,16 @@ namespace Client.Tests.ListArea
 
                     Assert.Equal(new[] { 3L, 4L, 5L }, finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef).OrderBy(n => n));
                     Assert.InRange(dates.Left, operators.Right, CreateWorkListTests.Find<Button>(line, "removeButton").Left - dates.Width);
+
+                    // Within the last 7 days (today the 17th), 7 typed in its number box: A1004, A1005, A1008.
+                    operators.SelectedIndex = operators.Items.Cast<object>().ToList().FindIndex(o => o.ToString() == "LR_WITHIN_THE_LAST");
+                    var units = CreateWorkListTests.Find<ComboBox>(line, "ageTypeComboBox");
+                    units.SelectedIndex = units.Items.IndexOf("LR_DAYS_LOWER");
+                    CreateWorkListTests.Find<NumericUpDown>(line, "ageUpDown").Controls.OfType<TextBox>().Single().Text = "7";
+
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+
+                    Assert.Equal(new[] { 4L, 5L, 8L }, finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef).OrderBy(n => n));
                 }
                 finally
                 {

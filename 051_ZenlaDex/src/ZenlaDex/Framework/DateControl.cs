@@ -1247,38 +1247,52 @@ namespace ZenlaDex.Framework
 				dd.AgeIsUnit = (DateUnit) this.ageTypeComboBox.Tag;
 			}
 			// The up-down maximum is 1000, so this conversion to int cannot overflow.
-			dd.AgeIs = Convert.ToInt32 (this.ageUpDown.Value);
+			dd.AgeIs = Convert.ToInt32 (TypedValue (this.ageUpDown));
 			
 			if (this.fromAgeComboBox.Tag is DateUnit)
 			{
 				dd.FromAgeUnit = (DateUnit) this.fromAgeComboBox.Tag;
 			}
-			dd.FromAge = Convert.ToInt32 (this.fromAgeUpDown.Value);
+			dd.FromAge = Convert.ToInt32 (TypedValue (this.fromAgeUpDown));
 			
 			if (this.toAgeComboBox.Tag is DateUnit)
 			{
 				dd.ToAgeUnit = (DateUnit) this.toAgeComboBox.Tag;
 			}
-			dd.ToAge = Convert.ToInt32 (this.toAgeUpDown.Value);
+			dd.ToAge = Convert.ToInt32 (TypedValue (this.toAgeUpDown));
 			return dd;
+		}
+
+		/// <summary>
+		/// The number in an up-down's box, parsed as the up-down validates it and kept within its
+		/// Minimum and Maximum. Mono's up-down leaves Value unchanged by the first edit after its text
+		/// was set by code, so a typed "7" would read as 0.
+		/// </summary>
+		private static decimal TypedValue (NumericUpDown upDown)
+		{
+			decimal typed;
+			if (!Decimal.TryParse (upDown.Text, NumberStyles.Number, CultureInfo.CurrentCulture, out typed))
+				return upDown.Value;
+			return Math.Min (Math.Max (typed, upDown.Minimum), upDown.Maximum);
 		}
 
 		/// <summary>
 		/// Tags are set before the text, but ParseUserDate then resets each Tag from the text it
 		/// parses. A date outside MinDate or MaxDate therefore ends with a null Tag and red text.
+		/// No date (MinValue) leaves its box empty, which reads back as no date.
 		/// </summary>
 		public void SetData(DateData data)
 		{
 			this.dateIsTextBox.Tag = data.StaticDate;
-			this.dateIsTextBox.Text = data.StaticDate.ToShortDateString();
+			this.dateIsTextBox.Text = data.StaticDate == DateTime.MinValue ? "" : data.StaticDate.ToShortDateString();
 			ParseUserDate (this.dateIsTextBox);
 
 			this.fromDateTextBox.Tag = data.FromDate;
-			this.fromDateTextBox.Text = data.FromDate.ToShortDateString();
+			this.fromDateTextBox.Text = data.FromDate == DateTime.MinValue ? "" : data.FromDate.ToShortDateString();
 			ParseUserDate (this.fromDateTextBox);
 
 			this.toDateTextBox.Tag = data.ToDate;
-			this.toDateTextBox.Text = data.ToDate.ToShortDateString();
+			this.toDateTextBox.Text = data.ToDate == DateTime.MinValue ? "" : data.ToDate.ToShortDateString();
 			ParseUserDate (this.toDateTextBox);
 
 			this.ageTypeComboBox.Tag = data.AgeIsUnit;
