@@ -163,11 +163,11 @@ namespace Client.Tests.ListArea
                     Assert.Equal(new[] { 3L, 4L, 5L }, finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef).OrderBy(n => n));
                     Assert.InRange(dates.Left, operators.Right, CreateWorkListTests.Find<Button>(line, "removeButton").Left - dates.Width);
 
-                    // Within the last 7 days (today the 17th), 7 typed in its number box: A1004, A1005, A1008.
+                    // Within the last days since the 10th, their number typed in its box: A1004, A1005, A1008.
                     operators.SelectedIndex = operators.Items.Cast<object>().ToList().FindIndex(o => o.ToString() == "LR_WITHIN_THE_LAST");
                     var units = CreateWorkListTests.Find<ComboBox>(line, "ageTypeComboBox");
                     units.SelectedIndex = units.Items.IndexOf("LR_DAYS_LOWER");
-                    CreateWorkListTests.Find<NumericUpDown>(line, "ageUpDown").Controls.OfType<TextBox>().Single().Text = "7";
+                    CreateWorkListTests.Find<NumericUpDown>(line, "ageUpDown").Controls.OfType<TextBox>().Single().Text = (System.DateTime.Today - new System.DateTime(2026, 12, 10)).Days.ToString();
 
                     GrantedLogin.RunQuery(finder, finder.PerformSearch);
 
