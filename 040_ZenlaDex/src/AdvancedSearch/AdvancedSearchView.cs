@@ -481,7 +481,6 @@ namespace ZenlaDex.AdvancedSearch
             query.ForeColor = GuiColors.WorklistEditControlsForeColor;
             query.EmbeddedControlBackColor = GuiColors.WorklistEditControlsBackColor;
             query.EmbeddedControlForeColor = GuiColors.WorklistEditControlsForeColor;
-            query.Width = criteriaPanel.ClientSize.Width - 25;
             criteriaPanel.Controls.Add(query);
         }
 
@@ -505,7 +504,8 @@ namespace ZenlaDex.AdvancedSearch
         }
 
         /// <summary>
-        /// Stacks the criteria from the top of the panel in their order.
+        /// Stacks the criteria from the top of the panel in their order, across its width (again when the panel is resized:
+        /// criteria loaded into a dialog not yet shown took the width of its unsized panel).
         /// </summary>
         private void LayoutQueries()
         {
@@ -513,6 +513,7 @@ namespace ZenlaDex.AdvancedSearch
             for (int i = 0; i < queries.Count; i++)
             {
                 queries[i].Index = i;
+                queries[i].Width = criteriaPanel.ClientSize.Width - 25;
                 queries[i].Location = new Point(2, top);
                 top += queries[i].Height + 2;
             }
@@ -684,6 +685,7 @@ namespace ZenlaDex.AdvancedSearch
             criteriaPanel.Dock = DockStyle.Top;
             criteriaPanel.Height = 120;
             criteriaPanel.AutoScroll = true;
+            criteriaPanel.Resize += (sender, e) => LayoutQueries();
 
             locationsPanel.Name = "locationsPanel";
             locationsPanel.Dock = DockStyle.Top;

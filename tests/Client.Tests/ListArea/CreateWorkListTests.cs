@@ -285,13 +285,19 @@ namespace Client.Tests.ListArea
                 try
                 {
                     string group = null, shown = null;
+                    int[] loadedLine = null, dateLine = null;
                     using (OnForm("CreateWorklistsViewDialog", dialog =>
                     {
-                        // The list's kind and criteria shown; its criterion's value changed: OK.
+                        // The list's kind and criteria shown; its criterion's value changed, a study date added (its date box in
+                        // the value column of the loaded line, its - under that line's -): OK.
                         group = Find<ComboBox>(dialog, "groupCombo").Text;
                         TextBox value = Find<TextBox>(All<Query>(dialog).Single(), "valueText");
                         shown = value.Text;
                         value.Text = "MR";
+                        AddCriterion(dialog, "LR_STUDY_DATE", "");
+                        var lines = All<QueryItem>(dialog).ToList();
+                        loadedLine = new[] { value.Left, Find<Button>(lines[0], "removeButton").Left };
+                        dateLine = new[] { Find<DateControl>(lines[1], "dateControl").Left, Find<Button>(lines[1], "removeButton").Left };
                         Find<Button>(dialog, "okButton").PerformClick();
                     }))
                     using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
@@ -308,6 +314,7 @@ namespace Client.Tests.ListArea
 
                     Assert.Equal("LR_STANDARD_WORKLISTS", group);
                     Assert.Equal("CT", shown);
+                    Assert.Equal(loadedLine, dateLine);
                     XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
                     XElement saved = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root.Elements(ns + "WorkListMetaData").Single(w => (int)w.Element(ns + "ListRef") == 101);
                     Assert.Equal("CT studies", (string)saved.Element(ns + "Caption"));
