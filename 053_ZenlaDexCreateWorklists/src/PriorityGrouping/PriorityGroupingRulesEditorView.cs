@@ -243,13 +243,15 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
     public WorklistPriorityGroupingRule Rule {
       set {
         // The selection is set from code, so ignoreChanges keeps ruleSelector_ItemStateChanged
-        // from prompting or repopulating the editor here.
+        // from prompting; the editor is given the rule here (else it opened blank, differing from
+        // the selected rule, so the list stayed locked).
         this.ignoreChanges = true;
         List<WorklistPriorityGroupingRule> list = new List<WorklistPriorityGroupingRule>(
           new WorklistPriorityGroupingRule[] {
                 value});
         this.ruleSelector.SelectedRules = list;
         this.currentRule = value; 
+        this.EditCurrentRule();
         this.ignoreChanges = false;
       }
     }

@@ -336,7 +336,8 @@ namespace Client.Tests.ListArea
                 try
                 {
                     // The rules editor of a new work list's priority grouping tab: a new rule, named, with a criterion: Save (a
-                    // failure's message closed).
+                    // failure's message closed); opened again, it shows the rule with its criterion.
+                    string reopened = null;
                     using (OnForm("GenericDialogBox", message => { }))
                     using (OnForm("PriorityGroupingRulesEditorForm", editor =>
                     {
@@ -350,6 +351,8 @@ namespace Client.Tests.ListArea
                     {
                         Find<TabControl>(dialog, "worklistTab").SelectedTab = Find<TabPage>(dialog, "priorityGroupingRulesPage");
                         Find<Button>(dialog, "cmdEditRules").PerformClick();
+                        using (OnForm("PriorityGroupingRulesEditorForm", editor => reopened = Find<TextBox>(editor, "txtRuleName").Text + ": " + string.Join(", ", All<Query>(editor).Select(q => Find<TextBox>(q, "valueText").Text))))
+                            Find<Button>(dialog, "cmdEditRules").PerformClick();
                     }))
                     using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
                     {
@@ -361,6 +364,7 @@ namespace Client.Tests.ListArea
                     var rule = new PriorityGroupingRulesModel(ApplicationConfiguration.Current, new AsyncWorkListService()).Rules.Single();
                     Assert.Equal(new object[] { 1L, "CT first", "CT studies on top" }, new object[] { rule.RuleRef, rule.Name, rule.Description });
                     Assert.Contains("study.modality LIKE \"%CT%\"", rule.RuleText);
+                    Assert.Equal("CT first: CT", reopened);
                 }
                 finally
                 {
