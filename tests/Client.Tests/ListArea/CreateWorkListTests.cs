@@ -285,13 +285,19 @@ namespace Client.Tests.ListArea
                 try
                 {
                     string group = null, shown = null;
+                    int[] loadedLine = null, dateLine = null;
                     using (OnForm("CreateWorklistsViewDialog", dialog =>
                     {
-                        // The list's kind and criteria shown; its criterion's value changed: OK.
+                        // The list's kind and criteria shown; its criterion's value changed, a study date added (its date box in
+                        // the value column of the loaded line, its - under that line's -): OK.
                         group = Find<ComboBox>(dialog, "groupCombo").Text;
                         TextBox value = Find<TextBox>(All<Query>(dialog).Single(), "valueText");
                         shown = value.Text;
                         value.Text = "MR";
+                        AddCriterion(dialog, "LR_STUDY_DATE", "");
+                        var lines = All<QueryItem>(dialog).ToList();
+                        loadedLine = new[] { value.Left, Find<Button>(lines[0], "removeButton").Left };
+                        dateLine = new[] { Find<DateControl>(lines[1], "dateControl").Left, Find<Button>(lines[1], "removeButton").Left };
                         Find<Button>(dialog, "okButton").PerformClick();
                     }))
                     using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
@@ -308,6 +314,7 @@ namespace Client.Tests.ListArea
 
                     Assert.Equal("LR_STANDARD_WORKLISTS", group);
                     Assert.Equal("CT", shown);
+                    Assert.Equal(loadedLine, dateLine);
                     XNamespace ns = "http://www.tempuri.org/WorkListMetaDataData.xsd";
                     XElement saved = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root.Elements(ns + "WorkListMetaData").Single(w => (int)w.Element(ns + "ListRef") == 101);
                     Assert.Equal("CT studies", (string)saved.Element(ns + "Caption"));
@@ -329,7 +336,8 @@ namespace Client.Tests.ListArea
                 try
                 {
                     // The rules editor of a new work list's priority grouping tab: a new rule, named, with a criterion: Save (a
-                    // failure's message closed).
+                    // failure's message closed); opened again, it shows the rule with its criterion.
+                    string reopened = null;
                     using (OnForm("GenericDialogBox", message => { }))
                     using (OnForm("PriorityGroupingRulesEditorForm", editor =>
                     {
@@ -343,6 +351,8 @@ namespace Client.Tests.ListArea
                     {
                         Find<TabControl>(dialog, "worklistTab").SelectedTab = Find<TabPage>(dialog, "priorityGroupingRulesPage");
                         Find<Button>(dialog, "cmdEditRules").PerformClick();
+                        using (OnForm("PriorityGroupingRulesEditorForm", editor => reopened = Find<TextBox>(editor, "txtRuleName").Text + ": " + string.Join(", ", All<Query>(editor).Select(q => Find<TextBox>(q, "valueText").Text))))
+                            Find<Button>(dialog, "cmdEditRules").PerformClick();
                     }))
                     using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
                     {
@@ -354,6 +364,7 @@ namespace Client.Tests.ListArea
                     var rule = new PriorityGroupingRulesModel(ApplicationConfiguration.Current, new AsyncWorkListService()).Rules.Single();
                     Assert.Equal(new object[] { 1L, "CT first", "CT studies on top" }, new object[] { rule.RuleRef, rule.Name, rule.Description });
                     Assert.Contains("study.modality LIKE \"%CT%\"", rule.RuleText);
+                    Assert.Equal("CT first: CT", reopened);
                 }
                 finally
                 {
