@@ -21,6 +21,27 @@ namespace Client.Tests.ConfigArea
                 .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
 
+        /// <summary>The page that holds a control shown, as clicking the headers of its panels and tabs does.</summary>
+        internal static void ShowPageOf(Control control)
+        {
+            for (Control c = control; c != null; c = c.Parent)
+                if (c is Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)
+                    ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)c).Maximize();
+                else if (c is TabPage)
+                    ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            Application.DoEvents();
+        }
+
+        /// <summary>A press on a list's row with the pointer there; the list's owner gets its events at the row's place in the list
+        /// (Mono gives a press on a disabled list to its parent at the list's own coordinates).</summary>
+        internal static void PressRow(Control owner, ListBox list, int index, params string[] handlers)
+        {
+            System.Drawing.Rectangle row = list.GetItemRectangle(index);
+            Cursor.Position = list.PointToScreen(new System.Drawing.Point(row.X + 5, row.Y + row.Height / 2));
+            foreach (string handler in handlers)
+                Mouse(owner, handler, row.X + 5, row.Y + row.Height / 2);
+        }
+
         /// <summary>The permissions the role's permission lists show.</summary>
         private static string[] Permissions(Control details)
         {
@@ -45,12 +66,7 @@ namespace Client.Tests.ConfigArea
                         .Select(c => Field<C1FlexGrid>(c, "operationsGrid")).FirstOrDefault(g => Enumerable.Range(1, g.Rows.Count - 1).Any(r => (g[r, 1] as Operation)?.Name == "ZENLADEX.PACS_CLIENT.EDIT_STUDY_PRIORITY"))) != null, 5000));
                     int row = Enumerable.Range(1, grid.Rows.Count - 1).Single(r => ((Operation)grid[r, 1]).Name == "ZENLADEX.PACS_CLIENT.EDIT_STUDY_PRIORITY");
                     // The permission panel opened on its study based page, as clicking their headers does.
-                    for (Control c = grid; c != null; c = c.Parent)
-                        if (c is Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)
-                            ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)c).Maximize();
-                        else if (c is TabPage)
-                            ((TabControl)c.Parent).SelectedTab = (TabPage)c;
-                    Application.DoEvents();
+                    ShowPageOf(grid);
 
                     System.Drawing.Rectangle operation = grid.GetCellRect(row, 1, true), check = grid.GetCellRect(row, 0, true);
                     Mouse(grid, "OnMouseDown", operation.X + 2, operation.Y + 2);

@@ -347,21 +347,11 @@ namespace Client.Tests.ConfigArea
                     Assert.Equal("dateExactMatch 2026-12-01T00:00:00", (string)studyDate.Element("operatorType") + " " + (string)studyDate.Element("dateControlData")?.Element("StaticDate"));
                     Assert.Contains("Chest studies", Saved(login, "permissions").Single(p => p.Element(permission + "Rule") != null).Elements(permission + "Rule").Select(r => (string)r.Element(permission + "Name")));
 
-                    // Back on the role, its study based page shown as clicking their headers does: the rule, second in the list,
-                    // is pressed (Mono gives a press on the disabled list to the rules control at the list's own coordinates)
-                    // and double-clicked.
+                    // Back on the role, its study based page shown: the rule, second in the list, is pressed and double-clicked.
                     UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
                     Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => list.Items.Count > 1, 5000));
-                    for (Control c = list; c != null; c = c.Parent)
-                        if (c is Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)
-                            ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)c).Maximize();
-                        else if (c is TabPage)
-                            ((TabControl)c.Parent).SelectedTab = (TabPage)c;
-                    Application.DoEvents();
-                    System.Drawing.Rectangle row = list.GetItemRectangle(list.Items.Cast<object>().Select(r => r.ToString()).ToList().IndexOf("Chest studies"));
-                    Cursor.Position = list.PointToScreen(new System.Drawing.Point(row.X + 5, row.Y + row.Height / 2));
-                    foreach (string press in new[] { "OnMouseDown", "OnMouseUp" })
-                        typeof(Control).GetMethod(press, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, new object[] { new MouseEventArgs(MouseButtons.Left, 1, row.X + 5, row.Y + row.Height / 2, 0) });
+                    AccessControlTests.ShowPageOf(list);
+                    AccessControlTests.PressRow(rules, list, list.Items.Cast<object>().Select(r => r.ToString()).ToList().IndexOf("Chest studies"), "OnMouseDown", "OnMouseUp");
                     Application.DoEvents();
                     typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, new object[] { System.EventArgs.Empty });
                     Assert.Equal("Chest studies: " + LR.GetString("LR_DATE_IS") + " " + december, reopened);
@@ -492,23 +482,15 @@ namespace Client.Tests.ConfigArea
                     Assert.Equal(new[] { "Radiologist studies" }, Saved(login, "roles").Single(r => (string)r.Attribute("Id") == Technologist).Elements("Permission").Select(e => (string)e.Attribute("Name")));
 
                     // Pasted again into its own role, shown on its study based page, the permission comes as a copy after it, and a
-                    // press at each one's place chooses it (Mono gives a press on the disabled list to the permissions control at the
-                    // list's own coordinates).
+                    // press at each one's place chooses it.
                     var list = Field<ListBox>(control, "lbPermissions");
-                    for (Control c = list; c != null; c = c.Parent)
-                        if (c is Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)
-                            ((Quatenex.FentaRa.UI.WinForms.CooperControls.XPander.XPander)c).Maximize();
-                        else if (c is TabPage)
-                            ((TabControl)c.Parent).SelectedTab = (TabPage)c;
-                    Application.DoEvents();
+                    AccessControlTests.ShowPageOf(list);
                     typeof(PermissionsControl).GetMethod("miCopy_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
                     typeof(PermissionsControl).GetMethod("miPaste_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
                     Assert.Equal(2, list.Items.Count);
                     foreach (int i in new[] { 0, 1 })
                     {
-                        System.Drawing.Rectangle row = list.GetItemRectangle(i);
-                        Cursor.Position = list.PointToScreen(new System.Drawing.Point(row.X + 5, row.Y + row.Height / 2));
-                        typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, row.X + 5, row.Y + row.Height / 2, 0) });
+                        AccessControlTests.PressRow(control, list, i, "OnMouseDown");
                         Assert.Equal(list.Items[i], list.SelectedItem);
                     }
                     Assert.Null(shown);
