@@ -657,7 +657,7 @@ namespace C1.Win.C1FlexGrid
             SetupEditor?.Invoke(this, new RowColEventArgs(r, c));
             editor.Visible = true;
             editor.Focus();
-            textEditor.SelectAll();
+            if (editor == textEditor) textEditor.SelectAll();
         }
         public bool FinishEditing() { return FinishEditing(false); }
         internal bool FinishEditing(bool cancel)
