@@ -45,10 +45,9 @@ namespace Client.Tests.Reporting
                 var sent = (System.Collections.IDictionary)typeof(BackgroundReportingServiceClientController)
                     .GetProperty("CachedBRSItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(client);
                 XElement report = null;
-                DisplayTests.PumpUntil(() => (report = Signed(area)) != null && sent.Count == 0);
-
-                Assert.NotNull(report);
-                Assert.Empty(sent);
+                // Where it did not come back signed, what the server holds and what the client showed say where it stopped.
+                if (!DisplayTests.PumpUntil(() => (report = Signed(area)) != null && sent.Count == 0, 60000))
+                    Assert.Fail("not signed: " + area.Reports.SingleOrDefault(r => (int)r.Attribute("Key") == reportKey) + "; held as sent: " + sent.Count + "; dialogs: " + string.Join(" | ", area.Dialogs));
                 Assert.Equal(reportKey, (int)report.Attribute("Key"));
                 Assert.Equal("PV", (string)report.Attribute("Status"));
                 Assert.Equal("", (string)report.Attribute("LockedBy"));
