@@ -303,21 +303,24 @@ namespace Client.Tests.ConfigArea
                         var add = Field<ComboBox>(dialog, "cbAddCriteria");
                         criteria = add.Items.OfType<ZenlaDex.Framework.AttributeStruct>().Select(a => a.attributeName).ToArray();
                         Field<TextBox>(dialog, "txtName").Text = "Chest studies";
-                        // LR_STUDY_DATE chosen in the open drop-down, the date typed into its box and the box left for OK
-                        add.DroppedDown = true;
-                        add.SelectedItem = add.Items.OfType<ZenlaDex.Framework.AttributeStruct>().Single(a => a.attributeName == "study_date");
-                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { System.EventArgs.Empty });
-                        add.DroppedDown = false;
-                        var date = Field<TextBox>(PrintersTests.All(dialog).OfType<ZenlaDex.Framework.DateControl>().Single(), "dateIsTextBox");
+                        // LR_STUDY_DATE and LR_MODALITY chosen in the open drop-down, the date typed into its box and the box left, CT typed for LR_IS, then OK
+                        foreach (string name in new[] { "study_date", "modality" })
+                        {
+                            add.DroppedDown = true;
+                            add.SelectedItem = add.Items.OfType<ZenlaDex.Framework.AttributeStruct>().Single(a => a.attributeName == name);
+                            typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(add, new object[] { System.EventArgs.Empty });
+                            add.DroppedDown = false;
+                        }
+                        var date = Field<TextBox>(Field<ZenlaDex.Framework.DateControl>(PrintersTests.All(dialog).OfType<ZenlaDex.Framework.QueryItem>().Single(q => q.AttributeName == "study_date"), "dateControl"), "dateIsTextBox");
                         date.Text = december;
                         typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(date, new object[] { System.EventArgs.Empty });
+                        PrintersTests.All(dialog).OfType<ZenlaDex.Framework.QueryItem>().Single(q => q.AttributeName == "modality").valueText.Text = "CT";
                         Field<Button>(dialog, "btnOk").PerformClick();
                     }
                     else if (dialog is AccessControlRuleDialog && System.DateTime.Now < until)
                     {
-                        var item = PrintersTests.All(dialog).OfType<ZenlaDex.Framework.QueryItem>().SingleOrDefault();
-                        reopened = Field<TextBox>(dialog, "txtName").Text + ": " + (item == null ? "" : Field<ComboBox>(item, "operatorCombo").Text + " "
-                            + Field<TextBox>(Field<ZenlaDex.Framework.DateControl>(item, "dateControl"), "dateIsTextBox").Text);
+                        reopened = Field<TextBox>(dialog, "txtName").Text + ": " + string.Join(", ", PrintersTests.All(dialog).OfType<ZenlaDex.Framework.QueryItem>().OrderBy(q => q.AttributeName)
+                            .Select(q => Field<ComboBox>(q, "operatorCombo").Text + " " + q.valueText.Text + Field<TextBox>(Field<ZenlaDex.Framework.DateControl>(q, "dateControl"), "dateIsTextBox").Text));
                         dialog.Close();
                     }
                     else if (dialog != null)
@@ -354,7 +357,7 @@ namespace Client.Tests.ConfigArea
                     AccessControlTests.PressRow(rules, list, list.Items.Cast<object>().Select(r => r.ToString()).ToList().IndexOf("Chest studies"), "OnMouseDown", "OnMouseUp");
                     Application.DoEvents();
                     typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, new object[] { System.EventArgs.Empty });
-                    Assert.Equal("Chest studies: " + LR.GetString("LR_DATE_IS") + " " + december, reopened);
+                    Assert.Equal("Chest studies: " + LR.GetString("LR_IS") + " CT, " + LR.GetString("LR_DATE_IS") + " " + december, reopened);
                 }
                 finally
                 {

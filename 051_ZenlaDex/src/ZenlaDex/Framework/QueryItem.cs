@@ -1677,13 +1677,14 @@ namespace ZenlaDex.Framework
                     }
                     break;
                 case InputType.TextBox:
+                // The other types show the text box (see AttributeInputType), e.g. a rule's modality (ComboBox)
+                default:
                     valueText.Text = data.valueText;
                     break;
                 case InputType.DateAge:
                     dateControl.SetData(data.dateControlData);
                     break;
                 case InputType.Age:
-                default:
                     break;
             }
         }
