@@ -504,8 +504,8 @@ namespace ZenlaDex.AdvancedSearch
         }
 
         /// <summary>
-        /// Stacks the criteria from the top of the panel in their order, across its width (again when the panel is resized:
-        /// criteria loaded into a dialog not yet shown took the width of its unsized panel).
+        /// Stacks the criteria from the top of the panel in their order, across its width (again when the panel is resized,
+        /// so criteria loaded into a dialog before it shows span it too).
         /// </summary>
         private void LayoutQueries()
         {
@@ -517,8 +517,8 @@ namespace ZenlaDex.AdvancedSearch
                 queries[i].Location = new Point(2, top);
                 top += queries[i].Height + 2;
             }
-            // Their lines in the columns measured over all criteria (a QueryItem lays out nothing without them: its
-            // value column stood at the remove button, narrower than a date range), as the access rule dialog does.
+            // Their lines in the columns measured over all criteria (a QueryItem places its controls only by them), as
+            // the access rule dialog does.
             QueryControlLayoutDetails layoutDetails = new QueryControlLayoutDetails { ControlPadding = 10, FillOperatorColumn = true, MaxOperatorColumnRatio = 0.4 };
             using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
             {

@@ -243,8 +243,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
     public WorklistPriorityGroupingRule Rule {
       set {
         // The selection is set from code, so ignoreChanges keeps ruleSelector_ItemStateChanged
-        // from prompting; the editor is given the rule here (else it opened blank, differing from
-        // the selected rule, so the list stayed locked).
+        // from prompting; the editor is given the rule here, as a click on it does.
         this.ignoreChanges = true;
         List<WorklistPriorityGroupingRule> list = new List<WorklistPriorityGroupingRule>(
           new WorklistPriorityGroupingRule[] {
