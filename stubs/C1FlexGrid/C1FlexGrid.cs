@@ -677,7 +677,8 @@ namespace C1.Win.C1FlexGrid
                     catch (Exception) { return false; }
                 }
                 editRow = editCol = -1;
-                SetData(r, c, value);
+                // A list left with none of its choices selected (the cell's value is not among them) keeps the value.
+                if (editor != listEditor || listEditor.SelectedIndex >= 0) SetData(r, c, value);
             }
             editRow = editCol = -1;
             editor.Visible = false;

@@ -193,7 +193,10 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     var grid = RoleRelevancyRules(controller, Technologist);
-                    Assert.Equal(new object[] { "Technologist", "CT", (short)365 }, new[] { grid[1, 0], grid[1, "Modality"], grid[1, "MaxDaysOld"] });
+                    Assert.Equal(new object[] { "Technologist", "CT", "PEDIATRICS", (short)365 }, new[] { grid[1, 0], grid[1, "Modality"], grid[1, "Specialty"], grid[1, "MaxDaysOld"] });
+                    grid.StartEditing(1, grid.Cols.IndexOf("Specialty"));
+                    grid.FinishEditing();
+                    Assert.Equal("PEDIATRICS", grid[1, "Specialty"]);
 
                     ClickMenu(grid, "LR_ADD");
                     Assert.Equal(new object[] { "Technologist", LR.GetString("LR_ANY_SPECIALTY") }, new[] { grid[2, 0], grid[2, "Specialty"] });
