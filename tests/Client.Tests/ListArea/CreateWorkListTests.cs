@@ -319,6 +319,25 @@ namespace Client.Tests.ListArea
                     XElement saved = XDocument.Load(Path.Combine(login.DataFolder, "worklists.xml")).Root.Elements(ns + "WorkListMetaData").Single(w => (int)w.Element(ns + "ListRef") == 101);
                     Assert.Equal("CT studies", (string)saved.Element(ns + "Caption"));
                     Assert.Contains("<valueText>MR</valueText>", (string)saved.Element(ns + "Criteria"));
+
+                    // The personal list edited from the personal tab shows its result columns too.
+                    string[] columns = null;
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        var results = All<ZenlaDex.WorkList.WorkListContentView>(dialog).Single().grid;
+                        columns = Enumerable.Range(0, results.Cols.Count).Select(c => results.Cols[c].Caption).ToArray();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(library, "userWorklistGrid");
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 1);
+                        grid.Rows[Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == "My MR studies")].Selected = true;
+                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
+                        grid.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "LR_EDIT...").PerformClick();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+                    Assert.Contains("LR_PATIENT_NAME", columns);
                 }
                 finally
                 {
