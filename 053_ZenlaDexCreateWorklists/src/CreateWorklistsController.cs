@@ -275,9 +275,10 @@ namespace ZenlaDex.CreateWorklists
                 return;
             }
 
-            // Stored worklists and favorites searches carry no query constraint, so only other
-            // types get their comment parsed out of the constraint.
-            if ((worklist.ListType != Clinical.Data.WorkListTypes.STORED_WORKLIST) && (worklist.ListType != Clinical.Data.WorkListTypes.FAVORITES_SEARCH_RESULTS))
+            // Stored worklists, favorites searches and sign-off lists (the view's physician constraint) carry no query
+            // constraint, so only other types get their comment parsed out of the constraint.
+            if ((worklist.ListType != Clinical.Data.WorkListTypes.STORED_WORKLIST) && (worklist.ListType != Clinical.Data.WorkListTypes.FAVORITES_SEARCH_RESULTS)
+                && (worklist.ListType != Clinical.Data.WorkListTypes.StandardSignature))
             {
                 worklist.Comment = createWorklistsModel.GetComment(worklist.Constraint);
             }

@@ -424,7 +424,7 @@ namespace ZenlaDex.CreateWorklists
                 row.LastUpdated = DateTime.Now;
                 row.LastUpdatedUser = LoginSessionManager.GetDefaultSession().LoginResult.Name;
 
-                if (worklistToSave.listType == WorkListTypes.HL7)
+                if (worklistToSave.ListType == WorkListTypes.HL7)
                 {
                     row.ListPropertiesXml = worklistToSave.ListPropertiesXml;
                 }

@@ -893,7 +893,7 @@ namespace ZenlaDex.CreateWorklists
                     }
                 }
 
-                if (activeWorklist.listType == WorkListTypes.StandardSignature)
+                if (activeWorklist.ListType == WorkListTypes.StandardSignature)
                 {
                     if (!String.IsNullOrEmpty(activeWorklist.ListPropertiesXml))
                     {

@@ -338,6 +338,21 @@ namespace Client.Tests.ListArea
                     }))
                         controller.HandleEvent(new ShowWorkListsDialogEvent());
                     Assert.Contains("LR_PATIENT_NAME", columns);
+
+                    // The sign-off list edited shows its saved accelerate viewing.
+                    bool accelerate = false;
+                    using (OnForm("CreateWorklistsViewDialog", dialog => accelerate = Find<CheckBox>(dialog, "signatureAccelerate").Checked))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(library, "standardWorklistGrid");
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 2);
+                        grid.Rows[Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == "Reports to sign off")].Selected = true;
+                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
+                        grid.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "LR_EDIT...").PerformClick();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+                    Assert.True(accelerate);
                 }
                 finally
                 {
