@@ -300,17 +300,8 @@ namespace Client.Tests.ListArea
                         dateLine = new[] { Find<DateControl>(lines[1], "dateControl").Left, Find<Button>(lines[1], "removeButton").Left };
                         Find<Button>(dialog, "okButton").PerformClick();
                     }))
-                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
-                    {
-                        // The CT list chosen, Edit from its menu.
-                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(library, "standardWorklistGrid");
-                        DisplayTests.PumpUntil(() => grid.Rows.Count > 2);
-                        grid.Rows[Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == "CT studies")].Selected = true;
-                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
-                        grid.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "LR_EDIT...").PerformClick();
-                        library.Close();
-                    }))
-                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+                        // The CT list edited from the library.
+                        EditInLibrary(controller, "standardWorklistGrid", "CT studies");
 
                     Assert.Equal("LR_STANDARD_WORKLISTS", group);
                     Assert.Equal("CT", shown);
@@ -327,31 +318,13 @@ namespace Client.Tests.ListArea
                         var results = All<ZenlaDex.WorkList.WorkListContentView>(dialog).Single().grid;
                         columns = Enumerable.Range(0, results.Cols.Count).Select(c => results.Cols[c].Caption).ToArray();
                     }))
-                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
-                    {
-                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(library, "userWorklistGrid");
-                        DisplayTests.PumpUntil(() => grid.Rows.Count > 1);
-                        grid.Rows[Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == "My MR studies")].Selected = true;
-                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
-                        grid.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "LR_EDIT...").PerformClick();
-                        library.Close();
-                    }))
-                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+                        EditInLibrary(controller, "userWorklistGrid", "My MR studies");
                     Assert.Contains("LR_PATIENT_NAME", columns);
 
                     // The sign-off list edited shows its saved accelerate viewing.
                     bool accelerate = false;
                     using (OnForm("CreateWorklistsViewDialog", dialog => accelerate = Find<CheckBox>(dialog, "signatureAccelerate").Checked))
-                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
-                    {
-                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(library, "standardWorklistGrid");
-                        DisplayTests.PumpUntil(() => grid.Rows.Count > 2);
-                        grid.Rows[Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == "Reports to sign off")].Selected = true;
-                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
-                        grid.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "LR_EDIT...").PerformClick();
-                        library.Close();
-                    }))
-                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+                        EditInLibrary(controller, "standardWorklistGrid", "Reports to sign off");
                     Assert.True(accelerate);
                 }
                 finally
@@ -405,6 +378,24 @@ namespace Client.Tests.ListArea
                     GrantedLogin.Close(controller);
                 }
             }
+        }
+
+        /// <summary>
+        /// The work list library opened; the list of that name chosen in its grid (once the library has listed it), LR_EDIT...
+        /// from the grid's menu, the library closed.
+        /// </summary>
+        private static void EditInLibrary(ApplicationController controller, string gridName, string listName)
+        {
+            using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+            {
+                var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(library, gridName);
+                DisplayTests.PumpUntil(() => Enumerable.Range(1, grid.Rows.Count - 1).Any(r => (string)grid[r, "Name"] == listName));
+                grid.Rows[Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == listName)].Selected = true;
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
+                grid.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "LR_EDIT...").PerformClick();
+                library.Close();
+            }))
+                controller.HandleEvent(new ShowWorkListsDialogEvent());
         }
 
         /// <summary>Runs the action on the form of the name (a dialog) once it shows, then closes the form if the action left it open;
