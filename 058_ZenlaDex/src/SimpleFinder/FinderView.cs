@@ -1302,6 +1302,8 @@ namespace ZenlaDex.SimpleFinder
                   case DateModes.AgeIs:
                   case DateModes.AgeIsNot:
                   case DateModes.AgeIsGreaterThan:
+                  case DateModes.AgeAtLeast:
+                  case DateModes.AgeAtMost:
                       // An age mode with a zero age, or a range with both ends zero, is a template
                       // entry. It needs the age dialog to supply real values.
                       if (data.AgeIs == 0)

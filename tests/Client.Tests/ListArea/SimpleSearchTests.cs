@@ -33,9 +33,12 @@ namespace Client.Tests.ListArea
         /// <summary>
         /// The patient age combo's LR_AGE_BETWEEN...: its dialog's date control given 20 to 40 years, LR_OK, LR_SEARCH: the
         /// studies of patients of those ages at the study (A1005: 36, A1008: 32; A1007, 38, is withheld; the others 44 to 67).
+        /// LR_AT_LEAST... given 60 years: A1001 (66), A1002 (65), A1009 (67).
         /// </summary>
-        [Fact]
-        public void ThePatientAgeChosenInItsDialogFindsTheStudiesOfPatientsOfThoseAges()
+        [Theory]
+        [InlineData("LR_AGE_BETWEEN...", "fromAgeUpDown toAgeUpDown", "20 40", "A1005 A1008")]
+        [InlineData("LR_AT_LEAST...", "ageUpDown", "60", "A1001 A1002 A1009")]
+        public void ThePatientAgeChosenInItsDialogFindsTheStudiesOfPatientsOfThoseAges(string entry, string upDowns, string years, string accessionNumbers)
         {
             using (var login = new GrantedLogin(AdvancedFinder))
             {
@@ -45,18 +48,18 @@ namespace Client.Tests.ListArea
                     var finder = Assert.IsType<FinderController>(GrantedLogin.ListArea(controller).WorkLists[0]);
                     var view = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => x.Controls.OfType<FinderView>()).Single();
                     var age = CreateWorkListTests.All<PatientAgeControl>(view).Single();
-                    age.Combo.SelectedIndex = age.Combo.Items.Count - 1;
+                    age.Combo.SelectedIndex = age.Combo.FindStringExact(entry);
                     using (Client.Tests.ImageArea.DisplayTests.OnDialog<DateControlForm>(dialog =>
                     {
-                        CreateWorkListTests.Find<System.Windows.Forms.NumericUpDown>(dialog, "fromAgeUpDown").Value = 20;
-                        CreateWorkListTests.Find<System.Windows.Forms.NumericUpDown>(dialog, "toAgeUpDown").Value = 40;
+                        foreach (var upDown in upDowns.Split(' ').Zip(years.Split(' '), (name, value) => new { name, value }))
+                            CreateWorkListTests.Find<System.Windows.Forms.NumericUpDown>(dialog, upDown.name).Value = decimal.Parse(upDown.value);
                         CreateWorkListTests.All<System.Windows.Forms.Button>(dialog).Single(b => b.Text == "LR_OK").PerformClick();
                     }))
                         typeof(System.Windows.Forms.ComboBox).GetMethod("OnSelectionChangeCommitted", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(age.Combo, new object[] { System.EventArgs.Empty });
 
                     GrantedLogin.RunQuery(finder, CreateWorkListTests.Find<System.Windows.Forms.Button>(view, "searchButton").PerformClick);
 
-                    Assert.Equal("A1005 A1008", string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"]).OrderBy(n => n)));
+                    Assert.Equal(accessionNumbers, string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"]).OrderBy(n => n)));
                 }
                 finally
                 {

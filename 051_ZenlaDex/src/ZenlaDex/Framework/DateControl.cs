@@ -775,6 +775,8 @@ namespace ZenlaDex.Framework
 				case DateModes.AgeIsBefore:
 				case DateModes.AgeIsAfter:
 				case DateModes.AgeIs:
+				case DateModes.AgeAtLeast:
+				case DateModes.AgeAtMost:
 				case DateModes.WithinTheLast:
 				case DateModes.Last:
 					currentControl = this.agePanel;
