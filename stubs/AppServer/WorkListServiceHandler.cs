@@ -140,6 +140,7 @@ namespace AppServer
 				Func<string, string> value = c => c == "physician_id" ? (string)report.Attribute("Reviewer")
 					: c == "report.report_uid" ? (string)report.Attribute("Key")
 					: c == "report.report_status" ? (string)report.Attribute("Status")
+					: !System.Xml.XmlReader.IsName(c) ? null
 					: (string)study.Attribute(c.StartsWith("report.", StringComparison.Ordinal) ? "study." + c.Substring(7) : c)
 						?? (string)study.Attribute(c.StartsWith("report.", StringComparison.Ordinal) ? "patient." + c.Substring(7) : c);
 				if (constraint.IsMetBy(value))

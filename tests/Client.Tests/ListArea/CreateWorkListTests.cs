@@ -321,11 +321,16 @@ namespace Client.Tests.ListArea
                         EditInLibrary(controller, "userWorklistGrid", "My MR studies");
                     Assert.Contains("LR_PATIENT_NAME", columns);
 
-                    // The sign-off list edited shows its saved accelerate viewing.
+                    // The sign-off list edited shows its saved accelerate viewing; saved (OK), it loads its report (A1005) again.
                     bool accelerate = false;
-                    using (OnForm("CreateWorklistsViewDialog", dialog => accelerate = Find<CheckBox>(dialog, "signatureAccelerate").Checked))
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        accelerate = Find<CheckBox>(dialog, "signatureAccelerate").Checked;
+                        Find<Button>(dialog, "okButton").PerformClick();
+                    }))
                         EditInLibrary(controller, "standardWorklistGrid", "Reports to sign off");
                     Assert.True(accelerate);
+                    Assert.Equal("A1005", (string)DisplayTests.WorkListItems(controller, 103).Single().Attributes["study.accession_number"]);
                 }
                 finally
                 {
