@@ -748,10 +748,15 @@ namespace ZenlaDex.ConfigArea
 
                 permission.ID = Int32.Parse(permissionRows[0]["Permission_Id"].ToString());
                 permission.GUID = permissionRows[0].GUID;
+                permission.Name = permissionRows[0].Name;
                 if (permissionRows[0].Type == (int)PermissionType.Exclude)
                     permission.PermissionType = PermissionType.Exclude;
                 else if (permissionRows[0].Type == (int)PermissionType.Include)
                     permission.PermissionType = PermissionType.Include;
+                else if (permissionRows[0].Type == (int)PermissionType.Emergency)
+                    permission.PermissionType = PermissionType.Emergency;
+                else if (permissionRows[0].Type == (int)PermissionType.Recursive)
+                    permission.PermissionType = PermissionType.Recursive;
 
                 if (permissionRows[0].FunctionType == (int)FunctionType.Client)
                 {

@@ -484,9 +484,30 @@ namespace Client.Tests.ConfigArea
                     Assert.Null(shown);
                     Assert.Equal(new[] { "Radiologist studies" }, Saved(login, "roles").Single(r => (string)r.Attribute("Id") == Technologist).Elements("Permission").Select(e => (string)e.Attribute("Name")));
 
+                    // Marked for emergency access, then renamed: after another role is chosen and back, the permission shows its
+                    // mark and new name and keeps its type when saved.
+                    var list = Field<ListBox>(control, "lbPermissions");
+                    AccessControlTests.ShowPageOf(list);
+                    System.Action<string> thenAwayAndBack = method =>
+                    {
+                        typeof(PermissionsControl).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, method == "HideTextBox" ? null : new object[] { null, System.EventArgs.Empty });
+                        foreach (string role in new[] { Technologist, PreferencesTests.Radiologist })
+                        {
+                            UserConfigController.Navigator.SelectNode(role);
+                            Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => Field<string>(control, "displayedByRole") == role, 5000));
+                        }
+                    };
+                    thenAwayAndBack("miEmergency_Click");
+                    Assert.Equal(ZenlaDex.Security.AccessControl.Data.PermissionType.Emergency, ((Permission)list.Items[0]).PermissionType);
+                    typeof(PermissionsControl).GetMethod("miRename_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
+                    Field<TextBox>(control, "tbox").Text = "Studies read";
+                    thenAwayAndBack("HideTextBox");
+                    Assert.Equal("Studies read", list.Items[0].ToString());
+                    XNamespace permission = "http://tempuri.org/PermissionData.xsd";
+                    Assert.Equal("2", (string)Saved(login, "permissions").Single(p => (string)p.Element(permission + "Name") == "Studies read").Element(permission + "Type"));
+
                     // Pasted again into its own role, shown on its study based page, the permission comes as a copy after it, and a
                     // press at each one's place chooses it.
-                    var list = Field<ListBox>(control, "lbPermissions");
                     AccessControlTests.ShowPageOf(list);
                     typeof(PermissionsControl).GetMethod("miCopy_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
                     typeof(PermissionsControl).GetMethod("miPaste_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
