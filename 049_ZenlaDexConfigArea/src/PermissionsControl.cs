@@ -965,7 +965,7 @@ namespace ZenlaDex.ConfigArea
                         DebugScrollbarState(true);
                     }
                 }
-                else
+                else if (!tbox.Visible)
                 {
                     lbPermissions.Enabled = false; // false - prevents the listbox form obstructing the scrollbars, so we won't be able to drag or use the scroller
                     if (log.IsDebugEnabled)

@@ -864,7 +864,7 @@ namespace ZenlaDex.ConfigArea
 					this.lbStudyRules.Enabled = true;
 					if (log.IsDebugEnabled) this.DebugScrollbarState(true);
 				}
-				else
+				else if (this.tbox.Visible == false)
 				{
 					// not over a scrollbar so keep it disabled
 					this.lbStudyRules.Enabled = false;

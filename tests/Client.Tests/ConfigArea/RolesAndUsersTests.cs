@@ -34,6 +34,20 @@ namespace Client.Tests.ConfigArea
             return !e.Cancel;
         }
 
+        /// <summary>Renames the item chosen in the list from its menu (LR_RENAME): the pointer then moves over the list, which Mono
+        /// hands to the list's owner in the owner's coordinates, and Enter in the rename box ends the rename.</summary>
+        private static void RenameByEnter(Control owner, ListBox list, string name)
+        {
+            AccessControlTests.ShowPageOf(list);
+            owner.GetType().GetField("lastSelectedIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(owner, list.SelectedIndex);
+            owner.GetType().GetMethod("miRename_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { null, System.EventArgs.Empty });
+            typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, new object[] { new MouseEventArgs(MouseButtons.None, 0, list.Left + 5, list.Top + 5, 0) });
+            var box = Field<TextBox>(owner, "tbox");
+            box.Text = name;
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs('\r') });
+            Assert.False(box.Visible);
+        }
+
         private static XElement[] Saved(GrantedLogin login, string file)
         {
             return XDocument.Load(Path.Combine(login.DataFolder, file + ".xml")).Root.Elements().ToArray();
@@ -265,10 +279,7 @@ namespace Client.Tests.ConfigArea
                     Assert.Equal("All studies", list.Items.Cast<StudyRule>().Single().Name);
 
                     list.SetSelected(0, true);
-                    typeof(StudyRulesControl).GetField("lastSelectedIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(rules, 0);
-                    typeof(StudyRulesControl).GetMethod("miRename_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, new object[] { null, System.EventArgs.Empty });
-                    Field<TextBox>(rules, "tbox").Text = "Studies of the radiologists";
-                    typeof(StudyRulesControl).GetMethod("HideTextBox", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(rules, null);
+                    RenameByEnter(rules, list, "Studies of the radiologists");
                     UserConfigController.Navigator.SelectNode(Technologist);
 
                     Assert.Null(shown);
@@ -496,6 +507,8 @@ namespace Client.Tests.ConfigArea
                         AccessControlTests.PressRow(control, list, i, "OnMouseDown");
                         Assert.Equal(list.Items[i], list.SelectedItem);
                     }
+                    RenameByEnter(control, list, "Radiologist studies kept");
+                    Assert.Equal("Radiologist studies kept", list.Items[1].ToString());
                     Assert.Null(shown);
                 }
                 finally
