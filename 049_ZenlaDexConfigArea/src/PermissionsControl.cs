@@ -944,7 +944,8 @@ namespace ZenlaDex.ConfigArea
         private void PermissionsControl_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             // Turns the list box on only while the pointer is over a visible scrollbar so it can
-            // be scrolled; elsewhere it stays off so clicks reach this control's mouse handlers.
+            // be scrolled; elsewhere it stays off so clicks reach this control's mouse handlers, except
+            // while the rename box is open, so that the box's Enter can hand the focus to the list.
             if (IsWithinListBox(new Point(e.X, e.Y)))
             {
                 // Listbox.Enabled = false prevents us from using the listbox class, but provides

@@ -851,7 +851,8 @@ namespace ZenlaDex.ConfigArea
 			if (IsWithinListBox(p))
 			{
 				// The list box is enabled only while the pointer is over its scrollbar strip, so
-				// scrolling works but clicks on items still go to this control.
+				// scrolling works but clicks on items still go to this control; while the rename box is
+				// open it stays enabled, so that the box's Enter can hand the focus to the list.
 				if (ConfigAreaHelper.IsVerticalScrollBarVisible(this.lbStudyRules) && PointerIsInVerticalScrollbarArea(e.X))
 				{
 					// over the vertical scrollbar, enable the listbox so it can be scrolled
@@ -866,7 +867,7 @@ namespace ZenlaDex.ConfigArea
 				}
 				else if (this.tbox.Visible == false)
 				{
-					// not over a scrollbar so keep it disabled
+					// not over a scrollbar and no rename open, so keep it disabled
 					this.lbStudyRules.Enabled = false;
 					if (log.IsDebugEnabled) this.DebugScrollbarState(false);
 				}
