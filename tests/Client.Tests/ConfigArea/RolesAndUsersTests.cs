@@ -499,20 +499,19 @@ namespace Client.Tests.ConfigArea
                     // mark and new name and keeps its type when saved.
                     var list = Field<ListBox>(control, "lbPermissions");
                     AccessControlTests.ShowPageOf(list);
-                    System.Action<string> thenAwayAndBack = method =>
+                    System.Action awayAndBack = () =>
                     {
-                        typeof(PermissionsControl).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, method == "HideTextBox" ? null : new object[] { null, System.EventArgs.Empty });
                         foreach (string role in new[] { Technologist, PreferencesTests.Radiologist })
                         {
                             UserConfigController.Navigator.SelectNode(role);
                             Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => Field<string>(control, "displayedByRole") == role, 5000));
                         }
                     };
-                    thenAwayAndBack("miEmergency_Click");
+                    typeof(PermissionsControl).GetMethod("miEmergency_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
+                    awayAndBack();
                     Assert.Equal(ZenlaDex.Security.AccessControl.Data.PermissionType.Emergency, ((Permission)list.Items[0]).PermissionType);
-                    typeof(PermissionsControl).GetMethod("miRename_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
-                    Field<TextBox>(control, "tbox").Text = "Studies read";
-                    thenAwayAndBack("HideTextBox");
+                    RenameByEnter(control, list, "Studies read");
+                    awayAndBack();
                     Assert.Equal("Studies read", list.Items[0].ToString());
                     XNamespace permission = "http://tempuri.org/PermissionData.xsd";
                     Assert.Equal("2", (string)Saved(login, "permissions").Single(p => (string)p.Element(permission + "Name") == "Studies read").Element(permission + "Type"));
