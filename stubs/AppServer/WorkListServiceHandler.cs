@@ -101,8 +101,8 @@ namespace AppServer
 					continue;
 				}
 				// A column that names no attribute (not a name) has no value; the keywords column is its Keywords,
-				// the image count the number of its objects.
-				rows.Add(columns.Select(c => (object)(c == "study.num_images" ? StudyOpsServiceHandler.ImagesOf(study).ToString(System.Globalization.CultureInfo.InvariantCulture) : System.Xml.XmlReader.IsName(c) ? (string)study.Attribute(c == "study_keyword.keywords" ? "Keywords" : c) : null)).Concat(new object[] { gsid }).ToArray());
+				// the image count the number of its objects, the patient's age its age at the study (in days).
+				rows.Add(columns.Select(c => (object)(c == "study.num_images" ? StudyOpsServiceHandler.ImagesOf(study).ToString(System.Globalization.CultureInfo.InvariantCulture) : c == "study_location_view.age_at_study" ? AgeAtStudy(study) : System.Xml.XmlReader.IsName(c) ? (string)study.Attribute(c == "study_keyword.keywords" ? "Keywords" : c) : null)).Concat(new object[] { gsid }).ToArray());
 			}
 			((object[])rows[0])[2] = withheld;
 			return rows;
@@ -112,7 +112,8 @@ namespace AppServer
 		/// A sign-off list's rows: the reports of data/reports.xml signed for sign-off (PV, partly validated) to the
 		/// reviewer its criteria name (physician_id, a physician key of data/ris.xml), in its columns (report.report_status
 		/// the report's status, report.patient_name and report.patient_id its patient's, other report.* and study.* of its
-		/// exam's study), each with the report's uid (its key) and its study's uid, by which the client opens it.
+		/// exam's study, study_location_view.age_at_study its patient's age at that study), each with the report's uid (its
+		/// key) and its study's uid, by which the client opens it.
 		/// </summary>
 		private ArrayList ReportRows(long listRef, string criteria, string[] visibleColumns)
 		{
@@ -140,6 +141,7 @@ namespace AppServer
 				Func<string, string> value = c => c == "physician_id" ? (string)report.Attribute("Reviewer")
 					: c == "report.report_uid" ? (string)report.Attribute("Key")
 					: c == "report.report_status" ? (string)report.Attribute("Status")
+					: c == "study_location_view.age_at_study" ? AgeAtStudy(study)
 					: !System.Xml.XmlReader.IsName(c) ? null
 					: (string)study.Attribute(c.StartsWith("report.", StringComparison.Ordinal) ? "study." + c.Substring(7) : c)
 						?? (string)study.Attribute(c.StartsWith("report.", StringComparison.Ordinal) ? "patient." + c.Substring(7) : c);
@@ -172,8 +174,13 @@ namespace AppServer
 		{
 			string[] keywords = ((string)study.Attribute("Keywords") ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(k => k.Trim()).ToArray();
 			return keywords.DefaultIfEmpty(null).Any(keyword => constraint.IsMetBy(a => a == "study_keyword.keywords" ? keyword
-				: a == "study_location_view.age_at_study" ? (Date(study, "study.study_date") - Date(study, "patient.patient_birth_date")).Days.ToString(CultureInfo.InvariantCulture)
+				: a == "study_location_view.age_at_study" ? AgeAtStudy(study)
 				: (string)study.Attribute(a == "study.study_ref" ? "StudyRef" : a)));
+		}
+
+		private static string AgeAtStudy(XElement study)
+		{
+			return (Date(study, "study.study_date") - Date(study, "patient.patient_birth_date")).Days.ToString(CultureInfo.InvariantCulture);
 		}
 
 		private static DateTime Date(XElement study, string attribute)

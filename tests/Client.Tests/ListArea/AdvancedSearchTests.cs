@@ -180,6 +180,38 @@ namespace Client.Tests.ListArea
             }
         }
 
+        /// <summary>
+        /// The patient's age chosen from the criteria (the shipped catalogue's), LR_AT_LEAST 60 years typed in its number box:
+        /// the search finds the studies of patients 60 or older at the study.
+        /// </summary>
+        [Fact]
+        public void ThePatientAgeCriterionFindsTheStudiesOfPatientsOfTheAgeTyped()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<AdvancedSearchController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    var panel = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel;
+                    CreateWorkListTests.AddCriterion(panel, "LR_PATIENT_AGE", "");
+                    var line = CreateWorkListTests.All<ZenlaDex.Framework.QueryItem>(panel).Single();
+                    var operators = CreateWorkListTests.Find<ComboBox>(line, "operatorCombo");
+                    operators.SelectedIndex = operators.Items.Cast<object>().ToList().FindIndex(o => o.ToString() == "LR_AT_LEAST");
+                    CreateWorkListTests.Find<NumericUpDown>(line, "ageUpDown").Controls.OfType<TextBox>().Single().Text = "60";
+
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+
+                    // Born 1960 (A1001, A1002) and 1955 (A1009); the others were younger than 60 at their studies.
+                    Assert.Equal("A1001 A1002 A1009", string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"]).OrderBy(a => a)));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void TheCriterionsPlusAddsASecondValueLineThatTheSearchTakesAsWell()
         {

@@ -89,5 +89,36 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+
+        [Fact]
+        public void AWorkListGivenThePatientAgeColumnShowsEachPatientsAgeAtTheStudy()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    WorkListContentController ctList;
+                    var view = StudyOperationsTests.SelectA1005(controller, out ctList);
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+
+                    // LR_PATIENT_AGE of the column selector dragged onto the grid's header: the list loads again with it.
+                    ((System.Delegate)typeof(ZenlaDex.DataGrid.WrappedDataGrid).GetField("LaunchColumnSelectorEvent", flags).GetValue(view.grid)).DynamicInvoke(view.grid);
+                    var selector = (C1.Win.C1FlexGrid.C1FlexGrid)view.GetContainer("ColumnSelector").Controls.Find("PacsColumnGrid", true).Single();
+                    var age = selector.Rows.Cast<C1.Win.C1FlexGrid.Row>().Select(r => r.UserData).OfType<ZenlaDex.ColumnSelector.ColumnStruct>().Single(c => c.attributeName == "age_at_study");
+                    var drop = new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(age), 0, 0, 0, System.Windows.Forms.DragDropEffects.All, System.Windows.Forms.DragDropEffects.All);
+                    GrantedLogin.RunQuery(ctList, () => typeof(ZenlaDex.DataGrid.WrappedDataGrid).GetMethod("DropColumn", flags).Invoke(view.grid, new object[] { drop, 3 }));
+
+                    // The days from birth to study, as the program words them: A1001 24339 (3477 weeks), A1005 13176.
+                    var grid = view.grid;
+                    Assert.Equal(new[] { "A1001 3477 LR_WEEKS", "A1005 13176 LR_DAYS" }, Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed)
+                        .Select(row => grid[row, "study.accession_number"] + " " + grid[row, "study_location_view.age_at_study"]).OrderBy(s => s));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
