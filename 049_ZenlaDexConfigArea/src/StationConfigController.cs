@@ -424,9 +424,9 @@ namespace ZenlaDex.ConfigArea
             {
                 // Show the validation message.
                 GenericDialog.GenericDialogResult dialogResult = view.ShowValidationMessage();
-                // NO means reject all changes and continue as valid. Any other answer leaves the
+                // CANCEL means reject all changes and continue as valid. Any other answer leaves the
                 // user on the invalid tab and blocks the caller.
-                if (dialogResult == GenericDialog.GenericDialogResult.No)
+                if (dialogResult == GenericDialog.GenericDialogResult.Cancel)
                 {
                     stationConfigDetailsController.RejectAllChanges();
                 }
@@ -617,7 +617,7 @@ namespace ZenlaDex.ConfigArea
             {
                 // Show the validation message.
                 GenericDialog.GenericDialogResult dialogResult = view.ShowValidationMessage();
-                if (dialogResult == GenericDialog.GenericDialogResult.No)
+                if (dialogResult == GenericDialog.GenericDialogResult.Cancel)
                 {
                     save = false;
                 }

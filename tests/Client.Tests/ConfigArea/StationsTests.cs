@@ -166,6 +166,53 @@ namespace Client.Tests.ConfigArea
             });
         }
 
+        /// <summary>The validation message answered by its button of the result (LR_CONTINUE: OK, LR_CANCEL: Cancel).</summary>
+        private static Timer Answer(GenericDialog.GenericDialogResult answer)
+        {
+            return CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2" }
+                .SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>().Single(b => Equals(b.Tag, answer)).PerformClick());
+        }
+
+        [Fact]
+        public void AnInvalidAeTitleLeftForAnotherStationStaysOnContinueAndIsDroppedOnCancel()
+        {
+            InClients((login, container, navigator, tree) =>
+            {
+                // Emergency's LR_USE_STATION_CONTAINER_AET ticked with the bare "CS_" as its AE title, then another station chosen (the
+                // press gives the tree the focus, which validates the page left).
+                ConfigAreaTests.Click(tree, Node(tree, "Emergency"));
+                PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single().SelectTab("tabPageImageAccess");
+                var image = PrintersTests.All(container).OfType<ImageAccessPageView>().Single();
+                var useAeTitle = ConfigAreaTests.Field<CheckBox>(image, "useGlobalAeCheck");
+                var aeTitle = ConfigAreaTests.Field<TextBox>(image, "aeTitleText");
+                var shown = ConfigAreaTests.Field<Label>(PrintersTests.All(container).OfType<StationConfigDetailsView>().Single(), "stationNameLabel");
+                useAeTitle.Checked = true;
+                aeTitle.Focus();
+                aeTitle.Text = "CS_";
+                tree.Focus();
+                try
+                {
+                    using (Answer(GenericDialog.GenericDialogResult.OK))
+                        ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
+                    Assert.Equal(new[] { "Emergency", "CS_" }, new[] { shown.Text, aeTitle.Text });
+
+                    using (Answer(GenericDialog.GenericDialogResult.Cancel))
+                        ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
+                    Assert.Equal("Reading room", shown.Text);
+                    Assert.DoesNotContain("CS_", Station(login, "Emergency").ToString());
+                    ConfigAreaTests.Click(tree, Node(tree, "Emergency"));
+                    Assert.False(useAeTitle.Checked);
+                }
+                finally
+                {
+                    // A page left invalid (LR_CANCEL kept it before the mend) would hold the window's close in its validation message.
+                    useAeTitle.Checked = false;
+                    useAeTitle.Focus();
+                    tree.Focus();
+                }
+            });
+        }
+
         [Fact]
         public void TheAllocatorOfAPlainContainerShowsTheIpRangesAndSavesOneAdded()
         {
