@@ -202,9 +202,9 @@ namespace ZenlaDex.ConfigArea
 			// control blocks the whole save until it is cleared.
 			if (validationEventArgs != null && validationEventArgs.Result == ValidationResult.Fail)
 			{
-				if (ShowValidationMessage() == GenericDialog.GenericDialogResult.Yes)
+				if (ShowValidationMessage() == GenericDialog.GenericDialogResult.OK)
 				{
-					// Answering Yes keeps the user on the screen: returning false reports the save
+					// Answering LR_CONTINUE (OK) keeps the user on the screen: returning false reports the save
 					// as not done, and the navigator is moved back to the role that failed without
 					// raising selection events.
 					valid = false;
@@ -213,7 +213,7 @@ namespace ZenlaDex.ConfigArea
 
 					view.SelectInvalidTab();
 				}
-				else //No
+				else //LR_CANCEL (Cancel)
 				{
 					//It is possible that the user may CANCEL the form after initially attempting to SAVE.  We must make sure the model ends up in a consistent state
 					RejectAllChanges(true);

@@ -15,7 +15,7 @@ namespace Client.Tests.ConfigArea
     public class AccessControlTests
     {
         /// <summary>A mouse event on a control, at a point of its own, as the mouse gives it.</summary>
-        private static void Mouse(Control control, string handler, int x, int y)
+        internal static void Mouse(Control control, string handler, int x, int y)
         {
             typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });

@@ -539,6 +539,67 @@ namespace Client.Tests.ConfigArea
             }
         }
 
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void LeavingARoleWithANewPermissionWithoutOperationsKeepsItsEditsOnContinueAndDropsThemOnCancel(bool continued)
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Users");
+                    var users = (UserConfigController)Sections(controller)["Users"];
+                    UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                    var details = Field<BaseConfigController>(users, "userConfigDetailsController").ComponentContainer;
+                    var permissions = PrintersTests.All(details).OfType<PermissionsControl>().ToArray();
+                    System.Func<PermissionsControl, bool> general = c => Field<ListBox>(c, "lbPermissions").Items.Cast<object>().Any(p => p.ToString() == "CD import");
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => permissions.Any(general), 5000));
+                    var control = permissions.First(general);
+                    var list = Field<ListBox>(control, "lbPermissions");
+                    list.SelectedIndex = 0;
+                    RenameByEnter(control, list, "CD import checked");
+                    // LR_NEW, named Film print with no operation ticked; the study based page shown, then another role chosen
+                    typeof(PermissionsControl).GetMethod("miNew_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { null, System.EventArgs.Empty });
+                    var box = Field<TextBox>(control, "tbox");
+                    box.Text = "Film print";
+                    typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs('\r') });
+                    var view = PrintersTests.All(details).OfType<AccessControlView>().Single();
+                    Field<TabControl>(view, "tabControl").SelectedTab = Field<TabPage>(view, "studyBasedTab");
+                    var answer = continued ? ZenlaDex.Framework.GenericDialog.GenericDialogResult.OK : ZenlaDex.Framework.GenericDialog.GenericDialogResult.Cancel;
+                    using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2" }
+                        .SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>().Single(b => Equals(b.Tag, answer)).PerformClick()))
+                        UserConfigController.Navigator.SelectNode(Technologist);
+
+                    XNamespace permission = "http://tempuri.org/PermissionData.xsd";
+                    System.Func<string[]> stored = () => Saved(login, "permissions").Select(p => (string)p.Element(permission + "Name")).ToArray();
+                    // Nothing stored. LR_CANCEL: on to the role chosen, and back on the role both edits are gone.
+                    Assert.Equal(new[] { "Radiologist studies", "CD import" }, stored());
+                    Assert.Equal(continued ? "Radiologist" : "Technologist", UserConfigController.Navigator.CurrentNodeName);
+                    if (!continued)
+                    {
+                        UserConfigController.Navigator.SelectNode(PreferencesTests.Radiologist);
+                        Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => list.Items.Cast<object>().Select(p => p.ToString()).SequenceEqual(new[] { "CD import" }), 5000));
+                        return;
+                    }
+                    // LR_CONTINUE: still on the role, its general page (with the error) shown, both edits kept; an operation ticked
+                    // for the new permission and the role left again: both are stored
+                    Assert.Equal(new[] { "CD import checked", "Film print" }, list.Items.Cast<object>().Select(p => p.ToString()));
+                    Assert.Same(Field<TabPage>(view, "generalTab"), Field<TabControl>(view, "tabControl").SelectedTab);
+                    var grid = Field<C1.Win.C1FlexGrid.C1FlexGrid>(PrintersTests.All(details).OfType<OperationsControl>().Single(c => c.FunctionType == FunctionType.General), "operationsGrid");
+                    var check = grid.GetCellRect(Enumerable.Range(1, grid.Rows.Count - 1).Single(r => ((Operation)grid[r, 1]).Name == "ZENLADEX.PACS_CLIENT.PRINT"), 0, true);
+                    AccessControlTests.Mouse(grid, "OnMouseDown", check.X + 2, check.Y + 2);
+                    UserConfigController.Navigator.SelectNode(Technologist);
+                    Assert.Equal(new[] { "Radiologist studies", "CD import checked", "Film print" }, stored());
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         /// <summary>Adds a user under the role through the Users tree's menu and fills the new user's form.</summary>
         private static UserConfigEditUser NewUser(ZenlaDex.Pacs.Application.ApplicationController controller, string role, string name, string login)
         {
