@@ -331,7 +331,11 @@ namespace ZenlaDex.CreateWorklists
                     WorkListMetaDataData.UserListColumnRow newColRow = newWorklist.UserListColumn.NewUserListColumnRow();
                     newColRow.AttributeClass = userColRow.AttributeClass;
                     newColRow.AttributeName = userColRow.AttributeName;
-                    newColRow.DisplayText = userColRow.DisplayText;
+                    // The nameless columns of a saved layout (skipped below) have no display text.
+                    if (!userColRow.IsDisplayTextNull())
+                    {
+                        newColRow.DisplayText = userColRow.DisplayText;
+                    }
                     newColRow.LastUpdated = userColRow.LastUpdated;
                     newColRow.ListColumnRef = userColRow.ListColumnRef;
                     // Sending ListRef 0 lets the server attach each column to the list it creates;

@@ -28,6 +28,10 @@ namespace Client.Tests.ListArea
                 try
                 {
                     WorkListContentController ctList;
+                    // The list given a column in an earlier window: its saved layout's nameless columns are exported too.
+                    WorkListTests.AddColumn(StudyOperationsTests.SelectA1005(controller, out ctList), ctList, "keywords");
+                    GrantedLogin.Close(controller);
+                    controller = login.OpenMainWindow();
                     StudyOperationsTests.SelectA1005(controller, out ctList);
                     // The file dialogs (Mono's own): the file's name typed, Save or Open; the messages closed.
                     var answered = new HashSet<Form>();

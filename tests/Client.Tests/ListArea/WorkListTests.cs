@@ -90,6 +90,17 @@ namespace Client.Tests.ListArea
             }
         }
 
+        /// <summary>The column of the column selector dragged onto the grid's header: the list loads again with it.</summary>
+        internal static void AddColumn(WorkListContentView view, WorkListContentController list, string attributeName)
+        {
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            ((System.Delegate)typeof(ZenlaDex.DataGrid.WrappedDataGrid).GetField("LaunchColumnSelectorEvent", flags).GetValue(view.grid)).DynamicInvoke(view.grid);
+            var selector = (C1.Win.C1FlexGrid.C1FlexGrid)view.GetContainer("ColumnSelector").Controls.Find("PacsColumnGrid", true).Single();
+            var column = selector.Rows.Cast<C1.Win.C1FlexGrid.Row>().Select(r => r.UserData).OfType<ZenlaDex.ColumnSelector.ColumnStruct>().Single(c => c.attributeName == attributeName);
+            var drop = new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(column), 0, 0, 0, System.Windows.Forms.DragDropEffects.All, System.Windows.Forms.DragDropEffects.All);
+            GrantedLogin.RunQuery(list, () => typeof(ZenlaDex.DataGrid.WrappedDataGrid).GetMethod("DropColumn", flags).Invoke(view.grid, new object[] { drop, 3 }));
+        }
+
         [Fact]
         public void AWorkListGivenThePatientAgeColumnShowsEachPatientsAgeAtTheStudy()
         {
@@ -100,14 +111,7 @@ namespace Client.Tests.ListArea
                 {
                     WorkListContentController ctList;
                     var view = StudyOperationsTests.SelectA1005(controller, out ctList);
-                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-
-                    // LR_PATIENT_AGE of the column selector dragged onto the grid's header: the list loads again with it.
-                    ((System.Delegate)typeof(ZenlaDex.DataGrid.WrappedDataGrid).GetField("LaunchColumnSelectorEvent", flags).GetValue(view.grid)).DynamicInvoke(view.grid);
-                    var selector = (C1.Win.C1FlexGrid.C1FlexGrid)view.GetContainer("ColumnSelector").Controls.Find("PacsColumnGrid", true).Single();
-                    var age = selector.Rows.Cast<C1.Win.C1FlexGrid.Row>().Select(r => r.UserData).OfType<ZenlaDex.ColumnSelector.ColumnStruct>().Single(c => c.attributeName == "age_at_study");
-                    var drop = new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(age), 0, 0, 0, System.Windows.Forms.DragDropEffects.All, System.Windows.Forms.DragDropEffects.All);
-                    GrantedLogin.RunQuery(ctList, () => typeof(ZenlaDex.DataGrid.WrappedDataGrid).GetMethod("DropColumn", flags).Invoke(view.grid, new object[] { drop, 3 }));
+                    AddColumn(view, ctList, "age_at_study");
 
                     // The days from birth to study, as the program words them: A1001 24339 (3477 weeks), A1005 13176.
                     var grid = view.grid;
