@@ -567,9 +567,7 @@ namespace Client.Tests.ConfigArea
                     typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyPressEventArgs('\r') });
                     var view = PrintersTests.All(details).OfType<AccessControlView>().Single();
                     Field<TabControl>(view, "tabControl").SelectedTab = Field<TabPage>(view, "studyBasedTab");
-                    var answer = continued ? ZenlaDex.Framework.GenericDialog.GenericDialogResult.OK : ZenlaDex.Framework.GenericDialog.GenericDialogResult.Cancel;
-                    using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2" }
-                        .SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>().Single(b => Equals(b.Tag, answer)).PerformClick()))
+                    using (CreateWorkListTests.Answer(continued ? ZenlaDex.Framework.GenericDialog.GenericDialogResult.OK : ZenlaDex.Framework.GenericDialog.GenericDialogResult.Cancel))
                         UserConfigController.Navigator.SelectNode(Technologist);
 
                     XNamespace permission = "http://tempuri.org/PermissionData.xsd";

@@ -157,20 +157,12 @@ namespace Client.Tests.ConfigArea
         {
             InClients((login, container, navigator, tree) =>
             {
-                using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2", "cmdButton3" }
-                    .SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>().Single(b => b.Visible && Equals(b.Tag, GenericDialog.GenericDialogResult.Retry)).PerformClick()))
+                using (CreateWorkListTests.Answer(GenericDialog.GenericDialogResult.Retry))
                     Edit(navigator, tree, "Reading room", "renameMenuItem", "   ");
                 Type(tree, "Reading room 2");
                 Assert.Equal("Reading room 2", ((NodeItemArgs)Node(tree, "Reading room 2").Tag).ItemName);
                 Assert.NotNull(Station(login, "Reading room 2"));
             });
-        }
-
-        /// <summary>The validation message answered by its button of the result (LR_CONTINUE: OK, LR_CANCEL: Cancel).</summary>
-        private static Timer Answer(GenericDialog.GenericDialogResult answer)
-        {
-            return CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2" }
-                .SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>().Single(b => Equals(b.Tag, answer)).PerformClick());
         }
 
         [Fact]
@@ -192,11 +184,11 @@ namespace Client.Tests.ConfigArea
                 tree.Focus();
                 try
                 {
-                    using (Answer(GenericDialog.GenericDialogResult.OK))
+                    using (CreateWorkListTests.Answer(GenericDialog.GenericDialogResult.OK))
                         ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
                     Assert.Equal(new[] { "Emergency", "CS_" }, new[] { shown.Text, aeTitle.Text });
 
-                    using (Answer(GenericDialog.GenericDialogResult.Cancel))
+                    using (CreateWorkListTests.Answer(GenericDialog.GenericDialogResult.Cancel))
                         ConfigAreaTests.Click(tree, Node(tree, "Reading room"));
                     Assert.Equal("Reading room", shown.Text);
                     Assert.DoesNotContain("CS_", Station(login, "Emergency").ToString());

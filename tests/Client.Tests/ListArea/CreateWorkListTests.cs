@@ -403,6 +403,14 @@ namespace Client.Tests.ListArea
                 controller.HandleEvent(new ShowWorkListsDialogEvent());
         }
 
+        /// <summary>The generic dialog, once it shows, answered by its shown button of the result (for the validation message
+        /// LR_CONTINUE: OK, LR_CANCEL: Cancel); dispose the timer after.</summary>
+        internal static Timer Answer(GenericDialog.GenericDialogResult answer)
+        {
+            return OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2", "cmdButton3" }
+                .SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>().Single(b => b.Visible && Equals(b.Tag, answer)).PerformClick());
+        }
+
         /// <summary>Runs the action on the form of the name (a dialog) once it shows, then closes the form if the action left it open;
         /// dispose the timer after.</summary>
         internal static Timer OnForm(string name, Action<Form> action)

@@ -388,8 +388,7 @@ namespace Client.Tests.TextArea
                         box.Focus();
                         typeof(System.Windows.Forms.Control).GetMethod("OnKeyDown", flags).Invoke(box, new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Return) });
                     };
-                    using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2", "cmdButton3" }.SelectMany(n => dialog.Controls.Find(n, true))
-                        .Cast<System.Windows.Forms.Button>().Single(b => b.Visible && Equals(b.Tag, ZenlaDex.Framework.GenericDialog.GenericDialogResult.OK)).PerformClick()))
+                    using (CreateWorkListTests.Answer(ZenlaDex.Framework.GenericDialog.GenericDialogResult.OK))
                         type("  ");
                     // LR_OK: the window gives the focus back to the tree, which had it when the question was asked.
                     tree.Focus();
