@@ -92,15 +92,8 @@ namespace Client.Tests.Export
                     Assert.All(new[] { "retryButton", "incPriorityButton", "decPriorityButton", "deleteButton" }, b => Assert.True(Field<Button>(manager, b).Enabled, b));
                     string raised = (int.Parse((string)grid[sent, 6]) + 1).ToString();
                     Field<Button>(manager, "incPriorityButton").PerformClick();
-                    Assert.True(DisplayTests.PumpUntil(() =>
-                    {
-                        try
-                        {
-                            return System.Xml.Linq.XDocument.Load(System.IO.Path.Combine(login.DataFolder, "jobs.xml")).Root.Elements("Job")
-                                .Any(j => (string)j.Attribute("status") == "NEW" && (string)j.Attribute("priority") == raised);
-                        }
-                        catch (System.Xml.XmlException) { return false; } // being written by the server
-                    }));
+                    Assert.True(DisplayTests.PumpUntil(() => login.Stored("jobs")?.Root.Elements("Job")
+                        .Any(j => (string)j.Attribute("status") == "NEW" && (string)j.Attribute("priority") == raised) == true));
                     // The refresh after the change shown first: a later answer of its own jobs would replace all users' jobs.
                     DisplayTests.PumpUntil(() => Enumerable.Range(1, grid.Rows.Count - 1).Any(r => (string)grid[r, 0] == "NEW" && (string)grid[r, 6] == raised));
                     Field<RadioButton>(manager, "allUsersRadioButton").Checked = true;

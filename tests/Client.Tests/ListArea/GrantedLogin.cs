@@ -27,6 +27,13 @@ namespace Client.Tests.ListArea
         private readonly AppServer.SoapServer server;
         /// <summary>The stand-in server, for a test that answers a service with a handler of its own.</summary>
         public AppServer.SoapServer Server { get { return server; } }
+
+        /// <summary>The server's data file of the name (data/NAME.xml), or null while the server is writing it.</summary>
+        public XDocument Stored(string name)
+        {
+            try { return XDocument.Load(Path.Combine(DataFolder, name + ".xml")); }
+            catch (System.Xml.XmlException) { return null; }
+        }
         private AppServer.MessagingServer messaging;
         /// <summary>The domain the login dialog offers (data/LoginInitialization.xml), which a login goes to and the session keeps.</summary>
         private const string Domain = "HOSPITAL";

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -44,12 +43,7 @@ namespace Client.Tests.Reporting
 
                 Assert.Equal(new[] { "Printer", "Fax", "E-mail" }, listed);
                 XElement sent = null;
-                DisplayTests.PumpUntil(() =>
-                {
-                    try { sent = XDocument.Load(Path.Combine(area.Login.DataFolder, "distributions.xml")).Root.Elements("Distribution").SingleOrDefault(); }
-                    catch (System.Xml.XmlException) { } // being written by the server
-                    return sent != null;
-                });
+                DisplayTests.PumpUntil(() => (sent = area.Login.Stored("distributions")?.Root.Elements("Distribution").SingleOrDefault()) != null);
                 Assert.Equal(new[] { (string)area.Reports.Single().Attribute("Key"), "FAX", "+1 555 0199" },
                     new[] { "ReportUID", "Carrier", "Destination" }.Select(a => (string)sent.Attribute(a)));
             }

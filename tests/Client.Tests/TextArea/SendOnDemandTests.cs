@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Client.Tests.ListArea;
@@ -22,11 +21,9 @@ namespace Client.Tests.TextArea
             {
                 new PostStudyModel("doctor").SendOnDemand("1.2.826.0.1.3680043.2.1.1.7.1", "FAX", "+1 555 0100");
 
-                string file = Path.Combine(login.DataFolder, "distributions.xml");
                 XElement sent = null;
                 for (DateTime end = DateTime.Now.AddSeconds(15); sent == null && DateTime.Now < end; System.Threading.Thread.Sleep(50))
-                    try { sent = XDocument.Load(file).Root.Elements("Distribution").SingleOrDefault(); }
-                    catch (System.Xml.XmlException) { } // being written by the server
+                    sent = login.Stored("distributions")?.Root.Elements("Distribution").SingleOrDefault();
                 Assert.NotNull(sent);
                 Assert.Equal(new[] { "1.2.826.0.1.3680043.2.1.1.7.1", "FAX", "+1 555 0100" },
                     new[] { "ReportUID", "Carrier", "Destination" }.Select(a => (string)sent.Attribute(a)));
