@@ -31,7 +31,8 @@ namespace PostProcessorLauncher {
         writer.WriteLine(@"File found - run it");
         // Process.Start returns once the process is launched and does not wait for it to exit, so
         // the next log line means it was started, not that it completed.
-        Process.Start(path);
+        using (Process process = Process.Start(path)) {
+        }
         writer.WriteLine(@"Finished running PostProcessor file");
       }
     }
