@@ -19,10 +19,11 @@ namespace ZenlaDex
     {
       // StringDictionary keys are case-insensitive, so -Name and -name are the same switch.
       Parameters = new StringDictionary();
-      // Splits off a leading -, -- or / and the first '='. With at most 3 parts, "/k=a=b" gives
+      // Splits off a leading -, -- or / and the first '=', or the first ':' of a switch name, so a
+      // value such as "C:\x" given after a space stays whole. With at most 3 parts, "/k=a=b" gives
       // "", "k" and "a=b". Parts[1] is the name because Parts[0] is the empty text before the
       // prefix.
-      Regex Spliter = new Regex(@"^-{1,2}|^/|=", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+      Regex Spliter = new Regex(@"^-{1,2}|^/|=|(?<=^(?:-{1,2}|/)[^=:]*):", RegexOptions.IgnoreCase | RegexOptions.Compiled);
       // Strips one optional quote at each end; the two quotes need not match.
       Regex Remover = new Regex(@"^['""]?(.*?)['""]?$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
       string Parameter = null;
