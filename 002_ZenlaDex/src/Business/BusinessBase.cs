@@ -102,8 +102,9 @@ namespace ZenlaDex.Business
 			: base()
 		{
 			InitializeComponent();
-			// Of the rule manager's events, only the column validation prompt is connected here.
-			rules.ColumnValidationPrompt += new RuleManager.ColumnValidationEventHandler(rulesColumnValidationPrompt);
+			// The rule manager's column and validity events are connected here and move with it
+			// when Rules is set. It raises no row events, so the Row* events never fire.
+			connectRules(true);
 		}
 		#endregion
 
@@ -145,10 +146,41 @@ namespace ZenlaDex.Business
 		protected RuleManager Rules
 		{
 			get { return rules; }
-			set { rules = value; }
+			set
+			{
+				connectRules(false);
+				rules = value;
+				connectRules(true);
+			}
 		}
 
 		private RuleManager rules = new RuleManager();
+
+		private void connectRules(bool connect)
+		{
+			if (rules == null)
+			{
+				return;
+			}
+			if (connect)
+			{
+				rules.ColumnValidationAlert += new RuleManager.ColumnValidationEventHandler(rulesColumnValidationAlert);
+				rules.ColumnValidationPrompt += new RuleManager.ColumnValidationEventHandler(rulesColumnValidationPrompt);
+				rules.ColumnRejected += new RuleManager.ColumnValidationEventHandler(rulesColumnRejected);
+				rules.ColumnFixed += new RuleManager.ColumnValidationEventHandler(rulesColumnFixed);
+				rules.Validated += new EventHandler(Rules_Validated);
+				rules.Invalidated += new EventHandler(Rules_Invalidated);
+			}
+			else
+			{
+				rules.ColumnValidationAlert -= new RuleManager.ColumnValidationEventHandler(rulesColumnValidationAlert);
+				rules.ColumnValidationPrompt -= new RuleManager.ColumnValidationEventHandler(rulesColumnValidationPrompt);
+				rules.ColumnRejected -= new RuleManager.ColumnValidationEventHandler(rulesColumnRejected);
+				rules.ColumnFixed -= new RuleManager.ColumnValidationEventHandler(rulesColumnFixed);
+				rules.Validated -= new EventHandler(Rules_Validated);
+				rules.Invalidated -= new EventHandler(Rules_Invalidated);
+			}
+		}
 
 		[Category("Data")]
 		[Browsable(true)]
@@ -162,10 +194,15 @@ namespace ZenlaDex.Business
 			}
 			set
 			{
+				if (primaryEntity != null)
+				{
+					primaryEntity.MadeDirty -= new EventHandler(onPrimaryEntityMadeDirty);
+					primaryEntity.MadeClean -= new EventHandler(onPrimaryEntityMadeClean);
+				}
+
 				primaryEntity = value;
 
-				// Setting a new entity does not detach handlers from the previous one, so it can
-				// still raise MadeDirty and MadeClean here.
+				// Handlers are detached from the previous entity before the new one is attached.
 				if (primaryEntity != null)
 				{
 
