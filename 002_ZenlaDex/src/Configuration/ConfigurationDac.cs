@@ -227,7 +227,7 @@ namespace ZenlaDex.Configuration
 				return;
 			}
 
-			writeToFile( sw.ToString(), sectionName, AppDomain.CurrentDomain.SetupInformation.ConfigurationFile );
+			writeToFile( "<?xml version=\"1.0\" encoding=\"utf-16\"?>" + sw.ToString(), sectionName, configArr[1] );
 		}
 
 		private object read( string sectionName, Type[] types )
@@ -285,7 +285,7 @@ namespace ZenlaDex.Configuration
 			}
 			else
 			{
-				return  readFromFile(sectionName, "");
+				return  readFromFile(sectionName, configArr[1]);
 			}
 		}
   
@@ -397,6 +397,7 @@ namespace ZenlaDex.Configuration
 			if (watcher!= null)
 			{
 				watcher.EnableRaisingEvents = true;
+				watcher.Dispose();
 			}
 		}
   
