@@ -125,6 +125,8 @@ namespace ZenlaDex.Configuration
 
 			object configSection = null;
 			XmlTextReader reader = new XmlTextReader(new StreamReader(this.fileName));
+			try
+			{
 			// Clearing the resolver stops external DTDs and entities in the file from being
 			// fetched.
 			reader.XmlResolver = null;
@@ -172,6 +174,11 @@ namespace ZenlaDex.Configuration
 			}
 
 			return configSection;
+			}
+			finally
+			{
+				reader.Close();
+			}
 		}
 
 		private void LoadConfigSectionTypes()
@@ -182,6 +189,8 @@ namespace ZenlaDex.Configuration
 			}
 
 			XmlTextReader reader = new XmlTextReader(new StreamReader(this.fileName));
+			try
+			{
 			reader.XmlResolver = null;
 			reader.MoveToContent();
 
@@ -254,6 +263,11 @@ namespace ZenlaDex.Configuration
 
 					ReadToNextElement(reader);
 				}
+			}
+			}
+			finally
+			{
+				reader.Close();
 			}
 		}
 
