@@ -28,9 +28,12 @@ namespace ZenlaDex.Data
         {
             // The container must exist before Dispose can release it.
             this.InitializeComponent();
-            // Only the column prompt notification is forwarded from the rule manager here; the
-            // other rules handlers are not subscribed in this constructor.
+            // The rule manager's column notifications are forwarded to the entity's own events. It
+            // raises no row notifications, so the Row* events never fire.
             Rules.ColumnValidationPrompt += new RuleManager.ColumnValidationEventHandler(rulesColumnValidationPrompt);
+            Rules.ColumnValidationAlert += new RuleManager.ColumnValidationEventHandler(rulesColumnValidationAlert);
+            Rules.ColumnRejected += new RuleManager.ColumnValidationEventHandler(rulesColumnRejected);
+            Rules.ColumnFixed += new RuleManager.ColumnValidationEventHandler(rulesColumnFixed);
         }
 
         /// <summary>
@@ -248,6 +251,10 @@ namespace ZenlaDex.Data
             get
             {
                 bool isValid = false;
+                if (PrimaryDataSet == null)
+                {
+                    return base.IsDirty;
+                }
                 // The caller's EnforceConstraints setting is saved so the check below leaves it as
                 // it was.
                 bool enforceConstraints = PrimaryDataSet.EnforceConstraints;
@@ -365,7 +372,8 @@ namespace ZenlaDex.Data
         {
             // The dataset is accepted before the base notification, so handlers of the clean
             // notification already see IsDirty as false for the dataset.
-            PrimaryDataSet.AcceptChanges();
+            if (PrimaryDataSet != null)
+                PrimaryDataSet.AcceptChanges();
             base.OnMadeClean(sender, e);
         }
         [System.ComponentModel.Browsable(false)]
@@ -400,7 +408,8 @@ namespace ZenlaDex.Data
         public override void Clear()
         {
             // Dataset rows are removed before the base clears its own state.
-            PrimaryDataSet.Clear();
+            if (PrimaryDataSet != null)
+                PrimaryDataSet.Clear();
             base.Clear();
         }
     }
