@@ -235,7 +235,7 @@ namespace ZenlaDex.Data
 						{
 							e.Row.SetColumnError(e.Column, name);
 						}
-						else if (errorMessage.IndexOf(name) < 0)
+						else if (Array.IndexOf(Regex.Split(errorMessage, Environment.NewLine), name) < 0)
 						{
 							e.Row.SetColumnError(e.Column, errorMessage + Environment.NewLine + name);
 						}
@@ -288,7 +288,7 @@ namespace ZenlaDex.Data
 				{
 					row.RowError = name;
 				}
-				else if (rowError.IndexOf(name) < 0)
+				else if (Array.IndexOf(Regex.Split(rowError, Environment.NewLine), name) < 0)
 				{
 					row.RowError = rowError + Environment.NewLine + name;
 				}
@@ -318,7 +318,7 @@ namespace ZenlaDex.Data
 			{
 				if (currentRule == rule)
 				{
-					rules = rules.Remove(rules.IndexOf(currentRule), currentRule.Length);
+					rules = rules.Remove((Environment.NewLine + rules + Environment.NewLine).IndexOf(Environment.NewLine + currentRule + Environment.NewLine), currentRule.Length);
 					rules = rules.Replace(Environment.NewLine + Environment.NewLine, Environment.NewLine);
 					if (rules.StartsWith(Environment.NewLine))
 					{
