@@ -35,11 +35,11 @@ namespace ZenlaDex.DirectoryServices
 			new Regex(@"^" + Rdn + "(" + Separator + Rdn + ")*" + Separator + "?$", RegexOptions.Compiled);
 
 		/// <summary>
-		/// Captures everything after the first ',' that follows an RDN as the Parent group. A DN
-		/// with one RDN, or with only ';' separators, does not match.
+		/// Captures everything after the ',' or ';' that follows the first RDN as the Parent group. A
+		/// DN with one RDN does not match, or leaves Parent empty when it ends in a separator.
 		/// </summary>
 		private static readonly Regex parentPattern  =
-			new Regex(@"(\s*(?<Type>\w*)\s*=\s*(?<Value>("".*""|\\,|\\|\s*[^\s\\,;]+)*)\s*[,;]?)" + "{1},(?<Parent>.*)", RegexOptions.Compiled);
+			new Regex(@"^(\s*(?<Type>\w*)\s*=\s*(?<Value>("".*""|\\,|\\|\s*[^\s\\,;]+)*)\s*[,;])" + "{1}(?<Parent>.*)", RegexOptions.Compiled);
 
 		private static readonly Regex rdnPattern  =
 			new Regex(Rdn + Separator + "?", RegexOptions.Compiled);
@@ -180,9 +180,9 @@ namespace ZenlaDex.DirectoryServices
 		/// </example>
 		public bool HasParent(DN parent)
 		{
-			// Compares canonical strings as suffixes. The length check stops a DN from counting as
-			// its own parent.
-			return CanonicalSource.EndsWith(parent.CanonicalSource) && CanonicalSource.Length != parent.CanonicalSource.Length;
+			// Compares canonical strings as suffixes that start at an RDN boundary. The length check
+			// stops a DN from counting as its own parent.
+			return CanonicalSource.EndsWith("," + parent.CanonicalSource) && CanonicalSource.Length != parent.CanonicalSource.Length;
 		}
 
 		/// <summary>
@@ -201,7 +201,7 @@ namespace ZenlaDex.DirectoryServices
 			if (matches.Count != 1) return null;
 
             string parent = matches[0].Groups["Parent"].ToString();
-			return parent == null ? null : new DN(parent);
+			return string.IsNullOrEmpty(parent) ? null : new DN(parent);
 		}
 
         public DN CreateChild(string childRdn)
@@ -263,7 +263,7 @@ namespace ZenlaDex.DirectoryServices
             /// on the next RDN.
             /// </summary>
             private static readonly Regex rndAndTrailingWhiteSpaceRe =
-                new Regex(@"\s*(?<Type>\w*)\s*=\s*(?<Value>("".*""|\\,|\s*[^\s\\,;]+)*)\s*[,;]?\s*", RegexOptions.Compiled);
+                new Regex(@"\s*(?<Type>\w*)\s*=\s*(?<Value>("".*""|\\,|\\|\s*[^\s\\,;]+)*)\s*[,;]?\s*", RegexOptions.Compiled);
 
 			private readonly DN dn;
 			/// <summary>
@@ -410,7 +410,7 @@ namespace ZenlaDex.DirectoryServices
 
         public static bool operator !=(DN dn1, string dn2)
         {
-            return ((object)dn1 != null ? !dn1.Equals(dn2) : false);
+            return !(dn1 == dn2);
         }
 
         public static bool operator ==(string dn2, DN dn1)
@@ -420,7 +420,7 @@ namespace ZenlaDex.DirectoryServices
 
         public static bool operator !=(string dn2, DN dn1)
         {
-            return ((object)dn1 != null ? !dn1.Equals(dn2) : false);
+            return !(dn2 == dn1);
         }
 
         #endregion
