@@ -25,6 +25,11 @@ namespace ZenlaDex.EnterpriseServices
                 {
                     components.Dispose();
                 }
+                if (primaryEntity != null)
+                {
+                    primaryEntity.MadeDirty -= new EventHandler(onPrimaryEntityMadeDirty);
+                    primaryEntity.MadeClean -= new EventHandler(onPrimaryEntityMadeClean);
+                }
             }
 
             base.Dispose(disposing);
@@ -51,9 +56,9 @@ namespace ZenlaDex.EnterpriseServices
             // This call is required by the Windows.Forms Designer.
             InitializeComponent();
 
-            // Only the column prompt event is wired to the rules. The other rules_ handlers here
-            // are not subscribed, so their events are not raised from this code.
-            rules.ColumnValidationPrompt += new ZenlaDex.Data.RuleManager.ColumnValidationEventHandler(rules_ColumnValidationPrompt);
+            // The rules' column and validity events are wired here and move with the rules when
+            // Rules is set. The rules raise no row events, so the Row* events never fire.
+            connectRules(true);
         }
         #endregion
 
@@ -117,10 +122,41 @@ namespace ZenlaDex.EnterpriseServices
         protected ZenlaDex.Data.RuleManager Rules
         {
             get { return rules; }
-            set { rules = value; }
+            set
+            {
+                connectRules(false);
+                rules = value;
+                connectRules(true);
+            }
         }
 
         ZenlaDex.Data.RuleManager rules = new ZenlaDex.Data.RuleManager();
+
+        private void connectRules(bool connect)
+        {
+            if (rules == null)
+            {
+                return;
+            }
+            if (connect)
+            {
+                rules.ColumnValidationAlert += new ZenlaDex.Data.RuleManager.ColumnValidationEventHandler(rules_ColumnValidationAlert);
+                rules.ColumnValidationPrompt += new ZenlaDex.Data.RuleManager.ColumnValidationEventHandler(rules_ColumnValidationPrompt);
+                rules.ColumnRejected += new ZenlaDex.Data.RuleManager.ColumnValidationEventHandler(rules_ColumnRejected);
+                rules.ColumnFixed += new ZenlaDex.Data.RuleManager.ColumnValidationEventHandler(rules_ColumnFixed);
+                rules.Validated += new EventHandler(Rules_Validated);
+                rules.Invalidated += new EventHandler(Rules_Invalidated);
+            }
+            else
+            {
+                rules.ColumnValidationAlert -= new ZenlaDex.Data.RuleManager.ColumnValidationEventHandler(rules_ColumnValidationAlert);
+                rules.ColumnValidationPrompt -= new ZenlaDex.Data.RuleManager.ColumnValidationEventHandler(rules_ColumnValidationPrompt);
+                rules.ColumnRejected -= new ZenlaDex.Data.RuleManager.ColumnValidationEventHandler(rules_ColumnRejected);
+                rules.ColumnFixed -= new ZenlaDex.Data.RuleManager.ColumnValidationEventHandler(rules_ColumnFixed);
+                rules.Validated -= new EventHandler(Rules_Validated);
+                rules.Invalidated -= new EventHandler(Rules_Invalidated);
+            }
+        }
 
         /// <summary>
         /// Allows for binding data to the state holder
