@@ -21,7 +21,7 @@ namespace ZenlaDex.Framework.Rest.Linq
 
     public static MockConnection CreateMockData(ILinqPersistentObject data)
     {
-      return new MockConnection { TestData = data, ServerUrl = new Uri("asdf") };
+      return new MockConnection { TestData = data, ServerUrl = new Uri("asdf", UriKind.Relative) };
     }
 
     public override XmlDocument GetXmlDocument(string location, ref string etag)
