@@ -312,13 +312,20 @@ namespace ZenlaDex.Framework.Web.Rest
 				var PossibleTokens = new List<Assembly>();
 				var di = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
 				// Searches subfolders too, yet loads by simple name only, so a DLL found outside
-				// the probing path fails to load and throws.
+				// the probing path, or a native DLL, fails to load and is skipped.
 				var FilePaths = di.GetFiles(@"*.dll", SearchOption.AllDirectories);
 				foreach(var p in FilePaths)
 				{
 					// Drops the ".dll" extension to get the assembly name.
 					string name = p.Name.Substring(0, p.Name.Length - 4);
-					var TokenAssembly = System.Reflection.Assembly.Load(name);
+					Assembly TokenAssembly;
+					try
+					{
+						TokenAssembly = System.Reflection.Assembly.Load(name);
+					}
+					catch (BadImageFormatException) { continue; }
+					catch (FileNotFoundException) { continue; }
+					catch (FileLoadException) { continue; }
 
 					if(TokenAssembly.GetCustomAttributes(typeof(RestAssemblyAttribute), false).Length > 0)
 					{
