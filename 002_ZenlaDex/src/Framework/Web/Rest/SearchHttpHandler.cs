@@ -51,7 +51,7 @@ namespace ZenlaDex.Framework.Web.Rest
 				{
 					writer.WriteStartElement("parent");
 					writer.WriteAttributeString("name", sr.Parent.Name);
-					writer.WriteAttributeString("href", sr.HRef);
+					writer.WriteAttributeString("href", sr.Parent.HRef);
 					writer.WriteEndElement();
 				}
 				writer.WriteEndElement();
