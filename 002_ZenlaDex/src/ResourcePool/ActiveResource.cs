@@ -64,6 +64,10 @@ namespace ZenlaDex.ResourcePool
 						catch (Exception e)
 						{
 							operationError = e;
+							if (e is ThreadAbortException)
+							{
+								Thread.ResetAbort();
+							}
 						}
 						// Waiters are released before the resource goes back to the pool, so a
 						// waiter may see it still in use.
