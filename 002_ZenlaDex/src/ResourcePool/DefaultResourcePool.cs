@@ -215,7 +215,7 @@ namespace ZenlaDex.ResourcePool
 				// we receive a resource, so let's keep it around if we must
 				// dispose if the pool size can shrink to the minimum
 
-				if (inactiveResources.Count < policy.Minimum || 
+				if ((active && inactiveResources.Count < policy.Minimum) || 
 					(inactiveResources.Count == 0 && waitingThreads.Count > 0))
 				{
 					inactiveResources.Push(resource);
@@ -299,16 +299,21 @@ namespace ZenlaDex.ResourcePool
 
 				if (waitingThreads.Count > 0)
 				{
-					ManualResetEvent wait = (ManualResetEvent) waitingThreads[0];
-					waitingThreads.RemoveAt(0);
-
-					// A waiter is signalled only if a replacement was made. If the idle stack is
-					// still empty this throws, and the dequeued waiter is left to time out.
+					// If the idle stack is empty, the freed capacity is used to create a resource
+					// for the waiter. If none can be made, the waiter stays queued.
 					if (inactiveResources.Count < 1)
 					{
-						log.Error(String.Format("ReleaseError on pool {0}, inactiveResources is empty", Name));
-						throw new ResourcePoolException("ReleaseError() - inactiveResources is empty");
+						IPooledResource replacement = GetResource();
+						if (replacement == null)
+						{
+							log.Error(String.Format("ReleaseError on pool {0}, inactiveResources is empty", Name));
+							return;
+						}
+						inactiveResources.Push(replacement);
 					}
+
+					ManualResetEvent wait = (ManualResetEvent) waitingThreads[0];
+					waitingThreads.RemoveAt(0);
 					pendingResources.Push(inactiveResources.Pop());
 					// because it's not acquire's responsibility to release
 					// waiting threads, all possible waiting threads will have
@@ -328,11 +333,19 @@ namespace ZenlaDex.ResourcePool
 		{
 			// Only idle resources are shut down. Active and pending ones are left to their
 			// holders, and waitForInactive_ is not used.
-			active = false;
-			while (inactiveResources.Count > 0)
+			Monitor.Enter(this);
+			try
 			{
-				IPooledResource r = (IPooledResource) inactiveResources.Pop();
-				r.Shutdown();
+				active = false;
+				while (inactiveResources.Count > 0)
+				{
+					IPooledResource r = (IPooledResource) inactiveResources.Pop();
+					r.Shutdown();
+				}
+			}
+			finally
+			{
+				Monitor.Exit(this);
 			}
 		}
 
