@@ -17,7 +17,7 @@ namespace ZenlaDex.ResourcePool
         private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
         /// <summary>
         /// Single calls on the wrapper are thread-safe on their own; the multi-step sequences below
-        /// also lock on pools so they run as one unit against each other.
+        /// also lock on pools.SyncRoot so they run as one unit against each other.
         /// </summary>
         private static readonly Hashtable pools = Hashtable.Synchronized(new Hashtable());
         /// <summary>
@@ -42,6 +42,7 @@ namespace ZenlaDex.ResourcePool
             catch (ArgumentException)
             {
                 log.Info(string.Format("CreatePool for pool {0} failed, pool already exists", name));
+                pool.Shutdown(shuttingDown:true);
                 throw new ResourcePoolExistsException(name);
             }
             return pool;
@@ -56,7 +57,7 @@ namespace ZenlaDex.ResourcePool
         {
             if (log.IsDebugEnabled) log.Debug("Replacing pool '" + newPool.Name + "' with new instance");
             IResourcePool pool;
-            lock (pools)
+            lock (pools.SyncRoot)
             {
                 // GetPool throws ResourcePoolDoesNotExistException when no pool has this name, so
                 // ReplacePool never registers a first pool; the nested lock is fine because
@@ -81,7 +82,7 @@ namespace ZenlaDex.ResourcePool
 
             // The entry is removed under the lock, but Shutdown runs after the lock is released so
             // a slow shutdown does not block the registry; an unknown name does nothing.
-            lock (pools)
+            lock (pools.SyncRoot)
             {
                 if (pools.Contains(name))
                 {
@@ -104,7 +105,7 @@ namespace ZenlaDex.ResourcePool
         /// <exception cref="ResourcePoolDoesNotExistException"></exception>
         public static IResourcePool GetPool(string name)
         {
-            lock (pools)
+            lock (pools.SyncRoot)
             {
                 if (!pools.Contains(name))
                 {
@@ -132,7 +133,7 @@ namespace ZenlaDex.ResourcePool
         /// <returns>System.String[].</returns>
         public static string[] GetPoolNames()
         {
-            lock (pools)
+            lock (pools.SyncRoot)
             {
                 // Count and CopyTo run under the same lock so the array size matches the keys
                 // copied.
