@@ -144,7 +144,7 @@ namespace ZenlaDex.ResourcePool {
 				--activeResourceCount;
 				// Only up to Minimum idle resources are kept; a release beyond that shuts the
 				// resource down instead of pooling it.
-				if(availableResources.Count < policy.Minimum)
+				if(active && availableResources.Count < policy.Minimum)
 				{
 					// The timestamp taken at push is what GetResource compares with
 					// IdleConnectionLimit to detect a stale resource.
@@ -198,10 +198,11 @@ namespace ZenlaDex.ResourcePool {
 						{
 							throw new ApplicationException("ReleaseError: availableResources is empty");
 						}
-						// One new idle resource can serve one waiter, so a single Pulse is enough.
-						Monitor.Pulse(this);
 					}
 				}
+				// A new idle resource or the freed active slot can serve one waiter, so a single
+				// Pulse is enough.
+				Monitor.Pulse(this);
 			}
 		}
 
@@ -213,11 +214,14 @@ namespace ZenlaDex.ResourcePool {
 		{
 			// Active resources are not touched; they are shut down when released, since Release
 			// still runs after the pool stops.
-			active = false;
-			while(availableResources.Count > 0)
+			lock(this)
 			{
-				IPooledResource resource = (IPooledResource)availableResources.Pop();
-				resource.Shutdown();
+				active = false;
+				while(availableResources.Count > 0)
+				{
+					IPooledResource resource = (IPooledResource)availableResources.Pop();
+					resource.Shutdown();
+				}
 			}
 		}
 
