@@ -515,7 +515,7 @@ namespace ZenlaDex
                 QueryPerformanceCounter(out temp);
 
                 //convert to measure in standard "DateTime - Ticks"
-                temp = temp * 10000000L/frequency;
+                temp = (temp / frequency) * 10000000L + (temp % frequency) * 10000000L / frequency;
                 
                 return temp;
             }
