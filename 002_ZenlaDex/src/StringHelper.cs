@@ -26,7 +26,7 @@ namespace ZenlaDex
 
 			for (int i = 0; i < count; i++)
 			{
-				index = source.IndexOf(oldValue, index + oldValue.Length);
+				index = source.IndexOf(oldValue, i == 0 ? 0 : index + oldValue.Length);
             }
 
 			if (index < 0)
