@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace ZenlaDex
 {
     /// <summary>
-    /// Splits UTF-8 bytes into chunks no larger than the given size, never cutting through a
-    /// multibyte character.
+    /// Splits UTF-8 bytes into chunks no larger than the given size (unless a single character
+    /// is larger), never cutting through a multibyte character.
     /// </summary>
     public class Utf8Helpers
     {
@@ -67,7 +67,16 @@ namespace ZenlaDex
                 lastByteIndex--;
             }
 
-            // Can be zero when a single character is longer than the maximum size.
+            // When a single character is longer than the maximum size, that character is
+            // returned whole as its own chunk.
+            if (lastByteIndex == chunkOffset)
+            {
+                lastByteIndex++;
+                while (lastByteIndex < utf8ByteArray.Length && !IsAscii(utf8ByteArray[lastByteIndex]) && !IsStartOfMultiByteSequence(utf8ByteArray[lastByteIndex]))
+                {
+                    lastByteIndex++;
+                }
+            }
             return lastByteIndex - chunkOffset;
         }
 
