@@ -333,7 +333,10 @@ namespace ZenlaDex.Web
 
 					if( !isHttpStatusCodeValid && sendGenericSoapFault )
 					{
-						filter = GetGenericSoapFault();
+						var genericSoapFault = GetGenericSoapFault();
+						application.Response.Clear();
+						application.Response.BinaryWrite( genericSoapFault.ToArray() );
+						filter = genericSoapFault;
 					}
 
 					if( log.IsDebugEnabled )
