@@ -315,17 +315,18 @@ namespace ZenlaDex.Web.Services.Proxy
 			// If the status is not OK, get the response strean for further information...
 			Stream stream = response.GetResponseStream();
 
-			// create a byte array to read the response
-			int length = (int)response.ContentLength;
-			// ContentLength is -1 when the server sends no length header, and a body longer than
-			// int.MaxValue overflows the cast; either makes this allocation throw.
-			byte[] buffer = new byte[length];
-			// A single Read may return fewer bytes than requested, in which case the tail of the
-			// buffer stays zero-filled.
-			stream.Read(buffer, 0, length);
-
-			// get the response in the form of a string
-			string responseContent = System.Text.Encoding.ASCII.GetString(buffer, 0, length);
+			// get the whole response in the form of a string, whatever its announced length,
+			// and release the connection afterwards
+			string responseContent;
+			try
+			{
+				using (StreamReader reader = new StreamReader(stream, System.Text.Encoding.ASCII))
+					responseContent = reader.ReadToEnd();
+			}
+			finally
+			{
+				response.Close();
+			}
 
 			// construct human readable status description from returned properties
 			// e.g: "404 File Not Found\r\n+ some HTML removed..."
@@ -353,7 +354,16 @@ namespace ZenlaDex.Web.Services.Proxy
 			}
 
 			// parse SOAP exception details
-			SoapExceptionDetails soapExceptionDetails = ParseSoapExceptionDetails(responseContent);
+			SoapExceptionDetails soapExceptionDetails;
+			try
+			{
+				soapExceptionDetails = ParseSoapExceptionDetails(responseContent);
+			}
+			catch (XmlException)
+			{
+				// the body is not XML (e.g. an HTML error page), so there are no details
+				soapExceptionDetails = new SoapExceptionDetails("", "", "");
+			}
 
 			// throw business layer exception with all required details
 			throw new SoapProxyBaseException(exceptionType, 
