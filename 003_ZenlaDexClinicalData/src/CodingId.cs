@@ -57,15 +57,15 @@ namespace ZenlaDex.Clinical.Data
         public string CodingScheme
         {
             get { return this.codingScheme; }
-            // The cached hash is not cleared here; changing the scheme or code after GetHashCode
-            // has run leaves a stale hash, which breaks lookups in hashed collections.
-            set { this.codingScheme = value; }
+            // The cached hash is cleared here, so changing the scheme or code after GetHashCode
+            // has run makes the next call recompute it.
+            set { this.codingScheme = value; this.hashValue = 0; }
         }
 
         public string CodeValue
         {
             get { return this.codeValue; }
-            set { this.codeValue = value; }
+            set { this.codeValue = value; this.hashValue = 0; }
         }
 
         public string CodeMeaning
