@@ -33,7 +33,7 @@ namespace ZenlaDex.Clinical.Data
 
             if (cObject.ChangeDateSpecified == false)
             {
-                return -1;
+                return cObject1.ChangeDateSpecified ? -1 : 0;
             }
             else
             {
