@@ -87,7 +87,7 @@ namespace ZenlaDex.Clinical.Data
         public string DbColumn{ get; set; }
 
         /// <summary>
-        /// Is and any unlisted operator read back as an empty string.
+        /// Any unlisted operator reads back as an empty string.
         /// </summary>
         public string OpSymbol
         {
@@ -115,6 +115,8 @@ namespace ZenlaDex.Clinical.Data
                         return "<>";
                     case ZenlaDex.WorkListConstraints.BinaryOperator.OR:
                         return "OR";
+                    case ZenlaDex.WorkListConstraints.BinaryOperator.Is:
+                        return "IS";
                     default:
                         return "";
                 }
