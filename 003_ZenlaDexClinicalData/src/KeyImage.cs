@@ -144,6 +144,7 @@ namespace ZenlaDex.Clinical.Data
         
         // This inner class now holds only GSPS related DICOM fields. 
         // Earlier, we used to construct this from the GSPS BLOB object. Now, no BLOBs are used.
+        [Serializable]
         public class GSPSObject
         {
             // NOTE : Don't Delete the default constructor. 
@@ -244,6 +245,9 @@ namespace ZenlaDex.Clinical.Data
             mFrameNumber = rhs.FrameNumber;
             mIsMultiFrameImage = rhs.IsMultiFrameImage;
             mOrdinal = rhs.mOrdinal;
+            sopClassUid = rhs.sopClassUid;
+            seriesSopInstanceUid = rhs.seriesSopInstanceUid;
+            keyObjectRef = rhs.keyObjectRef;
             gsps = rhs.gsps;
         }
 
