@@ -97,8 +97,8 @@ namespace ZenlaDex.Clinical.Data
             OrderDetailsContainer orderDetailsContainer = drr.OrderDetails[0];
             List<string> studyUids = new List<string>();
 
-            // A null StudyDetails array throws NullReferenceException here.
-            if (orderDetailsContainer.StudyDetails.Length > 0)
+            // A null or empty StudyDetails array is logged and falls back to the retrieval UID.
+            if (orderDetailsContainer.StudyDetails != null && orderDetailsContainer.StudyDetails.Length > 0)
             {
                 foreach (StudyDetailsContainer studyDetails in orderDetailsContainer.StudyDetails)
                 {
