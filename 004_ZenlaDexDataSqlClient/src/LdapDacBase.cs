@@ -273,7 +273,11 @@ namespace ZenlaDex.Data.SqlClient
 			}
 
 			if (updateAmendment == false)
+			{
+				FillScope = prevFillScope;
+				RootDn = prevDn;
 				return count;
+			}
 			int i = 0;
 			// Amendment tagging gets up to 10 attempts with 500 ms between them. The tenth
 			// LdapException is rethrown. Any other exception escapes at once.
@@ -584,7 +588,7 @@ namespace ZenlaDex.Data.SqlClient
 			if (RootDn == null || Filter == null)
 			{
 				string error = string.Format("Root dn (base for search) must be set for method {0} to work", callingFn);
-				throw new ArgumentNullException(error, "RootDn");
+				throw new ArgumentNullException("RootDn", error);
 			}
 		}
 
