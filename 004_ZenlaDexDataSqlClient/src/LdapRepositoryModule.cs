@@ -15,16 +15,16 @@ namespace ZenlaDex.Data.SqlClient
 
 		protected override void Load(ContainerBuilder builder)
 		{
-			// Each resolve ensures that the pools exist and then wraps the default pool. The
-			// container disposes the ScopedPool with its lifetime scope.
+			// The first resolve ensures that the pools exist and then wraps the default pool. The
+			// container disposes the single ScopedPool when the container itself is disposed.
 			builder.Register(c =>
 			{
 				LdapDacBase.Configuration.CreatePools();
 				return new ScopedPool(LdapDacBase.Configuration.DefaultPoolName);
-			}).InstancePerDependency();
+			}).SingleInstance();
 
-			// Resolving IResourcePool creates a new ScopedPool each time, so its disposal also
-			// destroys the pool.
+			// Resolving IResourcePool returns the pool of the shared ScopedPool, so ending a
+			// lifetime scope does not destroy the pool.
 			builder.Register(
 			context => context.Resolve<ScopedPool>().Pool)
 			.InstancePerDependency();
