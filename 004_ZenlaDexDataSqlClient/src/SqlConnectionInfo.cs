@@ -161,11 +161,11 @@ namespace ZenlaDex.Data.SqlClient
 					StringBuilder builder = new StringBuilder("");
 					
 					builder.Append("Data Source=");
-					builder.Append(Server);
+					builder.Append(QuoteValue(Server));
 					
 					// Initial Catalog
 					builder.Append(";Initial Catalog=");
-					builder.Append(database);
+					builder.Append(QuoteValue(database));
 					if( networkLibraryString.Length>0 ) 
 					{
 						builder.Append(";Network Library=");
@@ -183,18 +183,18 @@ namespace ZenlaDex.Data.SqlClient
 					{
 						// Use SQL authentication
 						builder.Append(";User ID=");
-						builder.Append(UserId);
+						builder.Append(QuoteValue(UserId));
 					}
 					if (Password != null && Password.Length >0) 
 					{
 						builder.Append(";Pwd=");
-						builder.Append(this.Password);
+						builder.Append(QuoteValue(this.Password));
 					}
 					if (applicationName.Length >0) 
 					{
 						// Application name
 						builder.Append(";Application Name=");
-						builder.Append(applicationName);
+						builder.Append(QuoteValue(applicationName));
 					}
 					if (ConnectionLifetime >0 ) 
 					{
@@ -237,6 +237,22 @@ namespace ZenlaDex.Data.SqlClient
 			}
 		}
 			
+		/// <summary>
+		/// Quotes a connection string value when it holds characters that would end or split it.
+		/// </summary>
+		private static string QuoteValue(string value)
+		{
+			if (value == null || value.IndexOfAny(new char[] { ';', '=', '\'', '"' }) < 0)
+			{
+				return value;
+			}
+			if (value.IndexOf('"') >= 0 && value.IndexOf('\'') < 0)
+			{
+				return "'" + value + "'";
+			}
+			return "\"" + value.Replace("\"", "\"\"") + "\"";
+		}
+
 		public override string ToString()
 		{
 			return "Server: " + this.Server +", Database: " + this.Database ;
