@@ -595,9 +595,9 @@ namespace ZenlaDex.Data.SqlClient
         /// <remarks>See IDbCommand.ExecuteReader for further Remarks</remarks>
         private static IDataReader ExecuteReader(SqlCommand command, CommandBehavior behavior)
         {
-            // The result is ignored and the reader never closes the connection itself; to release
+            // On success the reader never closes the connection itself; to release
             // a connection opened here, pass CommandBehavior.CloseConnection.
-            openIfNecessary(command.Connection);
+            bool connectionToBeClosed = openIfNecessary(command.Connection);
             try
             {
                 if (log.IsDebugEnabled) {
@@ -611,6 +611,10 @@ namespace ZenlaDex.Data.SqlClient
             catch (Exception ex)
             {
                 log.Error("ExecuteReader: error executing " + ZenlaDex.Data.Common.DbHelper.FormatCommand(command), ex);
+                if (connectionToBeClosed)
+                {
+                    command.Connection.Close();
+                }
                 throw ;
             }
         }
@@ -886,7 +890,6 @@ namespace ZenlaDex.Data.SqlClient
                     };
 
                 // Copy TableMappings
-                sqlDataAdapter.MissingSchemaAction = dataAdapter.MissingSchemaAction;
                 if( dataAdapter.GetType().IsSubclassOf(typeof(DbDataAdapter))) {
                     DbDataAdapter dbDataAdapter = (DbDataAdapter)dataAdapter;
                     sqlDataAdapter.AcceptChangesDuringFill = dbDataAdapter.AcceptChangesDuringFill;
@@ -1001,10 +1004,10 @@ namespace ZenlaDex.Data.SqlClient
                     break;}
             }
 
-            // Casting DbType to SqlDbType only carries the number across; the assignment below
+            // The SqlDbType given here is only a placeholder; the assignment below
             // sets the type that was meant.
             SqlParameter sqlParameter = new SqlParameter(  parameterName, 
-                                                            (SqlDbType)dbParameter.DbType, 
+                                                            SqlDbType.Variant, 
                                                             dbParameter.Size, 
                                                             dbParameter.Direction, 
                                                             dbParameter.IsNullable, 
@@ -1013,16 +1016,9 @@ namespace ZenlaDex.Data.SqlClient
                                                             dbParameter.SourceColumn, 
                                                             dbParameter.SourceVersion, 
                                                             dbParameter.Value );
-            // DbType values the provider cannot map throw ArgumentException and are ignored, which
-            // keeps the SqlDbType from the cast above.
-            try
-            {
-                // DbType and SqlDbType numbers differ, so map the type through the provider
-                sqlParameter.DbType = dbParameter.DbType;
-            }
-            catch (ArgumentException)
-            {
-            }
+            // DbType and SqlDbType numbers differ, so map the type through the provider. DbType
+            // values the provider cannot map throw ArgumentException to the caller.
+            sqlParameter.DbType = dbParameter.DbType;
             return sqlParameter;
         }
 
@@ -1048,7 +1044,7 @@ namespace ZenlaDex.Data.SqlClient
                 if (e.RecordsAffected == 0) 
                 {
                     // don't close the connection, since it might be used outside this context
-                    log.Error("OnRowUpdated: unable to execute " + ZenlaDex.Data.Common.DbHelper.FormatCommand(e.Command) + ", error message is: " + e.Errors.Message);
+                    log.Error("OnRowUpdated: unable to execute " + ZenlaDex.Data.Common.DbHelper.FormatCommand(e.Command) + ", error message is: " + (e.Errors != null ? e.Errors.Message : string.Empty));
                 }
         }
 
