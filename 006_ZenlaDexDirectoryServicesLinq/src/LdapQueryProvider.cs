@@ -144,11 +144,11 @@ namespace ZenlaDex.DirectoryServices.Linq
             {
                 case "First":
                     IEnumerator<TResult> tempQueryItems = ((IQueryable<TResult>)objQuery).GetEnumerator();
-                    tempQueryItems.MoveNext();
-                    TResult tempFirstResult = tempQueryItems.Current;
+                    bool tempHasFirst = tempQueryItems.MoveNext();
+                    TResult tempFirstResult = tempHasFirst ? tempQueryItems.Current : default( TResult );
                     tempQueryItems.Dispose();
 
-                    if( tempFirstResult == null )
+                    if( !tempHasFirst )
                         throw new InvalidOperationException( "Sequence contains no elements" );
 
                     return tempFirstResult;
