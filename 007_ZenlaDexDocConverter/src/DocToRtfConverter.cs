@@ -47,6 +47,7 @@ namespace ZenlaDex.DocConverter
             catch (Exception e)
             {
                 log.Error("ConvertDocToRtf: " + e.Message);
+                throw;
             }
             finally
             {

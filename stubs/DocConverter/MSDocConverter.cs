@@ -1,6 +1,6 @@
 // Stand-in for the COM Word-document converter (QUADRATMSDOCCONVERTERLib.MSDocConverter, a native COM server that
 // turns a .doc file into RTF). That converter is not here: a file that is already RTF comes back as it is; any
-// other file makes ConvertFile2Rtf throw NotSupportedException (DocToRtfConverter logs it and returns "").
+// other file makes ConvertFile2Rtf throw NotSupportedException (DocToRtfConverter logs it and passes it on).
 using System;
 using System.IO;
 using System.Text;
