@@ -206,6 +206,11 @@ namespace ZenlaDex.WorkListConstraints
 
         public bool ContainsExpandableMacros()
         {
+            if (ReferenceEquals(this.queryData, null))
+            {
+                return false;
+            }
+
             foreach (var qd in this.queryData)
             {
                 if (qd.ContainsExpandableMacros())
@@ -219,6 +224,11 @@ namespace ZenlaDex.WorkListConstraints
 
         private bool CheckForConstraints(QueryItemData[] queryItemData)
         {
+            if (ReferenceEquals(queryItemData, null))
+            {
+                return false;
+            }
+
             var foundConstraint = false;
             foreach (var qid in queryItemData)
             {
