@@ -411,11 +411,10 @@ namespace ZenlaDex.WorkListConstraints
 
             var groups = components
                 .Select(c => c == null ? "" : c.Trim())
-                .Where(c => c != "")
                 .Take(5)
                 .ToArray();
 
-            return string.Join("^", groups).ToUpper();
+            return string.Join("^", groups).TrimEnd('^').ToUpper();
         }
 
         public class Age
