@@ -111,14 +111,15 @@ namespace ZenlaDex.WorkListConstraints
         }
 
         /// <summary>
-        /// Expects the wrapper element to be current. An empty wrapper returns before the reader is
-        /// advanced past it, so Value stays null.
+        /// Expects the wrapper element to be current. An empty wrapper is skipped and the method
+        /// returns early, so Value stays null.
         /// </summary>
         public void ReadXml(XmlReader reader)
         {
             string attrValue = "";
             if (reader.IsEmptyElement)
             {
+                reader.Read();
                 return;
             }
             reader.Read();
