@@ -55,7 +55,7 @@ namespace ZenlaDex.WorkListConstraints
                 // argument early.
                 opVal = opVal.Replace(GroupName, "VALUE");
                 opVal = opVal.Replace("\"", "&#34;");
-                return String.Format("group(\"{0}\",\"{1}\",\"{2}\",\"{3}\")", GroupName, patClass, patName, opVal);
+                return String.Format("group(\"{0}\",\"{1}\",\"{2}\",\"{3}\")", GroupName.Replace("\"", "&#34;"), patClass, patName, opVal);
             }
 
             // Anything not of the form class.column followed by a space and the rest is rejected.
