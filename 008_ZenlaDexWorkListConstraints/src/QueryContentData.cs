@@ -453,7 +453,11 @@ namespace ZenlaDex.WorkListConstraints
                     }
 
                 case MatchType.YesNo:
-                    // Always maps to yes; the stored operator and value are not looked at.
+                    // A stored "= 0" (or "=" with value 0) is no; anything else maps to yes.
+                    if ((attrOperator == "= 0") || ((attrOperator == "=") && (attrValue == "0")))
+                    {
+                        return operatorList[OperatorTypes.no] as QueryOperator;
+                    }
                     return operatorList[OperatorTypes.yes] as QueryOperator;
 
                 case MatchType.ExactMatchContainsIsEmpty:
