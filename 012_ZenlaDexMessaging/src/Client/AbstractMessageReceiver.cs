@@ -101,11 +101,12 @@ namespace ZenlaDex.Messaging.Client
 
         protected void HandleConnectionLost(IMessagingService messagingService)
         {
-            // The field is read twice, so a concurrent removal of the last handler between the
-            // check and the call can leave a null delegate to invoke.
-            if (m_outgoingMessageHandler != null)
+            // The field is read once into a local, so a concurrent removal of the last handler
+            // between the check and the call cannot leave a null delegate to invoke.
+            MessagingExceptionHandler handler = m_outgoingMessageHandler;
+            if (handler != null)
             {
-                m_outgoingMessageHandler(this);
+                handler(this);
             }
         }
 
