@@ -193,7 +193,18 @@ namespace ZenlaDex.Messaging.Client
                         if (!isTryingToConnect)
                         {
                             log.Info("StartMessagingRestarter: We have not received a message in " + timeElapsedSinceLastMessage.TotalSeconds + " seconds, which is over the allowable limit of " + allowedTimeBeforeRestart.TotalSeconds + " seconds.  Need to restart messaging");
-                            RestartMessaging();
+                            try
+                            {
+                                RestartMessaging();
+                            }
+                            catch (ThreadAbortException)
+                            {
+                                throw;
+                            }
+                            catch (Exception e)
+                            {
+                                log.Error("StartMessagingRestarter: Restarting messaging failed; will check again", e);
+                            }
                         }
                     } 
                 }
@@ -228,7 +239,16 @@ namespace ZenlaDex.Messaging.Client
                 // The ticket and messaging status are fetched fresh on every attempt, so a
                 // reconnect uses current credentials and status.
                 messageReceiver = new ZenlaDex.Messaging.PacsClient.PacsMessageReceiver(messagingService, ticketSource.GetAuthenticationTicket(), machineId, instantMessagingStatusFetcher(), isTestReceiver);
-                messageReceiver.Start();
+                try
+                {
+                    messageReceiver.Start();
+                }
+                catch
+                {
+                    messageReceiver.Dispose();
+                    messageReceiver = null;
+                    throw;
+                }
             }
 
             // Handlers are attached after Start, so any message the new receiver raises before
