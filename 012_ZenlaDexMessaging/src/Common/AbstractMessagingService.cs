@@ -37,9 +37,10 @@ namespace ZenlaDex.Messaging.Common
             catch ( Exception e )
             {
                 log.Error( string.Format( "{0}: Error starting messaging service", "AbstractMessagingService.Start:" ), e );
-                // Start failures are logged and swallowed; the service carries on with no
+                // Start failures are logged and passed on to the caller; the service keeps no
                 // receiver, and Stop then does nothing.
                 m_msgReceiver = null;
+                throw;
             }
         }
 
