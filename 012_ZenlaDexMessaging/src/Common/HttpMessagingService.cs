@@ -25,7 +25,7 @@ namespace ZenlaDex.Messaging.Common
 
 			if (serviceUri.AbsolutePath.Equals("/"))
 			{
-				m_remoteServiceUrl = remoteServiceUrl + "/ZenlaDex.Messaging.Server.WebServices/HttpMessagingHandler.ashx";
+				m_remoteServiceUrl = remoteServiceUrl.TrimEnd('/') + "/ZenlaDex.Messaging.Server.WebServices/HttpMessagingHandler.ashx";
 			}
 			else
 			{
@@ -38,6 +38,7 @@ namespace ZenlaDex.Messaging.Common
 					"HttpMessagingService", m_remoteServiceUrl));
 			}
 
+			WebResponse response = null;
 			try
 			{
 				ConnectionRequestMessage connectionRequestMessage =
@@ -62,7 +63,7 @@ namespace ZenlaDex.Messaging.Common
 				m_requestStreamToMessagingService.Write(request, 0, request.Length);
 				m_requestStreamToMessagingService.Flush();
 
-				WebResponse response = httpRequest.GetResponse();
+				response = httpRequest.GetResponse();
 
 				StreamToServer = new HttpMessagingStream(new MessagingStream(response.GetResponseStream(), MessageFormatter),
 						TimeSpan.FromSeconds(10));
@@ -96,6 +97,15 @@ namespace ZenlaDex.Messaging.Common
 			{
 				log.Error(string.Format("{0} Encountered an error connecting to remote messaging service",
 				               "HttpMessagingService"), ex);
+
+				if (StreamToServer != null)
+				{
+					StreamToServer.Dispose();
+				}
+				if (response != null)
+				{
+					response.Close();
+				}
 
 				// Throw a connection failed exception to encapsulate the underlying messaging exception that was thrown
 				throw new ConnectionFailedException("Unable to connect to remote messaging service", ex);
