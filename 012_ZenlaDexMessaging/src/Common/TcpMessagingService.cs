@@ -36,10 +36,11 @@ namespace ZenlaDex.Messaging.Common
             MessagePublishTimeout = messagePublishTimeout;
 
             ConnectionRequestMessage connect;
+            TcpClient clienttotestbed = null;
 
             try
             {
-                TcpClient clienttotestbed = new TcpClient(m_remoteServiceHostname, m_port);
+                clienttotestbed = new TcpClient(m_remoteServiceHostname, m_port);
                 StreamToServer = new TcpMessagingStream(new MessagingStream(clienttotestbed.GetStream(), MessageFormatter));
 
                 connect = new ConnectionRequestMessage(connType, authenticationTicket, stationIdentifier);
@@ -73,6 +74,8 @@ namespace ZenlaDex.Messaging.Common
                             "TcpMessagingService.TcpMessagingService"), e);
 
                 // On any failure the stream reference is cleared before the exception is rethrown.
+                if (clienttotestbed != null)
+                    clienttotestbed.Close();
                 StreamToServer = null;
                 throw new ConnectionFailedException("Unable to connect to remote messaging service", e);
             }
