@@ -129,7 +129,7 @@ namespace ZenlaDex.Messaging.Common.Utils
             {
                 // Handlers are raised asynchronously through BeginInvoke, so Start returns without
                 // waiting for subscribers, and handler code runs on a thread-pool thread.
-                tempHandler.BeginInvoke(this, EventFiringFinishedCallback, tempHandler);
+                RaiseStateChanged(tempHandler);
             }
         }
 
@@ -153,7 +153,7 @@ namespace ZenlaDex.Messaging.Common.Utils
             }
             if (tempStopRequestedHandler != null)
             {
-                tempStopRequestedHandler.BeginInvoke(this, EventFiringFinishedCallback, tempStopRequestedHandler);
+                RaiseStateChanged(tempStopRequestedHandler);
             }
         }
 
@@ -215,7 +215,10 @@ namespace ZenlaDex.Messaging.Common.Utils
                 }
                 if (tempErrorHandler != null)
                 {
-                    tempErrorHandler.BeginInvoke(this, exp, EventFiringFinishedCallback, tempErrorHandler);
+                    foreach (WorkerExceptionHandler singleErrorHandler in tempErrorHandler.GetInvocationList())
+                    {
+                        singleErrorHandler.BeginInvoke(this, exp, EventFiringFinishedCallback, singleErrorHandler);
+                    }
                 }
             }
             finally
@@ -229,28 +232,43 @@ namespace ZenlaDex.Messaging.Common.Utils
 
                 if (tempHandler != null)
                 {
-                    tempHandler.BeginInvoke(this, EventFiringFinishedCallback, tempHandler);
+                    RaiseStateChanged(tempHandler);
                 }
             }
         }
 
         protected abstract void DoRun();
 
+        private void RaiseStateChanged(WorkerStateChangedHandler handler)
+        {
+            foreach (WorkerStateChangedHandler singleHandler in handler.GetInvocationList())
+            {
+                singleHandler.BeginInvoke(this, EventFiringFinishedCallback, singleHandler);
+            }
+        }
+
         /// <summary>
         /// Completes every BeginInvoke made by this class. AsyncState holds the delegate that was
         /// invoked, so its type tells which EndInvoke to call. EndInvoke rethrows any exception
-        /// from the handler on the pool thread.
+        /// from the handler on the pool thread; it is caught here so a failing handler cannot end the process.
         /// </summary>
         private static void EventFiringFinishedCallback(IAsyncResult ar)
         {
-            WorkerExceptionHandler tempErrorHandler = ar.AsyncState as WorkerExceptionHandler;
-            if (tempErrorHandler != null)
+            try
             {
-                tempErrorHandler.EndInvoke(ar);
-                return;
+                WorkerExceptionHandler tempErrorHandler = ar.AsyncState as WorkerExceptionHandler;
+                if (tempErrorHandler != null)
+                {
+                    tempErrorHandler.EndInvoke(ar);
+                    return;
+                }
+                WorkerStateChangedHandler tempHandler = (WorkerStateChangedHandler)ar.AsyncState;
+                tempHandler.EndInvoke(ar);
             }
-            WorkerStateChangedHandler tempHandler = (WorkerStateChangedHandler)ar.AsyncState;
-            tempHandler.EndInvoke(ar);
+            catch (Exception)
+            {
+                // A handler's exception must not escape on the pool thread.
+            }
         }
 
         private WorkerExceptionHandler m_exceptionHandler = null;
