@@ -72,10 +72,10 @@ namespace ZenlaDex.Pacs.Data
         /// </summary>
         public int Count
         {
-            // Counts every row in the table, including rows already marked deleted by Remove.
+            // Counts the rows in the table, leaving out rows already marked deleted by Remove.
             get
             {
-                return this.AssocKeywordsData.AssocKeywords.Rows.Count;
+                return this.AssocKeywordsData.AssocKeywords.Select().Length;
             }
         }
 
@@ -104,13 +104,22 @@ namespace ZenlaDex.Pacs.Data
                 throw new ArgumentOutOfRangeException("startIndex");
             }
             // copy each entry
-            for (int copyIndex = startIndex; copyIndex < keywordArray.Length; copyIndex++) 
+            int copyIndex = startIndex;
+            foreach (DataRow row in this.AssocKeywordsData.AssocKeywords.Rows)
             {
-                // Rows are read by the same index as the target slot, so a row's position in the
-                // table matches its position in the array. Copying runs to the array's end, so the
-                // array must not be longer than the table has rows.
-                AssocKeywordsData.AssocKeywordsRow entry = this.AssocKeywordsData.AssocKeywords.Rows[copyIndex] as AssocKeywordsData.AssocKeywordsRow;
+                // Rows are read from the first row on, skipping deleted rows, and written from
+                // startIndex on. Copying stops at the array's end or after the last row.
+                if (copyIndex >= keywordArray.Length)
+                {
+                    break;
+                }
+                if (row.RowState == DataRowState.Deleted)
+                {
+                    continue;
+                }
+                AssocKeywordsData.AssocKeywordsRow entry = row as AssocKeywordsData.AssocKeywordsRow;
                 keywordArray[copyIndex] = entry.KEYWORD;
+                copyIndex++;
             }
         }
 
