@@ -25,8 +25,8 @@ namespace ZenlaDex.Pacs.Data
                                              + @"|RANGE\^[0-9]{8}\^[0-9]{8}"
                                              + @"|(OLDER|LAST|WITHIN)\^[0-9]+\^(HOURS|DAYS|WEEKS|MONTHS|YEARS)))\k<quote>";
             // IgnoreCase also lets lowercase keywords such as "date^today" match, so
-            // BuildDateRange upper-cases the keyword and unit pieces; the DATE value is compared
-            // as written.
+            // BuildDateRange upper-cases the keyword, unit and DATE value pieces before comparing
+            // them.
             Regex constraintParser = new Regex(constraintPattern, RegexOptions.IgnoreCase | RegexOptions.Compiled);
             criteriaText = constraintParser.Replace(
                 criteriaText,
@@ -59,7 +59,7 @@ namespace ZenlaDex.Pacs.Data
             switch (constraintPieces[0].ToUpper())
             {
                 case "DATE":
-                    switch (constraintPieces[1])
+                    switch (constraintPieces[1].ToUpper())
                     {
                         // A single day: start and end are the same midnight, so the DICOM form
                         // collapses to one date.
