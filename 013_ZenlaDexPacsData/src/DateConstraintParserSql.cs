@@ -223,17 +223,29 @@ namespace ZenlaDex.Pacs.Data
             {
                 DateTime tempDate = rangeConstraint.RangeStart;
                 
-                // For a same-day range the upper bound is the start plus one day, exclusive, not
-                // the given end. Example: 20120101 0900 to 20120101 1700 gives values from
-                // 20120101 0900 up to but not including 20120102 0900.
+                // For a same-day range at DAY granularity the upper bound is the start plus one day,
+                // exclusive; below DAY granularity it is the given end, inclusive. Example at DAY
+                // granularity: 20120101 0000 gives values up to but not including 20120102 0000.
                 if (tempDate.Date == rangeConstraint.RangeEnd.Date)
                 {
-                    translatedConstraint = "(" + attribute + " >= \"" +
-                            DateTimeConverter.FormatDicomDate(rangeConstraint.RangeStart) +
-                            DateTimeConverter.FormatDicomTime(rangeConstraint.RangeStart) + "\"" +
-                            " and " + attribute + " < \"" +
-                            DateTimeConverter.FormatDicomDate(rangeConstraint.RangeStart.AddDays(1)) +
-                            DateTimeConverter.FormatDicomTime(rangeConstraint.RangeStart.AddDays(1)) + "\")";
+                    if (DateRangeGranularity.DAY == rangeConstraint.Granularity)
+                    {
+                        translatedConstraint = "(" + attribute + " >= \"" +
+                                DateTimeConverter.FormatDicomDate(rangeConstraint.RangeStart) +
+                                DateTimeConverter.FormatDicomTime(rangeConstraint.RangeStart) + "\"" +
+                                " and " + attribute + " < \"" +
+                                DateTimeConverter.FormatDicomDate(rangeConstraint.RangeStart.AddDays(1)) +
+                                DateTimeConverter.FormatDicomTime(rangeConstraint.RangeStart.AddDays(1)) + "\")";
+                    }
+                    else
+                    {
+                        translatedConstraint = "(" + attribute + " >= \"" +
+                                DateTimeConverter.FormatDicomDate(rangeConstraint.RangeStart) +
+                                DateTimeConverter.FormatDicomTime(rangeConstraint.RangeStart) + "\"" +
+                                " and " + attribute + " <= \"" +
+                                DateTimeConverter.FormatDicomDate(rangeConstraint.RangeEnd) +
+                                DateTimeConverter.FormatDicomTime(rangeConstraint.RangeEnd) + "\")";
+                    }
                 }
                 else
                 {
