@@ -54,6 +54,7 @@ namespace ZenlaDex.Pacs.Data
         {
             if (object.ReferenceEquals(this, other)) return true;
             if (object.ReferenceEquals(other, null)) return false;
+            if (other.GetType() != GetType()) return false;
             foreach (var property in GetRelevantProperties())
             {
                 var value1 = property.GetValue(this, null);
