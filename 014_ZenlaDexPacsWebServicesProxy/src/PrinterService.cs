@@ -219,7 +219,7 @@ public class PrinterService : QuatenexAuthenticationSoapProxyBase {
     /// The callback and asyncState travel outside the argument array. Only the array entries are
     /// serialized into the request.
     /// </summary>
-    public System.IAsyncResult BeginPrintObjectsUsingOverrides(GlobalStudyId[] refListing, RequestRefTypeEnum refType, long grayscalePrinterAeRef, long grayscalePresetRef, long colourPrinterAeRef, long colourPresetRef, string grayscaleOrientation, string colourOrientation, string grayscaleFormat, string colourFormat, string grayscaleFilmSize, string colourFilmSize, int numCopies, bool splitColour, string calibrationUnit, DefaultModalityERMFSetting[] defaultModalityERMFSettings, System.AsyncCallback callback, object asyncState) {
+    public System.IAsyncResult BeginPrintObjectsUsingOverrides(GlobalStudyId[] refListing, RequestRefTypeEnum refType, long grayscalePrinterAeRef, long grayscalePresetRef, long colourPrinterAeRef, long colourPresetRef, string grayscaleOrientation, string colourOrientation, string grayscaleFormat, string colourFormat, string grayscaleFilmSize, string colourFilmSize, int numCopies, bool splitColour, string calibrationUnit, DefaultModalityERMFSetting[] defaultModalityERMFSettings, bool includePageNumbers, System.AsyncCallback callback, object asyncState) {
         return this.BeginInvoke("PrintObjectsUsingOverrides", new object[] {
                     refListing,
                     refType,
@@ -236,7 +236,8 @@ public class PrinterService : QuatenexAuthenticationSoapProxyBase {
                     numCopies,
                     splitColour,
                     calibrationUnit,
-                    defaultModalityERMFSettings}, callback, asyncState);
+                    defaultModalityERMFSettings,
+                    includePageNumbers}, callback, asyncState);
     }
     
     public bool EndPrintObjectsUsingOverrides(System.IAsyncResult asyncResult) {
