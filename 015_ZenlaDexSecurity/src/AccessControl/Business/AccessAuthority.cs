@@ -523,7 +523,7 @@ namespace ZenlaDex.Security.AccessControl.Business
         public string[] GetStudyRuleList()
         {
             return (from t in Assembly.GetExecutingAssembly().GetTypes() 
-                    where t.BaseType == typeof(IRule) 
+                    where t.IsClass && typeof(IRule).IsAssignableFrom(t) 
                     select t.FullName).ToArray();
         }
         #region protected methods
@@ -575,8 +575,8 @@ namespace ZenlaDex.Security.AccessControl.Business
             {
                 RowFilter = "Type=" + permTypeInt.ToString(CultureInfo.InvariantCulture)
             };
-            // The array is sized for every row, but rules that fail to load are skipped, so its
-            // tail can hold nulls.
+            // The array is sized for every row, but rules that fail to load are skipped, so it is
+            // trimmed to the loaded rules afterwards.
             studyPermTable[permTypeInt] = getEmptyPermissionArray(view.Count);
             int index = 0;
             foreach (DataRowView rowView in view)
@@ -596,6 +596,12 @@ namespace ZenlaDex.Security.AccessControl.Business
             if (log.IsDebugEnabled)
             {
                 log.Debug(string.Format("{0}Loaded {1} permissions", "fillPermissionTable: ", index));
+            }
+            if (index < view.Count)
+            {
+                Permission[] loaded = getEmptyPermissionArray(index);
+                Array.Copy((Permission[])studyPermTable[permTypeInt], loaded, index);
+                studyPermTable[permTypeInt] = loaded;
             }
         }
 
