@@ -120,11 +120,11 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
                         if (initialCall)
                         {
                             // The dependency watches the amendment attribute on the security
-                            // policy entry, starting from the value read now.
+                            // policy entry, starting from the value read before the load.
                             // SecurityRoleDataHasChanged compares against it later to decide
                             // whether the entry is stale.
                             Cache.Expirations.LdapDependency ce = new Cache.Expirations.LdapDependency(DnSecurityPolicy,
-                                QuatenexLdapAttributeName.Amendment, GetAmendment(),
+                                QuatenexLdapAttributeName.Amendment, newAmendment,
                                 new ZenlaDex.Cache.CacheItemHasLdapDataChanged(this.SecurityRoleDataHasChanged));
                             ce.MinimumWaitPeriod = AccessAuthorityDac.Configuration.MinWaitForCache(typeof(AccessAuthorityDac), cacheKey);
                             ZenlaDex.Cache.ICacheItemExpiration[] ceds = new ZenlaDex.Cache.ICacheItemExpiration[] { ce };
@@ -253,8 +253,12 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
 
 			// Roles are matched against the Role table's Key column, which holds the role entry's
 			// DN, so callers must pass role DNs rather than plain names.
+			if (roles.Length == 0)
+			{
+				return present;
+			}
 			string filter = buildRoleFilter(roles);
-            // With an empty roles array the filter becomes "Key in ()".
+            // An empty roles array returns above, so the filter always lists at least one role.
             var userRoles = (AccessAuthorityDacCacheData.RoleRow[])this.cache.Role.Select(filter);
 		    foreach (var rr in userRoles)
 		    {
@@ -653,6 +657,10 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
 				log.Error("InitializeSecurityRoleCache: " + msg);
                 throw new ApplicationException(msg);
 			}
+			// The amendment is read before the role data, so a change made during the load leaves
+			// a newer value in the directory than the dependency baseline and is detected later.
+			newAmendment = GetAmendment();
+
 			// The fill properties are inherited instance state shared by every search. They are
 			// reset before each search so that scope, root, filter or attributes from a previous
 			// query cannot leak into this one.
@@ -666,10 +674,6 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
 
 			CacheInitializer c = new CacheInitializer();
             fillResults(new ZenlaDex.DirectoryServices.Ldap.LdapSearchFiller(c.Fill));
-
-            // The amendment is read after the role data, so a change made during the load leaves a
-            // newer value in the directory than the one used as the dependency baseline.
-            newAmendment = GetAmendment();
 
             if (log.IsDebugEnabled)
             {
@@ -891,6 +895,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
 				}
 			}
 
+			Array.Resize(ref value, index);
 			return value;
 		}
 
@@ -904,6 +909,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
         {
             private static ZenlaDex.Xml.Serialization.UTF8XmlSerializer ruleConfigSerializer = new ZenlaDex.Xml.Serialization.UTF8XmlSerializer(typeof(RuleConfig));
             private static Hashtable rules = new Hashtable();
+            private static readonly object rulesLock = new object();
 
             public static StudyAccessRule GetStudyAccessRule(string configuration)
             {
@@ -911,7 +917,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
                 StudyAccessRule sar = null;
                 // The same lock guards lookup and insert, so concurrent callers parse a given
                 // configuration at most once per generation.
-                lock (rules)
+                lock (rulesLock)
                 {
                     sar = (StudyAccessRule)rules[configuration];
                     if (sar == null)
@@ -926,7 +932,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
 
             public static void Reload()
             {
-                lock (rules)
+                lock (rulesLock)
                 {
                     // A new table replaces the old one rather than being cleared. Callers holding
                     // a rule already returned keep it unaffected.
