@@ -41,8 +41,11 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
             object result = allMaps[(int) type][functionName];
             if (result == null)
             {
-                log.Warn("IndexOf: unknown function '" + functionName + "' of type " + type);
-                allMaps[(int) type][functionName] = result = -1;
+                lock (allMaps[(int) type].SyncRoot)
+                {
+                    log.Warn("IndexOf: unknown function '" + functionName + "' of type " + type);
+                    allMaps[(int) type][functionName] = result = -1;
+                }
             }
             return (int) result;
         }
