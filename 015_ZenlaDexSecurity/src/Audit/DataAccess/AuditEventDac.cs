@@ -30,6 +30,7 @@ namespace ZenlaDex.Security.Audit.DataAccess
 
 		private readonly SqlCommand sqlUpdateCommand;
 		private readonly SqlCommand sqlCommand;
+		private readonly string retrieveSql;
 
 		#region Private Class
 
@@ -126,6 +127,7 @@ namespace ZenlaDex.Security.Audit.DataAccess
 				DbHelper.CreateColumnNameToSelectUtf8("DATA_ID")
 				)
 			};
+			retrieveSql = sqlCommand.CommandText;
 
 			sqlUpdateCommand = new SqlCommand()
 			{
@@ -441,9 +443,9 @@ namespace ZenlaDex.Security.Audit.DataAccess
 			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":identifier", OracleDbType.Varchar2, 64, "IDENTIFIER", true, identifier.ToArray()));
 			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":source", OracleDbType.Varchar2, 64, "SOURCE", true, source.ToArray()));
 			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":destination", OracleDbType.Varchar2, 64, "DESTINATION", true, destination.ToArray()));
-			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":num_objects", OracleDbType.Int16, 4, "NUM_OBJECTS", true, numObjects.ToArray()));
-			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":quantity", OracleDbType.Int16, 4, "QUANTITY", true, quantity.ToArray()));
-			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":elapsed_time", OracleDbType.Int16, 4, "ELAPSED_TIME", true, elapsedTime.ToArray()));
+			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":num_objects", OracleDbType.Int32, 4, "NUM_OBJECTS", true, numObjects.ToArray()));
+			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":quantity", OracleDbType.Int32, 4, "QUANTITY", true, quantity.ToArray()));
+			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":elapsed_time", OracleDbType.Int32, 4, "ELAPSED_TIME", true, elapsedTime.ToArray()));
 			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":event_info", OracleDbType.Raw, 3000, "EVENT_INFO", true, eventInfo.ToArray()));
 			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":viewed", OracleDbType.Varchar2, 1, "VIEWED", true, viewed.ToArray()));
 			sqlMultiInsert.Parameters.Add(CreateOracleParameter(":job_id", OracleDbType.Varchar2, 64, "JOB_ID", true, jobId.ToArray()));
@@ -498,6 +500,8 @@ namespace ZenlaDex.Security.Audit.DataAccess
 		{
 			var returnArray = new List<KeyValuePair<long, MapEventEntity>>();
 
+			sqlCommand.Parameters.Clear();
+			sqlCommand.CommandText = retrieveSql;
 			IDataReader reader = null;
 			try
 			{
@@ -747,6 +751,7 @@ namespace ZenlaDex.Security.Audit.DataAccess
 		/// </summary>
 		public long GetNumberOfEvents(string sentToArr)
 		{
+			sqlCommand.Parameters.Clear();
 			sqlCommand.CommandText = "SELECT count(*) FROM map_event WHERE sent_to_arr = @sent_to_arr";
 			long returnValue;
 
@@ -780,6 +785,7 @@ namespace ZenlaDex.Security.Audit.DataAccess
 		/// </summary>
 		public string GetPatientName(long studyRef)
 		{
+			sqlCommand.Parameters.Clear();
 			sqlCommand.CommandText = "SELECT patient_name FROM dosr_study WHERE study_ref = @study_ref";
 			sqlCommand.Parameters.AddWithValue("@study_ref", studyRef);
 
@@ -807,6 +813,7 @@ namespace ZenlaDex.Security.Audit.DataAccess
 		{
 			var returnArray = new ArrayList();
 
+			sqlCommand.Parameters.Clear();
 			sqlCommand.CommandText = "SELECT sop_instance_uid FROM dosr_object WHERE study_ref = @study_ref";
 			sqlCommand.Parameters.AddWithValue("@study_ref", studyRef);
 
@@ -825,6 +832,7 @@ namespace ZenlaDex.Security.Audit.DataAccess
 		public string GetSopInstanceUid(long objectRef)
 		{
 			string returnValue = "";
+			sqlCommand.Parameters.Clear();
 			sqlCommand.CommandText = "SELECT sop_instance_uid FROM dosr_object WHERE object_ref = @object_ref";
 			sqlCommand.Parameters.AddWithValue("@object_ref", objectRef);
 
@@ -844,6 +852,7 @@ namespace ZenlaDex.Security.Audit.DataAccess
 		/// </summary>
 		public string GetAccessionNumber(long studyRef)
 		{
+			sqlCommand.Parameters.Clear();
 			sqlCommand.CommandText = "SELECT accession_number FROM dosr_study WHERE study_ref = @study_ref";
 			sqlCommand.Parameters.AddWithValue("@study_ref", studyRef);
 
@@ -869,6 +878,7 @@ namespace ZenlaDex.Security.Audit.DataAccess
 		/// </summary>
 		public long GetStudyRefForSeries(long seriesRef)
 		{
+			sqlCommand.Parameters.Clear();
 			sqlCommand.CommandText = "SELECT study_ref FROM dosr_series WHERE series_ref = @series_ref";
 			sqlCommand.Parameters.AddWithValue("@series_ref", seriesRef);
 
@@ -893,6 +903,7 @@ namespace ZenlaDex.Security.Audit.DataAccess
 		/// </summary>
 		public long GetStudyRefForObject(long objectRef)
 		{
+			sqlCommand.Parameters.Clear();
 			sqlCommand.CommandText = "SELECT study_ref FROM dosr_object WHERE object_ref = @object_ref";
 			sqlCommand.Parameters.AddWithValue("@object_ref", objectRef);
 
