@@ -87,6 +87,11 @@ namespace ZenlaDex.Security.Audit.EventSender
             {
                 log.DebugFormat("{0}Audit Event Log Manager will refresh configuration.", "StartSendingEvents: ");
                 LoadConfigRecord();
+                if (EventLoggerConfigRecord == null)
+                {
+                    log.DebugFormat("{0}Cannot load configuration record.", "StartSendingEvents: ");
+                    return false;
+                }
             }
 
             if (EventLoggerConfigRecord.IsDuringQuietTime(DateTime.Now))
@@ -108,6 +113,11 @@ namespace ZenlaDex.Security.Audit.EventSender
                     hostName,
                     EventLoggerConfigRecord.DateTimeChecked);
                 LoadConfigRecord();
+                if (EventLoggerConfigRecord == null)
+                {
+                    log.DebugFormat("{0}Cannot load configuration record.", "StartSendingEvents: ");
+                    return false;
+                }
                 log.DebugFormat("{0}Audit Event Log Manager retrieved configuration for host '{1}' and date_time_checked '{2}'.",
                                 "StartSendingEvents: ",
                                 EventLoggerConfigRecord.Host, EventLoggerConfigRecord.DateTimeChecked);
