@@ -141,9 +141,8 @@ namespace ZenlaDex.Security.Audit.EventSender
                 int index2 = subString.IndexOf("<SOP_INSTANCE_UID>", StringComparison.Ordinal);
                 if (index2 != -1)
                 {
-                    // index2 is measured in the trimmed tail but applied to the untrimmed string.
-                    // The two line up only when no whitespace follows the marker.
-                    var subString2 = stringContainingPattern.Substring(patternStart, index2);
+                    // index2 is measured in the trimmed tail and applied to that same tail.
+                    var subString2 = subString.Substring(0, index2).Trim();
                     sopInstanceUids.Add(subString2);
                     stringContainingPattern = subString.Substring(index2).Trim();
                 }
