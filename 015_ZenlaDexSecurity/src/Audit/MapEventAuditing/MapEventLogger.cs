@@ -152,7 +152,16 @@ namespace ZenlaDex.Security.Audit.MapEventAuditing
 			// stateInfo is always a MapEventEntity array because both LogEventBackground overloads
 			// queue an array.
 			MapEventEntity[] mapEvents = (MapEventEntity[]) stateInfo;
-			LogEvent(mapEvents);
+			try
+			{
+				LogEvent(mapEvents);
+			}
+			catch (Exception ex)
+			{
+				// A failed insert loses only this audit entry; an exception left on a pool thread
+				// would end the process.
+				log.Error("ThreadLoggerMany(): Unable to log mapEvents in background thread.", ex);
+			}
 		}
 		
 		/// <summary>
