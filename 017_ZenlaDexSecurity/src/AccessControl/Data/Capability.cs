@@ -182,7 +182,11 @@ namespace ZenlaDex.Security.AccessControl.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            if (capabilities == null) return 0;
+            int hash = capabilities.Length;
+            for (int i = 0; i < capabilities.Count; i++)
+                hash = unchecked(hash * 31 + (capabilities[i] ? 1 : 0));
+            return hash;
         }
 
 
