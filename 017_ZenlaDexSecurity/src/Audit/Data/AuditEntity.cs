@@ -543,7 +543,7 @@ namespace ZenlaDex.Security.Audit.Data
         CD_EXPORT_FAILED = 162,
 
         /// <summary>Exporting study on CD, including viewer failed</summary>
-        CD_EXPORT_WITH_VIEWER_FAILED = 162,
+        CD_EXPORT_WITH_VIEWER_FAILED = 163,
 
         /// <summary>Exporting study on CD, including Quickview failed</summary>
         CD_EXPORT_WITH_QUICKVIEW_FAILED = 164,
