@@ -114,8 +114,11 @@ namespace ZenlaDex.User.Data
 
     public static void DeleteMapping(RolesEntity entity, int roleId, string location, string domainName)
     {
-      // Unlike AddMapping, an empty domain is not replaced by the default here, so the domain must
-      // be given exactly as stored.
+      // As in AddMapping, an empty domain is replaced by the default before the key lookup.
+      if (domainName == null || domainName.Length <= 0)
+      {
+	      domainName = RolesEntity.DefaultDomain;
+      }
       DataRow row = entity.Roles.Group.Rows.Find(new object[] {location, roleId, domainName });
       if (row != null) 
       {
@@ -354,18 +357,17 @@ namespace ZenlaDex.User.Data
       RoleData.RoleRow role= (RoleData.RoleRow)rolesEntity.Roles.Role.Rows[0];
       foreach (UserData.UserRow user in userEntity.UserData.User.Rows)
       {
-        // Here "return" ends the whole loop, so any users after an empty DataSrcName, or after a
-        // user not found, are not processed.
+        // Users with an empty DataSrcName, or not found in role data, are skipped.
         if (user.DataSrcName.Equals(string.Empty))
         {
-	        return;
+	        continue;
         }
 
         //Get the profile Id
         rolesEntity.Roles.User.DefaultView.RowFilter = "DataSrcName=" + ZenlaDex.Data.Common.DbHelper.FormatFilterString(user.DataSrcName);
         if (rolesEntity.Roles.User.DefaultView.Count == 0)
         {
-	        return;
+	        continue;
         }
 
         DataRowView foundUserRow = null;
