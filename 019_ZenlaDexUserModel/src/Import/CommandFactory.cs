@@ -61,6 +61,7 @@ namespace ZenlaDex.User.Model.Import
                     // A failing selection is logged and skipped; the rest of the request still
                     // produces commands.
                     log.Error("Create: an error occurred creating a command", ex);
+                    action.AddMessage("Error", "CreateCommand", ex.Message);
                     command = null;
                 }
 
