@@ -25,11 +25,11 @@ namespace ZenlaDex.User.Model.Import.Commands {
 
     private String id;
     /// <summary>
-    /// These indexes are static, so they are shared by every instance and every import, and an
-    /// entry stays for the life of the process.
+    /// These indexes belong to this instance, so they are built from its own model and an
+    /// entry stays for the life of the command.
     /// </summary>
-    private readonly static IDictionary<String, String> ruleIndexByName = new Dictionary<String,String>();
-    private readonly static IDictionary<String, OperationRef> operationIndexByName = new Dictionary<String,OperationRef>();
+    private readonly IDictionary<String, String> ruleIndexByName = new Dictionary<String,String>();
+    private readonly IDictionary<String, OperationRef> operationIndexByName = new Dictionary<String,OperationRef>();
     private readonly static object operationIndexLock = new object();
 
 
