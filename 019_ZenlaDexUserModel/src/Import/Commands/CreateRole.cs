@@ -46,6 +46,7 @@ namespace ZenlaDex.User.Model.Import.Commands
                 role = importer.Model.Roles.Where(r => r.DN == roleToCreateDN).FirstOrDefault();
                 if( role != null) {
                     Action.AddMessage("Info", "CreateRole", "Role "+ roleToCreateDN + " already exists, no action taken");
+                    id = Convert.ToString(role.Id);
                     return;                
                 }
                 Action.AddMessage("Info", "CreateRole", "Role" + roleToCreateDN + " does not exist, creating");
@@ -102,6 +103,7 @@ namespace ZenlaDex.User.Model.Import.Commands
                         return;
                     }
                 }
+                if (role != null) id = Convert.ToString(role.Id);
                 this.Action.Executed = true;
                 this.Action.Success = true;
              }
