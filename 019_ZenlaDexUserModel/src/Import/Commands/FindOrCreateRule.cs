@@ -48,13 +48,13 @@ namespace ZenlaDex.User.Model.Import.Commands
         private string FindRule()
         {
             XElement ruleConfig = rule.Element("RuleConfig");
-            // When the rule has no RuleConfig, config is null and cannot equal any trimmed
-            // existing configuration string.
+            // When the rule has no RuleConfig, config is null and matches an existing rule of the
+            // same rule class that has no configuration either.
             string config = ruleConfig != null ? ruleConfig.ToXmlElement().OuterXml.Trim() : null;
             foreach (AccessControlRule existingRule in model.AccessControlRules)
             {
-                string existingConfig = existingRule.Configuration.OuterXml.Trim();
-                if (config == existingConfig)
+                string existingConfig = existingRule.Configuration != null ? existingRule.Configuration.OuterXml.Trim() : null;
+                if (config == existingConfig && (config != null || existingRule.RuleClass == rule.AttributeValue("ruleClass")))
                 {
                     Action.AddMessage("Info", "FindOrCreateRule",
                         string.Format("The rule named '{0}' matched existing rule: {1}", ruleName, existingRule.Name));
