@@ -82,9 +82,9 @@ namespace ZenlaDex.User.Model.Import {
               userModel.SavePreferences(PreferencesToImport[href], document);
             else
               log.Debug("Import: saving preferences for: " + href);
-            // Consumes the end tag of the preference element so that the sibling search continues
+            // Stays on the end tag of the preference element so that the sibling search continues
             // from the right place.
-            preferences.ReadEndElement();
+            preferences.MoveToContent();
           } else {
             preferences.MoveToElement();
           }
