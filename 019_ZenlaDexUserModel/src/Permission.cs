@@ -31,14 +31,21 @@ namespace ZenlaDex.User.Model
             {
                 // Worked out lazily on first read and then cached. It stays null when no type was
                 // set and the policy is not LDAP.
-                if ((permType == null) && (Model != null) && (Model.Policy.IsLdap))
+                if ((permType == null) && (Model != null) && (Model.Policy.IsLdap) && (Operations != null) && (Operations.Count > 0))
                 {
 
                     // Grab first operation type and use it.
                     //  Note that this assumes that all operations are the same type, however do not
                     //  know how to handle other scenarios
-                    Operation parentOperation = Operation.AllOperations(Model)[Operations[0].Number];
-                    permType = parentOperation.OperationType;
+                    try
+                    {
+                        Operation parentOperation = Operation.AllOperations(Model)[Operations[0].Number];
+                        permType = parentOperation.OperationType;
+                    }
+                    catch (KeyNotFoundException)
+                    {
+                        permType = null;
+                    }
                 }
 
                 return permType;
