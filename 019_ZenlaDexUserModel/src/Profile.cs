@@ -211,7 +211,14 @@ private const string WorklistTransformString =
         {
 
             Profile profile = model.Profiles.FirstOrDefault( p => p.DN == dn );
-            return GetMerged( profile.Id, model, "default" ).Configuration.OwnerDocument;
+            if ( profile == null )
+                return null;
+
+            ProfileDefinition merged = GetMerged( profile.Id, model, "default" );
+            if ( merged == null || merged.Configuration == null )
+                return null;
+
+            return merged.Configuration.OwnerDocument;
         }
 
         /// <summary>
@@ -263,6 +270,13 @@ private const string WorklistTransformString =
 
                 if ( profileDef != null )
                 {
+                    var copyDoc = new XmlDocument();
+                    copyDoc.AppendChild( copyDoc.ImportNode( profileDef.Configuration, true ) );
+                    profileDef = new ProfileDefinition()
+                    {
+                        Name = profileDef.Name,
+                        Configuration = copyDoc.DocumentElement
+                    };
                     AddLevelAttributes( profileDef, profile.DN );
                     return profileDef;
                 }
@@ -270,7 +284,8 @@ private const string WorklistTransformString =
 
             // If not found, return inherited.
 
-            ProfileDefinition merged = GetMerged( profile.Parent != null ? profile.Parent.Id : null, model, name );
+            string parentId = profile.PrimaryRole != null ? profile.PrimaryRole.Id : ( profile.ParentRole != null ? profile.ParentRole.Id : null );
+            ProfileDefinition merged = GetMerged( parentId, model, name );
 
             // Merge all profile data in profile.
 
