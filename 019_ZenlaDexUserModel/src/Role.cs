@@ -152,7 +152,7 @@ namespace ZenlaDex.User.Model
                             // A context path matches by prefix, so licenses granted to an ancestor
                             // role also apply here and are flagged as inherited. Only an exact
                             // path match counts as a direct grant.
-                            if (path.StartsWith(contextPath))
+                            if (path.StartsWith(contextPath) && (path.Length == contextPath.Length || contextPath.EndsWith("/") || path[contextPath.Length] == '/'))
                                 foreach (Ref r in roleToLicenseMap[contextPath])
                                 {
                                     if (!path.Equals(contextPath))
