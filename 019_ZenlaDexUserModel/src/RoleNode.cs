@@ -37,9 +37,8 @@ namespace ZenlaDex.User.Model
 
         public Role getRole()
         {
-            // Matches by Id, so this works only where the node Id equals the role Id; nodes built
-            // by GetRoot carry "rolenode" ids and would not match.
-            return Model.Roles.Where(role => role.Id == this.Id).FirstOrDefault();
+            // Matches by Id, either directly or through the "rolenode" id form that GetRoot builds.
+            return Model.Roles.Where(role => role.Id == this.Id || role.Id.Replace("role", "rolenode") == this.Id).FirstOrDefault();
         }
         
         /// <summary>
