@@ -31,8 +31,7 @@ namespace ZenlaDex.User.Model
                 XElement xroot = null;
                 foreach (Role role in model.Roles)
                 {
-                    // Roles are keyed by full Id, while users below are linked by the last path
-                    // segment of their ids.
+                    // Roles are keyed by full Id, and users below are linked by their full ids too.
                     XElement xrole = new XElement("role", new XAttribute("name", role.Name), new XAttribute("href", role.Id), new XAttribute("path", role.Path));
                     dic[role.Id] = xrole;
                     if (role.Parent != null)
@@ -52,15 +51,14 @@ namespace ZenlaDex.User.Model
                     string userid = user.Id.Split('/').Last();
                     XElement xuser = new XElement("user", new XAttribute("name", user.Name), new XAttribute("href", userid));
 
-                    // Users are stored under the full Id but linked by the short id, so a user is
-                    // attached only when those are equal.
+                    // Users are stored and linked under the full Id.
                     dic[user.Id] = xuser;
 
                     if (user.PrimaryRole != null && user.PrimaryRole.Id != null)
                     {
                         // Map from child key to parent key; a later entry with the same key
                         // replaces the earlier one.
-                        dic2[userid] = user.PrimaryRole.Id.Split('/').Last();
+                        dic2[user.Id] = user.PrimaryRole.Id;
                     }
                 }
                 log.Debug("Get: successfully retrieved users");
