@@ -87,12 +87,13 @@ namespace ZenlaDex.User.Model
 
         /// <summary>
         /// Creates directory accounts first, then the user, then links the roles; on any failure
-        /// the created directory user and profile are removed and the exception is thrown again.
+        /// the created directory users and profile are removed and the exception is thrown again.
         /// </summary>
         public static string Create(UserModel model, User user)
         {
             string createdUserId = null;
             LdapUser createdLdapUser = null;
+            List<LdapUser> createdLdapUsers = new List<LdapUser>();
             try
             {
                 if (user.Accounts != null) {
@@ -117,6 +118,7 @@ namespace ZenlaDex.User.Model
                             var createdLdapUserId = model.Add(acct.LdapUser);
                             createdLdapUser =
                                 (from u in model.LdapUsers where u.Id == createdLdapUserId select u).FirstOrDefault();
+                            createdLdapUsers.Add(createdLdapUser);
 
                             if (password != null)
                             {
@@ -191,10 +193,13 @@ namespace ZenlaDex.User.Model
             }
             catch (Exception ex)
             {
-                if (createdLdapUser != null)
+                foreach (LdapUser createdLdap in createdLdapUsers)
                 {
-                    // Delete the LDAP user that we created in the directory service
-                    model.Delete(createdLdapUser);
+                    if (createdLdap != null)
+                    {
+                        // Delete the LDAP user that we created in the directory service
+                        model.Delete(createdLdap);
+                    }
                 }
                 // DeleteRecursive also removes what was created under the user.
                 if (createdUserId != null)
