@@ -395,7 +395,9 @@ namespace ZenlaDex.PACS.Client.Installer {
       configurationFileXML.Load(appUpdaterConfigFileInfo.FullName);
 
       // set server
-      ImpaxSettings.UpdaterUrl = string.Format(baseManifestLocation, this.AppServer);
+      if (!string.IsNullOrEmpty(this.AppServer)) {
+        ImpaxSettings.UpdaterUrl = string.Format(baseManifestLocation, this.AppServer);
+      }
 
       //Change File Location so the file goes into the correct place
       XmlNode thisNode = configurationFileXML.SelectSingleNode(CustomActions.XMLFileDestXPath);
@@ -446,7 +448,7 @@ namespace ZenlaDex.PACS.Client.Installer {
       ServiceController serviceControllerz = new ServiceController { ServiceName = UpdaterServiceName };
       // A missing service makes Status throw; that case is logged and skipped without failing the
       // install.
-      ServiceController serviceController = serviceControllerz;
+      using (ServiceController serviceController = serviceControllerz) {
       var timeout = new TimeSpan(0, 0, UpdaterServiceControlTimeout);
       ServiceControllerStatus serviceStatus;
       try {
@@ -474,6 +476,7 @@ namespace ZenlaDex.PACS.Client.Installer {
         catch (Exception ex) {
           this.logger.LogMessageError("StartUpdaterService(): Could not start the updater service.", ex);
         }
+      }
       }
     }
 
