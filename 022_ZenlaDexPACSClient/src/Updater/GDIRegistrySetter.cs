@@ -59,12 +59,13 @@ namespace ZenlaDex.PACS.Client.Updater {
       try {
         // Needs write access to HKLM; without admin rights this throws and is logged by the catch,
         // so install continues without raising limits.
-        RegistryKey rkGDIHandleKey = HKLM.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Windows", true);
+        using (RegistryKey rkGDIHandleKey = HKLM.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Windows", true)) {
         rkGDIHandleKey.SetValue("GDIProcessHandleQuota", GDIQuotaValue);
         logger.LogMessageDebug(string.Format("Set {0} to {1} in registry key {2}", "GDIProcessHandleQuota", GDIQuotaValue, rkGDIHandleKey.Name));
         // The USER handle quota is always 0x4000 (16384), whatever the OS version.
         rkGDIHandleKey.SetValue("UserProcessHandleQuota", 0x4000);
         logger.LogMessageDebug(string.Format("Set {0} to {1} in registry key {2}", "UserProcessHandleQuota", 0x4000, rkGDIHandleKey.Name));
+        }
       }
       catch (Exception e) //unable to set registry key
       {
