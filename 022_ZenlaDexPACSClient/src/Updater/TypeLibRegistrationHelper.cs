@@ -127,7 +127,11 @@ namespace ZenlaDex.PACS.Client.Updater {
       LoadTypeLib(tlbName, ref ITypLib);
 
       // pass the file and regID to register
-      RegisterTypeLib(ITypLib, tlbName, "");
+      try {
+        RegisterTypeLib(ITypLib, tlbName, "");
+      } finally {
+        Marshal.Release(ITypLib);
+      }
 
       return true;
     }
@@ -163,10 +167,13 @@ namespace ZenlaDex.PACS.Client.Updater {
       // only necessary for the guid property
       // which must be passed to the UnRegister command
       ITypeLib myTypeLib = (ITypeLib)Marshal.GetTypedObjectForIUnknown(ITypLib, typeof(ITypeLib));
-      // The same pointer variable is reused to receive the TYPELIBATTR pointer.
-      myTypeLib.GetLibAttr(out ITypLib);
+      Marshal.Release(ITypLib);
+      IntPtr libAttr = IntPtr.Zero;
+      // A separate pointer variable receives the TYPELIBATTR pointer.
+      myTypeLib.GetLibAttr(out libAttr);
 
-      System.Runtime.InteropServices.ComTypes.TYPELIBATTR tlibattr = (System.Runtime.InteropServices.ComTypes.TYPELIBATTR)Marshal.PtrToStructure(ITypLib, typeof(System.Runtime.InteropServices.ComTypes.TYPELIBATTR));
+      System.Runtime.InteropServices.ComTypes.TYPELIBATTR tlibattr = (System.Runtime.InteropServices.ComTypes.TYPELIBATTR)Marshal.PtrToStructure(libAttr, typeof(System.Runtime.InteropServices.ComTypes.TYPELIBATTR));
+      myTypeLib.ReleaseTLibAttr(libAttr);
 
       // unregister the componenet
       UnRegisterTypeLib(ref tlibattr.guid, tlibattr.wMajorVerNum, tlibattr.wMinorVerNum, tlibattr.lcid, System.Runtime.InteropServices.ComTypes.SYSKIND.SYS_WIN32);
