@@ -65,6 +65,9 @@ namespace ZenlaDex.Security.Certificates {
                 }
             }
 
+            foreach (ServiceController controller in serviceControllers)
+                controller.Dispose();
+
             return (ICollection<string>)collection;
         }
 
