@@ -18,13 +18,13 @@ namespace ZenlaDex.Security.Certificates {
         #region Constructors
 
         /// <summary>
-        /// Defaults are the RSA encryption OID, the named provider, a 1024-bit key and the machine
+        /// Defaults are the RSA encryption OID, the named provider, a 2048-bit key and the machine
         /// context.
         /// </summary>
         public CertificateRequestPolicy() {
             this.algorithm = "1.2.840.113549.1.1.1";
             this.provider = "Microsoft RSA SChannel Cryptographic Provider";
-            this.keylength = 1024;
+            this.keylength = 2048;
             this.machineContext = true;
         }
 
@@ -73,7 +73,7 @@ namespace ZenlaDex.Security.Certificates {
         /// </summary>
         ///
         /// <remarks>
-        /// Default certificate keylength is 1024.
+        /// Default certificate keylength is 2048.
         /// </remarks>
         public int KeyLength {
             get {
