@@ -800,11 +800,12 @@ namespace ZenlaDex.Ris.Web.Services.Proxy {
             return ((AddendumLock)(results[0]));
         }
         
-        public System.IAsyncResult BeginLockReportAndAssociatedExamsForAddendum(int ReportKey, string workstation, string application, DictationMode dictationMode, System.AsyncCallback callback, object asyncState) {
+        public System.IAsyncResult BeginLockReportAndAssociatedExamsForAddendum(int ReportKey, string workstation, string application, string lastChangeDateTime, DictationMode dictationMode, System.AsyncCallback callback, object asyncState) {
             return this.BeginInvoke("LockReportAndAssociatedExamsForAddendum", new object[] {
                         ReportKey,
                         workstation,
                         application,
+                        lastChangeDateTime,
                         dictationMode}, callback, asyncState);
         }
         
