@@ -84,7 +84,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             // aCount is read before RemoveAt shrinks the list, but the loop breaks right after the
             // removal, so the stale count never indexes the list.
             for (int i=0; i<aCount; i++) 
@@ -146,7 +146,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -196,7 +196,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -247,7 +247,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -298,7 +298,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -349,7 +349,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -400,7 +400,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -450,7 +450,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -500,7 +500,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -550,7 +550,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -600,7 +600,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -651,7 +651,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -702,7 +702,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -753,7 +753,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -804,7 +804,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -854,7 +854,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -903,7 +903,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
@@ -954,7 +954,7 @@ namespace allaro {
          lock(this) 
          {
             // Find the __context_server_SinkHelper tmpSinkHelper which has the matching delegate.
-            int aCount = m_aEventSinkHelpers.Count;
+            int aCount = (null == m_aEventSinkHelpers) ? 0 : m_aEventSinkHelpers.Count;
             for (int i=0; i<aCount; i++) 
             {
                __context_server_SinkHelper tmpSinkHelper = (__context_server_SinkHelper)m_aEventSinkHelpers[i];
