@@ -66,7 +66,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
@@ -129,7 +129,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
@@ -183,7 +183,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
@@ -237,7 +237,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
@@ -291,7 +291,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
@@ -345,7 +345,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
@@ -399,7 +399,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
@@ -453,7 +453,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
@@ -507,7 +507,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
@@ -561,7 +561,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
@@ -615,7 +615,7 @@ namespace SMAUDIOLib
         {
             lock(this)
             {
-        
+                if (m_aEventSinkHelpers == null) return;
                 System.Int32 aCount = (int) m_aEventSinkHelpers.Count;
                 System.Int32 index = 0;
                 if (0 < aCount)
