@@ -25,7 +25,7 @@ namespace ZenlaDex.Authentication.SmartCard
 		#region -------------------------- Private Data Members ---------------------------
 
 		/// <summary>
-		/// Static, so shared by every instance; Login sets it and a missing card clears it.
+		/// Static, so shared by every instance; Login sets it, and Logout, Dispose or a missing card clears it.
 		/// </summary>
 		private static bool m_loggedIn = false;
 		private static bool m_pkcs11Initialized = false;
@@ -584,6 +584,7 @@ namespace ZenlaDex.Authentication.SmartCard
 						log.Debug("Dispose(): Session is open... logging out and closing smart card session.");
 						GemPlusPKCS11.C_Logout(m_hSession);
 						GemPlusPKCS11.C_CloseSession(m_hSession);
+						m_loggedIn = false;
 					}
 
 					m_slotID = 0;
