@@ -33,7 +33,7 @@ namespace ZenlaDex.Authentication.SmartCard
             }
 
             // Any exception from key lookup, XML loading or signing ends here as a false return
-            // with nothing logged, so callers see only the boolean.
+            // after being logged, so callers see only the boolean.
             try
             {
                 // Obtain the RSA key of the X509Certificate.
@@ -121,8 +121,9 @@ namespace ZenlaDex.Authentication.SmartCard
                     return false;
                 }
             }
-            catch
+            catch (Exception e)
             {
+                log.Error("SignImpaxToken: Error attempting to sign IMPAX token" + e);
                 return false;
             }
         }
@@ -157,7 +158,7 @@ namespace ZenlaDex.Authentication.SmartCard
                 //
                 X509Certificate2Collection certificateCollection = store.Certificates.Find(X509FindType.FindByThumbprint, x509Cert.GetCertHashString(), false);
                 // The Find call already filters by thumbprint; the loop re-checks it and also
-                // needs a private key and a "sha1RSA" signature algorithm before accepting a
+                // needs a private key and an RSA public key algorithm before accepting a
                 // certificate.
                 X509Certificate2 thisCertificate = null;
                 for(int n=0; n < certificateCollection.Count; n++)
@@ -173,7 +174,7 @@ namespace ZenlaDex.Authentication.SmartCard
                     {
                         log.Debug("GetRSA(): This certificate does not have a private key associated with it");
                     }
-                    else if (thisCertificate.SignatureAlgorithm.FriendlyName != "sha1RSA")
+                    else if (thisCertificate.PublicKey.Oid.Value != "1.2.840.113549.1.1.1")
                     {
                         log.Debug("GetRSA(): Key does not use RSA algorithm");
                     }
