@@ -179,8 +179,6 @@ namespace ZenlaDex.Authentication.IdentityAgent
 
 			            log.Debug("GetTicket(): About to call getTicket with parameter TicketTypeEnum.NEWTICKET");
 
-                        ClientPerformanceLogger.LoginIATicketRequestStart(new Timestamp());
-
                         log.Debug("GetTicket(): Input parameters to getTicket: ticketHandle = " + ticketHandle + 
                                                         " ticketBuffer =  " + (StringBuilder) ticketBuffer + 
                                                         " bufferSize = " + bufferSize + 
