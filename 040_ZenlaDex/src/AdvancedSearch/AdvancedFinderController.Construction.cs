@@ -377,6 +377,7 @@ namespace ZenlaDex.AdvancedSearch
         /// </summary>
         internal const Int64 SYSTEM_AE_REF = 0;
         private const string StickyPreferencesArea = "zenlaDex-PreferencesImpaxListAreaSticky";
+        private bool searchLocationsLocked;
 
         /// <summary>
         /// Updates the search locations with the information contained in the
@@ -1244,16 +1245,17 @@ namespace ZenlaDex.AdvancedSearch
             set
             {
                 // Locking remembers the current location and switches to the system location;
-                // unlocking restores the remembered one, which is only valid after a prior lock.
+                // unlocking restores the remembered one only when a lock is currently in place.
                 if (value)
                 {
                     oldSearchLocation = locationsController.CurrentLocationAeRef;
                     locationsController.SetToSystemSearchLocation();
                 }
-                else
+                else if (searchLocationsLocked)
                 {
                     locationsController.SetSearchLocation(oldSearchLocation, true);
                 }
+                searchLocationsLocked = value;
                 advancedSearchView.LockSearchLocations = value;
             }
         }
