@@ -110,7 +110,7 @@ namespace ZenlaDex.AdvancedSearch
                 {
                     int scrollBarWidth = 0;
                     // determine if a scroll bar will be shown
-                    if (this.combo.Items.Count > this.combo.MaxDropDownItems)
+                    if (favourites.Count() + 3 > this.combo.MaxDropDownItems)
                     {
                         scrollBarWidth = SystemInformation.VerticalScrollBarWidth;
                     }
@@ -278,6 +278,11 @@ namespace ZenlaDex.AdvancedSearch
                     this.newFavouriteSearchDialog.Dispose();
                     this.newFavouriteSearchDialog = null;
                 }
+            }
+
+            if (this.combo.SelectedItem as string == LR.GetString("LR_NEW") + "...")
+            {
+                this.combo.SelectedIndex = 0;
             }
         }
 
