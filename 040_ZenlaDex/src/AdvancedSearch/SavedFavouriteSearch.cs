@@ -95,9 +95,8 @@ namespace ZenlaDex.AdvancedSearch
 		/// </returns>
 		public override int GetHashCode()
 		{
-			// This hash is per instance, so two favourites that Equals calls equal can hash
-			// differently.
-			return base.GetHashCode();
+			// The hash depends on the name only, so favourites that Equals calls equal hash alike.
+			return name == null ? 0 : name.GetHashCode();
 		}
 
 		/// <summary>
