@@ -166,6 +166,7 @@ namespace ZenlaDex.LocalCDQuery
                 IterateDicomDirEntries(DicomDirRecord, 0, ref imageCount, ref modality, ref okToContinue);
             }
 
+            dtk_free_directory_record(DicomDirRecord);
             return queryResults;
         }
 
@@ -267,6 +268,8 @@ namespace ZenlaDex.LocalCDQuery
                 IterateDicomDirEntries(childRecord, patientRecord, ref imageCount, ref modality, ref okToContinue);
             }
             
+            dtk_free_directory_record(childRecord);
+
             // clearModality is true only for a STUDY record. The result is built after all of its
             // children have been walked, so imageCount and modalityList cover every series and
             // image below this study.
@@ -381,6 +384,7 @@ namespace ZenlaDex.LocalCDQuery
                 if (DtkStarted)
                 {
                     dtk_shutdown();
+                    DtkStarted = false;
                 }
             }
             catch (Exception ex)
