@@ -372,9 +372,10 @@ public partial class ApplicationController : BaseController, IScriptApplication,
                         IncludeNew = convertToString(includeNew, "True", "False"),
                         EnableUser = convertToString(enableUser, "Enabled", "Disabled"),
                         StudyBased = convertToString(studyBased, "study", "patient")};
-        // If the preferences hold no "item" with "user_flags", p is null and the first InfoFormat
-        // below throws, ending AsyncDataLoaded after all setup above has already run.
+        // If the preferences hold no "item" with "user_flags", p is null and no workflow options
+        // are logged.
         var p= result.FirstOrDefault();
+        if (p == null) return;
         wlog.InfoFormat("User Workflow option sort_studies_oldest_to_newest: {0}", p.StudyOrder);
         wlog.InfoFormat("User Workflow option active_worklist: {0}", p.ActiveWorklist);
         wlog.InfoFormat("User Workflow option show_oldest_undictated_first: {0}", p.OldestUndictacted);
