@@ -491,8 +491,8 @@ namespace ZenlaDex.Pacs.Application
                                     selectedRond.ActiveSortOrdinals = schedule.ActiveSortOrdinals;
                                     selectedRond.ScheduledWorkListDetails = schedule.ScheduledWorkListDetails;
                                     selectedRond.WorkListActive = true;
-                                    // Adds the matched rond's ListUid to the caller's list, so the
-                                    // loader below loads it with the standard and user worklists.
+                                    // Adds the matched rond's ListUid to the caller's list, so it is
+                                    // kept among the active worklists set below.
                                     // A schedule with no matching rond adds nothing.
                                     selectedWorkLists.Add(selectedRond.ListUid);
                                     break;
@@ -500,22 +500,35 @@ namespace ZenlaDex.Pacs.Application
                 }
                 // All the "to load" collections are emptied before the loader runs, so worklists
                 // from an earlier selection are not carried into this rebuild. The scheduled list
-                // is cleared again here because its details have already been copied into the
-                // matched ronds.
+                // is cleared here only when no schedule was selected, since otherwise it was
+                // already refilled above for this selection.
                 ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
                 ApplicationConfiguration.Current.UserWorkListsToLoad.Clear();
-                if (ApplicationConfiguration.Current.SelectedScheduledWorkListsToLoad != null)
+                if (selectedScheduledWorkLists.Count == 0 && ApplicationConfiguration.Current.SelectedScheduledWorkListsToLoad != null)
                 {
                     ApplicationConfiguration.Current.SelectedScheduledWorkListsToLoad.Clear();
                 }
                 ApplicationConfiguration.Current.LocalCacheWorkListsToLoad.Clear();
                 ActiveWorklists.SetActiveUids(selectedWorkLists);
 
+                // The ronds kept above already hold their schedule details, so the loader gets only
+                // the other worklists and does not add those ronds a second time.
+                List<string> workListsToLoad = new List<string>(selectedWorkLists);
+                if (ApplicationConfiguration.Current.SelectedScheduledWorkListsToLoad != null)
+                {
+                    foreach (WorkListMetaData selectedRond in ApplicationConfiguration.Current.SelectedScheduledWorkListsToLoad)
+                    {
+                        if (selectedRond != null)
+                        {
+                            workListsToLoad.Remove(selectedRond.ListUid);
+                        }
+                    }
+                }
                 WorkListLoader loader = new WorkListLoader(
                     new WorklistMetaDataService(),
                     PriorityGroupingRulesModel.Instance,
                     LoginSessionStore.Instance);
-                loader.LoadWorkListDetails(selectedWorkLists);
+                loader.LoadWorkListDetails(workListsToLoad);
 
                 // The rebuild runs on the same thread, so the cycle list and the view update below
                 // only run after the worklists exist.
