@@ -690,8 +690,8 @@ namespace ZenlaDex.Pacs.Application
 
 		/// <summary>
 		/// This shuts down the per-user controllers and clears the worklist before the new user's
-		/// preferences are loaded. If the worklist container fails to shut down, the method returns
-		/// at once, and the later steps (text area, teaching file, saving preferences, view name,
+		/// preferences are loaded. If the worklist container fails to shut down, the exception is
+		/// logged and rethrown, and the later steps (text area, teaching file, saving preferences, view name,
 		/// capability, worklist clearing) are all skipped. Failures in the other steps are logged
 		/// and the method carries on.
 		/// </summary>
@@ -714,7 +714,7 @@ namespace ZenlaDex.Pacs.Application
 			catch (Exception exc)
 			{
 				ExceptionLogger.LogException(exc, "PrepareImpersonation: Could not shut down worklist container controller: ", true);
-				return;
+				throw;
 			}
 
 			// This should be before impersonation because we may want to save the shutdown 
