@@ -389,7 +389,8 @@ namespace ZenlaDex.Pacs.Application
                             
 							if (pStudy != null)
 							{
-								textAreaController.ReportCycleList = workList.OfType<Report>().ToList();
+								if (textAreaController != null)
+									textAreaController.ReportCycleList = workList.OfType<Report>().ToList();
 								pStudy.WorkListItemOpenAction = action;
 								pStudy.WorkflowSource = WorkflowSources.CycleOpen;
 
@@ -440,7 +441,7 @@ namespace ZenlaDex.Pacs.Application
 
 			foreach (IWorkListItem item in worklist)
 			{
-                if (item != null && item.PatientId.Equals(textAreaController.ActiveWorkListItem.PatientId))
+                if (item != null && item.PatientId != null && item.PatientId.Equals(textAreaController.ActiveWorkListItem.PatientId))
                 {
                     textAreaController.RefreshStudyList();
                     break;
