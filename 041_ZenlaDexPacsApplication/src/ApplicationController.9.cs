@@ -686,9 +686,12 @@ namespace ZenlaDex.Pacs.Application
             }
 
             //also remove the corresponding studies from the Active Study list
-            foreach (var teachStudy in teachingStudies)
+            if (textAreaController != null)
             {
-                textAreaController.RemovePacsStudy(teachStudy);
+                foreach (var teachStudy in teachingStudies)
+                {
+                    textAreaController.RemovePacsStudy(teachStudy);
+                }
             }
         }
 
