@@ -1853,6 +1853,11 @@ namespace ZenlaDex.Pacs.Application
                 // The study is fetched outside the try, so a fetch failure propagates to the
                 // caller. An existing keyword returns false without any service call.
                 StudyInfo studyInfo = studyInfoService.Value.GetStudy(studyId);
+                if (studyInfo == null)
+                {
+                    log.Error("AssociateKeyword: no valid study returned.");
+                    return false;
+                }
                 ArrayList keywords;
 
                 if (studyInfo.Keywords != null)
@@ -2033,6 +2038,10 @@ namespace ZenlaDex.Pacs.Application
                     {
                         agent.Dispose();
                     }
+                }
+                else
+                {
+                    agent.Dispose();
                 }
             }
 
@@ -2302,6 +2311,7 @@ namespace ZenlaDex.Pacs.Application
             {
                 log.Error("MakeStudyVIP: global study id was null for study uid: " + studyUid);
             }
+            studyOpsAgent.Dispose();
             if (result)
             {
                 log.Debug("MakeStudyVIP: make study with study uid: " + studyUid + " a VIP study");
