@@ -70,7 +70,7 @@ namespace ZenlaDex.Pacs.Application
         {
           if (!string.IsNullOrEmpty(accessionNumber))
           {
-            string selectQuery = "patient.patient_id = \"" + patientId + "\" AND study.accession_number = \"" + accessionNumber + "\"";
+            string selectQuery = "patient.patient_id = \"" + ContextServerActions.QueryValue(patientId) + "\" AND study.accession_number = \"" + ContextServerActions.QueryValue(accessionNumber) + "\"";
             IList<PacsStudy> pacsStudies = PacsStudyCache.GetInstance().GetPacsStudies(selectQuery, ContextServerActions.additionalStudyAttributes);
             if (pacsStudies != null && pacsStudies.Count > 0)
               pacsStudy = pacsStudies[0];
@@ -211,7 +211,7 @@ namespace ZenlaDex.Pacs.Application
             if (stringBuilder.Length > 0)
               stringBuilder.Append(",");
             stringBuilder.Append("\"");
-            stringBuilder.Append(str);
+            stringBuilder.Append(ContextServerActions.QueryValue(str));
             stringBuilder.Append("\"");
           }
           string selectQuery = "study.accession_number in (" + (object) stringBuilder + ")";
@@ -257,7 +257,7 @@ namespace ZenlaDex.Pacs.Application
         IList<PacsStudy> studies;
         if (studyUid.Length == 0)
         {
-          studies = PacsStudyCache.GetInstance().GetPacsStudies("study.accession_number = \"" + accessionNumber + "\"", (string[]) null);
+          studies = PacsStudyCache.GetInstance().GetPacsStudies("study.accession_number = \"" + ContextServerActions.QueryValue(accessionNumber) + "\"", (string[]) null);
         }
         else
         {
@@ -291,6 +291,7 @@ namespace ZenlaDex.Pacs.Application
       }
       catch (System.Exception ex)
       {
+        message = "-1";
         ExceptionLogger.LogException(ex, "UpdateStudyStatus: Error processing context server update study status action: ", true, true);
       }
       string[] strArray = new string[4]
@@ -339,7 +340,7 @@ namespace ZenlaDex.Pacs.Application
                         {
                             var acn = acns[i];
                             var pid = pids[i];
-                            var selectQuery = "patient.patient_id = \"" + pid + "\" AND study.accession_number = \"" + acn + "\"";
+                            var selectQuery = "patient.patient_id = \"" + QueryValue(pid) + "\" AND study.accession_number = \"" + QueryValue(acn) + "\"";
                             var pacsStudies = PacsStudyCache.GetInstance().GetPacsStudies(selectQuery, additionalStudyAttributes);
                             PacsStudy pacsStudy = null;
                             if (pacsStudies != null && pacsStudies.Count > 0) pacsStudy = pacsStudies[0];
@@ -448,6 +449,11 @@ namespace ZenlaDex.Pacs.Application
             else
             { return viewerMode ? StudyOpenActions.DoNothingVMode : StudyOpenActions.DoNothing; }
         }
+
+    private static string QueryValue(string value)
+    {
+      return value == null ? "" : value.Replace("\"", "\"\"");
+    }
 
     private PacsStudy GetStudyWithAccessionNumber(string accessionNumber)
     {
@@ -593,13 +599,15 @@ namespace ZenlaDex.Pacs.Application
         StudyInfo[] studiesForPatient = this.applicationModel.GetStudiesForPatient(patientId);
         if (studiesForPatient != null)
         {
+          bool first = true;
           foreach (StudyInfo studyInfo in studiesForPatient)
           {
-            if (stringBuilder2.Length > 0)
+            if (!first)
             {
               stringBuilder2.Append("\\");
               stringBuilder1.Append("\\");
             }
+            first = false;
             if (studyInfo != null)
             {
               if (studyInfo.GlobalStudyId != null && studyInfo.GlobalStudyId.StudyUid != null)
