@@ -65,11 +65,11 @@ namespace ZenlaDex.Pacs.Application
             log.Debug("CallContextServer: Completed adding command to the context server queue.");
 
             // Get the worker thread going again
-            if (instance.workerThread.ThreadState == ThreadState.WaitSleepJoin)
+            lock (instance.commands)
             {
-                // The worker sleeps forever on an empty queue, so only this interrupt wakes it for
+                // The worker waits on the queue while it is empty, so this pulse wakes it for
                 // the new command.
-                instance.workerThread.Interrupt();
+                Monitor.Pulse(instance.commands);
             }
         }
 
@@ -79,11 +79,14 @@ namespace ZenlaDex.Pacs.Application
             {
                 try
                 {
-                    // This check runs without the lock; a command queued just before the sleep
-                    // still gets picked up when its interrupt arrives.
-                    if (commands.Count == 0)
+                    // This check runs under the lock; a command queued just before the wait
+                    // still gets picked up when its pulse arrives.
+                    lock (commands)
                     {
-                        Thread.Sleep(Timeout.Infinite);
+                        while (commands.Count == 0)
+                        {
+                            Monitor.Wait(commands);
+                        }
                     }
 
                     // Process all of the events
