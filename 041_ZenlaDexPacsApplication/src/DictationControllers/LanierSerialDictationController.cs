@@ -68,7 +68,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
         for (int i = 0; i < communications.Count; i++)
         {
           string[] patientIDandAccessionNum = communications[i] as string[];
-          string communication = FormatSerialCommunicationString(patientIDandAccessionNum[0], patientIDandAccessionNum[1]);
+          string communication = FormatSerialCommunicationString(patientIDandAccessionNum[0], patientIDandAccessionNum[1] ?? string.Empty);
           bool communicationResult = SendCommunications(communication);
           if (communicationResult)
             log.Debug("StartDictation(): Successfully sent serial communication " + communication);
@@ -97,7 +97,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             {
               string[] patientIDandAccessionNum = new string[2];
               patientIDandAccessionNum[0] = workListItem.PatientId.PatientId;
-              patientIDandAccessionNum[1] = workListItem.ColumnData["study.accession_number"] as string;
+              patientIDandAccessionNum[1] = (workListItem.ColumnData["study.accession_number"] as string) ?? string.Empty;
 
               string communication = FormatSerialCommunicationString(patientIDandAccessionNum[0], patientIDandAccessionNum[1]);
               bool communicationResult = SendCommunications(communication);
@@ -109,7 +109,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                 listFailures.Add(patientIDandAccessionNum);
                 log.Debug("StartDictation(): Error sending serial communication " + communication);
               }
-              if (i < workListItemList.Count - 1)
+              if (i < workListItemList.Count - 1 && serialPauseBetweenMsgs > 0)
                 System.Threading.Thread.Sleep(serialPauseBetweenMsgs);
             }
           }
@@ -233,10 +233,10 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
       }
       else
       {
-        // With trimming on, a short patient id is sent exactly as given.
+        // With trimming on, a short patient id is trimmed of white space.
         if (SerialTrimIdentifiers)
         {
-          retVal = patientId;
+          retVal = patientId.Trim();
         }
         else
         {
