@@ -370,7 +370,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             if (this is LanierSerialDictationController)
             {
               string[] patientAccessionNum = new string[] { workListItem.PatientId.PatientId, workListItem.ColumnData["study.accession_number"] as string };
-              if (!retVal.Contains(patientAccessionNum))
+              if (!ContainsPair(retVal, patientAccessionNum))
                 retVal.Add(patientAccessionNum);
             }
             else
@@ -476,9 +476,9 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
           bool isUnique = false;
           foreach (string[] pair in communicationList)
           {
-            if (pair[0].Equals(patientAccessionNum[0]))
+            if (String.Equals(pair[0], patientAccessionNum[0]))
             {
-              if (pair[1].Equals(patientAccessionNum[1]))
+              if (String.Equals(pair[1], patientAccessionNum[1]))
               {
                 isUnique = true;
                 break;
@@ -529,6 +529,20 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
           }
         }
       }
+    }
+
+    /// <summary>
+    /// Returns true when the list holds a pair with the same patient id and accession number.
+    /// </summary>
+    private static bool ContainsPair(ArrayList list, string[] pairToFind)
+    {
+      foreach (object item in list)
+      {
+        string[] pair = item as string[];
+        if (pair != null && String.Equals(pair[0], pairToFind[0]) && String.Equals(pair[1], pairToFind[1]))
+          return true;
+      }
+      return false;
     }
 
     /// <summary>
