@@ -106,11 +106,11 @@ namespace ZenlaDex.Pacs.Application
 
         public void ShutDown(object sender, EventArgs e)
         {
-            // When called from another thread, this marshals to the UI thread, then still reaches
-            // Close below on the calling thread as well.
+            // When called from another thread, this marshals to the UI thread and returns.
             if (IsHandleCreated && InvokeRequired)
             {
                 Invoke(new EventHandler(ShutDown));
+                return;
             }
 
             Close();
@@ -119,10 +119,11 @@ namespace ZenlaDex.Pacs.Application
         protected override void Dispose(bool disposing)
         {
             // When called off the UI thread, the work is marshalled to the UI thread, and this
-            // call still goes on to run the code below.
+            // call returns.
             if (IsHandleCreated && InvokeRequired)
             {
                 Invoke(new DisposeDelegate(Dispose), disposing);
+                return;
             }
 
             if (disposing)
@@ -294,8 +295,11 @@ namespace ZenlaDex.Pacs.Application
                 this.AutoGrowLabel(progressLabel, progressLabelOriginalHeight);
 
                 // The login bitmap is fetched again on every progress update, replacing the field
-                // without disposing the previous one.
+                // and disposing the previous one.
+                Bitmap previous = bmp;
                 bmp = Utilities.GetLoginBitmap(false);
+                if (previous != null)
+                    previous.Dispose();
                 PerformLayout();
                 Invalidate();
               }
