@@ -66,9 +66,11 @@ namespace ZenlaDex.Pacs.Application
 					byte[] sendData = System.Text.Encoding.ASCII.GetBytes("LastUpdated");
 					webRequest.ContentLength = sendData.Length;
 
-					Stream requestStream = webRequest.GetRequestStream();
-					requestStream.Write(sendData,0,sendData.Length);
-					requestStream.Close();
+					using(Stream requestStream = webRequest.GetRequestStream())
+					{
+						requestStream.Write(sendData,0,sendData.Length);
+						requestStream.Close();
+					}
  
 					// get response from data source
 					response = webRequest.GetResponse();
