@@ -316,11 +316,11 @@ namespace ZenlaDex.Pacs.Application
         {
             ArrayList availableComs = new ArrayList();
 
-            // Probes COM1 through COM32 by opening each one, e.g. "COM3:". The result holds the
-            // port numbers as boxed ints, not names.
+            // Probes COM1 through COM32 by opening each one through the device namespace, e.g.
+            // \\.\COM3. The result holds the port numbers as boxed ints, not names.
             for (int i = 1; i <= MAX_PORTS; ++i)
             {
-                string portName = "COM" + i.ToString(CultureInfo.InvariantCulture) + ":";
+                string portName = "\\\\.\\COM" + i.ToString(CultureInfo.InvariantCulture);
                 if (Available(portName))
                 {
                     availableComs.Add(i);
@@ -342,8 +342,13 @@ namespace ZenlaDex.Pacs.Application
             {
                 return false;
             }
-            // open file for communication with serial port
-            pHandle = CreateFile(comPort,
+            // open file for communication with serial port, through the device namespace so
+            // that COM10 and up open as well
+            if (pHandle != IntPtr.Zero && pHandle != (IntPtr)(-1))
+            {
+                ClosePort();
+            }
+            pHandle = CreateFile("\\\\.\\" + comPort,
               READ_WRITE, 0, IntPtr.Zero, OPEN_EXISTING, 0, IntPtr.Zero);
 
             // After a failed open pHandle holds -1, which ClosePort recognizes and skips.
@@ -369,11 +374,14 @@ namespace ZenlaDex.Pacs.Application
             // setup baud rate, etc.
             string dcbString = String.Format("baud={0} parity={1} data={2} stop={3}", baudRate, parityCode, dataBit, stopBit);
             // Only the first letter of the parity setting is passed, e.g. "None" becomes "N". With
-            // the defaults the string reads "baud=9600 parity=N data=8 stop=...". The success flag
-            // is overwritten at each step, so the value returned reflects SetCommState alone.
+            // the defaults the string reads "baud=9600 parity=N data=8 stop=...". The value
+            // returned reflects BuildCommDCB and SetCommState.
             success = BuildCommDCB(dcbString, ref dcb);
             // configure serial port with those settings
-            success = SetCommState(pHandle, ref dcb);
+            if (success)
+            {
+                success = SetCommState(pHandle, ref dcb);
+            }
 
             // On failure the handle stays open, so ClosePort is still needed.
             if (!success)
@@ -402,6 +410,7 @@ namespace ZenlaDex.Pacs.Application
                     log.Error("ClosePort(): There was a problem closing the COM Port " + comPort + " on handle " + pHandle.ToString());
                 }
 
+                pHandle = IntPtr.Zero;
                 return success;
             }
 
@@ -447,7 +456,7 @@ namespace ZenlaDex.Pacs.Application
         {
             string errorDescription = "";
             // get the error number of last error from Win32
-            int errorID = GetLastError();
+            int errorID = Marshal.GetLastWin32Error();
             // Retrieves a description of the error.
             StringBuilder msg = new StringBuilder(256);
             // FORMAT_MESSAGE_ALL is 0x2000 | 0x1000 | 0x200 = 0x3200: the text comes from the
