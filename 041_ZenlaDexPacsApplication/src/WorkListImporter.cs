@@ -124,7 +124,10 @@ namespace ZenlaDex.Pacs.Application
                     // list; it has to be set before the list is created so that the list is stored
                     // against its schedule.
                     workListMetaData.WorkListMetaData[0].ScheduledListRef = importListKey;
-                    CreateAndLoadWorkList(sortColumnsXml, studyList, workListMetaData, workListContainerController);
+                    if (!CreateAndLoadWorkList(sortColumnsXml, studyList, workListMetaData, workListContainerController))
+                    {
+                        result = false;
+                    }
                 }
             }
 
