@@ -12,6 +12,7 @@ using ZenlaDex.Messaging;
 using ZenlaDex.LanguageResources;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Xml;
 using log4net;
 
@@ -110,7 +111,7 @@ namespace ZenlaDex.ExportDlg
       public static string RemoveScoutImageFromDocument( string document )
       {
          // Copy the input print-document to the output print-document
-         string result = string.Copy( document );
+         string result = document;
 
          try
          {
@@ -139,7 +140,7 @@ namespace ZenlaDex.ExportDlg
             XmlNodeList xmlNodeList = xmlPrintDoc.SelectNodes( "IMAGE_SELECTION/STUDY/SERIES/IMAGE_ELEMENT" );
 
             // Find those nodes with image_type = "LOCALIZER" and remove them
-            foreach ( XmlNode xn in xmlNodeList )
+            foreach ( XmlNode xn in xmlNodeList.Cast<XmlNode>().ToList() )
             {
                XmlAttribute imageType = xn.Attributes["image_type"];
 
@@ -899,9 +900,12 @@ namespace ZenlaDex.ExportDlg
       /// <param name="e"></param>
       private void btnOK_Click( object sender, EventArgs e )
       {
-         // currentView is never null here, because InitSlideBar has already dereferenced it while
-         // sizing the dialog.
-         currentView.Export();
+         // currentView is null when no export view was created, and then there is nothing to
+         // export.
+         if ( currentView != null )
+         {
+            currentView.Export();
+         }
          return;
       }
 
@@ -1031,7 +1035,7 @@ namespace ZenlaDex.ExportDlg
       {
          // Views are told apart by the full type name that ToString returns, so renaming or moving
          // a view class would break this and every later comparison.
-         string strCurrentView = currentView.ToString();
+         string strCurrentView = currentView != null ? currentView.ToString() : "";
 
          if ( isInListArea )
          {
@@ -1200,7 +1204,7 @@ namespace ZenlaDex.ExportDlg
          int borders = Width - ClientSize.Width;
          // The initial width assumes an unpinned slide bar showing only its start width. ResizeDlg
          // corrects this once the bar is pinned.
-         Width = currentView.Width + borders + slideBar.StartWidth;
+         Width = ( currentView != null ? currentView.Width : 0 ) + borders + slideBar.StartWidth;
       }
 
       /// <summary> Function to expand or contract window 
