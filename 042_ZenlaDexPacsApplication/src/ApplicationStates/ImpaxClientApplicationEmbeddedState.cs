@@ -123,6 +123,10 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
             // remove the event handler added in PrepareApplication
             ApplicationGuiConfiguration.numberOfMonitorsForImageDisplayChangeEvent -= this.numberOfDisplayMonitorsChangeEventHandler;
 
+            LoginSession session = LoginSessionManager.GetDefaultSession();
+            session.credentialsRequestedEvent -= new LoginSession.CredentialsRequestedEvent(this.CredentialsRequested);
+            session.passwordChangeRequestedEvent -= new LoginSession.PasswordChangeRequestedEvent(this.PasswordChangeRequested);
+
             if (this.ClientApplication.ApplicationController != null)
             {
                 log.Debug("ShutDown(): Ending user's session...");
