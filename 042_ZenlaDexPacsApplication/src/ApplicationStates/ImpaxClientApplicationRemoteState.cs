@@ -71,6 +71,10 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
                 if( session.Login() == false )
                 {   // Failed Login
                     log.DebugFormat("{0}" + " Authentication cancelled", "AuthenticateUser(): ");
+                    if (eventListener != null)
+                    {
+                        session.credentialsRequestedEvent -= eventListener;
+                    }
                    return false;
                 }
                 if (eventListener != null)
@@ -126,7 +130,8 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
            }
 
 
-          // Without an initial work list nothing is forwarded and the run still reports Success.
+          // Without an initial work list nothing is forwarded (the running copy is only flashed when
+          // asked) and the run still reports Success.
           if (ClientApplication.InitialWorkList != null)
           {
              ZenlaDex.Pacs.Application.ClientRemoteLaunchParameters launchParameters = new ClientRemoteLaunchParameters();
@@ -176,6 +181,10 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
              {
                 FlashAndActivateRemoteApplication();
              }
+          }
+          else if (ClientApplication.FlashApplication)
+          {
+             FlashAndActivateRemoteApplication();
           }
 
           
