@@ -265,6 +265,7 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
                 if (!loginSession.Login())
                 {
                     log.Debug(String.Format("{0}Authentication cancelled", "AuthenticateUser(): "));
+                    loginSession.credentialsRequestedEvent -= loginSessionCredentialsRequestedEvent;
                     GenericDialog.Show(null, LR.GetString("LR_LOGIN_SERVER_NOT_FOUND"), LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Asterisk);
                     return false;
                 }
