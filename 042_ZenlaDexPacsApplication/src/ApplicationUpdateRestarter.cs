@@ -69,7 +69,7 @@ namespace ZenlaDex.Pacs.Application
                 if (runningVersion == null)
                 {
                     // What was running when we started is the default.
-                    runningVersion = FileVersionInfo.GetVersionInfo("impax-client-main.exe").FileVersion;
+                    runningVersion = FileVersionInfo.GetVersionInfo(System.Windows.Forms.Application.StartupPath + @"\impax-client-main.exe").FileVersion;
                 }
                 updateTimer = new System.Threading.Timer(
                new TimerCallback(UpdaterTimer), null, FiveMinutes, FiveMinutes);
@@ -152,7 +152,15 @@ namespace ZenlaDex.Pacs.Application
         {
             if (application.ApplicationController.MainWindow != null)
             {
-                application.ApplicationController.MainWindow.Close();
+                if (application.ApplicationController.MainWindow.InvokeRequired)
+                {
+                    application.ApplicationController.MainWindow.Invoke(
+                        new MethodInvoker(application.ApplicationController.MainWindow.Close));
+                }
+                else
+                {
+                    application.ApplicationController.MainWindow.Close();
+                }
             }
             // Important : Cleanup locks and resources.
             application.ShutDown();
