@@ -203,7 +203,7 @@ namespace ZenlaDex.Pacs.Application
             if (clientApplication.ApplicationController.MainWindow != null && clientApplication.ApplicationController.MainWindow.InvokeRequired)
             {
                 //On some occasions we get called on the UI thread before the main window exists so we will not display list
-                clientApplication.ApplicationController.MainWindow.Invoke(new SetRemoteApplicationSetting(clientApplication.SetLogLevel), new object[] { logLevel });
+                clientApplication.ApplicationController.MainWindow.Invoke(new SetRemoteApplicationSetting(clientApplication.SetImageViewerLogLevel), new object[] { logLevel });
             }
             else
             {
@@ -290,6 +290,8 @@ namespace ZenlaDex.Pacs.Application
                 remotingChannel = new TcpServerChannel(
                     serverChannelProperties, serverProvider);
 
+                clientApplication = application;
+
                 // register remoting.
                 ChannelServices.RegisterChannel(remotingChannel, false);
 
@@ -301,7 +303,6 @@ namespace ZenlaDex.Pacs.Application
                 string [] urls = ((TcpServerChannel)remotingChannel).GetUrlsForUri(REMOTING_URI);
                 SaveUrl(urls[0]);
 
-                clientApplication = application;
                 isRemotingEnabled = true;
             }
         }
