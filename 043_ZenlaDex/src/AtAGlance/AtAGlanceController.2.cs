@@ -118,6 +118,7 @@ namespace ZenlaDex.AtAGlance
             }
 
             // Set up day watcher
+            dayTimer.SynchronizingObject = ComponentContainer;
             dayTimer.Elapsed += (sender, e) => StartANewDay();
             // Runs once now to set today's date and arm the timer; each run re-arms the timer for
             // the next midnight because AutoReset is false.
@@ -135,6 +136,11 @@ namespace ZenlaDex.AtAGlance
         /// </summary>
         private void StartANewDay()
         {
+            if (atAGlanceView == null)
+            {
+                return;
+            }
+
             var now = DateTime.Now;
             // Midnight that starts tomorrow; at 23:59:50 the wait is 10 seconds plus the random
             // offset.
@@ -150,7 +156,7 @@ namespace ZenlaDex.AtAGlance
             // Set the timer until midnight (plus some random seconds between 1 - 30). This is for not overloading the service when waking up during the day for updating rondlist)
             var timeUntilMidnight = tommorowMidnight - now;
             // The 1 to 30000 ms offset spreads clients so they do not all reload the rond list at
-            // exactly midnight; the timer fires on a pool thread, not the UI thread.
+            // exactly midnight; the timer raises its tick on the UI thread of the container.
             dayTimer.Interval = timeUntilMidnight.TotalMilliseconds + random.Next(1, 30000);
             dayTimer.Start();
         }
