@@ -480,12 +480,18 @@ namespace ZenlaDex.AtAGlance
             // ShowView is expected to block until the editor closes, since the controller is shut
             // down right after.
             Config.AtAGlanceConfigController controller = new Config.AtAGlanceConfigController();
-            controller.AdminServiceUrl = ApplicationConfiguration.Current.GetUri("UserAdminWebService");
-            controller.Initialize();
-            controller.LoadData();
-            controller.ShowView();
-            controller.ShutDown();
-            Cursor = Cursors.Default;
+            try
+            {
+                controller.AdminServiceUrl = ApplicationConfiguration.Current.GetUri("UserAdminWebService");
+                controller.Initialize();
+                controller.LoadData();
+                controller.ShowView();
+            }
+            finally
+            {
+                controller.ShutDown();
+                Cursor = Cursors.Default;
+            }
         }
 
         #region Mouse event handlers
