@@ -140,6 +140,9 @@ namespace ZenlaDex
             [DllImport("gdi32.dll", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true)]
             public static extern int SelectObject(HandleRef hDC, HandleRef hRef);
 
+            [DllImport("gdi32.dll", ExactSpelling = true, SetLastError = true)]
+            private static extern bool DeleteObject(IntPtr hObject);
+
             
             [SecurityPermissionAttribute(SecurityAction.LinkDemand, 
                  Flags=SecurityPermissionFlag.UnmanagedCode)]
@@ -151,7 +154,7 @@ namespace ZenlaDex
                 IntPtr hdc = g.GetHdc();
                 LabelRECT r = new LabelRECT(0,0,itemCaption.Size.Width, itemCaption.Size.Height);
 
-                // The HFONT created here is selected into the DC but never released in this
+                // The HFONT created here is selected into the DC and deleted at the end of this
                 // method.
                 IntPtr hFont = itemCaption.Font.ToHfont();
                 // The previous font is kept so it can be selected back before the DC goes back to
@@ -165,13 +168,14 @@ namespace ZenlaDex
                 // DrawTextW draws in single-line mode, ends cut text with an ellipsis, and centers
                 // it vertically in the full label rectangle.
                 DrawTextW(new HandleRef(null, hdc), 
-                        captionString, 
-                        captionString.Length, 
+                        captionString ?? "", 
+                        (captionString ?? "").Length, 
                         ref r, 
                         (int)(TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis |
                         TextFormatFlags.VerticalCenter));
 
                 SelectObject(new HandleRef(null, hdc), new HandleRef(null, previousFont));
+                DeleteObject(hFont);
                 g.ReleaseHdc(hdc);
             }
             
@@ -289,7 +293,7 @@ namespace ZenlaDex
                 set
                 {
                     // Save the worklist name on a string
-                    if (itemCaption!=null && captionString!=null)
+                    if (itemCaption!=null)
                         captionString = value;
                    
                 }
@@ -311,7 +315,7 @@ namespace ZenlaDex
            {
               // A null argument sorts before this item, so null counts as the smallest value.
               if ( obj == null ) 
-                  return -1;
+                  return 1;
               RondListItem otherItem = obj as RondListItem;
               if ( otherItem != null ) 
                   return Caption.CompareTo(otherItem.Caption);

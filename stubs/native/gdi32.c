@@ -74,3 +74,14 @@ void *GetCurrentObject(void *hdc, unsigned int type)
 {
     return type == OBJ_FONT ? find(hdc)->font : NULL;
 }
+
+/* Deletes the font the caller made for the DC: under Mono it is the Font's own libgdiplus object, which the Font still
+   owns and frees, so it is only dropped from the DCs that have it selected. Nonzero (TRUE). */
+int DeleteObject(void *object)
+{
+    int i;
+    for (i = 0; i < DC_COUNT; i++)
+        if (dcs[i].font == object)
+            dcs[i].font = NULL;
+    return 1;
+}
