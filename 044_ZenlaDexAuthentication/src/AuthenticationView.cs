@@ -139,13 +139,12 @@ namespace ZenlaDex.Authentication
             if (!string.IsNullOrEmpty(lastLoginDomain) && loginDomains != null)
             {
                 log.Debug("RefreshView: loginDomain = " + lastLoginDomain);
-                for (int i = 0; i < loginDomains.Length; i++)
+                for (int i = 0; i < domainCombo.Items.Count; i++)
                 {
-                    // Domains are matched by position in the raw array, but the combo was filled
-                    // from Distinct(). With a duplicate before the match, the index points one
-                    // item too far on, or past the end. Keep this loop and the fill in step if
-                    // either one changes.
-                    if (loginDomains[i] == lastLoginDomain)
+                    // Domains are matched against the combo items, which were filled from
+                    // Distinct(), so the index always points at the matching item. Keep this
+                    // loop and the fill in step if either one changes.
+                    if ((string)domainCombo.Items[i] == lastLoginDomain)
                     {
                         // Assigning SelectedIndex raises no server switch here; only
                         // appServerCombo is wired to SelectedIndexChanged.
@@ -539,7 +538,7 @@ namespace ZenlaDex.Authentication
         
         private String GetAppServerName()
         {
-            int index = appServerCombo.Text.IndexOf("//", StringComparison.Ordinal);
+            int index = appServerCombo.Text.Trim().IndexOf("//", StringComparison.Ordinal);
             if (index <= -1)
             {
                 return appServerCombo.Text.Trim();
