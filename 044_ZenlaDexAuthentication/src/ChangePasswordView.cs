@@ -121,10 +121,11 @@ namespace ZenlaDex.Authentication
 
       private void ChangePasswordView_KeyPress(object sender, KeyPressEventArgs e)
       {
-         // Esc closes without raising mandatoryChangePWCancelEvent, unlike the Cancel button.
+         // Esc cancels the same way as the Cancel button.
          if (e.KeyChar == (char)27) // ESC
-         { Close(); }
-         if (e.KeyChar == (char)13) // CR
+         { cancelButton_Click(this, null); }
+         if (e.KeyChar == (char)13 && ActiveControl != newPWText && ActiveControl != retypePWText &&
+            ActiveControl != cancelButton) // CR
          { changePWButton_Click(this, null); }
       }
 
