@@ -135,7 +135,7 @@ namespace ZenlaDex.Authentication
             {
                 authenticationView.BeginInvoke(new ForceLoginDelegate(this.ForceLoginWithLoginSession), loginSession);
             }
-            else
+            else if (authenticationView != null)
             {
                 Cursor.Current = Cursors.WaitCursor;
 
