@@ -37,7 +37,7 @@ namespace ZenlaDex.Authentication.Common
 	  public uint m_dwCurrentState;
 	  public uint m_dwEventState;
 	  public uint m_cbAtr;
-	  [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
+	  [MarshalAs(UnmanagedType.ByValArray, SizeConst = 36)]
 	  public byte[] m_rgbAtr;
 	};
 	/// <summary>
