@@ -215,7 +215,9 @@ namespace ZenlaDex.Authentication.Ixlelia
                         lockoutForm = new LockOutForm(LockOutType.UserSwitched, 0);
                         lockoutForm.ShowDialog();
 
+                        LockOutForm shownForm = lockoutForm;
                         lockoutForm = null;
+                        shownForm.Dispose();
 
                         successfulLogin = false;
                         thisSession.Logout();
@@ -246,7 +248,9 @@ namespace ZenlaDex.Authentication.Ixlelia
 
                         log.Error("Login: Role selection failed, quitting.");
 
+                        LockOutForm shownForm = lockoutForm;
                         lockoutForm = null;
+                        shownForm.Dispose();
 
                         thisSession.Logout();
                         break;
@@ -426,7 +430,12 @@ namespace ZenlaDex.Authentication.Ixlelia
 
          // Cleared after the dialog closes. The card handlers test this field to tell whether a
          // lock screen is up.
+         LockOutForm shownForm = lockoutForm;
          lockoutForm = null;
+         if (shownForm != null)
+         {
+            shownForm.Dispose();
+         }
       }
 
       /// <summary>
@@ -536,7 +545,7 @@ namespace ZenlaDex.Authentication.Ixlelia
          if (PIN == null)
          {
             log.Debug("getSmartCardTokenAndLogin: User Cancelled login attempt.");
-            if (LoginSessionManager.GetDefaultSession().LoginResult != null)
+            if (attemptLogin && LoginSessionManager.GetDefaultSession().LoginResult != null)
             {
                // Clearing the result makes Login's success check fail, so a cancel never passes as
                // a login.
@@ -630,9 +639,12 @@ namespace ZenlaDex.Authentication.Ixlelia
          if (pinForm.DialogResult == DialogResult.Abort)
          {
             log.Debug("getUserPIN: User Cannceled IMPAX smart card authentication");
+            pinForm.Dispose();
             return null;
          }
-         return pinForm.UserPIN;
+         string userPIN = pinForm.UserPIN;
+         pinForm.Dispose();
+         return userPIN;
       }
 
       /// <summary>
@@ -815,7 +827,9 @@ namespace ZenlaDex.Authentication.Ixlelia
       {
          lockoutForm = new LockOutForm(LockOutType.Failure, 0);
          lockoutForm.ShowDialog();
+         LockOutForm shownForm = lockoutForm;
          lockoutForm = null;
+         shownForm.Dispose();
       }
 
       /// <summary>
@@ -837,9 +851,13 @@ namespace ZenlaDex.Authentication.Ixlelia
 
          reAuthenticating = true;
 
-         // Assumes the lock form still exists. The insert handler starts this thread only when
-         // lockoutForm was non-null, but it may be cleared concurrently.
-         lockoutForm.StopCountDown(LR.GetString("LR_ATTEMPTING_REAUTHENTICATE"));
+         // The insert handler starts this thread only when lockoutForm was non-null, but it may be
+         // cleared concurrently, so a local copy is checked.
+         LockOutForm currentLockForm = lockoutForm;
+         if (currentLockForm != null)
+         {
+            currentLockForm.StopCountDown(LR.GetString("LR_ATTEMPTING_REAUTHENTICATE"));
+         }
 
          try
          {
@@ -1093,16 +1111,16 @@ namespace ZenlaDex.Authentication.Ixlelia
       {
          ClientPerformanceLogger.LoginStep(new ZenlaDex.Pacs.Instrumentation.Timestamp(), "stopSmartCardWatcher");
 
-         if (cardWatcher != null)
+         SmartCardWatcher watcher = System.Threading.Interlocked.Exchange(ref this.cardWatcher, null);
+         if (watcher != null)
          {
             // Handlers are removed before Dispose so a late event cannot reach this module through
             // a disposed watcher.
-            cardWatcher.CardInsertedEvent -= new SmartCardWatcher.CardInsertedEventHandler(cardWatcher_CardInsertedEvent);
-            cardWatcher.CardRemovedEvent -= new SmartCardWatcher.CardRemovedEventHandler(cardWatcher_CardRemovedEvent);
-            cardWatcher.CardWatcherFailureEvent -= new SmartCardWatcher.CardWatcherFailureEventHandler(cardWatcher_CardWatcherFailureEvent);
+            watcher.CardInsertedEvent -= new SmartCardWatcher.CardInsertedEventHandler(cardWatcher_CardInsertedEvent);
+            watcher.CardRemovedEvent -= new SmartCardWatcher.CardRemovedEventHandler(cardWatcher_CardRemovedEvent);
+            watcher.CardWatcherFailureEvent -= new SmartCardWatcher.CardWatcherFailureEventHandler(cardWatcher_CardWatcherFailureEvent);
       
-            this.cardWatcher.Dispose();
-            this.cardWatcher = null;
+            watcher.Dispose();
          }
       }
 
