@@ -159,7 +159,7 @@ namespace ZenlaDex.Authentication.Ixlelia
         {
             if (roleListBox.SelectedIndex > -1 && 
                 roleList != null &&
-                roleList.Length >= roleListBox.SelectedIndex)
+                roleList.Length > roleListBox.SelectedIndex)
             {
                 this.selectedRole = roleList.GetValue(roleListBox.SelectedIndex) as Role;
             }
@@ -252,7 +252,7 @@ namespace ZenlaDex.Authentication.Ixlelia
             this.cancelButton.Top = this.ClientSize.Height - spacing - cancelButton.Height;
             this.cancelButton.Left = this.ClientSize.Width - spacing - cancelButton.Width;
             this.loginButton.Top = this.cancelButton.Top;
-            this.loginButton.Left = this.cancelButton.Left - spacing - cancelButton.Width;
+            this.loginButton.Left = this.cancelButton.Left - spacing - loginButton.Width;
 
             // Configure the role listbox.
             this.roleListBox.Left = spacing;
@@ -591,6 +591,10 @@ namespace ZenlaDex.Authentication.Ixlelia
             // by the user. Only logoutButton_Click, CloseOK and ForceAbort clear the flag before
             // calling Close.
             e.Cancel = preventFormClose;
+            if (!e.Cancel && countDownTimer != null)
+            {
+                countDownTimer.Stop();
+            }
         }
 
         /// <summary>
