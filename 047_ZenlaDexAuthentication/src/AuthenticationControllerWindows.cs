@@ -160,10 +160,16 @@ namespace ZenlaDex.Authentication
                 if (result == System.Windows.Forms.DialogResult.OK && selectedCertificate != null)
                 {
                     smartCardUtilities.ShowSplash();
-                    var webReq = (HttpWebRequest) WebRequest.Create(loginSession.Proxy.Url);
-                    ClientPerformanceLogger.LoginStep(new Timestamp(), "LoginWithClientCertificate");
-                    loginSession.LoginWithClientCertificate(selectedCertificate, webReq);
-                    smartCardUtilities.StopSplash();
+                    try
+                    {
+                        var webReq = (HttpWebRequest) WebRequest.Create(loginSession.Proxy.Url);
+                        ClientPerformanceLogger.LoginStep(new Timestamp(), "LoginWithClientCertificate");
+                        loginSession.LoginWithClientCertificate(selectedCertificate, webReq);
+                    }
+                    finally
+                    {
+                        smartCardUtilities.StopSplash();
+                    }
                     // Restored after the certificate login so later calls go to the basic service
                     // with safe credentials on.
                     loginSession.Proxy.Url = settings.BasicLoginServiceUrl;
@@ -276,12 +282,14 @@ namespace ZenlaDex.Authentication
         private void setupSmartCardDetection()
         {
             log.DebugFormat("setupSmartCardDetection: Setting up smart card detection");
-            // The detector is reused across logins, but each call adds the handlers again and
-            // starts another thread, so a second off-domain login doubles the handlers.
+            // The detector is reused across logins; each call attaches the handlers once and
+            // starts another thread, whose loop clears the stop flag set by logout.
             if (smartCardDetection == null)
             {
                 smartCardDetection = new SmartCardDetection();
             }
+            smartCardDetection.CardRemovedEvent -= CardRemovedEvent;
+            smartCardDetection.CardFailureEvent -= CardFailureEvent;
             smartCardDetection.CardRemovedEvent += CardRemovedEvent;
             smartCardDetection.CardFailureEvent += CardFailureEvent;
             // Timeout for the detector, set before the thread starts so the first wait already
