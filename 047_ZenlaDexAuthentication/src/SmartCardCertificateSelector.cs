@@ -207,6 +207,7 @@ namespace ZenlaDex.Authentication
                         {
                             ListViewItem subjectItem = new ListViewItem(FormatCertificateField(c.Subject));
                             subjectItem.SubItems.Add(FormatCertificateField(c.Issuer));
+                            subjectItem.Tag = c;
                             log.DebugFormat("{0}Adding certificate to ListView control, subject is [{1}], issuer is [{2}].",
                                 "populateListView: ",
                                 c.Subject,
@@ -270,18 +271,16 @@ namespace ZenlaDex.Authentication
                 throw new InvalidOperationException("Certificate ListView is null.");
 
             // Enter reaches this through AcceptButton, so pressing it with an empty list or no
-            // selection throws instead of closing.
+            // selection does nothing and the dialog stays open.
             if (listView.SelectedItems == null || listView.SelectedItems.Count == 0)
-                throw new InvalidOperationException("No certificate selected in list of certificates.");
+                return;
 
             // For single selection only intended.
             if (listView.SelectedItems[0].Index > -1 && certificateList != null && certificateList.Count >= listView.SelectedItems[0].Index)
             {
-                // The row index is used as the position in certificateList, so rows and entries
-                // line up only while populateListView adds exactly one row per certificate, in
-                // order. A certificate skipped as null or on a formatting failure shifts every
-                // later row.
-                Certificate = certificateList[listView.SelectedItems[0].Index];
+                // Each row carries its own certificate in Tag, so a certificate skipped as null or
+                // on a formatting failure does not shift later rows.
+                Certificate = listView.SelectedItems[0].Tag as X509Certificate;
             } 
             else
             {
