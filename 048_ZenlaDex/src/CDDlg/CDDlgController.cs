@@ -330,9 +330,6 @@ namespace ZenlaDex.CDDlg
 
         public RootNode DownloadVolume (long jobRef)
         {
-            // A fresh download gets a new working database, so the viewer config row has to be
-            // inserted again.
-            dbFixed = false;
             DownloadImageViewer();
 
             // look if job has already been downloaded
@@ -350,9 +347,16 @@ namespace ZenlaDex.CDDlg
                     {
                         node = CreateCdData(jobPath);
                         if (node != null)
+                        {
+                            CDBurnUtilities.GetInstance().TempDir = jobPath;
                             return node;
+                        }
                     }
                 }
+
+                // A fresh download gets a new working database, so the viewer config row has to be
+                // inserted again. A reopened job keeps its database, and with it dbFixed.
+                dbFixed = false;
 
                 progressDialog = new ProgressDialog(view);
                 progressDialog.StartPosition = FormStartPosition.CenterScreen;
@@ -360,6 +364,7 @@ namespace ZenlaDex.CDDlg
                 // opened when download starts and closed when it ends
                 mediaExportClient.StreamBufferSize = 65536;
                 mediaExportClient.HttpTimeOutInSeconds = 360;
+                mediaExportClient.Notifier.DownloadProgress -= Notifier_DownloadProgress;
                 mediaExportClient.Notifier.DownloadProgress += Notifier_DownloadProgress;
                 progressDialog.ShowMe(LanguageResources.LR.GetString("LR_VOLUME_DOWNLOAD_PROGRESS"), false);
                 progressDialog.Refresh();
@@ -600,6 +605,8 @@ namespace ZenlaDex.CDDlg
 
             string fileToWrite = Path.Combine(cdRoot, MappingFileName);
             StreamWriter study_map = null;
+            OleDbCommand cmd = null;
+            OleDbDataReader dr = null;
 
             try
             {
@@ -614,9 +621,9 @@ namespace ZenlaDex.CDDlg
                     // runs at the end of each pass. Every study is read over a fresh connection.
                     string query = "SELECT * from dosr_study WHERE study_ref = " + study.Ref;
 
-                    OleDbCommand cmd = new OleDbCommand(query, CDBurnUtilities.GetInstance().DBConnection);
+                    cmd = new OleDbCommand(query, CDBurnUtilities.GetInstance().DBConnection);
                     cmd.Connection.Open();
-                    OleDbDataReader dr = cmd.ExecuteReader();
+                    dr = cmd.ExecuteReader();
                     // One map line is written per study, for example "1.2.3\00000007" followed by
                     // \n. The number is the fileCount at the start of that study, so it names the
                     // first info page written for it.
@@ -745,6 +752,9 @@ namespace ZenlaDex.CDDlg
                     cmd.Connection.Close();
 
                     CDBurnUtilities.GetInstance().CloseDBConnection();
+
+                    if (!success)
+                        break;
                 }
                 study_map.Close();
             }
@@ -757,6 +767,11 @@ namespace ZenlaDex.CDDlg
             {
                 if (study_map != null)
                     study_map.Close();
+                if (dr != null)
+                    dr.Close();
+                if (cmd != null && cmd.Connection != null)
+                    cmd.Connection.Close();
+                CDBurnUtilities.GetInstance().CloseDBConnection();
             }
             return success;
         }
@@ -838,7 +853,7 @@ namespace ZenlaDex.CDDlg
                 aboutWriter.WriteLine("<tr><td colspan=\"2\">&nbsp;</td></tr>");
                 aboutWriter.WriteLine("<tr>\n<td colspan=\"2\">");
                 aboutWriter.WriteLine("  <div align=\"center\"><font face=\"Verdana, Arial, Helvetica, sans-serif\">Media Viewer " + StationInformation.Instance.ClientVersion + " &#169; " + DateTime.Now.Year.ToString(CultureInfo.InvariantCulture) + " Example Imaging Ltd., 1 Sample Street, 0000 Sampletown. All rights reserved.</font></div>");
-                aboutWriter.WriteLine("</td>\n</tr>\n</table>\n</body>\n</html>");
+                aboutWriter.WriteLine("</td>\n</tr>");
                 aboutWriter.WriteLine("<tr>\n<td colspan=\"2\">");
                 // cdNumber and cdCount here receive discNumber and discCount, which count only
                 // non-empty discs.
@@ -1192,8 +1207,8 @@ namespace ZenlaDex.CDDlg
             try
             {
                 OleDbCommand cmd = null; 
-                // dbFixed is reset only in DownloadVolume. The config row is therefore inserted
-                // once per downloaded volume, however many discs are staged from it.
+                // dbFixed is reset only in DownloadVolume, for a fresh download. The config row is
+                // therefore inserted once per downloaded volume, however many discs are staged from it.
                 if (!dbFixed)
                 {
                     // ae_ref is always 1000 and comes first. After it, the values follow DBCols
@@ -1376,6 +1391,20 @@ namespace ZenlaDex.CDDlg
             {
                 success = false;
                 log.Error("FixAccessDb(): Unable to fixup databse. Error is: ", e);
+                try
+                {
+                    if (conn != null)
+                        conn.Close();
+                    if (File.Exists(backup))
+                    {
+                        File.Copy(backup, src, true);
+                        File.Delete(backup);
+                    }
+                }
+                catch (Exception restoreEx)
+                {
+                    log.Error("FixAccessDb(): Unable to restore database. Error is: ", restoreEx);
+                }
             }
             finally
             {
