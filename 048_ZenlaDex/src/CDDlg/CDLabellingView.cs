@@ -370,9 +370,9 @@ namespace ZenlaDex.CDDlg
             XmlElement clSupElement = UserPreferences.Get("zenlaDex-PreferencesImpaxCDExportDialogSticky", "ClinicalSupportSelected", false);
             if (clSupElement != null)
             {
-                // This field reads InnerXml while the others read InnerText, so any markup or
-                // entity escapes stored in the element appear in the text box as written.
-                this.clinicalContactText.Text = clSupElement.InnerXml;
+                // This field reads InnerText like the others, so entity escapes stored in the
+                // element appear in the text box as the characters they stand for.
+                this.clinicalContactText.Text = clSupElement.InnerText;
             }
 			
 			XmlElement clSupInfoElement = UserPreferences.Get("zenlaDex-PreferencesImpaxCDExportDialogSticky", "ClinicalSupportInfo", false);
@@ -612,12 +612,25 @@ namespace ZenlaDex.CDDlg
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 log.Debug("selectLogoButton_Click(): user picked: " + openFileDialog.FileName);
-                // A file that is not a valid image makes FromFile throw here, and this handler
-                // does not catch it.
-                this.logoImage = System.Drawing.Image.FromFile(openFileDialog.FileName);
-                logoPic.Image = this.logoImage;
-                logoPic.Tag = openFileDialog.FileName;
-                this.removeLogoButton.Enabled = true;
+                // A file that is not a valid image makes FromFile throw here; the error is logged
+                // and the current logo is kept.
+                try
+                {
+                    Image newImage = System.Drawing.Image.FromFile(openFileDialog.FileName);
+                    Image oldImage = this.logoImage;
+                    this.logoImage = newImage;
+                    logoPic.Image = this.logoImage;
+                    logoPic.Tag = openFileDialog.FileName;
+                    this.removeLogoButton.Enabled = true;
+                    if (oldImage != null)
+                    {
+                        oldImage.Dispose();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    log.Error("selectLogoButton_Click(): unable to load logo. error is " + ex.Message);
+                }
             }
 		}
 
@@ -627,8 +640,13 @@ namespace ZenlaDex.CDDlg
 		private void removeLogoButton_Click(object sender,EventArgs e)
 		{
             log.Debug("removeLogoButton_Click(); user removed logo file: " + this.logoPic.Tag);
+            Image oldImage = this.logoImage;
             this.logoImage = null;
             logoPic.Image = null;
+            if (oldImage != null)
+            {
+                oldImage.Dispose();
+            }
 
             // do not forget to remove the file name from the picture tag
             logoPic.Tag = null;
