@@ -113,9 +113,8 @@ namespace ZenlaDex.CDDlg
 
         public CDOrganizeView()
         {
-            // Every instance adds this handler to the whole AppDomain and Shutdown never removes
-            // it, so each view ever made stays reachable and shows its own error dialog for an
-            // unhandled exception.
+            // Every instance adds this handler to the whole AppDomain, and Shutdown removes it
+            // when the view is disposed.
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
         }
 
@@ -138,6 +137,7 @@ namespace ZenlaDex.CDDlg
 
         private void Shutdown()
         {
+            AppDomain.CurrentDomain.UnhandledException -= new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
             Layout -= new LayoutEventHandler(IMPAXCDBurn_Layout);
 
             if (burnButton != null)
