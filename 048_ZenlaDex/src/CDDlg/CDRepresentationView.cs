@@ -234,7 +234,7 @@ namespace ZenlaDex.CDDlg
 		private void languageCombo_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			//only if the user can materialize this language
-			bool enabled = cjkEncodable[languageCombo.SelectedIndex];
+			bool enabled = languageCombo.SelectedIndex >= 0 && cjkEncodable[languageCombo.SelectedIndex];
 
 			// Item positions in languageCombo match languageList, aliasList and cjkEncodable one
 			// for one, so SelectedIndex picks the CJK flag directly. Adding, removing or
