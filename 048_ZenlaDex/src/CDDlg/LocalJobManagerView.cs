@@ -400,6 +400,7 @@ namespace ZenlaDex.CDDlg
                 if (g != null) { g.Dispose(); g = null;}
             }            
 
+            localDrivesCombo.SelectedValueChanged -= new System.EventHandler(this.localDrivesCombo_SelectedValueChanged);
             localDrivesCombo.SelectedValueChanged += new System.EventHandler(this.localDrivesCombo_SelectedValueChanged);
             localDrivesCombo.Location = new Point(10, 40);
             localDrivesCombo.Width = localDrivesGroup.Width - 20;
