@@ -214,8 +214,11 @@ namespace ZenlaDex.CDDlg
 			commandString += "patient_name, accession_number FROM dosr_study";
 			
 			OleDbCommand command = new OleDbCommand(commandString, connection);
-			OleDbDataReader reader = command.ExecuteReader();
+			OleDbDataReader reader = null;
 			ArrayList patientIds = new ArrayList();
+			try
+			{
+			reader = command.ExecuteReader();
 
 			while(reader.Read())
 			{
@@ -334,7 +337,13 @@ namespace ZenlaDex.CDDlg
 			reader.Close();
 			#endregion
             
-            CDBurnUtilities.GetInstance().CloseDBConnection();
+			}
+			finally
+			{
+				if (reader != null)
+					reader.Close();
+				CDBurnUtilities.GetInstance().CloseDBConnection();
+			}
 
 
 			// A deep sort also merges any siblings that compare equal.
