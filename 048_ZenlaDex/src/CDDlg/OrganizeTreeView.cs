@@ -759,11 +759,9 @@ namespace ZenlaDex.CDDlg
 				int level = 0;
 				if (studyTree.SelectedNode != null)
 				{
-					String path = studyTree.SelectedNode.FullPath;
-					// PathSeparator is " / ", so splitting on '/' counts the depth. Level 0 is the
+					// Level is the node's depth in the tree. Level 0 is the
 					// disc node itself and cannot be moved. Levels 1 to 4 can be moved.
-					string[] parts = path.Split('/');
-					level = parts.Length - 1;
+					level = studyTree.SelectedNode.Level;
 					if (level == 1 || level == 2 ||
 						level == 3 || level == 4)
 					{
