@@ -41,6 +41,11 @@ namespace ZenlaDex.CDDlg
 			{
 				if(components != null)
 					components.Dispose();
+				if(timer != null)
+				{
+					timer.Dispose();
+					timer = null;
+				}
 			}
 			base.Dispose( disposing );
 		}
@@ -210,6 +215,21 @@ namespace ZenlaDex.CDDlg
 		/// </summary>
 		private void onTimer(object obj)
 		{
+			try
+			{
+				this.BeginInvoke(new MethodInvoker(stepTimer));
+			}
+			catch (InvalidOperationException)
+			{
+			}
+		}
+
+		private void stepTimer()
+		{
+			if (timer == null)
+			{
+				return;
+			}
 			int value = this.prgProgressing.Value;
 			if(value == this.prgProgressing.Maximum)
 			{
