@@ -278,10 +278,10 @@ namespace ZenlaDex.CDDlg
 				int width = Convert.ToInt32(size.Width);
 				// Integer division plus one, so any partial line counts as a whole one. For
 				// example, 900 px of text over 400 px of available width gives 900/400+1 = 3
-				// lines. The group's client width must exceed 50 px; at exactly 50 the division
-				// throws.
-				int lines = width / (burnLocationGroup.ClientSize.Width - 50) + 1;
-				remoteLabellingHelpLabel.Size = new Size(burnLocationGroup.ClientSize.Width - 50, GuiFonts.NormalRegular(this).Height * lines);
+				// lines. The available width is kept at no less than 1 px.
+				int textWidth = Math.Max(1, burnLocationGroup.ClientSize.Width - 50);
+				int lines = width / textWidth + 1;
+				remoteLabellingHelpLabel.Size = new Size(textWidth, GuiFonts.NormalRegular(this).Height * lines);
 
 				// Each control is placed relative to the Bottom of the one before it, so these
 				// steps must keep this order.
@@ -290,8 +290,8 @@ namespace ZenlaDex.CDDlg
 
 				remoteMediaHelpLabel.Location = new Point(remoteCombo.Left, remoteCombo.Bottom + 10);
 				width = Convert.ToInt32(g.MeasureString(remoteMediaHelpLabel.Text, remoteMediaHelpLabel.Font).Width);
-				lines = width/(burnLocationGroup.ClientSize.Width - 50) + 1;
-				remoteMediaHelpLabel.Size = new Size(burnLocationGroup.ClientSize.Width - 50, GuiFonts.NormalRegular(this).Height * lines);
+				lines = width/textWidth + 1;
+				remoteMediaHelpLabel.Size = new Size(textWidth, GuiFonts.NormalRegular(this).Height * lines);
 
 				languageGroup.Width = ClientSize.Width / 2 - 10;
 				repView.Location = new Point(10, 10);
