@@ -163,7 +163,7 @@ namespace ZenlaDex.CDDlg
             long[] path = proc.GetBestPath();
             VolumeNode vol = new VolumeNode(0);
 
-            for (int k = 0; k < path.Length; k++)
+            for (int k = 0; path != null && k < path.Length; k++)
             {
                 for (int j = 0; j < volume.ChildCount(); j++)
                 {
@@ -199,7 +199,7 @@ namespace ZenlaDex.CDDlg
             for (int i = 0; i < size; ++i)
             {
                 int childSize = children[i].size;
-                if (childSize > totalSpace)
+                if (childSize > totalSpace && children[i].children != null)
                 {
                     if (i > 0 || startSize > 0)
                     {
@@ -308,8 +308,8 @@ namespace ZenlaDex.CDDlg
             public long[] GetBestPath()
             {
                 int num = nodes.Length;
-                // Assumes at least one patient; with none, the array length would be -1 and throw.
-                PatientNode[] innerNodes = new PatientNode[num - 1];
+                // With no patients the array is empty and no path is found.
+                PatientNode[] innerNodes = new PatientNode[Math.Max(num - 1, 0)];
                 long[] bestNodes = null;
                 int locOfBestNodes = -1;
                 long[] result;
