@@ -75,6 +75,9 @@ namespace ZenlaDex.CDDlg
             }
             else //serNum is text
             {
+                int iSerNumOther;
+                if (Int32.TryParse(other.seriesNumber, out iSerNumOther) && iSerNumOther >= 0)
+                    return -1;
                 int iResult = seriesNumber.CompareTo(other.seriesNumber);
                 if (iResult != 0)
                     return iResult;
