@@ -254,13 +254,24 @@ namespace ZenlaDex.MediaExportClient
             // The temp directory is emptied at the start of every download, so archives and
             // unzipped folders from a previous job are lost. Call this only after the previous
             // burn no longer needs them.
-            CleanUpTempDirectory();
+            try
+            {
+                CleanUpTempDirectory();
 
-            MediaExportWebService service = new MediaExportWebService(LoginSessionManager.GetDefaultSession());
-            service.Url = webUri.ToString();
-            // The job list is fetched again rather than reusing the copy from GetBurnExportJobs,
-            // so a status change made since the listing is seen here.
-            jobData = service.GetMediaExportEntity().MediaExportData;
+                MediaExportWebService service = new MediaExportWebService(LoginSessionManager.GetDefaultSession());
+                service.Url = webUri.ToString();
+                // The job list is fetched again rather than reusing the copy from GetBurnExportJobs,
+                // so a status change made since the listing is seen here.
+                jobData = service.GetMediaExportEntity().MediaExportData;
+            }
+            catch (Exception e)
+            {
+                log.Error("InitiateVolumeDownload: Job ref " + jobRef + " could not be started", e);
+                Notifier.NotifyBurnCancel(jobRef, CancelReason.Failed);
+                Notifier.UpdateDownloadProgress(new DownloadProgressInfo { DownloadStatus = DownloadStatus.Completed, BurnJobRef = jobRef });
+                VolumeDownloadInProgress = false;
+                return burnFileDirectory;
+            }
 
             DownloadProgressInfo progress = new DownloadProgressInfo
                                                 {
@@ -586,10 +597,16 @@ namespace ZenlaDex.MediaExportClient
             // count rather than the character count, or non-ASCII XML would be sent truncated.
             webRequest.ContentLength = requestByteArray.Length;
             Stream reqStrm = webRequest.GetRequestStream();
-            reqStrm.Write(requestByteArray, 0, requestByteArray.Length);
-            // Closing the request stream completes the body. The response is read later by the
-            // caller, through GetResponse on the returned request.
-            reqStrm.Close();
+            try
+            {
+                reqStrm.Write(requestByteArray, 0, requestByteArray.Length);
+            }
+            finally
+            {
+                // Closing the request stream completes the body. The response is read later by the
+                // caller, through GetResponse on the returned request.
+                reqStrm.Close();
+            }
 
             return webRequest;
         }
