@@ -153,7 +153,7 @@ namespace ZenlaDex.ConfigArea
 			get
 			{
 				return (this.AccessControlRuleDataSet != null) && (this.PermissionDataSet != null) &&
-					(this.AccessControlRuleDataSet != null);
+					(this.OperationDataSet != null);
 			}
 		}
 
@@ -1172,6 +1172,7 @@ namespace ZenlaDex.ConfigArea
                 log.Debug("SaveAccessControlRuleData(): Save AccessControlRules DataSet -\r\n" + ConfigAreaHelper.SerializeDataSet(changedAccessControlRuleData));
             }
             AccessControlRuleData newAccessControlRuleDataSet = accessControlAgent.SaveAccessControlRules(changedAccessControlRuleData);
+            accessControlAgent.Dispose();
 
             if (changedAccessControlRuleData != null)
             {
@@ -1339,6 +1340,7 @@ namespace ZenlaDex.ConfigArea
                     log.Debug("SavePermissionData(): Save Permission DataSet -\r\n" + ConfigAreaHelper.SerializeDataSet(changedPermissionData));
                 }
                 newPermissionDataSet = accessControlAgent.SavePermissions(changedPermissionData);
+                accessControlAgent.Dispose();
 
                 if (changedPermissionData != null)
                 {
@@ -1793,6 +1795,27 @@ namespace ZenlaDex.ConfigArea
 
         #region Other Methods
 
+        private void ClearOutstandingCalls()
+        {
+            foreach (AccessControlAgent pendingAgent in this.callsInProgress.Values)
+            {
+                pendingAgent.PermissionDataRetrieved -= this.ControlAgentPermissionDataRetrieved;
+                pendingAgent.OperationDataRetrieved -= this.ControlAgentOperationDataRetrieved;
+                pendingAgent.AccessControlRuleDataRetrieved -= this.ControlAgentAccessControlRuleDataRetrieved;
+                // The agent's call is still running and its completion needs the agent, so the
+                // agent is disposed when that call ends.
+                pendingAgent.PermissionDataRetrieved += DisposeAbandonedAgent;
+                pendingAgent.OperationDataRetrieved += DisposeAbandonedAgent;
+                pendingAgent.AccessControlRuleDataRetrieved += DisposeAbandonedAgent;
+            }
+            this.callsInProgress.Clear();
+        }
+
+        private static void DisposeAbandonedAgent(object sender, ServiceAgentEventArgs e)
+        {
+            ((AccessControlAgent)sender).Dispose();
+        }
+
         protected void OnDataRetrieved(ServiceAgentEventArgs e)
         {
             if (this.DataRetrievedHandler != null)
@@ -1819,7 +1842,7 @@ namespace ZenlaDex.ConfigArea
                     {
                         // On error all outstanding calls are forgotten, and DataRetrieved is
                         // raised once with the error. Later completions are then dropped.
-                        this.callsInProgress.Clear();
+                        this.ClearOutstandingCalls();
                         this.OnDataRetrieved(e);
                     }
                     else
@@ -1855,7 +1878,7 @@ namespace ZenlaDex.ConfigArea
                     {
                         // The error path matches the permission handler: clear everything and
                         // report once.
-                        this.callsInProgress.Clear();
+                        this.ClearOutstandingCalls();
                         this.OnDataRetrieved(e);
                     }
                     else
@@ -1890,7 +1913,7 @@ namespace ZenlaDex.ConfigArea
                     {
                         // The error path matches the other handlers. Only the first error reaches
                         // listeners.
-                        this.callsInProgress.Clear();
+                        this.ClearOutstandingCalls();
                         this.OnDataRetrieved(e);
                     }
                     else
