@@ -1,3 +1,5 @@
+using System;
+using ZenlaDex.Pacs.Data;
 using ZenlaDex.WorkListConstraints;
 using Xunit;
 
@@ -47,6 +49,30 @@ namespace Client.Tests.Base
 
             new QueryContentData { queryData = new[] { new QueryData { queryItemData = new[] { Item("patient", "patient_id", "P1") } } } }.BuildQuery(true, out met);
             Assert.True(met);
+        }
+
+        [Fact]
+        public void AStoredNoConstraintIsLoadedBackAsNo()
+        {
+            Assert.Equal(OperatorTypes.no, QueryOperator.GetSelectedOperatorForConstraint(MatchType.YesNo, "= 0", "").OperatorType);
+            Assert.Equal(OperatorTypes.yes, QueryOperator.GetSelectedOperatorForConstraint(MatchType.YesNo, "> 0", "").OperatorType);
+        }
+
+        [Fact]
+        public void ARelativeDateKeywordIsReadInAnyCase()
+        {
+            var parser = new DateConstraintParserSql();
+
+            Assert.Equal("(study.study_date = \"20120105\")", parser.ProcessDateConstraints("study.study_date = \"date^today\"", new DateTime(2012, 1, 5, 12, 0, 0)));
+        }
+
+        [Fact]
+        public void ADateTimeWindowWithinOneDayEndsAtItsEnd()
+        {
+            var parser = new DateConstraintParserSql();
+
+            Assert.Equal("(order_info.request_date_time >= \"20120105100000\" and order_info.request_date_time <= \"20120105140000\")",
+                parser.ProcessDateConstraints("order_info.request_date_time = \"WITHIN^2^HOURS\"", new DateTime(2012, 1, 5, 12, 0, 0)));
         }
     }
 }
