@@ -107,6 +107,21 @@ namespace Client.Tests.Messaging
             Assert.IsType<System.Security.SecurityException>(error.InnerException);
         }
 
+        [Fact]
+        public void EveryHandlerOfAWorkerHearsThatItStartedAndStopped()
+        {
+            var worker = new IdleWorker();
+            int started = 0, stopped = 0;
+            worker.StartRequested += w => Interlocked.Increment(ref started);
+            worker.StartRequested += w => Interlocked.Increment(ref started);
+            worker.Stopped += w => Interlocked.Increment(ref stopped);
+            worker.Stopped += w => Interlocked.Increment(ref stopped);
+
+            worker.Start();
+
+            WaitFor(() => started == 2 && stopped == 2);
+        }
+
         private PersistentMessageReceiver Receiver(string ticket, string station)
         {
             var receiver = new PersistentMessageReceiver(new Uri("tcp://127.0.0.1:" + server.Port + "/"), new Ticket(ticket), station, () => MessagingStatus.Available);
@@ -143,6 +158,13 @@ namespace Client.Tests.Messaging
             {
                 Assert.True(DateTime.Now < end, "timed out");
                 Thread.Sleep(50);
+            }
+        }
+
+        private class IdleWorker : ZenlaDex.Messaging.Common.Utils.AbstractWorker
+        {
+            protected override void DoRun()
+            {
             }
         }
 
