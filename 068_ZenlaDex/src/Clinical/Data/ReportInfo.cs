@@ -90,8 +90,8 @@ namespace ZenlaDex.Clinical.Data
       OrderDetailsContainer orderDetails = drr.OrderDetails[0];
       ArrayList linkedStudies = new ArrayList();
 
-      // StudyDetails must be non-null here, or Length throws.
-      if (orderDetails.StudyDetails.Length > 0)
+      // A null or empty StudyDetails array is logged and falls back to the retrieval UID.
+      if (orderDetails.StudyDetails != null && orderDetails.StudyDetails.Length > 0)
       {
         for (int i = 0; i < orderDetails.StudyDetails.Length; i++)
         {
