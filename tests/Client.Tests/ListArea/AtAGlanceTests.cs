@@ -71,6 +71,17 @@ namespace Client.Tests.ListArea
             }
         }
 
+        [Fact]
+        public void ARoundWhoseCaptionWasClearedTakesItsNextName()
+        {
+            using (var item = new RondListItem())
+            {
+                item.Caption = null;
+                item.Caption = "CT reading round";
+                Assert.Equal("CT reading round", item.Caption);
+            }
+        }
+
         private static Control[] AllOf(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllOf(c))).ToArray();

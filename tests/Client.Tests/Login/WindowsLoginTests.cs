@@ -10,23 +10,38 @@ namespace Client.Tests.Login
         /// <summary>
         /// Logs in the default session through the Windows login plug-in (with the settings of the program's .config);
         /// the user cancels the certificate form it shows. Whether the form opened, the certificates it offered, whether
-        /// the login succeeded and whether the server answered.
+        /// the login succeeded and whether the server answered. With loginFirst the user presses Login before cancelling;
+        /// then also whether the form stayed open (or what the press threw).
         /// </summary>
-        public string[] LogInWithWindows()
+        public string[] LogInWithWindows(bool loginFirst = false)
         {
             string url = "http://" + appServerName + "/AppServer/LoginService.asmx";
             LoginSession session = LoginSessionManager.GetDefaultSession();
             session.LoginModule = new ZenlaDex.Authentication.AuthenticationControllerWindows(new LoginModuleSettings { LoginServiceUrl = url, OffDomainLoginServiceUrl = url, BasicLoginServiceUrl = url });
             session.LoginResult = null;
             int? offered = null;
+            string openAfterLogin = null;
             try
             {
                 bool loggedIn = AnsweringDialogs(form => () =>
                 {
                     offered = ((ListView)Find(form, "listView")).Items.Count;
+                    if (loginFirst)
+                    {
+                        try
+                        {
+                            ((Button)Find(form, "okButton")).PerformClick();
+                            openAfterLogin = form.Visible.ToString();
+                        }
+                        catch (System.InvalidOperationException e)
+                        {
+                            openAfterLogin = e.Message;
+                        }
+                    }
                     ((Button)Find(form, "cancelButton")).PerformClick();
                 }, session.Login);
-                return new[] { offered.ToString(), loggedIn.ToString(), (session.LoginResult != null).ToString() };
+                var result = new[] { offered.ToString(), loggedIn.ToString(), (session.LoginResult != null).ToString() };
+                return loginFirst ? result.Concat(new[] { openAfterLogin }).ToArray() : result;
             }
             finally
             {
@@ -52,6 +67,12 @@ namespace Client.Tests.Login
         public void OffTheDomainItAsksForACertificateAndCancellingEndsTheLogin()
         {
             Assert.Equal(new[] { "0", "False", "False" }, runner.LogInWithWindows());
+        }
+
+        [Fact]
+        public void LoginWithNoCertificateInTheListKeepsTheFormOpen()
+        {
+            Assert.Equal(new[] { "0", "False", "False", "True" }, runner.LogInWithWindows(true));
         }
     }
 }
