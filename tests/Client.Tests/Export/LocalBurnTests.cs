@@ -143,6 +143,37 @@ namespace Client.Tests.Export
         }
 
         [Fact]
+        public void BurningADownloadedJobAgainWithTheViewerKeepsOneViewerSettingsRow()
+        {
+            // Where the download puts the server's viewer package.
+            string viewer = Path.Combine(Path.GetTempPath(), "ImpaxViewer");
+            try
+            {
+                CDDlgController controller = Dialog(Eva);
+                controller.PrepareLocalVolumes(true, false, true, "Site", "", "", "", "", "", "", "", 699000, "english", "DICOM");
+                long jobRef = Assert.Single(controller.GetBurnExportJobs()).BurnJobRef;
+                MethodInfo copyFiles = typeof(CDDlgController).GetMethod("CopyFiles", BindingFlags.NonPublic | BindingFlags.Instance);
+                var request = typeof(CDDlgController).GetField("request", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                // The Burn's staging, then a second Burn of the same job, which reopens its download.
+                RootNode disc = controller.DownloadVolume(jobRef);
+                Assert.True(disc != null, modal);
+                Assert.True((bool)copyFiles.Invoke(controller, new[] { disc, request.GetValue(controller) }), modal);
+                disc = controller.DownloadVolume(jobRef);
+                Assert.True(disc != null, modal);
+                Assert.True((bool)copyFiles.Invoke(controller, new[] { disc, request.GetValue(controller) }), modal);
+
+                string download = CDBurnUtilities.GetInstance().TempDir.TrimEnd('\\');
+                Assert.Equal("1", Query(Path.Combine(download, "CD 1", "BIN", "MVF.DAT"), "select count(*) from mitra_ae_config"));
+            }
+            finally
+            {
+                if (Directory.Exists(viewer))
+                    Directory.Delete(viewer, true);
+            }
+        }
+
+        [Fact]
         public void AVolumeTheServerNoLongerHasGetsTheDownloadErrorAndNothingToBurn()
         {
             CDDlgController controller = Dialog(Eva);
