@@ -17,6 +17,15 @@ namespace Client.Tests.Base
         }
 
         [Fact]
+        public void FindsTheParentAfterTheFirstRdnWhateverItsSeparator()
+        {
+            var dn = new DN("ou=dev; ou=Test, dc=Local");
+
+            Assert.True(new DN("OU=test,DC=local").Equals(dn.GetParent()));
+            Assert.False(new DN("ou=dev,xdc=local").HasParent(new DN("dc=local")));
+        }
+
+        [Fact]
         public void RejectsTextThatIsNoDistinguishedName()
         {
             Assert.Throws<ArgumentException>(() => new DN("no equals sign"));

@@ -56,5 +56,31 @@ namespace Client.Tests.Base
 
             Assert.Equal(new[] { "<Ticket>first</Ticket>", "<Ticket>second</Ticket>" }, headers);
         }
+
+        [Fact]
+        public void APageThatIsNotFoundBecomesABadUrlError()
+        {
+            int port = FreePort.Get();
+
+            var http = new HttpListener();
+            http.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            http.Start();
+            var server = Task.Run(() =>
+            {
+                HttpListenerContext context = http.GetContext();
+                byte[] page = Encoding.ASCII.GetBytes("The resource cannot be found.");
+                context.Response.StatusCode = 404;
+                context.Response.ContentType = "text/plain";
+                context.Response.OutputStream.Write(page, 0, page.Length);
+                context.Response.Close();
+            });
+
+            var service = new HolidayMaintenanceWebService(new Tickets { Current = "<Ticket>first</Ticket>" }) { Url = "http://127.0.0.1:" + port + "/HolidayMaintenance.asmx" };
+            var error = Assert.Throws<ZenlaDex.Web.Services.Proxy.SoapProxyBaseException>(() => service.GetAllHolidays());
+            server.Wait(10000);
+            http.Stop();
+
+            Assert.Equal(ZenlaDex.Web.Services.Proxy.SoapProxyBaseException.ExceptionTypes.BadURL, error.ExceptionType);
+        }
     }
 }
