@@ -129,15 +129,13 @@ namespace ZenlaDex.TextArea
 
                     WebResponse webResponse = webRequest.GetResponse ();
 
-                    // The response body is taken to be the new UID; a single Read may return fewer
-                    // bytes, so only returned_length bytes are decoded.
-                    byte[] sop_bytes = new byte [webResponse.ContentLength];
-
-                    Stream response_stream = webResponse.GetResponseStream ();
-                    int returned_length = response_stream.Read (sop_bytes, 0, sop_bytes.Length);
-                    response_stream.Close ();
-
-                    string sopInstanceUid = System.Text.Encoding.ASCII.GetString (sop_bytes, 0, returned_length);
+                    // The response body is taken to be the new UID. It is read to its end, as the
+                    // reply may come chunked, without a length.
+                    string sopInstanceUid;
+                    using (StreamReader response_reader = new StreamReader (webResponse.GetResponseStream (), System.Text.Encoding.ASCII))
+                    {
+                        sopInstanceUid = response_reader.ReadToEnd ();
+                    }
                     log.Info ("AddVoiceClip: finished adding voice info for comment");
 
                     // The local clip is renamed to the returned UID so RequestVoiceClip later
