@@ -176,7 +176,7 @@ namespace Interop.TalkStation {
 		public void remove_WindowStateChanged(__CApplication_WindowStateChangedEventHandler handler) {
 			// The count is taken once, before any removal. It bounds the loop and also decides
 			// whether the removed helper was the last one.
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			// With an empty list nothing is unadvised. A handler that was never added is ignored
@@ -240,7 +240,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_DiscardOccurrence(__CApplication_DiscardOccurrenceEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -291,7 +291,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_ClearOccurrence(__CApplication_ClearOccurrenceEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -342,7 +342,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_HasFocusOccurrence(__CApplication_HasFocusOccurrenceEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -393,7 +393,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_LostFocusOccurrence(__CApplication_LostFocusOccurrenceEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -444,7 +444,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_SendToCorrectionistOccurrence(__CApplication_SendToCorrectionistOccurrenceEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -495,7 +495,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_StartDictationOccurrence(__CApplication_StartDictationOccurrenceEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -546,7 +546,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_StopDictationOccurrence(__CApplication_StopDictationOccurrenceEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -597,7 +597,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_TalkStationEventAction(__CApplication_TalkStationEventActionEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -648,7 +648,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_SignOffOccurrence(__CApplication_SignOffOccurrenceEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -699,7 +699,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_SpeechMicButtonUp(__CApplication_SpeechMicButtonUpEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -750,7 +750,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_SpeechMicButtonDown(__CApplication_SpeechMicButtonDownEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -801,7 +801,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_SpeechCommand(__CApplication_SpeechCommandEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -852,7 +852,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_ReportStateChangedEx(__CApplication_ReportStateChangedExEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -903,7 +903,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_ReportStateChanged(__CApplication_ReportStateChangedEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -953,7 +953,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_KeyUp(__CApplication_KeyUpEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -1004,7 +1004,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_KeyPress(__CApplication_KeyPressEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -1055,7 +1055,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_KeyDown(__CApplication_KeyDownEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -1106,7 +1106,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_DictationMode(__CApplication_DictationModeEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -1157,7 +1157,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_AppStateChanged(__CApplication_AppStateChangedEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
@@ -1208,7 +1208,7 @@ namespace Interop.TalkStation {
 
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void remove_ActionIssued(__CApplication_ActionIssuedEventHandler handler) {
-			int count = m_aEventSinkHelpers.Count;
+			int count = (m_aEventSinkHelpers == null) ? 0 : m_aEventSinkHelpers.Count;
 			int i = 0;
 
 			if (i < count) {
