@@ -77,19 +77,21 @@ namespace ZenlaDex.PACS.Client.Setup.Commands
         /// </summary>
         private static void StartUpdaterService()
         {
-            var serviceController = new ServiceController { ServiceName = UpdaterServiceName };
-            try
+            using (var serviceController = new ServiceController { ServiceName = UpdaterServiceName })
             {
-                if (serviceController.Status == ServiceControllerStatus.Stopped)
+                try
                 {
-                    serviceController.Start();
-                    serviceController.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(UpdaterServiceControlTimeout));
-                    log.Debug("StartUpdaterService: The updater service has been successfully started");
+                    if (serviceController.Status == ServiceControllerStatus.Stopped)
+                    {
+                        serviceController.Start();
+                        serviceController.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(UpdaterServiceControlTimeout));
+                        log.Debug("StartUpdaterService: The updater service has been successfully started");
+                    }
                 }
-            }
-            catch (Exception e)
-            {
-                log.Error("StartUpdaterService: Could not start the updater service '" + UpdaterServiceName + "'", e);
+                catch (Exception e)
+                {
+                    log.Error("StartUpdaterService: Could not start the updater service '" + UpdaterServiceName + "'", e);
+                }
             }
         }
     }
