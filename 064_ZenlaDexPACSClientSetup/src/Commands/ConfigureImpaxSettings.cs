@@ -79,9 +79,12 @@ namespace ZenlaDex.PACS.Client.Setup.Commands
 
         private void SetUpdaterUrl()
         {
-            string updaterUrl = string.Format("http://{0}/ClientInstaller", appServer);
-            log.Info(string.Concat("Execute: Setting Updater URL to ", updaterUrl));
-            ImpaxSettings.UpdaterUrl = updaterUrl;
+            if (!string.IsNullOrEmpty(appServer))
+            {
+                string updaterUrl = string.Format("http://{0}/ClientInstaller", appServer);
+                log.Info(string.Concat("Execute: Setting Updater URL to ", updaterUrl));
+                ImpaxSettings.UpdaterUrl = updaterUrl;
+            }
         }
     }
 }
