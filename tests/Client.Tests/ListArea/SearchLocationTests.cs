@@ -31,6 +31,11 @@ namespace Client.Tests.ListArea
                     archive.PerformClick();
                     GrantedLogin.RunQuery(finder, finder.PerformSearch);
                     Assert.Equal("6", string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef)));
+
+                    // A change between groups that leave the locations unlocked keeps the archive the user chose.
+                    finder.UpdateSearchLocationsState(ZenlaDex.Framework.WorkListGroups.WorklistSearchResults);
+                    GrantedLogin.RunQuery(finder, finder.PerformSearch);
+                    Assert.Equal("6", string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => s.GlobalStudyId.StudyRef)));
                 }
                 finally
                 {
