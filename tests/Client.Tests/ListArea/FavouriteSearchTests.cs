@@ -64,5 +64,35 @@ namespace Client.Tests.ListArea
                 controller.ShutDown();
             }
         }
+
+        [Fact]
+        public void ABlankNameInTheNewFavouriteDialogLeavesNewFreeToChooseAgain()
+        {
+            using (var login = new GrantedLogin("ZENLADEX.PACS_CLIENT.AT_A_GLANCE.SHOW"))
+            {
+                var controller = login.OpenMainWindow();
+                var finder = (AdvancedSearchController)GrantedLogin.ListArea(controller).WorkLists[0];
+                finder.SetQueryCriteria(AdvancedSearchTests.Criteria(new QueryItemData { attributeClass = "study", attributeName = "modality", valueText = "MR" }));
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    var dialog = Application.OpenForms.OfType<NewFavouriteSearchDialog>().FirstOrDefault();
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    ((TextBox)typeof(NewFavouriteSearchDialog).GetField("nameText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = "  ";
+                    ((Button)typeof(NewFavouriteSearchDialog).GetField("saveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+                };
+                timer.Start();
+                var combo = FavouritesCombo(controller);
+
+                // Saved under a blank name: no favourite, and the combo is back on its caption, not on "New...".
+                combo.SelectedItem = LR.GetString("LR_NEW") + "...";
+                timer.Dispose();
+                Assert.Equal(0, combo.SelectedIndex);
+                controller.MainWindow.Close();
+                controller.ShutDown();
+            }
+        }
     }
 }
