@@ -76,10 +76,10 @@ namespace ZenlaDex.ContextServer
 
             Log.Debug("CallContextServer: Completed adding command to the context server queue.");
 
-            if (workerThread.ThreadState == ThreadState.WaitSleepJoin)
+            lock (commands)
             {
-                //Wake up the sleeping worker thread so it processes the queue
-                workerThread.Interrupt();
+                //Wake up the waiting worker thread so it processes the queue
+                Monitor.Pulse(commands);
             }
         }
 
@@ -96,11 +96,14 @@ namespace ZenlaDex.ContextServer
             {
                 try
                 {
-                    if (commands.Count == 0)
+                    lock (commands)
                     {
-                        // Only an interrupt ends this sleep. The exception is caught below and the
-                        // loop checks the queue again.
-                        Thread.Sleep(Timeout.Infinite);
+                        // The queue is checked under the lock, so a command queued before the wait
+                        // is seen and a later one pulses the wait; Cleanup's interrupt also ends it.
+                        while (commands.Count == 0)
+                        {
+                            Monitor.Wait(commands);
+                        }
                     }
 
                     lock (commands)
@@ -129,7 +132,7 @@ namespace ZenlaDex.ContextServer
                     //No need to do anything
                     //Loop around again and if there is 
                     //data in the queue then process the data
-                    //if not, then sleep again for infinity
+                    //if not, then wait again until a command is queued
                 }
                 catch (ThreadStateException)
                 {
