@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using Client.Tests.ImageArea;
 using ZenlaDex.Clinical.Data;
 using ZenlaDex.Framework;
@@ -31,6 +32,33 @@ namespace Client.Tests.ListArea
                 Assert.Equal(7, ApplicationConfiguration.Current.SerialMaxPatientIdLength);
                 controller.MainWindow.Close();
                 controller.ShutDown();
+            }
+        }
+
+        [Fact]
+        public void AUserWhosePreferencesHoldNoWorkflowFlagsGetsTheMainWindow()
+        {
+            using (var login = new GrantedLogin())
+            {
+                // A fresh user: the general display preferences without the user_flags item.
+                string file = System.IO.Path.Combine(login.DataFolder, "preferences.xml");
+                var preferences = XDocument.Load(file);
+                preferences.Descendants("user_flags").Remove();
+                preferences.Save(file);
+                login.Server.Register("UserWebService", typeof(ZenlaDex.User.Web.Services.Proxy.UserWebService), new AppServer.UserWebServiceHandler(new AppServer.DataStore(login.DataFolder)));
+                var controller = new ApplicationController { ShowProgressView = false, Services = LoginSessionManager.GetDefaultSession().EnterpriseUrls };
+                try
+                {
+                    Assert.True(controller.Initialize());
+                    controller.PrepareApplication();
+                    Assert.True(controller.ShowApplication(true, true, true));
+                    Assert.True(controller.MainWindow.Visible);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
             }
         }
 
