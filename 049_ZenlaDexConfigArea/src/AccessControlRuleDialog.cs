@@ -741,25 +741,26 @@ namespace ZenlaDex.ConfigArea
         {
             try
             {
-                // Every rule saved from this dialog gets this fixed class name, whatever criteria
-                // it holds.
-                studyRule.ClassName = "ZenlaDex.Security.AccessControl.Business.AllStudiesRule";
-                studyRule.Description = txtDescription.Text;
-                studyRule.Name = txtName.Text;
-
-                // Control values are read into the StudyRule here. Since btnOk has
-                // DialogResult.OK, the dialog closes after this handler returns, even when it logs
-                // an exception.
+                // Control values are read into the StudyRule here, once the criteria are built, so
+                // a failure leaves the rule as it was. Since btnOk has DialogResult.OK, the dialog
+                // closes after this handler returns, unless it logs an exception.
                 Query[] queryControlSet = ExtractCompleteQueryControlSet();
                 string queryXml = AvailableColumnsGuiHelper.Instance.SerializeFromQueryControls(queryControlSet);
                 XmlDocument queryDoc = ConfigAreaHelper.LoadXmlDocument(queryXml);
                 StudyAccessRuleEntity ruleEntity = new StudyAccessRuleEntity();
                 ruleEntity.RuleXml = queryDoc.SelectSingleNode("QueryContentData");
+
+                // Every rule saved from this dialog gets this fixed class name, whatever criteria
+                // it holds.
+                studyRule.ClassName = "ZenlaDex.Security.AccessControl.Business.AllStudiesRule";
+                studyRule.Description = txtDescription.Text;
+                studyRule.Name = txtName.Text.Trim();
                 this.studyRule.StudyAccessRuleEntity = ruleEntity;
             }
             catch (Exception exception)
             {
                 ExceptionLogger.LogException(exception, "btnOk_Click(): ", true, true);
+                this.DialogResult = DialogResult.None;
             }
         }
 
@@ -873,8 +874,8 @@ namespace ZenlaDex.ConfigArea
         void ValidateName()
         {
             // The name is trimmed before checking, so a name of only spaces counts as empty.
-            // Uniqueness is also checked on the trimmed text, while btnOk_Click saves txtName.Text
-            // as typed.
+            // Uniqueness is also checked on the trimmed text, and btnOk_Click saves the trimmed
+            // text.
             string name = txtName.Text.Trim();
             string message;
             if (name.Length < 1)
