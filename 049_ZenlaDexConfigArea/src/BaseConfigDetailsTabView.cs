@@ -112,6 +112,7 @@ namespace ZenlaDex.ConfigArea
         /// </summary>
         private string currentCriteria = "";
         private string previousCriteria = "";
+        private bool tabPagesAdded = false;
 
 
         /// <summary>
@@ -546,10 +547,11 @@ namespace ZenlaDex.ConfigArea
             currentCriteria = criteria;
 
             // Map the user's selection onto the view implications and update the view.
-            if (currentCriteria == previousCriteria)
+            if ((currentCriteria == previousCriteria) && !tabPagesAdded)
             {
                 return true;
             }
+            tabPagesAdded = false;
 
             // Remove all of the existing TabPages from the parent TabControl
             tabControl.TabPages.Clear();
@@ -685,6 +687,7 @@ namespace ZenlaDex.ConfigArea
 
             tabPageHashtable.Add(tabPageName, newTabPage);
             tabPageList.Add(newTabPage);
+            tabPagesAdded = true;
 
             return true;
         }
