@@ -183,7 +183,7 @@ namespace ZenlaDex.ConfigArea
             // Makes sure that all validation has been made.
             foreach ( Control theControl in Controls )
             {
-                if ( !this.IsValidHelper( theControl ) )
+                if ( ( theControl.CausesValidation && errorProvider.GetError( theControl ) != "" ) || !this.IsValidHelper( theControl ) )
                 {
                     return false;
                 }
