@@ -132,8 +132,13 @@ namespace ZenlaDex.ConfigArea
         /// </summary>
         public virtual void EndCurrentEdit()
         {  // to be overridden
-            // A null dataSource or one never bound here still reaches the indexer. The null check
-            // below only covers a null manager.
+            // A page built without a data source has nothing to commit. A source never bound here
+            // still reaches the indexer, and the null check below only covers a null manager.
+            if (dataSource == null)
+            {
+                return;
+            }
+
             BindingManagerBase bindingManagerBase = BindingContext[dataSource];
 
             if (bindingManagerBase != null)
@@ -387,9 +392,10 @@ namespace ZenlaDex.ConfigArea
             cmdSave.Location = new System.Drawing.Point(cmdCancel.Left - 5 - cmdSave.Width, cmdCancel.Top);
             // Finish takes the same spot as Next and Save, so only one of the three is meant to be
             // visible at a time.
-            cmdFinish.Location = new System.Drawing.Point(cmdCancel.Left - 5 - cmdNext.Width, cmdCancel.Top);
-            // Back is placed to the left of Next, whichever of Next, Save or Finish is showing.
-            cmdBack.Location = new System.Drawing.Point(cmdNext.Left - 5 - cmdBack.Width, cmdCancel.Top);
+            cmdFinish.Location = new System.Drawing.Point(cmdCancel.Left - 5 - cmdFinish.Width, cmdCancel.Top);
+            // Back is placed to the left of whichever of Next, Save or Finish is showing.
+            int forwardLeft = cmdSave.Visible ? cmdSave.Left : (cmdFinish.Visible ? cmdFinish.Left : cmdNext.Left);
+            cmdBack.Location = new System.Drawing.Point(forwardLeft - 5 - cmdBack.Width, cmdCancel.Top);
         }
 
         private void BaseConfigDetailsPageView_Resize(object sender, EventArgs e)
