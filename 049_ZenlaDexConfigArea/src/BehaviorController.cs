@@ -157,6 +157,7 @@ namespace ZenlaDex.ConfigArea
         private void Save()
         {
             string configXml = SerializeConfiguration(behaviorView.Configuration);
+            string previousData = agent.PreferenceData;
             try
             {
                 // Skips the web service call when nothing differs from the last retrieved data, so
@@ -164,11 +165,16 @@ namespace ZenlaDex.ConfigArea
                 if (SelectionsChanged())
                 {
                     agent.PreferenceData = configXml;
-                    agent.SetPreferences(entityKey, "BehaviorPreferences", childDNs);
+                    // This overload reports a failed save by returning false, not by throwing.
+                    if (!agent.SetPreferences(entityKey, "BehaviorPreferences", childDNs))
+                    {
+                        agent.PreferenceData = previousData;
+                    }
                 }
             }
             catch (Exception e)
             {
+                agent.PreferenceData = previousData;
                 log.Error("Save(): Unable to save reporting (" + configXml + ") settings for " + entityKey, e);
             }
 
