@@ -215,7 +215,7 @@ namespace ZenlaDex.ConfigArea
 			this.studyHasAReportPanel.Location = new System.Drawing.Point(40, 184);
 			this.studyHasAReportPanel.Name = "studyHasAReportPanel";
 			this.studyHasAReportPanel.Size = new System.Drawing.Size(520, 120);
-			this.studyHasAReportPanel.Dock = System.Windows.Forms.DockStyle.Fill; 
+			this.studyHasAReportPanel.Dock = System.Windows.Forms.DockStyle.Top; 
 			this.studyHasAReportPanel.TabIndex = 9;
 			// 
 			// studyHasNoReportLabel
@@ -415,8 +415,8 @@ namespace ZenlaDex.ConfigArea
             // The lock check box belongs to the view itself, not to a panel, and is placed below
             // the last panel.
             defaultStudyLockLocked.Location = new System.Drawing.Point(10, noScanOrQAPanel.Bottom + 10);
-            // Keeps the check box above the panels, one of which is docked to fill the whole view
-            // and would otherwise cover it.
+            // Keeps the check box above the panels, one of which is docked to the top of the view
+            // and could otherwise overlap it.
             defaultStudyLockLocked.BringToFront();
             this.ResumeLayout();
 		}
