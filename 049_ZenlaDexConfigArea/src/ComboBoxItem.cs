@@ -68,12 +68,17 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// Hash stays reference based, so two items that are Equals can hash differently; hashed
-        /// collections will not find an equal but distinct instance.
+        /// Hash is built from DisplayValue and DatabaseValue, so items that are Equals hash
+        /// the same in hashed collections.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (displayValue == null ? 0 : displayValue.GetHashCode());
+                return hash * 31 + (databaseValue == null ? 0 : databaseValue.GetHashCode());
+            }
         }
 
         private string displayValue;
