@@ -442,7 +442,7 @@ namespace ZenlaDex.ConfigArea
             EnableForm(true);
             submenuItems = new ArrayList();
             mnuContextMenu = new ContextMenu();
-            this.ContextMenu = mnuContextMenu;
+            this.ContextMenu = (Mode.Preview == mode || Mode.Copy == mode) ? null : mnuContextMenu;
             mnuContextMenu.Popup += new EventHandler(PopupEventHandler);
             AddContextMenuAndItems();
             templates = new ArrayList();
@@ -506,6 +506,7 @@ namespace ZenlaDex.ConfigArea
                 landscapeMatrixSizes = null;
                 configData = null;
                 submenuItems = null;
+                DisposeToolTips();
                 templateElements = null;
                 toolTips = null;
                 attributeToDisplayNameTable = null;
@@ -795,6 +796,10 @@ namespace ZenlaDex.ConfigArea
             TextAttribute reportText = new TextAttribute("study", "report_text", 999
                     , ZenlaDex.LanguageResources.LR.GetString("LR_REPORT_TEXT"));
             submenuItems.Add(reportText);
+            if (!attributeToDisplayNameTable.ContainsKey(reportText.AttributeName))
+            {
+                attributeToDisplayNameTable.Add(reportText.AttributeName, reportText.DisplayName);
+            }
             IComparer disSorter = new TextAttributeSorter();
             submenuItems.Sort(0, submenuItems.Count, disSorter);
             // Create menus from the cache (sorted)
@@ -1201,11 +1206,15 @@ namespace ZenlaDex.ConfigArea
                     theTooltip = attribute.DisplayName;
                     break;
             }
-            // This tooltip is not added to toolTips, so DisposeToolTips does not dispose it. Only
-            // tooltips made by DrawNewFrameFromTemplate are tracked.
+            // This tooltip is added to toolTips, so DisposeToolTips disposes it.
             ToolTip toolTip = new ToolTip();
             toolTip.ShowAlways = true;
             toolTip.SetToolTip(ctlFrame, theTooltip);
+            if (toolTips == null)
+            {
+                toolTips = new ArrayList();
+            }
+            toolTips.Add(toolTip);
             this.Controls.Add(ctlFrame);
             ctlFrame.MouseMove += new MouseEventHandler(Frame_MouseMove);
             ctlFrame.MouseDown += new MouseEventHandler(Frame_MouseDown);
@@ -1491,13 +1500,15 @@ namespace ZenlaDex.ConfigArea
                         // The rounded value is discarded, so r is used as is. Its values are
                         // integers already.
                         Rectangle.Round(r);
-                        Region region = new Region(selFr);
-                        region.Intersect(r);
-                        bool isEmpty = region.IsEmpty(g);
-                        if (false == isEmpty)
+                        using (Region region = new Region(selFr))
                         {
-                            isOverlap = true;
-                            break;
+                            region.Intersect(r);
+                            bool isEmpty = region.IsEmpty(g);
+                            if (false == isEmpty)
+                            {
+                                isOverlap = true;
+                                break;
+                            }
                         }
                     }
                 }
@@ -2299,8 +2310,11 @@ namespace ZenlaDex.ConfigArea
             // type when the next click comes.
             if (wasPoppedUp == true)
             {
-                DrawNewFrame(selMenuItemType, selMenuItem);
-                DrawGrabHandles();
+                if (_MenuItem.Delete != selMenuItemType)
+                {
+                    DrawNewFrame(selMenuItemType, selMenuItem);
+                    DrawGrabHandles();
+                }
                 wasPoppedUp = false;
             }
             if (e.Button == MouseButtons.Right)
@@ -2309,6 +2323,7 @@ namespace ZenlaDex.ConfigArea
                 {
                     ContextMenu = mnuContextMenu;
                     wasPoppedUp = true;
+                    changeFrameType = false;
                     mousePos.X = e.X;
                     mousePos.Y = e.Y;
                 }
@@ -2480,6 +2495,7 @@ namespace ZenlaDex.ConfigArea
         public void mnuItemDelete_Click(object sender, System.EventArgs e)
         {
             DeleteFrame();
+            changeFrameType = false;
             selMenuItemType = _MenuItem.Delete;
             selMenuItem = (MenuItem)sender;
             wasPoppedUp = false;
