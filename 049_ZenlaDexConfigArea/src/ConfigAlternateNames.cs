@@ -220,6 +220,7 @@ namespace ZenlaDex.ConfigArea
                         }
                     }
                 }
+                lb.Dispose();
             }
         }
 
