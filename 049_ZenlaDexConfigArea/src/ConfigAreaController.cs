@@ -336,6 +336,9 @@ namespace ZenlaDex.ConfigArea
                     if (!controller.Initialize())
                     {
                         log.Error("InitializeChildControllers: initialization of the child config controller failed");
+                        if (controller is PreferenceConfigController)
+                            UpdateUserDNEvent -= new UpdateUserDNDelegate(((PreferenceConfigController)controller).UpdateUserDN);
+                        controller.ShutDown();
                         return null;
                     }
                 }
@@ -373,9 +376,7 @@ namespace ZenlaDex.ConfigArea
                 {
                     return;
                 }
-                // currentView is updated before the new controller exists, so if creation fails
-                // below, currentView names a section that is not in the table.
-                currentView = currentConfigArea;
+                // currentView is updated only once the new controller is in the table.
 
                 // Standalone sections live in their own dialogs, so the main view's placeholder
                 // panel and cursor are left alone for them.
@@ -385,8 +386,8 @@ namespace ZenlaDex.ConfigArea
                     // Pumps the message queue so the empty panel is painted before the slower
                     // controller creation starts.
                     System.Windows.Forms.Application.DoEvents();
+                    configAreaView.Cursor = Cursors.WaitCursor;
                 }
-                configAreaView.Cursor = Cursors.WaitCursor;
 
                 // Controllers are created once per section name; later visits go straight to
                 // SwitchConfigAreas.
@@ -408,6 +409,7 @@ namespace ZenlaDex.ConfigArea
                     configAreasHT.Add(currentConfigArea, controller);
                 }
 
+                currentView = currentConfigArea;
                 SwitchConfigAreas(currentConfigArea);
 
                 if (currentConfigArea != "Standalone Client" && currentConfigArea != "Standalone Preferences")
