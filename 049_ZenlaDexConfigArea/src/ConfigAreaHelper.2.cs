@@ -304,8 +304,8 @@ namespace ZenlaDex.ConfigArea
 		/// <returns>An A-OK string that is unique against the array</returns>
 		private static string IncrementStringCopy(string[] originalStrings, string stringToCompare)
 		{
-			// Used to find any digits in the string
-			Regex regex = new Regex("[0-9]");
+			// Used to check that the text holds only digits
+			Regex regex = new Regex("^[0-9]+$");
 
 			// isDuplicate iterates over the array several times
 			bool isDuplicate = true;
@@ -385,7 +385,7 @@ namespace ZenlaDex.ConfigArea
 				// If we find a duplicate, call the IncrementStringCopy again to see if the new copied string
 				// would be a duplicate or not.  While we are at it, verify that if we have to cap it due 
 				// to the length, we verify that the capping will not duplicate a string
-				if (originalString.Equals(stringToCompare))
+				if (originalString.ToLower().Equals(stringToCompare.ToLower()))
 				{
 					stringToCompare = IncrementStringCopy(originalStrings, stringToCompare);
 
@@ -496,7 +496,7 @@ namespace ZenlaDex.ConfigArea
 				int calculatedWidth = (int)g.MeasureString(button.Text, button.Font).Width + (paddingX * 2);
 				// A width of -1 or one below the text width only grows the button to fit the text
 				// and never shrinks it; otherwise the button is set to exactly minWidth.
-				if (minWidth == -1 || calculatedWidth < minWidth)
+				if (minWidth == -1 || calculatedWidth >= minWidth)
 				{
 					if (button.Width < calculatedWidth)
 					{
@@ -554,10 +554,9 @@ namespace ZenlaDex.ConfigArea
 			{
 				if( retVal.IndexOf('\'') != -1 || retVal.IndexOf('\"') != -1 )
 				{
-					// The replacements have no trailing semicolon, so " becomes &quot and '
-					// becomes &apos.
-					retVal = retVal.Replace("\"", "&quot");
-					retVal = retVal.Replace("'", "&apos");
+					// " becomes &quot; and ' becomes &apos;.
+					retVal = retVal.Replace("\"", "&quot;");
+					retVal = retVal.Replace("'", "&apos;");
 				}
 			}
 			return retVal;
@@ -701,7 +700,7 @@ namespace ZenlaDex.ConfigArea
 
 				// ensure the calculated width does not extend beyond the
 				// right border of the containing panel
-				if (retVal > control.Parent.ClientSize.Width)
+				if (retVal + control.Left > control.Parent.ClientSize.Width)
 				{
 					retVal = control.Parent.ClientSize.Width - control.Left;
 				}
