@@ -130,6 +130,8 @@ namespace ZenlaDex.ConfigArea
                 if (this.Controls != null)
                     this.Controls.Clear();
                 base.ShutDown();
+                this.emptyPanel.Dispose();
+                this.configPanel.Dispose();
             }
             catch (Exception ex)
             {
