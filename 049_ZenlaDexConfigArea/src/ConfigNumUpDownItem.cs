@@ -17,8 +17,7 @@ namespace ZenlaDex.ConfigArea
         private Label       units;
         private bool        initialized;
         /// <summary>
-        /// Remembers the last SetAsLabel value, although the getter reports the control's ReadOnly
-        /// state instead.
+        /// Remembers the last SetAsLabel value, which the getter reports.
         /// </summary>
         bool                setReadOnlyView = false;
 
@@ -86,9 +85,8 @@ namespace ZenlaDex.ConfigArea
 
         public bool SetAsLabel
         {
-            // Returns ReadOnly, not the value last set, so the getter does not reflect what
-            // SetAsLabel was set to.
-            get { return this.configNumericUpDown.ReadOnly; }
+            // Returns the value SetAsLabel was last set to.
+            get { return setReadOnlyView; }
             set
             {
                 setReadOnlyView = value;
@@ -122,6 +120,7 @@ namespace ZenlaDex.ConfigArea
                     this.configNumericUpDown.Visible = true;
 
                     displayValues.Visible = false;
+                    units.Visible = false;
                 }
             }
         }
@@ -260,7 +259,7 @@ namespace ZenlaDex.ConfigArea
             // invoke the event handler.
             //-------------------------------------------------------------
             if (configLeaveEvent != null)
-                configLeaveEvent(e);
+                configLeaveEvent(this);
         }
 
         private void configNumericUpDown_ValueChanged(object sender, EventArgs e)
@@ -271,19 +270,18 @@ namespace ZenlaDex.ConfigArea
             //-------------------------------------------------------------
             if (configValueChangedEvent != null)
             {
-                // The text update and unit repositioning below happen only when a listener is
+                // The text update and unit repositioning below happen whether or not a listener is
                 // attached.
                 configValueChangedEvent(this);
+            }
 
-                displayValues.Text = configNumericUpDown.Value.ToString();
+            displayValues.Text = configNumericUpDown.Value.ToString();
 
-                // Uses the ReadOnly-based getter, so the units are moved whenever the control is
-                // read-only.
-                if (SetAsLabel)
-                {
-                    // to readjust unit display location
-                    units.Location = new Point(configNumericUpDown.Right + 10, configNumericUpDown.Top);
-                }
+            // The units are moved only while the item is shown as a label.
+            if (SetAsLabel)
+            {
+                // to readjust unit display location
+                units.Location = new Point(displayValues.Right + 10, displayValues.Top + 2);
             }
         }
 
