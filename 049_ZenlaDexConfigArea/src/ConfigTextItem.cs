@@ -769,8 +769,8 @@ namespace ZenlaDex.ConfigArea
 
         private void configTextBox_TextChanged(object sender, EventArgs e)
         {
-            // When a configValueChangedEvent listener is attached, the handler returns here, so
-            // the multiline split below only runs while nobody is listening.
+            // When a configValueChangedEvent listener is attached, the handler notifies it and
+            // returns here unless multiline parsing is on, in which case the split below runs too.
             if (this.configValue != null)
             {
                 // In MB mode the unit label follows the text box's right edge, which can move
@@ -781,7 +781,8 @@ namespace ZenlaDex.ConfigArea
                 }
 
                 this.configValue(this);
-                return;
+                if (!this.parseMultiline)
+                    return;
             }
 
             if (this.parseMultiline)
