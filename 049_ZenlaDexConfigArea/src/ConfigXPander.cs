@@ -157,6 +157,7 @@ namespace ZenlaDex.ConfigArea
 			if( disposing )
 			{
 					buttonBitmap.Dispose ();
+					popupMenu.Dispose ();
 				if(components != null)
 				{
 					components.Dispose();
@@ -260,15 +261,15 @@ namespace ZenlaDex.ConfigArea
 					e.Graphics.FillRectangle (sb, userActionButtonRectangle);
 
 				
-				ImageAttributes attributes = new ImageAttributes ();
+				using (ImageAttributes attributes = new ImageAttributes ())
 				{
 					// The colour of pixel (1,1) is treated as transparent for the whole bitmap.
 					Color transparent = buttonBitmap.GetPixel (1, 1);
 					attributes.SetColorKey (transparent, transparent);
+					GraphicsUnit gu = GraphicsUnit.Pixel;
+					e.Graphics.DrawImage (buttonBitmap, userActionButtonRectangle, 0, 0, 
+						buttonBitmap.Width, buttonBitmap.Height, gu, attributes);
 				}
-				GraphicsUnit gu = GraphicsUnit.Pixel;
-				e.Graphics.DrawImage (buttonBitmap, userActionButtonRectangle, 0, 0, 
-					buttonBitmap.Width, buttonBitmap.Height, gu, attributes);
 
                     
 				Pen pen1;
@@ -404,19 +405,24 @@ namespace ZenlaDex.ConfigArea
 			// This flag stops a re-entrant call while subscribers handle the event.
 			loading = true;
 
-			// Tell the main class that the content changed
-
-			if (XPanderDropdownItemSelected != null)
+			try
 			{
-				EventArgs e = new EventArgs ();
-				this.buttonClicked = false;
-				this.Invalidate ();
-				XPanderDropdownItemSelected (selectedItem, previouslySelectedItem, e);
-				// previouslySelectedItem is updated only when a handler is attached.
-				previouslySelectedItem = selectedItem;
-			}
+				// Tell the main class that the content changed
 
-			loading = false;
+				if (XPanderDropdownItemSelected != null)
+				{
+					EventArgs e = new EventArgs ();
+					this.buttonClicked = false;
+					this.Invalidate ();
+					XPanderDropdownItemSelected (selectedItem, previouslySelectedItem, e);
+					// previouslySelectedItem is updated only when a handler is attached.
+					previouslySelectedItem = selectedItem;
+				}
+			}
+			finally
+			{
+				loading = false;
+			}
 		}
 
 		/// <summary>
