@@ -105,15 +105,21 @@ namespace ZenlaDex.ConfigArea
 
             // Serialised before the try block so that the same text is available for the error
             // log.
-            string xml = SerializeConfiguration(this.configuration);
+            string xml = this.configuration == null ? string.Empty : SerializeConfiguration(this.configuration);
 
             try
             {
                 if (SelectionsChanged())
                 {
+                    string previousData = this.agent.PreferenceData;
                     this.agent.PreferenceData = xml;
 
-                    this.agent.SetPreferences(this.entityKey, "EmbeddedWordPreferences", childDNs);
+                    // A failed save returns false; the last fetched data is put back so the
+                    // unsaved edits still count as changes.
+                    if (!this.agent.SetPreferences(this.entityKey, "EmbeddedWordPreferences", childDNs))
+                    {
+                        this.agent.PreferenceData = previousData;
+                    }
                 }
             }
             catch (Exception e)
@@ -418,6 +424,11 @@ namespace ZenlaDex.ConfigArea
         {
             // PreferenceData holds the data last fetched by Retrieve, or the data last assigned by
             // Save.
+            if (this.configuration == null)
+            {
+                return false;
+            }
+
             ConfigurationOptions prefConfig = DeserializeConfiguration(this.agent.PreferenceData);
             string xml = SerializeConfiguration(prefConfig);
 
