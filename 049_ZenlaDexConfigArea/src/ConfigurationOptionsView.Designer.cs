@@ -245,6 +245,7 @@ namespace ZenlaDex.ConfigArea
             this.Controls.Add(this.wordViewPanel);
 			this.Controls.Add(this.assignToReportingRadiologistCheckbox);
             this.Controls.Add(this.popUpReportRemarkCheckBox);
+            this.Controls.Add(this.reportRemarkOnSendBackCheckBox);
             this.Controls.Add(this.existingAddendumPositionPanel);
             this.Controls.Add(this.addendumStatusLinePositionPanel);
             this.Controls.Add(this.speechSyncPanel);
@@ -288,7 +289,7 @@ namespace ZenlaDex.ConfigArea
             speechSyncAtLogonRadio.Location = new System.Drawing.Point(50, speechSyncNeverRadio.Bottom);
             speechSyncOnceRadio.Location = new System.Drawing.Point(50, speechSyncAtLogonRadio.Bottom);
             speechSyncPanel.Location = new System.Drawing.Point(0, addendumStatusLinePositionPanel.Bottom + 3);
-            speechSyncPanel.Height = addendumStatusLinePositionBottomRadio.Bottom;
+            speechSyncPanel.Height = speechSyncOnceRadio.Bottom;
 
             this.ResumeLayout();
         }
