@@ -84,9 +84,10 @@ namespace ZenlaDex.ConfigArea
             base.OnMeasureItem(e);
 
             e.ItemHeight = font.Height + ITEM_HEIGHT_PADDING;
-            // Width is text width plus image width plus 5 extra pixels (21 - 16). The enabled
-            // image must be set before measuring, because it is read here even when null.
-            e.ItemWidth = (int)e.Graphics.MeasureString(Text, font, 1000).Width + image.Width + (TAB_SIZE - 16);
+            // Width covers the indented text plus, when an image is set, the tab gap and the
+            // 14-pixel icon drawn after the text.
+            bool hasImage = image != null || disabledImage != null;
+            e.ItemWidth = (int)Math.Ceiling(e.Graphics.MeasureString(Text, font, 1000).Width) + INDENT_TEXT_LEVEL + 1 + (hasImage ? TAB_SIZE + 14 : 0);
         }
 
         /// <summary>
