@@ -226,22 +226,21 @@ namespace ZenlaDex.ConfigArea
             largeIcon.Top = smallIcon.Bottom + 20;
             largeIcon.Left = 40;
             GuiUtilities.SizeButton(panelLeft, smallButton);
-            // Uses the Left value the button had before it is moved below, so the width comes from
-            // the previous position.
+            // Both radio buttons are placed to the right of the large icon, the wider of the two,
+            // so they line up in one column.
+            smallButton.Left = largeIcon.Right + 20;
+            // Uses the Left value set above, so the width comes from the new position.
             smallButton.Width = panelLeft.Width - smallButton.Left * 2;
             // Vertically centres the small radio button on the small icon, measured from the same
             // top as the icon. With a 42-pixel icon and a 24-pixel button the offset is (42 - 24)
             // / 2 = 9.
             smallButton.Top = enableManualCheckBox.Bottom + 10 + (smallIcon.Height - smallButton.Height)/2;
-            // Both radio buttons are placed to the right of the large icon, the wider of the two,
-            // so they line up in one column.
-            smallButton.Left = largeIcon.Right + 20;
             GuiUtilities.SizeButton(panelLeft, largeButton);
-            largeButton.Width = panelLeft.Width - largeButton.Left * 2;
-            // Uses a gap of 10 below the small icon while the large icon sits 20 below it, so the
-            // large button is centred against a top 10 pixels higher than the icon's own.
-            largeButton.Top = smallIcon.Bottom + 10 + (largeIcon.Height - largeButton.Height) / 2;
             largeButton.Left = (largeIcon.Right + 20);
+            largeButton.Width = panelLeft.Width - largeButton.Left * 2;
+            // Uses the same gap of 20 below the small icon as the large icon, so the large button
+            // is centred against the icon's own top.
+            largeButton.Top = smallIcon.Bottom + 20 + (largeIcon.Height - largeButton.Height) / 2;
 
             RedrawHeight();
             ResumeLayout();
