@@ -206,9 +206,8 @@ namespace ZenlaDex.ConfigArea
 		// model event handlers
 		private void stationConfigDetailsModel_newItemLoadedEvent(object sender)
 		{
-			// Loading a new item rebuilds with events, so the selection made here is written to
-			// the model.
-			LoadComboCOMPorts(true);
+			// Loading a new item rebuilds without events, so the model keeps its stored port.
+			LoadComboCOMPorts(false);
 		}
 
         private void JLCooperConfigComboBox_configValueChangedEvent(object sender)
@@ -273,7 +272,7 @@ namespace ZenlaDex.ConfigArea
 
 			if (stationConfigDetailsModel != null)
 			{
-			    selectedIndex = this.JLCooperConfigComboBox.FindString(stationConfigDetailsModel.JlCooperComPort);
+			    selectedIndex = comPorts.IndexOf(stationConfigDetailsModel.JlCooperComPort) + 1;
 
                 // If the stored port is not found among the items, index 0 is chosen, which is the
                 // N/A ("None") entry added first.
