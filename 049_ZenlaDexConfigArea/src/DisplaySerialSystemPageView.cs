@@ -675,7 +675,7 @@ namespace ZenlaDex.ConfigArea
             panelLeft.Height = maxBottom;
             panelRight.Height = maxBottom;
 
-            panelMain.Height = maxBottom + lblHint.Height;
+            panelMain.Height = maxBottom + 20 + lblHint.Height;
 
             this.ResumeLayout();
         }
@@ -954,10 +954,10 @@ namespace ZenlaDex.ConfigArea
             int index = 0;
             if (this.stationConfigDetailsModel != null)
             {
-                // FindString matches by display-text prefix, not by DataString. The JL Cooper
-                // item's display text has a suffix appended, so it still matches its bare port
-                // name. If no item matches, it falls back to index 0, the "N/A" entry.
-                index = cboCOMPort.FindString(stationConfigDetailsModel.SerialComPort);
+                // Matches the port names exactly, so the JL Cooper item, whose display text has a
+                // suffix appended, still matches its bare port name. If no item matches, it falls
+                // back to index 0, the "N/A" entry.
+                index = vcItems.IndexOf(stationConfigDetailsModel.SerialComPort) + 1;
                 if (index == -1)
                 {
                     index = 0;
@@ -1215,13 +1215,12 @@ namespace ZenlaDex.ConfigArea
         #region Eventhandling 
 
         /// <summary>
-        /// When a new station item loads, the COM port list is rebuilt with events on, so the
-        /// reselected port is written to the model. After that, every control is refilled from the
-        /// model.
+        /// When a new station item loads, the COM port list is rebuilt without events, so the
+        /// model keeps its stored port. After that, every control is refilled from the model.
         /// </summary>
         private void stationConfigDetailsModel_newItemLoadedEvent(object sender)
         {
-            LoadComboCOMPorts(true);
+            LoadComboCOMPorts(false);
             LoadControls();
         }
 
