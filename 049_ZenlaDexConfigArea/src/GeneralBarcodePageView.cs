@@ -211,7 +211,7 @@ namespace ZenlaDex.ConfigArea
             
             // All three panels take the taller column plus 20 px. With the left bottom at 118 and
             // the right at 126, every panel becomes 146 high.
-            int btmLeft = barcodeFieldConfigCombo.Bottom;
+            int btmLeft = barcodeActionCombo.Bottom;
             int btmRight = barcodeStopCharConfigText.Bottom ;
             int btm = btmLeft > btmRight  ? btmLeft  : btmRight;
             btm += 20;
