@@ -171,6 +171,14 @@ namespace ZenlaDex.ConfigArea
                 {
                     this.gamma1ConfigNumUpDown.configValueChangedEvent -= new ConfigNumUpDownItem.ConfigValueChangedEvent(this.gamma1ConfigNumUpDown_configValueChangedEvent);
                 }
+                if (this.gamma2ConfigNumUpDown != null)
+                {
+                    this.gamma2ConfigNumUpDown.configValueChangedEvent -= new ConfigNumUpDownItem.ConfigValueChangedEvent(this.gamma2ConfigNumUpDown_configValueChangedEvent);
+                }
+                if (this.gamma3ConfigNumUpDown != null)
+                {
+                    this.gamma3ConfigNumUpDown.configValueChangedEvent -= new ConfigNumUpDownItem.ConfigValueChangedEvent(this.gamma3ConfigNumUpDown_configValueChangedEvent);
+                }
                 if (this.gamma4ConfigNumUpDown != null)
                 {
                     this.gamma4ConfigNumUpDown.configValueChangedEvent -= new ConfigNumUpDownItem.ConfigValueChangedEvent(this.gamma4ConfigNumUpDown_configValueChangedEvent);
@@ -362,6 +370,7 @@ namespace ZenlaDex.ConfigArea
             this.gamma3ConfigNumUpDown.Name = "gamma3ConfigNumUpDown";
             this.gamma3ConfigNumUpDown.Size = new System.Drawing.Size(596, 44);
             this.gamma3ConfigNumUpDown.TabIndex = 3;
+            this.gamma3ConfigNumUpDown.configValueChangedEvent += new ConfigNumUpDownItem.ConfigValueChangedEvent(this.gamma3ConfigNumUpDown_configValueChangedEvent);
 
             // gamma2ConfigNumUpDown
             this.gamma2ConfigNumUpDown.ConfigDecimalPlaces = 1;
@@ -376,6 +385,7 @@ namespace ZenlaDex.ConfigArea
             this.gamma2ConfigNumUpDown.Name = "gamma2ConfigNumUpDown";
             this.gamma2ConfigNumUpDown.Size = new System.Drawing.Size(600, 44);
             this.gamma2ConfigNumUpDown.TabIndex = 2;
+            this.gamma2ConfigNumUpDown.configValueChangedEvent += new ConfigNumUpDownItem.ConfigValueChangedEvent(this.gamma2ConfigNumUpDown_configValueChangedEvent);
 
             // GeneralCalibrationPageView
             this.Name = "GeneralCalibrationPageView";
@@ -421,6 +431,16 @@ namespace ZenlaDex.ConfigArea
         }
 
         private void gamma4ConfigNumUpDown_configValueChangedEvent(object sender)
+        {
+            EndCurrentEdit();
+        }
+
+        private void gamma2ConfigNumUpDown_configValueChangedEvent(object sender)
+        {
+            EndCurrentEdit();
+        }
+
+        private void gamma3ConfigNumUpDown_configValueChangedEvent(object sender)
         {
             EndCurrentEdit();
         }
