@@ -198,7 +198,7 @@ namespace ZenlaDex.ConfigArea
 			this.imageViewerLogLevelConfigCombo.Location = new Point(10, this.logLevelConfigCombo.Bottom + 10);
 			this.imageViewerLogLevelConfigCombo.Size = new Size(this.panelLeft.Width - this.imageViewerLogLevelConfigCombo.Left - 25, ConfigAreaHelper.ControlHeight(this.imageViewerLogLevelConfigCombo));
 			this.timingLogLevelConfigCombo.Location = new Point(10, this.imageViewerLogLevelConfigCombo.Bottom + 10);
-			this.timingLogLevelConfigCombo.Size = new Size(this.panelRight.Width - this.timingLogLevelConfigCombo.Left - 25, ConfigAreaHelper.ControlHeight(this.timingLogLevelConfigCombo));
+			this.timingLogLevelConfigCombo.Size = new Size(this.panelLeft.Width - this.timingLogLevelConfigCombo.Left - 25, ConfigAreaHelper.ControlHeight(this.timingLogLevelConfigCombo));
 
 			this.labelNote.Location = new Point(10, this.timingLogLevelConfigCombo.Bottom + 20);
 			// The note gets twice a single control height, leaving room for two lines of text.
