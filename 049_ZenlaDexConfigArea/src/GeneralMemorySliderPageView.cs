@@ -205,6 +205,10 @@ namespace ZenlaDex.ConfigArea
 				}
 				this.memorySlider = null;
 				
+				if (dataSource is StationConfigDetailsModel)
+				{
+					((StationConfigDetailsModel)dataSource).DisplayAreaMemoryAvailableChanged -= this.stationConfigDetailsModel_DisplayAreaMemoryAvailableChanged;
+				}
 				this.stationConfigDetailsModel = null;
 				base.ShutDown();
 			}
