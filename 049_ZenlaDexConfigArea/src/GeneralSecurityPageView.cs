@@ -279,7 +279,7 @@ namespace ZenlaDex.ConfigArea
             // extend pages to lowest contained control
             this.panelLeft.Height=maxHalfPanelHeight;
             this.panelRight.Height=maxHalfPanelHeight;
-            this.panelMain.Height=maxHalfPanelHeight+this.lblHint.Height;
+            this.panelMain.Height=maxHalfPanelHeight+10+this.lblHint.Height;
             this.ResumeLayout();
         }
 
