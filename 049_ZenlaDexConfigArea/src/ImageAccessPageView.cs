@@ -361,7 +361,7 @@ namespace ZenlaDex.ConfigArea
 			}
 			else
 			{
-				aeTitleText.Top = aeTitleLabel.Top + (aeTitleText.Height - aeTitleLabel.Height) / 2;
+				aeTitleText.Top = aeTitleLabel.Top + (aeTitleLabel.Height - aeTitleText.Height) / 2;
 			}
 			aeTitleText.Left = aeTitleLabel.Right + 5;
 
