@@ -225,7 +225,7 @@ namespace ZenlaDex.ConfigArea
             isValid = view.CheckValidity();
 
             if (isValid)
-                callWrapper.WrapCall(new DelegateControllerSave(Save));
+                isValid = (ThrowableCallWrapperResult.Success == callWrapper.WrapCall(new DelegateControllerSave(Save)));
 
             return (isValid);
         }
