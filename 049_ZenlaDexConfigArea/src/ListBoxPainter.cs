@@ -63,10 +63,9 @@ namespace ZenlaDex.ConfigArea
 
             foreach(Image image in images)
             {
-                // The vertical offset comes from the image width, not its height. A 20-pixel-wide
-                // image is shifted down (20-14)/2 = 3 pixels. Images narrower than 14 give a
-                // negative offset.
-                imageIndentWidthy = (image.Width - ListBoxPainter.LISTBOX_IMAGE_DIMENSION)/2;
+                // The image is scaled into the square, so the vertical offset centres that square
+                // in the row. A 16-pixel-high row shifts it down (16-14)/2 = 1 pixel.
+                imageIndentWidthy = (this.rectangle.Height - ListBoxPainter.LISTBOX_IMAGE_DIMENSION)/2;
                 imageLeftPos += LISTBOX_IMAGE_TAB_SIZE;
                 imageRect = new Rectangle(
                     imageLeftPos, 
