@@ -16,6 +16,7 @@ namespace ZenlaDex.ConfigArea
     public class LocalConfigurationPageView : BaseConfigDetailsPageView
     {
         private bool initialized = false;
+        private bool updatingFromModel = false;
         private readonly Container components = null;
 
         #region Controls
@@ -72,6 +73,12 @@ namespace ZenlaDex.ConfigArea
             try
             {
                 initialized = false;
+
+                enableStationConfigurationCheck.CheckedChanged -= new EventHandler(enableStationConfigurationCheck_CheckedChanged);
+                if (stationConfigDetailsModel != null)
+                {
+                    stationConfigDetailsModel.enableStationConfigurationChanged -= new StationConfigDetailsModel.EnableStationConfigurationChangedDelegate(stationConfigDetailsModel_enableStationConfigurationChanged);
+                }
             
                 base.ShutDown();
             }
@@ -142,7 +149,15 @@ namespace ZenlaDex.ConfigArea
         {
             if (stationConfigDetailsModel != null)
             {
-                enableStationConfigurationCheck.Checked = stationConfigDetailsModel.EnableStationConfiguration;
+                updatingFromModel = true;
+                try
+                {
+                    enableStationConfigurationCheck.Checked = stationConfigDetailsModel.EnableStationConfiguration;
+                }
+                finally
+                {
+                    updatingFromModel = false;
+                }
             }
         }
 
@@ -217,8 +232,9 @@ namespace ZenlaDex.ConfigArea
 
         private void enableStationConfigurationCheck_CheckedChanged(object sender, EventArgs e)
         {
-            // Ignores changes made before Initialize finishes or after ShutDown.
-            if (!initialized)
+            // Ignores changes made before Initialize finishes or after ShutDown, and changes
+            // that come from the model.
+            if (!initialized || updatingFromModel)
             {
                 return;
             }
