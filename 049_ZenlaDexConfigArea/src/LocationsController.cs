@@ -133,8 +133,8 @@ namespace ZenlaDex.ConfigArea
             if (view.CheckValidity())
             {
                 Save();
-                // Returns true even when Save skipped the write or swallowed an error.
-                return true;
+                // Returns true when Save wrote or skipped the write, false when the write failed.
+                return !IsDirty;
             }
             return false;
         }
