@@ -663,6 +663,9 @@ namespace ZenlaDex.ConfigArea
 		private void reportGrid_BeforeSort(object sender, C1.Win.C1FlexGrid.SortColEventArgs e)
 		{
 			SortItems(this.reportGrid, e.Order, e.Col);
+			// Handled, not Cancel: the grid skips its own flat sort but still takes the column's new
+			// sort order, so the next click sorts the other way.
+			e.Handled = true;
 		}
 
 		private void btnOK_Click(object sender, System.EventArgs e)
@@ -796,6 +799,7 @@ namespace ZenlaDex.ConfigArea
 					LR.GetString( "LR_SELECT_AT_LEAST_ONE" ), 
 					LR.GetString( "LR_EXPORT_ABORTED" ),
 					GenericDialog.GenericDialogButtons.OK );
+				flexGrid.Dispose();
 				return;
 			}
 
@@ -805,13 +809,15 @@ namespace ZenlaDex.ConfigArea
 			// save as excel
 			try
 			{
-				SaveFileDialog saveFileDialog = new SaveFileDialog();
-				saveFileDialog.DefaultExt = ".xls";
-				saveFileDialog.Filter = LR.GetString("LR_EXCEL_FILES_FILTER") +"|*.xls";
-
-				if (saveFileDialog.ShowDialog() == DialogResult.OK)
+				using (SaveFileDialog saveFileDialog = new SaveFileDialog())
 				{
-					flexGrid.SaveExcel( saveFileDialog.FileName, LR.GetString("LR_MERGED_OPERATIONS_REPORT") );
+					saveFileDialog.DefaultExt = ".xls";
+					saveFileDialog.Filter = LR.GetString("LR_EXCEL_FILES_FILTER") +"|*.xls";
+
+					if (saveFileDialog.ShowDialog() == DialogResult.OK)
+					{
+						flexGrid.SaveExcel( saveFileDialog.FileName, LR.GetString("LR_MERGED_OPERATIONS_REPORT") );
+					}
 				}
 			}
 			catch ( Exception exc )
@@ -820,6 +826,10 @@ namespace ZenlaDex.ConfigArea
 				GenericDialog.Show( this, LR.GetString( "LR_ERROR_SAVING_TO_FILE" ) + ".", 
 					LR.GetString( "LR_MERGED_OPERATIONS_REPORT" ),
 					GenericDialog.GenericDialogButtons.OK );
+			}
+			finally
+			{
+				flexGrid.Dispose();
 			}
 		}
 

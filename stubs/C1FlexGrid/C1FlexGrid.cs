@@ -372,7 +372,9 @@ namespace C1.Win.C1FlexGrid
             var e = new SortColEventArgs(c, Cols[c].Sort == SortFlags.Ascending ? SortFlags.Descending : SortFlags.Ascending);
             BeforeSort?.Invoke(this, e);
             if (e.Cancel) return;
+            // A handler that sorted the rows itself (Handled) still leaves the column marked sorted in that order.
             if (!e.Handled) Sort(e.Order, c);
+            else { foreach (Column col in Cols) col.Sort = SortFlags.None; Cols[c].Sort = e.Order; }
             AfterSort?.Invoke(this, e);
         }
         private static int CompareValues(object x, object y, bool ignoreCase)
