@@ -670,7 +670,7 @@ namespace ZenlaDex.ConfigArea
 			}
 			StationListData.StationListRow containerRow = (StationListData.StationListRow) containerHashtable[id];
 			containerString = containerRow.Name;
-			if (!containerRow.IsParentIDNull())
+			if (!containerRow.IsParentIDNull() && containerHashtable.Contains(containerRow.ParentID))
 			{
 				containerString = ConstructContainerPath(containerRow.ParentID) + "/" + containerString;
 			}
@@ -719,6 +719,7 @@ namespace ZenlaDex.ConfigArea
 				StationContainerMapping containerMapping = new StationContainerMapping();
 				containerMapping.ShowDialog();
 				ArrayList modifiedList = containerMapping.AddNewRowItems;
+				containerMapping.Dispose();
 				if(modifiedList.Count > 0)
 				{
 					Row row = workstationIPGrid.Rows.Add();
@@ -773,7 +774,7 @@ namespace ZenlaDex.ConfigArea
 			catch( Exception ex)
 			{
 				log.Error("addContainerIPScope_ClickThere was an error while inserting a new row. The error is " + ex);
-				throw new Exception();
+				GenericDialog.Show(null,LR.GetString("LR_ERROR_UPDATE_IPSCOPE_MESSAGE"),LR.GetString("LR_WORKSTATION_ALLOCATOR"),GenericDialog.GenericDialogButtons.OK,MessageBoxIcon.Error);
 			}
 
 		}
@@ -915,6 +916,9 @@ namespace ZenlaDex.ConfigArea
 				agent.Initialize();
 				stationContainerData = agent.GetStations();
 
+				// Stations that have IP scopes now are updated even with no row left for them, so
+				// that their removed ranges go too.
+				List<StationEntity> scopedStations = stationContainerData.StationEntities.FindAll(s => s != null && !String.IsNullOrEmpty(s.StationContainerConfigXml) && s.StationContainerConfigXml.Contains("<IPScope>"));
 				//clear station containerconfigxml first before updating
 				stationContainerData = ClearStationsContainerConfig.ClearIPScopes(stationContainerData);
 				foreach (StationEntity stationEntity in stationContainerData.StationEntities)
@@ -948,6 +952,10 @@ namespace ZenlaDex.ConfigArea
 								stationEntities.Add(stationEntity);
 							}
 						}
+						if (scopedStations.Contains(stationEntity) && !stationEntities.Contains(stationEntity))
+						{
+							stationEntities.Add(stationEntity);
+						}
 					}
 				}
 				bool success = agent.UpdateStations(stationEntities);
@@ -955,9 +963,13 @@ namespace ZenlaDex.ConfigArea
 				{
 					this.message.Text = LR.GetString("LR_UPDATES_SAVED_MESSAGE");
 					log.Info("IP scope was saved!");
+					isDirty = false;
+					this.modified.Visible = false;
 				}
-				isDirty = false;
-				this.modified.Visible = false;
+				else
+				{
+					GenericDialog.Show(null,LR.GetString("LR_ERROR_UPDATE_IPSCOPE_MESSAGE"),LR.GetString("LR_WORKSTATION_ALLOCATOR"),GenericDialog.GenericDialogButtons.OK,MessageBoxIcon.Error);
+				}
 
 			}
 			catch (Exception ex)
@@ -1003,6 +1015,7 @@ namespace ZenlaDex.ConfigArea
 				containerMapping.ShowDialog();
 
 				ArrayList list = containerMapping.AddNewRowItems;
+				containerMapping.Dispose();
 				
 				if(list.Count > 0 )
 				{
