@@ -410,6 +410,14 @@ namespace ZenlaDex.ConfigArea
                         if (i + 1 == part.Length)
                         {
                             operation.DataSrcName = operationToAdd.DataSrcName;
+                            op.operationMap[operation.DataSrcName] = operation;
+                            if (operation.Operations != null)
+                            {
+                                foreach (Operation child in operation.Operations)
+                                {
+                                    child.ParentDataSrcName = operation.DataSrcName;
+                                }
+                            }
                             operation.DetailLevel = operationToAdd.DetailLevel;
                             operation.Inferred = false;
                             return;
