@@ -114,7 +114,7 @@ namespace ZenlaDex.ConfigArea
         {
             if (this.Name == null)
             {
-                return base.GetHashCode();
+                return 0;
             }
             return this.Name.GetHashCode();
         }
@@ -221,6 +221,10 @@ namespace ZenlaDex.ConfigArea
             p.ValidationMessage = this.validationMessage;
             p.GUID = this.guid;
             p.Colour = this.colour;
+            p.OwnedByRoleGUID = this.ownedByRoleGUID;
+            p.Level = this.level;
+            // The link state (IsLinked, LinkedRoles) is not copied: it comes from the roles that
+            // hold the permission when they load, and a copy pasted as a new permission has none.
             return p;
         }
 
@@ -228,7 +232,7 @@ namespace ZenlaDex.ConfigArea
         {
             // Orders permissions by name text, using the culture-sensitive string comparison. Any
             // object is accepted and compared by its ToString.
-            return ToString().CompareTo(obj.ToString());
+            return String.Compare(ToString(), obj.ToString());
         }
 
         public String LastValidName
