@@ -855,6 +855,8 @@ namespace ZenlaDex.ConfigArea
                 }
 
                 painter.DrawText(p.ToString(), itemFont, foreBrush);
+                if (itemFont != lbPermissions.Font)
+                    itemFont.Dispose();
             }
 
             if (additionalImage != null)
@@ -868,11 +870,13 @@ namespace ZenlaDex.ConfigArea
 
         private void PermissionsControl_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            // If in the ListBox and using the right mouse button, show my context menu
+            // If in the ListBox and using the right mouse button, show my context menu. As in
+            // MouseDown, the pointer is read in this control's coordinates.
+            Point p = PointToClient(MousePosition);
             if ((e.Button == MouseButtons.Right) &&
-                IsWithinListBox(new Point(e.X, e.Y)))
+                IsWithinListBox(p))
             {
-                contextMenu.Show(this, GetOffset(e.X, e.Y));
+                contextMenu.Show(this, p);
                 return;
             }
         }
