@@ -24,10 +24,12 @@ namespace ZenlaDex.ConfigArea
     /// </summary>
     private int lineEndWidth = 15;
     private Font captionFont = new Font("Microsoft Sans Serif", 12f, FontStyle.Bold);
+    private readonly Font defaultCaptionFont;
     private Color captionColor = Color.DarkGray;
 
     public PixelSizeUserControl()
     {
+      this.defaultCaptionFont = this.captionFont;
       this.InitializeComponent();
       // Every coordinate depends on the client size, so a resize must trigger a full repaint.
       this.SetStyle(ControlStyles.ResizeRedraw, true);
@@ -45,6 +47,8 @@ namespace ZenlaDex.ConfigArea
             this.mainLabel.Paint -= new PaintEventHandler(this.mainLabel_Paint);
           if (this.components != null)
             this.components.Dispose();
+          if (this.defaultCaptionFont != null)
+            this.defaultCaptionFont.Dispose();
         }
         base.Dispose(disposing);
       }
@@ -81,7 +85,7 @@ namespace ZenlaDex.ConfigArea
         this.backgroundColor = value;
         // Also applied to the label itself, though painting fills with the field.
         this.mainLabel.BackColor = value;
-        this.Invalidate();
+        this.Invalidate(true);
       }
     }
 
@@ -94,7 +98,7 @@ namespace ZenlaDex.ConfigArea
       set
       {
         this.lineColor = value;
-        this.Invalidate();
+        this.Invalidate(true);
       }
     }
 
@@ -107,7 +111,7 @@ namespace ZenlaDex.ConfigArea
       set
       {
         this.lineThickness = value;
-        this.Invalidate();
+        this.Invalidate(true);
       }
     }
 
@@ -120,7 +124,7 @@ namespace ZenlaDex.ConfigArea
       set
       {
         this.lineEndWidth = value;
-        this.Invalidate();
+        this.Invalidate(true);
       }
     }
 
@@ -133,7 +137,7 @@ namespace ZenlaDex.ConfigArea
       set
       {
         this.captionFont = value;
-        this.Invalidate();
+        this.Invalidate(true);
       }
     }
 
@@ -146,7 +150,7 @@ namespace ZenlaDex.ConfigArea
       set
       {
         this.captionColor = value;
-        this.Invalidate();
+        this.Invalidate(true);
       }
     }
 
