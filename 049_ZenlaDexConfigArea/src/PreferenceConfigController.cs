@@ -305,9 +305,11 @@ namespace ZenlaDex.ConfigArea
 
 		private void UpdateCurrentStatus(object sender, string path, object row)
 		{ 
-			// The cursor is reset at the end with no try/finally, so an exception leaves the wait
+			// The cursor is reset in a finally block, so an exception does not leave the wait
 			// cursor showing.
 			view.Cursor = Cursors.WaitCursor;
+			try
+			{
 			if (!isInitializing)
 			{
 				bool isValid = ValidateAndSave();
@@ -350,7 +352,11 @@ namespace ZenlaDex.ConfigArea
 				lastSelectedDN = navigatorController.SelectedNode.Key.ToString();
 				detailsController.UpdateCurrentStatus(sender, path, row);
 			}
-			view.Cursor = Cursors.Default;
+			}
+			finally
+			{
+				view.Cursor = Cursors.Default;
+			}
 		}
 		private void ClearAllPreferences()
 		{
