@@ -364,6 +364,7 @@ namespace ZenlaDex.ConfigArea
                         PreferenceConfigController.StickySettings.GetActiveDrawer();
                 if (activeDrawerStickySettings != null)
                 {
+                    SupressLeavingXPanderEvent = true;
                     if (activeDrawerStickySettings.DrawerName == listXPander.Name)
                     {
                         listXPander.Maximize();
@@ -380,6 +381,7 @@ namespace ZenlaDex.ConfigArea
                     {
                         listXPander.Maximize();
                     }
+                    SupressLeavingXPanderEvent = false;
                 }
                 foreach (DrawerStickySettings stickySettingsDrawer in PreferenceConfigController.StickySettings.Drawers)
                 {
