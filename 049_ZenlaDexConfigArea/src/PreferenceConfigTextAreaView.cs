@@ -92,6 +92,7 @@ namespace ZenlaDex.ConfigArea
 			if (!response)
 			{
 				log.Error("Initialize(): Adding tab page for reporting failed");
+				return false;
 			}
 
 			response = AddTabPage("behavior", LR.GetString("LR_BEHAVIOR"));
