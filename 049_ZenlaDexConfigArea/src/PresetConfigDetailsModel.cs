@@ -104,8 +104,8 @@ namespace ZenlaDex.ConfigArea
 			if (printerConfigAgent != null)
 			{
 				// Initialize creates a new agent and subscribes to it before the update, so the
-				// update runs on that new agent. Any exception is only written to the console, and
-				// the caller gets no result.
+				// update runs on that new agent. Any exception is written to the console and then
+				// passed on to the caller.
 				try
 				{
 					Initialize();
@@ -115,6 +115,7 @@ namespace ZenlaDex.ConfigArea
 				catch (Exception ex)
 				{
 					Console.WriteLine(ex.Message); 
+					throw;
 				}
 			}
 		}
