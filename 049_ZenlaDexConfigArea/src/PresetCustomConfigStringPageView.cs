@@ -284,7 +284,10 @@ namespace ZenlaDex.ConfigArea
             // 711 wide box.
             customConfigStringTextBox.Size = new Size(panelLeft.Width - GuiUtilities.HorizontalSpacing * 2, panelLeft.Height - GuiUtilities.VerticalSpacing - customConfigStringTextBox.Top);
 
-            useConfigStringCheckbox.Focus();
+            if (!this.ContainsFocus)
+            {
+                useConfigStringCheckbox.Focus();
+            }
             ResumeLayout();
         }
 
@@ -588,9 +591,9 @@ namespace ZenlaDex.ConfigArea
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         void general_configValueChangedEvent(object sender, EventArgs e)
         {
-            // When editing, changes are not reported and only the enabled state of the controls is
-            // updated.
-            if (!loadingData && editMode != PresetDetailsEditMode.EDIT)
+            // When not editing, changes are not reported and only the enabled state of the controls
+            // is updated.
+            if (!loadingData && editMode == PresetDetailsEditMode.EDIT)
             {
                 // True when the checkbox or text differs from the values last stored in the row.
                 bool displayModifiedLabel = false;
