@@ -308,7 +308,10 @@ namespace ZenlaDex.ConfigArea
             this.emptySpaceDensityNumUpDown.TabIndex = 3;
             this.showBordersCheckBox.TabIndex = 4;
             this.borderDensityNumUpDown.TabIndex = 5;
-            this.maxDensityNumUpDown.Focus();
+            if (!this.ContainsFocus)
+            {
+                this.maxDensityNumUpDown.Focus();
+            }
             this.ResumeLayout();
         }
 
@@ -435,18 +438,27 @@ namespace ZenlaDex.ConfigArea
         private void SetupNew()
         {
             // If any one of the four values is empty, all four are reset together, so a partly
-            // filled new preset loses its other values. Both densities get half the printer span:
-            // printer max 300 and min 100 give (300-100)/2 = 100.
-            if (this.newPciData.Presets[(int)0].NonExpDensity == "" || this.newPciData.Presets[(int)0].BorderDensity == "" ||
-                this.newPciData.Presets[(int)0].DensityMaximum == "" || this.newPciData.Presets[(int)0].DensityMinimum == "")
+            // filled new preset loses its other values. Both densities get the middle of the
+            // printer range: printer max 300 and min 100 give 100 + (300-100)/2 = 200.
+            PrinterConfigInstalledData.PresetsRow targetRow = this.newPciData.Presets[(int)0];
+            foreach (PrinterConfigInstalledData.PresetsRow presetRow in this.newPciData.Presets.Rows)
             {
-                this.newPciData.Presets[(int)0].NonExpDensity =
-                    Convert.ToString((Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMAX) -
+                if (presetRow.PresetRef == this.targetPreset)
+                {
+                    targetRow = presetRow;
+                }
+            }
+            if (targetRow.NonExpDensity == "" || targetRow.BorderDensity == "" ||
+                targetRow.DensityMaximum == "" || targetRow.DensityMinimum == "")
+            {
+                targetRow.NonExpDensity =
+                    Convert.ToString(Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMIN) +
+                                        (Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMAX) -
                                         Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMIN)) / 2);
                 // Border density starts equal to the empty-space density.
-                this.newPciData.Presets[(int)0].BorderDensity = this.newPciData.Presets[(int)0].NonExpDensity;
-                this.newPciData.Presets[(int)0].DensityMaximum = this.pcsData.AvailablePrinterData[0].DensityMAX;
-                this.newPciData.Presets[(int)0].DensityMinimum = this.pcsData.AvailablePrinterData[0].DensityMIN;
+                targetRow.BorderDensity = targetRow.NonExpDensity;
+                targetRow.DensityMaximum = this.pcsData.AvailablePrinterData[0].DensityMAX;
+                targetRow.DensityMinimum = this.pcsData.AvailablePrinterData[0].DensityMIN;
             }
         }
 
