@@ -364,7 +364,10 @@ namespace ZenlaDex.ConfigArea
 			filmDestinationComboBox.TabIndex = 2;
 			orientationComboBox.TabIndex = 3;
 			formatComboBox.TabIndex = 4;
-			filmSizeTypeComboBox.Focus();
+			if (!this.ContainsFocus)
+			{
+				filmSizeTypeComboBox.Focus();
+			}
 
 			this.ResumeLayout();
 		}
