@@ -974,8 +974,8 @@ namespace ZenlaDex.ConfigArea
                 GenericDialog.GenericDialogButtons.YesNo,
                 MessageBoxIcon.Question);
 
-            // Any answer other than No carries on with the removal.
-            if (result == GenericDialog.GenericDialogResult.No)
+            // Anything but an explicit Yes aborts here, including closing the dialog.
+            if (result != GenericDialog.GenericDialogResult.Yes)
                 return;
 
             //Just to be sure
@@ -1043,6 +1043,7 @@ namespace ZenlaDex.ConfigArea
                 // The image is cleared before anything else. Without this, a row that was
                 // re-sorted, filtered out, or is no longer a default would keep its old indicator.
                 presetsGrid.SetCellImage(r, this.presetsGrid.Cols["PresetName"].Index, null);
+                presetsGrid.SetCellImage(r, this.presetsGrid.Cols["PrinterName"].Index, null);
                 if (presetsGrid.Rows[r].Visible)
                 {
                     bool presetColorDefault = (Boolean)presetsGrid.GetData(r, "PresetColorDefault");
