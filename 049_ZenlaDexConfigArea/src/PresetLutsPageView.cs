@@ -363,7 +363,10 @@ namespace ZenlaDex.ConfigArea
 			colourSeperationTableComboBox.TabIndex = 3;
 			normalPolarityRadioButton.TabIndex = 4;
 			reversePolarityRadioButton.TabIndex = 5;
-			lutsComboBox.Focus();
+			if (!this.ContainsFocus)
+			{
+				lutsComboBox.Focus();
+			}
 			this.ResumeLayout();
 		}
 
@@ -413,7 +416,8 @@ namespace ZenlaDex.ConfigArea
 			}
 			if (colourSeperationTableComboBox.Items.Count == 0)
 			{
-				colourSeperationTableComboBox.Items.Add(LR.GetString("LR_NOT_APPLICABLE"));
+				colourSeperationTableComboBox.Items.Add(LR.GetString("LR_NOT_APPLICABLE").ToUpper());
+				colourSeperationTableComboBox.Enabled = false;
 				newPciData.Presets[0].CSTable = 0;
 			}
 			colourSeperationTableComboBox.SelectedIndex = 0;
@@ -561,7 +565,7 @@ namespace ZenlaDex.ConfigArea
 			// expression.
 			if (newPciData.Presets[0].CSTable == -1)
 			{
-				if (pcsData.SupportedMediumAndCSTable.Rows.Count != 0)
+				if (pcsData != null && pcsData.SupportedMediumAndCSTable.Rows.Count != 0)
 				{
 					DataRow[] drCs = pcsData.SupportedMediumAndCSTable.Select("Medium = '" + newPciData.Presets[0].Medium.Replace("'", "''") + "'");
 					if (drCs.Length != 0)
@@ -732,10 +736,10 @@ namespace ZenlaDex.ConfigArea
 
 		private void general_configValueChangedEvent(object sender, EventArgs e)
 		{
-			// During loading, and always in EDIT mode, no modified flag is sent to the host. In
-			// EDIT mode it still keeps the separation table controls in step with the colour check
+			// During loading, and always in ADD mode, no modified flag is sent to the host. In
+			// ADD mode it still keeps the separation table controls in step with the colour check
 			// box unless the table shows the not-applicable entry.
-			if (loadingData || editMode == PresetDetailsEditMode.EDIT)
+			if (loadingData || editMode == PresetDetailsEditMode.ADD)
 			{
 				if (!loadingData && String.Compare(colourSeperationTableComboBox.Text, LR.GetString("LR_NOT_APPLICABLE"), true, CultureInfo.CurrentUICulture) != 0)
 				{
