@@ -326,7 +326,10 @@ namespace ZenlaDex.ConfigArea
       smoothingValueNumUpDown.TabIndex = 4;
 
       // Focus goes to the type selector because it sets the limits for the smoothing value.
-      magnificationSmoothingTypeComboBox.Focus();
+      if (!this.ContainsFocus)
+      {
+        magnificationSmoothingTypeComboBox.Focus();
+      }
 
       ResumeLayout();
     }
@@ -518,20 +521,21 @@ namespace ZenlaDex.ConfigArea
         this.minSmoothingValueLabel.Text = ZenlaDex.LanguageResources.LR.GetString("LR_MINIMUM_SMOOTHING_VALUE", minValue.ToString());
         this.maxSmoothingValueLabel.Text = ZenlaDex.LanguageResources.LR.GetString("LR_MAXIMUM_SMOOTHING_VALUE", maxValue.ToString());
         // The bounds are set before Value because NumericUpDown throws when Value falls outside
-        // Minimum..Maximum. Any exception here goes to the catch below, which leaves the rest of
-        // the form unset.
+        // Minimum..Maximum. Any exception here goes to the catch below, which resets the rest of
+        // the form.
         this.smoothingValueNumUpDown.Maximum = maxValue;
         this.smoothingValueNumUpDown.Minimum = minValue;
 
 
-        // if no smoothing factor is set, use the default value
-        if ( (Convert.ToInt32(pciData.Presets[0].SmoothingFactor)) == 0)
+        // if no valid smoothing factor is set, use the default value
+        int smoothingFactor;
+        if (!int.TryParse(pciData.Presets[0].SmoothingFactor, out smoothingFactor) || smoothingFactor == 0)
         {
           smoothingValueNumUpDown.Value = defaultValue;
         }
         else
         {
-          smoothingValueNumUpDown.Value = Convert.ToInt32(pciData.Presets[0].SmoothingFactor);
+          smoothingValueNumUpDown.Value = Math.Max(minValue, Math.Min(maxValue, smoothingFactor));
         }
 
         // Flags are stored as "T" and "F". Any other value, including an empty string, is shown as
@@ -560,7 +564,11 @@ namespace ZenlaDex.ConfigArea
       }
       catch (Exception e)
       {
-        Console.WriteLine(e.Message);
+        log.Error("LoadEditData(): " + e.Message);
+        this.smoothingValueNumUpDown.Value = this.smoothingValueNumUpDown.Minimum;
+        this.trueSizeCheckBox.Checked = false;
+        this.overrideCassOrientationCheckBox.Checked = false;
+        this.overrideCassOrientationCheckBox.Enabled = false;
       }
     }
 
@@ -571,18 +579,31 @@ namespace ZenlaDex.ConfigArea
     /// </summary>
     private void SetupNew()
     {
-      if (pciData.Presets[0].Magnification == "" || pciData.Presets[0].SmoothingType == "" || pciData.Presets[0].SmoothingFactor == "")
+      PrinterConfigInstalledData.PresetsRow preset = null;
+      foreach (PrinterConfigInstalledData.PresetsRow thisRow in pciData.Presets.Rows)
+      {
+        if (thisRow.PresetRef == targetPreset)
+        {
+          preset = thisRow;
+        }
+      }
+      if (preset == null)
+      {
+        return;
+      }
+
+      if (preset.Magnification == "" || preset.SmoothingType == "" || preset.SmoothingFactor == "")
       {
         
         DataRow[] result = pciData.SelectedMagnifications.Select("Selected = 'T'");
 
         if (result.Length != 0)
         {
-          pciData.Presets[0].Magnification = result[0]["MagnificationType"].ToString();
-          pciData.Presets[0].SmoothingType = result[0]["SmoothingType"].ToString();
+          preset.Magnification = result[0]["MagnificationType"].ToString();
+          preset.SmoothingType = result[0]["SmoothingType"].ToString();
 
           // The factor is stored as text, the same as GatherChanges writes it.
-          pciData.Presets[0].SmoothingFactor = result[0]["DefaultValue"].ToString();
+          preset.SmoothingFactor = result[0]["DefaultValue"].ToString();
         }
       }
     }
