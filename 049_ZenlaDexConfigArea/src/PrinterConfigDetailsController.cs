@@ -41,6 +41,7 @@ namespace ZenlaDex.ConfigArea
         PrinterConfigDetailsContainer printerConfigContainer = null;
         PrinterConfigDataSets printerConfigDataSets=null;
         PrinterConfigInstalledData installedPrinterListForCopy = null;
+        System.Threading.Thread modelInitializationThread = null;
         #endregion
         #region BaseConfigController Implementation
 
@@ -61,6 +62,7 @@ namespace ZenlaDex.ConfigArea
                                                     this.StartPrinterConfigDetailsModelInitializationThread));
                 dicomAETitlesImportBackgroundThread.Name = "PrinterConfigDetailsModelInitializationThread";
                 dicomAETitlesImportBackgroundThread.Start();
+                modelInitializationThread = dicomAETitlesImportBackgroundThread;
 
                 printerConfigContainer = new PrinterConfigDetailsContainer();
                 printerConfigContainer.Parent = ComponentContainer;
@@ -87,13 +89,11 @@ namespace ZenlaDex.ConfigArea
 
         /// <summary>
         /// Runs on the worker thread started in Initialize. The model's completion events are wired
-        /// only after the model's own Initialize returns, so results raised before that point reach
-        /// no handler here.
+        /// before the model's own Initialize runs, so results raised from then on reach their
+        /// handlers here.
         /// </summary>
         private void StartPrinterConfigDetailsModelInitializationThread()
         {
-            printerConfigDetailsModel.Initialize();
-
             printerConfigDetailsModel.getInstalledPrinterListWorkCompletedEvent += new PrinterConfigDetailsModel.GetInstalledPrinterListWorkCompletedEvent(printerConfigDetailsModel_getInstalledPrinterListWorkCompletedEvent);
             printerConfigDetailsModel.getSupportedPrinterListWorkCompletedEvent += new PrinterConfigDetailsModel.GetSupportedPrinterListWorkCompletedEvent(printerConfigDetailsModel_getSupportedPrinterListWorkCompletedEvent);
             printerConfigDetailsModel.removeInstalledPrinterWorkCompletedEvent += new PrinterConfigDetailsModel.RemoveInstalledPrinterWorkCompletedEvent(model_removedPrintersResult);
@@ -103,6 +103,8 @@ namespace ZenlaDex.ConfigArea
             printerConfigDetailsModel.getSupportedPrinterTypeWorkCompletedEvent += new PrinterConfigDetailsModel.GetSupportedPrinterTypeWorkCompletedEvent(printerConfigDetailsModel_getSupportedPrinterTypeWorkCompletedEvent);
             printerConfigDetailsModel.getPrinterForCopyWorkCompletedEvent += new PrinterConfigDetailsModel.GetPrinterForCopyWorkCompletedEvent(printerConfigDetailsModel_getPrinterForCopyWorkCompletedEvent);
             printerConfigDetailsModel.printTestWorkCompletedEvent += new PrinterConfigDetailsModel.PrintTestWorkCompletedEvent(printerConfigDetailsModel_printTestWorkCompletedEvent);
+
+            printerConfigDetailsModel.Initialize();
         }
         /// <summary>
         /// Show component's view
@@ -204,6 +206,14 @@ namespace ZenlaDex.ConfigArea
             // so events raised during shutdown do not call back into this controller.
             try
             {
+                // The model initialization thread is waited for first, so its wiring and the
+                // model's own initialization have finished before anything is detached.
+                if (modelInitializationThread != null)
+                {
+                    modelInitializationThread.Join();
+                    modelInitializationThread = null;
+                }
+
                 if (printerConfigContainer != null)
                 {
                     printerConfigContainer.listRemoveButtonEvent -= new PrinterConfigDetailsContainer.ListRemoveButtonEvent(container_listRemovePrintersEvent);
@@ -373,7 +383,10 @@ namespace ZenlaDex.ConfigArea
             if (printerConfigDetailsModel != null)
             {
                 printerConfigDetailsModel.UpdatePrinter(printerConfigInstalledData);
-                updateNavigatorSelectionEvent(sender, -1);
+                if (updateNavigatorSelectionEvent != null)
+                {
+                    updateNavigatorSelectionEvent(sender, -1);
+                }
 
             }
         }  
@@ -430,6 +443,10 @@ namespace ZenlaDex.ConfigArea
         {
 
             log.Debug("printerConfigDetailsModel_getInstalledPrinterListWorkCompletedEvent(): Obtained Data, Loading PrinterConfigContainer.");
+            if (printerConfigDataSets == null)
+            {
+                printerConfigDataSets = new PrinterConfigDataSets();
+            }
             printerConfigDataSets.PrinterConfigInstalledEntity=new PrinterConfigInstalledEntity();
             // The new instance assigned here is replaced immediately on the next line by the list
             // received from the model.
