@@ -450,6 +450,7 @@ namespace ZenlaDex.ConfigArea
                 {
                     // Initialize builds a new agent and attaches the handlers to it before the
                     // update is sent.
+                    this.ShutDown();
                     this.Initialize();
                     this.printerConfigAgent.UpdatePrinter(printerConfigInstalledData);
                 }
