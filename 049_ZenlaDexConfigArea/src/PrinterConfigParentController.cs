@@ -371,7 +371,7 @@ namespace ZenlaDex.ConfigArea
         private void parentModel_getInstalledPrinterListWorkCompletedEvent(object sender, PrinterConfigInstalledData printerConfigInstalledData)
         {
             // fill out the printer tree
-            this.installedPrinterList = new PrinterConfigInstalledData();
+            PrinterConfigInstalledData previousList = this.installedPrinterList;
             // The received list replaces the current one. The navigator and the details list are
             // both filled from this same object.
             this.installedPrinterList = printerConfigInstalledData;
@@ -391,6 +391,11 @@ namespace ZenlaDex.ConfigArea
                 // The details view is shown after every list load, including loads that follow a
                 // removal or a refresh.
                 this.printerConfigDetailsController.ShowView();
+            }
+
+            if (previousList != null && previousList != printerConfigInstalledData)
+            {
+                previousList.Dispose();
             }
         }
 
@@ -425,10 +430,15 @@ namespace ZenlaDex.ConfigArea
         /// <param name="message">message</param>
         private void parentModel_connectionFailedEvent(object sender, string message)
         {
-            // This only records the failure. The message is shown only from Initialize, so a
-            // failure after startup is stored but not displayed here.
+            // The failure is recorded, and outside of Initialize it is also shown in the details
+            // area.
             this.displayError = true;
             this.errorMessage = message;    
+            if (!this.loading && this.printerConfigDetailsController != null)
+            {
+                this.printerConfigDetailsController.ShowView();
+                this.printerConfigDetailsController.DisplayError(message);
+            }
         }
 
         /// <summary>
