@@ -573,9 +573,9 @@ namespace ZenlaDex.ConfigArea
 
         private void bordersGrid_BeforeEdit(object sender, RowColEventArgs e)
         {
-            int row = bordersGrid.MouseRow;
-            int col = bordersGrid.MouseCol;
-	        // This checks the mouse position, not e.Row/e.Col. Row 0 is the header, column 0 is
+            int row = e.Row;
+            int col = e.Col;
+	        // This checks the edited cell in e.Row/e.Col. Row 0 is the header, column 0 is
 	        // the fixed column and column 1 is the film size, so none of these can be edited.
 	        if( row <= 0 || col <= 1)
 			    e.Cancel = true;
@@ -684,6 +684,10 @@ namespace ZenlaDex.ConfigArea
             // RowSel is the selected row. The film size is read from the hidden "FilmSize" column,
             // not the display column.
             int row = bordersGrid.RowSel;
+            if (row < bordersGrid.Rows.Fixed)
+            {
+                return;
+            }
 
             if (printTestEvent != null)
             {
