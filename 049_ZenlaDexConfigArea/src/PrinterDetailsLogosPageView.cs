@@ -558,7 +558,7 @@ namespace ZenlaDex.ConfigArea
     {
 
 			// Cancelling here keeps the header caption from being edited.
-			if(logoGrid.MouseRow <= 0)
+			if(e.Row <= 0)
 			{
 				e.Cancel=true;
 			}
