@@ -229,9 +229,11 @@ namespace ZenlaDex.ConfigArea
             }
             catch (Exception e)
             {
-                // A failure here leaves the list partly filled. It is written only to the console
-                // and not to log.
+                // A failure here empties the list and is logged, not thrown; with no LUT checked,
+                // validateFields then refuses the page instead of going on with a partial list.
                 Console.WriteLine(e.Message);
+                log.Error("LoadEditData(): loading the table rows failed", e);
+                lbTasteLuts.Items.Clear();
             }
         }
 
