@@ -545,7 +545,7 @@ namespace ZenlaDex.ConfigArea
 			int mouseRow = magnificationGrid.MouseRow;
 			int mouseCol = magnificationGrid.MouseCol;
 
-			if (mouseRow <= 1 || mouseCol == -1)
+			if (mouseRow <= 0 || mouseCol == -1)
 			{
 				return;
 			}
@@ -556,8 +556,8 @@ namespace ZenlaDex.ConfigArea
 			}
 
 			// Only an uncheck is guarded here: column 1 still reads false before the toggle lands,
-			// so a false value means the box is being checked and needs no test. Rows 0 and 1 are
-			// skipped, so a click on the header row or the first data row does nothing.
+			// so a false value means the box is being checked and needs no test. Row 0 is
+			// skipped, so a click on the header row does nothing.
 			if (mouseCol == 1 && (bool)magnificationGrid.GetData(mouseRow, 1) == false)
 			{
 				// Single quotes are doubled so that a type name containing an apostrophe still
@@ -598,10 +598,7 @@ namespace ZenlaDex.ConfigArea
 		/// </summary>
 		private void magnificationGrid_BeforeEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
 		{
-			int mouseRow = magnificationGrid.MouseRow;
-			int mouseCol = magnificationGrid.MouseCol;
-
-			if (mouseRow <= 0 || mouseCol != 1)
+			if (e.Row <= 0 || e.Col != 1)
 			{
 				e.Cancel = true;
 			}
