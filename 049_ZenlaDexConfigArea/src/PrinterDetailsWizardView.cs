@@ -208,6 +208,8 @@ namespace ZenlaDex.ConfigArea
             this.pcDataSets = printerConfigDataSets;
             this.editMode = PrinterDetailsEditMode.ADD;
             this.originalAlias = "";
+            this.currentPrinterType = "";
+            this.newPrinterDataSet = null;
 
             // Kept so the first type change in ADD mode can seed newPrinterData from the data
             // set's installed entry.
@@ -435,11 +437,12 @@ namespace ZenlaDex.ConfigArea
             switch (editMode)
             {
                 case PrinterDetailsEditMode.ADD:
-                    // In ADD mode, picking the same printer type as the previous pass skips the
-                    // type-details request and moves straight to the film page; only a changed
-                    // type raises getPrinterTypeDetailsRequestEvent and returns, leaving this page
+                    // In ADD mode, picking the same printer type as the previous pass, once its data
+                    // set has been built, skips the type-details request and moves straight to the
+                    // film page; a changed type or a missing data set raises
+                    // getPrinterTypeDetailsRequestEvent and returns, leaving this page
                     // shown until ContinueAddNewPrinter is called with the rebuilt data.
-                    if (currentPrinterType != printerType)
+                    if (currentPrinterType != printerType || newPrinterDataSet == null)
                     {
                         // For new printer being added, when user selects printer from different vendor, need to rebuild wizard data for printer type 
                         // chosen.  Only rebuild date if printer type has changed from previous, otherwise don't.
