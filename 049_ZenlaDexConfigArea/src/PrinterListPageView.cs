@@ -310,6 +310,7 @@ namespace ZenlaDex.ConfigArea
                 cmdCopy.Enabled = false;
                 cmdEdit.Enabled = false;
                 cmdRemove.Enabled = false;
+                cmdAdd.Visible = true;
                 label2.Visible = true;
             }
             else
@@ -420,11 +421,10 @@ namespace ZenlaDex.ConfigArea
 
         private void cmdRemove_Click(object sender, EventArgs e) 
         {
-            // Only an explicit No aborts here. Cancel, or closing the dialog, carries on toward
-            // removal.
+            // Anything but an explicit Yes aborts here, including Cancel or closing the dialog.
             if  (GenericDialog.Show(this, LR.GetString("LR_DELETE_THIS_PRINTER_QUESTION") + "\n" + LR.GetString("LR_NOTE_PRESET_REMOVAL"),
                                     LR.GetString("LR_DELETE"),  GenericDialog.GenericDialogButtons.YesNoCancel, 
-                                    System.Windows.Forms.MessageBoxIcon.Question) == GenericDialog.GenericDialogResult.No) 
+                                    System.Windows.Forms.MessageBoxIcon.Question) != GenericDialog.GenericDialogResult.Yes) 
             {
                 return;
             }
