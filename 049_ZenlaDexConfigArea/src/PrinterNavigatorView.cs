@@ -490,7 +490,8 @@ namespace ZenlaDex.ConfigArea
 		{
 			if (e.Button == System.Windows.Forms.MouseButtons.Right)
 			{
-				cancelMenu = true;
+				TreeNode clickedNode = treeView.GetNodeAt(e.X, e.Y);
+				cancelMenu = clickedNode != null && clickedNode != treeView.SelectedNode;
 				log.Debug("treeView_MouseDown(): right mouse button down");
 
 				// A right-click moves the selection to the node under the pointer, or to null when
@@ -504,6 +505,8 @@ namespace ZenlaDex.ConfigArea
 				if (currentNode == null)
 				{
 					log.Debug("treeView_MouseDown(): could not located tree node at this point");
+					treeViewContextMenu.MenuItems.Clear();
+					treeViewContextMenu.MenuItems.Add(navigatorRefreshMenuItem.CloneMenu());
 					return;
 				}
 
@@ -516,13 +519,13 @@ namespace ZenlaDex.ConfigArea
 						// nodes, while Refresh is always offered.
 						treeViewContextMenu.MenuItems.Clear();
 						treeViewContextMenu.MenuItems.Add(removeContainerMenuItem);
-						treeViewContextMenu.MenuItems.Add(navigatorRefreshMenuItem);
+						treeViewContextMenu.MenuItems.Add(navigatorRefreshMenuItem.CloneMenu());
 						treeView.ContextMenu = treeViewContextMenu;
 					}
 					else
 					{
 						treeViewContextMenu.MenuItems.Clear();
-						treeViewContextMenu.MenuItems.Add(navigatorRefreshMenuItem);
+						treeViewContextMenu.MenuItems.Add(navigatorRefreshMenuItem.CloneMenu());
 						treeView.ContextMenu = treeViewContextMenu;
 					}
 
@@ -547,8 +550,8 @@ namespace ZenlaDex.ConfigArea
 				GenericDialog.GenericDialogButtons.YesNo,
 				MessageBoxIcon.Question);
 
-			// Only an explicit No cancels. Any other dialog result goes on to remove the printer.
-			if(result==GenericDialog.GenericDialogResult.No)
+			// Anything but an explicit Yes cancels, including closing the dialog.
+			if(result!=GenericDialog.GenericDialogResult.Yes)
 				return;
 
 			// This relies on a printer node having been right-clicked first, since the remove item
