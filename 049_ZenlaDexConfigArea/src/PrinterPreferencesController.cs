@@ -37,8 +37,7 @@ namespace ZenlaDex.ConfigArea
         private string currentUserID;
 
         /// <summary>
-        /// Runs the view's save, and its result is ignored, so ValidateAndSave only reports the
-        /// validity check.
+        /// Runs the view's save, and its result is returned by ValidateAndSave.
         /// </summary>
         private ThrowableCallWrapper callWrapper = new ThrowableCallWrapper();
 
@@ -200,11 +199,12 @@ namespace ZenlaDex.ConfigArea
             bool retVal = true;
             if (this.view != null)
             {
-                // Save runs only when validation passes; a failed save still returns true.
+                // Save runs only when validation passes; a failed save returns false.
                 retVal = view.CheckValidity();
                 if (retVal)
                 {
-                    callWrapper.WrapCall(new DelegateViewSave(this.view.Save), new object[0]);
+                    retVal = callWrapper.WrapCall(new DelegateViewSave(this.view.Save), new object[0]) == ThrowableCallWrapperResult.Success
+                        && (bool)callWrapper.WrapCallReturnObject;
 
                 }
             }
