@@ -643,7 +643,7 @@ namespace ZenlaDex.ConfigArea
                 lblStatus.Visible = false;
                 // Controls are reloaded from data only when there are no unsaved edits, so calling
                 // LoadView again does not throw away the user's pending changes.
-                if (!this.IsDirty)
+                if (dirtyString == null || !this.IsDirty)
                 {
                     SetDefaultSystemPrinters();
 
@@ -662,6 +662,7 @@ namespace ZenlaDex.ConfigArea
                     if (mainTabview != null) mainTabview.ShowTabs("");
                 }
                 if (mainTabview != null) mainTabview.Visible = true;
+                loading = false;
                 UpdateNewLabel();
 
                 // This snapshot of control states is the baseline IsDirty compares against.
@@ -1147,20 +1148,20 @@ namespace ZenlaDex.ConfigArea
             {
                 // The default printer may be missing from the installed list, so it is added to
                 // all combos before being selected.
-                if (cboSystemGrayscalePrinter.FindString(ip.Alias) < 0)
+                if (cboSystemGrayscalePrinter.FindStringExact(ip.Alias) < 0)
                 {
                     AddDefaultPrinter(ip);
                 }
-                cboSystemGrayscalePrinter.SelectedIndex = cboSystemGrayscalePrinter.FindString(ip.Alias);
+                cboSystemGrayscalePrinter.SelectedIndex = cboSystemGrayscalePrinter.FindStringExact(ip.Alias);
             }
 
             if (ip2 != null)
             {
-                if (cboSystemColourPrinter.FindString(ip2.Alias) < 0)
+                if (cboSystemColourPrinter.FindStringExact(ip2.Alias) < 0)
                 {
                     AddDefaultPrinter(ip2);
                 }
-                cboSystemColourPrinter.SelectedIndex = cboSystemColourPrinter.FindString(ip2.Alias);
+                cboSystemColourPrinter.SelectedIndex = cboSystemColourPrinter.FindStringExact(ip2.Alias);
             }
         }
         //------------------
@@ -1177,20 +1178,20 @@ namespace ZenlaDex.ConfigArea
             // added to all combos if they are missing.
             if (ip != null)
             {
-                if (cboUserGrayscalePrinter.FindString(ip.Alias) < 0)
+                if (cboUserGrayscalePrinter.FindStringExact(ip.Alias) < 0)
                 {
                     AddDefaultPrinter(ip);
                 }
-                cboUserGrayscalePrinter.SelectedIndex = cboUserGrayscalePrinter.FindString(ip.Alias);
+                cboUserGrayscalePrinter.SelectedIndex = cboUserGrayscalePrinter.FindStringExact(ip.Alias);
             }
 
             if (ip2 != null)
             {
-                if (cboUserColourPrinter.FindString(ip2.Alias) < 0)
+                if (cboUserColourPrinter.FindStringExact(ip2.Alias) < 0)
                 {
                     AddDefaultPrinter(ip2);
                 }
-                cboUserColourPrinter.SelectedIndex = cboUserColourPrinter.FindString(ip2.Alias);
+                cboUserColourPrinter.SelectedIndex = cboUserColourPrinter.FindStringExact(ip2.Alias);
             }
 
             // The override choice is inferred: when the user's printer matches the system default
