@@ -53,8 +53,8 @@ namespace ZenlaDex.ConfigArea
 				new PriorsColumn("SameModality",		0.10,  LR.GetString("LR_SAME_MODALITY"),	typeof(bool),	true),
 				new PriorsColumn("SameSpecialty",		0.10,  LR.GetString("LR_SAME_SPECIALTY"),	typeof(bool),	true),
 				new PriorsColumn("OldestRelevant",		0.10,  LR.GetString("LR_OLDEST_RELEVANT"),	typeof(bool),	true),
-				new PriorsColumn("SummaryRelevant",		0.09,  LR.GetString("LR_KEY_IMAGES_ONLY"),	typeof(bool),	true),
-				new PriorsColumn("SummaryOnlyRelevant",	0.10,  LR.GetString("LR_HAS_KEY_IMAGES"),	typeof(bool),	true),
+				new PriorsColumn("SummaryRelevant",		0.09,  LR.GetString("LR_HAS_KEY_IMAGES"),	typeof(bool),	true),
+				new PriorsColumn("SummaryOnlyRelevant",	0.10,  LR.GetString("LR_KEY_IMAGES_ONLY"),	typeof(bool),	true),
 				new PriorsColumn("MaxStudies",			0.12,  LR.GetString("LR_MAXIMUM_STUDIES"),	typeof(short),	Convert.ToString(0)),
 				new PriorsColumn("MaxDaysOld",			0.11,  LR.GetString("LR_MAXIMUM_DAYS_OLD"),	typeof(short),	Convert.ToString(0))
 			};
