@@ -397,7 +397,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					StripVAChars = Convert.ToInt32(node.InnerText);
 				}
-				catch (InvalidCastException)
+				catch (Exception)
 				{
 					StripVAChars = 0;
 				}
@@ -424,7 +424,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					SingleClickDicate = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					SingleClickDicate = false;
 				}
@@ -437,7 +437,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					QdSpeech = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					QdSpeech = false ;
 				}
@@ -450,7 +450,7 @@ namespace ZenlaDex.ConfigArea
                 {
                     WordIntegration = Convert.ToBoolean(node.InnerText);
                 }
-                catch (InvalidCastException)
+                catch (FormatException)
                 {
                     WordIntegration = false;
                 }
@@ -463,7 +463,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					DefaultSync = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					DefaultSync = false ;
 				}
@@ -478,7 +478,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					TalkSync = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					TalkSync = false ;
 				}
@@ -491,7 +491,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					DisplayAfterLogin = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					DisplayAfterLogin = false ;
 				}
@@ -504,7 +504,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					DisplayAfterBeginDict = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					DisplayAfterBeginDict = false ;
 				}
@@ -523,7 +523,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					DisplayAfterEndDict = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					DisplayAfterEndDict = false ;
 				}
@@ -536,7 +536,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					DisplayAfterOpeningStudy = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					DisplayAfterOpeningStudy = false ;
 				}
@@ -550,7 +550,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					DictSync = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					DictSync = false ;
 				}
@@ -563,7 +563,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					SpeechInterActive = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					SpeechInterActive = false;
 				}
@@ -576,7 +576,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					UseBackgroundReporting = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					// An unreadable value enables background reporting, unlike the other flags,
 					// which fall back to false.
@@ -593,7 +593,7 @@ namespace ZenlaDex.ConfigArea
 					{
 						UseBackgroundReporting = Convert.ToBoolean( node.InnerText ) ;
 					}
-					catch (InvalidCastException)
+					catch (FormatException)
 					{
 						UseBackgroundReporting = true;
 					}
@@ -607,7 +607,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					RisThirdPartyDictation = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					RisThirdPartyDictation = false;
 				}
@@ -620,7 +620,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					RisThirdPartyAnalog = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					RisThirdPartyAnalog = false ;
 				}
@@ -633,7 +633,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					RisThirdPartyAnalogSingleClick = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					RisThirdPartyAnalogSingleClick =false ;
 				}
@@ -646,7 +646,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					RisThirdPartySerial = Convert.ToBoolean( node.InnerText ) ;
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					RisThirdPartySerial = false;
 				}
@@ -659,7 +659,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					ShowCorrectionRemark = Convert.ToBoolean(node.InnerText);
 				}
-				catch (InvalidCastException)
+				catch (FormatException)
 				{
 					ShowCorrectionRemark = false;
 				}
