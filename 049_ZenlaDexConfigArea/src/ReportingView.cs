@@ -1390,7 +1390,7 @@ namespace ZenlaDex.ConfigArea
 						// When TalkStation is chosen, a focus option and a sync option are filled
 						// in if none is set. Begin-dictation and the default sync are the
 						// defaults.
-						if (!chkDisplayAfterBeginDict.Checked && !chkDisplayAfterEndDict.Checked && !chkDisplayAfterLogin.Checked)
+						if (!chkDisplayAfterBeginDict.Checked && !chkDisplayAfterEndDict.Checked && !chkDisplayAfterLogin.Checked && !chkDisplayAfterOpeningStudy.Checked)
 							this.chkDisplayAfterBeginDict.Checked = true;
 						if (!this.chkTalkSync.Checked && !chkDefault.Checked)
 							this.chkDefault.Checked = true;
