@@ -436,6 +436,10 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
 
         private void permissionsWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (this.exceptionFactory == null)
+            {
+                return;
+            }
             ServiceAgentEventArgs eventArgs = new ServiceAgentEventArgs();
             // An exception thrown in DoWork arrives here as e.Error. Anything that is not already
             // a ServiceAgentException is wrapped, so listeners see a single error type on both the
@@ -458,10 +462,14 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             // CancelAsync and Dispose skip this finished worker.
             this.OnPermissionDataRetrieved(eventArgs);
 
-            this.permissionsWorker.DoWork -= new DoWorkEventHandler(permissionsWorker_DoWork);
-            this.permissionsWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(permissionsWorker_RunWorkerCompleted);
-            this.permissionsWorker.Dispose();
-            this.permissionsWorker = null;
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            worker.DoWork -= new DoWorkEventHandler(permissionsWorker_DoWork);
+            worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(permissionsWorker_RunWorkerCompleted);
+            worker.Dispose();
+            if (this.permissionsWorker == worker)
+            {
+                this.permissionsWorker = null;
+            }
         }
 
 
@@ -477,6 +485,10 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
         /// </summary>
         private void accessControlRulesWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (this.exceptionFactory == null)
+            {
+                return;
+            }
             ServiceAgentEventArgs eventArgs = new ServiceAgentEventArgs();
             if (e.Error != null)
             {
@@ -494,10 +506,14 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             }
             this.OnAccessControlRuleDataRetrieved(eventArgs);
 
-            this.accessControlRulesWorker.DoWork -= new DoWorkEventHandler(accessControlRulesWorker_DoWork);
-            this.accessControlRulesWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(accessControlRulesWorker_RunWorkerCompleted);
-            this.accessControlRulesWorker.Dispose();
-            this.accessControlRulesWorker = null;
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            worker.DoWork -= new DoWorkEventHandler(accessControlRulesWorker_DoWork);
+            worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(accessControlRulesWorker_RunWorkerCompleted);
+            worker.Dispose();
+            if (this.accessControlRulesWorker == worker)
+            {
+                this.accessControlRulesWorker = null;
+            }
         }
 
 
@@ -514,6 +530,10 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
         /// </summary>
         private void operationsWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (this.exceptionFactory == null)
+            {
+                return;
+            }
             ServiceAgentEventArgs eventArgs = new ServiceAgentEventArgs();
             if (e.Error != null)
             {
@@ -531,10 +551,14 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             }
             this.OnOperationDataRetrieved(eventArgs);
 
-            this.operationsWorker.DoWork -= new DoWorkEventHandler(operationsWorker_DoWork);
-            this.operationsWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(operationsWorker_RunWorkerCompleted);
-            this.operationsWorker.Dispose();
-            this.operationsWorker = null;
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            worker.DoWork -= new DoWorkEventHandler(operationsWorker_DoWork);
+            worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(operationsWorker_RunWorkerCompleted);
+            worker.Dispose();
+            if (this.operationsWorker == worker)
+            {
+                this.operationsWorker = null;
+            }
         }
 
 
