@@ -116,7 +116,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
                     {
                         // This path returns the full document, which is never cached, so every
                         // untyped read goes back to the web service.
-                        userPreferencesXML = xmlPreferencesNode.OuterXml;
+                        userPreferencesXML = xmlPreferencesNode != null ? xmlPreferencesNode.OuterXml : "";
                     }
                     else
                     {
@@ -308,9 +308,9 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
                 groupAttribute.Value = type.GroupName;
                 itemGroupNode.Attributes.Append(groupAttribute);
 
-                // When preferencesXml is empty, the merged keys are not written. Only the bare
-                // group element is sent.
-                if (!String.IsNullOrEmpty(preferencesXml))
+                // When both preferencesXml and preferenceKey are empty, the merged keys are not
+                // written. Only the bare group element is sent.
+                if (!String.IsNullOrEmpty(preferencesXml) || !String.IsNullOrEmpty(preferenceKey))
                 {
                     // Supports the key/group role
                     XmlNode itemMainNode = xmlDocument.CreateNode(XmlNodeType.Element, "item", "");
