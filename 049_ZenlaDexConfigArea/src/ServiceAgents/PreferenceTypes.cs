@@ -283,10 +283,8 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
 
             public override void SetPreferences(string entityKey, string preferencesXml, ArrayList childDNs)
             {
-                // This uses the store field directly, not the Store property, so the default store
-                // is not made here. It needs Store to have been read or set first, or store is
-                // null.
-                store.UpdatePreferences(entityKey, null, preferencesXml, childDNs);
+                // This uses the Store property, so the default store is made here if none was set.
+                Store.UpdatePreferences(entityKey, null, preferencesXml, childDNs);
             }
 
             /// <summary>
@@ -296,9 +294,8 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             /// <param name="childDNs"></param>
             public override void ClearPreferences(string entityKey, ArrayList childDNs)
             {
-                // As in SetPreferences, this reads the field and not the property, so it depends
-                // on the store already being made.
-                store.ClearPreferences(entityKey, null, childDNs);
+                // As in SetPreferences, this reads the property, so the store is made if needed.
+                Store.ClearPreferences(entityKey, null, childDNs);
             }
 
             /// <summary>
@@ -852,9 +849,8 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             /// </summary>
             public override string GetAllPreferencesForGroup()
             {
-                // This reads the store field, not the property, so it relies on Store having been
-                // read or set before.
-                var fullPreferencesXml = store.RetrieveAllPreferencesForGroup(this);
+                // This reads the Store property, so the default store is made if none was set.
+                var fullPreferencesXml = Store.RetrieveAllPreferencesForGroup(this);
                 return StripPreferences(fullPreferencesXml, null);
             }
         }
