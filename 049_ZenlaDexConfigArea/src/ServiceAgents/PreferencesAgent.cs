@@ -33,8 +33,8 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
         /// </summary>
         private string entityKey;
         /// <summary>
-        /// The two-argument GetPreferences overloads leave this unchanged, so a key from an earlier
-        /// three-argument call is still passed on to the type.
+        /// The two-argument GetPreferences overloads clear this, so no preference key is passed
+        /// on to the type.
         /// </summary>
         private string preferenceKey;
         private readonly ServiceAgentExceptionFactory exceptionFactory;
@@ -74,6 +74,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
         public void GetPreferences(string key, bool asynchronous)
         {
             entityKey = key;
+            preferenceKey = null;
 
             // In asynchronous mode PreferenceData is not ready when this returns; wait for
             // GetPreferencesCompleted.
@@ -259,14 +260,16 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             // application, so that we get the right resources for the current culture.
             Thread.CurrentThread.CurrentUICulture = Thread.CurrentThread.CurrentCulture;
             // An exception here is not rethrown by the worker; it ends up in
-            // RunWorkerCompletedEventArgs.Error, which WorkerCompleted does not check, so the
-            // handler still runs with PreferenceData left at its previous value.
+            // RunWorkerCompletedEventArgs.Error, where WorkerCompleted clears PreferenceData
+            // before the handler runs.
             PreferenceData = RetrievePreferences();
         }
         private void WorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             // Runs on the thread that started the worker when it has a synchronization context,
             // such as the UI thread.
+            if (e.Error != null)
+                PreferenceData = null;
             if (GetPreferencesCompleted != null)
                 GetPreferencesCompleted(this);
         }
