@@ -155,14 +155,16 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
         {
             #region setup vars
             PerfLog("GetInstalledPrinterListHelper: ", "BEGIN", String.Empty);
-            CacheManager cacheManager = CacheManager.GetCacheManager();
-            // Get the system profile
-            PrinterConfigInstalledData systemData = cacheManager.GetData<PrinterConfigInstalledData>(CACHE_KEY_PRINTER_PREFERENCES + "SYSTEM", () => { return printerService.GetListOfInstalledPrintersById("SYSTEM"); });
+            CacheManager cacheManager;
+            PrinterConfigInstalledData systemData;
             PrinterConfigInstalledData data;
             #endregion
             #region get installedPrinter data
             try
             {
+                cacheManager = CacheManager.GetCacheManager();
+                // Get the system profile
+                systemData = cacheManager.GetData<PrinterConfigInstalledData>(CACHE_KEY_PRINTER_PREFERENCES + "SYSTEM", () => { return printerService.GetListOfInstalledPrintersById("SYSTEM"); });
                 // A null, empty or "SYSTEM" profile reuses the system data instead of making a
                 // second call. Any other ID gets its own cache entry, e.g. "abc" is cached under
                 // "PrinterPrefencesabc".
@@ -175,12 +177,12 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             }
             catch (Exception connectionException)
             {
-                // Connection failures are reported only through connectionFailedEvent. With no
-                // subscriber the exception is neither logged nor rethrown, and the caller just
+                // Connection failures are logged and reported through connectionFailedEvent. With no
+                // subscriber the exception is not rethrown, and the caller just
                 // gets no completion event.
+                log.Error("GetInstalledPrinterListHelper: Unable to Connect to App Server. Cannot load installed printer list.", connectionException);
                 if (this.connectionFailedEvent != null)
                 {
-                    log.Error("GetInstalledPrinterListHelper: Unable to Connect to App Server. Cannot load installed printer list.", connectionException);
                     this.connectionFailedEvent(this, LR.GetString("LR_PRINTER_CONFIG_CONNECTION_ERROR_MESSAGE"));
                 }
                 PerfLog("GetInstalledPrinterListHelper: ", "END", connectionException.Message);
@@ -247,6 +249,8 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             {
                 Console.WriteLine("ERROR : " + ex.Message);
                 log.Error("GetPrinterByRef: call to GetPrinterDetailsByAERef web service method failed");
+                if (this.connectionFailedEvent != null)
+                    this.connectionFailedEvent(this, LR.GetString("LR_PRINTER_CONFIG_CONNECTION_ERROR_MESSAGE"));
                 PerfLog("GetPrinterByRef: ", "END", ex.Message);
                 return;
             }
@@ -364,8 +368,8 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             {
                 log.Error("UpdatePrinter: call to CreatePrinter web service method failed " + ex.Message);
                 PerfLog("UpdatePrinter: ", "END", ex.Message);
-                // A failed call is only logged. No event is raised and no cache is cleared.
-                return;
+                // A failed call is rethrown. No event is raised and no cache is cleared.
+                throw;
             }
 
             // The data set must hold at least one InstalledPrinterConfig row, because row 0
@@ -422,9 +426,9 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
                 }
                 catch
                 {
-                    // A reference whose call threw is only logged and is not added to the failed
-                    // list. If only exceptions occur, the overall result is still true.
+                    // A reference whose call threw is logged and added to the failed list.
                     log.Error("RemovePrinters: call to DeletePrinter web service method failed for printer: " + ar);
+                    failedToRemovePrinters.Add(ar);
                 }
             }
 
@@ -463,7 +467,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             ArrayList failedToRemovePresets = new ArrayList();
 
             // Each preset is deleted separately, so one failure does not stop the rest. A call
-            // that throws is logged but not counted as failed.
+            // that throws is logged and counted as failed.
             foreach (long ar in presetRefs)
             {
                 try
@@ -478,6 +482,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
                 catch
                 {
                     log.Error("RemovePresets: call to DeletePreset web service method failed for preset: " + ar);
+                    failedToRemovePresets.Add(ar);
                 }
             }
 
@@ -666,7 +671,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             try
             {
                 // The default printers are updated first. If that call throws, the details are not
-                // sent and no event is raised, but the caches below are still cleared.
+                // sent and the event reports false, and the caches below are still cleared.
                 printerService.UpdateUserDefaultPrinter(ProfileId, ColorAeRef, MonoAeRef);
                 
                 
@@ -684,6 +689,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             {
                 String error = "UpdatePrinterDetails: Printer Service failed to Update User Default Printers: " + er.Message;
                 log.Error(error);
+                this.OnUpdatePrinterDefaultsWorkCompleted(false);
             } 
             #region Remove Cache Key For Printer Preferences
             // This cache clearing runs whether or not the updates succeeded.
@@ -693,7 +699,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             // invalidate the system cached item
             if (ProfileId != "")
             {
-                invalidateCache(CACHE_KEY_PRINTER_PREFERENCES);
+                invalidateCache(CACHE_KEY_PRINTER_PREFERENCES + "SYSTEM");
             }
             #endregion
             PerfLog("UpdatePrinterDetails: ", "END", String.Empty);
