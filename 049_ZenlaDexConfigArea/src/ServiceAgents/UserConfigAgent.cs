@@ -582,9 +582,9 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
         public void UserPreferenceConfiguredChanged(RoleData.UserProfileRow newUserData)
         {
             string selectFilter = string.Concat("ID=", newUserData.ID);
-            // Indexing [0] throws when no profile has this ID, so the null check below only covers
-            // a row of another type.
-            RoleData.UserProfileRow userRow = this.userRoleData.UserProfile.Select(selectFilter)[0] as RoleData.UserProfileRow;
+            // When no profile has this ID there is nothing to update and the row stays null.
+            DataRow[] foundRows = this.userRoleData.UserProfile.Select(selectFilter);
+            RoleData.UserProfileRow userRow = foundRows.Length > 0 ? foundRows[0] as RoleData.UserProfileRow : null;
             if (userRow != null)
             {
                 userRow.IsPreferenceConfigured = newUserData.IsPreferenceConfigured;
@@ -597,7 +597,8 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             // O'Neil becomes O''Neil.
             string escapedDn = userDn == null ? null : userDn.Replace("'", "''");
             string selectFilter = "DataSrcName='" + escapedDn + "'";
-            RoleData.UserProfileRow userRow = this.userRoleData.UserProfile.Select(selectFilter)[0] as RoleData.UserProfileRow;
+            DataRow[] foundRows = this.userRoleData.UserProfile.Select(selectFilter);
+            RoleData.UserProfileRow userRow = foundRows.Length > 0 ? foundRows[0] as RoleData.UserProfileRow : null;
             if (userRow != null)
             {
                 userRow.IsPreferenceConfigured = isConfigured;
