@@ -48,6 +48,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
 		public void GetAllTemplates(object sender)
 		{
 			configData = null;
+			errorMsg = "";
 			// Slot 0 holds the templates, slot 1 the options and slot 2 the text attributes.
 			configData = new ZenlaDex.Pacs.Data.WYSIWYGConfigData[3];
 			if (printerService != null)
@@ -61,8 +62,8 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
 				}
 				catch (Exception wsEx)
 				{
-					// errorMsg is never reset, so a later successful load still reports the last
-					// failure message.
+					// errorMsg is reset at the start of each load, so only this load's failure is
+					// reported.
 					errorMsg = "GetAllTemplates(): Printer Service failed to get templates: " + wsEx.Message;
 					log.Error(errorMsg);
 					// Subscribers receive null data on any failure, even if some slots had already
