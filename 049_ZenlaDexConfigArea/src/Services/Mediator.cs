@@ -39,9 +39,14 @@ namespace ZenlaDex.ConfigArea.Services
                .Where(a => a.target.Target != null && a.target.Target.GetType() == type)
                .Select(a => a.map).ToList();
 
-            // The whole message entry is removed, so handlers of other types subscribed to the
-            // same message are dropped as well.
-            removeList.ForEach(p => messageToActionsMap.Remove(p.Key));
+            // Only handlers of this type are dropped; a message entry is removed once no
+            // handlers remain for it.
+            removeList.ForEach(p =>
+            {
+                var remaining = p.Value.Where(a => a.Target == null || a.Target.GetType() != type).ToList();
+                if (remaining.Count == 0) messageToActionsMap.Remove(p.Key);
+                else messageToActionsMap[p.Key] = remaining;
+            });
         }
 
         public static void Publish(string message, object parameter)
