@@ -94,6 +94,17 @@ namespace ZenlaDex.ConfigArea.Services.ViewModel
                     log.Debug("OnExport: finished export");
                 };
 
+            this.worker.RunWorkerCompleted += (a, b) =>
+                {
+                    if (b.Error != null)
+                    {
+                        log.Error("OnExport: export failed", b.Error);
+                        // The progress window closes only at 100, which the failed work never reported.
+                        dialog.OnProgressChanged(this, new ProgressChangedEventArgs(100, null));
+                        ServiceFactory.MessageDialogService.ShowError(b.Error.Message, "Export");
+                    }
+                };
+
             this.worker.RunWorkerAsync();
             this.dialog.OpenProgressDialog();
         }
