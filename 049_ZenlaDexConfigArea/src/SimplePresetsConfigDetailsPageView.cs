@@ -251,7 +251,8 @@ namespace ZenlaDex.ConfigArea
 		private void InitializeComponent()
 		{
 			this.panelLeft = new System.Windows.Forms.Panel();
-			this.errorProvider = new System.Windows.Forms.ErrorProvider();
+			this.components = new System.ComponentModel.Container();
+			this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
 			this.SuspendLayout();
 			// 
 			// panelLeft
