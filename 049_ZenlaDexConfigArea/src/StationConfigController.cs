@@ -697,6 +697,7 @@ namespace ZenlaDex.ConfigArea
                 {
                     // Cancel the event, there were there was a save error, it was displayed to the use in the StationConfigDetailsView.SaveItem.
                     nodeItemEventArgs.Cancel = true;
+                    return;
                 }
             }
 
