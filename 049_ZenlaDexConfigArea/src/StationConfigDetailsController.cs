@@ -152,7 +152,7 @@ namespace ZenlaDex.ConfigArea
                     ModelExceptionFactory mef = new ModelExceptionFactory();
                     ModelException me = mef.Create(ZenlaDex.LanguageResources.LR.GetString("LR_MODEL_COMMUNICATION_ERROR_NON_RECOVERABLE_GUI_MESSAGE"),
                         new InvalidOperationException("Communications error prevented Stations from saving", sae), "ShutDown: ");
-                    callWrapper.HandleClientException(me);
+                    (callWrapper ?? new ThrowableCallWrapper()).HandleClientException(me);
                 }
 
                 if (stationConfigDetailsModel != null)
@@ -378,7 +378,10 @@ namespace ZenlaDex.ConfigArea
 
         private void stationConfigDetailsModel_modifiedFlagChangedEvent(object sender, bool statusFlag)
         {
-            UpdateStationNameLabelModified(statusFlag);
+            if (stationConfigDetailsView != null)
+            {
+                UpdateStationNameLabelModified(statusFlag);
+            }
 
             if (detailsModelModifiedFlagChanged != null)
             {
