@@ -147,6 +147,8 @@ namespace ZenlaDex.ConfigArea
           this.xPanderList.CheckResizeAllowed -= new CheckResizeAllowedEventHandler(this.xPanderList_CheckResizeAllowed);
         if (this.stationConfigGeneralAreaView != null)
           this.stationConfigGeneralAreaView.ShutDown();
+        if (this.stationConfigDisplayAreaView != null)
+          this.stationConfigDisplayAreaView.ShutDown();
         if (this.generalXPander != null)
         {
           this.generalXPander.Dispose();
