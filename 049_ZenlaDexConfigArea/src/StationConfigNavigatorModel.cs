@@ -213,6 +213,7 @@ namespace ZenlaDex.ConfigArea
                     // add new row to main dataset
                     StationListData.StationListRow mainNewRow = stationList.StationList.NewStationListRow();
                     // copy it over
+                    mainNewRow.ID = receiptRow.ID;
                     mainNewRow.DataSrcName = receiptRow.DataSrcName;
                     if ( !receiptRow.IsParentDataSrcNameNull() )
                     {
