@@ -1225,7 +1225,10 @@ namespace ZenlaDex.ConfigArea
 			// The listener is told about the first selected node directly. Setting SelectedNode
 			// above is not relied on to raise the event.
 			NodeItemArgs nodeItemArgsClicked = (NodeItemArgs) treeView.SelectedNodes[0].Tag;
-			treeNodeSelected(this, new NodeItemEventArgs(nodeItemArgsClicked));
+			if (treeNodeSelected != null)
+			{
+				treeNodeSelected(this, new NodeItemEventArgs(nodeItemArgsClicked));
+			}
 		}
 
         #endregion
