@@ -198,7 +198,7 @@ namespace ZenlaDex.ConfigArea
                 lblDescription.Width = (int)(g.MeasureString(lblDescription.Text, lblDescription.Font).Width) - 170;
                 lblDescription.Height = (int)(g.MeasureString(lblDescription.Text, lblDescription.Font).Height) + 30;
             }
-            lblContainerName.Location = new Point(lblDescription.Bottom + 10, lblDescription.Left + 30);
+            lblContainerName.Location = new Point(lblDescription.Left + 30, lblDescription.Bottom + 10);
             this.cmbContainerNames.Location = new Point(lblContainerName.Right + 105, lblContainerName.Top);
             lblStartIP.Location = new Point(lblContainerName.Left, lblContainerName.Bottom + 10);
             lblEndIP.Location = new Point(lblStartIP.Left, lblStartIP.Bottom + 10);
@@ -295,9 +295,8 @@ namespace ZenlaDex.ConfigArea
 
 
         /// <summary>
-        /// Opens the dialog with a fixed container name and prefilled addresses. Both addresses
-        /// must be accepted by IPAddress.Parse; otherwise the exception is logged and the layout
-        /// step does not run.
+        /// Opens the dialog with a fixed container name and prefilled addresses. An address that
+        /// is not accepted by IPAddress.TryParse is left empty, and the layout step still runs.
         /// </summary>
         public StationContainerMapping(string stationContainerName, string startIPAddress, string endIPAddress)
         {
@@ -311,8 +310,8 @@ namespace ZenlaDex.ConfigArea
                 // Must be set before stationContainerLayout runs.
                 fillContainerListNames = false;
                 SingleContainerName = stationContainerName;
-                this.startIp = System.Net.IPAddress.Parse(startIPAddress);
-                this.endIp =System.Net.IPAddress.Parse(endIPAddress);
+                System.Net.IPAddress.TryParse(startIPAddress, out this.startIp);
+                System.Net.IPAddress.TryParse(endIPAddress, out this.endIp);
                 stationContainerLayout();
             }
             catch (Exception e) { log.Error("StationContainerMappingThere was an error in the station container mapping. The error is " + e); }
