@@ -160,19 +160,23 @@ namespace ZenlaDex.ConfigArea
         {
             // Configuration is copied by serializing and deserializing, so the clone has its own
             // entity and recomputed flags.
-            return new StudyRule
+            StudyRule copy = new StudyRule
             {
                 Name = this.name,
                 DisplayedByPermissionID = displayedByPermissionID,
                 DataSrcName = dataSrcName,
                 Inherited = inherited,
                 ClassName = className,
-                Configuration = Configuration,
                 Description = description,
                 LastValidName = lastValidName,
                 ValidationMessage = validationMessage,
                 GUID = guid
             };
+            if (ruleEntity != null)
+            {
+                copy.Configuration = Configuration;
+            }
+            return copy;
         }
 
         public bool Inherited
