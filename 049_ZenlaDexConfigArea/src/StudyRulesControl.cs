@@ -1263,7 +1263,7 @@ namespace ZenlaDex.ConfigArea
 				{
 					// If the prefixed name fails the length check, it is cut to its first 64
 					// characters and made unique again with a 64-character limit.
-					copiedStudyRule.Name = ConfigAreaHelper.IncrementStringCopy(AccessControlModel.PermissionNames, copiedStudyRule.Name.Substring(0,64), 64);
+					copiedStudyRule.Name = ConfigAreaHelper.IncrementStringCopy(AccessControlModel.StudyRuleNames, copiedStudyRule.Name.Substring(0,64), 64);
 				}
                 
                 // we don't copy things under the same permission and we don't want anything to believe
