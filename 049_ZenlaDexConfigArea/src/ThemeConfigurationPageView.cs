@@ -300,9 +300,14 @@ namespace ZenlaDex.ConfigArea
             // A custom theme has no matching image, so the previously loaded preview is kept.
             if (ApplicationConfiguration.Current.Theme.ToString() != "Custom")
             {
-                // A new bitmap replaces the old one each time without disposing it; only the
+                // A new bitmap replaces the old one each time and the old one is disposed; the
                 // latest is released in Dispose.
+                Bitmap oldBitmap = previewBitmap;
                 previewBitmap = ImpaxGraphics.GetBitmap(ApplicationConfiguration.Current.Theme.ToString() + ".jpg", 900, 520);
+                if (oldBitmap != null)
+                {
+                    oldBitmap.Dispose();
+                }
             }
             panelLeft.Invalidate();
         }
