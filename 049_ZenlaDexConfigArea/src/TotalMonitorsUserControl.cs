@@ -112,6 +112,7 @@ namespace ZenlaDex.ConfigArea
         {
             this.Name = "TotalMonitorsView";
             this.Size = new System.Drawing.Size(260, 204);
+            this.SizeChanged += new System.EventHandler(this.TotalMonitorsView_SizeChanged);
         }
         #endregion
 
