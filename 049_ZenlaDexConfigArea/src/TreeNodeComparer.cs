@@ -11,11 +11,11 @@ namespace ZenlaDex.ConfigArea
 	{
 		public int Compare(Crownwood.Magic.Controls.Node left, Crownwood.Magic.Controls.Node right)
 		{
-		    // A null tag on the left wins before the right side is looked at, so two untagged
-		    // nodes still compare as -1 and never as equal.
+		    // An untagged node on the left sorts before a tagged node on the right, and two untagged
+		    // nodes compare as equal.
 		    if (left.Tag == null)
 			{
-				return -1;
+				return right.Tag == null ? 0 : -1;
 			}
             if (right.Tag == null)
 			{
