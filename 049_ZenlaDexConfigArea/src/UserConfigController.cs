@@ -785,9 +785,16 @@ namespace ZenlaDex.ConfigArea
 
                 //find the UI with the same profileId as the profile we're checking for re-assignment
                 UserConfigAgent webAgent = new UserConfigAgent();
-                webAgent.Initialize();
-                RoleData Roles = webAgent.GetRole(AD_Role_Roots.ToArray(typeof(string)) as string[]);
-                webAgent.Dispose();
+                RoleData Roles;
+                try
+                {
+                    webAgent.Initialize();
+                    Roles = webAgent.GetRole(AD_Role_Roots.ToArray(typeof(string)) as string[]);
+                }
+                finally
+                {
+                    webAgent.Dispose();
+                }
 
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 
@@ -1293,6 +1300,9 @@ namespace ZenlaDex.ConfigArea
                                 catch
                                 {
                                     //user profile not to be found, throws exception, forcing the refresh.
+                                    userConfigNavigatorController.Refresh(true);
+                                    log.Error("ControllerWSSaveRoles() Non-fatal error. Concurrency check failed. Data re-loaded.");
+                                    GenericDialog.Show(null, LR.GetString("LR_CONCURRENCY_ERROR_WITH_RELOAD"), LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK, ZenlaDex.GraphicsResources.ImpaxGraphics.GetIcon("ICON_ValidationError.ico"));
                                     check = false;
                                     break;
 
@@ -1319,6 +1329,7 @@ namespace ZenlaDex.ConfigArea
                             break;
                         }
                     }
+                    webAgent.Dispose();
                 }
             }
 
@@ -1419,6 +1430,8 @@ namespace ZenlaDex.ConfigArea
                     webAgent.SaveRoles(Roles);
                     retVal = true;
                 }
+
+                webAgent.Dispose();
 
                 // Changes are accepted even after an error code, so the same edits are not sent
                 // again by the next save.
@@ -1555,7 +1568,11 @@ namespace ZenlaDex.ConfigArea
             UserData data = (UserData)userData.GetChanges();
             UserData origRowData = (UserData)data.Copy();
             origRowData.RejectChanges();
-            string oldname = origRowData.User[0].Name;
+            string oldname = "";
+            if (origRowData.User.Count > 0)
+            {
+                oldname = origRowData.User[0].Name;
+            }
             string newname = "";
 						
             // A deleted row has no current Name to read, so newname stays empty for a deletion.
@@ -1584,6 +1601,8 @@ namespace ZenlaDex.ConfigArea
                     retValue = webAgent.SaveUser((UserData)data.GetChanges(), ref retUserData, userProfileDn, alternateNames);
                 }
             }
+
+            webAgent.Dispose();
 
 
             if (retValue >= 0)
@@ -1747,6 +1766,7 @@ namespace ZenlaDex.ConfigArea
             // A return value of 0 is the only success case handled here; any other value skips the
             // local merge and is passed back unchanged.
             int retval = ma.AddUser(ref data, destRoleRow.DataSrcName, true, false, out changedRoles, out modifiedUser, userProfileDn, alternateNames);
+            ma.Dispose();
 
             if (retval == 0)
             {
