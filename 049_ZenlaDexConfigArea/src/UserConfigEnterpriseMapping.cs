@@ -1535,13 +1535,16 @@ namespace ZenlaDex.ConfigArea
 
 
     /// <summary>
-    /// Changing the view clears the inputs and searches again with the current text, so the tree
-    /// matches the new view.
+    /// Changing the view clears the inputs and, once logged in, searches again with the current
+    /// text, so the tree matches the new view.
     /// </summary>
     private void ServerViewComboBox_SelectedIndexChanged(object sender, EventArgs e)
     {
-       PasswordConfigTextItem.ConfigValue = "";
-       LoginConfigTextItem.ConfigValue    = "";
+       if(searchPanel.Enabled)
+       {
+          PasswordConfigTextItem.ConfigValue = "";
+          LoginConfigTextItem.ConfigValue    = "";
+       }
        MappingToLabel.Text                = "";
       
        TalkStationTextItem.ConfigValue    = "";
@@ -1551,7 +1554,7 @@ namespace ZenlaDex.ConfigArea
        
        EntryWrap serverEW                 = ServerNameComboBox.SelectedItem as EntryWrap;
      
-       if(serverEW != null)
+       if(serverEW != null && searchPanel.Enabled)
           PerformSearchAtServer();
     }
 
