@@ -46,6 +46,7 @@ namespace ZenlaDex.ConfigArea
                     view.ShowDifferencesChanged -= OnViewShowDifferencesChanged;
                     view.UserNodeSelected -= OnUserNodeSelected;
                     view.RoleNodeSelected -= OnRoleNodeSelected;
+                    view.RoleNodeExpanded -= OnRoleNodeExpanded;
                     view.UserProfileNodeSelected -= OnUserProfileNodeSelected;
                     view.RefreshData -= OnViewRefreshData;
                     view.NodeSelected -= OnNodeSelected;
@@ -943,11 +944,17 @@ namespace ZenlaDex.ConfigArea
 
             if (!isRootNodeWithTooMuchUsers)
             {
-                // The wait cursor covers a synchronous load. If the load throws, the cursor is not
-                // set back by this method.
+                // The wait cursor covers a synchronous load. If the load throws, the cursor is
+                // still set back by this method.
                 view.Cursor = Cursors.WaitCursor;
-                model.LoadUsersForRole(roleRow);
-                view.Cursor = Cursors.Default;
+                try
+                {
+                    model.LoadUsersForRole(roleRow);
+                }
+                finally
+                {
+                    view.Cursor = Cursors.Default;
+                }
             }
         }
 
