@@ -291,7 +291,9 @@ namespace ZenlaDex.ConfigArea
 
 		private void model_ClearCacheOnLogoutChanged(Object sender, EventArgs e)
 		{
+			clearCacheOnLogoutCheck.CheckedChanged -= new EventHandler(clearCacheOnLogoutCheck_CheckedChanged);
 			clearCacheOnLogoutCheck.Checked = model.ClearCacheOnLogout;
+			clearCacheOnLogoutCheck.CheckedChanged += new EventHandler(clearCacheOnLogoutCheck_CheckedChanged);
 		}
  
 		private void limitPriorsUpDown_ValueChanged(Object sender, EventArgs e)
