@@ -98,6 +98,7 @@ namespace ZenlaDex.AtAGlance.Config
 
             new ExceptionLogger(view);
             view.ShowDialog(this.view);
+            view.Dispose();
         }
 
         private void OnNewMessageCreated(
@@ -201,6 +202,7 @@ namespace ZenlaDex.AtAGlance.Config
             view.LinkSaved += new AtAGlanceConfigLinkView.LinkSavedDelegate(OnLinkSaved);
             new ExceptionLogger(view);
             view.ShowDialog(this.view);
+            view.Dispose();
         }
 
         private void OnLinkSaved(object sender, LinkEventArgs e)
