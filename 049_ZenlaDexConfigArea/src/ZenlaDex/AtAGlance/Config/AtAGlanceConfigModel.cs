@@ -53,11 +53,13 @@ namespace ZenlaDex.AtAGlance.Config
             set
             {
                 // DataLoaded fires only when a different, non-null collection is assigned;
-                // assigning null or the same instance stays silent. The handlers run before the
-                // field is replaced, so they still see the old collection.
+                // assigning null or the same instance stays silent. The handlers run after the
+                // field is replaced, so they see the new collection.
                 if (messages != value)
+                {
+                    messages = value;
                     if (value != null && _onMessageDataLoaded != null) _onMessageDataLoaded(this);
-                messages = value;
+                }
             }
             get { return messages; }
         }
@@ -92,9 +94,10 @@ namespace ZenlaDex.AtAGlance.Config
             catch (Exception e)
             {
                 log.Error("LoadData(): " + e.Message, e);
+                throw;
             }
-            // A failed fetch leaves xmlMsgs empty, and the collection is still loaded and
-            // DataLoaded still raised, so a service error looks like an empty or unchanged list.
+            // A failed fetch is logged and passed on to the caller; the collection is not loaded
+            // and DataLoaded is not raised.
             messages.Load(xmlMsgs);
             if (_onMessageDataLoaded != null) _onMessageDataLoaded(this);
         }
