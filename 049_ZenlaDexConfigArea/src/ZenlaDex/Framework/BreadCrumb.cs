@@ -156,7 +156,7 @@ namespace ZenlaDex.Framework
         {
             string txt = displayText;
 
-            Image i = new Bitmap(1, 1);
+            using (Image i = new Bitmap(1, 1))
 
             // Create the graphic object.
             using (Graphics g = Graphics.FromImage(i))
@@ -356,7 +356,10 @@ namespace ZenlaDex.Framework
             // **
             // Display divider and preceeding spectrum label
             fn--;
-            totalWidth = totalWidth + ((Label) labels[fn]).Width + padding;
+            if (fn >= 0)
+            {
+                totalWidth = totalWidth + ((Label) labels[fn]).Width + padding;
+            }
 
             // The width already includes the next label to the left when checked, so the label
             // that would overflow is not added.
@@ -461,7 +464,7 @@ namespace ZenlaDex.Framework
             // **
             // Display divider and preceeding spectrum label
             fn++;
-            totalWidth = ((Label) labels[fn]).Width + padding;
+            totalWidth = totalWidth + ((Label) labels[fn]).Width + padding;
 
             while ((totalWidth <= viewableWidth) && (fn < labels.Count - 1))
             {
