@@ -100,6 +100,8 @@ namespace ZenlaDex.Framework
 
 			// Handlers are attached to each inserted node's own collection so that inserts and
 			// removals at any depth reach this class.
+			node.Nodes.Inserted -= new CollectionChange(Nodes_Inserted);
+			node.Nodes.Removed -= new CollectionChange(Nodes_Removed);
 			node.Nodes.Inserted += new CollectionChange(Nodes_Inserted);
 			node.Nodes.Removed += new CollectionChange(Nodes_Removed);
             
@@ -143,6 +145,8 @@ namespace ZenlaDex.Framework
 		{
 			foreach (Node childNode in node.Nodes)
 			{
+				childNode.Nodes.Inserted -= new CollectionChange(Nodes_Inserted);
+				childNode.Nodes.Removed -= new CollectionChange(Nodes_Removed);
 				childNode.Nodes.Inserted += new CollectionChange(Nodes_Inserted);
 				childNode.Nodes.Removed += new CollectionChange(Nodes_Removed);
 
@@ -238,10 +242,13 @@ namespace ZenlaDex.Framework
 
         private static void UpdateNodeWithCount(Node node, int count)
         {
-            // The last " (" is taken as the start of the count, so a label whose own text contains
-            // " (" loses its tail here when no count follows.
+            // The last " (" is taken as the start of the count only when digits and a closing
+            // parenthesis follow it, so a label's own parenthesized text is kept.
             var countBeginIndex = node.Text.LastIndexOf(" (");
-            var labelName = 0 <= countBeginIndex
+            var countText = 0 <= countBeginIndex && node.Text.EndsWith(")")
+                                ? node.Text.Substring(countBeginIndex + 2, node.Text.Length - countBeginIndex - 3)
+                                : "";
+            var labelName = 0 < countText.Length && countText.All(char.IsDigit)
                                 ? node.Text.Substring(0, countBeginIndex)
                                 : node.Text;
             // For example "Admins (3)" with a count of 5 becomes "Admins (5)", and with a count of
