@@ -171,8 +171,10 @@ namespace ZenlaDex.Scripting.Config
 	/// </summary>
 	public ArrayList Compile(string script)
 	{
-		// An empty or null script skips setup, and RunScript then uses whichever controller an
-		// earlier call left, or throws NullReferenceException if none was ever made.
+		// An empty or null script has nothing to compile, so no errors are reported for it.
+		if (script == null || script.Length == 0)
+			return null;
+
 		SetupScripting(script);
 
 		// Clear previous errors
