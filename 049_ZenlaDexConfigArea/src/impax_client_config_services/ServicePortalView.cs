@@ -19,6 +19,7 @@ namespace ZenlaDex.ConfigArea.impax_client_config_services
         private string url;
         private WebRequest request;
         private readonly Uri baseUrl;
+        private bool ticketResent;
 
 		protected override void Dispose( bool disposing )
 		{
@@ -99,10 +100,18 @@ namespace ZenlaDex.ConfigArea.impax_client_config_services
         private void webBrowser_Navigated(object sender, WebBrowserNavigatedEventArgs e)
         {
             // When the portal falls back to its authentication form, the ticket header is sent
-            // again by reloading the default page instead of asking the user to sign in.
+            // again once by reloading the default page; if the form comes back, the user signs in there.
             if(e.Url.Segments[e.Url.Segments.Length-1].ToUpper() == "AUTHENTICATIONFORM.ASPX")
             {                
-                this.NavigateToDefault();
+                if (!this.ticketResent)
+                {
+                    this.ticketResent = true;
+                    this.NavigateToDefault();
+                }
+            }
+            else
+            {
+                this.ticketResent = false;
             }
 
             this.Cursor = Cursors.Default;
