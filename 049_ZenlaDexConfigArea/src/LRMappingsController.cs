@@ -199,6 +199,15 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
+        /// Throws away edits by reloading the mappings from the repository.
+        /// </summary>
+        public override void DiscardChanges()
+        {
+            this.Retrieve();
+            worker.IsDirty = false;
+        }
+
+        /// <summary>
         /// Displays the LRMappings view. if not view return.
         /// return on frmpreferences
         /// </summary>

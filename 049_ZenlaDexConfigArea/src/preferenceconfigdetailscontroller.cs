@@ -420,8 +420,7 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// Discards only the areas that report IsDirty. The printer-preference and LR-mapping areas
-        /// are not included here.
+        /// Discards only the areas that report IsDirty.
         /// </summary>
         public override void DiscardChanges()
         {
@@ -468,6 +467,14 @@ namespace ZenlaDex.ConfigArea
             if (presetController != null && presetController.IsDirty)
             {
                 presetController.DiscardChanges();
+            }
+            if (printerPreferencesController != null && printerPreferencesController.IsDirty)
+            {
+                printerPreferencesController.DiscardChanges();
+            }
+            if (lrMappingsController != null && lrMappingsController.IsDirty)
+            {
+                lrMappingsController.DiscardChanges();
             }
         }
 
@@ -930,7 +937,7 @@ namespace ZenlaDex.ConfigArea
 
         /// <summary>
         /// A role loads presets with an empty profile key. A user whose Guid is null loads nothing
-        /// after the list is reset. The wait cursor is not restored if a load throws.
+        /// after the list is reset. The wait cursor is restored even if a load throws.
         /// </summary>
         private void LoadPresetList()
         {
@@ -940,7 +947,8 @@ namespace ZenlaDex.ConfigArea
             }
 
             this.preferenceConfigDetailsView.Cursor = System.Windows.Forms.Cursors.WaitCursor;
-
+            try
+            {
             presetController.PreparePresetListForNewEntity();
 
             if (this.Standalone) // if current user
@@ -956,7 +964,11 @@ namespace ZenlaDex.ConfigArea
             {
                 presetController.LoadPresetList(currentProfileRow.Guid);
             }
-            this.preferenceConfigDetailsView.Cursor = System.Windows.Forms.Cursors.Default;
+            }
+            finally
+            {
+                this.preferenceConfigDetailsView.Cursor = System.Windows.Forms.Cursors.Default;
+            }
         }
 
         // PreferenceConfigDetailsView event handlers
@@ -965,8 +977,14 @@ namespace ZenlaDex.ConfigArea
             if (printerPreferencesController != null)
             {
                 this.preferenceConfigDetailsView.Cursor = System.Windows.Forms.Cursors.WaitCursor;
-                printerPreferencesController.NewSelection();
-                this.preferenceConfigDetailsView.Cursor = System.Windows.Forms.Cursors.Default;
+                try
+                {
+                    printerPreferencesController.NewSelection();
+                }
+                finally
+                {
+                    this.preferenceConfigDetailsView.Cursor = System.Windows.Forms.Cursors.Default;
+                }
             }
         }
 
