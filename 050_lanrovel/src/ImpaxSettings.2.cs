@@ -10,7 +10,7 @@ namespace lanrovel
         /// authenticationMethod is an attribute of the appServers element, and Basic is used when
         /// it is absent.
         /// </summary>
-        [ConfigurationProperty("authenticationMethod", DefaultValue = "Basic", IsRequired = true, IsKey = false)]
+        [ConfigurationProperty("authenticationMethod", DefaultValue = "Basic", IsRequired = false, IsKey = false)]
         public string AuthenticationMethod {
             get { return (string)this["authenticationMethod"]; }
             set { this["authenticationMethod"] = value; }
