@@ -76,15 +76,16 @@ namespace Quatenex.FentaRa.ConfigurableGui.Core
                 Assembly[] assemblies = AppDomain.CurrentDomain.GetAssemblies();
                 bool loadedByContext = false;
 
-                // Matching is a case-insensitive substring test on each loaded assembly's full
-                // name, and the first match in load order wins. "Core" matches any loaded assembly
-                // whose full name contains "CORE".
+                // Matching is a case-insensitive test of the requested name against the leading
+                // comma-separated parts of each loaded assembly's full name, and the first match
+                // in load order wins. "Core" matches only an assembly whose simple name is "CORE".
                 assemblyName = assemblyName.ToUpper(CultureInfo.InvariantCulture);
                 string loadedAssemblyName;
                 foreach (Assembly loadedAssembly in assemblies)
                 {
                     loadedAssemblyName = loadedAssembly.GetName().FullName.ToUpper(CultureInfo.InvariantCulture);
-                    if (loadedAssemblyName.IndexOf(assemblyName) > -1)
+                    if (loadedAssemblyName == assemblyName
+                        || loadedAssemblyName.StartsWith(assemblyName + COMMA_DELIMITER, StringComparison.Ordinal))
                     {
                         assembly = loadedAssembly;
                         loadedByContext = true;
