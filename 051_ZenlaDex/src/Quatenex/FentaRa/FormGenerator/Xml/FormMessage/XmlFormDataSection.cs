@@ -121,6 +121,8 @@ namespace Quatenex.FentaRa.FormGenerator.Xml.FormMessage
             // The result is a clone, so edits to it do not reach the document; use StoreValue to
             // write back.
             XmlDataProperty propertyHit = propertyKey.ResolveFor(this);
+            if (propertyHit == null)
+                return null;
             return (XmlDataProperty) propertyHit.Clone();
         }
 
