@@ -84,11 +84,11 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls
             Color containerColor;
 		    // The container's back colour is passed as the outer colour for the 3D edge; without a
 		    // Control container the button's own colour is used.
-		    if (Container != null)
+		    if (Parent != null)
             {
-                if (Container is Control)
+                if (Parent is Control)
                 {
-                    containerColor = (Container as Control).BackColor;
+                    containerColor = (Parent as Control).BackColor;
                 }
                 else
                 {
@@ -112,7 +112,8 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls
 		/// </summary>
 		protected override void OnMouseDown(MouseEventArgs eventArguments)
 		{
-			isPressed = true;
+			if (eventArguments.Button == MouseButtons.Left)
+				isPressed = true;
 
 			base.OnMouseDown(eventArguments);
 			Invalidate();
