@@ -302,12 +302,12 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls
 			{
 				usedSize = size;
 			}
-			// Room below the button in screen coordinates; the working area is assumed to start at
-			// Y 0 here.
-			if (workArea.Height - pDropDownButtonAtLeftBottom.Y < usedSize.Height)
+			// Room below the button in screen coordinates, measured to the bottom of the working
+			// area.
+			if (workArea.Top + workArea.Height - pDropDownButtonAtLeftBottom.Y < usedSize.Height)
 			{
 				// cannot show at bottom
-				if (pDropDownButtonAtLeftBottom.Y > usedSize.Height)
+				if (pDropDownButtonAtLeftBottom.Y - workArea.Top > usedSize.Height)
 				{
 					// position above the cooper button instead
 					p.Y -= (1 + usedSize.Height + Height);
