@@ -371,7 +371,8 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls.XPander
 		{
 			if (extraPanel != null)
 			{
-				// The old panel's Resize handler stays subscribed when it is replaced.
+				// The old panel's Resize handler is unsubscribed when it is replaced.
+				extraPanel.Resize -= new EventHandler(extraPanel_Resized);
 				if (Controls.Contains(extraPanel))
 				{
 					Controls.Remove(extraPanel);
@@ -603,10 +604,9 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls.XPander
 				// captions and fits within the 31-pixel header.
 				if ((extraPanel.Width < (Width - 100)) && (extraPanel.Height < 30))
 				{
-					// Right is in the parent's coordinates while Location is in this control's, so
-					// this matches the header's right edge only when the panel sits at X = 0 in
-					// its parent.
-					extraPanel.Location = new Point(Right - extraPanel.Width - 10, 2);
+					// Width is used so the position is in this control's coordinates, matching
+					// the header's right edge wherever the panel sits in its parent.
+					extraPanel.Location = new Point(Width - extraPanel.Width - 10, 2);
 					extraPanel.Visible = true;
 				}
 				else
