@@ -162,7 +162,20 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls.XPander
       public XPanderCollection XPanders
       {
          get { return xpanders; }
-         set { xpanders = value; }
+         set
+         {
+            if (xpanders != null)
+            {
+               xpanders.ItemAdded   -= new ChangeCollectionHandler(this.xpanders_ItemAdded);
+               xpanders.ItemRemoved -= new ChangeCollectionHandler(this.xpanders_ItemRemoved);
+            }
+            xpanders = value;
+            if (xpanders != null)
+            {
+               xpanders.ItemAdded   += new ChangeCollectionHandler(this.xpanders_ItemAdded);
+               xpanders.ItemRemoved += new ChangeCollectionHandler(this.xpanders_ItemRemoved);
+            }
+         }
       }
       #endregion
 
