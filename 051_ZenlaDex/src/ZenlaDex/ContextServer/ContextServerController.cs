@@ -385,7 +385,7 @@ namespace ZenlaDex.ContextServer
 			{
 				// User name goes in prm1 and the decrypted password in prm2, both fetched from the
 				// server when the trigger fires.
-				contextServerEvent(this, PerformUserValidationTriggerEvent, contextServer.UserName, DecryptPassword(contextServer.Password), "", "");
+				contextServerEvent(this, PerformUserValidationTriggerEvent, contextServer.UserName, GetContextServerValue(PasswordProperty), "", "");
 			}
 		}
 
