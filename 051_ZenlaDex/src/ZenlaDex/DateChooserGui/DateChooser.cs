@@ -429,7 +429,7 @@ namespace ZenlaDex.DateChooserGui
 
 		/// <summary>
 		/// Each click advances the unit one step in the cycle Hours, Days, Weeks, Months, Years and
-		/// back, caps upDown.Maximum for the new unit, and matches on the translated button text,
+		/// back, caps the Maximum of the clicked button's up-down for the new unit, and matches on the translated button text,
 		/// so that text must stay equal to what LR.GetString returns. When IsAge is set, Years
 		/// wraps to Days and Hours is skipped.
 		/// </summary>
@@ -437,35 +437,36 @@ namespace ZenlaDex.DateChooserGui
 		{
 			Button thisButton = sender as Button;
             DateUnit thisUnit = DateUnit.Years;
+            NumericUpDown thisUpDown = (thisButton != null && thisButton == toUnitsButton) ? toUpDown : upDown;
 			if (thisButton != null) {
 				if (thisButton.Text == LR.GetString("LR_HOURS")) {
 					thisButton.Text = LR.GetString("LR_DAYS");
-					// The cap always goes on upDown, even when the to button was clicked, so
-					// toUpDown keeps its 999 limit. A value above the new cap is clamped by
+					// The cap goes on the up-down paired with the clicked button. A value above
+					// the new cap is clamped by
 					// NumericUpDown, for example 100 drops to 31 on the switch to Days.
-					upDown.Maximum = 31;
+					thisUpDown.Maximum = 31;
                     thisUnit = DateUnit.Days;
 				} else if (thisButton.Text == LR.GetString("LR_DAYS")) {
 					thisButton.Text = LR.GetString("LR_WEEKS");
-					upDown.Maximum = 52;
+					thisUpDown.Maximum = 52;
                     thisUnit = DateUnit.Weeks;
 				} else if (thisButton.Text == LR.GetString("LR_WEEKS")) {
 					thisButton.Text = LR.GetString("LR_MONTHS");
-					upDown.Maximum = 12;
+					thisUpDown.Maximum = 12;
                     thisUnit = DateUnit.Months;
 				} else if (thisButton.Text == LR.GetString("LR_MONTHS")) {
 					thisButton.Text = LR.GetString("LR_YEARS");
-					upDown.Maximum = 999;
+					thisUpDown.Maximum = 999;
                     thisUnit = DateUnit.Years;
 				} else if (thisButton.Text == LR.GetString("LR_YEARS")) {
                     if (!isAge) {
                         thisButton.Text = LR.GetString("LR_HOURS");
-                        upDown.Maximum = 24;
+                        thisUpDown.Maximum = 24;
                         thisUnit = DateUnit.Hours;
                     }
                     else {
                         thisButton.Text = LR.GetString("LR_DAYS");
-                        upDown.Maximum = 31;
+                        thisUpDown.Maximum = 31;
                         thisUnit = DateUnit.Days;
                     }
 				}
