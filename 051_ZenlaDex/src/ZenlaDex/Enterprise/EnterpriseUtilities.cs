@@ -185,6 +185,7 @@ namespace ZenlaDex.Enterprise
                                 // If we have SYSTEM defined, we need to make sure we use the locale cluster ID
                                 if (searchLocation.AeRef == SYSTEM_AE_REF)
                                 {
+                                    searchLocation.ClusterId = current.systemGlobalAeId.ClusterId;
                                     containsSystemLocation = true;
                                 }
 
@@ -207,7 +208,7 @@ namespace ZenlaDex.Enterprise
                     }
                 }
 
-                // When SYSTEM came from preferences, that entry is kept as read, so the shared
+                // When SYSTEM came from preferences, that entry is kept with the local cluster ID, so the shared
                 // instance is not added a second time.
                 if (!(containsSystemLocation))
                 {
