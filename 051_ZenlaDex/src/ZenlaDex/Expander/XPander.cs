@@ -210,6 +210,16 @@ namespace ZenlaDex.Expander
                 cycleImageSelected.Dispose();
                 closeImage.Dispose();
                 minimizeImage.Dispose();
+                if (fadeDelayTimer != null)
+                {
+                    fadeDelayTimer.Dispose();
+                    fadeDelayTimer = null;
+                }
+                if (fadingTitleTimer != null)
+                {
+                    fadingTitleTimer.Dispose();
+                    fadingTitleTimer = null;
+                }
                 
                 if (components != null) 
 				{
@@ -289,7 +299,7 @@ namespace ZenlaDex.Expander
 
         /// <summary>
         /// Painted in two bands: the caption strip in the caption colour, and the body in
-        /// BackColor. The body starts one pixel below the caption.
+        /// BackColor. The body starts directly below the caption.
         /// </summary>
         protected override void OnPaintBackground(PaintEventArgs pevent)
         {
@@ -301,7 +311,7 @@ namespace ZenlaDex.Expander
             }
 
             // Fill everything else with the form's BackColor
-            r = new Rectangle(0, captionHeight + 1, ClientSize.Width, ClientSize.Height);
+            r = new Rectangle(0, captionHeight, ClientSize.Width, ClientSize.Height);
             using (SolidBrush b = new SolidBrush(BackColor))
             {
                 pevent.Graphics.FillRectangle(b, r);
@@ -1040,14 +1050,16 @@ namespace ZenlaDex.Expander
 		
 		/// <summary>
 		/// Sets the button from outside, for example to mirror the state of another list.
-		/// AutoCycleButtonDepressed raises CheckStateChanged before shouldActivateFirstPatient is
-		/// assigned. The handler therefore sees the previous value unless it forces true because
+		/// shouldActivateFirstPatient is assigned before AutoCycleButtonDepressed raises
+		/// CheckStateChanged. The handler therefore sees the new value unless it forces true because
 		/// cycling is on.
 		/// </summary>
 		public void CycleButtonState(bool cycleEnabled, bool activateFirstPatient)
 		{
-			AutoCycleButtonDepressed = cycleEnabled;
 			this.shouldActivateFirstPatient = activateFirstPatient;
+			if (autoCycleButton == null)
+				return;
+			AutoCycleButtonDepressed = cycleEnabled;
 			SetCycleButtonColor();
 			SaveAutoCycleStickySettings();
 		}
@@ -1625,15 +1637,17 @@ namespace ZenlaDex.Expander
 
         /// <summary>
         /// Closing the menu first triggers menuStrip_Closed, which saves the settings. The handler
-        /// is then called directly as well. If the button was already checked, setting CheckState
-        /// raises no event, and without the direct call no cycle request would go out. If the
-        /// button was unchecked, the handler runs twice and sends XPanderWantsToCycle twice.
+        /// is called directly only when the button was already checked. In that case setting
+        /// CheckState raises no event, and without the direct call no cycle request would go out.
+        /// If the button was unchecked, the raised event runs the handler once.
         /// </summary>
         void cycleNowButton_Click(object sender, EventArgs e)
         {
             menuStrip.Close();
+            bool wasChecked = autoCycleButton.Checked;
             autoCycleButton.CheckState = CheckState.Checked;
-            cycleButton_CheckStateChanged(sender, e);
+            if (wasChecked)
+                cycleButton_CheckStateChanged(sender, e);
         }
 
         void menuStrip_Closed(object sender, ToolStripDropDownClosedEventArgs e)
