@@ -38,6 +38,7 @@ namespace ZenlaDex.Expander
         private readonly CaptionPanel captionPanel;
 
         private Button copyToSearchButton;
+        private ContextMenu popupMenu;
 
         public event EventHandler emergencyButtonSelected;
         public event ActionButtonClick actionButtonClick;
@@ -317,7 +318,13 @@ namespace ZenlaDex.Expander
             // never appears. It opens at the button's bottom-right corner.
             if (IsExpanded && actionButtonClick != null)
             {
-                var popupMenu = new ContextMenu();
+                // The menu of the click before is disposed here, not after Show: the command of
+                // the item chosen reaches this control only after Show has returned.
+                if (popupMenu != null)
+                {
+                    popupMenu.Dispose();
+                }
+                popupMenu = new ContextMenu();
 
                 actionButtonClick(this, popupMenu);
 
@@ -347,6 +354,11 @@ namespace ZenlaDex.Expander
             imageButtonClick = null;
             workListErrorsIconClick = null;
             worklistChanged = null;
+            if (disposing && popupMenu != null)
+            {
+                popupMenu.Dispose();
+                popupMenu = null;
+            }
             base.Dispose(disposing);
         }
 
