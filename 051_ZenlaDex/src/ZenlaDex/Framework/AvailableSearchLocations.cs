@@ -27,10 +27,11 @@ namespace ZenlaDex.Framework
         readonly Hashtable aeTitleToAeRefMap;
         private SearchLocationsData locations = new SearchLocationsData();
         /// <summary>
-        /// Created lazily by Current. A failed load is never retried, because the instance is
-        /// cached even when its maps are empty.
+        /// Created lazily by Current. An instance whose load failed is replaced on the next
+        /// access to Current.
         /// </summary>
         private static AvailableSearchLocations current;
+        private bool loaded;
 
         internal AvailableSearchLocations(INetworkManagementService networkManagementService)
         {
@@ -52,7 +53,7 @@ namespace ZenlaDex.Framework
             {
                 lock (sync)
                 {
-                    if (current == null)
+                    if (current == null || !current.loaded)
                     {
                         // Construction runs the remote query while the lock is held, so other
                         // threads asking for Current wait for it.
@@ -82,6 +83,7 @@ namespace ZenlaDex.Framework
                     aeRefToAeTitleMap.Add(dataRow.AeRef, dataRow.AeTitle);
                     aeTitleToAeRefMap.Add(dataRow.AeTitle, dataRow.AeRef);
                 }
+                loaded = true;
             }
             catch (Exception exception)
             {
