@@ -352,8 +352,11 @@ namespace ZenlaDex.Framework {
                     if (!viewExists)
                     {
                         // On an update with no matching child, containerView is still null here,
-                        // so the new detail is built around a null view and the dereference after
-                        // the try block throws outside the catch.
+                        // so the node is skipped.
+                        if (containerView == null)
+                        {
+                            continue;
+                        }
                         detail = new ContainerDetail(relativeLeft, left_absolute, relativeRight, right_absolute, relativeTop, top_absolute, relativeBottom, bottom_absolute, containerView, this);
                     }
                     else if (detail != null)
