@@ -337,7 +337,7 @@ namespace ZenlaDex.Framework
 				mStartTimestampPrecisionTickCount = inTimestamp.PrecisionTickCount;
 				mTUID = inTUID;
 				mEventType = GetEnumValueDescription(ZenlaDex.Logging.Action.Begin);
-				mLogDate = inTimestamp.ToDateString("yyyy.MM.dd") + "|" + inTimestamp.ToTimeString("HH:mm:ss.sss");
+				mLogDate = inTimestamp.ToDateString("yyyy.MM.dd") + "|" + inTimestamp.ToTimeString("HH:mm:ss.fff");
 				mInfoFields = inInfoFields;
 			}
 
@@ -361,7 +361,7 @@ namespace ZenlaDex.Framework
 				FlushLog();
 
 				// now set the log for the end of the transaction and flush
-				mLogDate = inTimestamp.ToDateString("yyyy.MM.dd") + "|" + inTimestamp.ToTimeString("HH:mm:ss.sss");
+				mLogDate = inTimestamp.ToDateString("yyyy.MM.dd") + "|" + inTimestamp.ToTimeString("HH:mm:ss.fff");
 				// The Begin record has already been flushed, so overwriting the event type, date
 				// and info fields here only affects the End record.
 				mEventType = GetEnumValueDescription(ZenlaDex.Logging.Action.End);
@@ -436,7 +436,7 @@ namespace ZenlaDex.Framework
 
 		private static void SetLogContext(Timestamp inTimestamp, string inTUID, string inMethodTUID, string inEvent, TransactionType inTransaction, string inAction, string inInfoFields)
 		{
-			ThreadContext.Properties["LogDate"] = inTimestamp.ToDateString("yyyy.MM.dd") + "|" + inTimestamp.ToTimeString("HH:mm:ss.sss");
+			ThreadContext.Properties["LogDate"] = inTimestamp.ToDateString("yyyy.MM.dd") + "|" + inTimestamp.ToTimeString("HH:mm:ss.fff");
 			ThreadContext.Properties["SessionTuid"] = SessionTuid;
 			ThreadContext.Properties["Tuid"] = inTUID;
 			ThreadContext.Properties["MethodTuid"] = inMethodTUID;
