@@ -839,6 +839,7 @@ namespace ZenlaDex.Framework
 			
 			if (box.Text.Length == 0)
 			{
+				box.Tag = null;
 				return;
 			}
 
