@@ -28,6 +28,7 @@ namespace ZenlaDex.Framework
 
         public static DownloadMonitor Instance
         {
+            [MethodImpl(MethodImplOptions.Synchronized)]
             get
             {
                 if (instance == null)
@@ -83,11 +84,12 @@ namespace ZenlaDex.Framework
             {
                 numberOfImagesDownloaded = totalImages;
             }
-            if (downloadProgress != null)
+            DownloadProgressHandler handler = downloadProgress;
+            if (handler != null)
             {
                 // The uid is taken from the cached study, so it is filled even when the study was
                 // found by ref.
-                downloadProgress(new DownloadProgressArgs(pacsStudy.GlobalStudyId.StudyUid,
+                handler(new DownloadProgressArgs(pacsStudy.GlobalStudyId.StudyUid,
                                                           numberOfImagesDownloaded,
                                                           totalImages));
             }
