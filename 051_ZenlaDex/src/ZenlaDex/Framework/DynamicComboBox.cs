@@ -42,7 +42,7 @@ namespace ZenlaDex.Framework
                     {
                         h += ItemHeight;
                     }
-                    if (h > scr.WorkingArea.Height - this.PointToScreen(new Point(0, 0)).Y)
+                    if (h > scr.WorkingArea.Bottom - screenRectangle.Bottom)
                     {
                         //Display atop (shown as down because the coordinates
                         //  work from top left of primary screen)
