@@ -217,8 +217,11 @@ namespace ZenlaDex.Framework
 
       //we need to update the enumerated values table
       EnumeratedValuesData.EnumeratedValuesRow row = enumValDataSet.EnumeratedValues.FindByAttributeClassAttributeNameAttributeValue(CurrentAttribute.AttrClass, CurrentAttribute.AttrName, valToChange.Value);
-      // The row is assumed to exist, because the value was found in the list loaded from this
-      // table.
+      // If no row matches Value, the lookup is retried with DisplayValue, as in RemoveFlatValues.
+      if (row == null) //a hack for data in an inconsistent state
+      {
+        row = enumValDataSet.EnumeratedValues.FindByAttributeClassAttributeNameAttributeValue(CurrentAttribute.AttrClass, CurrentAttribute.AttrName, valToChange.DisplayValue);
+      }
       row.AttributeValue = newVal.Value;
       
       //and the enumerated value groups table
@@ -260,6 +263,8 @@ namespace ZenlaDex.Framework
     /// </summary>
     public void ChangeGroupValue(GroupedFavouriteItemValue valToChange, GroupedFavouriteItemValue newValue)
     {
+      if (!IsAvailableGroupListEditable) return;   //nothing to do: we can't edit the groups atm.
+
       int indexOfVal = availableGroupValues.IndexOf(valToChange);
       if (indexOfVal == -1) return;
 
