@@ -631,9 +631,11 @@ namespace ZenlaDex.Framework
 		        selectedTags.Add(i.Tag);
 		    }
 		    clearFlatListViewSelection();
+		    flatListView.ItemCheck -= new ItemCheckEventHandler(flatListView_ItemCheck);
 		    fillFlatListView();
 		    // Refilling drops the checkmarks, so they are reapplied for the selected group.
 		    updateCheckedFlatItems();
+		    flatListView.ItemCheck += new ItemCheckEventHandler(flatListView_ItemCheck);
 		    foreach (ListViewItem i in flatListView.Items)
 		    {
 		        if (selectedTags.Contains(i.Tag))
