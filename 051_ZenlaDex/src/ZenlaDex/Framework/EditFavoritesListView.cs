@@ -145,7 +145,9 @@ namespace ZenlaDex.Framework
 
 			// Trims the form to end 5 px below the OK button, at the position set by the last
 			// layout pass.
-			Height = okButton.Bottom + 5;
+			SuspendLayout();
+			ClientSize = new Size(ClientSize.Width, okButton.Bottom + 5);
+			ResumeLayout(false);
 
 			return true;
 		}
