@@ -534,12 +534,13 @@ namespace ZenlaDex.Framework
         /// <summary>
         /// The attribute is set first, so SelectedIndexChanged on the combo fires before the lists
         /// are refilled. If an attribute-changed listener raises this event again, that may
-        /// re-enter here. The list labels are not refreshed on this path.
+        /// re-enter here. The list labels are refreshed after the lists on this path.
         /// </summary>
         private void model_CurrentAttributeChanged(EnumeratedValueAttribute newAttribute, ArrayList newCurrentFavourites, ArrayList newGroupValues, ArrayList newFlatValues)
         {
 			attributeCombo.SelectedItem = newAttribute;
 			updateListBoxes(newCurrentFavourites, newGroupValues, newFlatValues);
+			updateListLabels();
 		}
 
 		private void EditFinderFavouritesView_KeyPress(object sender, KeyPressEventArgs e)
