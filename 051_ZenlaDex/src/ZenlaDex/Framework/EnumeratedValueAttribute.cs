@@ -111,8 +111,20 @@ namespace ZenlaDex.Framework
             // The handler is attached only for this one read, so the cache can call it to refresh
             // AvailableColumns here, and it is detached straight afterwards.
             StaticDataCache.Instance.OnGetUpdatedData += getUpdatedDataDelegate;
-            object refClass = StaticDataCache.Instance.GetData(StaticDataTypes.AvailableColumns);
-            StaticDataCache.Instance.OnGetUpdatedData -= getUpdatedDataDelegate; 
+            object refClass;
+            try
+            {
+                refClass = StaticDataCache.Instance.GetData(StaticDataTypes.AvailableColumns);
+            }
+            catch
+            {
+                allAttributes = null;
+                throw;
+            }
+            finally
+            {
+                StaticDataCache.Instance.OnGetUpdatedData -= getUpdatedDataDelegate;
+            }
             
             AvailableColumnsData availableColumnsData = refClass as AvailableColumnsData; 
 
