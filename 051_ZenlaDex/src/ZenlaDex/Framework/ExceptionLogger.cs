@@ -244,9 +244,11 @@ namespace ZenlaDex.Framework
             lastForm = form;
             form = newForm;
 
-            // The previous handler is kept so Cleanup can reattach it; it stays subscribed
-            // meanwhile, so both handlers receive thread exceptions until then.
+            // The previous handler is kept so Cleanup can reattach it; it is detached
+            // meanwhile, so only this logger's handler receives thread exceptions until then.
             lastthreadExceptionHandler = currentThreadExceptionHandler;
+            if (lastthreadExceptionHandler != null)
+                Application.ThreadException -= lastthreadExceptionHandler;
             Application.ThreadException += threadExceptionHandler =
                 new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
             currentThreadExceptionHandler = threadExceptionHandler;
