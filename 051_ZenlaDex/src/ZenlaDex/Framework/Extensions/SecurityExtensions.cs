@@ -32,6 +32,7 @@ namespace ZenlaDex.Framework.Extensions
             // A fresh random IV per call means the same password encrypts to different bytes each
             // time.
             rand.GetBytes(iv);
+            rand.Dispose();
 
             // Create an encryptor with the key and iv
             // We do this manually so we can attach iv to the beginning of the ciphertext
@@ -39,6 +40,7 @@ namespace ZenlaDex.Framework.Extensions
 
             // Finally encrypt and get the resulting ciphertext
             byte[] ciphertext = encryptor.TransformFinalBlock(plaintext, 0, plaintext.Length);
+            encryptor.Dispose();
 
             // Attach the initialization vector to the beginning of the ciphertext since the
             // same vector must be used in the decryption routine
@@ -73,6 +75,7 @@ namespace ZenlaDex.Framework.Extensions
 
             // Decrypt the ciphertext to get the plaintext, but skip over the IV
             byte[] plaintext = decryptor.TransformFinalBlock(password, iv.Length, password.Length - iv.Length);
+            decryptor.Dispose();
 
             // UTF-8 here must match the encoding used in EncryptWith.
             return Encoding.UTF8.GetString(plaintext);
