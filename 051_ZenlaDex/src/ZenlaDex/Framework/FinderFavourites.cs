@@ -38,7 +38,8 @@ namespace ZenlaDex.Framework
         {
             // The member count is refreshed as a side effect, so a kept group shows its current
             // size.
-            Int32 memberCount = dataSet.EnumeratedValueGroups.Count(row => row.AttributeClass.Equals(attributeClass)
+            Int32 memberCount = dataSet.EnumeratedValueGroups.Count(row => row.RowState != System.Data.DataRowState.Deleted
+                                                                      && row.AttributeClass.Equals(attributeClass)
                                                                       && row.AttributeName.Equals(attributeName)
                                                                       && row.GroupName.Equals(favouriteItem.Value));
             favouriteItem.NumberOfMembers = memberCount;
@@ -296,10 +297,11 @@ namespace ZenlaDex.Framework
             catch(Exception ex)
             {
                 log.Error("SaveFinderFavourites: could not save finder favourites", ex);
+                return;
             }
 
-			// Runs even after a failure, so the stored value is overwritten with whatever was
-			// built.
+			// Runs only when every item was built, so the stored value is replaced with the
+			// complete list.
 			UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "SelectedFinderFavourites", favouriteItems);
         }
     }
