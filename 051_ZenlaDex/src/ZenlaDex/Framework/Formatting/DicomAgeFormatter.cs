@@ -10,10 +10,10 @@ namespace ZenlaDex.Framework.Formatting
 	internal sealed class DicomAgeFormatter : IDataFormatter
 	{
 		/// <summary>
-		/// The pattern is unanchored, so the first run of digits followed by D, M or Y anywhere in
+		/// The pattern is unanchored, so the first run of digits followed by D, W, M or Y anywhere in
 		/// the text is used.
 		/// </summary>
-		private Regex AgeParser = new Regex(@"([0-9]+)([DMY])", 
+		private Regex AgeParser = new Regex(@"([0-9]+)([DWMY])", 
 			RegexOptions.Compiled | RegexOptions.CultureInvariant);
 
 		public String Format(String rawData)
@@ -37,6 +37,9 @@ namespace ZenlaDex.Framework.Formatting
 			{
 				case "D" :
 					return age + " " + LR.GetString("LR_DAYS");
+
+				case "W" :
+					return age + " " + LR.GetString("LR_WEEKS");
 
 				case "M" :
 					return age + " " + LR.GetString("LR_MONTHS");
