@@ -425,7 +425,9 @@ namespace ZenlaDex.Framework
             // Blocks until the dialog closes, so Result is read only after the user has answered.
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         private static GenericDialogResult PrivateShow(IWin32Window owner, string text, string caption, GenericDialogButtons buttons, GenericDialogButtonDefault defaultSelectedButton, Icon icon)
@@ -460,7 +462,9 @@ namespace ZenlaDex.Framework
 
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         private static GenericDialogResult PrivateShow(IWin32Window owner, string text, string caption, GenericDialogButtons buttons, Icon icon, bool topMost)
@@ -504,7 +508,9 @@ namespace ZenlaDex.Framework
 
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         private static GenericDialogResult PrivateShow(IWin32Window owner, string text, string caption, GenericDialogButtons buttons, GenericDialogButtonDefault defaultSelectedButton, Icon icon, bool topMost)
@@ -545,7 +551,9 @@ namespace ZenlaDex.Framework
 
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         private static GenericDialogResult PrivateShow(IWin32Window owner, string text, string caption, GenericDialogButtons buttons, MessageBoxIcon icon)
@@ -579,7 +587,9 @@ namespace ZenlaDex.Framework
 
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         private static GenericDialogResult PrivateShow(IWin32Window owner, string text, string caption, GenericDialogButtons buttons, GenericDialogButtonDefault defaultSelectedButton, MessageBoxIcon icon)
@@ -614,7 +624,9 @@ namespace ZenlaDex.Framework
 
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         private static GenericDialogResult PrivateShow(IWin32Window owner, string text, string caption, GenericDialogButtons buttons, MessageBoxIcon icon, bool topMost)
@@ -654,7 +666,9 @@ namespace ZenlaDex.Framework
 
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         private static GenericDialogResult PrivateShow(IWin32Window owner, string text, string caption, GenericDialogButtons buttons, GenericDialogButtonDefault defaultSelectedButton, MessageBoxIcon icon, bool topMost)
@@ -695,7 +709,9 @@ namespace ZenlaDex.Framework
 
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         private static GenericDialogResult PrivateShow(IWin32Window owner, string text, string caption, GenericDialogButtons buttons, MessageBoxIcon icon, bool topMost, Screen screen)
@@ -735,7 +751,9 @@ namespace ZenlaDex.Framework
 
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         private static GenericDialogResult PrivateShow(IWin32Window owner, string text, string caption, string checkBoxText, GenericDialogButtons buttons, MessageBoxIcon icon, bool topMost, Screen screen)
@@ -769,7 +787,9 @@ namespace ZenlaDex.Framework
 
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         private static GenericDialogResult PrivateShow(IWin32Window owner, string text, string caption, GenericDialogButtons buttons, GenericDialogButtonDefault defaultSelectedButton, MessageBoxIcon icon, bool topMost, Screen screen)
@@ -802,7 +822,9 @@ namespace ZenlaDex.Framework
 
             dialogBox.ShowDialog(owner);
 
-            return dialogBox.Result;
+            GenericDialogResult result = dialogBox.Result;
+            dialogBox.Dispose();
+            return result;
         }
 
         #endregion
