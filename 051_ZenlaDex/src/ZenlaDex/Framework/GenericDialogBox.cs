@@ -789,7 +789,8 @@ namespace ZenlaDex.Framework
 		/// </summary>
 		private void cmdButtonX_MouseUp(object sender, MouseEventArgs e)
 		{
-			if(!gotAClick)
+			Control control = sender as Control;
+			if(!gotAClick && e.Button == MouseButtons.Left && control != null && control.ClientRectangle.Contains(e.X, e.Y))
 			{
 				cmdButtonX_Click(sender, null);
 			}
