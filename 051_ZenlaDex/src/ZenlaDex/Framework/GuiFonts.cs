@@ -247,8 +247,11 @@ namespace ZenlaDex.Framework
                         float finalFontSize = (height / dpi) * ratio;
 
                         // Small Fonts
+                        screenAndFont.SmallRegular.Dispose();
                         screenAndFont.SmallRegular = new Font("Tahoma", finalFontSize, FontStyle.Regular, GraphicsUnit.Point);
+                        screenAndFont.SmallBold.Dispose();
                         screenAndFont.SmallBold = new Font("Tahoma", finalFontSize, FontStyle.Bold, GraphicsUnit.Point);
+                        screenAndFont.SmallBoldUnderline.Dispose();
                         screenAndFont.SmallBoldUnderline = new Font("Tahoma", finalFontSize, FontStyle.Bold | FontStyle.Underline, GraphicsUnit.Point);
 
                         screenFontSize = 11.0f;
@@ -256,8 +259,11 @@ namespace ZenlaDex.Framework
                         finalFontSize = (height / dpi) * ratio;
 
                         // Normal Fonts
+                        screenAndFont.NormalRegular.Dispose();
                         screenAndFont.NormalRegular = new Font("Tahoma", finalFontSize, FontStyle.Regular, GraphicsUnit.Point);
+                        screenAndFont.NormalBold.Dispose();
                         screenAndFont.NormalBold = new Font("Tahoma", finalFontSize, FontStyle.Bold, GraphicsUnit.Point);
+                        screenAndFont.NormalBoldUnderline.Dispose();
                         screenAndFont.NormalBoldUnderline = new Font("Tahoma", finalFontSize, FontStyle.Bold | FontStyle.Underline, GraphicsUnit.Point);
 
                         screenFontSize = 13.0f;
@@ -265,7 +271,9 @@ namespace ZenlaDex.Framework
                         finalFontSize = (height / dpi) * ratio;
 
                         // Large Fonts
+                        screenAndFont.LargeRegular.Dispose();
                         screenAndFont.LargeRegular = new Font("Tahoma", finalFontSize, FontStyle.Regular, GraphicsUnit.Point);
+                        screenAndFont.LargeBold.Dispose();
                         screenAndFont.LargeBold = new Font("Tahoma", finalFontSize, FontStyle.Bold, GraphicsUnit.Point);
 
                         screenFontSize = 16.0f;
@@ -273,6 +281,7 @@ namespace ZenlaDex.Framework
                         finalFontSize = (height / dpi) * ratio;
 
                         // Extra Fonts
+                        screenAndFont.ExtraRegular.Dispose();
                         screenAndFont.ExtraRegular = new Font("Tahoma", finalFontSize, FontStyle.Regular, GraphicsUnit.Point);
                     }
                     finally
