@@ -85,12 +85,12 @@ namespace ZenlaDex.Framework
                                                                  false);
             if (arrUserKeywords != null && arrUserKeywords.Count > 0)
             {
-                // User keywords equal to a system keyword are not removed, so the available list
-                // can hold the same value twice.
+                // User keywords equal to a system keyword are skipped, so the available list
+                // never holds the same value twice.
                 foreach (string keyword in arrUserKeywords)
                 {
                     // some user defined keywords have the same value as system keywords
-                    if (!(favoriteKeywords.Contains(keyword)))
+                    if (!(favoriteKeywords.Contains(keyword)) && !(availableKeywords.Contains(keyword)))
                     {
                         availableKeywords.Add(keyword);
                     }
@@ -146,19 +146,20 @@ namespace ZenlaDex.Framework
         public ArrayList GetSystemKeywords()
         {
             AdminConfigService adminConfigService = null;
+            Uri uri = null;
             try
             {
                 adminConfigService = new AdminConfigService(LoginSessionManager.GetDefaultSession());
-                Uri uri = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.GetUri("AdminConfigService");
+                uri = ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.GetUri("AdminConfigService");
                 adminConfigService.Url = uri.ToString();
                 return new ArrayList(adminConfigService.GetAllAssocKeywords());
             }
             catch (Exception e)
             {
-                // The URL is fetched again for the log message; if that lookup was what failed, it
-                // throws again from inside the catch.
+                // The URL read in the try block is logged; it is empty if that lookup was what
+                // failed.
                 ExceptionLogger.LogException(e,
-                    "could not system keywords with url: " + ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.GetUri("AdminConfigService"),
+                    "could not system keywords with url: " + uri,
                     true, true);
                 // An empty list on failure, so the keyword screens still open and show only user
                 // keywords.
