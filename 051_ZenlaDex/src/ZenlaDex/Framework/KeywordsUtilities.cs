@@ -46,10 +46,10 @@ namespace ZenlaDex.Framework
                 {
                     foreach (string keyword in pref2)
                     {
-                        // User keywords are checked only against favourites, not against system
-                        // keywords, so a keyword in both lists appears twice among the available
+                        // User keywords are checked against favourites and against keywords already
+                        // listed, so a keyword in both lists appears once among the available
                         // ones.
-                        if (favoriteKeywords.Contains(keyword))
+                        if (favoriteKeywords.Contains(keyword) || availableKeywords.Contains(keyword))
                             continue;
                         availableKeywords.Add(keyword);
                     }
@@ -83,11 +83,12 @@ namespace ZenlaDex.Framework
         public static ArrayList GetSystemKeywords()
         {
             AdminConfigService configService = null;
+            Uri webServiceUri = null;
 
             try
             {
                 configService = new AdminConfigService(LoginSessionManager.GetDefaultSession());
-                Uri webServiceUri = ApplicationConfiguration.Current.GetUri("AdminConfigService");
+                webServiceUri = ApplicationConfiguration.Current.GetUri("AdminConfigService");
                 configService.Url = webServiceUri.ToString();
 
                 string[] keywords = configService.GetAllAssocKeywords();
@@ -98,7 +99,7 @@ namespace ZenlaDex.Framework
             }
             catch (Exception e)
             {
-                ExceptionLogger.LogException(e, "could not system keywords with url: " + ApplicationConfiguration.Current.GetUri("AdminConfigService"), true, true);
+                ExceptionLogger.LogException(e, "could not system keywords with url: " + webServiceUri, true, true);
             }
             finally
             {
