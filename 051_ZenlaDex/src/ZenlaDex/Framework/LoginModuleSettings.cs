@@ -83,7 +83,7 @@ namespace ZenlaDex.Framework
                 if (value.StartsWith("http://") || value.StartsWith("https://"))
                 {
                     // convert the url into just the server name
-                    appServer = value.Substring(value.IndexOf(@"//") + 2);
+                    appServer = value.Substring(value.IndexOf(@"//") + 2).Split('/')[0];
 
                 }
                 else
@@ -95,8 +95,8 @@ namespace ZenlaDex.Framework
 
         private string FormatUrl(string url)
         {
-            // Throws NullReferenceException if the URL was never set.
-            if (!url.Contains("{0}"))
+            // Returns the URL as is (null) if it was never set.
+            if (url == null || !url.Contains("{0}"))
             {
                 return url;
             }
