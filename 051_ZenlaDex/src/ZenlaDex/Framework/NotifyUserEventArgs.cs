@@ -125,9 +125,8 @@ namespace ZenlaDex.Framework
                 b.Append(current.GetType().FullName);
                 b.Append("\nMessage: \"");
                 b.Append(current.Message);
-                // This writes a literal backslash and n, not a newline, so the source follows on
-                // the same line.
-                b.Append("\\nSource: ");
+                // The quote opened before the message is closed, and the source starts on a new line.
+                b.Append("\"\nSource: ");
                 b.Append(current.Source);
 
 				current = current.InnerException;
