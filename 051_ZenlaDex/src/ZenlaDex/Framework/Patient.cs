@@ -65,7 +65,8 @@ namespace ZenlaDex.Framework
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equality rests on PatientComparer, so every patient shares one hash code to stay consistent with it.
+            return 0;
         }
 
         /// <summary>
