@@ -22,6 +22,7 @@ namespace ZenlaDex.Framework
         private readonly DbProviderFactory factory = DbProviderFactories.GetFactory("System.Data.OleDb");
         private readonly IDbConnection connection;
         private readonly List<String> risActions;
+        private readonly object connectionLock = new object();
         private static readonly ILog log = LogManager.GetLogger(typeof(PerformanceLoggerAccessAppender));
 
         public PerformanceLoggerAccessAppender()
@@ -84,6 +85,8 @@ namespace ZenlaDex.Framework
             }
 
             // The connection opens lazily on first use and then stays open until Close.
+            lock (connectionLock)
+            {
             EnsureConnectionIsOpen();
             using (IDbCommand command = connection.CreateCommand())
             {
@@ -111,6 +114,7 @@ namespace ZenlaDex.Framework
                 CreateParameter(command, @"DurationInMS", DbType.Int32);
 
                 command.ExecuteNonQuery();
+            }
             }
         }
 
