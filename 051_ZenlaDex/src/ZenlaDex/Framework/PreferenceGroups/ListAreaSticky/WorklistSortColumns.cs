@@ -28,6 +28,13 @@ namespace ZenlaDex.Framework.PreferenceGroups.ListAreaSticky
 
         private static IEnumerable<SortColumns> Get()
         {
+            bool readFailed;
+            return Get(out readFailed);
+        }
+
+        private static IEnumerable<SortColumns> Get(out bool readFailed)
+        {
+            readFailed = false;
             try
             {
                 // The typed list is tried first. The older string list is read only when the typed
@@ -48,11 +55,17 @@ namespace ZenlaDex.Framework.PreferenceGroups.ListAreaSticky
                         PreferenceKey,
                         NotAMergedGroup);
 
-                    // Any failure here, including a malformed string, makes Get return an empty
-                    // list.
+                    // A malformed string is skipped, so it neither hides the other entries nor
+                    // blocks the next save, which drops it.
                     foreach (string sColumn in sortColumnsString)
                     {
-                        sortColumns.Add(Load(sColumn));
+                        try
+                        {
+                            sortColumns.Add(Load(sColumn));
+                        }
+                        catch
+                        {
+                        }
                     }
                 }
 
@@ -60,6 +73,7 @@ namespace ZenlaDex.Framework.PreferenceGroups.ListAreaSticky
             }
             catch
             {
+                readFailed = true;
                 return new List<SortColumns>();
             }
         }
@@ -90,7 +104,12 @@ namespace ZenlaDex.Framework.PreferenceGroups.ListAreaSticky
 
         public static void RemoveInvalidColumnsInCurrentCluster(IEnumerable<string> invalidListUids)
         {
-            List<SortColumns> sortColumnsList = Get().ToList();
+            bool readFailed;
+            List<SortColumns> sortColumnsList = Get(out readFailed).ToList();
+            if (readFailed)
+            {
+                return;
+            }
 
             foreach (string invalidUid in invalidListUids)
             {
@@ -101,7 +120,7 @@ namespace ZenlaDex.Framework.PreferenceGroups.ListAreaSticky
                     Cluster.IsCurrentCluster(sortColumn.ClusterId));
             }
 
-            // The list is saved every time, even when nothing was removed.
+            // The list is saved every time the read succeeds, even when nothing was removed.
             Set(sortColumnsList);
         }
 
@@ -157,7 +176,12 @@ namespace ZenlaDex.Framework.PreferenceGroups.ListAreaSticky
         {
             // Entries passed in take precedence and stored entries fill the gaps. The combined
             // list then replaces what was stored.
-            MergeOldSortColumnsInto(listOfSortColumns);
+            bool readFailed;
+            MergeOldSortColumnsInto(listOfSortColumns, out readFailed);
+            if (readFailed)
+            {
+                return;
+            }
 
             Set(listOfSortColumns);
         }
@@ -170,11 +194,11 @@ namespace ZenlaDex.Framework.PreferenceGroups.ListAreaSticky
         /// <summary>
         /// Adds the stored sort columns that the given list does not yet contain.
         /// </summary>
-        private static void MergeOldSortColumnsInto(List<SortColumns> currentSortColumnsList)
+        private static void MergeOldSortColumnsInto(List<SortColumns> currentSortColumnsList, out bool readFailed)
         {
             bool alreadyContainsCluster;
 
-            foreach (SortColumns oldSortColumns in Get())
+            foreach (SortColumns oldSortColumns in Get(out readFailed))
             {
                 alreadyContainsCluster = false;
 
