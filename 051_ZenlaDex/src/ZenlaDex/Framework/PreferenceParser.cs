@@ -173,20 +173,35 @@ namespace ZenlaDex.Framework
             while (node.Contains("xmlns"))
             {
                 int index = node.IndexOf("xmlns");
-                // Removes from "xmlns" up to the next ">", which leaves the element's closing
-                // bracket in place.
-                node = node.Remove(index, node.IndexOf(">", index) - index);
+                // Removes from "xmlns" up to the next ">" or "/>", which leaves the element's
+                // closing bracket in place.
+                node = node.Remove(index, AttributeEnd(node, index) - index);
             }
 
-            // Any later "xsi" is cut the same way; it must be followed by a ">" somewhere after
-            // it.
-            while (node.Contains("xsi"))
+            // Any later "xsi" that starts an attribute inside a tag is cut the same way; it must be
+            // followed by a ">" somewhere after it.
+            int searchFrom = 0;
+            while (node.IndexOf("xsi", searchFrom) >= 0)
             {
-                int index = node.IndexOf("xsi");
-                node = node.Remove(index, node.IndexOf(">", index) - index);
+                int index = node.IndexOf("xsi", searchFrom);
+                if (index > 0 && char.IsWhiteSpace(node[index - 1])
+                    && node.LastIndexOf('<', index) > node.LastIndexOf('>', index))
+                {
+                    node = node.Remove(index, AttributeEnd(node, index) - index);
+                }
+                else
+                {
+                    searchFrom = index + 3;
+                }
             }
 
             return node;
+        }
+
+        private static int AttributeEnd(string node, int index)
+        {
+            int end = node.IndexOf(">", index);
+            return node[end - 1] == '/' ? end - 1 : end;
         }
 
         private static string RemoveXmlDeclaration(string node)
