@@ -75,13 +75,15 @@ namespace ZenlaDex.Framework
         public List<WorklistPriorityGroupingRule> GetRulesXmlFromFile(string filename)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(List<WorklistPriorityGroupingRule>));
-            // The reader is not in a using block, so if deserialization throws, the file stays
-            // open until finalization. Exceptions are not caught here, unlike in the export
+            // The reader is in a using block, so the file is closed even if deserialization
+            // throws. Exceptions are not caught here, unlike in the export
             // method.
-            System.IO.TextReader reader = new System.IO.StreamReader(filename);
-            List<WorklistPriorityGroupingRule> result = (List<WorklistPriorityGroupingRule>)serializer.Deserialize(reader);
-            reader.Close();
-            return result;
+            using (System.IO.TextReader reader = new System.IO.StreamReader(filename))
+            {
+                List<WorklistPriorityGroupingRule> result = (List<WorklistPriorityGroupingRule>)serializer.Deserialize(reader);
+                reader.Close();
+                return result;
+            }
         }
 
         public bool DuplicateNameExists(List<WorklistPriorityGroupingRule> importRules)
@@ -234,9 +236,9 @@ namespace ZenlaDex.Framework
         public void UpdateScheduledWorkListLibraryMetaDataData(long listRef, List<WorklistPriorityGroupingRule> priorityRules, ScheduledWorkListLibraryMetaDataData data)
         {
             // Rows are only marked deleted, not removed. Newly added rows are removed outright
-            // when deleted, which keeps the enumeration valid. The loop clears rows for every list
+            // when deleted, so a snapshot of the rows is enumerated. The loop clears rows for every list
             // in the table, not only listRef.
-            foreach (ScheduledWorkListLibraryMetaDataData.PriorityRuleSetRow row in data.PriorityRuleSet)
+            foreach (ScheduledWorkListLibraryMetaDataData.PriorityRuleSetRow row in data.PriorityRuleSet.Select())
             {
                 row.Delete();
             }
