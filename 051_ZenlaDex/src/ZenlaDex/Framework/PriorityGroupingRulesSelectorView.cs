@@ -190,12 +190,12 @@ namespace ZenlaDex.Framework
             cmdCancel.Left = ClientSize.Width - cmdCancel.Width - tenPixels;
             cmdOk.Top = cmdCancel.Top;
             cmdOk.Left = cmdCancel.Left - cmdOk.Width - tenPixels;
-            // The list fills the space between the label and the buttons, leaving a 10 pixel gap
-            // above the buttons.
-            priorityGroupingRulesSelector.Height = cmdCancel.Top - priorityGroupingRulesSelector.Top - tenPixels;
+            // The list fills the space between the label and the buttons, leaving room for the
+            // select-all box and a 10 pixel gap above the buttons.
+            priorityGroupingRulesSelector.Height = cmdCancel.Top - priorityGroupingRulesSelector.Top - chkSelectAll.Height - tenPixels;
 
             chkSelectAll.Left = lblSelectNote.Left;
-            // The select-all box sits directly under the list, inside the 10 pixel gap above the
+            // The select-all box sits directly under the list, above the 10 pixel gap over the
             // buttons.
             chkSelectAll.Top = priorityGroupingRulesSelector.Bottom;
         }
