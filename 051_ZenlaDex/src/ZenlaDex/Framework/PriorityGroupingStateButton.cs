@@ -22,6 +22,7 @@ namespace ZenlaDex.Framework
 		private Bitmap inactiveImage;
 		private Bitmap activeImage;
 		private readonly CustomToolTip toolTip = new CustomToolTip(ToolTipType.Balloon);
+		private ContextMenu contextMenu;
 		
 		/// <summary>
 		/// Grouping and coloring menu clicks and the button click change this object in place, so
@@ -90,11 +91,18 @@ namespace ZenlaDex.Framework
 				// Dispose contained resources
 				inactiveImage.Dispose();
 				activeImage.Dispose();
+				toolTip.Dispose();
+				if (contextMenu != null)
+				{
+					contextMenu.Dispose();
+					contextMenu = null;
+				}
 
 				// Clear event handlers
 				StateChanged = null;
 				RequestPriorityGroupingRuleSelector = null;
 			}
+			base.Dispose(disposing);
 		}
 
 		#endregion
@@ -344,7 +352,11 @@ namespace ZenlaDex.Framework
 		    log.Info("priorityGroupingButton_MouseUp(): ");
 		    if (e.Button == MouseButtons.Right)
 			{
-				ContextMenu contextMenu = new ContextMenu();
+				if (contextMenu != null)
+				{
+					contextMenu.Dispose();
+				}
+				contextMenu = new ContextMenu();
 				contextMenu.MenuItems.Add(GroupingActiveMenuItem);
 				contextMenu.MenuItems.Add(GroupingColorMenuItem);
 				if (ShowEditRules)
