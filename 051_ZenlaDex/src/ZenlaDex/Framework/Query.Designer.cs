@@ -104,7 +104,8 @@ namespace ZenlaDex.Framework
         /// </summary>
         private void Query_EnabledChanged(object sender, EventArgs e)
         {
-            splitControl.RemoveButtonEnabled = this.Enabled;
+            if (splitControl != null)
+                splitControl.RemoveButtonEnabled = this.Enabled;
         }
 
 		#endregion
