@@ -66,12 +66,22 @@ namespace ZenlaDex.Framework
                 && this.fillOperatorColumn == lobj.fillOperatorColumn;
         }
         /// <summary>
-        /// The hash code is reference-based while Equals is value-based, so two equal instances can
-        /// hash differently in hash-based collections.
+        /// The hash code is computed from the same settings that Equals compares, so equal instances
+        /// hash alike in hash-based collections.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + maxOperatorColumnRatio.GetHashCode();
+                hash = hash * 31 + minAttributeLabelWidth;
+                hash = hash * 31 + minOperatorComboWidth;
+                hash = hash * 31 + minValueControlsWidth;
+                hash = hash * 31 + controlPadding;
+                hash = hash * 31 + (fillOperatorColumn ? 1 : 0);
+                return hash;
+            }
         }
     }
 }
