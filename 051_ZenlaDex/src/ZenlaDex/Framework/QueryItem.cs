@@ -35,6 +35,7 @@ namespace ZenlaDex.Framework
         public System.Windows.Forms.TextBox valueText;
         private DateControl dateControl;
         private ErrorProvider errorProvider;
+        private Icon errorIcon;
         private readonly ToolTip dragTip;
         private QueryControlLayoutDetails layoutDetails;
         private Color embeddedControlBackColor;
@@ -90,6 +91,14 @@ namespace ZenlaDex.Framework
         void QueryItem_Disposed(object sender, EventArgs e)
         {
             dragTip.Dispose();
+            if (errorProvider != null)
+            {
+                errorProvider.Dispose();
+                if (errorIcon != null)
+                {
+                    errorIcon.Dispose();
+                }
+            }
         }
 
         public override Font Font
@@ -613,6 +622,10 @@ namespace ZenlaDex.Framework
             {
                 QueryableFieldCheck();
             }
+            else
+            {
+                HideErrorProvider();
+            }
         }
 
         #endregion
@@ -777,10 +790,11 @@ namespace ZenlaDex.Framework
         /// </summary>
         public void LoadAvailableConstraints()
         {
-            // selectedIndex is an index into the source list, not into the combo, while the combo
-            // may already hold the current user and unclaimed items and skips empty entries, so
-            // the two can differ.
+            // selectedIndex is looked up in the combo after loading, because the combo may already
+            // hold the current user and unclaimed items, skips empty entries and may be sorted.
             int selectedIndex = -1;
+            object previousValue = SelectedValue;
+            object selectedItem = null;
 
             valueCombo.Items.Clear();
             
@@ -812,9 +826,9 @@ namespace ZenlaDex.Framework
                     {
                         // Favourites are compared by reference with SelectedValue, unlike
                         // constraints, which use Equals.
-                        if (favouriteItem == SelectedValue)
+                        if (favouriteItem == previousValue)
                         {
-                            selectedIndex = i;
+                            selectedItem = favouriteItem;
                         }
 
                         valueCombo.Items.Add(favouriteItem);
@@ -839,9 +853,9 @@ namespace ZenlaDex.Framework
                         valueCombo.ValueMember = "AttributeValue";
                         valueCombo.DisplayMember = "DisplayString";
 
-                        if (enumerated.Equals(SelectedValue))
+                        if (enumerated.Equals(previousValue))
                         {
-                            selectedIndex = i;
+                            selectedItem = enumerated;
                         }
                     }
                 }
@@ -870,6 +884,10 @@ namespace ZenlaDex.Framework
 
             // The combo is updated between BeginUpdate and EndUpdate so the list is repainted once
             // after the selection is restored.
+            if (selectedItem != null)
+            {
+                selectedIndex = valueCombo.Items.IndexOf(selectedItem);
+            }
             valueCombo.SelectedIndex = selectedIndex;
 
             valueCombo.EndUpdate();
@@ -1462,7 +1480,8 @@ namespace ZenlaDex.Framework
             if (errorProvider == null)
             {
                 errorProvider = new ErrorProvider();
-                errorProvider.Icon = GraphicsResources.ImpaxGraphics.GetIcon("ICON_ValidationError.ico");
+                errorIcon = GraphicsResources.ImpaxGraphics.GetIcon("ICON_ValidationError.ico");
+                errorProvider.Icon = errorIcon;
                 errorProvider.SetIconAlignment(attributeLabel, ErrorIconAlignment.TopLeft);
             }
             // The error text is cleared first and then set again, so the icon and tooltip are
