@@ -29,7 +29,6 @@ namespace ZenlaDex.Framework
 
 		public QuietTextBox()
 		{
-			PromptFont = Font;
 		}
 
 		protected override void OnEnter(EventArgs e)
@@ -129,8 +128,8 @@ namespace ZenlaDex.Framework
 					break;
 			}
 
-            // Draws with Font, not PromptFont, so setting PromptFont changes nothing drawn.
-            TextRenderer.DrawText(g, promptText, Font, rc, promptColor, BackColor, flags);
+            // Draws with PromptFont, falling back to Font when no prompt font is set.
+            TextRenderer.DrawText(g, promptText, promptFont ?? Font, rc, promptColor, BackColor, flags);
 		}
 
 		public string PromptText
@@ -158,7 +157,7 @@ namespace ZenlaDex.Framework
 
 		public Font PromptFont
 		{
-			get { return promptFont; }
+			get { return promptFont ?? Font; }
 			set
 			{
 				promptFont = value;
