@@ -78,9 +78,8 @@ namespace ZenlaDex.Framework
             if (!session.SessionData.ContainsKey(GuidCacheSessionKey) || 
                 !session.SessionData.ContainsKey(DnCacheSessionKey))
             {
-                // A failed build still stores whatever was built, so the keys exist afterwards and
-                // later calls skip the rebuild; this call is the only one that reports the
-                // failure.
+                // A failed build stores nothing, so the keys stay absent and the next call tries
+                // the rebuild again.
                 areCachesSet = ConstructCacheObjects();
             }
 
@@ -100,9 +99,14 @@ namespace ZenlaDex.Framework
             // The LDAP role tree to process. If it can't be accessed, we are basically toast.
             string roleTree = GetLdapRoleTree();
 
-            // Runs before anything is stored, so a partly filled pair is what gets published when
+            // Runs before anything is stored, so a partly filled pair is never published when
             // the build stops early.
             bool buildDictionariesSucceeded = BuildDictionaries(roleTree, guidCache, dnCache);
+
+            if (!buildDictionariesSucceeded)
+            {
+                return false;
+            }
 
             var session = LoginSessionManager.GetDefaultSession();
             // The caches are replaced whole rather than cleared, so a caller holding the old
