@@ -11,6 +11,7 @@ namespace ZenlaDex.Framework
     public abstract class ScriptableForm : Form, IScriptableForm
     {
         private readonly IScriptEngine scriptEngine;
+        private bool isRegistered;
 
         protected ScriptableForm(IScriptEngine engine)
         {
@@ -47,15 +48,16 @@ namespace ZenlaDex.Framework
                 // name before registering the new one.
                 if(value != null && value.Trim().Length > 0)
                 {
-                    if(Name != null && Name.Trim().Length > 0)
+                    if(isRegistered)
                     {
                         scriptEngine.UnregisterScriptableForm(Name);
                     }
-                    scriptEngine.RegisterScriptableForm(value, this);
+                    isRegistered = scriptEngine.RegisterScriptableForm(value, this);
                 }
-                else if(Name != null && Name.Trim().Length > 0)
+                else if(isRegistered)
                 {
                     scriptEngine.UnregisterScriptableForm(Name);
+                    isRegistered = false;
                 }
 
                 base.Name = value;
@@ -65,9 +67,10 @@ namespace ZenlaDex.Framework
         protected override void Dispose(bool disposing)
         {
             // Unregisters only on explicit dispose; the engine is not called from the finalizer.
-            if(disposing && Name != null && Name.Trim().Length > 0)
+            if(disposing && isRegistered)
             {
                 scriptEngine.UnregisterScriptableForm(Name);
+                isRegistered = false;
             }
 
             base.Dispose(disposing);
