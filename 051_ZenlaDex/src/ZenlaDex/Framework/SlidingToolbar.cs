@@ -309,9 +309,9 @@ namespace ZenlaDex.Framework
 			button.BackColor = GuiColors.ButtonBackColor;
 			button.Font = this.Font;
 			button.TabStop = false;
-			// Only the first owner given for a name is kept, and removing a button does not clear
-			// it, so a name added again keeps its earlier owner.
-			if(!buttonDns.Contains(name)) buttonDns.Add(name, buttonDn);
+			// The owner given here replaces any owner left from an earlier button of the same
+			// name.
+			buttonDns[name] = buttonDn;
 			// NameValueCollection.Add adds to an existing key, so the tooltips for a name removed
 			// and added again are joined by commas unless Remove ran first.
 			toolTips.Add(name, tooltip);
@@ -352,6 +352,7 @@ namespace ZenlaDex.Framework
 				toolTips.Remove(toggleButton.Name);
 				Controls.Remove(toggleButton);	
 				buttons.Remove(toggleButton);
+				toggleButton.Dispose();
 			}			
 		}
 
@@ -371,6 +372,7 @@ namespace ZenlaDex.Framework
 				toolTips.Remove(buttonOut.Name);
 				Controls.Remove(buttonOut);
 				buttons.Remove(buttonOut);
+				buttonOut.Dispose();
 			}
 			if(buttonOut!=null)
 			{
