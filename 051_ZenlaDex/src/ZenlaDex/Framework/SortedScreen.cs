@@ -59,7 +59,7 @@ namespace ZenlaDex.Framework
         /// </summary>
         /// <param name="x">The first screen to be compared</param>
         /// <param name="y">The second screen to be compared</param>
-        /// <returns>-1 if x should go before y, otherwise 1</returns>
+        /// <returns>-1 if x should go before y, 1 if after, 0 if both share the same x position</returns>
         public int Compare(Object x, Object y)
         {
             // Both arguments are cast without a null check, so the array must hold only non-null
@@ -67,12 +67,14 @@ namespace ZenlaDex.Framework
             Screen xScreen = x as Screen;
             Screen yScreen = y as Screen;
             Rectangle xBounds = xScreen.Bounds;
-            // Orders by left edge only; equal X values return 1 in both directions, so stacked
+            // Orders by left edge only; equal X values compare as equal, so stacked
             // monitors at the same X come out in no fixed order.
             if (xBounds.X < yScreen.Bounds.X)
                 return -1;
-            else
+            else if (xBounds.X > yScreen.Bounds.X)
                 return 1;
+            else
+                return 0;
         }
     }
 }
