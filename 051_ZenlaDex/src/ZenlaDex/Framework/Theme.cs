@@ -295,7 +295,7 @@ namespace ZenlaDex.Framework
 		public Theme LoadNamedTheme(GuiColors.Themes theme)
 		{
 			Theme newTheme = null;
-			if(ApplicationConfiguration.Current.Theme.ToString() != "Custom")
+			if(ApplicationConfiguration.Current.Theme.ToString() != "Custom" || theme == GuiColors.Themes.Odyssey)
 			{
 				// load the theme from the embedded .xml resource...
 				string themeName = "ZenlaDex.GraphicsResources." + theme.ToString() + ".xml";
@@ -327,8 +327,8 @@ namespace ZenlaDex.Framework
 				}
 			}
 			// A null result here, from a read or parse failure or from the "Custom" setting,
-			// triggers the Odyssey fallback.
-			if(newTheme == null)
+			// triggers the Odyssey fallback, unless Odyssey itself was requested.
+			if(newTheme == null && theme != GuiColors.Themes.Odyssey)
 			{
 				ThemeSerializer themeSer = new ThemeSerializer();
 				newTheme = themeSer.LoadNamedTheme(GuiColors.Themes.Odyssey);
