@@ -163,6 +163,7 @@ namespace ZenlaDex.Framework
             ErrorDialog dlg = new ErrorDialog(ex, ex.GetDisplayMessage());
             dlg.SetButtonFlags(MessageBoxButtons.OK);
             dlg.ShowDialog();
+            dlg.Dispose();
 
             return ThrowableCallWrapperResult.OK;
         }
@@ -173,6 +174,7 @@ namespace ZenlaDex.Framework
             ErrorDialog dlg = new ErrorDialog(ex, ex.GetDisplayMessage());
             dlg.SetButtonFlags(MessageBoxButtons.OK);
             dlg.ShowDialog();
+            dlg.Dispose();
 
             return ThrowableCallWrapperResult.OK;
         }
@@ -204,6 +206,7 @@ namespace ZenlaDex.Framework
                 default:
                     result = ThrowableCallWrapperResult.Other; break;
             }
+            dlg.Dispose();
 
             return result;
         }
