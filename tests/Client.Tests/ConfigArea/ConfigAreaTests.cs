@@ -194,6 +194,42 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void AStationsJlCooperAndDictationPortsThisComputerLacksAreKeptWhenAnotherOfItsSettingsIsSaved()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Clients");
+                    var container = ((BaseConfigController)Sections(controller)["Clients"]).ComponentContainer;
+                    var model = Field<StationConfigDetailsModel>(Field<object>(Sections(controller)["Clients"], "stationConfigDetailsController"), "stationConfigDetailsModel");
+                    var tree = Field<TreeviewMS>(PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single(), "treeView");
+                    System.Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == name);
+                    string station = node("Reading room").NextNode.Text;
+                    System.Func<string> saved = () => XDocument.Load(System.IO.Path.Combine(login.DataFolder, "stations.xml")).Root.Elements("station").Single(s => (string)s.Attribute("Name") == "Reading room").ToString();
+
+                    // Ports stored on another computer (COM7, COM8: none here), then the room opened again and its log-off time changed.
+                    Click(tree, node("Reading room"));
+                    model.JlCooperComPort = "COM7";
+                    model.SerialComPort = "COM8";
+                    Click(tree, node(station));
+                    Click(tree, node("Reading room"));
+                    model.SecurityAutomaticLogoffMins = 45;
+                    Click(tree, node(station));
+
+                    Assert.Contains("&lt;SecurityAutomaticLogoffMins&gt;45&lt;", saved());
+                    Assert.Contains("&lt;JLCooperJog&gt;COM7&lt;", saved());
+                    Assert.Contains("&lt;SerialCOMPort&gt;COM8&lt;", saved());
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void ExitingWithAStationContainerShownAsksNothingAndStoresItAsLeavingItDoes()
         {
             using (var login = new GrantedLogin())
