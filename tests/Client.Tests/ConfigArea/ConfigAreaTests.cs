@@ -57,6 +57,26 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void AfterASectionTheUserMayNotOpenAnotherSectionStillOpens()
+        {
+            using (var login = new GrantedLogin("ZENLADEX.PACS_CLIENT.CONFIG_AREA.USER_MANAGEMENT"))
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Clients");
+                    Choose(controller, "Users");
+                    Choose(controller, "Services");
+                    Assert.True(Sections(controller).ContainsKey("Services"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void TheServicesSectionShowsTheServicePortalOfThisServer()
         {
             using (var login = new GrantedLogin())
