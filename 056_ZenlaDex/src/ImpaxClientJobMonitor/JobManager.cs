@@ -124,7 +124,7 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 			this.deleteButton = new System.Windows.Forms.Button();
 			this.okButton = new System.Windows.Forms.Button();
 			this.refreshTimer = new System.Windows.Forms.Timer(this.components);
-			this.errorProvider1 = new System.Windows.Forms.ErrorProvider();
+			this.errorProvider1 = new System.Windows.Forms.ErrorProvider(this.components);
 			this.seperatorPanel = new System.Windows.Forms.Panel();
 			((System.ComponentModel.ISupportInitialize)(this.jobsDataGrid)).BeginInit();
 			this.SuspendLayout();
