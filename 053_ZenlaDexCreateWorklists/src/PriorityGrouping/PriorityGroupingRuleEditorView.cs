@@ -75,6 +75,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping
                 {
                     components.Dispose();
                 }
+                errorProvider.Dispose();
 
                 // Dropping subscribers stops this control from keeping them alive.
                 RuleChanged = null;
