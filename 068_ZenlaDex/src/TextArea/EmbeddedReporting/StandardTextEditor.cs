@@ -210,6 +210,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
             {
                 standardTextWordControl.Dispose();
             }
+            if (disposing && errorProvider != null)
+            {
+                errorProvider.Dispose();
+            }
             base.Dispose(disposing);
         }
 
