@@ -1408,8 +1408,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 		}
 
 		/// <summary>
-		/// Only the tooltip is released here explicitly. The controls are released by the base
-		/// form.
+		/// Only the tooltip and the error provider are released here explicitly. The controls are
+		/// released by the base form.
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
@@ -1420,6 +1420,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 					this._ttTip.Dispose();
 					this._ttTip = null;
 				}
+				this.errorProvider.Dispose();
 			}
 			base.Dispose(disposing);
 		}
