@@ -97,6 +97,15 @@ namespace ZenlaDex.CDDlg
 			}
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				diskSpaceError.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 
 		public void CreateControls()
 		{			
