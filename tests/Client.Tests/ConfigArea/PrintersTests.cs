@@ -19,6 +19,37 @@ namespace Client.Tests.ConfigArea
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
+        /// <summary>A printer service whose every call fails, as when the server cannot be reached.</summary>
+        private class UnreachablePrinterService : ZenlaDex.Framework.Services.IPrinterService
+        {
+            private static System.Exception Fails() { return new System.Net.WebException("Unable to connect to the remote server"); }
+            public PrinterConfigInstalledData GetListOfInstalledPrintersById(string srcProfileId) { throw Fails(); }
+            public PrinterConfigInstalledData GetListOfPresets(string srcProfileId) { throw Fails(); }
+            public PrinterConfigSupportedData GetListOfSupportedPrinters() { throw Fails(); }
+            public PrinterConfigDataSets GetPrinterDetailsByAERef(long printerAeRef) { throw Fails(); }
+            public PrinterConfigSupportedData GetPrinterDetailsByType(string printerType) { throw Fails(); }
+            public bool CreatePrinter(string printerXml) { throw Fails(); }
+            public bool DeletePrinter(long printerAeRef) { throw Fails(); }
+            public bool DeletePreset(long presetRef) { throw Fails(); }
+            public bool UpdatePrinter(PrinterConfigInstalledData printerConfigInstalledData) { throw Fails(); }
+            public bool UpdatePrinterDetails(PrinterConfigInstalledData pciData) { throw Fails(); }
+            public void UpdateUserDefaultPrinter(string destProfileId, long defaultColourPrinterAeRef, long defaultGreyScalePrinterAeRef) { throw Fails(); }
+            public bool PrintTestPages(long printerAeRef, string filmSize) { throw Fails(); }
+            public string Url { get { return "http://127.0.0.1:1/PrintWebService.asmx"; } }
+        }
+
+        [Fact]
+        public void PrintersAndPresetsTheServerFailsToRemoveAreReportedAsNotRemoved()
+        {
+            var agent = new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new UnreachablePrinterService());
+            var reported = new List<object>();
+            agent.removedPrinterWorkCompleted += (sender, result, failed) => reported.Add(new { result, failed = string.Join(",", failed) });
+            agent.removedPresetWorkCompletedHandler += (sender, result, failed) => reported.Add(new { result, failed = string.Join(",", failed) });
+            agent.RemovePrinters(new long[] { 7 });
+            agent.RemovePresets(new long[] { 9 });
+            Assert.Equal(new object[] { new { result = false, failed = "7" }, new { result = false, failed = "9" } }, reported);
+        }
+
         [Fact]
         public void APrinterAddedThroughTheWizardIsKeptByTheServerAndPrintingGoesOn()
         {
