@@ -1152,9 +1152,12 @@ namespace ZenlaDex.ConfigArea
 			logo5ComboBox.TabIndex = 5;
 			logo6ComboBox.TabIndex = 6;
 
-			// Focus moves to the first combo box each time the layout runs, not only when the page
-			// is loaded.
-			logo1ComboBox.Focus();
+			// Focus moves to the first combo box when the layout runs while the page does not
+			// hold it, so a later layout pass leaves the user's control focused.
+			if (!this.ContainsFocus)
+			{
+				logo1ComboBox.Focus();
+			}
 			this.ResumeLayout();
 		}
 		#endregion Private functions
