@@ -835,7 +835,7 @@ namespace ZenlaDex.ConfigArea
 		private void generalText_configValueChangedEvent(object sender, System.EventArgs e)
 		{
 			// A new preset's row is built only on Next (GatherNewData): until then there is nothing to compare with.
-			if (this.loadingData || editMode == PresetDetailsEditMode.EDIT || this.newPciData.Presets.Count == 0)
+			if (this.loadingData || this.newPciData.Presets.Count == 0)
 				return;
 
 			bool displayModifiedLabel = false;
