@@ -998,12 +998,11 @@ namespace ZenlaDex.Pacs.Framework
                             try
                             {
                                 // Convert.ToBoolean on text throws FormatException for text other
-                                // than "true" or "false" in any letter case. Only
-                                // InvalidCastException is caught here, so the flag is treated as
-                                // false only in that case.
+                                // than "true" or "false" in any letter case; the flag is then
+                                // treated as false.
                                 bQdSpeech = Convert.ToBoolean(qdSpeech.InnerText);
                             }
-                            catch (InvalidCastException)
+                            catch (FormatException)
                             {
                                 // do nothing rather than crash!
                             }
@@ -1023,7 +1022,7 @@ namespace ZenlaDex.Pacs.Framework
                             {
                                 bWordIntegration = Convert.ToBoolean(wordIntegration.InnerText);
                             }
-                            catch (InvalidCastException)
+                            catch (FormatException)
                             {
                                 // do nothing rather than crash!
                             }
@@ -1041,7 +1040,7 @@ namespace ZenlaDex.Pacs.Framework
                             {
                                 bSiaIntegration = Convert.ToBoolean(siaIntegration.InnerText);
                             }
-                            catch (InvalidCastException)
+                            catch (FormatException)
                             {
                                 // do nothing rather than crash!
                             }
@@ -1059,7 +1058,7 @@ namespace ZenlaDex.Pacs.Framework
                             {
                                 bRisThirdPartyAnalog = Convert.ToBoolean(risThirdPartyAnalog.InnerText);
                             }
-                            catch (InvalidCastException)
+                            catch (FormatException)
                             {
                                 // do nothing rather than crash!
                             }
@@ -1077,7 +1076,7 @@ namespace ZenlaDex.Pacs.Framework
                             {
                                 bRisThirdPartySerial = Convert.ToBoolean(risThirdPartySerial.InnerText);
                             }
-                            catch (InvalidCastException)
+                            catch (FormatException)
                             {
                                 // do nothing rather than crash!
                             }
