@@ -164,10 +164,10 @@ public partial class ApplicationController : BaseController, IScriptApplication,
                         ApplicationConfiguration.Current.TextAreaGuiConfig.Database = node.InnerText == null ? "" : node.InnerText;
                         break;
                     case "StripVAChars":
-                        // This throws FormatException on non-numeric text, which is not caught
-                        // here and aborts the whole login setup. Zero or negative values turn the
-                        // VA stripping off.
-                        int VAChars = Convert.ToInt32(node.InnerText, System.Globalization.CultureInfo.InvariantCulture); // if FR3223931 has variable length it might break!
+                        // Non-numeric or out-of-range text reads as zero. Zero or negative values
+                        // turn the VA stripping off.
+                        int VAChars;
+                        int.TryParse(node.InnerText, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out VAChars); // if FR3223931 has variable length it might break!
                         if (VAChars > 0) {
                             ApplicationConfiguration.Current.VASite = true;
                             ApplicationConfiguration.Current.VAStringLength = VAChars;
