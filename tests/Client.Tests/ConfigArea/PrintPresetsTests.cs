@@ -171,6 +171,41 @@ namespace Client.Tests.ConfigArea
             }
         }
 
+        [Fact]
+        public void APresetsLutAndCustomStringEditedOnItsTabsAreSaved()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Control drawers;
+                    object details;
+                    var container = RolePresets(controller, out drawers, out details);
+                    Press(Field<PresetListPageView>(container, "presetListView"), "Chest 14x17", "cmdEdit");
+                    var tabs = Field<BaseConfigDetailsTabView>(container, "presetTabView");
+                    tabs.SelectTab("tabPageLuts");
+                    Field<RadioButton>(Field<Control>(tabs, "lutsView"), "reversePolarityRadioButton").Checked = true;
+                    tabs.SelectTab("tabPageCustom");
+                    var custom = Field<Control>(tabs, "customView");
+                    Field<CheckBox>(custom, "useConfigStringCheckbox").Checked = true;
+                    Field<TextBox>(custom, "customConfigStringTextBox").Text = "SHARPEN=2";
+                    Field<Button>(custom, "cmdSave").PerformClick();
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    XElement saved = Saved(login).Single();
+                    Assert.Equal("REVERSE", (string)saved.Attribute("Polarity"));
+                    Assert.Equal("T", (string)saved.Attribute("HasCustomConfig"));
+                    Assert.Equal("SHARPEN=2", (string)saved.Attribute("CustomConfig"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
+
         /// <summary>
         /// Mono leaves out a caption that does not fit its button: the inside of the button is then all its back colour.
         /// </summary>
