@@ -163,5 +163,39 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void APrinterChosenInTheRootListIsKeptWhenItsRemovalIsCancelled()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Printers");
+                    Control printers = ((BaseConfigController)Sections(controller)["Printers"]).ComponentContainer;
+                    var tree = Field<TreeView>(All(printers).OfType<PrinterNavigatorView>().Single(), "treeView");
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                    Application.DoEvents();
+                    tree.SelectedNode = tree.Nodes[0];
+                    Application.DoEvents();
+                    var list = All(printers).OfType<PrinterListPageView>().Single();
+                    var grid = Field<C1.Win.C1FlexGrid.C1FlexGrid>(list, "printersGrid");
+                    grid.Rows[1].Selected = true;
+                    typeof(Control).GetMethod("OnKeyUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Down) });
+                    // LR_REMOVE, then LR_CANCEL in the confirmation
+                    using (Client.Tests.ListArea.CreateWorkListTests.Answer(ZenlaDex.Framework.GenericDialog.GenericDialogResult.Cancel))
+                        Field<Button>(list, "cmdRemove").PerformClick();
+
+                    Assert.False(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => tree.Nodes[0].Nodes.Count == 1, 3000));
+                    Assert.Equal(new[] { "FILMPRINTER", "LASERFILM" }, XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Descendants("PRINTER").Select(p => (string)p.Attribute("name")));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
     }
 }
