@@ -828,6 +828,8 @@ namespace ZenlaDex.ConfigArea
         private void OnBeforeSort(object sender, SortColEventArgs e)
         {
             SortItems((C1FlexGridBase) sender, e.Order);
+            // The tree is sorted level by level above; the grid's own flat sort would scramble it.
+            e.Handled = true;
         }
 
         private void SortItems(C1FlexGridBase flexGrid, SortFlags flags)
