@@ -95,9 +95,10 @@ namespace ZenlaDex.ConfigArea
 
 			if( isValid == true )
 			{
-				// The wrapper's result is not examined, so the return value reflects validity
-				// only, not whether the save itself succeeded.
-				callWrapper.WrapCall(new DelegateControllerSave(this.Save));
+				// A failed save (Save returns false, or the wrapper reports a failure) returns false
+				// as well, so the caller does not take the settings as saved.
+				isValid = callWrapper.WrapCall(new DelegateControllerSave(this.Save)) == ThrowableCallWrapperResult.Success
+					&& (bool)callWrapper.WrapCallReturnObject;
 			}
 
 			return isValid;
