@@ -160,13 +160,12 @@ namespace ZenlaDex.ConfigArea
         public override bool ValidateAndSave()
         {
             bool validity = true;
-            // Only the view's validity decides the return value; a failed save still returns true
-            // here.
+            // Invalid input is not saved; a failed save returns false as well.
             validity = this.view.CheckValidity();
 
             if ( validity )
             {
-                Save();
+                validity = Save();
             }
 
             return validity;
