@@ -147,6 +147,8 @@ namespace ZenlaDex.ConfigArea
             if (isValid)
             {
                 Save();
+                // A save the service refused leaves the changes pending, and returns false.
+                isValid = !isDirty;
             }
 
             return isValid;
