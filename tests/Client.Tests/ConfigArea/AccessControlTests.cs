@@ -97,5 +97,17 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void AnOperationListedAfterOneBelowItIsFoundByItsKeyAndIsTheParentOfThatOne()
+        {
+            var root = new Operation();
+            var child = new Operation { Name = "A.B", DataSrcName = "key-b" };
+            root.Add(child.Name, child);
+            root.Add("A", new Operation { Name = "A", DataSrcName = "key-a" });
+
+            Assert.Same(root.Operations[0], root.FindByDataSrcName("key-a"));
+            Assert.Equal("key-a", child.ParentDataSrcName);
+        }
     }
 }
