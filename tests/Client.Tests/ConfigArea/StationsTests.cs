@@ -233,6 +233,27 @@ namespace Client.Tests.ConfigArea
             });
         }
 
+        [Fact]
+        public void AnIpRangeRemovedInTheAllocatorIsGoneFromItsContainerOnSavingAndOtherStationsAreLeftAsTheyAre()
+        {
+            InClients((login, container, navigator, tree) =>
+            {
+                ConfigAreaTests.Click(tree, Node(tree, "Sites"));
+                var allocator = PrintersTests.All(container).OfType<NoConfigurationView>().Single();
+                typeof(Control).GetMethod("OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(ConfigAreaTests.Field<Control>(allocator, "workstationXpander"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                var grid = ConfigAreaTests.Field<C1.Win.C1FlexGrid.C1FlexGrid>(allocator, "workstationIPGrid");
+                Assert.Equal("Emergency", grid[2, 0]);
+                string readingRoom = Station(login, "Reading room").ToString();
+
+                grid.Row = 2;
+                ConfigAreaTests.Field<Button>(allocator, "removeIPButton").PerformClick();
+                ConfigAreaTests.Field<Button>(allocator, "saveListButton").PerformClick();
+                Assert.DoesNotContain("10.0.5.1", Station(login, "Emergency").ToString());
+                Assert.Equal(readingRoom, Station(login, "Reading room").ToString());
+            });
+        }
+
         private static IEnumerable<string> Column(C1.Win.C1FlexGrid.C1FlexGrid grid, string name)
         {
             return Enumerable.Range(grid.Rows.Fixed, grid.Rows.Count - grid.Rows.Fixed).Select(r => grid.GetDataDisplay(r, grid.Cols.IndexOf(name)));
