@@ -157,6 +157,33 @@ namespace Client.Tests.ConfigArea
             }
         }
 
+        [Fact]
+        public void TheGammaValuesOfTheSecondAndThirdMonitorGoIntoTheStationAsTheyChange()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Clients");
+                    var model = Field<StationConfigDetailsModel>(Field<object>(Sections(controller)["Clients"], "stationConfigDetailsController"), "stationConfigDetailsModel");
+                    var container = ((BaseConfigController)Sections(controller)["Clients"]).ComponentContainer;
+                    PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single().SelectTab("tabPageCalibration");
+                    var page = PrintersTests.All(container).OfType<GeneralCalibrationPageView>().Single();
+                    // The gamma calibration chosen, which shows the monitors' gamma values.
+                    Field<ConfigComboBox>(page, "calibrationConfigComboBox").ConfigSelectedIndex = 1;
+                    Application.DoEvents();
+                    Field<ConfigNumUpDownItem>(page, "gamma2ConfigNumUpDown").ConfigValue = 2.4m;
+                    Field<ConfigNumUpDownItem>(page, "gamma3ConfigNumUpDown").ConfigValue = 1.8m;
+                    Assert.Equal(new[] { 2.4, 1.8 }, new[] { model.GammaValueMonitor2, model.GammaValueMonitor3 });
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         /// <summary>A click on a tree node as Mono gives it: the press, then the tree's own selection on the release.</summary>
         internal static void Click(Control tree, TreeNode node)
         {
