@@ -2684,7 +2684,7 @@ namespace ZenlaDex.WorkList
             // need to find all radiologists in the group, and if one is equal, return true
             foreach (EnumeratedValuesData.EnumeratedValueGroupsRow row in
                         ApplicationConfiguration.Current.CachedEnumeratedValues.EnumeratedValueGroups) {
-                    if (row.AttributeClass == attributeClass && 
+                    if (row.RowState != DataRowState.Deleted && row.AttributeClass == attributeClass && 
                         row.AttributeName == physicianConstraintString &&
                         row.GroupName == groupName) {
                     //found the rad
