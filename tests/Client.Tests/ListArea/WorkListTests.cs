@@ -124,5 +124,12 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+
+        /// <summary>A DICOM age in weeks (006W) is worded in weeks, as one in days, months or years is.</summary>
+        [Fact]
+        public void ADicomAgeInWeeksIsWordedInWeeks()
+        {
+            Assert.Equal("6 LR_WEEKS", Utilities.FormatData(DataTypes.DicomAge, "patient.patient_age", "006W"));
+        }
     }
 }
