@@ -128,6 +128,32 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void PrintPreferencesChangedAndThenDiscardedAreNotSavedOnLeavingThem()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Control drawers;
+                    object details;
+                    RolePresets(controller, out drawers, out details);
+                    Field<BaseConfigDetailsTabView>(drawers, "preferenceConfigDisplayAreaView").SelectTab("printerPreferences");
+                    Field<RadioButton>(Field<Control>(Field<PrinterPreferencesController>(details, "printerPreferencesController"), "view"), "optDifferentPrinter").Checked = true;
+                    ((BaseConfigController)Sections(controller)["Preferences"]).DiscardChanges();
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    Assert.Equal("F", (string)XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Root.Element("GLOBAL_PRINT_SETTINGS").Attribute("split_mixed_print_jobs"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
+
+        [Fact]
         public void AUsersOwnDefaultPrinterIsShownForHerAgainAndNotForAnotherUser()
         {
             using (var login = new GrantedLogin())
