@@ -94,5 +94,16 @@ namespace Client.Tests.ListArea
                 controller.ShutDown();
             }
         }
+
+        [Fact]
+        public void EscapedFavouritesWithASelfClosingNilElementAreRepairedWhole()
+        {
+            var doc = new System.Xml.XmlDocument();
+            // Stored escaped twice, as the parser's decoding loop expects.
+            doc.LoadXml("<FavouriteSearches>&amp;lt;FavouriteSearches xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"&amp;gt;&amp;lt;anyType&amp;gt;&amp;lt;Name&amp;gt;MR studies&amp;lt;/Name&amp;gt;&amp;lt;QueryCriteria xsi:nil=\"true\" /&amp;gt;&amp;lt;/anyType&amp;gt;&amp;lt;/FavouriteSearches&amp;gt;</FavouriteSearches>");
+            System.Xml.XmlElement repaired;
+            Assert.True(ZenlaDex.Framework.PreferenceParser.TryParse(doc.DocumentElement, out repaired));
+            Assert.Equal("<FavouriteSearches><anyType><Name>MR studies</Name><QueryCriteria /></anyType></FavouriteSearches>", repaired.InnerXml);
+        }
     }
 }
