@@ -51,5 +51,27 @@ namespace Client.Tests.Framework
                 LoginSessionManager.ClearAuthorizationContext();
             }
         }
+
+        [Fact]
+        public void ARoleLookupAfterTheDirectoryFailedOnceReadsTheDirectoryAgain()
+        {
+            var sessionData = LoginSessionManager.GetDefaultSession().SessionData;
+            var directory = RoleCache.GetLdapRoleTree;
+            sessionData.Remove("RoleGuidCache");
+            sessionData.Remove("RoleDnCache");
+            try
+            {
+                RoleCache.GetLdapRoleTree = () => null;
+                Assert.Null(RoleCache.GetDnFromGuid("g1"));
+                RoleCache.GetLdapRoleTree = () => "<roles><tree><role ID=\"g1\" DN=\"CN=Radiologist,OU=Roles\"/></tree></roles>";
+                Assert.Equal("CN=Radiologist,OU=Roles", RoleCache.GetDnFromGuid("g1"));
+            }
+            finally
+            {
+                RoleCache.GetLdapRoleTree = directory;
+                sessionData.Remove("RoleGuidCache");
+                sessionData.Remove("RoleDnCache");
+            }
+        }
     }
 }
