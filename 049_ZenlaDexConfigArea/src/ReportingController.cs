@@ -153,7 +153,7 @@ namespace ZenlaDex.ConfigArea
 
         /// <summary>Called indirectly by the selected <see cref="MainController"/> to validate
         /// the contents of this controller/view ready to persist.</summary>
-        /// <returns><c>true</c> if the form is valid, otherwise <c>false</c>.</returns>
+        /// <returns><c>true</c> if the form is valid and saved, otherwise <c>false</c>.</returns>
         public override bool ValidateAndSave()
         {
             bool validity = true;
@@ -165,12 +165,11 @@ namespace ZenlaDex.ConfigArea
 
             if ( validity )
             {
-                // The save result is not part of the return value; save failures reach the caller
-                // as a ModelException.
+                // A failed save leaves the controller dirty, and false is returned.
                 Save();
             }
 
-            return validity;
+            return validity && !isDirty;
         }
 
         /// <summary>Clear any data holding up validation from the view.</summary>
