@@ -143,7 +143,7 @@ namespace ZenlaDex.ConfigArea
 				this.Save();
 			}
 
-			return canSave;
+			return canSave && !this.isDirty;
 
 		}
 
