@@ -199,6 +199,15 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
+        /// Throws away edits by reloading the mappings from the repository.
+        /// </summary>
+        public override void DiscardChanges()
+        {
+            this.Retrieve();
+            worker.IsDirty = false;
+        }
+
+        /// <summary>
         /// Displays the LRMappings view. if not view return.
         /// return on frmpreferences
         /// </summary>
@@ -225,7 +234,7 @@ namespace ZenlaDex.ConfigArea
             isValid = view.CheckValidity();
 
             if (isValid)
-                callWrapper.WrapCall(new DelegateControllerSave(Save));
+                isValid = (ThrowableCallWrapperResult.Success == callWrapper.WrapCall(new DelegateControllerSave(Save)));
 
             return (isValid);
         }

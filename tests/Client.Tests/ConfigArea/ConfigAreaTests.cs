@@ -57,6 +57,26 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void AfterASectionTheUserMayNotOpenAnotherSectionStillOpens()
+        {
+            using (var login = new GrantedLogin("ZENLADEX.PACS_CLIENT.CONFIG_AREA.USER_MANAGEMENT"))
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Clients");
+                    Choose(controller, "Users");
+                    Choose(controller, "Services");
+                    Assert.True(Sections(controller).ContainsKey("Services"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void TheServicesSectionShowsTheServicePortalOfThisServer()
         {
             using (var login = new GrantedLogin())
@@ -137,6 +157,33 @@ namespace Client.Tests.ConfigArea
             }
         }
 
+        [Fact]
+        public void TheGammaValuesOfTheSecondAndThirdMonitorGoIntoTheStationAsTheyChange()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Clients");
+                    var model = Field<StationConfigDetailsModel>(Field<object>(Sections(controller)["Clients"], "stationConfigDetailsController"), "stationConfigDetailsModel");
+                    var container = ((BaseConfigController)Sections(controller)["Clients"]).ComponentContainer;
+                    PrintersTests.All(container).OfType<StationConfigGeneralAreaView>().Single().SelectTab("tabPageCalibration");
+                    var page = PrintersTests.All(container).OfType<GeneralCalibrationPageView>().Single();
+                    // The gamma calibration chosen, which shows the monitors' gamma values.
+                    Field<ConfigComboBox>(page, "calibrationConfigComboBox").ConfigSelectedIndex = 1;
+                    Application.DoEvents();
+                    Field<ConfigNumUpDownItem>(page, "gamma2ConfigNumUpDown").ConfigValue = 2.4m;
+                    Field<ConfigNumUpDownItem>(page, "gamma3ConfigNumUpDown").ConfigValue = 1.8m;
+                    Assert.Equal(new[] { 2.4, 1.8 }, new[] { model.GammaValueMonitor2, model.GammaValueMonitor3 });
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         /// <summary>A click on a tree node as Mono gives it: the press, then the tree's own selection on the release.</summary>
         internal static void Click(Control tree, TreeNode node)
         {
@@ -185,6 +232,42 @@ namespace Client.Tests.ConfigArea
                     Assert.Equal("North wing", description.Text);
                     Click(tree, node(station));
                     Assert.Contains("<Description>North wing</Description>", saved("Reading room"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void AStationsJlCooperAndDictationPortsThisComputerLacksAreKeptWhenAnotherOfItsSettingsIsSaved()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Clients");
+                    var container = ((BaseConfigController)Sections(controller)["Clients"]).ComponentContainer;
+                    var model = Field<StationConfigDetailsModel>(Field<object>(Sections(controller)["Clients"], "stationConfigDetailsController"), "stationConfigDetailsModel");
+                    var tree = Field<TreeviewMS>(PrintersTests.All(container).OfType<StationConfigNavigatorView>().Single(), "treeView");
+                    System.Func<string, TreeNode> node = name => tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == name);
+                    string station = node("Reading room").NextNode.Text;
+                    System.Func<string> saved = () => XDocument.Load(System.IO.Path.Combine(login.DataFolder, "stations.xml")).Root.Elements("station").Single(s => (string)s.Attribute("Name") == "Reading room").ToString();
+
+                    // Ports stored on another computer (COM7, COM8: none here), then the room opened again and its log-off time changed.
+                    Click(tree, node("Reading room"));
+                    model.JlCooperComPort = "COM7";
+                    model.SerialComPort = "COM8";
+                    Click(tree, node(station));
+                    Click(tree, node("Reading room"));
+                    model.SecurityAutomaticLogoffMins = 45;
+                    Click(tree, node(station));
+
+                    Assert.Contains("&lt;SecurityAutomaticLogoffMins&gt;45&lt;", saved());
+                    Assert.Contains("&lt;JLCooperJog&gt;COM7&lt;", saved());
+                    Assert.Contains("&lt;SerialCOMPort&gt;COM8&lt;", saved());
                 }
                 finally
                 {

@@ -128,6 +128,32 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void PrintPreferencesChangedAndThenDiscardedAreNotSavedOnLeavingThem()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Control drawers;
+                    object details;
+                    RolePresets(controller, out drawers, out details);
+                    Field<BaseConfigDetailsTabView>(drawers, "preferenceConfigDisplayAreaView").SelectTab("printerPreferences");
+                    Field<RadioButton>(Field<Control>(Field<PrinterPreferencesController>(details, "printerPreferencesController"), "view"), "optDifferentPrinter").Checked = true;
+                    ((BaseConfigController)Sections(controller)["Preferences"]).DiscardChanges();
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    Assert.Equal("F", (string)XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Root.Element("GLOBAL_PRINT_SETTINGS").Attribute("split_mixed_print_jobs"));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
+
+        [Fact]
         public void AUsersOwnDefaultPrinterIsShownForHerAgainAndNotForAnotherUser()
         {
             using (var login = new GrantedLogin())
@@ -162,6 +188,41 @@ namespace Client.Tests.ConfigArea
                     Assert.True(specify.Checked);
                     Assert.Equal("LASERFILM", printer.Text);
                     ((ApplicationView)controller.MainWindow).HideConfigArea();
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
+
+        [Fact]
+        public void APresetsLutAndCustomStringEditedOnItsTabsAreSaved()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Control drawers;
+                    object details;
+                    var container = RolePresets(controller, out drawers, out details);
+                    Press(Field<PresetListPageView>(container, "presetListView"), "Chest 14x17", "cmdEdit");
+                    var tabs = Field<BaseConfigDetailsTabView>(container, "presetTabView");
+                    tabs.SelectTab("tabPageLuts");
+                    Field<RadioButton>(Field<Control>(tabs, "lutsView"), "reversePolarityRadioButton").Checked = true;
+                    tabs.SelectTab("tabPageCustom");
+                    var custom = Field<Control>(tabs, "customView");
+                    Field<CheckBox>(custom, "useConfigStringCheckbox").Checked = true;
+                    Field<TextBox>(custom, "customConfigStringTextBox").Text = "SHARPEN=2";
+                    Field<Button>(custom, "cmdSave").PerformClick();
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+
+                    XElement saved = Saved(login).Single();
+                    Assert.Equal("REVERSE", (string)saved.Attribute("Polarity"));
+                    Assert.Equal("T", (string)saved.Attribute("HasCustomConfig"));
+                    Assert.Equal("SHARPEN=2", (string)saved.Attribute("CustomConfig"));
                 }
                 finally
                 {

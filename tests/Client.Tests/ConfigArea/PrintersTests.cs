@@ -19,6 +19,37 @@ namespace Client.Tests.ConfigArea
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
 
+        /// <summary>A printer service whose every call fails, as when the server cannot be reached.</summary>
+        private class UnreachablePrinterService : ZenlaDex.Framework.Services.IPrinterService
+        {
+            private static System.Exception Fails() { return new System.Net.WebException("Unable to connect to the remote server"); }
+            public PrinterConfigInstalledData GetListOfInstalledPrintersById(string srcProfileId) { throw Fails(); }
+            public PrinterConfigInstalledData GetListOfPresets(string srcProfileId) { throw Fails(); }
+            public PrinterConfigSupportedData GetListOfSupportedPrinters() { throw Fails(); }
+            public PrinterConfigDataSets GetPrinterDetailsByAERef(long printerAeRef) { throw Fails(); }
+            public PrinterConfigSupportedData GetPrinterDetailsByType(string printerType) { throw Fails(); }
+            public bool CreatePrinter(string printerXml) { throw Fails(); }
+            public bool DeletePrinter(long printerAeRef) { throw Fails(); }
+            public bool DeletePreset(long presetRef) { throw Fails(); }
+            public bool UpdatePrinter(PrinterConfigInstalledData printerConfigInstalledData) { throw Fails(); }
+            public bool UpdatePrinterDetails(PrinterConfigInstalledData pciData) { throw Fails(); }
+            public void UpdateUserDefaultPrinter(string destProfileId, long defaultColourPrinterAeRef, long defaultGreyScalePrinterAeRef) { throw Fails(); }
+            public bool PrintTestPages(long printerAeRef, string filmSize) { throw Fails(); }
+            public string Url { get { return "http://127.0.0.1:1/PrintWebService.asmx"; } }
+        }
+
+        [Fact]
+        public void PrintersAndPresetsTheServerFailsToRemoveAreReportedAsNotRemoved()
+        {
+            var agent = new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new UnreachablePrinterService());
+            var reported = new List<object>();
+            agent.removedPrinterWorkCompleted += (sender, result, failed) => reported.Add(new { result, failed = string.Join(",", failed) });
+            agent.removedPresetWorkCompletedHandler += (sender, result, failed) => reported.Add(new { result, failed = string.Join(",", failed) });
+            agent.RemovePrinters(new long[] { 7 });
+            agent.RemovePresets(new long[] { 9 });
+            Assert.Equal(new object[] { new { result = false, failed = "7" }, new { result = false, failed = "9" } }, reported);
+        }
+
         [Fact]
         public void APrinterAddedThroughTheWizardIsKeptByTheServerAndPrintingGoesOn()
         {
@@ -127,6 +158,40 @@ namespace Client.Tests.ConfigArea
                 finally
                 {
                     answerer.Dispose();
+                    GrantedLogin.Close(controller);
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
+
+        [Fact]
+        public void APrinterChosenInTheRootListIsKeptWhenItsRemovalIsCancelled()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Choose(controller, "Printers");
+                    Control printers = ((BaseConfigController)Sections(controller)["Printers"]).ComponentContainer;
+                    var tree = Field<TreeView>(All(printers).OfType<PrinterNavigatorView>().Single(), "treeView");
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0];
+                    Application.DoEvents();
+                    tree.SelectedNode = tree.Nodes[0];
+                    Application.DoEvents();
+                    var list = All(printers).OfType<PrinterListPageView>().Single();
+                    var grid = Field<C1.Win.C1FlexGrid.C1FlexGrid>(list, "printersGrid");
+                    grid.Rows[1].Selected = true;
+                    typeof(Control).GetMethod("OnKeyUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Down) });
+                    // LR_REMOVE, then LR_CANCEL in the confirmation
+                    using (Client.Tests.ListArea.CreateWorkListTests.Answer(ZenlaDex.Framework.GenericDialog.GenericDialogResult.Cancel))
+                        Field<Button>(list, "cmdRemove").PerformClick();
+
+                    Assert.False(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => tree.Nodes[0].Nodes.Count == 1, 3000));
+                    Assert.Equal(new[] { "FILMPRINTER", "LASERFILM" }, XDocument.Load(Path.Combine(login.DataFolder, "printers.xml")).Descendants("PRINTER").Select(p => (string)p.Attribute("name")));
+                }
+                finally
+                {
                     GrantedLogin.Close(controller);
                     new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
                 }
