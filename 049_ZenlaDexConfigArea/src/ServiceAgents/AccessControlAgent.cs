@@ -462,17 +462,27 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             // CancelAsync and Dispose skip this finished worker.
             this.OnPermissionDataRetrieved(eventArgs);
 
-            BackgroundWorker worker = (BackgroundWorker)sender;
-            worker.DoWork -= new DoWorkEventHandler(permissionsWorker_DoWork);
-            worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(permissionsWorker_RunWorkerCompleted);
-            worker.Dispose();
-            if (this.permissionsWorker == worker)
-            {
-                this.permissionsWorker = null;
-            }
+            ReleaseWorker(sender, permissionsWorker_DoWork, permissionsWorker_RunWorkerCompleted, ref this.permissionsWorker);
         }
 
 
+
+        /// <summary>
+        /// Detaches and disposes a finished worker. The field is nulled only while it still holds
+        /// that worker, so the worker of a call made in the meantime is kept.
+        /// </summary>
+        private static void ReleaseWorker(object sender, DoWorkEventHandler doWork,
+            RunWorkerCompletedEventHandler completed, ref BackgroundWorker field)
+        {
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            worker.DoWork -= doWork;
+            worker.RunWorkerCompleted -= completed;
+            worker.Dispose();
+            if (field == worker)
+            {
+                field = null;
+            }
+        }
 
         private void accessControlRulesWorker_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -506,14 +516,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             }
             this.OnAccessControlRuleDataRetrieved(eventArgs);
 
-            BackgroundWorker worker = (BackgroundWorker)sender;
-            worker.DoWork -= new DoWorkEventHandler(accessControlRulesWorker_DoWork);
-            worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(accessControlRulesWorker_RunWorkerCompleted);
-            worker.Dispose();
-            if (this.accessControlRulesWorker == worker)
-            {
-                this.accessControlRulesWorker = null;
-            }
+            ReleaseWorker(sender, accessControlRulesWorker_DoWork, accessControlRulesWorker_RunWorkerCompleted, ref this.accessControlRulesWorker);
         }
 
 
@@ -551,14 +554,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             }
             this.OnOperationDataRetrieved(eventArgs);
 
-            BackgroundWorker worker = (BackgroundWorker)sender;
-            worker.DoWork -= new DoWorkEventHandler(operationsWorker_DoWork);
-            worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(operationsWorker_RunWorkerCompleted);
-            worker.Dispose();
-            if (this.operationsWorker == worker)
-            {
-                this.operationsWorker = null;
-            }
+            ReleaseWorker(sender, operationsWorker_DoWork, operationsWorker_RunWorkerCompleted, ref this.operationsWorker);
         }
 
 
