@@ -272,14 +272,9 @@ namespace ZenlaDex.ConfigArea
 
 			if (stationConfigDetailsModel != null)
 			{
-			    selectedIndex = comPorts.IndexOf(stationConfigDetailsModel.JlCooperComPort) + 1;
-
                 // If the stored port is not found among the items, index 0 is chosen, which is the
                 // N/A ("None") entry added first.
-                if (selectedIndex == -1)
-                {
-                    selectedIndex = 0;
-                }
+			    selectedIndex = comPorts.IndexOf(stationConfigDetailsModel.JlCooperComPort) + 1;
 			}
 
 			this.JLCooperConfigComboBox.SelectedIndex(selectedIndex);

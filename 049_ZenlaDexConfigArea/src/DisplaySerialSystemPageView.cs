@@ -958,10 +958,6 @@ namespace ZenlaDex.ConfigArea
                 // suffix appended, still matches its bare port name. If no item matches, it falls
                 // back to index 0, the "N/A" entry.
                 index = vcItems.IndexOf(stationConfigDetailsModel.SerialComPort) + 1;
-                if (index == -1)
-                {
-                    index = 0;
-                }
             }
             cboCOMPort.SelectedIndex = index;
             cboCOMPort.Width = ConfigAreaHelper.ControlWidth(cboCOMPort, false);
