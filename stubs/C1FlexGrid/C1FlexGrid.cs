@@ -363,9 +363,10 @@ namespace C1.Win.C1FlexGrid
                 return r != 0 ? r : a.Item1.CompareTo(b.Item1);
             });
             for (int i = 0; i < count; i++) Rows.items[start + i] = keyed[i].Item2;
-            if (c1 >= 0 && c1 < Cols.Count) { foreach (Column c in Cols) c.Sort = SortFlags.None; Cols[c1].Sort = order; }
+            if (c1 >= 0 && c1 < Cols.Count) MarkSorted(order, c1);
             Invalidate();
         }
+        private void MarkSorted(SortFlags order, int c) { foreach (Column col in Cols) col.Sort = SortFlags.None; Cols[c].Sort = order; }
         // A click on a column header sorts on that column, between the BeforeSort and AfterSort events.
         private void SortFromHeader(int c)
         {
@@ -374,7 +375,7 @@ namespace C1.Win.C1FlexGrid
             if (e.Cancel) return;
             // A handler that sorted the rows itself (Handled) still leaves the column marked sorted in that order.
             if (!e.Handled) Sort(e.Order, c);
-            else { foreach (Column col in Cols) col.Sort = SortFlags.None; Cols[c].Sort = e.Order; }
+            else MarkSorted(e.Order, c);
             AfterSort?.Invoke(this, e);
         }
         private static int CompareValues(object x, object y, bool ignoreCase)
