@@ -376,7 +376,6 @@ namespace ZenlaDex.ConfigArea
                 {
                     return;
                 }
-                // currentView is updated only once the new controller is in the table.
 
                 // Standalone sections live in their own dialogs, so the main view's placeholder
                 // panel and cursor are left alone for them.
@@ -409,6 +408,7 @@ namespace ZenlaDex.ConfigArea
                     configAreasHT.Add(currentConfigArea, controller);
                 }
 
+                // currentView is updated only once the new controller is in the table.
                 currentView = currentConfigArea;
                 SwitchConfigAreas(currentConfigArea);
 
