@@ -57,10 +57,12 @@ namespace ZenlaDex.Framework
             if (WebMethod != null) { sb.Append("\r\nWebMethod: ").Append(WebMethod); }
             if (Url != null) { sb.Append("\r\nURL: ").Append(Url); }
             if (FaultCode != null) { sb.Append("\r\nFaultCode: ").Append(FaultCode); }
-            // InnerException is used without a null check, so this line requires a non-null base
-            // exception.
-            sb.Append("\r\n").Append("Exception: ").Append(InnerException.Message);
-            sb.Append("\r\n").Append(InnerException.StackTrace);
+            // InnerException is appended only when a base exception was passed.
+            if (InnerException != null)
+            {
+                sb.Append("\r\n").Append("Exception: ").Append(InnerException.Message);
+                sb.Append("\r\n").Append(InnerException.StackTrace);
+            }
             return sb.ToString();
         }
 
