@@ -112,7 +112,7 @@ namespace ZenlaDex.Framework
             UserListColumn column = new UserListColumn
             {
                 LevelId = levelId,
-                ListUid = (columns.FirstChild.Attributes["Uid"] != null) ? columns.FirstChild.Attributes["Uid"].Value : listRef.ToString(),
+                ListUid = (columns.FirstChild.Attributes != null && columns.FirstChild.Attributes["Uid"] != null) ? columns.FirstChild.Attributes["Uid"].Value : listRef.ToString(),
                 ListRef = listRef,
                 IsScheduled = isScheduled,
                 Columns = columns.InnerXml.Split('~').ToList()
@@ -167,6 +167,11 @@ namespace ZenlaDex.Framework
                     {
                         currentColumn.Columns = cachedColumn.Columns;
                         addToCache = true;
+                        break;
+                    }
+                    if (examplePartsOfId.Length < potentialNewPartsOfId.Length)
+                    {
+                        cachedColumns.Remove(cachedColumn);
                         break;
                     }
                 }
@@ -233,12 +238,15 @@ namespace ZenlaDex.Framework
                string[] listAsColumns = listRefKey.Split('_');
                if (listAsColumns.Length == 2) //No ClusterId
                {
+                   XElement columnValue = columnPreferences.Elements().FirstOrDefault();
+                   if (columnValue == null)
+                       continue;
                    string newListRefKey = AppendClusterIdToListRefKey(listRefKey, "LOCALCLUSTER");
                    bool addDMindicator = false;
                    bool needDataConversion = true;
                    // The new key is written before the old one is removed so a failure in between
                    // leaves a copy under one of the two keys.
-                   UserPreferences.Set("zenlaDex-PreferencesImpaxWorklistColumns", newListRefKey, columnPreferences.Elements().First(), addDMindicator, needDataConversion);
+                   UserPreferences.Set("zenlaDex-PreferencesImpaxWorklistColumns", newListRefKey, columnValue, addDMindicator, needDataConversion);
                    UserPreferences.Remove("zenlaDex-PreferencesImpaxWorklistColumns", listRefKey);
                }
            }
