@@ -245,7 +245,7 @@ namespace ZenlaDex.Framework
 				{
 					// Drive roots are compared by name, for example "D:\" against "D:\"; a path on
 					// no listed drive never matches and falls through to true.
-					if (cacheDir.Root.Name == drive.RootDirectory.Name)
+					if (string.Equals(cacheDir.Root.Name, drive.RootDirectory.Name, StringComparison.OrdinalIgnoreCase))
 					{
 						// this is the right cache directory
 						if (selectedSize != null && selectedSize.Length > 0)
