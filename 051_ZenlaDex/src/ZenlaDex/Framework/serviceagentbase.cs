@@ -81,9 +81,7 @@ namespace ZenlaDex.Framework
           if (!sync.InvokeRequired) {
             d.DynamicInvoke(args);
           } else {
-            try {
-              sync.Invoke(d, args);
-            } catch { }
+            sync.Invoke(d, args);
           }
         } else {
           d.DynamicInvoke(args);
