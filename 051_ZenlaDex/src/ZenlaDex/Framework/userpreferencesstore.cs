@@ -39,9 +39,10 @@ namespace ZenlaDex.Framework
       }
       else if (typeof(T) == typeof(XElement))
       {
-        res = UserPreferences.Get(preferencesGroup, preferencesKey);
-        // Unlike the other branches, this lookup takes no station-specific argument, so the
-        // StationSpecific option has no effect for XElement reads.
+        res = UserPreferences.Get(preferencesGroup, preferencesKey, stationSpecific);
+        // The station-aware lookup yields an XmlElement, which is converted to an XElement here.
+        var xmlRes = res as XmlElement;
+        res = xmlRes != null ? XElement.Parse(xmlRes.OuterXml) : res;
         res = res ?? Convert.ChangeType(defaultValue, typeof(XElement));
       }
       else if (typeof(T) == typeof(XmlElement))
