@@ -480,10 +480,10 @@ namespace ZenlaDex.GraphicsResources
 			constantMapping.Add( "BMP_SMALL_DOC_SELECTED",          BMP_SMALL_DOC_SELECTED          );
 			constantMapping.Add( "BMP_SMALL_SELECTED",              BMP_SMALL_SELECTED              );
 			constantMapping.Add( "BMP_SMALL_TASK",                  BMP_SMALL_TASK                  );
-			constantMapping.Add( "BMP_SMALL_TASK_SELECTED",         BMP_SMALL_PRIOR_SELECTED        );
+			constantMapping.Add( "BMP_SMALL_TASK_SELECTED",         BMP_SMALL_TASK_SELECTED         );
 			constantMapping.Add( "BMP_STUDY_DESCRIPTION_ACTIVE",    BMP_STUDY_DESCRIPTION_ACTIVE    );
 			constantMapping.Add( "BMP_STUDY_DESCRIPTION_IDLE",      BMP_STUDY_DESCRIPTION_IDLE      );
-			constantMapping.Add( "BMP_SMALL_PRIOR",                 BMP_SMALL_TASK                  );
+			constantMapping.Add( "BMP_SMALL_PRIOR",                 BMP_SMALL_PRIOR                 );
             constantMapping.Add( "BMP_SMALL_PRIOR_SELECTED",        BMP_SMALL_PRIOR_SELECTED        );
 			constantMapping.Add( "BMP_KEY_IMAGES",                  BMP_KEY_IMAGES                  );
 			constantMapping.Add( "BMP_ARROW_DOWN",                  BMP_ARROW_DOWN                  );
@@ -519,7 +519,7 @@ namespace ZenlaDex.GraphicsResources
             constantMapping.Add( "BMP_AUTOTEXT",                    BMP_AUTOTEXT                    );
             constantMapping.Add( "BMP_COMMENTS_EMPTY",              BMP_COMMENTS_EMPTY              );
             constantMapping.Add( "BMP_COMMENTS_FILLED",             BMP_COMMENTS_FILLED             );
-            constantMapping.Add( "BMP_EDIT_REPORTING",              "BMP_edit_reporting"            );
+            constantMapping.Add( "BMP_EDIT_REPORTING",              BMP_EDIT_REPORTING              );
             constantMapping.Add( "BMP_FORWARD",                     BMP_FORWARD                     );
             constantMapping.Add( "BMP_OPEN_REPORT_SECTION",         BMP_OPEN_REPORT_SECTION         );
             constantMapping.Add( "BMP_CLOSE_REPORT_SECTION",        BMP_CLOSE_REPORT_SECTION        );
@@ -662,7 +662,11 @@ namespace ZenlaDex.GraphicsResources
 
         public static Bitmap GetBitmap( string bitmapName, int bitmapWidth, int bitmapHeight )
         {
-            return ScaleBitmap( GetBitmap( bitmapName ), bitmapWidth, bitmapHeight );
+            Bitmap sourceBitmap = GetBitmap( bitmapName );
+            Bitmap scaledBitmap = ScaleBitmap( sourceBitmap, bitmapWidth, bitmapHeight );
+            if ( scaledBitmap != sourceBitmap )
+                sourceBitmap.Dispose();
+            return scaledBitmap;
         }
 
         /// <summary>
@@ -672,7 +676,11 @@ namespace ZenlaDex.GraphicsResources
         /// </summary>
         public static Bitmap GetBitmap( string bitmapName, int bitmapWidth, int bitmapHeight, Color transparentColor )
         {
-            return ScaleBitmap( MakeTransparentBitmap( GetBitmap( bitmapName ), transparentColor ), bitmapWidth, bitmapHeight );
+            Bitmap sourceBitmap = GetBitmap( bitmapName );
+            Bitmap scaledBitmap = ScaleBitmap( MakeTransparentBitmap( sourceBitmap, transparentColor ), bitmapWidth, bitmapHeight );
+            if ( scaledBitmap != sourceBitmap )
+                sourceBitmap.Dispose();
+            return scaledBitmap;
         }
 
         /// <summary>
@@ -751,6 +759,8 @@ namespace ZenlaDex.GraphicsResources
                 // ScaleBitmap then returns that null. A caller that wants a scaled bitmap must
                 // pass a real colour.
                 scaledBitmap = ScaleBitmap(MakeTransparentBitmap(sourceBitmap, transparentColor), newSize.Width, newSize.Height);
+                if (scaledBitmap != sourceBitmap)
+                    sourceBitmap.Dispose();
             }
             else
             {
@@ -768,7 +778,8 @@ namespace ZenlaDex.GraphicsResources
         public static Bitmap GetFramedBitmap(string bitmapName, int bitmapWidth, int bitmapHeight, Color transparentColor, Color frameColor)
         {
             Bitmap result = new Bitmap(bitmapWidth, bitmapHeight);
-            Bitmap tmp = MakeTransparentBitmap(GetBitmap(bitmapName), transparentColor);
+            Bitmap source = GetBitmap(bitmapName);
+            Bitmap tmp = MakeTransparentBitmap(source, transparentColor);
 
             using (Graphics g = Graphics.FromImage(result))
             {
@@ -783,6 +794,7 @@ namespace ZenlaDex.GraphicsResources
                     (bitmapHeight - tmp.Height) / 2);
             }
 
+            source.Dispose();
             return result;
         }
 
