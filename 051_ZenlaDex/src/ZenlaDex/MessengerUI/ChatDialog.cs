@@ -922,34 +922,27 @@ namespace ZenlaDex.MessengerUI
                 Regex pattern = new Regex(@"\(?\bhttps?://[-A-Za-z0-9+&@#/%?=~_()|!:,.;]*[-A-Za-z0-9+&@#/%=~_()|]",
                     RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
-                MatchCollection matches = pattern.Matches(html);
                 reader = new StringReader(html);
                 string currentLine = null;
                 while ((currentLine = reader.ReadLine()) != null)
                 {
-                    // Matches are found once over the whole document, then each line is scanned
-                    // for them; only the first match found on a line is turned into a link,
-                    // because of the break below.
-                    foreach (Match match in matches)
+                    // Each line is scanned with the pattern and every match found on it is
+                    // turned into a link, each in its own place.
+                    currentLine = pattern.Replace(currentLine, match =>
                     {
                         string url = match.Value;
-                        if (url.StartsWith("(") && url.EndsWith(")"))
+                        bool parenthesized = url.StartsWith("(") && url.EndsWith(")");
+                        if (parenthesized)
                         {
                             url = url.Substring(1, url.Length - 2); // drop the parentheses
                         }
-                        if (currentLine.IndexOf(url) >= 0)
-                        {
-                            // The URL is passed through ToScriptStringAttribute because it lands
-                            // inside a single-quoted script string within a double-quoted onclick
-                            // attribute; the visible link text is the URL as it already appeared
-                            // in the transformed HTML.
-                            string newLink = "<a onclick=\"window.external.OnUrlLinkClicked('" + ToScriptStringAttribute(url) + "')\">" + url + "</a>";
-                            // Replace rewrites every occurrence of this URL on the line, not only
-                            // the matched one.
-                            currentLine = currentLine.Replace(url, newLink);
-                            break;
-                        }
-                    }
+                        // The URL is passed through ToScriptStringAttribute because it lands
+                        // inside a single-quoted script string within a double-quoted onclick
+                        // attribute; the visible link text is the URL as it already appeared
+                        // in the transformed HTML.
+                        string newLink = "<a onclick=\"window.external.OnUrlLinkClicked('" + ToScriptStringAttribute(url) + "')\">" + url + "</a>";
+                        return parenthesized ? "(" + newLink + ")" : newLink;
+                    });
 
                     // Lines are appended without their line breaks, so the returned HTML is one
                     // line; this relies on line breaks not carrying meaning in the transformed
