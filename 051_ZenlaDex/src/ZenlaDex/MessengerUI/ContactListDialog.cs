@@ -299,7 +299,7 @@ namespace ZenlaDex.MessengerUI
             else
             {
                 int padding = Convert.ToInt32((searchText.Height - searchButton.Height)/2);
-                searchButton.Location = new Point();
+                searchText.Location = new Point(5, 0);
                 searchButton.Location = new Point(searchText.Right + 10, padding);
             }
 
@@ -368,7 +368,7 @@ namespace ZenlaDex.MessengerUI
 
         /// <summary>
         /// A user is matched on the UserId and StationId pair. A match replaces the stored entry
-        /// and anything else is appended. The whole list is then pushed to the view again.
+        /// and anything else is appended. The whole list is then pushed to the view again when connected.
         /// </summary>
         public void UpdateUser(MessagingUser messagingUser)
         {
@@ -388,7 +388,7 @@ namespace ZenlaDex.MessengerUI
                 onlineUsers.Add(messagingUser);
             }
 
-            if (userList != null)
+            if (userList != null && connectedToMessaging)
             {
                 userList.OnlineUsers = onlineUsers;
             }
