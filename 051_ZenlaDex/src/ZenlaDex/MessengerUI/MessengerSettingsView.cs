@@ -93,10 +93,11 @@ namespace ZenlaDex.MessengerUI
 		    GuiUtilities.SizeButton(this, cancelButton);
 			Controls.Add(cancelButton);
 
-            // Widens the form to the wider of the two auto-sized checkboxes so a long translated
-            // label is not clipped; the next line keeps 500 as the floor. Example: checkbox widths
-            // 430 and 620 give a width of 620, while 430 and 380 give 500.
-            this.Width = Math.Max(Convert.ToInt32(showOpacityCheck.Width, System.Globalization.NumberFormatInfo.InvariantInfo), Convert.ToInt32(showFontButtonsCheck.Width, System.Globalization.NumberFormatInfo.InvariantInfo));
+            // Widens the form to the wider of the two auto-sized checkboxes, plus the 10 px left
+            // offset, a 10 px right margin and the window borders, so a long translated label is
+            // not clipped; the next line keeps 500 as the floor. Example: checkbox widths 430 and
+            // 620 give 620 plus margins and borders, while 430 and 380 give 500.
+            this.Width = Math.Max(Convert.ToInt32(showOpacityCheck.Width, System.Globalization.NumberFormatInfo.InvariantInfo), Convert.ToInt32(showFontButtonsCheck.Width, System.Globalization.NumberFormatInfo.InvariantInfo)) + 20 + (this.Width - this.ClientSize.Width);
             this.Width = Math.Max(500, this.Width);
 			// Positions are set in the Layout handler, not here, so they are recomputed from the
 			// final ClientSize after the width change and on every later layout pass.
