@@ -31,7 +31,7 @@ namespace ZenlaDex.Pacs.Devices
 		private static extern int SetWindowLong(int hwnd, int nIndex, processCallbackDelegate callbackFunction);
 
 		[DllImport("user32.dll")]
-		private static extern int SetWindowLong(int hwnd, int nIndex, long dwNewint);
+		private static extern int SetWindowLong(int hwnd, int nIndex, int dwNewint);
 
 		[DllImport("user32.dll")]
 		internal static extern int CallWindowProc(int lpPrevWndFunc, int hWnd, int Msg, int wParam, int lParam);
@@ -59,7 +59,7 @@ namespace ZenlaDex.Pacs.Devices
 			struct MCI_CONTROL_DISPLAY_PARMS 
 		{
 			public int dwCallback;
-			public long dwState ;
+			public int dwState ;
 		}
 
 		[StructLayout(LayoutKind.Sequential)]
@@ -88,6 +88,7 @@ namespace ZenlaDex.Pacs.Devices
 		#region Data Members
 		int deviceID;
 		int handle;
+		readonly int windowHandle;
 		/// <summary>
 		/// The delegate is held in a field so the garbage collector does not collect it while
 		/// native code still calls it as the window procedure.
@@ -107,6 +108,7 @@ namespace ZenlaDex.Pacs.Devices
 
 			// The handle is stored as a 32-bit int to match the int-based P/Invoke signatures.
 			handle = hWnd.ToInt32();
+			windowHandle = handle;
 
 			log.Debug(METHOD + "Window Handle: '" + hWnd.ToInt32().ToString() + "'");
 		}
@@ -159,7 +161,7 @@ namespace ZenlaDex.Pacs.Devices
 			//
 			// setup control parms
 			MCI_CONTROL_DISPLAY_PARMS cntlParms = new MCI_CONTROL_DISPLAY_PARMS();
-			cntlParms.dwState = state;
+			cntlParms.dwState = (int)state;
     
 			// call the device
 			int dwFlags = mciSendCommand(deviceID, MCI_CONTROL_DISPLAY, MCI_DISPLAY_STATE, ref cntlParms);
@@ -173,6 +175,7 @@ namespace ZenlaDex.Pacs.Devices
 		protected void Activate(string deviceType)
 		{
 			deviceTypeString = deviceType;
+			handle = windowHandle;
 			const string METHOD = "Activate(string): ";
 			int dwFlags;
 
@@ -206,6 +209,9 @@ namespace ZenlaDex.Pacs.Devices
 					//
 					// error activating the device
 					log.Error(METHOD + "There was a problem activating device.  Return code: " + dwFlags.ToString());
+					int dwdummy = 0;
+					mciSendCommand(deviceID, MCI_CLOSE, 0, ref dwdummy);
+					deviceID = -1;
 				}
 			}
 			else
@@ -239,7 +245,7 @@ namespace ZenlaDex.Pacs.Devices
 				// close the hWnd
 				if (this.windowProc != -1)
 				{
-					SetWindowLong(handle, GWL_WNDPROC, windowProc);
+					SetWindowLong(handle, GWL_WNDPROC, (int)windowProc);
 					// The handle and device ID are set to -1 afterwards, so calling Deactivate
 					// again sends commands with -1.
 					handle = -1;
