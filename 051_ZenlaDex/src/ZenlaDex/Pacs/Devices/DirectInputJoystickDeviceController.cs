@@ -31,9 +31,11 @@ namespace ZenlaDex.Pacs.Devices
 			// disposes it, which shuts it down, once the dialog closes.
 			using (DirectInputJoystickDeviceController controller = new DirectInputJoystickDeviceController(null))
 			{
-				DeviceCaptureView controllerView = new DeviceCaptureView(description, controller);
-				controllerView.ShowDialog();
-				return controllerView.CapturedItem;
+				using (DeviceCaptureView controllerView = new DeviceCaptureView(description, controller))
+				{
+					controllerView.ShowDialog();
+					return controllerView.CapturedItem;
+				}
 			}
 		}
 
