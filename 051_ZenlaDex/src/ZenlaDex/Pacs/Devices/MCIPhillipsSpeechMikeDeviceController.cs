@@ -153,18 +153,20 @@ namespace ZenlaDex.Pacs.Devices
 		public override DeviceItem Capture(string description)
 		{
 			// inits
-			Form curForm = new Form();
+			using (Form curForm = new Form())
 
 			// make sure the device controller is disposed if necessary
 			using (MCIPhillipsSpeechMikeDeviceController deviceController = new MCIPhillipsSpeechMikeDeviceController(curForm.Handle))
 			{
-				DeviceCaptureView deviceCaptureView = new DeviceCaptureView(description, deviceController);
-				// ShowDialog blocks until the dialog closes, so CapturedItem is read after a press
-				// or Cancel. The using block then disposes the controller, and the dialog's
-				// Dispose disposes it as well.
-				deviceCaptureView.ShowDialog();
-				
-				return deviceCaptureView.CapturedItem;
+				using (DeviceCaptureView deviceCaptureView = new DeviceCaptureView(description, deviceController))
+				{
+					// ShowDialog blocks until the dialog closes, so CapturedItem is read after a press
+					// or Cancel. The using block then disposes the controller, and the dialog's
+					// Dispose disposes it as well.
+					deviceCaptureView.ShowDialog();
+					
+					return deviceCaptureView.CapturedItem;
+				}
 			}
 		}
 	
@@ -192,10 +194,10 @@ namespace ZenlaDex.Pacs.Devices
 						buttonPressed = true;
 						break;
 
-					// PLAY1 pressed is reported as a release of PLAY_BUTTON, not as a press.
+					// PLAY1 pressed is reported as a press of PLAY_BUTTON.
 					case MCICTRL_CMD_PLAY1_PRESSED:
 						buttonId = PLAY_BUTTON;
-						buttonPressed = false;
+						buttonPressed = true;
 						break;
 	
 					case MCICTRL_CMD_STOP_PRESSED:
