@@ -90,7 +90,7 @@ namespace ZenlaDex.Pacs.Framework
             // returning null. For a plain missing key, null means "not stored".
             if (Directory.Exists(filePath))
             {
-                throw new KeyIsAParentKeyException(directory);
+                throw new KeyIsAParentKeyException(filePath);
             }
 
             return null;
