@@ -542,7 +542,7 @@ namespace ZenlaDex.Pacs.Framework
                     string patientName = (string)ColumnData[PatientNameAttribute];
                     // An ordinal, case-sensitive prefix check. A lowercase "teachingfile" does not
                     // match.
-                    if (patientName.StartsWith("TEACHINGFILE", StringComparison.Ordinal))
+                    if (patientName != null && patientName.StartsWith("TEACHINGFILE", StringComparison.Ordinal))
                     {
                         retVal = true;
                     }
@@ -869,10 +869,10 @@ namespace ZenlaDex.Pacs.Framework
                     }
 
                     List<StudyRetrieveData> priors = study.GetRelevantPriors(priorType);
-                    // A parent with no priors of this type returns null here, and the foreach
-                    // would then throw. FetchRelevantPriors catches that exception. In the async
-                    // path, the catch in RetrieveStudiesWithPriorsCallback handles it.
-                    foreach (StudyRetrieveData priorStudyRetrieveData in priors)
+                    // A parent with no priors of this type returns null here, which is treated
+                    // as an empty list. Other exceptions are caught by FetchRelevantPriors. In the async
+                    // path, the catch in RetrieveStudiesWithPriorsCallback handles them.
+                    foreach (StudyRetrieveData priorStudyRetrieveData in priors ?? new List<StudyRetrieveData>())
                     {
                         // we need to add the parent to the prior studies' parent list
                         foreach (PacsStudy priorStudy in priorStudies)
