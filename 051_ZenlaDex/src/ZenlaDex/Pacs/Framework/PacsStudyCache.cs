@@ -25,7 +25,7 @@ namespace ZenlaDex.Pacs.Framework
     public class PacsStudyCache : IPacsStudyCache
     {
         /// <summary>
-        /// Writes are locked but reads are not, so a read can overlap a write from another thread.
+        /// Reads and writes are locked, so a read cannot overlap a write from another thread.
         /// </summary>
         private readonly Dictionary<string, PacsStudy> cache = new Dictionary<string, PacsStudy>();
 
@@ -337,7 +337,7 @@ namespace ZenlaDex.Pacs.Framework
 
             // Keeps the cached copy when the new study has no patient name but the old one did;
             // the new study is then dropped entirely and no event fires.
-            if (cache.ContainsKey(studyInstanceUid) &&                           // we already have this uid mapped
+            if (cachedStudy(studyInstanceUid) != null &&                         // we already have this uid mapped
                 String.IsNullOrEmpty(study.PatientName) &&                      // new study doesn't have a patient name                
                 !String.IsNullOrEmpty(cachedStudy(studyInstanceUid).PatientName)) // heretofore there was a patient name
             {
@@ -389,8 +389,10 @@ namespace ZenlaDex.Pacs.Framework
                 throw new ArgumentNullException("gsid", "gsid must have valid study uid");
             }
 
-            // A lookup without the lock, so it can run at the same time as a write.
-            return cache.ContainsKey(gsid.StudyUid);
+            lock (cache)
+            {
+                return cache.ContainsKey(gsid.StudyUid);
+            }
         }
 
         /// <summary>
@@ -493,10 +495,6 @@ namespace ZenlaDex.Pacs.Framework
                     {
                         cachedStudy = this.cachedStudy(queriedStudy.GlobalStudyId.StudyUid);
 
-                        // Counts studies processed so the log can name the entry where the failure
-                        // happened.
-                        currentIndex++; // Used for reporting where errors occur
-
                         if (cachedStudy == null)
                         {
                             cachedStudy = queriedStudy;
@@ -511,6 +509,10 @@ namespace ZenlaDex.Pacs.Framework
                         // Studies processed before an error are still returned, so the result can
                         // be partial.
                         studies.Add(cachedStudy);
+
+                        // Counts studies processed so the log can name the entry where the failure
+                        // happened.
+                        currentIndex++; // Used for reporting where errors occur
                     }
                 }
                 catch (Exception ex)
@@ -562,7 +564,10 @@ namespace ZenlaDex.Pacs.Framework
                 return null;
             }
             PacsStudy ps;
-            cache.TryGetValue(studyUid, out ps);
+            lock (cache)
+            {
+                cache.TryGetValue(studyUid, out ps);
+            }
 
             return ps;
         }
