@@ -399,8 +399,12 @@ namespace ZenlaDex.Pacs.Framework
             }
 
             List<PatientIdentifier> patientIds = GetPatientIdsFromStudies(studies);
-            // Throws when every study is null or has no patient id, because the list is then
-            // empty.
+            // The list is empty when every study is null or has no patient id, and then nothing
+            // is detached.
+            if (!patientIds.Any())
+            {
+                return linkId;
+            }
             PatientIdentifier patId = patientIds[0];
             if (patientIdTable.TryGetValue(patId, out linkId))
             {
