@@ -177,7 +177,7 @@ namespace ZenlaDex.Pacs.Framework
                 catch (Exception e)
                 {
                     log.Error("InitializeFromXML(): Unable to create GlobalStudyId from XML. study_ref: "
-                        + studyElement.Attributes["study_ref"].Value + ", Study XML element: " + studyElement.InnerText,
+                        + studyElement.GetAttribute("study_ref") + ", Study XML element: " + studyElement.InnerText,
                         e);
                     return false;
                 }
@@ -347,20 +347,18 @@ namespace ZenlaDex.Pacs.Framework
 
         #region  IComparable Members
         /// <summary>
-        /// Snapshots with an unset or different StudyRef always compare as -1, so only snapshots of
-        /// the same study get a real order.
+        /// Snapshots with different StudyRefs are ordered by StudyRef, an unset one first, so only
+        /// snapshots of the same study are ordered by Index or name.
         /// </summary>
         public int CompareTo(object obj)
         {
             SnapshotInfo otherSnapshot = obj as SnapshotInfo;
             if (otherSnapshot != null)
             {
-                if ((this.StudyRef == SnapshotInfo.INVALIDINDEX) ||
-                    (otherSnapshot.StudyRef == INVALIDINDEX) ||
-                        (this.StudyRef != otherSnapshot.StudyRef))
-                { //Either of the snapshots has invalid parent study ref or the two snapshots don't belong to the same study,can't decide the order
+                if (this.StudyRef != otherSnapshot.StudyRef)
+                { //The two snapshots don't belong to the same study, order them by their parent study ref
 
-                    return SnapshotInfo.INVALIDINDEX;
+                    return this.StudyRef.CompareTo(otherSnapshot.StudyRef);
                 }
 
 
