@@ -335,14 +335,14 @@ namespace ZenlaDex.Pacs.Framework
                 else
                 {
                     log.Debug("CurrentSnapshots set: The new study snapshots list of current activated study, StudyRef of new study snapshot list: " + value.StudyRef + ", studyRef of SnapshotManager : " + studyRef);
-                    // Both sides name a real study, so the table entry is refreshed whenever the
-                    // snapshot collections differ; the assignment just above makes the first half
-                    // of the test always false, leaving only the collection comparison.
+                    // Both sides name a real study, so the table entry is refreshed whenever no
+                    // list is cached or the snapshot collections differ; the assignment just above
+                    // makes the first part of the test always false, leaving only those checks.
                     if (studyRef != ERROR_STUDYREF && value.StudyRef != ERROR_STUDYREF)
                     {
                         log.Debug("CurrentSnapshots set: Both studyRef and value.StudyRef are valid");
                         studyRef = (int)value.StudyRef;
-                        if (studyRef != value.StudyRef || !currentSnapshots.Snapshots.Equals(value.Snapshots))
+                        if (studyRef != value.StudyRef || currentSnapshots == null || !currentSnapshots.Snapshots.Equals(value.Snapshots))
                         {
                             log.Debug("CurrentSnapshots set: Store new study snapshot list for study: " + studyRef);
                             studySnapshotListTable[studyRef] = value;
