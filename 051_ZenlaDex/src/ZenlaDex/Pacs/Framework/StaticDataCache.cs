@@ -432,9 +432,10 @@ namespace ZenlaDex.Pacs.Framework
         public void DataUpdated(StaticDataTypes type, object data)
         {
             SaveUpdatedData(type, data);
-            // The timestamp comes from the local clock. UpdateLastUpdated copies it into the
+            // The timestamp comes from the server entry for this type. UpdateLastUpdated copies it into the
             // server entry too, so the two compare equal until the server reports a later time.
-            UpdateLastUpdated(type, DateTime.Now);
+            LastUpdatedDataItem serverEntry = serverLastUpdatedData == null ? null : serverLastUpdatedData.Cast<LastUpdatedDataItem>().FirstOrDefault(i => i.Type == type);
+            UpdateLastUpdated(type, serverEntry != null ? serverEntry.LastUpdated : DateTime.Now);
         }
 
         private void SaveUpdatedData(StaticDataTypes type, object data)
