@@ -113,12 +113,13 @@ namespace ZenlaDex.Pacs.Framework
                 foreach (PacsStudy study in patient.StudyList)
                 {
                     var studyAvailability = study.Availability;
-                    log.DebugFormat("{0}StudyList item {1}, {2}, {3}", "RetrievePatients: ", study.GlobalStudyId.StudyUid,
+                    log.DebugFormat("{0}StudyList item {1}, {2}, {3}", "RetrievePatients: ",
+                        study.GlobalStudyId != null ? study.GlobalStudyId.StudyUid : null,
                         study.Availability, study.Status);
                     if ((studyAvailability != StudyAvailability.NotPresent &&
                          studyAvailability != StudyAvailability.Unavailable) || forceRetrieve)
                     {
-                        var studyUid = study.GlobalStudyId.StudyUid;
+                        var studyUid = study.GlobalStudyId != null ? study.GlobalStudyId.StudyUid : null;
                         // A study with no UID is never queued, because it could not be tracked or
                         // matched later.
                         if (studyUid != null && !studiesBeingRetrieved.ContainsKey(studyUid))
