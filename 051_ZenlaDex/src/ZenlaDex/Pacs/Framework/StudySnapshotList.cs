@@ -78,8 +78,9 @@ namespace ZenlaDex.Pacs.Framework
 
         public void AddSnapshot(SnapshotInfo snapshot)
         {
-            log.Debug("AddSnapshot(): Starting to add snapshot. SnapshotName:" + snapshot.Name
-                      + ", StudySnapshotRef:" + snapshot.StudySnapshotRef + ", Index: " + snapshot.Index);
+            if (snapshot != null)
+                log.Debug("AddSnapshot(): Starting to add snapshot. SnapshotName:" + snapshot.Name
+                          + ", StudySnapshotRef:" + snapshot.StudySnapshotRef + ", Index: " + snapshot.Index);
             // A snapshot that compares equal to one already present is not added again.
             if (snapshot != null && (!snapshots.ContainsKey(snapshot)))
             {
@@ -174,6 +175,10 @@ namespace ZenlaDex.Pacs.Framework
                 // The remaining indexes are closed up, so deleting index 1 from 0,1,2 leaves 0,1
                 // in the same order.
                 snapshots.Remove(snapshot);
+                if (currentSnapshot != null && !snapshots.Contains(currentSnapshot))
+                {
+                    currentSnapshot = null;
+                }
                 ArrayList snapshotList = new ArrayList(snapshots.GetValueList());
                 log.Debug("DeleteSnapshot(): Resetting snapshot index. "
                     + "The number of elements in snapshot list: "+ snapshotList.Count);
