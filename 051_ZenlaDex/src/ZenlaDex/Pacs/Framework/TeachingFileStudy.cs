@@ -96,7 +96,7 @@ namespace ZenlaDex.Pacs.Framework
             }
             set
             {
-                if (globalFolderId == null)
+                if (value == null)
                 {
                     throw new ArgumentNullException("TeachingFileStudy", "globalFolderId cannot be null!");
                 }
