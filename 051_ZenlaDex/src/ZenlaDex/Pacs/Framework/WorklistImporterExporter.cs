@@ -527,6 +527,7 @@ namespace ZenlaDex.Pacs.Framework
 
 			string definitionXml;
 			string studyList = "";
+			string originalSecurityId = null;
 
 			try
 			{
@@ -543,13 +544,24 @@ namespace ZenlaDex.Pacs.Framework
 					// This keeps repeat exports from appending the DN twice.
 					if (!string.IsNullOrEmpty(securityDn) && !currentSecurityDn.Contains("|"))
 					{	
-						// This changes the live worklist definition, not a copy, so the combined
-						// id stays on it after export.
+						// This changes the live worklist definition, not a copy, so the original
+						// id is put back once the definition xml has been read.
+						originalSecurityId = currentSecurityDn;
 						worklist.WorkListDefinition.WorkListDetails.ListGroup[0].GroupSecurityID += "|" + securityDn;
 					}
 				}
 
-				definitionXml = worklist.WorkListDefinition.WorkListDetails.GetXml();
+				try
+				{
+					definitionXml = worklist.WorkListDefinition.WorkListDetails.GetXml();
+				}
+				finally
+				{
+					if (originalSecurityId != null)
+					{
+						worklist.WorkListDefinition.WorkListDetails.ListGroup[0].GroupSecurityID = originalSecurityId;
+					}
+				}
 
 				// Studies are only exported for these types; for any other type the file has no
 				// study block.
