@@ -234,11 +234,12 @@ namespace ZenlaDex.Pacs.Sound
                 tempPlayer.Volume = player.Volume;
                 tempPlayer.Play();
 
-                // The sleep is capped at the main player's position in milliseconds, so with a 5
-                // second review at position 3.0 it sleeps 3000 ms. Stop and Dispose in the finally
+                // The sleep is capped at the time from the review start to the main player's position
+                // in milliseconds, so with a 5 second review from 0 at position 3.0 it sleeps 3000 ms.
+                // Stop and Dispose in the finally
                 // block end the playback even after an error.
                 int playTime = (int)(reviewDuration * 1000);
-                int remainingTime = (int)(CurrentPosition * 1000);
+                int remainingTime = Math.Max(0, (int)((CurrentPosition - reviewStart) * 1000));
                 if (remainingTime < playTime)
                 {
                     playTime = remainingTime; // Only play up to the current position.
