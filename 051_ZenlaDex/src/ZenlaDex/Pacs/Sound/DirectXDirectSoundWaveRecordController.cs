@@ -54,6 +54,7 @@ namespace ZenlaDex.Pacs.Sound
         private short channels;
         private Stream waveDataStream;
         private int totalSampleCount;
+        private readonly object captureLock = new object();
         
         /// <summary>
         /// Whether the file already exists is decided once here and again after each Stop. Record
@@ -179,6 +180,13 @@ namespace ZenlaDex.Pacs.Sound
             else
             {
                 StopProgressUpdateTimer();
+                if (this.waveDataStream != null)
+                {
+                    this.waveDataStream.Close();
+                    this.waveDataStream = null;
+                }
+                this.binaryWriter = null;
+                this.binaryReader = null;
                 return false;
             }
         }
@@ -190,7 +198,10 @@ namespace ZenlaDex.Pacs.Sound
         public void Stop()
         {
             StopProgressUpdateTimer();
-            this.CloseRIFF();
+            lock (this.captureLock)
+            {
+                this.CloseRIFF();
+            }
         }
 
         /// <summary>
@@ -576,6 +587,12 @@ namespace ZenlaDex.Pacs.Sound
                     GenericDialog.Show(null, LanguageResources.LR.GetString("LR_VOICE_RECORDING_DEVICE_DISCONNECTED"), LanguageResources.LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Warning, true);
                 }
 
+                // insert section
+                if (startingSampleCount > this.sampleCount)
+                {
+                    this.sampleCount = startingSampleCount;
+                }
+
                 // Write new size for RIFF chunk, and data chunk size 
                 this.binaryWriter.Seek(4, SeekOrigin.Begin);
                 // The RIFF size is written as data bytes plus the tag offset. For example, 16000 +
@@ -583,12 +600,6 @@ namespace ZenlaDex.Pacs.Sound
                 this.binaryWriter.Write(this.sampleCount + this.dataChunkByte);
                 
                 this.binaryWriter.Seek(this.dataChunkByte + 4, SeekOrigin.Begin);
-                
-                // insert section
-                if (startingSampleCount > this.sampleCount)
-                {
-                    this.sampleCount = startingSampleCount;
-                }
 
                 this.binaryWriter.Write(this.sampleCount);
                 
@@ -624,9 +635,12 @@ namespace ZenlaDex.Pacs.Sound
                     lockSize += this.captureBufferSize;
                 }
 
-                // Only whole blocks are copied, so 2024 becomes 1024 and 2952 becomes 2048. The
-                // remainder is read on a later call.
-                lockSize -= (lockSize % this.notifySize);
+                // While capturing, only whole blocks are copied, so 2024 becomes 1024 and 2952
+                // becomes 2048. The remainder is read on a later call, or whole once capture stops.
+                if (this.captureBuffer.Capturing)
+                {
+                    lockSize -= (lockSize % this.notifySize);
+                }
 
                 if (lockSize == 0)
                 {
@@ -668,7 +682,10 @@ namespace ZenlaDex.Pacs.Sound
                     
                     if (this.capturing)
                     {
-                        this.RecordCapturedData(); 
+                        lock (this.captureLock)
+                        {
+                            this.RecordCapturedData(); 
+                        }
                     }
                 }
                 catch (Exception e)
