@@ -178,9 +178,13 @@ namespace ZenlaDex.Pacs.Sound
                     log.Error("GetVolumeControl: Unable to connect to line controls: '" + error);
                 }
                 Marshal.FreeCoTaskMem(mixerLineControls.pamxctrl);
+                if (!test)
+                {
+                    return false;
+                }
 
-                // This part runs even when the control lookup failed, in which case the control ID
-                // is 0 and the value read belongs to whatever control the driver maps to it.
+                // This part runs only when the control lookup succeeded, so the control ID is the
+                // one the driver returned.
                 int sizeOfMixerControlDetails = Marshal.SizeOf(typeof(MIXERCONTROLDETAILS));
                 int sizeOfMixerControlDetails_Unsinged = Marshal.SizeOf(typeof(MIXERCONTROLDETAILS_UNSIGNED));
                 mixerControlDetails.cbStruct = sizeOfMixerControlDetails;
@@ -191,14 +195,21 @@ namespace ZenlaDex.Pacs.Sound
                 mixerControlDetails.cChannels = 1;
                 mixerControlDetails.item = 0;
                 mixerControlDetails.cbDetails = sizeOfMixerControlDetails_Unsinged;
-                // The result code is not checked, so on failure the value comes from uninitialised
-                // unmanaged memory.
-                windowsMultimedia.MixerGetControlDetailsA(mixerHandle, ref mixerControlDetails, MIXER_GETCONTROLDETAILSF_VALUE);
+                // The value is only used when the driver reports success; otherwise currentVolume
+                // stays -1.
+                error = windowsMultimedia.MixerGetControlDetailsA(mixerHandle, ref mixerControlDetails, MIXER_GETCONTROLDETAILSF_VALUE);
                 MIXERCONTROLDETAILS_UNSIGNED mixerControlDetails_Unsigned = (MIXERCONTROLDETAILS_UNSIGNED)Marshal.PtrToStructure(mixerControlDetails.paDetails, typeof(MIXERCONTROLDETAILS_UNSIGNED));
                 Marshal.FreeCoTaskMem(mixerControlDetails.paDetails);
                 // The native field is unsigned, so values above int.MaxValue would show up here as
                 // negative numbers.
-                currentVolume = mixerControlDetails_Unsigned.dwValue;
+                if (error == MMSYSERR_NOERROR)
+                {
+                    currentVolume = mixerControlDetails_Unsigned.dwValue;
+                }
+                else
+                {
+                    log.Error("GetVolumeControl: Unable to read control value: '" + error);
+                }
             }
             else
             {
