@@ -230,10 +230,12 @@ namespace ZenlaDex.Pacs.Voice.Recorder
             if (recordController != null)
             {
                 recordController.Dispose();
+                recordController = null;
             }
             if (playController != null)
             {
                 playController.Dispose();
+                playController = null;
             }
 
             if (voiceRecorderView != null)
@@ -1046,7 +1048,7 @@ namespace ZenlaDex.Pacs.Voice.Recorder
 
                         if (playController != null)
                         {
-                            playController.Dispose();
+                            DisposeOfPlayController();
                         }
 
                         // If Record fails, the recorder is closed, which reopens the player. It is
@@ -1057,8 +1059,14 @@ namespace ZenlaDex.Pacs.Voice.Recorder
                         if (!recording)
                         {
                             CloseRecorder(true);
-                            SetupRecorder(fileName);
-                            recording = recordController.Record();
+                            if (SetupRecorder(fileName))
+                            {
+                                recording = recordController.Record();
+                                if (recording)
+                                {
+                                    State = RecorderStates.Recording;
+                                }
+                            }
                         }
 
                         if (recording)
