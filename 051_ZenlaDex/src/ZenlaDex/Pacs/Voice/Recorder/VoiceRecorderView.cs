@@ -101,6 +101,11 @@ namespace ZenlaDex.Pacs.Voice.Recorder
                     volumeGuiExpire.Enabled = false;
                     volumeGuiExpire.Dispose();
                 }
+                if (recordBlink != null)
+                {
+                    recordBlink.Enabled = false;
+                    recordBlink.Dispose();
+                }
 
                 if (components != null)
                 {
@@ -735,7 +740,7 @@ namespace ZenlaDex.Pacs.Voice.Recorder
         {
             double positionSeconds = CalculatePosition();
             int hours = (int)(((positionSeconds / 60) / 60));
-            int minutes = (int)((positionSeconds / 60));
+            int minutes = (int)((positionSeconds / 60) % 60);
             int seconds = ((int)(positionSeconds % 60));
             DateTime dateTime = DateTime.Parse(hours + ":" + minutes + ":" + seconds);
             lblPosition.Text = dateTime.ToString("mm:ss");
