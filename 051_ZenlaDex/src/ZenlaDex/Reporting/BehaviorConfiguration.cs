@@ -116,7 +116,7 @@ namespace ZenlaDex.Reporting
         private StudyHasReportOptions studyHasReportOption = StudyHasReportOptions.ShowReport;
         /// <summary>
         /// This default comes from a RIS query made when each instance is built, and it applies
-        /// only when Create gets no XML or finds no BehaviorPreferences node.
+        /// unless the XML given to Create sets the studyHasNoReport element.
         /// </summary>
         private StudyHasNoReportOptions studyHasNoReportOption = Ris.Framework.RisUtilities.Instance.QueryForDalmetroRis() ?
             StudyHasNoReportOptions.ShowScan : StudyHasNoReportOptions.ShowComments;
@@ -171,7 +171,7 @@ namespace ZenlaDex.Reporting
                         // Get behaviour preferences.
                         string studyHasAReport = "";
                         // Missing child elements stay empty strings, and the empty-string cases
-                        // below map them to fixed values.
+                        // below map them to fixed values or keep the default.
                         string studyHasNoReport = "";
                         string noScanOrQA = "";
                         string defaultStudyLockLocked = "";
@@ -254,11 +254,11 @@ namespace ZenlaDex.Reporting
                                 behaviorConfig.StudyHasNoReportOption = StudyHasNoReportOptions.ShowScan;
                                 break;
                             case "StudyHasNoReportShowSticky":
-                            case "":
-                                // A missing element gives ShowSticky here, not the RIS-based
-                                // default set at construction, so any XML with a
-                                // BehaviorPreferences node overrides it.
                                 behaviorConfig.StudyHasNoReportOption = StudyHasNoReportOptions.ShowSticky;
+                                break;
+                            case "":
+                                // A missing element keeps the RIS-based default set at
+                                // construction.
                                 break;
                             case "StudyHasNoReportShowStudy":
                                 behaviorConfig.StudyHasNoReportOption = StudyHasNoReportOptions.ShowStudy;
