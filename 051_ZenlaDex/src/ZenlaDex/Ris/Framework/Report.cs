@@ -94,11 +94,11 @@ namespace ZenlaDex.Ris.Framework
 		}
 
 		/// <summary>
-		/// This throws NullReferenceException when ReportUid has not been set.
+		/// This returns 0 when ReportUid has not been set.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return ReportUid.GetHashCode();
+			return ReportUid == null ? 0 : ReportUid.GetHashCode();
 		}
 
 		/// <summary>
