@@ -56,6 +56,10 @@ namespace ZenlaDex.Ris.Framework
             StudyListItem studyListItem = obj as StudyListItem;
             if (studyListItem != null)
             {
+                if (StudyInfo.ID == null || studyListItem.StudyInfo.ID == null)
+                {
+                    return base.Equals(obj);
+                }
                 return StudyInfo.ID.IdText == studyListItem.StudyInfo.ID.IdText;
             }
             else
