@@ -93,9 +93,9 @@ namespace ZenlaDex.Security.Client
         {
             get
             {
-                // Rounds up to a multiple of 8, so 10 bits report a size of 16. A decoded
-                // capability is always already a multiple of 8.
-                return (this.functionBitArray.Count + 7) / 8 * 8;
+                // Reports the actual bit count, so 10 bits report a size of 10. A decoded
+                // capability is always a multiple of 8.
+                return this.functionBitArray.Count;
             }
         }
     }
