@@ -280,7 +280,7 @@ namespace ZenlaDex.SlideBar
 				if(( xPos >= btn.left  && xPos <= btn.right )  && 
 					( yPos >= btn.top && yPos <= btn.bottom ))
 				{
-					OnSlideBarClick(btn.buttonName);
+					if(OnSlideBarClick != null) OnSlideBarClick(btn.buttonName);
 					selButtonName=btn.buttonName;
 				}
 			}
@@ -298,13 +298,15 @@ namespace ZenlaDex.SlideBar
 					TogglePinState();
 					if(!isContainerExpanded)
 					{
-						OnSlideBarClick("expand");
+						if(OnSlideBarClick != null) OnSlideBarClick("expand");
 					}
 					else
 					{
-						OnSlideBarClick("contract");
+						if(OnSlideBarClick != null) OnSlideBarClick("contract");
 					}
 					isContainerExpanded = !isContainerExpanded;
+					lblSlider.Invalidate();
+					return;
 				}
 			}
 
@@ -460,7 +462,7 @@ namespace ZenlaDex.SlideBar
 
 		private void DrawButtonText(Graphics g, SlideBarButton theButton, int yPos, Brush textBrush)
 		{	
-			StringFormat strFormat = new StringFormat(StringFormatFlags.FitBlackBox);
+			using(StringFormat strFormat = new StringFormat(StringFormatFlags.FitBlackBox))
 			switch(buttonTextAlignment)
 			{
 				case TextAlignment.left:
@@ -559,7 +561,7 @@ namespace ZenlaDex.SlideBar
 					if(isPinned)
 					{
 						Rectangle r = new Rectangle(pos, PIN_BOX_FROM_EDGE, 22, 22);
-						Region myRegion = new Region(r);
+						using(Region myRegion = new Region(r))
 						g.FillRegion(blankBrush, myRegion);
 						g.DrawIcon(iconPinOutDim, pos, PIN_BOX_FROM_EDGE);
 						mouseLeave=true;
@@ -568,7 +570,7 @@ namespace ZenlaDex.SlideBar
 					else
 					{
 						Rectangle r = new Rectangle(pos, PIN_BOX_FROM_EDGE, 22, 22);
-						Region myRegion = new Region(r);
+						using(Region myRegion = new Region(r))
 						g.FillRegion(blankBrush, myRegion);
 						g.DrawIcon(iconPinInDim, pos, PIN_BOX_FROM_EDGE);
 					}
@@ -720,7 +722,7 @@ namespace ZenlaDex.SlideBar
 			// story resources
 			using(Brush selBtnBrush = new SolidBrush(buttonSelectedBackcolor))
 			{
-				using(Brush textBrush = new SolidBrush(Color.FromKnownColor(KnownColor.ControlDarkDark)))
+				using(Brush textBrush = new SolidBrush(buttonTextHighlightColor))
 				{
 					for(int i = buttonIndex; i < buttonIndex + numViewableButtons; ++i)
 					{
