@@ -138,7 +138,7 @@ namespace ZenlaDex.VoiceReporting.Integration
 						// Objects are created only when the reporting method is exactly "Talk" and
 						// the installed version parses to 3.2 or higher. Otherwise the old objects
 						// are released and SetEvents still runs with null objects.
-						if (ReportingMethod == "Talk" && tsVersion != String.Empty && (Double.Parse(tsVersion) >= 3.2))
+						if (ReportingMethod == "Talk" && tsVersion != String.Empty && (Double.Parse(tsVersion, System.Globalization.CultureInfo.InvariantCulture) >= 3.2))
 						{
 							try
 							{
@@ -1144,15 +1144,16 @@ namespace ZenlaDex.VoiceReporting.Integration
 			
 			int reportedIndex = GetFirstReportedIndex(accessions);
 
+			string lookupAccession = AccessionLoaded;
+
 			if (VASite)
 			{
-				// Assigning through the property can show TalkStation when
-				// DisplayAfterOpeningStudy is set. StripVACoding also records the stripped prefix
-				// the first time it runs.
-				AccessionLoaded = StripVACoding(AccessionLoaded);
+				// The loaded accession keeps its VA prefix and only the lookup uses the stripped
+				// form. StripVACoding also records the stripped prefix the first time it runs.
+				lookupAccession = StripVACoding(AccessionLoaded);
 			}
 
-			string accessionStatus = tsApplication.get_OrderStatus(AccessionLoaded);
+			string accessionStatus = tsApplication.get_OrderStatus(lookupAccession);
 			
 			// Runs the open or create step once per cycle for a single accession. When several
 			// accessions are loaded it runs every time, so each navigation resyncs the report.
@@ -1163,7 +1164,7 @@ namespace ZenlaDex.VoiceReporting.Integration
 				// Only "Reported" and "Reported(P)" open the existing report here. Complete and NA
 				// orders fall to NewReport unless OpenReport is reached through
 				// GetFirstReportedIndex.
-				if (accessionStatus == "Reported(P)" || accessionStatus == "Reported")
+				if ((accessionStatus == "Reported(P)" || accessionStatus == "Reported") && reportedIndex != -1)
 				{
 					 returnCode = OpenReport(accessions, reportedIndex);
 				}
@@ -1234,7 +1235,7 @@ namespace ZenlaDex.VoiceReporting.Integration
 			GetTalkAccessions();
 
 			//if the speechmike option and an accession are loaded go with it
-			if (UserSpeechMikeOption && AccessionLoaded != String.Empty)
+			if (UserSpeechMikeOption && !String.IsNullOrEmpty(AccessionLoaded))
 			{
 				tempArray.Add(AccessionLoaded);
 
@@ -1609,7 +1610,7 @@ namespace ZenlaDex.VoiceReporting.Integration
 			{
 				if (ReportingMethod == "Talk" && tsVersion != String.Empty)
 				{
-					if (Double.Parse(tsVersion) < 3.2)
+					if (Double.Parse(tsVersion, System.Globalization.CultureInfo.InvariantCulture) < 3.2)
 					{
 						ErrorDialog errorD = new ErrorDialog( LR.GetString( "LR_TALK" ) , LR.GetString("LR_TALK_LOGON_ERROR") , MessageBoxButtons.OK );
 						errorD.ShowDialog();
@@ -1767,13 +1768,11 @@ namespace ZenlaDex.VoiceReporting.Integration
 				{
 					//to prevent discard occurences
 					CloseReport();
-					int reportedIndex = GetFirstReportedIndex(passedAccessions);
 
 					ArrayList loadAccessions;
 
 					// Selected accessions, when there are any, replace the full list for the load.
-					// The reported index is still worked out from the full list, so both lists
-					// must keep the same order for that index to match.
+					// The reported index is worked out from the list that is loaded.
 					if (passedSelectedAccessions.Count == 0)
 					{
 						loadAccessions = passedAccessions;
@@ -1782,6 +1781,8 @@ namespace ZenlaDex.VoiceReporting.Integration
 					{
 						loadAccessions = passedSelectedAccessions;
 					}
+
+					int reportedIndex = GetFirstReportedIndex(loadAccessions);
 
 					uint talkReturn;
 
@@ -2404,6 +2405,7 @@ namespace ZenlaDex.VoiceReporting.Integration
 				// flash the taskbar once. It affects every application for this user, not only
 				// TalkStation.
 				baseKey.SetValue("ForegroundFlashCount", 1);
+				baseKey.Close();
 			}
 		}
 
@@ -2568,8 +2570,8 @@ namespace ZenlaDex.VoiceReporting.Integration
 		private static bool IsAccessionLoaded(string accession)
 		{
 			LogMessage("[Controller.IsAccessionLoaded] Check For Loaded Accession Started.", Common.LOG_LEVEL.Debug);
-			// Starts at 0, while GetTalkAccessions starts at 1.
-			for (int i = 0; i < tsApplication.CountOrders; i++)
+			// Starts at 1, as GetTalkAccessions does.
+			for (int i = 1; i <= tsApplication.CountOrders; i++)
 			{
 				if (tsApplication.get_Order(i) == accession)
 				{
