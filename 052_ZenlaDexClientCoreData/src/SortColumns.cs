@@ -161,7 +161,7 @@ namespace ZenlaDex.Client.Core.Data
 			AddRules rules = AddRules.NoForce;
 			bool locked = false;
 			bool visible = true;
-			if (this.Exists(colName))
+			if (this.Columns.GetSortColumn(colName) > -1)
 			{
 				// SortColumnsList.Add removes the old entry and reinserts at its index for NoForce
 				// columns.
@@ -292,6 +292,7 @@ namespace ZenlaDex.Client.Core.Data
 					ActiveSortEnabled = this.ActiveSortEnabled,
 					GroupsShowCounts = this.GroupsShowCounts,
 					ListUid = this.listUid,
+					ListRef = this.ListRef,
 					ClusterId = this.ClusterId,
 				};
 			foreach (SortColumn col in this.Columns)
@@ -495,9 +496,9 @@ namespace ZenlaDex.Client.Core.Data
 		{
 			get
 			{
-				// Once a value has been set, the getter returns a new Hashtable rebuilt from the
-				// stored snapshot. Changes made to the returned table are lost.
-				if (RetainedGroupingsObject != null)
+				// The held Hashtable is returned, so changes made to it are kept. The stored
+				// snapshot is rebuilt only when no table is held.
+				if (RetainedGroupingsObject != null && this.retainedGroupings == null)
 				{
 					return RetainedGroupingsObject.HashTable;
 				}
