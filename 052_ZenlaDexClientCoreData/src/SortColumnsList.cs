@@ -87,7 +87,7 @@ namespace ZenlaDex.Client.Core.Data
                 SortColumns.SortColumn tempColumn = this[i];
                 // Both names are upper-cased, so "Date" and "DATE" match. Entries with a null name
                 // never match.
-                if (tempColumn.Name != null && tempColumn.Name.ToUpper() == name.ToUpper())
+                if (name != null && tempColumn.Name != null && tempColumn.Name.ToUpper() == name.ToUpper())
                 {
                     index = i;
                     break;
