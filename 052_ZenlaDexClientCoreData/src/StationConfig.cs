@@ -438,6 +438,17 @@ namespace ZenlaDex.Client.Core.Data
          if (KeyImagesWidth != ld2.KeyImagesWidth)
             return false;
 
+         if (StudyHighLightsVisible != ld2.StudyHighLightsVisible)
+            return false;
+         if (StudyListVisible != ld2.StudyListVisible)
+            return false;
+         if (PreStudyVisible != ld2.PreStudyVisible)
+            return false;
+         if (StudyVisible != ld2.StudyVisible)
+            return false;
+         if (PostStudyVisible != ld2.PostStudyVisible)
+            return false;
+
          return true;
       }
 
