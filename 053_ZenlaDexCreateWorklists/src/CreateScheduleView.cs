@@ -274,8 +274,7 @@ namespace ZenlaDex.CreateWorklists
 			get
 			{
 				// The text returned here is fixed and is not the localized item text. The setter
-				// compares against that localized text, so "DAYS" only round-trips when the
-				// translation matches it, ignoring case.
+				// accepts both this fixed text and the localized text, ignoring case.
 				switch(protectStudiesUnitsCombo.SelectedIndex){
 					case 0:
 						return "DAYS";
@@ -295,7 +294,8 @@ namespace ZenlaDex.CreateWorklists
 					for(int i=0; i < protectStudiesUnitsCombo.Items.Count; i++)
 					{
 						string itemTxt = protectStudiesUnitsCombo.Items[i] as string;
-						if (itemTxt != null && String.Compare(itemTxt, units, true, CultureInfo.InvariantCulture) == 0)
+						if ((itemTxt != null && String.Compare(itemTxt, units, true, CultureInfo.InvariantCulture) == 0)
+							|| String.Compare(units, i == 0 ? "DAYS" : (i == 1 ? "WEEKS" : null), true, CultureInfo.InvariantCulture) == 0)
 						{
 							protectStudiesUnitsCombo.SelectedIndex = i;
 							if(i == 0 )
@@ -563,11 +563,10 @@ namespace ZenlaDex.CreateWorklists
 				for(int i=0; i<= 5; i++) {
 					protectStudiesValueCombo.Items.Add(i);
 				}
-				// A sticky value above 5 is not clamped here. For example a stored 14 would make
-				// SelectedIndex throw.
+				// A sticky value above 5 is clamped to 5 here as well.
 				if(protectStudiesValueComboPreviousIndex <= 0 ) {
 					if(this.stickyValue > 0) {
-						protectStudiesValueComboPreviousIndex = this.stickyValue;
+						protectStudiesValueComboPreviousIndex = Math.Min(this.stickyValue, 5);
 					} else {
 						protectStudiesValueComboPreviousIndex = 2;	//2 weeks
 					}
