@@ -469,9 +469,9 @@ namespace ZenlaDex.CreateWorklists
             advancedSearchController.PriorityGroupingState.GroupingActive = priorityGroupingState.GroupingActive;
             advancedSearchController.PriorityGroupingState.ColoringActive = priorityGroupingState.ColoringActive;
 
-            // This assumes ActiveWorklist is non-null. It is null when GetActiveWorklists found no
-            // worklist.
-            if (createWorklistsView.ActiveWorklist.DefaultSortColumnsXml != null)
+            // ActiveWorklist is null when GetActiveWorklists found no worklist, and then no
+            // default sort is applied.
+            if (createWorklistsView.ActiveWorklist != null && createWorklistsView.ActiveWorklist.DefaultSortColumnsXml != null)
             {
                 createWorklistsView_SetSortColumns(createWorklistsView.ActiveWorklist.DefaultSortColumnsXml);
             }
