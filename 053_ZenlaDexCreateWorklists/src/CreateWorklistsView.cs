@@ -1296,10 +1296,10 @@ namespace ZenlaDex.CreateWorklists
             {
                 if (null != activeWorklist.Constraint)
                 {
-                    activeWorklist.Constraint += " AND ";
+                    activeWorklist.Constraint += " OR ";
                 }
                 // Each selected physician adds one clause. With ids 12 and 34 the result is:
-                // physician_id = "12" AND physician_id = "34".
+                // physician_id = "12" OR physician_id = "34".
                 activeWorklist.Constraint += @"physician_id = """ + phyWrapper.Id() + '"';
             }
 
