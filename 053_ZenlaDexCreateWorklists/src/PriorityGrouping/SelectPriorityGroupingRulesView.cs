@@ -670,9 +670,18 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping
 				}
 			}
 
+			int edge = moveUp ? 0 : listBox.Items.Count - 1;
 			foreach (WorklistPriorityGroupingRule rule in selectedRules)
 			{
-				MoveRuleVertical(moveUp, rule, listBox);
+				if (listBox.Items.IndexOf(rule) == edge)
+				{
+					// A rule held at the edge also holds the selected rules next to it.
+					edge += moveUp ? 1 : -1;
+				}
+				else
+				{
+					MoveRuleVertical(moveUp, rule, listBox);
+				}
 			}
 		}
 
@@ -777,6 +786,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping
             dlg.ShowDialog(this);
 
             allRules = dlg.Rules;
+            dlg.Dispose();
             // LoadAllRules must run first. It refills lstAllRules, and LoadSelectedRules then
             // takes the selected rules back out of it. Selected rules missing from the edited list
             // drop out when SaveSelectedRules rebuilds from the list box.
@@ -834,6 +844,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping
                 // is set. Clearing the flag makes DrawBackground use the grid's selected colour
                 // instead.
                 e = new DrawItemEventArgs(e.Graphics, e.Font, e.Bounds, e.Index, e.State ^ DrawItemState.Selected, foreBrushSelectedColor, backBrushSelectedColor);
+                foreBrush.Dispose();
                 foreBrush = new SolidBrush(foreBrushSelectedColor);
             }
             else
