@@ -603,8 +603,8 @@ namespace ZenlaDex.CompositeLayoutChooser
 			bool filmSizeOriented = false;
 
 			// A printer is listed when any of its presets offers the template orientation and film
-			// size. filmSizeOriented is reset only by a non-matching size, so the flag from one
-			// printer can carry over to the next.
+			// size. filmSizeOriented is cleared for each printer, and the search of that printer's
+			// presets stops at the first match.
 			XmlNodeList printerNodeList =	node.SelectNodes( "PRINTERS/PRINTER" );
 
 			for (int i = 0; i < printerNodeList.Count; i++) 
@@ -613,11 +613,12 @@ namespace ZenlaDex.CompositeLayoutChooser
 				string printer_ae_ref = printerNodeList[i].Attributes["printer_ae_ref"].Value;
 
 				XmlNodeList presetNodeList =	printerNodeList[i].SelectNodes(	"PRESETS/PRESET" );
+				filmSizeOriented = false;
 
-				for (int j = 0; j < presetNodeList.Count; j++) 
+				for (int j = 0; j < presetNodeList.Count && !filmSizeOriented; j++) 
 				{
 					XmlNodeList orientationNodeList =	presetNodeList[j].SelectNodes("PRESET_OPTIONS/ORIENTATIONS/ORIENTATION");
-					for (int k = 0; k < orientationNodeList.Count; k++) 
+					for (int k = 0; k < orientationNodeList.Count && !filmSizeOriented; k++) 
 					{
 						OrientationEnum nodeOrientation = OrientationEnum.NONE;
 						
@@ -1635,17 +1636,17 @@ namespace ZenlaDex.CompositeLayoutChooser
 				int width = 0;
 				int height = 0;
 
-				// Without magnification, the thumbnail is a square whose side is the smaller of
-				// the cell's two sides, centred in the cell.
-				if(pBox.Width > pBox.Height)
+				// Without magnification, the thumbnail keeps the image's aspect ratio, fills the
+				// cell along one side, and is centred in the cell.
+				if((long)pBox.Width * image.Height > (long)pBox.Height * image.Width)
 				{
-					width = pBox.Height;
-					height = width;
+					height = pBox.Height;
+					width = Math.Max(1, (int)((long)height * image.Width / image.Height));
 				}
 				else
 				{
 					width = pBox.Width;
-					height = width;
+					height = Math.Max(1, (int)((long)width * image.Height / image.Width));
 				}
 
 				image = new Bitmap(image, width, height);
@@ -2385,6 +2386,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 					ppDlg.StartPosition = FormStartPosition.CenterParent;
 					new ExceptionLogger(ppDlg);
 					ppDlg.ShowDialog(this);
+					ppDlg.Dispose();
 				}
 				else
 				{
@@ -2709,10 +2711,11 @@ namespace ZenlaDex.CompositeLayoutChooser
                 {
                     PictureBoxTagData tag = pBox.Tag as PictureBoxTagData;
 					
-					// The study data of the image being replaced is released first. DeleteStudy
-					// only removes it when no other image cell still refers to the same accession
-					// number and study UID.
-					DeleteStudy(tag.accessionNumber, tag.studyUID);
+					// The study data of the image being replaced is released once this cell's tag
+					// is reset below. DeleteStudy only removes it when no other image cell still
+					// refers to the same accession number and study UID.
+					string oldAccessionNum = tag.accessionNumber;
+					string oldStudyUID = tag.studyUID;
 					
 					// The marker on the outgoing image is cleared only when no other cell shows
 					// the same instance. CanRemoveMarker counts this cell too, so a count of 1
@@ -2722,6 +2725,8 @@ namespace ZenlaDex.CompositeLayoutChooser
 						OnSetWysiwygMarker(this, tag.sopInstanceUID, UN_MARK);
 					}
 
+					tag.ResetImageData();
+					DeleteStudy(oldAccessionNum, oldStudyUID);
 					DoDragDrop(pBox, textData, img);
 					EnableButtons();
 				}
@@ -2784,7 +2789,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 					if(tag.dataType == "TEXT")
 					{
 						tag.textHeader =  LR.GetString("LR_COMPOSITE_LAYOUT_HEADER", 
-							this.patientNames[theAccessionNum].ToString(), theAccessionNum) + "   ";
+							Convert.ToString(this.patientNames[theAccessionNum]), theAccessionNum) + "   ";
 					}
 				}
 			}
@@ -3092,10 +3097,10 @@ namespace ZenlaDex.CompositeLayoutChooser
 			}
 
 			selFrame.Image = null;
-			EnableButtons();
 			// The tag is reset before DeleteStudy, so this cell no longer counts as a holder of
 			// the study and the study can be removed.
 			tag.ResetImageData();
+			EnableButtons();
 			// The clipboard copy must be taken before DeleteStudy removes the entries it reads.
 			CopyStudyToClipboard(accessionNum, studyUID);
 			DeleteStudy(accessionNum, studyUID);
