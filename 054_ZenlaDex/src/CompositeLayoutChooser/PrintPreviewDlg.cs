@@ -186,7 +186,12 @@ namespace ZenlaDex.CompositeLayoutChooser
 
 			pBox.Width = bmNew.Width;
 			pBox.Height = bmNew.Height;
+			Image oldImage = pBox.Image;
 			pBox.Image = (Image)bmNew;
+			if (oldImage != null)
+			{
+				oldImage.Dispose();
+			}
 
 
 			int w  = space + bmNew.Width + space;
@@ -211,7 +216,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 			this.btnClose.Left = this.ClientSize.Width - space - btnClose.Width;
 			this.btnSave.Left  =  this.btnClose.Left - btnSpace - btnSave.Width;
 			this.btnPaperPrint.Left  = this.btnSave.Left - btnSpace - btnPaperPrint.Width;
-			this.btnPrint.Left  = this.btnPaperPrint.Left - btnSpace - btnPrint.Width;
+			this.btnPrint.Left  = (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.PRINT.PAPER_PRINT") ? this.btnPaperPrint.Left : this.btnSave.Left) - btnSpace - btnPrint.Width;
 			this.chkUseWhiteBackground.Top = this.pBox.Bottom + space;
 			this.btnClose.Top = this.chkUseWhiteBackground.Bottom + btnSpace;
 			this.btnSave.Top = this.btnClose.Top;
@@ -280,6 +285,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 							MemoryStream megaStream = new MemoryStream();
 							image.Save(megaStream, ImageFormat.Jpeg);
 							image.UnlockBits(bmpData);
+							megaStream.Position = 0;
 							using (Bitmap bmp = new Bitmap(megaStream))
 							{
 								bmp.Save(saveFileDialog.FileName, ImageFormat.Jpeg);
