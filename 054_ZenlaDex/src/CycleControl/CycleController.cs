@@ -835,7 +835,7 @@ namespace ZenlaDex.CycleControl
          {
             studyListDialog.Close();
          }
-         else if (studyListEprDialog != null)
+         if (studyListEprDialog != null)
          {
             studyListEprDialog.Close();
          }
@@ -1308,12 +1308,15 @@ namespace ZenlaDex.CycleControl
                   AllPatientsRemoved(this);
                }
             }
-            else if (patientRemovedEvent != null)
+            else
             {
                log.DebugFormat("{0}Patient removed", "cycleModel_patientsRemoved(): ");
                foreach (PatientStudyList patient in patients)
                {
-                  patientRemovedEvent(this, patient);
+                  if (patientRemovedEvent != null)
+                  {
+                     patientRemovedEvent(this, patient);
+                  }
                }
 
                PatientStudyList currentPatient = cycleModel.CurrentPatient;
@@ -1670,9 +1673,12 @@ namespace ZenlaDex.CycleControl
                      CurrentPatientChangedEventArgs args = new CurrentPatientChangedEventArgs(startTime, new ShowStudyInViewContextClass(this),
                                                                                               cycleModel.CurrentPatient, actualStudy, true, true);
                      // OnStudyAvailable can run off the UI thread, so currentPatientChanged is
-                     // marshalled through the view's Invoke. If currentPatientChanged has no
-                     // subscribers, the delegate passed to Invoke is null.
-                     cycleView.Invoke(currentPatientChanged, new object[] { this, args });
+                     // marshalled through the view's Invoke when it has subscribers.
+                     CurrentPatientChangedEvent handler = currentPatientChanged;
+                     if (handler != null)
+                     {
+                        cycleView.Invoke(handler, new object[] { this, args });
+                     }
                   }
                }
             }
