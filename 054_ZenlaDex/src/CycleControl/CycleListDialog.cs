@@ -125,6 +125,7 @@ namespace ZenlaDex.CycleControl
                 {
                     components.Dispose();
                 }
+                selectPriorityGroupingRulesForm.Dispose();
                 // Clearing subscribers keeps this dialog from holding references to its listeners
                 // after disposal.
                 itemDoubleClickEvent = null;
