@@ -882,6 +882,12 @@ namespace ZenlaDex.CycleControl
                 patientsRemoved( this, patients, CyclePatients.Count == 0 && SetAsidePatients.Count == 0, what, forceActivate);
 			}
 
+            // As in RemovePatient, listeners hear of the new patient in view once the removed ones are gone.
+            if (patientInViewStatus == PatientInViewStatus.HasChanged)
+            {
+                RaisePatientChanged();
+            }
+
             WrappedDataGrid wrappedDataGrid = workListConfiguration.PersonalCycleListWorklist as WrappedDataGrid;
             if ((wrappedDataGrid != null) && !wrappedDataGrid.IsDisposed)
             {
