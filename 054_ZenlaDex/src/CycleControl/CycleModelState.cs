@@ -16,6 +16,7 @@ namespace ZenlaDex.CycleControl
 		/// </summary>
 		private const int MAX_MRU_ENTRIES = 25;
 		ArrayList mruPatients = new ArrayList();    // List of PatientStudyList
+		private readonly object mruLock = new object();
 		public ArrayList MruPatients
 		{
 			get { return mruPatients; }
@@ -44,7 +45,8 @@ namespace ZenlaDex.CycleControl
 					    strategy = new PatientStudyListClusterStrategy(PacsStudyCache.GetInstance());
 					else
 					    strategy = new PatientStudyListMultiClusterStrategy(PacsStudyCache.GetInstance());
-                    mruPatients = strategy.GetPatientStudyLists(mruPatientsXml, true);
+                    ArrayList loadedMru = strategy.GetPatientStudyLists(mruPatientsXml, true);
+                    lock (mruLock) { mruPatients = loadedMru; }
 				}
 			}
 			catch (Exception ex)
@@ -109,9 +111,9 @@ namespace ZenlaDex.CycleControl
 			ArrayList ptsToRemove;
 			try
 			{
-				// The lock is taken on the list object itself; GetMruPatient and the MruPatients
-				// getter read the same list without taking it.
-				System.Threading.Monitor.Enter(mruPatients);
+				// The lock is taken on mruLock; the MruPatients
+				// getter returns the same list without taking it.
+				System.Threading.Monitor.Enter(mruLock);
 
 				// find patient in MRU list
 				ptsToRemove = new ArrayList();
@@ -139,23 +141,28 @@ namespace ZenlaDex.CycleControl
 			}
 			finally
 			{
-				System.Threading.Monitor.Exit(mruPatients);
+				System.Threading.Monitor.Exit(mruLock);
 			}
 		}
 
 		public PatientStudyList GetMruPatient(String patientId)
 		{
-			foreach (PatientStudyList pt in mruPatients)
+			lock (mruLock)
 			{
-				if (pt.ThisPatient.PatientId.Equals(patientId))
-					return pt;
+				foreach (PatientStudyList pt in mruPatients)
+				{
+					if (pt.ThisPatient.PatientId.Equals(patientId))
+						return pt;
+				}
 			}
 			return null;
 		}
 
 		public void Serialize(IList setAsidePatients, IList cyclePatients)
 		{
-			PersistState("zenlaDex-PreferencesImpaxDisplaySticky", "CycleViewMruSticky", MruPatients);
+			ArrayList mruCopy;
+			lock (mruLock) { mruCopy = new ArrayList(mruPatients); }
+			PersistState("zenlaDex-PreferencesImpaxDisplaySticky", "CycleViewMruSticky", mruCopy);
             PersistState("zenlaDex-PreferencesImpaxDisplaySticky", "CycleViewSetAsideSticky", setAsidePatients);
 
             var concated = setAsidePatients.Cast<PatientStudyList>();
