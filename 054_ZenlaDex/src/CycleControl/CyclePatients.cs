@@ -142,9 +142,12 @@ namespace ZenlaDex.CycleControl {
 				return false;
 			}
 
-			// Matches across both list types, so the first entry for the patient is removed,
-			// whichever list it is in. Throws if patient.ThisPatient is null.
+			// The entry holding this very list is removed if there is one; otherwise the match is
+			// across both list types, so the first entry for the patient is removed, whichever
+			// list it is in. Throws if patient.ThisPatient is null and no entry holds this list.
 			CyclePatient cyclepatient = patientList.FirstOrDefault( cyclepatient2 =>
+				ReferenceEquals( cyclepatient2.patientStudyList, patient ) ) ??
+				patientList.FirstOrDefault( cyclepatient2 =>
 				ComparePatients( cyclepatient2.PatientID, patient.ThisPatient.PatientId ) );
 			if ( cyclepatient == null ) {
 				return false;
