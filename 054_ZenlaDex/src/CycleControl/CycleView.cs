@@ -225,7 +225,11 @@ namespace ZenlaDex.CycleControl
                 }
 
                 foreach (OpenItemPanel panel in setAsidePanels)
+                {
                     setAsideContainer.Controls.Remove(panel);
+                    OpenItemPanel removedPanel = panel;
+                    DestroyOpenItemPanel(ref removedPanel);
+                }
                 setAsidePanels.Clear();
 
                 if (cyclePanel != null)
@@ -611,11 +615,12 @@ namespace ZenlaDex.CycleControl
                 {
                     // The index is read again on every pass because FireActivePatientChanged may
                     // have moved the cycle panel.
+                    if (cyclePanel == null || cycleModel.CyclePatients.Count == 0)
+                        break;
                     index = cycleModel.GetCycleIndex(cyclePanel.CurrentPatient);
                     int targetIndex = index + increment2;
 
-                    // Clamps to 0..Count-1. With an empty cycle list the upper bound gives -1,
-                    // which the second branch brings back to 0.
+                    // Clamps to 0..Count-1. An empty cycle list has already ended the loop above.
                     if (targetIndex >= cycleModel.CyclePatients.Count)
                         targetIndex = cycleModel.CyclePatients.Count - 1;
                     else if (targetIndex <= 0)
@@ -924,11 +929,16 @@ namespace ZenlaDex.CycleControl
                             int width = panel.Width + 1;
                             if (width > newEndOffset)
                             {
-                                firstVisibleSetAsideIndex--;
+                                firstVisibleSetAsideIndex = i;
                                 endOffset = width - newEndOffset;
                                 break;
                             }
                             newEndOffset -= width;
+                            if (i == 0)
+                            {
+                                firstVisibleSetAsideIndex = 0;
+                                endOffset = 0;
+                            }
                         }
 
                         if (firstVisibleSetAsideIndex < 0)
@@ -1523,8 +1533,7 @@ namespace ZenlaDex.CycleControl
         }
 
         /// <summary>
-        /// Only removes the panels from the container and clears the list; the panels are not
-        /// unhooked or disposed here.
+        /// Removes the panels from the container, unhooks and disposes them, and clears the list.
         /// </summary>
         private void cycleModel_setAsideAllPatientsRemoved()
         {
@@ -1538,7 +1547,11 @@ namespace ZenlaDex.CycleControl
                 return;
 
             foreach (OpenItemPanel panel in setAsidePanels)
+            {
                 setAsideContainer.Controls.Remove(panel);
+                OpenItemPanel removedPanel = panel;
+                DestroyOpenItemPanel(ref removedPanel);
+            }
 
             setAsidePanels.Clear();
         }
