@@ -24,7 +24,7 @@ namespace ZenlaDex.CycleControl
             // The current cycle patient is kept only when the user is viewing a set-aside patient,
             // that cycle patient still exists in the cycle list and is not the one being removed.
             // Otherwise the cycle advances.
-            var keepCurrentCyclePatient = !IsCurrentCyclePatientBeingRemoved(currentCyclePatient, patientToRemove) && IsViewingASetAside(currentPatient) && IsCurrentCyclePatientValid(currentCyclePatient); 
+            var keepCurrentCyclePatient = IsCurrentCyclePatientValid(currentCyclePatient) && !IsCurrentCyclePatientBeingRemoved(currentCyclePatient, patientToRemove) && IsViewingASetAside(currentPatient); 
             return keepCurrentCyclePatient ? currentCyclePatient : GetNextCyclePatient(currentCyclePatient); 
         }
 
