@@ -424,6 +424,11 @@ namespace ZenlaDex.CycleControl
 
             this.activatedStatImagePendingJobsImage = ImpaxGraphics.GetBitmap("BMP_JOB_IN_PROGRESS_GREY", Color.Cyan);
             this.deactivatedStatImagePendingJobsImage = ImpaxGraphics.GetBitmap("BMP_JOB_IN_PROGRESS_DARK_GREY", Color.Cyan);
+            if (this.cyclePanel)
+            {
+                scaleFactor = controlHeight/30.0;
+                scaleFactor = (scaleFactor<1.5) ? 1.0 : 1.5;
+            }
             this.activatedSetAsideImage = ImpaxGraphics.GetScaledBitmap("BMP_setaside_grey.bmp", scaleFactor, Color.Cyan);
             this.deactivatedSetAsideImage = ImpaxGraphics.GetScaledBitmap("BMP_setaside.bmp", scaleFactor, Color.Cyan);
 
@@ -439,9 +444,6 @@ namespace ZenlaDex.CycleControl
                 // Initilaize cleanup button
                 setAsideButton.BackColor = GuiColors.ButtonForeColor;				
                 setAsideButton.ForeColor = Color.Black;
-
-                scaleFactor = controlHeight/30.0;
-                scaleFactor = (scaleFactor<1.5) ? 1.0 : 1.5;
 
                 setAsideButton.Width = activatedSetAsideImage.Width + 2;
                 setAsideButton.Height = activatedSetAsideImage.Height + 4;
@@ -635,6 +637,7 @@ namespace ZenlaDex.CycleControl
                 }
 
                 e.Graphics.FillPath(enabledZone, path);
+                path.Dispose();
             }
 
             if (cyclePanel)
