@@ -97,6 +97,11 @@ namespace ZenlaDex.CycleControl
                     components.Dispose();
                 }
 
+                if (selectPriorityGroupingRulesForm != null)
+                {
+                    selectPriorityGroupingRulesForm.Dispose();
+                }
+
 				clearList    = null;
                 itemDoubleClickEvent = null;
                 RequestPersonalCycleWorklistUpdate = null;
