@@ -159,7 +159,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			// disabled studies are added back unchanged.
 			m_arrayStudiesDisabled.Clear();
 
-			// Disabled studies are unchecked as well, unless they appear in the given list.
+			// All studies are unchecked first; disabled studies are checked again afterwards.
 			UncheckAllStudies();
 			// mark the given studies
 			foreach (PacsStudy study in list)
@@ -169,6 +169,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			}
 
 			m_arrayStudiesDisabled.AddRange(arrayStudiesDisabledPrev);
+			foreach (PacsStudy study in m_arrayStudiesDisabled)
+			{
+				CheckStudy(study, true);
+			}
 		}
 
 		/// <summary>
@@ -257,10 +261,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 							// Inserting a reversed list at index 0 puts the checked studies back
 							// in their original relative order, ahead of the unchecked ones.
 							m_arrayStudies.Insert(0, study);
-							// Each recreated item starts enabled, so a disabled checked study
-							// comes back as an enabled row. Each insert also raises
-							// CollectionChanged and re-measures all rows.
+							// Each recreated item keeps the enabled state of its study. Each
+							// insert also raises CollectionChanged and re-measures all rows.
 							CheckedListItem item = new CheckedListItem(FormatStudyString(study), study);
+							item.Enabled = !IsStudyExist(study, m_arrayStudiesDisabled);
 							item.Checked = true;							
 							Items.Insert(0, item);
 						}
@@ -271,6 +275,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					{
 						m_arrayStudies.Insert(0, studyContext);
 						CheckedListItem item = new CheckedListItem(FormatStudyString(studyContext), studyContext);
+						item.Enabled = !IsStudyExist(studyContext, m_arrayStudiesDisabled);
 						item.Checked = true;
 						Items.Insert(0, item);
 					}
