@@ -202,8 +202,12 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
 			{
 				// Always removes the current last strip, which the count above proved to be empty.
 				actualStripIndex = buttonStrips.Count - 1;
-				Controls.Remove(buttonStrips[actualStripIndex]);
+				strip = buttonStrips[actualStripIndex];
+				Controls.Remove(strip);
 				buttonStrips.RemoveAt(actualStripIndex);
+				strip.FeatureClick -= new FeatureClickEventHandler(strip_FeatureClick);
+				strip.ShutDown();
+				strip.Dispose();
 			}
 
 			// Reverse list for easier assignment
