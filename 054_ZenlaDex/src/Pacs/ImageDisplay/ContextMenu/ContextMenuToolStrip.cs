@@ -82,8 +82,15 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
         {
           if (i == buttonPositionX)
           {
+            ToolStripItem replaced = this.Items[i];
             this.Items.RemoveAt(i);
             this.Items.Insert(i, button);
+            FeatureButton replacedFeature = replaced as FeatureButton;
+            if (replacedFeature != null)
+              replacedFeature.featureStateChanged -= this.button_featureStateChanged;
+            if (replaced.Image != null)
+              replaced.Image.Dispose();
+            replaced.Dispose();
           }
           continue;
         }
@@ -101,7 +108,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
         fillerButton.Image = GuiUtilities.GetDisabledImage(
           button.Image as Bitmap, 0.0f);
         fillerButton.ImageScaling = ToolStripItemImageScaling.None;
-        // Marks fillers apart from real feature buttons; RemoveButtons disposes only FeatureButton
+        // Marks fillers apart from real feature buttons; RemoveButtons unhooks only FeatureButton
         // items.
         fillerButton.Tag = "filler";
         fillerButton.Margin = new Padding(0);
@@ -129,12 +136,15 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
       // The old image is disposed before being replaced, so repeated state changes do not pile up
       // bitmaps.
       if (button.Image != null)
+      {
         button.Image.Dispose();
+        button.Image = null;
+      }
 
       System.Drawing.Bitmap bitmap = null;
 
       // A named image identifier takes precedence over a supplied button image; with neither, the
-      // button keeps its disposed image reference.
+      // button is left without an image.
       if (!string.IsNullOrEmpty(info.ImageIdentifier))
       {
         bitmap = ZenlaDex.GraphicsResources.ImpaxGraphics.GetScaledBitmap(info.ImageIdentifier,
@@ -156,6 +166,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
         {
           // Disabled buttons show the bitmap at 0.25 transparency instead of greying it.
           button.Image = GuiUtilities.GetDisabledImage(bitmap, DISABLED_IMAGE_TRANSPARENCY);
+          bitmap.Dispose();
         }
       }
 
@@ -164,12 +175,12 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
     }
 
     /// <summary>
-    /// Unhooks and disposes feature buttons before clearing the item list; fillers are only
-    /// cleared.
+    /// Unhooks and disposes feature buttons before clearing the item list; fillers are disposed
+    /// with their images.
     /// </summary>
     public void RemoveButtons()
     {
-      for (int i = 0; i < this.Items.Count; i++)
+      for (int i = this.Items.Count - 1; i >= 0; i--)
       {
         ToolStripButton button = this.Items[i] as ToolStripButton;
         if (button != null)
@@ -181,6 +192,12 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
               fb.Image.Dispose();
             fb.featureStateChanged -= this.button_featureStateChanged;
             fb.Dispose();
+          }
+          else
+          {
+            if (button.Image != null)
+              button.Image.Dispose();
+            button.Dispose();
           }
         }
       }        
