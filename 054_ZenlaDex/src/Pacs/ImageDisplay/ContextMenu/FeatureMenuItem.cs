@@ -59,9 +59,9 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
 		{
             if (this.screenFeatureState != null)
             {
-                // Clearing the event removes every handler, including ones attached by other
-                // owners of this screen state.
-                this.screenFeatureState.FeatureStateChange = null;
+                // Only this item's handlers are removed; other owners of this screen state keep theirs.
+                this.screenFeatureState.FeatureStateChange -= this.stateChangeHandler;
+                this.screenFeatureState.FeatureStateChange -= new FeatureStateChangeHandler(this.OnScopeStateChanged);
             }
 			if (this.Image != null)
 			{
