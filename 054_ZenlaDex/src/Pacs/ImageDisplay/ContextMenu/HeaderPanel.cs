@@ -142,6 +142,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
         {
             // Toggles the pin state and swaps the icon so it always matches the state reported to
             // pinChanged.
+            Image oldImage = pinButton.Image;
             if (pinned)
             {
                 pinButton.Image =
@@ -157,6 +158,9 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
 
                 pinned = true;
             }
+
+            if (oldImage != null)
+                oldImage.Dispose();
 
             if (pinChanged != null)
                 pinChanged(pinned);
