@@ -177,10 +177,10 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu {
         }
 
         private void scopeLabel_Click(object sender, EventArgs e) {
-            // Cycles 0, 1, 2, 0. Only the mode changes here: button checks, images and label text
-            // stay as they were until UpdateScopeToolbar runs.
+            // Cycles 0, 1, 2, 0. The mode, button checks, images and label text are all updated
+            // through UpdateScopeToolbar.
             scopeState.ScopeIndex = (scopeState.ScopeIndex + 1) % 3;
-            UpdateScopeMode(GetScopeMode(scopeState.ScopeIndex));
+            UpdateScopeToolbar(GetScopeMode(scopeState.ScopeIndex));
         }
 
         private void button_MouseEnter(object sender, EventArgs e) {
