@@ -107,6 +107,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				{
 					m_showPaletteButton.Image.Dispose();
 				}
+				if( m_showPaletteButton != null )
+				{
+					m_showPaletteButton.Dispose();
+				}
 				FeatureClick = null;
 			}
 
@@ -352,8 +356,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			
 			
 			// Named toolbars need the shared XML document and button factory, so
-			// InitializeToolbars must have run first. Both constructors register the instance
-			// through a WeakReference, which keeps the static list from holding toolbars alive.
+			// InitializeToolbars must have run first. Both constructors register the instance, once
+			// the list exists, through a WeakReference, which keeps the static list from holding toolbars alive.
 			if( m_toolbarName != "" )
 			{
 				if( s_buttonFactory == null
@@ -369,7 +373,11 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		public DisplayBaseToolbar() : base()
 		{
 			m_toolbarName = "";
-			s_toolbars.Add( new WeakReference( this ) );
+			m_buttons = new Hashtable( 10 );
+			if( s_toolbars != null )
+			{
+				s_toolbars.Add( new WeakReference( this ) );
+			}
 			InitializeComponent();
 		}
 
@@ -490,14 +498,17 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			currentXmlDescriptor = xmlDescriptor;
 
 			// The first height seen before any layout is applied becomes the collapsed height, and
-			// every later call keeps it. The expanded height then restarts from that value and
-			// only grows while buttons and labels are added.
+			// every later call keeps it. When the layout is used, the expanded height then restarts
+			// from that value and only grows while buttons and labels are added.
 			if( m_collapsedHeight == -1 )
 			{
 				m_collapsedHeight = Height;
 			}
 
-			m_expandedHeight = m_collapsedHeight;
+			if( dataOnly == false )
+			{
+				m_expandedHeight = m_collapsedHeight;
+			}
 
 			XPathNavigator navigator;
 			XPathNodeIterator iterator;
@@ -612,6 +623,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 		protected virtual void OnAfterSetupControls()
 		{
+			ExpandOverStudyViewer -= new ExpandOverStudyViewerHandler( DisplayController.OnToolbarExpandOverStudyViewer );
 			ExpandOverStudyViewer += new ExpandOverStudyViewerHandler( DisplayController.OnToolbarExpandOverStudyViewer );
             
 		}
@@ -628,6 +640,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		protected void SetupButtons(  XPathNavigator selectedToolbar )
 		{
 			// clear out any existing buttons
+			foreach( PaletteToolbarHandler pHandler in m_paletteToolbarHandlers )
+			{
+				pHandler.Dispose();
+			}
 			m_paletteToolbarHandlers.Clear();
 			System.Collections.IEnumerator myEnumerator = m_buttons.Values.GetEnumerator();
 			while ( myEnumerator.MoveNext() == true )
@@ -785,6 +801,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			while ( myEnumerator.MoveNext() == true )
 			{
 				Controls.Remove( (Control) myEnumerator.Current );
+				((Control) myEnumerator.Current).Dispose();
 			}
 			m_labels.Clear();
 
@@ -1067,7 +1084,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					m_collapseTimer.Dispose();
 					m_collapseTimer = null;
 				}
-                if (m_toolTip != null)
+                if (m_toolTip != null && m_bExternalTooltip == false)
                 {
                     m_toolTip.Dispose();
                 }
@@ -1190,8 +1207,9 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 			if ( m_bExternalTooltip == false && m_toolTip != null )
 			{
-				this.m_bExternalTooltip = true;
+				m_toolTip.Dispose();
 			}
+			this.m_bExternalTooltip = true;
 
 			m_toolTip = parentTooltips;
 
