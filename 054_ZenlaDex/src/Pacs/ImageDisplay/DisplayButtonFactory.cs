@@ -161,7 +161,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 			buttonNodes = navigator.Select("descendant::DISPLAY/BUTTON_DETAIL/BUTTON");
 			// These locals live outside the loop, so an optional attribute a button leaves out
-			// (featureGroups, shortText, accessMode) keeps the previous button's value.
+			// (accessMode) keeps the previous button's value.
 			int featureID = 0;
 			int numStates = 0;
 			string accessFunction = "";
@@ -246,12 +246,20 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					// only; -1 comes back if any group id is unknown.
 					featureGroups = EvaluateFeatureGroupExpression("", expressionText);
 				}
+				else
+				{
+					featureGroups = -1;
+				}
 				
 
 				buttonProperties = buttonNodes.Current.Select("@shortText");
 				if (buttonProperties.MoveNext())
 				{
 					shortText = buttonProperties.Current.Value;
+				}
+				else
+				{
+					shortText = "";
 				}
 				// Registered before images are loaded, so a failure in the image loop leaves a
 				// registered state with unset infos.
@@ -295,10 +303,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					buttonProperties = images.Current.Select("@highlight");
 					if (buttonProperties.MoveNext()){
 						// Any nonzero integer turns highlight on; a non-numeric value throws.
-						if (System.Convert.ToInt32(buttonProperties.Current.Value) != 0)
-						{
-							highlight = true;
-						}
+						highlight = System.Convert.ToInt32(buttonProperties.Current.Value) != 0;
 					}
 					else{
 						highlight = false;
@@ -340,8 +345,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
 						bitmapSizeOfMenuY = _featureBitmap.Height;
 					}
 
-				// A missing icon leaves _featureBitmap null and this constructor then throws.
-				Bitmap	_menuBitmap = new Bitmap(_featureBitmap,new Size(bitmapSizeOfMenuX,bitmapSizeOfMenuY));
+				// A missing icon leaves _featureBitmap null, and then no menu bitmap is made.
+				Bitmap	_menuBitmap = _featureBitmap != null ? new Bitmap(_featureBitmap,new Size(bitmapSizeOfMenuX,bitmapSizeOfMenuY)) : null;
 
 					FeatureStateInfo info = new FeatureStateInfo (_featureBitmap, _menuBitmap, 
 									  					buttonImage, 
@@ -353,10 +358,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 						break;
 				}
 				/* Assume lower bitmaps are images of off for the rest of the states */
-				for (int i=stateNum; i<numStates; i++)
+				for (int i=stateNum; stateNum > 0 && i<numStates; i++)
 				{
-					// Missing states reuse the last loaded image; with no IMAGE at all, i-1 is -1
-					// for the first state.
+					// Missing states reuse the last loaded image; with no IMAGE at all, no state
+					// info is set here.
 					state.SetInfo(i, state.GetInfo(i-1));
 				}
 			}
@@ -618,7 +623,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				// Utilities.IsNumeric, not this class's IsNumeric, decides this step; a cached id
 				// added again here throws on the duplicate key.
 				value = System.Convert.ToInt32(expression);
-				s_featureGroupExpressions.Add(id, value);
+				if (id.Length > 0)
+				{
+					s_featureGroupExpressions.Add(id, value);
+				}
 				return value;
 			}
 
@@ -632,26 +640,25 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			int idx=0;		// Index of next operator
 			int nextFeature=0;	// The next feature ID
 
+			char nextOp = '|';	// Operator before the group just read
 			// Evaluate an expression
 			char op = '|';	// Operation
 			while (i < expression.Length) 
 			{	
-				// The operator seen last applies to the group read on the previous step, so the
-				// operator and the value lag by one token.
+				// Each group is applied on the following step, together with the operator that
+				// preceded it.
 				idx = expression.IndexOfAny(new Char[] {'|', '^'}, i);			
 
 				String featureGroup;
 				if (idx == -1) 
 				{
-					// Without a further operator the text is taken from i+1, which drops the first
-					// character of the last token.
-					featureGroup = expression.Substring(i+1).Trim();
+					// Without a further operator the rest of the text from i is the last token.
+					featureGroup = expression.Substring(i).Trim();
 				} 
 				else 
 				{
-					// Length idx-1-i drops the character just before the operator, which is the
-					// space in "a | b".
-					featureGroup = expression.Substring(i, idx-1-i).Trim();
+					// The token runs from i up to the operator.
+					featureGroup = expression.Substring(i, idx-i).Trim();
 				}
 				// Every token must already be a cached group id, so groups can only refer to
 				// groups defined earlier in the XML.
@@ -668,12 +675,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					value ^= nextFeature;
 				}
 				
+				op = nextOp;
 				nextFeature = (int) s_featureGroupExpressions[featureGroup];
 				if (idx < 0) 
 				{  // At the end
 					break;
 				}
-				op = expression[idx];
+				nextOp = expression[idx];
 				i = idx + 1;
 			}
 
@@ -740,11 +748,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				if (newClass != null)
 				{
 					// The custom class must have a (DisplayButtonFactory, FeatureState, int)
-					// constructor; without it guiConstructor is null and Invoke throws.
+					// constructor; without it guiConstructor is null and the plain button is used.
 					ConstructorInfo guiConstructor =newClass.GetConstructor(new Type[]{typeof(DisplayButtonFactory),
 																					  typeof(FeatureState),
 																					  typeof(int)});
-					newButton = guiConstructor.Invoke(new object[]{this,state,screen}) as DisplayToolbarButton;
+					if (guiConstructor != null)
+						newButton = guiConstructor.Invoke(new object[]{this,state,screen}) as DisplayToolbarButton;
 				}
 				else
 				{
