@@ -126,7 +126,9 @@ namespace ZenlaDex.Pacs.ImageDisplay {
                     voxarIntegrationSession.EndSession(true);
                     voxarIntegrationSession = null;
                 }
-                lastImageViewerSettings = ImageViewer.GetSettings();
+                if (ImageViewer != null && !ImageViewer.IsDisposed) {
+                    lastImageViewerSettings = ImageViewer.GetSettings();
+                }
 
                 if (ImageViewer != null) {
                     if (!ImageViewer.IsDisposed) {
