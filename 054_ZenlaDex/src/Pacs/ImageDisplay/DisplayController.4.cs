@@ -148,7 +148,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     PacsStudy selectedStudy = SelectedStudyOnScreen[e.FeatureScreenNumber];
                     // Snapshots need the snapshot-edit right on this particular study; without it
                     // the click does nothing.
-                    if(LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.IMAGE_AREA.SNAPSHOT_EDIT", selectedStudy.GlobalStudyId) == false)
+                    if(selectedStudy == null || LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.IMAGE_AREA.SNAPSHOT_EDIT", selectedStudy.GlobalStudyId) == false)
                     {
                         return;
                     }
