@@ -286,9 +286,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 if (displayModel.CurrentPatient != null && displayModel.CurrentPatient.ThisPatient.PatientId.PatientId == ImageViewer.GetCurrentPatient() && displayModel.CurrentPatient != patient)
                 {
                     ImageViewer.PromptToSaveCurrentPatient();
-                    // Study save dialogs stay off while the patient switches over. The finally
-                    // block at the end of this method turns them back on on every exit, including
-                    // the early returns.
+                    // Study save dialogs stay off while the patient switches over. They are
+                    // turned back on on every exit, including the early returns.
                     ImageViewer.EnableStudySaveDialog(false);
 
                     // save current snapshot to patient
@@ -324,7 +323,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 // showing, there is nothing to redraw. This return comes before the unavailable
                 // text is cleared on purpose.
                 if (!patientChange && currentStudyChanged == false && displayView.GetContainer("STUDY_IMAGE_VIEWER").Visible == true) // ignore, example selecting from unread worklist or current worklist while viewing the patient
+                {
+                    ImageViewer.EnableStudySaveDialog(true);
                     return;
+                }
 
                 // Wait until here to clear unavailable text, otherwise in "not patient change" case, unavailable text will be cleared but there is no patient studies to show.
                 displayView.UnavailableText = "";
