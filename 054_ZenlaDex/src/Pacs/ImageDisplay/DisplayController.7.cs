@@ -572,7 +572,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             }
 
             XmlDocument doc = new XmlDocument();
-            if (lastImageViewerSettings != null)
+            if (!string.IsNullOrEmpty(lastImageViewerSettings))
             {
                 doc.LoadXml(lastImageViewerSettings);
                 // The cache is used once. The next call reads the live viewer settings, unless a
