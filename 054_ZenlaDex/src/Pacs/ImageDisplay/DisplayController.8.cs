@@ -97,15 +97,14 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				else if (ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.TextAreaGuiConfig.DefaultReportingFacility == ZenlaDex.Framework.TextAreaGuiConfiguration.TaReportingFacilities.QdSpeech && !risThirdPartyDictation)
 				{
 					log.Debug("DisplayController::dictate: asking the text area to sync with the study we're dictating");
-					// When the text area already shows this study, the dictation event goes out
-					// here, but only for a study still waiting from an earlier sync; waitForSync
-					// stays false, so the event at the end also fires with the current studies.
+					// When the text area already shows this study, a study still waiting from an
+					// earlier sync is dropped here; waitForSync stays false, so the event at the
+					// end fires once, with the current studies.
 					if (dictationButton.ContextStudy.GlobalStudyId == reportController.ShownStudy)
 					{
 						if (studyPendingDictationSync != null)
 						{
-							System.Collections.Generic.List<ZenlaDex.Pacs.Framework.PacsStudy> pendingStudies = new System.Collections.Generic.List<ZenlaDex.Pacs.Framework.PacsStudy> { studyPendingDictationSync };
-							base.FireApplicationEvent(this, new ZenlaDex.Framework.DictationEventArgs(pendingStudies));
+							studyPendingDictationSync = null;
 						}
 					}
 					else
