@@ -94,8 +94,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
             // to make the cycle control work
             Control cycleContainer = displayView.GetContainer("CYCLE_CONTROL");
             // set these two properties, so that the cycle control expands when the display area is resized
-            cycleContainer.Dock = DockStyle.Fill;
             cycleContainer.Anchor = AnchorStyles.Left;
+            cycleContainer.Dock = DockStyle.Fill;
             // setup cycle controller
             Control container;
             // The font is sized against the component container when there is one, otherwise
@@ -155,6 +155,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 if (statusBarContainer == null)
                 {
                     log.Error("Initialize: Status bar container for screen " + i + " was missing.");
+                    lastStatusBarContainer = i > 0 ? "STATUS_BAR" + (i - 1) : "";
                     break;
                 }
                 statusBarContainer.BackColor = GuiColors.ButtonBackColor;
@@ -173,9 +174,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 }
             }
 
-            // The height is read from the container named in the last pass of the loop. With three
+            // The height is read from the last container the loop found. With three
             // screens that all have containers, this is "STATUS_BAR2".
-            statusBarController.ControlHeight = ((Control)displayView.Containers[lastStatusBarContainer]).Height;
+            if (lastStatusBarContainer != "")
+                statusBarController.ControlHeight = ((Control)displayView.Containers[lastStatusBarContainer]).Height;
             statusBarController.showHistory += new ShowHistory(statusBarController_showHistory);
             statusBarController.Initialize();
 
@@ -432,7 +434,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
             // The emergency access form is made topmost at the container's location and then
             // hidden until a reason is needed.
-            m_formEmergencyAccess = new EmergencyAccessForm(false) { TopMost = true, Location = ComponentContainer.Location };
+            m_formEmergencyAccess = new EmergencyAccessForm(false) { TopMost = true, Location = container.Location };
             m_formEmergencyAccess.ReasonEntered += new EmergencyAccessForm.ReasonEnteredEvent(EmergencyAccessForm_ReasonEntered);
             m_formEmergencyAccess.ReasonRefused += new EmergencyAccessForm.ReasonRefusedEvent(EmergencyAccessForm_ReasonRefused);
             m_formEmergencyAccess.Hide();
