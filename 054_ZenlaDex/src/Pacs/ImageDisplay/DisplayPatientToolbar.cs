@@ -85,12 +85,16 @@ namespace ZenlaDex.Pacs.ImageDisplay {
 				study = currentItem as PacsStudy;
 				if (study != null)
 				{
-					// A study on CD returns before UpdateGuiOnStudyChange, so the buttons keep
-					// showing the previous item's state.
+					// A study on CD offers no dictation, so its buttons are hidden and the state
+					// is reset before the refresh.
 					if (study.StudyIsOnCD)
-						return;
-						
-					dictationState = study.Status;
+					{
+						dictationState = PacsStudyStatus.Unknown;
+						DictateStart.Hide();
+						DictateComplete.Hide();
+					}
+					else
+						dictationState = study.Status;
 				}
 
 				UpdateGuiOnStudyChange();
