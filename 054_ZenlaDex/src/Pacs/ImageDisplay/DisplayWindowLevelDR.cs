@@ -499,9 +499,9 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			switch (this.currentAnchor)
 			{
 				case AnchorChoices.BottomLeft:
-					// A positive Amount lowers MinX here, so the right buttons widen the span
-					// downward.
-					currentLUT.MinX = currentLUT.MinX - (float)Amount;
+					// A positive Amount raises MinX here, so the right buttons move the lower end
+					// right, as dragging does.
+					currentLUT.MinX = currentLUT.MinX + (float)Amount;
 					break;
 				case AnchorChoices.TopRight:
 					currentLUT.MaxX = currentLUT.MaxX + (float)Amount;
