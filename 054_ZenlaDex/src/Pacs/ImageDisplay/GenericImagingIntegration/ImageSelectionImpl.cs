@@ -132,26 +132,25 @@ namespace ZenlaDex.Pacs.ImageDisplay.GenericImagingIntegration
                 {
                     String szAttribute = s.ToLower();
                     extendedXMLAttributes.Add(szAttribute);
-                    // The prefix test uses the original string while the stored value is
-                    // lower-cased, so "Patient.name" is rejected even though "patient.name" is
-                    // accepted.
-                    if (s.StartsWith("patient."))
+                    // The prefix test uses the lower-cased value, so "Patient.name" is accepted
+                    // just like "patient.name".
+                    if (szAttribute.StartsWith("patient."))
                     {
                         extendedXMLAttributes_patient.Add(szAttribute);
                     }
-                    else if (s.StartsWith("study."))
+                    else if (szAttribute.StartsWith("study."))
                     {
                         extendedXMLAttributes_study.Add(szAttribute);
                     }
-                    else if (s.StartsWith("series."))
+                    else if (szAttribute.StartsWith("series."))
                     {
                         extendedXMLAttributes_series.Add(szAttribute);
                     }
-                    else if (s.StartsWith("object."))
+                    else if (szAttribute.StartsWith("object."))
                     {
                         extendedXMLAttributes_image.Add(szAttribute);
                     }
-                    else if (s.StartsWith("object_detail."))
+                    else if (szAttribute.StartsWith("object_detail."))
                     {
                         // object_detail attributes go to the image-level list together with object
                         // attributes.
