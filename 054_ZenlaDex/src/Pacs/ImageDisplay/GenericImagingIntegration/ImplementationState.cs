@@ -245,8 +245,8 @@ namespace ZenlaDex.Pacs.ImageDisplay.GenericImagingIntegration
                     {
                         if (pref != null && pref.Length > 0)
                         {
-                            this.mPreferences = pref;
                             _userService.SaveThirdPartyPreferences(this.mPluginID, pref);
+                            this.mPreferences = pref;
                         }
                     }
                     catch (Exception e)
@@ -254,6 +254,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.GenericImagingIntegration
                         ZenlaDex.Framework.ExceptionLogger.LogException(e,
                                                                       "Set: Writing " + this.mPluginID +
                                                                       " user configuration to the service failed", true);
+                        throw;
                     }
                     break;
                 default:
