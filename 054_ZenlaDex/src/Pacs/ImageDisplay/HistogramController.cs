@@ -92,6 +92,11 @@ namespace ZenlaDex.Pacs.ImageDisplay
             if (!activated)
                 return;
 
+            if (histogramForm != null)
+            {
+                histogramForm.ShutDown();
+                histogramForm.Dispose();
+            }
             // creat the histogram instance
             histogramForm = new HistogramView { Histogram = selectionInterface.GetHistogram() };
             // init the view
