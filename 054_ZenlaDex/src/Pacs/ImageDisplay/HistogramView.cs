@@ -317,14 +317,14 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     // Each group holds the keys that share the same quotient by binningFactor, and
                     // the bin is keyed by the first key of that group. The counts are summed as
                     // long and then cast back to uint, so a sum above uint.MaxValue wraps.
-                    binnedValues = histogram.Values.GroupBy(pair => pair.Key / binningFactor)
+                    binnedValues = histogram.Values.GroupBy(pair => (int)Math.Floor((double)pair.Key / binningFactor))
                        .ToDictionary(group => group.First().Key, group => (uint)group.Sum(pair => (long)pair.Value));
                     // This rounds the minimum down to a multiple of binningFactor. For example,
                     // with a factor of 5, a minimum of 13 becomes 10.
-                    binnedMinValue = binnedMinValue - binnedMinValue % binningFactor;
+                    binnedMinValue = binnedMinValue - ((binnedMinValue % binningFactor) + binningFactor) % binningFactor;
                     // This rounds the maximum up to the last value of its bin. For example, with a
                     // factor of 5, a maximum of 13 becomes 14, since 13 + 5 - 3 - 1 = 14.
-                    binnedMaxValue = binnedMaxValue + binningFactor - binnedMaxValue % binningFactor - 1;
+                    binnedMaxValue = binnedMaxValue + binningFactor - ((binnedMaxValue % binningFactor) + binningFactor) % binningFactor - 1;
                 }
                 // Zero counts are left out of the minimum and the average, so these show the
                 // lowest and the mean non-zero frequency. If every count is zero, Min and Average
@@ -612,15 +612,15 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 yScale++;
             }
             // Each bin is expanded back to binningFactor pixel positions, so widthStep is the
-            // width of one raw value. When numPoints is 1, the divisor is zero and widthStep
-            // becomes infinite.
+            // width of one raw value. When numPoints is 1, the divisor is taken as 1 so
+            // widthStep stays finite.
             int numPoints = binnedValues.Count * binningFactor;
-            double widthStep = ((double)topAlignXAxisLine - (double)topAlignYAxisLine) / ((double)numPoints - 1);
+            double widthStep = ((double)topAlignXAxisLine - (double)topAlignYAxisLine) / Math.Max((double)numPoints - 1, 1);
             exponentCounter = yScale + 1;
             do
             {
                 exponentCounter--;
-                width = (topAlignXAxisLine - topAlignYAxisLine) / ((double)(numPoints - 1) / Math.Pow(10, yScale - exponentCounter));
+                width = (topAlignXAxisLine - topAlignYAxisLine) / ((double)Math.Max(numPoints - 1, 1) / Math.Pow(10, yScale - exponentCounter));
             } while ((!(width > 5)) && !(width < 0));
 
             if (width < 0) 
@@ -763,6 +763,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             topAlignYAxisLine = 50;
             xAxisLinePosition = histogramDrawing.Height - 35;
             int iValues = 0;
+            remainder = 0;
             ArrayList values = new ArrayList(binnedValues.Values);
             // This walks the raw value positions. With binningFactor 1, each count is joined to
             // the next by a sloped line, giving a polyline.
