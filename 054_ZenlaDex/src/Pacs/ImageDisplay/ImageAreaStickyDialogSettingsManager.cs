@@ -327,7 +327,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             }
 
             // Check given monitor index
-            if (screenIndex < 0 || screenIndex > SortedScreen.AllScreens.Length)
+            if (screenIndex < 0 || screenIndex >= SortedScreen.AllScreens.Length)
             {
                 // Any index out of range falls back to the first monitor rather than failing.
                 screenIndex = 0;
