@@ -274,7 +274,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 hideTimer.Stop();
                 // Clears any pause left by a popup so the next showing hides normally again.
                 this.pauseTimer = false;
-                // The keyboard focus it held goes back to the display's window (its base raises no VisibleChanged).
+                // The keyboard focus it held goes back to the display's window (nothing subscribes to its VisibleChanged).
                 DisplayController.toolWindow_VisibleChanged(this, e);
                 // The menu stays owned by the view's form while hidden: under Mono a form whose
                 // owner is taken away (RemoveOwnedForm) is never shown again.

@@ -47,7 +47,8 @@ namespace ZenlaDex.Pacs.ImageDisplay.Menu
         /// </summary>
         protected override void OnVisibleChanged(EventArgs e)
         {
-            // The base handler is not called, so VisibleChanged subscribers are not raised.
+            // The base handler raises VisibleChanged for subscribers and notifies child controls.
+            base.OnVisibleChanged(e);
             foreach (Control ctrl in this.Controls)
             {
                 DisplayMenuItem displayCtrl = ctrl as DisplayMenuItem;
