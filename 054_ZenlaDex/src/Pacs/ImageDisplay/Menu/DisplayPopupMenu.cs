@@ -32,8 +32,8 @@ namespace ZenlaDex.Pacs.ImageDisplay.Menu
                 location.X = screen.Right - itemsContainer.Width;
 
                 //prevent left overlap
-                if (location.X < 0)
-                    location.X = 0;
+                if (location.X < screen.Left)
+                    location.X = screen.Left;
             }
 
             if (screen.Bottom < (location.Y + itemsContainer.Height))
@@ -41,8 +41,8 @@ namespace ZenlaDex.Pacs.ImageDisplay.Menu
                 location.Y = screen.Bottom - itemsContainer.Height;
 
                 //prevent top overlap
-                if (location.Y < 0)
-                    location.Y = 0;
+                if (location.Y < screen.Top)
+                    location.Y = screen.Top;
             }
         }
 
