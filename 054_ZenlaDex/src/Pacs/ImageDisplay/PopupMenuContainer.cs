@@ -259,6 +259,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     log.Debug("rename_click(): Event handler bringTopMostEvent is null.");
                 }
 
+                interactiveView.Dispose();
+
                 interactiveView = null;
                 
                 // Restarted here because OnVisibleChanged stopped it when the menu was shown; it
@@ -402,6 +404,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 {
                     log.Debug("comment_click(): Event handler bringTopMostEvent is null.");
                 }
+
+                interactiveView.Dispose();
 
                 interactiveView = null;
                 
