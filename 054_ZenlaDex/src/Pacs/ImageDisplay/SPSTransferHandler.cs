@@ -137,11 +137,9 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
                 webResponse = webRequest.GetResponse();
 
-                byte[] buffer = new byte[1024];
-                // Only a single Read of at most 1024 bytes is taken, so a longer or fragmented
-                // reply reaches handleResponse truncated.
-                int count = webResponse.GetResponseStream().Read(buffer, 0, buffer.Length);
-                string responseMessage = System.Text.Encoding.ASCII.GetString(buffer, 0, count);
+                // The whole reply is read to its end, so a longer or fragmented reply reaches
+                // handleResponse complete.
+                string responseMessage = new StreamReader(webResponse.GetResponseStream(), System.Text.Encoding.ASCII).ReadToEnd();
 
                 // The temporary directory is removed inside handleResponse, and only on a success
                 // code.
