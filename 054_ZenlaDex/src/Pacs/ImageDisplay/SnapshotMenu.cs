@@ -325,7 +325,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             index = items.IndexOf(snapshotMenu.CurrentBranch);
             // Position 0 is the default view only when one exists. Otherwise position 0 is the
             // first snapshot.
-            Boolean keyInDefultSnapshot = (index == 0) && (snapshotManager.DefaultSnapshot != null);
+            Boolean keyInDefultSnapshot = (index <= 0) && (snapshotManager.DefaultSnapshot != null);
             bool currentBranchExist = true;
             // With no current item, navigation starts from the first entry.
             if (index == -1)
