@@ -49,6 +49,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 // Remove the menu object from the list.
                 menuList.Remove(menu);
             }
+
+            // Release the popup control held by the menu.
+            IDisposable disposable = menu as IDisposable;
+            if(disposable != null)
+            {
+                disposable.Dispose();
+            }
         }
 
         /// <summary>
@@ -90,8 +97,20 @@ namespace ZenlaDex.Pacs.ImageDisplay
     /// It provides function for creating menu with
     /// menu items and also showing the menu control.
     /// </summary>
-    public class StudyImageViewerMenu : IMenu
+    public class StudyImageViewerMenu : IMenu, IDisposable
     {
+        /// <summary>
+        /// Disposes the popup menu control and removes it from its parent.
+        /// </summary>
+        public void Dispose()
+        {
+            if(this.mainMenu != null)
+            {
+                ((Control)mainMenu).Dispose();
+                mainMenu = null;
+            }
+        }
+
         /// <summary>
         /// Constructor
         /// </summary>
