@@ -90,7 +90,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
         {
 			// Databind must come first; viewable and visible marks apply to items already bound.
 			Databind(studies);
-            ViewableStudies = studies;
+            if (studies != null)
+                ViewableStudies = studies;
             VisibleStudyList = visibleStudyList;
 		}
 
