@@ -163,7 +163,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 {
                     // Patients already linked are skipped to avoid a second link, but their
                     // studies are still flagged and displayed.
-                    if (!patientIDTable.ContainsKey( tfPI))
+                    if (!patientIDTable.ContainsKey( tfPI) && !teachingFilePatientIDs.Contains(tfPI))
                     {
                         teachingFilePatientIDs.Add(item.PatientId);
                     }
@@ -380,7 +380,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         public void HandleEvent(WorklistStudyRemovedEvent arg)
         {
             PacsStudy removedStudy = arg.Study;
-            if (removedStudy != null)
+            if (removedStudy != null && removedStudy.PatientId != null)
             {
                 // Only the study's patient id is passed on. Removing one study unlinks that whole
                 // teaching-file patient even if other studies remain.
