@@ -385,13 +385,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
             try
             {
                 mUidConflict.ConflictList = conflictList;
-                if (IsUidConflictWindowUp())
+                if (mUidConflictWindow != null)
                 {
                     log.DebugFormat("UidConflictController::uidConflictModel_UidConflictUpdatedEvent(): Add conflict list to dailog ");
                     // Posted to the window's dispatcher because this handler can run on the
                     // model's worker thread and WPF controls may only be touched from their owning
-                    // thread.
-                    mUidConflictWindow.Dispatcher.BeginInvoke(new UidConflictController.AddUidConflictsDelegate(mUidConflictWindow.AddUidConflicts));  
+                    // thread; the window's visibility is read there too.
+                    mUidConflictWindow.Dispatcher.BeginInvoke(new UidConflictController.AddUidConflictsDelegate(() => { if (IsUidConflictWindowUp()) mUidConflictWindow.AddUidConflicts(); }));
                 }
 
                 // refresh viewer on the display controller so it can refresh the studies display with images etc. 
