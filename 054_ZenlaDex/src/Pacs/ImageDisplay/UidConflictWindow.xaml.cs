@@ -201,11 +201,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
             PacsStudy uidConflictStudy = mUidConflictController.ConflictStudy;
             IList<Conflict> conflictList = mUidConflictController.ConflictList;
 
-            // With no study or no conflicts the grid keeps its old rows and only the loading
+            // With no study or no conflicts the grid is emptied and only the loading
             // message is shown.
             if (uidConflictStudy == null || conflictList == null || conflictList.Count == 0)
             {
                 log.Debug("AddUidConflicts():  Conflict list was cleared out ");
+                mUidConflictGrid.RowDefinitions.Clear();
+                mUidConflictGrid.Children.Clear();
                 mLoadingMessage.Visibility = Visibility.Visible;
                 return;
             }
