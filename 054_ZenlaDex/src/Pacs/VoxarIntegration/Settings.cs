@@ -147,6 +147,8 @@ namespace ZenlaDex.Pacs.VoxarIntegration
                 // and that resolution will be
                 // handled directly by Windows, so no code needs to be added for that here.
                 V3dFullPath = (string)registryKey.GetValue("V3dPath");
+                registryKey.Close();
+                registryKey = null;
                 // A missing value leaves V3dFullPath null, so the code falls through to the
                 // installer-component key below.
                 if (V3dFullPath != null)
@@ -172,6 +174,7 @@ namespace ZenlaDex.Pacs.VoxarIntegration
             if (registryKey != null)
             {
                 V3dFullPath = (string)registryKey.GetValue("D8E37DFEE0990AE4886705C51003B5E5");
+                registryKey.Close();
             }
             // Returns an empty string, never null, when neither key yields a path, so callers can
             // test against String.Empty.
@@ -222,9 +225,8 @@ namespace ZenlaDex.Pacs.VoxarIntegration
 
             // Adjust Voxar window position to cover application work area
             log.Debug("SetupVoxar3dCmdLine():  Positioning Voxar window at {" + left + "," + top + "," + right + "," + bottom + "}");
-            // No trailing space is added here, so a following color switch is joined directly onto
-            // the bottom coordinate.
-            CmdLine += "/fixedscreenarea=" + left + "," + top + "," + right + "," + bottom;
+            // A trailing space separates the screen area from any following color switch.
+            CmdLine += "/fixedscreenarea=" + left + "," + top + "," + right + "," + bottom + " ";
 
             // Adjust Voxar 3D color functionality
             if (this.colorMode == ColorMode.ForceColor)
