@@ -138,6 +138,14 @@ namespace ZenlaDex.StatusBarControl
 				{
 					historyButton.Image.Dispose();
 				}
+				if (Magnification != null && Magnification.Image != null)
+				{
+					Magnification.Image.Dispose();
+				}
+				if (TrueSizeMagnification != null && TrueSizeMagnification.Image != null)
+				{
+					TrueSizeMagnification.Image.Dispose();
+				}
 
 				// Tooltips should be disposed of too
 				if (toolTip != null)
