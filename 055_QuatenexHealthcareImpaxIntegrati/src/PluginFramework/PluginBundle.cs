@@ -98,6 +98,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.PluginFramework
 		private string assemblyName = "";		
 		private string resourceAssemblyName = "";
 		private string baseResourceNamespace;
+		private string pluginNamespace;
 
 		// Assembly for assembly passed in from RuntimeFactory
 		private Assembly loadedAssembly = null;
@@ -208,6 +209,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.PluginFramework
 
 					// and the namespace too 
 					baseResourceNamespace = plugins.Current.GetAttribute("namespace", string.Empty);
+					pluginNamespace = baseResourceNamespace;
 					
 				}
 				else
@@ -259,8 +261,8 @@ namespace Quatenex.Healthcare.Impax.Integrations.PluginFramework
 				else
 				{
 					// With a separate resource dll, its namespace is used for GetResource even if
-					// empty. GetEmbeddedBitmap still uses the plugin assembly, which now has the
-					// changed namespace.
+					// empty. GetEmbeddedBitmap still uses the plugin assembly and its own
+					// namespace.
 					baseResourceNamespace = tempResourceNamespace;
 				}
 			}
@@ -281,8 +283,8 @@ namespace Quatenex.Healthcare.Impax.Integrations.PluginFramework
 		/// <returns>True if the Assembly loaded successfully, otherwise false.</returns>
 		protected bool internalLoad()
 		{
-			//if the status is uninitialized, use the LoadFrom to load the assembly.
-			if (status == PluginBundleStateEnum.UNINITIALIZED)
+			//if the assembly is not loaded yet and no error occurred, use the LoadFrom to load the assembly.
+			if (loadedAssembly == null && status != PluginBundleStateEnum.ERROR)
 			{
 				//Load the assembly
 				try
@@ -404,9 +406,9 @@ namespace Quatenex.Healthcare.Impax.Integrations.PluginFramework
 				{
 					Bitmap thisImage = null;
 
-					// Look for the bitmap as an embedded resource in the base resource namespace.
+					// Look for the bitmap as an embedded resource in the plugin assembly's namespace.
 					string resourceName = 
-						this.baseResourceNamespace + "." +
+						this.pluginNamespace + "." +
 						embeddedBitmapName;
 					// Returns null for an unknown name. new Bitmap(null) then throws, and the
 					// failure is reported as FileLoadException carrying the bitmap name.
