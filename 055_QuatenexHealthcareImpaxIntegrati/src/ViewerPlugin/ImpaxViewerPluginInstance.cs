@@ -50,10 +50,10 @@ namespace Quatenex.Healthcare.Impax.Integrations.ViewerPlugin
                 extension.GetChildren("FEATURE");
             if (featureElement.Length > 0)
             {
-                // Convert.ToInt32 gives 0 for a missing id, since the default is empty, and throws
+                // Convert.ToInt32 gives 0 for a missing id, since the lookup then gives null, and throws
                 // FormatException for text that is not a number.
                 featureId = Convert.ToInt32(featureElement[0].
-                    GetAttribute("id", ""));
+                    GetAttribute("id"));
 
                 Log.Debug(log_scope + "ImpaxViewerPluginInstance:: The featureId of the given LifeCycle is: "+featureId);
 
