@@ -73,11 +73,9 @@ namespace Quatenex.Healthcare.Impax.Integrations.ViewerPlugin
 					if (instance == null)
 					{
 						Log = baseLogger;
+						// Only the first caller through the lock creates the instance.
+						instance = new ImpaxViewerPlugins();
 					}
-
-					// Runs on every pass through the lock, so two callers that both saw null
-					// before locking each get a new instance. The second one replaces the first.
-					instance = new ImpaxViewerPlugins();
 				}
 
 				if(instance == null)
@@ -378,6 +376,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.ViewerPlugin
 					{
 						//Call the lifecycle endsession method for the active plugin with reason "OTHER_INTEGRATION_LAUNCHED".
 						activePlugin.Lifecycle.EndSession("OTHER_INTEGRATION_LAUNCHED");
+						activePlugin = null;
 					}
 				}
 
@@ -402,7 +401,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.ViewerPlugin
 							string strErr = "Error trying to initialize plugin session with FeatureID " + featureID;
 							Log.Error(log_scope + "StartSession::" + strErr + ". Exception was " + e.ToString());
 							// When initialization fails after another plugin's session was ended,
-							// activePlugin still refers to that ended plugin.
+							// no plugin is active.
 							return false;
 						}
 
@@ -447,10 +446,16 @@ namespace Quatenex.Healthcare.Impax.Integrations.ViewerPlugin
 				//Call the lifecycle endsession method for the active plugin with reason "IMPAX_LOGGING_OUT".
 				if(activePlugin != null)
 				{
-					// An exception from this EndSession propagates. Plugin shutdown, list clearing
-					// and the runtime shutdown below are then skipped, yet isInitialized is
-					// already false.
-					activePlugin.Lifecycle.EndSession("IMPAX_LOGGING_OUT");
+					// An exception from this EndSession is logged, and the shutdown below
+					// still runs.
+					try
+					{
+						activePlugin.Lifecycle.EndSession("IMPAX_LOGGING_OUT");
+					}
+					catch (Exception er)
+					{
+						Log.Error(log_scope + "Shutdown::Exception on EndSession of the active plugin: " + er.ToString());
+					}
 				}
 				//Call Shutdown for each ImpaxViewerPluginInstance.
 				foreach(ImpaxViewerPluginInstance plugin in lifeCycleList)
