@@ -352,8 +352,8 @@ namespace ZenlaDex.AVIDlg
 				}
 				else
 				{
-					// The extension comparison is case-sensitive, so "x.AVI" becomes "x.AVI.avi".
-					if (Path.GetExtension(path) != ".avi")
+					// The extension comparison ignores case, so "x.AVI" is kept as it is.
+					if (string.Compare(Path.GetExtension(path), ".avi", StringComparison.OrdinalIgnoreCase) != 0)
 					{
 						if (Path.GetFileName(path).Length > 0)
 						{
@@ -405,8 +405,10 @@ namespace ZenlaDex.AVIDlg
 				// display the normal cursor
 				Cursor.Current = Cursors.Arrow;
 			}
-			catch (System.Exception)
+			catch (System.Exception e)
 			{
+				Cursor.Current = Cursors.Arrow;
+				ExceptionLogger.LogException(e, "Export: the AVI export failed", true);
 				success = false;
 			}
 
