@@ -938,9 +938,8 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 					"ZENLADEX.PACS_CLIENT.JOB_MANAGER.MODIFY_ALL_JOBS"))
 				{
 					// Here the flag means the menu actions are blocked. With MODIFY_ALL_JOBS only
-					// an empty selection blocks them. Unlike EnableButtons, the separate priority
-					// and delete permissions are not checked, so menu items can be enabled while
-					// the matching buttons are disabled.
+					// an empty selection blocks them. The separate priority and delete
+					// permissions are applied below, as in EnableButtons.
 					if(jobsDataGrid.Rows.Selected.Count < 1)
 					{
 						isJobSelected =true;
@@ -972,9 +971,12 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 				// Item 0 (Refresh) is never disabled. The indexes here must match the add order
 				// above and the switch in gridMenuItemClick.
 				popupMenu.MenuItems[1].Enabled = !isJobSelected;
-				popupMenu.MenuItems[2].Enabled = !isJobSelected;
-				popupMenu.MenuItems[3].Enabled = !isJobSelected;
-				popupMenu.MenuItems[4].Enabled = !isJobSelected;
+				bool canModifyAll = LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.JOB_MANAGER.MODIFY_ALL_JOBS");
+				bool canChangePriority = canModifyAll || LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.JOB_MANAGER.MODIFY_JOB_PRIORITY");
+				bool canDelete = canModifyAll || LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.JOB_MANAGER.DELETE_JOB");
+				popupMenu.MenuItems[2].Enabled = !isJobSelected && canChangePriority;
+				popupMenu.MenuItems[3].Enabled = !isJobSelected && canChangePriority;
+				popupMenu.MenuItems[4].Enabled = !isJobSelected && canDelete;
 
 				popupMenu.Show(this, new Point(e.X,e.Y));
 			}
