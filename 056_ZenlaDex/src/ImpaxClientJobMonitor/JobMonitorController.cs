@@ -9,6 +9,8 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 	{
 		private JobMonitorView jobMonitorView;
 		private JobMonitorModel jobMonitorModel;
+		private readonly object viewLock = new object();
+		private bool viewShutDown;
 
 		/// <summary>
 		/// Gets the JobMonitorView
@@ -22,6 +24,10 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 		{
 			jobMonitorView = new JobMonitorView();
 			jobMonitorView.Name = "jobMonitorView";
+			lock (viewLock)
+			{
+				viewShutDown = false;
+			}
 			// The handler is attached before Initialize, which starts the update timer, so no tick
 			// is missed.
 			jobMonitorView.getCurrentCountsEvent += new ZenlaDex.ImpaxClientJobMonitor.JobMonitorView.GetCurrentCounts(jobMonitorView_getCurrentCounts);
@@ -39,6 +45,10 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 		/// </summary>
 		public override void ShutDown()
 		{
+			lock (viewLock)
+			{
+				viewShutDown = true;
+			}
 			if (jobMonitorView != null)
 			{
 				jobMonitorView.ShutDown(); 
@@ -61,29 +71,43 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 		{
 			// Model callbacks may arrive on a worker thread; BeginInvoke marshals the update to
 			// the UI thread without blocking the caller.
-			if (jobMonitorView.InvokeRequired)
+			lock (viewLock)
 			{
-				object[] oa = new object[] {happyCount};
-				JobMonitorView.UpdateCountDelegate d = jobMonitorView.UpdateForHappyCounts;
-				jobMonitorView.BeginInvoke(d, oa);
-			}
-			else
-			{
-				jobMonitorView.UpdateForHappyCounts(happyCount);
+				if (viewShutDown)
+				{
+					return;
+				}
+				if (jobMonitorView.InvokeRequired)
+				{
+					object[] oa = new object[] {happyCount};
+					JobMonitorView.UpdateCountDelegate d = jobMonitorView.UpdateForHappyCounts;
+					jobMonitorView.BeginInvoke(d, oa);
+				}
+				else
+				{
+					jobMonitorView.UpdateForHappyCounts(happyCount);
+				}
 			}
 		}
 
 		private void jobMonitorModel_updateSadCounts(int sadCount)
 		{
-			if (jobMonitorView.InvokeRequired)
+			lock (viewLock)
 			{
-				object[] oa = new object[] {sadCount};
-				JobMonitorView.UpdateCountDelegate d = jobMonitorView.UpdateForSadCounts;
-				jobMonitorView.BeginInvoke(d, oa);
-			}
-			else
-			{
-				jobMonitorView.UpdateForSadCounts(sadCount);
+				if (viewShutDown)
+				{
+					return;
+				}
+				if (jobMonitorView.InvokeRequired)
+				{
+					object[] oa = new object[] {sadCount};
+					JobMonitorView.UpdateCountDelegate d = jobMonitorView.UpdateForSadCounts;
+					jobMonitorView.BeginInvoke(d, oa);
+				}
+				else
+				{
+					jobMonitorView.UpdateForSadCounts(sadCount);
+				}
 			}
 		}
 
