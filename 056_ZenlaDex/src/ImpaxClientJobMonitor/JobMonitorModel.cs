@@ -212,11 +212,14 @@ namespace ZenlaDex.ImpaxClientJobMonitor
             catch (XmlException xe)
             {
                 ExceptionLogger.LogException(xe, "XML document returned from JobMonitor web service was unparsable: ", true);
-                webService.Dispose();
             }
             catch (Exception e)
             {
                 ExceptionLogger.LogException(e, "An unexpected exception was received while update job counts", true);
+            }
+            finally
+            {
+                webService.Dispose();
             }
             // Always raised after parsing, even on failure, so the display never keeps stale
             // numbers.
