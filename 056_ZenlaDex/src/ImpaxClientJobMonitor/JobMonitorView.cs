@@ -75,7 +75,7 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 		{
 			happyImage = ImpaxGraphics.GetBitmap("BMP_job_monitor_in_progress.bmp", Color.Cyan);
 			happyUnknownImage = ImpaxGraphics.GetBitmap("BMP_job_monitor_in_progress_grey.bmp", Color.Cyan);
-			sadImage = ImpaxGraphics.GetBitmap("BMP_job_monitor_failed_grey.bmp", Color.Cyan);
+			sadImage = ImpaxGraphics.GetBitmap("BMP_job_monitor_failed.bmp", Color.Cyan);
 			sadUnknownImage = ImpaxGraphics.GetBitmap("BMP_job_monitor_failed_grey.bmp", Color.Cyan);
 			drawerImage = ImpaxGraphics.GetBitmap("BMP_announcementdrawer-open.bmp", Color.Cyan);
 
