@@ -43,7 +43,7 @@ namespace ZenlaDex.LocalCDImport
 		/// Cleared in OnClosing so that End does not invoke Close on a form that is already
 		/// closing.
 		/// </summary>
-		private bool requiresClose;
+		private volatile bool requiresClose;
 		/// <summary>
 		/// Set in OnLoad. Begin, SetMaximum and SetRange block on it because Invoke needs the
 		/// window handle. The other setters do not wait, so they must be called only after one of
@@ -245,54 +245,54 @@ namespace ZenlaDex.LocalCDImport
 		{
 			initEvent.WaitOne();
 			// Invoke blocks the import thread until the UI thread has run the delegate.
-			Invoke(new MethodInvoker(DoBegin));
+			InvokeUnlessClosed(new MethodInvoker(DoBegin));
 		}
 
         public void SetMaximum(int maximum)
 		{
 			initEvent.WaitOne();
-			Invoke(new MaximumInvoker(DoSetMaximum), new object[] {maximum});
+			InvokeUnlessClosed(new MaximumInvoker(DoSetMaximum), new object[] {maximum});
 		}
 
         public void SetRange(int minimum, int maximum)
 		{
 			initEvent.WaitOne();
-			Invoke(new RangeInvoker(DoSetRange), new object[] {minimum, maximum});
+			InvokeUnlessClosed(new RangeInvoker(DoSetRange), new object[] {minimum, maximum});
 		}
 
 		public void SetStudyLabel(string text)
 		{
-			Invoke(new SetStudyLabelInvoker(DoSetStudyLabel), new object[] {text});
+			InvokeUnlessClosed(new SetStudyLabelInvoker(DoSetStudyLabel), new object[] {text});
 		}
 
 		public void SetImageLabel(string text)
 		{
-			Invoke(new SetImageLabelInvoker(DoSetImageLabel), new object[] {text});
+			InvokeUnlessClosed(new SetImageLabelInvoker(DoSetImageLabel), new object[] {text});
 		}
 
 		public void SetStatusLabel(string text)
 		{
-            Invoke(new SetStatusLabelInvoker(DoSetStatusLabel), new object[] { text });
+            InvokeUnlessClosed(new SetStatusLabelInvoker(DoSetStatusLabel), new object[] { text });
 		}
 
 		public void SetError(string text)
 		{
-			Invoke(new SetErrorInvoker(DoSetError), new object[] {text});
+			InvokeUnlessClosed(new SetErrorInvoker(DoSetError), new object[] {text});
 		}
 
 		public void Increment(int val)
 		{
-			Invoke(new IncrementInvoker(DoIncrement), new object[] {val});
+			InvokeUnlessClosed(new IncrementInvoker(DoIncrement), new object[] {val});
 		}
 
         public void EnableButton(bool enable)
 		{
-			Invoke(new EnableButtonInvoker(DoEnableButton), new object[] {enable});
+			InvokeUnlessClosed(new EnableButtonInvoker(DoEnableButton), new object[] {enable});
 		}
 
         public void ImportComplete()
 		{
-			Invoke(new ImportCompleteInvoker(DoImportComplete), new object[] {});
+			InvokeUnlessClosed(new ImportCompleteInvoker(DoImportComplete), new object[] {});
 		}
 
 		/// <summary>
@@ -317,10 +317,29 @@ namespace ZenlaDex.LocalCDImport
 			// Skipped when the form is already closing, so Close is not called twice.
 			if (requiresClose)
 			{
-				Invoke(new MethodInvoker(DoEnd));
+				InvokeUnlessClosed(new MethodInvoker(DoEnd));
 			}
 		}
 		#endregion
+
+		/// <summary>
+		/// Invokes the method on the form's thread. The user may close the form at any time, also between a check and
+		/// the Invoke; a call that comes after it closed is dropped.
+		/// </summary>
+		private void InvokeUnlessClosed(Delegate method, params object[] args)
+		{
+			try
+			{
+				Invoke(method, args);
+			}
+			catch (InvalidOperationException)
+			{
+				if (!IsDisposed && IsHandleCreated)
+				{
+					throw;
+				}
+			}
+		}
 
 		#region Invoke methods
 		private void DoSetStudyLabel(string text)
