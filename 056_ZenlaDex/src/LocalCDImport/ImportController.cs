@@ -225,6 +225,7 @@ namespace ZenlaDex.LocalCDImport
 			ContinueImportForm dlgContinue = new ContinueImportForm();
 			dlgContinue.MessageLabel = msg;
 			DialogResult result = dlgContinue.ShowDialog();
+			dlgContinue.Dispose();
 			if (result == DialogResult.No)
 			{
 				progressCallback.EnableButton(true);
@@ -263,7 +264,7 @@ namespace ZenlaDex.LocalCDImport
 				progressCallback.SetStatusLabel(LR.GetString("LR_SEARCHING_FOR_IMAGES") + "...");
 
 				int RC;
-				this.dirrecArray = new List<int>();
+				this.ClearDirrecArray();
 				// Each pass takes the next top-level record and walks its whole subtree. The loop
 				// stops as soon as any record has been collected, so only records found up to the
 				// end of that subtree are sent.
@@ -310,8 +311,11 @@ namespace ZenlaDex.LocalCDImport
 			}
 			finally
 			{
-				this.FreeDirectoryRecord(ref dicomBuildObject);
-				this.FreeDirectoryRecord(ref dicomDirRecord);
+				if (this.DtkStarted)
+				{
+					this.FreeDirectoryRecord(ref dicomBuildObject);
+					this.FreeDirectoryRecord(ref dicomDirRecord);
+				}
 			}
 			return true;
 		}
@@ -474,9 +478,9 @@ namespace ZenlaDex.LocalCDImport
 			int RC = DTK.SUCCESS;
 			foreach (var entity in dataEntityList)
 			{
-				// The compare uses ToUpper with the current culture, unlike the invariant-culture
-				// ToUpper on DataType below.
-				if (entity.Class.ToUpper() != attClass)
+				// The compare uses ToUpper with the invariant culture, like the ToUpper on
+				// DataType below.
+				if (entity.Class.ToUpper(System.Globalization.CultureInfo.InvariantCulture) != attClass)
 					continue;
 
 				switch (entity.DataType.ToUpper(System.Globalization.CultureInfo.InvariantCulture))
@@ -657,7 +661,7 @@ namespace ZenlaDex.LocalCDImport
 		{
 			int RC = DTK.SUCCESS;
 
-			foreach (var entity in dataEntityList.Where(e => e.Class.ToUpper() == PATIENT_ATTRIBUTE_CLASS))
+			foreach (var entity in dataEntityList.Where(e => e.Class.ToUpper(System.Globalization.CultureInfo.InvariantCulture) == PATIENT_ATTRIBUTE_CLASS))
 			{
 				switch (entity.DataType.ToUpper(System.Globalization.CultureInfo.InvariantCulture))
 				{
@@ -696,8 +700,8 @@ namespace ZenlaDex.LocalCDImport
 			DTK.get_string(dicomDirRecord, AccessionNumberTag, ds, 128/8 + 1);
 			accNum = ds.ToString();
 
-			// The same buffer is reused, so a failed read returns the accession number as the
-			// patient ID.
+			// The buffer is emptied first, so a failed read returns an empty patient ID.
+			ds.Length = 0;
 			DTK.get_string(dicomDirRecord, PatientIdTag, ds, 64 + 1);
 			patientID = ds.ToString();
 		}
@@ -963,6 +967,7 @@ namespace ZenlaDex.LocalCDImport
 					// take up to the one-hour timeout.
 					if (progressCallback.IsAborting)
 					{
+						DTK.free_ddo(ddoImage);
 						return false;
 					}
 
@@ -1049,10 +1054,16 @@ namespace ZenlaDex.LocalCDImport
 			    System.Net.WebResponse response = httpRequest.GetResponse();
 
 			    byte[] bResult = new byte[1024];
-			    // Only one Read of up to 1024 bytes is made, so a longer or split XML reply would
-			    // be cut short and fail to deserialize.
-			    int charsRead = response.GetResponseStream().Read(bResult, 0, bResult.Length);
-			    string result = Encoding.ASCII.GetString(bResult, 0, charsRead);
+			    // Reads of up to 1024 bytes are repeated until the stream ends, so a longer or
+			    // split XML reply is kept whole.
+			    StringBuilder resultBuilder = new StringBuilder();
+			    Stream responseStream = response.GetResponseStream();
+			    int charsRead;
+			    while ((charsRead = responseStream.Read(bResult, 0, bResult.Length)) > 0)
+			    {
+			        resultBuilder.Append(Encoding.ASCII.GetString(bResult, 0, charsRead));
+			    }
+			    string result = resultBuilder.ToString();
 			    response.Close();
 			    log.InfoFormat("{0} Performance: Posting {1} complete", "PostDicomMessage:", httpRequestId);
 
