@@ -778,7 +778,7 @@ namespace ZenlaDex.PrintDlg
                 ComboBoxItem selectedItem = (ComboBoxItem)grayFilmSizes[cmbGrayFilmSize.SelectedIndex];
                 PopulateFormatsCombo(cmbGrayFormat, selectedItem.DatabaseValue);
                 // The guard avoids setting an index on an empty format list; the colour handler
-                // has no such guard.
+                // checks the count as well.
                 if (grayFormats.Count > 0)
                 {
                     int index = FindItem(grayFormats, presetDefaultFormat);
@@ -801,7 +801,7 @@ namespace ZenlaDex.PrintDlg
                 ComboBoxItem selectedItem = (ComboBoxItem)colorFilmSizes[cmbColorFilmSize.SelectedIndex];
                 PopulateFormatsCombo(cmbColorFormat, selectedItem.DatabaseValue);
                 int index = FindItem(colorFormats, presetDefaultFormat);
-                if (index == -1)
+                if (index == -1 && colorFormats.Count > 0)
                 {
                     cmbColorFormat.SelectedIndex = 0;
                 }
@@ -1391,11 +1391,8 @@ namespace ZenlaDex.PrintDlg
                                         string db = filmSizesNode.ChildNodes[k2].Attributes["database_value"].Value;
                                         if (db == theDatabaseValue)
                                         {
-                                            // This path is relative to FILM_SIZES and takes the
-                                            // first FILM_SIZE, not the matched child k2, so
-                                            // formats come from the first film size whenever any
-                                            // size matches.
-                                            XmlNode formatsNode = filmSizesNode.SelectSingleNode("FILM_SIZE/FORMATS");
+                                            // This path is relative to the matched film size k2.
+                                            XmlNode formatsNode = filmSizesNode.ChildNodes[k2].SelectSingleNode("FORMATS");
                                             for (int j = 0; j < formatsNode.ChildNodes.Count; j++)
                                             {
                                                 string displayValue = formatsNode.ChildNodes[j].Attributes["display_value"].Value;
@@ -1593,10 +1590,11 @@ namespace ZenlaDex.PrintDlg
 
                 InitializeWithSettings();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                log.Error("Initialize failed: " + ex.Message, ex);
                 EnablePrintDlg(false);
-                if ( errorMsg == null || errorMsg.Length == 0 )
+                if ( errorMsg == null || errorMsg.Length == 0 || bOK )
                 {
                     lblNoPrinters.Text = LR.GetString("LR_NO_PRINTERS_FOUND") + Environment.NewLine + LR.GetString("LR_CONTACT_ADMINISTRATOR");
                 }
