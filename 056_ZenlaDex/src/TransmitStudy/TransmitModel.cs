@@ -311,6 +311,12 @@ namespace ZenlaDex.TransmitStudy
 			GlobalStudyId gsid = null;
 			long thisObjectRef, thisKosdRef;
 
+			if (!selectionScope.Equals("STUDY") && studiesToTransmit.Count == 0)
+			{
+				log.Error("Transmit: No study available to transmit the selected objects from to station: " + transmitLocation.AeTitle);
+				return false;
+			}
+
 			switch (selectionScope)
 			{
 				case "STUDY":
@@ -330,7 +336,7 @@ namespace ZenlaDex.TransmitStudy
 				case "SERIES":
 				case "KEY_IMAGES":
 					// SERIES and KEY_IMAGES use the single study parsed from the selection; an
-					// empty study list makes this throw.
+					// empty study list is rejected before the switch.
 					gsid = studiesToTransmit[0] as GlobalStudyId;
 					foreach (ObjectRefStruct objectRefStruct in objectRefs)
 					{
@@ -495,6 +501,8 @@ namespace ZenlaDex.TransmitStudy
 			catch (Exception e)
 			{
 				ExceptionLogger.LogException(e, "ParseSelectionXML: Unable to retrieve GSID information: ", true);
+				studiesToTransmit = new ArrayList();
+				return;
 			}
 
 			// A whole-study selection needs no object refs.
