@@ -305,9 +305,9 @@ namespace Quatenex.Healthcare.Impax.Integrations.Embedded
                 ck.DeleteSubKey ("MiscStatus", false);
 
                 RegistryKey inprocServer32 = ck.OpenSubKey("InprocServer32", true);
-                // DeleteSubKey is used here with throwOnMissingSubKey false, so a missing entry is
+                // DeleteValue is used here with throwOnMissingValue false, so a missing entry is
                 // not an error.
-                inprocServer32.DeleteSubKey ("CodeBase", false);
+                inprocServer32.DeleteValue ("CodeBase", false);
                 inprocServer32.Close();
 
                 ck.Close();   
