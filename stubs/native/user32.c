@@ -113,6 +113,16 @@ int GetWindowLong(void *hwnd, int index)
     return 0;
 }
 
+/*
+ * 058 WorklistTray (the drag cursor made from a tray item's picture): frees the icon handle Bitmap.GetHicon gave. Mono's
+ * icon handle is libgdiplus's, not a desktop icon: nothing to free here, TRUE.
+ */
+int DestroyIcon(void *icon)
+{
+    (void)icon;
+    return 1;
+}
+
 /* A function of libgdiplus (Mono's System.Drawing, loaded already) or of the gdi32 stand-in built beside this file. */
 static void *gdiplus(const char *name)
 {

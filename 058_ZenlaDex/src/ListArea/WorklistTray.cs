@@ -29,6 +29,9 @@ namespace ZenlaDex.ListArea
         private Control draggingControl;
         private readonly Timer timer;
 
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr handle);
+
         /// <summary>
         /// Constructor
         /// </summary>
@@ -233,7 +236,7 @@ namespace ZenlaDex.ListArea
         {
             timer.Stop();
 
-            Bitmap bmp = new Bitmap(draggingControl.Width, draggingControl.Height);
+            using (Bitmap bmp = new Bitmap(draggingControl.Width, draggingControl.Height))
 
             using (var g = Graphics.FromImage(bmp))
             {
@@ -249,9 +252,23 @@ namespace ZenlaDex.ListArea
 
 
                 var bmpHandle = bmp.GetHicon();
+                if (dragCursor != null)
+                    dragCursor.Dispose();
                 dragCursor = new Cursor(bmpHandle);
 
-                draggingControl.DoDragDrop(new Wrapper(draggingControl), DragDropEffects.Move);
+                try
+                {
+                    draggingControl.DoDragDrop(new Wrapper(draggingControl), DragDropEffects.Move);
+                }
+                finally
+                {
+                    if (dragCursor != null)
+                    {
+                        dragCursor.Dispose();
+                        dragCursor = null;
+                    }
+                    DestroyIcon(bmpHandle);
+                }
             }
         }
 
