@@ -98,7 +98,7 @@ namespace ZenlaDex.SimpleFinder
           }
 
           // Do a wildcard matching to be backward compatible
-          inputValue = inputValue.Replace("*", "%");
+          inputValue = (inputValue ?? "").Replace("*", "%");
           // Free text always ends with %, so it becomes a prefix match. For example, "icu" becomes
           // LIKE "ICU%" when case sensitivity is off.
           if (!isPredefinedFavorite)
