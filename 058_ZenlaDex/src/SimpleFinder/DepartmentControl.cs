@@ -36,7 +36,7 @@ namespace ZenlaDex.SimpleFinder
 
                     if (!caseSensitive)
                         item = item.ToUpper();
-                    s = "study.institutional_department_name LIKE \"" + item + "\"";
+                    s = "study.institutional_department_name LIKE \"" + item.Replace("\"", "\"\"") + "\"";
                 }
                 UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "DepartmentNameSticky", combo.Text, false);
                 return s;
