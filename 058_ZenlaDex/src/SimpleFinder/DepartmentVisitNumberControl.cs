@@ -32,6 +32,7 @@ namespace ZenlaDex.SimpleFinder
                         text = "*" + text;
 
                     text = text.Replace("*", "%");
+                    text = text.Replace("\"", "\"\"");
 
                     if (!caseSensitive)
                         text = text.ToUpper();
