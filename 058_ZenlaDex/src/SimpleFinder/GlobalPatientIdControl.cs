@@ -40,6 +40,8 @@ namespace ZenlaDex.SimpleFinder
                     if(!caseSensitive)
                         theText = theText.ToUpper();
 
+                    theText = theText.Replace("\"", "\"\"");
+
                     if (theText.IndexOf("%") >= 0)
                         tmpConstraint = "patient.global_patient_id LIKE \"" + theText + "\"";
                     else
