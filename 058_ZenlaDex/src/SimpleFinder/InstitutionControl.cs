@@ -32,6 +32,7 @@ namespace ZenlaDex.SimpleFinder
 						item += "*";
 					item = item.Replace("*",
 					                    "%");
+					item = item.Replace("\"", "\"\"");
 					s = "study.institution_name LIKE \"" + item + "\"";
 				}
 				UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "InstitutionNameSticky", combo.Text, false);
