@@ -21,6 +21,7 @@ namespace ZenlaDex.SimpleFinder
 				if (ocid.Length > 0)
 				{
 					ocid = ocid.Replace("*", "%");
+					ocid = ocid.Replace("\"", "\"\"");
 					if (!caseSensitive)
 						ocid = ocid.ToUpper();
 					bool wc = ocid.IndexOf("%") >= 0;
