@@ -75,7 +75,7 @@ namespace ZenlaDex.SimpleFinder
                     {
                         edittext = edittext.ToUpper();
                     }
-                    constraint = "patient.patient_name LIKE \"" + edittext + "\"";
+                    constraint = "patient.patient_name LIKE \"" + edittext.Replace("\"", "\"\"") + "\"";
                     string counttextwildcards = edittext.Replace("%", "");
                     counttextwildcards = counttextwildcards.Replace("?", "");
                     if (counttextwildcards.Length >= 3)
