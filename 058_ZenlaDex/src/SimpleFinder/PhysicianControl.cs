@@ -147,6 +147,7 @@ namespace ZenlaDex.SimpleFinder
                         text = text.Replace(",", "^");
 
                         text = text.Replace("*", "%");
+                        text = text.Replace("\"", "\"\"");
                         if (!text.EndsWith("%"))
                             text += "%";
 
