@@ -25,7 +25,7 @@ namespace ZenlaDex.SimpleFinder
 					if (!item.StartsWith("*"))
 						item = "*" + item;
 					item = item.Replace("*",
-					                    "%");
+					                    "%").Replace("\"", "\"\"");
 					s = "study.study_comments LIKE \"" + item + "\"";
 				}
 				UserPreferences.Set("zenlaDex-PreferencesImpaxListAreaSticky", "StudyCommentsSticky", textBox.Text, false);
