@@ -26,7 +26,7 @@ namespace ZenlaDex.SimpleFinder
 						item += "*";
 					if (!item.StartsWith("*"))
 						item = "*" + item;
-					item = item.Replace("*",
+					item = item.Replace("\"", "\"\"").Replace("*",
 					                    "%");
 					s = "study.study_description LIKE \"" + item + "\"";
 				}
