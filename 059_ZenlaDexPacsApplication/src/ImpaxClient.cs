@@ -882,9 +882,9 @@ namespace ZenlaDex.Pacs.Application
                     System.Threading.Thread.ResetAbort();
                     return;
                 }
-                // SEH exceptions are dropped silently with no logging, reporting or shutdown, even
-                // when isTerminating is true.
-                if (exception is System.Runtime.InteropServices.SEHException)
+                // Non-terminating SEH exceptions are dropped silently with no logging, reporting
+                // or shutdown.
+                if (exception is System.Runtime.InteropServices.SEHException && !isTerminating)
                 {
                     return;
                 }
