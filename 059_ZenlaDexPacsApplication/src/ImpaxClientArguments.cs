@@ -84,17 +84,17 @@ namespace ZenlaDex.Pacs.Application
                 return;
             }
 
-            // Unescaping happens before the regex runs, so an encoded '&' in a value splits it
-            // into a separate pair.
+            // Unescaping happens on each value after the regex runs, so an encoded '&' stays
+            // inside its value.
             if (args.StartsWith(ParamEPR, StringComparison.OrdinalIgnoreCase))
             {
                 m_hashArguments[ParamEPR] = true;
-                ExtractURLArguments(Uri.UnescapeDataString(args));
+                ExtractURLArguments(args);
             }
             else if (args.StartsWith(ParamProtocolHandlerFull, StringComparison.OrdinalIgnoreCase))
             {
                 m_hashArguments[ParamEPR] = false;
-                ExtractURLArguments(Uri.UnescapeDataString(args));
+                ExtractURLArguments(args);
             }
             else if (args.StartsWith("-" + ParamOptions + "=", StringComparison.OrdinalIgnoreCase))
             {
@@ -208,7 +208,7 @@ namespace ZenlaDex.Pacs.Application
             foreach (Match match in matchCollection)
             {
                 string sName = match.Groups["name"].Value;
-                string sValue = match.Groups["value"].Value;
+                string sValue = Uri.UnescapeDataString(match.Groups["value"].Value);
 
                 if (sName.Length >= 1 && sValue.Length >= 1)
                 {
@@ -296,12 +296,15 @@ namespace ZenlaDex.Pacs.Application
                         {
                             // Ids are split on '^' and '|', accessions only on '^'. For example
                             // "A^B" with "1|2^3" maps A to [1,2] and B to [3]; ids beyond the last
-                            // accession group are dropped. A repeated id throws on Add.
+                            // accession group are dropped. A repeated id gathers the accessions of all its groups.
                             if (i < values2.Length)  // accession may have more sparse values
                             {
                                 string[] sSplitArray = values2[i].Split('|');
                                 ArrayList al = new ArrayList(sSplitArray);   // <-- now turn this into an array list, otherwise you'll need custom ArrayList code
-                                buildhash.Add(values1[i], al);
+                                if (buildhash.Contains(values1[i]))
+                                    ((ArrayList)buildhash[values1[i]]).AddRange(sSplitArray);
+                                else
+                                    buildhash.Add(values1[i], al);
                             }
                         }
                         m_hashArguments[s] = buildhash;
