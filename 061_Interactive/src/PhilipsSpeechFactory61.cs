@@ -430,13 +430,14 @@ namespace Interactive
                 catch (Exception e)
                 {
                     // ReleaseComObject returns the remaining count, so looping until zero drops
-                    // every runtime reference to the cache manager. This happens only on the
-                    // failure path.
+                    // every runtime reference to the cache manager. On failure this happens here;
+                    // otherwise the finally block does it.
                     if (dataQuery2 != null)
                     {
                         do
                         { }
                         while (Marshal.ReleaseComObject(dataQuery2) > 0);
+                        dataQuery2 = null;
                     }
                     Log.Error(string.Format("Method '{0}', exception: {1}", MethodInfo.GetCurrentMethod().Name, e));
                     // On failure the adapter is marked corrupt and user, context and grammar lists
@@ -448,6 +449,13 @@ namespace Interactive
                     this.basicGrammars = new List<string>();
                     this.standardTextGrammars = new List<string>();
                     return false;
+                }
+                finally
+                {
+                    if (dataQuery2 != null)
+                    {
+                        while (Marshal.ReleaseComObject(dataQuery2) > 0) ;
+                    }
                 }
                 // State is committed only after the recognizer opened successfully.
                 // ReInitUserDependent reuses these stored lists.
@@ -855,12 +863,12 @@ namespace Interactive
             {
                 Log.Error(string.Format("Method '{0}' failed to save document. '{1}'.",
                                         MethodInfo.GetCurrentMethod().Name, e));
-                // Shows the inner exception message to the user. A save error without an inner
-                // exception raises a new exception from this handler.
-                GenericDialog.Show(null, e.InnerException.Message, AbstractPhilipsLayer.TitleErrorDialog, true);
+                // Shows the inner exception message to the user, or the exception's own message
+                // when there is no inner exception.
+                GenericDialog.Show(null, e.InnerException != null ? e.InnerException.Message : e.Message, AbstractPhilipsLayer.TitleErrorDialog, true);
                 // An access error is rethrown as IOException so the caller can react. Other errors
                 // mark the adapter corrupt and return false.
-                if (e.InnerException.Message.StartsWith("Error accessing the document"))
+                if (e.InnerException != null && e.InnerException.Message.StartsWith("Error accessing the document"))
                 {
                     throw new IOException();
                 }
@@ -883,7 +891,7 @@ namespace Interactive
                 if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
                     // The document is locked for the save and unlocked afterwards. If the save
-                    // throws, the unlock step is never reached.
+                    // throws, the error handler unlocks it.
                     try
                     {
                         ((IDocument) interactiveDocumentDictation).Locked = true;
@@ -903,8 +911,17 @@ namespace Interactive
                     catch (Exception e)
                     {
                         Log.Error(string.Format("Method '{0}' failed to save document. '{1}'.", MethodInfo.GetCurrentMethod().Name, e));
-                        GenericDialog.Show(null, e.InnerException.Message, AbstractPhilipsLayer.TitleErrorDialog, true);
-                        if (e.InnerException.Message.StartsWith("Error accessing the document"))
+                        try
+                        {
+                            ((IDocument) interactiveDocumentDictation).Locked = false;
+                        }
+                        catch (Exception unlockException)
+                        {
+                            Log.Error(string.Format("Method '{0}' failed to unlock document. '{1}'.",
+                                                    MethodInfo.GetCurrentMethod().Name, unlockException));
+                        }
+                        GenericDialog.Show(null, e.InnerException != null ? e.InnerException.Message : e.Message, AbstractPhilipsLayer.TitleErrorDialog, true);
+                        if (e.InnerException != null && e.InnerException.Message.StartsWith("Error accessing the document"))
                         {
                             throw new IOException();
                         }
@@ -1025,7 +1042,7 @@ namespace Interactive
                             docClosed = false;
                         }
 
-                        while (Marshal.ReleaseComObject(interactiveDocumentDictation) >= 0) ;
+                        while (Marshal.ReleaseComObject(interactiveDocumentDictation) > 0) ;
 
                         // The editor name is removed only when Close succeeded, so a failed close
                         // leaves "InteractiveDictation" registered and a following
@@ -1316,7 +1333,7 @@ namespace Interactive
                                                     MethodInfo.GetCurrentMethod().Name, e));
                         }
 
-                        while (Marshal.ReleaseComObject(interactiveDocumentStandardReport) >= 0) ;
+                        while (Marshal.ReleaseComObject(interactiveDocumentStandardReport) > 0) ;
                         //Ref-counted COM interfaces are automatically released when CLR objects are garbage collected, but you can force a release by calling the ReleaseComObject method.
 
                         try
@@ -2033,6 +2050,10 @@ namespace Interactive
                     session.Record();
                 }
             }
+            catch (Exception threadException)
+            {
+                Log.Error("PhilipsSpeechFactory61.SwitchToRecognizerThread()", threadException);
+            }
             finally
             {
                 Log.Debug(string.Format("Exiting {0}", "PhilipsSpeechFactory61.SwitchToRecognizerThread()"));
@@ -2263,8 +2284,8 @@ namespace Interactive
         }
 
         /// <summary>
-        /// Builds new sync client and server objects each call, overwriting earlier references
-        /// without releasing them. failOnError decides whether a failure disables the adapter
+        /// Releases earlier sync client and server objects and builds new ones each call.
+        /// failOnError decides whether a failure disables the adapter
         /// through IsCorruptWithNoWarning.
         /// </summary>
         private bool InitSynchronization(bool failOnError)
@@ -2274,6 +2295,8 @@ namespace Interactive
             {
                 if (!IsCorrupt && versionIA != InteractiveVersion.IaNone)
                 {
+                    UninitSynchronization();
+
                     #region making the server and client objects
 
                     try
@@ -2564,9 +2587,13 @@ namespace Interactive
                 if (InitSynchronization(failOnError))
                 {
                     // QueryContextsUserServer returns the cached contextsServer once set, so later
-                    // calls for a different user get the first user's list. A null result throws
-                    // in the loops below.
+                    // calls for a different user get the first user's list. A null result ends
+                    // the sync with false.
                     contextsServer = QueryContextsUserServer(user, false);
+                    if (contextsServer == null)
+                    {
+                        return false;
+                    }
                     if (checkRemoveContexts)
                     {
                         var contextsLocal = QueryContextsUserClient(user);
@@ -3436,9 +3463,10 @@ namespace Interactive
         public override string[] GeneratePhonetics(string spokenLike)
         {
             PhoneticTranscriptionQuality quality;
+            IPhoneticTranscriber phoneticTranscriber = null;
             try
             {
-                var phoneticTranscriber = (IPhoneticTranscriber) new PhoneticTranscriberClass();
+                phoneticTranscriber = (IPhoneticTranscriber) new PhoneticTranscriberClass();
                 phoneticTranscriber.OpenWithConText(myLanguageId, MyContext);
                 string[] alternatives = phoneticTranscriber.Transcribe(spokenLike, out quality);
                 // Releases the transcriber at most 24 times instead of looping until the count
@@ -3452,6 +3480,10 @@ namespace Interactive
             catch (Exception e)
             {
                 Log.Error("string[] GeneratePhonetics(string spokenLike)", e);
+                if (phoneticTranscriber != null)
+                {
+                    while (Marshal.ReleaseComObject(phoneticTranscriber) > 0) ;
+                }
             }
             return new string[0];
         }
@@ -3874,6 +3906,8 @@ namespace Interactive
                         }
                     }
                 }
+
+                Marshal.FreeHGlobal(szContextName);
 
                 // SMAPI_ERR_RETRIEVAL_FINISHED is the normal end of enumeration. A user without
                 // contexts then yields null, because the list is only created on the first hit.

@@ -33,5 +33,10 @@ namespace Interactive
         {
             return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(ptr);
         }
+
+        public static void FreeHGlobal(IntPtr hglobal)
+        {
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(hglobal);
+        }
     }
 }
