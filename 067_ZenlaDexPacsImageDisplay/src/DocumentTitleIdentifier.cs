@@ -77,10 +77,9 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 //Not the same as this object
                 return base.Equals(obj);
             }
-            // An explicit cast of the wrong type throws InvalidCastException before this check, so
-            // the custom message here is never produced.
-            if ((DocumentTitleIdentifier)obj == null)
-                throw new InvalidCastException("The 'obj' argument is not a DocumentTitleIdentifier object.");
+            // An argument of any other type is not equal to this instance.
+            if (!(obj is DocumentTitleIdentifier))
+                return false;
             return this.Equals((DocumentTitleIdentifier)obj);
         }
 
@@ -88,12 +87,24 @@ namespace ZenlaDex.Pacs.ImageDisplay
         public virtual bool Equals(DocumentTitleIdentifier rhs)
         {
             // Equality uses the four code strings only, compared by value; the display string is
-            // ignored. GetHashCode is not overridden, so equal titles can hash differently in
-            // dictionaries.
+            // ignored. GetHashCode uses the same four strings, so equal titles hash alike.
             return (mCodingScheme == rhs.mCodingScheme &&
                     mCodeValue == rhs.mCodeValue &&
                     mModifierCodingScheme == rhs.mModifierCodingScheme &&
                     mModifierCodeValue == rhs.mModifierCodeValue);
+        }
+
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (mCodingScheme == null ? 0 : mCodingScheme.GetHashCode());
+                hash = hash * 31 + (mCodeValue == null ? 0 : mCodeValue.GetHashCode());
+                hash = hash * 31 + (mModifierCodingScheme == null ? 0 : mModifierCodingScheme.GetHashCode());
+                hash = hash * 31 + (mModifierCodeValue == null ? 0 : mModifierCodeValue.GetHashCode());
+                return hash;
+            }
         }
     }
 }
