@@ -55,6 +55,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             m_enabled        = false;
             m_screenNumber   = screenNumber;
             m_visible        = true;
+            m_pendingVisible = true;
         }
 
         //
