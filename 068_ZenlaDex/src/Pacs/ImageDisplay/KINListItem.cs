@@ -34,6 +34,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// during the timer window is replayed when the timer fires.
         /// </summary>
         bool mouseUp;
+        MouseEventArgs lastMouseUpArgs;
         ZenlaDex.Framework.CustomToolTip toolTip;
         public System.Drawing.Image Image { 
             get { return box.Image; } 
@@ -136,6 +137,16 @@ namespace ZenlaDex.Pacs.ImageDisplay
             this.Controls.Add(box);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                clickTimer.Dispose();
+                toolTip.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         /// <summary>
         /// Replaces only the key image raised by displayKeyImage; the picture and box.Tag stay as
         /// they were.
@@ -191,7 +202,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
         /// <summary>
         /// Fires 200 ms after a non-right press. A single click is raised only when no release came
-        /// in that window; otherwise the held-back release is replayed with null mouse args.
+        /// in that window; otherwise the held-back release is replayed with its recorded mouse args.
         /// </summary>
         private void clickTimer_Tick(object sender, EventArgs e)
         {
@@ -201,10 +212,9 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 mouseDown = false;
                 if (singleClickHandler != null && !mouseUp)
                     singleClickHandler(this);
-                // sender here is the Timer, so the cast yields null and itemMouseUp receives null
-                // event args.
+                // The held-back release is replayed with the mouse args recorded when it arrived.
                 if (mouseUp)
-                    box_MouseUp(sender as KINListItem, null);
+                    box_MouseUp(this, lastMouseUpArgs);
             }
         }
         /// <summary>
@@ -240,6 +250,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         private void box_MouseUp(object sender, MouseEventArgs e)
         {
             mouseUp = true;
+            lastMouseUpArgs = e;
             if (!mouseDown && itemMouseUpHandler != null)
             {
                 itemMouseUpHandler(this, e);
