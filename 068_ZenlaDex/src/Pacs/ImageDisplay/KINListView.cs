@@ -200,6 +200,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				if (item2 is KINListItem && ((KINListItem)item2).KeyImage.KeyObjectRef == ki.KeyObjectRef)
 				{
 					Controls.Remove(item2);
+					item2.Dispose();
 					break;
 				}
 			}
@@ -258,17 +259,18 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 		#region Resizing
 		/// <summary>
-		/// Last thumbnail width asked for; UpdateImage accepts only images of exactly this width.
+		/// Last thumbnail width asked for, 0 before the first request; UpdateImage accepts only
+		/// images of exactly this width.
 		/// </summary>
-		private int RequestedWidth = 128;
+		private int RequestedWidth;
 
 		private void KINListView_Resize(object sender, EventArgs e)
 		{
 			int viewWidth = Width;
 
-			// Skips re-requesting when the width already equals the last requested thumbnail
-			// width.
-			if (viewWidth == RequestedWidth)
+			// Skips re-requesting when the thumbnail width for this view already equals the last
+			// requested thumbnail width.
+			if (viewWidth - 34 == RequestedWidth)
 			{
 				return;
 			}
@@ -294,6 +296,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			// Rebuilds from scratch: all current items and controls are discarded before the new
 			// note's images are added.
 			Controls.Clear();
+			foreach (KINListItem oldItem in items)
+			{
+				oldItem.Dispose();
+			}
 			items.Clear();
 
 			keyImageNote = kin;
@@ -343,6 +349,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			{
 				items.Remove(k);
 				Controls.Remove(k);
+				k.Dispose();
 			}
 
 			// Then, walk through to update the new ones
@@ -380,6 +387,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 					// Raised without a null check, so a requestKeyImageBitmap handler must be
 					// attached before this is called.
+					RequestedWidth = width - 34;
 					requestKeyImageBitmap(item2.KeyImage, width - 34);
 				}
 			}
@@ -400,6 +408,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 						width = 128;
 					}
 
+					RequestedWidth = width - 34;
 					requestKeyImageBitmap(listItem.KeyImage, width - 34);
 				}
 			}
