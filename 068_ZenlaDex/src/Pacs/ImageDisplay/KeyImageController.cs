@@ -108,6 +108,8 @@ namespace ZenlaDex.Pacs.ImageDisplay {
     private DocumentTitle documentTitle;
     private GlobalStudyId globalStudyId;
     private string imagesXml;
+    private readonly object addKeyImageLock = new object();
+    private readonly object addKeyImagesSetLock = new object();
 
     private KeyImageArrivedDelegate keyImageArrivedHandler;
     /// <summary>
@@ -364,12 +366,18 @@ namespace ZenlaDex.Pacs.ImageDisplay {
     {
       try
       {
-        keyImageNote = kin;
-        keyImage = ki;
-        documentTitle = dt;
-        // The arguments are handed to the worker through fields. A second call before the thread
-        // reads them overwrites them, since there is no lock.
-        Thread addKeyImageThread = new Thread(new ThreadStart(AddKeyImageThread)) {Name = "AddKeyImageThread"};
+        // The arguments are handed to the worker through fields, which each thread sets and
+        // uses under a lock so concurrent calls do not overwrite each other.
+        Thread addKeyImageThread = new Thread(() =>
+        {
+          lock (addKeyImageLock)
+          {
+            keyImageNote = kin;
+            keyImage = ki;
+            documentTitle = dt;
+            AddKeyImageThread();
+          }
+        }) {Name = "AddKeyImageThread"};
         addKeyImageThread.Start();
       }
       catch (Exception ex)
@@ -436,7 +444,17 @@ namespace ZenlaDex.Pacs.ImageDisplay {
 
       // Queries the server for the latest local note with the same study and title. Null means a
       // new note is created with the caller's SOP instance UID.
-      KeyImageNote kin = GetKINToAddTo(ki.GlobalStudyId, dt);
+      KeyImageNote kin;
+      try
+      {
+        kin = GetKINToAddTo(ki.GlobalStudyId, dt);
+      }
+      catch
+      {
+        // Released so later adds are not blocked when the server query fails.
+        keyImageModel.SignalSynchEventForWaitingThreads();
+        throw;
+      }
       
       // The description starts empty. The language comes from the current UI culture and is tagged
       // with the RFC3066 scheme.
@@ -493,9 +511,15 @@ namespace ZenlaDex.Pacs.ImageDisplay {
     {
       try
       {
-        globalStudyId = gsid;
-        imagesXml = imagesXmlParam;
-        Thread addKeyImagesSetThread = new Thread(new ThreadStart(AddKeyImagesSetThread)) {Name = "AddKeyImagesSetThread"};
+        Thread addKeyImagesSetThread = new Thread(() =>
+        {
+          lock (addKeyImagesSetLock)
+          {
+            globalStudyId = gsid;
+            imagesXml = imagesXmlParam;
+            AddKeyImagesSetThread();
+          }
+        }) {Name = "AddKeyImagesSetThread"};
         addKeyImagesSetThread.Start();
       }
       catch (Exception ex)
@@ -583,6 +607,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
         //There could be one | couple of DOCUMENT_TITLE elements wrong but the data should be retained in the way that the
         //user can take care of the image description.
         int docCount = 0;
+        bool anyUpdate = false;
         foreach (XElement docTitle in kins)
         {
           docCount++;
@@ -593,8 +618,8 @@ namespace ZenlaDex.Pacs.ImageDisplay {
           string kosdSopInstanceUid = docTitle.Attribute("KosdSopInstanceUid") != null ? docTitle.Attribute("KosdSopInstanceUid").Value : string.Empty;
 
           DocumentTitle dt = GetDocumentTitle(codingScheme, codeValue, modifierCodingScheme, modifierCodeValue);
-          // An unknown title is skipped silently. If it is the last title, the sync event is not
-          // released by this loop.
+          // An unknown title is skipped silently. When no update runs, the sync event is released
+          // after the loop.
           if (dt == null)
             continue;
           // Gathers every image that lists this exact title, so one note is built per distinct
@@ -605,7 +630,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
 
             log.Error("KeyImageController::AddKeyImagesSet(KeyImage): no image information available. " + imagesXmlParam);
 
-            // Skipping here also leaves the sync event unreleased when this was the last title.
+            // Skipping here leaves the sync event to the check after the loop.
             continue;
           }
 
@@ -685,10 +710,11 @@ namespace ZenlaDex.Pacs.ImageDisplay {
             return;
           }
 
+          anyUpdate = true;
           keyImageModel.UpdateKeyImageNote(kin2, KeyImageNoteOperations.AddKeyImages, bPubKosdIsSet);
         }  //foreach (XElement docTitle kins)
-        // With no titles at all, no update ran, so the event is released here to unblock waiters.
-        if (docCount == 0)
+        // When no update ran, the event is released here to unblock waiters.
+        if (!anyUpdate)
         {
             log.Error("KeyImageController::AddKeyImagesSet(KeyImage): Couldn't find any Key Image Note in the XML: " + imagesXml);
             keyImageModel.SignalSynchEventForWaitingThreads();
@@ -773,6 +799,12 @@ namespace ZenlaDex.Pacs.ImageDisplay {
       else
       {
         List<KeyImageNote> kinFromServerList = GetAllKINsFromServer(gsid);
+        if (kinFromServerList == null)
+        {
+          log.Error("KeyImageController::RemoveKeyImagesSet: Could not get Key Image Notes for study: " + gsid + ". Nothing to delete.");
+
+          return;
+        }
         List<long> localKosdRefs = new List<long>();
         List<long> thirdPartyKosdRefs = new List<long>();
         List<KeyImageNote> localkinFromServerList = new List<KeyImageNote>();
@@ -1351,9 +1383,9 @@ namespace ZenlaDex.Pacs.ImageDisplay {
             ki.Gsps = gsps;
           }
           
-          // The owner is added again for each image, so the note ends up with 1 + n owner entries
-          // for n images.
-          kin2.KeyObjectOwners.Add(owner);
+          // The owner is added only when not already present, so the note keeps one owner entry.
+          if (!kin2.KeyObjectOwners.Contains(owner))
+            kin2.KeyObjectOwners.Add(owner);
 
           // May show a modal dialog when the image is not found or belongs to a third-party note.
           KeyImageNote kinFromServer = GetKINToPublish(kinFromServerList, ki, dt);
@@ -1518,11 +1550,11 @@ namespace ZenlaDex.Pacs.ImageDisplay {
       }
       else if (sourceKeyImageNoteList.Count > 1)
       {
-        // Sums the date and time comparisons, so a later date with an earlier time can compare as
-        // equal (1 + -1 = 0). Order is only reliable when one of the two parts ties.
+        // Orders by date, and by time only when the dates are equal.
         sourceKeyImageNoteList.Sort(delegate(KeyImageNote k1, KeyImageNote k2)
         {
-          return (k1.ContentDate.CompareTo(k2.ContentDate)+ k1.ContentTime.CompareTo(k2.ContentTime)); 
+          int dateOrder = k1.ContentDate.CompareTo(k2.ContentDate);
+          return dateOrder != 0 ? dateOrder : k1.ContentTime.CompareTo(k2.ContentTime);
         });
 
         // No break here. The last IMPAX note in sorted order wins, so after the sort this picks
@@ -1636,7 +1668,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
       catch (Exception ex)
       {
         ExceptionLogger.LogException(ex, "GetAllKINsFromServer() : could not get list of KINs for study: " + gsid, true, true);
-        // Null on a service error. Callers iterate the list without checking for null.
+        // Null on a service error.
         return null;
       }
       return keyImageNoteList;
@@ -1672,7 +1704,8 @@ namespace ZenlaDex.Pacs.ImageDisplay {
         // third-party match never clears an earlier IMPAX pick.
         keyImageNoteList.Sort(delegate(KeyImageNote k1, KeyImageNote k2)
         {
-          return (k1.ContentDate.CompareTo(k2.ContentDate) + k1.ContentTime.CompareTo(k2.ContentTime));
+          int dateOrder = k1.ContentDate.CompareTo(k2.ContentDate);
+          return dateOrder != 0 ? dateOrder : k1.ContentTime.CompareTo(k2.ContentTime);
         });
 
         foreach (KeyImageNote k in keyImageNoteList)
@@ -1727,11 +1760,11 @@ namespace ZenlaDex.Pacs.ImageDisplay {
       }
       else if (sourceKeyImageNoteList.Count > 1)
       {
-        // The date and time comparisons are added together, so dates and times that differ in
-        // opposite directions cancel to zero. Ordering is exact only when one part ties.
+        // Orders by date, and by time only when the dates are equal.
         sourceKeyImageNoteList.Sort(delegate(KeyImageNote k1, KeyImageNote k2)
         {
-          return (k1.ContentDate.CompareTo(k2.ContentDate) + k1.ContentTime.CompareTo(k2.ContentTime));
+          int dateOrder = k1.ContentDate.CompareTo(k2.ContentDate);
+          return dateOrder != 0 ? dateOrder : k1.ContentTime.CompareTo(k2.ContentTime);
         });
 
         foreach (KeyImageNote k in sourceKeyImageNoteList)
@@ -1974,10 +2007,9 @@ namespace ZenlaDex.Pacs.ImageDisplay {
       }
       else
       {
-        // The title's LRConstant is sent to LR.GetString without the empty check used in the
-        // branch above.
+        // The title part uses the same empty check as the branch above.
         if (modifier.LRConstant != "")
-          return LR.GetString(dt.CodingId.LRConstant) + "/" + LR.GetString(modifier.LRConstant);
+          return (dt.CodingId.LRConstant != "" ? LR.GetString(dt.CodingId.LRConstant) : dt.CodingId.CodeMeaning) + "/" + LR.GetString(modifier.LRConstant);
         else
           return dt.CodingId.CodeMeaning + "/" + modifier.CodeMeaning;
       }
