@@ -220,13 +220,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
                             }
                             break;
                         case KeyImageNoteOperations.EditKeyImageNoteDescription:
-                            // Description edits and image removals share one callback, and that
-                            // callback never signals the sync event.
-                            imageService.BeginModifyDescription(keyImageNote, KeyImageNotesUpdatedCallback, keyImageState);
+                            // Description edits and image removals each end their own call, then
+                            // share the same update handling.
+                            imageService.BeginModifyDescription(keyImageNote, ModifyDescriptionCallback, keyImageState);
                             break;
 
                         case KeyImageNoteOperations.RemoveKeyImages:
-                            imageService.BeginDeleteImagesFromKeyImageNote(keyImageNote, KeyImageNotesUpdatedCallback, keyImageState);
+                            imageService.BeginDeleteImagesFromKeyImageNote(keyImageNote, DeleteImagesFromKeyImageNoteCallback, keyImageState);
                             break;
 
                         case KeyImageNoteOperations.RemoveKeyImageNote:
@@ -435,9 +435,45 @@ namespace ZenlaDex.Pacs.ImageDisplay
             KeyImageNotesUpdated(result, true);
         }
 
+        private void ModifyDescriptionCallback(IAsyncResult result)
+        {
+            try
+            {
+                AsyncKeyImageState asyncState = result.AsyncState as AsyncKeyImageState;
+                if ((asyncState != null) && (asyncState.KeyObjectService != null))
+                {
+                    asyncState.KeyObjectService.EndModifyDescription(result);
+                }
+            }
+            catch (Exception exception)
+            {
+                ExceptionLogger.LogException(exception, " ModifyDescriptionCallback() failed for study uid: " + GetCurrentStudyUid(), true);
+                return;
+            }
+            KeyImageNotesUpdated(result, true);
+        }
+
+        private void DeleteImagesFromKeyImageNoteCallback(IAsyncResult result)
+        {
+            try
+            {
+                AsyncKeyImageState asyncState = result.AsyncState as AsyncKeyImageState;
+                if ((asyncState != null) && (asyncState.KeyObjectService != null))
+                {
+                    asyncState.KeyObjectService.EndDeleteImagesFromKeyImageNote(result);
+                }
+            }
+            catch (Exception exception)
+            {
+                ExceptionLogger.LogException(exception, " DeleteImagesFromKeyImageNoteCallback() failed for study uid: " + GetCurrentStudyUid(), true);
+                return;
+            }
+            KeyImageNotesUpdated(result, true);
+        }
+
         /// <summary>
-        /// Never calls an End method on the service, so a server error from the edit or remove is
-        /// not raised here. Only the re-query and the notifications run.
+        /// Does not call an End method itself; the edit and remove callbacks end their calls
+        /// first. Only the re-query and the notifications run.
         /// </summary>
         private void KeyImageNotesUpdated(IAsyncResult result, bool refreshViewer)
         {
@@ -654,12 +690,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     //Keep what was requested
                     GlobalStudyId gsidCopy = asyncState.GlobalStudyId;
 
-                    // The list is replaced even when the result belongs to an older study. Only
-                    // the event and the timing log are limited to the current study.
-                    keyImageNotes = asyncState.KeyObjectService.EndGetKeyImageNotesForStudy(result);
+                    // A result that belongs to an older study is dropped. The list, the event and
+                    // the timing log are limited to the current study.
+                    var notes = asyncState.KeyObjectService.EndGetKeyImageNotesForStudy(result);
 
                     if (null != gsidCopy && gsidCopy == currentStudyGsid)
                     {
+                        keyImageNotes = notes;
                         using (Timestamp kiTimestamp = new Timestamp())
                         {
                             string extraInfo = "numberOfKeyObjects=" + KeyImageCount;
