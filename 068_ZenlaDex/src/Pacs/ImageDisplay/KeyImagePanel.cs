@@ -211,9 +211,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				int childIndex = thumbViewPanel.Controls.GetChildIndex(ctrl);
 				if(childIndex >0)
 				{
+					Control caption = thumbViewPanel.Controls[childIndex - 1];
 					thumbViewPanel.Controls.RemoveAt(childIndex - 1);
+					caption.Dispose();
 				}
 				thumbViewPanel.Controls.Remove(ctrl);
+				ctrl.Dispose();
 			}
 
 			//then we display added key images
@@ -279,7 +282,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		private void keyImageController_clearKeyImages()
 		{
 			// Raises keyImageRemoved even when the panel was already empty.
+			Control[] children = new Control[thumbViewPanel.Controls.Count];
+			thumbViewPanel.Controls.CopyTo(children, 0);
 			thumbViewPanel.Controls.Clear();
+			foreach (Control child in children)
+			{
+				child.Dispose();
+			}
 			if (keyImageRemoved != null)
 				keyImageRemoved();
 		}
@@ -399,9 +408,17 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			int childIndex = thumbViewPanel.Controls.GetChildIndex(sender);
 			if (childIndex > 0)
 			{
+				Control caption = thumbViewPanel.Controls[childIndex - 1];
 				thumbViewPanel.Controls.RemoveAt(childIndex - 1);
+				caption.Dispose();
 			}
 			thumbViewPanel.Controls.Remove(sender);
+			// The view raises this from its own menu click, which still calls the view's handlers
+			// afterwards, so the view is disposed once that click has returned.
+			if (IsHandleCreated)
+				BeginInvoke(new MethodInvoker(sender.Dispose));
+			else
+				sender.Dispose();
 		}
 
 		/// <summary>
