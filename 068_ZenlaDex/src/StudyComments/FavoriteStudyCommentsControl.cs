@@ -66,6 +66,7 @@ namespace ZenlaDex.StudyComments
         private bool allowEdit = false;
         private string comment;
         private ArrayList modalityList = new ArrayList();
+        private ContextMenu listContextMenu;
 
         #endregion
 
@@ -211,6 +212,11 @@ namespace ZenlaDex.StudyComments
             {
                 toolTip.Dispose();
                 toolTip = null;
+            }
+            if (disposing && listContextMenu != null)
+            {
+                listContextMenu.Dispose();
+                listContextMenu = null;
             }
             base.Dispose(disposing);
         }
@@ -470,7 +476,12 @@ namespace ZenlaDex.StudyComments
         /// </summary>
         private void ShowContextMenu()
         {
+            if (listContextMenu != null)
+            {
+                listContextMenu.Dispose();
+            }
             ContextMenu cMenu = new ContextMenu();
+            listContextMenu = cMenu;
 
             MenuItem menuItemAdd = new MenuItem(LR.GetString("LR_ADD"), new EventHandler(AddMenuItemClick));
             MenuItem menuItemEdit = new MenuItem(LR.GetString("LR_EDIT"), new EventHandler(EditMenuItemClick));
