@@ -1428,14 +1428,16 @@ namespace ZenlaDex.StudyComments {
 		}
 
 		/// <summary>
-		/// Exceptions from saving are swallowed, so a failed save leaves the edit open without an
-		/// error dialog.
+		/// Exceptions from saving are logged and shown to the user, and a failed save leaves the
+		/// edit open.
 		/// </summary>
 		private void saveButton_Click(object sender, EventArgs e) {
 			try {
 				this.SaveCommentData();
 				OnEndEdit();
-			} catch {
+			} catch(Exception ex) {
+				log.Error("saveButton_Click: Error saving comment\n", ex);
+				GenericDialog.Show(this, ex.Message, LR.GetString("LR_ERROR_OCCURRED"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
@@ -1446,7 +1448,8 @@ namespace ZenlaDex.StudyComments {
 		/// <summary>
 		/// Shared by Save (autosaving false) and SaveUnsavedData (autosaving true). An autosave
 		/// marks the comment as Draft and skips BuildCommentDetails, so author, date, privacy and
-		/// text are stored as they already were in userComment.
+		/// text are stored as StudyCommentsController.CheckForUnsavedComments built them before
+		/// its prompt.
 		/// </summary>
 		protected virtual void SaveCommentData(bool autosaving) {
 
