@@ -170,6 +170,15 @@ namespace ZenlaDex.StudyComments
             {
                 scView.StudyInContext = false;
             }
+            else
+            {
+                scView.RisComments = theStudy.RisStudyComments;
+                scView.TheStudy = theStudy;
+                if (theStudy.RisStudyComments == null)
+                {
+                    scView.ShowRISComments = false;
+                }
+            }
 
             log.Debug("Initialize(): calling initialize on the view");
             scView.Initialize();
@@ -510,7 +519,7 @@ namespace ZenlaDex.StudyComments
                 string s = Items[e.Index].ToString();
                 // Text is wrapped at the list width; 5 pixels are added as padding, so one line
                 // that measures 13 high gives a row 18 high.
-                SizeF sizeF = e.Graphics.MeasureString(s, Font, Width);
+                SizeF sizeF = e.Graphics.MeasureString(s, Font, ClientSize.Width);
                 e.ItemHeight = (int)sizeF.Height + 5;
                 e.ItemWidth = Width;
             }
