@@ -63,6 +63,7 @@ namespace ZenlaDex.StudyComments
                 ExceptionLogger.LogException(e, "LoadComments: could not load study comments: ", true, true); 
                 // The exception is logged and then rethrown, so callers still see a failure to
                 // start the load.
+                service.Dispose();
                 throw;
             }
         }
