@@ -873,6 +873,7 @@ namespace ZenlaDex.StudyComments
             //delete object
             favoriteComments.Dispose();
             favoriteComments = null;
+            favouriteStudyCommentsDlg.Dispose();
         }
 
         /// <summary>
