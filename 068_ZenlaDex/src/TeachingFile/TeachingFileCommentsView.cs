@@ -424,14 +424,21 @@ namespace ZenlaDex.TeachingFile {
 				addLink.Enabled = false;
 				deleteLink.Enabled = false;
 			} else {
-				// The buttons are only switched on here, never switched off, when a folder item is
+				// The buttons are switched on or off here, by the update right, when a folder item is
 				// loaded.
 				if(LoginSessionManager.IsAuthorizedForTeachingFolder("ZENLADEX.PACS_CLIENT.TEACHING_FILES.UPDATE_FOLDER", folderId)) {
 					// folder(s) selected, allow updates
 					referenceLinks.Enabled = true;
 					addLink.Enabled = true;
 					deleteLink.Enabled = true;
+					teachingFileComments.ReadOnly = false;
+				} else {
+					referenceLinks.Enabled = false;
+					addLink.Enabled = false;
+					deleteLink.Enabled = false;
+					teachingFileComments.ReadOnly = true;
 				}
+				teachingFileComments.Text = folderCommentContents;
 
 
 				// are there reference links in the comment field
@@ -512,7 +519,12 @@ namespace ZenlaDex.TeachingFile {
 			// No resolver is set, so the document never fetches external entities or DTDs while it
 			// loads.
 			doc.XmlResolver = null;
-			doc.LoadXml(referenceLinkItems);
+			try {
+				doc.LoadXml(referenceLinkItems);
+			} catch (XmlException ex) {
+				log.Warn("GenerateReferenceLinks(): comment is not valid xml", ex);
+				return;
+			}
 
 			if (doc.HasChildNodes) {
 				// root node
@@ -522,6 +534,8 @@ namespace ZenlaDex.TeachingFile {
 				XmlElement commentNode = root["COMMENTS"];
 				if (commentNode != null) { // -> comments exist
 					teachingFileComments.Text = commentNode.GetAttribute("VALUE");
+				} else {
+					teachingFileComments.Text = "";
 				}
 
 				// permissions to update the links
@@ -590,7 +604,7 @@ namespace ZenlaDex.TeachingFile {
 		private void referenceLinks_AfterEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e) {
 			if (e.Col == 2) {
 				// store a hyperlink instead of a string
-				Hyperlink content= new Hyperlink((@referenceLinks[e.Row, 2]).ToString());
+				Hyperlink content= new Hyperlink(Convert.ToString(@referenceLinks[e.Row, 2], CultureInfo.InvariantCulture));
 				referenceLinks[e.Row, 2] = content;
 				referenceLinks.Cols[2].Style = referenceLinks.Styles["NewLink"];
 				// This restores range selection after addLink_Click switched the grid to
