@@ -555,18 +555,24 @@ namespace ZenlaDex.TeachingFile
             // We need to update the gsid's to be referenced in the pacsStudyCache as the gsid's are created in the TeachingFileModel() and therefore do not have the namespace in which they were created in DB
             GlobalStudyId[] globalStudyIds = new GlobalStudyId[teachingFileItems.Count];
             int i = 0;
+            bool firstIncluded = false;
             foreach (PacsStudy item in teachingFileItems)
             {
               GlobalStudyId gsid = item.GlobalStudyId;
-              if (gsid.StudyRef > 0 && !string.IsNullOrEmpty(gsid.ClusterId))
+              if (gsid != null && gsid.StudyRef > 0 && !string.IsNullOrEmpty(gsid.ClusterId))
               {
+                if (ReferenceEquals(item, teachingFileItems[0]))
+                {
+                  firstIncluded = true;
+                }
                 globalStudyIds[i] = gsid;
                 i++;
               }
             }
+            Array.Resize(ref globalStudyIds, i);
 
             List<PacsStudy> itemsToOpen = PacsStudyCache.GetInstance().GetPacsStudies(globalStudyIds);
-            if (!viewAsSingle)
+            if (!viewAsSingle && firstIncluded && itemsToOpen != null && itemsToOpen.Count > 0)
             {
               // When the first item is neither a study image nor a key image, it is opened as a
               // whole study instead of as a single image.
