@@ -80,5 +80,20 @@ namespace Client.Tests.ImageArea
                 view.Close();
             }
         }
+
+        /// <summary>
+        /// A region of one pixel value gives a histogram of a single value; it is drawn like any other.
+        /// </summary>
+        [Fact]
+        public void AHistogramOfASingleValueIsDrawn()
+        {
+            using (var view = new HistogramView { Histogram = new Counts { Values = new Dictionary<int, uint> { { 7, 3 } } } })
+            {
+                view.Initialize();
+                view.Show();
+                Assert.Equal(new[] { "LR_MAX: 3", "LR_MIN: 3", "LR_AVG: 3" }, new[] { "maxLabel", "minLabel", "avgLabel" }.Select(l => Label(view, l)));
+                view.Close();
+            }
+        }
     }
 }
