@@ -95,5 +95,21 @@ namespace Client.Tests.ImageArea
                 view.Close();
             }
         }
+
+        /// <summary>
+        /// Values below zero fall in their own bins: with bins of five, -3 and 2 are not counted together.
+        /// </summary>
+        [Fact]
+        public void BinningKeepsValuesBelowZeroApartFromThoseAboveIt()
+        {
+            using (var view = new HistogramView { Histogram = new Counts { Values = new Dictionary<int, uint> { { -3, 4 }, { 2, 6 } } } })
+            {
+                view.Initialize();
+                view.Show();
+                ((RadioButton)view.Controls.Find("binSize5", true).Single()).PerformClick();
+                Assert.Equal(new[] { "LR_MAX: 6", "LR_MIN: 4", "LR_AVG: 5" }, new[] { "maxLabel", "minLabel", "avgLabel" }.Select(l => Label(view, l)));
+                view.Close();
+            }
+        }
     }
 }
