@@ -47,6 +47,7 @@ namespace ZenlaDex.SimpleFinder
                         theText += "*";
 
                     theText = theText.Replace("*", "%");
+                    theText = theText.Replace("\"", "\"\"");
 
                     if(!caseSensitive)
                         theText = theText.ToUpper();
