@@ -20,6 +20,7 @@ namespace ZenlaDex.SimpleFinder
 				if (item.Length > 0)
 				{
 					item = item.Replace("*", "%");
+					item = item.Replace("\"", "\"\"");
 					if (!caseSensitive)
 						item = item.ToUpper();
 					bool wc = item.IndexOf("%") >= 0;
