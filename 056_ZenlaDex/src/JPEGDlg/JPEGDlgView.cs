@@ -228,8 +228,10 @@ namespace ZenlaDex.JPEGDlg
 				}
 				Cursor.Current = Cursors.Arrow;
 			}
-			catch (System.Exception)
+			catch (System.Exception e)
 			{
+				Cursor.Current = Cursors.Arrow;
+				ExceptionLogger.LogException(e, "Export: the JPEG export failed", true);
 				success = false;
 			}
 			return success;
