@@ -52,8 +52,10 @@ namespace ZenlaDex.ClipboardDlg
 
 				Cursor.Current = Cursors.Arrow;
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				Cursor.Current = Cursors.Arrow;
+				ExceptionLogger.LogException(e, "Export: the clipboard export failed", true);
                 result = false;
 			}
             return result;
