@@ -185,6 +185,47 @@ namespace Client.Tests.Export
             }
         }
 
+        /// <summary>
+        /// The image area's transmit of a series of a study the client holds no copy of (so it is not among the studies
+        /// to send, but its series is): the user picks the destination and is told the transmit failed; nothing is sent.
+        /// </summary>
+        [Fact]
+        public void TransmitOfASeriesOfAStudyNotInTheCacheSaysItFailedAndSendsNothing()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var studyOps = new StudyOpsServiceHandler(new DataStore(login.DataFolder));
+                login.Server.Register("StudyOpsService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.StudyOpsWebService), studyOps);
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var transmit = new ZenlaDex.TransmitStudy.TransmitController(controller.MainWindow);
+                    transmit.Initialize();
+                    string selection = "<IMAGE_SELECTION_DESCRIPTION mode=\"SERIES\"><STUDY gsid_study_uid=\"1.2.840.99.9\" gsid_capability=\"\" gsid_cluster_id=\"\""
+                        + " gsid_signature=\"\" gsid_study_ref=\"999\"><SERIES series_ref=\"7\" kosd_ref=\"-1\"/></STUDY></IMAGE_SELECTION_DESCRIPTION>";
+                    string message = null;
+                    bool failed = false;
+
+                    // An exception shows the client's error dialog; it is closed and counted.
+                    using (DisplayTests.OnDialog<ErrorDialog>(error => { failed = true; error.Close(); }))
+                        OnForm("TransmitView", () => transmit.TransmitSelection(selection), view =>
+                        {
+                            ((ComboBox)view.Controls["transmitLocations"]).SelectedIndex = 0;
+                            OnForm("GenericDialogBox", ((Button)view.Controls["transmitButton"]).PerformClick,
+                                box => message = (string)box.GetType().GetProperty("Message").GetValue(box));
+                        });
+
+                    Assert.False(failed);
+                    Assert.Equal("LR_TRANSMIT_FAILED", message);
+                    Assert.Empty(studyOps.Transmissions);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                }
+            }
+        }
+
         [Fact]
         public void TransmitRefusesAStudyTheUserMayNotSendInItsStatusWithTheCodesMessage()
         {
