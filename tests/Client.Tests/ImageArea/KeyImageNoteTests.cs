@@ -80,5 +80,36 @@ namespace Client.Tests.ImageArea
                 }
             }
         }
+
+        /// <summary>
+        /// The viewer sends study A1005's first CT image as a key image set whose title the client does not know (nothing
+        /// is added), then as a set of "Of Interest": the second set is not held up by the first and the server keeps it
+        /// in a note of that title.
+        /// </summary>
+        [Fact]
+        public void AKeyImageSetOfAnUnknownTitleDoesNotHoldUpTheNextSetWhichTheServerKeeps()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    var study = DisplayTests.CtWorkListStudies(controller)[1];
+                    var keyImages = (KeyImageController)typeof(ZenlaDex.Pacs.Application.ApplicationController).GetField("keyImageController", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller);
+                    Func<string, string> set = title => "<IMAGES><IMAGE_ELEMENT image_uid=\"1.2.826.0.1.3680043.2.1.5.1.1\" originated_series_uid=\"1.2.826.0.1.3680043.2.1.5.1\" object_ref=\"501\">"
+                        + "<DOCUMENT_TITLE CodingScheme=\"DCM\" CodeValue=\"" + title + "\" /></IMAGE_ELEMENT></IMAGES>";
+                    keyImages.AddKeyImagesSet(study.GlobalStudyId, set("999999"));
+                    keyImages.InvokeAddKeyImagesSetThread(study.GlobalStudyId, set("113000"));
+
+                    var note = Assert.Single(NotesOnServer(study.GlobalStudyId, n => n.Count > 0));
+                    Assert.Equal("113000", note.DocTitle.CodingId.CodeValue);
+                    Assert.Equal("1.2.826.0.1.3680043.2.1.5.1.1", Assert.Single(note.KeyImages).ImageUid);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
