@@ -478,6 +478,65 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
+        /// Head trauma holds CT HEAD, commented "Epidural", and a second item of the study whose comments are empty. The
+        /// second item shown after the first shows no comment, and saved, it is kept without the first one's comment.
+        /// </summary>
+        [Fact]
+        public void AnItemWithoutCommentsShownAfterACommentedOneShowsAndKeepsNoComment()
+        {
+            using (var login = new GrantedLogin())
+            {
+                string kept = System.IO.Path.Combine(login.DataFolder, "teachingfiles.xml");
+                var data = System.Xml.Linq.XDocument.Load(kept);
+                var first = data.Root.Elements().Single(e => e.Name.LocalName == "DALTALIA_FOLDER_ITEM");
+                first.Elements().Single(e => e.Name.LocalName == "ITEM_COMMENTS").Value = "<TEACHING_FILE><COMMENTS VALUE=\"Epidural\" /></TEACHING_FILE>";
+                var second = new System.Xml.Linq.XElement(first);
+                second.Elements().Single(e => e.Name.LocalName == "ITEM_REF").Value = "2";
+                second.Elements().Single(e => e.Name.LocalName == "ITEM_ORDINAL").Value = "2";
+                second.Elements().Single(e => e.Name.LocalName == "ITEM_NAME").Value = "CT HEAD follow-up";
+                second.Elements().Single(e => e.Name.LocalName == "ITEM_COMMENTS").Value = "";
+                first.AddAfterSelf(second);
+                data.Save(kept);
+
+                var form = new System.Windows.Forms.Form();
+                var controller = new TeachingFileController { TFFoldersComponentContainer = form };
+                ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                try
+                {
+                    ZenlaDex.Framework.LoginSessionManager.SetAuthorizationContext(new ZenlaDex.User.Web.Services.Proxy.UserWebService(ZenlaDex.Framework.LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences().SelectSingleNode("//authorization").OuterXml);
+                    controller.Initialize();
+                    IntPtr handle = controller.FoldersView.Handle;
+                    controller.LoadDefaultFoldersAndItems();
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", flags).GetValue(controller.FoldersView);
+                    var box = (System.Windows.Forms.RichTextBox)typeof(TeachingFileCommentsView).GetField("teachingFileComments", flags).GetValue(controller.CommentsView);
+                    Action<string> show = text =>
+                    {
+                        tree.SelectedNode = All(tree.Nodes).First(n => n.Text == text);
+                        typeof(TeachingFileView).GetMethod("DisplayTeachingFileDetails", flags).Invoke(controller.FoldersView, new object[] { tree.SelectedNode });
+                    };
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "CT HEAD follow-up"));
+
+                    show("CT HEAD");
+                    Assert.Equal("Epidural", box.Text);
+                    show("CT HEAD follow-up");
+                    Assert.Equal("", box.Text);
+                    controller.CommentsView.Save();
+                    var rows = System.Xml.Linq.XDocument.Load(kept).Root.Elements().Where(e => e.Name.LocalName == "DALTALIA_FOLDER_ITEM")
+                        .ToDictionary(e => e.Elements().Single(v => v.Name.LocalName == "ITEM_NAME").Value, e => e.Elements().Single(v => v.Name.LocalName == "ITEM_COMMENTS").Value);
+                    Assert.DoesNotContain("Epidural", rows["CT HEAD follow-up"]);
+                    Assert.Contains("Epidural", rows["CT HEAD"]);
+                }
+                finally
+                {
+                    controller.ShutDown();
+                    form.Dispose();
+                    ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                }
+            }
+        }
+
+        /// <summary>
         /// The text area shown (LR_VIEW > LR_TEXT_AREA) on its LR_TEACHING_FILES tab, the browser's folders and items loaded
         /// from the server: the browser's view, its tree in <paramref name="tree"/>.
         /// </summary>
