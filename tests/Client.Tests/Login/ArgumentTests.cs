@@ -46,6 +46,16 @@ namespace Client.Tests.Login
         }
 
         [Fact]
+        public void AnEprUrlNamingAPatientTwiceGivesThePatientTheAccessionsOfBothGroups()
+        {
+            var arguments = new ImpaxClientArguments(new[] { "zenladex://impax-client-epr?user=radiologist&patientid=P1^P2^P1&accession=A1^A2^A3|A4" });
+
+            var patients = (Hashtable)arguments.m_hashArguments["patientid"];
+            Assert.Equal(new[] { "A1", "A3", "A4" }, ((ArrayList)patients["P1"]).ToArray());
+            Assert.Equal(new[] { "A2" }, ((ArrayList)patients["P2"]).ToArray());
+        }
+
+        [Fact]
         public void AFullClientUrlIsNotAnEprStartAndShutdownStopsTheParsing()
         {
             var arguments = new ImpaxClientArguments(new[] { "zenladex://impax-client-full?shutdown=true&user=radiologist" });
