@@ -56,6 +56,15 @@ namespace Client.Tests.Login
         }
 
         [Fact]
+        public void AnEncodedAmpersandStaysInsideItsValue()
+        {
+            var arguments = new ImpaxClientArguments(new[] { "zenladex://impax-client-epr?user=radiologist&server=R%26D-pacs&patientid=P1&accession=A1" });
+
+            Assert.Equal("R&D-pacs", arguments.m_hashArguments["server"]);
+            Assert.Equal("radiologist", arguments.m_hashArguments["user"]);
+        }
+
+        [Fact]
         public void AFullClientUrlIsNotAnEprStartAndShutdownStopsTheParsing()
         {
             var arguments = new ImpaxClientArguments(new[] { "zenladex://impax-client-full?shutdown=true&user=radiologist" });
