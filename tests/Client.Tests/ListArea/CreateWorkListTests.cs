@@ -227,6 +227,54 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
+        public void ASignOffListOfTwoPhysiciansShowsTheReportsSignedToEitherOfThem()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        // The sign-off kind, its physicians tab: Berg and Diaz chosen, the role: OK.
+                        Find<TextBox>(dialog, "nameText").Text = "Berg and Diaz sign-off";
+                        var group = Find<ComboBox>(dialog, "groupCombo");
+                        group.SelectedItem = group.Items.Cast<object>().Single(i => i.ToString() == "LR_SIGNATURE_WORKLISTS");
+                        Find<TabControl>(dialog, "worklistTab").SelectedTab = Find<TabPage>(dialog, "signaturePage");
+                        var box = Find<ListBox>(dialog, "physicanListBox");
+                        box.SelectedItem = box.Items.Cast<object>().Single(p => p.ToString() == "Berg, Anna");
+                        box.SelectedItem = box.Items.Cast<object>().Single(p => p.ToString() == "Diaz, Clara");
+                        Node(All<ZenlaDex.Framework.GroupTree>(dialog).Single().Nodes, "Radiologist").Checked = true;
+                        Find<Button>(dialog, "okButton").PerformClick();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        // LR_NEW, the new list's Active box ticked, OK.
+                        var page = (StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single();
+                        page.Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        var grid = Find<C1.Win.C1FlexGrid.C1FlexGrid>(page, "standardWorklistGrid");
+                        DisplayTests.PumpUntil(() => grid.Rows.Count > 4);
+                        var cell = grid.GetCellRect(Enumerable.Range(1, grid.Rows.Count - 1).Single(r => (string)grid[r, "Name"] == "Berg and Diaz sign-off"), 1, false);
+                        typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                            .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0) });
+                        Find<Button>(library, "okButton").PerformClick();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    // In the list area: the report signed to Berg for sign-off (CT CHEST's); none is signed to Diaz.
+                    var signOff = (WorkListContentController)GrantedLogin.ListArea(controller).WorkLists.Single(w => w.WorkListDefinition.WorkListCaption == "Berg and Diaz sign-off");
+                    GrantedLogin.RunQuery(signOff, () => signOff.DoQuery(signOff.WorkListDefinition));
+                    Assert.Single(signOff.GetCurrentDataItems());
+                }
+                finally
+                {
+                    ApplicationConfiguration.Current.StandardWorkListsToLoad.Clear();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void ANewLocalCacheWorkListIsSavedWithTheCacheChosenOfTheNetworksCacheLocations()
         {
             using (var login = new GrantedLogin())
