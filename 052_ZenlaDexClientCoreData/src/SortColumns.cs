@@ -766,8 +766,8 @@ namespace ZenlaDex.Client.Core.Data
 			{
 				SortColumns.SortColumn sortCol = (SortColumns.SortColumn)this[longIndex];
 				// Names are compared in upper case, so names differing only in case count as the
-				// same column. A null name argument throws.
-				if (sortCol.Name != null && sortCol.Name.ToUpper() == name.ToUpper())
+				// same column. A null name argument matches no column.
+				if (name != null && sortCol.Name != null && sortCol.Name.ToUpper() == name.ToUpper())
 				{
 					sortIndex = longIndex;
 					break;
