@@ -123,6 +123,21 @@ namespace Client.Tests.Messaging
             Assert.True(DisplayTests.PumpUntil(() => chat.ConversationXml.Contains("got it")));
         }
 
+        [Fact]
+        public void EveryWebAddressInTheConversationBecomesALink()
+        {
+            anna.SendSimpleTextMessage("ws-anna", doctor, "the prior is at http://pacs.example/prior", MessagingStatus.Available);
+            ChatDialog chat = null;
+            Assert.True(DisplayTests.PumpUntil(() => (chat = Chat()) != null && chat.ConversationXml.Contains("pacs.example/prior")));
+            anna.SendSimpleTextMessage("ws-anna", doctor, "and the report at http://ris.example/report", MessagingStatus.Available);
+            Assert.True(DisplayTests.PumpUntil(() => chat.ConversationXml.Contains("ris.example/report")));
+
+            // The page with its links, as the window gives it its browser.
+            string page = (string)typeof(ChatDialog).GetMethod("ProcessLinks", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(chat, new object[] { Page(chat) });
+            Assert.Contains("OnUrlLinkClicked('http://pacs.example/prior')", page);
+            Assert.Contains("OnUrlLinkClicked('http://ris.example/report')", page);
+        }
+
         /// <summary>The chat window of this main window (one of an earlier test may have left its own).</summary>
         private ChatDialog Chat()
         {
