@@ -2,10 +2,13 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using C1.Win.C1FlexGrid;
 using ZenlaDex.ColumnSelector;
 using ZenlaDex.DataGrid;
+using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
+using ZenlaDex.User.Web.Services.Proxy;
 using ZenlaDex.WorkList;
 using Xunit;
 
@@ -50,6 +53,31 @@ namespace Client.Tests.ListArea
                     controller.ShutDown();
                 }
                 Assert.Contains("study.study_description", File.ReadAllText(Path.Combine(login.DataFolder, "preferences.xml")));
+            }
+        }
+
+        [Fact]
+        public void AWorkListLayoutTheUserKeptInTheOldTextFormatIsLoadedAtLogin()
+        {
+            using (var login = new GrantedLogin())
+            {
+                // The user's layout of a work list as an older client kept it: the columns as text, '~' between them.
+                LoginSession session = LoginSessionManager.GetDefaultSession();
+                var saved = new XmlDocument();
+                saved.LoadXml("<preferences><groups><group name=\"zenlaDex-PreferencesImpaxWorklistColumns\"><item name=\"main\" levelID=\"" + session.LoginResult.ProfileDn
+                    + "\"><ListRef_4711_ClusterId_1>study.patient_name~study.modality</ListRef_4711_ClusterId_1></item></group></groups></preferences>");
+                new UserWebService(session) { Url = login.Prefix + "AppServer/UserWebService.asmx" }.UpdatePreferences(saved.DocumentElement);
+
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    Assert.Equal(new[] { "study.patient_name", "study.modality" }, WorklistColumns.GetColumns(4711L, false));
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
             }
         }
     }
