@@ -215,6 +215,29 @@ namespace Client.Tests.ImageArea
             }
         }
 
+        /// <summary>A script's next patient while only tabs (set-aside patients) are open, the cycle list empty, leaves the display as it is.</summary>
+        [Fact]
+        public void AScriptsNextPatientWithAnEmptyCycleListLeavesTheDisplayAsItIs()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var display = Display(controller);
+                    Open(display, CtWorkListStudies(controller)[0]);
+                    ((ZenlaDex.Scripting.IScriptDisplay)display).NavigatePatient(ZenlaDex.Scripting.NavigateDirections.Next);
+                    Assert.Equal("P001", display.CurrentPatient.ThisPatient.PatientId.PatientId);
+                    Assert.Equal("P001", DisplayController.ImageViewer.GetCurrentPatient());
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
         [Fact]
         public void APatientClosedInTheCycleBarIsListedInItsRecentlyUsedMenu()
         {
