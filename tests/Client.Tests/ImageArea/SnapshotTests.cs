@@ -35,6 +35,31 @@ namespace Client.Tests.ImageArea
                 .Invoke(menu.MenuItems.Cast<DisplayMenuItem>().ElementAt(item), new object[] { EventArgs.Empty });
         }
 
+        /// <summary>The snapshot button clicked while the screen shows no study does nothing.</summary>
+        [Fact]
+        public void TheSnapshotButtonWithNoStudyOnTheScreenDoesNothing()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var display = DisplayTests.Display(controller);
+                    Assert.True(display.Initialize());
+                    Assert.Null(display.SelectedStudyOnScreen[0]);
+
+                    DisplayTests.FeatureClick(display, ImageAreaFeature.SnapShot);
+                    StudySnapshotList snapshots = SnapshotManager.GetInstance(0).CurrentSnapshots;
+                    Assert.True(snapshots == null || snapshots.Snapshots == null || snapshots.Snapshots.Count == 0);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
         [Fact]
         public void ASnapshotTakenInTheDisplayIsKeptOnTheServerThenRenamedAndCommentedFromItsMenu()
         {
