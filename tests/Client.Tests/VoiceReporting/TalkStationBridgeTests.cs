@@ -64,6 +64,34 @@ namespace Client.Tests.VoiceReporting
         }
 
         [Fact]
+        public void OfSeveralStudiesLoadedTheOneChosenIsOpenedInTalkStation()
+        {
+            bool loggedOn = false;
+            Controller.LoginCompleteDelegate loginComplete = () => loggedOn = true;
+            Controller.LoginComplete += loginComplete;
+            Controller.ReportingMethod = "Talk";
+            try
+            {
+                Assert.True(Controller.Initialize());
+                Controller.Logon("anna", "secret");
+                ServerMessagesTests.WaitFor(() => loggedOn);
+                var talkStation = (CApplicationClass)new CConnectorClass().TSApp;
+
+                // ACC21 dictated first (its report pending in TalkStation); then ACC21 and ACC22 loaded, ACC22 chosen.
+                Controller.LoadReport(new ArrayList { "ACC21" }, new ArrayList { "ACC21" });
+                ServerMessagesTests.WaitFor(() => talkStation.CountOrders == 1 && talkStation.get_Order(1) == "ACC21");
+                Assert.True(Controller.LoadReport(new ArrayList { "ACC21", "ACC22" }, new ArrayList { "ACC22" }));
+                ServerMessagesTests.WaitFor(() => talkStation.CountOrders == 1 && talkStation.get_Order(1) == "ACC22");
+            }
+            finally
+            {
+                Controller.LoginComplete -= loginComplete;
+                Controller.Logoff();
+                Controller.Uninitialize();
+            }
+        }
+
+        [Fact]
         public void AStudyATalkStationUserDictatesFromTheDisplayAndSignsInTalkStationIsDictatedAtTheServer()
         {
             using (var login = new Client.Tests.ListArea.GrantedLogin())
