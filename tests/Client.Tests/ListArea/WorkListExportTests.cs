@@ -78,5 +78,31 @@ namespace Client.Tests.ListArea
                 }
             }
         }
+
+        [Fact]
+        public void AWorkListExportedToAFileKeepsItsOwnRoleGroupForItsNextSave()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    WorkListContentController ctList;
+                    StudyOperationsTests.SelectA1005(controller, out ctList);
+                    string file = Path.Combine(login.DataFolder, "exported.xml");
+                    Assert.Equal(DialogResult.OK, new ZenlaDex.Pacs.Framework.WorklistImporterExporter().Export(ctList, file));
+
+                    // The file's group carries the role's DN; the work list shown (what a save of it sends) keeps the role's id.
+                    Assert.Equal("radiologists|CN=Radiologist,OU=Roles,DC=hospital,DC=example", XDocument.Load(file).Root.Descendants().Single(e => e.Name.LocalName == "GroupSecurityID").Value);
+                    Assert.Equal("radiologists", ctList.WorkListDefinition.WorkListDetails.ListGroup[0].GroupSecurityID);
+                }
+                finally
+                {
+                    ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().SessionData.Remove("RoleGuidCache");
+                    ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().SessionData.Remove("RoleDnCache");
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
