@@ -153,8 +153,8 @@ namespace ZenlaDex.Pacs.Framework
         public override int GetHashCode()
         {
             // This must use the same key as Equals, the StudyUid, or the hash contract breaks. A
-            // null StudyUid throws here, whereas Equals compares it without throwing.
-            return GlobalStudyId.StudyUid.GetHashCode();
+            // null StudyUid hashes to 0, as Equals compares it without throwing.
+            return GlobalStudyId.StudyUid == null ? 0 : GlobalStudyId.StudyUid.GetHashCode();
         }
 
         public override bool Equals(object obj)
