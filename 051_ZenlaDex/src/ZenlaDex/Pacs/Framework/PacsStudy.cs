@@ -153,8 +153,8 @@ namespace ZenlaDex.Pacs.Framework
         public override int GetHashCode()
         {
             // This must use the same key as Equals, the StudyUid, or the hash contract breaks. A
-            // null StudyUid throws here, whereas Equals compares it without throwing.
-            return GlobalStudyId.StudyUid.GetHashCode();
+            // null StudyUid hashes to 0, as Equals compares it without throwing.
+            return GlobalStudyId.StudyUid == null ? 0 : GlobalStudyId.StudyUid.GetHashCode();
         }
 
         public override bool Equals(object obj)
@@ -542,7 +542,7 @@ namespace ZenlaDex.Pacs.Framework
                     string patientName = (string)ColumnData[PatientNameAttribute];
                     // An ordinal, case-sensitive prefix check. A lowercase "teachingfile" does not
                     // match.
-                    if (patientName.StartsWith("TEACHINGFILE", StringComparison.Ordinal))
+                    if (patientName != null && patientName.StartsWith("TEACHINGFILE", StringComparison.Ordinal))
                     {
                         retVal = true;
                     }
@@ -869,10 +869,10 @@ namespace ZenlaDex.Pacs.Framework
                     }
 
                     List<StudyRetrieveData> priors = study.GetRelevantPriors(priorType);
-                    // A parent with no priors of this type returns null here, and the foreach
-                    // would then throw. FetchRelevantPriors catches that exception. In the async
-                    // path, the catch in RetrieveStudiesWithPriorsCallback handles it.
-                    foreach (StudyRetrieveData priorStudyRetrieveData in priors)
+                    // A parent with no priors of this type returns null here, which is treated
+                    // as an empty list. Other exceptions are caught by FetchRelevantPriors. In the async
+                    // path, the catch in RetrieveStudiesWithPriorsCallback handles them.
+                    foreach (StudyRetrieveData priorStudyRetrieveData in priors ?? new List<StudyRetrieveData>())
                     {
                         // we need to add the parent to the prior studies' parent list
                         foreach (PacsStudy priorStudy in priorStudies)
