@@ -69,6 +69,16 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 
 		private void jobMonitorModel_updateHappyCounts(int happyCount)
 		{
+			UpdateCount(jobMonitorView.UpdateForHappyCounts, happyCount);
+		}
+
+		private void jobMonitorModel_updateSadCounts(int sadCount)
+		{
+			UpdateCount(jobMonitorView.UpdateForSadCounts, sadCount);
+		}
+
+		private void UpdateCount(JobMonitorView.UpdateCountDelegate update, int count)
+		{
 			// Model callbacks may arrive on a worker thread; BeginInvoke marshals the update to
 			// the UI thread without blocking the caller.
 			lock (viewLock)
@@ -79,34 +89,11 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 				}
 				if (jobMonitorView.InvokeRequired)
 				{
-					object[] oa = new object[] {happyCount};
-					JobMonitorView.UpdateCountDelegate d = jobMonitorView.UpdateForHappyCounts;
-					jobMonitorView.BeginInvoke(d, oa);
+					jobMonitorView.BeginInvoke(update, new object[] {count});
 				}
 				else
 				{
-					jobMonitorView.UpdateForHappyCounts(happyCount);
-				}
-			}
-		}
-
-		private void jobMonitorModel_updateSadCounts(int sadCount)
-		{
-			lock (viewLock)
-			{
-				if (viewShutDown)
-				{
-					return;
-				}
-				if (jobMonitorView.InvokeRequired)
-				{
-					object[] oa = new object[] {sadCount};
-					JobMonitorView.UpdateCountDelegate d = jobMonitorView.UpdateForSadCounts;
-					jobMonitorView.BeginInvoke(d, oa);
-				}
-				else
-				{
-					jobMonitorView.UpdateForSadCounts(sadCount);
+					update(count);
 				}
 			}
 		}
