@@ -635,6 +635,7 @@ namespace ZenlaDex.TeachingFile
 
             // Setting the fields directly bypasses the add and remove accessors. This is meant for
             // shutdown only, when no new subscriptions are expected.
+            refreshFolderHandler = null;
             folderDataLoadedHandler = null;
             stationDataLoadedHandler = null;
             folderAndItemsLoadedHandler = null;
@@ -643,6 +644,7 @@ namespace ZenlaDex.TeachingFile
             itemUpdatedHandler = null;
             teachingFileUpdatedAsynchHandler = null;
             exceptionOccurredHandler = null;
+            statusCompleteHandler = null;
             asynchExceptionOccurredHandler = null;
         }
 
@@ -670,7 +672,11 @@ namespace ZenlaDex.TeachingFile
 
             // An exception here propagates to the public caller, and that caller rolls back the
             // edited fields.
-            bool changesMade = teachingFileService.UpdateFolderItem(teachingFileData, parentFolderId);
+            bool changesMade;
+            using (teachingFileService)
+            {
+                changesMade = teachingFileService.UpdateFolderItem(teachingFileData, parentFolderId);
+            }
 
             // The handler fires even when the service returns false, so the view always redraws
             // with the locally edited row.
@@ -703,31 +709,34 @@ namespace ZenlaDex.TeachingFile
             // The CallState is logged so the log shows whether an add or an update was sent.
             log.Debug("UpdateFolder(): WebService CallState is " + webCall);
             GlobalFolderId globalFolderRef;
-            switch (webCall)
+            using (teachingFileService)
             {
-                case CallState.Add:
-                    {
-                        //add a new folder
-                        globalFolderRef = teachingFileService.AddFolder(teachingFileData, parentFolderId);
+                switch (webCall)
+                {
+                    case CallState.Add:
+                        {
+                            //add a new folder
+                            globalFolderRef = teachingFileService.AddFolder(teachingFileData, parentFolderId);
 
-                        //update the dataset
-                        result = ProcessGlobalFolderInfo(globalFolderRef, teachingFileData, folderNode);
-                    }
-                    break;
-                case CallState.Update:
-                    {
-                        // Returns the folder's global id. It may be null or have an empty
-                        // FolderRef, and ProcessGlobalFolderInfo treats both as failure.
-                        globalFolderRef = teachingFileService.UpdateFolder(teachingFileData);
+                            //update the dataset
+                            result = ProcessGlobalFolderInfo(globalFolderRef, teachingFileData, folderNode);
+                        }
+                        break;
+                    case CallState.Update:
+                        {
+                            // Returns the folder's global id. It may be null or have an empty
+                            // FolderRef, and ProcessGlobalFolderInfo treats both as failure.
+                            globalFolderRef = teachingFileService.UpdateFolder(teachingFileData);
 
-                        //update the dataset
-                        result = ProcessGlobalFolderInfo(globalFolderRef, teachingFileData, folderNode);
-                    }
-                    break;
-                default:
-                    // Only reachable if a new CallState value is added without a matching case.
-                    log.Debug("UpdateFolder(): Recieved an unknown CallState " + webCall);
-                    break;
+                            //update the dataset
+                            result = ProcessGlobalFolderInfo(globalFolderRef, teachingFileData, folderNode);
+                        }
+                        break;
+                    default:
+                        // Only reachable if a new CallState value is added without a matching case.
+                        log.Debug("UpdateFolder(): Recieved an unknown CallState " + webCall);
+                        break;
+                }
             }
             return result;
         }
@@ -1702,6 +1711,10 @@ namespace ZenlaDex.TeachingFile
                 // must also handle it.
                 throw;
             }
+            finally
+            {
+                teachingFileService.Dispose();
+            }
         }
 
         /// <summary>
@@ -2544,6 +2557,10 @@ namespace ZenlaDex.TeachingFile
                     string errorMessage = LR.GetString("LR_ERROR_UPDATING_TEACHING_STUDY")+": " + existingItem["ITEM_NAME"] + "\r\n\r\n" + ex.Message;
 
                     ThrowAsynchExceptionOccurredEvent(ex, errorMessage);
+                    if (this.statusCompleteHandler != null)
+                    {
+                        statusCompleteHandler();
+                    }
                 }
                 finally
                 {
@@ -2553,14 +2570,13 @@ namespace ZenlaDex.TeachingFile
             else
             {
                 log.Debug("AddImageToExistingItem(): The list of images to add to an existing teaching file was either null or empty");
-            }
 
-            // Raised here right after the request is started or refused, and raised again by
-            // AddImageToExistingItemCallback. A successful start therefore produces two
-            // statusCompleteEvents.
-            if (this.statusCompleteHandler != null)
-            {
-                statusCompleteHandler();
+                // Raised here only when the request is refused; a started request is completed by
+                // AddImageToExistingItemCallback.
+                if (this.statusCompleteHandler != null)
+                {
+                    statusCompleteHandler();
+                }
             }
         }
 
