@@ -517,8 +517,8 @@ namespace ZenlaDex.TeachingFile
 				return;
 			}
 
-			// The loading placeholder is removed only once, on the first successful load.
-			if (0 < teachingFileFolders.Nodes.Count && teachingFileFolders.Nodes[FolderNode].Text == LR.LR.GetString("LR_LOADING"))
+			// The loading or unavailable placeholder is removed on the first successful load.
+			if (0 < teachingFileFolders.Nodes.Count && (teachingFileFolders.Nodes[FolderNode].Text == LR.LR.GetString("LR_LOADING") || (teachingFileFolders.Nodes[FolderNode].Text == LR.LR.GetString("LR_UNAVAILABLE") && !IsPopulated())))
 			{
 				teachingFileFolders.Nodes.Clear();
 			}
@@ -1940,7 +1940,7 @@ namespace ZenlaDex.TeachingFile
 			{
 				SendMessage(teachingFileFolders.Handle, 0x115, 1, 0);
 			}
-			else if (pos.Y < teachingFileFolders.Top + 40)
+			else if (pos.Y < 40)
 			{
 				SendMessage(teachingFileFolders.Handle, 0x115, 0, 0);
 			}
@@ -2132,9 +2132,9 @@ namespace ZenlaDex.TeachingFile
 
 			if (senderTeachingFileFolders != null)
 			{
-				// The selected node is expanded rather than e.Node, so data is fetched for the
-				// selection. ExpandNode only loads folders that have data rows.
-				var parentNode = senderTeachingFileFolders.SelectedNode;
+				// The node being expanded is used, so data is fetched for that folder.
+				// ExpandNode only loads folders that have data rows.
+				var parentNode = e.Node;
 
 				if (parentNode != null )
 				{
@@ -2217,10 +2217,9 @@ namespace ZenlaDex.TeachingFile
 							// that handler runs before addFolderEvent returns.
 							if (errorOccurred)
 							{
-								// The search starts at index 0 and tests for a result greater than
-								// 0, so a message that begins with the limit text is not matched
-								// and does not get the limit message.
-								if (errorOccurredMessage.ToUpper().IndexOf(LdapLimitReached, 0, errorOccurredMessage.Length) > 0)
+								// A message that contains the limit text anywhere gets the limit
+								// message.
+								if (errorOccurredMessage.ToUpper().IndexOf(LdapLimitReached, 0, errorOccurredMessage.Length) >= 0)
 								{
 									errorOccurredMessage = LR.LR.GetString("LR_TEACHING_FILE_FOLDER_ASSOCIATION_LIMIT_REACHED");
 								}
@@ -2357,6 +2356,7 @@ namespace ZenlaDex.TeachingFile
 
 				var nodeToAdd = TreeNodeBuilder.CreateItem(newTeachingFileData["ITEM_NAME"].ToString());
 				nodeToAdd.Tag = newTeachingFileData;
+				teachingFileParentNode.Nodes.Add(nodeToAdd);
 
 				teachingFileParentNode.Expand();
 				teachingFileFolders.SelectedNode = nodeToAdd;
@@ -2678,7 +2678,7 @@ namespace ZenlaDex.TeachingFile
                             //this is the home of a image scope function.
                             if (addImageItemEvent != null)
                             {
-                                addImageItemEvent(folderRef, itemName, studyUid2, imageUidList, currentNode.Parent.GlobalFolderId, teachingFileFolders.SelectedNode);
+                                addImageItemEvent(folderRef, itemName, studyUid2, imageUidList, currentNode.GlobalFolderId, teachingFileFolders.SelectedNode);
                             }
                         }
                     }
@@ -2770,7 +2770,7 @@ namespace ZenlaDex.TeachingFile
 					if (addStudyItemEvent != null)
                     {
 				        var currentNode = new TeachingFileNode(treeMap, teachingFileFolders.SelectedNode);
-						addStudyItemEvent(folderRef, itemName, studyUid, currentNode.Parent.GlobalFolderId, teachingFileFolders.SelectedNode);
+						addStudyItemEvent(folderRef, itemName, studyUid, currentNode.GlobalFolderId, teachingFileFolders.SelectedNode);
 					}
 				}
 			}
