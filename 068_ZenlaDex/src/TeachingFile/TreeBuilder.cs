@@ -81,14 +81,19 @@ namespace ZenlaDex.TeachingFile
                     var anscestors = new Stack();
                     TreeNode ancestor = child;
 
-                    // Ends only when an attached ancestor is reached. A node with no DataRow tag,
-                    // or a parent reference missing from the map, will not reach that exit.
+                    // Ends when an attached ancestor is reached. A node with no DataRow tag, or a
+                    // parent reference missing from the map, stops the walk and the chain is left
+                    // unattached.
                     while (ancestor.TreeView == null)
                     {
                         anscestors.Push(ancestor);
 
                         var aDataRow = ancestor.Tag as DataRow;
-                        if (aDataRow != null)
+                        if (aDataRow == null)
+                        {
+                            break;
+                        }
+                        else
                         {
                             // Folders use PARENT_FOLDER_REF and items use FOLDER_REF, told apart
                             // by the image index set in TreeNodeBuilder.
@@ -96,8 +101,16 @@ namespace ZenlaDex.TeachingFile
                                                          ? aDataRow["PARENT_FOLDER_REF"].ToString()
                                                          : aDataRow["FOLDER_REF"].ToString();
 
-                            this.map.TryGetFolder(parentReference, out ancestor);
+                            if (!this.map.TryGetFolder(parentReference, out ancestor))
+                            {
+                                break;
+                            }
                         }
+                    }
+
+                    if (ancestor == null || ancestor.TreeView == null)
+                    {
+                        continue;
                     }
 
                     // Enumerating a Stack yields the most recently pushed node first, which is the
@@ -116,9 +129,10 @@ namespace ZenlaDex.TeachingFile
             foreach (DataRow row in folderItems.Rows)
             {
                 TreeNode parentFolder;
-                if (!this.map.TryGetFolder(row["FOLDER_REF"].ToString(), out parentFolder))
+                if (!this.map.TryGetFolder(row["FOLDER_REF"].ToString(), out parentFolder) || parentFolder.TreeView == null)
                 {
-                    // Items whose folder is unknown are skipped and logged, not added to the tree.
+                    // Items whose folder is unknown, or left unattached by ConstructParentLineage,
+                    // are skipped and logged, not added to the tree.
                     log.Warn(string.Format( "Encountered an orphaned teaching file: ITEM_REF={0}, ITEM_NAME={1}, FOLDER_REF={2}",
                                                     row["ITEM_REF"], row["ITEM_NAME"], row["FOLDER_REF"]));
                     continue;
