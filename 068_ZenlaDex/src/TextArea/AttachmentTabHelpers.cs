@@ -114,8 +114,8 @@ namespace ZenlaDex.TextArea
 				string label = attSet.Label;
 				tp = new Crownwood.Magic.Controls.TabPage(label);
 				tp.Name = label;
-				// The Category is stored as the Tag, while FindMatchingTab compares the Tag with
-				// the Label.
+				// The Category is stored as the Tag (SelectAttachmentTab selects by it), while
+				// FindMatchingTab compares the Name with the Label.
 				tp.Tag = attSet.Category;
 				tp.Controls.Add(tabContentCtrl);
 				tCtrl.TabPages.Add(tp);
@@ -143,13 +143,7 @@ namespace ZenlaDex.TextArea
 			for (int i = 0; i < tCtrl.TabPages.Count && tp == null; i++)
 			{
 				tp = tCtrl.TabPages[i];
-				if (tp.Tag == null) //fixed TabPages have a null Tag, in running text area
-				{
-					tp = null;
-					continue;
-				}
-				// A non-string Tag would make this cast throw.
-				if ((string)tp.Tag != attSet.Label)
+				if (tp.Name != attSet.Label)
 				{
 					// This tab has another label - check next tab
 					tp = null;
@@ -210,8 +204,9 @@ namespace ZenlaDex.TextArea
 					}
 					
 				}
-				// The page is removed but not disposed here.
+				// The page is removed and disposed here.
 				tCtrl.TabPages.Remove(tp);
+				tp.Dispose();
 			}
 		}
 	}
