@@ -77,9 +77,11 @@ namespace ZenlaDex.TextArea
 				_formViewerControl.MouseUpInFormViewer += new FvMouseUpEventHandler(OnMouseUpInFormViewer);
 				_formViewerControl.ControlManipulated += new FvControlManipulatedEventHandler(OnControlManipulatedInFormViewer);
 			}
-			// Runs even when the form viewer is missing, in which case it throws on the null
-			// control.
-			LoadDefaultFormDefinition();
+			// Runs only when the form viewer is assigned.
+			if (_formViewerControl != null)
+			{
+				LoadDefaultFormDefinition();
+			}
 			return res;
 		}
 
