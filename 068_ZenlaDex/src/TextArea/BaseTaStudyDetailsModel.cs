@@ -106,7 +106,7 @@ namespace ZenlaDex.TextArea
                 }
                 catch ( Exception ex )
                 {
-                    Log.Error( "StoreValue: Failed to store the new value for \" + tpi.ToString() + \"on the model. " +
+                    Log.Error( "StoreValue: Failed to store the new value for " + tpi.ToString() + " on the model. " +
                                "Call to taskData.SetProperty generated the exception: " + ex.Message +
                                " Stored value is: " + ( value == null ? "{null}" : value.ToString() ) );
                     storeOk = false;
@@ -124,7 +124,7 @@ namespace ZenlaDex.TextArea
                     }
                     catch ( Exception ex )
                     {
-                        Log.Error( "StoreValue: Failed to Persist the new value for \" + tpi.ToString() + \" to " +
+                        Log.Error( "StoreValue: Failed to Persist the new value for " + tpi.ToString() + " to " +
                                    "the webserver. Call to taskData.PersistProperty generated the exception: " +
                                     ex.Message );
                     }
