@@ -72,9 +72,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Automation
                 serviceHost.Description.Behaviors.Add(stp);
             }
 
-            // Fault messages sent to automation clients carry the full server-side exception
+            // Fault messages sent to automation clients do not carry the server-side exception
             // details.
-            stp.IncludeExceptionDetailInFaults = true;
+            stp.IncludeExceptionDetailInFaults = false;
             serviceHost.AddServiceEndpoint(typeof(IMetadataExchange), MetadataExchangeBindings.CreateMexNamedPipeBinding(), "mex");
 
             serviceHost.Open();
