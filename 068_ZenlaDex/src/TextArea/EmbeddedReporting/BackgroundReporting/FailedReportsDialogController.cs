@@ -210,17 +210,19 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.BackgroundReporting
                 {
                     viewFont = GuiFonts.SmallRegular(ViewRegistry.Instance.ApplicationForm);
                 }
-                var failedReportsDialog = new FailedReportsDialog
+                using (var failedReportsDialog = new FailedReportsDialog
                     {
                         ViewFont = viewFont,
                         FormBorderStyle = FormBorderStyle.Sizable
-                    };
+                    })
+                {
                 // Subscribing before Initialize and ShowDialog ensures a double-click in the modal
                 // dialog reaches OpenSelectedItem.
                 failedReportsDialog.itemDoubleClickEvent += OpenSelectedItem;
                 failedReportsDialog.Initialize(this);
                 failedReportsDialog.StartPosition = FormStartPosition.CenterScreen;
                 failedReportsDialog.ShowDialog();
+                }
             }
             catch (Exception ex)
             {
