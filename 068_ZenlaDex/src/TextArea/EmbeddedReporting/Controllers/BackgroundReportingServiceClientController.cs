@@ -259,24 +259,27 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             switch (reportEditResult.resultCode)
             {
                 case ReportEditResultCode.ReportAvailable:
-                    // The upload runs on a pool thread, so the cache entry below may be written
-                    // after the upload has already started.
-                    new Action<BackgroundReportingServiceItem>(BackgroundAddBackgroundServiceItem).BeginInvoke(item, null, null);
                     NameType patientName = Model.PatientName;
                     // Indexer assignment, so a second send for the same report key replaces the
                     // earlier entry instead of throwing.
-                    CachedBRSItems[item.ReportKey] = new CachedBackgroundReportingServiceItem
+                    lock (CachedBRSItems)
                     {
-                        StudyUID = Model.LastRecievedStudyUid,
-                        OrderKey = PostStudyModel.OrderKey,
-                        OriginalReportKey = Model.OriginalReportKey,
-                        RequestDate = DateTime.Now,
-                        PatientName = patientName.LastName + ", " + patientName.FirstName
-                    };
+                        CachedBRSItems[item.ReportKey] = new CachedBackgroundReportingServiceItem
+                        {
+                            StudyUID = Model.LastRecievedStudyUid,
+                            OrderKey = PostStudyModel.OrderKey,
+                            OriginalReportKey = Model.OriginalReportKey,
+                            RequestDate = DateTime.Now,
+                            PatientName = patientName.LastName + ", " + patientName.FirstName
+                        };
+                    }
 
                     // the first time study is accepted to BackgroundReportingService, remove it from our report cache
                     RemoveReportFromCache(item.ReportKey);
 
+                    // The upload runs on a pool thread, so it is started only after the cache
+                    // entry above is written.
+                    new Action<BackgroundReportingServiceItem>(BackgroundAddBackgroundServiceItem).BeginInvoke(item, null, null);
                     return true;
                 // Shows a warning, reloads the shown report and restores the editor that
                 // ShowBRSMessage hid.
@@ -307,10 +310,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 Log.Error("BackgroundAddBackgroundServiceItem", ex);
                 BackgroundServiceProgressService.ShowServiceException(ViewRegistry.Instance.ApplicationForm, item.ReportKey);
-                // The entry may not exist yet, because the caller adds it after starting this
-                // call.
-                if (CachedBRSItems.ContainsKey(item.ReportKey))
-                    CachedBRSItems.Remove(item.ReportKey);
+                // The entry may already have been removed.
+                lock (CachedBRSItems)
+                {
+                    if (CachedBRSItems.ContainsKey(item.ReportKey))
+                        CachedBRSItems.Remove(item.ReportKey);
+                }
             }
         }
         
@@ -343,8 +348,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             try
             {
+                CachedBackgroundReportingServiceItem cachedItem;
+                lock (CachedBRSItems)
+                    cachedItem = CachedBRSItems[reportKey];
                 // if OriginalReportKey is different from 0 then this processed report is an addendum, so don't update status
-                if (CachedBRSItems[reportKey].OriginalReportKey != 0) return;                
+                if (cachedItem.OriginalReportKey != 0) return;                
 
                 PacsStudyStatus newStudyStatus;
                 // Every status except ReportVerified maps to Dictated; unlisted statuses return
@@ -369,7 +377,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         return;
                 }
                 // update PACSstudyStatus for a new report only
-                StudyStatusController.SetStudyStatusInImpaxForBackgroundReportingService(newStudyStatus, CachedBRSItems[reportKey].OrderKey, CachedBRSItems[reportKey].OriginalReportKey == 0 ? reportKey : CachedBRSItems[reportKey].OriginalReportKey);
+                StudyStatusController.SetStudyStatusInImpaxForBackgroundReportingService(newStudyStatus, cachedItem.OrderKey, cachedItem.OriginalReportKey == 0 ? reportKey : cachedItem.OriginalReportKey);
             }
             catch (Exception ex)
             {
@@ -382,7 +390,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                 // RemoveReportFromCache above reads the cache entry, so the entry must be removed
                 // only after it.
-                CachedBRSItems.Remove(reportKey);
+                lock (CachedBRSItems)
+                    CachedBRSItems.Remove(reportKey);
 
                 // refresh current study in the UI if shown in UI thread first!
                 if (reportKey == Model.ReportKey)
@@ -469,14 +478,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         private static void KillProcess()
         {
             Process[] myProcesses = Process.GetProcesses();
-            // Each host is asked to close its main window; if that fails it gets 10 seconds to
-            // exit, then is killed.
+            // Each host is asked to close its main window, then gets 10 seconds to exit before it
+            // is killed.
             myProcesses.Where(p => p.ProcessName.Contains(CServiceHost)).
                 Each(p =>
                          {
                                 // nicely exit
-                            if (p.CloseMainWindow())
-                                return;
+                            p.CloseMainWindow();
                                 // wait for host exit.
                             if (p.WaitForExit(10000))
                                 // don't wait forever
@@ -495,7 +503,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         {
             // Throws KeyNotFoundException if the report has no cache entry, so callers must have
             // added it first.
-            TaskData.Instance.ClearCacheOfReportInfoForStudy(CachedBRSItems[reportKey].StudyUID);
+            lock (CachedBRSItems)
+                TaskData.Instance.ClearCacheOfReportInfoForStudy(CachedBRSItems[reportKey].StudyUID);
             ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl.RemoveReportFromCacheTable(reportKey);
         }
 
