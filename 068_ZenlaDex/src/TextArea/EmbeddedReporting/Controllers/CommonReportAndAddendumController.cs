@@ -229,6 +229,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     {
                         CurrentState.CancelReport(new CancelReportEvent(this, null));
                         TypedOrOnlineController.RestartWord();
+                        return;
                     }
                     else
                     {
