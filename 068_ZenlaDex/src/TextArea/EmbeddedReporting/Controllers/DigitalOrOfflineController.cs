@@ -350,7 +350,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 ReportEditResult saveDictationResult = PostStudyModel.TaskData.SaveNewDictation(Model.EditReportExamKeys,
                     info, actionName, authorKey, TemplateKey, Model.IsPreliminary, Model.ReviewerKey, temp);
                 // Stays true unless a client-side offline submit, or marking the dictation as
-                // imported, fails; a failed save keeps it true.
+                // imported, fails; a failed save returns false at once.
                 bool tryingOffline = true;
 
                 if (saveDictationResult.resultCode == ReportEditResultCode.DictationCreatedSuccess)
@@ -400,9 +400,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 else
                 {
                     Log.Error("Failed to save new dictation");
-                    // After a failed save the report is cancelled, and because tryingOffline is
-                    // still true, the method still returns true below.
+                    // After a failed save the report is cancelled and false is returned.
                     CurrentState.CancelReport(new CancelReportEvent(null, null));
+                    return false;
                 }
 
 
@@ -519,9 +519,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 }
                 else
                 {
-                    // A failed edit is only logged; the method still clears the state and returns
-                    // true.
+                    // A failed edit is logged and false is returned, leaving the state as it is.
                     Log.Error("Failed to save edit dictation");
+                    return false;
                 }
 
                 Model.ClearEditStudyReportInfos();
