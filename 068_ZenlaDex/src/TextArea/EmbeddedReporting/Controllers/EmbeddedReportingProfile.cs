@@ -27,6 +27,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 			get
 			{
 				var userFlags = UserPreferences.Get("zenlaDex-PreferencesImpaxDisplayGeneral", "user_flags", IsNotStationSpecific);
+				if (userFlags == null)
+					return false;
 				var userFlagsDoc = XDocument.Parse(userFlags.OuterXml);
 				var values = userFlagsDoc.Descendants("strict_worklist_logic").Select(xelement => xelement.Value);
 				return 0 < values.Count() && XmlConvert.ToBoolean(values.First());
