@@ -107,8 +107,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
             // For an addendum the original report must also become "LB"; if that fails, the
             // dictation lock is reported as failed.
-            if (TypedOrOnlineController.IsAddendum && !SetReportToLetterBusy(Model.OriginalReportKey))
+            if (TypedOrOnlineController.IsAddendum && reportEditResult.resultCode == ReportEditResultCode.Locked
+                && !SetReportToLetterBusy(Model.OriginalReportKey))
             {
+                PostStudyModel.TaskData.UnLockDictationAndExams(Model.DictationKey, Model.Dictation.RisStatus);
                 return false;
             }
 
