@@ -212,7 +212,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         // Writing at machine scope needs elevated rights. Without them the
                         // SecurityException handler logs the failure, but the process-scope values
                         // already set stay in place.
-                        Environment.SetEnvironmentVariable(pathEnvironmentVariable, currentPath,
+                        string machinePath = Environment.GetEnvironmentVariable(pathEnvironmentVariable,
+                            EnvironmentVariableTarget.Machine);
+                        if (machinePath == null || !machinePath.Contains("%SpeechPATH%"))
+                        {
+                            machinePath += ";%SpeechPATH%;";
+                        }
+                        Environment.SetEnvironmentVariable(pathEnvironmentVariable, machinePath,
                             EnvironmentVariableTarget.Machine);
 
                         Environment.SetEnvironmentVariable("SpeechPATH", "%SMLOCALROOT%\\BIN\\;%SMSYSTEMROOT%",
