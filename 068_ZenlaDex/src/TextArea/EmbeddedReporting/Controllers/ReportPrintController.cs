@@ -54,11 +54,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     {
                         Form parent = ViewRegistry.Instance.EmbeddedReportingView.ParentForm;
                         // Centres the dialog within the parent's size, e.g. parent 1000 wide and
-                        // dialog 400 wide gives X = 300. The result is relative to the screen
-                        // origin, not to the parent's position.
+                        // dialog 400 wide gives X = 300 from the parent's left edge, so the
+                        // dialog sits over the parent.
                         sendOnDemand.Location = new Point(
-                        (parent.Right - parent.Left - sendOnDemand.Width) / 2,
-                        (parent.Bottom - parent.Top - sendOnDemand.Height) / 2);
+                        parent.Left + (parent.Right - parent.Left - sendOnDemand.Width) / 2,
+                        parent.Top + (parent.Bottom - parent.Top - sendOnDemand.Height) / 2);
                     }
 
                     ViewRegistry.Instance.TextAreaView.BringToFront();
@@ -77,12 +77,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                 if (TypedOrOnlineController.ReportEditControl.Print(askForPrinter, reportKey, Model.PatientKey))
                 {
-                    // The print key prefers the original report, but the status update uses the
-                    // prior key for every original-report or prior view and the report key
-                    // otherwise.
-                    int reportKeyToUseForUpdate = CurrentState is AbstractViewOriginalReportTabOrPriorState
-                                                      ? Model.PriorReportKey
-                                                      : Model.ReportKey;
+                    // The status update uses the same key as the printed report.
+                    int reportKeyToUseForUpdate = reportKey;
                     bool reportPrelimStatusToUse = CurrentState is AbstractViewOriginalReportTabOrPriorState
                                                        ? Model.PriorIsPriliminary
                                                        : Model.IsPreliminary;
@@ -118,7 +114,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     // Update through regular webservice call
                     PostStudyModel.TaskData.EditReportAndDictation(
                         new EditReportAndDictationParams(
-                            Model.ReportKey,
+                            reportKey,
                             "PL",
                             -1,
                             null,
