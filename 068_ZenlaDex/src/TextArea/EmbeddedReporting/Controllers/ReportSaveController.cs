@@ -444,7 +444,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                                 "study_uid=" + _study.Attributes["study.study_uid"];
                         }
                         timestamp.Reset();
-                        ClientPerformanceLogger.TextAreaValidateReportEnd(timestamp, instrumentationInfo);
+                        if (saveReportParams.SignDuringSave)
+                        {
+                            ClientPerformanceLogger.TextAreaValidateReportEnd(timestamp, instrumentationInfo);
+                        }
+                        else
+                        {
+                            ClientPerformanceLogger.TextAreaSaveReportEnd(timestamp, instrumentationInfo);
+                        }
                     }
 
 
