@@ -467,14 +467,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                                                                         saveResult.
                                                                             ReportDetailsContainerReportBody);
                                 // save the merged report
-                                saveResult = SaveMergedReportOnFullSign(mergedReport);
+                                saveResult = mergedReport != null ? SaveMergedReportOnFullSign(mergedReport) : saveResult;
                                 // setting the controller state depending on saveResult.OK == true
                                 // and additionally setting a a flag
                                 // which is evaluated by the methode
                                 // BookmarkAddendum, which will be invoked
                                 // most probably 
                                 // after the EventSignoffStop has been returned by the SignoffDialog
-                                if (!saveResult.SizeExceededMax)
+                                if (mergedReport != null && !saveResult.SizeExceededMax)
                                 {
                                     // The state moves to viewing the validated report only when
                                     // the merged save fully validated and did not exceed the size
@@ -699,7 +699,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             catch (Exception exc)
             {
                 // Any failure during the merge is logged and swallowed, so the method then returns
-                // null and the caller goes on to save with a null body.
+                // null and the caller does not save a merged report.
                 log.Error(MethodBase.GetCurrentMethod().Name, exc);
             }
             return mergedBody;
