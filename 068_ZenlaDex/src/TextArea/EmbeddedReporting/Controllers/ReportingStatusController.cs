@@ -126,13 +126,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             ReportingStatusInfo tempMsgStatus = new ReportingStatusInfo();
             if (report.OriginalReportDetails != null)
             {
-                // This is the same object as the original's status info, so changing its code or
-                // date below changes that status as well.
+                // This is the same object as the original's status info; the branches below set
+                // their own object before changing a code or date.
                 tempMsgStatus = report.OriginalReportDetails.ReportingStatusInfo;
                 if (new[] { "AD", "AP", "AR" }.Contains(report.OriginalReportDetails.ReportingStatusInfo.Code) && ControllerRegistry.Instance.TypedOrOnlineController.Model.ReportStatus == ReportStatusCode.Locked)
                 {
                     // Code comes from the original report, but date and owner come from the
                     // addendum's own status.
+                    tempMsgStatus = new ReportingStatusInfo();
                     tempMsgStatus.Code = "ADD_LB";
                     tempMsgStatus.Date = report.ReportingStatusInfo.Date;
                     tempMsgStatus.Owner = report.ReportingStatusInfo.Owner;
