@@ -463,7 +463,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
             {
                 try
                 {
-                    Process process = new Process();
+                    using (Process process = new Process())
+                    {
                     process.StartInfo.FileName = "TNSPING.EXE";
                     // Embedded quotes are stripped and trailing backslashes are trimmed before the
                     // name is wrapped in quotes, so it is passed as one argument. For example,
@@ -509,6 +510,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
                     {
                         result.status = TestResultStatus.Failed;
                         result.remark = LR.GetString("LR_TEST_FAILED_TNSPING_DATABASE_CONNECTION");
+                    }
                     }
                 }
                 catch (Exception e)
@@ -673,9 +675,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
             // Remove last path separator if present
             if ((ModulePath.Length > 1) && (ModulePath[ModulePath.Length - 1] == '\\'))
             {
-                // The return value of string.Remove is not assigned, so the directory string is
-                // used as it was.
-                ModulePath.Remove(ModulePath.Length - 1, 1);
+                ModulePath = ModulePath.Remove(ModulePath.Length - 1, 1);
             }
 
             Paths.Add(ModulePath);
@@ -684,7 +684,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
             // Remove last path separator if present
             if ((CurrentDirectory.Length > 1) && (CurrentDirectory[CurrentDirectory.Length - 1] == '\\'))
             {
-                CurrentDirectory.Remove(CurrentDirectory.Length - 1, 1);
+                CurrentDirectory = CurrentDirectory.Remove(CurrentDirectory.Length - 1, 1);
             }
 
             if (Paths.Contains(CurrentDirectory) == false)
@@ -696,7 +696,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
             // Remove last path separator if present
             if ((SystemDirectory.Length > 1) && (SystemDirectory[SystemDirectory.Length - 1] == '\\'))
             {
-                SystemDirectory.Remove(SystemDirectory.Length - 1, 1);
+                SystemDirectory = SystemDirectory.Remove(SystemDirectory.Length - 1, 1);
             }
 
             if (Paths.Contains(SystemDirectory) == false)
@@ -721,7 +721,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
                     // Remove last path separator if present
                     if ((EnvPath.Length > 1) && (EnvPath[EnvPath.Length - 1] == '\\'))
                     {
-                        EnvPath.Remove(EnvPath.Length - 1, 1);
+                        EnvPath = EnvPath.Remove(EnvPath.Length - 1, 1);
                     }
 
                     if (Paths.Contains(EnvPath) == false)
