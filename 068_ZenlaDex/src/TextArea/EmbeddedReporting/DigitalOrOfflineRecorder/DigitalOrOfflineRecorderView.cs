@@ -208,6 +208,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
 
             recordBlink = new Timer() { Interval = 1000 };
             recordBlink.Tick += new EventHandler(recordBlink_Tick);
+            Disposed += (s, e) => { recordBlink.Stop(); recordBlink.Dispose(); };
         }
 
         /// <summary>
@@ -316,9 +317,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
         }
         private void positionBar_MouseUp(object sender, MouseEventArgs e)
         {
-            // The mouse X pixel is passed as the position, unlike the PositionChanged handler,
-            // which passes the bar's own Position value.
-            digitalOrOfflineController.SetPosition(e.X);
+            // Like the PositionChanged handler, this passes the bar's own Position value.
+            digitalOrOfflineController.SetPosition(positionBar.Position);
         }
         private void MarkBeginButton_Event(Object sender, EventArgs e)
         {
