@@ -72,7 +72,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
 			}
 			barX = border;
 			barWidth = Width - (border * 2);
-			barY = (Height - sliderWidth) / 2;
+			barY = (Height - barHeight) / 2;
 
 			sliderY = (Height - sliderHeight) / 2;
 		}
