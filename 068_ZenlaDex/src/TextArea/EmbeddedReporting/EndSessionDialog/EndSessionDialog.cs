@@ -216,6 +216,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.EndSessionDialog
                     // closes.
                     dialogResult = ShowDialog(ViewRegistry.Instance.ApplicationForm);
 
+                    // The auto-close interval belongs to this showing only.
+                    timer.Stop();
+
                     IsVisible = false;
                 }
             }
