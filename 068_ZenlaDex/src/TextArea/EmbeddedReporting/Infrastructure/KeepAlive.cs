@@ -8,7 +8,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 
 	/// <summary>
 	/// Process-wide singleton that restarts listed processes once they no longer appear by name.
-	/// The process list is an unsynchronised ArrayList shared with the watcher thread.
+	/// The process list is an ArrayList shared with the watcher thread and guarded by its SyncRoot.
 	/// </summary>
 	public class KeepAlive
 	{
@@ -22,10 +22,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 		private int _interval = 500;
 		private readonly ArrayList _processes = new ArrayList();
 		/// <summary>
-		/// Not volatile and not locked, so the watcher thread may not see Stop's write right away,
-		/// and two racing Start calls could both start a thread.
+		/// Volatile so the watcher thread sees Stop's write. Start checks and sets it under _startLock.
 		/// </summary>
-		private bool _threadRunning;
+		private volatile bool _threadRunning;
+		private readonly object _startLock = new object();
 
 		private KeepAlive() 
 		{
@@ -68,24 +68,27 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 			process.Friendlyname = name.Substring(0, i);
 			bool found = false;
 
-			for (i = 0; i < _processes.Count; i++)
+			lock (_processes.SyncRoot)
 			{
-				// Default struct equality compares all three fields, so the same name with a
-				// different path counts as a new entry.
-				if (((KeepAliveProcess) _processes[i]).Equals(process))
+				for (i = 0; i < _processes.Count; i++)
 				{
-					found = true;
+					// Default struct equality compares all three fields, so the same name with a
+					// different path counts as a new entry.
+					if (((KeepAliveProcess) _processes[i]).Equals(process))
+					{
+						found = true;
+					}
 				}
-			}
 
-			if (!found)
-			{
-				_processes.Add(process);
-				Log.Info("process added");
-			}
-			else
-			{
-				Log.Info("process not added - allready present");
+				if (!found)
+				{
+					_processes.Add(process);
+					Log.Info("process added");
+				}
+				else
+				{
+					Log.Info("process not added - allready present");
+				}
 			}
 
 			// Returns true for a duplicate as well. The result only means the name had a usable
@@ -110,7 +113,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 		public void ClearProcesses()
 		{
 			Log.Info("_processes cleared");
-			_processes.Clear();
+			lock (_processes.SyncRoot)
+			{
+				_processes.Clear();
+			}
 		}
 
 		/// <summary>
@@ -119,15 +125,23 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 		/// </summary>
 		public void Start()
 		{
-			if (!_threadRunning)
+			lock (_startLock)
 			{
-				_threadRunning = true;
-				// The thread is a foreground thread, so a running loop keeps the process alive
-				// until Stop is called.
-				ThreadStart threadStart = CheckProcesses;
+				if (!_threadRunning)
+				{
+					if (_keepAliveThread != null)
+					{
+						_keepAliveThread.Join();
+					}
 
-				_keepAliveThread = new Thread(threadStart);
-				_keepAliveThread.Start();
+					_threadRunning = true;
+					// The thread is a foreground thread, so a running loop keeps the process alive
+					// until Stop is called.
+					ThreadStart threadStart = CheckProcesses;
+
+					_keepAliveThread = new Thread(threadStart);
+					_keepAliveThread.Start();
+				}
 			}
 		}
 
@@ -143,7 +157,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 			for (int i = 0; i < _processes.Count; i++)
 			{
 				// Kills every process with a matching friendly name, including ones this class
-				// never started. An exception from Kill is not caught here.
+				// never started. An exception from Kill is logged, and the others are still killed.
 				KillProcess((KeepAliveProcess) _processes[i]);
 			}
 		}
@@ -162,11 +176,17 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 
 			while(_threadRunning)
 			{
-				// Count is read on each pass, so AddProcess or ClearProcesses on another thread
-				// can change the list mid-iteration.
-				for (int i = 0; i < _processes.Count; i++)
+				// A snapshot is taken under the list lock, so AddProcess or ClearProcesses on
+				// another thread cannot change it mid-iteration.
+				object[] snapshot;
+				lock (_processes.SyncRoot)
 				{
-					CheckProcess((KeepAliveProcess) _processes[i]);
+					snapshot = _processes.ToArray();
+				}
+
+				for (int i = 0; i < snapshot.Length; i++)
+				{
+					CheckProcess((KeepAliveProcess) snapshot[i]);
 				}
 
 				Thread.Sleep(_interval);
@@ -182,12 +202,19 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 				// Any process with the same name counts as alive, whoever started it.
 				Process[] p = Process.GetProcessesByName(process.Friendlyname);
 
+				foreach (Process t in p)
+				{
+					t.Dispose();
+				}
+
 				if (p.Length < 1)
 				{
 					Log.Info("process " + process.Name + " down - restarting...");
 					// Started by Name only, with no path, so it has to be resolvable through the
 					// usual shell lookup.
-					Process.Start(process.Name);
+					using (Process.Start(process.Name))
+					{
+					}
 				}
 			}
 			catch(Exception e)
@@ -204,7 +231,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 
 			foreach (Process t in p)
 			{
-				t.Kill();
+				try
+				{
+					t.Kill();
+				}
+				catch (Exception e)
+				{
+					Log.Error(e.Message);
+				}
 			}
 		}
 
