@@ -47,9 +47,16 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 			ShowHelp              = oPrintDlg.ShowHelp;	
 			ShowStatusDialog      = oPrintDlg.ShowStatusDialog;
 			Parent                = oPrintDlg.Parent;
-			// The copied delegate still targets the source instance, so a confirmed copy prints
-			// the source's Document with the source's settings.
-			HandlePrintEvent	  = oPrintDlg.HandlePrintEvent;
+			// Handlers bound to the source instance are rebound to this copy, so a confirmed copy
+			// prints its own Document with its own settings.
+			HandlePrintEvent	  = null;
+			if (oPrintDlg.HandlePrintEvent != null)
+			{
+				foreach (Delegate d in oPrintDlg.HandlePrintEvent.GetInvocationList())
+				{
+					HandlePrintEvent += (d.Target == (object)oPrintDlg) ? (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this, d.Method) : (EventHandler)d;
+				}
+			}
 		}
 		#endregion
 
@@ -224,6 +231,33 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
             public IntPtr hSetupTemplate = System.IntPtr.Zero;
 			public PRINTDLG(){}
 		}
+
+		[
+			StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto),
+			ComVisible(false)
+		]
+		internal class PRINTDLG_64
+		{
+			public int    lStructSize;
+			public IntPtr hwndOwner;
+			public IntPtr hDevMode;
+			public IntPtr hDevNames;
+			public IntPtr hDC = System.IntPtr.Zero;
+			public int    Flags;
+			public short  FromPage;
+			public short  ToPage;
+			public short  MinPage;
+			public short  MaxPage;
+			public short  Copies;
+			public IntPtr hInstance = System.IntPtr.Zero;
+			public IntPtr lCustData = System.IntPtr.Zero;
+			public PrintHookProc lpfnPrintHook;
+			public IntPtr lpfnSetupHook = System.IntPtr.Zero;
+			public IntPtr lpPrintTemplateName = System.IntPtr.Zero;
+			public IntPtr lpSetupTemplateName = System.IntPtr.Zero;
+			public IntPtr hPrintTemplate = System.IntPtr.Zero;
+			public IntPtr hSetupTemplate = System.IntPtr.Zero;
+		}
 		#endregion
 
 		#region DLL Import
@@ -234,6 +268,17 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
         ]
         [return: MarshalAsAttribute(UnmanagedType.Bool)]
         static extern bool PrintDlg([In, Out] PRINTDLG lppd);
+
+		[	
+			DllImport("comdlg32.dll",
+				 CharSet=CharSet.Auto, 
+				 SetLastError=false)
+        ]
+        [return: MarshalAsAttribute(UnmanagedType.Bool)]
+        static extern bool PrintDlg([In, Out] PRINTDLG_64 lppd);
+
+		[DllImport("kernel32.dll")]
+		static extern IntPtr GlobalFree(IntPtr hMem);
 		#endregion
 
 		#endregion
@@ -474,13 +519,15 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 			this.OnLoad(null, null);
 
 			// Show the dialog 
-			dialogAccepted = PrintDlg(ppd);
+			dialogAccepted = (IntPtr.Size == 8) ? PrintDlg64(ppd) : PrintDlg(ppd);
 
 
 			// Copied back regardless of the result, so whatever handles PrintDlg left in ppd
 			// become the settings' printer and page setup.
 			printerSettings.SetHdevmode(ppd.hDevMode);
 			printerSettings.SetHdevnames(ppd.hDevNames);
+			GlobalFree(ppd.hDevMode);
+			GlobalFree(ppd.hDevNames);
 
 			/*
 			 * Invoke OnClosing after closing Win32 dialog.	  
@@ -516,9 +563,26 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 		}
 		#endregion
 
-		internal delegate System.IntPtr PrintHookProc(System.IntPtr hWnd, ushort msg, int wParam, int lParam);
+		private static bool PrintDlg64(PRINTDLG ppd)
+		{
+			PRINTDLG_64 pd = new PRINTDLG_64();
+			pd.lStructSize   = Marshal.SizeOf(pd);
+			pd.hwndOwner     = ppd.hwndOwner;
+			pd.hDevMode      = ppd.hDevMode;
+			pd.hDevNames     = ppd.hDevNames;
+			pd.Flags         = ppd.Flags;
+			pd.lpfnPrintHook = ppd.lpfnPrintHook;
+			bool bResult = PrintDlg(pd);
+			ppd.hDevMode  = pd.hDevMode;
+			ppd.hDevNames = pd.hDevNames;
+			ppd.hDC       = pd.hDC;
+			ppd.Flags     = pd.Flags;
+			return bResult;
+		}
 
-		internal IntPtr PrintHookProcImpl(IntPtr hPrintDlgWnd, ushort msg, int wParam, int lParam)
+		internal delegate System.IntPtr PrintHookProc(System.IntPtr hWnd, ushort msg, IntPtr wParam, IntPtr lParam);
+
+		internal IntPtr PrintHookProcImpl(IntPtr hPrintDlgWnd, ushort msg, IntPtr wParam, IntPtr lParam)
 		{
 			switch (msg)
 			{
@@ -554,13 +618,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 					//
 					if (m_normalWidth < 1 || m_normalHeight < 1)
 					{
-						// Because hWnd is the dialog itself, this helper returns coordinates
-						// relative to Parent's client area.
-						GetWindowRect(this.Handle, ref oDefaultRect);
-						m_normalLeft= oDefaultRect.Left;
-						m_normalTop = oDefaultRect.Top ;
-						m_normalWidth = oDefaultRect.Width;
-						m_normalHeight = oDefaultRect.Height;
+						// Screen coordinates, as SetWindowPos expects for the top-level dialog.
+						RECT rect = new RECT();
+						Win32Utilities.GetWindowRect(this.Handle, ref rect);
+						m_normalLeft= rect.left;
+						m_normalTop = rect.top;
+						m_normalWidth = rect.right - rect.left;
+						m_normalHeight = rect.bottom - rect.top;
 					}
 					#endregion
 
@@ -588,7 +652,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 				}
 				case Win32Utilities.WM_NOTIFY:
 				{
-					IntPtr rMemory = new System.IntPtr(lParam);
+					IntPtr rMemory = lParam;
 					OfNotify ofn = (OfNotify)Marshal.PtrToStructure(rMemory, typeof(OfNotify));
 					ushort code = ofn.hdr.code;
 
