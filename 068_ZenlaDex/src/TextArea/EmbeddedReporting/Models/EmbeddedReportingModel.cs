@@ -534,13 +534,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Models
 		{
 			get 
 			{ 
-				return ApplicationContext.Current.ProxyFromList.Contains(AuthorKey); 
+				return ApplicationContext.Current.ProxyFromList != null &&
+					ApplicationContext.Current.ProxyFromList.Contains(AuthorKey); 
 			}
 		}
 
 		public bool IsUserInSignOffProxyListOfReviewer
 		{
-			get { return ApplicationContext.Current.ProxyFromList.Contains(ReviewerKey); }
+			get { return ApplicationContext.Current.ProxyFromList != null && ApplicationContext.Current.ProxyFromList.Contains(ReviewerKey); }
 		}
 
 		public string DictationStatus { get; set; }
