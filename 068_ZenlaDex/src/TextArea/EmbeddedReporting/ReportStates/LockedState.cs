@@ -272,12 +272,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                 }
 
                     // unlock dictation if present and unlock was not done after crash
-                    if ((AbstractApplicationState.ReportingModel.Dictation != null) && (AbstractApplicationState.ReportingModel.Dictation.DictationStatus == DictationStatus.Unlocked)
+                    if ((AbstractApplicationState.ReportingModel.Dictation != null) && (AbstractApplicationState.ReportingModel.Dictation.DictationStatus != DictationStatus.Unlocked)
                         && (AbstractApplicationState.ReportingModel.Dictation.LastDictatingWorkstation == Environment.MachineName)
                         )
                     {
                         // only client crashes during transc/corr/rcg are considered "unsafe"
-                        if ((AbstractApplicationState.ReportingModel.Dictation.LastChangedBy.ToUpper() == ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().UserId.ToUpper()) &&
+                        if ((AbstractApplicationState.ReportingModel.Dictation.LastChangedBy != null) &&
+                            (AbstractApplicationState.ReportingModel.Dictation.LastChangedBy.ToUpper() == ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().UserId.ToUpper()) &&
                             (AbstractApplicationState.ReportingModel.Dictation.RisStatus != "IN_TRAN") &&
                             (AbstractApplicationState.ReportingModel.Dictation.RisStatus != "IN_CORR") &&
                             (AbstractApplicationState.ReportingModel.Dictation.RisStatus != "IN_RCG"))
