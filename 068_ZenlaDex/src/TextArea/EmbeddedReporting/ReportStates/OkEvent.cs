@@ -82,9 +82,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                 // separately created empty EventArgs is reported by its type name instead.
                 if ( EventArgs == EventArgs.Empty )
                 {
-                    // No line break follows here, unlike the other branches, so text appended by a
-                    // subclass starts on the same line.
-                    sb.Append( "EventArgs Empty." );
+                    // A line break follows here, as in the other branches, so text appended by a
+                    // subclass starts on its own line.
+                    sb.AppendFormat( "EventArgs Empty.{0}", Environment.NewLine );
                 }
                 else
                 {
