@@ -53,14 +53,15 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
 
         private void dispatchControlEvent(ControlAction action)
         {
-            if(bk != null)
+            ControlEventHandler handler = bk;
+            if(handler != null)
             {
                 if (log.IsInfoEnabled)
                 {
                     log.Info ("dispatchControlEvent - " + action.ToString ());
                 }
                  // Runs the handlers on the thread that raised the device event.
-                 bk(this, new ControlEventArgs(action));
+                 handler(this, new ControlEventArgs(action));
             }
         }
 
@@ -82,10 +83,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
             
             // The path is relative, so the working directory is tried first and then the
             // executable's folder.
-            initSpeechMikeConfig("SpeechMike.config.xml");
-            // Set after the load regardless of its outcome; validationCallBack is the only place
-            // that clears it.
+            // Set before the load; validationCallBack and a failed load clear it.
             initSuccess = true;
+            initSpeechMikeConfig("SpeechMike.config.xml");
   
             if (log.IsInfoEnabled)
             {
@@ -124,11 +124,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
                 srcReader.XmlResolver = null;
                 
                 XmlReaderSettings settings = new XmlReaderSettings();
+                settings.CloseInput = true;
                 settings.ValidationEventHandler += new System.Xml.Schema.ValidationEventHandler(validationCallBack);
   
-                XmlReader reader = XmlReader.Create(srcReader, settings);
                 XmlDocument doc = new System.Xml.XmlDocument();
-                doc.Load(reader);
+                using (XmlReader reader = XmlReader.Create(srcReader, settings))
+                {
+                    doc.Load(reader);
+                }
 
                 XmlNodeList controlDeviceNodeList = doc.GetElementsByTagName("event");
 
@@ -161,7 +164,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
                     log.Info ("Initialise SpeechMike Configuration XML failure");
                     log.Info (exc.Message);
                 }
-
+                log.Error ("Initialise SpeechMike Configuration XML failure: " + exc.Message);
+                initSuccess = false;
             }
         }
 
