@@ -62,7 +62,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.StandardText
 
             if (!String.IsNullOrEmpty(enc.GetString(postFixText)) && !String.IsNullOrEmpty(postFixPhonetic))
             {
-                isInitOk = (isInitOk && AddTranscriptionWord(enc.GetString(this.postFixText), this.postFixPhonetic));
+                isInitOk = (AddTranscriptionWord(enc.GetString(this.postFixText), this.postFixPhonetic) && isInitOk);
             }
         }
         #endregion
