@@ -713,9 +713,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.StandardText{
             // After a refill, the remembered node belongs to the cleared tree. It is re-pointed to
             // the first new node with the same text, compared case-insensitively, and that node's
             // ancestors are expanded. The tree's SelectedNode itself is not set.
-            if (previousSelectedUserNode != null)
+            if (previousSelectedUserNode != null && !FindNodeInHierarchy(treeUser, previousSelectedUserNode.Text))
             {
-                FindNodeInHierarchy(treeUser, previousSelectedUserNode.Text);
+                previousSelectedUserNode = null;
             }
         }
 
@@ -1306,18 +1306,18 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.StandardText{
                                                            out standardTextSuffixPhonetics);
 
                 Log.DebugFormat(
-                    "standardTextCurrentLanguageId = %1,standardTextPrefix = %2 standardTextPrefixPhonetics = %3",
+                    "standardTextCurrentLanguageId = {0},standardTextPrefix = {1} standardTextPrefixPhonetics = {2}",
                     standardTextCurrentLanguageId
                     ,
                     standardTextPrefix
                     ,
                     standardTextPrefixPhonetics);
-                Log.DebugFormat("standardTextSuffix = %1 standardTextSuffixPhonetics = %2", standardTextSuffix,
+                Log.DebugFormat("standardTextSuffix = {0} standardTextSuffixPhonetics = {1}", standardTextSuffix,
                                 standardTextSuffixPhonetics);
 
                 if (ReportStates.EmbeddedReportingContext.Instance.EmbeddedReportingModel.UseInteractive)
                     {
-                        Log.DebugFormat("extendedStandardReport.Report.LanguageId (%1) != standardTextCurrentLanguageId (%2)",
+                        Log.DebugFormat("extendedStandardReport.Report.LanguageId ({0}) != standardTextCurrentLanguageId ({1})",
                                 extendedStandardReport.Report.LanguageId, standardTextCurrentLanguageId);
                         //edit only if currelangid (interactive) == standardtext langid
                         //allow old xml schema without languageid (only load from xml, not from table)
