@@ -78,6 +78,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.StandardText
             catch (Exception e)
             {
                 log.Error(e);
+                GenericDialog.Show(ViewRegistry.Instance.ApplicationForm,
+                                   LanguageResources.LR.GetString("LR_STANDARD_TEXT_ERROR_WHILE_CREATING"),
+                                   LanguageResources.LR.GetString("LR_ERROR"),
+                                   GenericDialog.GenericDialogButtons.OK,
+                                   MessageBoxIcon.Error);
             }
             finally
             {
