@@ -394,6 +394,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
                 catch (Exception e)
                 {
                     Log.Error("Error in StandardTexteditor", e);
+                    Close();
+                    return false;
                 }
                 Close();
                 return true;
@@ -753,6 +755,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
             // The observer is unregistered first, so no state callback can reach controls that are
             // being disposed.
             FacadeInteractive.Instance().UnregisterObserver(this);
+            if (volumeTimer != null)
+            {
+                volumeTimer.Dispose();
+                volumeTimer = null;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
