@@ -33,6 +33,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SyncProfiles
             // Plain sync is disabled when there is no user name, which leaves only the
             // delete-and-sync choice usable.
             sync.Enabled = !string.IsNullOrEmpty(Interactive.FacadeInteractive.Instance().UserName);
+            if (!sync.Enabled)
+            {
+                deleteSync.Checked = true;
+            }
         }
 
         /// <summary>
