@@ -454,7 +454,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
                     {
                         if (useAdaptation)
                         {                                                     
-                            if (acousticAdaptationEnabled)
+                            if (acousticAdaptationEnabled && dictationBodies != null)
                             {
                                 // This value stays as the result only if the submit call sets no
                                 // other code. It marks an attempted but unconfirmed adaptation, as
@@ -470,7 +470,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
                                 {
                                     // Indexes 0, 1 and 2 follow the DOC, SRR and WAV order that
                                     // GetDictationBodies fills in. If that method returned null
-                                    // because a temp file was missing, this call would throw.
+                                    // because a temp file was missing, this call is skipped.
                                     if (FacadeInteractive.Instance().SubmitDictationForAdaptation(
                                                             dictationBodies[0].Value,
                                                             dictationBodies[1].Value,
@@ -569,8 +569,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
             string filename;
 
             // A cached copy is reused only when all three temp files for this report are still on
-            // disk. Otherwise a new set is written, and the Add calls below would throw on a
-            // duplicate key if any one of the three entries were still in its table.
+            // disk. Otherwise a new set is written, and it replaces any of the three entries that
+            // are still in their tables.
             if (iaDocFileTable.ContainsKey(reportKey) && File.Exists((string)iaDocFileTable[reportKey]) && srrFileTable.ContainsKey(reportKey) && File.Exists((string)srrFileTable[reportKey]) && wavFileTable.ContainsKey(reportKey) && File.Exists((string)wavFileTable[reportKey]))
             {
                 tempIADocFileName = (string)iaDocFileTable[reportKey];
@@ -613,9 +613,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
                     }
                 }
 
-                iaDocFileTable.Add(reportKey, tempIADocFileName);
-                srrFileTable.Add(reportKey, tempSrrFileName);
-                wavFileTable.Add(reportKey, tempWavFileName);
+                iaDocFileTable[reportKey] = tempIADocFileName;
+                srrFileTable[reportKey] = tempSrrFileName;
+                wavFileTable[reportKey] = tempWavFileName;
             }
 
             bool wordVisScreenStatus = Visible;
@@ -891,16 +891,16 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
         private void InsertStandartText(StandardReport stdText)
         {
             // The standard text goes through a temp file because the engine inserts autotext from
-            // a file. The text bytes are written, and the insert call runs while the stream is
-            // still open.
+            // a file. The text bytes are written, and the stream is closed before the insert call
+            // runs.
             string file = Path.GetTempFileName();
             try
             {
                 using (FileStream fs = new FileStream(file, FileMode.OpenOrCreate, FileAccess.Write))
                 {
                     fs.Write(stdText.Text, 0, stdText.Text.Length);
-                    FacadeInteractive.Instance().InsertAutotextFromFile("", file);
                 }
+                FacadeInteractive.Instance().InsertAutotextFromFile("", file);
 
                 // With document protection on, the protect markers that came with the inserted
                 // text are removed from the document.
