@@ -321,7 +321,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             var opAppHandle = FindWindow("OpusApp", caption);
 
             // Detecting the TextArea process.
-            var taHandle = System.Diagnostics.Process.GetCurrentProcess().Handle;
+            var taHandle = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
 
             // Re-parenting is skipped when no window is found, but GetWindowThreadProcessId still
             // runs with a zero handle and the stored process id is then not meaningful.
@@ -574,7 +574,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             object docSaveChanges;
             object oMissing = null;
 
-            foreach (Document document in _wordApplication.Documents)
+            var documents = new List<Document>();
+            foreach (Document openDocument in _wordApplication.Documents)
+            {
+                documents.Add(openDocument);
+            }
+
+            foreach (Document document in documents)
             {
                 var fileName = document.FullName;
                 // Other document types stay open and on disk.
