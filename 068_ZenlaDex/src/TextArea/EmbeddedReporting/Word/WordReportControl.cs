@@ -86,9 +86,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 
 			// save current screenupdating value
 			bool oldScreenUpdatingMode = WordAppScreenUpdating;
-			// Screen updating is turned off for the whole load and restored at the end. If an
-			// exception escapes before then, it stays off.
+			// Screen updating is turned off for the whole load and restored at the end, even if
+			// an exception escapes.
 			WordAppScreenUpdating = false;
+			try
+			{
 			
 			// if patient changes, clear the contents of the control
 			// flush the reportKey-tempFile table and remove embedded documents
@@ -143,8 +145,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 
 			// show the report
 			ShowReport(tempFile);
-
+			}
+			finally
+			{
 			WordAppScreenUpdating = oldScreenUpdatingMode;
+			}
 			if (log.IsDebugEnabled)
 				log.Debug("Leave WordReportControl.ShowReport()");
 		}
@@ -948,7 +953,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 			else if (mark == WordReportControl.CONCLUSION_BOOKMARK)
 			{
 				// Searching the content requires the document to be unprotected, and it is
-				// protected again right after.
+				// protected again right after if it was protected before.
+				bool wasProtected = this.ActiveDocument != null && this.ActiveDocument.ProtectionType != Word.WdProtectionType.wdNoProtection;
 				this.UnprotectWord(false);
 				WordAppScreenUpdating = false;
 
@@ -958,7 +964,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 					conclusionBookmarkFound = GoToString(ConclusionAlternates[i]);
 				}
 
-				this.ProtectWord();
+				if (wasProtected)
+					this.ProtectWord();
 
 				// With no conclusion heading in any language, the cursor falls back to the body.
 				if (!conclusionBookmarkFound)
@@ -1235,16 +1242,16 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 			if (!EmbeddedReportingContext.Instance.EmbeddedReportingModel.StorageFormatIsRTF)
 			{
 				if (fileName.EndsWith("IADOC"))
-					fileName = fileName.Replace("IADOC", "DOC");
+					fileName = fileName.Substring(0, fileName.Length - "IADOC".Length) + "DOC";
 				else if (fileName.EndsWith("RTF"))
-					fileName = fileName.Replace("RTF", "DOC");
+					fileName = fileName.Substring(0, fileName.Length - "RTF".Length) + "DOC";
 			}
 			else
 			{
 				if (fileName.EndsWith("IADOC"))
-					fileName = fileName.Replace("IADOC", "RTF");
+					fileName = fileName.Substring(0, fileName.Length - "IADOC".Length) + "RTF";
 				else if (fileName.EndsWith("DOC"))
-					fileName = fileName.Replace("DOC", "RTF");
+					fileName = fileName.Substring(0, fileName.Length - "DOC".Length) + "RTF";
 			}
 
 			return fileName;
