@@ -219,8 +219,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
                 }
                 else
                 {
-                    activeReportedDocument.Background.Fill.ForeColor.RGB = ColorTranslator.ToWin32(CooperColors.Grey1);
-                    CloseFile(activeReportedFileName);
+                    if (activeReportedDocument != null)
+                    {
+                        activeReportedDocument.Background.Fill.ForeColor.RGB = ColorTranslator.ToWin32(CooperColors.Grey1);
+                        CloseFile(activeReportedFileName);
+                    }
                     ClearActiveReportedDocument();
                 }
 
