@@ -39,11 +39,16 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 
             // Runs a macro named RemoveHiddenText, which must exist in the Word session. Run takes
             // thirty optional arguments, so every one is passed as Type.Missing.
-            activeDocument.Application.Run("RemoveHiddenText", ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing);
-            
-            if (unprotected)
+            try
             {
-                ReportingComponentResolver.ImpaxSpecific.ProtectDocument();
+                activeDocument.Application.Run("RemoveHiddenText", ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing);
+            }
+            finally
+            {
+                if (unprotected)
+                {
+                    ReportingComponentResolver.ImpaxSpecific.ProtectDocument();
+                }
             }
 
             log.DebugFormat("{0} leaving method.", "ReplaceHiddenText: ");
@@ -118,7 +123,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         }
 
         /// <summary>
-        /// Kills every process whose ID is stored. An unparsable line is logged and skipped, and
+        /// Kills every Word process whose ID is stored. An unparsable line is logged and skipped, and
         /// the rest are still processed. The stored list is not cleared here.
         /// </summary>
         internal static void CheckRunningWinWord()
@@ -161,10 +166,12 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             try
             {
                 // GetProcessById throws ArgumentException when no process has that ID, which is
-                // logged only at debug level. The ID is not checked to still belong to Word before
-                // Kill.
+                // logged only at debug level. Only a process named WINWORD is killed.
                 Process preExistingProcess = Process.GetProcessById(processId);
-                preExistingProcess.Kill();
+                if (string.Equals(preExistingProcess.ProcessName, "WINWORD", StringComparison.OrdinalIgnoreCase))
+                {
+                    preExistingProcess.Kill();
+                }
             }
             catch (ArgumentException argExc)
             {
