@@ -681,6 +681,8 @@ namespace ZenlaDex.TextArea
             if (selectorForm != null)
             {
                 selectorForm.Closed -= selectorForm_Closed;
+                selectorForm.Close();
+                selectorForm.Dispose();
                 selectorForm = null;
             }
 
@@ -993,7 +995,7 @@ namespace ZenlaDex.TextArea
 
                 StudyListItem item = row.UserData as StudyListItem;
 
-                if (item != null && item.StudyInfo.GlobalStudyId.Equals(currentGlobalStudyId))
+                if (item != null && item.StudyInfo != null && item.StudyInfo.GlobalStudyId.Equals(currentGlobalStudyId))
                 {
                     grid.Select(row.Index, -1);
                     studyFoundInCurrent = true;
@@ -2092,7 +2094,7 @@ namespace ZenlaDex.TextArea
             Row changeRow = grid.Rows[grid.RowSel];
             SelectedItem = changeRow.UserData as StudyListItem;
 
-            if (SelectedItem != null)
+            if (SelectedItem != null && SelectedItem.StudyInfo != null)
             {
                 // save the study uid of the selected item to the "list of recently selected studies"
                 string studyUid = SelectedItem.StudyInfo.GlobalStudyId.StudyUid;
@@ -2226,7 +2228,7 @@ namespace ZenlaDex.TextArea
             foreach (Row row in currentGrid.Rows)
             {
                 // Check left columnindex
-                if (row[columnAIndex].ToString() == columnAValue)
+                if (row[columnAIndex] != null && row[columnAIndex].ToString() == columnAValue)
                 {
                     return row;
                 }
@@ -2235,7 +2237,7 @@ namespace ZenlaDex.TextArea
             foreach (Row row in comparisonGrid.Rows)
             {
                 // Check left columnindex
-                if (row[columnAIndex].ToString() == columnAValue)
+                if (row[columnAIndex] != null && row[columnAIndex].ToString() == columnAValue)
                 {
                     return row;
                 }
@@ -2290,9 +2292,11 @@ namespace ZenlaDex.TextArea
             if (isSameStudy && ea.CellImage is Bitmap)
             {
                 Bitmap image = (Bitmap)ea.CellImage.Clone();
-                Graphics g = Graphics.FromImage(image);
-                Bitmap bitmap = ImpaxGraphics.GetBitmap(isEdit ? "BMP_reported_red.bmp" : "BMP_reported_white.bmp", Color.Cyan);
-                g.DrawImage(bitmap, 0, 0);
+                using (Graphics g = Graphics.FromImage(image))
+                {
+                    Bitmap bitmap = ImpaxGraphics.GetBitmap(isEdit ? "BMP_reported_red.bmp" : "BMP_reported_white.bmp", Color.Cyan);
+                    g.DrawImage(bitmap, 0, 0);
+                }
                 ea.CellImage = image;
             }
         }
