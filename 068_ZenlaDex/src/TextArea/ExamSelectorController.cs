@@ -192,11 +192,13 @@ namespace ZenlaDex.TextArea
 			if (priorityId != null)
 			{
 				// Try to update the one in the ShownStudyInfo
-				if (_examSelectorModel.TaskData.ShownStudyInfo.GlobalStudyId == study.GlobalStudyId)
+				if ((_examSelectorModel.TaskData != null) && (_examSelectorModel.TaskData.ShownStudyInfo != null) &&
+					(_examSelectorModel.TaskData.ShownStudyInfo.GlobalStudyId == study.GlobalStudyId))
 				{
 					_examSelectorModel.TaskData.ShownStudyInfo.PriorityID = priorityId;
 				}
 
+				if (_examSelectorModel.Studies != null)
 				foreach (StudyListItem listItem in _examSelectorModel.Studies)
 				{
 					if (listItem.StudyInfo.GlobalStudyId == study.GlobalStudyId)
