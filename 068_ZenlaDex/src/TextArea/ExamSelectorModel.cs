@@ -24,10 +24,15 @@ namespace ZenlaDex.TextArea
       }
       set
       {
-        // Only subscribes to the new task data; the handlers on a previous instance stay attached,
-        // and ShutDown detaches only the current one.
+        // Detaches from a previous task data instance before subscribing to the new one, so
+        // ShutDown only needs to detach the current one.
         if (_taskData != value)
         {
+          if (_taskData != null)
+          {
+            _taskData.StartSearch -= TaskDataStartSearch;
+            _taskData.StopSearch -= TaskDataStopSearch;
+          }
           _taskData = value;
           if (_taskData != null)
           {
