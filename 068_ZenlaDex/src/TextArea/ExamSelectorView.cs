@@ -786,13 +786,13 @@ namespace ZenlaDex.TextArea
         /// </summary>
         private void examListControl_SelectedExamChanged(object sender, ExamListControl.StudyListEventArgs eventArgs)
         {
-            log.Debug("examListControl_SelectedExamChanged():  enter SelectedExamChanged id: " + (eventArgs.StudyListItem as StudyListItem).StudyInfo.ID.IdText);
             StudyListItem studyListItem = eventArgs.StudyListItem as StudyListItem;
             IdType studyId = null;
             if (studyListItem != null && studyListItem.StudyInfo!= null)
             {
                 studyId = studyListItem.StudyInfo.ID;
             }
+            log.Debug("examListControl_SelectedExamChanged():  enter SelectedExamChanged id: " + (studyId != null ? studyId.IdText : null));
             if (studyId != null && studyId.IdText != null && studyId.IdText.Length > 0)
             {
                 Controller.FireApplicationEvent(Controller, new StudyListActionEventArgs(studyListItem, StudyListAction.SelectStudy, STUDY_LOCK_NOT_JUST_ENGAGED));
