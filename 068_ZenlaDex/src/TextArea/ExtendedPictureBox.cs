@@ -121,9 +121,10 @@ namespace ZenlaDex.TextArea
         public Image InvertImage(Image img)
         {
             if (img == null) return null;
+            Bitmap bmp = null;
             try
             {
-                Bitmap bmp = new Bitmap(img);
+                bmp = new Bitmap(img);
                 // Locking as 24bpp converts any source format, so every byte is one colour
                 // channel. Alpha is lost, and the stride padding bytes are inverted too, with no
                 // visible effect.
@@ -146,6 +147,10 @@ namespace ZenlaDex.TextArea
             catch (Exception e)
             {
                 log.Error("ExtendedPictureBox.InvertImage: ", e);
+                if (bmp != null)
+                {
+                    bmp.Dispose();
+                }
                 return null;
             }
 
@@ -180,14 +185,14 @@ namespace ZenlaDex.TextArea
                     {
                         using (Brush foreBrush = new SolidBrush(CooperColors.Grey4))
                         {
-                            StringFormat stringFormat = new StringFormat();
-                            stringFormat.Alignment = StringAlignment.Center;
-                            stringFormat.LineAlignment = StringAlignment.Center;
-                            // The text is centred in a rectangle sized like the clip region but
-                            // anchored at 0,0. During a partial repaint it may therefore be placed
-                            // off-centre.
-                            Rectangle area = new Rectangle(0, 0, e.ClipRectangle.Width, e.ClipRectangle.Height);
-                            dc.DrawString(LR.GetString(ImageOutOfMemory ? "LR_SCANNED_REQUEST_IMAGE_TOO_LARGE" : "LR_FAILED_TO_LOAD_SCANNED_REQUEST"), font, foreBrush, area, stringFormat);
+                            using (StringFormat stringFormat = new StringFormat())
+                            {
+                                stringFormat.Alignment = StringAlignment.Center;
+                                stringFormat.LineAlignment = StringAlignment.Center;
+                                // The text is centred in the client rectangle of the control.
+                                Rectangle area = ClientRectangle;
+                                dc.DrawString(LR.GetString(ImageOutOfMemory ? "LR_SCANNED_REQUEST_IMAGE_TOO_LARGE" : "LR_FAILED_TO_LOAD_SCANNED_REQUEST"), font, foreBrush, area, stringFormat);
+                            }
                         }
                     }
                 }                   
