@@ -1405,8 +1405,7 @@ namespace ZenlaDex.TextArea
 			this.checkBoxAutomaticallyPrintReportForSave.CheckedChanged += this.CheckedChanged;
 
 			this.reportReviewerCombo.SelectedValueChanged += this.reportReviewerCombo_SelectedValueChanged;
-			// The abnormal flag handler is added here but not removed in UnWireEventHandlers. Each
-			// ModelChanged cycle therefore adds it again.
+			// The abnormal flag handler is added here and removed again in UnWireEventHandlers.
 			this.abnormalFlagCombo.SelectedValueChanged +=this.abnormalFlagCombo_SelectedValueChanged;
 		}
 
@@ -1434,6 +1433,7 @@ namespace ZenlaDex.TextArea
 			this.checkBoxAutomaticallyPrintReportForSave.CheckedChanged -= this.CheckedChanged;
 
 			this.reportReviewerCombo.SelectedValueChanged -= this.reportReviewerCombo_SelectedValueChanged;
+			this.abnormalFlagCombo.SelectedValueChanged -= this.abnormalFlagCombo_SelectedValueChanged;
 		}
 
 
