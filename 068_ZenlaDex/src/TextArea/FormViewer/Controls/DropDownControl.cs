@@ -145,8 +145,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls {
 
         /// <summary>
         /// Editing needs the permission for this study and an empty AETitle. authorizedToEdit is
-        /// only ever set to true here, so a later refused study does not clear it, although the
-        /// combo is hidden.
+        /// set again for each study, and the combo is hidden when editing is refused.
         /// </summary>
         protected virtual void SetAuthorizedToEdit(StudyInfo study, string permission) 
         {
@@ -157,6 +156,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls {
             }
             else
             {
+                authorizedToEdit = false;
                 dropDownCombo.Visible = false;
             }
         }
