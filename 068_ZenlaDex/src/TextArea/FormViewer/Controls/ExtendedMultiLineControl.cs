@@ -138,6 +138,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
                     else if (multilineContent.Width < 20)
                     {
                         // really tiny space available, show ellipsis
+                        this.Height += (singleLineHeight - multilineContent.Height);
                         multilineContent.Text = "...";
                         multilineContent.Height = singleLineHeight;
                         multilineContent.ScrollBars = System.Windows.Forms.ScrollBars.None;
