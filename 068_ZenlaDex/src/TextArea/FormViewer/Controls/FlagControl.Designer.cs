@@ -122,7 +122,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 
 		private void UpdateDisplayText()
 		{
-			_lblLabel.Text = "-";
+			_lblLabel.Text = _state == CheckState.Checked ? _labelText : "-";
 		}
 
 		private void UpdateSizeAndLocations()
