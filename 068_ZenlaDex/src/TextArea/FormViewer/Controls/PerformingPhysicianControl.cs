@@ -52,6 +52,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
                 this.dropDownCombo.SelectedIndex = -1;
 
                 this.selectedItem = value;
+                this.preferredName = null;
 
                 if (this.selectedItem != null)
                 {
@@ -284,7 +285,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
         protected override void SetReadOnlyValue()
         {
             this.readOnlyDropDownValue.Visible = true;            
-            // Uses the name chosen by the last non-null set of SelectedItem.
+            // Uses the name chosen by the last set of SelectedItem.
             if (preferredName != null)
             {
                 this.readOnlyDropDownValue.Text =
