@@ -461,6 +461,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 
             // --- Hide Phone
 		    _lblPhoneContent.Text = "";
+		    _showPhone = false;
 
             // --- Update UI depending on which elements of text are there
 
@@ -693,6 +694,10 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 							// it along with the change.
 							_personObj.Name = _personNameObj;
 						}
+
+						_lblNameContent.Text = AssembleNameDisplayString(GetOneOf3NameScriptsToShow(_personNameObj, this.CJKRepresentation));
+						UpdateDetailsButtonVisibility();
+						UpdateControlLocations();
 
 						if (ValueChanged != null)
 						{
