@@ -142,6 +142,18 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                // Whichever name display is not currently in the panel is not disposed with it.
+                if (_personNameEditableControl != null && _personNameEditableControl.Parent == null)
+                {
+                    _personNameEditableControl.Dispose();
+                }
+                if (lblNameContent != null && lblNameContent.Parent == null)
+                {
+                    lblNameContent.Dispose();
+                }
+            }
             base.Dispose(disposing);
         }
 
@@ -431,6 +443,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
                     // Entering edit mode loads a fresh duplicate of the accepted name, discarding
                     // edits left over from a cancelled session.
                     UpdatePersonNameDisplayText(_personNameObj);
+                    UpdateCommandButtonVisibility();
                     UpdateLocationOfControlsAndSize();
                 }
 
