@@ -313,27 +313,27 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 
         public Clinical.Data.NameType GetUpdatedNameObj(out bool changesDone)
         {
-            if (_nameObj.Prefix != tbPrefix.Text)
+            if (!IsSameText(_nameObj.Prefix, tbPrefix.Text))
             {
                 _nameObj.Prefix = tbPrefix.Text;
                 _userHasChangedthings = true;
             }
-            if (_nameObj.FirstName != this.tbFirstName.Text)
+            if (!IsSameText(_nameObj.FirstName, this.tbFirstName.Text))
             {
                 _nameObj.FirstName = tbFirstName.Text;
                 _userHasChangedthings = true;
             }
-            if (_nameObj.MiddleName != this.tbMiddleName.Text)
+            if (!IsSameText(_nameObj.MiddleName, this.tbMiddleName.Text))
             {
                 _nameObj.MiddleName = tbMiddleName.Text;
                 _userHasChangedthings = true;
             }
-            if (_nameObj.LastName != this.tbLastName.Text)
+            if (!IsSameText(_nameObj.LastName, this.tbLastName.Text))
             {
                 _nameObj.LastName = tbLastName.Text;
                 _userHasChangedthings = true;
             }
-            if (_nameObj.Suffix != this.tbSuffix.Text)
+            if (!IsSameText(_nameObj.Suffix, this.tbSuffix.Text))
             {
                 _nameObj.Suffix = tbSuffix.Text;
                 _userHasChangedthings = true;
@@ -341,6 +341,11 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 
             changesDone = _userHasChangedthings;
             return _nameObj;
+        }
+
+        private static bool IsSameText(string stored, string shown)
+        {
+            return string.Equals(stored ?? "", shown ?? "", StringComparison.CurrentCultureIgnoreCase);
         }
 
         private void UpdateDisplayTexts()
