@@ -48,6 +48,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 				dropDownCombo.SelectedValue = "";
 				dropDownCombo.SelectedIndex = -1; // deselect or it stays selected, even though SelectedItemIsStillInList is MANUALLY needed.
 				selectedItem = value;
+				this.preferredRadiologist = null;
 
 				if (selectedItem != null)
 				{
