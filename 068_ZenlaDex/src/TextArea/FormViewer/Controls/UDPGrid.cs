@@ -109,12 +109,18 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 
 
 		/// <summary>
-		/// The old bitmap is not freed when entries are cleared, so OnPaint still draws it below
-		/// the label even though the control shrinks to label height.
+		/// The old bitmap is freed when entries are cleared, so OnPaint draws only the label
+		/// and the control shrinks to label height.
 		/// </summary>
 		public void ClearContent()
 		{
 			_udps = null;
+
+			if (memBmp != null)
+			{
+				memBmp.Dispose();
+				memBmp = null;
+			}
 
             if (Width != 0)
                 MemoryPaint();
@@ -181,9 +187,9 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
                 if (memBmp != null)
                     memBmp.Dispose();
 
-                // With an empty array closedTextY stays 0 and the Bitmap constructor throws on a
-                // zero height.
-                memBmp = new Bitmap(this.Width, closedTextY);
+                // With an empty array closedTextY stays 0 and the Bitmap constructor would throw on a
+                // zero height, so no bitmap is kept then.
+                memBmp = closedTextY > 0 ? new Bitmap(this.Width, closedTextY) : null;
             }
 
             g.Dispose();
@@ -191,7 +197,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 
             Graphics gfx = null;
 
-            if (_udps != null)
+            if (_udps != null && memBmp != null)
             {
                 gfx = Graphics.FromImage(memBmp);
 
