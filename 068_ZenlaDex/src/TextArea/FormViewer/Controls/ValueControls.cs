@@ -92,6 +92,9 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
                 {
                     components.Dispose();
                 }
+                _tbContent.Dispose();
+                _btnApply.Dispose();
+                _contextMenu.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -271,15 +274,13 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
                 {
                     case ControlInteractionModes.EditMode:
                         this.Controls.Add(_tbContent);
-                        // These settings apply to the control being left, which is the content
-                        // label at this point.
-                        _contentControl.Dock = System.Windows.Forms.DockStyle.None;
-                        _contentControl.Anchor = AnchorStyles.Top | AnchorStyles.Left;
+                        // These settings apply to the text box and the Apply button.
+                        _tbContent.Dock = System.Windows.Forms.DockStyle.None;
+                        _tbContent.Anchor = AnchorStyles.Top | AnchorStyles.Left;
                         this.Controls.Add(_btnApply);
-                        _contentControl.Dock = System.Windows.Forms.DockStyle.None;
-                        _contentControl.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-                        // Switched last so the anchor changes above affect the old control, not
-                        // the text box.
+                        _btnApply.Dock = System.Windows.Forms.DockStyle.None;
+                        _btnApply.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+                        // Switched last, once both edit controls are set up.
                         _contentControl = _tbContent;
                         break;
                     case ControlInteractionModes.NormalMode:
@@ -336,9 +337,13 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
         {
             base.OnResize(e);
 
-            // Uses the content label even in edit mode, so a resize then ignores the text box and
-            // button heights.
-            this.Height = Math.Max(_lblContent.Bottom, _lblLabel.Bottom);
+            // Uses the content label normally, and the text box and button heights in edit mode.
+            int height = Math.Max(_lblContent.Bottom, _lblLabel.Bottom);
+            if (this._mode == ControlInteractionModes.EditMode)
+            {
+                height = Math.Max(_lblLabel.Bottom, Math.Max(_tbContent.Bottom, _btnApply.Bottom));
+            }
+            this.Height = height;
         }
         #endregion
 
