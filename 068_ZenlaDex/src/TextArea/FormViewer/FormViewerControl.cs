@@ -81,6 +81,7 @@ namespace ZenlaDex.TextArea.FormViewer
             }
 
             _outerWrapper = null;
+            _formCreated = false;
             _parentControl = null;
             _view = null;
             Parent = null;
