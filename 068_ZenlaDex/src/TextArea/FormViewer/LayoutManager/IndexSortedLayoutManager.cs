@@ -27,6 +27,8 @@ namespace ZenlaDex.TextArea.FormViewer.LayoutManager
     /// </remarks>
     public abstract class IndexSortedLayoutManager : AbstractLayoutManager
     {
+        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(IndexSortedLayoutManager));
+
         /// <summary>
         /// Indicates if wrappers are currently shifted using ShiftWrappers(). Then RemoveChildWrapper() is a lot faster.
         /// </summary>
@@ -176,11 +178,13 @@ namespace ZenlaDex.TextArea.FormViewer.LayoutManager
                     currentPosition++;
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any failure during the swap only resets the wrapper's layout counter, and the
-                // INDEX values may be left half changed.
+                // Any failure during the swap re-enables sorting, resets the wrapper's layout
+                // counter and is logged, and the INDEX values may be left half changed.
+                _disableSorting = false;
                 Wrapper.ResetLayoutCounter();
+                log.Error("SwitchPosition(): could not switch the position of wrapper " + wrapperId, ex);
             }
 
         }
