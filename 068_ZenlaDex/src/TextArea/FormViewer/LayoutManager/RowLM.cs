@@ -218,9 +218,9 @@ namespace ZenlaDex.TextArea.FormViewer.LayoutManager
         /// <returns>The index of wrapper's above pixel position, -1 if error.</returns>
         public int RowIndexForYPos(Point absMousePos)
         {
-            // Screen coordinates are converted relative to the wrapper control, which is where the
+            // Screen coordinates are converted relative to the wrapped control, which is where the
             // rows are positioned.
-            Point relMousePos = Wrapper.WrapperControl.PointToClient(absMousePos);
+            Point relMousePos = Wrapper.WrappedControl.PointToClient(absMousePos);
             return RowIndexForYPos(relMousePos.Y);
         }
 
