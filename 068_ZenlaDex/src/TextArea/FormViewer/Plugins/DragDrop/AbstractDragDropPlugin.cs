@@ -197,7 +197,9 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.DragDrop
         protected virtual void OnMouseMove(object sender, System.Windows.Forms.MouseEventArgs e) 
         {
 	        // Fires on every move past the threshold while the left button is held. _tryDrag is
-	        // not reset here, so the threshold check alone gates repeated starts.
+	        // only cleared by a move without the left button, so the threshold check alone gates repeated starts.
+	        if(e.Button != MouseButtons.Left)
+	            this._tryDrag = false;
 	        if(e.Button == MouseButtons.Left && this.CanStartDragMode()) 
 			{
 	            string designerId = this.Wrapper.Id;
