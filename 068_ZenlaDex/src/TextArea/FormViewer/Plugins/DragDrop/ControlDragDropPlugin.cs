@@ -123,9 +123,8 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.DragDrop
 				}
 				else
 				{
-					// relPos is relative to the target control, yet Left is added here, so the
-					// midpoint test is shifted by the control's offset in its parent.
-					if ( relPos.X > ( Wrapper.WrapperControl.Left + Wrapper.WrapperControl.Width / 2 ) )
+					// relPos is relative to the target control, so the midpoint is half its width.
+					if ( relPos.X > Wrapper.WrapperControl.Width / 2 )
 					{
 						newIndex++;
 					}
@@ -252,9 +251,9 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.DragDrop
 				newIdx++;
 			}
 					
-			// The downward correction applies only when dropped left of the midpoint; on the right
-			// half newIdx already stands one past the target.
-			if ( currentIdx < newIdx && relPos.X < (Wrapper.WrapperControl.Left + Wrapper.WrapperControl.Width / 2 )  )
+			// Once the source is taken out, every index after it moves up by one, so a
+			// rightward move is reduced by one.
+			if ( currentIdx < newIdx )
 			{
 				newIdx--;
 			}
