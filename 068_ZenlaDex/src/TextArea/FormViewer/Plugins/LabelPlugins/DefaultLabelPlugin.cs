@@ -82,15 +82,19 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.LabelPlugins
 				// text after the final '}' is kept as is.
 				string[] parts = originalText.Split(sep);
 
-				for (int i = 0; i < parts.Length; i++)
+				for (int i = 0; i < parts.Length - 1; i++)
 				{
 					string part = parts[i];
-					int opening = part.IndexOf('{');
+					int opening = part.LastIndexOf('{');
 					if (opening != -1)
 					{
 						string token = part.Substring(opening + 1);
 						string repl = part.Substring(0, opening);
 						parts[i] = repl + LR.GetString(token);
+					}
+					else
+					{
+						parts[i] = part + "}";
 					}
 				}
 
