@@ -80,7 +80,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
 		/// </summary>
 		private bool EditingAllowed()
 		{
-			if (IsTaskDataSet == true)
+			if (IsTaskDataSet == true && TaskData != null)
 			{
 				if (TaskData.ShownStudyInfo != null)
 				{
