@@ -103,7 +103,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
         {
             // Without task data or an open study there is nothing to authorize against, so editing
             // is refused.
-            if (this.IsTaskDataSet && TaskData.ShownStudyInfo != null)
+            if (this.IsTaskDataSet && TaskData != null && TaskData.ShownStudyInfo != null)
             {
                 ZenlaDex.Clinical.Data.GlobalStudyId globalStudyId = TaskData.ShownStudyInfo.GlobalStudyId;
 
