@@ -72,7 +72,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin
 				{
                     // Bare "\n" becomes Environment.NewLine so the text box breaks lines on
                     // Windows.
-                    convertedValue = convertedValue.Replace("\n", Environment.NewLine);
+                    convertedValue = convertedValue.Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
 					retVal.Append((first? "":Environment.NewLine) + convertedValue);
 					first = false;
 				}
