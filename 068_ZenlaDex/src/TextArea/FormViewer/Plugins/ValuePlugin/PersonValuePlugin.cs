@@ -150,7 +150,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin
                             {
                                 this._persControl.UpdateData((val as PersonInfoType).Name);
                             }
-                            else if (val is Array && (val as Array).GetValue(0) is PersonInfoType)
+                            else if (val is Array && (val as Array).Length > 0 && (val as Array).GetValue(0) is PersonInfoType)
                             {
                                 this._persControl.UpdateData(((val as Array).GetValue(0) as PersonInfoType).Name);
                             }
@@ -346,8 +346,8 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin
                     // The control returns a PersonType here; only its name is taken from the
                     // control, while address and phone go back as last retrieved.
                     args[0] = ((ZenlaDex.Clinical.Data.PersonType)val).Name;
-                    args[1] = this._lastRetrievedValues[1];
-                    args[2] = this._lastRetrievedValues[2];
+                    args[1] = (this._lastRetrievedValues != null && this._lastRetrievedValues.Length > 1) ? this._lastRetrievedValues[1] : null;
+                    args[2] = (this._lastRetrievedValues != null && this._lastRetrievedValues.Length > 2) ? this._lastRetrievedValues[2] : null;
                     break;
                 case personBindings.singleNameValue:
                 default:
