@@ -74,10 +74,13 @@ namespace ZenlaDex.TextArea.FormViewer
 				
 				foreach (XmlControl xmlControl in xmlChapter.ChildControls)
 				{
-					// Null is added as-is when the type has no definition in controlDefinitions.
+					// Controls whose type has no definition in controlDefinitions are skipped.
 					IControlDefinition cd = CreateControlDefinition(xmlControl, (XmlControlDefinition)controlDefinitions[xmlControl.Type]);
 
-					chapter.ControlDefinitions.Add(cd);
+					if (cd != null)
+					{
+						chapter.ControlDefinitions.Add(cd);
+					}
 				}      
 
 				view.ControlDefinitions.Add(chapter);
