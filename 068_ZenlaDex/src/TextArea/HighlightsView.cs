@@ -93,7 +93,7 @@ namespace ZenlaDex.TextArea
 		{
 			// The form viewer is rebuilt from the current load state on every model change.
 			bool dataLoaded = _highlightsModel.DataLoaded;
-			TaUseContexts useCtx = _highlightsModel.GetUseContextForShownStudy(true);
+			TaUseContexts useCtx = dataLoaded ? _highlightsModel.GetUseContextForShownStudy(true) : default(TaUseContexts);
 			UpdateFormViewer(dataLoaded, useCtx);
 		}
 	
