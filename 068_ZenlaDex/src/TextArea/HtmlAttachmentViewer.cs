@@ -256,8 +256,8 @@ namespace ZenlaDex.TextArea
         }
 
         /// <summary>
-        /// Rebuilds the label and optionally asks the host to grow. It does not render the HTML;
-        /// that happens only in the Load handler.
+        /// Rebuilds the label and optionally asks the host to grow. Once the control has been
+        /// created it also renders the shown attachment.
         /// </summary>
         void OnSelectedIndexChanged()
         {
@@ -288,6 +288,9 @@ namespace ZenlaDex.TextArea
             }
 
             this.labelSelected.Text = strLabelText;
+
+            if (this.Created)
+                this.HtmlAttachmentViewer_Load(this, EventArgs.Empty);
 
             if (!this.suppressResizeRequests)
             {
@@ -472,8 +475,8 @@ namespace ZenlaDex.TextArea
         }
         
         /// <summary>
-        /// Renders only the attachment shown when the control first loads. Later paging changes the
-        /// label but not the browser content.
+        /// Renders the shown attachment when the control loads, and again whenever the selection
+        /// changes after that.
         /// </summary>
         private void HtmlAttachmentViewer_Load(object sender, EventArgs e)
         {
