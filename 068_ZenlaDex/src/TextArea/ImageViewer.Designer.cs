@@ -243,8 +243,6 @@ namespace ZenlaDex.TextArea
                 {
                     e.HasMorePages = false;
                 }
-
-                e.Graphics.Dispose();
             }
             catch (Exception ex)
             {
@@ -281,7 +279,7 @@ namespace ZenlaDex.TextArea
                 newImage.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
 
                 Graphics graph = System.Drawing.Graphics.FromImage((System.Drawing.Image)newImage);
-                graph.Clear(System.Drawing.Color.Red);
+                graph.Clear(System.Drawing.Color.White);
                 graph.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                 graph.DrawImage(imgPhoto, new System.Drawing.Rectangle(destWidth, destHeight, width, height), new System.Drawing.Rectangle(0, 0, sourceWidth, sourceHeight), System.Drawing.GraphicsUnit.Pixel);
                 graph.Dispose();
