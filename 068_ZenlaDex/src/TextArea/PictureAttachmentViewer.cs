@@ -151,6 +151,11 @@ namespace ZenlaDex.TextArea
 			        pageRightButton.Image.Dispose();
 		        }
 
+                if (printButton.Image != null)
+		        {
+			        printButton.Image.Dispose();
+		        }
+
 				if (toolTip != null)
 				{
 					toolTip.Dispose();
@@ -628,6 +633,13 @@ namespace ZenlaDex.TextArea
 							    loadableImage.Dispose();
 							    loadableImage = resizedImage;
 						    }
+						    else
+						    {
+							    // The decoded image depends on the stream, so an independent copy is kept.
+							    Image decodedImage = loadableImage;
+							    loadableImage = new Bitmap(decodedImage);
+							    decodedImage.Dispose();
+						    }
 
                             pageSelector.Text = (pageIndex + 1).ToString(CultureInfo.InvariantCulture) + "/" + pageCount.ToString(CultureInfo.InvariantCulture);
 
@@ -658,7 +670,7 @@ namespace ZenlaDex.TextArea
                 }
                 else if (attachment.Item is Image)
                 {
-                    loadableImage = (Image)attachment.Item;
+                    loadableImage = new Bitmap((Image)attachment.Item);
                 } 
 				else
 				{
@@ -758,7 +770,10 @@ namespace ZenlaDex.TextArea
 		{
 			// Reset the index before showing anything, because OnSelectedIndexChanged reads
 			// _indexShownAttachment and _shownAtts.
+			if (imageViewer.Image != null)
+				imageViewer.Image.Dispose();
 			imageViewer.Image = null;
+			pageIndex = 0;
 						
 			// _indexShownAttachment is -1 for an empty set and 0 otherwise; every use of it as an
 			// index relies on this.
@@ -814,8 +829,11 @@ namespace ZenlaDex.TextArea
 				// The attachment item is cast to byte[] here, so printing works only for
 				// attachments whose item holds bytes.
 				Attachment attachment = (Attachment) _shownAtts.GetByIndex(_indexShownAttachment);
-				imageViewer.ImageBytes = (byte[])attachment.Item;
-				imageViewer.Print();
+				if (attachment.Item is byte[])
+				{
+					imageViewer.ImageBytes = (byte[])attachment.Item;
+					imageViewer.Print();
+				}
 			}
 		}
 
