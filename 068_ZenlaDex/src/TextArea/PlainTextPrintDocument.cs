@@ -89,7 +89,8 @@ namespace ZenlaDex.TextArea
 		{
 			float retval = 0;
 			if (line.Length > 0)
-				retval = g.MeasureString(line.ToString(), font, int.MaxValue, StringFormat.GenericTypographic).Width;
+				using (StringFormat measureFormat = StringFormat.GenericTypographic)
+					retval = g.MeasureString(line.ToString(), font, int.MaxValue, measureFormat).Width;
 			return retval;
 		}
 
@@ -98,6 +99,12 @@ namespace ZenlaDex.TextArea
 			return g.MeasureString("X", font, 1, stringFormat).Height;
 		}
 		
+		protected override void OnBeginPrint(PrintEventArgs e)
+		{
+			base.OnBeginPrint(e);
+			textOffset = 0;
+		}
+
 		protected override void OnPrintPage(PrintPageEventArgs e)
 		{
 			base.OnPrintPage(e);
@@ -115,7 +122,8 @@ namespace ZenlaDex.TextArea
 			// flag persists for later users of that instance in this process.
 			stringFormat.FormatFlags = StringFormatFlags.DisplayFormatControl;
 			int p = NoWhiteSpaceFound;
-			using (Graphics g = e.Graphics)
+			Graphics g = e.Graphics;
+			using (stringFormat)
 			{
 				g.PageUnit = GraphicsUnit.Document;
 				float lineHeigth = getLineHeight(g, stringFormat);
