@@ -103,6 +103,7 @@ namespace ZenlaDex.TextArea
                     if (key != null)
                     {
                         object useOldPar = key.GetValue("UseOldQDSpeechIntegration");
+                        key.Close();
                         // Only the exact string "Yes" enables it; "yes", "YES" or a DWORD value do
                         // not, because the comparison is ordinal and case-sensitive.
                         if (useOldPar is string && (useOldPar as string) == "Yes")
@@ -610,9 +611,15 @@ namespace ZenlaDex.TextArea
         {
             if (taskData != null)
             {
-                // Scoped to the request department. RequestDepartment can be null, in which case
-                // reading its Code throws NullReferenceException.
-                return (taskData.GetStandardReportByCode(code, RequestDepartment.Code));
+                // Scoped to the request department. Without a department nothing is looked up and
+                // null is returned.
+                Department requestDepartment = RequestDepartment;
+                if (requestDepartment == null)
+                {
+                    log.Debug("getStandardReportByCode(): request department is not available, Standard Text cannot be retrieved.");
+                    return (null);
+                }
+                return (taskData.GetStandardReportByCode(code, requestDepartment.Code));
             }
             else
             {
