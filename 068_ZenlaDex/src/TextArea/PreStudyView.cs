@@ -489,6 +489,7 @@ namespace ZenlaDex.TextArea
             // When this check fails, every button keeps its previous enabled state and image,
             // which are greyed out on first creation.
             if (_preStudyModel.DataLoaded && TaskData.Instance.ShownOrderInfo != null && TaskData.Instance.ShownPatientInfo != null &&
+                _preStudyModel.ShownOrderInfo != null &&
                 _preStudyModel.ShownOrderInfo.Identifiers != null && TaskData.Instance.ShownPatientInfo.Identifiers != null)
             {
                 // The order key comes from the model's order identifiers and the patient key from
@@ -1240,9 +1241,9 @@ namespace ZenlaDex.TextArea
                 if (foundFilename == null)
                 {
                     // The warning is shown only when no name in the list could be started; the
-                    // method then returns the last Process object it created, which was never
-                    // started.
+                    // method then returns null.
                     GenericDialog.Show(ZenlaDex.TextArea.Views.ViewRegistry.Instance.ApplicationForm, errorMessage, LR.GetString("LR_WARNING"));
+                    CSapplication = null;
                 }
 
                 if (foundFilename != null)
