@@ -135,11 +135,14 @@ namespace ZenlaDex.TextArea
                 labelModifiedNotification.Text = procedureProtocol.Modified ? modifiedNotificationText : noteStr;
 
 
-                // Without a definition the protocol label keeps the text of the previously shown
-                // study.
+                // Without a definition the protocol label is cleared.
                 if (procedureProtocolDefinition != null)
                 {
                     labelProtocolValue.Text = string.Format("{0} {1}", procedureProtocolDefinition.Code, procedureProtocolDefinition.Name);
+                }
+                else
+                {
+                    labelProtocolValue.Text = string.Empty;
                 }
                
                 labelInformationValue.Text = procedureProtocol.Text;
@@ -159,6 +162,7 @@ namespace ZenlaDex.TextArea
                     catch (Exception ex)
                     {
                         log.Error(string.Format("Failed to call translatecode method with code '{0}' from ris info service", status), ex);
+                        labelStatusValue.Text = procedureProtocol.Status;
                     }
                 }
                 else
