@@ -109,6 +109,11 @@ namespace ZenlaDex.TextArea
 		//+ Input parameters: a tag under which the applicaiton is regiestered
 		//+	Return value	: an application ID > 0 (to search the application record use QDLINK_GetResponsePPS)
 		//+ Output parameters: 0 - not found
-		[DllImport("qdlink.dll")] internal static extern IntPtr QDLINK_FIND_APP_TAG(string tag);
+		[DllImport("qdlink.dll", EntryPoint = "QDLINK_FIND_APP_TAG")] private static extern int QDLINK_FIND_APP_TAG_ID(string tag);
+
+		internal static IntPtr QDLINK_FIND_APP_TAG(string tag)
+		{
+			return new IntPtr(QDLINK_FIND_APP_TAG_ID(tag));
+		}
 	}
 }
