@@ -205,7 +205,7 @@ namespace ZenlaDex.TextArea
         #region FillData
         private void FillData()
         {
-            // Filling runs inside InitializeComponent, so the settings are read once, when the
+            // Filling runs inside InitializeComponent, so the settings are first read when the
             // dialog is built.
             FillClientParameters();
             FillServerParameters();
@@ -343,8 +343,8 @@ namespace ZenlaDex.TextArea
         #region clearCacheButton_Click
 
         /// <summary>
-        /// The grids are not refilled here, so the client tab still lists the values loaded when
-        /// the dialog opened.
+        /// The client grid is refilled here after the reload; the server grid keeps the values
+        /// loaded when the dialog opened.
         /// </summary>
         void clearCacheButton_Click(object sender, EventArgs e)
         {
@@ -355,6 +355,7 @@ namespace ZenlaDex.TextArea
             if (TaskData.Instance.RisParameters != null)
             {
                 TaskData.Instance.RisParameters.Initialize();
+                FillClientParameters();
                 // The confirmation is parented to the application form, not to this dialog.
                 GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LanguageResources.LR.GetString("LR_RIS_PARAMETERS_RELOADED"),
                         string.Empty, GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Asterisk);
