@@ -28,7 +28,7 @@ namespace ZenlaDex.TextArea.ReportRemark
                 {
                     // Bare line feeds become the platform newline so the text box shows line
                     // breaks.
-                    remark = value.Replace("\n", Environment.NewLine);
+                    remark = value.Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
                     previousRemark = remark;
                 }
                 else
