@@ -84,8 +84,8 @@ namespace ZenlaDex.TextArea
             }
             catch (Exception e) 
             {
-                // The full report text goes into the log message.
-                ExceptionLogger.LogException(e, "could not load report: "+ report, true, true);
+                // Only the report key goes into the log message.
+                ExceptionLogger.LogException(e, "could not load report with key: "+ reportKey, true, true);
             }
         }
 
