@@ -221,7 +221,7 @@ namespace ZenlaDex.TextArea
                 if (Model.Report == null && Model.Dictation != null && Model.Dictation.DictationBodies.Length == 3 && dictationInfo != null)
                 {
                     dictationInfo.ReportTemplateKey = Model.TemplateKey;
-                    PostStudyModel.TaskData.EditDictation(dictationInfo.DictationKey, null, dictationInfo.DictationPriority, Model.Dictation.DictationTypist, dictationInfo.DictationBodies, Model.IsPreliminary, Model.ReviewerKey, dictationInfo.DictationMode, DateTime.MinValue, Model.Dictation.WaveLength);
+                    PostStudyModel.TaskData.EditDictation(dictationInfo.DictationKey, null, dictationInfo.DictationPriority, Model.Typist, dictationInfo.DictationBodies, Model.IsPreliminary, Model.ReviewerKey, dictationInfo.DictationMode, DateTime.MinValue, Model.Dictation.WaveLength);
                 }
 
                 // With no dictation the study status is computed as if the dictation were TYPED.
