@@ -627,8 +627,9 @@ namespace ZenlaDex.TextArea
                     bool spmagReg = false; // Registry Key available?
 
                     // check registry
-                    RegistryKey spmRegKeyCurrent = Registry.LocalMachine.OpenSubKey(
-                        @"Software\Philips Speech\Shared\DictationCore\1.0");
+                    using (RegistryKey spmRegKeyCurrent = Registry.LocalMachine.OpenSubKey(
+                        @"Software\Philips Speech\Shared\DictationCore\1.0"))
+                    {
 
                     // The newer DictationCore key takes precedence. When it exists, the older
                     // Backend key is not consulted, even if Executable is missing or empty under
@@ -641,13 +642,16 @@ namespace ZenlaDex.TextArea
                     }
                     else
                     {
-                        RegistryKey spmRegKeyEarly = Registry.LocalMachine.OpenSubKey(
-                            @"Software\Philips Speech\SpeechMagic\Backend");
-                        if (spmRegKeyEarly != null)
+                        using (RegistryKey spmRegKeyEarly = Registry.LocalMachine.OpenSubKey(
+                            @"Software\Philips Speech\SpeechMagic\Backend"))
                         {
-                            executableObject = spmRegKeyEarly.GetValue("Version");
-                            spmagReg = true; // speechmagic installed
+                            if (spmRegKeyEarly != null)
+                            {
+                                executableObject = spmRegKeyEarly.GetValue("Version");
+                                spmagReg = true; // speechmagic installed
+                            }
                         }
+                    }
                     }
 
 
