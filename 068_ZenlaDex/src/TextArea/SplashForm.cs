@@ -23,6 +23,11 @@ namespace ZenlaDex.TextArea
 		/// </summary>
 		private static SplashForm       instance;
 
+		/// <summary>
+		/// Reset when a splash is started and set once it is shown or failed to start.
+		/// </summary>
+		private static readonly ManualResetEvent splashReady = new ManualResetEvent(true);
+
 		private readonly Bitmap         bmp;
 		private Boolean                 currentlyAnimating;
         private Label                   pleaseWait;
@@ -152,21 +157,26 @@ namespace ZenlaDex.TextArea
             // Start App in new thread
             Thread mySplashThread = new Thread(MySplashThreadFunc);
             mySplashThread.Name = "SplashThread";
+            splashReady.Reset();
             mySplashThread.Start(splashData);
         }
 
 		public static void CloseSplash()
 		{
+            splashReady.WaitOne();
+
             if (instance == null)
             { return; }
 
-            // Invoke blocks the caller until the splash thread has run the delegate. If instance
-            // is set but the handle is not yet created, Invoke throws.
+            // Invoke blocks the caller until the splash thread has run the delegate. Waiting for
+            // the splash to be shown above makes sure its handle exists by then.
             instance.Invoke(instance.delegateClose);
 		}
 
 		public static void UpdateStatusSplash(String update)
 		{
+            splashReady.WaitOne();
+
             if (instance == null)
             { return; }
 
@@ -255,12 +265,14 @@ namespace ZenlaDex.TextArea
 				// TopMost is cleared here so that dialogs shown from other threads are not hidden
 				// behind the splash.
 				instance.TopMost = false;
+				instance.Shown += delegate { splashReady.Set(); };
 				// ShowDialog blocks this thread and runs its message loop until
 				// InternalCloseSplash closes the form.
 				instance.ShowDialog();
 			}
 			catch (Exception e)
 			{
+				splashReady.Set();
 				GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, e.Message);
 			}
         }
