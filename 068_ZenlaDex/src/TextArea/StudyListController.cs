@@ -150,9 +150,9 @@ namespace ZenlaDex.TextArea
 			string priority = study.ColumnData["study.study_priority_id"] as string;
 			if (priority != null)
 			{
-				// Unlike RefreshRadiologist, this assumes TaskData, ShownStudyInfo and Studies are
-				// set.
-				if (studyListModel.TaskData.ShownStudyInfo.GlobalStudyId == study.GlobalStudyId )
+				// Unlike RefreshRadiologist, this assumes Studies is set.
+				if (studyListModel.TaskData != null && studyListModel.TaskData.ShownStudyInfo != null &&
+					studyListModel.TaskData.ShownStudyInfo.GlobalStudyId == study.GlobalStudyId )
 					studyListModel.TaskData.ShownStudyInfo.PriorityID = priority;
 
 				foreach (StudyListItem workListItem in studyListModel.Studies)
@@ -208,7 +208,8 @@ namespace ZenlaDex.TextArea
         public void ClearViewMarkers()
         {
             ClearOpenStudies();
-            studyListView.ClearViewMarkers();
+            if (studyListView != null)
+                studyListView.ClearViewMarkers();
         }
 
         /// <summary>
