@@ -31,10 +31,15 @@ namespace ZenlaDex.TextArea
             set
             {
                 // Handlers are attached only to a new non-null TaskData; handlers on a replaced
-                // TaskData are not detached here, only in ShutDown.
+                // TaskData are detached here before the new one is taken.
                 if (_taskData != value)
                 {
                     log.Debug("TaskData{set}: Updating _taskData with passed value.");
+                    if (_taskData != null)
+                    {
+                        _taskData.StartSearch -= TaskDataStartSearch;
+                        _taskData.StopSearch -= TaskDataStopSearch;
+                    }
                     _taskData = value;
                     if (_taskData != null)
                     {
