@@ -696,7 +696,9 @@ namespace ZenlaDex.TextArea
 			BringToFront();	// to eliminate strange overlapping artifacts
 
 			dialog.ShowDialog(this);
-			switch (dialog.StatusDialogResult)
+			SearchStatusDialogResult statusDialogResult = dialog.StatusDialogResult;
+			dialog.Dispose();
+			switch (statusDialogResult)
 			{
 				case SearchStatusDialogResult.Bad:
                     // Marking the search as user-initiated makes the next status report switch the
