@@ -420,6 +420,11 @@ namespace ZenlaDex.TextArea
 		/// </summary>
 		public override void ShutDown()
 		{
+			StudyModel attachedModel = Model as StudyModel;
+			if (attachedModel != null)
+			{
+				attachedModel.ModelChanged -= new EventHandler(StudyView_ModelChanged);
+			}
 			base.ShutDown();
 
 			if (comboKeywords != null)
@@ -871,6 +876,10 @@ namespace ZenlaDex.TextArea
 		{
 			if (componentIdentifier == c_childViewId_KeyWords)
 			{
+				if (keywordsForm != null)
+				{
+					keywordsForm.Dispose();
+				}
 				keywordsForm = new KeywordsForm();
 				keywordsForm.BackColor = CooperColors.Black;
 				keywordsForm.Text = LR.GetString("LR_KEYWORDS");
@@ -1067,6 +1076,7 @@ namespace ZenlaDex.TextArea
 				}
 
 
+				string previousPatientId = lastPatientId;
 				for (int count = 0; count < tabControl.TabPages.Count; count++)
 				{
 					WebTabPage webTab = tabControl.TabPages[count] as WebTabPage;
@@ -1090,7 +1100,7 @@ namespace ZenlaDex.TextArea
 									// OnLoadPatient tabs search only when the patient differs from
 									// the last one. Loading another study of the same patient does
 									// not reload them.
-									if (this.studyModel.ShownStudyInfo.Order.Patient.Id.IdText != this.lastPatientId)
+									if (this.studyModel.ShownStudyInfo.Order.Patient.Id.IdText != previousPatientId)
 									{
 										navigated = true;
 									}
@@ -1108,8 +1118,8 @@ namespace ZenlaDex.TextArea
 									&& studyModel.ShownStudyInfo.Order != null 
 									&& studyModel.ShownStudyInfo.Order.Patient != null && studyModel.ShownStudyInfo.Order.Patient.Id != null)
 								{
-									// The patient id is recorded before navigating, so the next
-									// tab with the same patient in this loop does not navigate.
+									// The patient id is recorded, so a later model change with
+									// the same patient does not navigate again.
 									lastPatientId = studyModel.ShownStudyInfo.Order.Patient.Id.IdText;
 								}
 								webTab.NavigateWebSearch(studyModel.ShownStudyInfo, webTab.SearchConfiguration.TabLoadOption);
@@ -1508,6 +1518,11 @@ namespace ZenlaDex.TextArea
 				{
 					tabControl.TabPages.Remove(webTabMenuItem.Page); // too bad it's up to tabControl
 				}
+
+				webTabMenuItem.Page.navigateWeb -= new WebTabPage.NavigateWeb(this.page_navigateWeb);
+				webTabMenuItem.Page.configSaved -= new WebTabPage.ConfigSaved(this.newTab_configSaved);
+				webTabMenuItem.Page.OnKeyDown -= new KeyEventHandler(page_OnKeyDown);
+				webTabMenuItem.Page.Dispose();
 			}
 			//Put cursor back to default
 			Cursor = Cursors.Default;
@@ -1641,9 +1656,8 @@ namespace ZenlaDex.TextArea
 				WebTabPage webTabPage = tabControl.TabPages[i] as WebTabPage;
 				if (webTabPage != null)
 				{
-					// Takes each page's TabIndex, which the AddWebPage and CreateNewWebTab paths
-					// set from the config or the page count.
-					webTabPage.SearchConfiguration.TabIndex = webTabPage.TabIndex;
+					// Takes each page's current position in the tab control.
+					webTabPage.SearchConfiguration.TabIndex = i;
 				}
 			}
 		}
