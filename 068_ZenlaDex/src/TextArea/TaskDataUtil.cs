@@ -265,9 +265,8 @@ namespace ZenlaDex.TextArea {
 				int index = 0;
 
 				try {
-					// Only a FormatException is caught. An overflowing number throws
-					// OverflowException, and an out-of-range position throws from the list
-					// indexer.
+					// A malformed or overflowing number, or a position outside the list, marks
+					// the index invalid.
 					index = Convert.ToInt32( indexSpec, CultureInfo.InvariantCulture );
 					indexEvalOK = true;
 				}
@@ -275,8 +274,12 @@ namespace ZenlaDex.TextArea {
 					index = 0;
 					indexEvalOK = false;
 				}
+				catch ( OverflowException ) {
+					index = 0;
+					indexEvalOK = false;
+				}
 
-				if ( indexEvalOK ) {
+				if ( indexEvalOK && index >= 0 && index < enumeration.Count ) {
 					returnValue = enumeration[index];
 				}
 				else {
