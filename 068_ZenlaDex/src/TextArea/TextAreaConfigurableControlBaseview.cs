@@ -53,8 +53,8 @@ namespace ZenlaDex.TextArea
         public override bool Initialize()
         {
             bool isOK = base.Initialize();
-            // Without a form viewer the result is false, but the default form is still loaded
-            // below, which needs the viewer to be set.
+            // Without a form viewer the result is false, and the default form is not loaded
+            // below, since that needs the viewer to be set.
             if (_formViewerControl == null)
                 isOK = false;
             else
@@ -66,7 +66,8 @@ namespace ZenlaDex.TextArea
             // will display/apply a default formviewer layout for this basecontrol instance
             // this call should only be performed when the full initialization of this basecontrol instance has been performed !
             //
-            LoadDefaultFormDefinition();
+            if (_formViewerControl != null)
+                LoadDefaultFormDefinition();
 
             return isOK;
 
