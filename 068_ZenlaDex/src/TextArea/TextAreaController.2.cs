@@ -341,17 +341,20 @@ namespace ZenlaDex.TextArea
 					//no key in windows registry then we create a new subkey and enter a proper value inside the subkey what ever exists inside the subkey is wiped away
 					regKey = Registry.CurrentUser.CreateSubKey(OCONVPACK_REGISTRY_SUBKEY);
 					regKey.SetValue(OCONVPACK_REGISTRY_VALUE, 1);
+					regKey.Close();
 		        }
 		        else
 		        {
 					//we already have this key we will look for the value
 					var regValue = regKey.GetValue(OCONVPACK_REGISTRY_VALUE);
+					regKey.Close();
 		            if (regValue == null)
 		            {
 						//the value of the key doesn't exist then we create a new subkey and enter a proper value inside the subkey what ever exists inside the subkey is wiped away
 						regKey = Registry.CurrentUser.CreateSubKey(OCONVPACK_REGISTRY_SUBKEY);
 						//This is the value OconvPack will look for, for multi-threaded support
 						regKey.SetValue(OCONVPACK_REGISTRY_VALUE, 1);
+						regKey.Close();
 					}
 				}
 		    }
@@ -378,6 +381,7 @@ namespace ZenlaDex.TextArea
                     {
                         regKey.DeleteValue(OCONVPACK_REGISTRY_VALUE);
                     }
+                    regKey.Close();
                 }
             }
             catch (Exception ex)
@@ -624,6 +628,9 @@ namespace ZenlaDex.TextArea
                 _taskDataContainer.StopSearch -= _taskDataContainer_StopSearch;
                 _taskDataContainer.studyPriorityUpdated -= _taskDataContainer_studyPriorityUpdated;
                 _taskDataContainer.updateGuiStatus -= _taskDataContainer_updateGuiStatus;
+                _taskDataContainer.enterpriseSearchStatus -= _taskDataContainer_enterpriseSearchStatus;
+                _taskDataContainer.enterpriseStudyCount -= _taskDataContainer_enterpriseStudyCount;
+                _taskDataContainer.studyCommentsUpdated -= _taskDataContainer_studyCommentsUpdated;
                 _taskDataContainer = null;
 			}
 
