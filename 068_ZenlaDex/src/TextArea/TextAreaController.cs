@@ -479,6 +479,7 @@ namespace ZenlaDex.TextArea
       if (PostStudyModel != null)
       {
         PostStudyModel.ModelChanged -= OnModelChanged;
+        PostStudyModel.ShouldNotifyUser -= OnShouldNotifyUser;
         PostStudyModel.ShutDown();
       }
 
