@@ -41,7 +41,7 @@ namespace ZenlaDex.TextArea.TextAreaLayout
         {
             base.OnPaint(e);
             Color foreColor = GuiColors.LabelForeColor;
-            Color backColor = GuiColors.PopupDialogBackColor;
+            Color backColor = this.BackColor;
             if (inverted == true)
             {
                 Color temp = foreColor;
