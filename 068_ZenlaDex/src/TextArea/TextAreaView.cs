@@ -874,8 +874,8 @@ namespace ZenlaDex.TextArea
 		#region Private methods.
 		/// <summary>
 		/// Places the child views that fit the schema into the four panes. A view not yet embedded
-		/// gives null. Casting that null to PreStudyView or StudyView and calling Suspend when list
-		/// and image display share a screen would throw.
+		/// gives null, and Suspend is then skipped for it when list and image display share a
+		/// screen.
 		/// </summary>
 		private void UpdateViewSchema()
         {
@@ -885,14 +885,16 @@ namespace ZenlaDex.TextArea
                     ReplaceControlInXPander(xPanderHighlights, (Control) _childViewCollection[c_childViewId_Highlights]);
                     xPanderHighlights.Caption = LR.GetString("LR_STUDY_HIGHLIGHTS");
                     xPanderHighlights.SubCaption = this.highlightsSubCaption;
-                    if (ApplicationConfiguration.Current.GuiSetup.ShowListOnWhichScreen == ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen)
+                    if (ApplicationConfiguration.Current.GuiSetup.ShowListOnWhichScreen == ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen
+                        && _childViewCollection[c_childViewId_PreStudy] != null)
                     {
                         ((PreStudyView)_childViewCollection[c_childViewId_PreStudy]).Suspend();
                     }
                     ReplaceControlInXPander(xPanderOrder, (Control) _childViewCollection[c_childViewId_PreStudy]);
                     xPanderOrder.Caption = LR.GetString("LR_ORDER");
                     xPanderOrder.SubCaption = this.rightTopSubCaption;
-                    if (ApplicationConfiguration.Current.GuiSetup.ShowListOnWhichScreen == ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen)
+                    if (ApplicationConfiguration.Current.GuiSetup.ShowListOnWhichScreen == ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen
+                        && _childViewCollection[c_childViewId_Study] != null)
                     {
                         ((StudyView) _childViewCollection[c_childViewId_Study]).Suspend();
                     }
