@@ -154,7 +154,8 @@ namespace ZenlaDex.TextArea
 
 					if(bodyText.StartsWith(Environment.NewLine))
 					{
-						_richTextBox.Text += Environment.NewLine;
+						_richTextBox.Select(_richTextBox.TextLength, 0);
+						_richTextBox.SelectedText = Environment.NewLine;
 						// TrimStart with an empty array trims whitespace.
 						bodyText = bodyText.TrimStart(new char[] {});
 					}
@@ -166,17 +167,18 @@ namespace ZenlaDex.TextArea
 					if (isRTF)
 					{
 						// RTF is inserted at the selection so its formatting is kept. Plain text
-						// is appended to Text instead.
+						// is appended at the end of the box.
 						_richTextBox.SelectedRtf = bodyText;
 					} 
 					else 
 					{
-						_richTextBox.Text += bodyText;
+						_richTextBox.Select(_richTextBox.TextLength, 0);
+						_richTextBox.SelectedText = bodyText;
 					}
 					_richTextBox.Select(lastIndex,_richTextBox.TextLength-lastIndex);
 					_richTextBox.SelectionFont = GuiFonts.NormalRegular(screenIndex);
-					// This is the whole box length, not just this body's length.
-					int bodyLength = _richTextBox.TextLength;
+					// Length of this body in the box, including any leading line break.
+					int bodyLength = _richTextBox.TextLength - currentIndex - authorString.Length;
 
 					_textStartIndexes[i] = currentIndex;
 					currentIndex += authorString.Length + bodyLength;
