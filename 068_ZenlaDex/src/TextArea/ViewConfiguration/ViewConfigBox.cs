@@ -245,9 +245,16 @@ namespace ZenlaDex.TextArea.ViewConfiguration
                     cfgElem.ViewConfigElementManipulated -= _elemManipulatedEventHandler;
                 }
             }                        
+            Control[] removedControls = new Control[Controls.Count];
+            Controls.CopyTo(removedControls, 0);
             SuspendLayout();
             Controls.Clear();
             ResumeLayout();
+            _selectedCfgElement = null;
+            foreach (Control removed in removedControls)
+            {
+                removed.Dispose();
+            }
         }
 
 		private ViewConfigElement FindDataItemControl(DataBindingInfo dataInfo)
