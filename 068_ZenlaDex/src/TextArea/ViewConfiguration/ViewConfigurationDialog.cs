@@ -375,7 +375,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
 			// _lblShow
 			// 
 			this._lblShow.AutoSize = true;
-			this._lblShow.Dock = System.Windows.Forms.DockStyle.Top;
+			this._lblShow.Dock = System.Windows.Forms.DockStyle.None;
 			this._lblShow.Location = new System.Drawing.Point(0, 0);
 			this._lblShow.Name = "_lblShow";
 			this._lblShow.AutoSize = true;
