@@ -154,7 +154,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         // ===============================================================================
         // General
         // ZenlaDex.Clinical.Data.PatientProperty.Name (    )
-        //              --- {name:PatientInfo.Name, type:PatientInfo.SingleByte, address:PatientInfo.Unknown, phoneNmbrs:PatientInfo.PhoneNumbers}
+        //              --- {name:PatientInfo.Name, type:PatientInfo.SingleByte, address:PatientInfo.Address, phoneNmbrs:PatientInfo.PhoneNumbers}
         // -------------------------------------------------------------------------------                
         DataBindingInfo ctrlProp =
           new DataBindingInfo(TaskData.SourceObjects.PatientInfo);
@@ -163,9 +163,9 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         ctrlProp.AddPropertyPath(c_ctrlPropName, PatientProperty.Name.ToString());
         ctrlProp.AddPropertyPath(
           c_ctrlPropType, TaskData.PossibleNameTypes.SingleByte.ToString());
-        // The address path is filled from PatientProperty.Unknown.ToString(). The text this
+        // The address path is filled from PatientProperty.Address.ToString(). The text this
         // produces is what ends up in the binding string.
-        ctrlProp.AddPropertyPath(c_ctrlPropAddress, PatientProperty.Unknown.ToString());
+        ctrlProp.AddPropertyPath(c_ctrlPropAddress, PatientProperty.Address.ToString());
         ctrlProp.AddPropertyPath(c_ctrlPropPhoneNmbrs, PatientProperty.PhoneNumbers.ToString());
         ctrlProp.InitialiseDisplayName();
         dbs.Add(ctrlProp);
@@ -173,7 +173,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         // ===============================================================================
         // General
         // ZenlaDex.Clinical.Data.PatientProperty.Name (    )
-        //              --- {name:PatientInfo.Name, type:PatientInfo.Ideographic, address:PatientInfo.Unknown, phoneNmbrs:PatientInfo.PhoneNumbers}
+        //              --- {name:PatientInfo.Name, type:PatientInfo.Ideographic, address:PatientInfo.Address, phoneNmbrs:PatientInfo.PhoneNumbers}
         // -------------------------------------------------------------------------------                
         ctrlProp = new DataBindingInfo(TaskData.SourceObjects.PatientInfo);
         // Same as the single-byte person binding; only the name type differs. Each type gets its
@@ -181,7 +181,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         ctrlProp.AddPropertyPath(c_ctrlPropName, PatientProperty.Name.ToString());
         ctrlProp.AddPropertyPath(
           c_ctrlPropType, TaskData.PossibleNameTypes.Ideographic.ToString());
-        ctrlProp.AddPropertyPath(c_ctrlPropAddress, PatientProperty.Unknown.ToString());
+        ctrlProp.AddPropertyPath(c_ctrlPropAddress, PatientProperty.Address.ToString());
         ctrlProp.AddPropertyPath(c_ctrlPropPhoneNmbrs, PatientProperty.PhoneNumbers.ToString());
         ctrlProp.InitialiseDisplayName();
         dbs.Add(ctrlProp);
@@ -189,14 +189,14 @@ namespace ZenlaDex.TextArea.ViewConfiguration
         // ===============================================================================
         // General
         // ZenlaDex.Clinical.Data.PatientProperty.Name (    )
-        //              --- {name:PatientInfo.Name, type:PatientInfo.Phonetic, address:PatientInfo.Unknown, phoneNmbrs:PatientInfo.PhoneNumbers}
+        //              --- {name:PatientInfo.Name, type:PatientInfo.Phonetic, address:PatientInfo.Address, phoneNmbrs:PatientInfo.PhoneNumbers}
         // -------------------------------------------------------------------------------                
         ctrlProp = new DataBindingInfo(TaskData.SourceObjects.PatientInfo);
         // Phonetic form of the same person binding.
         ctrlProp.AddPropertyPath(c_ctrlPropName, PatientProperty.Name.ToString());
         ctrlProp.AddPropertyPath(
           c_ctrlPropType, TaskData.PossibleNameTypes.Phonetic.ToString());
-        ctrlProp.AddPropertyPath(c_ctrlPropAddress, PatientProperty.Unknown.ToString());
+        ctrlProp.AddPropertyPath(c_ctrlPropAddress, PatientProperty.Address.ToString());
         ctrlProp.AddPropertyPath(c_ctrlPropPhoneNmbrs, PatientProperty.PhoneNumbers.ToString());
         ctrlProp.InitialiseDisplayName();
         dbs.Add(ctrlProp);
