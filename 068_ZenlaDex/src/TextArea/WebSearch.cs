@@ -85,8 +85,8 @@ namespace ZenlaDex.TextArea
 		private SearchConfiguration searchConfiguration = null;
 
         /// <summary>
-        /// This stays null if construction of the browser throws. Navigate, the back and forward
-        /// handlers and the layout handler use it without checking for null.
+        /// This stays null if construction of the browser throws. Navigate and the back and forward
+        /// handlers use it without checking for null.
         /// </summary>
         private WebBrowserEx	browser = null;
         private System.Windows.Forms.Panel browserPanel;
@@ -358,7 +358,10 @@ namespace ZenlaDex.TextArea
             this.browserPanel.Location = new Point(5, yBelowSearchEngines);
             // The browser is set to the panel's size before the panel is resized here. Dock.Fill
             // then brings the browser up to the new panel size.
-            this.browser.Size = this.browserPanel.Size;
+            if (this.browser != null)
+            {
+                this.browser.Size = this.browserPanel.Size;
+            }
             this.browserPanel.Size = new Size(this.ClientSize.Width - 10, this.ClientSize.Height - this.browserPanel.Top);
 
             ResumeLayout();
