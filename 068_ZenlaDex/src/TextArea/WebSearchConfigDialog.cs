@@ -589,11 +589,11 @@ namespace ZenlaDex.TextArea
             }
             searchConfiguration.SearchAttributes = searchattributes;
             string ignore = ignoreText.Text;
-            // Line breaks are dropped before splitting, so words on separate lines with no comma
-            // between them are joined into one entry. For example, "a, b" becomes { "a", "b" },
-            // but "a" newline "b" becomes { "abc"-style } one word "ab". Empty text yields one
+            // Line breaks are treated as commas before splitting, so words on separate lines
+            // become separate entries. For example, "a, b" and "a" newline "b" both become
+            // { "a", "b" }. Empty text yields one
             // empty entry, because Split always returns at least one element.
-            ignore = ignore.Replace(Environment.NewLine, "");
+            ignore = ignore.Replace(Environment.NewLine, ",");
             // Only a comma followed by exactly one space is normalised. Other spacing stays in the
             // word, so "a,  b" gives "a" and " b".
             ignore = ignore.Replace(", ", ",");
