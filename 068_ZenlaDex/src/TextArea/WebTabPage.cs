@@ -109,7 +109,7 @@ namespace ZenlaDex.TextArea
                     object value = TaskDataUtil.GetProperty(shownStudyInfo, searchAttributes[i]);
                     if (shownStudyInfo.Order != null)
                     {
-                        if (value == null || (value as string).Length == 0)
+                        if (value == null || value.ToString().Length == 0)
                             value = TaskDataUtil.GetProperty(shownStudyInfo.Order.Patient, searchAttributes[i]);
                     }
 
@@ -127,7 +127,7 @@ namespace ZenlaDex.TextArea
                         {
                             if (sb.Length > 0)
                                 sb.Append("+");
-                            sb.Append(s);
+                            sb.Append(Uri.EscapeDataString(s).Replace("%20", "+"));
                         }
                     }
                 }
@@ -160,7 +160,7 @@ namespace ZenlaDex.TextArea
                             s = pacsStudy.PatientId.PatientId;
                             if (s == null) s = "";
                         }
-                        url = url.Replace("[PATIENT_ID]", s);
+                        url = url.Replace("[PATIENT_ID]", Uri.EscapeDataString(s));
                     }
 
                     if (url.IndexOf("[GLOBAL_PATIENT_ID]") > -1)
@@ -171,7 +171,7 @@ namespace ZenlaDex.TextArea
                             s = pacsStudy.PatientId.GlobalPatientId;
                             if (s == null) s = "";
                         }
-                        url = url.Replace("[GLOBAL_PATIENT_ID]", s);
+                        url = url.Replace("[GLOBAL_PATIENT_ID]", Uri.EscapeDataString(s));
                     }
 
                     if (url.IndexOf("[PATIENT_NAME]") > -1)
@@ -179,7 +179,7 @@ namespace ZenlaDex.TextArea
                         string s = "";
                         if (pacsStudy.PatientName != null)
                             s = pacsStudy.PatientName;
-                        url = url.Replace("[PATIENT_NAME]", s);
+                        url = url.Replace("[PATIENT_NAME]", Uri.EscapeDataString(s));
                     }
 
                     if (url.IndexOf("[STUDY_UID]") > -1)
@@ -187,7 +187,7 @@ namespace ZenlaDex.TextArea
                         string s = "";
                         if (pacsStudy.GlobalStudyId.StudyUid != null)
                             s = pacsStudy.GlobalStudyId.StudyUid;
-                        url = url.Replace("[STUDY_UID]", s);
+                        url = url.Replace("[STUDY_UID]", Uri.EscapeDataString(s));
                     }
 
                     url = ReplaceTag(url, "[OTHER_PATIENT_IDS]", "patient.other_patient_ids", pacsStudy);
@@ -230,7 +230,7 @@ namespace ZenlaDex.TextArea
                     s = study.Attributes[attribute] as String;
                     if (s == null) s = "";
                 }
-                url = url.Replace(tag, s);
+                url = url.Replace(tag, Uri.EscapeDataString(s));
             }
 
             return url;
