@@ -47,7 +47,15 @@ namespace ZenlaDex.TextArea.Services.Service
             // The service host opens before the notifier host; if it throws, the notifier is never
             // opened.
             InitializeServiceHost(_backgroundReportingService);
-            InitializeNotifierHost(_backgroundReportingNotifier);
+            try
+            {
+                InitializeNotifierHost(_backgroundReportingNotifier);
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
 
         }
 
