@@ -55,15 +55,20 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
                     }
 
                     // Get the token.
-                    result = GetToken(ref token);
-
-                    // Attempt to logout no matter what.
-                    TokenResult logout = Logout();
-                    // A failed logout is only logged; the result from the token read is still
-                    // returned.
-                    if (logout != TokenResult.SUCCESS)
+                    try
                     {
-                        log.Error("GetToken(): Failed to logout out of Smart Card. Result: " + logout);
+                        result = GetToken(ref token);
+                    }
+                    finally
+                    {
+                        // Attempt to logout no matter what.
+                        TokenResult logout = Logout();
+                        // A failed logout is only logged; the result from the token read is still
+                        // returned.
+                        if (logout != TokenResult.SUCCESS)
+                        {
+                            log.Error("GetToken(): Failed to logout out of Smart Card. Result: " + logout);
+                        }
                     }
                 }
                 else
@@ -75,6 +80,7 @@ namespace ZenlaDex.Authentication.TokenGeneratorFactory
             catch (Exception e)
             {
                 log.Error("GetToken(): Unable to obtain ImpaxToken from Smart Card", e);
+                token = null;
                 return TokenResult.FAILED;
             }
 
