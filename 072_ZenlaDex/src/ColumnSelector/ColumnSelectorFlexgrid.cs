@@ -74,9 +74,9 @@ namespace ZenlaDex.ColumnSelector
 				NewColumn.Caption = DragColumn;
 				NewColumn.Name = DragColumn;
 				NewColumn.Visible = true;
-				// The inserted column sits at MouseCol, or at the end when appended, yet column 0
-				// is autosized in that case.
-				flexGrid.AutoSizeCol(flexGrid.MouseCol >= 0 ? flexGrid.MouseCol : 0);
+				// The inserted column sits at MouseCol, or at the end when appended, and is
+				// autosized wherever it sits.
+				flexGrid.AutoSizeCol(NewColumn.Index);
                 isDirty = true;
 			}
 		}
@@ -98,7 +98,7 @@ namespace ZenlaDex.ColumnSelector
 			// A drag starts only once the mouse leaves the header row or goes above the grid.
 			if (flexGrid.MouseRow != 0 || e.Y < 0) 
 			{
-				if (dropColumnName != null)
+				if (dropColumnName != null && e.Button != MouseButtons.None)
 				{
 					DragDropEffects returnValue = flexGrid.DoDragDrop(dropColumnName, DragDropEffects.All );
                     // A completed drop outside the header row hides the column under the mouse
