@@ -51,6 +51,10 @@ namespace ZenlaDex.ColumnSelector
 				top = 1;
 			this.SuspendLayout();
 
+            if (this.components != null)
+            {
+                this.components.Dispose();
+            }
             this.components = new System.ComponentModel.Container();
 
 			int
