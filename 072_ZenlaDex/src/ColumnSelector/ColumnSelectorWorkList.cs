@@ -182,9 +182,11 @@ namespace ZenlaDex.ColumnSelector
             Column col = null;
             int ordCounter;
             // items that were previously visible and are now not are "deleted"
-            for (ordCounter = 0; ordCounter < this.originalMetaData.DefaultListColumn.Rows.Count; ordCounter++)
+            for (ordCounter = this.originalMetaData.DefaultListColumn.Rows.Count - 1; ordCounter >= 0; ordCounter--)
             {
                 WorkListTypeMetaDataData.DefaultListColumnRow orig = (WorkListTypeMetaDataData.DefaultListColumnRow)this.originalMetaData.DefaultListColumn.Rows[ordCounter];
+                if (orig.RowState == DataRowState.Deleted)
+                    continue;
                 // Grid columns are looked up by the localized display text, so captions must match
                 // the current language resources.
                 col = flexGrid.Cols[LanguageResources.LR.GetString(orig.DisplayText)];
