@@ -239,7 +239,10 @@ namespace ZenlaDex.DataGrid
 														}
 													}
 												}
-												markedDataGridRows.Add(rowInd);
+												if (!found)
+												{
+													markedDataGridRows.Add(rowInd);
+												}
 											}
 										}
 									}
@@ -248,8 +251,8 @@ namespace ZenlaDex.DataGrid
 										priorityGroupingCountStates.Add(new PriorityGroupingCountState(rule, studiesInPriorityGroup));
 									}
 									// This is set on every rule pass. After the loop it holds the
-									// number of rows claimed by any rule, duplicates included if
-									// the same row matched twice.
+									// number of rows claimed by any rule, each row counted once
+									// even if it matched more than one rule.
 									StudiesThatFallIntoPriorityGroupingRules = markedDataGridRows.Count;
 								}
 
@@ -331,7 +334,7 @@ namespace ZenlaDex.DataGrid
 			{
 				int index = whereClause.IndexOf("names(");
 				string testString = whereClause.Substring(index, whereClause.Substring(index).IndexOf(")") + 1);
-				string nameParams = testString.Substring(6, whereClause.IndexOf(")") - 9);
+				string nameParams = testString.Substring(6, testString.IndexOf(")") - 9);
 				nameParams = nameParams.Replace("'", "");
 				string[] testNames = nameParams.Split(',');
 				if (testNames.Length == 3)
