@@ -174,6 +174,7 @@ namespace ZenlaDex.DataGrid
             // Changing the columns resets the sort, copy the columns to a new collection
             // so that they are all new, but with matching ordinals and captions
             gridColumns = CopyColumns(colList);
+            CheckForEssentialColumns();
             // Walk the new column list by position and reconcile the existing grid columns in
             // place (keep, move or insert) rather than rebuilding them all.
             int ctr = 0;
@@ -249,7 +250,6 @@ namespace ZenlaDex.DataGrid
                 this.Cols.Remove(this.Cols.Count - 1);
             }
 
-            CheckForEssentialColumns();
             SetFrozenActionColumn();
 
             // set the DrawMode again    
@@ -702,10 +702,11 @@ namespace ZenlaDex.DataGrid
                 }
                 if ((this.Rows != null))
                 {
+                    bool hadStoredOrdinals = (ActiveSortOrdinals != null) && (ActiveSortOrdinals.Count > 0);
                     UpdateOrdinalMetaData();
                     // New studies were appended to a list that already had a manual order, so that
                     // order no longer covers every row.
-                    if ((addedNewStudies) && (ActiveSortOrdinals.Count > 0))
+                    if ((addedNewStudies) && (hadStoredOrdinals))
                     {
                         sortCompromised = true;
                     }
@@ -824,7 +825,7 @@ namespace ZenlaDex.DataGrid
             this.Redraw = false;
             this.Cols.Count = 0;
             ClearData();
-            if (showLuckyCharms)
+            if (showLuckyCharms && !HasColumn("LuckyCharms"))
             {
                 WorkListDataColumn luckyCharmColumn = new WorkListDataColumn();
                 luckyCharmColumn.Caption = "";
@@ -873,7 +874,7 @@ namespace ZenlaDex.DataGrid
         public void InsertColumn(WrappedDataGridColumn column, int ordinal)
         {
             // sanity
-            if (ordinal < 0 || ordinal > this.Cols.Count - 1)
+            if (ordinal < 0 || ordinal > this.Cols.Count)
             {
                 return;
             }
@@ -895,7 +896,14 @@ namespace ZenlaDex.DataGrid
             }
             if (!foundAlready)
             {
-                this.Cols.Insert(ordinal);
+                if (ordinal == this.Cols.Count)
+                {
+                    this.Cols.Add();
+                }
+                else
+                {
+                    this.Cols.Insert(ordinal);
+                }
                 this.Cols[ordinal].UserData = column;
                 this.Cols[ordinal].Caption = column.Caption;
             }
