@@ -184,7 +184,9 @@
 				// in "_time", so without it such a column would fall through to the time-only
 				// format.
 				default: // all date and time fields (ris and report). Date comes first before time because date_time will fall under to date.					
-					if (dataColInfo.Mapping.StartsWith("ris.") && dataColInfo.Mapping.EndsWith("_date_time"))
+					if ((dataColInfo.Mapping.StartsWith("ris.") ||
+						 dataColInfo.Mapping.StartsWith("report.")) &&
+						 dataColInfo.Mapping.EndsWith("_date_time"))
 					{
 						col.DataType = typeof(DateTime);
 						col.Format = ci.DateTimeFormat.ShortDatePattern + "   " + ci.DateTimeFormat.ShortTimePattern;
@@ -563,11 +565,6 @@
             var updatedItemList = new System.Collections.ArrayList();
             foreach (IWorkListItem item in itemList)
 			{
-                if (item is TeachingFileStudy)
-                {
-                    teachingFileCount++;
-                }
-
 	            int index = -1;
 				bool skipItem = false;
 
@@ -670,6 +667,10 @@
 					UpdateRowCells(index, item);
                     Rows[index].UserData = item;
                     updatedItemList.Add(item);
+                    if (item is TeachingFileStudy)
+                    {
+                        teachingFileCount++;
+                    }
 				}
 			}
             ManagePatientLinks();
