@@ -245,6 +245,7 @@ namespace ZenlaDex.DataGrid
                 b.Dispose();
                 drawFont.Dispose();
                 gg.Dispose();
+                il.Dispose();
             }
             else
             {
@@ -446,6 +447,8 @@ namespace ZenlaDex.DataGrid
 
                             gg.Dispose();
                             drawFont.Dispose();
+                            b.Dispose();
+                            il.Dispose();
 
                         }
                         else
@@ -630,11 +633,14 @@ namespace ZenlaDex.DataGrid
                 PacsStudy study = item as PacsStudy;
                 try
                 {
-                    // For an unavailable PacsStudy, only the image is drawn. A null image here
-                    // lands in the NullReferenceException handler below.
+                    // For an unavailable PacsStudy, only the image is drawn, when one is
+                    // supplied.
                     if (study != null && !study.IsAvailable)
                     {
-                        ea.Graphics.DrawImage(queryInfo.CellImage, cellRect);
+                        if (queryInfo.CellImage != null)
+                        {
+                            ea.Graphics.DrawImage(queryInfo.CellImage, cellRect);
+                        }
                     }
                     else
                     {
@@ -881,7 +887,10 @@ namespace ZenlaDex.DataGrid
             Rectangle textRect = ea.Bounds;
             textRect.Width -= 2;
             textRect.Height = textSize.Height;
-            ea.Graphics.DrawString(text, ea.Style.Font, new SolidBrush(ea.Style.ForeColor), textRect);
+            using (Brush textBrush = new SolidBrush(ea.Style.ForeColor))
+            {
+                ea.Graphics.DrawString(text, ea.Style.Font, textBrush, textRect);
+            }
 
             //check if we have enough space to draw "..." and draw it if neccessary
             if (textSize.Width + 3 > ea.Bounds.Width)
