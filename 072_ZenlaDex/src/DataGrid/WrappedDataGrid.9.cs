@@ -524,7 +524,7 @@ namespace ZenlaDex.DataGrid
             // at either side.
             const int SCROLL_BAND_SIZE = 50;
 
-            base.OnDragEnter(e);
+            base.OnDragOver(e);
             if (e.Data.GetData(typeof(WorkListItemDragContents)) is WorkListItemDragContents)
             {
                 int rectTopPoint = PointToScreen(new Point(Location.X, Location.Y)).Y + Rows[0].HeightDisplay;
