@@ -198,7 +198,15 @@ namespace ZenlaDex.Keywords
             // read through SelectedKeywords. It is not saved to the study.
             if (keywordsModel != null && !InvokedByTextArea)
             {
-                keywordsModel.AssociateKeywordsToStudy(keywordsToAssociate);
+                try
+                {
+                    keywordsModel.AssociateKeywordsToStudy(keywordsToAssociate);
+                }
+                catch (System.Exception)
+                {
+                    // Logged by the model; the dialog stays open with the user's choice.
+                    return;
+                }
             }
             if (closeDialog != null) closeDialog(DialogResult.OK);
         }

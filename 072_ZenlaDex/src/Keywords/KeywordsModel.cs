@@ -66,8 +66,9 @@ namespace ZenlaDex.Keywords
                 ExceptionLogger.LogException(e, "could not load associated keywords for study uid = " + studyUid + " with url " + 
                     ApplicationConfiguration.Current.GetUri("StudyInfoService").ToString(),
                     true, true);
-                // A failure is logged and gives an empty list, the same result as a study with no
-                // keywords.
+                // A failure is logged and gives an empty list; the cached study is cleared, so a
+                // later save fails instead of updating a stale study.
+                studyInfoObj = null;
                 return new ArrayList();
             }
             finally
@@ -103,9 +104,10 @@ namespace ZenlaDex.Keywords
             }
             catch (Exception e)
             {
-                // Errors are logged and not rethrown, so the caller gets no signal of failure.
+                // Errors are logged and rethrown, so the caller learns of the failure.
                 ExceptionLogger.LogException(e, "AssociateKeywordsToStudy(): could not associate keywords",
                     true, true);
+                throw;
             }
             finally
             {
