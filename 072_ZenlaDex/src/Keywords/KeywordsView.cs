@@ -50,6 +50,9 @@ namespace ZenlaDex.Keywords
 		private ArrayList selectedKeywords = new ArrayList();
         private string keywordToEdit = "";
         private ModeEnum currentMode;
+        private ArrayList savedUserKeywords = new ArrayList();
+        private ArrayList savedSystemKeywords = new ArrayList();
+        private ArrayList savedSelectedKeywords = new ArrayList();
 
         /// <summary>
         /// Field initializers run before the constructor body, so this value is already set when
@@ -366,6 +369,15 @@ namespace ZenlaDex.Keywords
 			// visit is dropped.
 			editGrid.Rows.RemoveRange(0, editGrid.Rows.Count);
 
+			selectedKeywords = new ArrayList();
+			foreach (object checkedItem in keywordsList.CheckedItems)
+			{
+				selectedKeywords.Add(checkedItem.ToString());
+			}
+			savedUserKeywords = new ArrayList(userKeywords);
+			savedSystemKeywords = new ArrayList(systemKeywords);
+			savedSelectedKeywords = new ArrayList(selectedKeywords);
+
             currentMode = ModeEnum.editMode;
             for (int i = 0; i < userKeywords.Count; i++)
             {
@@ -410,6 +422,7 @@ namespace ZenlaDex.Keywords
         private void addButton_Click(object sender, System.EventArgs e)
         {
 			// Check that the keyword does not already exist.
+			this.addText.Text = this.addText.Text.Trim();
 			if (this.IsDuplicate(this.addText.Text) || this.addText.Text.Trim().Length == 0)
 			{
 				return;
@@ -484,10 +497,16 @@ namespace ZenlaDex.Keywords
         /// </summary>
         private void cancelButton_Click(object sender, System.EventArgs e)
         {
-			// Cancel in edit mode only switches panels and does not reload. Edits already applied
-			// to the lists remain in memory.
+			// Cancel in edit mode restores the lists captured when customizing began and switches
+			// panels.
 			if (currentMode == ModeEnum.editMode)
 			{
+				userKeywords.Clear();
+				userKeywords.AddRange(savedUserKeywords);
+				systemKeywords.Clear();
+				systemKeywords.AddRange(savedSystemKeywords);
+				selectedKeywords.Clear();
+				selectedKeywords.AddRange(savedSelectedKeywords);
 				errorLabel.Visible = false;
 				modifyPanel.Visible = false;
 				selectPanel.Visible = true;
@@ -703,9 +722,16 @@ namespace ZenlaDex.Keywords
 		{
             // The rename is not applied to either list when the new text collides with another
             // keyword.
+            if (editGrid[e.Row, keywordTextCol] == null || editGrid[e.Row, keywordTextCol].ToString().Trim().Length == 0)
+            {
+                editGrid[e.Row, keywordTextCol] = keywordToEdit;
+                return;
+            }
+            editGrid[e.Row, keywordTextCol] = editGrid[e.Row, keywordTextCol].ToString().Trim();
             if (IsDuplicate(e.Row))
             {
                 e.Cancel = true;
+                editGrid[e.Row, keywordTextCol] = keywordToEdit;
                 return;
             }
 
