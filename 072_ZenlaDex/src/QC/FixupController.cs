@@ -1035,7 +1035,7 @@ namespace ZenlaDex.QC
                     string status = pStudy.Attributes["study.status"] as string;
                     if (status != null)
                     {
-                        targetState = PACSStudyStatusElement.GetElement(targetState).Status;
+                        targetState = PACSStudyStatusElement.GetElement(status).Status;
                     }
                 }
                 catch (NullReferenceException) // this can happen because for some reason Attributes.Contains("") does not work
