@@ -155,7 +155,7 @@ namespace ZenlaDex.QC
 		{
 			try
 			{
-				if (IsAllowedToFixup())
+				if (authorizer.IsAuthorized("ZENLADEX.PACS_CLIENT.QC.FIXUP_SEGMENT_AND_SPLIT"))
 				{
 					log.Debug("PerformFixup: fixing up study with uid: " + source.GlobalStudyId.StudyUid + " to order with uid: " + destination.GlobalStudyId.StudyUid);
 					return studyOpsWebService.FixUpStudy(source.GlobalStudyId, BuildFixUpStudyParams(destination));
@@ -223,8 +223,7 @@ namespace ZenlaDex.QC
 		}
 
 		/// <summary>
-		/// Either permission is enough; both PerformFixup and PerformQuickFixup use this same
-		/// check.
+		/// Either permission is enough; PerformQuickFixup uses this check.
 		/// </summary>
 		private bool IsAllowedToFixup()
 		{
