@@ -316,6 +316,7 @@ namespace ZenlaDex.QC
 		/// </summary>
 		private void source_OnCurrentStudyChanged(object sender, ZenlaDex.Pacs.Framework.PacsStudy study, int row)
 		{
+			currentStudy = study;
 			if (destination != null)
 			{
 				destination.SourceStudy = study;
