@@ -44,6 +44,7 @@ namespace ZenlaDex.QC
             {
                 this.destination.ShutDown();
                 this.destination.Dispose();
+                this.destination = null;
             }
 
             base.ShutDown();
