@@ -267,8 +267,7 @@ namespace ZenlaDex.QC {
             try {
                 // ArrayList is untyped, so RecentSearch has to be listed as an extra type for the
                 // serializer to write it.
-                XmlSerializer serializer = new XmlSerializer(typeof(ArrayList), 
-                    new Type[] { typeof(RecentSearch)});
+                XmlSerializer serializer = GetRecentSearchSerializer();
                 writer = new System.IO.StringWriter();
                 xWriter = new XmlTextWriter(writer);
                 xWriter.WriteRaw(""); 
@@ -305,8 +304,7 @@ namespace ZenlaDex.QC {
             }
             log.Debug("DeserializeRecentSearches(): deserializing recent searches");
             ArrayList output = new ArrayList();
-            XmlSerializer serializer = new XmlSerializer(typeof(ArrayList), 
-                new Type[] { typeof(RecentSearch)});
+            XmlSerializer serializer = GetRecentSearchSerializer();
             System.IO.StringReader reader = null; 
             try {
                 reader = new System.IO.StringReader(xml);
@@ -345,5 +343,16 @@ namespace ZenlaDex.QC {
         /// </summary>
         private ArrayList recentSearches;
         private System.ComponentModel.Container components = null;
+        /// <summary>
+        /// Shared serializer for the recent searches list, created once on first use.
+        /// </summary>
+        private static XmlSerializer recentSearchSerializer = null;
+        private static XmlSerializer GetRecentSearchSerializer() {
+            if (recentSearchSerializer == null) {
+                recentSearchSerializer = new XmlSerializer(typeof(ArrayList), 
+                    new Type[] { typeof(RecentSearch)});
+            }
+            return recentSearchSerializer;
+        }
     }
 }
