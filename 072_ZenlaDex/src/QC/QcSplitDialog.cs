@@ -17,6 +17,7 @@ namespace ZenlaDex.QC
 		public event Split OnSplit;
 
 		private bool splitNewStudy;
+		private PacsStudy createdStudy;
 		public QcSplitDialog()
 		{
 			Text = LR.GetString("LR_SPLIT");
@@ -35,7 +36,8 @@ namespace ZenlaDex.QC
 
 		public override bool Initialize()
 		{
-			base.Initialize();
+			if (!base.Initialize())
+				return false;
 			qcButton.Text = LR.GetString("LR_SPLIT");
 			GuiUtilities.SizeButton(this, qcButton);
 			return true;
@@ -66,7 +68,7 @@ namespace ZenlaDex.QC
 				Cursor = Cursors.WaitCursor;
                 log.Debug("qcButton_Click(): splitting study with uid: " + sourceStudy.GlobalStudyId.StudyUid +
                           " to uid: " + destinationStudy.GlobalStudyId.StudyUid);
-				OnSplit(this, sourceStudy, destinationStudy, splitNewStudy);
+				OnSplit(this, sourceStudy, destinationStudy, splitNewStudy && destinationStudy == createdStudy);
 				Cursor = Cursors.Default;
 			}
 		}
@@ -74,8 +76,9 @@ namespace ZenlaDex.QC
 		private void destination_OnCreateNewStudy(object sender, PacsStudy study)
 		{
 			// Once a new study is created this flag stays true for later splits in the same
-			// dialog, even if an existing study is picked afterwards.
+			// dialog; a split counts as new only when the created study is the selected one.
 			splitNewStudy = true;
+			createdStudy = study;
 			results.NewStudy(study);
 		}
 
