@@ -277,6 +277,10 @@ namespace ZenlaDex.QC {
 				if ( nextButton.Image != null ) {
 					nextButton.Image.Dispose();
 				}
+
+				if ( viewImagesButton.Image != null ) {
+					viewImagesButton.Image.Dispose();
+				}
 			}
 			base.Dispose(disposing);
 		}
@@ -391,6 +395,11 @@ namespace ZenlaDex.QC {
 			this.sourceWorklist.SelectRow(sourceStudies[0].GlobalStudyId);
 
 			return true;
+		}
+
+		public override void ShutDown() {
+			OnCurrentStudyChanged = null;
+			base.ShutDown();
 		}
 
 		void sourceWorklist_itemChangedEvent(object sender, IWorkListItem newItem) {
