@@ -78,10 +78,10 @@ namespace ZenlaDex.QC
             StringBuilder constraint = new StringBuilder();
 
             // Within Last
-            if (daysCombo.Text.Trim().Length > 0)
+            int withinDays;
+            if (daysCombo.Text.Trim().Length > 0 && int.TryParse(daysCombo.Text.Trim(), out withinDays))
             {
-                // The days text is embedded as typed, even if it is not a number. Only the later
-                // block checks that it parses.
+                // The days text is embedded only when it parses as a number.
                 constraint.Append("study.study_date = \"LAST^" + RemoveQuotes(daysCombo.Text.Trim()) + "^DAYS\"");
             }
 
