@@ -44,8 +44,10 @@ namespace ZenlaDex.SearchLocations
 		/// <returns>a unique, unchanging a hash code</returns>
 		public override int GetHashCode()
 		{
-			// The hash uses the same ClusterId and AeRef as Equals. Two system locations that
-			// compare equal can still hash differently.
+			// The hash uses the same ClusterId and AeRef as Equals. All system locations
+			// compare equal, so they share one hash code.
+			if (this.IsSystemLocation)
+				return 0;
 			string key = this.ClusterId + this.AeRef;
 			return key.GetHashCode();
 		}
