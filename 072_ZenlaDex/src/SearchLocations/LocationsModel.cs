@@ -65,7 +65,7 @@ namespace ZenlaDex.SearchLocations
                 // cleared.
                 if (allowedLocations == null)
                 {
-                    allowedLocations = new ArrayList();
+                    ArrayList loadedLocations = new ArrayList();
 
                     if (allowedLocationsXml != null)
                     {
@@ -88,8 +88,10 @@ namespace ZenlaDex.SearchLocations
                                                         ServiceRef = Convert.ToInt64((string)location.Attribute("serviceRef"))
                                                     }).ToList();
 
-                        allowedLocations.AddRange(searchLocationsOnCluster);
+                        loadedLocations.AddRange(searchLocationsOnCluster);
                     }
+
+                    allowedLocations = loadedLocations;
                 }
                 // The last selection always starts as just the System location; no earlier choice
                 // is restored here.
