@@ -124,8 +124,9 @@ namespace ZenlaDex.SearchLocations
 		public void updateAvailableSearchLocations(ArrayList availableSearchLocations,ArrayList stickSearchLocations)
 		{
 			locationInfo.SetQueryType = SearchLocationType.PacsQuery;
-			// Buttons are appended to whatever is already in locationsPanelContents; nothing here
-			// removes earlier ones.
+			// Earlier buttons are disposed before the current set is added to locationsPanelContents.
+			while (locationsPanelContents.Controls.Count > 0)
+				locationsPanelContents.Controls[0].Dispose();
 			AddSearchLocations(availableSearchLocations);
 			if((this.types & AllowedLocationTypes.LocalCDs) == AllowedLocationTypes.LocalCDs)
 				updateCdDriveLetter();			
@@ -375,6 +376,8 @@ namespace ZenlaDex.SearchLocations
 		{
 			// SelectedItem is only ever a CDDropDownEntry here, since updateCdDriveLetter adds
 			// nothing else; Items.Clear there can raise this event with no selection.
+			if (cdDrivesComboBox.SelectedItem == null)
+				return;
 			locationInfo.CdDrive = ((CDDropDownEntry)cdDrivesComboBox.SelectedItem).Key;
 
 			// A drive change is not reported while locationInfo has no locations, even though
