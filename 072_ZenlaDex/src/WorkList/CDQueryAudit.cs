@@ -45,7 +45,7 @@ namespace ZenlaDex.WorkList
                     // When there is no usable accession number, the study UID is used, tagged so
                     // it can be told apart. For example, UID 1.2.3 becomes "SUID#1.2.3".
                     identifier = "SUID#";
-                    identifier += study.GlobalStudyId.StudyUid;
+                    identifier += study.GlobalStudyId == null ? "" : study.GlobalStudyId.StudyUid;
                 }
 
                 int numImages = 0;
@@ -57,7 +57,7 @@ namespace ZenlaDex.WorkList
                 }
 
                 // data to be inserted
-                string studyUID = study.GlobalStudyId.StudyUid == null ? "" : study.GlobalStudyId.StudyUid;
+                string studyUID = (study.GlobalStudyId == null || study.GlobalStudyId.StudyUid == null) ? "" : study.GlobalStudyId.StudyUid;
                 // -1 marks an entry with no study reference.
                 long objectRef = -1;
                 if (study.GlobalStudyId != null)
