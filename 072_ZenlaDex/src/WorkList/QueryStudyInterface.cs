@@ -120,7 +120,7 @@ namespace ZenlaDex.WorkList
                     {
                         value += ",";
                     }
-                    else if (count >= 1000*i)
+                    else if (count >= 1000*i && count < dataSplited.Length)
                     {
                         i++;
                         value += ") or " + where + " in (";
@@ -314,7 +314,7 @@ namespace ZenlaDex.WorkList
             for (int i = 0; i < typesRow.Length; i++)
             {
                 // Server type names are mapped onto DataTypes, and several spellings share one
-                // type. An unknown name is logged and gets no entry.
+                // type. An unknown name is logged and gets a null entry, keeping later columns in place.
                 switch (typesRow[i] as string)
                 {
                     case "dicom_name": columnTypesArray.Add(DataTypes.Name); break;
@@ -335,6 +335,7 @@ namespace ZenlaDex.WorkList
                     default:
                         string msg = "StoreResultsAsPacsStudies: unknown data type: " + typesRow[i];
                         log.Error(msg);
+                        columnTypesArray.Add(null);
                         break;
                 }
             }
