@@ -1445,7 +1445,7 @@ namespace ZenlaDex.WorkList
             }
 
             // insert the column if it can be inserted
-            if (ordinal < WorkListDefinition.WorkListColumns.Count && ordinal > 0) {
+            if (ordinal < WorkListDefinition.WorkListColumns.Count && ordinal >= 0) {
                 WorkListDefinition.WorkListColumns.Insert(ordinal, newCol);
             }
             
@@ -2762,10 +2762,10 @@ namespace ZenlaDex.WorkList
                 }
                 if (!String.IsNullOrEmpty(constraintPart)) {
                     // Each later part must be found after the previous match position. The next
-                    // position is then found with a search from the start of the name.
+                    // position is then set to the end of this part's match.
                     retval &= nextStartIndex < newRadName.IndexOf(constraintPart, nextStartIndex + 1, StringComparison.Ordinal);
                     nextStartIndex = newRadName.
-                            IndexOf(constraintPart, StringComparison.Ordinal);
+                            IndexOf(constraintPart, nextStartIndex + 1, StringComparison.Ordinal) + constraintPart.Length - 1;
                 }
             }
 
@@ -3477,6 +3477,7 @@ namespace ZenlaDex.WorkList
                 
                 // We may consider implementing overlapped asynchronous I/O but the index file cannot be closed until this is complete
                 // so it may not be worthwhile use cycles of the index file process like this.  Instead, we use a thread.
+                CDImportInProgress = true;
                 ThreadPool.QueueUserWorkItem(ImportStudies, progressForm);
 
                 progressForm.Show();
