@@ -434,8 +434,11 @@ namespace ZenlaDex.WorkList
 
                     try
                     {
-                        // Runs even when the begin call above failed and left result null.
-                        results = workListService.EndGetAdhocWorklist(result);
+                        // Skipped when the begin call above failed and left result null.
+                        if (result != null)
+                        {
+                            results = workListService.EndGetAdhocWorklist(result);
+                        }
                     }
                     catch (System.Threading.ThreadAbortException)
                     {
@@ -976,9 +979,9 @@ namespace ZenlaDex.WorkList
                     // both Failed and Stopped.
                     if (QueryStopped)
                     {
-                        // Assumes the current query was built from meta data, which holds when
-                        // this callback was registered by the current query.
-                        log.Debug("GetWorkListCallback(): Query was canceled for listRef = " + currentQueryInfo.ThisWorkListMetaData.ListRef);
+                        // The current query may be a later ad hoc one without meta data, in which
+                        // case no listRef is logged.
+                        log.Debug("GetWorkListCallback(): Query was canceled for listRef = " + (currentQueryInfo.ThisWorkListMetaData != null ? currentQueryInfo.ThisWorkListMetaData.ListRef.ToString() : "none"));
                         if (queryEvent != null)
                         {
                             queryEvent(this, new QueryEventArgs(QueryEventArgs.QueryStates.Stopped, currentQueryInfo.Tuid, currentQueryInfo.CurrentWorklistType));
