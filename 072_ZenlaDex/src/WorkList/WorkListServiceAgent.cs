@@ -366,7 +366,10 @@ namespace ZenlaDex.WorkList
                             // results and completion therefore reach the controller apart from the
                             // key of the original query.
                             int key = GenerateKey();
-                            callBacksList.Add(key, controller);
+                            lock (sync)
+                            {
+                                callBacksList.Add(key, controller);
+                            }
 
                             // All double quotes are stripped from the study UID so it cannot end
                             // the quoted literal early. For a UID of 1.2.3 the constraint is
