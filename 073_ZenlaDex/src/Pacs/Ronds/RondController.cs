@@ -137,6 +137,7 @@ namespace ZenlaDex.Pacs.Ronds
                 rondView.SelectedGroups = selectedGroups;                
                 rondView.Tagging = tagging;
                 rondView.Holidays = holidays;
+                rondView.StartDate = startDate;
                 rondView.ScheduledWorkListsContainSelectedStudy = scheduledWorkListsContainSelectedStudy;
                 rondView.currentDateChanged += new RondView.CurrentDateChanged(rondView_currentDateChanged);
                 rondView.EditOrDeleteScheduledWorkListEvent += new RondView.EditOrDeleteScheduledWorkListHandler(rondView_EditOrDeleteScheduledWorklist);                
