@@ -254,6 +254,8 @@ namespace ZenlaDex.Pacs.Ronds
 
         private ScheduledWorkListMetaData scheduledWorklistToEdit;
 
+        private ContextMenu activeContextMenu;
+
         #endregion
 
         public RondView()
@@ -366,7 +368,10 @@ namespace ZenlaDex.Pacs.Ronds
                 panel.DragLeave += new System.EventHandler(this.panel_DragLeave);
             }
 
-            currentDay = DateTime.Now;
+            if (startDate == default(DateTime))
+            {
+                currentDay = DateTime.Now;
+            }
 
             moveLeftDayButton.TabStop = false;
             moveRightDayButton.TabStop = false;
@@ -420,7 +425,7 @@ namespace ZenlaDex.Pacs.Ronds
                 LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.CREATE") 
                 && LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.EDIT"))
             {
-                var contextMenu = new ContextMenu();
+                var contextMenu = NewContextMenu();
 
                 var itemOpen = new MenuItem(LR.GetString("LR_IMPORT")+"...", menuItemOpen_Click);
                 contextMenu.MenuItems.Add(itemOpen);
@@ -438,6 +443,20 @@ namespace ZenlaDex.Pacs.Ronds
             {
                 onImportWorklist(this, String.Empty);
             }
+        }
+
+        /// <summary>
+        /// Disposes the previously shown menu and returns a new one that is kept until the next
+        /// menu is created or the view is disposed.
+        /// </summary>
+        private ContextMenu NewContextMenu()
+        {
+            if (activeContextMenu != null)
+            {
+                activeContextMenu.Dispose();
+            }
+            activeContextMenu = new ContextMenu();
+            return activeContextMenu;
         }
         #endregion
 
@@ -741,6 +760,11 @@ namespace ZenlaDex.Pacs.Ronds
                 if (components != null) 
                 {
                     components.Dispose();
+                }
+                if (activeContextMenu != null)
+                {
+                    activeContextMenu.Dispose();
+                    activeContextMenu = null;
                 }
             }
 
@@ -1684,7 +1708,7 @@ namespace ZenlaDex.Pacs.Ronds
                 // Kept for the menu handlers, which act on the button that was right-clicked.
                 scheduledWorklistToEdit = sourceButton.Tag as ScheduledWorkListMetaData;
 
-                var contextMenu = new ContextMenu();
+                var contextMenu = NewContextMenu();
 
                 if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.EDIT"))
                 {
@@ -1821,12 +1845,17 @@ namespace ZenlaDex.Pacs.Ronds
         {
             isDraggingWorklist = false;
 
-            // When the effect is not Move, this placeholder instance is what gets inserted,
-            // because GetData is only asked for a Move.
+            // When the effect is not Move, the drop is ignored, because GetData is only asked
+            // for a Move.
             ScheduledWorkListMetaData itemBeingDragged = new ScheduledWorkListMetaData();
             if (e.Effect == DragDropEffects.Move)
             {
                 itemBeingDragged = e.Data.GetData(itemBeingDragged.GetType()) as ScheduledWorkListMetaData;
+            }
+            if (e.Effect != DragDropEffects.Move || itemBeingDragged == null)
+            {
+                Refresh();
+                return;
             }
 
             // draggingButton starts as a detached placeholder that belongs to no day. A drop that
