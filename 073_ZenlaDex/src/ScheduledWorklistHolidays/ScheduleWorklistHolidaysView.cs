@@ -527,7 +527,7 @@ namespace ZenlaDex.ScheduledWorklistHolidays
             variableDayComboBox.Width = GetWidestText(variableDayComboBox) + 20;
             variableDayComboBox.Location = new Point(variableDateComboBox.Right + 10, variableDateComboBox.Top);
 
-            variableInLabel.Width = GetTextWidth((variableInLabel.Text) + 10);
+            variableInLabel.Width = GetTextWidth(variableInLabel.Text) + 10;
             variableInLabel.Location = new Point(variableDayComboBox.Right + 10, variableDateComboBox.Top);
             variableInLabel.TextAlign = ContentAlignment.BottomCenter;
 
@@ -629,7 +629,11 @@ namespace ZenlaDex.ScheduledWorklistHolidays
             }
             catch (Exception ex)
             {
-                log.Error("LoadHolidays(): could not load holidays", ex);
+                ExceptionLogger.LogException(ex, "LoadHolidays(): could not load holidays", true);
+                if (holidayData == null)
+                {
+                    holidayData = new HolidayData();
+                }
             }
 
 
@@ -1163,7 +1167,7 @@ namespace ZenlaDex.ScheduledWorklistHolidays
         {
             int maxDatesThisMonth;
             int currentDate;
-            DateTime now = new DateTime();
+            DateTime now = DateTime.Now;
             // The day list is rebuilt for the chosen month. The previous day is kept when it still
             // exists in that month; otherwise the last day of the month is selected instead. For
             // example, the 31st falls back to the 30th when April is chosen.
