@@ -541,16 +541,17 @@ namespace ZenlaDex.WorkListSelector
                 if (TabType == TabTypes.Personal)
                 {
                     // In the Personal tab the delete check is redone for each selected row, and
-                    // each pass overwrites the previous result, so only the last row decides.
+                    // every selected row must pass for delete to be offered.
+                    deleteEnabled = true;
                     foreach (Row selectedRow in grid.Rows.Selected)
                     {
                         if (String.IsNullOrEmpty(selectedRow[ColumnRole] as string))
                         {
-                            deleteEnabled = LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.PERSONAL");
+                            deleteEnabled &= LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.PERSONAL");
                         }
                         else
                         {
-                            deleteEnabled = LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.CONFIG_AREA.USER_MANAGEMENT");
+                            deleteEnabled &= LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.CONFIG_AREA.USER_MANAGEMENT");
                         }
                     }
                 }
@@ -789,7 +790,7 @@ namespace ZenlaDex.WorkListSelector
                             {
                                 // The delete is raised only when the tree node's tag is an
                                 // LdapRole, so other nodes delete nothing without any message.
-                                LdapRole ldapRole = filterTree.SelectedNode.Tag as LdapRole;
+                                LdapRole ldapRole = filterTree.SelectedNode != null ? filterTree.SelectedNode.Tag as LdapRole : null;
                                 if (ldapRole != null)
                                 {
                                     OnDeleteWorklist(this, item.MetaData, ldapRole.RoleId);
@@ -907,7 +908,7 @@ namespace ZenlaDex.WorkListSelector
                 foreach (SelectedListItem item in selectedListItemsToCopy)
                 {
                     var errorMessage = "";
-                    var roleName = filterTree.SelectedNode.Text;
+                    var roleName = filterTree.SelectedNode != null ? filterTree.SelectedNode.Text : "";
                     if ((ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.PersonalCycleListMetaData != null) &&
                         (item.ListRef == ZenlaDex.Pacs.Framework.ApplicationConfiguration.Current.PersonalCycleListMetaData.ListRef))
                     {
@@ -915,7 +916,7 @@ namespace ZenlaDex.WorkListSelector
                     }
                     else if (UserHasValidPermissions(item.MetaData))
                     {
-                        LdapRole ldapRole = filterTree.SelectedNode.Tag as LdapRole;
+                        LdapRole ldapRole = filterTree.SelectedNode != null ? filterTree.SelectedNode.Tag as LdapRole : null;
                         if (ldapRole != null)
                         {
                             OnCopyWorklist(this, item.MetaData, ldapRole.RoleId);
@@ -1012,7 +1013,7 @@ namespace ZenlaDex.WorkListSelector
 
                 if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.EDIT_VIEWS"))
                 {
-                    LdapRole ldapRole = filterTree.SelectedNode.Tag as LdapRole;
+                    LdapRole ldapRole = filterTree.SelectedNode != null ? filterTree.SelectedNode.Tag as LdapRole : null;
                     if (ldapRole != null)
                     {
                         roleId = ldapRole.RoleId;
