@@ -472,6 +472,7 @@ namespace ZenlaDex.WorkListSelector
             }
 
             // The local cache sticky groups depend on a different permission from the other tabs.
+            stickyGroups = new ArrayList();
             if (LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.LOCAL_CACHE"))
             {
                 stickyGroups = GetStickyLDAPGroups("SelectedLocalCacheWorkListGroups");
@@ -785,6 +786,8 @@ namespace ZenlaDex.WorkListSelector
                     scheduledWorklistTabPage.Dispose();
                 if (userWorklistTabPage != null)
                     userWorklistTabPage.Dispose();
+                if (localCacheWorklistTabPage != null)
+                    localCacheWorklistTabPage.Dispose();
 
                 // Clearing the events drops references to subscribers so that they are not kept
                 // alive by this form.
