@@ -42,6 +42,7 @@ namespace ZenlaDex.MediaExportClient
 		private string tempDir;
 		private System.Timers.Timer timer = new System.Timers.Timer(5000d);
 		private static readonly Guid mutexGuid = new Guid("F2A4E14E-9234-4430-8674-5B2EE27C9568");
+		private static Mutex instanceMutex;
 	    #endregion
 
 	    #region Log4Net
@@ -93,7 +94,7 @@ namespace ZenlaDex.MediaExportClient
             // The named mutex lets only one instance run; a second start finds it already created
             // and exits with code 1. The guid in the name keeps it from clashing with other
             // programs.
-            new Mutex(true, "IMPAXCDBurn.exe" + mutexGuid.ToString(), out ok);
+            instanceMutex = new Mutex(true, "IMPAXCDBurn.exe" + mutexGuid.ToString(), out ok);
 			if (!ok)
 			{
                 log.Debug("Main(): application is already running");
@@ -180,7 +181,7 @@ namespace ZenlaDex.MediaExportClient
 							if (node.ChildNodes.Count == 0)
 							{
                                 log.Error("ParseCommandLineXml(): no directories prepared");
-								result = false;
+								return false;
 							}
 							else
 							{
