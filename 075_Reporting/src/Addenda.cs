@@ -57,6 +57,8 @@ namespace Reporting
                 {
                     MessageBox.Show("Unable to open addendum document.", "Fatal error in reporting component", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
+                object oNoSave = WdSaveOptions.wdDoNotSaveChanges;
+                MyAddendumDocument.Close(ref oNoSave, ref WordFactory.oMissing, ref WordFactory.oMissing);
                 return;
             }
 
@@ -78,6 +80,7 @@ namespace Reporting
                         ". Exception: " + ex.Message + ex.StackTrace,
                         "Fatal error in reporting component", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
+                CloseMergeDocuments();
                 return;
             }
 
@@ -99,6 +102,7 @@ namespace Reporting
                         ". Exception: " + ex.Message + ex.StackTrace,
                         "Fatal error in reporting component", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
+                CloseMergeDocuments();
                 return;
             }
             try
@@ -146,6 +150,7 @@ namespace Reporting
                         ". Exception: " + ex.Message + ex.StackTrace,
                         "Fatal error in reporting component", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
+                CloseMergeDocuments();
                 return;
             }
 
@@ -213,6 +218,20 @@ namespace Reporting
             log._logger.Debug("End MergeAddendum");
 
         }//MergeAddendum
+
+        private static void CloseMergeDocuments()
+        {
+            try
+            {
+                object saveChanges = WdSaveOptions.wdDoNotSaveChanges;
+                MyReportDocument.Close(ref saveChanges, ref WordFactory.oMissing, ref WordFactory.oMissing);
+                MyAddendumDocument.Close(ref saveChanges, ref WordFactory.oMissing, ref WordFactory.oMissing);
+            }
+            catch (Exception ex)
+            {
+                log._logger.Error(ex, "Unable to close documents");
+            }
+        }//CloseMergeDocuments
         
         private static void InsertSelectionBefore()
         {
@@ -377,6 +396,9 @@ namespace Reporting
             catch (Exception ex)
             {
                 log._logger.Debug(ex, "Unable to save Addendum Template as an Addendum document");
+                object oNoSave = false;
+                oAddendumDocument.Close(ref oNoSave, ref WordFactory.oMissing, ref WordFactory.oMissing);
+                return "";
             }
 
             //Get autotext fields
