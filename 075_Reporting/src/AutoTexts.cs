@@ -280,6 +280,8 @@ namespace Reporting
 
                 foreach (object field in fields)
                 {
+                    try
+                    {
 					Microsoft.Office.Interop.Word.Field myField = (Microsoft.Office.Interop.Word.Field) field;
 
 					WdFieldType ft = myField.Type;
@@ -289,6 +291,11 @@ namespace Reporting
                         ft == Microsoft.Office.Interop.Word.WdFieldType.wdFieldAutoTextList)
                     {
                         myField.Unlink();
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        log._logger.Error(ex, "Unable to unlink autotext field");
                     }
                 }
             }
