@@ -253,7 +253,8 @@ namespace Reporting
 
       // Turn off ReadOnly so we can change page size
 
-      if (ReadOnly.IsReadOnly(LDocument))
+      bool bLWasReadOnly = ReadOnly.IsReadOnly(LDocument);
+      if (bLWasReadOnly)
       {
         ReadOnly.ReadOnlyOff(LDocument);
       }
@@ -370,7 +371,7 @@ namespace Reporting
       else
         bLResult = false;
 
-      if (ReadOnly.IsReadOnly(LDocument))
+      if (bLWasReadOnly)
       {
         ReadOnly.ReadOnlyOn(LDocument);
       }
@@ -1992,9 +1993,8 @@ namespace Reporting
         TopicItem topicItem = new TopicItem();
         WordFactory.Init();
 
-        // Results shorter than six characters make Substring throw. The catch only logs it, so
-        // nothing is inserted.
-        if (sPLaboResults.Substring(0, 6) == "TABLE:")
+        // Results that do not start with "TABLE:" are inserted as plain text.
+        if (sPLaboResults.StartsWith("TABLE:", StringComparison.Ordinal))
         {
           topicItem.InsertTable(sPLaboResults);
         }
@@ -2157,8 +2157,10 @@ namespace Reporting
           {
             // Each include-picture field is replaced by an embedded picture at the field's
             // position. The anchor range is taken before the field is deleted.
-            foreach (Word.Field imageField in header.Range.Fields)
+            Word.Fields headerFields = header.Range.Fields;
+            for (int iField = headerFields.Count; iField >= 1; iField--)
             {
+              Word.Field imageField = headerFields[iField];
               if (imageField.Type == Word.WdFieldType.wdFieldIncludePicture)
               {
                 imageField.Select();
@@ -2185,8 +2187,10 @@ namespace Reporting
       } // end foreach
 	
       // main document body
-      foreach (Word.Field imageField in WordFactory.MyWord.ActiveDocument.Fields)
+      Word.Fields bodyFields = WordFactory.MyWord.ActiveDocument.Fields;
+      for (int iField = bodyFields.Count; iField >= 1; iField--)
       {
+        Word.Field imageField = bodyFields[iField];
         if (imageField.Type == Word.WdFieldType.wdFieldIncludePicture)
         {
           imageField.Select();
@@ -2214,8 +2218,10 @@ namespace Reporting
         {
           if (curFooter.Exists)
           {
-            foreach (Word.Field imageField in curFooter.Range.Fields)
+            Word.Fields footerFields = curFooter.Range.Fields;
+            for (int iField = footerFields.Count; iField >= 1; iField--)
             {
+              Word.Field imageField = footerFields[iField];
               if (imageField.Type == Word.WdFieldType.wdFieldIncludePicture)
               {
                 imageField.Select();
@@ -2577,10 +2583,10 @@ namespace Reporting
       Word.Document tFile;
       // it should be opened so that when it is changed, Word has the latest version of the code ...
       result = WordFactory.OpenDocumentAutoFormat(targetFile, false, out tFile);
-      ((Word._Document)tFile).Activate();
 
       if (result)
       {
+        ((Word._Document)tFile).Activate();
         result = ExecuteMacro(MacroToExecute);
         CloseNamedDocument(targetFile);
       }
