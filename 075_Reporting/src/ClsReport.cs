@@ -1516,8 +1516,7 @@ namespace Reporting
       WordFactory.GetDocument(sPFileName, out PDocument);
       try
       {
-        HiddenText.ReplaceHiddenText(PDocument);
-        ok = true;
+        ok = HiddenText.ReplaceHiddenText(PDocument);
       }
       catch (Exception)
       {

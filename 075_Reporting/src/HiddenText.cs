@@ -15,8 +15,9 @@ namespace Reporting
 		/// <summary>
 		/// Remove/Replace the instpectors comments (hidden text) before it is viewed or printed
 		/// </summary>
-		public static void ReplaceHiddenText(Microsoft.Office.Interop.Word.Document activeDocument)
+		public static bool ReplaceHiddenText(Microsoft.Office.Interop.Word.Document activeDocument)
 		{
+			bool removed = true;
 			// A null document is left alone without error.
 			if(activeDocument != null)
 			{
@@ -37,7 +38,11 @@ namespace Reporting
 					{
 						activeDocument.Select();
 
-						Macro.ExecuteMacro("RemoveHiddenText");
+						removed = Macro.ExecuteMacro("RemoveHiddenText");
+						if (!removed)
+						{
+							log._logger.Error("Failed to remove hidden text: macro RemoveHiddenText did not run");
+						}
 						if (protection == true)
 						{
 							ProtectedDocument.ProtectFormFields(activeDocument);
@@ -56,6 +61,7 @@ namespace Reporting
 					activeDocument.ActiveWindow.View.ShowHiddenText = blOldValue;
 				}
 			}
+			return removed;
 		}
 	}
 }
