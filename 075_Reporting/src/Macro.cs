@@ -106,6 +106,7 @@ namespace Reporting
 		/// </summary>
 		public static bool MoveModule(Word.Document sourceDocument, Word.Document targetDocument, string moduleName)
 		{
+			string exportedFile = null;
 			try
 			{
 				// Any leftover _old module is removed first, because the rename below would fail
@@ -120,13 +121,18 @@ namespace Reporting
 					log._logger.Debug("Deleting Vb Module " + oldModuleName);
 				}
 				log._logger.Debug("MoveModule --> 2. Rename macro in the target document");
-				RenameModule(targetDocument, moduleName, oldModuleName);
+				if (!RenameModule(targetDocument, moduleName, oldModuleName))
+				{
+					GC.Collect();
+					log._logger.Debug("MoveModule --> Return value = FALSE");
+					return false;
+				}
 			
 				log._logger.Debug("MoveModule --> 3. Export source module into file");
 				Visio.VBComponent newModule = sourceDocument.VBProject.VBComponents.Item(moduleName);
 				// The .bas file is written to the source document's folder, so that folder must be
 				// writable.
-				string exportedFile = Path.Combine(sourceDocument.Path, moduleName + ".bas");
+				exportedFile = Path.Combine(sourceDocument.Path, moduleName + ".bas");
 				newModule.Export(exportedFile);
 
 				log._logger.Debug("MoveModule --> 4. Import source module into target document");
@@ -161,6 +167,10 @@ namespace Reporting
 			}
 			catch
 			{
+                if (exportedFile != null)
+                {
+                    try { File.Delete(exportedFile); } catch { }
+                }
                 GC.Collect();
                 log._logger.Debug("MoveModule --> Return value = FALSE");
                 return false;
@@ -187,8 +197,7 @@ namespace Reporting
 
 		/// <summary>
 		/// With bPRemoveAllBrokenRef set, removes every broken reference. Otherwise it removes
-		/// references whose name contains the upper-cased text at a position greater than 0, so a
-		/// match at the very start of the name is not removed.
+		/// references whose name contains the text, compared without regard to case.
 		/// </summary>
 		public static bool Remove_Broken_References(Word.Document PDocument, string sPReferenceToRemove, bool bPRemoveAllBrokenRef)
 		{
@@ -208,7 +217,7 @@ namespace Reporting
 					{
 						if (sPReferenceToRemove != null)
 						{
-							if (loReference.Name.IndexOf(sPReferenceToRemove.ToUpper()) > 0)
+							if (loReference.Name.ToUpper().IndexOf(sPReferenceToRemove.ToUpper()) >= 0)
 							{
 								loReferences.Remove(loReference);
 							}
@@ -234,10 +243,10 @@ namespace Reporting
 		/// </summary>
 		public static bool Insert_New_Hooks(Word.Document sourceDocument, Word.Document targetDocument, string moduleName) 
 		{
-			Visio.VBComponent sourceModule = sourceDocument.VBProject.VBComponents.Item(moduleName);
-			Visio.VBComponent targetModule = targetDocument.VBProject.VBComponents.Item(moduleName);
 			try
 			{
+				Visio.VBComponent sourceModule = sourceDocument.VBProject.VBComponents.Item(moduleName);
+				Visio.VBComponent targetModule = targetDocument.VBProject.VBComponents.Item(moduleName);
 				// The comma-separated list can contain empty names, which are skipped.
 				string [] t_Hooks = HookContent(sourceModule, "").Split(',');
 				for (int iHook = 0; iHook < t_Hooks.Length; iHook++)
