@@ -33,6 +33,7 @@ namespace Reporting
 			StreamReader sr = new StreamReader(fileName);
 			log._logger.Debug("Read CSV file to string");		
 			string temp = sr.ReadToEnd();
+			sr.Close();
 			log._logger.Debug("Find key in string");
 			int iLStart = temp.IndexOf(keyToFind);
 			log._logger.Debug("Key find on index: " + iLStart);
