@@ -79,9 +79,17 @@ namespace Reporting
 			_CommandBars myBars = WordFactory.MyWord.CommandBars;
 			foreach (string barName in EnabledToolbars)
 			{
-				// The indexer runs outside the try, so a bar name that no longer exists throws out
-				// of this method with ScreenUpdating still off.
-				CommandBar myBar = myBars[barName];
+				// A bar name that no longer exists is skipped.
+				CommandBar myBar;
+				try
+				{
+					myBar = myBars[barName];
+				}
+				catch
+				{
+					log._logger.Error("Unable to find commandbar " + barName);
+					continue;
+				}
 
 				try
 				{
