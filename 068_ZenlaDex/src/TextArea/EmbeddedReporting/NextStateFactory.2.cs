@@ -38,6 +38,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting
 
             // A report queued for background processing takes priority over everything else,
             // including an active addendum and the report's own status.
+            lock (ControllerRegistry.Instance.BackgroundServiceClientController.CachedBRSItems)
             if (ControllerRegistry.Instance.BackgroundServiceClientController.CachedBRSItems.ContainsKey(ReportingModel.ReportKey))
             {
                 return FlyweightStateFactory<SentForBackgroundReportingServiceState>.GetFlyweight(context);
