@@ -666,6 +666,27 @@ namespace Client.Tests.Reporting
             }
         }
 
+        [Fact]
+        public void ADigitalDictationTheServerRefusesIsNotShownAsSaved()
+        {
+            using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea { Radio = "_digitalRadio", Answer = Submitting })
+            {
+                area.NewReport();
+                area.Record();
+                // Meanwhile another station took the exam, so the server refuses the dictation ended here.
+                var admin = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = area.Login.Prefix + "AppServer/LoginService.asmx", Credentials = new System.Net.NetworkCredential("admin", "admin") };
+                var signoff = new ZenlaDex.Ris.Web.Services.Proxy.SignoffService(new Client.Tests.Messaging.ServerMessagesTests.Ticket(admin.Login().Ticket)) { Url = WebServices.Current.ReportSignOffService.Url };
+                signoff.UnlockExamsForDictation(new[] { 104 });
+                signoff.LockExamsForDictation(new[] { 104 }, "OTHER-STATION");
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
+
+                // Nothing kept, and the text area does not show a saved dictation.
+                Assert.Null(Dictation(area));
+                Assert.IsNotType<ViewDigitalDictationState>(area.State);
+            }
+        }
+
         /// <summary>The RIS keeps addenda as reports of their own (extended addenda), as it does for dictated ones.</summary>
         private static void ExtendedAddenda(XElement ris)
         {
