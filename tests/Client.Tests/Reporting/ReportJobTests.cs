@@ -856,6 +856,27 @@ namespace Client.Tests.Reporting
         }
 
         [Fact]
+        public void ADictatedAddendumAnotherStationHoldsIsNotEditedAndItsReportStaysValidated()
+        {
+            // The dictation saved earlier, an addendum of the validated report, is being edited at another station.
+            using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea(reports =>
+            {
+                ValidatedReport(reports);
+                SavedDictation(reports);
+                reports.Element("Dictation").Add(new XAttribute("Type", "A"), new XAttribute("Report", 7), new XAttribute("LockedBy", "OTHER-STATION"));
+            }, ExtendedAddenda))
+            {
+                area.ShowRefreshedReport();
+                Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
+                // The edit button: the server refuses the dictation; the report it amends is not held for this station either.
+                area.NewReport();
+                Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
+                Assert.Equal(new[] { "VL", "" }, new[] { "Status", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
+            }
+        }
+
+        [Fact]
         public void TheReportOptionsOfADigitalDictationSavedEarlierAreChangedAtTheServer()
         {
             using (new AudioWizardTests.SpeechMagicStation())
