@@ -647,7 +647,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Views
 
             // Word keeps the .iadoc files locked while they are open, so those documents are
             // closed without saving before the cached files are deleted.
-            foreach (Document document in wordApplication.Documents)
+            foreach (Document document in documents)
             {
                 string fileName = document.FullName;
                 if (fileName.ToLower().EndsWith(".iadoc"))
