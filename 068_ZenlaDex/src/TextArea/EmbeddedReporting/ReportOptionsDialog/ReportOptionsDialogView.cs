@@ -461,7 +461,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 					}
 
 					// An unknown value falls back to LeavePanel.
-					this._panelBehaviourCombo.SelectedValue = PanelBehaviour.LeavePanel;
+					this._panelBehaviourCombo.SelectedValue = PanelBehaviour.LeavePanel.ToString();
 				}
 				catch (Exception ex)
 				{
@@ -595,7 +595,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 		{
 			get
 			{
-				return _reportTypeLabel.Enabled && _reportTypeCombo.Enabled;
+				return !this._isExtendedAddendum && _reportTypeLabel.Enabled && _reportTypeCombo.Enabled;
 			}
 			set
 			{
@@ -615,7 +615,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 		{
 			get
 			{
-				return _panelBehaviourLabel.Enabled && _panelBehaviourCombo.Enabled;
+				return !this._isExtendedAddendum && _panelBehaviourLabel.Enabled && _panelBehaviourCombo.Enabled;
 			}
 			set
 			{
@@ -1437,7 +1437,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportOptionsDialog
 				}
 				if (_collapseButton.IsHandleCreated)
 				{
-					_ttTip.SetBalloonText(_collapseButton, _collapseButton.Handle, LR.GetString("LR_DISPLAY"));
+					_ttTip.SetBalloonText(_collapseButton, _collapseButton.Handle, _collapsed ? LR.GetString("LR_DISPLAY") : LR.GetString("LR_HIDE"));
 				}
 			}
 		}
