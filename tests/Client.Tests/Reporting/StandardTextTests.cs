@@ -94,5 +94,59 @@ namespace Client.Tests.Reporting
                 Assert.Null(kept());
             }
         }
+
+        /// <summary>
+        /// Under the personal header: LR_NEW_FOLDER, a folder's code and name, OK; the folder clicked, LR_DELETE, LR_YES.
+        /// A shared text chosen then, LR_COPY: nothing is kept in the folder that is gone; the personal header clicked,
+        /// LR_COPY, a code and name, OK: the copy is kept at the top of the personal texts, and shown there.
+        /// </summary>
+        [Fact]
+        public void ASharedTextCopiedAfterThePersonalFolderChosenWasDeletedIsNotKeptInTheDeletedFolder()
+        {
+            using (var area = new ReportJobTests.ReportingArea())
+            {
+                area.Answer = dialog =>
+                {
+                    if (dialog is StandardTextEditor)
+                    {
+                        if (!dialog.Enabled)
+                            return true;
+                        bool folder = dialog.Text == "LR_STANDARD_TEXT_NEW_FOLDER";
+                        Field<TextBox>(dialog, "codeField").Text = folder ? "MYFOLDER" : "MYFRAC";
+                        Field<TextBox>(dialog, "nameField").Text = folder ? "My folder" : "My fracture";
+                        Field<Button>(dialog, "okButton").PerformClick();
+                        return true;
+                    }
+                    if (!dialog.Controls.Find("messageRichTextBox", true).Any(c => c.Text == "LR_STANDARD_TEXT_DELETE_FOLDER"))
+                        return false;
+                    new[] { "cmdButton1", "cmdButton2", "cmdButton3" }.SelectMany(n => dialog.Controls.Find(n, true)).Cast<Button>()
+                        .Single(b => Equals(b.Tag, ZenlaDex.Framework.GenericDialog.GenericDialogResult.Yes)).PerformClick();
+                    return true;
+                };
+                area.NewReport();
+                StandardTextControl standardTexts = ControllerRegistry.Instance.StandardTextController.StandardTextControl;
+                var personal = Field<TreeView>(standardTexts, "treeUser");
+                var shared = Field<TreeView>(standardTexts, "tree");
+                Func<TreeNodeCollection, string, TreeNode> node = null;
+                node = (nodes, text) => nodes.Cast<TreeNode>().Select(n => n.Text == text ? n : node(n.Nodes, text)).FirstOrDefault(n => n != null);
+                Func<string, XElement[]> kept = code => XDocument.Load(Path.Combine(area.Login.DataFolder, "ris.xml")).Root.Elements("StandardReport").Where(r => (string)r.Attribute("Code") == code).ToArray();
+
+                personal.SelectedNode = personal.Nodes[0];
+                Field<Button>(standardTexts, "btnNewFolder").PerformClick();
+                DisplayTests.PumpUntil(() => node(personal.Nodes, "My folder") != null);
+                typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(personal, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                personal.SelectedNode = node(personal.Nodes, "My folder");
+                Field<Button>(standardTexts, "btnDelete").PerformClick();
+                DisplayTests.PumpUntil(() => node(personal.Nodes, "My folder") == null);
+                Assert.Empty(kept("MYFOLDER"));
+
+                shared.SelectedNode = node(shared.Nodes, "Fracture");
+                Field<Button>(standardTexts, "btnCopyToPersonal").PerformClick();
+                personal.SelectedNode = personal.Nodes[0];
+                Field<Button>(standardTexts, "btnCopyToPersonal").PerformClick();
+                DisplayTests.PumpUntil(() => node(personal.Nodes, "My fracture") != null);
+                Assert.Equal(new[] { "0" }, kept("MYFRAC").Select(r => (string)r.Attribute("Parent")));
+            }
+        }
     }
 }
