@@ -537,6 +537,42 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
+        /// The browser's first load failed (LR_UNAVAILABLE), then LR_REFRESH of its menu: the folders show under the one
+        /// root, in place of the placeholder.
+        /// </summary>
+        [Fact]
+        public void ABrowserRefreshedAfterAFailedLoadShowsItsFoldersUnderOneRoot()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var form = new System.Windows.Forms.Form();
+                var controller = new TeachingFileController { TFFoldersComponentContainer = form };
+                ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                try
+                {
+                    controller.Initialize();
+                    IntPtr handle = controller.FoldersView.Handle;
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", flags).GetValue(controller.FoldersView);
+                    // The failed load, as the controller hands it to the view.
+                    controller.FoldersView.updateThisView(null, null);
+                    Assert.Equal("LR_UNAVAILABLE", tree.Nodes[0].Text);
+
+                    typeof(TeachingFileView).GetMethod("Refresh_Click", flags).Invoke(controller.FoldersView, new object[] { null, EventArgs.Empty });
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "CT HEAD"));
+                    Assert.Equal(new[] { "" }, tree.Nodes.Cast<System.Windows.Forms.TreeNode>().Select(n => n.Text));
+                    Assert.Equal("Neuro", tree.Nodes[0].Nodes[0].Text);
+                }
+                finally
+                {
+                    controller.ShutDown();
+                    form.Dispose();
+                    ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                }
+            }
+        }
+
+        /// <summary>
         /// The text area shown (LR_VIEW > LR_TEXT_AREA) on its LR_TEACHING_FILES tab, the browser's folders and items loaded
         /// from the server: the browser's view, its tree in <paramref name="tree"/>.
         /// </summary>
