@@ -573,6 +573,52 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
+        /// The user's folders include one whose parent folder is not among them, holding a study: the browser still
+        /// shows the other folders and their studies.
+        /// </summary>
+        [Fact]
+        public void AFolderWhoseParentIsNotListedLeavesTheOtherFoldersAndTheirStudiesShown()
+        {
+            using (var login = new GrantedLogin())
+            {
+                string kept = System.IO.Path.Combine(login.DataFolder, "teachingfiles.xml");
+                var data = System.Xml.Linq.XDocument.Load(kept);
+                Action<System.Xml.Linq.XElement, string, string> set = (row, column, value) => row.Elements().Single(e => e.Name.LocalName == column).Value = value;
+                var folder = new System.Xml.Linq.XElement(data.Root.Elements().First(e => e.Name.LocalName == "DALTALIA_FOLDER"));
+                set(folder, "FOLDER_REF", "3");
+                set(folder, "PARENT_FOLDER_REF", "9");
+                set(folder, "FOLDER_NAME", "Shared");
+                var item = data.Root.Elements().Single(e => e.Name.LocalName == "DALTALIA_FOLDER_ITEM");
+                var shared = new System.Xml.Linq.XElement(item);
+                set(shared, "ITEM_REF", "2");
+                set(shared, "FOLDER_REF", "3");
+                set(shared, "ITEM_NAME", "CT HEAD shared");
+                item.AddBeforeSelf(folder, shared);
+                data.Save(kept);
+
+                var form = new System.Windows.Forms.Form();
+                var controller = new TeachingFileController { TFFoldersComponentContainer = form };
+                ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                try
+                {
+                    controller.Initialize();
+                    IntPtr handle = controller.FoldersView.Handle;
+                    controller.LoadDefaultFoldersAndItems();
+                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(controller.FoldersView);
+
+                    Assert.True(DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "CT HEAD")));
+                    Assert.Equal("Head trauma", All(tree.Nodes).Single(n => n.Text == "CT HEAD").Parent.Text);
+                }
+                finally
+                {
+                    controller.ShutDown();
+                    form.Dispose();
+                    ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                }
+            }
+        }
+
+        /// <summary>
         /// The text area shown (LR_VIEW > LR_TEXT_AREA) on its LR_TEACHING_FILES tab, the browser's folders and items loaded
         /// from the server: the browser's view, its tree in <paramref name="tree"/>.
         /// </summary>
