@@ -92,6 +92,58 @@ namespace Client.Tests.TextArea
         }
 
         [Fact]
+        public void KeywordsTickedBeforeCustomizingStayTickedAndACancelledCustomizingKeepsNothing()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                // "Follow-up" ticked beside the study's "Fracture"; "Customize...", the user's own "Lung nodule" added,
+                // Cancel; "Customize..." again, OK; OK.
+                object[] listed = null;
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                DateTime until = DateTime.Now.AddSeconds(30);
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.KeywordsForm>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    timer.Stop();
+                    Func<string, System.Windows.Forms.Control> find = name => dialog.Controls.Find(name, true).Single();
+                    if (DateTime.Now < until)
+                    {
+                        var list = (System.Windows.Forms.CheckedListBox)find("keywordsList");
+                        list.SetItemChecked(list.Items.IndexOf("Follow-up"), true);
+                        ((System.Windows.Forms.Button)find("editButton")).PerformClick();
+                        find("addText").Text = "Lung nodule";
+                        typeof(System.Windows.Forms.Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(find("addText"), new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Return) });
+                        ((System.Windows.Forms.Button)find("cancelButton")).PerformClick();
+                        ((System.Windows.Forms.Button)find("editButton")).PerformClick();
+                        ((System.Windows.Forms.Button)find("okButton")).PerformClick();
+                        listed = list.Items.Cast<object>().ToArray();
+                        ((System.Windows.Forms.Button)find("okButton")).PerformClick();
+                    }
+                    if (dialog.Visible) dialog.Close();
+                };
+                try
+                {
+                    controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+                    var keywords = (System.Windows.Forms.ComboBox)ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView.Controls.Find("_comboKeywords", true).Single();
+                    timer.Start();
+                    keywords.SelectedItem = "...";
+
+                    Assert.Equal(new object[] { "Follow-up", "Fracture" }, listed);
+                    Assert.Equal(new[] { "Follow-up", "Fracture" }, WebServices.Current.StudyService.GetStudy(TaskData.Instance.ShownStudyInfo.ID).Keywords);
+                }
+                finally
+                {
+                    timer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void TheTextAreasRisParametersAreReadFromTheServerAndShownInTheRisParameterView()
         {
             using (var login = new GrantedLogin())
