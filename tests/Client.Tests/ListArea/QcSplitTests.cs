@@ -42,7 +42,8 @@ namespace Client.Tests.ListArea
         /// the server's cache) into the order of patient P002 (study 3) found by the RIS order search, or (LR_NEW_PACS_STUDY)
         /// a split into a new study made on that tab; a split with the
         /// study's report object (the viewer does not show it) marked for it by a click on its row, a segment with the image
-        /// the viewer shows (the study opens in it) marked by a click on it. The server's messaging tells the client the
+        /// the viewer shows (the study opens in it) marked by a click on it ("LR_NEW_PACS_STUDY LR_SPLIT": a new study
+        /// made on that tab, then the order found chosen instead). The server's messaging tells the client the
         /// study's image count after each. The studies on the server afterwards (the study, opened again from the list,
         /// shows in the display).
         /// </summary>
@@ -64,7 +65,7 @@ namespace Client.Tests.ListArea
                     {
                         foreach (C1.Win.C1FlexGrid.Row row in ((WorkListContentView)newStudies.WorkListContentView).Grid.Rows)
                             row.Selected = row.UserData is PacsStudy && ((PacsStudy)row.UserData).GlobalStudyId.StudyRef == 8;
-                        bool newStudy = menuItem == "LR_NEW_PACS_STUDY";
+                        bool newStudy = menuItem.StartsWith("LR_NEW_PACS_STUDY");
                         ActionMenuTests.ActionMenu(newStudies).MenuItems.Cast<MenuItem>().Single(m => m.Text == LR.GetString(newStudy ? "LR_SPLIT" : menuItem)).PerformClick();
                         var dialog = Application.OpenForms.OfType<QcDialog>().Single();
 
@@ -80,7 +81,7 @@ namespace Client.Tests.ListArea
                                 Assert.True(label.Width >= label.PreferredWidth && label.Right <= newPacs.Controls.OfType<TextBox>().Min(t => t.Left), label.Text);
                             Field<Button>(typeof(NewPacsStudyControl), newPacs, "createButton").PerformClick();
                         }
-                        else
+                        if (menuItem != "LR_NEW_PACS_STUDY")
                         {
                             // The destination found among the RIS orders, chosen.
                             var found = FindOrdersOfP002(dialog);
@@ -154,6 +155,14 @@ namespace Client.Tests.ListArea
             XElement created = studies.Elements("Study").Single(s => s.Elements("Object").Any(o => (string)o.Attribute("ObjectRef") == "803"));
             Assert.Equal(new[] { "P007", "WHITE^ROSE", "A1008", "1" }, new[] { "patient.patient_id", "patient.patient_name", "study.accession_number", "study.num_images" }.Select(a => (string)created.Attribute(a)));
             Assert.NotEqual("1.2.826.0.1.3680043.2.1.8", (string)created.Attribute("study.study_instance_uid"));
+        }
+
+        [Fact]
+        public void AStudySplitIntoAnOrderChosenAfterANewStudyWasMadeLeavesTheChosenObjectInThatOrdersStudy()
+        {
+            XElement studies = SplitOrSegmentIntoStudy3("LR_NEW_PACS_STUDY LR_SPLIT")[0];
+            Assert.Equal("803", ObjectsOf(studies, "3"));
+            Assert.Equal("801 802", ObjectsOf(studies, "8"));
         }
 
         [Fact]
