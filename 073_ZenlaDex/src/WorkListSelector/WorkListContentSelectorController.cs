@@ -213,10 +213,10 @@ namespace ZenlaDex.WorkListSelector
         void rondController_OnImportWorklist(object sender, string nodeId)
         {
             GroupTree tree = workListContentSelectorView.ScheduledWorklistGroupTree;
-            if (tree != null)
+            if (tree != null && tree.SelectedNode != null)
             {
-                // This assumes the tree has a selected node whose Tag is an LdapRole. If no node
-                // is selected, this throws.
+                // The selected node's Tag is an LdapRole. With no node selected nothing is
+                // imported.
                 LdapRole role = (LdapRole)tree.SelectedNode.Tag;
                 workListContentSelectorView_OnImportWorklist(sender, role.RoleId);
             }
