@@ -82,7 +82,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
         /// </summary>
         private bool EditingAllowed()
         {
-            if (IsTaskDataSet && (TaskData.ShownStudyInfo != null))
+            if (IsTaskDataSet && TaskData != null && (TaskData.ShownStudyInfo != null))
             {
                 GlobalStudyId globalStudyId = TaskData.ShownStudyInfo.GlobalStudyId;
                 if (globalStudyId != null)
