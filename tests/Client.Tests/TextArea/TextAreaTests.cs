@@ -388,6 +388,49 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
+        /// The patient bar's Configure... (its context menu): the patient ID dragged onto the right half of the birth
+        /// date, the field after it, comes right after the birth date and before the sex (the fields' order, INDEX,
+        /// which the bar's form definition keeps).
+        /// </summary>
+        [Fact]
+        public void AFieldDroppedOnTheRightHalfOfTheNextFieldOfThePatientBarComesRightAfterIt()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
+                    var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
+                    typeof(TextAreaView).GetField("_viewForWhichTheContextMenuIsShown", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(textArea, patientBar);
+                    typeof(TextAreaView).GetMethod("OnMenuItemConfigClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(textArea, new object[] { null, EventArgs.Empty });
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigurationDialog>().Single();
+                    Func<IEnumerable<Quatenex.FentaRa.ConfigurableGui.Core.Interfaces.IWrapper>> fields = () => All(patientBar).OfType<Quatenex.FentaRa.ConfigurableGui.Core.Interfaces.IWrapper>()
+                        .Where(w => w.WrappedControl is ZenlaDex.TextArea.FormViewer.Controls.NameValueControl).OrderBy(w => (int)w.GetProperty("INDEX", typeof(int)));
+                    Func<string, Quatenex.FentaRa.ConfigurableGui.Core.Interfaces.IWrapper> field = label => fields().Single(w => ((ZenlaDex.TextArea.FormViewer.Controls.NameValueControl)w.WrappedControl).LabelText.StartsWith(label));
+                    var birthDate = field("Birth date");
+
+                    // Dropped (the pointer there) on the birth date's right half.
+                    var target = (System.Windows.Forms.Control)birthDate;
+                    System.Windows.Forms.Cursor.Position = target.PointToScreen(new System.Drawing.Point(target.Width * 3 / 4, target.Height / 2));
+                    var dragged = new ZenlaDex.TextArea.ViewConfiguration.DragDropInfoEventArgs { DragDropType = ZenlaDex.TextArea.ViewConfiguration.DragDropTypeEnum.Internal, DragDropSourceId = field("Patient ID").Id };
+                    var plugin = birthDate.Plugins.OfType<ZenlaDex.TextArea.FormViewer.Plugins.DragDrop.ControlDragDropPlugin>().Single();
+                    typeof(ZenlaDex.TextArea.FormViewer.Plugins.DragDrop.ControlDragDropPlugin).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(plugin, new object[] { new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(dragged), 0, 0, 0, System.Windows.Forms.DragDropEffects.Move, System.Windows.Forms.DragDropEffects.Move) });
+
+                    Assert.Equal(new[] { "Birth date", "Patient ID", "Sex" }, fields().Select(w => ((ZenlaDex.TextArea.FormViewer.Controls.NameValueControl)w.WrappedControl).LabelText.TrimEnd(':', ' ')));
+                    dialog.Close();
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>
         /// The highlights' Configure... (its header's context menu): a field ticked in the view configuration dialog
         /// gets its control in the highlights.
         /// </summary>
