@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Client.Tests.ListArea;
 using ZenlaDex.Client.Core.Data;
 using ZenlaDex.Pacs.Application;
@@ -55,6 +56,58 @@ namespace Client.Tests.TextArea
                     GrantedLogin.Close(controller);
                 }
             }
+        }
+
+        /// <summary>
+        /// A web search tab added to DOE,JOHN's CT HEAD (its description as the server's study service gives it the one
+        /// given) and configured in its dialog as the user does: Google, the ignore words typed, OK. The URL the tab
+        /// searched, and the configuration kept.
+        /// </summary>
+        private static string Search(string description, string ignore, out SearchConfiguration kept)
+        {
+            using (var login = new GrantedLogin())
+            {
+                string studies = Path.Combine(login.DataFolder, "studies.xml");
+                XDocument data = XDocument.Load(studies);
+                data.Root.Elements("Study").Single(s => (string)s.Attribute("study.study_description") == "CT HEAD").SetAttributeValue("study.study_description", description);
+                data.Save(studies);
+                login.Server.Register("StudyInfoService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.EnterpriseStudyInfoService), new AppServer.StudyInfoServiceHandler(new AppServer.DataStore(login.DataFolder)));
+                ApplicationController controller = null;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<WebSearchConfigDialog>().FirstOrDefault();
+                    if (dialog == null) return;
+                    ((ComboBox)typeof(WebSearchConfigDialog).GetField("searchEngineComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).SelectedItem = "Google";
+                    ((TextBox)typeof(WebSearchConfigDialog).GetField("ignoreText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = ignore;
+                    typeof(WebSearchConfigDialog).GetMethod("saveButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                };
+                try
+                {
+                    controller = login.OpenInClientState();
+                    TextAreaTests.OpenCtStudy(controller);
+                    var studyView = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyView>().Single();
+                    typeof(StudyView).GetMethod("tabControl_NewPressed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(studyView, new object[] { null, EventArgs.Empty });
+                    var tab = TextAreaTests.All(studyView).OfType<WebTabPage>().Single();
+                    timer.Start();
+                    typeof(WebSearch).GetMethod("configureButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(TextAreaTests.All(tab).OfType<WebSearch>().Single(), new object[] { null, EventArgs.Empty });
+                    timer.Stop();
+                    kept = tab.SearchConfiguration;
+                    return (string)typeof(WebTabPage).GetField("lastUrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab);
+                }
+                finally
+                {
+                    timer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
+        public void AStudyDescriptionWithAnAmpersandIsSearchedWhole()
+        {
+            SearchConfiguration kept;
+            Assert.Equal("http://www.google.com/search?hl=en&q=ct+head+%26+neck&btnG=Google+Search", Search("CT HEAD & NECK", "", out kept));
         }
     }
 }
