@@ -109,5 +109,14 @@ namespace Client.Tests.TextArea
             SearchConfiguration kept;
             Assert.Equal("http://www.google.com/search?hl=en&q=ct+head+%26+neck&btnG=Google+Search", Search("CT HEAD & NECK", "", out kept));
         }
+
+        [Fact]
+        public void IgnoreWordsTypedOnLinesOfTheirOwnAreEachKeptAndLeftOutOfTheSearch()
+        {
+            SearchConfiguration kept;
+            string url = Search("CT HEAD", "head" + Environment.NewLine + "brain", out kept);
+            Assert.Equal(new[] { "head", "brain" }, kept.IgnoreWords);
+            Assert.Equal("http://www.google.com/search?hl=en&q=ct+&btnG=Google+Search", url);
+        }
     }
 }
