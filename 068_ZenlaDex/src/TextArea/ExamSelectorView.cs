@@ -657,7 +657,9 @@ namespace ZenlaDex.TextArea
                                                                                                          displayError);
             this.BringToFront();
             dialog.ShowDialog(this);
-            switch (dialog.StatusDialogResult)
+            ZenlaDex.Framework.SearchStatusDialogResult statusDialogResult = dialog.StatusDialogResult;
+            dialog.Dispose();
+            switch (statusDialogResult)
             {
                     case ZenlaDex.Framework.SearchStatusDialogResult.RetryAll:
                         _initiatedEnterpriseSearch = true;
