@@ -118,5 +118,42 @@ namespace Client.Tests.TextArea
             Assert.Equal(new[] { "head", "brain" }, kept.IgnoreWords);
             Assert.Equal("http://www.google.com/search?hl=en&q=ct+&btnG=Google+Search", url);
         }
+
+        /// <summary>
+        /// Two web search tabs added to DOE,JOHN's CT HEAD, the second dragged before the first: the order kept for the
+        /// next load (each configuration's TabIndex, which the tabs are sorted by when they are made again) is the
+        /// dragged one.
+        /// </summary>
+        [Fact]
+        public void WebSearchTabsDraggedIntoAnotherOrderAreKeptInThatOrder()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    TextAreaTests.OpenCtStudy(controller);
+                    var studyView = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyView>().Single();
+                    MethodInfo newPressed = typeof(StudyView).GetMethod("tabControl_NewPressed", BindingFlags.NonPublic | BindingFlags.Instance);
+                    newPressed.Invoke(studyView, new object[] { null, EventArgs.Empty });
+                    newPressed.Invoke(studyView, new object[] { null, EventArgs.Empty });
+                    var tabControl = (Crownwood.Magic.Controls.TabControl)typeof(StudyView).GetField("tabControl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(studyView);
+                    var tabs = tabControl.TabPages.OfType<WebTabPage>().ToList();
+                    Assert.Equal(2, tabs.Count);
+
+                    // The second tab dragged before the first.
+                    tabControl.TabPages.Remove(tabs[1]);
+                    tabControl.TabPages.Insert(tabControl.TabPages.IndexOf(tabs[0]), tabs[1]);
+                    typeof(StudyView).GetMethod("tabControl_PageDragEnd", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(studyView, new object[] { tabControl, null });
+
+                    Assert.True(tabs[1].SearchConfiguration.TabIndex < tabs[0].SearchConfiguration.TabIndex);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }
