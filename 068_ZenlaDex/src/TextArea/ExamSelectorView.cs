@@ -657,7 +657,9 @@ namespace ZenlaDex.TextArea
                                                                                                          displayError);
             this.BringToFront();
             dialog.ShowDialog(this);
-            switch (dialog.StatusDialogResult)
+            ZenlaDex.Framework.SearchStatusDialogResult statusDialogResult = dialog.StatusDialogResult;
+            dialog.Dispose();
+            switch (statusDialogResult)
             {
                     case ZenlaDex.Framework.SearchStatusDialogResult.RetryAll:
                         _initiatedEnterpriseSearch = true;
@@ -786,13 +788,13 @@ namespace ZenlaDex.TextArea
         /// </summary>
         private void examListControl_SelectedExamChanged(object sender, ExamListControl.StudyListEventArgs eventArgs)
         {
-            log.Debug("examListControl_SelectedExamChanged():  enter SelectedExamChanged id: " + (eventArgs.StudyListItem as StudyListItem).StudyInfo.ID.IdText);
             StudyListItem studyListItem = eventArgs.StudyListItem as StudyListItem;
             IdType studyId = null;
             if (studyListItem != null && studyListItem.StudyInfo!= null)
             {
                 studyId = studyListItem.StudyInfo.ID;
             }
+            log.Debug("examListControl_SelectedExamChanged():  enter SelectedExamChanged id: " + (studyId != null ? studyId.IdText : null));
             if (studyId != null && studyId.IdText != null && studyId.IdText.Length > 0)
             {
                 Controller.FireApplicationEvent(Controller, new StudyListActionEventArgs(studyListItem, StudyListAction.SelectStudy, STUDY_LOCK_NOT_JUST_ENGAGED));

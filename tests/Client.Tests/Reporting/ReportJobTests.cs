@@ -666,6 +666,27 @@ namespace Client.Tests.Reporting
             }
         }
 
+        [Fact]
+        public void ADigitalDictationTheServerRefusesIsNotShownAsSaved()
+        {
+            using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea { Radio = "_digitalRadio", Answer = Submitting })
+            {
+                area.NewReport();
+                area.Record();
+                // Meanwhile another station took the exam, so the server refuses the dictation ended here.
+                var admin = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = area.Login.Prefix + "AppServer/LoginService.asmx", Credentials = new System.Net.NetworkCredential("admin", "admin") };
+                var signoff = new ZenlaDex.Ris.Web.Services.Proxy.SignoffService(new Client.Tests.Messaging.ServerMessagesTests.Ticket(admin.Login().Ticket)) { Url = WebServices.Current.ReportSignOffService.Url };
+                signoff.UnlockExamsForDictation(new[] { 104 });
+                signoff.LockExamsForDictation(new[] { 104 }, "OTHER-STATION");
+                area.Press(SMAUDIOLib.SmXAudioControlDeviceEvent.smxaudEOLPressed);
+
+                // Nothing kept, and the text area does not show a saved dictation.
+                Assert.Null(Dictation(area));
+                Assert.IsNotType<ViewDigitalDictationState>(area.State);
+            }
+        }
+
         /// <summary>The RIS keeps addenda as reports of their own (extended addenda), as it does for dictated ones.</summary>
         private static void ExtendedAddenda(XElement ris)
         {
@@ -830,6 +851,27 @@ namespace Client.Tests.Reporting
                 Assert.Equal(new[] { "PND_GROUP", "A", "7", null }, new[] { "Status", "Type", "Report", "LockedBy" }.Select(a => (string)dictation.Attribute(a)));
                 Assert.True(Convert.FromBase64String((string)dictation.Element("Body")).Length > 44 + 16000 + 32 * 250);
                 // The report, held while the addendum was edited, freed with its status.
+                Assert.Equal(new[] { "VL", "" }, new[] { "Status", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
+            }
+        }
+
+        [Fact]
+        public void ADictatedAddendumAnotherStationHoldsIsNotEditedAndItsReportStaysValidated()
+        {
+            // The dictation saved earlier, an addendum of the validated report, is being edited at another station.
+            using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea(reports =>
+            {
+                ValidatedReport(reports);
+                SavedDictation(reports);
+                reports.Element("Dictation").Add(new XAttribute("Type", "A"), new XAttribute("Report", 7), new XAttribute("LockedBy", "OTHER-STATION"));
+            }, ExtendedAddenda))
+            {
+                area.ShowRefreshedReport();
+                Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
+                // The edit button: the server refuses the dictation; the report it amends is not held for this station either.
+                area.NewReport();
+                Assert.Equal("ViewDigitalAddendumDictationState", area.State.GetType().Name);
                 Assert.Equal(new[] { "VL", "" }, new[] { "Status", "LockedBy" }.Select(a => (string)area.Reports.Single().Attribute(a)));
             }
         }

@@ -92,6 +92,58 @@ namespace Client.Tests.TextArea
         }
 
         [Fact]
+        public void KeywordsTickedBeforeCustomizingStayTickedAndACancelledCustomizingKeepsNothing()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                // "Follow-up" ticked beside the study's "Fracture"; "Customize...", the user's own "Lung nodule" added,
+                // Cancel; "Customize..." again, OK; OK.
+                object[] listed = null;
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                DateTime until = DateTime.Now.AddSeconds(30);
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.KeywordsForm>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null) return;
+                    timer.Stop();
+                    Func<string, System.Windows.Forms.Control> find = name => dialog.Controls.Find(name, true).Single();
+                    if (DateTime.Now < until)
+                    {
+                        var list = (System.Windows.Forms.CheckedListBox)find("keywordsList");
+                        list.SetItemChecked(list.Items.IndexOf("Follow-up"), true);
+                        ((System.Windows.Forms.Button)find("editButton")).PerformClick();
+                        find("addText").Text = "Lung nodule";
+                        typeof(System.Windows.Forms.Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(find("addText"), new object[] { new System.Windows.Forms.KeyEventArgs(System.Windows.Forms.Keys.Return) });
+                        ((System.Windows.Forms.Button)find("cancelButton")).PerformClick();
+                        ((System.Windows.Forms.Button)find("editButton")).PerformClick();
+                        ((System.Windows.Forms.Button)find("okButton")).PerformClick();
+                        listed = list.Items.Cast<object>().ToArray();
+                        ((System.Windows.Forms.Button)find("okButton")).PerformClick();
+                    }
+                    if (dialog.Visible) dialog.Close();
+                };
+                try
+                {
+                    controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+                    var keywords = (System.Windows.Forms.ComboBox)ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView.Controls.Find("_comboKeywords", true).Single();
+                    timer.Start();
+                    keywords.SelectedItem = "...";
+
+                    Assert.Equal(new object[] { "Follow-up", "Fracture" }, listed);
+                    Assert.Equal(new[] { "Follow-up", "Fracture" }, WebServices.Current.StudyService.GetStudy(TaskData.Instance.ShownStudyInfo.ID).Keywords);
+                }
+                finally
+                {
+                    timer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void TheTextAreasRisParametersAreReadFromTheServerAndShownInTheRisParameterView()
         {
             using (var login = new GrantedLogin())
@@ -327,6 +379,49 @@ namespace Client.Tests.TextArea
                     // The patient bar's LR_IMAGE shows the image area.
                     ((System.Windows.Forms.Button)All(patientBar).Single(c => c is System.Windows.Forms.Button && c.Text == "LR_IMAGE")).PerformClick();
                     Assert.Equal(WhatHasFocusEnum.Display, window.WhatHasFocus);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The patient bar's Configure... (its context menu): the patient ID dragged onto the right half of the birth
+        /// date, the field after it, comes right after the birth date and before the sex (the fields' order, INDEX,
+        /// which the bar's form definition keeps).
+        /// </summary>
+        [Fact]
+        public void AFieldDroppedOnTheRightHalfOfTheNextFieldOfThePatientBarComesRightAfterIt()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
+                    var patientBar = All(textArea).OfType<PatientInfoBarView>().Single();
+                    typeof(TextAreaView).GetField("_viewForWhichTheContextMenuIsShown", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(textArea, patientBar);
+                    typeof(TextAreaView).GetMethod("OnMenuItemConfigClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(textArea, new object[] { null, EventArgs.Empty });
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigurationDialog>().Single();
+                    Func<IEnumerable<Quatenex.FentaRa.ConfigurableGui.Core.Interfaces.IWrapper>> fields = () => All(patientBar).OfType<Quatenex.FentaRa.ConfigurableGui.Core.Interfaces.IWrapper>()
+                        .Where(w => w.WrappedControl is ZenlaDex.TextArea.FormViewer.Controls.NameValueControl).OrderBy(w => (int)w.GetProperty("INDEX", typeof(int)));
+                    Func<string, Quatenex.FentaRa.ConfigurableGui.Core.Interfaces.IWrapper> field = label => fields().Single(w => ((ZenlaDex.TextArea.FormViewer.Controls.NameValueControl)w.WrappedControl).LabelText.StartsWith(label));
+                    var birthDate = field("Birth date");
+
+                    // Dropped (the pointer there) on the birth date's right half.
+                    var target = (System.Windows.Forms.Control)birthDate;
+                    System.Windows.Forms.Cursor.Position = target.PointToScreen(new System.Drawing.Point(target.Width * 3 / 4, target.Height / 2));
+                    var dragged = new ZenlaDex.TextArea.ViewConfiguration.DragDropInfoEventArgs { DragDropType = ZenlaDex.TextArea.ViewConfiguration.DragDropTypeEnum.Internal, DragDropSourceId = field("Patient ID").Id };
+                    var plugin = birthDate.Plugins.OfType<ZenlaDex.TextArea.FormViewer.Plugins.DragDrop.ControlDragDropPlugin>().Single();
+                    typeof(ZenlaDex.TextArea.FormViewer.Plugins.DragDrop.ControlDragDropPlugin).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(plugin, new object[] { new System.Windows.Forms.DragEventArgs(new System.Windows.Forms.DataObject(dragged), 0, 0, 0, System.Windows.Forms.DragDropEffects.Move, System.Windows.Forms.DragDropEffects.Move) });
+
+                    Assert.Equal(new[] { "Birth date", "Patient ID", "Sex" }, fields().Select(w => ((ZenlaDex.TextArea.FormViewer.Controls.NameValueControl)w.WrappedControl).LabelText.TrimEnd(':', ' ')));
+                    dialog.Close();
                 }
                 finally
                 {
