@@ -1845,14 +1845,13 @@ namespace ZenlaDex.Pacs.Ronds
         {
             isDraggingWorklist = false;
 
-            // When the effect is not Move, the drop is ignored, because GetData is only asked
-            // for a Move.
-            ScheduledWorkListMetaData itemBeingDragged = new ScheduledWorkListMetaData();
+            // Only a Move carries a dragged work list; any other drop is ignored.
+            ScheduledWorkListMetaData itemBeingDragged = null;
             if (e.Effect == DragDropEffects.Move)
             {
-                itemBeingDragged = e.Data.GetData(itemBeingDragged.GetType()) as ScheduledWorkListMetaData;
+                itemBeingDragged = e.Data.GetData(typeof(ScheduledWorkListMetaData)) as ScheduledWorkListMetaData;
             }
-            if (e.Effect != DragDropEffects.Move || itemBeingDragged == null)
+            if (itemBeingDragged == null)
             {
                 Refresh();
                 return;
