@@ -154,11 +154,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 			// joined. A check already in progress can restart a process that is killed just below.
 			_threadRunning = false;
 
-			for (int i = 0; i < _processes.Count; i++)
+			lock (_processes.SyncRoot)
 			{
-				// Kills every process with a matching friendly name, including ones this class
-				// never started. An exception from Kill is logged, and the others are still killed.
-				KillProcess((KeepAliveProcess) _processes[i]);
+				for (int i = 0; i < _processes.Count; i++)
+				{
+					// Kills every process with a matching friendly name, including ones this class
+					// never started. An exception from Kill is logged, and the others are still killed.
+					KillProcess((KeepAliveProcess) _processes[i]);
+				}
 			}
 		}
 
