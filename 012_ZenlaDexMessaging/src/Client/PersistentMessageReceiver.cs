@@ -239,6 +239,9 @@ namespace ZenlaDex.Messaging.Client
                 // The ticket and messaging status are fetched fresh on every attempt, so a
                 // reconnect uses current credentials and status.
                 messageReceiver = new ZenlaDex.Messaging.PacsClient.PacsMessageReceiver(messagingService, ticketSource.GetAuthenticationTicket(), machineId, instantMessagingStatusFetcher(), isTestReceiver);
+                // Handlers are attached before Start, so a message the server sends as soon as the
+                // connection is made (a heartbeat reply) is forwarded too.
+                RegisterEvents();
                 try
                 {
                     messageReceiver.Start();
@@ -250,10 +253,6 @@ namespace ZenlaDex.Messaging.Client
                     throw;
                 }
             }
-
-            // Handlers are attached after Start, so any message the new receiver raises before
-            // this line is not forwarded.
-            RegisterEvents();
 
             log.Info("Connect: : Messaging Client started successfully.");  
 
