@@ -39,19 +39,34 @@ namespace Reporting
                         ProtectedDocument.Unprotect(oBodyDocument);
 
                     // Delete shapes
+                    System.Collections.Generic.List<Microsoft.Office.Interop.Word.Shape> aShapes = new System.Collections.Generic.List<Microsoft.Office.Interop.Word.Shape>();
                     foreach (Microsoft.Office.Interop.Word.Shape oShape in oBodyDocument.Shapes)
+                    {
+                        aShapes.Add(oShape);
+                    }
+                    foreach (Microsoft.Office.Interop.Word.Shape oShape in aShapes)
                     {
                         oShape.Delete();
                     }
 
                     // Delete inline shapes
+                    System.Collections.Generic.List<Microsoft.Office.Interop.Word.InlineShape> aInlineShapes = new System.Collections.Generic.List<Microsoft.Office.Interop.Word.InlineShape>();
                     foreach (Microsoft.Office.Interop.Word.InlineShape oInlineShape in oBodyDocument.InlineShapes)
+                    {
+                        aInlineShapes.Add(oInlineShape);
+                    }
+                    foreach (Microsoft.Office.Interop.Word.InlineShape oInlineShape in aInlineShapes)
                     {
                         oInlineShape.Delete();
                     }
 
                     // Converting Table To Text so that there is no need to reformat the tables in the VB application
+                    System.Collections.Generic.List<Microsoft.Office.Interop.Word.Table> aTables = new System.Collections.Generic.List<Microsoft.Office.Interop.Word.Table>();
                     foreach (Microsoft.Office.Interop.Word.Table oTable in oBodyDocument.Tables)
+                    {
+                        aTables.Add(oTable);
+                    }
+                    foreach (Microsoft.Office.Interop.Word.Table oTable in aTables)
                     {
                         Converting_Table_To_Text(oTable);
                     }
@@ -64,10 +79,12 @@ namespace Reporting
                     // Get BODY to DESTINATIONFILE                   
                     try
                     {
-                        StreamWriter sw = new StreamWriter(sPDestination, true, Encoding.Default);
-                        log._logger.Debug("Text to be written in file: " + sBodyText);
-                        sw.WriteLine(sBodyText);
-                        sw.Close();
+                        using (StreamWriter sw = new StreamWriter(sPDestination, true, Encoding.Default))
+                        {
+                            log._logger.Debug("Text to be written in file: " + sBodyText);
+                            sw.WriteLine(sBodyText);
+                            sw.Close();
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -79,10 +96,6 @@ namespace Reporting
                                 "Fatal error in reporting component", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                     }
-
-                    // Close document in Word.
-                    object saveChanges = WdSaveOptions.wdDoNotSaveChanges;
-                    oBodyDocument.Close(ref saveChanges, ref WordFactory.oMissing, ref WordFactory.oMissing);
                 }
                 catch (Exception ex)
                 {
@@ -94,6 +107,12 @@ namespace Reporting
                             "Fatal error in reporting component", 
                             MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
+                }
+                finally
+                {
+                    // Close document in Word.
+                    object saveChanges = WdSaveOptions.wdDoNotSaveChanges;
+                    oBodyDocument.Close(ref saveChanges, ref WordFactory.oMissing, ref WordFactory.oMissing);
                 }
             }
         }//GetBodyAndSaveInFile
