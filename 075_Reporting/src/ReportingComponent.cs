@@ -88,7 +88,7 @@ namespace Reporting
 				// lookup fails, the name stays "0".
 				if (num > 14)
 				{
-					StringBuilder builder = new StringBuilder();
+					StringBuilder builder = new StringBuilder(100);
 
 					if (Win32ClipboardAPI.GetClipboardFormatName(num, builder, 100) > 0)
 					{
@@ -118,6 +118,8 @@ namespace Reporting
 						destination = new byte[0];
 
 					}
+
+					Win32MemoryAPI.GlobalUnlock(clipboardData);
 
 					DataClip clipData = new DataClip(num, availableName, destination);
 					clipData.FormatName = availableName;
