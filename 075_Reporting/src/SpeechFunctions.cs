@@ -113,7 +113,8 @@ namespace Reporting
 			if (o_Text.ToString() != "")
 			{
 				o_ReplaceWith = "";
-				while (WordFactory.MyWord.Selection.Find.Execute(ref o_Text, ref Matchcase, ref MatchWholeWord, ref MatchWildcards, ref MatchSoundslike, ref MatchAllWordForms, ref Forward, ref Wrap, ref Format, ref o_ReplaceWith, ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing))
+				object o_Replace = Microsoft.Office.Interop.Word.WdReplace.wdReplaceOne;
+				while (WordFactory.MyWord.Selection.Find.Execute(ref o_Text, ref Matchcase, ref MatchWholeWord, ref MatchWildcards, ref MatchSoundslike, ref MatchAllWordForms, ref Forward, ref Wrap, ref Format, ref o_ReplaceWith, ref o_Replace, ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing))
 				{
 					// Called once for each found marker. The next Execute continues from the
 					// current selection.
