@@ -53,13 +53,16 @@ namespace Reporting
         {
             // Converts the clock to milliseconds since midnight; for example 01:02:03.004 gives
             // 3600000 + 120000 + 3000 + 4 = 3723004.
-            StartTime = DateTime.Now.Hour * 60 * 60 * 1000 + DateTime.Now.Minute * 60 * 1000 + DateTime.Now.Second * 1000 + DateTime.Now.Millisecond;
+            DateTime now = DateTime.Now;
+            StartTime = now.Hour * 60 * 60 * 1000 + now.Minute * 60 * 1000 + now.Second * 1000 + now.Millisecond;
+            StopTime = 0;
         }
 
 
         public void Stop()
         {
-            StopTime = DateTime.Now.Hour * 60 * 60 * 1000 + DateTime.Now.Minute * 60 * 1000 + DateTime.Now.Second * 1000 + DateTime.Now.Millisecond;
+            DateTime now = DateTime.Now;
+            StopTime = now.Hour * 60 * 60 * 1000 + now.Minute * 60 * 1000 + now.Second * 1000 + now.Millisecond;
         }
 
 
@@ -80,7 +83,8 @@ namespace Reporting
             // A zero StopTime means the watch is still running, so the time is read up to now.
             if (StopTime == 0)
             {
-                iTimer = DateTime.Now.Hour * 60 * 60 * 1000 + DateTime.Now.Minute * 60 * 1000 + DateTime.Now.Second * 1000 + DateTime.Now.Millisecond;
+                DateTime now = DateTime.Now;
+                iTimer = now.Hour * 60 * 60 * 1000 + now.Minute * 60 * 1000 + now.Second * 1000 + now.Millisecond;
                 iTemp = (iTimer - StartTime) / 1000f;
             }
             else
