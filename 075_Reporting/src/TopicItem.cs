@@ -83,6 +83,7 @@ namespace Reporting
 			object replaceTextObjectpre = "$\\";
 			WordFactory.MyWord.Selection.Find.Execute(ref replaceTextObjectpre, ref  Matchcase, ref MatchWholeWord, ref MatchWildcards, ref MatchSoundslike, ref MatchAllWordForms, ref Forward, ref Wrap, ref Format, ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing);
 
+			doFormat = NORTF;
 			//if there is the sign
 			while(WordFactory.MyWord.Selection.Find.Found)
 			{
@@ -102,13 +103,13 @@ namespace Reporting
 				//if this sign is not there, it is not info field, so no worries.
 				if(WordFactory.MyWord.Selection.Find.Found)
 				{
-					// Each field overwrites this, so the check after the loop sees only the last
-					// field found; with no field it keeps the value from an earlier call.
+					// Any field with \B sets this, so the check after the loop runs Scan4RTF
+					// when at least one field in this call holds it.
 					doFormat = RTF; //its a field with \B
 				}
 				else
 				{
-					doFormat = NORTF;//no need for formatting extra info
+					//no need for formatting extra info; a \B in an earlier field still counts
 				}
 
 				//reselect the field again
