@@ -12,7 +12,7 @@ namespace Reporting
 
 		public override string TranslateBoldText()
 		{
-			return " bold";
+			return " gras";
 		}
 
 		public override string TranslateUnderlineText()
