@@ -46,13 +46,15 @@ namespace Reporting
             // conversion.
             SetExportPictureWithMetafileToZero();
 
+            Microsoft.Office.Interop.Word.Document openedDoc = null;
+
             try 
             {
                 // Passed as ConfirmConversions on open and as ReadOnlyRecommended on save, so
                 // neither asks the user anything.
                 object fileformat = false;
 
-                WordFactory.MyWord.Documents.Open2000(
+                openedDoc = WordFactory.MyWord.Documents.Open2000(
                     ref sourcedoc, ref WordFactory.oMissing, ref WordFactory.oMissing, ref fileformat,
                     ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing,
                     ref WordFactory.oMissing, ref WordFactory.oMissing, ref WordFactory.oMissing,
@@ -74,6 +76,17 @@ namespace Reporting
             catch(Exception ex) 
             {
                 log._logger.Fatal(ex, "Unable to convert document to RTF");
+                if (openedDoc != null)
+                {
+                    try
+                    {
+                        object dontSaveOnError = WdSaveOptions.wdDoNotSaveChanges;
+                        ((Microsoft.Office.Interop.Word._Document)openedDoc).Close(ref dontSaveOnError, ref WordFactory.oMissing, ref WordFactory.oMissing);
+                    }
+                    catch
+                    {
+                    }
+                }
                 if(isMsWord11Visible)
                     WordFactory.MyWord.Visible = true;
                 if (!ClsRuntimeMode.ServerMode)
@@ -207,7 +220,6 @@ namespace Reporting
             StreamReader testFile = new StreamReader(fileName);
             string wholeLine = testFile.ReadToEnd();
             testFile.Close();
-            File.Delete(fileName);
 
             int iLStart = wholeLine.IndexOf("<REPORT_BLOB><![CDATA[");
             iLStart = iLStart + 22;
@@ -238,6 +250,7 @@ namespace Reporting
 
             log._logger.Debug("End ExtractXML");
 
+            File.Delete(fileName);
             StreamWriter testFile_out = new StreamWriter(fileName);
             testFile_out.Write(retval);
             testFile_out.Flush();
@@ -263,6 +276,7 @@ namespace Reporting
                 rk = rk.OpenSubKey("Software\\Microsoft\\Office\\14.0\\Word\\Options", true);
                 object numRk = "0";
                 rk.SetValue("ExportPictureWithMetafile", numRk);
+                rk.Close();
             }
             catch
             {
@@ -273,6 +287,7 @@ namespace Reporting
                     rk = rk.OpenSubKey("Software\\Microsoft\\Office\\12.0\\Word\\Options", true);
                     object numRk = "0";
                     rk.SetValue("ExportPictureWithMetafile", numRk);
+                    rk.Close();
                 }
                 catch
                 {
@@ -283,6 +298,7 @@ namespace Reporting
                         rk = rk.OpenSubKey("Software\\Microsoft\\Office\\11.0\\Word\\Options", true);
                         object numRk = "0";
                         rk.SetValue("ExportPictureWithMetafile", numRk);
+                        rk.Close();
                     }
                     catch
                     {
@@ -293,6 +309,7 @@ namespace Reporting
                             rk = rk.OpenSubKey("Software\\Microsoft\\Office\\10.0\\Word\\Options", true);
                             object numRk = "0";
                             rk.SetValue("ExportPictureWithMetafile", numRk);
+                            rk.Close();
                         }
                         catch
                         {
@@ -303,6 +320,7 @@ namespace Reporting
                                 rk = rk.OpenSubKey("Software\\Microsoft\\Office\\9.0\\Word\\Options", true);
                                 object numRk = "0";
                                 rk.SetValue("ExportPictureWithMetafile", numRk);
+                                rk.Close();
                             }
                             catch (Exception ex)
                             {
