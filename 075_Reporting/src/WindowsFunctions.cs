@@ -225,6 +225,10 @@ namespace Reporting
 			{
 				hWnd = FindWindowTitleLike("Close Dictation:","#32770");
 			}
+			if (hWnd == IntPtr.Zero)
+			{
+				return;
+			}
 			IntPtr hChildWindow = FindWindowEx(hWnd,IntPtr.Zero,"Button", null);			
 			for (; hChildWindow.ToInt32() > 0 && hChildWindow.ToInt32() != previousHandle; previousHandle = hChildWindow.ToInt32(), hChildWindow = GetWindow(hChildWindow, GW_HWNDNEXT))
 			{
