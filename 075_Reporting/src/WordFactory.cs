@@ -175,6 +175,13 @@ namespace Reporting
                                 , ref oMissing, ref oMissing, ref oMissing, ref oMissing, ref oMissing
                                 , ref oMissing, ref oMissing, ref oMissing);
 
+                // Closing while a background job is still spooling would cancel it, so the close
+                // waits until Word reports no pending background print jobs.
+                while (bPPrintBackground && PDocument.Application.BackgroundPrintingStatus > 0)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+
                 object objSave = WdSaveOptions.wdDoNotSaveChanges;
                 PDocument.Close(ref objSave, ref oMissing, ref oMissing);
             }
@@ -878,7 +885,10 @@ namespace Reporting
             {
                 // Remove the embedded add-in from DalnonoRis:
                 // in reality this deletes the add-in
-                DalnonoRisDotAddIn.Delete();
+                if (DalnonoRisDotAddIn != null)
+                {
+                    DalnonoRisDotAddIn.Delete();
+                }
                 
                 // The extracted template is deleted only after its add-in link is removed, so Word
                 // no longer refers to the file.
@@ -889,8 +899,10 @@ namespace Reporting
                 }
 
 				// correct iteration, avoid index issues
-				foreach (AddIn addInCol in MyWord.AddIns)
+				for (int i = MyWord.AddIns.Count; i >= 1; i--)
 				{
+					object oIndex = i;
+					AddIn addInCol = MyWord.AddIns.Item(ref oIndex);
 					string name = addInCol.Name;
 					// Any remaining add-in whose name looks like an extracted template copy is
 					// also unlinked from this session.
