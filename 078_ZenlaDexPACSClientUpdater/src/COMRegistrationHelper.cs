@@ -114,6 +114,7 @@ namespace ZenlaDex.PACS.Client.Updater
                     // Empty name reads the key's default value, which holds the CLSID string
                     // including braces.
                     string classID = subKey.GetValue("") as string;
+                    subKey.Close();
                     if (classID == null || classID.Length == 0) {
                         logger.LogMessageDebug("AppServerDocConverterIsRegistered: QuadratMSDocConverter appears to be only partially registered: It has no classID");
                         return false;
@@ -128,6 +129,7 @@ namespace ZenlaDex.PACS.Client.Updater
                     }
 
                     string dllPath = classSubKey.GetValue("") as string;
+                    classSubKey.Close();
                     if (dllPath == null || dllPath.Length == 0 ) {
                         logger.LogMessageDebug("AppServerDocConverterIsRegistered: QuadratMSDocConverter appears to be only partially registered: No path could be found");
                         return false;
@@ -169,6 +171,7 @@ namespace ZenlaDex.PACS.Client.Updater
                 // Blocks with no timeout until regsvr32 exits, so a hang in the DLL's registration
                 // entry point stalls the updater.
                 process.WaitForExit();
+                process.Dispose();
                 logger.LogMessageDebug("Finished registering DLL");
             }
             catch (Exception ex) {
@@ -185,6 +188,7 @@ namespace ZenlaDex.PACS.Client.Updater
                 psi.UseShellExecute = false;
                 Process process = Process.Start(psi);
                 process.WaitForExit();
+                process.Dispose();
                 logger.LogMessageDebug("Finished unregistering DLL");
             }
             catch (Exception ex) {
