@@ -221,7 +221,7 @@ namespace ReplaceUpdater
                             if (retryCount == MaxRetries)
                             {
                                 log.Error("ReplaceUpdaterFile: Unable to copy file " + fileName);
-                                break;
+                                return false;
                             }
                         }
                     }
