@@ -317,8 +317,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
         public static void CleanImpaxRisAddIn(_Application application)
         {
             if (application == null) return;
-            foreach (AddIn addIn in application.AddIns)
+            for (int i = application.AddIns.Count; i >= 1; i--)
             {
+                object index = i;
+                AddIn addIn = application.AddIns.Item(ref index);
                 if (string.Equals(addIn.Name, ImpaxRisTemplateName, StringComparison.OrdinalIgnoreCase))
                 {
                     addIn.Delete();
