@@ -128,12 +128,13 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 		/// in non-leap years.
 		/// </summary>
 		private int GetAge( DateTime date ) {
-			int currentMonth_Day = DateTime.Now.Month * 100 +  DateTime.Now.Day ;
+			DateTime now = DateTime.Now;
+			int currentMonth_Day = now.Month * 100 +  now.Day ;
 			int thisMonth_Day = date.Month * 100 + date.Day;
 			if (currentMonth_Day >= thisMonth_Day) {
-        return DateTime.Now.Year - date.Year;
+        return now.Year - date.Year;
 			}
-      return DateTime.Now.Year - date.Year - 1;
+      return now.Year - date.Year - 1;
 		}
 
 		#endregion
