@@ -2562,7 +2562,8 @@ namespace ZenlaDex.TeachingFile
 
 							if (teachingFileParentCurrentNode.ContainsChildName(itemName))
 							{
-								itemName =  itemName + " " + DateTime.Now.ToShortDateString() + DateTime.Now.ToLongTimeString();
+								DateTime now = DateTime.Now;
+								itemName =  itemName + " " + now.ToShortDateString() + now.ToLongTimeString();
 							}
 						}
 						
