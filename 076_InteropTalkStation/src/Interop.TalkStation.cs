@@ -1255,8 +1255,22 @@ namespace Interop.TalkStation {
 		/// was done here.
 		/// </summary>
 		public void Dispose() {
-			Finalize();
+			ReleaseAllSinkHelpers();
 			GC.SuppressFinalize(this);
+		}
+
+		[MethodImpl(MethodImplOptions.Synchronized)]
+		private void ReleaseAllSinkHelpers() {
+			if (m_ConnectionPoint != null) {
+				int count = m_aEventSinkHelpers.Count;
+				for (int i = 0; i < count; i++) {
+					__CApplication_SinkHelper helper = (__CApplication_SinkHelper)m_aEventSinkHelpers[i];
+					m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+				}
+				Marshal.ReleaseComObject(m_ConnectionPoint);
+				m_ConnectionPoint = null;
+				m_aEventSinkHelpers = null;
+			}
 		}
 	}
 }
