@@ -317,7 +317,24 @@ namespace SMXAUDWIZLib
 
         public void Dispose()
         {
-            this.Finalize();
+            Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    foreach (_DSmAudioWizardEvents_SinkHelper item in m_aEventSinkHelpers)
+                    {
+                        m_ConnectionPoint.Unadvise(item.m_dwCookie);
+                    }
+                    Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
             GC.SuppressFinalize(this);
         }
     }
