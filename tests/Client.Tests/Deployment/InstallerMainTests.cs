@@ -15,7 +15,7 @@ namespace Client.Tests.Deployment
 
         public InstallerFolder()
         {
-            string output = DeploymentProgram.OutputFolder("022_ZenlaDexPACSClient");
+            string output = DeploymentProgram.OutputFolder("InstallerMain");
             foreach (string file in Directory.GetFiles(output))
             {
                 File.Copy(file, Path.Combine(Folder.Path, Path.GetFileName(file)));

@@ -29,7 +29,7 @@ namespace Client.Tests.Deployment
 
         private static int Run(TempFolder server, string arguments, out string output)
         {
-            string exe = Path.Combine(DeploymentProgram.OutputFolder("023_ZenlaDexPACSClientUpdater"), "ManifestCreator.exe");
+            string exe = Path.Combine(DeploymentProgram.OutputFolder("ManifestCreator"), "ManifestCreator.exe");
             var environment = new Dictionary<string, string> { { "ALLUSERSPROFILE", Path.Combine(server.Path, "AllUsers") } };
             return DeploymentProgram.Run(exe, string.Format(arguments, Path.Combine(server.Path, "Client Installer")), server.Path, environment, out output);
         }

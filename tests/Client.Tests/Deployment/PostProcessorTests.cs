@@ -17,7 +17,7 @@ namespace Client.Tests.Deployment
         public PostProcessorFolder()
         {
             string dll = Path.Combine(Folder.Path, "Quatenex.Client.Updater.PostProcessor.dll");
-            File.Copy(Path.Combine(DeploymentProgram.OutputFolder("001_PostProcessorLauncher"), "Quatenex.Client.Updater.PostProcessor.dll"), dll);
+            File.Copy(Path.Combine(DeploymentProgram.OutputFolder("PostProcessorLauncher"), "Quatenex.Client.Updater.PostProcessor.dll"), dll);
             Assembly = Assembly.LoadFrom(dll);
         }
 

@@ -19,7 +19,7 @@ namespace Client.Tests.Deployment
                 "<xmlFile>old</xmlFile><tempDir>old</tempDir></client><server><xmlFile>http://installer.example/ServerManifest.xml</xmlFile>" +
                 "<xmlFileDest>old</xmlFileDest></server></application></UpdaterConfiguration></appUpdater></configuration>");
             File.WriteAllText(temp.Combine("Client", "Quatenex.Client.Updater.Service.exe"), "old updater");
-            string output = DeploymentProgram.OutputFolder("079_ReplaceUpdater");
+            string output = DeploymentProgram.OutputFolder("ReplaceUpdater");
             foreach (string file in new[] { "ReplaceUpdater.exe", "log4net.dll", "ServiceControllerStandIn.dll" })
             {
                 File.Copy(Path.Combine(output, file), temp.Combine("Client", "6.0", file));
