@@ -1,5 +1,0 @@
-using ZenlaDex.Framework;
-
-namespace ZenlaDex.ContextServer
-{
-}

@@ -1,3 +1,0 @@
-namespace ZenlaDex.Framework
-{
-}

@@ -1,0 +1,4 @@
+namespace ZenlaDex.Messaging.PacsClient
+{
+	public delegate void InstantMessagingUserUpdateMessageHandler(InstantMessagingUserUpdateMessage msg);
+}
