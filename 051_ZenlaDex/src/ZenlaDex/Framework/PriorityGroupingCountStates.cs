@@ -44,7 +44,7 @@ namespace ZenlaDex.Framework
                     // is a new list, so later edits to mergeList do not reach this collection.
                     if (add)
                     {
-                        PriorityGroupingCountState newState = new PriorityGroupingCountState((WorklistPriorityGroupingRule)(object)mergeState.Rule.Clone(), new List<PacsStudy>(mergeState.Studies));
+                        PriorityGroupingCountState newState = new PriorityGroupingCountState((WorklistPriorityGroupingRule)mergeState.Rule.Clone(), new List<PacsStudy>(mergeState.Studies));
                         this.Add(newState);
                     }
 
