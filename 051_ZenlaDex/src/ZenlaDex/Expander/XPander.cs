@@ -974,7 +974,7 @@ namespace ZenlaDex.Expander
 		{
 			if( e.Button == MouseButtons.Left )
 			{
-				if(e.Y > captionHeight || CursorOverDisabledControl(e.X, e.Y) == true)
+				if(e.Y > captionHeight || CursorOverDisabledControl(e.X, e.Y))
 				{
 					return;
 				}
@@ -1037,7 +1037,7 @@ namespace ZenlaDex.Expander
 
             // Turning cycling on always asks listeners to activate the first patient. Turning it
             // off passes on whatever CycleButtonState last stored.
-            if(cycleOn == true)
+            if(cycleOn)
                 shouldActivateFirstPatient = true;
 
             if(XPanderWantsToChangeCycleState != null)

@@ -949,7 +949,7 @@ namespace ZenlaDex.Framework
                 ComboBox combo = sender as ComboBox;
                 // Typing into an open editable drop-down closes the list first, so keystrokes go
                 // to the text part.
-                if (combo.DropDownStyle == ComboBoxStyle.DropDown && combo.DroppedDown == true)
+                if (combo.DropDownStyle == ComboBoxStyle.DropDown && combo.DroppedDown)
                 {
                     combo.DroppedDown = false;
                 }

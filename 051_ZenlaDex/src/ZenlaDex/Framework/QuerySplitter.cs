@@ -124,7 +124,7 @@ namespace ZenlaDex.Framework
                 locked = value;
 
                 // Hide the 'NewSearch' label while locked if requested
-                if (hideButtonOnLock == true)
+                if (hideButtonOnLock)
                     this.SplitLabel.Visible = !locked;
                 else
                     this.SplitLabel.Visible = true;

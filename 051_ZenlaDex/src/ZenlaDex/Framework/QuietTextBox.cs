@@ -33,7 +33,7 @@ namespace ZenlaDex.Framework
 
 		protected override void OnEnter(EventArgs e)
 		{
-            if ((Text.Length > 0) && (focusSelect == true))
+            if ((Text.Length > 0) && (focusSelect))
             {
                 SelectAll();
             }

@@ -339,7 +339,7 @@ namespace ZenlaDex.SlideBar
 		/// </summary>
 		private void timer1_Tick(object sender, System.EventArgs e)
 		{
-			if(mouseLeave== true)
+			if(mouseLeave)
 			{
 				if((Width > startWidth)==true)
 				{

@@ -239,7 +239,7 @@ namespace Quatenex.FentaRa.UI
 			{
 				result = ((IView) ((DictionaryEntry) obj).Value).EmbedChildView ( childViewId, childView );
 
-				if (result == true)
+				if (result)
 					return true;
 			}
 			return false;

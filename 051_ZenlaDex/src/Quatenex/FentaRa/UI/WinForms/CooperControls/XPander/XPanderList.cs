@@ -877,7 +877,7 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls.XPander
          
          // The panel closes only when a subscriber approves. Without subscribers the close request
          // is ignored.
-         if (this.xpanderClosing != null && this.xpanderClosing(x) == true)
+         if (this.xpanderClosing != null && this.xpanderClosing(x))
          {
             userChangedSize = true;
             this.RemoveXPander(x);
