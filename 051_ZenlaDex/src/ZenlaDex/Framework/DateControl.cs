@@ -1021,10 +1021,10 @@ namespace ZenlaDex.Framework
 					toolTipText = dt.ToLongDateString();
 				}
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
 				// display locale dateformtat as tooltrip
-				log.Debug ("FormatDateString(): Unable to parse date string " + box.Text + ", " + ex3.Message);
+				log.Debug ("FormatDateString(): Unable to parse date string " + box.Text + ", " + ex.Message);
 				// On a parse failure the tooltip shows the culture's short date pattern, so the
 				// user sees the expected format.
 				toolTipText = dti.ShortDatePattern;
@@ -1123,9 +1123,9 @@ namespace ZenlaDex.Framework
 					box.Tag = dt;
 				}
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				log.Debug ("Unable to parse date string " + box.Text + ", " + ex3.Message);
+				log.Debug ("Unable to parse date string " + box.Text + ", " + ex.Message);
 				return false;
 			}
 
