@@ -135,7 +135,7 @@ namespace ZenlaDex.Framework
             }
             set
             {
-                base.Font = (Font)value;
+                base.Font = value;
                 this.dateIsTextBox.Font = value;
                 this.fromDateTextBox.Font = value;
                 this.toDateTextBox.Font = value;

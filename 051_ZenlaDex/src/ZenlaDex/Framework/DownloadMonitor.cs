@@ -74,7 +74,7 @@ namespace ZenlaDex.Framework
                     log.Error("Update(): could not find study with ref: " + globalStudyId.StudyRef);
                     return;
                 }
-                pacsStudy = pacsStudies[0] as PacsStudy;
+                pacsStudy = pacsStudies[0];
             }
             double totalImages = Convert.ToDouble(pacsStudy.Attributes["study.num_images"] as string);
             // The larger of the two counts is the progress. For example, 40 DICOM and 55 wavelet

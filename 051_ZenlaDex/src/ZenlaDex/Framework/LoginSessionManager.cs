@@ -716,7 +716,7 @@ namespace ZenlaDex.Framework
 					try
 					{
                         //get study status from the  PacsStudyCache
-                        study = (PacsStudy)PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, new string[] { "study.study_date", "study_location.best_location", "study.status", "study.study_status_id", "study.date_time_closed" });
+                        study = PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, new string[] { "study.study_date", "study_location.best_location", "study.status", "study.study_status_id", "study.date_time_closed" });
 					}
 					catch
 					{

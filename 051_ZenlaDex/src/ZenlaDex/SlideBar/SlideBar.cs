@@ -440,7 +440,7 @@ namespace ZenlaDex.SlideBar
 				{
 					// This centres the 22-pixel icon, so with buttonHeight 24 it sits 1 pixel
 					// below the button top.
-					g.DrawIcon(btn.icon, startWidth+3, (int) (curPos+buttonHeight/2 - ICON_WIDTH_HEIGHT/2));
+					g.DrawIcon(btn.icon, startWidth+3, curPos+buttonHeight/2 - ICON_WIDTH_HEIGHT/2);
 				}
 
 				// These bounds are what Slider_MouseDown and SelectButton test and redraw against;

@@ -125,7 +125,7 @@ namespace Quatenex.FentaRa.UI
 			{
 				IView currView = (IView) currEntry.Value;
 				currView.Controller = (IController) this;
-				currView.Model = (IModel) this.Model;
+				currView.Model = this.Model;
 			}
 
 			return true;

@@ -101,7 +101,7 @@ namespace ZenlaDex.Pacs.Framework
                     throw new ArgumentNullException("TeachingFileStudy", "globalFolderId cannot be null!");
                 }
 
-                this.globalFolderId = (GlobalFolderId)value;
+                this.globalFolderId = value;
             }
         }
 

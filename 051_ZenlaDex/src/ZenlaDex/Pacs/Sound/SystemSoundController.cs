@@ -109,8 +109,8 @@ namespace ZenlaDex.Pacs.Sound
                 {
                     // Clamps to the range the driver reports for this control, e.g. a request of
                     // 70000 on a 0..65535 fader becomes 65535.
-                    if (volume > mixerControl.lMaximum) volume = (int)mixerControl.lMaximum;
-                    if (volume < mixerControl.lMinimum) volume = (int)mixerControl.lMinimum;
+                    if (volume > mixerControl.lMaximum) volume = mixerControl.lMaximum;
+                    if (volume < mixerControl.lMinimum) volume = mixerControl.lMinimum;
 
                     SetVolumeControl(mixerHandle, mixerControl, volume);
 

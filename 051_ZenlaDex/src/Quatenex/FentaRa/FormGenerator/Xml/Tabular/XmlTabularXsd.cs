@@ -41,7 +41,7 @@ namespace Quatenex.FentaRa.FormGenerator.Xml.Tabular
 
 			XmlSchemaElement schemaElement = new XmlSchemaElement();
 			schemaElement.Name="OQLResponse";
-			schemaElement.UnhandledAttributes = (XmlAttribute[])attributeArray;
+			schemaElement.UnhandledAttributes = attributeArray;
 			_tabularSchema.Items.Add(schemaElement);
 
 
