@@ -124,19 +124,19 @@ namespace ZenlaDex.Framework
 
 			removeButton.BackColor = GuiColors.ButtonBackColor;
 			removeButton.ForeColor = GuiColors.ButtonForeColor;
-			removeButton.Image = (Image)ImpaxGraphics.GetBitmap("featureButtonBitmaps.BMP_MOVE_ITEM_LEFT.BMP", Color.Cyan);
+			removeButton.Image = ImpaxGraphics.GetBitmap("featureButtonBitmaps.BMP_MOVE_ITEM_LEFT.BMP", Color.Cyan);
 
 			addButton.BackColor = GuiColors.ButtonBackColor;
 			addButton.ForeColor = GuiColors.ButtonForeColor;
-			addButton.Image = (Image)ImpaxGraphics.GetBitmap("featureButtonBitmaps.BMP_MOVE_ITEM_RIGHT.BMP", Color.Cyan);
+			addButton.Image = ImpaxGraphics.GetBitmap("featureButtonBitmaps.BMP_MOVE_ITEM_RIGHT.BMP", Color.Cyan);
 
 			moveDownButton.BackColor = GuiColors.ButtonBackColor;
 			moveDownButton.ForeColor = GuiColors.ButtonForeColor;
-			moveDownButton.Image = (Image)ImpaxGraphics.GetBitmap("featureButtonBitmaps.BMP_MOVE_ITEM_DOWN.BMP", Color.Cyan);
+			moveDownButton.Image = ImpaxGraphics.GetBitmap("featureButtonBitmaps.BMP_MOVE_ITEM_DOWN.BMP", Color.Cyan);
 
 			moveUpButton.BackColor = GuiColors.ButtonBackColor;
 			moveUpButton.ForeColor = GuiColors.ButtonForeColor;
-			moveUpButton.Image = (Image)ImpaxGraphics.GetBitmap("featureButtonBitmaps.BMP_MOVE_ITEM_UP.BMP", Color.Cyan);
+			moveUpButton.Image = ImpaxGraphics.GetBitmap("featureButtonBitmaps.BMP_MOVE_ITEM_UP.BMP", Color.Cyan);
 
 			okButton.BackColor = GuiColors.ButtonBackColor;
 			okButton.ForeColor = GuiColors.ButtonForeColor;

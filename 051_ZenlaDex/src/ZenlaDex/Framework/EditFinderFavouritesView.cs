@@ -491,9 +491,9 @@ namespace ZenlaDex.Framework
 			// The selections have to be copied out before updateListBoxes runs, because clearing
 			// the Items also clears SelectedItems.
 			ArrayList oldSelectedValues = new ArrayList();
-			oldSelectedValues.AddRange((ICollection)favouritesListBox.SelectedItems);
-			oldSelectedValues.AddRange((ICollection)groupListBox.SelectedItems);
-			oldSelectedValues.AddRange((ICollection)flatListBox.SelectedItems);
+			oldSelectedValues.AddRange(favouritesListBox.SelectedItems);
+			oldSelectedValues.AddRange(groupListBox.SelectedItems);
+			oldSelectedValues.AddRange(flatListBox.SelectedItems);
 
 			updateListBoxes(newCurrentFavourites, newGroupValues, newFlatValues);
 			updateListLabels();

@@ -218,7 +218,7 @@ namespace ZenlaDex.Framework
                 }
             }
             // Saves the whole list, so items from other clusters are kept.
-            SaveFinderFavourites((IEnumerable<FavouriteItem>) finderFavourites.Value);
+            SaveFinderFavourites(finderFavourites.Value);
         }
 
         public void Add(FavouriteItem newItem)

@@ -124,7 +124,7 @@ namespace Quatenex.FentaRa.UI
 			foreach ( DictionaryEntry currEntry in this.Views )
 			{
 				IView currView = (IView) currEntry.Value;
-				currView.Controller = (IController) this;
+				currView.Controller = this;
 				currView.Model = this.Model;
 			}
 

@@ -46,11 +46,11 @@ namespace Quatenex.FentaRa.FormGenerator.Xml.Tabular
 
 
 			XmlSchemaComplexType complexType = new XmlSchemaComplexType();
-			schemaElement.SchemaType = (XmlSchemaType)complexType;
+			schemaElement.SchemaType = complexType;
 
 			// Each table becomes one element choice under OQLResponse.
 			_xmlOQLChoiceType = new XmlSchemaChoice();
-			complexType.Particle = (XmlSchemaParticle)_xmlOQLChoiceType;
+			complexType.Particle = _xmlOQLChoiceType;
 		}
 
 
@@ -74,10 +74,10 @@ namespace Quatenex.FentaRa.FormGenerator.Xml.Tabular
 				_xmlOQLChoiceType.Items.Add(schemaElement);
 
 				XmlSchemaComplexType complexType = new XmlSchemaComplexType();
-				schemaElement.SchemaType = (XmlSchemaType)complexType;
+				schemaElement.SchemaType = complexType;
 
 				xmlTableTypeSequence = new XmlSchemaSequence();
-				complexType.Particle = (XmlSchemaParticle)xmlTableTypeSequence;
+				complexType.Particle = xmlTableTypeSequence;
 			}
 
 			// Add Attributes if necessary

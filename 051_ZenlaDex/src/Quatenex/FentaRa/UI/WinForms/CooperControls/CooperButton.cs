@@ -88,7 +88,7 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls
             {
                 if (Parent is Control)
                 {
-                    containerColor = (Parent as Control).BackColor;
+                    containerColor = Parent.BackColor;
                 }
                 else
                 {
