@@ -712,15 +712,13 @@ namespace ZenlaDex.MessengerUI
         /// </summary>
         public void OnSharePatientAcceptedMessageReceived(SharePatientAcceptedMessage msg)
         {
-            // The accepted message is cast to SharePatientDeclinedMessage to read the study id and
-            // sender, so it must be that type at runtime.
-            PacsStudy study = PacsStudyCache.GetInstance().GetPacsStudy(((SharePatientDeclinedMessage)msg).GlobalStudyId, PacsStudy.StudyQueryAttributes);
+            PacsStudy study = PacsStudyCache.GetInstance().GetPacsStudy(msg.GlobalStudyId, PacsStudy.StudyQueryAttributes);
 
             bool chatDialogFound = false;
 
             foreach (ChatDialog dlg in this.chatDialogs)
             {
-                if (dlg.User.UserId == ((SharePatientDeclinedMessage)msg).Sender.UserId)
+                if (dlg.User.UserId == msg.Sender.UserId)
                 {
                     dlg.StudyFromShareRequest = study;
                     dlg.ShowAcceptedMessage(msg);
@@ -732,7 +730,7 @@ namespace ZenlaDex.MessengerUI
             // .. and display a chat window for the sender if none exists yet
             if (!chatDialogFound)
             {
-                ChatDialog chatdlg = CreateChatDialog(this.studyInContext, ((SharePatientDeclinedMessage)msg).Sender, null);
+                ChatDialog chatdlg = CreateChatDialog(this.studyInContext, msg.Sender, null);
                 // Updates
                 chatdlg.StudyFromShareRequest = study;
                 chatdlg.ShowAcceptedMessage(msg);
