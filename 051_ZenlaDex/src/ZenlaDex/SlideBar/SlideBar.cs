@@ -341,7 +341,7 @@ namespace ZenlaDex.SlideBar
 		{
 			if(mouseLeave)
 			{
-				if((Width > startWidth)==true)
+				if(Width > startWidth)
 				{
 					Width-=slideStep;
 					if(Width - slideStep < startWidth)
@@ -357,7 +357,7 @@ namespace ZenlaDex.SlideBar
 			}
 			else
 			{
-				if((Width < endWidth)==true)
+				if(Width < endWidth)
 				{
 					Width+=slideStep;
 					if(Width+slideStep > endWidth)
