@@ -1377,8 +1377,7 @@ namespace ZenlaDex.Expander
         {
             get
             {
-                String str = "* " + LR.GetString("LR_ACTIVE_SORT_ENABLED") + " *\r\n\r\n" + LR.GetString("LR_ACTIVE_SORT_INFO_TIP");
-                return str;
+                return "* " + LR.GetString("LR_ACTIVE_SORT_ENABLED") + " *\r\n\r\n" + LR.GetString("LR_ACTIVE_SORT_INFO_TIP");
             }
         }
 

@@ -724,8 +724,7 @@ namespace ZenlaDex.Pacs.Voice.Recorder
         {
             // This is the inverse of the scaling in UpdatePositionIndicator: a slider value of
             // 12500 gives 12.5 seconds.
-            double d = tbPosition.Value / (double)INDICATOR_FACTOR;
-            return d;
+            return tbPosition.Value / (double)INDICATOR_FACTOR;
         }
 
         private void SetDurationLabel(double durationSeconds)
