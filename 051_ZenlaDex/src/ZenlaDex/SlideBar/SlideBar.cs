@@ -230,7 +230,7 @@ namespace ZenlaDex.SlideBar
 					int xPos = endWidth - PIN_WIDTH_HEIGHT - PIN_BOX_FROM_EDGE * 3;
 					using(Brush blankBrush = new SolidBrush(this.BackColor))
 					{
-						e.Graphics.FillRectangle(blankBrush, xPos, PIN_BOX_FROM_EDGE, 22, 22);
+						e.Graphics.FillRectangle(blankBrush, xPos, PIN_BOX_FROM_EDGE, PIN_WIDTH_HEIGHT, PIN_WIDTH_HEIGHT);
 					}
 
 					e.Graphics.DrawIcon(iconPinInDim, xPos, PIN_BOX_FROM_EDGE);
@@ -560,7 +560,7 @@ namespace ZenlaDex.SlideBar
 				{
 					if(isPinned)
 					{
-						Rectangle r = new Rectangle(pos, PIN_BOX_FROM_EDGE, 22, 22);
+						Rectangle r = new Rectangle(pos, PIN_BOX_FROM_EDGE, PIN_WIDTH_HEIGHT, PIN_WIDTH_HEIGHT);
 						using(Region myRegion = new Region(r))
 						g.FillRegion(blankBrush, myRegion);
 						g.DrawIcon(iconPinOutDim, pos, PIN_BOX_FROM_EDGE);
@@ -569,7 +569,7 @@ namespace ZenlaDex.SlideBar
 					}
 					else
 					{
-						Rectangle r = new Rectangle(pos, PIN_BOX_FROM_EDGE, 22, 22);
+						Rectangle r = new Rectangle(pos, PIN_BOX_FROM_EDGE, PIN_WIDTH_HEIGHT, PIN_WIDTH_HEIGHT);
 						using(Region myRegion = new Region(r))
 						g.FillRegion(blankBrush, myRegion);
 						g.DrawIcon(iconPinInDim, pos, PIN_BOX_FROM_EDGE);
