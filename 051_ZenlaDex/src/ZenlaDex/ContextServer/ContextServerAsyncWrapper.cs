@@ -112,13 +112,13 @@ namespace ZenlaDex.ContextServer
                         // while the worker slept.
                         if (controller != null && commands.Count > 0)
                         {
-                            var o = commands.Dequeue() as object[];
+                            var queuedCommand = commands.Dequeue() as object[];
 
-                            if (o != null)
+                            if (queuedCommand != null)
                             {
                                 // The call runs while holding the lock, so CallContextServer
                                 // blocks at enqueue until it returns.
-                                controller.CallContextServer(o[0] as string, o[1]);
+                                controller.CallContextServer(queuedCommand[0] as string, queuedCommand[1]);
                             }
                         }
                     }

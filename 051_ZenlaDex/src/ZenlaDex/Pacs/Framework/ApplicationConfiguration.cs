@@ -1293,9 +1293,9 @@ namespace ZenlaDex.Pacs.Framework
 
             try
             {
-                object[] obj = Assembly.GetExecutingAssembly().GetCustomAttributes( true );
+                object[] attributes = Assembly.GetExecutingAssembly().GetCustomAttributes( true );
                 
-                foreach ( object o  in obj )
+                foreach ( object o  in attributes )
                 {
                     if ( o is System.Reflection.AssemblyFileVersionAttribute )
                     {
