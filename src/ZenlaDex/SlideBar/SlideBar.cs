@@ -230,7 +230,7 @@ namespace ZenlaDex.SlideBar
 					int xPos = endWidth - PIN_WIDTH_HEIGHT - PIN_BOX_FROM_EDGE * 3;
 					using(Brush blankBrush = new SolidBrush(this.BackColor))
 					{
-						e.Graphics.FillRectangle(blankBrush, xPos, PIN_BOX_FROM_EDGE, 22, 22);
+						e.Graphics.FillRectangle(blankBrush, xPos, PIN_BOX_FROM_EDGE, PIN_WIDTH_HEIGHT, PIN_WIDTH_HEIGHT);
 					}
 
 					e.Graphics.DrawIcon(iconPinInDim, xPos, PIN_BOX_FROM_EDGE);
@@ -339,9 +339,9 @@ namespace ZenlaDex.SlideBar
 		/// </summary>
 		private void timer1_Tick(object sender, System.EventArgs e)
 		{
-			if(mouseLeave== true)
+			if(mouseLeave)
 			{
-				if((Width > startWidth)==true)
+				if(Width > startWidth)
 				{
 					Width-=slideStep;
 					if(Width - slideStep < startWidth)
@@ -357,7 +357,7 @@ namespace ZenlaDex.SlideBar
 			}
 			else
 			{
-				if((Width < endWidth)==true)
+				if(Width < endWidth)
 				{
 					Width+=slideStep;
 					if(Width+slideStep > endWidth)
@@ -440,7 +440,7 @@ namespace ZenlaDex.SlideBar
 				{
 					// This centres the 22-pixel icon, so with buttonHeight 24 it sits 1 pixel
 					// below the button top.
-					g.DrawIcon(btn.icon, startWidth+3, (int) (curPos+buttonHeight/2 - ICON_WIDTH_HEIGHT/2));
+					g.DrawIcon(btn.icon, startWidth+3, curPos+buttonHeight/2 - ICON_WIDTH_HEIGHT/2);
 				}
 
 				// These bounds are what Slider_MouseDown and SelectButton test and redraw against;
@@ -560,7 +560,7 @@ namespace ZenlaDex.SlideBar
 				{
 					if(isPinned)
 					{
-						Rectangle r = new Rectangle(pos, PIN_BOX_FROM_EDGE, 22, 22);
+						Rectangle r = new Rectangle(pos, PIN_BOX_FROM_EDGE, PIN_WIDTH_HEIGHT, PIN_WIDTH_HEIGHT);
 						using(Region myRegion = new Region(r))
 						g.FillRegion(blankBrush, myRegion);
 						g.DrawIcon(iconPinOutDim, pos, PIN_BOX_FROM_EDGE);
@@ -569,7 +569,7 @@ namespace ZenlaDex.SlideBar
 					}
 					else
 					{
-						Rectangle r = new Rectangle(pos, PIN_BOX_FROM_EDGE, 22, 22);
+						Rectangle r = new Rectangle(pos, PIN_BOX_FROM_EDGE, PIN_WIDTH_HEIGHT, PIN_WIDTH_HEIGHT);
 						using(Region myRegion = new Region(r))
 						g.FillRegion(blankBrush, myRegion);
 						g.DrawIcon(iconPinInDim, pos, PIN_BOX_FROM_EDGE);

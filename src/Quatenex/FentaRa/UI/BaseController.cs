@@ -124,8 +124,8 @@ namespace Quatenex.FentaRa.UI
 			foreach ( DictionaryEntry currEntry in this.Views )
 			{
 				IView currView = (IView) currEntry.Value;
-				currView.Controller = (IController) this;
-				currView.Model = (IModel) this.Model;
+				currView.Controller = this;
+				currView.Model = this.Model;
 			}
 
 			return true;
@@ -239,7 +239,7 @@ namespace Quatenex.FentaRa.UI
 			{
 				result = ((IView) ((DictionaryEntry) obj).Value).EmbedChildView ( childViewId, childView );
 
-				if (result == true)
+				if (result)
 					return true;
 			}
 			return false;

@@ -41,16 +41,16 @@ namespace Quatenex.FentaRa.FormGenerator.Xml.Tabular
 
 			XmlSchemaElement schemaElement = new XmlSchemaElement();
 			schemaElement.Name="OQLResponse";
-			schemaElement.UnhandledAttributes = (XmlAttribute[])attributeArray;
+			schemaElement.UnhandledAttributes = attributeArray;
 			_tabularSchema.Items.Add(schemaElement);
 
 
 			XmlSchemaComplexType complexType = new XmlSchemaComplexType();
-			schemaElement.SchemaType = (XmlSchemaType)complexType;
+			schemaElement.SchemaType = complexType;
 
 			// Each table becomes one element choice under OQLResponse.
 			_xmlOQLChoiceType = new XmlSchemaChoice();
-			complexType.Particle = (XmlSchemaParticle)_xmlOQLChoiceType;
+			complexType.Particle = _xmlOQLChoiceType;
 		}
 
 
@@ -74,10 +74,10 @@ namespace Quatenex.FentaRa.FormGenerator.Xml.Tabular
 				_xmlOQLChoiceType.Items.Add(schemaElement);
 
 				XmlSchemaComplexType complexType = new XmlSchemaComplexType();
-				schemaElement.SchemaType = (XmlSchemaType)complexType;
+				schemaElement.SchemaType = complexType;
 
 				xmlTableTypeSequence = new XmlSchemaSequence();
-				complexType.Particle = (XmlSchemaParticle)xmlTableTypeSequence;
+				complexType.Particle = xmlTableTypeSequence;
 			}
 
 			// Add Attributes if necessary
