@@ -414,11 +414,11 @@ namespace ZenlaDex.TextArea
         {
             // The selected display name is mapped to a SearchEngines value by its index in
             // SearchEngineDisplayNames. This relies on the name order matching the enum order.
-            for (int num = 0; num < SearchConfiguration.SearchEngineDisplayNames.Length; num++)
+            for (int index = 0; index < SearchConfiguration.SearchEngineDisplayNames.Length; index++)
             {
-                if (searchEngineComboBox.SelectedItem as string == SearchConfiguration.SearchEngineDisplayNames[num])
+                if (searchEngineComboBox.SelectedItem as string == SearchConfiguration.SearchEngineDisplayNames[index])
                 {
-                    searchConfiguration.SearchEngine = (SearchEngines)num;
+                    searchConfiguration.SearchEngine = (SearchEngines)index;
                     break;
                 }
             }

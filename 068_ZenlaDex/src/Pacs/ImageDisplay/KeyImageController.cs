@@ -261,7 +261,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
     /// </summary>
     public int CountLocalKeyImagesByDocTitle(string codingScheme, string codeValue) 
     {
-      int num = 0;
+      int count = 0;
 
       List<KeyImageNote> keyImageNotes = keyImageModel.GetKeyImageNotes();
       foreach (KeyImageNote kin in keyImageNotes)
@@ -272,11 +272,11 @@ namespace ZenlaDex.Pacs.ImageDisplay {
             kin.DocTitle.CodingId.CodeValue == codeValue &&
             kin.Source == SOURCE_IMPAX)
         {
-          num = num + kin.NumberOfImages;
+          count = count + kin.NumberOfImages;
         }
       }
 
-      return num;
+      return count;
     }
 
     public int NumberOfKeyImages
