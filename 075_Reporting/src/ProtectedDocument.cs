@@ -194,10 +194,10 @@ namespace Reporting
 			}
 			else if(sPUpDown == "Up" && location != -1)
 			{
-				object obj = location;
+				object oLocation = location;
 				// Collapse the selection to the marker position so the break goes in just above
 				// it.
-				WordFactory.MyWord.ActiveDocument.Range(ref obj, ref obj).Select();
+				WordFactory.MyWord.ActiveDocument.Range(ref oLocation, ref oLocation).Select();
 			}
 
 			object wdSectionBreakContinuous = Microsoft.Office.Interop.Word.WdBreakType.wdSectionBreakContinuous;

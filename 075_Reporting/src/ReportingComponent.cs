@@ -77,26 +77,26 @@ namespace Reporting
 			}
 
 
-			uint num = 0;
+			uint format = 0;
 			// Starting from 0 yields the first format; a return of 0 ends the list.
-			while ((num = Win32ClipboardAPI.EnumClipboardFormats(num)) != 0)
+			while ((format = Win32ClipboardAPI.EnumClipboardFormats(format)) != 0)
 			{
 
 				string availableName = "0";
 
 				// A registered name is looked up only for numbers above 14; otherwise, or if the
 				// lookup fails, the name stays "0".
-				if (num > 14)
+				if (format > 14)
 				{
 					StringBuilder builder = new StringBuilder(100);
 
-					if (Win32ClipboardAPI.GetClipboardFormatName(num, builder, 100) > 0)
+					if (Win32ClipboardAPI.GetClipboardFormatName(format, builder, 100) > 0)
 					{
 						availableName = builder.ToString();
 					}
 				}
 
-				IntPtr clipboardData = Win32ClipboardAPI.GetClipboardData(num);
+				IntPtr clipboardData = Win32ClipboardAPI.GetClipboardData(format);
 				if (clipboardData != IntPtr.Zero)
 				{
 					UIntPtr length = Win32MemoryAPI.GlobalSize(clipboardData);
@@ -121,7 +121,7 @@ namespace Reporting
 
 					Win32MemoryAPI.GlobalUnlock(clipboardData);
 
-					DataClip clipData = new DataClip(num, availableName, destination);
+					DataClip clipData = new DataClip(format, availableName, destination);
 					clipData.FormatName = availableName;
 					list.Add(clipData);
 
