@@ -262,21 +262,21 @@ namespace Reporting
 		/// Find options used in every Execute call. They are static, so a change made in one method
 		/// stays in effect for all later searches.
 		/// </summary>
-		private static object Forward = (object) true;
+		private static object Forward = true;
 
-		private static object Wrap = (object) Microsoft.Office.Interop.Word.WdFindWrap.wdFindContinue;
+		private static object Wrap = Microsoft.Office.Interop.Word.WdFindWrap.wdFindContinue;
 
-		private static object Format = (object) false;
+		private static object Format = false;
 
-		private static object Matchcase = (object) false;
+		private static object Matchcase = false;
 
-		private static object MatchWholeWord = (object) false;
+		private static object MatchWholeWord = false;
 
-		private static object MatchWildcards = (object) false;
+		private static object MatchWildcards = false;
 
-		private static object MatchSoundslike = (object) false;
+		private static object MatchSoundslike = false;
 
-		private static object MatchAllWordForms = (object) false;
+		private static object MatchAllWordForms = false;
 
         #endregion Global variables
     }

@@ -162,7 +162,7 @@ namespace Reporting
         public static void PrintAndCloseDocument(string sPFileToPrint, bool bPPrintBackground)
         {
             Document PDocument;
-            object oPrintBG = (object)bPPrintBackground;
+            object oPrintBG = bPPrintBackground;
 
             // The file is opened read-only, so printing cannot change it. It is then closed
             // without saving, so the user gets no save prompt.
@@ -270,7 +270,7 @@ namespace Reporting
             {
                 object FileName = sPFileToOpen;
                 object ConfirmConversions = false;
-                object ReadOnly = (object)bPReadOnly; // False to open Document as read-write
+                object ReadOnly = bPReadOnly; // False to open Document as read-write
                 object AddToRecentFiles = false;
                 object Format = WdOpenFormat.wdOpenFormatAuto;
                 // The encoding passed is the system ANSI code page, used for files whose encoding
