@@ -54,7 +54,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Infrastructure
 			{
 				foreach (Delegate d in oPrintDlg.HandlePrintEvent.GetInvocationList())
 				{
-					HandlePrintEvent += (d.Target == (object)oPrintDlg) ? (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this, d.Method) : (EventHandler)d;
+					HandlePrintEvent += (d.Target == oPrintDlg) ? (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this, d.Method) : (EventHandler)d;
 				}
 			}
 		}
