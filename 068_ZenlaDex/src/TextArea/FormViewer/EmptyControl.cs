@@ -42,7 +42,7 @@ namespace ZenlaDex.TextArea.FormViewer
 
 		public Control WorkArea
 		{
-			get { return (Control) this; }
+			get { return this; }
 		}
 	}
 }

@@ -62,7 +62,7 @@ namespace ZenlaDex.TextArea.FormViewer
 		{
 			// Each control of the first area is taken as a chapter, and each chapter's children
 			// become its line items.
-			XmlAreaDefinition xmlArea = (XmlAreaDefinition)formDefinition.AreaDefinitions[0];
+			XmlAreaDefinition xmlArea = formDefinition.AreaDefinitions[0];
 
 			// A fresh GUID per view keeps ids unique across repeated builds of the same form.
 			IView view = new View("" + Guid.NewGuid(), "OuterControl", _outerComponentFactory);

@@ -372,7 +372,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls {
 
             string strPriority = selectedItem as string;
             // A non-string or null selected item reaches FormatData as null.
-            string strValue = Utilities.FormatData(DataTypes.Priority, "study.study_priority_id", (string)strPriority);
+            string strValue = Utilities.FormatData(DataTypes.Priority, "study.study_priority_id", strPriority);
 
             readOnlyDropDownValue.Text = strValue;
         }

@@ -80,7 +80,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
                 // On a background darker than the text, a grey bar is used; otherwise the bar
                 // takes the foreground colour.
                 if (backColor.GetBrightness() < this.ForeColor.GetBrightness())
-                    color = (Color)CooperColors.Grey3;
+                    color = CooperColors.Grey3;
 				else
 					color = ForeColor;
 

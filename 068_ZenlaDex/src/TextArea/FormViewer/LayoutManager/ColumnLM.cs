@@ -17,7 +17,7 @@ namespace ZenlaDex.TextArea.FormViewer.LayoutManager
 
         private IComposedWrapper Wrapper
         {
-            get { return (IComposedWrapper)(_wrapper as IComposedWrapper); }
+            get { return _wrapper as IComposedWrapper; }
         }
 
         protected override void Reset()
@@ -81,11 +81,11 @@ namespace ZenlaDex.TextArea.FormViewer.LayoutManager
                                     {
                                         wrapper.WrappedControl.Width = Wrapper.PreferredWidth;
                                         wrapper.WrappedControl.Invalidate(true);
-                                        ((ILayouting)wrapper).DoLayout();
+                                        wrapper.DoLayout();
                                     }
                                 }
                             }
-                            ((ILayouting)column).DoLayout();
+                            column.DoLayout();
                         }
                     }
                     else
@@ -111,11 +111,11 @@ namespace ZenlaDex.TextArea.FormViewer.LayoutManager
                                     {
                                         wrapper.WrappedControl.Width = newWidth;
                                         wrapper.WrappedControl.Invalidate(true);
-                                        ((ILayouting)wrapper).DoLayout();
+                                        wrapper.DoLayout();
                                     }
                                 }
                             }
-                            ((ILayouting)column).DoLayout();
+                            column.DoLayout();
                         }
                     }
 
@@ -145,7 +145,7 @@ namespace ZenlaDex.TextArea.FormViewer.LayoutManager
 
                 foreach (IWrapper wrapper in composedWrapper.ChildWrappers)
                 {
-                    if (((ILayoutable)wrapper).PreferredLocation != wrapper.WrapperControl.Location)
+                    if (wrapper.PreferredLocation != wrapper.WrapperControl.Location)
                         return true;
                 }
             }

@@ -21,8 +21,8 @@ namespace  ZenlaDex.TextArea.FormViewer.LayoutManager
 
 		protected override void SetDefaultValues()
 		{ 
-			_wrapper.WrappedControl.Width = ((ILayoutable) _wrapper).PreferredWidth;
-			((ILayoutable) _wrapper).PreferredHeight =_wrapper.WrappedControl.Height;			
+			_wrapper.WrappedControl.Width = _wrapper.PreferredWidth;
+			_wrapper.PreferredHeight =_wrapper.WrappedControl.Height;			
 		}
 
 		protected override void Reset()
@@ -31,7 +31,7 @@ namespace  ZenlaDex.TextArea.FormViewer.LayoutManager
 
 		protected override void RecalculateLayout() 
 		{	
-			((ILayoutable) _wrapper).PreferredHeight = _wrapper.WrappedControl.Height;
+			_wrapper.PreferredHeight = _wrapper.WrappedControl.Height;
 			_prevPreferedHeight = _wrapper.WrappedControl.Height;
 		}
 
@@ -41,9 +41,9 @@ namespace  ZenlaDex.TextArea.FormViewer.LayoutManager
 			// change and not on width-only resizes.
 			if (_wrapper.WrappedControl.Height != _prevPreferedHeight)
 			{
-				((ILayoutable) _wrapper).PreferredHeight = _wrapper.WrappedControl.Height;
+				_wrapper.PreferredHeight = _wrapper.WrappedControl.Height;
 				_prevPreferedHeight = _wrapper.WrappedControl.Height;
-				((ILayouting) _wrapper.ParentWrapper).RecalculateLayout();
+				_wrapper.ParentWrapper.RecalculateLayout();
 			}
 		}
 

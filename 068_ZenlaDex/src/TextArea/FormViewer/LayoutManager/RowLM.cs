@@ -110,7 +110,7 @@ namespace ZenlaDex.TextArea.FormViewer.LayoutManager
         {
             // wrapper needs relayout to communicate the new wrapper size to the PaperLM
             base.OnPreferredHeightChanged();
-            ((IWrapper) Wrapper.ParentWrapper).RecalculateLayout();
+            Wrapper.ParentWrapper.RecalculateLayout();
         }
 
         protected override void OnPreferredWidthChanged()

@@ -259,8 +259,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.DragDrop
 		/// </summary>
         protected void AttachDragDropEventsToControl()
         {
-            // Throws if the wrapped control is not a Control.
-            Control targetControl = (Control)this.Wrapper.WrappedControl;  
+            Control targetControl = this.Wrapper.WrappedControl;  
             targetControl.DragDrop  += this._dragDropEventHandler;
             targetControl.DragEnter += this._dragEnterEventHandler;
             targetControl.DragLeave += this._dragLeaveEventHandler;           
@@ -272,7 +271,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.DragDrop
 		/// </summary>
         protected void DetachDragDropEventsFromControl()
         {
-            Control targetControl = (Control)this.Wrapper.WrappedControl;  
+            Control targetControl = this.Wrapper.WrappedControl;  
             targetControl.DragDrop  -= this._dragDropEventHandler;
             targetControl.DragEnter -= this._dragEnterEventHandler;
             targetControl.DragLeave -= this._dragLeaveEventHandler;           

@@ -134,16 +134,16 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.DragDrop
 
                     sourceColumnWrapper.RemoveChildWrapper(wrapperToDrag);
 
-                    RowLM sourceColumn = (((RowLM) ((IWrapper) sourceColumnWrapper).LayoutManager));
+                    RowLM sourceColumn = (((RowLM) sourceColumnWrapper.LayoutManager));
                     sourceColumn.RemoveChildWrapper(dstIndex);
 
-                    RowLM destinationColumn = (RowLM) ((IWrapper) columnWrapper).LayoutManager;
+                    RowLM destinationColumn = (RowLM) columnWrapper.LayoutManager;
 					// A field moved to another column is always appended after that column's last
 					// row, whatever the drop position.
 					int newIndex = destinationColumn.LastIndex() + 1;
 
                     columnWrapper.AddChildWrapper(wrapperToDrag);
-                    ((RowLM) ((IWrapper) columnWrapper).LayoutManager).AddChildWrapper(wrapperToDrag, newIndex);
+                    ((RowLM) columnWrapper.LayoutManager).AddChildWrapper(wrapperToDrag, newIndex);
 					
                     Wrapper.ContinueLayouting();
                 }

@@ -27,15 +27,15 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.LayoutProperties
             get { return _index; }
             set 
             {
-                ((ILayouting)Wrapper).CancelLayouting();
+                Wrapper.CancelLayouting();
                 _index = value;
                 if (Wrapper.InitialPropertiesSet)
                 {
                     // if component is already initialized, the LM must be informed about the changed sorting order
-                    ((IndexSortedLayoutManager)(((IWrapper)Wrapper.ParentWrapper).LayoutManager)).SortChildWrappers();
+                    ((IndexSortedLayoutManager)(Wrapper.ParentWrapper.LayoutManager)).SortChildWrappers();
                 }
 
-                ((ILayouting)Wrapper).ContinueLayouting();
+                Wrapper.ContinueLayouting();
             }
         }
 

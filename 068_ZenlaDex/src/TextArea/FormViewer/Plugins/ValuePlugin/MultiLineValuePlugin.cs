@@ -40,23 +40,23 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin
 			// shown.
 			if ((retrievedValues == null) || (retrievedValues.Length == 0))
 			{
-				((MultiLineControl)_multiLine).ClearContent();
+				_multiLine.ClearContent();
 				return;
 			}
 			String retrievedContent = ConvertValuesToDisplayString(retrievedValues);
 			if (retrievedContent != null)
 			{
-				((MultiLineControl)_multiLine).UpdateData(retrievedContent);
+				_multiLine.UpdateData(retrievedContent);
 			}
 			else
 			{
-				((MultiLineControl)_multiLine).ClearContent();
+				_multiLine.ClearContent();
 			}
 		}
 
         protected override void OnClearContent()
         {
-            ((MultiLineControl)_multiLine).ClearContent();
+            _multiLine.ClearContent();
         }
 
 		protected string ConvertValuesToDisplayString(ICollection retrievedValues)
