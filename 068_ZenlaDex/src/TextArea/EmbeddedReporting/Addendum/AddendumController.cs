@@ -84,7 +84,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum {
                 return;
             }
 
-            ((IIMPAXFunctionality)ReportingComponentResolver.ImpaxSpecific).UnprotectDocumentForEdit(TaskData.Instance.RisParameters.ProtectDocument);
+            ReportingComponentResolver.ImpaxSpecific.UnprotectDocumentForEdit(TaskData.Instance.RisParameters.ProtectDocument);
 
             // While the empty-report confirmation is showing, the save is dropped.
             if (TypedOrOnlineController.ConfirmationEmptyReportShown)
@@ -151,7 +151,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Addendum {
                 return;
             }
 
-            ((IIMPAXFunctionality)ReportingComponentResolver.ImpaxSpecific).UnprotectDocumentForEdit(TaskData.Instance.RisParameters.ProtectDocument);
+            ReportingComponentResolver.ImpaxSpecific.UnprotectDocumentForEdit(TaskData.Instance.RisParameters.ProtectDocument);
 
             if (TypedOrOnlineController.ConfirmationEmptyReportShown)
                 return;

@@ -269,7 +269,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 if (TypedOrOnlineController.IsAddendum)
                 {
                     TypedOrOnlineController.ReportEditControl.ManageProtectionForm();
-                    ((Control)ViewRegistry.Instance.PostStudyView).Height--;
+                    ViewRegistry.Instance.PostStudyView.Height--;
                 }
             }
 

@@ -87,7 +87,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 }
 
                 TypedOrOnlineController.ReportEditControl.SaveCursorPosition();
-                ((IIMPAXFunctionality)ReportingComponentResolver.ImpaxSpecific).RunMacroBeforeSave();
+                ReportingComponentResolver.ImpaxSpecific.RunMacroBeforeSave();
 
 
                 bool isValidation = false;

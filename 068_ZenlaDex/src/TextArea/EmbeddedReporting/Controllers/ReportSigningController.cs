@@ -327,7 +327,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             }
 
             // for signing addendum unprotect
-            ((IIMPAXFunctionality)ReportingComponentResolver.ImpaxSpecific).UnprotectDocumentForEdit(TaskData.Instance.RisParameters.ProtectDocument);
+            ReportingComponentResolver.ImpaxSpecific.UnprotectDocumentForEdit(TaskData.Instance.RisParameters.ProtectDocument);
 
             SaveResult saveResult = new SaveResult();
 

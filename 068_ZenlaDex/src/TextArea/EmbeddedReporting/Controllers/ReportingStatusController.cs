@@ -141,15 +141,15 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 }
                 else if (report.ReportingStatusInfo.Code == "ML")
                 {
-                    // The cast object is the report's own status, so changing its code to ADD_ML
+                    // The object is the report's own status, so changing its code to ADD_ML
                     // changes report.ReportingStatusInfo too.
-                    tempMsgStatus = (ReportingStatusInfo)report.ReportingStatusInfo;
+                    tempMsgStatus = report.ReportingStatusInfo;
                     tempMsgStatus.Code = "ADD_ML";
                     return tempMsgStatus;
                 }
                 else if (report.OriginalReportDetails.ReportingStatusInfo.Code == "LB")
                 {
-                    tempMsgStatus = (ReportingStatusInfo)report.ReportingStatusInfo;
+                    tempMsgStatus = report.ReportingStatusInfo;
                     if (report.DictationMode != DictationMode.SpeechMicrophone)
                     {
                         // Outside speech microphone mode, no body or an NL/ML code counts as

@@ -124,7 +124,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     // The dictation interface is set only on success. Callers that use it when
                     // interactive mode is off, such as ForceCorrupt or RetrieveSoundVolume, have
                     // no null guard.
-                    ReportDictationEditControl = (IReportDicationEditControl)wrec;
+                    ReportDictationEditControl = wrec;
                 }
                 else
                 {

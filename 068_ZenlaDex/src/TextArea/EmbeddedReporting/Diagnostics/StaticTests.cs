@@ -186,7 +186,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
 
             try
             {
-                if (((IIMPAXFunctionality)ZenlaDex.TextArea.EmbeddedReporting.Word.ReportingComponentResolver.ImpaxSpecific).IsWordInstalled)
+                if (ZenlaDex.TextArea.EmbeddedReporting.Word.ReportingComponentResolver.ImpaxSpecific.IsWordInstalled)
                 {
                     result.status = TestResultStatus.Passed;
                     result.remark = LR.GetString("LR_TEST_PASSED_WORD_IS_INSTALLED");

@@ -30,10 +30,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                 else if(ri != null)
                 {
                     this.CurrentState = OriginalReportOrPriorStateFactory.GetNextState();
-                    // With no separate original details, the shown report itself is rebuilt; the
-                    // "as" cast yields null if ReportInfo is not a ReportDetailsContainer, and
-                    // BuildDisplayStudyEvent then dereferences it.
-                    dse = this.BuildDisplayStudyEvent(ri as Clinical.Data.Report.ReportDetailsContainer);
+                    // With no separate original details, the shown report itself is rebuilt.
+                    dse = this.BuildDisplayStudyEvent(ri);
                 }
                 // dse stays null when ShownReportInfo is null, so the model and display keep
                 // whatever was loaded before.
@@ -93,7 +91,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
             AbstractApplicationState aas = EmbeddedReportingContext.Instance.CurrentState;
             if(aas is ViewOriginalReportTabWhileInPriorState)
             {
-                DisplayStudyEvent dse = this.BuildDisplayStudyEvent(TaskData.Instance.ShownReportInfo as Clinical.Data.Report.ReportDetailsContainer);                
+                DisplayStudyEvent dse = this.BuildDisplayStudyEvent(TaskData.Instance.ShownReportInfo);                
                 this.TypedOrOnlineController.SetPriorStudyDataOnModel(dse);
                 if (this.Model.PriorReport != null)
                 {

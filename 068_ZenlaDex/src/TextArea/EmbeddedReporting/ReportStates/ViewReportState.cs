@@ -88,7 +88,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
                         // The flag is copied onto the report details only when the abnormal flag
                         // mode is not Disabled.
                         if (ControllerRegistry.Instance.TypedOrOnlineController.PostStudyModel.AbnormalFlagMode != AbnormalFlagMode.Disabled)
-                            ((ReportDetailsContainer)TaskData.Instance.ShownReportInfo).AbnormalFlagCode = ViewRegistry.Instance.EmbeddedReportingView.SelectedAbnormalFlagValue;
+                            TaskData.Instance.ShownReportInfo.AbnormalFlagCode = ViewRegistry.Instance.EmbeddedReportingView.SelectedAbnormalFlagValue;
 
                         // The background path does not change state or cycle here.
                         ControllerRegistry.Instance.BackgroundServiceClientController.ProcessByBRS(validationMode, null, TaskData.Instance.ShownReportInfo);

@@ -778,7 +778,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
                 ChangeWatermark(WordApp.ActiveDocument, wartermarkIndex);
             }
 
-            WordReportControl.UpdateAutoTexts((int)reportInfo.PatientRef, (int)((ReportDetailsContainer)reportInfo).ReportRef, WordApp, false, delegate
+            WordReportControl.UpdateAutoTexts((int)reportInfo.PatientRef, (int)reportInfo.ReportRef, WordApp, false, delegate
             {
                 // A patient key mismatch while updating auto texts ends the operation with an
                 // exception.

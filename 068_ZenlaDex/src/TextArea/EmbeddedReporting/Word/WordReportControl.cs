@@ -272,7 +272,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 			}
 
 			// set the color back to black so that it can never show anything before we show something
-			this.BackColor = (Color)CooperColors.Black;
+			this.BackColor = CooperColors.Black;
 
 			log.Debug("Leave WordReportControl::ClearContents");
 		}
