@@ -61,9 +61,7 @@ namespace ZenlaDex.TextArea
 		/// an empty array, but not null</returns>
 		protected override StudyInfo[] QueryTheService()
 		{
-			// The cast assumes the service handed to the constructor also implements
-			// IStudyInfoService; any other service throws InvalidCastException here.
-			return ((IStudyInfoService)StudyInfoService).GetStudiesForPatient(PatientToQueryFor);
+			return StudyInfoService.GetStudiesForPatient(PatientToQueryFor);
 		}
 	}
 }

@@ -152,8 +152,8 @@ namespace ZenlaDex.TextArea
                     // topic "A" and item "B".
                     string[] tokens = ( (string) entry.Key ).Split( ".".ToCharArray() );
 
-                    topicList.Add( (string)tokens[0] );
-                    itemList.Add( (string)tokens[1] );
+                    topicList.Add( tokens[0] );
+                    itemList.Add( tokens[1] );
                     values.Add( entry.Value );
                 }
 

@@ -3086,9 +3086,8 @@ namespace ZenlaDex.TextArea
         public ReportEditResult ChangeReportAbnormalFlag(int reportKey, string abnormalFlagCode)
         {
             string workstationName = Environment.MachineName;
-            // The last change time comes from the shown report, or null when none is shown. The
-            // cast needs ShownReportInfo to be a ReportDetailsContainer.
-            return TaskDataStore.ChangeReportAbnormalFlag(reportKey, abnormalFlagCode, workstationName, ShownReportInfo == null ? null : ((ZenlaDex.Clinical.Data.Report.ReportDetailsContainer)ShownReportInfo).LastChangeDateTime);
+            // The last change time comes from the shown report, or null when none is shown.
+            return TaskDataStore.ChangeReportAbnormalFlag(reportKey, abnormalFlagCode, workstationName, ShownReportInfo == null ? null : ShownReportInfo.LastChangeDateTime);
         }
 
         #endregion access

@@ -322,7 +322,7 @@ namespace ZenlaDex.TextArea
         {
             try
             {
-                var accessedStudyServices = ((Clinical.Data.IStudyInfoService)_webServices.StudyService).GetAccessedApplicationServices();
+                var accessedStudyServices = _webServices.StudyService.GetAccessedApplicationServices();
 
                 if (accessedStudyServices == null)
                 {
@@ -842,7 +842,7 @@ namespace ZenlaDex.TextArea
             _taskUnit.AddRequest();
             try
             {
-                newStudyInfo = ((Clinical.Data.IStudyInfoService)_webServices.StudyService).GetStudy(idType);
+                newStudyInfo = _webServices.StudyService.GetStudy(idType);
                 if (newStudyInfo != null)
                 {
                     _cachedStudyInfos[newStudyInfo.ID.IdText] = new CachedStudyInfo(newStudyInfo);
@@ -2331,7 +2331,7 @@ namespace ZenlaDex.TextArea
             {
                 if (propPath == StudyProperty.UpdateStudyKeywords.ToString())
                 {
-                    ((Clinical.Data.IStudyInfoService)_webServices.StudyService).UpdateKeywords(studyInfo);
+                    _webServices.StudyService.UpdateKeywords(studyInfo);
                 }
                 else if (propPath == StudyProperty.PacsStudyComments.ToString())
                 {
@@ -2347,13 +2347,13 @@ namespace ZenlaDex.TextArea
                             switch (studyCommentsContext.CommentAction)
                             {
                                 case StudyCommentAction.Add:
-                                    comments = ((Clinical.Data.IStudyInfoService)_webServices.StudyService).AddPacsStudyComment(studyInfo, studyCommentsContext.Comment);
+                                    comments = _webServices.StudyService.AddPacsStudyComment(studyInfo, studyCommentsContext.Comment);
                                     break;
                                 case StudyCommentAction.Edit:
-                                    comments = ((Clinical.Data.IStudyInfoService)_webServices.StudyService).EditPacsStudyComment(studyInfo, studyCommentsContext.Comment);
+                                    comments = _webServices.StudyService.EditPacsStudyComment(studyInfo, studyCommentsContext.Comment);
                                     break;
                                 case StudyCommentAction.Delete:
-                                    comments = ((Clinical.Data.IStudyInfoService)_webServices.StudyService).DeletePacsStudyComment(studyInfo, studyCommentsContext.Comment);
+                                    comments = _webServices.StudyService.DeletePacsStudyComment(studyInfo, studyCommentsContext.Comment);
                                     break;
                             }
                             this.studyCommentsUpdated?.Invoke(studyInfo, comments);
@@ -2420,11 +2420,11 @@ namespace ZenlaDex.TextArea
                 }
                 else if (propPath == StudyProperty.PacsStatus.ToString())
                 {
-                    ((Clinical.Data.IStudyInfoService)_webServices.StudyService).UpdatePacsStudyStatus(studyInfo);
+                    _webServices.StudyService.UpdatePacsStudyStatus(studyInfo);
                 }
                 else if (propPath == StudyProperty.Protected.ToString())
                 {
-                    ((Clinical.Data.IStudyInfoService)_webServices.StudyService).UpdateStudyProtection(studyInfo);
+                    _webServices.StudyService.UpdateStudyProtection(studyInfo);
                 }
                 else if (propPath == StudyProperty.MARKED_IMAGE_KEY.ToString())
                 {
@@ -2445,7 +2445,7 @@ namespace ZenlaDex.TextArea
                 }
                 else if (propPath == StudyProperty.PerformingPhysician.ToString())
                 {
-                    ((Clinical.Data.IStudyInfoService)_webServices.StudyService).UpdatePerformingPhysician(studyInfo);
+                    _webServices.StudyService.UpdatePerformingPhysician(studyInfo);
                 }
                 else
                 {

@@ -214,7 +214,7 @@ namespace ZenlaDex.TextArea
             else // ...it's associated with someone elses's MagicView.
             {
                 // Since we have a MagicView we need to keep a referens to it.
-                InitializeView((TextAreaBaseView)textAreaView, _primaryViewContainer, (IModel)textAreaModel);
+                InitializeView((TextAreaBaseView)textAreaView, _primaryViewContainer, textAreaModel);
             }
             log.Info("InitializePhase1: finished creating view");
 

@@ -1122,7 +1122,7 @@ namespace ZenlaDex.TextArea
 				expandersChild = eventArgs.XPander.ChildControl;
 				if (expandersChild != null && expandersChild.Visible)
 				{
-	                clickPositionX = (int)eventArgs.X - expandersChild.Left;
+	                clickPositionX = eventArgs.X - expandersChild.Left;
 					Point clickPosition = new Point(clickPositionX, eventArgs.Y);
 					
                     ShowContextMenu(eventArgs.XPander, clickPosition);

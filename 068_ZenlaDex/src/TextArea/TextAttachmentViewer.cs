@@ -130,10 +130,10 @@ namespace ZenlaDex.TextArea
 			{
 				// _textStartIndexes records, for each attachment, the offset where its author
 				// header starts.
-				_textStartIndexes = (int[])Array.CreateInstance(typeof(Int32),(int)raSet.Attachments.Count);
+				_textStartIndexes = (int[])Array.CreateInstance(typeof(Int32),raSet.Attachments.Count);
 				_completestring = "";
 
-				for (int i = 0; i < (int)raSet.Attachments.Count; i++)
+				for (int i = 0; i < raSet.Attachments.Count; i++)
 				{
 					Attachment a = (Attachment)raSet.Attachments.GetByIndex(i);
 

@@ -532,7 +532,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
                 {
                     for (int i = _controlsWithThisBinding.Count - 1; i >= 0; i--)
                     {
-                        string ctrlID = (string)_controlsWithThisBinding[i];
+                        string ctrlID = _controlsWithThisBinding[i];
                         RequestToRemoveAControl(ctrlID);
                     }
                 }
@@ -553,7 +553,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
                     // already toggled state in VisInfo.
                     for (int i = _controlsWithThisBinding.Count - 1; i >= 0; i--)
                     {
-                        string ctrlId = (string)_controlsWithThisBinding[i];
+                        string ctrlId = _controlsWithThisBinding[i];
                         RequestToChangeHighlight(ctrlId);
                     }
                 }

@@ -51,7 +51,7 @@ namespace ZenlaDex.TextArea.Services.BackgroundService
                 if (_reportSignOffService == null)
                 {
                     var uri = ApplicationConfiguration.Current.GetUri("RisSignoffService");
-                    _reportSignOffService = new SignoffService((ITicketSource)LoginSessionManager.GetDefaultSession()) { Url = uri.ToString() };
+                    _reportSignOffService = new SignoffService(LoginSessionManager.GetDefaultSession()) { Url = uri.ToString() };
                 }
                 return _reportSignOffService;
             }
