@@ -1920,7 +1920,7 @@ namespace Interactive
                 try
                 {
                     //enqueue the job
-                    onlineSyncClient.RegisterAdaptationData((string) dictationName, (AdaptationType) type,
+                    onlineSyncClient.RegisterAdaptationData((string) dictationName, type,
                                                             srrLocalPath, wavLocalPath,
                                                             wordLocalPath, null);
                 }
@@ -3098,7 +3098,7 @@ namespace Interactive
                     string reasons = "";
                     foreach (SessionState sessionState in preconditions)
                     {
-                        reasons = reasons + ((SessionState) sessionState).ToString() + ", ";
+                        reasons = reasons + sessionState.ToString() + ", ";
                     }
                     reasons = reasons.Trim(", ".ToCharArray());
                     // The error names the calling method by taking frame 1 of the stack. Polling
