@@ -308,7 +308,7 @@ namespace Reporting
             }
 
 
-            if (bStartFound && bEndFound != false)
+            if (bStartFound && bEndFound)
             {
                 // Selection between trimmings
                 if ((int)iPosEnd > (int)iPosStart)

@@ -137,7 +137,7 @@ namespace Reporting
                 // 22 is the length of "<REPORT_BLOB><![CDATA[". For example, a tag at index 10
                 // makes the body start at 32.
                 iLStart = iLStart + 22;
-                if (iLEnd > iLStart && bLFound != false)
+                if (iLEnd > iLStart && bLFound)
                 {
                     temp = wholeLine.Substring(iLStart, (iLEnd - iLStart));
                     // Deleted only on success; the StreamWriter below recreates the file either
@@ -191,7 +191,7 @@ namespace Reporting
 
 			iLStart = iLStart + 23;
 			int iLEnd = wholeLine.IndexOf("]]></ADDENDA_BLOB>");
-			if (iLEnd > iLStart && bLFound != false)
+			if (iLEnd > iLStart && bLFound)
 			{
 				temp = wholeLine.Substring(iLStart,(iLEnd-iLStart));
 			}

@@ -308,7 +308,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
             // result is flipped on return.
             bool found = true;
             String[] stringArray = BaseGetAllKeys();
-            for (int i = 0; (i < stringArray.Length) && (found != false); i++)
+            for (int i = 0; (i < stringArray.Length) && found; i++)
                 if (stringArray[i] == databindingCode)
                 {
                     found = false;
@@ -589,7 +589,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
             // Inverted flag again: false means found. With an empty list, the method returns
             // false.
             bool found = true;
-            for (int i = 0; (found != false) && (i < _exposableObjects.Length); i++)
+            for (int i = 0; found && (i < _exposableObjects.Length); i++)
                 if (_exposableObjects[i] == sourceObject)
                 {
                     found = false;
