@@ -1716,7 +1716,7 @@ namespace ZenlaDex.StudyComments {
 		}
 
 		public void SaveUnsavedData() {
-			if(this.updatePanel.Visible == true) {
+			if(this.updatePanel.Visible) {
 				this.SaveCommentData(true);
 			}
 		}

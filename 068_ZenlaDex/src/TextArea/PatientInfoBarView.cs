@@ -318,7 +318,7 @@ namespace ZenlaDex.TextArea
                         | System.Windows.Forms.AnchorStyles.Left)
                     | System.Windows.Forms.AnchorStyles.Right;
 
-            if (ShowTextAreaCloseButton == true)
+            if (ShowTextAreaCloseButton)
             {
                 _pnlFormViewerHolder.Location = new System.Drawing.Point(68, 0);
             }
@@ -427,7 +427,7 @@ namespace ZenlaDex.TextArea
                         | System.Windows.Forms.AnchorStyles.Left)
                     | System.Windows.Forms.AnchorStyles.Right;
 
-            if (ShowTextAreaCloseButton == true)
+            if (ShowTextAreaCloseButton)
             {
                 _pnlTeachingInfoPanel.Location = new System.Drawing.Point(68, 0);
             }

@@ -618,7 +618,7 @@ namespace ZenlaDex.TextArea
                 // The server flag only allows the check; the registry must confirm the
                 // installation. A false or missing flag skips the registry entirely and leaves
                 // SpeechInstalled false.
-                if (SpeechInstalled == true)
+                if (SpeechInstalled)
                 {
                     log.Info("RisParameters::ParseSpeechInstalled : parameter Speech Installed value is true.");
 
@@ -655,7 +655,7 @@ namespace ZenlaDex.TextArea
                     }
 
 
-                    if (spmagReg == true)
+                    if (spmagReg)
                     {
                         // The key existing is not enough; the value read from it must be non-null
                         // and non-empty. That value is Executable for the newer key and Version

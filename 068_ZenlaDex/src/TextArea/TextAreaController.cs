@@ -223,7 +223,7 @@ namespace ZenlaDex.TextArea
     public bool EmbedChildViewControl(string childViewId, Control childView)
     {
       // Returns false when no view has been initialised yet, without touching childView.
-      if (m_View != null && m_View.EmbedChildView(childViewId, childView) == true)
+      if (m_View != null && m_View.EmbedChildView(childViewId, childView))
       {
         return true;
       }
@@ -237,7 +237,7 @@ namespace ZenlaDex.TextArea
     /// <param name="childView">The view that is to be added to our own view.</param>
     private bool EmbedChildView(string childViewId, TextAreaBaseView childView)
     {
-      if (m_View != null && m_View.EmbedChildView(childViewId, childView) == true)
+      if (m_View != null && m_View.EmbedChildView(childViewId, childView))
       {
         return true;
       }

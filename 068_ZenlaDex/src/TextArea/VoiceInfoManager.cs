@@ -71,7 +71,7 @@ namespace ZenlaDex.TextArea
             log.Debug ("ClearVoiceClipCache(): clearing voice clip cache");
 
             string voiceClipDirectoryPath = getVoiceClipDirectoryPath ();
-            if (Directory.Exists (voiceClipDirectoryPath) == true)
+            if (Directory.Exists (voiceClipDirectoryPath))
             {
                 string[] files = Directory.GetFiles (voiceClipDirectoryPath);
                 foreach (string fileName in files)

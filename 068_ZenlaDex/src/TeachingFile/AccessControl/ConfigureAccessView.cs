@@ -153,12 +153,12 @@ namespace ZenlaDex.TeachingFile.AccessControl
                 row[ROLE_KEY] = role.Name;
                 // Each flag is reassigned to mean "this row holds the right" and passed down, so
                 // every descendant shows a greyed tick for it.
-                if (parentReadPerm == true)
+                if (parentReadPerm)
                 {
                     gridRoleAccess.SetCellCheck(row.Index, gridRoleAccess.Cols[READ_KEY].Index, CheckEnum.TSGrayed);
                     parentReadPerm = true;
                 }
-                else if (hasAccess(role.ProfileDN, accesses[READ_KEY]) == true)
+                else if (hasAccess(role.ProfileDN, accesses[READ_KEY]))
                 {
                     gridRoleAccess.SetCellCheck(row.Index, gridRoleAccess.Cols[READ_KEY].Index, CheckEnum.TSChecked);
                     parentReadPerm = true;
@@ -169,12 +169,12 @@ namespace ZenlaDex.TeachingFile.AccessControl
                     parentReadPerm = false;
                 }
 
-                if (parentWritePerm == true)
+                if (parentWritePerm)
                 {
                     gridRoleAccess.SetCellCheck(row.Index, gridRoleAccess.Cols[WRITE_KEY].Index, CheckEnum.TSGrayed);
                     parentWritePerm = true;
                 }
-                else if (hasAccess(role.ProfileDN, accesses[WRITE_KEY]) == true)
+                else if (hasAccess(role.ProfileDN, accesses[WRITE_KEY]))
                 {
                     // Write implies Read, so the read tick and the Read access are filled in as
                     // well. Loading can therefore add roles to accesses, and these additions alone
@@ -201,12 +201,12 @@ namespace ZenlaDex.TeachingFile.AccessControl
                     parentWritePerm = false;
                 }
 
-                if (parentModifyPerm == true)
+                if (parentModifyPerm)
                 {
                     gridRoleAccess.SetCellCheck(row.Index, gridRoleAccess.Cols[MOD_PERMS_KEY].Index, CheckEnum.TSGrayed);
                     parentModifyPerm = true;
                 }
-                else if (hasAccess(role.ProfileDN, accesses[MOD_PERMS_KEY]) == true)
+                else if (hasAccess(role.ProfileDN, accesses[MOD_PERMS_KEY]))
                 {
                     gridRoleAccess.SetCellCheck(row.Index, gridRoleAccess.Cols[MOD_PERMS_KEY].Index, CheckEnum.TSChecked);
                     gridRoleAccess.SetCellCheck(row.Index, gridRoleAccess.Cols[WRITE_KEY].Index, CheckEnum.TSChecked);
@@ -444,7 +444,7 @@ namespace ZenlaDex.TeachingFile.AccessControl
                 access.RemoveRole(roleProfileDN);
                 isDirty = true;
 
-                if (row.IsNode == true)
+                if (row.IsNode)
                 {
                     row.Node.EnsureVisible();
                     CellRange range = row.Node.GetCellRange();
@@ -474,7 +474,7 @@ namespace ZenlaDex.TeachingFile.AccessControl
                 }
                 isDirty = true;
 
-                if (row.IsNode == true)
+                if (row.IsNode)
                 {
                     row.Node.EnsureVisible();
                     CellRange range = row.Node.GetCellRange();
@@ -570,7 +570,7 @@ namespace ZenlaDex.TeachingFile.AccessControl
                         gridRoleAccess.Cols[WRITE_KEY].Index))
                     {
                         gridRoleAccess.SetCellCheck(e.Row, gridRoleAccess.Cols[WRITE_KEY].Index, CheckEnum.TSChecked);
-                        if (row.IsNode == true && row.Node.Level > 0)
+                        if (row.IsNode && row.Node.Level > 0)
                         {
                             writeAccess.AddRole(roleProfileDN);
                         }
@@ -580,7 +580,7 @@ namespace ZenlaDex.TeachingFile.AccessControl
                         gridRoleAccess.Cols[READ_KEY].Index))
                     {
                         gridRoleAccess.SetCellCheck(e.Row, gridRoleAccess.Cols[READ_KEY].Index, CheckEnum.TSChecked);
-                        if (row.IsNode == true && row.Node.Level > 0)
+                        if (row.IsNode && row.Node.Level > 0)
                         {
                             readAccess.AddRole(roleProfileDN);
                         }
@@ -601,7 +601,7 @@ namespace ZenlaDex.TeachingFile.AccessControl
                         gridRoleAccess.Cols[READ_KEY].Index))
                     {
                         gridRoleAccess.SetCellCheck(e.Row, gridRoleAccess.Cols[READ_KEY].Index, CheckEnum.TSChecked);
-                        if (row.IsNode == true && row.Node.Level > 0)
+                        if (row.IsNode && row.Node.Level > 0)
                         {
                             readAccess.AddRole(roleProfileDN);
                         }
@@ -659,7 +659,7 @@ namespace ZenlaDex.TeachingFile.AccessControl
                     }
                 }
             }
-            while (retry == true);
+            while (retry);
 		}
 
 		/// <summary>

@@ -42,7 +42,7 @@ namespace ZenlaDex.TextArea.TextAreaLayout
             base.OnPaint(e);
             Color foreColor = GuiColors.LabelForeColor;
             Color backColor = this.BackColor;
-            if (inverted == true)
+            if (inverted)
             {
                 Color temp = foreColor;
                 foreColor = backColor;

@@ -528,7 +528,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
             // reverse because a successful remove shrinks the collection.
             if (r.Contains(e.X, e.Y))
             {
-                if (Checked == true)
+                if (Checked)
                 {
                     for (int i = _controlsWithThisBinding.Count - 1; i >= 0; i--)
                     {
@@ -639,7 +639,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
             {
                 cmef.CancelOperation = true;
             }
-            if (cmef.CancelOperation == true)
+            if (cmef.CancelOperation)
             {
                 return;
             }
@@ -662,7 +662,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
             {
                 cmef.CancelOperation = true;
             }
-            if (cmef.CancelOperation == true)
+            if (cmef.CancelOperation)
             {
                 return;
             }

@@ -321,7 +321,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.BackgroundReporting
 
                     // Confirming saves the running dictation and marks the switch as coming from
                     // the image area rather than the work list.
-                    if (result == true)
+                    if (result)
                     {
                         controller.PersistOngoingDictation();
 

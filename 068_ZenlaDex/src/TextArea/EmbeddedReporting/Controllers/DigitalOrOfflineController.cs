@@ -406,7 +406,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 }
 
 
-                if (tryingOffline == true)
+                if (tryingOffline)
                 {
                     Model.ClearEditStudyReportInfos();
 

@@ -327,7 +327,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // getter.
                 if (Model.UseInteractiveForCurrent)
                 {
-                    if (value == true)
+                    if (value)
                     {
                        ViewRegistry.Instance.EmbeddedReportingView.SpeechController.Mike.ActivateControlDevice();
                     }

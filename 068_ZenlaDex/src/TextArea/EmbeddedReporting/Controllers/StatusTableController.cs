@@ -29,9 +29,9 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             {
                 // A report that is already preliminarily validated keeps a validation sign on a
                 // plain save instead of falling back to "ML".
-                if (insertStatusTableForSignReportParams.SignDuringSave == true || (Model.ReportStatus == ReportStatusCode.Preliminary))
+                if (insertStatusTableForSignReportParams.SignDuringSave || (Model.ReportStatus == ReportStatusCode.Preliminary))
                 {
-                    if (insertStatusTableForSignReportParams.SignDuringSave == true)
+                    if (insertStatusTableForSignReportParams.SignDuringSave)
                     {
                         // Only semi-automatic and manual validation modes can reach full
                         // validation; any other mode stops at "PV".
@@ -39,7 +39,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                         {
                             // Without full-validate rights a sign request is downgraded to a
                             // preliminary validation rather than refused.
-                            if (AuthorizationManager.Instance.FullyValidateAllowed() == true)
+                            if (AuthorizationManager.Instance.FullyValidateAllowed())
                             {
                                 statusSign = "VL";
                                 fullyValidated = true;

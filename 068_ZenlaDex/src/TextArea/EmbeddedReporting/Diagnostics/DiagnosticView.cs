@@ -289,7 +289,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Diagnostics
         {
             foreach (AbstractTest abstractTest in tests)
             {
-                if (abstractTest.repeatable == true)
+                if (abstractTest.repeatable)
                 {
                     abstractTest.startTest();
                 }

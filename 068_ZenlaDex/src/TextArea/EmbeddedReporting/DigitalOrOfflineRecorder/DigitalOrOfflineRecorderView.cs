@@ -381,7 +381,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
           {
               // Disabled buttons get an explicit greyed-out bitmap instead of relying on the
               // control's own disabled rendering.
-              if (value == true)
+              if (value)
                   markBeginButton.Image = ImpaxGraphics.GetBitmap("BMP_dictation_mark_begin.bmp", Color.Cyan);
               else
                   markBeginButton.Image = ImpaxGraphics.GetBitmap("BMP_dictation_mark_begin_greyedout.bmp", Color.Cyan);
@@ -393,7 +393,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
         public bool MarkEndButtonEnabled 
         { set
           { 
-              if (value == true)
+              if (value)
                   markEndButton.Image = ImpaxGraphics.GetBitmap("BMP_dictation_mark_end.bmp", Color.Cyan);
               else
                   markEndButton.Image = ImpaxGraphics.GetBitmap("BMP_dictation_mark_end_greyedout.bmp", Color.Cyan);
@@ -405,7 +405,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
         public bool DeleteSelectionButtonEnabled 
         { set
           { 
-              if (value == true)
+              if (value)
                   deleteSelectionButton.Image = ImpaxGraphics.GetBitmap("BMP_delete.bmp", Color.Cyan);
               else
                   deleteSelectionButton.Image = ImpaxGraphics.GetBitmap("BMP_delete_greyedout.bmp", Color.Cyan);
@@ -419,7 +419,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
         {
             set
             {
-                if (value == true)
+                if (value)
                     undoDeleteButton.Image = ImpaxGraphics.GetBitmap("bmp_undo.bmp", Color.Cyan);
                 else
                     undoDeleteButton.Image = ImpaxGraphics.GetBitmap("bmp_undo_greyedout.bmp", Color.Cyan);

@@ -112,7 +112,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
                 eventDictionary = new System.Collections.Specialized.StringDictionary();
                 XmlTextReader srcReader = null;
                 
-                if(File.Exists(xml) == true)
+                if(File.Exists(xml))
                 {
                     srcReader = new XmlTextReader(xml); 
                 }
@@ -215,14 +215,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.SpeechControl
                 string key = myState.ToString() + "." + controlDeviceEvent;
                 string eventAction;
 
-                if (eventDictionary.ContainsKey(key) == true)
+                if (eventDictionary.ContainsKey(key))
                 {
                     eventAction = eventDictionary[key];
                 }
                 else
                 {
                    key = "DEFAULT." + controlDeviceEvent;
-                   if (eventDictionary.ContainsKey(key) == true)
+                   if (eventDictionary.ContainsKey(key))
                    {
                        eventAction = eventDictionary[key];
                    }

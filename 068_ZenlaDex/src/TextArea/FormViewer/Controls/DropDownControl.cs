@@ -149,7 +149,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls {
         /// </summary>
         protected virtual void SetAuthorizedToEdit(StudyInfo study, string permission) 
         {
-            if (LoginSessionManager.IsAuthorizedForStudy(permission, study.GlobalStudyId) == true && string.IsNullOrEmpty(study.AETitle))
+            if (LoginSessionManager.IsAuthorizedForStudy(permission, study.GlobalStudyId) && string.IsNullOrEmpty(study.AETitle))
             {
                 authorizedToEdit = true;
                 dropDownCombo.Visible = true;

@@ -462,7 +462,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
 
         private void OnOkButtonClicked(object sender, EventArgs e)
         {
-            if (EditMode == true)
+            if (EditMode)
             {
                 //The 'EditControl' stays alive and keeps its contents when switching edit mode off, so we need to manually reset it when OK is selected
                 //(To fix a bug whereby the user can switch to edit mode, make changes, cancel, go back to edit mode the name entry is retained )
@@ -471,7 +471,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls
                 // updated even when no new name is taken.
                 _personNameEditableControl.GetUpdatedPersonNameObj(out updatedPersNameObj, out _userHasMadeChanges);
 
-                if (_userHasMadeChanges == true)
+                if (_userHasMadeChanges)
                 {
                     //the user has made changes - store a copy of it locally, so the person name can be retrieved with a call to GetUpdatedPersonNameObj() and a bool
                    this._personNameObj = updatedPersNameObj;

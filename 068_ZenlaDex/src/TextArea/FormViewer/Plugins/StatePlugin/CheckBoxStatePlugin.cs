@@ -25,9 +25,9 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
 			{
 				// Enabling is only a request: it takes effect only when EditingAllowed is true;
 				// disabling always applies.
-				if (value == true)
+				if (value)
 				{
-					if (EditingAllowed() == true)
+					if (EditingAllowed())
 					{
 						_wrappedCheckBox.Enabled = value;
 					}
@@ -80,7 +80,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
 		/// </summary>
 		private bool EditingAllowed()
 		{
-			if (IsTaskDataSet == true && TaskData != null)
+			if (IsTaskDataSet && TaskData != null)
 			{
 				if (TaskData.ShownStudyInfo != null)
 				{
@@ -92,7 +92,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
 						{
 							if (PermissionCheck != null && PermissionCheck.Trim().ToString() != "")
 							{
-								if (LoginSessionManager.IsAuthorizedForStudy(PermissionCheck, sGsi) == true)
+								if (LoginSessionManager.IsAuthorizedForStudy(PermissionCheck, sGsi))
 								{
 									return true;
 								}

@@ -45,7 +45,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
             {
                 // Enabling is gated by the permission check, but disabling always goes through, so
                 // this setter can only narrow what the control allows.
-                if (value == true)
+                if (value)
                 {
                     //only allow editing if the user is permitted
                     if (EditingAllowed())

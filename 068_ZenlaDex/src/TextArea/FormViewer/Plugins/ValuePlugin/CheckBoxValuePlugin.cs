@@ -137,7 +137,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin
                 _kindOfDataBinding = CheckBoxDataBindings.SingleBool;
             }
 
-            if (valueReceived == true)
+            if (valueReceived)
             {
                 switch (_kindOfDataBinding)
                 {
