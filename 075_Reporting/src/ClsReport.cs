@@ -3265,7 +3265,7 @@ namespace Reporting
     {
       // The print preview is closed only if it is open, and a failure is only logged. Saving and
       // printing then continue in the normal view.
-      if (WordFactory.MyWord.PrintPreview == true)
+      if (WordFactory.MyWord.PrintPreview)
       {
         try
         {

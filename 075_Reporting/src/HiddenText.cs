@@ -22,7 +22,7 @@ namespace Reporting
 			if(activeDocument != null)
 			{
 				bool protection = ProtectedDocument.IsDocumentProtected( activeDocument );
-				if( protection == true )
+				if( protection )
 				{
 					ProtectedDocument.Unprotect(activeDocument);
 				}
@@ -43,7 +43,7 @@ namespace Reporting
 						{
 							log._logger.Error("Failed to remove hidden text: macro RemoveHiddenText did not run");
 						}
-						if (protection == true)
+						if (protection)
 						{
 							ProtectedDocument.ProtectFormFields(activeDocument);
 						}
