@@ -528,11 +528,11 @@ namespace ZenlaDex.TextArea.ViewConfiguration
             // reverse because a successful remove shrinks the collection.
             if (r.Contains(e.X, e.Y))
             {
-                if (Checked == true)
+                if (Checked)
                 {
                     for (int i = _controlsWithThisBinding.Count - 1; i >= 0; i--)
                     {
-                        string ctrlID = (string)_controlsWithThisBinding[i];
+                        string ctrlID = _controlsWithThisBinding[i];
                         RequestToRemoveAControl(ctrlID);
                     }
                 }
@@ -553,7 +553,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
                     // already toggled state in VisInfo.
                     for (int i = _controlsWithThisBinding.Count - 1; i >= 0; i--)
                     {
-                        string ctrlId = (string)_controlsWithThisBinding[i];
+                        string ctrlId = _controlsWithThisBinding[i];
                         RequestToChangeHighlight(ctrlId);
                     }
                 }
@@ -639,7 +639,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
             {
                 cmef.CancelOperation = true;
             }
-            if (cmef.CancelOperation == true)
+            if (cmef.CancelOperation)
             {
                 return;
             }
@@ -662,7 +662,7 @@ namespace ZenlaDex.TextArea.ViewConfiguration
             {
                 cmef.CancelOperation = true;
             }
-            if (cmef.CancelOperation == true)
+            if (cmef.CancelOperation)
             {
                 return;
             }

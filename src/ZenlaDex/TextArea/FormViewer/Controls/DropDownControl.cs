@@ -149,7 +149,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls {
         /// </summary>
         protected virtual void SetAuthorizedToEdit(StudyInfo study, string permission) 
         {
-            if (LoginSessionManager.IsAuthorizedForStudy(permission, study.GlobalStudyId) == true && string.IsNullOrEmpty(study.AETitle))
+            if (LoginSessionManager.IsAuthorizedForStudy(permission, study.GlobalStudyId) && string.IsNullOrEmpty(study.AETitle))
             {
                 authorizedToEdit = true;
                 dropDownCombo.Visible = true;
@@ -372,7 +372,7 @@ namespace ZenlaDex.TextArea.FormViewer.Controls {
 
             string strPriority = selectedItem as string;
             // A non-string or null selected item reaches FormatData as null.
-            string strValue = Utilities.FormatData(DataTypes.Priority, "study.study_priority_id", (string)strPriority);
+            string strValue = Utilities.FormatData(DataTypes.Priority, "study.study_priority_id", strPriority);
 
             readOnlyDropDownValue.Text = strValue;
         }
