@@ -84,15 +84,15 @@ namespace ZenlaDex.ConfigArea
     {
       if (!base.Initialize())
       {
-        StationConfigDetailsView.log.Error((object) "Initialize: call to base.Initialize() failed");
+        StationConfigDetailsView.log.Error("Initialize: call to base.Initialize() failed");
         return false;
       }
       this.stationNameLabel.ForeColor = GuiColors.ConfigAreaHighlightTextColor;
-      this.stationNameLabel.Font = GuiFonts.NormalBold((Control) this);
+      this.stationNameLabel.Font = GuiFonts.NormalBold(this);
       this.stationNameLabel.BackColor = GuiColors.ConfigAreaBackground;
       this.stationNameLabel.AutoSize = true;
       this.stationModifiedLabel.ForeColor = GuiColors.ConfigAreaHighlightTextColor;
-      this.stationModifiedLabel.Font = GuiFonts.NormalBold((Control) this);
+      this.stationModifiedLabel.Font = GuiFonts.NormalBold(this);
       this.stationModifiedLabel.BackColor = GuiColors.ConfigAreaBackground;
       // && binds tighter than ||. The header is hidden when standalone, or when the user may
       // configure users but not clients.
@@ -121,10 +121,10 @@ namespace ZenlaDex.ConfigArea
       this.stationConfigGeneralAreaView = new StationConfigGeneralAreaView(this.stationConfigDetailsModel);
       this.stationConfigGeneralAreaView.OnViewLogFiles += new EventHandler(this.stationConfigGeneralAreaView_OnViewLogFiles);
       this.stationConfigGeneralAreaView.Initialize();
-      this.generalXPander.ChildControl = (Control) this.stationConfigGeneralAreaView;
+      this.generalXPander.ChildControl = this.stationConfigGeneralAreaView;
       this.stationConfigDisplayAreaView = new StationConfigDisplayAreaView(this.stationConfigDetailsModel);
       this.stationConfigDisplayAreaView.Initialize();
-      this.displayXPander.ChildControl = (Control) this.stationConfigDisplayAreaView;
+      this.displayXPander.ChildControl = this.stationConfigDisplayAreaView;
       // Hooked after the initial Maximize, so that setup is never routed through LeavingXPander
       // and cannot be vetoed.
       this.xPanderList.CheckResizeAllowed += new CheckResizeAllowedEventHandler(this.xPanderList_CheckResizeAllowed);
@@ -136,7 +136,7 @@ namespace ZenlaDex.ConfigArea
       if (this.OnViewLogFiles == null)
         return;
       // Re-raised with this view as sender and null event args, so handlers must not read e.
-      this.OnViewLogFiles((object) this, (EventArgs) null);
+      this.OnViewLogFiles(this, null);
     }
 
     public override void ShutDown()
@@ -152,16 +152,16 @@ namespace ZenlaDex.ConfigArea
         if (this.generalXPander != null)
         {
           this.generalXPander.Dispose();
-          this.generalXPander = (XPander) null;
+          this.generalXPander = null;
         }
         if (this.displayXPander != null)
         {
           this.displayXPander.Dispose();
-          this.displayXPander = (XPander) null;
+          this.displayXPander = null;
         }
-        this.stationConfigGeneralAreaView = (StationConfigGeneralAreaView) null;
-        this.stationConfigDisplayAreaView = (StationConfigDisplayAreaView) null;
-        this.xPanderList = (XPanderList) null;
+        this.stationConfigGeneralAreaView = null;
+        this.stationConfigDisplayAreaView = null;
+        this.xPanderList = null;
         base.ShutDown();
       }
       catch (Exception ex)
@@ -177,7 +177,7 @@ namespace ZenlaDex.ConfigArea
     /// </summary>
     public void GetActiveXPanderTabName(out string xPanderName, out string tabName)
     {
-      foreach (XPander xPander in (CollectionBase) this.xPanderList.XPanders)
+      foreach (XPander xPander in this.xPanderList.XPanders)
       {
         if (xPander.IsMaximised)
         {
@@ -200,7 +200,7 @@ namespace ZenlaDex.ConfigArea
     /// </summary>
     public void SelectXPanderTab(string xPanderName, string tabPageName)
     {
-      foreach (XPander xPander in (CollectionBase) this.xPanderList.XPanders)
+      foreach (XPander xPander in this.xPanderList.XPanders)
       {
         if (xPander.Name == xPanderName)
         {
@@ -244,7 +244,7 @@ namespace ZenlaDex.ConfigArea
       try
       {
         bool loaded = this.stationConfigDetailsModel.LoadItem();
-        StationConfigDetailsView.ReadValues((Control) this);
+        StationConfigDetailsView.ReadValues(this);
         this.stationConfigDetailsModel.IsModified = false;
         return loaded;
       }
@@ -256,7 +256,7 @@ namespace ZenlaDex.ConfigArea
 
     private static void ReadValues(Control control)
     {
-      foreach (Binding binding in (BaseCollection) control.DataBindings)
+      foreach (Binding binding in control.DataBindings)
         binding.ReadValue();
       foreach (Control child in control.Controls)
         StationConfigDetailsView.ReadValues(child);
@@ -317,8 +317,8 @@ namespace ZenlaDex.ConfigArea
         if (this.components != null)
           this.components.Dispose();
         // Clearing the events drops the references to their subscribers.
-        this.LeavingXPander = (CancelEventHandler) null;
-        this.OnViewLogFiles = (EventHandler) null;
+        this.LeavingXPander = null;
+        this.OnViewLogFiles = null;
       }
       base.Dispose(disposing);
     }
@@ -347,9 +347,9 @@ namespace ZenlaDex.ConfigArea
       this.stationModifiedLabel.Size = new Size(112, 23);
       this.stationModifiedLabel.TabIndex = 4;
       this.stationModifiedLabel.TextAlign = ContentAlignment.MiddleRight;
-      this.Controls.Add((Control) this.stationModifiedLabel);
-      this.Controls.Add((Control) this.stationNameLabel);
-      this.Controls.Add((Control) this.xPanderList);
+      this.Controls.Add(this.stationModifiedLabel);
+      this.Controls.Add(this.stationNameLabel);
+      this.Controls.Add(this.xPanderList);
       this.Name = "StationConfigDetailsView";
       this.Size = new Size(776, 548);
       this.ResumeLayout(false);
@@ -391,7 +391,7 @@ namespace ZenlaDex.ConfigArea
     {
       if (this.LeavingXPander == null)
         return;
-      this.LeavingXPander((object) this, args);
+      this.LeavingXPander(this, args);
     }
 
     private void xPanderList_CheckResizeAllowed(object sender, CheckResizeAllowedEventArgs crea)
