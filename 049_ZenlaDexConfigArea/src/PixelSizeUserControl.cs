@@ -68,7 +68,7 @@ namespace ZenlaDex.ConfigArea
       this.mainLabel.Size = new Size(160, 164);
       this.mainLabel.TabIndex = 0;
       this.mainLabel.Paint += new PaintEventHandler(this.mainLabel_Paint);
-      this.Controls.Add((Control) this.mainLabel);
+      this.Controls.Add(this.mainLabel);
       this.Name = "PixelSizeUserControl";
       this.Size = new Size(160, 164);
       this.ResumeLayout(false);
@@ -159,7 +159,7 @@ namespace ZenlaDex.ConfigArea
       // Uses this control's client size, which matches the label only because the label is docked
       // to fill.
       using (SolidBrush solidBrush = new SolidBrush(this.backgroundColor))
-        e.Graphics.FillRectangle((Brush) solidBrush, 0, 0, this.ClientSize.Width, this.ClientSize.Height);
+        e.Graphics.FillRectangle(solidBrush, 0, 0, this.ClientSize.Width, this.ClientSize.Height);
       using (Pen pen = new Pen(this.lineColor, this.lineThickness))
       {
         e.Graphics.DrawLine(pen, new Point(0, this.ClientSize.Height / 2), new Point(this.ClientSize.Width, this.ClientSize.Height / 2));
@@ -175,9 +175,9 @@ namespace ZenlaDex.ConfigArea
       {
         // Captions sit 5 px away from their axis: X just below the horizontal line at the left, Y
         // just right of the vertical line at the top.
-        int num = 5;
-        e.Graphics.DrawString(LR.GetString("LR_X"), this.captionFont, (Brush) solidBrush, (float) num, (float) (this.ClientSize.Height / 2 + num));
-        e.Graphics.DrawString(LR.GetString("LR_Y"), this.captionFont, (Brush) solidBrush, (float) (this.ClientSize.Width / 2 + num), (float) num);
+        int captionOffset = 5;
+        e.Graphics.DrawString(LR.GetString("LR_X"), this.captionFont, solidBrush, captionOffset, this.ClientSize.Height / 2 + captionOffset);
+        e.Graphics.DrawString(LR.GetString("LR_Y"), this.captionFont, solidBrush, this.ClientSize.Width / 2 + captionOffset, captionOffset);
       }
     }
   }
