@@ -194,7 +194,7 @@ namespace ZenlaDex.ConfigArea
 			setLRStrings();
 			cmdSave.Enabled = false;
 			// This page is step 1 of 8.
-			string @string = ZenlaDex.LanguageResources.LR.GetString("LR_STEP_BLAH_OF_BLAH", "1", "8");
+			string stepOfSteps = ZenlaDex.LanguageResources.LR.GetString("LR_STEP_BLAH_OF_BLAH", "1", "8");
 			switch (editMode)
 			{
 			case PrinterDetailsEditMode.EDIT:
@@ -208,7 +208,7 @@ namespace ZenlaDex.ConfigArea
 			case PrinterDetailsEditMode.ADD:
 				txtPrinterType2.Visible = false;
 				cbPrinterType.Visible = true;
-				stepLabel.Text = ZenlaDex.LanguageResources.LR.GetString("LR_ADDING_A_NEW_PRINTER") + " " + @string;
+				stepLabel.Text = ZenlaDex.LanguageResources.LR.GetString("LR_ADDING_A_NEW_PRINTER") + " " + stepOfSteps;
 				cmdNext.Visible = true;
 				cmdSave.Visible = false;
 				SetupNew();
@@ -216,7 +216,7 @@ namespace ZenlaDex.ConfigArea
 			case PrinterDetailsEditMode.COPY:
 				txtPrinterType2.Visible = true;
 				cbPrinterType.Visible = false;
-				stepLabel.Text = ZenlaDex.LanguageResources.LR.GetString("LR_COPYING_PRINTER", sourcePrinterAlias) + " " + @string;
+				stepLabel.Text = ZenlaDex.LanguageResources.LR.GetString("LR_COPYING_PRINTER", sourcePrinterAlias) + " " + stepOfSteps;
 				cmdNext.Visible = true;
 				cmdSave.Visible = false;
 				newPciData = new PrinterConfigInstalledData();
@@ -495,11 +495,11 @@ namespace ZenlaDex.ConfigArea
 
 		private bool validateFields(bool showMessage)
 		{
-			string text = ZenlaDex.LanguageResources.LR.GetString("LR_ENTER_REQUIRED_VALUES") + "\n\n";
-			string text2 = "";
+			string prompt = ZenlaDex.LanguageResources.LR.GetString("LR_ENTER_REQUIRED_VALUES") + "\n\n";
+			string missingValues = "";
 			if (aeTitleText.ConfigValue == "")
 			{
-				text2 = text2 + ZenlaDex.LanguageResources.LR.GetString("LR_AE_TITLE") + " \n";
+				missingValues = missingValues + ZenlaDex.LanguageResources.LR.GetString("LR_AE_TITLE") + " \n";
 			}
 			else
 			{
@@ -511,8 +511,8 @@ namespace ZenlaDex.ConfigArea
 				{
 					// In ADD mode any installed printer with this AE title rejects the entry, and
 					// the method returns at once without gathering other missing values.
-					DataRow[] array = pciData.InstalledPrinterConfig.Select("Name = '" + aeTitleText.ConfigValue + "'");
-					if (array.Length > 0)
+					DataRow[] sameTitleRows = pciData.InstalledPrinterConfig.Select("Name = '" + aeTitleText.ConfigValue + "'");
+					if (sameTitleRows.Length > 0)
 					{
 						showAEErrorMsg(showMessage);
 						return false;
@@ -522,10 +522,10 @@ namespace ZenlaDex.ConfigArea
 				{
 					// Outside ADD mode a match is allowed only when it is the printer being
 					// edited, identified by the same AeRef.
-					DataRow[] array2 = installedPrinterList_forVer.InstalledPrinterConfig.Select(string.Format("Name = '{0}'", aeTitleText.ConfigValue));
+					DataRow[] sameTitleRows = installedPrinterList_forVer.InstalledPrinterConfig.Select(string.Format("Name = '{0}'", aeTitleText.ConfigValue));
 					// The cast to long unboxes AeRef from the untyped DataRow and needs the column
 					// to hold a long.
-					if (array2.Length > 0 && (long)array2[0]["AeRef"] != pciData.InstalledPrinterConfig[0].AeRef)
+					if (sameTitleRows.Length > 0 && (long)sameTitleRows[0]["AeRef"] != pciData.InstalledPrinterConfig[0].AeRef)
 					{
 						showAEErrorMsg(showMessage);
 						return false;
@@ -534,7 +534,7 @@ namespace ZenlaDex.ConfigArea
 			}
 			if (aliasText.ConfigValue == "")
 			{
-				text2 = text2 + ZenlaDex.LanguageResources.LR.GetString("LR_ALIAS") + " \n";
+				missingValues = missingValues + ZenlaDex.LanguageResources.LR.GetString("LR_ALIAS") + " \n";
 			}
 			else
 			{
@@ -543,8 +543,8 @@ namespace ZenlaDex.ConfigArea
 				aliasText.ConfigValue = aliasText.ConfigValue.Replace("'", "");
 				if (editMode == PrinterDetailsEditMode.ADD)
 				{
-					DataRow[] array3 = pciData.InstalledPrinterConfig.Select("Alias = '" + aliasText.ConfigValue + "'");
-					if (array3.Length > 0)
+					DataRow[] sameAliasRows = pciData.InstalledPrinterConfig.Select("Alias = '" + aliasText.ConfigValue + "'");
+					if (sameAliasRows.Length > 0)
 					{
 						showAliasErrorMsg(showMessage);
 						return false;
@@ -552,8 +552,8 @@ namespace ZenlaDex.ConfigArea
 				}
 				else
 				{
-					DataRow[] array4 = installedPrinterList_forVer.InstalledPrinterConfig.Select(string.Format("Alias = '{0}'", aliasText.ConfigValue));
-					if (array4.Length > 0 && (long)array4[0]["AeRef"] != pciData.InstalledPrinterConfig[0].AeRef)
+					DataRow[] sameAliasRows = installedPrinterList_forVer.InstalledPrinterConfig.Select(string.Format("Alias = '{0}'", aliasText.ConfigValue));
+					if (sameAliasRows.Length > 0 && (long)sameAliasRows[0]["AeRef"] != pciData.InstalledPrinterConfig[0].AeRef)
 					{
 						showAliasErrorMsg(showMessage);
 						return false;
@@ -562,12 +562,12 @@ namespace ZenlaDex.ConfigArea
 			}
 			if (hostText.ConfigValue == "")
 			{
-				text2 = text2 + ZenlaDex.LanguageResources.LR.GetString("LR_HOST_NAME") + " \n";
+				missingValues = missingValues + ZenlaDex.LanguageResources.LR.GetString("LR_HOST_NAME") + " \n";
 			}
 			if (portText.ConfigValue == "")
 			{
 				// Port is the last possible entry in the list, so it gets no trailing newline.
-				text2 += ZenlaDex.LanguageResources.LR.GetString("LR_PORT");
+				missingValues += ZenlaDex.LanguageResources.LR.GetString("LR_PORT");
 			}
 			else if (!Utilities.IsValidPort(portText.ConfigValue))
 			{
@@ -578,11 +578,11 @@ namespace ZenlaDex.ConfigArea
 			}
 			// Missing values are reported together in one dialog only after the uniqueness and
 			// port checks have passed.
-			if (text2 != "")
+			if (missingValues != "")
 			{
 				if (showMessage)
 				{
-					GenericDialog.Show(this, text + text2, ZenlaDex.LanguageResources.LR.GetString("LR_ERROR_MISSING_VALUES"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Hand);
+					GenericDialog.Show(this, prompt + missingValues, ZenlaDex.LanguageResources.LR.GetString("LR_ERROR_MISSING_VALUES"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Hand);
 				}
 				return false;
 			}
@@ -710,20 +710,20 @@ namespace ZenlaDex.ConfigArea
 			{
 				return;
 			}
-			bool flag = false;
-			bool flag2 = false;
+			bool modified = false;
+			bool aliasModified = false;
 			if (pciData.InstalledPrinterConfig[0].Alias != aliasText.ConfigValue)
 			{
-				flag = true;
-				flag2 = true;
+				modified = true;
+				aliasModified = true;
 			}
 			if (pciData.InstalledPrinterConfig[0].Name != aeTitleText.ConfigValue)
 			{
-				flag = true;
+				modified = true;
 			}
 			if (pciData.InstalledPrinterConfig[0].Host != hostText.ConfigValue)
 			{
-				flag = true;
+				modified = true;
 			}
 			// An empty port never equals the stored number's text, so clearing the field always
 			// counts as a change.
@@ -732,25 +732,25 @@ namespace ZenlaDex.ConfigArea
 				int port = pciData.InstalledPrinterConfig[0].Port;
 				if (port.ToString() != portText.ConfigValue)
 				{
-					flag = true;
+					modified = true;
 				}
 			}
 			else if (pciData.InstalledPrinterConfig[0].Port.ToString() != portText.ConfigValue)
 			{
-				flag = true;
+				modified = true;
 			}
 			if (acceptsColorCheckBox.CheckState == CheckState.Checked)
 			{
 				if (pciData.AcceptsColour[0].AcceptsColour != "T")
 				{
-					flag = true;
+					modified = true;
 				}
 			}
 			else if (pciData.AcceptsColour[0].AcceptsColour != "F")
 			{
-				flag = true;
+				modified = true;
 			}
-			if (flag)
+			if (modified)
 			{
 				if (dataModifiedEvent != null)
 				{
@@ -762,7 +762,7 @@ namespace ZenlaDex.ConfigArea
 				dataModifiedEvent(this, displayModifiedLabel: false);
 			}
 			// aliasChanged reflects only the most recent comparison and is passed on when saving.
-			aliasChanged = flag2;
+			aliasChanged = aliasModified;
 		}
 
 		private void acceptsColorCheckBox_CheckedChanged(object sender, EventArgs e)
