@@ -68,27 +68,27 @@ namespace ZenlaDex.ConfigArea
 		{
 			add
 			{
-				PrinterDetailsFormatPageView.CancelButtonEvent cancelButtonEvent = this.cancelButtonEventHandlers;
-				PrinterDetailsFormatPageView.CancelButtonEvent cancelButtonEvent2;
+				PrinterDetailsFormatPageView.CancelButtonEvent originalDelegates = this.cancelButtonEventHandlers;
+				PrinterDetailsFormatPageView.CancelButtonEvent comparandDelegates;
 				do
 				{
-					cancelButtonEvent2 = cancelButtonEvent;
-					PrinterDetailsFormatPageView.CancelButtonEvent value2 = (PrinterDetailsFormatPageView.CancelButtonEvent)Delegate.Combine(cancelButtonEvent2, value);
-					cancelButtonEvent = Interlocked.CompareExchange<PrinterDetailsFormatPageView.CancelButtonEvent>(ref this.cancelButtonEventHandlers, value2, cancelButtonEvent2);
+					comparandDelegates = originalDelegates;
+					PrinterDetailsFormatPageView.CancelButtonEvent newDelegates = (PrinterDetailsFormatPageView.CancelButtonEvent)Delegate.Combine(comparandDelegates, value);
+					originalDelegates = Interlocked.CompareExchange<PrinterDetailsFormatPageView.CancelButtonEvent>(ref this.cancelButtonEventHandlers, newDelegates, comparandDelegates);
 				}
-				while (cancelButtonEvent != cancelButtonEvent2);
+				while (originalDelegates != comparandDelegates);
 			}
 			remove
 			{
-				PrinterDetailsFormatPageView.CancelButtonEvent cancelButtonEvent = this.cancelButtonEventHandlers;
-				PrinterDetailsFormatPageView.CancelButtonEvent cancelButtonEvent2;
+				PrinterDetailsFormatPageView.CancelButtonEvent originalDelegates = this.cancelButtonEventHandlers;
+				PrinterDetailsFormatPageView.CancelButtonEvent comparandDelegates;
 				do
 				{
-					cancelButtonEvent2 = cancelButtonEvent;
-					PrinterDetailsFormatPageView.CancelButtonEvent value2 = (PrinterDetailsFormatPageView.CancelButtonEvent)Delegate.Remove(cancelButtonEvent2, value);
-					cancelButtonEvent = Interlocked.CompareExchange<PrinterDetailsFormatPageView.CancelButtonEvent>(ref this.cancelButtonEventHandlers, value2, cancelButtonEvent2);
+					comparandDelegates = originalDelegates;
+					PrinterDetailsFormatPageView.CancelButtonEvent newDelegates = (PrinterDetailsFormatPageView.CancelButtonEvent)Delegate.Remove(comparandDelegates, value);
+					originalDelegates = Interlocked.CompareExchange<PrinterDetailsFormatPageView.CancelButtonEvent>(ref this.cancelButtonEventHandlers, newDelegates, comparandDelegates);
 				}
-				while (cancelButtonEvent != cancelButtonEvent2);
+				while (originalDelegates != comparandDelegates);
 			}
 		}
 
@@ -96,27 +96,27 @@ namespace ZenlaDex.ConfigArea
 		{
 			add
 			{
-				PrinterDetailsFormatPageView.NextButtonEvent nextButtonEvent = this.nextButtonEventHandlers;
-				PrinterDetailsFormatPageView.NextButtonEvent nextButtonEvent2;
+				PrinterDetailsFormatPageView.NextButtonEvent originalDelegates = this.nextButtonEventHandlers;
+				PrinterDetailsFormatPageView.NextButtonEvent comparandDelegates;
 				do
 				{
-					nextButtonEvent2 = nextButtonEvent;
-					PrinterDetailsFormatPageView.NextButtonEvent value2 = (PrinterDetailsFormatPageView.NextButtonEvent)Delegate.Combine(nextButtonEvent2, value);
-					nextButtonEvent = Interlocked.CompareExchange<PrinterDetailsFormatPageView.NextButtonEvent>(ref this.nextButtonEventHandlers, value2, nextButtonEvent2);
+					comparandDelegates = originalDelegates;
+					PrinterDetailsFormatPageView.NextButtonEvent newDelegates = (PrinterDetailsFormatPageView.NextButtonEvent)Delegate.Combine(comparandDelegates, value);
+					originalDelegates = Interlocked.CompareExchange<PrinterDetailsFormatPageView.NextButtonEvent>(ref this.nextButtonEventHandlers, newDelegates, comparandDelegates);
 				}
-				while (nextButtonEvent != nextButtonEvent2);
+				while (originalDelegates != comparandDelegates);
 			}
 			remove
 			{
-				PrinterDetailsFormatPageView.NextButtonEvent nextButtonEvent = this.nextButtonEventHandlers;
-				PrinterDetailsFormatPageView.NextButtonEvent nextButtonEvent2;
+				PrinterDetailsFormatPageView.NextButtonEvent originalDelegates = this.nextButtonEventHandlers;
+				PrinterDetailsFormatPageView.NextButtonEvent comparandDelegates;
 				do
 				{
-					nextButtonEvent2 = nextButtonEvent;
-					PrinterDetailsFormatPageView.NextButtonEvent value2 = (PrinterDetailsFormatPageView.NextButtonEvent)Delegate.Remove(nextButtonEvent2, value);
-					nextButtonEvent = Interlocked.CompareExchange<PrinterDetailsFormatPageView.NextButtonEvent>(ref this.nextButtonEventHandlers, value2, nextButtonEvent2);
+					comparandDelegates = originalDelegates;
+					PrinterDetailsFormatPageView.NextButtonEvent newDelegates = (PrinterDetailsFormatPageView.NextButtonEvent)Delegate.Remove(comparandDelegates, value);
+					originalDelegates = Interlocked.CompareExchange<PrinterDetailsFormatPageView.NextButtonEvent>(ref this.nextButtonEventHandlers, newDelegates, comparandDelegates);
 				}
-				while (nextButtonEvent != nextButtonEvent2);
+				while (originalDelegates != comparandDelegates);
 			}
 		}
 
@@ -124,27 +124,27 @@ namespace ZenlaDex.ConfigArea
 		{
 			add
 			{
-				PrinterDetailsFormatPageView.BackButtonEvent backButtonEvent = this.backButtonEventHandlers;
-				PrinterDetailsFormatPageView.BackButtonEvent backButtonEvent2;
+				PrinterDetailsFormatPageView.BackButtonEvent originalDelegates = this.backButtonEventHandlers;
+				PrinterDetailsFormatPageView.BackButtonEvent comparandDelegates;
 				do
 				{
-					backButtonEvent2 = backButtonEvent;
-					PrinterDetailsFormatPageView.BackButtonEvent value2 = (PrinterDetailsFormatPageView.BackButtonEvent)Delegate.Combine(backButtonEvent2, value);
-					backButtonEvent = Interlocked.CompareExchange<PrinterDetailsFormatPageView.BackButtonEvent>(ref this.backButtonEventHandlers, value2, backButtonEvent2);
+					comparandDelegates = originalDelegates;
+					PrinterDetailsFormatPageView.BackButtonEvent newDelegates = (PrinterDetailsFormatPageView.BackButtonEvent)Delegate.Combine(comparandDelegates, value);
+					originalDelegates = Interlocked.CompareExchange<PrinterDetailsFormatPageView.BackButtonEvent>(ref this.backButtonEventHandlers, newDelegates, comparandDelegates);
 				}
-				while (backButtonEvent != backButtonEvent2);
+				while (originalDelegates != comparandDelegates);
 			}
 			remove
 			{
-				PrinterDetailsFormatPageView.BackButtonEvent backButtonEvent = this.backButtonEventHandlers;
-				PrinterDetailsFormatPageView.BackButtonEvent backButtonEvent2;
+				PrinterDetailsFormatPageView.BackButtonEvent originalDelegates = this.backButtonEventHandlers;
+				PrinterDetailsFormatPageView.BackButtonEvent comparandDelegates;
 				do
 				{
-					backButtonEvent2 = backButtonEvent;
-					PrinterDetailsFormatPageView.BackButtonEvent value2 = (PrinterDetailsFormatPageView.BackButtonEvent)Delegate.Remove(backButtonEvent2, value);
-					backButtonEvent = Interlocked.CompareExchange<PrinterDetailsFormatPageView.BackButtonEvent>(ref this.backButtonEventHandlers, value2, backButtonEvent2);
+					comparandDelegates = originalDelegates;
+					PrinterDetailsFormatPageView.BackButtonEvent newDelegates = (PrinterDetailsFormatPageView.BackButtonEvent)Delegate.Remove(comparandDelegates, value);
+					originalDelegates = Interlocked.CompareExchange<PrinterDetailsFormatPageView.BackButtonEvent>(ref this.backButtonEventHandlers, newDelegates, comparandDelegates);
 				}
-				while (backButtonEvent != backButtonEvent2);
+				while (originalDelegates != comparandDelegates);
 			}
 		}
 
@@ -152,27 +152,27 @@ namespace ZenlaDex.ConfigArea
 		{
 			add
 			{
-				PrinterDetailsFormatPageView.SaveButtonEvent saveButtonEvent = this.saveButtonEventHandlers;
-				PrinterDetailsFormatPageView.SaveButtonEvent saveButtonEvent2;
+				PrinterDetailsFormatPageView.SaveButtonEvent originalDelegates = this.saveButtonEventHandlers;
+				PrinterDetailsFormatPageView.SaveButtonEvent comparandDelegates;
 				do
 				{
-					saveButtonEvent2 = saveButtonEvent;
-					PrinterDetailsFormatPageView.SaveButtonEvent value2 = (PrinterDetailsFormatPageView.SaveButtonEvent)Delegate.Combine(saveButtonEvent2, value);
-					saveButtonEvent = Interlocked.CompareExchange<PrinterDetailsFormatPageView.SaveButtonEvent>(ref this.saveButtonEventHandlers, value2, saveButtonEvent2);
+					comparandDelegates = originalDelegates;
+					PrinterDetailsFormatPageView.SaveButtonEvent newDelegates = (PrinterDetailsFormatPageView.SaveButtonEvent)Delegate.Combine(comparandDelegates, value);
+					originalDelegates = Interlocked.CompareExchange<PrinterDetailsFormatPageView.SaveButtonEvent>(ref this.saveButtonEventHandlers, newDelegates, comparandDelegates);
 				}
-				while (saveButtonEvent != saveButtonEvent2);
+				while (originalDelegates != comparandDelegates);
 			}
 			remove
 			{
-				PrinterDetailsFormatPageView.SaveButtonEvent saveButtonEvent = this.saveButtonEventHandlers;
-				PrinterDetailsFormatPageView.SaveButtonEvent saveButtonEvent2;
+				PrinterDetailsFormatPageView.SaveButtonEvent originalDelegates = this.saveButtonEventHandlers;
+				PrinterDetailsFormatPageView.SaveButtonEvent comparandDelegates;
 				do
 				{
-					saveButtonEvent2 = saveButtonEvent;
-					PrinterDetailsFormatPageView.SaveButtonEvent value2 = (PrinterDetailsFormatPageView.SaveButtonEvent)Delegate.Remove(saveButtonEvent2, value);
-					saveButtonEvent = Interlocked.CompareExchange<PrinterDetailsFormatPageView.SaveButtonEvent>(ref this.saveButtonEventHandlers, value2, saveButtonEvent2);
+					comparandDelegates = originalDelegates;
+					PrinterDetailsFormatPageView.SaveButtonEvent newDelegates = (PrinterDetailsFormatPageView.SaveButtonEvent)Delegate.Remove(comparandDelegates, value);
+					originalDelegates = Interlocked.CompareExchange<PrinterDetailsFormatPageView.SaveButtonEvent>(ref this.saveButtonEventHandlers, newDelegates, comparandDelegates);
 				}
-				while (saveButtonEvent != saveButtonEvent2);
+				while (originalDelegates != comparandDelegates);
 			}
 		}
 
@@ -180,27 +180,27 @@ namespace ZenlaDex.ConfigArea
 		{
 			add
 			{
-				PrinterDetailsFormatPageView.DataModifiedEvent dataModifiedEvent = this.dataModifiedEventHandlers;
-				PrinterDetailsFormatPageView.DataModifiedEvent dataModifiedEvent2;
+				PrinterDetailsFormatPageView.DataModifiedEvent originalDelegates = this.dataModifiedEventHandlers;
+				PrinterDetailsFormatPageView.DataModifiedEvent comparandDelegates;
 				do
 				{
-					dataModifiedEvent2 = dataModifiedEvent;
-					PrinterDetailsFormatPageView.DataModifiedEvent value2 = (PrinterDetailsFormatPageView.DataModifiedEvent)Delegate.Combine(dataModifiedEvent2, value);
-					dataModifiedEvent = Interlocked.CompareExchange<PrinterDetailsFormatPageView.DataModifiedEvent>(ref this.dataModifiedEventHandlers, value2, dataModifiedEvent2);
+					comparandDelegates = originalDelegates;
+					PrinterDetailsFormatPageView.DataModifiedEvent newDelegates = (PrinterDetailsFormatPageView.DataModifiedEvent)Delegate.Combine(comparandDelegates, value);
+					originalDelegates = Interlocked.CompareExchange<PrinterDetailsFormatPageView.DataModifiedEvent>(ref this.dataModifiedEventHandlers, newDelegates, comparandDelegates);
 				}
-				while (dataModifiedEvent != dataModifiedEvent2);
+				while (originalDelegates != comparandDelegates);
 			}
 			remove
 			{
-				PrinterDetailsFormatPageView.DataModifiedEvent dataModifiedEvent = this.dataModifiedEventHandlers;
-				PrinterDetailsFormatPageView.DataModifiedEvent dataModifiedEvent2;
+				PrinterDetailsFormatPageView.DataModifiedEvent originalDelegates = this.dataModifiedEventHandlers;
+				PrinterDetailsFormatPageView.DataModifiedEvent comparandDelegates;
 				do
 				{
-					dataModifiedEvent2 = dataModifiedEvent;
-					PrinterDetailsFormatPageView.DataModifiedEvent value2 = (PrinterDetailsFormatPageView.DataModifiedEvent)Delegate.Remove(dataModifiedEvent2, value);
-					dataModifiedEvent = Interlocked.CompareExchange<PrinterDetailsFormatPageView.DataModifiedEvent>(ref this.dataModifiedEventHandlers, value2, dataModifiedEvent2);
+					comparandDelegates = originalDelegates;
+					PrinterDetailsFormatPageView.DataModifiedEvent newDelegates = (PrinterDetailsFormatPageView.DataModifiedEvent)Delegate.Remove(comparandDelegates, value);
+					originalDelegates = Interlocked.CompareExchange<PrinterDetailsFormatPageView.DataModifiedEvent>(ref this.dataModifiedEventHandlers, newDelegates, comparandDelegates);
 				}
-				while (dataModifiedEvent != dataModifiedEvent2);
+				while (originalDelegates != comparandDelegates);
 			}
 		}
 
@@ -307,7 +307,7 @@ namespace ZenlaDex.ConfigArea
 			this.cmdSave.Enabled = false;
 			this.setLRStrings();
 			// Step number and total for the add and copy wizards; edit mode clears the step label.
-			string text = LR.GetString("LR_STEP_BLAH_OF_BLAH", "4", "8");
+			string stepOfSteps = LR.GetString("LR_STEP_BLAH_OF_BLAH", "4", "8");
 			switch (this.editMode)
 			{
 			case PrinterDetailsEditMode.EDIT:
@@ -318,14 +318,14 @@ namespace ZenlaDex.ConfigArea
 				this.UpdateForEdit();
 				break;
 			case PrinterDetailsEditMode.ADD:
-				this.stepLabel.Text = LR.GetString("LR_ADDING_A_NEW_PRINTER") + " " + text;
+				this.stepLabel.Text = LR.GetString("LR_ADDING_A_NEW_PRINTER") + " " + stepOfSteps;
 				this.cmdNext.Visible = true;
 				this.cmdBack.Visible = true;
 				this.cmdSave.Visible = false;
 				this.UpdateForEdit();
 				break;
 			case PrinterDetailsEditMode.COPY:
-				this.stepLabel.Text = LR.GetString("LR_COPYING_PRINTER", this.sourcePrinterAlias) + " " + text;
+				this.stepLabel.Text = LR.GetString("LR_COPYING_PRINTER", this.sourcePrinterAlias) + " " + stepOfSteps;
 				this.cmdNext.Visible = true;
 				this.cmdSave.Visible = false;
 				this.UpdateForEdit();
@@ -348,16 +348,16 @@ namespace ZenlaDex.ConfigArea
 		/// </summary>
 		private void LoadData()
 		{
-			ArrayList arrayList = new ArrayList();
+			ArrayList modalities = new ArrayList();
 			foreach (PrinterConfigInstalledData.SelectedFormatsAndModalitiesRow selectedFormatsAndModalitiesRow in ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Rows)
 			{
 				// Deleted rows are skipped for the combo but still mean the page opened with
 				// unsaved changes.
 				if (selectedFormatsAndModalitiesRow.RowState != DataRowState.Deleted)
 				{
-					if (!arrayList.Contains(selectedFormatsAndModalitiesRow.Modality))
+					if (!modalities.Contains(selectedFormatsAndModalitiesRow.Modality))
 					{
-						arrayList.Add(selectedFormatsAndModalitiesRow.Modality);
+						modalities.Add(selectedFormatsAndModalitiesRow.Modality);
 						if (selectedFormatsAndModalitiesRow.RowState == DataRowState.Added)
 						{
 							this.loadedWithChanges = true;
@@ -369,7 +369,7 @@ namespace ZenlaDex.ConfigArea
 					this.loadedWithChanges = true;
 				}
 			}
-			this.cboModality.DataSource = arrayList;
+			this.cboModality.DataSource = modalities;
 			this.cboModality.SelectedItem = 0;
 			this.LoadFocus();
 		}
@@ -383,31 +383,31 @@ namespace ZenlaDex.ConfigArea
 			DataTable dataTable = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Clone();
 			dataTable.Clear();
 			this.lbFormat.Items.Clear();
-			DataRow[] array = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality ='" + (string)this.cboModality.SelectedValue + "'");
-			DataRow[] array2 = array;
+			DataRow[] modalityRows = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality ='" + (string)this.cboModality.SelectedValue + "'");
+			DataRow[] array2 = modalityRows;
 			for (int i = 0; i < array2.Length; i++)
 			{
 				DataRow dataRow = array2[i];
-				DataRow dataRow2 = dataTable.NewRow();
-				dataRow2.ItemArray = dataRow.ItemArray;
-				dataTable.Rows.Add(dataRow2);
+				DataRow copiedRow = dataTable.NewRow();
+				copiedRow.ItemArray = dataRow.ItemArray;
+				dataTable.Rows.Add(copiedRow);
 			}
 			// With no rows for the modality the list is left empty.
-			if (array.Length != 0)
+			if (modalityRows.Length != 0)
 			{
 				this.loadingData = true;
 				this.lbFormat.Items.Clear();
-				DataRow[] array3 = array;
+				DataRow[] array3 = modalityRows;
 				for (int j = 0; j < array3.Length; j++)
 				{
-					DataRow dataRow3 = array3[j];
-					if (dataRow3["Selected"].ToString() == "T")
+					DataRow dataRow = array3[j];
+					if (dataRow["Selected"].ToString() == "T")
 					{
-						this.lbFormat.Items.Add(dataRow3["Format_GUI"].ToString(), true);
+						this.lbFormat.Items.Add(dataRow["Format_GUI"].ToString(), true);
 					}
 					else
 					{
-						this.lbFormat.Items.Add(dataRow3["Format_GUI"].ToString(), false);
+						this.lbFormat.Items.Add(dataRow["Format_GUI"].ToString(), false);
 					}
 				}
 				this.loadingData = false;
@@ -472,34 +472,34 @@ namespace ZenlaDex.ConfigArea
 		{
 			// Film sizes can repeat a format name, so names are de-duplicated before the cross
 			// product.
-			ArrayList arrayList = new ArrayList();
+			ArrayList formatNames = new ArrayList();
 			foreach (PrinterConfigSupportedData.SupportedFormatsForFilmSizesRow supportedFormatsForFilmSizesRow in ((PrinterConfigSupportedData.SupportedFormatsForFilmSizesDataTable)this.pcsData.SupportedFormatsForFilmSizes).Rows)
 			{
-				if (!arrayList.Contains(supportedFormatsForFilmSizesRow.FormatName_DB))
+				if (!formatNames.Contains(supportedFormatsForFilmSizesRow.FormatName_DB))
 				{
-					arrayList.Add(supportedFormatsForFilmSizesRow.FormatName_DB);
+					formatNames.Add(supportedFormatsForFilmSizesRow.FormatName_DB);
 				}
 			}
 			DataTable dataTable = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Clone();
 			dataTable.Clear();
 			foreach (PrinterConfigSupportedData.AvailableModalitiesAndStationsRow availableModalitiesAndStationsRow in ((PrinterConfigSupportedData.AvailableModalitiesAndStationsDataTable)this.pcsData.AvailableModalitiesAndStations).Rows)
 			{
-				for (int k = 0; k < arrayList.Count; k++)
+				for (int k = 0; k < formatNames.Count; k++)
 				{
 					DataRow dataRow = dataTable.NewRow();
 					// Every generated row takes AeRef from the first installed printer row, so
 					// that table must hold at least one row.
 					dataRow["AeRef"] = this.pciData.InstalledPrinterConfig[0].AeRef;
 					dataRow["SelectedRef"] = -1;
-					dataRow["Format_DB"] = arrayList[k];
+					dataRow["Format_DB"] = formatNames[k];
 					dataRow["Modality"] = availableModalitiesAndStationsRow.Name;
 					dataRow["Selected"] = "F";
 					// When the modality has its own entries, only its own row for this format sets
 					// Selected; a format it does not list stays "F".
-					DataRow[] array = ((PrinterConfigSupportedData.SupportedFormatsAndModalitiesDataTable)this.pcsData.SupportedFormatsAndModalities).Select("Modality_DB = '" + dataRow["Modality"] + "'");
-					if (array.Length != 0)
+					DataRow[] matchingRows = ((PrinterConfigSupportedData.SupportedFormatsAndModalitiesDataTable)this.pcsData.SupportedFormatsAndModalities).Select("Modality_DB = '" + dataRow["Modality"] + "'");
+					if (matchingRows.Length != 0)
 					{
-						array = ((PrinterConfigSupportedData.SupportedFormatsAndModalitiesDataTable)this.pcsData.SupportedFormatsAndModalities).Select(string.Concat(new object[]
+						matchingRows = ((PrinterConfigSupportedData.SupportedFormatsAndModalitiesDataTable)this.pcsData.SupportedFormatsAndModalities).Select(string.Concat(new object[]
 						{
 							"Modality_DB = '",
 							dataRow["Modality"],
@@ -507,19 +507,19 @@ namespace ZenlaDex.ConfigArea
 							dataRow["Format_DB"],
 							"'"
 						}));
-						if (array.Length != 0)
+						if (matchingRows.Length != 0)
 						{
-							dataRow["Selected"] = array[0]["Selected"].ToString();
+							dataRow["Selected"] = matchingRows[0]["Selected"].ToString();
 						}
 					}
 					else
 					{
 						// A modality with no entries at all falls back to the DEFAULT entry for
 						// the format, and to "F" when there is none.
-						array = ((PrinterConfigSupportedData.SupportedFormatsAndModalitiesDataTable)this.pcsData.SupportedFormatsAndModalities).Select("Modality_DB = 'DEFAULT' and Format_DB = '" + dataRow["Format_DB"] + "'");
-						if (array.Length != 0)
+						matchingRows = ((PrinterConfigSupportedData.SupportedFormatsAndModalitiesDataTable)this.pcsData.SupportedFormatsAndModalities).Select("Modality_DB = 'DEFAULT' and Format_DB = '" + dataRow["Format_DB"] + "'");
+						if (matchingRows.Length != 0)
 						{
-							dataRow["Selected"] = array[0]["Selected"].ToString();
+							dataRow["Selected"] = matchingRows[0]["Selected"].ToString();
 						}
 						else
 						{
@@ -528,10 +528,10 @@ namespace ZenlaDex.ConfigArea
 					}
 					// Format_GUI is set only when the format name has a display name in the film
 					// size table.
-					array = ((PrinterConfigSupportedData.SupportedFormatsForFilmSizesDataTable)this.pcsData.SupportedFormatsForFilmSizes).Select("FormatName_DB = '" + dataRow["Format_DB"] + "'");
-					if (array.Length != 0)
+					matchingRows = ((PrinterConfigSupportedData.SupportedFormatsForFilmSizesDataTable)this.pcsData.SupportedFormatsForFilmSizes).Select("FormatName_DB = '" + dataRow["Format_DB"] + "'");
+					if (matchingRows.Length != 0)
 					{
-						dataRow["Format_GUI"] = array[0]["FormatName_GUI"].ToString();
+						dataRow["Format_GUI"] = matchingRows[0]["FormatName_GUI"].ToString();
 					}
 					dataTable.Rows.Add(dataRow);
 				}
@@ -712,10 +712,10 @@ namespace ZenlaDex.ConfigArea
 				return;
 			}
 			bool dataModified = false;
-			DataRow[] array = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality = '" + this.cboModality.SelectedValue.ToString() + "'");
-			if (array.Length != 0)
+			DataRow[] modalityRows = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality = '" + this.cboModality.SelectedValue.ToString() + "'");
+			if (modalityRows.Length != 0)
 			{
-				DataRow[] array2 = array;
+				DataRow[] array2 = modalityRows;
 				for (int i = 0; i < array2.Length; i++)
 				{
 					DataRow dataRow = array2[i];
@@ -725,7 +725,7 @@ namespace ZenlaDex.ConfigArea
 						{
 							// A format cannot be unticked while a saved preset for this modality
 							// still uses it.
-							DataRow[] array3 = ((PrinterConfigInstalledData.PresetsDataTable)this.pciData.Presets).Select(string.Concat(new object[]
+							DataRow[] presetRows = ((PrinterConfigInstalledData.PresetsDataTable)this.pciData.Presets).Select(string.Concat(new object[]
 							{
 								"Modality = '",
 								this.cboModality.ConfigText,
@@ -733,10 +733,10 @@ namespace ZenlaDex.ConfigArea
 								dataRow["Format_DB"],
 								"'"
 							}));
-							if (array3.Length != 0)
+							if (presetRows.Length != 0)
 							{
-								string text = LR.GetString("LR_PRINTER_MODALITY_DEPENDENCY") + "\n" + LR.GetString("LR_PRINTER_PRESET_DELETE_WARNING");
-								GenericDialog.Show(this, text, LR.GetString("LR_PRESET_DEPENDENCY_FOUND"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation);
+								string message = LR.GetString("LR_PRINTER_MODALITY_DEPENDENCY") + "\n" + LR.GetString("LR_PRINTER_PRESET_DELETE_WARNING");
+								GenericDialog.Show(this, message, LR.GetString("LR_PRESET_DEPENDENCY_FOUND"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation);
 								// Setting NewValue back to CurrentValue cancels the toggle, so the
 								// box stays ticked after the warning.
 								e.NewValue = e.CurrentValue;
@@ -812,15 +812,15 @@ namespace ZenlaDex.ConfigArea
 		/// </summary>
 		private void updateSelected()
 		{
-			DataRow[] array = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality = '" + this.cboModality.SelectedValue.ToString() + "'");
+			DataRow[] modalityRows = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality = '" + this.cboModality.SelectedValue.ToString() + "'");
 			// Writing the flags must not be mistaken for user edits by the ItemCheck handler.
 			this.loadingData = true;
-			if (array.Length != 0)
+			if (modalityRows.Length != 0)
 			{
 				for (int i = 0; i < this.lbFormat.Items.Count; i++)
 				{
-					array[i]["Selected"] = "F";
-					DataRow[] array2 = array;
+					modalityRows[i]["Selected"] = "F";
+					DataRow[] array2 = modalityRows;
 					for (int j = 0; j < array2.Length; j++)
 					{
 						DataRow dataRow = array2[j];
