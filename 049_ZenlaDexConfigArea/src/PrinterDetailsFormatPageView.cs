@@ -384,10 +384,8 @@ namespace ZenlaDex.ConfigArea
 			dataTable.Clear();
 			this.lbFormat.Items.Clear();
 			DataRow[] modalityRows = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality ='" + (string)this.cboModality.SelectedValue + "'");
-			DataRow[] array2 = modalityRows;
-			for (int i = 0; i < array2.Length; i++)
+			foreach (DataRow dataRow in modalityRows)
 			{
-				DataRow dataRow = array2[i];
 				DataRow copiedRow = dataTable.NewRow();
 				copiedRow.ItemArray = dataRow.ItemArray;
 				dataTable.Rows.Add(copiedRow);
@@ -397,10 +395,8 @@ namespace ZenlaDex.ConfigArea
 			{
 				this.loadingData = true;
 				this.lbFormat.Items.Clear();
-				DataRow[] array3 = modalityRows;
-				for (int j = 0; j < array3.Length; j++)
+				foreach (DataRow dataRow in modalityRows)
 				{
-					DataRow dataRow = array3[j];
 					if (dataRow["Selected"].ToString() == "T")
 					{
 						this.lbFormat.Items.Add(dataRow["Format_GUI"].ToString(), true);
@@ -715,10 +711,8 @@ namespace ZenlaDex.ConfigArea
 			DataRow[] modalityRows = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality = '" + this.cboModality.SelectedValue.ToString() + "'");
 			if (modalityRows.Length != 0)
 			{
-				DataRow[] array2 = modalityRows;
-				for (int i = 0; i < array2.Length; i++)
+				foreach (DataRow dataRow in modalityRows)
 				{
-					DataRow dataRow = array2[i];
 					if (this.lbFormat.GetItemText(this.lbFormat.Items[e.Index]) == dataRow["Format_GUI"].ToString())
 					{
 						if (e.NewValue == CheckState.Unchecked)
@@ -820,10 +814,8 @@ namespace ZenlaDex.ConfigArea
 				for (int i = 0; i < this.lbFormat.Items.Count; i++)
 				{
 					modalityRows[i]["Selected"] = "F";
-					DataRow[] array2 = modalityRows;
-					for (int j = 0; j < array2.Length; j++)
+					foreach (DataRow dataRow in modalityRows)
 					{
-						DataRow dataRow = array2[j];
 						if (dataRow["Format_GUI"].ToString() == this.lbFormat.GetItemText(this.lbFormat.Items[i]).ToString())
 						{
 							if (!this.lbFormat.GetItemChecked(i))
