@@ -349,7 +349,7 @@ namespace ZenlaDex.ConfigArea
 		private void LoadData()
 		{
 			ArrayList modalities = new ArrayList();
-			foreach (PrinterConfigInstalledData.SelectedFormatsAndModalitiesRow selectedFormatsAndModalitiesRow in ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Rows)
+			foreach (PrinterConfigInstalledData.SelectedFormatsAndModalitiesRow selectedFormatsAndModalitiesRow in this.pciData.SelectedFormatsAndModalities.Rows)
 			{
 				// Deleted rows are skipped for the combo but still mean the page opened with
 				// unsaved changes.
@@ -380,10 +380,10 @@ namespace ZenlaDex.ConfigArea
 		/// </summary>
 		private void LoadFocus()
 		{
-			DataTable dataTable = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Clone();
+			DataTable dataTable = this.pciData.SelectedFormatsAndModalities.Clone();
 			dataTable.Clear();
 			this.lbFormat.Items.Clear();
-			DataRow[] modalityRows = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality ='" + (string)this.cboModality.SelectedValue + "'");
+			DataRow[] modalityRows = this.pciData.SelectedFormatsAndModalities.Select("Modality ='" + (string)this.cboModality.SelectedValue + "'");
 			foreach (DataRow dataRow in modalityRows)
 			{
 				DataRow copiedRow = dataTable.NewRow();
@@ -424,7 +424,7 @@ namespace ZenlaDex.ConfigArea
 			}
 			foreach (DataRow dataRow in fullFormatListing.Rows)
 			{
-				DataRow[] rows = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select(string.Concat(new object[]
+				DataRow[] rows = this.pciData.SelectedFormatsAndModalities.Select(string.Concat(new object[]
 				{
 					"Modality = '",
 					dataRow["Modality"],
@@ -437,10 +437,10 @@ namespace ZenlaDex.ConfigArea
 				// to detect changes.
 				if (rows.Length == 0)
 				{
-					((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).ImportRow(dataRow);
+					this.pciData.SelectedFormatsAndModalities.ImportRow(dataRow);
 				}
 			}
-			foreach (PrinterConfigInstalledData.SelectedFormatsAndModalitiesRow selectedFormatsAndModalitiesRow in ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Rows)
+			foreach (PrinterConfigInstalledData.SelectedFormatsAndModalitiesRow selectedFormatsAndModalitiesRow in this.pciData.SelectedFormatsAndModalities.Rows)
 			{
 				DataRow[] rows2 = fullFormatListing.Select(string.Concat(new object[]
 				{
@@ -469,16 +469,16 @@ namespace ZenlaDex.ConfigArea
 			// Film sizes can repeat a format name, so names are de-duplicated before the cross
 			// product.
 			ArrayList formatNames = new ArrayList();
-			foreach (PrinterConfigSupportedData.SupportedFormatsForFilmSizesRow supportedFormatsForFilmSizesRow in ((PrinterConfigSupportedData.SupportedFormatsForFilmSizesDataTable)this.pcsData.SupportedFormatsForFilmSizes).Rows)
+			foreach (PrinterConfigSupportedData.SupportedFormatsForFilmSizesRow supportedFormatsForFilmSizesRow in this.pcsData.SupportedFormatsForFilmSizes.Rows)
 			{
 				if (!formatNames.Contains(supportedFormatsForFilmSizesRow.FormatName_DB))
 				{
 					formatNames.Add(supportedFormatsForFilmSizesRow.FormatName_DB);
 				}
 			}
-			DataTable dataTable = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Clone();
+			DataTable dataTable = this.pciData.SelectedFormatsAndModalities.Clone();
 			dataTable.Clear();
-			foreach (PrinterConfigSupportedData.AvailableModalitiesAndStationsRow availableModalitiesAndStationsRow in ((PrinterConfigSupportedData.AvailableModalitiesAndStationsDataTable)this.pcsData.AvailableModalitiesAndStations).Rows)
+			foreach (PrinterConfigSupportedData.AvailableModalitiesAndStationsRow availableModalitiesAndStationsRow in this.pcsData.AvailableModalitiesAndStations.Rows)
 			{
 				for (int k = 0; k < formatNames.Count; k++)
 				{
@@ -492,10 +492,10 @@ namespace ZenlaDex.ConfigArea
 					dataRow["Selected"] = "F";
 					// When the modality has its own entries, only its own row for this format sets
 					// Selected; a format it does not list stays "F".
-					DataRow[] matchingRows = ((PrinterConfigSupportedData.SupportedFormatsAndModalitiesDataTable)this.pcsData.SupportedFormatsAndModalities).Select("Modality_DB = '" + dataRow["Modality"] + "'");
+					DataRow[] matchingRows = this.pcsData.SupportedFormatsAndModalities.Select("Modality_DB = '" + dataRow["Modality"] + "'");
 					if (matchingRows.Length != 0)
 					{
-						matchingRows = ((PrinterConfigSupportedData.SupportedFormatsAndModalitiesDataTable)this.pcsData.SupportedFormatsAndModalities).Select(string.Concat(new object[]
+						matchingRows = this.pcsData.SupportedFormatsAndModalities.Select(string.Concat(new object[]
 						{
 							"Modality_DB = '",
 							dataRow["Modality"],
@@ -512,7 +512,7 @@ namespace ZenlaDex.ConfigArea
 					{
 						// A modality with no entries at all falls back to the DEFAULT entry for
 						// the format, and to "F" when there is none.
-						matchingRows = ((PrinterConfigSupportedData.SupportedFormatsAndModalitiesDataTable)this.pcsData.SupportedFormatsAndModalities).Select("Modality_DB = 'DEFAULT' and Format_DB = '" + dataRow["Format_DB"] + "'");
+						matchingRows = this.pcsData.SupportedFormatsAndModalities.Select("Modality_DB = 'DEFAULT' and Format_DB = '" + dataRow["Format_DB"] + "'");
 						if (matchingRows.Length != 0)
 						{
 							dataRow["Selected"] = matchingRows[0]["Selected"].ToString();
@@ -524,7 +524,7 @@ namespace ZenlaDex.ConfigArea
 					}
 					// Format_GUI is set only when the format name has a display name in the film
 					// size table.
-					matchingRows = ((PrinterConfigSupportedData.SupportedFormatsForFilmSizesDataTable)this.pcsData.SupportedFormatsForFilmSizes).Select("FormatName_DB = '" + dataRow["Format_DB"] + "'");
+					matchingRows = this.pcsData.SupportedFormatsForFilmSizes.Select("FormatName_DB = '" + dataRow["Format_DB"] + "'");
 					if (matchingRows.Length != 0)
 					{
 						dataRow["Format_GUI"] = matchingRows[0]["FormatName_GUI"].ToString();
@@ -708,7 +708,7 @@ namespace ZenlaDex.ConfigArea
 				return;
 			}
 			bool dataModified = false;
-			DataRow[] modalityRows = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality = '" + this.cboModality.SelectedValue.ToString() + "'");
+			DataRow[] modalityRows = this.pciData.SelectedFormatsAndModalities.Select("Modality = '" + this.cboModality.SelectedValue.ToString() + "'");
 			if (modalityRows.Length != 0)
 			{
 				foreach (DataRow dataRow in modalityRows)
@@ -719,7 +719,7 @@ namespace ZenlaDex.ConfigArea
 						{
 							// A format cannot be unticked while a saved preset for this modality
 							// still uses it.
-							DataRow[] presetRows = ((PrinterConfigInstalledData.PresetsDataTable)this.pciData.Presets).Select(string.Concat(new object[]
+							DataRow[] presetRows = this.pciData.Presets.Select(string.Concat(new object[]
 							{
 								"Modality = '",
 								this.cboModality.ConfigText,
@@ -780,7 +780,7 @@ namespace ZenlaDex.ConfigArea
 		/// </summary>
 		private void cmdBack_Click(object sender, EventArgs e)
 		{
-			((DataSet)this.pciData).AcceptChanges();
+			this.pciData.AcceptChanges();
 			if (this.backButtonEventHandlers != null)
 			{
 				this.backButtonEventHandlers(sender, this.pciData);
@@ -793,7 +793,7 @@ namespace ZenlaDex.ConfigArea
 		/// </summary>
 		private void cmdNext_Click(object sender, EventArgs e)
 		{
-			((DataSet)this.pciData).AcceptChanges();
+			this.pciData.AcceptChanges();
 			if (this.nextButtonEventHandlers != null)
 			{
 				this.nextButtonEventHandlers(sender, this.pciData);
@@ -806,7 +806,7 @@ namespace ZenlaDex.ConfigArea
 		/// </summary>
 		private void updateSelected()
 		{
-			DataRow[] modalityRows = ((PrinterConfigInstalledData.SelectedFormatsAndModalitiesDataTable)this.pciData.SelectedFormatsAndModalities).Select("Modality = '" + this.cboModality.SelectedValue.ToString() + "'");
+			DataRow[] modalityRows = this.pciData.SelectedFormatsAndModalities.Select("Modality = '" + this.cboModality.SelectedValue.ToString() + "'");
 			// Writing the flags must not be mistaken for user edits by the ItemCheck handler.
 			this.loadingData = true;
 			if (modalityRows.Length != 0)

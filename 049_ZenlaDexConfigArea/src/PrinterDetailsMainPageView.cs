@@ -86,7 +86,7 @@ namespace ZenlaDex.ConfigArea
 		{
 			if (!base.Initialize())
 			{
-				log.Error((object)"Initialize(): call to base.Initialize() failed");
+				log.Error("Initialize(): call to base.Initialize() failed");
 				return false;
 			}
 			Dock = DockStyle.Fill;
@@ -807,7 +807,7 @@ namespace ZenlaDex.ConfigArea
 			}
 			catch (WizardStopException ex)
 			{
-				log.Debug((object)"cmdNext_Click: Exception encountered. Attempting to cancel", ex);
+				log.Debug("cmdNext_Click: Exception encountered. Attempting to cancel", ex);
 				if (cancelButtonEvent != null)
 				{
 					cancelButtonEvent(sender);
