@@ -183,7 +183,7 @@ namespace ZenlaDex.ConfigArea
 
 			// When loadLastRole is true, the last role is rebuilt from the rolled-back data.
 			// Otherwise only the name tables are refilled.
-			if (loadLastRole == true)
+			if (loadLastRole)
 				LoadObjectModel(this.roleData, this.previousRoleRow);
 			else
 			{

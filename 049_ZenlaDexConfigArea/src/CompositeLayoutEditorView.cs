@@ -2308,7 +2308,7 @@ namespace ZenlaDex.ConfigArea
             if (Mode.Preview == mode || Mode.Copy == mode) return;
             // A menu that was popped up without a choice still places a frame of the last chosen
             // type when the next click comes.
-            if (wasPoppedUp == true)
+            if (wasPoppedUp)
             {
                 if (_MenuItem.Delete != selMenuItemType)
                 {

@@ -110,7 +110,7 @@ namespace ZenlaDex.ConfigArea
                 if (this.Operations == null) { return false; }
                 foreach(Operation operation in Operations)
                 {
-                    if (operation.DetailLevel == true)
+                    if (operation.DetailLevel)
                     {
                         return true;
                     }

@@ -544,7 +544,7 @@ namespace ZenlaDex.ConfigArea
             // Operations with a colour use the named styles built by
             // OperationRowAndGrid.SetColour. A row counts as selected if either of its cells is in
             // the selection, and then it uses the "Selected" variant.
-            if (keyColouring == true)
+            if (keyColouring)
             {
                 var flexGrid = (C1FlexGridBase) sender;
                 var op = flexGrid.GetData(e.Row, 1) as Operation;

@@ -337,7 +337,7 @@ namespace ZenlaDex.ConfigArea
 				if (trigger == false)
 				{
 					trigger = true;
-					if (ReloadTree == true)
+					if (ReloadTree)
 					{
 						log.Debug("UpdateCurrentStatus: Refreshing the user & role tree and going back to the server");
 						navigatorController.Refresh(true);

@@ -503,7 +503,7 @@ namespace ZenlaDex.ConfigArea
 
             // The checkbox maps to "Y" or "N". The border density is still gathered when borders
             // are off, so the hidden value is kept.
-            if (showBordersCheckBox.Checked == true)
+            if (showBordersCheckBox.Checked)
             {
                 if (newPciData.Presets[(int)0].Trim != "Y")
                 {
@@ -615,7 +615,7 @@ namespace ZenlaDex.ConfigArea
         {
             // While loading, nothing is reported. In ADD mode there is no unsaved-changes
             // indicator, so only the border controls' visibility follows the checkbox.
-            if ((this.loadingData == true) || (this.editMode == PresetDetailsEditMode.ADD))
+            if (this.loadingData || (this.editMode == PresetDetailsEditMode.ADD))
             {
                 if (this.loadingData == false)
                 {
@@ -651,7 +651,7 @@ namespace ZenlaDex.ConfigArea
                 changed = true;
             }
 
-            if (showBordersCheckBox.Checked == true)
+            if (showBordersCheckBox.Checked)
             {
                 if (this.newPciData.Presets[(int)0].Trim != "Y")
                 {

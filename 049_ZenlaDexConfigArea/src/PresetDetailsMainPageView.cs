@@ -942,7 +942,7 @@ namespace ZenlaDex.ConfigArea
                         newPciData.Presets[0].RelatedAeRef = printerAeRef;
                         newPciData.Presets[0].PresetRef = -1;
 
-                        newPciData.Presets[0].UserID = (arrRadio[0].Checked == true) ? userProfileGUID : "system";                        
+                        newPciData.Presets[0].UserID = arrRadio[0].Checked ? userProfileGUID : "system";                        
                         break;
                     case PresetDetailsEditMode.ADD:
                         GatherChanges();

@@ -270,7 +270,7 @@ namespace ZenlaDex.ConfigArea
                 currentPresetRef = pciData.Presets[0].PresetRef;
             }
 
-            if (resetTab == true)
+            if (resetTab)
             {
                 SetTabIndex(0);
             }
@@ -286,7 +286,7 @@ namespace ZenlaDex.ConfigArea
         private void LoadData()
         {
             // only load when do have all the data
-            if (haveInstalledData == true && haveSupportedData == true)
+            if (haveInstalledData && haveSupportedData)
             {
                 updateTabs(selectedPresetRef);
             }

@@ -1053,18 +1053,18 @@ namespace ZenlaDex.ConfigArea
 
                     // When both flags are set, the dual image is shown. Otherwise at most one flag
                     // is true, so only one single image is set.
-                    if (presetColorDefault && presetMonoDefault == true)
+                    if (presetColorDefault && presetMonoDefault)
                     {
                         presetsGrid.SetCellImage(r, this.presetsGrid.Cols["PresetName"].Index, this.imgDualIndicator);
                     }
 
                     else
                     {
-                        if (presetColorDefault == true)
+                        if (presetColorDefault)
                         {
                             presetsGrid.SetCellImage(r, this.presetsGrid.Cols["PresetName"].Index, this.imgColorIndicator);
                         }
-                        if (presetMonoDefault == true)
+                        if (presetMonoDefault)
                         {
                             presetsGrid.SetCellImage(r, this.presetsGrid.Cols["PresetName"].Index, this.imgMonoIndicator);
                         }
@@ -1072,17 +1072,17 @@ namespace ZenlaDex.ConfigArea
 
                     // The printer column uses the same rule with the printer's own default flags.
                     // These are the same on every row of that printer.
-                    if (printerColorDefault && printerMonoDefault == true)
+                    if (printerColorDefault && printerMonoDefault)
                     {
                         presetsGrid.SetCellImage(r, this.presetsGrid.Cols["PrinterName"].Index, this.imgDualIndicator);
                     }
                     else
                     {
-                        if (printerColorDefault == true)
+                        if (printerColorDefault)
                         {
                             presetsGrid.SetCellImage(r, this.presetsGrid.Cols["PrinterName"].Index, this.imgColorIndicator);
                         }
-                        if (printerMonoDefault == true)
+                        if (printerMonoDefault)
                         {
                             presetsGrid.SetCellImage(r, this.presetsGrid.Cols["PrinterName"].Index, this.imgMonoIndicator);
                         }

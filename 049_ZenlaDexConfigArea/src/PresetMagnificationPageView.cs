@@ -495,7 +495,7 @@ namespace ZenlaDex.ConfigArea
 
         foreach (PrinterConfigInstalledData.SelectedMagnificationsRow thisMag in pciData.SelectedMagnifications.Rows)
         {
-          if (thisMag.SelectedB == true)
+          if (thisMag.SelectedB)
           {
             // Each entry is the magnification type and the smoothing type joined by one space, for
             // example "A B". MagnificationChange, GatherChanges and the change check find the
@@ -620,7 +620,7 @@ namespace ZenlaDex.ConfigArea
 
       foreach (PrinterConfigInstalledData.SelectedMagnificationsRow thisMag in pciData.SelectedMagnifications.Rows)
       {
-        if (thisMag.SelectedB == true)
+        if (thisMag.SelectedB)
         {
           string combo = thisMag.MagnificationType + " " + thisMag.SmoothingType;
           if (combo == magnificationSmoothingTypeComboBox.Text)
@@ -649,7 +649,7 @@ namespace ZenlaDex.ConfigArea
     {
       foreach (PrinterConfigInstalledData.SelectedMagnificationsRow thisMag in pciData.SelectedMagnifications.Rows)
       {
-        if (thisMag.SelectedB == true)
+        if (thisMag.SelectedB)
         {
           string combo = thisMag.MagnificationType + " " + thisMag.SmoothingType;
 
@@ -677,7 +677,7 @@ namespace ZenlaDex.ConfigArea
         pciData.Presets[0].SmoothingFactor = smoothingValueNumUpDown.Value.ToString();
       }
 
-      if (trueSizeCheckBox.Checked == true)
+      if (trueSizeCheckBox.Checked)
       {
         if (pciData.Presets[0].TrueSize != "T")
         {
@@ -692,7 +692,7 @@ namespace ZenlaDex.ConfigArea
         }
       }
 
-      if (overrideCassOrientationCheckBox.Checked == true)
+      if (overrideCassOrientationCheckBox.Checked)
       {
         if (pciData.Presets[0].OverrideCassetteOrientation != "T")
         {
@@ -730,7 +730,7 @@ namespace ZenlaDex.ConfigArea
 
       foreach (PrinterConfigInstalledData.SelectedMagnificationsRow thisMag in pciData.SelectedMagnifications.Rows)
       {
-        if (thisMag.SelectedB == true)
+        if (thisMag.SelectedB)
         {
           string combo = thisMag.MagnificationType + " " + thisMag.SmoothingType;
           if (combo == magnificationSmoothingTypeComboBox.Text)
@@ -752,7 +752,7 @@ namespace ZenlaDex.ConfigArea
         modified = true;
       }
 
-      if (trueSizeCheckBox.Checked == true)
+      if (trueSizeCheckBox.Checked)
       {
         if (pciData.Presets[0].TrueSize != "T")
         {
@@ -770,7 +770,7 @@ namespace ZenlaDex.ConfigArea
       // latest true-size value.
       this.overrideCassOrientationCheckBox.Enabled = this.trueSizeCheckBox.Checked;
 
-      if (overrideCassOrientationCheckBox.Checked == true)
+      if (overrideCassOrientationCheckBox.Checked)
       {
         if (pciData.Presets[0].OverrideCassetteOrientation != "T")
         {

@@ -334,7 +334,7 @@ namespace ZenlaDex.ConfigArea
         /// </summary>
         private void model_updatePrinterResult(object sender, bool updateResult, long printerRef)
         {
-            if (updateResult == true)
+            if (updateResult)
             {
                 UpdatePrinterNameLabelModified(false);
                 LoadItem(printerRef);

@@ -313,7 +313,7 @@ namespace ZenlaDex.ConfigArea
                 // A refresh sets this flag. The list-completed handler reloads the list and clears
                 // the flag, so a selection made in between must not load the old list a second
                 // time.
-                if (this.refreshCalled == true)
+                if (this.refreshCalled)
                 {
                     return;
                 }
@@ -409,7 +409,7 @@ namespace ZenlaDex.ConfigArea
             // After a successful removal the whole list is fetched again, which refreshes both the
             // navigator and the details list. After a failure the list stays as it is and only the
             // label reports the error.
-            if (removeSuccess == true)
+            if (removeSuccess)
             {
                 if (this.parentModel != null)
                 {

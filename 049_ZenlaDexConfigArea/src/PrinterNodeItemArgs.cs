@@ -37,7 +37,7 @@ namespace ZenlaDex.ConfigArea
         public void LogDebug()
         {
             // The guard skips building the log strings when debug logging is off.
-            if (log.IsDebugEnabled == true)
+            if (log.IsDebugEnabled)
             {
                 // A null display text is concatenated as empty, so the log shows two quotes with
                 // nothing between them.

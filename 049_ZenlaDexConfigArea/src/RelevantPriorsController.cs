@@ -93,7 +93,7 @@ namespace ZenlaDex.ConfigArea
 			// false so it can keep the user on the screen.
 			bool isValid = view.CheckValidity();
 
-			if( isValid == true )
+			if( isValid )
 			{
 				// A failed save (Save returns false, or the wrapper reports a failure) returns false
 				// as well, so the caller does not take the settings as saved.

@@ -802,7 +802,7 @@ namespace ZenlaDex.ConfigArea
 			if (!InvalidState())
 			{
 				// valid, handle textbox
-				if (e.Button == MouseButtons.Right && tbox.Visible == true)
+				if (e.Button == MouseButtons.Right && tbox.Visible)
 				{
 					// A right click commits any rename in progress before the context menu opens.
 					HideTextBox();

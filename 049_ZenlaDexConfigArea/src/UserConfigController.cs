@@ -1650,7 +1650,7 @@ namespace ZenlaDex.ConfigArea
                 userConfigNavigatorController.view.UpdateUserNameInTree(userProfileDn, newname);
             }
             else
-                if ((retValue == -3) && (UpdateRoles != false))
+                if ((retValue == -3) && UpdateRoles)
                 {//If the password update has failed(i.e , retValue = -3) , but the profile name update has succeeded then update the user interface with the updated user profile name. 
                     //return password-less retUserData
                     retUserData.User[0].SetPasswordNull();

@@ -762,7 +762,7 @@ namespace ZenlaDex.ConfigArea
         void OnViewShowDifferencesChanged(object sender, bool showDifferences)
         {
             // Nothing is cleared when the differences are switched off.
-            if (showDifferences == true)
+            if (showDifferences)
             {
                 view.SetDifferences(model.GetDifferingNodes());
             }

@@ -311,7 +311,7 @@ namespace ZenlaDex.ConfigArea
                 // Only checked while the box is enabled, so with auto-refresh off any number
                 // passes; 59 and below fail, 60 is the first accepted value. A non-numeric or
                 // empty entry throws from Convert.ToInt32 and is caught as invalid.
-                if (txtPollingFrequency.Enabled == true && Convert.ToInt32(txtPollingFrequency.Text) <= 59)
+                if (txtPollingFrequency.Enabled && Convert.ToInt32(txtPollingFrequency.Text) <= 59)
                 {
                     bIsValid = false;
                 }
@@ -322,7 +322,7 @@ namespace ZenlaDex.ConfigArea
             }
 
             // The data is valid
-            if (bIsValid == true)
+            if (bIsValid)
             {
                 errProvider.SetError(txtPollingFrequency, "");
             }
@@ -414,7 +414,7 @@ namespace ZenlaDex.ConfigArea
 
             // Sign-off authentication is editable only when the RIS query returns true; the box
             // also starts hidden.
-            if (RisUtilities.Instance.QueryForDalmetroRis() == true)
+            if (RisUtilities.Instance.QueryForDalmetroRis())
             {
                 this.chkReportSignOffAuthentication.Enabled = true;
             }
@@ -430,8 +430,8 @@ namespace ZenlaDex.ConfigArea
         private void SetupHintVisibilities()
         {
             // Hints appear only on enterprise-enabled sites while auto-refresh is on.
-            this.labelLocalHint.Visible = ((ApplicationConfiguration.Current.SiteInformation.EnterpriseEnabled == true) && chkKeepUpToDate.Checked);
-            this.labelOtherHint.Visible = ((ApplicationConfiguration.Current.SiteInformation.EnterpriseEnabled == true) && chkKeepUpToDate.Checked);
+            this.labelLocalHint.Visible = (ApplicationConfiguration.Current.SiteInformation.EnterpriseEnabled && chkKeepUpToDate.Checked);
+            this.labelOtherHint.Visible = (ApplicationConfiguration.Current.SiteInformation.EnterpriseEnabled && chkKeepUpToDate.Checked);
         }
 
         private void controlStateChanged(object sender, EventArgs e)

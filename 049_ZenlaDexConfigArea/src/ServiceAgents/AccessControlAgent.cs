@@ -127,15 +127,15 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
         {
             // Each worker field is null except while its fetch runs, because the completion
             // handlers clear it.
-            if (this.permissionsWorker != null && this.permissionsWorker.WorkerSupportsCancellation == true)
+            if (this.permissionsWorker != null && this.permissionsWorker.WorkerSupportsCancellation)
             {
                 this.permissionsWorker.CancelAsync();
             }
-            if (this.accessControlRulesWorker != null && this.accessControlRulesWorker.WorkerSupportsCancellation == true)
+            if (this.accessControlRulesWorker != null && this.accessControlRulesWorker.WorkerSupportsCancellation)
             {
                 this.accessControlRulesWorker.CancelAsync();
             }
-            if (this.operationsWorker != null && this.operationsWorker.WorkerSupportsCancellation == true)
+            if (this.operationsWorker != null && this.operationsWorker.WorkerSupportsCancellation)
             {
                 this.operationsWorker.CancelAsync();
             }

@@ -78,7 +78,7 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
             // Retreive all the licenses, both white and black lists
             entityKey = entityID;
 
-            if (asynchronous == true)
+            if (asynchronous)
             {
                 backgroundWorker.RunWorkerAsync();
             }

@@ -123,7 +123,7 @@ namespace ZenlaDex.AtAGlance.Config
 				&& msg.Name.Length > 0)
 			{
 				// if there are unsaved changes save them.
-				if (isDirty == true)
+				if (isDirty)
 				{
 					// try to save messages. If the save is cancelled
 					// do not load the message
