@@ -403,23 +403,23 @@ namespace ZenlaDex.ConfigArea
             // Printer limits arrive as strings. A value that is not numeric makes Convert.ToInt32
             // throw. Maximum and Minimum are set before Value because NumericUpDown rejects a
             // Value outside its range.
-            maxDensityNumUpDown.Maximum = (decimal)Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMAX);
-            maxDensityNumUpDown.Minimum = (decimal)Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMIN);
+            maxDensityNumUpDown.Maximum = Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMAX);
+            maxDensityNumUpDown.Minimum = Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMIN);
             // Setting Value raises ValueChanged, which pushes this value into the other controls'
             // Maximum. The cascade runs even during loading; only the modified check is skipped.
-            maxDensityNumUpDown.Value = (decimal)Convert.ToInt32(this.newPciData.Presets[(int)0].DensityMaximum);
-            minDensityNumUpDown.Maximum = (decimal)Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMAX);
-            minDensityNumUpDown.Minimum = (decimal)Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMIN);
-            minDensityNumUpDown.Value = (decimal)Convert.ToInt32(this.newPciData.Presets[(int)0].DensityMinimum);
+            maxDensityNumUpDown.Value = Convert.ToInt32(this.newPciData.Presets[0].DensityMaximum);
+            minDensityNumUpDown.Maximum = Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMAX);
+            minDensityNumUpDown.Minimum = Convert.ToInt32(this.pcsData.AvailablePrinterData[0].DensityMIN);
+            minDensityNumUpDown.Value = Convert.ToInt32(this.newPciData.Presets[0].DensityMinimum);
             // Empty-space and border density are bounded by the preset's own max and min, not by
             // the printer limits. For example, a printer range of 0 to 300 with a preset of 20 to
             // 250 allows only 20 to 250 here.
-            emptySpaceDensityNumUpDown.Maximum = (decimal)Convert.ToInt32(this.newPciData.Presets[(int)0].DensityMaximum);
-            emptySpaceDensityNumUpDown.Minimum = (decimal)Convert.ToInt32(this.newPciData.Presets[(int)0].DensityMinimum);
-            emptySpaceDensityNumUpDown.Value = (decimal)Convert.ToInt32(this.newPciData.Presets[(int)0].NonExpDensity);
+            emptySpaceDensityNumUpDown.Maximum = Convert.ToInt32(this.newPciData.Presets[0].DensityMaximum);
+            emptySpaceDensityNumUpDown.Minimum = Convert.ToInt32(this.newPciData.Presets[0].DensityMinimum);
+            emptySpaceDensityNumUpDown.Value = Convert.ToInt32(this.newPciData.Presets[0].NonExpDensity);
             // Only an exact "Y" means borders are shown. Any other value, including empty, hides
             // the border density controls and is written back as "N" on gather.
-            if (this.newPciData.Presets[(int)0].Trim == "Y")
+            if (this.newPciData.Presets[0].Trim == "Y")
             {
                 showBordersCheckBox.Checked = true;
                 borderDensityNumUpDown.Visible = true;
@@ -430,9 +430,9 @@ namespace ZenlaDex.ConfigArea
                 borderDensityNumUpDown.Visible = false;
             }
             borderDensityLabel.Visible = borderDensityNumUpDown.Visible;
-            borderDensityNumUpDown.Maximum = (decimal)Convert.ToInt32(this.newPciData.Presets[(int)0].DensityMaximum);
-            borderDensityNumUpDown.Minimum = (decimal)Convert.ToInt32(this.newPciData.Presets[(int)0].DensityMinimum);
-            borderDensityNumUpDown.Value = (decimal)Convert.ToInt32(this.newPciData.Presets[(int)0].BorderDensity);
+            borderDensityNumUpDown.Maximum = Convert.ToInt32(this.newPciData.Presets[0].DensityMaximum);
+            borderDensityNumUpDown.Minimum = Convert.ToInt32(this.newPciData.Presets[0].DensityMinimum);
+            borderDensityNumUpDown.Value = Convert.ToInt32(this.newPciData.Presets[0].BorderDensity);
         }
 
         private void SetupNew()
@@ -440,7 +440,7 @@ namespace ZenlaDex.ConfigArea
             // If any one of the four values is empty, all four are reset together, so a partly
             // filled new preset loses its other values. Both densities get the middle of the
             // printer range: printer max 300 and min 100 give 100 + (300-100)/2 = 200.
-            PrinterConfigInstalledData.PresetsRow targetRow = this.newPciData.Presets[(int)0];
+            PrinterConfigInstalledData.PresetsRow targetRow = this.newPciData.Presets[0];
             foreach (PrinterConfigInstalledData.PresetsRow presetRow in this.newPciData.Presets.Rows)
             {
                 if (presetRow.PresetRef == this.targetPreset)
@@ -486,41 +486,41 @@ namespace ZenlaDex.ConfigArea
             // The comparison is on strings, so a stored "150" matches a control value of 150. A
             // stored value written differently from decimal.ToString, such as "0150", counts as
             // different and is rewritten.
-            if (newPciData.Presets[(int)0].DensityMaximum != maxDensityNumUpDown.Value.ToString())
+            if (newPciData.Presets[0].DensityMaximum != maxDensityNumUpDown.Value.ToString())
             {
-                newPciData.Presets[(int)0].DensityMaximum = maxDensityNumUpDown.Value.ToString();
+                newPciData.Presets[0].DensityMaximum = maxDensityNumUpDown.Value.ToString();
             }
 
-            if (newPciData.Presets[(int)0].DensityMinimum != minDensityNumUpDown.Value.ToString())
+            if (newPciData.Presets[0].DensityMinimum != minDensityNumUpDown.Value.ToString())
             {
-                newPciData.Presets[(int)0].DensityMinimum = minDensityNumUpDown.Value.ToString();
+                newPciData.Presets[0].DensityMinimum = minDensityNumUpDown.Value.ToString();
             }
 
-            if (newPciData.Presets[(int)0].NonExpDensity != emptySpaceDensityNumUpDown.Value.ToString())
+            if (newPciData.Presets[0].NonExpDensity != emptySpaceDensityNumUpDown.Value.ToString())
             {
-                newPciData.Presets[(int)0].NonExpDensity = emptySpaceDensityNumUpDown.Value.ToString();
+                newPciData.Presets[0].NonExpDensity = emptySpaceDensityNumUpDown.Value.ToString();
             }
 
             // The checkbox maps to "Y" or "N". The border density is still gathered when borders
             // are off, so the hidden value is kept.
             if (showBordersCheckBox.Checked)
             {
-                if (newPciData.Presets[(int)0].Trim != "Y")
+                if (newPciData.Presets[0].Trim != "Y")
                 {
-                    newPciData.Presets[(int)0].Trim = "Y";
+                    newPciData.Presets[0].Trim = "Y";
                 }
             }
             else
             {
-                if (newPciData.Presets[(int)0].Trim != "N")
+                if (newPciData.Presets[0].Trim != "N")
                 {
-                    newPciData.Presets[(int)0].Trim = "N";
+                    newPciData.Presets[0].Trim = "N";
                 }
             }
 
-            if (newPciData.Presets[(int)0].BorderDensity != borderDensityNumUpDown.Value.ToString())
+            if (newPciData.Presets[0].BorderDensity != borderDensityNumUpDown.Value.ToString())
             {
-                newPciData.Presets[(int)0].BorderDensity = borderDensityNumUpDown.Value.ToString();
+                newPciData.Presets[0].BorderDensity = borderDensityNumUpDown.Value.ToString();
             }
         }
 
@@ -631,36 +631,36 @@ namespace ZenlaDex.ConfigArea
             // loaded value clears the flag again.
             bool changed = false;
 
-            if (this.newPciData.Presets[(int)0].DensityMaximum != maxDensityNumUpDown.Value.ToString())
+            if (this.newPciData.Presets[0].DensityMaximum != maxDensityNumUpDown.Value.ToString())
             {
                 changed = true;
             }
 
-            if (this.newPciData.Presets[(int)0].DensityMinimum != minDensityNumUpDown.Value.ToString())
+            if (this.newPciData.Presets[0].DensityMinimum != minDensityNumUpDown.Value.ToString())
             {
                 changed = true;
             }
 
-            if (this.newPciData.Presets[(int)0].NonExpDensity != emptySpaceDensityNumUpDown.Value.ToString())
+            if (this.newPciData.Presets[0].NonExpDensity != emptySpaceDensityNumUpDown.Value.ToString())
             {
                 changed = true;
             }
 
-            if (this.newPciData.Presets[(int)0].BorderDensity != borderDensityNumUpDown.Value.ToString())
+            if (this.newPciData.Presets[0].BorderDensity != borderDensityNumUpDown.Value.ToString())
             {
                 changed = true;
             }
 
             if (showBordersCheckBox.Checked)
             {
-                if (this.newPciData.Presets[(int)0].Trim != "Y")
+                if (this.newPciData.Presets[0].Trim != "Y")
                 {
                     changed = true;
                 }
             }
             else
             {
-                if (this.newPciData.Presets[(int)0].Trim != "N")
+                if (this.newPciData.Presets[0].Trim != "N")
                 {
                     changed = true;
                 }
