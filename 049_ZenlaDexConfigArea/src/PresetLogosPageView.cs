@@ -611,7 +611,7 @@ namespace ZenlaDex.ConfigArea
 			
 			// Add and copy are step 6 of 7 in the wizard. EDIT clears this text and shows only
 			// Save, with no Back or Next.
-			string alllength = LR.GetString("LR_STEP_BLAH_OF_BLAH", "6", "7");
+			string stepOfSteps = LR.GetString("LR_STEP_BLAH_OF_BLAH", "6", "7");
 
 			switch (editMode)
 			{
@@ -623,14 +623,14 @@ namespace ZenlaDex.ConfigArea
 					LoadEditData();	
 					break;
 				case PresetDetailsEditMode.ADD:
-					stepLabel.Text = LR.GetString("LR_ADDING_A_NEW_PRESET") + " " + alllength;
+					stepLabel.Text = LR.GetString("LR_ADDING_A_NEW_PRESET") + " " + stepOfSteps;
 					cmdNext.Visible = true;
 					cmdBack.Visible = true;
 					cmdSave.Visible = false;
 					LoadEditData();		
 					break;
 				case PresetDetailsEditMode.COPY:
-					stepLabel.Text = LR.GetString("LR_COPYING_PRESET") + " " + alllength;
+					stepLabel.Text = LR.GetString("LR_COPYING_PRESET") + " " + stepOfSteps;
 					cmdNext.Visible = true;
 					cmdBack.Visible = true;
 					cmdSave.Visible = false;

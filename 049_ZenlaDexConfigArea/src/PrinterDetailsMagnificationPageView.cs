@@ -386,7 +386,7 @@ namespace ZenlaDex.ConfigArea
 			cmdSave.Enabled = false;
 			
 			// The step label for ADD and COPY always shows step 5 of 8.
-			string LR_STEP_X_OF_7 = LR.GetString("LR_STEP_BLAH_OF_BLAH", "5", "8");
+			string stepOfSteps = LR.GetString("LR_STEP_BLAH_OF_BLAH", "5", "8");
 			switch (editMode)
 			{
 				case (PrinterDetailsEditMode.EDIT):
@@ -403,7 +403,7 @@ namespace ZenlaDex.ConfigArea
 				}
 				case (PrinterDetailsEditMode.ADD):
 				{
-					stepLabel.Text = LR.GetString("LR_ADDING_A_NEW_PRINTER") + " " + LR_STEP_X_OF_7;
+					stepLabel.Text = LR.GetString("LR_ADDING_A_NEW_PRINTER") + " " + stepOfSteps;
 					cmdNext.Visible = true;
 					cmdSave.Visible = false;
 					cmdBack.Visible = true;
@@ -413,7 +413,7 @@ namespace ZenlaDex.ConfigArea
 				}
 				case (PrinterDetailsEditMode.COPY):
 				{
-					stepLabel.Text = LR.GetString("LR_COPYING_PRINTER", sourcePrinterAlias) + " " + LR_STEP_X_OF_7;
+					stepLabel.Text = LR.GetString("LR_COPYING_PRINTER", sourcePrinterAlias) + " " + stepOfSteps;
 					cmdNext.Visible = true;
 					cmdBack.Visible = true;
 					cmdSave.Visible = false;
