@@ -424,14 +424,7 @@ namespace ZenlaDex.ConfigArea
 			}
 			foreach (DataRow dataRow in fullFormatListing.Rows)
 			{
-				DataRow[] rows = this.pciData.SelectedFormatsAndModalities.Select(string.Concat(new object[]
-				{
-					"Modality = '",
-					dataRow["Modality"],
-					"' and Format_DB = '",
-					dataRow["Format_DB"],
-					"'"
-				}));
+				DataRow[] rows = this.pciData.SelectedFormatsAndModalities.Select("Modality = '" + dataRow["Modality"] + "' and Format_DB = '" + dataRow["Format_DB"] + "'");
 				// ImportRow keeps the row state of the source, and the listing rows were added
 				// with Rows.Add, so imported rows stay in the Added state; LoadData relies on that
 				// to detect changes.
@@ -442,14 +435,7 @@ namespace ZenlaDex.ConfigArea
 			}
 			foreach (PrinterConfigInstalledData.SelectedFormatsAndModalitiesRow selectedFormatsAndModalitiesRow in this.pciData.SelectedFormatsAndModalities.Rows)
 			{
-				DataRow[] rows2 = fullFormatListing.Select(string.Concat(new object[]
-				{
-					"Modality = '",
-					selectedFormatsAndModalitiesRow["Modality"],
-					"' and Format_DB = '",
-					selectedFormatsAndModalitiesRow["Format_DB"],
-					"'"
-				}));
+				DataRow[] rows2 = fullFormatListing.Select("Modality = '" + selectedFormatsAndModalitiesRow["Modality"] + "' and Format_DB = '" + selectedFormatsAndModalitiesRow["Format_DB"] + "'");
 				if (rows2.Length == 0)
 				{
 					Console.Write("Removing : " + selectedFormatsAndModalitiesRow["Modality"]);
@@ -495,14 +481,7 @@ namespace ZenlaDex.ConfigArea
 					DataRow[] matchingRows = this.pcsData.SupportedFormatsAndModalities.Select("Modality_DB = '" + dataRow["Modality"] + "'");
 					if (matchingRows.Length != 0)
 					{
-						matchingRows = this.pcsData.SupportedFormatsAndModalities.Select(string.Concat(new object[]
-						{
-							"Modality_DB = '",
-							dataRow["Modality"],
-							"' and Format_DB = '",
-							dataRow["Format_DB"],
-							"'"
-						}));
+						matchingRows = this.pcsData.SupportedFormatsAndModalities.Select("Modality_DB = '" + dataRow["Modality"] + "' and Format_DB = '" + dataRow["Format_DB"] + "'");
 						if (matchingRows.Length != 0)
 						{
 							dataRow["Selected"] = matchingRows[0]["Selected"].ToString();
@@ -719,14 +698,7 @@ namespace ZenlaDex.ConfigArea
 						{
 							// A format cannot be unticked while a saved preset for this modality
 							// still uses it.
-							DataRow[] presetRows = this.pciData.Presets.Select(string.Concat(new object[]
-							{
-								"Modality = '",
-								this.cboModality.ConfigText,
-								"' and FormatName = '",
-								dataRow["Format_DB"],
-								"'"
-							}));
+							DataRow[] presetRows = this.pciData.Presets.Select("Modality = '" + this.cboModality.ConfigText + "' and FormatName = '" + dataRow["Format_DB"] + "'");
 							if (presetRows.Length != 0)
 							{
 								string message = LR.GetString("LR_PRINTER_MODALITY_DEPENDENCY") + "\n" + LR.GetString("LR_PRINTER_PRESET_DELETE_WARNING");
