@@ -188,17 +188,17 @@ namespace ZenlaDex.ConfigArea
         /// <returns></returns>
         public bool HasValidationErrors()
         {
-            bool flag = false;
+            bool hasErrors = false;
             // Any item with a non-empty validation message counts as an error.
             if (lbPermissions.Items.Count > 0)
                 foreach (Permission p in lbPermissions.Items)
                     if (p.ValidationMessage != null && p.ValidationMessage.Length > 0)
                     {
-                        flag = true;
+                        hasErrors = true;
                         break;
                     }
 
-            return flag;
+            return hasErrors;
         }
 
         /// <summary>
