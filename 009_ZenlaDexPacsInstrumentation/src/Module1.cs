@@ -8,7 +8,7 @@ namespace ZenlaDex.Pacs.Instrumentation
     /// The helpers Timestamp calls on its native block, written as managed code. _time holds the
     /// local wall-clock time in DateTime ticks and _precision_ticks the high resolution counter
     /// (Stopwatch ticks), which elapsed times and comparisons use. The calendar fields are filled
-    /// from _time on first read (np), which sets _is_reset_time.
+    /// from _time on first read (FillCalendarFields), which sets _is_reset_time.
     /// </summary>
     internal static unsafe class Module1
     {
@@ -28,7 +28,7 @@ namespace ZenlaDex.Pacs.Instrumentation
         /// <summary>
         /// Initialises the block with the current time.
         /// </summary>
-        public static Timestamp.timestamp_class* ni(Timestamp.timestamp_class* p)
+        public static Timestamp.timestamp_class* Init(Timestamp.timestamp_class* p)
         {
             long precisionTicks = Stopwatch.GetTimestamp();
             Set(p, (ulong)DateTime.Now.Ticks, precisionTicks);
@@ -38,7 +38,7 @@ namespace ZenlaDex.Pacs.Instrumentation
         /// <summary>
         /// Initialises the block with the time the high resolution counter stood at precisionTickCount.
         /// </summary>
-        public static Timestamp.timestamp_class* ni(Timestamp.timestamp_class* p, long precisionTickCount)
+        public static Timestamp.timestamp_class* Init(Timestamp.timestamp_class* p, long precisionTickCount)
         {
             long nowPrecision = Stopwatch.GetTimestamp();
             long now = DateTime.Now.Ticks;
@@ -50,7 +50,7 @@ namespace ZenlaDex.Pacs.Instrumentation
         /// <summary>
         /// Initialises the block as a copy of src.
         /// </summary>
-        public static Timestamp.timestamp_class* ni(Timestamp.timestamp_class* p, Timestamp.timestamp_class* src)
+        public static Timestamp.timestamp_class* Init(Timestamp.timestamp_class* p, Timestamp.timestamp_class* src)
         {
             *p = *src;
             return p;
@@ -59,7 +59,7 @@ namespace ZenlaDex.Pacs.Instrumentation
         /// <summary>
         /// Fills the calendar fields from _time.
         /// </summary>
-        public static void np(Timestamp.timestamp_class* p)
+        public static void FillCalendarFields(Timestamp.timestamp_class* p)
         {
             DateTime time = new DateTime((long)p->_time);
             p->_year = (ushort)time.Year;
@@ -77,27 +77,27 @@ namespace ZenlaDex.Pacs.Instrumentation
         /// <summary>
         /// Assigns src to p.
         /// </summary>
-        public static void nr(Timestamp.timestamp_class* p, Timestamp.timestamp_class* src)
+        public static void Assign(Timestamp.timestamp_class* p, Timestamp.timestamp_class* src)
         {
             *p = *src;
         }
 
-        public static bool ns(Timestamp.timestamp_class* p1, Timestamp.timestamp_class* p2)
+        public static bool AreEqual(Timestamp.timestamp_class* p1, Timestamp.timestamp_class* p2)
         {
             return p1->_precision_ticks == p2->_precision_ticks;
         }
 
-        public static bool nt(Timestamp.timestamp_class* p1, Timestamp.timestamp_class* p2)
+        public static bool AreNotEqual(Timestamp.timestamp_class* p1, Timestamp.timestamp_class* p2)
         {
             return p1->_precision_ticks != p2->_precision_ticks;
         }
 
-        public static bool nu(Timestamp.timestamp_class* p1, Timestamp.timestamp_class* p2)
+        public static bool IsEarlier(Timestamp.timestamp_class* p1, Timestamp.timestamp_class* p2)
         {
             return p1->_precision_ticks < p2->_precision_ticks;
         }
 
-        public static bool nv(Timestamp.timestamp_class* p1, Timestamp.timestamp_class* p2)
+        public static bool IsLater(Timestamp.timestamp_class* p1, Timestamp.timestamp_class* p2)
         {
             return p1->_precision_ticks > p2->_precision_ticks;
         }
@@ -105,15 +105,15 @@ namespace ZenlaDex.Pacs.Instrumentation
         /// <summary>
         /// Sets the block to the current time again.
         /// </summary>
-        public static void nw(Timestamp.timestamp_class* p)
+        public static void Reset(Timestamp.timestamp_class* p)
         {
-            ni(p);
+            Init(p);
         }
 
         /// <summary>
         /// Milliseconds from start to p.
         /// </summary>
-        public static long nx(Timestamp.timestamp_class* p, Timestamp.timestamp_class* start)
+        public static long ElapsedMilliseconds(Timestamp.timestamp_class* p, Timestamp.timestamp_class* start)
         {
             long ticks = (long)p->_precision_ticks - (long)start->_precision_ticks;
             return (long)(ticks * (1000.0 / Stopwatch.Frequency));

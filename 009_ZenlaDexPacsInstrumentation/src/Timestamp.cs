@@ -46,7 +46,7 @@ namespace ZenlaDex.Pacs.Instrumentation
             try
             {
                 m_timestamp = (temp != (timestamp_class*)0
-                    ? Module1.ni(temp, src.m_timestamp)
+                    ? Module1.Init(temp, src.m_timestamp)
                     : (timestamp_class*)0);
             }
             catch
@@ -67,7 +67,7 @@ namespace ZenlaDex.Pacs.Instrumentation
             try
             {
                 m_timestamp = (temp != (timestamp_class*)0
-                  ? Module1.ni(temp, precisionTickCount)
+                  ? Module1.Init(temp, precisionTickCount)
                   : (timestamp_class*)0);
             }
             catch
@@ -86,7 +86,7 @@ namespace ZenlaDex.Pacs.Instrumentation
             try
             {
                 m_timestamp = (temp != (timestamp_class*)0
-                            ? Module1.ni(temp)
+                            ? Module1.Init(temp)
                             : (timestamp_class*)0);
             }
             catch
@@ -107,11 +107,11 @@ namespace ZenlaDex.Pacs.Instrumentation
             {
                 timestamp_class* pInstance = m_timestamp;
 
-                // Byte 34 is _is_reset_time. When it is zero, Module1.np runs on the block before
+                // Byte 34 is _is_reset_time. When it is zero, Module1.FillCalendarFields runs on the block before
                 // the field is read.
                 if (*((byte*)pInstance + 34) == 0)
                 {
-                    Module1.np(pInstance);
+                    Module1.FillCalendarFields(pInstance);
                 }
 
                 return *(((System.UInt16*)((IntPtr)pInstance + 16)));
@@ -125,7 +125,7 @@ namespace ZenlaDex.Pacs.Instrumentation
 
                 if (*((byte*)pInstance + 34) == 0)
                 {
-                    Module1.np(pInstance);
+                    Module1.FillCalendarFields(pInstance);
                 }
 
                 return *(((System.UInt16*)((IntPtr)pInstance + 18)));
@@ -139,7 +139,7 @@ namespace ZenlaDex.Pacs.Instrumentation
 
                 if (*((byte*)pInstance + 34) == 0)
                 {
-                    Module1.np(pInstance);
+                    Module1.FillCalendarFields(pInstance);
                 }
 
                 return *(((System.UInt16*)((IntPtr)pInstance + 22)));
@@ -153,7 +153,7 @@ namespace ZenlaDex.Pacs.Instrumentation
 
                 if (*((byte*)pInstance + 34) == 0)
                 {
-                    Module1.np(pInstance);
+                    Module1.FillCalendarFields(pInstance);
                 }
 
                 // Offset 20 is _dayofweek, which sits before _day (22) in the layout.
@@ -168,7 +168,7 @@ namespace ZenlaDex.Pacs.Instrumentation
 
                 if (*((byte*)pInstance + 34) == 0)
                 {
-                    Module1.np(pInstance);
+                    Module1.FillCalendarFields(pInstance);
                 }
 
                 return *(((System.UInt16*)((IntPtr)pInstance + 24)));
@@ -182,7 +182,7 @@ namespace ZenlaDex.Pacs.Instrumentation
 
                 if (*((byte*)pInstance + 34) == 0)
                 {
-                    Module1.np(pInstance);
+                    Module1.FillCalendarFields(pInstance);
                 }
 
                 return *(((System.UInt16*)((IntPtr)pInstance + 26)));
@@ -196,7 +196,7 @@ namespace ZenlaDex.Pacs.Instrumentation
 
                 if (*((byte*)pInstance + 34) == 0)
                 {
-                    Module1.np(pInstance);
+                    Module1.FillCalendarFields(pInstance);
                 }
 
                 return *(((System.UInt16*)((IntPtr)pInstance + 28)));
@@ -210,7 +210,7 @@ namespace ZenlaDex.Pacs.Instrumentation
 
                 if (*((byte*)pInstance + 34) == 0)
                 {
-                    Module1.np(pInstance);
+                    Module1.FillCalendarFields(pInstance);
                 }
 
                 return *(((System.UInt16*)((IntPtr)pInstance + 30)));
@@ -224,7 +224,7 @@ namespace ZenlaDex.Pacs.Instrumentation
 
                 if (*((byte*)pInstance + 34) == 0)
                 {
-                    Module1.np(pInstance);
+                    Module1.FillCalendarFields(pInstance);
                 }
 
                 return *(((System.UInt16*)((IntPtr)pInstance + 32)));
@@ -247,12 +247,12 @@ namespace ZenlaDex.Pacs.Instrumentation
         //functions
         unsafe public void Reset()
         {
-            Module1.nw(m_timestamp);
+            Module1.Reset(m_timestamp);
         }
         unsafe public long ElapsedTimeInMilliseconds(Timestamp startingTime)
         {
             // startingTime must be non-null, because its pointer is dereferenced directly.
-            return Module1.nx(m_timestamp, startingTime.m_timestamp);
+            return Module1.ElapsedMilliseconds(m_timestamp, startingTime.m_timestamp);
         }
 
         //operators overloading
@@ -262,12 +262,12 @@ namespace ZenlaDex.Pacs.Instrumentation
         {
             // Both operands must be non-null; every comparison operator reads m_timestamp from
             // each side.
-            return Module1.nu(src1.m_timestamp, src2.m_timestamp);
+            return Module1.IsEarlier(src1.m_timestamp, src2.m_timestamp);
         }
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public static bool operator >(Timestamp src1, Timestamp src2)
         {
-            return Module1.nv(src1.m_timestamp, src2.m_timestamp);
+            return Module1.IsLater(src1.m_timestamp, src2.m_timestamp);
         }
         [return: MarshalAs(UnmanagedType.U1)]
 
@@ -275,19 +275,19 @@ namespace ZenlaDex.Pacs.Instrumentation
         {
             // Comparing against null throws rather than returning false, since src1.m_timestamp
             // and src2.m_timestamp are read directly.
-            return Module1.ns(src1.m_timestamp, src2.m_timestamp);
+            return Module1.AreEqual(src1.m_timestamp, src2.m_timestamp);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
 
         unsafe public static bool operator !=(Timestamp src1, Timestamp src2)
         {
-            return Module1.nt(src1.m_timestamp, src2.m_timestamp);
+            return Module1.AreNotEqual(src1.m_timestamp, src2.m_timestamp);
         }
 
         unsafe public Timestamp op_Assign(Timestamp src)
         {
-            Module1.nr(m_timestamp,src.m_timestamp);
+            Module1.Assign(m_timestamp,src.m_timestamp);
             // Returns this so that assignments can be chained.
             return this;
         }
