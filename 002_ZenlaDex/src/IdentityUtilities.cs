@@ -17,15 +17,15 @@ namespace ZenlaDex
 		/// <returns></returns>
 		public static int CombineHashCodes(params object[] objects)
 		{
-			int num = 0;
+			int hash = 0;
 			for (int i = 0; i < objects.Length; ++i)
 			{
 				// Multiplies by 33, then XORs, so order matters. For entry hashes 1 and 2: 0^1 =
 				// 1, then 33^2 = 35. Overflow wraps.
-				num = (num << 5) + num;
-				num = num ^ IdentityUtilities.GetEntryHash(objects[i]);
+				hash = (hash << 5) + hash;
+				hash = hash ^ IdentityUtilities.GetEntryHash(objects[i]);
 			}
-			return num;
+			return hash;
 		}
 		// Get the hashcode for a given object, or a fixed value if it's null.
 		private static int GetEntryHash(object entry)

@@ -56,22 +56,22 @@ namespace ZenlaDex.Data
     {
       get
       {
-        bool flag = false;
+        bool isLdap = false;
 
         if (this.Location != null && this.Location.Count > 0)
         {
           if (this.Location[0].Scheme.Equals("ldap") || this.Location[0].Scheme.Equals("ldaps"))
           {
-            flag = true;
+            isLdap = true;
           }
         }
         
         if (this.PoolName != null && this.PoolName.Length > 0)
         {
-          flag = true;
+          isLdap = true;
         }
 
-        return flag;
+        return isLdap;
       }
     }
   }
