@@ -217,7 +217,7 @@ namespace ZenlaDex.Security.AccessControl.Data
                 for (int i = 0; i < size; i++)
                 {
 
-                    if (capabilities[i] != (bool)c.capabilities[i])
+                    if (capabilities[i] != c.capabilities[i])
                     {
 
                         return false;
