@@ -41,8 +41,7 @@ namespace ZenlaDex.Security.Certificates {
         /// </remarks>
         public String Algorithm {
             get {
-                String resultString = algorithm;
-                return resultString;
+                return algorithm;
             }
 
             set {
@@ -59,8 +58,7 @@ namespace ZenlaDex.Security.Certificates {
         /// </remarks>
         public String Provider {
             get {
-                String resultString = provider;
-                return resultString;
+                return provider;
             }
 
             set {
@@ -77,8 +75,7 @@ namespace ZenlaDex.Security.Certificates {
         /// </remarks>
         public int KeyLength {
             get {
-                int result = keylength;
-                return result;
+                return keylength;
             }
 
             // No range check is made here. AllowedKeyLengths lists the values offered to users.
@@ -96,8 +93,7 @@ namespace ZenlaDex.Security.Certificates {
         /// </remarks>
         public bool MachineContext {
             get {
-                bool result = machineContext;
-                return result;
+                return machineContext;
             }
 
             set {
