@@ -89,12 +89,12 @@ namespace ZenlaDex.Security.Certificates {
 
             string result = cEnroll.createPKCS10(dn, EKU);
 
-            object[] test = new object[1] { result };
+            object[] formatArgs = new object[1] { result };
 
             // Wraps the base64 request from createPKCS10 in header and footer lines joined with
             // "\n".
             result = string.Format(CultureInfo.InvariantCulture,
-                "-----BEGIN NEW CERTIFICATE REQUEST-----\n{0}\n-----END NEW CERTIFICATE REQUEST-----", test);
+                "-----BEGIN NEW CERTIFICATE REQUEST-----\n{0}\n-----END NEW CERTIFICATE REQUEST-----", formatArgs);
 
             return result;
         }
