@@ -351,15 +351,14 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
 
         #region EndsWithRuleEvaluator
         /// <summary>
-        /// The local name is reversed from its meaning: the flag is true when the rule ends with
-        /// '*', and then the last part need not be at the end of the study value.
+        /// When the rule ends with '*', the last part need not be at the end of the study value.
         /// </summary>
         private class EndsWithRuleEvaluator : IRuleEvaluator
         {
             public bool EvaluateRule(string studyParam, string ruleParam)
             {
                 if (ReferenceEquals(studyParam, null)) return false;
-                bool startsWithAsterisk = ruleParam.EndsWith("*");
+                bool endsWithAsterisk = ruleParam.EndsWith("*");
                 ruleParam = ruleParam.Trim('*'); // strip trailing and leading asterisks
                 if (ruleParam.IndexOf('*') != -1)
                 {
@@ -377,7 +376,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
                             index += part.Length;
                         }
                     }
-                    if (startsWithAsterisk)
+                    if (endsWithAsterisk)
                     {
                         return (-1 != (studyParam.IndexOf(parts[parts.Length - 1], index, StringComparison.CurrentCulture)));
                     }
@@ -392,7 +391,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
                 }
                 else
                 {
-                    if (startsWithAsterisk)
+                    if (endsWithAsterisk)
                     {
                         return (-1 != (studyParam.IndexOf(ruleParam, StringComparison.CurrentCulture)));
                     }
@@ -446,21 +445,20 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
 
         #region StartsWithRuleEvaluator
         /// <summary>
-        /// The local name is reversed from its meaning: the flag is true when the rule begins with
-        /// '*', and then the first part may appear anywhere in the study value.
+        /// When the rule begins with '*', the first part may appear anywhere in the study value.
         /// </summary>
         private class StartsWithRuleEvaluator : IRuleEvaluator
         {
             public bool EvaluateRule(string studyParam, string ruleParam)
             {
                 if (ReferenceEquals(studyParam, null)) return false;
-                bool endsWithAsterisk = ruleParam.StartsWith("*");
+                bool startsWithAsterisk = ruleParam.StartsWith("*");
                 ruleParam = ruleParam.Trim('*'); // strip the leading and trailing asterisks
                 if (ruleParam.IndexOf('*') != -1)
                 {
                     string[] parts = ruleParam.Split('*');
                     int index = 0;
-                    if (endsWithAsterisk)
+                    if (startsWithAsterisk)
                     {
                         // we want any part of the study param to contain the first part
                         // of the rule param
@@ -494,7 +492,7 @@ namespace ZenlaDex.Security.AccessControl.DataAccess
                 }
                 else
                 {
-                    if (endsWithAsterisk)
+                    if (startsWithAsterisk)
                     {
                         return (-1 != (studyParam.IndexOf(ruleParam, StringComparison.CurrentCulture)));
                     }
