@@ -31,13 +31,13 @@ namespace ZenlaDex.Clinical.Data
                 return 1;
             }
 
-            if (cObject.ChangeDateSpecified == false)
+            if (!cObject.ChangeDateSpecified)
             {
                 return cObject1.ChangeDateSpecified ? -1 : 0;
             }
             else
             {
-                if (cObject1.ChangeDateSpecified == false)
+                if (!cObject1.ChangeDateSpecified)
                 {
                     return 1;
                 }

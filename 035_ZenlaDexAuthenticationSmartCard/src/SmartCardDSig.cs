@@ -170,7 +170,7 @@ namespace ZenlaDex.Authentication.SmartCard
                     {
                         log.Debug("GetRSA(): Thumbprint doesn't match");
                     }
-                    else if (thisCertificate.HasPrivateKey == false)
+                    else if (!thisCertificate.HasPrivateKey)
                     {
                         log.Debug("GetRSA(): This certificate does not have a private key associated with it");
                     }
@@ -189,7 +189,7 @@ namespace ZenlaDex.Authentication.SmartCard
                 // call.
                 store.Close();
 
-                if (foundKey == true)
+                if (foundKey)
                 {
                     // The cast throws InvalidCastException when the private key is not an
                     // RSACryptoServiceProvider, which the catch below logs and rethrows.

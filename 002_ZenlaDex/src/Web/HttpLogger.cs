@@ -324,7 +324,7 @@ namespace ZenlaDex.Web
 					}
 
 					// This early return still runs the finally below.
-					if( eavesdropStreamApplied == false )
+					if( !eavesdropStreamApplied )
 					{
 						return;
 					}
@@ -348,7 +348,7 @@ namespace ZenlaDex.Web
 							var maximumResponseBytesLogged = 5120;
 							var maximumResponseBytesLoggedSetting = ConfigurationManager.AppSettings[ "HttpLoggerMaximumResponseBytesToLog" ];
 
-							if( string.IsNullOrEmpty( maximumResponseBytesLoggedSetting ) == false )
+							if( !string.IsNullOrEmpty( maximumResponseBytesLoggedSetting ) )
 							{
 								maximumResponseBytesLogged = int.Parse( maximumResponseBytesLoggedSetting );
 							}
