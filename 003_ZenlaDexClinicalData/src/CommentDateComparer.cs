@@ -19,31 +19,31 @@ namespace ZenlaDex.Clinical.Data
                 return 0;
             }
 
-            Comment cObject = x as Comment;
-            if (cObject == null)
+            Comment xComment = x as Comment;
+            if (xComment == null)
             {
                 return -1;
             }
 
-            Comment cObject1 = y as Comment;
-            if (cObject1 == null)
+            Comment yComment = y as Comment;
+            if (yComment == null)
             {
                 return 1;
             }
 
-            if (!cObject.ChangeDateSpecified)
+            if (!xComment.ChangeDateSpecified)
             {
-                return cObject1.ChangeDateSpecified ? -1 : 0;
+                return yComment.ChangeDateSpecified ? -1 : 0;
             }
             else
             {
-                if (!cObject1.ChangeDateSpecified)
+                if (!yComment.ChangeDateSpecified)
                 {
                     return 1;
                 }
                 else
                 {
-                    return cObject.ChangeDate.CompareTo(cObject1.ChangeDate);
+                    return xComment.ChangeDate.CompareTo(yComment.ChangeDate);
                 }
             }
         }
