@@ -51,7 +51,7 @@ namespace ZenlaDex.Authentication.SmartCard
 				// A null array asks only for the count; the second call fills an array of that
 				// size. The first argument 0 lists every reader, with or without a card.
 				CKR = GemPlusPKCS11.C_GetSlotList(0, null, ref numSlots);
-				if (CKR != 0)
+				if (CKR != GemPlusPKCS11.CKR_OK)
 				{
 					throw new CryptokiDeviceException("Failed to enumerate the attached Smartcard readers. PKCS#11 Error: " + CKR.ToString("x8"));
 				}
@@ -63,7 +63,7 @@ namespace ZenlaDex.Authentication.SmartCard
 				// Get the list of slot ID's
 				uint[] slotArray = new uint[numSlots];
 				CKR = GemPlusPKCS11.C_GetSlotList(0, slotArray, ref numSlots);
-				if (CKR != 0)
+				if (CKR != GemPlusPKCS11.CKR_OK)
 				{
 					throw new CryptokiDeviceException("Failed to enumerate the attached Smartcard readers. PKCS#11 Error: " + CKR.ToString("x8"));
 				}
@@ -93,7 +93,7 @@ namespace ZenlaDex.Authentication.SmartCard
 			if (!m_pkcs11Initialized)
 			{
 				uint CKR = GemPlusPKCS11.C_Initialize(null);
-				if (CKR == 0)
+				if (CKR == GemPlusPKCS11.CKR_OK)
 				{
 					m_pkcs11Initialized = true;
 					log.Debug("PKCS11Initialize(): PKCS#11 library initialized.");
@@ -112,17 +112,17 @@ namespace ZenlaDex.Authentication.SmartCard
 			uint CKR = 0;
 
 			log.Debug("PKCS11Finalize(): Finalizing PKCS#11 library...");
-			// Up to five attempts. Success or the code the log reports as "not initialized" ends
+			// Up to five attempts. Success or "not initialized" ends
 			// the loop; any other code retries.
 			for (int x=0; x < 5; x++)
 			{
 				CKR = GemPlusPKCS11.C_Finalize(null);
-				if (CKR == 0)
+				if (CKR == GemPlusPKCS11.CKR_OK)
 				{
 					log.Debug("PKCS11Finalize(): PKCS#11 library finalized.");
 					break;
 				}
-				else if (CKR == 0x190)
+				else if (CKR == GemPlusPKCS11.CKR_CRYPTOKI_NOT_INITIALIZED)
 				{
 					log.Error("PKCS11Finalize(): PKCS#11 library is not initialized.");
 					break;
@@ -152,7 +152,7 @@ namespace ZenlaDex.Authentication.SmartCard
 
 				// Check to make sure a card is in this slot
 				CKR = GemPlusPKCS11.C_GetSlotList(1, null, ref numSlots);
-				if (CKR != 0)
+				if (CKR != GemPlusPKCS11.CKR_OK)
 				{
 					m_loggedIn = false;
 					throw new CryptokiDeviceException("Failed to enumerate the attached Smartcard readers. PKCS#11 Error: " + CKR.ToString("x8"));
@@ -168,7 +168,7 @@ namespace ZenlaDex.Authentication.SmartCard
  
 				uint[] slotArray = new uint[numSlots];
 				CKR = GemPlusPKCS11.C_GetSlotList(1, slotArray, ref numSlots);
-				if (CKR != 0)
+				if (CKR != GemPlusPKCS11.CKR_OK)
 				{
 					m_loggedIn = false;
 					throw new CryptokiDeviceException("Failed to enumerate the attached Smartcard readers. PKCS#11 Error: " + CKR.ToString("x8"));
@@ -240,7 +240,7 @@ namespace ZenlaDex.Authentication.SmartCard
 				if (InitSession())
 				{
 					uint CKR = GemPlusPKCS11.C_Login(m_hSession, GemPlusPKCS11.CK_USERTYPE.CKU_USER, smartCardPIN, (uint)smartCardPIN.Length); 
-					if (CKR != 0)
+					if (CKR != GemPlusPKCS11.CKR_OK)
 					{
 						// Already logged in is treated as success, so calling Login twice does not
 						// fail.
@@ -288,7 +288,7 @@ namespace ZenlaDex.Authentication.SmartCard
 			else
 			{
 				uint CKR = GemPlusPKCS11.C_Logout(m_hSession);
-				if (CKR != 0)
+				if (CKR != GemPlusPKCS11.CKR_OK)
 				{
 					log.Debug("Logout(): Failed to Logout Smartcard in IFD " + m_slotID + ". PKCS#11 Error: " + CKR.ToString("x8"));
 					// Only the not-logged-in result throws; other failures return FAILURE.
@@ -389,12 +389,12 @@ namespace ZenlaDex.Authentication.SmartCard
 				log.Debug(logMsg);
 			}
 
-			// Reopens when there is no handle, or when the info query returned this one code.
-			if (m_hSession == 0 || CKR == 0x0b3)
+			// Reopens when there is no handle, or when the info query found the handle invalid.
+			if (m_hSession == 0 || CKR == GemPlusPKCS11.CKR_SESSION_HANDLE_INVALID)
 			{
 				log.Info("InitSession(): Opening new session for smart card in IFD " + m_slotID + ".");
 				CKR = GemPlusPKCS11.C_OpenSession(m_slotID, (uint)GemPlusPKCS11.CKF_SERIAL_SESSION, IntPtr.Zero, IntPtr.Zero, ref m_hSession); 
-				if (CKR != 0)
+				if (CKR != GemPlusPKCS11.CKR_OK)
 				{
 					// On the incorrect-PIN code the handle is kept; any other failure clears it.
 					if (CKR == GemPlusPKCS11.CKR_PIN_INCORRECT)
@@ -433,7 +433,7 @@ namespace ZenlaDex.Authentication.SmartCard
 				// One attribute, CKA_CLASS = CKO_CERTIFICATE, so the search returns only
 				// certificate objects.
 				uint CKR = GemPlusPKCS11.C_FindObjectsInit(m_hSession, ref findTemplate, 1);
-				if (CKR != 0)
+				if (CKR != GemPlusPKCS11.CKR_OK)
 				{
 					log.Error("GetSigningCertificate(): Failed to initialize FindObjects in IFD " + m_slotID + ". PKCS#11 Error: " + CKR.ToString("x8"));
 				}
@@ -445,7 +445,7 @@ namespace ZenlaDex.Authentication.SmartCard
 					uint[] certObject = new uint[certObjectMax];
 
 					CKR = GemPlusPKCS11.C_FindObjects(m_hSession, certObject, certObjectMax, ref certsFoundCount);
-					if ((CKR != 0) || (certsFoundCount == 0))
+					if ((CKR != GemPlusPKCS11.CKR_OK) || (certsFoundCount == 0))
 					{
 						log.Error("GetSigningCertificate(): Failed to find any certificates in IFD " + m_slotID + ". PKCS#11 Error: " + CKR.ToString("x8"));
 					}
@@ -517,7 +517,7 @@ namespace ZenlaDex.Authentication.SmartCard
 				// First call, with a null pointer, returns only the length in valueLen. The second
 				// call fills a buffer of that size.
 				uint CKR = GemPlusPKCS11.C_GetAttributeValue(m_hSession, certificateHandle, ref certData, 1); 
-				if (CKR != 0)
+				if (CKR != GemPlusPKCS11.CKR_OK)
 				{
 					log.Error("LoadCertificateData(): Failed to get the attribute value for certificateHandle " + certificateHandle + " in IFD " + m_slotID + ". PKCS#11 Error: " + CKR.ToString("x8"));
 				}
@@ -525,7 +525,7 @@ namespace ZenlaDex.Authentication.SmartCard
 				{
 					certData.pValue = Marshal.AllocHGlobal( (int)certData.valueLen );
 					CKR = GemPlusPKCS11.C_GetAttributeValue(m_hSession, certificateHandle, ref certData, 1); 
-					if (CKR != 0)
+					if (CKR != GemPlusPKCS11.CKR_OK)
 					{
 						log.Error("LoadCertificateData(): Failed to load the certificate data for certificateHandle "  + certificateHandle + " in IFD " + m_slotID + ". PKCS#11 Error: " + CKR.ToString("x8"));
 					}
