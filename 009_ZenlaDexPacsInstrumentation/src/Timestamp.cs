@@ -42,18 +42,18 @@ namespace ZenlaDex.Pacs.Instrumentation
         {
             // 8+8+9*2+1+1 is 36 bytes; UInt64 alignment pads that to 40, the size allocated here.
             // Keep the two in step if the struct changes.
-            timestamp_class* temp = (timestamp_class*)Module1.@new(40); 
+            timestamp_class* block = (timestamp_class*)Module1.@new(40); 
             try
             {
-                m_timestamp = (temp != (timestamp_class*)0
-                    ? Module1.Init(temp, src.m_timestamp)
+                m_timestamp = (block != (timestamp_class*)0
+                    ? Module1.Init(block, src.m_timestamp)
                     : (timestamp_class*)0);
             }
             catch
             {
                 // If initialising the new block throws, free it before rethrowing so the 40 bytes
                 // are not leaked.
-                Module1.delete((void*)temp);
+                Module1.delete(block);
                 throw;
             }
         }
@@ -63,17 +63,17 @@ namespace ZenlaDex.Pacs.Instrumentation
         /// <param name="precisionTickCount"></param>
         unsafe public Timestamp(long precisionTickCount)
         {
-            timestamp_class* temp = (timestamp_class*)Module1.@new(40);
+            timestamp_class* block = (timestamp_class*)Module1.@new(40);
             try
             {
-                m_timestamp = (temp != (timestamp_class*)0
-                  ? Module1.Init(temp, precisionTickCount)
+                m_timestamp = (block != (timestamp_class*)0
+                  ? Module1.Init(block, precisionTickCount)
                   : (timestamp_class*)0);
             }
             catch
             {
                 // Same cleanup as the copy constructor: free the block when initialisation throws.
-                Module1.delete((void*)temp);
+                Module1.delete(block);
                 throw;
             }
         }
@@ -82,17 +82,17 @@ namespace ZenlaDex.Pacs.Instrumentation
         /// </summary>
         unsafe public Timestamp()
         {
-            timestamp_class* temp = (timestamp_class*)Module1.@new(40);
+            timestamp_class* block = (timestamp_class*)Module1.@new(40);
             try
             {
-                m_timestamp = (temp != (timestamp_class*)0
-                            ? Module1.Init(temp)
+                m_timestamp = (block != (timestamp_class*)0
+                            ? Module1.Init(block)
                             : (timestamp_class*)0);
             }
             catch
             {
                 // Same cleanup as the other constructors.
-                Module1.delete((void*)temp);
+                Module1.delete(block);
                 throw;
             }
         }
