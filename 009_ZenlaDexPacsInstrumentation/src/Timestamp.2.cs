@@ -14,10 +14,10 @@ namespace ZenlaDex.Pacs.Instrumentation
 
         protected virtual void Dispose(bool disposing)
         {
-            if (m_timestamp != (timestamp_class*)0)
+            if (m_timestamp != null)
             {
                 Module1.delete(m_timestamp);
-                m_timestamp = (timestamp_class*)0;
+                m_timestamp = null;
             }
         }
 

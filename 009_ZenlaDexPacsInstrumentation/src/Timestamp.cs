@@ -45,9 +45,9 @@ namespace ZenlaDex.Pacs.Instrumentation
             timestamp_class* block = (timestamp_class*)Module1.@new(40); 
             try
             {
-                m_timestamp = (block != (timestamp_class*)0
+                m_timestamp = (block != null
                     ? Module1.Init(block, src.m_timestamp)
-                    : (timestamp_class*)0);
+                    : null);
             }
             catch
             {
@@ -66,9 +66,9 @@ namespace ZenlaDex.Pacs.Instrumentation
             timestamp_class* block = (timestamp_class*)Module1.@new(40);
             try
             {
-                m_timestamp = (block != (timestamp_class*)0
+                m_timestamp = (block != null
                   ? Module1.Init(block, precisionTickCount)
-                  : (timestamp_class*)0);
+                  : null);
             }
             catch
             {
@@ -85,9 +85,9 @@ namespace ZenlaDex.Pacs.Instrumentation
             timestamp_class* block = (timestamp_class*)Module1.@new(40);
             try
             {
-                m_timestamp = (block != (timestamp_class*)0
+                m_timestamp = (block != null
                             ? Module1.Init(block)
-                            : (timestamp_class*)0);
+                            : null);
             }
             catch
             {
