@@ -43,7 +43,7 @@ namespace ZenlaDex.Pacs.Application
     {
       if (this.displayController == null)
       {
-        ContextServerActions.log.Error((object) "SyncDisplay: could not add sync display");
+        ContextServerActions.log.Error("SyncDisplay: could not add sync display");
         result = "-1";
         return (PacsStudy) null;
       }
@@ -53,7 +53,7 @@ namespace ZenlaDex.Pacs.Application
         studyUid = this.contextServerController.GetContextServerValue("StudyId");
         if (string.IsNullOrEmpty(studyUid))
         {
-          ContextServerActions.log.ErrorFormat("{0}Tried to sync display but no valid data to sync", (object) "SyncDisplay: ");
+          ContextServerActions.log.ErrorFormat("{0}Tried to sync display but no valid data to sync", "SyncDisplay: ");
           result = "-1";
           return (PacsStudy) null;
         }
@@ -74,23 +74,23 @@ namespace ZenlaDex.Pacs.Application
             IList<PacsStudy> pacsStudies = PacsStudyCache.GetInstance().GetPacsStudies(selectQuery, ContextServerActions.additionalStudyAttributes);
             if (pacsStudies != null && pacsStudies.Count > 0)
               pacsStudy = pacsStudies[0];
-            ContextServerActions.log.Debug((object) ("SyncDisplay: syncing display with patient id: " + patientId + " and accession number: " + accessionNumber));
+            ContextServerActions.log.Debug("SyncDisplay: syncing display with patient id: " + patientId + " and accession number: " + accessionNumber);
           }
           else
           {
-            ContextServerActions.log.Error((object) "SyncDisplay: could not sync on just patient id");
+            ContextServerActions.log.Error("SyncDisplay: could not sync on just patient id");
             result = "-1";
             return (PacsStudy) null;
           }
         }
         else if (!string.IsNullOrEmpty(accessionNumber))
         {
-          ContextServerActions.log.Debug((object) ("SyncDisplay: syncing display with accession number: " + accessionNumber));
+          ContextServerActions.log.Debug("SyncDisplay: syncing display with accession number: " + accessionNumber);
           pacsStudy = this.GetStudyWithAccessionNumber(accessionNumber);
         }
         else
         {
-          ContextServerActions.log.Error((object) "SyncDisplay: no study uid, no patient id and no accession number");
+          ContextServerActions.log.Error("SyncDisplay: no study uid, no patient id and no accession number");
           result = "-1";
           return (PacsStudy) null;
         }
@@ -103,7 +103,7 @@ namespace ZenlaDex.Pacs.Application
       }
       if (pacsStudy != null)
       {
-        EventContext eventContext = (EventContext) new SyncStudyContextClass((object) this);
+        EventContext eventContext = (EventContext) new SyncStudyContextClass(this);
         int num = this.displayController.ActivateStudyInDisplayWithStudyUid(pacsStudy.GlobalStudyId.StudyUid, 0, eventContext) ? 1 : 0;
         result = num != 0 ? "0" : "1";
       }
@@ -114,11 +114,11 @@ namespace ZenlaDex.Pacs.Application
 
     public void BlankDisplay()
     {
-      ContextServerActions.log.Debug((object) "BlankDisplay: blanking display");
+      ContextServerActions.log.Debug("BlankDisplay: blanking display");
       if (this.displayController != null)
         this.displayController.BlankDisplay();
       string[] strArray = new string[4]{ "STATUS", "BLANK_DISPLAY", "", "0" };
-      this.contextServerController.CallContextServer("DoAction", (object) strArray);
+      this.contextServerController.CallContextServer("DoAction", strArray);
     }
 
     public void StartDictation(string actionParam2)
@@ -129,7 +129,7 @@ namespace ZenlaDex.Pacs.Application
         str = this.contextServerController.GetContextServerValue("StudyId");
         if (string.IsNullOrEmpty(str))
         {
-          ContextServerActions.log.ErrorFormat("{0}Tried to start dictation but study uid was missing", (object) "StartDictation: ");
+          ContextServerActions.log.ErrorFormat("{0}Tried to start dictation but study uid was missing", "StartDictation: ");
           str = "";
         }
       }
@@ -139,20 +139,20 @@ namespace ZenlaDex.Pacs.Application
       List<PacsStudy> pacsStudyList = new List<PacsStudy>();
       foreach (string uid in strArray)
       {
-        ContextServerActions.log.Debug((object) ("StartDictation: starting dictation for study with uid: " + uid));
+        ContextServerActions.log.Debug("StartDictation: starting dictation for study with uid: " + uid);
         PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(new GlobalStudyId() { StudyUid = uid }, ContextServerActions.additionalStudyAttributes);
         if (pacsStudy != null)
         {
           if (pacsStudy.Status == PacsStudyStatus.DictationStarted)
           {
-            ContextServerActions.log.Debug((object) ("StartDictation: status is: " + pacsStudy.Status.ToString() + ", stopping here"));
+            ContextServerActions.log.Debug("StartDictation: status is: " + pacsStudy.Status.ToString() + ", stopping here");
             return;
           }
           pacsStudy.Status = PacsStudyStatus.New;
           pacsStudyList.Add(pacsStudy);
         }
         else
-          ContextServerActions.log.Error((object) ("StartDictation: couldn't find study with uid: " + uid));
+          ContextServerActions.log.Error("StartDictation: couldn't find study with uid: " + uid);
       }
       this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs(pacsStudyList));
     }
@@ -165,7 +165,7 @@ namespace ZenlaDex.Pacs.Application
         str = this.contextServerController.GetContextServerValue("StudyId");
         if (string.IsNullOrEmpty(str))
         {
-          ContextServerActions.log.ErrorFormat("{0}Tried to complete dictation but study uid was missing", (object) "CompleteDictation: ");
+          ContextServerActions.log.ErrorFormat("{0}Tried to complete dictation but study uid was missing", "CompleteDictation: ");
           str = "";
         }
       }
@@ -179,12 +179,12 @@ namespace ZenlaDex.Pacs.Application
         if (pacsStudy != null)
         {
           if (pacsStudy.Status == PacsStudyStatus.New)
-            ContextServerActions.log.Debug((object) ("CompleteDictation: study with uid: " + uid + " hasn't been dictated, so cannot fire CompleteDictation event"));
+            ContextServerActions.log.Debug("CompleteDictation: study with uid: " + uid + " hasn't been dictated, so cannot fire CompleteDictation event");
           else if (pacsStudy.Status == PacsStudyStatus.Dictated)
-            ContextServerActions.log.Debug((object) ("CompleteDictation: study with uid: " + uid + " is already dictated, so cannot fire CompleteDictation event"));
+            ContextServerActions.log.Debug("CompleteDictation: study with uid: " + uid + " is already dictated, so cannot fire CompleteDictation event");
           else
           {
-            ContextServerActions.log.Debug((object) ("CompleteDictation: completing dictation for study with uid: " + uid));
+            ContextServerActions.log.Debug("CompleteDictation: completing dictation for study with uid: " + uid);
             pacsStudyList.Add(pacsStudy);
           }
         }
@@ -199,11 +199,11 @@ namespace ZenlaDex.Pacs.Application
       {
         if (string.IsNullOrEmpty(accessionNumber))
         {
-          ContextServerActions.log.ErrorFormat("{0}Tried to call S_COMPLETE_DICTATION, but there was no study uid or accession number", (object) "SCompleteDictation: ");
+          ContextServerActions.log.ErrorFormat("{0}Tried to call S_COMPLETE_DICTATION, but there was no study uid or accession number", "SCompleteDictation: ");
         }
         else
         {
-          ContextServerActions.log.Debug((object) ("SCompleteDictation: completing dictation for studies: " + accessionNumber));
+          ContextServerActions.log.Debug("SCompleteDictation: completing dictation for studies: " + accessionNumber);
           string[] strArray = accessionNumber.Split('\\');
           StringBuilder stringBuilder = new StringBuilder();
           foreach (string str in strArray)
@@ -214,13 +214,13 @@ namespace ZenlaDex.Pacs.Application
             stringBuilder.Append(ContextServerActions.QueryValue(str));
             stringBuilder.Append("\"");
           }
-          string selectQuery = "study.accession_number in (" + (object) stringBuilder + ")";
+          string selectQuery = "study.accession_number in (" + stringBuilder + ")";
           pacsStudyList = PacsStudyCache.GetInstance().GetPacsStudies(selectQuery, new string[1]{ "study.accession_number" });
         }
       }
       else
       {
-        ContextServerActions.log.Debug((object) ("SCompleteDictation: completing dictation for studies: " + studyUid));
+        ContextServerActions.log.Debug("SCompleteDictation: completing dictation for studies: " + studyUid);
         string[] strArray = studyUid.Split('\\');
         GlobalStudyId[] globalStudyIdArray = new GlobalStudyId[strArray.Length];
         for (int index = 0; index < strArray.Length; ++index)
@@ -234,9 +234,9 @@ namespace ZenlaDex.Pacs.Application
       foreach (PacsStudy pacsStudy in pacsStudyList)
       {
         if (pacsStudy.Status == PacsStudyStatus.New)
-          ContextServerActions.log.Debug((object) ("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + "hasn't been dictated, so cannot fire CompleteDictation event"));
+          ContextServerActions.log.Debug("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + "hasn't been dictated, so cannot fire CompleteDictation event");
         else if (pacsStudy.Status == PacsStudyStatus.Dictated)
-          ContextServerActions.log.Debug((object) ("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + " is already dictated, so cannot fire CompleteDictation event"));
+          ContextServerActions.log.Debug("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + " is already dictated, so cannot fire CompleteDictation event");
         else
           pacsStudyList1.Add(pacsStudy);
       }
@@ -248,7 +248,7 @@ namespace ZenlaDex.Pacs.Application
     public void UpdateStudyStatus(string studyUid, string accessionNumber, string status)
     {
       if (string.IsNullOrEmpty(status))
-        ContextServerActions.log.ErrorFormat("{0}Tried to update status, but status was missing", (object) "UpdateStudyStatus: ");
+        ContextServerActions.log.ErrorFormat("{0}Tried to update status, but status was missing", "UpdateStudyStatus: ");
       if (studyUid == null)
         studyUid = "";
       string message = "-1";
@@ -275,7 +275,7 @@ namespace ZenlaDex.Pacs.Application
         {
           if (pacsStudy != null)
           {
-            ContextServerActions.log.Debug((object) ("UpdateStudyStatus: updating status: " + status + " for study uid: " + pacsStudy.GlobalStudyId.StudyUid + ", acn: " + accessionNumber));
+            ContextServerActions.log.Debug("UpdateStudyStatus: updating status: " + status + " for study uid: " + pacsStudy.GlobalStudyId.StudyUid + ", acn: " + accessionNumber);
             if (!this.applicationModel.UpdateStudyStatus(pacsStudy, element.Status))
             {
               message = "-1";
@@ -287,7 +287,7 @@ namespace ZenlaDex.Pacs.Application
             break;
         }
         if (message == "0")
-          this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, studies.ToList(), element.Status));
+          this.Publish<StatusUpdateEvent>(new StatusUpdateEvent(this, studies.ToList(), element.Status));
       }
       catch (System.Exception ex)
       {
@@ -301,7 +301,7 @@ namespace ZenlaDex.Pacs.Application
         message,
         ""
       };
-      this.contextServerController.CallContextServer("DoAction", (object) strArray);
+      this.contextServerController.CallContextServer("DoAction", strArray);
     }
 
         /// <summary>
@@ -458,7 +458,7 @@ namespace ZenlaDex.Pacs.Application
     private PacsStudy GetStudyWithAccessionNumber(string accessionNumber)
     {
       PacsStudy pacsStudy = new PacsStudy();
-      pacsStudy.ColumnData.Add("study.accession_number", (object) accessionNumber);
+      pacsStudy.ColumnData.Add("study.accession_number", accessionNumber);
       GlobalStudyId globalStudyId = this.applicationModel.GetGlobalStudyId(pacsStudy);
       if (globalStudyId != null && globalStudyId.StudyUid != null)
         return PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, ContextServerActions.additionalStudyAttributes);
@@ -467,7 +467,7 @@ namespace ZenlaDex.Pacs.Application
 
     private void SendContextServerResponse(ArrayList responses, string message)
     {
-      ContextServerActions.log.Debug((object) "SendContextServerResponse: sending a response to a context server call");
+      ContextServerActions.log.Debug("SendContextServerResponse: sending a response to a context server call");
       StringBuilder stringBuilder1 = new StringBuilder("patient_id=");
       StringBuilder stringBuilder2 = new StringBuilder("&accession_number=");
       StringBuilder stringBuilder3 = new StringBuilder("&study_uid=");
@@ -498,34 +498,34 @@ namespace ZenlaDex.Pacs.Application
         stringBuilder1.ToString() + stringBuilder2.ToString() + stringBuilder3.ToString() + stringBuilder4.ToString(),
         stringBuilder5.ToString()
       };
-      this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+      this.contextServerAsyncWrapper.CallContextServer("DoAction", strArray);
     }
 
     private void SendContextServerError(string patientId, string accessionNumber, string studyUid, string message)
     {
-      ContextServerActions.log.Debug((object) "SendContextServerError: reporting an error with a context server call");
+      ContextServerActions.log.Debug("SendContextServerError: reporting an error with a context server call");
       string[] strArray = new string[4]{ "STATUS", message, "patient_id=" + patientId + "&accession_number=" + accessionNumber + "&study_uid=" + studyUid + "&status=", "-1" };
-      this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+      this.contextServerAsyncWrapper.CallContextServer("DoAction", strArray);
     }
 
     public void AddToWorkListWithPriors()
     {
       if (this.displayController == null)
       {
-        ContextServerActions.log.ErrorFormat("{0}Could not add studies with priors - can't get to image area", (object) "AddToWorkListWithPriors: ");
+        ContextServerActions.log.ErrorFormat("{0}Could not add studies with priors - can't get to image area", "AddToWorkListWithPriors: ");
       }
       else
       {
         string str = this.contextServerController.GetContextServerValue("StudyId");
         if (string.IsNullOrEmpty(str))
         {
-          ContextServerActions.log.ErrorFormat("{0}tried to add to worklist but study uid was missing", (object) "AddToWorkListWithPriors: ");
+          ContextServerActions.log.ErrorFormat("{0}tried to add to worklist but study uid was missing", "AddToWorkListWithPriors: ");
           str = "";
         }
         if (str.Length == 0)
           return;
         string[] strArray = str.Split('\\');
-        ContextServerActions.log.Debug((object) ("AddToWorkListWithPriors: adding studies: " + str));
+        ContextServerActions.log.Debug("AddToWorkListWithPriors: adding studies: " + str);
         ArrayList arrayList = new ArrayList();
         foreach (string uid in strArray)
         {
@@ -537,10 +537,10 @@ namespace ZenlaDex.Pacs.Application
           }
           catch
           {
-            ContextServerActions.log.ErrorFormat("{0}Unable to get study with UID {1}. Study UID will not be added to display list.", (object) "AddToWorkListWithPriors: ", (object) uid);
+            ContextServerActions.log.ErrorFormat("{0}Unable to get study with UID {1}. Study UID will not be added to display list.", "AddToWorkListWithPriors: ", uid);
             continue;
           }
-          arrayList.Add((object) study.GlobalStudyId.StudyUid);
+          arrayList.Add(study.GlobalStudyId.StudyUid);
         }
         StudyOpenActions openAction = StudyOpenActions.DoNothing;
         if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ViewerMode)
@@ -554,12 +554,12 @@ namespace ZenlaDex.Pacs.Application
     {
       if (string.IsNullOrEmpty(studyUid))
       {
-        ContextServerActions.log.ErrorFormat("{0}Tried to rollback a study in progress but study UID was missing", (object) "RollbackInProgressStudy: ");
+        ContextServerActions.log.ErrorFormat("{0}Tried to rollback a study in progress but study UID was missing", "RollbackInProgressStudy: ");
       }
       else
       {
         string[] strArray = studyUid.Split('\\');
-        ContextServerActions.log.Debug((object) ("RollbackInProgressStudy: rolling back studies: " + studyUid));
+        ContextServerActions.log.Debug("RollbackInProgressStudy: rolling back studies: " + studyUid);
         List<PacsStudy> pacsStudyList = new List<PacsStudy>();
         foreach (string uid in strArray)
         {
@@ -574,14 +574,14 @@ namespace ZenlaDex.Pacs.Application
               pacsStudyList.Add(patientsStudy);
             }
             else
-              ContextServerActions.log.Debug((object) "RollbackInProgressStudy: study status is not dictation started");
+              ContextServerActions.log.Debug("RollbackInProgressStudy: study status is not dictation started");
           }
           else
-            ContextServerActions.log.Debug((object) ("RollbackInProgressStudy: could not find study with UID: " + uid));
+            ContextServerActions.log.Debug("RollbackInProgressStudy: could not find study with UID: " + uid);
         }
         if (!pacsStudyList.Any<PacsStudy>())
           return;
-        this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, pacsStudyList, PacsStudyStatus.New));
+        this.Publish<StatusUpdateEvent>(new StatusUpdateEvent(this, pacsStudyList, PacsStudyStatus.New));
       }
     }
 
@@ -589,13 +589,13 @@ namespace ZenlaDex.Pacs.Application
     {
       if (string.IsNullOrEmpty(patientId))
       {
-        ContextServerActions.log.ErrorFormat("{0}Tried to get a list of study UIDs by patient ID, but the patient ID was missing", (object) "GetUidsByPid: ");
+        ContextServerActions.log.ErrorFormat("{0}Tried to get a list of study UIDs by patient ID, but the patient ID was missing", "GetUidsByPid: ");
       }
       else
       {
         StringBuilder stringBuilder1 = new StringBuilder();
         StringBuilder stringBuilder2 = new StringBuilder();
-        ContextServerActions.log.Debug((object) ("GetUidsByPid: fetching studies for patient ID: " + patientId));
+        ContextServerActions.log.Debug("GetUidsByPid: fetching studies for patient ID: " + patientId);
         StudyInfo[] studiesForPatient = this.applicationModel.GetStudiesForPatient(patientId);
         if (studiesForPatient != null)
         {
@@ -633,7 +633,7 @@ namespace ZenlaDex.Pacs.Application
           stringBuilder1.ToString(),
           stringBuilder2.ToString()
         };
-        this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", strArray);
       }
     }
 
@@ -641,11 +641,11 @@ namespace ZenlaDex.Pacs.Application
     {
       if (string.IsNullOrEmpty(accessionNumber))
       {
-        ContextServerActions.log.ErrorFormat("{0}Tried to get uid by acn, but it was missing", (object) "GetUidByAcn: ");
+        ContextServerActions.log.ErrorFormat("{0}Tried to get uid by acn, but it was missing", "GetUidByAcn: ");
       }
       else
       {
-        ContextServerActions.log.Debug((object) ("GetUidByAcn: fetching study for acn: " + accessionNumber));
+        ContextServerActions.log.Debug("GetUidByAcn: fetching study for acn: " + accessionNumber);
         PacsStudy studyWithAccessionNumber = this.GetStudyWithAccessionNumber(accessionNumber);
         string str1 = "";
         string str2 = "";
@@ -655,7 +655,7 @@ namespace ZenlaDex.Pacs.Application
           str2 = studyWithAccessionNumber.PatientId.PatientId ?? "";
         }
         else
-          ContextServerActions.log.Debug((object) ("GetUidByAcn: could not find a study for acn: " + accessionNumber));
+          ContextServerActions.log.Debug("GetUidByAcn: could not find a study for acn: " + accessionNumber);
         string[] strArray = new string[4]
         {
           "GETUIDBYACNRESULT",
@@ -663,7 +663,7 @@ namespace ZenlaDex.Pacs.Application
           accessionNumber,
           str1
         };
-        this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", strArray);
       }
     }
 
@@ -671,17 +671,17 @@ namespace ZenlaDex.Pacs.Application
     {
       if (string.IsNullOrEmpty(patientId) || string.IsNullOrEmpty(accessionNumber))
       {
-        ContextServerActions.log.ErrorFormat("{0}Tried to get study UID by patient ID and accession number, but one or both were missing", (object) "GetUidsByPidAcn: ");
+        ContextServerActions.log.ErrorFormat("{0}Tried to get study UID by patient ID and accession number, but one or both were missing", "GetUidsByPidAcn: ");
       }
       else
       {
-        ContextServerActions.log.Debug((object) ("GetUidsByPidAcn: fetching study for patient ID: " + patientId + ", accession number: " + accessionNumber));
+        ContextServerActions.log.Debug("GetUidsByPidAcn: fetching study for patient ID: " + patientId + ", accession number: " + accessionNumber);
         StudyInfo patientIdAndAccessionNumber = this.applicationModel.GetStudyByPatientIdAndAccessionNumber(patientId, accessionNumber);
         string str = "";
         if (patientIdAndAccessionNumber != null)
           str = patientIdAndAccessionNumber.GlobalStudyId.StudyUid;
         else
-          ContextServerActions.log.Debug((object) ("GetUidsByPidAcn: could not find a study for patient ID: " + patientId + ", accession number: " + accessionNumber));
+          ContextServerActions.log.Debug("GetUidsByPidAcn: could not find a study for patient ID: " + patientId + ", accession number: " + accessionNumber);
         string[] strArray = new string[4]
         {
           "GETUIDBYPIDACNRESULT",
@@ -689,7 +689,7 @@ namespace ZenlaDex.Pacs.Application
           accessionNumber,
           str
         };
-        this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", strArray);
       }
     }
 
