@@ -45,9 +45,9 @@ namespace ZenlaDex.Pacs.Application
       {
         ContextServerActions.log.Error("SyncDisplay: could not add sync display");
         result = "-1";
-        return (PacsStudy) null;
+        return null;
       }
-      PacsStudy pacsStudy = (PacsStudy) null;
+      PacsStudy pacsStudy = null;
       if (string.IsNullOrEmpty(patientId) && string.IsNullOrEmpty(accessionNumber) && string.IsNullOrEmpty(studyUid))
       {
         studyUid = this.contextServerController.GetContextServerValue("StudyId");
@@ -55,7 +55,7 @@ namespace ZenlaDex.Pacs.Application
         {
           ContextServerActions.log.ErrorFormat("{0}Tried to sync display but no valid data to sync", "SyncDisplay: ");
           result = "-1";
-          return (PacsStudy) null;
+          return null;
         }
         int num = studyUid.IndexOf("\\", System.StringComparison.Ordinal);
         if (num > 0)
@@ -80,7 +80,7 @@ namespace ZenlaDex.Pacs.Application
           {
             ContextServerActions.log.Error("SyncDisplay: could not sync on just patient id");
             result = "-1";
-            return (PacsStudy) null;
+            return null;
           }
         }
         else if (!string.IsNullOrEmpty(accessionNumber))
@@ -92,7 +92,7 @@ namespace ZenlaDex.Pacs.Application
         {
           ContextServerActions.log.Error("SyncDisplay: no study uid, no patient id and no accession number");
           result = "-1";
-          return (PacsStudy) null;
+          return null;
         }
       }
       else
@@ -103,7 +103,7 @@ namespace ZenlaDex.Pacs.Application
       }
       if (pacsStudy != null)
       {
-        EventContext eventContext = (EventContext) new SyncStudyContextClass(this);
+        EventContext eventContext = new SyncStudyContextClass(this);
         int num = this.displayController.ActivateStudyInDisplayWithStudyUid(pacsStudy.GlobalStudyId.StudyUid, 0, eventContext) ? 1 : 0;
         result = num != 0 ? "0" : "1";
       }
@@ -154,7 +154,7 @@ namespace ZenlaDex.Pacs.Application
         else
           ContextServerActions.log.Error("StartDictation: couldn't find study with uid: " + uid);
       }
-      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs(pacsStudyList));
+      this.FireApplicationEvent(this.contextServerController, new DictationEventArgs(pacsStudyList));
     }
 
     public void CompleteDictation(string actionParam2)
@@ -189,7 +189,7 @@ namespace ZenlaDex.Pacs.Application
           }
         }
       }
-      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs(pacsStudyList));
+      this.FireApplicationEvent(this.contextServerController, new DictationEventArgs(pacsStudyList));
     }
 
     public void SCompleteDictation(string studyUid, string accessionNumber)
@@ -242,7 +242,7 @@ namespace ZenlaDex.Pacs.Application
       }
       if (pacsStudyList1.Count <= 0)
         return;
-      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs(pacsStudyList1));
+      this.FireApplicationEvent(this.contextServerController, new DictationEventArgs(pacsStudyList1));
     }
 
     public void UpdateStudyStatus(string studyUid, string accessionNumber, string status)
@@ -271,7 +271,7 @@ namespace ZenlaDex.Pacs.Application
         }
         PACSStudyStatusElement element = PACSStudyStatusElement.GetElement(status);
         message = "1";
-        foreach (PacsStudy pacsStudy in (IEnumerable<PacsStudy>) studies)
+        foreach (PacsStudy pacsStudy in studies)
         {
           if (pacsStudy != null)
           {
@@ -462,7 +462,7 @@ namespace ZenlaDex.Pacs.Application
       GlobalStudyId globalStudyId = this.applicationModel.GetGlobalStudyId(pacsStudy);
       if (globalStudyId != null && globalStudyId.StudyUid != null)
         return PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, ContextServerActions.additionalStudyAttributes);
-      return (PacsStudy) null;
+      return null;
     }
 
     private void SendContextServerResponse(ArrayList responses, string message)
