@@ -57,9 +57,9 @@ namespace ZenlaDex.Pacs.Application
           result = "-1";
           return null;
         }
-        int num = studyUid.IndexOf("\\", System.StringComparison.Ordinal);
-        if (num > 0)
-          studyUid = studyUid.Remove(num, studyUid.Length - num);
+        int separatorIndex = studyUid.IndexOf("\\", System.StringComparison.Ordinal);
+        if (separatorIndex > 0)
+          studyUid = studyUid.Remove(separatorIndex, studyUid.Length - separatorIndex);
         GlobalStudyId globalStudyId = this.applicationModel.GetGlobalStudyId(new PacsStudy() { GlobalStudyId = { StudyUid = studyUid } });
         if (globalStudyId != null && globalStudyId.StudyUid != null)
           pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, ContextServerActions.additionalStudyAttributes);
@@ -104,8 +104,8 @@ namespace ZenlaDex.Pacs.Application
       if (pacsStudy != null)
       {
         EventContext eventContext = new SyncStudyContextClass(this);
-        int num = this.displayController.ActivateStudyInDisplayWithStudyUid(pacsStudy.GlobalStudyId.StudyUid, 0, eventContext) ? 1 : 0;
-        result = num != 0 ? "0" : "1";
+        int activated = this.displayController.ActivateStudyInDisplayWithStudyUid(pacsStudy.GlobalStudyId.StudyUid, 0, eventContext) ? 1 : 0;
+        result = activated != 0 ? "0" : "1";
       }
       else
         result = "-1";
