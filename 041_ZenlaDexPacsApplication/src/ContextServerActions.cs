@@ -473,10 +473,10 @@ namespace ZenlaDex.Pacs.Application
       StringBuilder stringBuilder3 = new StringBuilder("&study_uid=");
       StringBuilder stringBuilder4 = new StringBuilder("&status=");
       StringBuilder stringBuilder5 = new StringBuilder();
-      bool flag = true;
+      bool first = true;
       foreach (ContextServerActions.ContextServerResponse response in responses)
       {
-        if (!flag)
+        if (!first)
         {
           stringBuilder1.Append("\\");
           stringBuilder2.Append("\\");
@@ -489,7 +489,7 @@ namespace ZenlaDex.Pacs.Application
         stringBuilder3.Append(response.StudyUid);
         stringBuilder4.Append(response.Status);
         stringBuilder5.Append(response.GetResult());
-        flag = false;
+        first = false;
       }
       string[] strArray = new string[4]
       {
