@@ -736,7 +736,7 @@ namespace ZenlaDex.Pacs.Application
 		{
 			// With text focus, the text area is shown only when activation is requested. Otherwise
 			// the code falls through to the refresh.
-			if (applicationView.WhatHasFocus == WhatHasFocusEnum.Text && activateTextArea != false)
+			if (applicationView.WhatHasFocus == WhatHasFocusEnum.Text && activateTextArea)
 			{
 				applicationView.ShowTextArea();
 			}
@@ -746,7 +746,7 @@ namespace ZenlaDex.Pacs.Application
 				// separate display window.
 				if (ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen ==
 						ApplicationConfiguration.Current.GuiSetup.ShowListOnWhichScreen
-						&& activateTextArea != false)
+						&& activateTextArea)
 				{
 					applicationView.ShowDisplayArea();
 				}
