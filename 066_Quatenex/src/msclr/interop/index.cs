@@ -299,8 +299,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
          this.m_units = units;
          this.m_values = new Dictionary<int, uint>();
          int pixelValue;
-         bool flag = Module1.GetHistogramTotal(histogram) == 1;
-         this.m_hasHistogram = flag;
+         bool hasHistogram = Module1.GetHistogramTotal(histogram) == 1;
+         this.m_hasHistogram = hasHistogram;
          this.m_minValue = Module1.convert_to_modality_pixel_value(presentation, Module1.GetHistogramMaximum(histogram));
          this.m_maxValue = Module1.convert_to_modality_pixel_value(presentation, Module1.GetHistogramMinimum(histogram));
          int* bins = Module1.GetHistogramBins(histogram);
@@ -441,8 +441,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
          // index is at 168, the visible flag byte at 172, and the study identifier pointer at 176.
          // Any change to the native struct shifts every later offset.
          this.screenIndex = *(int*)((byte*)toolbars + 168);
-         bool flag = *((byte*)toolbars + 172) != 0;
-         this.visible = flag;
+         bool isVisible = *((byte*)toolbars + 172) != 0;
+         this.visible = isVisible;
          this.studyNavToolbar = new string(Module1.GetUnicodeStringChars((unicode_string_class*)toolbars));
          this.topToolbar = new string(Module1.GetUnicodeStringChars((unicode_string_class*)((byte*)toolbars + 56)));
          this.contextToolbar = new string(Module1.GetUnicodeStringChars((unicode_string_class*)((byte*)toolbars + 112)));

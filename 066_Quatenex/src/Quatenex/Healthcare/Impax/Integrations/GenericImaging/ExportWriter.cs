@@ -38,18 +38,18 @@ namespace Quatenex.Healthcare.Impax.Integrations.GenericImaging
             // int is zeroed so the new handle starts in the same empty state that the check above
             // rejects.
             var new_input_streams_ptr = (ExportStreamHandle*) Module1.AllocateMemory((uint) sizeof (ExportStreamHandle));
-            ExportStreamHandle* object2;
+            ExportStreamHandle* handleCopy;
 
             try
             {
                 if (new_input_streams_ptr != null)
                 {
                     *(int*) new_input_streams_ptr = 0;
-                    object2 = new_input_streams_ptr;
+                    handleCopy = new_input_streams_ptr;
                 }
                 else
                 {
-                    object2 = null;
+                    handleCopy = null;
                 }
             }
             catch
@@ -61,8 +61,8 @@ namespace Quatenex.Healthcare.Impax.Integrations.GenericImaging
 
             // The copy and the field assignment both happen before the worker thread starts, so
             // Main sees a filled handle.
-            Module1.CopyExportStreamHandle(object2, input_streams);
-            input_streams_ptr = object2;
+            Module1.CopyExportStreamHandle(handleCopy, input_streams);
+            input_streams_ptr = handleCopy;
             new System.Threading.Thread(new System.Threading.ThreadStart(this.Main)).Start();
         }
 
