@@ -777,10 +777,10 @@ namespace ZenlaDex.Pacs.Application
 			// The emergency launch model also uses the user id to load the tab order and shown cycles list.
 			// Therefore it is important to load the user perferences before enumerated attributes.
 			// Note that the LoadUserPerferences call must occur after DicomModel.SetVocabularyItems, which is called in the
-			// EnumeratedAttributesLoader. (see CR 16023: Patient alerts are duplicated when impersonating .)
+			// EnumeratedAttributesLoader, or patient alerts are duplicated when impersonating.
 			applicationModel.LoadUserPreferences(impersonationUserDN, impersonationUserDN);
 
-			// CR 16023: Patient alerts>are duplicated> when impersonating
+			// Loaded after the user preferences so patient alerts are not duplicated when impersonating
 			// start
 			EnumeratedAttributesLoader enumeratedAttributesLoader = MakeEnumeratedAttributesLoader();
 			enumeratedAttributesLoader.LoadEnumeratedAttributes();

@@ -196,7 +196,7 @@ namespace ZenlaDex.Pacs.Application
 					// the dialog is not shown twice for one patient switch.
 					if (EndSessionDialogController.IsDialogVisible)
 					{
-						//Fix for defect#2696525, ignore duplicate open requests from applicationview.frame_Move
+						//Ignore duplicate open requests from applicationview.frame_Move
 						return;
 					}
 

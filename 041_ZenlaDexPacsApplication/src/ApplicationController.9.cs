@@ -807,7 +807,7 @@ namespace ZenlaDex.Pacs.Application
                 // it is never copied onto the study.
                 if (BestStudyLocation == StudyLocation.UnknownBestLocation)
                 {
-                    //this would clear the bestLocation if it did not already exist (LocSrv, bug #75417)
+                    //this would clear the bestLocation if it did not already exist
                     log.Debug("UpdateOnImagesArrived: BestLocation received from the message is unknown; ignoring the BestLocation update.");
                 }
                 else

@@ -1323,7 +1323,7 @@ namespace ZenlaDex.CycleControl
                PatientStudyList currentCyclePatient = cycleModel.CurrentCyclePatient;
 
                // If a patient was removed, then current patients may change. If current patient has changed,
-               // then this will cause it to be displayed.  This has to be conditionalized due to CR 329593.
+               // then this will cause it to be displayed.  This has to be conditionalized.
                if (forceActivate)
                {
                   ActivateSomething(currentPatient, currentCyclePatient, whatToClose);

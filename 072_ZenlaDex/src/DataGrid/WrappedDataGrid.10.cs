@@ -166,7 +166,7 @@ namespace ZenlaDex.DataGrid
 			int row = CurrentMouseInfo.Row;
 			int col = CurrentMouseInfo.Column;
 
-			//Bug 11707: Clearing the displayed tooltip
+			//Clearing the displayed tooltip
 			string tip = "";
 
 			// A negative row or column means the mouse is outside the cells, so only the tooltip

@@ -222,7 +222,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
                 mUidConflictController = new UidConflictController();
                 mUidConflictController.Parent = this;
-                mUidConflictController.OnShowConflictDialog += mUidConflictController_OnShowConflictDialog;  //Defect 1693
+                mUidConflictController.OnShowConflictDialog += mUidConflictController_OnShowConflictDialog;
 
                 ImageViewer.SetUidConflict(mUidConflictController);
 
@@ -282,7 +282,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 ImageViewer.GenericStep += new StudyImageViewer.GenericStepEvent(studyImageViewer_GenericEventStep);
                 ImageViewer.GenericStart += new StudyImageViewer.GenericStartEvent(studyImageViewer_GenericEventBegin);
                 ImageViewer.GenericStop += new StudyImageViewer.GenericStopEvent(studyImageViewer_GenericEventEnd);
-                ImageViewer.NavigateStart += new StudyImageViewer.NavigateStartEvent(studyImageViewer_NavigateStart);//Fix for Bug 1208
+                ImageViewer.NavigateStart += new StudyImageViewer.NavigateStartEvent(studyImageViewer_NavigateStart);
                 ImageViewer.NavigateEnd += new StudyImageViewer.NavigateEndEvent(studyImageViewer_NavigateEnd);
                 ImageViewer.LoadHectecUserConfig += new StudyImageViewer.LoadHectecUserConfigEvent(studyImageViewer_LoadHectecUserConfig);
                 ImageViewer.SaveHectecUserConfig += new StudyImageViewer.SaveHectecUserConfigEvent(studyImageViewer_SaveHectecUserConfig);
