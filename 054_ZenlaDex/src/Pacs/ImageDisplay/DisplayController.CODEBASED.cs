@@ -391,7 +391,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 ImageViewer.UpdateStatusBar += new StudyImageViewer.UpdateStatusBarEvent(studyImageViewer_UpdateStatusBar);
                 ImageViewer.UpdateStatusBarPixelValue += new StudyImageViewer.UpdateStatusBarPixelValueEvent(studyImageViewer_UpdateStatusBarPixelValue);
 
-                //Fix for bug: 1588 Wysiwyg(Medirect) Control should be visible only when the study is in focus
+                //Wysiwyg(Medirect) Control should be visible only when the study is in focus
                 ImageViewer.SetWysiwygControlVisible += new StudyImageViewer.SetWysiwygControlVisibleEvent(studyImageViewer_SetWysiwygControlVisible);
 
                 ImageViewer.StudyHighlighted += new StudyImageViewer.StudyHighlightedEvent(studyImageViewer_StudyHighlighted);
@@ -409,7 +409,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
                 this.displayView.ActiveImageAreaChanged += ImageViewer.ActiveImageAreaChanged;
 
-                //fix for Bug:853 Crash during start-up.
+                //Avoids a crash during start-up.
                 ImageViewer.ClearCycleList += new StudyImageViewer.ClearCycleListEvent(studyImageViewer_ClearCycleList);
                 // EMBEDDED MODE
                 if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState)
