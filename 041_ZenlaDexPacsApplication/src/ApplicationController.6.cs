@@ -515,7 +515,7 @@ namespace ZenlaDex.Pacs.Application
 			// The message holds four strings in this order: the action name, who started the
 			// change, the study key/value text, and an empty last field.
 			string[] forward = new string[] { "STUDY_CHANGED", previousStudyChangeInitiator, tempStr, "" };
-            ContextServerAsyncWrapper.Instance.CallContextServer("DoAction", (object)forward);
+            ContextServerAsyncWrapper.Instance.CallContextServer("DoAction", forward);
 		}
 
 		private void OnUpdateListAreaMarkersEventArgs(UpdateListAreaMarkersEventArgs args)

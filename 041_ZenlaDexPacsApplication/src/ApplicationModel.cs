@@ -1702,7 +1702,7 @@ namespace ZenlaDex.Pacs.Application
                     // The 2 is passed through to the service as is. True means only that the
                     // request was started, and the outcome is logged by the callback, which also
                     // disposes the agent.
-                    agent.BeginTransmitStudy(study.GlobalStudyId, aeTitle, 2, new AsyncCallback(TransmitCallback), (object)agent);
+                    agent.BeginTransmitStudy(study.GlobalStudyId, aeTitle, 2, new AsyncCallback(TransmitCallback), agent);
                     results = true;
                 }
                 catch (Exception ex)
@@ -1778,7 +1778,7 @@ namespace ZenlaDex.Pacs.Application
                 try
                 {
                     // As with TransmitStudy, success here means only that the call was started.
-                    agent.BeginTransmitStudyForMediaExport(study.GlobalStudyId, aeTitle, 2, mediaParams, new AsyncCallback(TransmitStudyForMediaExportCallback), (object)agent);
+                    agent.BeginTransmitStudyForMediaExport(study.GlobalStudyId, aeTitle, 2, mediaParams, new AsyncCallback(TransmitStudyForMediaExportCallback), agent);
                     results = true;
                 }
                 catch (Exception ex)
@@ -2231,7 +2231,7 @@ namespace ZenlaDex.Pacs.Application
                     // There is no callback, and the code blocks on the wait handle, so this call
                     // is synchronous even though it uses the async pair. The same physician name
                     // is applied to every study. Claim and unclaim differ only by this value.
-                    IAsyncResult asyncResult = agent.BeginBulkUpdatePhysician(globalStudyIds, physicianName, (AsyncCallback)null, (object)agent);
+                    IAsyncResult asyncResult = agent.BeginBulkUpdatePhysician(globalStudyIds, physicianName, (AsyncCallback)null, agent);
                     asyncResult.AsyncWaitHandle.WaitOne();
 
                     bool result = agent.EndBulkUpdatePhysician(asyncResult);

@@ -35,7 +35,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 
         public virtual object ScriptImplementor
         {
-            get { return (object)this; }
+            get { return this; }
         }
 
         public virtual bool VASite { get; set; }

@@ -587,7 +587,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                                         // as Unread.
                                         status = PacsStudyStatus.New;
                                         log.Debug("CompleteDictation: Study status for study with accession number " + workListAccessionNumber + " has been reset to 'Complete' in Talkstation. Discarding dictation for this study.");
-                                        base.DiscardDictation((object)this, study, status);
+                                        base.DiscardDictation(this, study, status);
                                         studyCollection.Remove(study);
                                         // DiscardDictationOccurred is set only between the discard
                                         // and the publish. It is reset for every matched study.

@@ -1973,7 +1973,7 @@ namespace ZenlaDex.WorkList
                                     }
                                 } 
                                 else {
-                                    log.InfoFormat("{0}Study ignored; invalid StudyUid found. AccessionNumber: {1}", "AddToWorkList: ", studyRow.Attributes[(object) "study.accession_number"]);
+                                    log.InfoFormat("{0}Study ignored; invalid StudyUid found. AccessionNumber: {1}", "AddToWorkList: ", studyRow.Attributes["study.accession_number"]);
                                 }
                             } 
                             else {
