@@ -19,7 +19,7 @@ namespace ZenlaDex.Pacs.Application
             log4net.LogManager.GetLogger(
                 "ZenlaDex.Pacs.Application.ApplicationUpdateRestarter");
         // Check every five minutes.
-        private const int FiveMinutes = (int)1000 * (int)60 * (int)5;
+        private const int FiveMinutes = 1000 * 60 * 5;
 
         private bool handlingUpdateTimer = false;
         private System.Threading.Timer updateTimer;

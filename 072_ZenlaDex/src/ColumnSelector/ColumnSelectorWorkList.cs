@@ -237,7 +237,7 @@ namespace ZenlaDex.ColumnSelector
                             {
                                 // New rows get the current list type, the counter as ordinal, a
                                 // fixed value of 10 and the current time.
-                                this.originalMetaData.DefaultListColumn.AddDefaultListColumnRow(listType, quatenexCol.AttributeClass, quatenexCol.AttributeName, ordCounter, (int)10, quatenexCol.AttributeMessageIdentifier, DateTime.Now);
+                                this.originalMetaData.DefaultListColumn.AddDefaultListColumnRow(listType, quatenexCol.AttributeClass, quatenexCol.AttributeName, ordCounter, 10, quatenexCol.AttributeMessageIdentifier, DateTime.Now);
                                 break;
                             }
                         }
