@@ -493,7 +493,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
     private void PopulateRule() {
       // With no selection the editor keeps whatever it showed before.
       if (this.ruleSelector.SelectedRules.Count > 0) {
-        this.currentRule = (WorklistPriorityGroupingRule) this.ruleSelector.SelectedRules[0];
+        this.currentRule = this.ruleSelector.SelectedRules[0];
         this.EditCurrentRule();
       }
     }
@@ -535,7 +535,7 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
     private void UpdateAllRules(WorklistPriorityGroupingRule updateRule) {
       bool insert = true;
       for (int i = 0; i < this.rules.Count; i++ ) {
-        WorklistPriorityGroupingRule checkRule = (WorklistPriorityGroupingRule) rules[i];
+        WorklistPriorityGroupingRule checkRule = rules[i];
         if (checkRule == null) continue;
         if (checkRule.RuleRef.Equals(updateRule.RuleRef)) {
           this.rules.Remove(checkRule);
