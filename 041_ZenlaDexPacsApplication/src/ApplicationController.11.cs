@@ -539,7 +539,7 @@ namespace ZenlaDex.Pacs.Application
         {
             // A null list gives the four keys with empty values, so this resets the stored context
             // string.
-            lastStudyChangedContextValue = GetKeyValuePairs((ArrayList)null);
+            lastStudyChangedContextValue = GetKeyValuePairs(null);
         }
 
         #endregion

@@ -59,7 +59,7 @@ namespace ZenlaDex.Pacs.Application
             {
                 if (msgController != null)
                 {
-                    ((MessagingController)msgController).ApplicationEvent -= new ApplicationEventHandler(OnApplicationEventOccured);
+                    msgController.ApplicationEvent -= new ApplicationEventHandler(OnApplicationEventOccured);
                     msgController.NewImageArrivedEvent -= new MessagingController.NewImageArrivedEventHandler(OnNewImageArrived);
                     msgController.StudyRetrievedMessage -= new StudyRetrievedFromArchiveMessageHandler(OnStudyRetrievedMessageReceived);
                     msgController.StudyPreparedMessage -= new ImagesAvailableForWebMessageHandler(OnStudyPreparedMessageReceived);
@@ -76,7 +76,7 @@ namespace ZenlaDex.Pacs.Application
                     // finally. The outer catch only logs, so ShutDownMessaging never throws.
                     try
                     {
-                        ((MessagingController)msgController).ShutDown();
+                        msgController.ShutDown();
                     }
                     catch (Exception ex)
                     {

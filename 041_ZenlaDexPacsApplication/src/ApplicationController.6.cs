@@ -561,7 +561,7 @@ namespace ZenlaDex.Pacs.Application
 						// This resets the sent-value cache to the value for no study. The next
 						// selection then differs from it and is broadcast again, even if it is the
 						// study that was just removed.
-						this.lastStudyChangedContextValue = GetKeyValuePairs((ArrayList)null); 
+						this.lastStudyChangedContextValue = GetKeyValuePairs(null); 
                     })); 
 			handler.Handle(args);
 		}

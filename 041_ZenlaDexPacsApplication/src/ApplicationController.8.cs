@@ -522,7 +522,7 @@ namespace ZenlaDex.Pacs.Application
 
 					if (workList.Count > 0)
 					{
-						firstItem = workList[0] as IWorkListItem;
+						firstItem = workList[0];
 
 						if (firstItem != null)
 						{

@@ -1878,7 +1878,7 @@ namespace ZenlaDex.Pacs.Application
                     {
                         // The service itself is passed as AsyncState so the callback can call
                         // EndUpdateKeywords on the same instance.
-                        studyInfoService.Value.BeginUpdateKeywords(studyInfo, new AsyncCallback(UpdateKeywordsCallback), (Object)studyInfoService.Value);
+                        studyInfoService.Value.BeginUpdateKeywords(studyInfo, new AsyncCallback(UpdateKeywordsCallback), studyInfoService.Value);
                         results = true;
                     }
                     catch (Exception ex)
@@ -2231,7 +2231,7 @@ namespace ZenlaDex.Pacs.Application
                     // There is no callback, and the code blocks on the wait handle, so this call
                     // is synchronous even though it uses the async pair. The same physician name
                     // is applied to every study. Claim and unclaim differ only by this value.
-                    IAsyncResult asyncResult = agent.BeginBulkUpdatePhysician(globalStudyIds, physicianName, (AsyncCallback)null, agent);
+                    IAsyncResult asyncResult = agent.BeginBulkUpdatePhysician(globalStudyIds, physicianName, null, agent);
                     asyncResult.AsyncWaitHandle.WaitOne();
 
                     bool result = agent.EndBulkUpdatePhysician(asyncResult);

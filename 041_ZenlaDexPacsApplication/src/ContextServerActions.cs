@@ -257,7 +257,7 @@ namespace ZenlaDex.Pacs.Application
         IList<PacsStudy> studies;
         if (studyUid.Length == 0)
         {
-          studies = PacsStudyCache.GetInstance().GetPacsStudies("study.accession_number = \"" + ContextServerActions.QueryValue(accessionNumber) + "\"", (string[]) null);
+          studies = PacsStudyCache.GetInstance().GetPacsStudies("study.accession_number = \"" + ContextServerActions.QueryValue(accessionNumber) + "\"", null);
         }
         else
         {

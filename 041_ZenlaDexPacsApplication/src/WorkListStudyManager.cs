@@ -179,7 +179,7 @@ namespace ZenlaDex.Pacs.Application
             // An empty string means no relevancy rules, and it is also what is sent when the
             // preference is missing or the option is off.
             string relevantPriorRules = string.Empty;
-            if (((IWorkListConfiguration)workListModel).IncludeRelevantStudies)
+            if (workListModel.IncludeRelevantStudies)
             {
                 // The rules are sent as the element's full XML, including its own tag.
                 XmlElement rulesElement = userPreferences.Get<XmlElement>("zenlaDex-PreferencesImpaxRelevancyRules", "RelevantPriorRules", null);

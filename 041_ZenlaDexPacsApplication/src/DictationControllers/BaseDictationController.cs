@@ -549,7 +549,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             PacsStudy tempStudy = new PacsStudy();
             tempStudy.GlobalStudyId.StudyUid = sStudyUid;
 
-            return StartDictation(sender, (IWorkListItem)tempStudy);
+            return StartDictation(sender, tempStudy);
         }
         public virtual void StartDictation(string patientId, string accessionNumber) { }
         public virtual void StartDictation(string studyUid) { }
@@ -567,7 +567,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             tempStudy.ColumnData.Add("study.accession_number", sAccessionNumber);
             tempStudy.ColumnData.Add("patient.patient_id", sPatientId);
 
-            return StartDictation(sender, (IWorkListItem)tempStudy);
+            return StartDictation(sender, tempStudy);
         }
 
         public virtual bool CompleteDictation(Object sender, string sStudyUid)
@@ -575,7 +575,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             PacsStudy tempStudy = new PacsStudy();
             tempStudy.GlobalStudyId.StudyUid = sStudyUid;
 
-            return CompleteDictation(sender, (IWorkListItem)tempStudy);
+            return CompleteDictation(sender, tempStudy);
         }
 
         public virtual bool CompleteDictation(Object sender, string sPatientId, string sAccessionNumber)
@@ -584,7 +584,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             tempStudy.ColumnData.Add("study.accession_number", sAccessionNumber);
             tempStudy.ColumnData.Add("patient.patient_id", sPatientId);
 
-            return CompleteDictation(sender, (IWorkListItem)tempStudy);
+            return CompleteDictation(sender, tempStudy);
         }
 
         #endregion

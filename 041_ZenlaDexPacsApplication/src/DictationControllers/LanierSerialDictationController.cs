@@ -90,7 +90,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
         // skipping studies returned by the base call.
         for (int i = 0; i < workListItemList.Count; i++)
         {
-          PacsStudy workListItem = workListItemList[i] as PacsStudy;
+          PacsStudy workListItem = workListItemList[i];
           if (workListItem != null)
           {
             if (!dictationStarted.Contains(workListItem))

@@ -492,7 +492,7 @@ namespace ZenlaDex.ExportDlg
                printDlgController.RemoveScoutImageFromDocumentEvent += new PrintDlgController.RemoveScoutImageFromDocument( printDlgController_OnRemoveScoutImageFromDocument );
                PrintDlgView printDlgView = printDlgController.View;
 
-               ( ( ExportOptionDlg )printDlgView ).SelectionInterface = SelectionInterface;
+               printDlgView.SelectionInterface = SelectionInterface;
                printDlgView.OnDataLoaded += new PrintDlgView.OnDataLoadedEventHandler( printDlgView_OnDataLoaded );
                // Resizing of the print view is forwarded here so that the whole dialog can be laid
                // out again.
@@ -524,7 +524,7 @@ namespace ZenlaDex.ExportDlg
                 cdDlgView = cdDlgController.View;
                 cdDlgController.ApplicationEvent += new ApplicationEventHandler(cdDlgController_ApplicationEvent);
 
-                ( ( ExportOptionDlg )cdDlgView).SelectionInterface = SelectionInterface;
+                cdDlgView.SelectionInterface = SelectionInterface;
                 CdDlgIsCreated = true;
              }
 
@@ -556,7 +556,7 @@ namespace ZenlaDex.ExportDlg
              {
                  string tempXml = RemoveScoutImageFromDocument(theSelectionXML);
                  JPEGDlg.JPEGDlgController jpegDlgController = new ZenlaDex.JPEGDlg.JPEGDlgController(tempXml, theDescriptionXML, this, gsid, keyObjectRef);
-                 ((ExportOptionDlg)jpegDlgController.View).SelectionInterface = SelectionInterface;
+                 jpegDlgController.View.SelectionInterface = SelectionInterface;
                  JpegDlgIsCreated = true;
              }
              catch (Exception exp)
@@ -573,7 +573,7 @@ namespace ZenlaDex.ExportDlg
                  // selection comes later from SelectionInterface, which AttachSelectionInterface
                  // sets.
                  ClipboardDlg.ClipboardDlgController clipboardDlgController = new ZenlaDex.ClipboardDlg.ClipboardDlgController("", "", this);
-                 ((ExportOptionDlg)clipboardDlgController.View).SelectionInterface = SelectionInterface;
+                 clipboardDlgController.View.SelectionInterface = SelectionInterface;
                  ClipboardDlgIsCreated = true;
              }
              catch (Exception exp)
@@ -587,7 +587,7 @@ namespace ZenlaDex.ExportDlg
              try
              {
                  AVIDlg.AVIDlgController aviDlgController = new ZenlaDex.AVIDlg.AVIDlgController(theSelectionXML, theDescriptionXML, this);
-                 ((ExportOptionDlg)aviDlgController.View).SelectionInterface = SelectionInterface;
+                 aviDlgController.View.SelectionInterface = SelectionInterface;
                  AviDlgIsCreated = true;
              }
              catch (Exception exp)
