@@ -433,42 +433,42 @@ namespace ZenlaDex.CompositeLayoutChooser
 
 			// Buttons are laid out right to left from the bottom-right corner, with 5 px gaps. The
 			// other controls stack upward from the buttons.
-			this.btnClose.Left = (int) (this.Width - this.btnClose.Width - MARGIN);
-			this.btnClose.Top = (int) (this.Height - this.btnClose.Height - MARGIN);
-			this.btnReset.Left = (int) (this.btnClose.Left - this.btnReset.Width - 5);
-			this.btnReset.Top = (int) (this.btnClose.Top);
-			this.btnPaperPrint.Left = (int) (this.btnReset.Left - this.btnPaperPrint.Width - 5);
-			this.btnPaperPrint.Top = (int) (this.btnClose.Top);
-			this.btnPrint.Left = (int) (this.btnPaperPrint.Left - this.btnPrint.Width - 5);
-			this.btnPrint.Top = (int) (this.btnClose.Top);
-			this.btnPrintPreview.Left = (int) (this.btnPrint.Left - this.btnPrintPreview.Width - 5);
-			this.btnPrintPreview.Top = (int) (this.btnClose.Top);
+			this.btnClose.Left = this.Width - this.btnClose.Width - MARGIN;
+			this.btnClose.Top = this.Height - this.btnClose.Height - MARGIN;
+			this.btnReset.Left = this.btnClose.Left - this.btnReset.Width - 5;
+			this.btnReset.Top = this.btnClose.Top;
+			this.btnPaperPrint.Left = this.btnReset.Left - this.btnPaperPrint.Width - 5;
+			this.btnPaperPrint.Top = this.btnClose.Top;
+			this.btnPrint.Left = this.btnPaperPrint.Left - this.btnPrint.Width - 5;
+			this.btnPrint.Top = this.btnClose.Top;
+			this.btnPrintPreview.Left = this.btnPrint.Left - this.btnPrintPreview.Width - 5;
+			this.btnPrintPreview.Top = this.btnClose.Top;
 
-			this.cmbPresets.Left = (int) (MARGIN);
-			this.cmbPresets.Top = (int) (this.btnPrintPreview.Top - MARGIN - this.cmbPresets.Height);
-			this.lblPreset.Left = (int) (MARGIN);
-			this.lblPreset.Top = (int) (this.cmbPresets.Top - this.lblPreset.Height);
+			this.cmbPresets.Left = MARGIN;
+			this.cmbPresets.Top = this.btnPrintPreview.Top - MARGIN - this.cmbPresets.Height;
+			this.lblPreset.Left = MARGIN;
+			this.lblPreset.Top = this.cmbPresets.Top - this.lblPreset.Height;
 
-			this.cmbPrinters.Left = (int) MARGIN;
-			this.cmbPrinters.Top = (int) (this.lblPreset.Top - 5 - this.cmbPrinters.Height);
-			this.lblPrinter.Left = (int) (MARGIN);
-			this.lblPrinter.Top = (int) (this.cmbPrinters.Top - this.lblPrinter.Height);
-			this.lblTemplateFilmsize.Left = (int) (MARGIN);
-			this.lblTemplateFilmsize.Top = (int) (this.lblPrinter.Top - this.lblTemplateFilmsize.Height);
+			this.cmbPrinters.Left = MARGIN;
+			this.cmbPrinters.Top = this.lblPreset.Top - 5 - this.cmbPrinters.Height;
+			this.lblPrinter.Left = MARGIN;
+			this.lblPrinter.Top = this.cmbPrinters.Top - this.lblPrinter.Height;
+			this.lblTemplateFilmsize.Left = MARGIN;
+			this.lblTemplateFilmsize.Top = this.lblPrinter.Top - this.lblTemplateFilmsize.Height;
 
-			this.cmbTemplateNames.Left = (int) MARGIN;
-			this.cmbTemplateNames.Top = (int) (this.lblTemplateFilmsize.Top - this.cmbTemplateNames.Height);
-			this.lblTemplateName.Left = (int) (MARGIN);
-			this.lblTemplateName.Top = (int) (this.cmbTemplateNames.Top - this.lblTemplateName.Height);
+			this.cmbTemplateNames.Left = MARGIN;
+			this.cmbTemplateNames.Top = this.lblTemplateFilmsize.Top - this.cmbTemplateNames.Height;
+			this.lblTemplateName.Left = MARGIN;
+			this.lblTemplateName.Top = this.cmbTemplateNames.Top - this.lblTemplateName.Height;
 
-			this.chkIncPageNumber.Left = (int) (MARGIN);
-			this.chkIncPageNumber.Top = (int) (this.lblTemplateName.Top - this.chkIncPageNumber.Height);
+			this.chkIncPageNumber.Left = MARGIN;
+			this.chkIncPageNumber.Top = this.lblTemplateName.Top - this.chkIncPageNumber.Height;
 
-			this.chkUseWhiteBackground.Left = (int) (MARGIN);
-			this.chkUseWhiteBackground.Top = (int) (this.chkIncPageNumber.Top - this.chkUseWhiteBackground.Height);
+			this.chkUseWhiteBackground.Left = MARGIN;
+			this.chkUseWhiteBackground.Top = this.chkIncPageNumber.Top - this.chkUseWhiteBackground.Height;
 
-			this.chkShowTextHeaders.Left = (int) (MARGIN);
-			this.chkShowTextHeaders.Top = (int) (this.chkUseWhiteBackground.Top - this.chkShowTextHeaders.Height);
+			this.chkShowTextHeaders.Left = MARGIN;
+			this.chkShowTextHeaders.Top = this.chkUseWhiteBackground.Top - this.chkShowTextHeaders.Height;
 			
 			this.ResumeLayout(false);
 
@@ -864,8 +864,8 @@ namespace ZenlaDex.CompositeLayoutChooser
 
 			// The grid is centred horizontally in the form and vertically in the area above the
 			// checkboxes.
-			grid.X = (int)(this.Width / 2 - grid.Width / 2);
-			grid.Y = (int)(this.chkShowTextHeaders.Top / 2 - grid.Height / 2);
+			grid.X = this.Width / 2 - grid.Width / 2;
+			grid.Y = this.chkShowTextHeaders.Top / 2 - grid.Height / 2;
 
 			Rectangle borderRect = new Rectangle(0,0,0,0);
 			borderRect.X = grid.Left - CompositeLayoutChooserView.GRID_BORDER_WIDTH;
@@ -1030,7 +1030,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 			pictureFrame.BorderStyle = BorderStyle.FixedSingle;
 			// A frame spans cells from (from_x, from_y) up to but not including (to_x, to_y). For
 			// example, from_x 1 to to_x 3 with 62 px cells gives a frame 124 px wide.
-			pictureFrame.Left = (int) (from_x * cellWidth + this.grid.Left);
+			pictureFrame.Left = from_x * cellWidth + this.grid.Left;
 			pictureFrame.Top = ( from_y * cellHeight + this.grid.Top);
 			pictureFrame.Width = ( to_x * cellWidth + this.grid.Left ) - pictureFrame.Left;
 			pictureFrame.Height = ( to_y * cellHeight + this.grid.Top ) - pictureFrame.Top;
@@ -1052,7 +1052,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 					}
 					// The original back colour is kept so that a reset can restore the empty-cell
 					// look: black for fit, gray for true size.
-					tagData = new PictureBoxTagData(data_type, attribute, (Color)pictureFrame.BackColor, template_location);
+					tagData = new PictureBoxTagData(data_type, attribute, pictureFrame.BackColor, template_location);
 					pictureFrame.ContextMenu = imageContextMenu;
 					break;
 				case "TEXT":
@@ -1071,7 +1071,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 						tip = words[1] + ": ";
 						pictureFrame.ContextMenu = textContextMenu;
 					}
-					tagData = new PictureBoxTagData(data_type, attribute, (Color)pictureFrame.BackColor, template_location);
+					tagData = new PictureBoxTagData(data_type, attribute, pictureFrame.BackColor, template_location);
 
 					break;
 			}
@@ -1616,7 +1616,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 				if(thumbnailTransform.AddScalingCrop(tag.sopInstanceUID, roamRect, targetRect,
 													ref targetImageDim, ref tag.initialScaledOffset))
 				{
-					image = new Bitmap(image, (int)targetImageDim.X, (int)targetImageDim.Y);
+					image = new Bitmap(image, targetImageDim.X, targetImageDim.Y);
 					tag.scaledImage = image;
 					pBox.BackColor = Color.Black;
 					// Magnified and true-size images are drawn by Frame_Paint from the scaled
@@ -1626,7 +1626,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 					{
 						// This immediate draw shows the image before the next Paint event.
 						// Frame_Paint repaints it after that.
-						graphics.DrawImageUnscaled(image, (int)tag.initialScaledOffset.X, (int)tag.initialScaledOffset.Y);
+						graphics.DrawImageUnscaled(image, tag.initialScaledOffset.X, tag.initialScaledOffset.Y);
 					}
 					tag.scaledOffset = tag.initialScaledOffset;
 				} 
@@ -1687,12 +1687,12 @@ namespace ZenlaDex.CompositeLayoutChooser
 			if(thumbnailTransform.AddTrueSizeCrop(tag.sopInstanceUID, sourcePixelSpacing, targetPixelSpacing,
 													roamRect, targetRect, ref targetImageDim, ref tag.initialScaledOffset))
 			{
-				image = new Bitmap(image, (int)targetImageDim.X, (int)targetImageDim.Y);
+				image = new Bitmap(image, targetImageDim.X, targetImageDim.Y);
 				tag.scaledImage = image;
 				pBox.BackColor = Color.Black;
 				using(Graphics graphics = pBox.CreateGraphics())
 				{
-					graphics.DrawImageUnscaled(image, (int)tag.initialScaledOffset.X, (int)tag.initialScaledOffset.Y);
+					graphics.DrawImageUnscaled(image, tag.initialScaledOffset.X, tag.initialScaledOffset.Y);
 				}
 				tag.scaledOffset = tag.initialScaledOffset;
 			} 
@@ -1847,7 +1847,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 			{
 				// The visible window in scaled-image coordinates is the negated pan offset plus
 				// the cell size. The transform maps it back to source pixels.
-				Rectangle scaleRect = new Rectangle((int)-tag.scaledOffset.X, (int)-tag.scaledOffset.Y, pBox.Width, pBox.Height);
+				Rectangle scaleRect = new Rectangle(-tag.scaledOffset.X, -tag.scaledOffset.Y, pBox.Width, pBox.Height);
 				Point scaleImageDim = new Point(tag.scaledImage.Width, tag.scaledImage.Height);
 				thumbnailTransform.AddTranslation(tag.sopInstanceUID, scaleRect, scaleImageDim, ref roamRect);
 			}
@@ -2832,7 +2832,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 			{
 				if( tag.scaledImage!=null)
 				{
-					e.Graphics.DrawImageUnscaled(tag.scaledImage, (int)tag.scaledOffset.X, (int)tag.scaledOffset.Y);
+					e.Graphics.DrawImageUnscaled(tag.scaledImage, tag.scaledOffset.X, tag.scaledOffset.Y);
 				}
 			}
 		}

@@ -187,7 +187,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 			pBox.Width = bmNew.Width;
 			pBox.Height = bmNew.Height;
 			Image oldImage = pBox.Image;
-			pBox.Image = (Image)bmNew;
+			pBox.Image = bmNew;
 			if (oldImage != null)
 			{
 				oldImage.Dispose();

@@ -308,7 +308,7 @@ namespace ZenlaDex.CycleControl
             {
                // The first grid row is assumed to be a PacsStudy that is also a WorkListItem. Any
                // other row type makes these casts throw.
-               PatientStudyList patient = GetPatient(((WorkListItem)((PacsStudy)currentPageItems[0])).PatientId);
+               PatientStudyList patient = GetPatient(((PacsStudy)currentPageItems[0]).PatientId);
                // If the top row's patient is not held by the model, nothing is activated.
                if (patient == null)
                {

@@ -1539,7 +1539,7 @@ namespace ZenlaDex.CycleControl
         {
             if (InvokeRequired)
             {
-                Invoke(new SetAsideAllPatientsRemoved(cycleModel_setAsideAllPatientsRemoved), (object[])null);
+                Invoke(new SetAsideAllPatientsRemoved(cycleModel_setAsideAllPatientsRemoved), null);
                 return;
             }
 

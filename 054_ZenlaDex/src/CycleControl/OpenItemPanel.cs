@@ -385,7 +385,7 @@ namespace ZenlaDex.CycleControl
 	                          {
 	                              Visible = false,
 	                              Cursor = Cursors.Hand,
-	                              BackgroundImage = (Image) closeButtonImage,
+	                              BackgroundImage = closeButtonImage,
 	                              Size = new Size(closeButtonImage.Width, closeButtonImage.Height),
 	                              Text = ""
 	                          };

@@ -70,7 +70,7 @@ namespace ZenlaDex.CycleControl
         }
 
         // Get first PacsStudy of the list.
-        PacsStudy firstStudy = patientStudyList.StudyList.Count > 0 ? patientStudyList.StudyList[0] as PacsStudy : null;
+        PacsStudy firstStudy = patientStudyList.StudyList.Count > 0 ? patientStudyList.StudyList[0] : null;
 
         // The first study supplies the patient identity, so a list with no resolved studies cannot
         // form a patient.

@@ -62,7 +62,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 				m_showPaletteButton = new System.Windows.Forms.Button();
 				m_showPaletteButton.Name = paletteToolbarName;
-				m_showPaletteButton.Parent = (Control) parent;
+				m_showPaletteButton.Parent = parent;
 				m_showPaletteButton.Size = new System.Drawing.Size( showPaletteButtonWidth, lastToolSize.Height );
 				m_showPaletteButton.Image = ImpaxGraphics.GetScaledBitmap( "BMP_announcementdrawer-open.bmp", bitmapScale, Color.Cyan );
 				m_showPaletteButton.Location = new Point( lastToolLocation.X + lastToolSize.Width, lastToolLocation.Y );
@@ -764,7 +764,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					{
 						if ( toolbarButton.AccessFunction != null && toolbarButton.AccessMode.Equals("STUDY") )
 						{
-							toolbarButton.Feature.set_state( LoginSessionManager.IsAuthorizedForStudy( toolbarButton.AccessFunction, ((WorkListItem)StudyContext).GlobalStudyId ), true );
+							toolbarButton.Feature.set_state( LoginSessionManager.IsAuthorizedForStudy( toolbarButton.AccessFunction, StudyContext.GlobalStudyId ), true );
 						}
 
                     }

@@ -45,7 +45,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
             // The model-changed handler is detached before the model shuts down, so no model
             // notification reaches this controller during teardown.
             displayModel.ModelChanged -= new DisplayModel.ModelChangedHandler(model_ModelChanged);
-            ((ZenlaDex.Framework.IModel)displayModel).ShutDown();
+            displayModel.ShutDown();
             
             if (displayView != null) {
                 displayView.windowDestroyingEvent -= new DisplayView.WindowDestroyingEvent(displayView_windowDestroyingEvent);

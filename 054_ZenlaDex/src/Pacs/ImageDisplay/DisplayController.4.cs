@@ -172,7 +172,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     return;
 
                 case ImageAreaFeature.BrainLabIntegration:
-                    studyImageViewer_LaunchGII((int)e.FeatureID, e.FeatureScreenNumber);
+                    studyImageViewer_LaunchGII(e.FeatureID, e.FeatureScreenNumber);
                     return;
 
                 case ImageAreaFeature.Dictation: //Dictation key
@@ -869,7 +869,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 {
                     // This cast throws InvalidCastException if the viewer does not implement
                     // IThumbnailAffineTransform.
-                    IThumbnailAffineTransform affine = (IThumbnailAffineTransform)ImageViewer;
+                    IThumbnailAffineTransform affine = ImageViewer;
                         chooser = new ZenlaDex.CompositeLayoutChooser.CompositeLayoutChooser(printerServiceUrl.ToString(), reportServiceUrl.ToString(), affine);
 
                     // Setting the parent form as owner keeps the chooser tied to the main window.

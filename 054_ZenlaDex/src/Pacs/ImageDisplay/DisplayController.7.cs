@@ -57,7 +57,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             {
                 // Both casts assume the item is a PacsStudy. A different item type throws
                 // InvalidCastException, which is not caught here.
-                PacsStudy study = (PacsStudy)displayCycleController.GetStudy(((PacsStudy)item).GlobalStudyId);
+                PacsStudy study = displayCycleController.GetStudy(((PacsStudy)item).GlobalStudyId);
                 if (study != null)
                 {
                     // The status is written to the shared cache before the cycle controller is

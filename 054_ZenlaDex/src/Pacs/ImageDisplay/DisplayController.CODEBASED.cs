@@ -115,7 +115,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             displayCycleController.ComponentContainer = cycleContainer;
             // The control height is taken from the "CYCLE_CONTROL" container before the cycle
             // controller is initialized.
-            displayCycleController.ControlHeight = ((Control)displayView.Containers["CYCLE_CONTROL"]).Height;
+            displayCycleController.ControlHeight = displayView.Containers["CYCLE_CONTROL"].Height;
             displayCycleController.Initialize();
             // These handlers are attached after Initialize, so anything the cycle controller
             // raises during its own Initialize is not received here.
@@ -177,7 +177,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             // The height is read from the last container the loop found. With three
             // screens that all have containers, this is "STATUS_BAR2".
             if (lastStatusBarContainer != "")
-                statusBarController.ControlHeight = ((Control)displayView.Containers[lastStatusBarContainer]).Height;
+                statusBarController.ControlHeight = displayView.Containers[lastStatusBarContainer].Height;
             statusBarController.showHistory += new ShowHistory(statusBarController_showHistory);
             statusBarController.Initialize();
 

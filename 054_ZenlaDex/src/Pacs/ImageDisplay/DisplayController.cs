@@ -477,7 +477,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				}
 				else
 				{
-					return ((Control)displayView.Containers["CYCLE_CONTROL"]).Height;
+					return displayView.Containers["CYCLE_CONTROL"].Height;
 				}
 			}
 		}
@@ -783,7 +783,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 }
 
 				// Modify KIN visibility
-				foreach (Object controlObject in ((Control)displayView.StandardToolbars[0]).Controls)
+				foreach (Object controlObject in displayView.StandardToolbars[0].Controls)
 				{
 					DisplayToolbarButton button = controlObject as DisplayToolbarButton;
 					if (button != null &&
@@ -829,7 +829,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 		public void EnableChatButton(bool enabled)
 		{
-			foreach (Object controlObject in ((Control)displayView.StandardToolbars[0]).Controls)
+			foreach (Object controlObject in displayView.StandardToolbars[0].Controls)
 			{
 				DisplayToolbarButton button = controlObject as DisplayToolbarButton;
 				//Chat button in top level toolbar 'ScreenTopLeft'

@@ -208,7 +208,7 @@ namespace ZenlaDex.Pacs.ImageDisplay {
 
 			ShowTextArea.Font = GuiFonts.NormalBold(this);
 			ShowTextArea.Text = LR.GetString("LR_TEXT");
-			ShowTextArea.Image = (Image)ImpaxGraphics.GetBitmap("BMP_ANNOUNCEMENT_DRAWER_CLOSE", Color.Cyan);
+			ShowTextArea.Image = ImpaxGraphics.GetBitmap("BMP_ANNOUNCEMENT_DRAWER_CLOSE", Color.Cyan);
 			ShowTextArea.ImageAlign = ContentAlignment.MiddleRight;
 			ShowTextArea.BackColor = GuiColors.ButtonBackColor;
 			ShowTextArea.ForeColor = GuiColors.CaptionTextColor;

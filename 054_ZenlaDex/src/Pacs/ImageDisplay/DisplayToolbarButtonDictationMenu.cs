@@ -438,7 +438,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			List<PacsStudy> s = new List<PacsStudy>();
 			// The cast assumes the list box returns PacsStudy items; any other element type throws
 			// here.
-			s.AddRange((IEnumerable<PacsStudy>)checkedListBoxStudiesNew.GetCheckedStudies());
+			s.AddRange(checkedListBoxStudiesNew.GetCheckedStudies());
 			return s;
 		}
 

@@ -355,7 +355,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// </summary>
         private Framework.StudySnapshotList SetSnapshotInfo(long studyRef, ZenlaDex.Pacs.Data.StudySnapshotInfo[] snapshotList)
         {
-            log.Debug("ParseSnapshots(): Given study ref is: " + (long)studyRef);
+            log.Debug("ParseSnapshots(): Given study ref is: " + studyRef);
             Framework.StudySnapshotList studySnapshotList =
                 new Framework.StudySnapshotList(studyRef);
             

@@ -106,7 +106,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         {
             if(this.mainMenu != null)
             {
-                ((Control)mainMenu).Dispose();
+                mainMenu.Dispose();
                 mainMenu = null;
             }
         }
@@ -121,10 +121,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
             // Set the parent of the menu instance to the parent control passed to
             // the function.
-            ((System.Windows.Forms.Control)mainMenu).Parent = parent;
+            mainMenu.Parent = parent;
 
             // Set the location of the menu.
-            ((System.Windows.Forms.Control)mainMenu).Location = System.Windows.Forms.Control.MousePosition;
+            mainMenu.Location = System.Windows.Forms.Control.MousePosition;
 
 			// The callback may be null; item clicks are then ignored.
 			this.commandCallback = command;
@@ -149,7 +149,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
                 // Set the properties of the menu item.
                 // Set the text
-                ((System.Windows.Forms.Control)item).Text = itemText;
+                item.Text = itemText;
 
                 // Set the identifier
                 item.Index = menuId;
@@ -173,7 +173,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                                                                     (int)Color.Cyan.B);
                 }
                 // Subscribe to the Click event handler for the menu item.
-                ((System.Windows.Forms.Control)item).Click += new System.EventHandler(item_clicked);
+                item.Click += new System.EventHandler(item_clicked);
 
                 // Add the menu item to the menu's item collection.
                 mainMenu.MenuItems.Add(item);
@@ -203,7 +203,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             {
                 // Shows at the location captured in the constructor or set by Move, not at the
                 // current mouse position.
-                mainMenu.ShowPopup(((Control)mainMenu).Location);
+                mainMenu.ShowPopup(mainMenu.Location);
             }
         }
 
@@ -215,7 +215,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             // Hide the popup menu.
             if(this.mainMenu != null)
             {
-                ((Control)mainMenu).Hide();
+                mainMenu.Hide();
             }
         }
 
@@ -229,7 +229,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             // Set the bounds of the menu control.
             if(this.mainMenu != null)
             {
-                ((Control)mainMenu).SetBounds(x, y, mainMenu.Width(), mainMenu.Height());
+                mainMenu.SetBounds(x, y, mainMenu.Width(), mainMenu.Height());
             }
         }
 

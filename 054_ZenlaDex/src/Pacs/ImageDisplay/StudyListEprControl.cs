@@ -335,7 +335,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 // null, which is passed on to the grid.
                 nowStudy = all.Find( 
                     delegate( PacsStudy listItem ) 
-                        { return ((WorkListItem)listItem).GlobalStudyId == currentGlobalStudyId; } );
+                        { return listItem.GlobalStudyId == currentGlobalStudyId; } );
             }
             grid.IdentifyCurrentAndPriors( nowStudy );
         }

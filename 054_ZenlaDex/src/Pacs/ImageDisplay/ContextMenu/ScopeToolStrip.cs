@@ -58,7 +58,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu {
             // unique and match InitializeBitmaps.
             imageButton.Name = "image";
             imageButton.ToolTipText = LR.GetString("LR_APPLY_TO_IMAGE");
-            imageButton.Image = (Image)info.MenuImage;
+            imageButton.Image = info.MenuImage;
             imageButton.ImageScaling = ToolStripItemImageScaling.None;
             // The Tag holds the mode that scopeButton_Click applies, so every scope button needs
             // one.
@@ -72,7 +72,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu {
             seriesButton = new ToolStripButton();
             seriesButton.Name = "series";
             seriesButton.ToolTipText = LR.GetString("LR_APPLY_TO_SERIES");
-            seriesButton.Image = (Image)info.MenuImage;
+            seriesButton.Image = info.MenuImage;
             seriesButton.ImageScaling = ToolStripItemImageScaling.None;
             seriesButton.Tag = SelectionModeEnum.Series;
             seriesButton.Padding = new Padding(2);
@@ -84,7 +84,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu {
             studyButton = new ToolStripButton();
             studyButton.Name = "study";
             studyButton.ToolTipText = LR.GetString("LR_APPLY_TO_STUDY");
-            studyButton.Image = (Image)info.MenuImage;
+            studyButton.Image = info.MenuImage;
             studyButton.ImageScaling = ToolStripItemImageScaling.None;
             studyButton.Tag = SelectionModeEnum.Study;
             studyButton.Padding = new Padding(2);
