@@ -126,14 +126,14 @@ namespace ZenlaDex
                     // Items are cleared before the view is disposed, so each item's Dispose
                     // unhooks its handlers.
                     todayRondListView.ClearRondItems();
-                    ((IDisposable)todayRondListView).Dispose();
+                    todayRondListView.Dispose();
                     todayRondListView = null;
                 }
 
                 if (upcomingRondListView != null)
                 {
                     upcomingRondListView.ClearRondItems();
-                    ((IDisposable)upcomingRondListView).Dispose();
+                    upcomingRondListView.Dispose();
                     upcomingRondListView = null;
                 }
 
@@ -156,9 +156,9 @@ namespace ZenlaDex
             {
                 // Event handlers may run off the UI thread. In that case the call is sent to the
                 // today view's thread and returns at once.
-                if (((ISynchronizeInvoke)todayRondListView).InvokeRequired)
+                if (todayRondListView.InvokeRequired)
                 {
-                    ((ISynchronizeInvoke)todayRondListView).BeginInvoke(new Action(UpdateView), null);
+                    todayRondListView.BeginInvoke(new Action(UpdateView), null);
                     return;
                 }
 

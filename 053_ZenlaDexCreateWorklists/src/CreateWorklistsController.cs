@@ -427,8 +427,8 @@ namespace ZenlaDex.CreateWorklists
             advancedSearchController = new AdvancedSearchController(
                     workListDefinition,
                     MainEventAggregator.Instance, MainWorkListModel.Instance,
-                    (WorkList.IWorkListContentModel)(new WorkList.WorkListContentModel()),
-                    (WorkList.IWorkListContentView)(new WorkList.WorkListContentView()));
+                    new WorkList.WorkListContentModel(),
+                    new WorkList.WorkListContentView());
 
             advancedSearchController.ComponentContainer = componentContainer;
 

@@ -1001,7 +1001,7 @@ namespace ZenlaDex.AdvancedSearch
         /// </summary>
         public override void RefreshQuery() 
         {
-            RefreshQuery((String)null);
+            RefreshQuery(null);
         }
 
         #region Public Members

@@ -104,7 +104,7 @@ namespace ZenlaDex.AdvancedSearch
             list.Add(groupupColumn);
 
             WorklistMetaDataService worklistMetaDataService = new WorklistMetaDataService();
-            WorkListTypeMetaDataData worklistMetaData = (WorkListTypeMetaDataData)worklistMetaDataService.GetUserColumnsByListType(typeOfWorklist);
+            WorkListTypeMetaDataData worklistMetaData = worklistMetaDataService.GetUserColumnsByListType(typeOfWorklist);
 
             foreach (WorkListTypeMetaDataData.DefaultListColumnRow row in worklistMetaData.DefaultListColumn.Rows)
                 {

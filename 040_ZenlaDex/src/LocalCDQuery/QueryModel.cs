@@ -190,7 +190,7 @@ namespace ZenlaDex.LocalCDQuery
 					case "study_location.best_location":
 						// Every study is marked as located on the current disc, whatever the
 						// DICOMDIR says.
-						returnValue[ctr] = (StudyLocation)StudyLocation.FullyCd;
+						returnValue[ctr] = StudyLocation.FullyCd;
 						break;
 					default:
 						log.Debug("buildResultRow(): Element: " + columnName + " not in DICOMDIR, returning blank.");
@@ -210,7 +210,7 @@ namespace ZenlaDex.LocalCDQuery
 			// These studies have no database reference (StudyRef 0). The study UID and the CD
 			// capability identify them.
 			globalStudyId.ClusterId = "LOCALCLUSTER";
-			globalStudyId.StudyRef = (long)0;
+			globalStudyId.StudyRef = 0;
 			globalStudyId.StudyUid = studyResult.studyUid;
 			globalStudyId.Capability = CdStudyCapability;
 

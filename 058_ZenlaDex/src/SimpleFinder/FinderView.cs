@@ -647,7 +647,7 @@ namespace ZenlaDex.SimpleFinder
             if (!location.IsSystemLocation)
             {
               containsRemoteQuery = true;
-              isConstrained = ((SearchLocationData)location).IsConstrained;
+              isConstrained = location.IsConstrained;
               break;
             }
           }
@@ -1399,14 +1399,14 @@ namespace ZenlaDex.SimpleFinder
       {
         locationCanvas.Visible = false;
         locationCanvas.BringToFront();
-        this.locationsButton.Image = (Image)ImpaxGraphics.GetBitmap("BMP_announcementdrawer-open.bmp", Color.Cyan);
+        this.locationsButton.Image = ImpaxGraphics.GetBitmap("BMP_announcementdrawer-open.bmp", Color.Cyan);
         this.locationsButton.BackColor = GuiColors.ButtonBackColor;
       }
       else
       {
         locationCanvas.Visible = true;
         locationCanvas.BringToFront();
-        this.locationsButton.Image = (Image)ImpaxGraphics.GetBitmap("BMP_announcementdrawer-close-highlight.bmp", Color.Cyan);
+        this.locationsButton.Image = ImpaxGraphics.GetBitmap("BMP_announcementdrawer-close-highlight.bmp", Color.Cyan);
         this.locationsButton.BackColor = GuiColors.ButtonBackColor;
       }
 
@@ -2487,18 +2487,18 @@ namespace ZenlaDex.SimpleFinder
 
         if (control != null)
         {
-          ((IDragFinderItem)control).OnDragStart -= new DragStart(this.OnDragStart);
-          ((IDragFinderItem)control).OnDragStart += new DragStart(this.OnDragStart);
-          ((IDragFinderItem)control).OnDragEnd -= new DragEnd(this.OnDragEnd);
-          ((IDragFinderItem)control).OnDragEnd += new DragEnd(this.OnDragEnd);
-          ((IDragFinderItem)control).OnLaunchConfigMenu -= new LaunchConfigMenuDelegate(this.searchContainer_MouseUp);
-          ((IDragFinderItem)control).OnLaunchConfigMenu += new LaunchConfigMenuDelegate(this.searchContainer_MouseUp);
+          control.OnDragStart -= new DragStart(this.OnDragStart);
+          control.OnDragStart += new DragStart(this.OnDragStart);
+          control.OnDragEnd -= new DragEnd(this.OnDragEnd);
+          control.OnDragEnd += new DragEnd(this.OnDragEnd);
+          control.OnLaunchConfigMenu -= new LaunchConfigMenuDelegate(this.searchContainer_MouseUp);
+          control.OnLaunchConfigMenu += new LaunchConfigMenuDelegate(this.searchContainer_MouseUp);
           // Tab order follows the ordinal, so it matches the visual order after a reorder.
           control.Ordinal = column.Ordinal;
           ((Control)control).TabIndex = column.Ordinal;
           controlsCreated.Add(control);
           control.CaseSensitive = CaseSensitiveAttribute(column.Mapping);
-          ((IDragFinderItem)control).Configuring = configuring;
+          control.Configuring = configuring;
           // Cached controls may already be in the container and are added only once.
           if (!this.searchContainer.Controls.Contains((Control)control))
           {

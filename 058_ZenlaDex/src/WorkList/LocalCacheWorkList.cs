@@ -14,7 +14,7 @@ namespace ZenlaDex.WorkList
                                IWorkListModel workListModel,
                                IWorkListContentModel model,
                                WorkListContentView view)
-            : base(metaData, eventAggregator, workListModel, model, view as IWorkListContentView)
+            : base(metaData, eventAggregator, workListModel, model, view)
         {
             this.WorkListControllerType = WorkListControllerTypes.LocalCache;
         }

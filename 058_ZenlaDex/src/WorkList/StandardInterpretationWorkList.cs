@@ -11,7 +11,7 @@ namespace ZenlaDex.WorkList
                                               IWorkListModel workListModel,
                                               WorkListContentModel model,
                                               WorkListContentView view)
-        : base(metaData, eventAggregator, workListModel, model as IWorkListContentModel, view as IWorkListContentView)
+        : base(metaData, eventAggregator, workListModel, model, view)
         {
             this.WorkListControllerType = WorkListControllerTypes.StandardInterpretation;
         }

@@ -15,8 +15,8 @@ namespace ZenlaDex.WorkList
             metaData,
             eventAggregator,
             workListModel,
-            model as IWorkListContentModel,
-            view as IWorkListContentView)
+            model,
+            view)
         {
             this.WorkListControllerType = WorkListControllerTypes.TeachingFile;
         }

@@ -70,8 +70,8 @@ namespace ZenlaDex.DataGrid
         {
             // Rows whose UserData is not a work list item compare as a null value, so the value
             // comparer must handle nulls.
-            ZenlaDex.Framework.IWorkListItem item1 = ((RowCol)x).UserData as ZenlaDex.Framework.IWorkListItem;
-            ZenlaDex.Framework.IWorkListItem item2 = ((RowCol)y).UserData as ZenlaDex.Framework.IWorkListItem;
+            ZenlaDex.Framework.IWorkListItem item1 = x.UserData as ZenlaDex.Framework.IWorkListItem;
+            ZenlaDex.Framework.IWorkListItem item2 = y.UserData as ZenlaDex.Framework.IWorkListItem;
 
             object value1 = item1 == null ? null : item1.Attributes[ColumnName];
             object value2 = item2 == null ? null : item2.Attributes[ColumnName];

@@ -157,7 +157,7 @@ namespace ZenlaDex.DataGrid
         {
             // The C1 flexgrid has problems when handling add/move/remove
             // work around them by handling them in a smart/specific manner
-            if ((object) metaData == null)
+            if (metaData == null)
             {
                 return;
             }

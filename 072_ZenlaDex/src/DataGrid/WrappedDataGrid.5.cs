@@ -201,7 +201,7 @@ namespace ZenlaDex.DataGrid
 					// stores the item in the row.
 					UpdateRowCells(rowToUse, dataItem);
 
-					(newRow as Row).UserData = dataItem;
+					newRow.UserData = dataItem;
 				}
 			}
 
@@ -234,14 +234,14 @@ namespace ZenlaDex.DataGrid
 					{
 						var rowForItem = FindRowForItem(dataItem);
 						if (rowForItem >= 0)
-							(Rows[rowForItem] as Row).Selected = true;
+							Rows[rowForItem].Selected = true;
 					}
 				}
 				else if (selectedItems.Count == 1)
 				{
 					var rowForItem = FindRowForItem(selectedItems[0]);
 					if (rowForItem >= 0)
-						(Rows[rowForItem] as Row).Selected = true;
+						Rows[rowForItem].Selected = true;
 				}
 			}
 			
@@ -663,7 +663,7 @@ namespace ZenlaDex.DataGrid
 		/// <param name="dataItem">The data to use</param>
 		private void UpdateRowCells(int rowToUse, IWorkListItem dataItem)
 		{
-			((Row)Rows[rowToUse]).UserData = dataItem;
+			Rows[rowToUse].UserData = dataItem;
 			// do the extra first, which contain formatting logic, e.g. patient name formatting
 			ProcessWorkListItem(dataItem, rowToUse);
 			// look through the columns, and apply the value for each column		
@@ -701,7 +701,7 @@ namespace ZenlaDex.DataGrid
 							{
 								try
 								{
-									if ((Type)Cols[curCol].DataType == typeof(String))
+									if (Cols[curCol].DataType == typeof(String))
 									{
 										string strTmep = (string)itemFormat.Format(rawValue);
 										// Text containing "^" is treated as a caret-separated name
@@ -709,22 +709,22 @@ namespace ZenlaDex.DataGrid
 										if (strTmep.Contains("^")) strTmep = Utilities.FormatName(strTmep); 
 										this[rowToUse, curCol] = strTmep;
 									}
-									else if ((Type)Cols[curCol].DataType == typeof(double))
+									else if (Cols[curCol].DataType == typeof(double))
 									{
 										double temp = Convert.ToDouble(itemFormat.Format(rawValue));
 										this[rowToUse, curCol] = temp;
 									}
-									else if ((Type)Cols[curCol].DataType == typeof(int))
+									else if (Cols[curCol].DataType == typeof(int))
 									{
 										int temp = Convert.ToInt32(itemFormat.Format(rawValue));
 										this[rowToUse, curCol] = temp;
 									}
-									else if ((Type)Cols[curCol].DataType == typeof(long))
+									else if (Cols[curCol].DataType == typeof(long))
 									{
 										long temp = Convert.ToInt64(itemFormat.Format(rawValue));
 										this[rowToUse, curCol] = temp;
 									}
-									else if ((Type)Cols[curCol].DataType == typeof(DateTime))
+									else if (Cols[curCol].DataType == typeof(DateTime))
 									{
 										// "00000000", "" and "0" leave a date cell empty instead
 										// of attempting a conversion.

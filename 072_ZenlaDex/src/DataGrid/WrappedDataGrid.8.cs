@@ -310,7 +310,7 @@ namespace ZenlaDex.DataGrid
                 ArrayList childRowsToRemove = new ArrayList();
                 foreach (PacsStudy item in items)
                 {
-                    PacsStudy pacs = item as PacsStudy;
+                    PacsStudy pacs = item;
                     if (pacs != null && pacs.GlobalStudyId != null)
                     {
                         int row = FindRowForUid(pacs.GlobalStudyId.StudyUid);

@@ -302,7 +302,7 @@ namespace ZenlaDex.QC
             // The study must be a WorkListItem. The as-cast gives null for anything else, and the
             // GlobalStudyId access then throws.
             log.Debug("quickFixupView_OnQuickFixup(): quick fixing study with uid: "
-                + (study as WorkListItem).GlobalStudyId.StudyUid);
+                + study.GlobalStudyId.StudyUid);
 
             // Blocks the UI thread until the web service returns.
             FixUpStudyStatus status = fixupModel.PerformQuickFixup(study);
@@ -313,7 +313,7 @@ namespace ZenlaDex.QC
                 case FixUpStudyStatus.Success:
 
                     log.Debug("quickFixupView_OnQuickFixup(): quick fixup study succeeded.  uid: "
-                        + (study as WorkListItem).GlobalStudyId.StudyUid);
+                        + study.GlobalStudyId.StudyUid);
                      // The ref flag tells QuickFixupView that the fixup succeeded. Any status
                      // other than Success leaves it as the caller set it.
                      success = true;
@@ -328,7 +328,7 @@ namespace ZenlaDex.QC
                 case FixUpStudyStatus.Failed:
 
                     log.Error("quickFixupView_OnQuickFixup(): quick fixup WebService failed.  uid: "
-                        + (study as WorkListItem).GlobalStudyId.StudyUid);
+                        + study.GlobalStudyId.StudyUid);
 
                     break;
             }            
@@ -378,7 +378,7 @@ namespace ZenlaDex.QC
                     {
                         // The original sender is passed on, not this controller. The event args
                         // carry only the source study's id.
-                        OnQcActionSuccessful(sender, new QCSuccessEventArgs((sourceStudy as WorkListItem).GlobalStudyId));
+                        OnQcActionSuccessful(sender, new QCSuccessEventArgs(sourceStudy.GlobalStudyId));
                     }
                     break;
 
@@ -427,10 +427,10 @@ namespace ZenlaDex.QC
             // unconditionally call to show the study in a viewer
             qcDialog_OnViewImages(this, sourceStudy);
 
-            NonDisplayableObjectElement[] nonDisplayableObjects = fixupModel.GetNonDisplayableObjects((sourceStudy as WorkListItem).GlobalStudyId);
+            NonDisplayableObjectElement[] nonDisplayableObjects = fixupModel.GetNonDisplayableObjects(sourceStudy.GlobalStudyId);
 
             // this should handle the case where a study has non-displayable objects
-            bool warn = fixupModel.HasUncloneableObjects((sourceStudy as WorkListItem).GlobalStudyId);
+            bool warn = fixupModel.HasUncloneableObjects(sourceStudy.GlobalStudyId);
             bool displayStatusWarn = ShowStatusWarning(destinationStudy);
             // let's display the split dialog
             splitDetailDialog = new SplitDetailDialog()
@@ -610,10 +610,10 @@ namespace ZenlaDex.QC
             // unconditionally call to show the study in a viewer
             qcDialog_OnViewImages(this, sourceStudy);
 
-            NonDisplayableObjectElement[] nonDisplayableObjects = fixupModel.GetNonDisplayableObjects((sourceStudy as WorkListItem).GlobalStudyId);
+            NonDisplayableObjectElement[] nonDisplayableObjects = fixupModel.GetNonDisplayableObjects(sourceStudy.GlobalStudyId);
 
             // this should handle the case where a study has non-displayable objects
-            bool warn = fixupModel.HasUncloneableObjects((sourceStudy as WorkListItem).GlobalStudyId);
+            bool warn = fixupModel.HasUncloneableObjects(sourceStudy.GlobalStudyId);
 
             // Stops at the first destination that needs a warning. With an empty list, no warning
             // is shown.

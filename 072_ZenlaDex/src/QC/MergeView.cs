@@ -261,7 +261,7 @@ namespace ZenlaDex.QC
 			log.Debug("mergeButton_Click(): building list of studies to merge from: " + studiesToMerge.Length + " studies");
 			for (int i = 0; i < sourceStudies.Count; i++)
 			{
-				PacsStudy thisPacsStudy = sourceStudies[i] as PacsStudy;
+				PacsStudy thisPacsStudy = sourceStudies[i];
 				if (thisPacsStudy != null)
 				{
 					studiesToMerge[i] = thisPacsStudy.GlobalStudyId;

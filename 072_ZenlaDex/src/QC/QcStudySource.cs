@@ -63,7 +63,7 @@ namespace ZenlaDex.QC {
 			previousButton.Click += new EventHandler(previousButton_Click);
 			previousButton.ForeColor = GuiColors.ButtonForeColor;
 			previousButton.BackColor = GuiColors.ButtonBackColor;
-            previousButton.Image = (Image)ZenlaDex.GraphicsResources.ImpaxGraphics.GetBitmap("BMP_cyclecontrol-prev.bmp", Color.Cyan);
+            previousButton.Image = ZenlaDex.GraphicsResources.ImpaxGraphics.GetBitmap("BMP_cyclecontrol-prev.bmp", Color.Cyan);
 			GuiUtilities.SizeButton(this, previousButton);
 
 			nextButton = new System.Windows.Forms.Button();
@@ -71,7 +71,7 @@ namespace ZenlaDex.QC {
 
 			nextButton.ForeColor = GuiColors.ButtonForeColor;
 			nextButton.BackColor = GuiColors.ButtonBackColor;
-            nextButton.Image = (Image)ZenlaDex.GraphicsResources.ImpaxGraphics.GetBitmap("BMP_cyclecontrol-next.bmp", Color.Cyan);
+            nextButton.Image = ZenlaDex.GraphicsResources.ImpaxGraphics.GetBitmap("BMP_cyclecontrol-next.bmp", Color.Cyan);
 			GuiUtilities.SizeButton(this, nextButton);
 
 			studyCountLabel = new System.Windows.Forms.Label();
@@ -81,7 +81,7 @@ namespace ZenlaDex.QC {
 			viewImagesButton = new System.Windows.Forms.Button();
 			viewImagesButton.ForeColor = GuiColors.ButtonForeColor;
 			viewImagesButton.BackColor = GuiColors.ButtonBackColor;
-            viewImagesButton.Image = (Image)ZenlaDex.GraphicsResources.ImpaxGraphics.GetBitmap("BMP_view_image.bmp", Color.Cyan);
+            viewImagesButton.Image = ZenlaDex.GraphicsResources.ImpaxGraphics.GetBitmap("BMP_view_image.bmp", Color.Cyan);
 			viewImagesButton.Click += new EventHandler(viewImagesButton_Click);
 			viewImagesButton.Size = new System.Drawing.Size(28, 22);
 

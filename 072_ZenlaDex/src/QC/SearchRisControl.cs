@@ -150,7 +150,7 @@ namespace ZenlaDex.QC
             patientIdButton.Appearance = Appearance.Button;
             patientIdButton.Click += new EventHandler(patientIdButton_Click);
 
-            patientIdButton.Image = (Image)ImpaxGraphics.GetBitmap("BMP_setaside_black_small.bmp", Color.Cyan);
+            patientIdButton.Image = ImpaxGraphics.GetBitmap("BMP_setaside_black_small.bmp", Color.Cyan);
             GuiUtilities.SizeButton(this, patientIdButton);
 
             // create the patientName button and patientName text box
@@ -158,7 +158,7 @@ namespace ZenlaDex.QC
             patientNameButton.Appearance = Appearance.Button;
             patientNameButton.Click += new EventHandler(patientNameButton_Click);
 
-            patientNameButton.Image = (Image)ImpaxGraphics.GetBitmap("BMP_setaside_black_small.bmp", Color.Cyan);
+            patientNameButton.Image = ImpaxGraphics.GetBitmap("BMP_setaside_black_small.bmp", Color.Cyan);
             GuiUtilities.SizeButton(this, patientNameButton);
 
             // create the accessionNumber button and accessionNumber text box
@@ -166,7 +166,7 @@ namespace ZenlaDex.QC
             accessionNumberButton.Appearance = Appearance.Button;
             accessionNumberButton.Click += new EventHandler(accessionNumberButton_Click);
 
-            accessionNumberButton.Image = (Image)ImpaxGraphics.GetBitmap("BMP_setaside_black_small.bmp", Color.Cyan);
+            accessionNumberButton.Image = ImpaxGraphics.GetBitmap("BMP_setaside_black_small.bmp", Color.Cyan);
             GuiUtilities.SizeButton(this, accessionNumberButton);
 
             // patient id

@@ -66,7 +66,7 @@ namespace ZenlaDex.SearchLocations
 
         public static long SystemAeRef
         {
-            get { return (long) 0; }
+            get { return 0; }
         }
 
     } // class SearchLocationInfo

@@ -349,7 +349,7 @@ namespace ZenlaDex.WorkList
         /// </summary>
         protected virtual void RemoveStaticStudies(List<GlobalStudyId> gsids) {
             if (AllowStaticStudies) {
-                ((IWorkListStudyManager) workListModel).RemoveStudiesFromWorkListAsync(WorkListDefinition.ListUid, gsids, null);
+                workListModel.RemoveStudiesFromWorkListAsync(WorkListDefinition.ListUid, gsids, null);
             }
         }
 
@@ -699,7 +699,7 @@ namespace ZenlaDex.WorkList
             workListContentView.Font = workListContentView.Parent.Font;
             workListContentView.WorklistUid = this.WorkListDefinition.ListUid;
             workListContentView.DefaultSortColumns = new Client.Core.Data.SortColumns(WorkListDefinition.DefaultSortColumnsXml, this.WorkListDefinition.WorkListType) { ListUid = WorkListDefinition.ListUid, ClusterId = Cluster.CurrentId};
-            workListContentView.WorklistType = (WorkListTypes)WorkListDefinition.WorkListType;
+            workListContentView.WorklistType = WorkListDefinition.WorkListType;
             workListContentView.ActiveSort = WorkListDefinition.ActiveSort;
             workListContentView.AccelerateViewing = WorkListDefinition.AccelerateViewing;
             workListContentView.ActiveSortOrdinals = WorkListDefinition.ActiveSortOrdinals;
@@ -3199,7 +3199,7 @@ namespace ZenlaDex.WorkList
                     }
                 }
                 if(ApplicationConfiguration.Current.PersonalCycleListMetaData != null) {
-                    ((IWorkListStudyManager) workListModel).RemoveStudiesFromWorkList(ApplicationConfiguration.Current.PersonalCycleListMetaData.ListUid, studyIdsNotSelected);
+                    workListModel.RemoveStudiesFromWorkList(ApplicationConfiguration.Current.PersonalCycleListMetaData.ListUid, studyIdsNotSelected);
                 }
             }
 
@@ -3740,7 +3740,7 @@ namespace ZenlaDex.WorkList
                 }
                 foreach (GlobalStudyId command in source) {
                     // Duplicates are found with ArrayList.IndexOf, which compares using Equals.
-                    if (command != (GlobalStudyId)null && destination.IndexOf(command) < 0) {
+                    if (command != null && destination.IndexOf(command) < 0) {
                         destination.Add(command);
                     }
                 }

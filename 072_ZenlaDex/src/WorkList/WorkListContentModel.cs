@@ -417,7 +417,7 @@ namespace ZenlaDex.WorkList
                     {
                         workListService.Tuid = queryInfo.Tuid;
 
-                        result = workListService.BeginGetAdhocWorklist(queryInfo.CurrentWorklistType, queryInfo.Constraint, queryInfo.Columns, queryInfo.ThisGlobalAeId, queryInfo.EmergencyGSIDs, (AsyncCallback)null, (object)null);
+                        result = workListService.BeginGetAdhocWorklist(queryInfo.CurrentWorklistType, queryInfo.Constraint, queryInfo.Columns, queryInfo.ThisGlobalAeId, queryInfo.EmergencyGSIDs, null, null);
                     }
                     catch (System.Threading.ThreadAbortException)
                     {

@@ -1371,7 +1371,7 @@ namespace ZenlaDex.WorkListSelector
             // SCHEDULE.CREATE, or nothing is imported at all.
             if (scheduledWorklists.Count > 0 && !LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.CREATE"))
             {
-                GenericDialog.Show(workListContentSelectorView as IWin32Window, LR.GetString("LR_NOT_AUTHORIZED_TO_IMPORT_SCHEDULED_WORKLISTS"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation);
+                GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_NOT_AUTHORIZED_TO_IMPORT_SCHEDULED_WORKLISTS"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation);
                 return DialogResult.Ignore;
             }
             if (worklists.Count > 0)
@@ -1382,7 +1382,7 @@ namespace ZenlaDex.WorkListSelector
                 {
                     if(!LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.PERSONAL"))
                     {
-                        GenericDialog.Show(workListContentSelectorView as IWin32Window, LR.GetString("LR_NOT_AUTHORIZED_TO_IMPORT_PERSONAL_WORKLISTS"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation);
+                        GenericDialog.Show(workListContentSelectorView, LR.GetString("LR_NOT_AUTHORIZED_TO_IMPORT_PERSONAL_WORKLISTS"), LR.GetString("LR_IMPORT"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Exclamation);
                         return DialogResult.Ignore;
                     }
                 }

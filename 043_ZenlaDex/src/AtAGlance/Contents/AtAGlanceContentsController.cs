@@ -100,7 +100,7 @@ namespace ZenlaDex.AtAGlance.Contents
                 log.Error("Initialize(): contents Container is not an XPander");
                 return false;
             }
-            xpanderContentsContainer.ChildControl = (Control)view;
+            xpanderContentsContainer.ChildControl = view;
 
             view.Data = Model.AtAGlanceMessages;
             view.Initialize();
