@@ -165,7 +165,7 @@ namespace ZenlaDex.Authentication.Common
             // so "A\0B\0\0" yields "A" and "B".
             for (itr = 0; itr < bufflen-1; itr++)
             {
-              temp[tempIndex] = (char)buff[itr];
+              temp[tempIndex] = buff[itr];
               if(temp[tempIndex] == 0)
               {
                 readerList[readerListIndex] = new string(temp, 0, (int)tempIndex);

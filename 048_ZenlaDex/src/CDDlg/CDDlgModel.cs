@@ -294,7 +294,7 @@ namespace ZenlaDex.CDDlg
 			PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(gStudyId);
             // Null when the study is missing from the cache, or when the cached id is not a
             // GlobalStudyId.
-            GlobalStudyId id = pacsStudy == null ? null : pacsStudy.GlobalStudyId as GlobalStudyId;
+            GlobalStudyId id = pacsStudy == null ? null : pacsStudy.GlobalStudyId;
 			return id;
 		}
 
@@ -305,7 +305,7 @@ namespace ZenlaDex.CDDlg
 
             // Authenticates with the default login session's ticket. The service URL comes from
             // configuration each time this is called.
-            NetworkManagementWebService wsNet = new NetworkManagementWebService(LoginSessionManager.GetDefaultSession() as ITicketSource);
+            NetworkManagementWebService wsNet = new NetworkManagementWebService(LoginSessionManager.GetDefaultSession());
 			wsNet.Url = ApplicationConfiguration.Current.GetUri("NetworkManagementWebService").ToString();
 			SearchLocationsData locations = wsNet.GetAvailableSearchLocations();
 			// A null response gives an empty list and not an error.

@@ -55,7 +55,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.PluginFramework
             {
                 Log.Debug(log_scope + "SetRootElement:: Setting the Root Element of name: " + element.Name + " and value of: "+element.Value);
                 // A null element is ignored, and the previous root stays in place.
-                this.configurationElement = (IConfigurationElement)element;
+                this.configurationElement = element;
             }
             else
                 Log.Error(log_scope + "SetRootElement::The IConfigurationElement provided as the parameter is NULL!");

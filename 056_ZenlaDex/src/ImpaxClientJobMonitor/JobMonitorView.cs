@@ -355,7 +355,7 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 			{
 				if (sb != null)
 				{
-                    ((IDisposable)sb).Dispose();
+                    sb.Dispose();
 				}
 			}
 

@@ -70,7 +70,7 @@ namespace ZenlaDex.LocalCDImport
 			{
 				try
 				{
-					this.entityInformation = ((ZenlaDex.Pacs.Web.Services.Proxy.WorkListMetaDataService)metaDataService).GetEntityInformationByClass(new[] {
+					this.entityInformation = metaDataService.GetEntityInformationByClass(new[] {
 						"patient",
 						"series",
 						"study",

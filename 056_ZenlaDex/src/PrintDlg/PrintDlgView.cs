@@ -1005,7 +1005,7 @@ namespace ZenlaDex.PrintDlg
             upDwnNumCopies.Minimum = (decimal)1;
             // The server's max_number_of_copies sets the upper bound; values are reset to 1.
             upDwnNumCopies.Maximum = (decimal)maxNumCopies;
-            upDwnNumCopies.Value = (decimal)upDwnNumCopies.Minimum;
+            upDwnNumCopies.Value = upDwnNumCopies.Minimum;
             using (Graphics g = CreateGraphics())
             {
                 // The box is sized from the width of the largest number plus the arrows. For
