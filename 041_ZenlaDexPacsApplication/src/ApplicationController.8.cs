@@ -233,7 +233,7 @@ namespace ZenlaDex.Pacs.Application
 									// Accepting keeps the ongoing dictation before the new items
 									// open. Declining brings the text area back and marks the open
 									// as cancelled for the caller.
-									if (endSessionResult == true)
+									if (endSessionResult)
 									{
 										endSessionDialog.PersistOngoingDictation();
 									}

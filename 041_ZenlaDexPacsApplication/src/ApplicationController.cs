@@ -116,7 +116,7 @@ namespace ZenlaDex.Pacs.Application
 
             // The screen forced by the caller overrides the configured screen before the view
             // reads that setting further down.
-            if (ForceDisplayOnScreen == true)
+            if (ForceDisplayOnScreen)
                 ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen = ShowDisplayOnWhichScreen;
 
             applicationModel.GetStaticData();

@@ -616,7 +616,7 @@ namespace ZenlaDex.Pacs.Application
                 // passes the flag on.
                 ShutDownApplication = (bool)impaxClientArguments.m_hashArguments[ImpaxClientArguments.ParamShutdown];
 
-                if (ShutDownApplication == true)
+                if (ShutDownApplication)
                 {
                     return true;
                 }
@@ -935,7 +935,7 @@ namespace ZenlaDex.Pacs.Application
                 log.Error("HandleUnhandledException: Application allowed to be restarted: " + bAllowRestart.ToString());
                 
                 // We know this to be a fatal exception.
-                if (bAllowRestart == true)
+                if (bAllowRestart)
                 {
                     DialogResult dialogResult = MessageBox.Show((IWin32Window) null, 
                         LR.GetString("LR_UNHANDLED_EXCEPTION_HANDLER_MESSAGE"),
@@ -981,7 +981,7 @@ namespace ZenlaDex.Pacs.Application
                     }
                 }
 
-                if (true == bRestartApplication)
+                if (bRestartApplication)
                 {
                     log.Debug("HandleUnhandledException: Attempting to restart the application");
                     // The relaunch passes "-restart", which ImpaxClientArguments matches before

@@ -127,7 +127,7 @@ namespace ZenlaDex.Pacs.Application
                     sName = sName.ToLower(System.Globalization.CultureInfo.InvariantCulture);
 
                     // On a duplicate the first occurrence wins and later ones are only logged.
-                    if (m_hashArguments.Contains(sName) == true)
+                    if (m_hashArguments.Contains(sName))
                     {
                         log.Error("Duplicated arg in param: " + sName);
                     }

@@ -39,7 +39,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 			{	
 				string sCommString  = FormatSerialCommunicationString(currIdentifier);
 				bool commSuccess = SendCommunications(sCommString);
-				if(commSuccess == true)
+				if(commSuccess)
 				{
 					log.Debug("StartDictation(): Successfully sent serial communication "+sCommString);
 				}
@@ -63,7 +63,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 			}
 			
 			
-			if(isError == true)
+			if(isError)
 			{	
 				ErrorDialog errorDialog = new ErrorDialog(LR.GetString("LR_ERROR_OCCURRED"),
 														  LR.GetString("LR_SERIAL_DICTATION_ERROR"),
@@ -105,7 +105,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 			}
 			else
 			{
-				if(serialTrimIdentifiers == true)
+				if(serialTrimIdentifiers)
 				{
 					// Trimming leaves a short identifier shorter than the maximum instead of
 					// padding it.

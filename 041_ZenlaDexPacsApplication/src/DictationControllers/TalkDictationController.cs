@@ -53,7 +53,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                 return initialized;
             }
 
-            if (Controller.Initialize() == true)
+            if (Controller.Initialize())
             {
                 // Add Events
                 Controller.LoginComplete += new Controller.LoginCompleteDelegate(LoginComplete);
@@ -125,11 +125,11 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                 {
                     // The radiologist permission is checked before the resident one. When neither
                     // is held, status stays Dictated.
-                    if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", tempStudy1.GlobalStudyId) == true)
+                    if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", tempStudy1.GlobalStudyId))
                     {
                         status = PacsStudyStatus.Dictated;
                     }
-                    else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", tempStudy1.GlobalStudyId) == true)
+                    else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", tempStudy1.GlobalStudyId))
                     {
                         status = PacsStudyStatus.DictatedSpeechCapture;
                     }
@@ -165,7 +165,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 
         private void IntegrationStateChanged(bool validIntegration)
         {
-            if (validIntegration == true)
+            if (validIntegration)
             {
                 log.Debug("IntegrationStateChanged: Talk integration is in a VALID state.");
             }
@@ -433,7 +433,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             }
 
             // Load the study in to Talk:
-            if (LoadWorkListIntoTalk(selectedWorkListItemList, workListItemList) == true)
+            if (LoadWorkListIntoTalk(selectedWorkListItemList, workListItemList))
             {
                 // Set the status of the selected study in Impax:
                 PacsStudy firstWorkListItem = workListItemList[0];
@@ -441,13 +441,13 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 
                 if (firstWorkListItem != null)
                 {
-                    if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", firstWorkListItem.GlobalStudyId) == true)
+                    if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", firstWorkListItem.GlobalStudyId))
                     {
                         // Same role rule as elsewhere. Radiologist gives Dictating, resident gives
                         // DictatingSpeechCapture, and neither keeps Dictating.
                         status = PacsStudyStatus.DictationStarted;
                     }
-                    else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstWorkListItem.GlobalStudyId) == true)
+                    else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstWorkListItem.GlobalStudyId))
                     {
                         status = PacsStudyStatus.DictatingSpeechCapture;
                     }
@@ -549,11 +549,11 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                         }
 
                         PacsStudyStatus status = PacsStudyStatus.Dictated;
-                        if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", firstStudy.GlobalStudyId) == true)
+                        if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", firstStudy.GlobalStudyId))
                         {
                             status = PacsStudyStatus.Dictated;
                         }
-                        else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstStudy.GlobalStudyId) == true)
+                        else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstStudy.GlobalStudyId))
                         {
                             status = PacsStudyStatus.DictatedSpeechCapture;
                         }
@@ -728,12 +728,12 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                     if (returnStudy != null)
                     {
                         // Set Report mode based on authorizations
-                        if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", returnStudy.GlobalStudyId) == true)
+                        if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", returnStudy.GlobalStudyId))
                         {
                             status = PacsStudyStatus.DictationStarted;
                             authorized = true;
                         }
-                        else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", returnStudy.GlobalStudyId) == true)
+                        else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", returnStudy.GlobalStudyId))
                         {
                             status = PacsStudyStatus.DictatingSpeechCapture;
                             authorized = true;

@@ -310,7 +310,7 @@ namespace ZenlaDex.Pacs.Application.ApplicationStates
                 wprincipal.Session = session;
             }
 
-            if (session.LoginResult.ValidPasswordDaysSpecified == true)
+            if (session.LoginResult.ValidPasswordDaysSpecified)
             {
                 ClientApplication.ApplicationController.LoggedInUserDaysToPasswordExpire = session.LoginResult.ValidPasswordDays;
             }

@@ -729,7 +729,7 @@ namespace ZenlaDex.ExportDlg
                  break;
              case "CLIPBOARD":
                  // show it
-                 if ( this.singleImageSelected == true )
+                 if ( this.singleImageSelected )
                  {
                      SetCurrentView( "ClipboardDlgView" );
                      ResizeDlg();
@@ -754,7 +754,7 @@ namespace ZenlaDex.ExportDlg
              case "CD":
                  wasVisible = false;
                  // don't flash the cd dialog, just appear like magic
-                 if ( this.Visible == true )
+                 if ( this.Visible )
                  {
                      this.Visible = false;
                      wasVisible = true;
@@ -763,7 +763,7 @@ namespace ZenlaDex.ExportDlg
                  SetCurrentView( "CdDialogView" );
                  ResizeDlg();
                  ShowCurrentView();
-                 if ( wasVisible == true )
+                 if ( wasVisible )
                  {
                      this.Visible = true;
                  }
@@ -1105,7 +1105,7 @@ namespace ZenlaDex.ExportDlg
          // A button is added only when its view exists and its type is in the active mask.
          if( PrintDlgIsCreated)
          {
-            if ( isActive( ExportViewType.Print ) == true )
+            if ( isActive( ExportViewType.Print ) )
             {
                icon = GraphicsResources.ImpaxGraphics.GetIcon( "ICON_print.ico" );
                slideBar.AddButton( "Print", LR.GetString( "LR_PRINT" ), icon );
@@ -1113,7 +1113,7 @@ namespace ZenlaDex.ExportDlg
          }
          if( CdDlgIsCreated)
          {
-            if ( isActive( ExportViewType.CD ) == true )
+            if ( isActive( ExportViewType.CD ) )
             {
                icon = GraphicsResources.ImpaxGraphics.GetIcon( "ICON_CDROM.ico" );
                slideBar.AddButton( "CD", LR.GetString( "LR_CD_ABBREV" ) + "/" +
@@ -1123,7 +1123,7 @@ namespace ZenlaDex.ExportDlg
 
          if( JpegDlgIsCreated)
          {
-            if ( isActive( ExportViewType.Jpeg ) == true )
+            if ( isActive( ExportViewType.Jpeg ) )
             {
                icon = GraphicsResources.ImpaxGraphics.GetIcon( "ICON_export_to_jpeg.ico" );
                slideBar.AddButton( "JPEG", LR.GetString( "LR_JPEG" ), icon );
@@ -1132,7 +1132,7 @@ namespace ZenlaDex.ExportDlg
 
          if( AviDlgIsCreated)
          {
-            if ( isActive( ExportViewType.Avi ) == true )
+            if ( isActive( ExportViewType.Avi ) )
             {
                icon = GraphicsResources.ImpaxGraphics.GetIcon( "ICON_export_to_avi.ico" );
                slideBar.AddButton( "AVI", LR.GetString( "LR_AVI" ), icon );
@@ -1141,7 +1141,7 @@ namespace ZenlaDex.ExportDlg
 
          if ( singleImageSelected && ClipboardDlgIsCreated )
          {
-            if ( isActive( ExportViewType.Clipboard ) == true )
+            if ( isActive( ExportViewType.Clipboard ) )
             {
                slideBar.AddButton( "Clipboard", LR.GetString( "LR_CLIPBOARD" ), GraphicsResources.ImpaxGraphics.GetIcon( "ICON_arrow_down.ico" ) );
             }
@@ -1258,7 +1258,7 @@ namespace ZenlaDex.ExportDlg
             // matched.
             if ( concreteType.IsSubclassOf( testType ) )
             {
-               if( isExpand == true )
+               if( isExpand )
                {
                   c.Left += widthAdjust;
                }
