@@ -652,7 +652,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 					}
 
 				}
-				if (filmSizeOriented == true)
+				if (filmSizeOriented)
 				{
 					printers.Add(new ComboBoxItem(name, printer_ae_ref));
 				}
@@ -2422,7 +2422,7 @@ namespace ZenlaDex.CompositeLayoutChooser
 				// printOK is set by the print handler through the PrintOK property during the
 				// OnPrintEvent call. It is not reset here, so a handler that never sets it leaves
 				// the previous job's result in place.
-				if(this.printOK == true)
+				if(this.printOK)
 				{
 					GenericDialog.Show(this, LR.GetString("LR_PRINT_JOB_SUCCESS"), LR.GetString("LR_PRINT"), GenericDialog.GenericDialogButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk);
 				}

@@ -757,7 +757,7 @@ namespace ZenlaDex.CycleControl
                                 // Saving keeps the ongoing dictation so it can be resumed later.
                                 // Any other answer aborts the whole removal, which means no
                                 // studies are removed for any item in the list.
-                                if (dialogResult == true)
+                                if (dialogResult)
                                 {
                                     endSessionDialogController.PersistOngoingDictation();
                                     TextArea.EmbeddedReporting.EndSessionDialog.EndSessionDialogController.IsCurrentPatientSwitchByWorkList = false;

@@ -171,7 +171,7 @@ namespace ZenlaDex.CycleControl
                 WrappedDataGrid cycleGrid = ApplicationConfiguration.Current.PersonalCycleListWorklist as WrappedDataGrid;
 
                 // This gets the cycle worklist's active sort columns (from the grid), and then puts those back in the view
-                if (isCycleList == true)
+                if (isCycleList)
                 {
                     // The sort columns and ordinals are cloned so sorting inside the dialog does
                     // not change the cycle grid; SortColumns itself is assigned without a clone.
@@ -206,7 +206,7 @@ namespace ZenlaDex.CycleControl
 		{
 			// Nothing is applied when the cycle grid is missing or disposed; the dialog's changes
 			// are then discarded.
-			if( ApplicationConfiguration.Current.PersonalCycleListWorklist is WrappedDataGrid == true 
+			if( ApplicationConfiguration.Current.PersonalCycleListWorklist is WrappedDataGrid 
                 && 
                 (ApplicationConfiguration.Current.PersonalCycleListWorklist as WrappedDataGrid).IsDisposed == false )
 			{

@@ -738,7 +738,7 @@ namespace ZenlaDex.CycleControl
 			{
 				OpenItemPanelClicked(this, currentPatient);
 			}
-			else if ((OpenItemPanelDoubleClicked != null) && (bDoubleClick == true))
+			else if ((OpenItemPanelDoubleClicked != null) && (bDoubleClick))
 			{
 				OpenItemPanelDoubleClicked(this, currentPatient);
 			}

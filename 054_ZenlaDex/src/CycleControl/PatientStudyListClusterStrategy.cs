@@ -79,10 +79,10 @@ namespace ZenlaDex.CycleControl
 
         // Generate Patient object from first study in list.
         // Check for duplicate patients
-        bool validPatient = allowDuplicatePatients == true || !duplicatePatient.ContainsKey(firstStudy.PatientId);
+        bool validPatient = allowDuplicatePatients || !duplicatePatient.ContainsKey(firstStudy.PatientId);
         // Loop thru all studies in the study list to see
         // if a study with a different patient is present.
-        if (validPatient == true)
+        if (validPatient)
         {
           // See if any of the studies in the list do not
           // have the same patientdata as the first study.

@@ -237,7 +237,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 					// studies in reverse display order.
 					for (i = Items.Count - 1; i >= 0; --i)
 					{
-						if (Items[i].Checked == true)
+						if (Items[i].Checked)
 						{
 							arraySelectedStudies.Add(m_arrayStudies[i]);
 							Items.RemoveAt(i);

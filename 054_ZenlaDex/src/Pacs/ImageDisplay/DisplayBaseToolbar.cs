@@ -283,7 +283,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 			// must load these entries from configuration file
 			XPathNodeIterator iterator1 = iterator.Current.Select( "@bitmapScale" );
-			if( iterator1.MoveNext() == true )
+			if( iterator1.MoveNext() )
 			{
 				s_bitmapScale = Convert.ToDouble( iterator1.Current.Value, NumberFormatInfo.InvariantInfo );
 			}
@@ -293,7 +293,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			}
 
 			iterator1 = iterator.Current.Select( "@buttonSizePixels" );
-			if( iterator1.MoveNext() == true )
+			if( iterator1.MoveNext() )
 			{
 				s_buttonPixelSize = Convert.ToInt32( iterator1.Current.Value, System.Globalization.NumberFormatInfo.InvariantInfo );
 			}
@@ -305,7 +305,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			// must load these entries from configuration file
 			int defaultScaledBitmapPixelSize = 0;
 			iterator1 = iterator.Current.Select( "@defaultScaledBitmapPixelSize" );
-			if( iterator1.MoveNext() == true )
+			if( iterator1.MoveNext() )
 			{
 				defaultScaledBitmapPixelSize = Convert.ToInt32( iterator1.Current.Value, System.Globalization.NumberFormatInfo.InvariantInfo );
 			}
@@ -538,7 +538,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			
 			// After the controls are rebuilt, the toolbar is put back into its current auto-expand
 			// state. A live collapse timer means it is currently expanded.
-			if( m_autoExpand == true )
+			if( m_autoExpand )
 			{
 				if( controlsSetup )
 				{
@@ -646,7 +646,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			}
 			m_paletteToolbarHandlers.Clear();
 			System.Collections.IEnumerator myEnumerator = m_buttons.Values.GetEnumerator();
-			while ( myEnumerator.MoveNext() == true )
+			while ( myEnumerator.MoveNext() )
 			{
 				Controls.Remove( (Control) myEnumerator.Current );
                 Button removedButton = myEnumerator.Current as Button;
@@ -664,13 +664,13 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			}
 
 			XPathNodeIterator iterator = selectedToolbar.Select( "button" );
-			while ( iterator.MoveNext() == true )
+			while ( iterator.MoveNext() )
 			{
 				// Get the button ID
 				int buttonID;
 				XPathNodeIterator iteration;
 				iteration = iterator.Current.Select( "@buttonId" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					buttonID = Convert.ToInt32( iteration.Current.Value, NumberFormatInfo.InvariantInfo );
 				}
@@ -682,7 +682,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				// Get the Location
 				double positionX;
 				iteration = iterator.Current.Select( "@positionX" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					positionX = Convert.ToDouble( iteration.Current.Value, System.Globalization.NumberFormatInfo.InvariantInfo );
 				}
@@ -694,7 +694,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				double positionY;
 				
 				iteration = iterator.Current.Select( "@positionY" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					positionY = Convert.ToDouble( iteration.Current.Value, NumberFormatInfo.InvariantInfo );
 				}
@@ -706,7 +706,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				// Get the size
 				double scaleX;
 				iteration = iterator.Current.Select( "@scaleX" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					scaleX = Convert.ToDouble( iteration.Current.Value, NumberFormatInfo.InvariantInfo );
 				}
@@ -717,7 +717,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 				double scaleY;
 				iteration = iterator.Current.Select( "@scaleY" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					scaleY = Convert.ToDouble( iteration.Current.Value, NumberFormatInfo.InvariantInfo );
 				}
@@ -729,7 +729,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				// Get the palettetoolbar
 				String paletteToolbar = "";
 				iteration = iterator.Current.Select( "@paletteToolbar" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					paletteToolbar = iteration.Current.Value;
 				}
@@ -798,7 +798,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 		protected void SetupLabels( XPathNavigator selectedToolbar )
 		{
 			System.Collections.IEnumerator myEnumerator = m_labels.Values.GetEnumerator();
-			while ( myEnumerator.MoveNext() == true )
+			while ( myEnumerator.MoveNext() )
 			{
 				Controls.Remove( (Control) myEnumerator.Current );
 				((Control) myEnumerator.Current).Dispose();
@@ -814,12 +814,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
 			XPathNodeIterator iteration;
 			XPathNodeIterator iterator; 
 			iterator = selectedToolbar.Select( "label" );
-			while ( iterator.MoveNext() == true )
+			while ( iterator.MoveNext() )
 			{
 				// Get the Location
 				double positionX;
 				iteration = iterator.Current.Select( "@positionX" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					positionX = Convert.ToDouble( iteration.Current.Value, NumberFormatInfo.InvariantInfo );
 				}
@@ -831,7 +831,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				double positionY;
 				
 				iteration = iterator.Current.Select( "@positionY" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					positionY = Convert.ToDouble( iteration.Current.Value, NumberFormatInfo.InvariantInfo );
 				}
@@ -843,7 +843,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				// Get the size
 				double scaleX;
 				iteration = iterator.Current.Select( "@scaleX" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					scaleX = Convert.ToDouble( iteration.Current.Value, NumberFormatInfo.InvariantInfo );
 				}
@@ -854,7 +854,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 				double scaleY;
 				iteration = iterator.Current.Select( "@scaleY" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					scaleY = Convert.ToDouble( iteration.Current.Value, NumberFormatInfo.InvariantInfo );
 				}
@@ -866,7 +866,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				// Get the text
 				String text;
 				iteration = iterator.Current.Select( "@text" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					text = iteration.Current.Value;
 				}
@@ -878,7 +878,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				// Get the identifier
 				String identifier = "";
 				iteration = iterator.Current.Select( "@identifier" );
-				if( iteration.MoveNext() == true )
+				if( iteration.MoveNext() )
 				{
 					identifier = iteration.Current.Value;
 				}
@@ -991,7 +991,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				if( c.Visible
 					&& c as DisplayToolbarButton != null )
 				{
-					if( c.Bounds.Contains( point ) == true )
+					if( c.Bounds.Contains( point ) )
 					{
 						point = PointToScreen( point );
 						point = c.PointToClient( point );
@@ -1255,7 +1255,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             if (m_buttons != null)
             {
                 System.Collections.IEnumerator myEnumerator = m_buttons.Values.GetEnumerator();
-                while (myEnumerator.MoveNext() == true)
+                while (myEnumerator.MoveNext())
                 {
                     Button b = myEnumerator.Current as Button;
                     if (b != null)

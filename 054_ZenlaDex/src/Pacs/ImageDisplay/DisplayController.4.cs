@@ -59,7 +59,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 	    // A right click only opens the feature's detail in the viewer and leaves the feature state
 	    // as it is.
-	    if (e.RightClick == true)
+	    if (e.RightClick)
 	      {
 		ImageViewer.SetFeatureDetail(e.FeatureScreenNumber,
 						  e.FeatureStudyNumber,
@@ -217,7 +217,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
         /// </summary>
         private void studyImageViewer_LaunchWindowLevelDR(bool Activate, GlobalStudyId gsid)
         {
-            if (true == Activate)
+            if (Activate)
             {
                 WorkListService workListService = new WorkListService(LoginSessionManager.GetDefaultSession());
                 workListService.Url = workListServiceUrl.ToString();
@@ -416,7 +416,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                             // an inconsistent one.
                             if (!inconsistentOrUnverifiedStudiesShown.Contains(studiesInView[loop].gsid.StudyRef))
                             {
-                                if (studiesInView[loop].unverified == true)
+                                if (studiesInView[loop].unverified)
                                 {
                                     inconsistentOrUnverifiedStudiesShown.Add(studiesInView[loop].gsid.StudyRef);
                                     // The unverified warning always goes to the base display
@@ -436,7 +436,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                                         OnShowConflictDialog(LR.GetString("LR_INFORMATION"), false);
                                     }
                                 }
-                                else if (studiesInView[loop].inconsistent == true)
+                                else if (studiesInView[loop].inconsistent)
                                 {
                                     Screen scr = SortedScreen.AllScreens[displayModel.ShowImageDisplayOnWhichScreen + studiesInView[loop].screenNumber];
                                     inconsistentOrUnverifiedStudiesShown.Add(studiesInView[loop].gsid.StudyRef);
@@ -557,7 +557,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             // the given study; without it the event is dropped.
             if(LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.KEY_IMAGES", globalStudyId) == false)
             {
-                if (log.IsDebugEnabled == true)
+                if (log.IsDebugEnabled)
                 {
                     log.Debug("studyImageViewer_AddKeyImagesSet: The user does not have permission to add key images for study with study_uid " + globalStudyId.StudyUid);
                 }
@@ -710,7 +710,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     // The result is stored only on the study named by the event, although all of
                     // the patient's studies were checked.
                     unsupportedStudy.HasUnsupportedDicomObjects = hasUnsupportedDicomObjects;
-                    if (hasUnsupportedDicomObjects == true)
+                    if (hasUnsupportedDicomObjects)
                     {
                         WipeViewer(LR.GetString("LR_UNSUPPORTED_DICOM_IMAGE"));
                     }
@@ -790,7 +790,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 ImageViewer.MainWindowResized();
                 // Popups are shown only while the viewer is visible with a positive width and
                 // height; in every other case they are hidden.
-                if (ImageViewer.Visible == true)
+                if (ImageViewer.Visible)
                 {
                     Size size = ImageViewer.Size;
                     if (size.Height > 0)

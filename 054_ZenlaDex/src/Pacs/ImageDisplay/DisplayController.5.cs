@@ -185,7 +185,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
             // CD studies have no archive location, so the log shows CDIMPORT and a remote AE ref
             // of 0 instead of the stored values.
-            if (pendingSelectedStudy.StudyIsOnCD == true)
+            if (pendingSelectedStudy.StudyIsOnCD)
             {
                 locationStatus = "CDIMPORT";
                 remoteAeRef = 0;
@@ -322,7 +322,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 // When neither the patient nor the current study changed and the viewer is already
                 // showing, there is nothing to redraw. This return comes before the unavailable
                 // text is cleared on purpose.
-                if (!patientChange && currentStudyChanged == false && displayView.GetContainer("STUDY_IMAGE_VIEWER").Visible == true) // ignore, example selecting from unread worklist or current worklist while viewing the patient
+                if (!patientChange && currentStudyChanged == false && displayView.GetContainer("STUDY_IMAGE_VIEWER").Visible) // ignore, example selecting from unread worklist or current worklist while viewing the patient
                 {
                     ImageViewer.EnableStudySaveDialog(true);
                     return;
@@ -526,12 +526,12 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     if (!showSnapshot || currentStudyChanged) // snapshot done above, now do normal case, worklist
                     {
                         currentStudy = pendingSelectedStudy; // hold on to it in case we need to change it's StudyUID
-                        if (currentStudy != null && currentStudy.IsAvailable == true)
+                        if (currentStudy != null && currentStudy.IsAvailable)
                         {
                             ClientStudyId currentStudyId = new ClientStudyId();
                             ClientStudyIdFromPacsStudy(currentStudy, currentStudyId);
 
-                            if (displayView.Visible == true) // Don't wast time if display area is not visible
+                            if (displayView.Visible) // Don't wast time if display area is not visible
                             {
                                 ts.Reset();
                                 displayCycleController_PerfLogDisplayStudy(ts, "Display_Study", currentStudy);
@@ -742,7 +742,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
             if (ImageViewer != null && study != null)
             {
-                if (study.StudyIsOnCD == true)
+                if (study.StudyIsOnCD)
                 {
                     study.IsStudyViewed = false;
                 }

@@ -131,7 +131,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             int windowHeight = rectStartMonitorSize.Bottom - rectStartMonitorSize.Top;
 
             // if they want us to resize the window as well - do so
-            if (resize == true)
+            if (resize)
             {
                 rectPositionedWindowSize = new Rectangle(rectStartMonitorSize.Left,
                                                          rectStartMonitorSize.Top,

@@ -465,7 +465,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 int menuX = bounds.X + this.Width;
                 int menuY = bounds.Y + this.Height;
                 // Only show menu if we have a menu to show
-                if (dictationMenu.WillYouShowAMenu || talkReportingMode == true)
+                if (dictationMenu.WillYouShowAMenu || talkReportingMode)
                 {
                     // The cursor is moved 10 pixels inside the menu's top-left corner so it lands
                     // over the menu.

@@ -158,7 +158,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
 
       if (bitmap != null)
       {
-        if (button.Enabled == true)
+        if (button.Enabled)
         {
           button.Image = bitmap;
         }

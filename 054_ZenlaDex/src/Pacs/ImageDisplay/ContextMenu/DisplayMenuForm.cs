@@ -1141,7 +1141,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
             ToolStripMenuItem items = teachingFileStrip.Items[0] as ToolStripMenuItem;
             if (items != null)
 			{
-				if (teachingFileSelected == true)
+				if (teachingFileSelected)
 				{
                     items.Text = LR.GetString("LR_ADD_TO_TEACHING_FILE");
                 }

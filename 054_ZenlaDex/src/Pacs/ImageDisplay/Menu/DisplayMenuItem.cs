@@ -120,7 +120,7 @@ namespace ZenlaDex.Pacs.ImageDisplay.Menu
 			{
 				// Turning the hover effect back on ends edit state, so the two highlights never
 				// show together.
-				if (value == true)
+				if (value)
 					EditState = false;
 
 				allowMouseMoveEffect = value;
