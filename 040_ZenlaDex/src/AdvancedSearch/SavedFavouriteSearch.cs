@@ -78,7 +78,7 @@ namespace ZenlaDex.AdvancedSearch
 			}
 
 			// A null name throws NullReferenceException here.
-			if (name.Equals(value.Name) == true)
+			if (name.Equals(value.Name))
 			{
 				return (thisSearchContentDataXml.Equals(comparerSearchContentDataXml));
 			}

@@ -34,7 +34,7 @@ namespace ZenlaDex.ColumnSelector
             set
             {
                 this.selected = value;
-                if (this.selected == true)
+                if (this.selected)
                 {
                     // A selected box shows the button colours inverted. This colour swap, not the
                     // check mark, is what marks a column as chosen.

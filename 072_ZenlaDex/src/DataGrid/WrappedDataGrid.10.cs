@@ -760,7 +760,7 @@ namespace ZenlaDex.DataGrid
 
             // Stop the timer if it is running; it can get into a bad state if a popup window appears and the timeout event
             // is triggered during that time.
-            if (doubleClickTimer.Enabled == true)
+            if (doubleClickTimer.Enabled)
             {
                 // The timer is stopped before any listener can open a window.
                 doubleClickTimer.Stop();

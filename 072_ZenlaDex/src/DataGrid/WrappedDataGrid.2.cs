@@ -664,7 +664,7 @@ namespace ZenlaDex.DataGrid
 		{
 			var result = new ArrayList();
 
-			if (log.IsInfoEnabled == true)
+			if (log.IsInfoEnabled)
 			{
 				log.Info("BuildPriorityGroupingColumns: parsing available attributes for " + worklistType.ToString());
 			}
@@ -717,7 +717,7 @@ namespace ZenlaDex.DataGrid
 				}
 			}
 
-			if (log.IsInfoEnabled == true)
+			if (log.IsInfoEnabled)
 			{
 				log.Info(string.Format("BuildPriorityGroupingColumns: finished parsing available attributes, {0} found", result.Count));
 			}

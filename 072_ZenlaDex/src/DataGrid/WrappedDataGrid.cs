@@ -241,7 +241,7 @@ namespace ZenlaDex.DataGrid {
 
                     // With no ordinals loaded, every study row is cleared rather than left with a
                     // stale position.
-                    if (processRow == true && activeSortOrdinals != null && activeSortOrdinals.Count > 0) {
+                    if (processRow && activeSortOrdinals != null && activeSortOrdinals.Count > 0) {
                         // Ordinals are stored as strings; a value of any other type reads as null
                         // here and clears the cell.
                         string value = activeSortOrdinals[key] as string;

@@ -480,7 +480,7 @@ namespace ZenlaDex.QC
             splitDetailDialog.Show();
 
             // if study had non-displayable objects, show a warning
-            if (warn == true)
+            if (warn)
             {
                 GenericDialog.Show(splitDetailDialog, LR.GetString("LR_QC_NON_IMAGE_OBJECT_WARNING"),
                     LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK,
@@ -667,7 +667,7 @@ namespace ZenlaDex.QC
             segmentDetailDialog.Show();
 
             // if study had non-displayable objects, show a warning
-            if (warn == true)
+            if (warn)
             {
                 GenericDialog.Show(segmentDetailDialog, LR.GetString("LR_QC_NON_IMAGE_OBJECT_WARNING"),
                     LR.GetString("LR_WARNING"), GenericDialog.GenericDialogButtons.OK,

@@ -289,7 +289,7 @@ namespace ZenlaDex.QC
             helpControl.Title = helpTitle;
             helpControl.Help = helpText;
 
-            if (showDefaultPatientId == true && !sourceStudy.PatientId.Equals(null) && sourceStudy.PatientId.PatientId != null)
+            if (showDefaultPatientId && !sourceStudy.PatientId.Equals(null) && sourceStudy.PatientId.PatientId != null)
             {
                 patientIdText.Text = sourceStudy.PatientId.PatientId;
             }

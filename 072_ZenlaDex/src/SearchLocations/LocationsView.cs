@@ -430,7 +430,7 @@ namespace ZenlaDex.SearchLocations
 					RadioButton radioButtonItem  = myControl as RadioButton;
 					if (radioButtonItem != null)
 					{
-						if (radioButtonItem.Checked == true )
+						if (radioButtonItem.Checked )
 						{
 							output.Add(radioButtonItem.Tag);
 							// Only the first checked button is taken, so the list holds at most

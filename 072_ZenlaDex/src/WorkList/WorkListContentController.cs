@@ -1845,7 +1845,7 @@ namespace ZenlaDex.WorkList
                 if ((row.RowState != DataRowState.Deleted) && (row.RowState != DataRowState.Detached)) {
                     string mapping = row.AttributeClass + "." + row.AttributeName;
                     // Table rows with no matching grid column keep their old ordinal.
-                    if (ordinalMap.Contains(mapping) == true) {
+                    if (ordinalMap.Contains(mapping)) {
                         row.Ordinal = (int)ordinalMap[mapping];
                     }
                 }
@@ -3461,7 +3461,7 @@ namespace ZenlaDex.WorkList
         private void ImportStudies() {
             // Only one CD import runs at a time. Further requests are ignored while the flag is
             // set.
-            if (CDImportInProgress == true) {
+            if (CDImportInProgress) {
                 return;
             }
 
@@ -3612,7 +3612,7 @@ namespace ZenlaDex.WorkList
                 // Catch this so we don't call finally a second time if ThreadAbortException is also thrown
             } finally {
                 // These MessageBox's must not be shown in these exception handlers, but in the main thread
-                if (importAborted == true) {
+                if (importAborted) {
                     log.Debug("ImportStudies: CD Import manually aborted.");
                 }
 

@@ -757,10 +757,10 @@ namespace ZenlaDex.ScheduledWorklistHolidays
             // means this call edits that holiday rather than adding a new one.
             holidayIndex = CheckIfHolidayExists(holidayNameTextBox.Text.ToString());
 
-            if (specificDateRadioButton.Checked == true)
+            if (specificDateRadioButton.Checked)
             {
                 int holidayType;
-                if (onlyOnceCheckBox.Checked == true)
+                if (onlyOnceCheckBox.Checked)
                 {
                     holidayType = (int)HolidayTypeEnum.DATE_ONCE;
                 }
@@ -1016,7 +1016,7 @@ namespace ZenlaDex.ScheduledWorklistHolidays
 
             if (index > -1)
             {
-                if (holidayCheckBoxSelected.Checked == true)
+                if (holidayCheckBoxSelected.Checked)
                 {
                     this.holidayData.AGFAHCE_HOLIDAY[index].ACTIVE = "Y";
                 }

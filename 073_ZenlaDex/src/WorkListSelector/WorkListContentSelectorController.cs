@@ -544,7 +544,7 @@ namespace ZenlaDex.WorkListSelector
                 {
                     workListContentSelectorModel.DeleteAllWorklistItems(worklist.ListUid);
                 }
-                if (workListContentSelectorModel.DeleteWorklist(worklist.ListRef) == true)
+                if (workListContentSelectorModel.DeleteWorklist(worklist.ListRef))
                 {
                     UpdateView();
                 }
@@ -586,7 +586,7 @@ namespace ZenlaDex.WorkListSelector
         {
             if (workListContentSelectorModel != null)
             {
-                if (workListContentSelectorModel.DeleteScheduledWorklist(listRef) == true)
+                if (workListContentSelectorModel.DeleteScheduledWorklist(listRef))
                 {
                     UpdateView();
                 }

@@ -819,7 +819,7 @@ namespace ZenlaDex.WorkListSelector
                 this.cancelButton_Click(this, null);
             }
             // Return acts as OK only while the OK button is enabled.
-            if ((int)(e.KeyChar) == (int)System.Windows.Forms.Keys.Return && okButton.Enabled == true)
+            if ((int)(e.KeyChar) == (int)System.Windows.Forms.Keys.Return && okButton.Enabled)
             {
                 this.okButton_Click(this, null);
             }
