@@ -180,7 +180,7 @@ namespace ZenlaDex.Authentication.Ixlelia
                // getSmartCardTokenWithPIN returns true on cancel as well, but it clears
                // LoginResult in that case. This null check therefore sends a cancel to the failure
                // branch.
-               if (  success == true &&
+               if (  success &&
                      thisSession.LoginResult != null &&
                      thisSession.LoginResult.Status == AuthenticationStatus.Success)
                {
@@ -300,7 +300,7 @@ namespace ZenlaDex.Authentication.Ixlelia
 
          // Both flags are needed. success covers token and watcher steps, successfulLogin covers
          // role selection and the card-match check.
-         if (success == true)
+         if (success)
          {
             return successfulLogin;
          }

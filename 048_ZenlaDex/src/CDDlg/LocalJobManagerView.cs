@@ -541,7 +541,7 @@ namespace ZenlaDex.CDDlg
                 {
                     log.Debug("deleteJobButton_Click(): deleting cd burn job with identifier: " + identifier);
                     bool result = this.controller.DeleteJob(jobRef);
-                    if (result == true)
+                    if (result)
                     {
                         log.Debug("deleteJobButton_Click(): job: " + identifier + " deleted successfully");
                         // On success only the list item is removed locally. The stored indices are

@@ -810,7 +810,7 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 				// compared with the session user.
 				for(int i=1; i<jobsDataGrid.Rows.Count; i++)
 				{
-					if (jobsDataGrid.Rows[i].Selected == true &&
+					if (jobsDataGrid.Rows[i].Selected &&
 							jobsDataGrid[i,1].ToString()!= LoginSessionManager.GetDefaultSession().UserName)
 					{
 						nosJobsSelected = true;
@@ -868,7 +868,7 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 				// selection yields a JOBS_LIST root element with no JOB children.
 				for(int i=1; i<this.jobsDataGrid.Rows.Count; i++)
 				{
-					if (jobsDataGrid.Rows[i].Selected == true)
+					if (jobsDataGrid.Rows[i].Selected)
 					{
 						XmlElement jobNode = xmlDoc.CreateElement( "", "JOB", "" );
 						
@@ -958,7 +958,7 @@ namespace ZenlaDex.ImpaxClientJobMonitor
 							
 							if (jobsDataGrid[i,1].ToString() != LoginSessionManager.GetDefaultSession().UserName)
 							{
-								if (jobsDataGrid.Rows[i].Selected == true)
+								if (jobsDataGrid.Rows[i].Selected)
 								{
 									isJobSelected = true;
 								}

@@ -568,7 +568,7 @@ namespace ZenlaDex.PrintDlg
             chkIncPageNumber.Checked = IncludePageNumberSticky;
             // The scout option is hidden for the worklist or a single image, and the page-number
             // box moves up into its place.
-            if (source == ClientSource.WorkList || singleImageSelected == true)
+            if (source == ClientSource.WorkList || singleImageSelected)
             {
                 // Print scout option should not be displayed for list area or if only 1 image is selected
                 chkPrintScout.Visible = false;
@@ -991,7 +991,7 @@ namespace ZenlaDex.PrintDlg
             // 
             // chkPrintScout
             //
-            if (chkPrintScout.Visible == true)
+            if (chkPrintScout.Visible)
             {
                 chkPrintScout.Location = new System.Drawing.Point(grpGrayscale.Left + horizontalSpace, grpGrayscale.Bottom + verticalSpace);
                 chkIncPageNumber.Location = new System.Drawing.Point(grpGrayscale.Left + horizontalSpace, chkPrintScout.Bottom + verticalSpace);
