@@ -117,27 +117,27 @@ namespace ZenlaDex.Pacs.Application
       ContextServerActions.log.Debug("BlankDisplay: blanking display");
       if (this.displayController != null)
         this.displayController.BlankDisplay();
-      string[] strArray = new string[4]{ "STATUS", "BLANK_DISPLAY", "", "0" };
-      this.contextServerController.CallContextServer("DoAction", strArray);
+      string[] actionParameters = new string[4]{ "STATUS", "BLANK_DISPLAY", "", "0" };
+      this.contextServerController.CallContextServer("DoAction", actionParameters);
     }
 
     public void StartDictation(string actionParam2)
     {
-      string str = actionParam2;
-      if (string.IsNullOrEmpty(str))
+      string studyUids = actionParam2;
+      if (string.IsNullOrEmpty(studyUids))
       {
-        str = this.contextServerController.GetContextServerValue("StudyId");
-        if (string.IsNullOrEmpty(str))
+        studyUids = this.contextServerController.GetContextServerValue("StudyId");
+        if (string.IsNullOrEmpty(studyUids))
         {
           ContextServerActions.log.ErrorFormat("{0}Tried to start dictation but study uid was missing", "StartDictation: ");
-          str = "";
+          studyUids = "";
         }
       }
-      if (str.Length == 0)
+      if (studyUids.Length == 0)
         return;
-      string[] strArray = str.Split('\\');
+      string[] uids = studyUids.Split('\\');
       List<PacsStudy> pacsStudyList = new List<PacsStudy>();
-      foreach (string uid in strArray)
+      foreach (string uid in uids)
       {
         ContextServerActions.log.Debug("StartDictation: starting dictation for study with uid: " + uid);
         PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(new GlobalStudyId() { StudyUid = uid }, ContextServerActions.additionalStudyAttributes);
@@ -159,21 +159,21 @@ namespace ZenlaDex.Pacs.Application
 
     public void CompleteDictation(string actionParam2)
     {
-      string str = actionParam2;
-      if (string.IsNullOrEmpty(str))
+      string studyUids = actionParam2;
+      if (string.IsNullOrEmpty(studyUids))
       {
-        str = this.contextServerController.GetContextServerValue("StudyId");
-        if (string.IsNullOrEmpty(str))
+        studyUids = this.contextServerController.GetContextServerValue("StudyId");
+        if (string.IsNullOrEmpty(studyUids))
         {
           ContextServerActions.log.ErrorFormat("{0}Tried to complete dictation but study uid was missing", "CompleteDictation: ");
-          str = "";
+          studyUids = "";
         }
       }
-      if (str.Length == 0)
+      if (studyUids.Length == 0)
         return;
-      string[] strArray = str.Split('\\');
+      string[] uids = studyUids.Split('\\');
       List<PacsStudy> pacsStudyList = new List<PacsStudy>();
-      foreach (string uid in strArray)
+      foreach (string uid in uids)
       {
         PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(new GlobalStudyId() { StudyUid = uid }, ContextServerActions.additionalStudyAttributes);
         if (pacsStudy != null)
@@ -204,14 +204,14 @@ namespace ZenlaDex.Pacs.Application
         else
         {
           ContextServerActions.log.Debug("SCompleteDictation: completing dictation for studies: " + accessionNumber);
-          string[] strArray = accessionNumber.Split('\\');
+          string[] accessionNumbers = accessionNumber.Split('\\');
           StringBuilder stringBuilder = new StringBuilder();
-          foreach (string str in strArray)
+          foreach (string acn in accessionNumbers)
           {
             if (stringBuilder.Length > 0)
               stringBuilder.Append(",");
             stringBuilder.Append("\"");
-            stringBuilder.Append(ContextServerActions.QueryValue(str));
+            stringBuilder.Append(ContextServerActions.QueryValue(acn));
             stringBuilder.Append("\"");
           }
           string selectQuery = "study.accession_number in (" + stringBuilder + ")";
@@ -221,16 +221,16 @@ namespace ZenlaDex.Pacs.Application
       else
       {
         ContextServerActions.log.Debug("SCompleteDictation: completing dictation for studies: " + studyUid);
-        string[] strArray = studyUid.Split('\\');
-        GlobalStudyId[] globalStudyIdArray = new GlobalStudyId[strArray.Length];
-        for (int index = 0; index < strArray.Length; ++index)
+        string[] uids = studyUid.Split('\\');
+        GlobalStudyId[] globalStudyIdArray = new GlobalStudyId[uids.Length];
+        for (int index = 0; index < uids.Length; ++index)
         {
           globalStudyIdArray[index] = new GlobalStudyId();
-          globalStudyIdArray[index].StudyUid = strArray[index];
+          globalStudyIdArray[index].StudyUid = uids[index];
         }
         pacsStudyList = PacsStudyCache.GetInstance().GetPacsStudies(globalStudyIdArray, new string[1]{ "study.accession_number" });
       }
-      List<PacsStudy> pacsStudyList1 = new List<PacsStudy>();
+      List<PacsStudy> studiesToComplete = new List<PacsStudy>();
       foreach (PacsStudy pacsStudy in pacsStudyList)
       {
         if (pacsStudy.Status == PacsStudyStatus.New)
@@ -238,11 +238,11 @@ namespace ZenlaDex.Pacs.Application
         else if (pacsStudy.Status == PacsStudyStatus.Dictated)
           ContextServerActions.log.Debug("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + " is already dictated, so cannot fire CompleteDictation event");
         else
-          pacsStudyList1.Add(pacsStudy);
+          studiesToComplete.Add(pacsStudy);
       }
-      if (pacsStudyList1.Count <= 0)
+      if (studiesToComplete.Count <= 0)
         return;
-      this.FireApplicationEvent(this.contextServerController, new DictationEventArgs(pacsStudyList1));
+      this.FireApplicationEvent(this.contextServerController, new DictationEventArgs(studiesToComplete));
     }
 
     public void UpdateStudyStatus(string studyUid, string accessionNumber, string status)
@@ -294,14 +294,14 @@ namespace ZenlaDex.Pacs.Application
         message = "-1";
         ExceptionLogger.LogException(ex, "UpdateStudyStatus: Error processing context server update study status action: ", true, true);
       }
-      string[] strArray = new string[4]
+      string[] actionParameters = new string[4]
       {
         "STATUS",
         "UPDATE_STUDY_STATUS",
         message,
         ""
       };
-      this.contextServerController.CallContextServer("DoAction", strArray);
+      this.contextServerController.CallContextServer("DoAction", actionParameters);
     }
 
         /// <summary>
@@ -468,44 +468,44 @@ namespace ZenlaDex.Pacs.Application
     private void SendContextServerResponse(ArrayList responses, string message)
     {
       ContextServerActions.log.Debug("SendContextServerResponse: sending a response to a context server call");
-      StringBuilder stringBuilder1 = new StringBuilder("patient_id=");
-      StringBuilder stringBuilder2 = new StringBuilder("&accession_number=");
-      StringBuilder stringBuilder3 = new StringBuilder("&study_uid=");
-      StringBuilder stringBuilder4 = new StringBuilder("&status=");
-      StringBuilder stringBuilder5 = new StringBuilder();
+      StringBuilder patientIds = new StringBuilder("patient_id=");
+      StringBuilder accessionNumbers = new StringBuilder("&accession_number=");
+      StringBuilder studyUids = new StringBuilder("&study_uid=");
+      StringBuilder statuses = new StringBuilder("&status=");
+      StringBuilder results = new StringBuilder();
       bool first = true;
       foreach (ContextServerActions.ContextServerResponse response in responses)
       {
         if (!first)
         {
-          stringBuilder1.Append("\\");
-          stringBuilder2.Append("\\");
-          stringBuilder3.Append("\\");
-          stringBuilder4.Append("\\");
-          stringBuilder5.Append("\\");
+          patientIds.Append("\\");
+          accessionNumbers.Append("\\");
+          studyUids.Append("\\");
+          statuses.Append("\\");
+          results.Append("\\");
         }
-        stringBuilder1.Append(response.PatientId);
-        stringBuilder2.Append(response.AccessionNumber);
-        stringBuilder3.Append(response.StudyUid);
-        stringBuilder4.Append(response.Status);
-        stringBuilder5.Append(response.GetResult());
+        patientIds.Append(response.PatientId);
+        accessionNumbers.Append(response.AccessionNumber);
+        studyUids.Append(response.StudyUid);
+        statuses.Append(response.Status);
+        results.Append(response.GetResult());
         first = false;
       }
-      string[] strArray = new string[4]
+      string[] actionParameters = new string[4]
       {
         "STATUS",
         message,
-        stringBuilder1.ToString() + stringBuilder2.ToString() + stringBuilder3.ToString() + stringBuilder4.ToString(),
-        stringBuilder5.ToString()
+        patientIds.ToString() + accessionNumbers.ToString() + studyUids.ToString() + statuses.ToString(),
+        results.ToString()
       };
-      this.contextServerAsyncWrapper.CallContextServer("DoAction", strArray);
+      this.contextServerAsyncWrapper.CallContextServer("DoAction", actionParameters);
     }
 
     private void SendContextServerError(string patientId, string accessionNumber, string studyUid, string message)
     {
       ContextServerActions.log.Debug("SendContextServerError: reporting an error with a context server call");
-      string[] strArray = new string[4]{ "STATUS", message, "patient_id=" + patientId + "&accession_number=" + accessionNumber + "&study_uid=" + studyUid + "&status=", "-1" };
-      this.contextServerAsyncWrapper.CallContextServer("DoAction", strArray);
+      string[] actionParameters = new string[4]{ "STATUS", message, "patient_id=" + patientId + "&accession_number=" + accessionNumber + "&study_uid=" + studyUid + "&status=", "-1" };
+      this.contextServerAsyncWrapper.CallContextServer("DoAction", actionParameters);
     }
 
     public void AddToWorkListWithPriors()
@@ -516,18 +516,18 @@ namespace ZenlaDex.Pacs.Application
       }
       else
       {
-        string str = this.contextServerController.GetContextServerValue("StudyId");
-        if (string.IsNullOrEmpty(str))
+        string studyUids = this.contextServerController.GetContextServerValue("StudyId");
+        if (string.IsNullOrEmpty(studyUids))
         {
           ContextServerActions.log.ErrorFormat("{0}tried to add to worklist but study uid was missing", "AddToWorkListWithPriors: ");
-          str = "";
+          studyUids = "";
         }
-        if (str.Length == 0)
+        if (studyUids.Length == 0)
           return;
-        string[] strArray = str.Split('\\');
-        ContextServerActions.log.Debug("AddToWorkListWithPriors: adding studies: " + str);
-        ArrayList arrayList = new ArrayList();
-        foreach (string uid in strArray)
+        string[] uids = studyUids.Split('\\');
+        ContextServerActions.log.Debug("AddToWorkListWithPriors: adding studies: " + studyUids);
+        ArrayList studyUidList = new ArrayList();
+        foreach (string uid in uids)
         {
           PacsStudy study = new PacsStudy();
           study.GlobalStudyId.StudyUid = uid;
@@ -540,13 +540,13 @@ namespace ZenlaDex.Pacs.Application
             ContextServerActions.log.ErrorFormat("{0}Unable to get study with UID {1}. Study UID will not be added to display list.", "AddToWorkListWithPriors: ", uid);
             continue;
           }
-          arrayList.Add(study.GlobalStudyId.StudyUid);
+          studyUidList.Add(study.GlobalStudyId.StudyUid);
         }
         StudyOpenActions openAction = StudyOpenActions.DoNothing;
         if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ViewerMode)
           openAction = StudyOpenActions.DoNothingVMode;
         List<PacsStudy> zmSorted;
-        this.displayController.AddStudyUidsAndPriorsToDisplayList(arrayList, openAction, out zmSorted);
+        this.displayController.AddStudyUidsAndPriorsToDisplayList(studyUidList, openAction, out zmSorted);
       }
     }
 
@@ -558,10 +558,10 @@ namespace ZenlaDex.Pacs.Application
       }
       else
       {
-        string[] strArray = studyUid.Split('\\');
+        string[] uids = studyUid.Split('\\');
         ContextServerActions.log.Debug("RollbackInProgressStudy: rolling back studies: " + studyUid);
         List<PacsStudy> pacsStudyList = new List<PacsStudy>();
-        foreach (string uid in strArray)
+        foreach (string uid in uids)
         {
           StudyInfo studyByUid = this.applicationModel.GetStudyByUid(uid);
           if (studyByUid != null)
@@ -593,8 +593,8 @@ namespace ZenlaDex.Pacs.Application
       }
       else
       {
-        StringBuilder stringBuilder1 = new StringBuilder();
-        StringBuilder stringBuilder2 = new StringBuilder();
+        StringBuilder accessionNumbers = new StringBuilder();
+        StringBuilder studyUids = new StringBuilder();
         ContextServerActions.log.Debug("GetUidsByPid: fetching studies for patient ID: " + patientId);
         StudyInfo[] studiesForPatient = this.applicationModel.GetStudiesForPatient(patientId);
         if (studiesForPatient != null)
@@ -604,36 +604,36 @@ namespace ZenlaDex.Pacs.Application
           {
             if (!first)
             {
-              stringBuilder2.Append("\\");
-              stringBuilder1.Append("\\");
+              studyUids.Append("\\");
+              accessionNumbers.Append("\\");
             }
             first = false;
             if (studyInfo != null)
             {
               if (studyInfo.GlobalStudyId != null && studyInfo.GlobalStudyId.StudyUid != null)
-                stringBuilder2.Append(studyInfo.GlobalStudyId.StudyUid);
+                studyUids.Append(studyInfo.GlobalStudyId.StudyUid);
               else
-                stringBuilder2.Append("");
+                studyUids.Append("");
               if (studyInfo.Order != null && studyInfo.Order.AccessionNumber != null)
-                stringBuilder1.Append(studyInfo.Order.AccessionNumber);
+                accessionNumbers.Append(studyInfo.Order.AccessionNumber);
               else
-                stringBuilder1.Append("");
+                accessionNumbers.Append("");
             }
             else
             {
-              stringBuilder2.Append("");
-              stringBuilder1.Append("");
+              studyUids.Append("");
+              accessionNumbers.Append("");
             }
           }
         }
-        string[] strArray = new string[4]
+        string[] actionParameters = new string[4]
         {
           "GETUIDSBYPIDRESULT",
           patientId,
-          stringBuilder1.ToString(),
-          stringBuilder2.ToString()
+          accessionNumbers.ToString(),
+          studyUids.ToString()
         };
-        this.contextServerAsyncWrapper.CallContextServer("DoAction", strArray);
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", actionParameters);
       }
     }
 
@@ -647,23 +647,23 @@ namespace ZenlaDex.Pacs.Application
       {
         ContextServerActions.log.Debug("GetUidByAcn: fetching study for acn: " + accessionNumber);
         PacsStudy studyWithAccessionNumber = this.GetStudyWithAccessionNumber(accessionNumber);
-        string str1 = "";
-        string str2 = "";
+        string studyUid = "";
+        string patientId = "";
         if (studyWithAccessionNumber != null)
         {
-          str1 = studyWithAccessionNumber.GlobalStudyId.StudyUid ?? "";
-          str2 = studyWithAccessionNumber.PatientId.PatientId ?? "";
+          studyUid = studyWithAccessionNumber.GlobalStudyId.StudyUid ?? "";
+          patientId = studyWithAccessionNumber.PatientId.PatientId ?? "";
         }
         else
           ContextServerActions.log.Debug("GetUidByAcn: could not find a study for acn: " + accessionNumber);
-        string[] strArray = new string[4]
+        string[] actionParameters = new string[4]
         {
           "GETUIDBYACNRESULT",
-          str2,
+          patientId,
           accessionNumber,
-          str1
+          studyUid
         };
-        this.contextServerAsyncWrapper.CallContextServer("DoAction", strArray);
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", actionParameters);
       }
     }
 
@@ -677,19 +677,19 @@ namespace ZenlaDex.Pacs.Application
       {
         ContextServerActions.log.Debug("GetUidsByPidAcn: fetching study for patient ID: " + patientId + ", accession number: " + accessionNumber);
         StudyInfo patientIdAndAccessionNumber = this.applicationModel.GetStudyByPatientIdAndAccessionNumber(patientId, accessionNumber);
-        string str = "";
+        string studyUid = "";
         if (patientIdAndAccessionNumber != null)
-          str = patientIdAndAccessionNumber.GlobalStudyId.StudyUid;
+          studyUid = patientIdAndAccessionNumber.GlobalStudyId.StudyUid;
         else
           ContextServerActions.log.Debug("GetUidsByPidAcn: could not find a study for patient ID: " + patientId + ", accession number: " + accessionNumber);
-        string[] strArray = new string[4]
+        string[] actionParameters = new string[4]
         {
           "GETUIDBYPIDACNRESULT",
           patientId,
           accessionNumber,
-          str
+          studyUid
         };
-        this.contextServerAsyncWrapper.CallContextServer("DoAction", strArray);
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", actionParameters);
       }
     }
 
