@@ -570,8 +570,7 @@ namespace ZenlaDex.Pacs.Application
             {
               PacsStudy pacsStudy = new PacsStudy();
               pacsStudy.GlobalStudyId = studyByUid.GlobalStudyId;
-              PacsStudy patientsStudy = pacsStudy;
-              pacsStudyList.Add(patientsStudy);
+              pacsStudyList.Add(pacsStudy);
             }
             else
               ContextServerActions.log.Debug("RollbackInProgressStudy: study status is not dictation started");
