@@ -205,16 +205,16 @@ namespace ZenlaDex.Pacs.Application
         {
           ContextServerActions.log.Debug("SCompleteDictation: completing dictation for studies: " + accessionNumber);
           string[] accessionNumbers = accessionNumber.Split('\\');
-          StringBuilder stringBuilder = new StringBuilder();
+          StringBuilder quotedAccessionNumbers = new StringBuilder();
           foreach (string acn in accessionNumbers)
           {
-            if (stringBuilder.Length > 0)
-              stringBuilder.Append(",");
-            stringBuilder.Append("\"");
-            stringBuilder.Append(ContextServerActions.QueryValue(acn));
-            stringBuilder.Append("\"");
+            if (quotedAccessionNumbers.Length > 0)
+              quotedAccessionNumbers.Append(",");
+            quotedAccessionNumbers.Append("\"");
+            quotedAccessionNumbers.Append(ContextServerActions.QueryValue(acn));
+            quotedAccessionNumbers.Append("\"");
           }
-          string selectQuery = "study.accession_number in (" + stringBuilder + ")";
+          string selectQuery = "study.accession_number in (" + quotedAccessionNumbers + ")";
           pacsStudyList = PacsStudyCache.GetInstance().GetPacsStudies(selectQuery, new string[1]{ "study.accession_number" });
         }
       }
@@ -222,13 +222,13 @@ namespace ZenlaDex.Pacs.Application
       {
         ContextServerActions.log.Debug("SCompleteDictation: completing dictation for studies: " + studyUid);
         string[] uids = studyUid.Split('\\');
-        GlobalStudyId[] globalStudyIdArray = new GlobalStudyId[uids.Length];
+        GlobalStudyId[] studyIds = new GlobalStudyId[uids.Length];
         for (int index = 0; index < uids.Length; ++index)
         {
-          globalStudyIdArray[index] = new GlobalStudyId();
-          globalStudyIdArray[index].StudyUid = uids[index];
+          studyIds[index] = new GlobalStudyId();
+          studyIds[index].StudyUid = uids[index];
         }
-        pacsStudyList = PacsStudyCache.GetInstance().GetPacsStudies(globalStudyIdArray, new string[1]{ "study.accession_number" });
+        pacsStudyList = PacsStudyCache.GetInstance().GetPacsStudies(studyIds, new string[1]{ "study.accession_number" });
       }
       List<PacsStudy> studiesToComplete = new List<PacsStudy>();
       foreach (PacsStudy pacsStudy in pacsStudyList)
