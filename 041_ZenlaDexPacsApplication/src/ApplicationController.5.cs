@@ -247,7 +247,7 @@ namespace ZenlaDex.Pacs.Application
             }
             if (pacsStudy != null && pacsStudy.GlobalStudyId != null)
             {
-                PacsStudyStatus pacsStudyStatus1 = pacsStudy.Status;
+                PacsStudyStatus eventStatus = pacsStudy.Status;
                 // The cache lookup only asks for study.status, so the cached status can differ
                 // from the status carried on the event item. The comparison below relies on that
                 // difference.
@@ -255,10 +255,10 @@ namespace ZenlaDex.Pacs.Application
                                                 "study.status"});
                 if (pacsStudyFromPacsStudyCache != null) // Make sure we have the outstanding item.
                 {
-                    // pacsStudyStatus1 is the status from the event item, not the cached one. Only
+                    // eventStatus is the status from the event item, not the cached one. Only
                     // the three listed statuses rewrite the reading physician with the logged-in
                     // user's name and replace Items[0] with the cached study.
-                    switch (pacsStudyStatus1)
+                    switch (eventStatus)
                     {
                         // If a physician has set the study to dictated, the user data may have been overwritten, because the database has the 
                         // user data of the last processing clinical user. Therefore we have to check the user data and overwrite it if necessary.
@@ -279,7 +279,7 @@ namespace ZenlaDex.Pacs.Application
 
                     // if the status of pacsStudy and pacsStudyFromPacsStudyCache differ, we need to publish a 
                     // StatusUpdateEvent in order to update the display things etc.
-                    if (pacsStudyStatus1 != pacsStudyFromPacsStudyCache.Status)
+                    if (eventStatus != pacsStudyFromPacsStudyCache.Status)
                     {
                         if (log.IsDebugEnabled)
                         {

@@ -120,16 +120,16 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                 PacsStudyStatus status = PacsStudyStatus.Dictated;
                 // The role check uses the first entry only, and the one resulting status is
                 // applied to every study in the list.
-                PacsStudy tempStudy1 = studies[0];
-                if (tempStudy1 != null)
+                PacsStudy firstStudy = studies[0];
+                if (firstStudy != null)
                 {
                     // The radiologist permission is checked before the resident one. When neither
                     // is held, status stays Dictated.
-                    if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", tempStudy1.GlobalStudyId))
+                    if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", firstStudy.GlobalStudyId))
                     {
                         status = PacsStudyStatus.Dictated;
                     }
-                    else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", tempStudy1.GlobalStudyId))
+                    else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstStudy.GlobalStudyId))
                     {
                         status = PacsStudyStatus.DictatedSpeechCapture;
                     }

@@ -26,11 +26,11 @@ namespace ZenlaDex.CompositeLayoutChooser
 		// Compare the DatabaseValue fileds of two objects.
 		public int Compare(Object x, Object y)
 		{
-			XMLComboBoxItem xmlComboBoxItem1 = x as XMLComboBoxItem;
-			XMLComboBoxItem xmlComboBoxItem2 = y as XMLComboBoxItem;
+			XMLComboBoxItem itemX = x as XMLComboBoxItem;
+			XMLComboBoxItem itemY = y as XMLComboBoxItem;
 			// The comparison ignores case, and any item that is not an XMLComboBoxItem becomes
 			// null and throws on DatabaseValue.
-			return string.Compare(xmlComboBoxItem1.DatabaseValue, xmlComboBoxItem2.DatabaseValue, true);
+			return string.Compare(itemX.DatabaseValue, itemY.DatabaseValue, true);
 		}
 	}
 }

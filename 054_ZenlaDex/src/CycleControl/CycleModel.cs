@@ -547,11 +547,11 @@ namespace ZenlaDex.CycleControl
                         added = true;
 
                             // remove patient from clil
-                            WrappedDataGrid wrappedDataGrid2 = workListConfiguration.PersonalCycleListWorklist as WrappedDataGrid;
-                            if ((wrappedDataGrid2 != null) && !wrappedDataGrid2.IsDisposed)
+                            WrappedDataGrid cycleListGrid = workListConfiguration.PersonalCycleListWorklist as WrappedDataGrid;
+                            if ((cycleListGrid != null) && !cycleListGrid.IsDisposed)
                             {
                                 var removeStudyList = new List<PacsStudy>(ptStudyList.StudyList);
-                                wrappedDataGrid2.RemoveItems(removeStudyList);
+                                cycleListGrid.RemoveItems(removeStudyList);
                             }
                     }
                     if (!ptStudyList.ContainsStudy(study))

@@ -1074,20 +1074,20 @@ namespace ZenlaDex.LocalCDImport
 			    {
 			        System.Xml.Serialization.XmlSerializer serializer =
 			            new System.Xml.Serialization.XmlSerializer(typeof (DicomScuResponse));
-			        DicomScuResponse response2 = (DicomScuResponse) serializer.Deserialize(xmlReader);
-			        switch (response2.Code)
+			        DicomScuResponse scuResponse = (DicomScuResponse) serializer.Deserialize(xmlReader);
+			        switch (scuResponse.Code)
 			        {
 			            case 0:
 			                break;
 			            case 20563:
-			                throw new NegotiationException(response2.Description);
+			                throw new NegotiationException(scuResponse.Description);
 			            // Code 273 is only logged and the image counts as sent. Every other
 			            // non-zero code throws.
 			            case 273:
-			                log.Error("PostDicomMessage: " + response2.Description);
+			                log.Error("PostDicomMessage: " + scuResponse.Description);
 			                break;
 			            default:
-			                string msg = "Failed to store image, " + response2.Description;
+			                string msg = "Failed to store image, " + scuResponse.Description;
 			                throw new Exception(msg);
 			        }
 			    }

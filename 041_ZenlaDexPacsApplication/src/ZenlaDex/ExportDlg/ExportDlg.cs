@@ -429,9 +429,9 @@ namespace ZenlaDex.ExportDlg
           GlobalStudyId gsid, long keyObjectRef, IPacsStudyCache pacsStudyCache, ILoginSessionStore loginSessionStore, ZenlaDex.CDDlg.ICDDlgModel cdDlgModel )
       {
          this.loginSessionStore = loginSessionStore;
-         // If the selection XML is missing or unreadable, gsid2 keeps its default value, and every
+         // If the selection XML is missing or unreadable, selectionGsid keeps its default value, and every
          // rights check below is made against that default id.
-         GlobalStudyId gsid2 = new GlobalStudyId();
+         GlobalStudyId selectionGsid = new GlobalStudyId();
          XmlDocument my_document = new XmlDocument();
          my_document.XmlResolver = null;
          if ( ( theSelectionXML != null ) && ( theSelectionXML.Length > 0 ) )
@@ -445,7 +445,7 @@ namespace ZenlaDex.ExportDlg
                {
                   if ( node.LocalName == StudyNode )
                   {
-                     gsid2 = CreateGlobalStudyIdFromXmlNode( node );
+                     selectionGsid = CreateGlobalStudyIdFromXmlNode( node );
                      break;
                      // there should only be one node
                   }
@@ -475,7 +475,7 @@ namespace ZenlaDex.ExportDlg
          string studyAccessionNumber = string.Empty;
          // The accession number is fetched only so that a refused study can be named in the
          // summary. It stays empty when the study is not in the cache.
-         PacsStudy pacsStudy = pacsStudyCache.GetPacsStudy( gsid2, columns );
+         PacsStudy pacsStudy = pacsStudyCache.GetPacsStudy( selectionGsid, columns );
          if (pacsStudy != null)
          {
             studyAccessionNumber = pacsStudy.ColumnData["study.accession_number"] as string;
@@ -486,7 +486,7 @@ namespace ZenlaDex.ExportDlg
          #region  Print Create
          try
          {
-            if ( this.loginSessionStore.IsAuthorizedForStudy( "ZENLADEX.PACS_CLIENT.PRINT.ENABLE", gsid2 ) )
+            if ( this.loginSessionStore.IsAuthorizedForStudy( "ZENLADEX.PACS_CLIENT.PRINT.ENABLE", selectionGsid ) )
             {
                PrintDlgController printDlgController = new PrintDlgController( printerServiceUrl, theSelectionXML, ( PrintDlgController.ClientSource )source, singleImageSelected, this );
                printDlgController.RemoveScoutImageFromDocumentEvent += new PrintDlgController.RemoveScoutImageFromDocument( printDlgController_OnRemoveScoutImageFromDocument );
@@ -511,15 +511,15 @@ namespace ZenlaDex.ExportDlg
          #region CD Create
          try
          {
-             bool areLocalMediaExportsAuthorized = this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.EXTERNAL_MEDIA.EXPORT_LOCAL", gsid2);
-             bool areRemoteMediaExportsAuthorized = this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.EXTERNAL_MEDIA.EXPORT_REMOTE", gsid2);
+             bool areLocalMediaExportsAuthorized = this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.EXTERNAL_MEDIA.EXPORT_LOCAL", selectionGsid);
+             bool areRemoteMediaExportsAuthorized = this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.EXTERNAL_MEDIA.EXPORT_REMOTE", selectionGsid);
 
              if ( areLocalMediaExportsAuthorized || areRemoteMediaExportsAuthorized )
              {
                 // The scout images are removed from the copy given to the CD view. The print
                 // controller instead gets the raw XML and asks for removal through its own event.
                 string tempStudyXml = RemoveScoutImageFromDocument( theSelectionXML );
-                CDDlg.CDDlgController cdDlgController = new ZenlaDex.CDDlg.CDDlgController(tempStudyXml, gsid2, areLocalMediaExportsAuthorized, areRemoteMediaExportsAuthorized, this, cdDlgModel);
+                CDDlg.CDDlgController cdDlgController = new ZenlaDex.CDDlg.CDDlgController(tempStudyXml, selectionGsid, areLocalMediaExportsAuthorized, areRemoteMediaExportsAuthorized, this, cdDlgModel);
 
                 cdDlgView = cdDlgController.View;
                 cdDlgController.ApplicationEvent += new ApplicationEventHandler(cdDlgController_ApplicationEvent);
@@ -549,7 +549,7 @@ namespace ZenlaDex.ExportDlg
 
          // JPEG, clipboard and AVI all share this one right. Each is built in its own try block,
          // so a failure in one does not stop the others.
-         if (this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.IMAGE_AREA.EXPORT_IMAGES", gsid2))
+         if (this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.IMAGE_AREA.EXPORT_IMAGES", selectionGsid))
          {
              #region JPEG Create
              try

@@ -160,12 +160,12 @@ namespace ZenlaDex.Pacs.ImageDisplay.GenericImagingIntegration
                     element.InnerText = loginResult.Ticket;
                     userDoc.DocumentElement.AppendChild(element);
 
-                    MemoryStream stream1;
-                    stream1 = new MemoryStream();
+                    MemoryStream userStream;
+                    userStream = new MemoryStream();
                     // Saving to a stream writes the declared encoding, so the returned bytes are
                     // UTF-8 with the declaration, unlike OuterXml.
-                    userDoc.Save(stream1);
-                    var userInformation = stream1.ToArray();
+                    userDoc.Save(userStream);
+                    var userInformation = userStream.ToArray();
 
                     log.Info("Get:  the user information XML is being returned to caller as byte array");
                     return userInformation;
