@@ -104,8 +104,8 @@ namespace ZenlaDex.Pacs.Application
       if (pacsStudy != null)
       {
         EventContext eventContext = new SyncStudyContextClass(this);
-        int activated = this.displayController.ActivateStudyInDisplayWithStudyUid(pacsStudy.GlobalStudyId.StudyUid, 0, eventContext) ? 1 : 0;
-        result = activated != 0 ? "0" : "1";
+        bool activated = this.displayController.ActivateStudyInDisplayWithStudyUid(pacsStudy.GlobalStudyId.StudyUid, 0, eventContext);
+        result = activated ? "0" : "1";
       }
       else
         result = "-1";
