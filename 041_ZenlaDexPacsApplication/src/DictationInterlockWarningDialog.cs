@@ -30,9 +30,8 @@ namespace ZenlaDex.Pacs.Application
             {
                 warningDialog = new ErrorDialog(caption, message, System.Windows.Forms.MessageBoxButtons.YesNo);
                 warningDialog.Font = GuiFonts.NormalRegular(warningDialog);
-                // Maps Yes to 1 and any other answer to 0; this relies on those numbers in
-                // InterlockWarningResult.
-                result = (InterlockWarningResult)((warningDialog.ShowDialog(Pacs.ImageDisplay.DisplayController.DisplayViewControl) == System.Windows.Forms.DialogResult.Yes) ? 1 : 0);//convert to InterlockWarningResult
+                // Maps Yes to InterlockWarningResult.Yes and any other answer to No.
+                result = (warningDialog.ShowDialog(Pacs.ImageDisplay.DisplayController.DisplayViewControl) == System.Windows.Forms.DialogResult.Yes) ? InterlockWarningResult.Yes : InterlockWarningResult.No;
                 warningDialog.Dispose();
                 // The field is cleared after the modal call returns, so later prompts create a new
                 // dialog.
