@@ -547,11 +547,11 @@ namespace ZenlaDex.CycleControl
                         added = true;
 
                             // remove patient from clil
-                            WrappedDataGrid wrappedDataGrid2 = workListConfiguration.PersonalCycleListWorklist as WrappedDataGrid;
-                            if ((wrappedDataGrid2 != null) && !wrappedDataGrid2.IsDisposed)
+                            WrappedDataGrid cycleListGrid = workListConfiguration.PersonalCycleListWorklist as WrappedDataGrid;
+                            if ((cycleListGrid != null) && !cycleListGrid.IsDisposed)
                             {
                                 var removeStudyList = new List<PacsStudy>(ptStudyList.StudyList);
-                                wrappedDataGrid2.RemoveItems(removeStudyList);
+                                cycleListGrid.RemoveItems(removeStudyList);
                             }
                     }
                     if (!ptStudyList.ContainsStudy(study))
@@ -757,7 +757,7 @@ namespace ZenlaDex.CycleControl
                                 // Saving keeps the ongoing dictation so it can be resumed later.
                                 // Any other answer aborts the whole removal, which means no
                                 // studies are removed for any item in the list.
-                                if (dialogResult == true)
+                                if (dialogResult)
                                 {
                                     endSessionDialogController.PersistOngoingDictation();
                                     TextArea.EmbeddedReporting.EndSessionDialog.EndSessionDialogController.IsCurrentPatientSwitchByWorkList = false;

@@ -385,7 +385,7 @@ namespace ZenlaDex.CycleControl
 	                          {
 	                              Visible = false,
 	                              Cursor = Cursors.Hand,
-	                              BackgroundImage = (Image) closeButtonImage,
+	                              BackgroundImage = closeButtonImage,
 	                              Size = new Size(closeButtonImage.Width, closeButtonImage.Height),
 	                              Text = ""
 	                          };
@@ -738,7 +738,7 @@ namespace ZenlaDex.CycleControl
 			{
 				OpenItemPanelClicked(this, currentPatient);
 			}
-			else if ((OpenItemPanelDoubleClicked != null) && (bDoubleClick == true))
+			else if ((OpenItemPanelDoubleClicked != null) && (bDoubleClick))
 			{
 				OpenItemPanelDoubleClicked(this, currentPatient);
 			}

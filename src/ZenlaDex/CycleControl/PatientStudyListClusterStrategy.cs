@@ -70,7 +70,7 @@ namespace ZenlaDex.CycleControl
         }
 
         // Get first PacsStudy of the list.
-        PacsStudy firstStudy = patientStudyList.StudyList.Count > 0 ? patientStudyList.StudyList[0] as PacsStudy : null;
+        PacsStudy firstStudy = patientStudyList.StudyList.Count > 0 ? patientStudyList.StudyList[0] : null;
 
         // The first study supplies the patient identity, so a list with no resolved studies cannot
         // form a patient.
@@ -79,10 +79,10 @@ namespace ZenlaDex.CycleControl
 
         // Generate Patient object from first study in list.
         // Check for duplicate patients
-        bool validPatient = allowDuplicatePatients == true || !duplicatePatient.ContainsKey(firstStudy.PatientId);
+        bool validPatient = allowDuplicatePatients || !duplicatePatient.ContainsKey(firstStudy.PatientId);
         // Loop thru all studies in the study list to see
         // if a study with a different patient is present.
-        if (validPatient == true)
+        if (validPatient)
         {
           // See if any of the studies in the list do not
           // have the same patientdata as the first study.

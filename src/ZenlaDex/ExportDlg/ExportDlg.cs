@@ -429,9 +429,9 @@ namespace ZenlaDex.ExportDlg
           GlobalStudyId gsid, long keyObjectRef, IPacsStudyCache pacsStudyCache, ILoginSessionStore loginSessionStore, ZenlaDex.CDDlg.ICDDlgModel cdDlgModel )
       {
          this.loginSessionStore = loginSessionStore;
-         // If the selection XML is missing or unreadable, gsid2 keeps its default value, and every
+         // If the selection XML is missing or unreadable, selectionGsid keeps its default value, and every
          // rights check below is made against that default id.
-         GlobalStudyId gsid2 = new GlobalStudyId();
+         GlobalStudyId selectionGsid = new GlobalStudyId();
          XmlDocument my_document = new XmlDocument();
          my_document.XmlResolver = null;
          if ( ( theSelectionXML != null ) && ( theSelectionXML.Length > 0 ) )
@@ -445,7 +445,7 @@ namespace ZenlaDex.ExportDlg
                {
                   if ( node.LocalName == StudyNode )
                   {
-                     gsid2 = CreateGlobalStudyIdFromXmlNode( node );
+                     selectionGsid = CreateGlobalStudyIdFromXmlNode( node );
                      break;
                      // there should only be one node
                   }
@@ -475,7 +475,7 @@ namespace ZenlaDex.ExportDlg
          string studyAccessionNumber = string.Empty;
          // The accession number is fetched only so that a refused study can be named in the
          // summary. It stays empty when the study is not in the cache.
-         PacsStudy pacsStudy = pacsStudyCache.GetPacsStudy( gsid2, columns );
+         PacsStudy pacsStudy = pacsStudyCache.GetPacsStudy( selectionGsid, columns );
          if (pacsStudy != null)
          {
             studyAccessionNumber = pacsStudy.ColumnData["study.accession_number"] as string;
@@ -486,13 +486,13 @@ namespace ZenlaDex.ExportDlg
          #region  Print Create
          try
          {
-            if ( this.loginSessionStore.IsAuthorizedForStudy( "ZENLADEX.PACS_CLIENT.PRINT.ENABLE", gsid2 ) )
+            if ( this.loginSessionStore.IsAuthorizedForStudy( "ZENLADEX.PACS_CLIENT.PRINT.ENABLE", selectionGsid ) )
             {
                PrintDlgController printDlgController = new PrintDlgController( printerServiceUrl, theSelectionXML, ( PrintDlgController.ClientSource )source, singleImageSelected, this );
                printDlgController.RemoveScoutImageFromDocumentEvent += new PrintDlgController.RemoveScoutImageFromDocument( printDlgController_OnRemoveScoutImageFromDocument );
                PrintDlgView printDlgView = printDlgController.View;
 
-               ( ( ExportOptionDlg )printDlgView ).SelectionInterface = SelectionInterface;
+               printDlgView.SelectionInterface = SelectionInterface;
                printDlgView.OnDataLoaded += new PrintDlgView.OnDataLoadedEventHandler( printDlgView_OnDataLoaded );
                // Resizing of the print view is forwarded here so that the whole dialog can be laid
                // out again.
@@ -511,20 +511,20 @@ namespace ZenlaDex.ExportDlg
          #region CD Create
          try
          {
-             bool areLocalMediaExportsAuthorized = this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.EXTERNAL_MEDIA.EXPORT_LOCAL", gsid2);
-             bool areRemoteMediaExportsAuthorized = this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.EXTERNAL_MEDIA.EXPORT_REMOTE", gsid2);
+             bool areLocalMediaExportsAuthorized = this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.EXTERNAL_MEDIA.EXPORT_LOCAL", selectionGsid);
+             bool areRemoteMediaExportsAuthorized = this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.EXTERNAL_MEDIA.EXPORT_REMOTE", selectionGsid);
 
              if ( areLocalMediaExportsAuthorized || areRemoteMediaExportsAuthorized )
              {
                 // The scout images are removed from the copy given to the CD view. The print
                 // controller instead gets the raw XML and asks for removal through its own event.
                 string tempStudyXml = RemoveScoutImageFromDocument( theSelectionXML );
-                CDDlg.CDDlgController cdDlgController = new ZenlaDex.CDDlg.CDDlgController(tempStudyXml, gsid2, areLocalMediaExportsAuthorized, areRemoteMediaExportsAuthorized, this, cdDlgModel);
+                CDDlg.CDDlgController cdDlgController = new ZenlaDex.CDDlg.CDDlgController(tempStudyXml, selectionGsid, areLocalMediaExportsAuthorized, areRemoteMediaExportsAuthorized, this, cdDlgModel);
 
                 cdDlgView = cdDlgController.View;
                 cdDlgController.ApplicationEvent += new ApplicationEventHandler(cdDlgController_ApplicationEvent);
 
-                ( ( ExportOptionDlg )cdDlgView).SelectionInterface = SelectionInterface;
+                cdDlgView.SelectionInterface = SelectionInterface;
                 CdDlgIsCreated = true;
              }
 
@@ -549,14 +549,14 @@ namespace ZenlaDex.ExportDlg
 
          // JPEG, clipboard and AVI all share this one right. Each is built in its own try block,
          // so a failure in one does not stop the others.
-         if (this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.IMAGE_AREA.EXPORT_IMAGES", gsid2))
+         if (this.loginSessionStore.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.IMAGE_AREA.EXPORT_IMAGES", selectionGsid))
          {
              #region JPEG Create
              try
              {
                  string tempXml = RemoveScoutImageFromDocument(theSelectionXML);
                  JPEGDlg.JPEGDlgController jpegDlgController = new ZenlaDex.JPEGDlg.JPEGDlgController(tempXml, theDescriptionXML, this, gsid, keyObjectRef);
-                 ((ExportOptionDlg)jpegDlgController.View).SelectionInterface = SelectionInterface;
+                 jpegDlgController.View.SelectionInterface = SelectionInterface;
                  JpegDlgIsCreated = true;
              }
              catch (Exception exp)
@@ -573,7 +573,7 @@ namespace ZenlaDex.ExportDlg
                  // selection comes later from SelectionInterface, which AttachSelectionInterface
                  // sets.
                  ClipboardDlg.ClipboardDlgController clipboardDlgController = new ZenlaDex.ClipboardDlg.ClipboardDlgController("", "", this);
-                 ((ExportOptionDlg)clipboardDlgController.View).SelectionInterface = SelectionInterface;
+                 clipboardDlgController.View.SelectionInterface = SelectionInterface;
                  ClipboardDlgIsCreated = true;
              }
              catch (Exception exp)
@@ -587,7 +587,7 @@ namespace ZenlaDex.ExportDlg
              try
              {
                  AVIDlg.AVIDlgController aviDlgController = new ZenlaDex.AVIDlg.AVIDlgController(theSelectionXML, theDescriptionXML, this);
-                 ((ExportOptionDlg)aviDlgController.View).SelectionInterface = SelectionInterface;
+                 aviDlgController.View.SelectionInterface = SelectionInterface;
                  AviDlgIsCreated = true;
              }
              catch (Exception exp)
@@ -729,7 +729,7 @@ namespace ZenlaDex.ExportDlg
                  break;
              case "CLIPBOARD":
                  // show it
-                 if ( this.singleImageSelected == true )
+                 if ( this.singleImageSelected )
                  {
                      SetCurrentView( "ClipboardDlgView" );
                      ResizeDlg();
@@ -754,7 +754,7 @@ namespace ZenlaDex.ExportDlg
              case "CD":
                  wasVisible = false;
                  // don't flash the cd dialog, just appear like magic
-                 if ( this.Visible == true )
+                 if ( this.Visible )
                  {
                      this.Visible = false;
                      wasVisible = true;
@@ -763,7 +763,7 @@ namespace ZenlaDex.ExportDlg
                  SetCurrentView( "CdDialogView" );
                  ResizeDlg();
                  ShowCurrentView();
-                 if ( wasVisible == true )
+                 if ( wasVisible )
                  {
                      this.Visible = true;
                  }
@@ -1105,7 +1105,7 @@ namespace ZenlaDex.ExportDlg
          // A button is added only when its view exists and its type is in the active mask.
          if( PrintDlgIsCreated)
          {
-            if ( isActive( ExportViewType.Print ) == true )
+            if ( isActive( ExportViewType.Print ) )
             {
                icon = GraphicsResources.ImpaxGraphics.GetIcon( "ICON_print.ico" );
                slideBar.AddButton( "Print", LR.GetString( "LR_PRINT" ), icon );
@@ -1113,7 +1113,7 @@ namespace ZenlaDex.ExportDlg
          }
          if( CdDlgIsCreated)
          {
-            if ( isActive( ExportViewType.CD ) == true )
+            if ( isActive( ExportViewType.CD ) )
             {
                icon = GraphicsResources.ImpaxGraphics.GetIcon( "ICON_CDROM.ico" );
                slideBar.AddButton( "CD", LR.GetString( "LR_CD_ABBREV" ) + "/" +
@@ -1123,7 +1123,7 @@ namespace ZenlaDex.ExportDlg
 
          if( JpegDlgIsCreated)
          {
-            if ( isActive( ExportViewType.Jpeg ) == true )
+            if ( isActive( ExportViewType.Jpeg ) )
             {
                icon = GraphicsResources.ImpaxGraphics.GetIcon( "ICON_export_to_jpeg.ico" );
                slideBar.AddButton( "JPEG", LR.GetString( "LR_JPEG" ), icon );
@@ -1132,7 +1132,7 @@ namespace ZenlaDex.ExportDlg
 
          if( AviDlgIsCreated)
          {
-            if ( isActive( ExportViewType.Avi ) == true )
+            if ( isActive( ExportViewType.Avi ) )
             {
                icon = GraphicsResources.ImpaxGraphics.GetIcon( "ICON_export_to_avi.ico" );
                slideBar.AddButton( "AVI", LR.GetString( "LR_AVI" ), icon );
@@ -1141,7 +1141,7 @@ namespace ZenlaDex.ExportDlg
 
          if ( singleImageSelected && ClipboardDlgIsCreated )
          {
-            if ( isActive( ExportViewType.Clipboard ) == true )
+            if ( isActive( ExportViewType.Clipboard ) )
             {
                slideBar.AddButton( "Clipboard", LR.GetString( "LR_CLIPBOARD" ), GraphicsResources.ImpaxGraphics.GetIcon( "ICON_arrow_down.ico" ) );
             }
@@ -1258,7 +1258,7 @@ namespace ZenlaDex.ExportDlg
             // matched.
             if ( concreteType.IsSubclassOf( testType ) )
             {
-               if( isExpand == true )
+               if( isExpand )
                {
                   c.Left += widthAdjust;
                }

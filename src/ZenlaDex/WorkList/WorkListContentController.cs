@@ -349,7 +349,7 @@ namespace ZenlaDex.WorkList
         /// </summary>
         protected virtual void RemoveStaticStudies(List<GlobalStudyId> gsids) {
             if (AllowStaticStudies) {
-                ((IWorkListStudyManager) workListModel).RemoveStudiesFromWorkListAsync(WorkListDefinition.ListUid, gsids, null);
+                workListModel.RemoveStudiesFromWorkListAsync(WorkListDefinition.ListUid, gsids, null);
             }
         }
 
@@ -699,7 +699,7 @@ namespace ZenlaDex.WorkList
             workListContentView.Font = workListContentView.Parent.Font;
             workListContentView.WorklistUid = this.WorkListDefinition.ListUid;
             workListContentView.DefaultSortColumns = new Client.Core.Data.SortColumns(WorkListDefinition.DefaultSortColumnsXml, this.WorkListDefinition.WorkListType) { ListUid = WorkListDefinition.ListUid, ClusterId = Cluster.CurrentId};
-            workListContentView.WorklistType = (WorkListTypes)WorkListDefinition.WorkListType;
+            workListContentView.WorklistType = WorkListDefinition.WorkListType;
             workListContentView.ActiveSort = WorkListDefinition.ActiveSort;
             workListContentView.AccelerateViewing = WorkListDefinition.AccelerateViewing;
             workListContentView.ActiveSortOrdinals = WorkListDefinition.ActiveSortOrdinals;
@@ -1845,7 +1845,7 @@ namespace ZenlaDex.WorkList
                 if ((row.RowState != DataRowState.Deleted) && (row.RowState != DataRowState.Detached)) {
                     string mapping = row.AttributeClass + "." + row.AttributeName;
                     // Table rows with no matching grid column keep their old ordinal.
-                    if (ordinalMap.Contains(mapping) == true) {
+                    if (ordinalMap.Contains(mapping)) {
                         row.Ordinal = (int)ordinalMap[mapping];
                     }
                 }
@@ -1973,7 +1973,7 @@ namespace ZenlaDex.WorkList
                                     }
                                 } 
                                 else {
-                                    log.InfoFormat("{0}Study ignored; invalid StudyUid found. AccessionNumber: {1}", "AddToWorkList: ", studyRow.Attributes[(object) "study.accession_number"]);
+                                    log.InfoFormat("{0}Study ignored; invalid StudyUid found. AccessionNumber: {1}", "AddToWorkList: ", studyRow.Attributes["study.accession_number"]);
                                 }
                             } 
                             else {
@@ -3199,7 +3199,7 @@ namespace ZenlaDex.WorkList
                     }
                 }
                 if(ApplicationConfiguration.Current.PersonalCycleListMetaData != null) {
-                    ((IWorkListStudyManager) workListModel).RemoveStudiesFromWorkList(ApplicationConfiguration.Current.PersonalCycleListMetaData.ListUid, studyIdsNotSelected);
+                    workListModel.RemoveStudiesFromWorkList(ApplicationConfiguration.Current.PersonalCycleListMetaData.ListUid, studyIdsNotSelected);
                 }
             }
 
@@ -3461,7 +3461,7 @@ namespace ZenlaDex.WorkList
         private void ImportStudies() {
             // Only one CD import runs at a time. Further requests are ignored while the flag is
             // set.
-            if (CDImportInProgress == true) {
+            if (CDImportInProgress) {
                 return;
             }
 
@@ -3612,7 +3612,7 @@ namespace ZenlaDex.WorkList
                 // Catch this so we don't call finally a second time if ThreadAbortException is also thrown
             } finally {
                 // These MessageBox's must not be shown in these exception handlers, but in the main thread
-                if (importAborted == true) {
+                if (importAborted) {
                     log.Debug("ImportStudies: CD Import manually aborted.");
                 }
 
@@ -3740,7 +3740,7 @@ namespace ZenlaDex.WorkList
                 }
                 foreach (GlobalStudyId command in source) {
                     // Duplicates are found with ArrayList.IndexOf, which compares using Equals.
-                    if (command != (GlobalStudyId)null && destination.IndexOf(command) < 0) {
+                    if (command != null && destination.IndexOf(command) < 0) {
                         destination.Add(command);
                     }
                 }

@@ -196,7 +196,7 @@ namespace ZenlaDex.Pacs.Application
 					// the dialog is not shown twice for one patient switch.
 					if (EndSessionDialogController.IsDialogVisible)
 					{
-						//Fix for defect#2696525, ignore duplicate open requests from applicationview.frame_Move
+						//Ignore duplicate open requests from applicationview.frame_Move
 						return;
 					}
 
@@ -233,7 +233,7 @@ namespace ZenlaDex.Pacs.Application
 									// Accepting keeps the ongoing dictation before the new items
 									// open. Declining brings the text area back and marks the open
 									// as cancelled for the caller.
-									if (endSessionResult == true)
+									if (endSessionResult)
 									{
 										endSessionDialog.PersistOngoingDictation();
 									}
@@ -522,7 +522,7 @@ namespace ZenlaDex.Pacs.Application
 
 					if (workList.Count > 0)
 					{
-						firstItem = workList[0] as IWorkListItem;
+						firstItem = workList[0];
 
 						if (firstItem != null)
 						{
@@ -736,7 +736,7 @@ namespace ZenlaDex.Pacs.Application
 		{
 			// With text focus, the text area is shown only when activation is requested. Otherwise
 			// the code falls through to the refresh.
-			if (applicationView.WhatHasFocus == WhatHasFocusEnum.Text && activateTextArea != false)
+			if (applicationView.WhatHasFocus == WhatHasFocusEnum.Text && activateTextArea)
 			{
 				applicationView.ShowTextArea();
 			}
@@ -746,7 +746,7 @@ namespace ZenlaDex.Pacs.Application
 				// separate display window.
 				if (ApplicationConfiguration.Current.GuiSetup.ShowImageDisplayOnWhichScreen ==
 						ApplicationConfiguration.Current.GuiSetup.ShowListOnWhichScreen
-						&& activateTextArea != false)
+						&& activateTextArea)
 				{
 					applicationView.ShowDisplayArea();
 				}

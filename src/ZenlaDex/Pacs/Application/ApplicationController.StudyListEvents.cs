@@ -515,7 +515,7 @@ namespace ZenlaDex.Pacs.Application
 			// The message holds four strings in this order: the action name, who started the
 			// change, the study key/value text, and an empty last field.
 			string[] forward = new string[] { "STUDY_CHANGED", previousStudyChangeInitiator, tempStr, "" };
-            ContextServerAsyncWrapper.Instance.CallContextServer("DoAction", (object)forward);
+            ContextServerAsyncWrapper.Instance.CallContextServer("DoAction", forward);
 		}
 
 		private void OnUpdateListAreaMarkersEventArgs(UpdateListAreaMarkersEventArgs args)
@@ -561,7 +561,7 @@ namespace ZenlaDex.Pacs.Application
 						// This resets the sent-value cache to the value for no study. The next
 						// selection then differs from it and is broadcast again, even if it is the
 						// study that was just removed.
-						this.lastStudyChangedContextValue = GetKeyValuePairs((ArrayList)null); 
+						this.lastStudyChangedContextValue = GetKeyValuePairs(null); 
                     })); 
 			handler.Handle(args);
 		}
@@ -777,10 +777,10 @@ namespace ZenlaDex.Pacs.Application
 			// The emergency launch model also uses the user id to load the tab order and shown cycles list.
 			// Therefore it is important to load the user perferences before enumerated attributes.
 			// Note that the LoadUserPerferences call must occur after DicomModel.SetVocabularyItems, which is called in the
-			// EnumeratedAttributesLoader. (see CR 16023: Patient alerts are duplicated when impersonating .)
+			// EnumeratedAttributesLoader, or patient alerts are duplicated when impersonating.
 			applicationModel.LoadUserPreferences(impersonationUserDN, impersonationUserDN);
 
-			// CR 16023: Patient alerts>are duplicated> when impersonating
+			// Loaded after the user preferences so patient alerts are not duplicated when impersonating
 			// start
 			EnumeratedAttributesLoader enumeratedAttributesLoader = MakeEnumeratedAttributesLoader();
 			enumeratedAttributesLoader.LoadEnumeratedAttributes();

@@ -43,23 +43,23 @@ namespace ZenlaDex.Pacs.Application
     {
       if (this.displayController == null)
       {
-        ContextServerActions.log.Error((object) "SyncDisplay: could not add sync display");
+        ContextServerActions.log.Error("SyncDisplay: could not add sync display");
         result = "-1";
-        return (PacsStudy) null;
+        return null;
       }
-      PacsStudy pacsStudy = (PacsStudy) null;
+      PacsStudy pacsStudy = null;
       if (string.IsNullOrEmpty(patientId) && string.IsNullOrEmpty(accessionNumber) && string.IsNullOrEmpty(studyUid))
       {
         studyUid = this.contextServerController.GetContextServerValue("StudyId");
         if (string.IsNullOrEmpty(studyUid))
         {
-          ContextServerActions.log.ErrorFormat("{0}Tried to sync display but no valid data to sync", (object) "SyncDisplay: ");
+          ContextServerActions.log.ErrorFormat("{0}Tried to sync display but no valid data to sync", "SyncDisplay: ");
           result = "-1";
-          return (PacsStudy) null;
+          return null;
         }
-        int num = studyUid.IndexOf("\\", System.StringComparison.Ordinal);
-        if (num > 0)
-          studyUid = studyUid.Remove(num, studyUid.Length - num);
+        int separatorIndex = studyUid.IndexOf("\\", System.StringComparison.Ordinal);
+        if (separatorIndex > 0)
+          studyUid = studyUid.Remove(separatorIndex, studyUid.Length - separatorIndex);
         GlobalStudyId globalStudyId = this.applicationModel.GetGlobalStudyId(new PacsStudy() { GlobalStudyId = { StudyUid = studyUid } });
         if (globalStudyId != null && globalStudyId.StudyUid != null)
           pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, ContextServerActions.additionalStudyAttributes);
@@ -74,25 +74,25 @@ namespace ZenlaDex.Pacs.Application
             IList<PacsStudy> pacsStudies = PacsStudyCache.GetInstance().GetPacsStudies(selectQuery, ContextServerActions.additionalStudyAttributes);
             if (pacsStudies != null && pacsStudies.Count > 0)
               pacsStudy = pacsStudies[0];
-            ContextServerActions.log.Debug((object) ("SyncDisplay: syncing display with patient id: " + patientId + " and accession number: " + accessionNumber));
+            ContextServerActions.log.Debug("SyncDisplay: syncing display with patient id: " + patientId + " and accession number: " + accessionNumber);
           }
           else
           {
-            ContextServerActions.log.Error((object) "SyncDisplay: could not sync on just patient id");
+            ContextServerActions.log.Error("SyncDisplay: could not sync on just patient id");
             result = "-1";
-            return (PacsStudy) null;
+            return null;
           }
         }
         else if (!string.IsNullOrEmpty(accessionNumber))
         {
-          ContextServerActions.log.Debug((object) ("SyncDisplay: syncing display with accession number: " + accessionNumber));
+          ContextServerActions.log.Debug("SyncDisplay: syncing display with accession number: " + accessionNumber);
           pacsStudy = this.GetStudyWithAccessionNumber(accessionNumber);
         }
         else
         {
-          ContextServerActions.log.Error((object) "SyncDisplay: no study uid, no patient id and no accession number");
+          ContextServerActions.log.Error("SyncDisplay: no study uid, no patient id and no accession number");
           result = "-1";
-          return (PacsStudy) null;
+          return null;
         }
       }
       else
@@ -103,9 +103,9 @@ namespace ZenlaDex.Pacs.Application
       }
       if (pacsStudy != null)
       {
-        EventContext eventContext = (EventContext) new SyncStudyContextClass((object) this);
-        int num = this.displayController.ActivateStudyInDisplayWithStudyUid(pacsStudy.GlobalStudyId.StudyUid, 0, eventContext) ? 1 : 0;
-        result = num != 0 ? "0" : "1";
+        EventContext eventContext = new SyncStudyContextClass(this);
+        bool activated = this.displayController.ActivateStudyInDisplayWithStudyUid(pacsStudy.GlobalStudyId.StudyUid, 0, eventContext);
+        result = activated ? "0" : "1";
       }
       else
         result = "-1";
@@ -114,82 +114,82 @@ namespace ZenlaDex.Pacs.Application
 
     public void BlankDisplay()
     {
-      ContextServerActions.log.Debug((object) "BlankDisplay: blanking display");
+      ContextServerActions.log.Debug("BlankDisplay: blanking display");
       if (this.displayController != null)
         this.displayController.BlankDisplay();
-      string[] strArray = new string[4]{ "STATUS", "BLANK_DISPLAY", "", "0" };
-      this.contextServerController.CallContextServer("DoAction", (object) strArray);
+      string[] actionParameters = new string[4]{ "STATUS", "BLANK_DISPLAY", "", "0" };
+      this.contextServerController.CallContextServer("DoAction", actionParameters);
     }
 
     public void StartDictation(string actionParam2)
     {
-      string str = actionParam2;
-      if (string.IsNullOrEmpty(str))
+      string studyUids = actionParam2;
+      if (string.IsNullOrEmpty(studyUids))
       {
-        str = this.contextServerController.GetContextServerValue("StudyId");
-        if (string.IsNullOrEmpty(str))
+        studyUids = this.contextServerController.GetContextServerValue("StudyId");
+        if (string.IsNullOrEmpty(studyUids))
         {
-          ContextServerActions.log.ErrorFormat("{0}Tried to start dictation but study uid was missing", (object) "StartDictation: ");
-          str = "";
+          ContextServerActions.log.ErrorFormat("{0}Tried to start dictation but study uid was missing", "StartDictation: ");
+          studyUids = "";
         }
       }
-      if (str.Length == 0)
+      if (studyUids.Length == 0)
         return;
-      string[] strArray = str.Split('\\');
+      string[] uids = studyUids.Split('\\');
       List<PacsStudy> pacsStudyList = new List<PacsStudy>();
-      foreach (string uid in strArray)
+      foreach (string uid in uids)
       {
-        ContextServerActions.log.Debug((object) ("StartDictation: starting dictation for study with uid: " + uid));
+        ContextServerActions.log.Debug("StartDictation: starting dictation for study with uid: " + uid);
         PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(new GlobalStudyId() { StudyUid = uid }, ContextServerActions.additionalStudyAttributes);
         if (pacsStudy != null)
         {
           if (pacsStudy.Status == PacsStudyStatus.DictationStarted)
           {
-            ContextServerActions.log.Debug((object) ("StartDictation: status is: " + pacsStudy.Status.ToString() + ", stopping here"));
+            ContextServerActions.log.Debug("StartDictation: status is: " + pacsStudy.Status.ToString() + ", stopping here");
             return;
           }
           pacsStudy.Status = PacsStudyStatus.New;
           pacsStudyList.Add(pacsStudy);
         }
         else
-          ContextServerActions.log.Error((object) ("StartDictation: couldn't find study with uid: " + uid));
+          ContextServerActions.log.Error("StartDictation: couldn't find study with uid: " + uid);
       }
-      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs(pacsStudyList));
+      this.FireApplicationEvent(this.contextServerController, new DictationEventArgs(pacsStudyList));
     }
 
     public void CompleteDictation(string actionParam2)
     {
-      string str = actionParam2;
-      if (string.IsNullOrEmpty(str))
+      string studyUids = actionParam2;
+      if (string.IsNullOrEmpty(studyUids))
       {
-        str = this.contextServerController.GetContextServerValue("StudyId");
-        if (string.IsNullOrEmpty(str))
+        studyUids = this.contextServerController.GetContextServerValue("StudyId");
+        if (string.IsNullOrEmpty(studyUids))
         {
-          ContextServerActions.log.ErrorFormat("{0}Tried to complete dictation but study uid was missing", (object) "CompleteDictation: ");
-          str = "";
+          ContextServerActions.log.ErrorFormat("{0}Tried to complete dictation but study uid was missing", "CompleteDictation: ");
+          studyUids = "";
         }
       }
-      if (str.Length == 0)
+      if (studyUids.Length == 0)
         return;
-      string[] strArray = str.Split('\\');
+      string[] uids = studyUids.Split('\\');
       List<PacsStudy> pacsStudyList = new List<PacsStudy>();
-      foreach (string uid in strArray)
+      foreach (string uid in uids)
       {
         PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(new GlobalStudyId() { StudyUid = uid }, ContextServerActions.additionalStudyAttributes);
         if (pacsStudy != null)
         {
           if (pacsStudy.Status == PacsStudyStatus.New)
-            ContextServerActions.log.Debug((object) ("CompleteDictation: study with uid: " + uid + " hasn't been dictated, so cannot fire CompleteDictation event"));
+            ContextServerActions.log.Debug("CompleteDictation: study with uid: " + uid + " hasn't been dictated, so cannot fire CompleteDictation event");
           else if (pacsStudy.Status == PacsStudyStatus.Dictated)
-            ContextServerActions.log.Debug((object) ("CompleteDictation: study with uid: " + uid + " is already dictated, so cannot fire CompleteDictation event"));
+            ContextServerActions.log.Debug("CompleteDictation: study with uid: " + uid + " is already dictated, so cannot fire CompleteDictation event");
           else
           {
-            ContextServerActions.log.Debug((object) ("CompleteDictation: completing dictation for study with uid: " + uid));
+            ContextServerActions.log.Debug("CompleteDictation: completing dictation for study with uid: " + uid);
             pacsStudyList.Add(pacsStudy);
           }
         }
       }
-      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs(pacsStudyList));
+      this.FireApplicationEvent(this.contextServerController, new DictationEventArgs(pacsStudyList));
     }
 
     public void SCompleteDictation(string studyUid, string accessionNumber)
@@ -199,56 +199,56 @@ namespace ZenlaDex.Pacs.Application
       {
         if (string.IsNullOrEmpty(accessionNumber))
         {
-          ContextServerActions.log.ErrorFormat("{0}Tried to call S_COMPLETE_DICTATION, but there was no study uid or accession number", (object) "SCompleteDictation: ");
+          ContextServerActions.log.ErrorFormat("{0}Tried to call S_COMPLETE_DICTATION, but there was no study uid or accession number", "SCompleteDictation: ");
         }
         else
         {
-          ContextServerActions.log.Debug((object) ("SCompleteDictation: completing dictation for studies: " + accessionNumber));
-          string[] strArray = accessionNumber.Split('\\');
-          StringBuilder stringBuilder = new StringBuilder();
-          foreach (string str in strArray)
+          ContextServerActions.log.Debug("SCompleteDictation: completing dictation for studies: " + accessionNumber);
+          string[] accessionNumbers = accessionNumber.Split('\\');
+          StringBuilder quotedAccessionNumbers = new StringBuilder();
+          foreach (string acn in accessionNumbers)
           {
-            if (stringBuilder.Length > 0)
-              stringBuilder.Append(",");
-            stringBuilder.Append("\"");
-            stringBuilder.Append(ContextServerActions.QueryValue(str));
-            stringBuilder.Append("\"");
+            if (quotedAccessionNumbers.Length > 0)
+              quotedAccessionNumbers.Append(",");
+            quotedAccessionNumbers.Append("\"");
+            quotedAccessionNumbers.Append(ContextServerActions.QueryValue(acn));
+            quotedAccessionNumbers.Append("\"");
           }
-          string selectQuery = "study.accession_number in (" + (object) stringBuilder + ")";
+          string selectQuery = "study.accession_number in (" + quotedAccessionNumbers + ")";
           pacsStudyList = PacsStudyCache.GetInstance().GetPacsStudies(selectQuery, new string[1]{ "study.accession_number" });
         }
       }
       else
       {
-        ContextServerActions.log.Debug((object) ("SCompleteDictation: completing dictation for studies: " + studyUid));
-        string[] strArray = studyUid.Split('\\');
-        GlobalStudyId[] globalStudyIdArray = new GlobalStudyId[strArray.Length];
-        for (int index = 0; index < strArray.Length; ++index)
+        ContextServerActions.log.Debug("SCompleteDictation: completing dictation for studies: " + studyUid);
+        string[] uids = studyUid.Split('\\');
+        GlobalStudyId[] studyIds = new GlobalStudyId[uids.Length];
+        for (int index = 0; index < uids.Length; ++index)
         {
-          globalStudyIdArray[index] = new GlobalStudyId();
-          globalStudyIdArray[index].StudyUid = strArray[index];
+          studyIds[index] = new GlobalStudyId();
+          studyIds[index].StudyUid = uids[index];
         }
-        pacsStudyList = PacsStudyCache.GetInstance().GetPacsStudies(globalStudyIdArray, new string[1]{ "study.accession_number" });
+        pacsStudyList = PacsStudyCache.GetInstance().GetPacsStudies(studyIds, new string[1]{ "study.accession_number" });
       }
-      List<PacsStudy> pacsStudyList1 = new List<PacsStudy>();
+      List<PacsStudy> studiesToComplete = new List<PacsStudy>();
       foreach (PacsStudy pacsStudy in pacsStudyList)
       {
         if (pacsStudy.Status == PacsStudyStatus.New)
-          ContextServerActions.log.Debug((object) ("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + "hasn't been dictated, so cannot fire CompleteDictation event"));
+          ContextServerActions.log.Debug("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + "hasn't been dictated, so cannot fire CompleteDictation event");
         else if (pacsStudy.Status == PacsStudyStatus.Dictated)
-          ContextServerActions.log.Debug((object) ("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + " is already dictated, so cannot fire CompleteDictation event"));
+          ContextServerActions.log.Debug("SCompleteDictation: study with uid: " + pacsStudy.GlobalStudyId.StudyUid + " is already dictated, so cannot fire CompleteDictation event");
         else
-          pacsStudyList1.Add(pacsStudy);
+          studiesToComplete.Add(pacsStudy);
       }
-      if (pacsStudyList1.Count <= 0)
+      if (studiesToComplete.Count <= 0)
         return;
-      this.FireApplicationEvent((IController) this.contextServerController, (ApplicationEventArgs) new DictationEventArgs(pacsStudyList1));
+      this.FireApplicationEvent(this.contextServerController, new DictationEventArgs(studiesToComplete));
     }
 
     public void UpdateStudyStatus(string studyUid, string accessionNumber, string status)
     {
       if (string.IsNullOrEmpty(status))
-        ContextServerActions.log.ErrorFormat("{0}Tried to update status, but status was missing", (object) "UpdateStudyStatus: ");
+        ContextServerActions.log.ErrorFormat("{0}Tried to update status, but status was missing", "UpdateStudyStatus: ");
       if (studyUid == null)
         studyUid = "";
       string message = "-1";
@@ -257,7 +257,7 @@ namespace ZenlaDex.Pacs.Application
         IList<PacsStudy> studies;
         if (studyUid.Length == 0)
         {
-          studies = PacsStudyCache.GetInstance().GetPacsStudies("study.accession_number = \"" + ContextServerActions.QueryValue(accessionNumber) + "\"", (string[]) null);
+          studies = PacsStudyCache.GetInstance().GetPacsStudies("study.accession_number = \"" + ContextServerActions.QueryValue(accessionNumber) + "\"", null);
         }
         else
         {
@@ -271,11 +271,11 @@ namespace ZenlaDex.Pacs.Application
         }
         PACSStudyStatusElement element = PACSStudyStatusElement.GetElement(status);
         message = "1";
-        foreach (PacsStudy pacsStudy in (IEnumerable<PacsStudy>) studies)
+        foreach (PacsStudy pacsStudy in studies)
         {
           if (pacsStudy != null)
           {
-            ContextServerActions.log.Debug((object) ("UpdateStudyStatus: updating status: " + status + " for study uid: " + pacsStudy.GlobalStudyId.StudyUid + ", acn: " + accessionNumber));
+            ContextServerActions.log.Debug("UpdateStudyStatus: updating status: " + status + " for study uid: " + pacsStudy.GlobalStudyId.StudyUid + ", acn: " + accessionNumber);
             if (!this.applicationModel.UpdateStudyStatus(pacsStudy, element.Status))
             {
               message = "-1";
@@ -287,21 +287,21 @@ namespace ZenlaDex.Pacs.Application
             break;
         }
         if (message == "0")
-          this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, studies.ToList(), element.Status));
+          this.Publish<StatusUpdateEvent>(new StatusUpdateEvent(this, studies.ToList(), element.Status));
       }
       catch (System.Exception ex)
       {
         message = "-1";
         ExceptionLogger.LogException(ex, "UpdateStudyStatus: Error processing context server update study status action: ", true, true);
       }
-      string[] strArray = new string[4]
+      string[] actionParameters = new string[4]
       {
         "STATUS",
         "UPDATE_STUDY_STATUS",
         message,
         ""
       };
-      this.contextServerController.CallContextServer("DoAction", (object) strArray);
+      this.contextServerController.CallContextServer("DoAction", actionParameters);
     }
 
         /// <summary>
@@ -458,76 +458,76 @@ namespace ZenlaDex.Pacs.Application
     private PacsStudy GetStudyWithAccessionNumber(string accessionNumber)
     {
       PacsStudy pacsStudy = new PacsStudy();
-      pacsStudy.ColumnData.Add("study.accession_number", (object) accessionNumber);
+      pacsStudy.ColumnData.Add("study.accession_number", accessionNumber);
       GlobalStudyId globalStudyId = this.applicationModel.GetGlobalStudyId(pacsStudy);
       if (globalStudyId != null && globalStudyId.StudyUid != null)
         return PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId, ContextServerActions.additionalStudyAttributes);
-      return (PacsStudy) null;
+      return null;
     }
 
     private void SendContextServerResponse(ArrayList responses, string message)
     {
-      ContextServerActions.log.Debug((object) "SendContextServerResponse: sending a response to a context server call");
-      StringBuilder stringBuilder1 = new StringBuilder("patient_id=");
-      StringBuilder stringBuilder2 = new StringBuilder("&accession_number=");
-      StringBuilder stringBuilder3 = new StringBuilder("&study_uid=");
-      StringBuilder stringBuilder4 = new StringBuilder("&status=");
-      StringBuilder stringBuilder5 = new StringBuilder();
-      bool flag = true;
+      ContextServerActions.log.Debug("SendContextServerResponse: sending a response to a context server call");
+      StringBuilder patientIds = new StringBuilder("patient_id=");
+      StringBuilder accessionNumbers = new StringBuilder("&accession_number=");
+      StringBuilder studyUids = new StringBuilder("&study_uid=");
+      StringBuilder statuses = new StringBuilder("&status=");
+      StringBuilder results = new StringBuilder();
+      bool first = true;
       foreach (ContextServerActions.ContextServerResponse response in responses)
       {
-        if (!flag)
+        if (!first)
         {
-          stringBuilder1.Append("\\");
-          stringBuilder2.Append("\\");
-          stringBuilder3.Append("\\");
-          stringBuilder4.Append("\\");
-          stringBuilder5.Append("\\");
+          patientIds.Append("\\");
+          accessionNumbers.Append("\\");
+          studyUids.Append("\\");
+          statuses.Append("\\");
+          results.Append("\\");
         }
-        stringBuilder1.Append(response.PatientId);
-        stringBuilder2.Append(response.AccessionNumber);
-        stringBuilder3.Append(response.StudyUid);
-        stringBuilder4.Append(response.Status);
-        stringBuilder5.Append(response.GetResult());
-        flag = false;
+        patientIds.Append(response.PatientId);
+        accessionNumbers.Append(response.AccessionNumber);
+        studyUids.Append(response.StudyUid);
+        statuses.Append(response.Status);
+        results.Append(response.GetResult());
+        first = false;
       }
-      string[] strArray = new string[4]
+      string[] actionParameters = new string[4]
       {
         "STATUS",
         message,
-        stringBuilder1.ToString() + stringBuilder2.ToString() + stringBuilder3.ToString() + stringBuilder4.ToString(),
-        stringBuilder5.ToString()
+        patientIds.ToString() + accessionNumbers.ToString() + studyUids.ToString() + statuses.ToString(),
+        results.ToString()
       };
-      this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+      this.contextServerAsyncWrapper.CallContextServer("DoAction", actionParameters);
     }
 
     private void SendContextServerError(string patientId, string accessionNumber, string studyUid, string message)
     {
-      ContextServerActions.log.Debug((object) "SendContextServerError: reporting an error with a context server call");
-      string[] strArray = new string[4]{ "STATUS", message, "patient_id=" + patientId + "&accession_number=" + accessionNumber + "&study_uid=" + studyUid + "&status=", "-1" };
-      this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+      ContextServerActions.log.Debug("SendContextServerError: reporting an error with a context server call");
+      string[] actionParameters = new string[4]{ "STATUS", message, "patient_id=" + patientId + "&accession_number=" + accessionNumber + "&study_uid=" + studyUid + "&status=", "-1" };
+      this.contextServerAsyncWrapper.CallContextServer("DoAction", actionParameters);
     }
 
     public void AddToWorkListWithPriors()
     {
       if (this.displayController == null)
       {
-        ContextServerActions.log.ErrorFormat("{0}Could not add studies with priors - can't get to image area", (object) "AddToWorkListWithPriors: ");
+        ContextServerActions.log.ErrorFormat("{0}Could not add studies with priors - can't get to image area", "AddToWorkListWithPriors: ");
       }
       else
       {
-        string str = this.contextServerController.GetContextServerValue("StudyId");
-        if (string.IsNullOrEmpty(str))
+        string studyUids = this.contextServerController.GetContextServerValue("StudyId");
+        if (string.IsNullOrEmpty(studyUids))
         {
-          ContextServerActions.log.ErrorFormat("{0}tried to add to worklist but study uid was missing", (object) "AddToWorkListWithPriors: ");
-          str = "";
+          ContextServerActions.log.ErrorFormat("{0}tried to add to worklist but study uid was missing", "AddToWorkListWithPriors: ");
+          studyUids = "";
         }
-        if (str.Length == 0)
+        if (studyUids.Length == 0)
           return;
-        string[] strArray = str.Split('\\');
-        ContextServerActions.log.Debug((object) ("AddToWorkListWithPriors: adding studies: " + str));
-        ArrayList arrayList = new ArrayList();
-        foreach (string uid in strArray)
+        string[] uids = studyUids.Split('\\');
+        ContextServerActions.log.Debug("AddToWorkListWithPriors: adding studies: " + studyUids);
+        ArrayList studyUidList = new ArrayList();
+        foreach (string uid in uids)
         {
           PacsStudy study = new PacsStudy();
           study.GlobalStudyId.StudyUid = uid;
@@ -537,16 +537,16 @@ namespace ZenlaDex.Pacs.Application
           }
           catch
           {
-            ContextServerActions.log.ErrorFormat("{0}Unable to get study with UID {1}. Study UID will not be added to display list.", (object) "AddToWorkListWithPriors: ", (object) uid);
+            ContextServerActions.log.ErrorFormat("{0}Unable to get study with UID {1}. Study UID will not be added to display list.", "AddToWorkListWithPriors: ", uid);
             continue;
           }
-          arrayList.Add((object) study.GlobalStudyId.StudyUid);
+          studyUidList.Add(study.GlobalStudyId.StudyUid);
         }
         StudyOpenActions openAction = StudyOpenActions.DoNothing;
         if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.ViewerMode)
           openAction = StudyOpenActions.DoNothingVMode;
         List<PacsStudy> zmSorted;
-        this.displayController.AddStudyUidsAndPriorsToDisplayList(arrayList, openAction, out zmSorted);
+        this.displayController.AddStudyUidsAndPriorsToDisplayList(studyUidList, openAction, out zmSorted);
       }
     }
 
@@ -554,14 +554,14 @@ namespace ZenlaDex.Pacs.Application
     {
       if (string.IsNullOrEmpty(studyUid))
       {
-        ContextServerActions.log.ErrorFormat("{0}Tried to rollback a study in progress but study UID was missing", (object) "RollbackInProgressStudy: ");
+        ContextServerActions.log.ErrorFormat("{0}Tried to rollback a study in progress but study UID was missing", "RollbackInProgressStudy: ");
       }
       else
       {
-        string[] strArray = studyUid.Split('\\');
-        ContextServerActions.log.Debug((object) ("RollbackInProgressStudy: rolling back studies: " + studyUid));
+        string[] uids = studyUid.Split('\\');
+        ContextServerActions.log.Debug("RollbackInProgressStudy: rolling back studies: " + studyUid);
         List<PacsStudy> pacsStudyList = new List<PacsStudy>();
-        foreach (string uid in strArray)
+        foreach (string uid in uids)
         {
           StudyInfo studyByUid = this.applicationModel.GetStudyByUid(uid);
           if (studyByUid != null)
@@ -570,18 +570,17 @@ namespace ZenlaDex.Pacs.Application
             {
               PacsStudy pacsStudy = new PacsStudy();
               pacsStudy.GlobalStudyId = studyByUid.GlobalStudyId;
-              PacsStudy patientsStudy = pacsStudy;
-              pacsStudyList.Add(patientsStudy);
+              pacsStudyList.Add(pacsStudy);
             }
             else
-              ContextServerActions.log.Debug((object) "RollbackInProgressStudy: study status is not dictation started");
+              ContextServerActions.log.Debug("RollbackInProgressStudy: study status is not dictation started");
           }
           else
-            ContextServerActions.log.Debug((object) ("RollbackInProgressStudy: could not find study with UID: " + uid));
+            ContextServerActions.log.Debug("RollbackInProgressStudy: could not find study with UID: " + uid);
         }
         if (!pacsStudyList.Any<PacsStudy>())
           return;
-        this.Publish<StatusUpdateEvent>(new StatusUpdateEvent((object) this, pacsStudyList, PacsStudyStatus.New));
+        this.Publish<StatusUpdateEvent>(new StatusUpdateEvent(this, pacsStudyList, PacsStudyStatus.New));
       }
     }
 
@@ -589,13 +588,13 @@ namespace ZenlaDex.Pacs.Application
     {
       if (string.IsNullOrEmpty(patientId))
       {
-        ContextServerActions.log.ErrorFormat("{0}Tried to get a list of study UIDs by patient ID, but the patient ID was missing", (object) "GetUidsByPid: ");
+        ContextServerActions.log.ErrorFormat("{0}Tried to get a list of study UIDs by patient ID, but the patient ID was missing", "GetUidsByPid: ");
       }
       else
       {
-        StringBuilder stringBuilder1 = new StringBuilder();
-        StringBuilder stringBuilder2 = new StringBuilder();
-        ContextServerActions.log.Debug((object) ("GetUidsByPid: fetching studies for patient ID: " + patientId));
+        StringBuilder accessionNumbers = new StringBuilder();
+        StringBuilder studyUids = new StringBuilder();
+        ContextServerActions.log.Debug("GetUidsByPid: fetching studies for patient ID: " + patientId);
         StudyInfo[] studiesForPatient = this.applicationModel.GetStudiesForPatient(patientId);
         if (studiesForPatient != null)
         {
@@ -604,36 +603,36 @@ namespace ZenlaDex.Pacs.Application
           {
             if (!first)
             {
-              stringBuilder2.Append("\\");
-              stringBuilder1.Append("\\");
+              studyUids.Append("\\");
+              accessionNumbers.Append("\\");
             }
             first = false;
             if (studyInfo != null)
             {
               if (studyInfo.GlobalStudyId != null && studyInfo.GlobalStudyId.StudyUid != null)
-                stringBuilder2.Append(studyInfo.GlobalStudyId.StudyUid);
+                studyUids.Append(studyInfo.GlobalStudyId.StudyUid);
               else
-                stringBuilder2.Append("");
+                studyUids.Append("");
               if (studyInfo.Order != null && studyInfo.Order.AccessionNumber != null)
-                stringBuilder1.Append(studyInfo.Order.AccessionNumber);
+                accessionNumbers.Append(studyInfo.Order.AccessionNumber);
               else
-                stringBuilder1.Append("");
+                accessionNumbers.Append("");
             }
             else
             {
-              stringBuilder2.Append("");
-              stringBuilder1.Append("");
+              studyUids.Append("");
+              accessionNumbers.Append("");
             }
           }
         }
-        string[] strArray = new string[4]
+        string[] actionParameters = new string[4]
         {
           "GETUIDSBYPIDRESULT",
           patientId,
-          stringBuilder1.ToString(),
-          stringBuilder2.ToString()
+          accessionNumbers.ToString(),
+          studyUids.ToString()
         };
-        this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", actionParameters);
       }
     }
 
@@ -641,29 +640,29 @@ namespace ZenlaDex.Pacs.Application
     {
       if (string.IsNullOrEmpty(accessionNumber))
       {
-        ContextServerActions.log.ErrorFormat("{0}Tried to get uid by acn, but it was missing", (object) "GetUidByAcn: ");
+        ContextServerActions.log.ErrorFormat("{0}Tried to get uid by acn, but it was missing", "GetUidByAcn: ");
       }
       else
       {
-        ContextServerActions.log.Debug((object) ("GetUidByAcn: fetching study for acn: " + accessionNumber));
+        ContextServerActions.log.Debug("GetUidByAcn: fetching study for acn: " + accessionNumber);
         PacsStudy studyWithAccessionNumber = this.GetStudyWithAccessionNumber(accessionNumber);
-        string str1 = "";
-        string str2 = "";
+        string studyUid = "";
+        string patientId = "";
         if (studyWithAccessionNumber != null)
         {
-          str1 = studyWithAccessionNumber.GlobalStudyId.StudyUid ?? "";
-          str2 = studyWithAccessionNumber.PatientId.PatientId ?? "";
+          studyUid = studyWithAccessionNumber.GlobalStudyId.StudyUid ?? "";
+          patientId = studyWithAccessionNumber.PatientId.PatientId ?? "";
         }
         else
-          ContextServerActions.log.Debug((object) ("GetUidByAcn: could not find a study for acn: " + accessionNumber));
-        string[] strArray = new string[4]
+          ContextServerActions.log.Debug("GetUidByAcn: could not find a study for acn: " + accessionNumber);
+        string[] actionParameters = new string[4]
         {
           "GETUIDBYACNRESULT",
-          str2,
+          patientId,
           accessionNumber,
-          str1
+          studyUid
         };
-        this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", actionParameters);
       }
     }
 
@@ -671,25 +670,25 @@ namespace ZenlaDex.Pacs.Application
     {
       if (string.IsNullOrEmpty(patientId) || string.IsNullOrEmpty(accessionNumber))
       {
-        ContextServerActions.log.ErrorFormat("{0}Tried to get study UID by patient ID and accession number, but one or both were missing", (object) "GetUidsByPidAcn: ");
+        ContextServerActions.log.ErrorFormat("{0}Tried to get study UID by patient ID and accession number, but one or both were missing", "GetUidsByPidAcn: ");
       }
       else
       {
-        ContextServerActions.log.Debug((object) ("GetUidsByPidAcn: fetching study for patient ID: " + patientId + ", accession number: " + accessionNumber));
+        ContextServerActions.log.Debug("GetUidsByPidAcn: fetching study for patient ID: " + patientId + ", accession number: " + accessionNumber);
         StudyInfo patientIdAndAccessionNumber = this.applicationModel.GetStudyByPatientIdAndAccessionNumber(patientId, accessionNumber);
-        string str = "";
+        string studyUid = "";
         if (patientIdAndAccessionNumber != null)
-          str = patientIdAndAccessionNumber.GlobalStudyId.StudyUid;
+          studyUid = patientIdAndAccessionNumber.GlobalStudyId.StudyUid;
         else
-          ContextServerActions.log.Debug((object) ("GetUidsByPidAcn: could not find a study for patient ID: " + patientId + ", accession number: " + accessionNumber));
-        string[] strArray = new string[4]
+          ContextServerActions.log.Debug("GetUidsByPidAcn: could not find a study for patient ID: " + patientId + ", accession number: " + accessionNumber);
+        string[] actionParameters = new string[4]
         {
           "GETUIDBYPIDACNRESULT",
           patientId,
           accessionNumber,
-          str
+          studyUid
         };
-        this.contextServerAsyncWrapper.CallContextServer("DoAction", (object) strArray);
+        this.contextServerAsyncWrapper.CallContextServer("DoAction", actionParameters);
       }
     }
 

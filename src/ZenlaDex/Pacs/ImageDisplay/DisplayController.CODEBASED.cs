@@ -115,7 +115,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             displayCycleController.ComponentContainer = cycleContainer;
             // The control height is taken from the "CYCLE_CONTROL" container before the cycle
             // controller is initialized.
-            displayCycleController.ControlHeight = ((Control)displayView.Containers["CYCLE_CONTROL"]).Height;
+            displayCycleController.ControlHeight = displayView.Containers["CYCLE_CONTROL"].Height;
             displayCycleController.Initialize();
             // These handlers are attached after Initialize, so anything the cycle controller
             // raises during its own Initialize is not received here.
@@ -177,7 +177,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
             // The height is read from the last container the loop found. With three
             // screens that all have containers, this is "STATUS_BAR2".
             if (lastStatusBarContainer != "")
-                statusBarController.ControlHeight = ((Control)displayView.Containers[lastStatusBarContainer]).Height;
+                statusBarController.ControlHeight = displayView.Containers[lastStatusBarContainer].Height;
             statusBarController.showHistory += new ShowHistory(statusBarController_showHistory);
             statusBarController.Initialize();
 
@@ -222,7 +222,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
                 mUidConflictController = new UidConflictController();
                 mUidConflictController.Parent = this;
-                mUidConflictController.OnShowConflictDialog += mUidConflictController_OnShowConflictDialog;  //Defect 1693
+                mUidConflictController.OnShowConflictDialog += mUidConflictController_OnShowConflictDialog;
 
                 ImageViewer.SetUidConflict(mUidConflictController);
 
@@ -282,7 +282,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 ImageViewer.GenericStep += new StudyImageViewer.GenericStepEvent(studyImageViewer_GenericEventStep);
                 ImageViewer.GenericStart += new StudyImageViewer.GenericStartEvent(studyImageViewer_GenericEventBegin);
                 ImageViewer.GenericStop += new StudyImageViewer.GenericStopEvent(studyImageViewer_GenericEventEnd);
-                ImageViewer.NavigateStart += new StudyImageViewer.NavigateStartEvent(studyImageViewer_NavigateStart);//Fix for Bug 1208
+                ImageViewer.NavigateStart += new StudyImageViewer.NavigateStartEvent(studyImageViewer_NavigateStart);
                 ImageViewer.NavigateEnd += new StudyImageViewer.NavigateEndEvent(studyImageViewer_NavigateEnd);
                 ImageViewer.LoadHectecUserConfig += new StudyImageViewer.LoadHectecUserConfigEvent(studyImageViewer_LoadHectecUserConfig);
                 ImageViewer.SaveHectecUserConfig += new StudyImageViewer.SaveHectecUserConfigEvent(studyImageViewer_SaveHectecUserConfig);
@@ -391,7 +391,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 ImageViewer.UpdateStatusBar += new StudyImageViewer.UpdateStatusBarEvent(studyImageViewer_UpdateStatusBar);
                 ImageViewer.UpdateStatusBarPixelValue += new StudyImageViewer.UpdateStatusBarPixelValueEvent(studyImageViewer_UpdateStatusBarPixelValue);
 
-                //Fix for bug: 1588 Wysiwyg(Medirect) Control should be visible only when the study is in focus
+                //Wysiwyg(Medirect) Control should be visible only when the study is in focus
                 ImageViewer.SetWysiwygControlVisible += new StudyImageViewer.SetWysiwygControlVisibleEvent(studyImageViewer_SetWysiwygControlVisible);
 
                 ImageViewer.StudyHighlighted += new StudyImageViewer.StudyHighlightedEvent(studyImageViewer_StudyHighlighted);
@@ -409,7 +409,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
                 this.displayView.ActiveImageAreaChanged += ImageViewer.ActiveImageAreaChanged;
 
-                //fix for Bug:853 Crash during start-up.
+                //Avoids a crash during start-up.
                 ImageViewer.ClearCycleList += new StudyImageViewer.ClearCycleListEvent(studyImageViewer_ClearCycleList);
                 // EMBEDDED MODE
                 if (ApplicationConfiguration.ApplicationState == ApplicationConfiguration.ApplicationStates.EmbeddedEprIntegrationState)

@@ -53,7 +53,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                 return initialized;
             }
 
-            if (Controller.Initialize() == true)
+            if (Controller.Initialize())
             {
                 // Add Events
                 Controller.LoginComplete += new Controller.LoginCompleteDelegate(LoginComplete);
@@ -120,16 +120,16 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                 PacsStudyStatus status = PacsStudyStatus.Dictated;
                 // The role check uses the first entry only, and the one resulting status is
                 // applied to every study in the list.
-                PacsStudy tempStudy1 = studies[0];
-                if (tempStudy1 != null)
+                PacsStudy firstStudy = studies[0];
+                if (firstStudy != null)
                 {
                     // The radiologist permission is checked before the resident one. When neither
                     // is held, status stays Dictated.
-                    if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", tempStudy1.GlobalStudyId) == true)
+                    if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", firstStudy.GlobalStudyId))
                     {
                         status = PacsStudyStatus.Dictated;
                     }
-                    else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", tempStudy1.GlobalStudyId) == true)
+                    else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstStudy.GlobalStudyId))
                     {
                         status = PacsStudyStatus.DictatedSpeechCapture;
                     }
@@ -165,7 +165,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 
         private void IntegrationStateChanged(bool validIntegration)
         {
-            if (validIntegration == true)
+            if (validIntegration)
             {
                 log.Debug("IntegrationStateChanged: Talk integration is in a VALID state.");
             }
@@ -433,7 +433,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
             }
 
             // Load the study in to Talk:
-            if (LoadWorkListIntoTalk(selectedWorkListItemList, workListItemList) == true)
+            if (LoadWorkListIntoTalk(selectedWorkListItemList, workListItemList))
             {
                 // Set the status of the selected study in Impax:
                 PacsStudy firstWorkListItem = workListItemList[0];
@@ -441,13 +441,13 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
 
                 if (firstWorkListItem != null)
                 {
-                    if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", firstWorkListItem.GlobalStudyId) == true)
+                    if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", firstWorkListItem.GlobalStudyId))
                     {
                         // Same role rule as elsewhere. Radiologist gives Dictating, resident gives
                         // DictatingSpeechCapture, and neither keeps Dictating.
                         status = PacsStudyStatus.DictationStarted;
                     }
-                    else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstWorkListItem.GlobalStudyId) == true)
+                    else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstWorkListItem.GlobalStudyId))
                     {
                         status = PacsStudyStatus.DictatingSpeechCapture;
                     }
@@ -549,11 +549,11 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                         }
 
                         PacsStudyStatus status = PacsStudyStatus.Dictated;
-                        if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", firstStudy.GlobalStudyId) == true)
+                        if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", firstStudy.GlobalStudyId))
                         {
                             status = PacsStudyStatus.Dictated;
                         }
-                        else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstStudy.GlobalStudyId) == true)
+                        else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", firstStudy.GlobalStudyId))
                         {
                             status = PacsStudyStatus.DictatedSpeechCapture;
                         }
@@ -587,7 +587,7 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                                         // as Unread.
                                         status = PacsStudyStatus.New;
                                         log.Debug("CompleteDictation: Study status for study with accession number " + workListAccessionNumber + " has been reset to 'Complete' in Talkstation. Discarding dictation for this study.");
-                                        base.DiscardDictation((object)this, study, status);
+                                        base.DiscardDictation(this, study, status);
                                         studyCollection.Remove(study);
                                         // DiscardDictationOccurred is set only between the discard
                                         // and the publish. It is reset for every matched study.
@@ -728,12 +728,12 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                     if (returnStudy != null)
                     {
                         // Set Report mode based on authorizations
-                        if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", returnStudy.GlobalStudyId) == true)
+                        if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", returnStudy.GlobalStudyId))
                         {
                             status = PacsStudyStatus.DictationStarted;
                             authorized = true;
                         }
-                        else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", returnStudy.GlobalStudyId) == true)
+                        else if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", returnStudy.GlobalStudyId))
                         {
                             status = PacsStudyStatus.DictatingSpeechCapture;
                             authorized = true;
