@@ -293,7 +293,7 @@ namespace ZenlaDex.ConfigArea
                     {
                         lbDestination.Items.Add(row.Destination_GUI, row.SelectedB);
                     }
-                    // Bug#19294: Only one check, so apply for the user.
+                    // Only one check, so apply for the user.
                     if (lbDestination.Items.Count == 1)
                     {
                         this.lbDestination.SetItemChecked(0, true);

@@ -1614,7 +1614,7 @@ namespace ZenlaDex.ConfigArea
                 {
                     userData.Merge(retUserData);
                     string guidsave;
-                    // Bug #19087 RetUserData.User[0].GUID is modified to null from server which is updated in navigator.userroledata, so retrieve the originalguid for resetting it later for userData
+                    // RetUserData.User[0].GUID is modified to null from server which is updated in navigator.userroledata, so retrieve the originalguid for resetting it later for userData
                     guidsave = retUserData.User[0].GUID;
 
                     RoleData.UserRow[] tmpUserRow = Navigator.UserRoleData.User.Select("DataSrcName = '" + DataSetHelper.EscapeString(UpdateDN) + "'") as RoleData.UserRow[];

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace ZenlaDex.Clinical.Data
 {
-    // DateComparer is used to sort comment list on change date - CCRADIM-15172
+    // DateComparer is used to sort comment list on change date
     // therefore added Compare method here
 
     public class CommentDateComparer : System.Collections.IComparer

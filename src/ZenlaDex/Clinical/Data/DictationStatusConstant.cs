@@ -20,19 +20,16 @@ namespace ZenlaDex.Clinical.Data
         //cr10785
         public const string DICTSTAT_SUSPEND = "DICT_SVD";
         
-        //CCRADIM-38960
         public const string DICTSTAT_OUTOFSYNC = "OUTOFSYNC";
         public const string DICTSTAT_REVIEW = "REVIEW";
-        //CCRADIM-42099
         public const string DICTSTAT_PND_RCGONL = "PND_RCGONL"; 
         public const string DICTSTAT_PND_CORONL = "PND_CORONL";
         public const string DICTSTAT_IN_RCG = "IN_RCG";
         public const string DICTSTAT_IN_TRAN = "IN_TRAN";
         public const string DICTSTAT_IN_CORR = "IN_CORR";
         public const string DICTSTAT_IA_INEDIT = "IA_INEDIT";
-        public const string DICTSTAT_RDY_FINONL = "RDY_FINONL"; //CCRADIM-4458
+        public const string DICTSTAT_RDY_FINONL = "RDY_FINONL";
 
-        //CCRADIM-59654
         public const string DICTSTAT_PURGED = "PURGED"; 
     }
 }

@@ -171,7 +171,6 @@ namespace ZenlaDex.Clinical.Data
             }
         }
 
-        // CCRADIM8-55869
         private string languageCodingScheme = "";
         public string LanguageCodingScheme
         {

@@ -388,7 +388,7 @@ namespace ZenlaDex.Security.AccessControl.Business
             }
 
             // mapping
-            FunctionType functionTypeMappedTo;  // bug 11120 - type of the studyDataCap which is assigned to the returned capability
+            FunctionType functionTypeMappedTo;  // type of the studyDataCap which is assigned to the returned capability
             // A teaching study is evaluated with teaching-folder rules, then mapped to study-data
             // functions, so it is licensed against the STUDY_DATA capability.
             if (context is ITeachingStudy /* I.E. TEACH_FILE function */)
@@ -436,7 +436,7 @@ namespace ZenlaDex.Security.AccessControl.Business
             // Both cached permission tables and the loaded rule data are dropped so the next
             // authorization reloads them for the current roles.
             studyPermTable = null;
-            accessAuthorityData = null; // bug 12258 - ensure cached rules are cleared
+            accessAuthorityData = null; // ensure cached rules are cleared
 		}
 
 

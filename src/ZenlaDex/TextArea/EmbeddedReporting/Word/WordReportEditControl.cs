@@ -808,7 +808,6 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
             {
                 if (EmbeddedReportingContext.Instance.EmbeddedReportingModel.RemoveHiddenText)
                 {
-                    // Defect 49943
                     WordUtilities.ReplaceHiddenText(activeReportedDocument);
                 }
                 WordDocumentPersister.Save(activeReportedDocument, activeReportedFileName, closeDocument);
@@ -1476,7 +1475,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
                     try
                     {
                         #region SetTemplateAsSavedtoSuppressPrompt
-                        // Bug 55338: Template is modified message appearing when close Word using X button
+                        // Template is modified message appearing when close Word using X button
                         foreach (Template tmpl in wordApplication.Templates)
                         {
                             try

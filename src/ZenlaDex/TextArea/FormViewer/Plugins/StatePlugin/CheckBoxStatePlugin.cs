@@ -87,7 +87,7 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.StatePlugin
 					GlobalStudyId sGsi = TaskData.ShownStudyInfo.GlobalStudyId;
 					if (sGsi != null)
 					{
-						//Bug 110.110 => AETitle has to be empty for authorization
+						//AETitle has to be empty for authorization
 						if (TaskData.ShownStudyInfo.AETitle == null || TaskData.ShownStudyInfo.AETitle == "")
 						{
 							if (PermissionCheck != null && PermissionCheck.Trim().ToString() != "")
