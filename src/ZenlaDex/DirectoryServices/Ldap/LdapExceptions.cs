@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 namespace ZenlaDex.DirectoryServices.Ldap
 {
     // The managed exceptions of the LDAP wrapper, in a file of their own so that callers can catch them
-    // while the native half of the wrapper (DirectoryServices.Ldap.cs) stays out of the build.
+    // while the native half of the wrapper (LdapConnection.cs) stays out of the build.
 
     /// <summary>
     /// The base class for all exceptions raised by the Ldap .NET wrapper
