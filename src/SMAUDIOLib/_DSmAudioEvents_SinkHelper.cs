@@ -56,13 +56,13 @@ namespace SMAUDIOLib
             m_ControlDeviceDelegate = null;
         }
         
-        public void Barcode(string A_1)
+        public void Barcode(string barcodeString)
         {
             // A null delegate means no subscriber, and the event is dropped without error. Every
             // method below follows the same rule.
             if ((m_BarcodeDelegate != null))
             {
-                m_BarcodeDelegate(A_1);
+                m_BarcodeDelegate(barcodeString);
             }
         }
         
@@ -74,59 +74,59 @@ namespace SMAUDIOLib
             }
         }
         
-        public void DownloadLength(int A_1)
+        public void DownloadLength(int newLength)
         {
             if ((m_DownloadLengthDelegate != null))
             {
-                m_DownloadLengthDelegate(A_1);
+                m_DownloadLengthDelegate(newLength);
             }
         }
         
-        public void Volume(int A_1)
+        public void Volume(int newLevel)
         {
             if ((m_VolumeDelegate != null))
             {
-                m_VolumeDelegate(A_1);
+                m_VolumeDelegate(newLevel);
             }
         }
         
-        public void State(SmXAudioState A_1)
+        public void State(SmXAudioState newState)
         {
             if ((m_StateDelegate != null))
             {
-                m_StateDelegate(A_1);
+                m_StateDelegate(newState);
             }
         }
         
-        public void SoundPosition(int A_1)
+        public void SoundPosition(int newPosition)
         {
             if ((m_SoundPositionDelegate != null))
             {
-                m_SoundPositionDelegate(A_1);
+                m_SoundPositionDelegate(newPosition);
             }
         }
         
-        public void SoundLength(int A_1)
+        public void SoundLength(int newLength)
         {
             if ((m_SoundLengthDelegate != null))
             {
-                m_SoundLengthDelegate(A_1);
+                m_SoundLengthDelegate(newLength);
             }
         }
         
-        public void RecordMode(SmXRecordMode A_1)
+        public void RecordMode(SmXRecordMode newRecordMode)
         {
             if ((m_RecordModeDelegate != null))
             {
-                m_RecordModeDelegate(A_1);
+                m_RecordModeDelegate(newRecordMode);
             }
         }
         
-        public void Error(SmXAudioError A_1)
+        public void Error(SmXAudioError error)
         {
             if ((m_ErrorDelegate != null))
             {
-                m_ErrorDelegate(A_1);
+                m_ErrorDelegate(error);
             }
         }
         
@@ -141,11 +141,11 @@ namespace SMAUDIOLib
         /// <summary>
         /// Both arguments are passed on unchanged, in the order COM supplies them.
         /// </summary>
-        public void ControlDevice(SmXAudioControlDeviceEvent A_1, SmXAudioControlDevice A_2)
+        public void ControlDevice(SmXAudioControlDeviceEvent controlDeviceEvent, SmXAudioControlDevice controlSource)
         {
             if ((m_ControlDeviceDelegate != null))
             {
-                m_ControlDeviceDelegate(A_1, A_2);
+                m_ControlDeviceDelegate(controlDeviceEvent, controlSource);
             }
         }
     }

@@ -22,9 +22,9 @@ namespace SMXAUDWIZLib {
         /// <summary>
         /// With no delegate assigned, the event is silently dropped.
         /// </summary>
-        public void AudioWizardComplete(SmXAudioWizardError A_1) {
+        public void AudioWizardComplete(SmXAudioWizardError result) {
             if ((this.m_AudioWizardCompleteDelegate != null)) {
-                this.m_AudioWizardCompleteDelegate(A_1);
+                this.m_AudioWizardCompleteDelegate(result);
                 return;
             }
         }

@@ -116,11 +116,11 @@ namespace allaro
             }
 
         }
-        public void StudyStatusChange(string A_1)
+        public void StudyStatusChange(string studyStatus)
         {
             if (m_StudyStatusChangeDelegate != null)
             {
-                m_StudyStatusChangeDelegate(A_1);
+                m_StudyStatusChangeDelegate(studyStatus);
                 return;
             }
 
@@ -128,11 +128,11 @@ namespace allaro
         /// <summary>
         /// The integer is forwarded as received. Nothing here restricts it to on or off values.
         /// </summary>
-        public void AlwaysOnTopChange(int A_1)
+        public void AlwaysOnTopChange(int alwaysOnTop)
         {
             if (m_AlwaysOnTopChangeDelegate != null)
             {
-                m_AlwaysOnTopChangeDelegate(A_1);
+                m_AlwaysOnTopChangeDelegate(alwaysOnTop);
                 return;
             }
 
@@ -140,65 +140,65 @@ namespace allaro
         /// <summary>
         /// The new password arrives as a plain string and is handed to the handler as is.
         /// </summary>
-        public void PasswordChange(string A_1)
+        public void PasswordChange(string password)
         {
             if (m_PasswordChangeDelegate != null)
             {
-                m_PasswordChangeDelegate(A_1);
+                m_PasswordChangeDelegate(password);
                 return;
             }
 
         }
-        public void UserNameChange(string A_1)
+        public void UserNameChange(string userName)
         {
             if (m_UserNameChangeDelegate != null)
             {
-                m_UserNameChangeDelegate(A_1);
+                m_UserNameChangeDelegate(userName);
                 return;
             }
 
         }
-        public void ApplicationNameChange(string A_1)
+        public void ApplicationNameChange(string exeName)
         {
             if (m_ApplicationNameChangeDelegate != null)
             {
-                m_ApplicationNameChangeDelegate(A_1);
+                m_ApplicationNameChangeDelegate(exeName);
                 return;
             }
 
         }
-        public void AccessionNumberChange(string A_1)
+        public void AccessionNumberChange(string accessionNumber)
         {
             if (m_AccessionNumberChangeDelegate != null)
             {
-                m_AccessionNumberChangeDelegate(A_1);
+                m_AccessionNumberChangeDelegate(accessionNumber);
                 return;
             }
 
         }
-        public void PatientIdentifierChange(string A_1)
+        public void PatientIdentifierChange(string patientID)
         {
             if (m_PatientIdentifierChangeDelegate != null)
             {
-                m_PatientIdentifierChangeDelegate(A_1);
+                m_PatientIdentifierChangeDelegate(patientID);
                 return;
             }
 
         }
-        public void StudyIdentifierChange(string A_1)
+        public void StudyIdentifierChange(string studyID)
         {
             if (m_StudyIdentifierChangeDelegate != null)
             {
-                m_StudyIdentifierChangeDelegate(A_1);
+                m_StudyIdentifierChangeDelegate(studyID);
                 return;
             }
 
         }
-        public void IconSizeChange(string A_1)
+        public void IconSizeChange(string iconSize)
         {
             if (m_IconSizeChangeDelegate != null)
             {
-                m_IconSizeChangeDelegate(A_1);
+                m_IconSizeChangeDelegate(iconSize);
                 return;
             }
 
@@ -207,11 +207,11 @@ namespace allaro
         /// The font name and the integer travel together in one call. The handler receives both in
         /// this order.
         /// </summary>
-        public void FontChange(string A_1, int A_2)
+        public void FontChange(string fontName, int fontSize)
         {
             if (m_FontChangeDelegate != null)
             {
-                m_FontChangeDelegate(A_1, A_2);
+                m_FontChangeDelegate(fontName, fontSize);
                 return;
             }
 
@@ -220,11 +220,11 @@ namespace allaro
         /// The three integers are forwarded in their original order. Reordering the parameters
         /// would silently swap their meanings for the handler.
         /// </summary>
-        public void ScreenAttributeChange(int A_1, int A_2, int A_3)
+        public void ScreenAttributeChange(int numXMonitors, int numYMonitors, int screenToCentreOn)
         {
             if (m_ScreenAttributeChangeDelegate != null)
             {
-                m_ScreenAttributeChangeDelegate(A_1, A_2, A_3);
+                m_ScreenAttributeChangeDelegate(numXMonitors, numYMonitors, screenToCentreOn);
                 return;
             }
 
