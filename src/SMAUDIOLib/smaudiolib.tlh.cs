@@ -35,7 +35,7 @@ namespace SMAUDIOLib
         }
 
         //Delegate functions.
-        public void add_Barcode(SMAUDIOLib._DSmAudioEvents_BarcodeEventHandler A_1)
+        public void add_Barcode(SMAUDIOLib._DSmAudioEvents_BarcodeEventHandler handler)
         {
             // Adds a Barcode handler. All add and remove methods lock the same provider instance,
             // so subscriptions to different events are serialised against one another.
@@ -54,7 +54,7 @@ namespace SMAUDIOLib
                 // This cookie is the only key Unadvise accepts for this sink, so it is kept on the
                 // helper that the remove methods search.
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_BarcodeDelegate = A_1;
+                tmp_EvSink.m_BarcodeDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -62,7 +62,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Removes one Barcode handler and unadvises its sink.
         /// </summary>
-        public void remove_Barcode(SMAUDIOLib._DSmAudioEvents_BarcodeEventHandler A_1)
+        public void remove_Barcode(SMAUDIOLib._DSmAudioEvents_BarcodeEventHandler handler)
         {
             lock(this)
             {
@@ -78,7 +78,7 @@ namespace SMAUDIOLib
                         // matching helper is removed per call, so a handler added twice must be
                         // removed twice. Helpers for other events hold null here and are skipped.
                         // If nothing matches, nothing changes.
-                        if (tmp_EvSink.m_BarcodeDelegate != null && (bool) tmp_EvSink.m_BarcodeDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_BarcodeDelegate != null && (bool) tmp_EvSink.m_BarcodeDelegate.Equals(handler))
                         {
                             // The helper leaves the list before Unadvise, so an exception from
                             // Unadvise does not leave it listed.
@@ -106,7 +106,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Adds a SpokenInstruction handler through its own advised sink.
         /// </summary>
-        public void add_SpokenInstruction(SMAUDIOLib._DSmAudioEvents_SpokenInstructionEventHandler A_1)
+        public void add_SpokenInstruction(SMAUDIOLib._DSmAudioEvents_SpokenInstructionEventHandler handler)
         {
             lock(this)
             {
@@ -116,7 +116,7 @@ namespace SMAUDIOLib
                 System.Int32 tmp_Cookie;
                 m_ConnectionPoint.Advise(tmp_EvSink, out tmp_Cookie);
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_SpokenInstructionDelegate = A_1;
+                tmp_EvSink.m_SpokenInstructionDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -125,7 +125,7 @@ namespace SMAUDIOLib
         /// Removes one SpokenInstruction handler. It follows the same matching and release rules as
         /// remove_Barcode.
         /// </summary>
-        public void remove_SpokenInstruction(SMAUDIOLib._DSmAudioEvents_SpokenInstructionEventHandler A_1)
+        public void remove_SpokenInstruction(SMAUDIOLib._DSmAudioEvents_SpokenInstructionEventHandler handler)
         {
             lock(this)
             {
@@ -137,7 +137,7 @@ namespace SMAUDIOLib
                     do
                     {
                         _DSmAudioEvents_SinkHelper tmp_EvSink = (_DSmAudioEvents_SinkHelper) m_aEventSinkHelpers[(int) index];
-                        if (tmp_EvSink.m_SpokenInstructionDelegate != null && (bool) tmp_EvSink.m_SpokenInstructionDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_SpokenInstructionDelegate != null && (bool) tmp_EvSink.m_SpokenInstructionDelegate.Equals(handler))
                         {
                             m_aEventSinkHelpers.RemoveAt((int) index);
                             m_ConnectionPoint.Unadvise((int) tmp_EvSink.m_dwCookie);
@@ -160,7 +160,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Adds a DownloadLength handler through its own advised sink.
         /// </summary>
-        public void add_DownloadLength(SMAUDIOLib._DSmAudioEvents_DownloadLengthEventHandler A_1)
+        public void add_DownloadLength(SMAUDIOLib._DSmAudioEvents_DownloadLengthEventHandler handler)
         {
             lock(this)
             {
@@ -170,7 +170,7 @@ namespace SMAUDIOLib
                 System.Int32 tmp_Cookie;
                 m_ConnectionPoint.Advise(tmp_EvSink, out tmp_Cookie);
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_DownloadLengthDelegate = A_1;
+                tmp_EvSink.m_DownloadLengthDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -179,7 +179,7 @@ namespace SMAUDIOLib
         /// Removes one DownloadLength handler. It follows the same matching and release rules as
         /// remove_Barcode.
         /// </summary>
-        public void remove_DownloadLength(SMAUDIOLib._DSmAudioEvents_DownloadLengthEventHandler A_1)
+        public void remove_DownloadLength(SMAUDIOLib._DSmAudioEvents_DownloadLengthEventHandler handler)
         {
             lock(this)
             {
@@ -191,7 +191,7 @@ namespace SMAUDIOLib
                     do
                     {
                         _DSmAudioEvents_SinkHelper tmp_EvSink = (_DSmAudioEvents_SinkHelper) m_aEventSinkHelpers[(int) index];
-                        if (tmp_EvSink.m_DownloadLengthDelegate != null && (bool) tmp_EvSink.m_DownloadLengthDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_DownloadLengthDelegate != null && (bool) tmp_EvSink.m_DownloadLengthDelegate.Equals(handler))
                         {
                             m_aEventSinkHelpers.RemoveAt((int) index);
                             m_ConnectionPoint.Unadvise((int) tmp_EvSink.m_dwCookie);
@@ -214,7 +214,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Adds a Volume handler through its own advised sink.
         /// </summary>
-        public void add_Volume(SMAUDIOLib._DSmAudioEvents_VolumeEventHandler A_1)
+        public void add_Volume(SMAUDIOLib._DSmAudioEvents_VolumeEventHandler handler)
         {
             lock(this)
             {
@@ -224,7 +224,7 @@ namespace SMAUDIOLib
                 System.Int32 tmp_Cookie;
                 m_ConnectionPoint.Advise(tmp_EvSink, out tmp_Cookie);
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_VolumeDelegate = A_1;
+                tmp_EvSink.m_VolumeDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -233,7 +233,7 @@ namespace SMAUDIOLib
         /// Removes one Volume handler. It follows the same matching and release rules as
         /// remove_Barcode.
         /// </summary>
-        public void remove_Volume(SMAUDIOLib._DSmAudioEvents_VolumeEventHandler A_1)
+        public void remove_Volume(SMAUDIOLib._DSmAudioEvents_VolumeEventHandler handler)
         {
             lock(this)
             {
@@ -245,7 +245,7 @@ namespace SMAUDIOLib
                     do
                     {
                         _DSmAudioEvents_SinkHelper tmp_EvSink = (_DSmAudioEvents_SinkHelper) m_aEventSinkHelpers[(int) index];
-                        if (tmp_EvSink.m_VolumeDelegate != null && (bool) tmp_EvSink.m_VolumeDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_VolumeDelegate != null && (bool) tmp_EvSink.m_VolumeDelegate.Equals(handler))
                         {
                             m_aEventSinkHelpers.RemoveAt((int) index);
                             m_ConnectionPoint.Unadvise((int) tmp_EvSink.m_dwCookie);
@@ -268,7 +268,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Adds a State handler through its own advised sink.
         /// </summary>
-        public void add_State(SMAUDIOLib._DSmAudioEvents_StateEventHandler A_1)
+        public void add_State(SMAUDIOLib._DSmAudioEvents_StateEventHandler handler)
         {
             lock(this)
             {
@@ -278,7 +278,7 @@ namespace SMAUDIOLib
                 System.Int32 tmp_Cookie;
                 m_ConnectionPoint.Advise(tmp_EvSink, out tmp_Cookie);
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_StateDelegate = A_1;
+                tmp_EvSink.m_StateDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -287,7 +287,7 @@ namespace SMAUDIOLib
         /// Removes one State handler. It follows the same matching and release rules as
         /// remove_Barcode.
         /// </summary>
-        public void remove_State(SMAUDIOLib._DSmAudioEvents_StateEventHandler A_1)
+        public void remove_State(SMAUDIOLib._DSmAudioEvents_StateEventHandler handler)
         {
             lock(this)
             {
@@ -299,7 +299,7 @@ namespace SMAUDIOLib
                     do
                     {
                         _DSmAudioEvents_SinkHelper tmp_EvSink = (_DSmAudioEvents_SinkHelper) m_aEventSinkHelpers[(int) index];
-                        if (tmp_EvSink.m_StateDelegate != null && (bool) tmp_EvSink.m_StateDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_StateDelegate != null && (bool) tmp_EvSink.m_StateDelegate.Equals(handler))
                         {
                             m_aEventSinkHelpers.RemoveAt((int) index);
                             m_ConnectionPoint.Unadvise((int) tmp_EvSink.m_dwCookie);
@@ -322,7 +322,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Adds a SoundPosition handler through its own advised sink.
         /// </summary>
-        public void add_SoundPosition(SMAUDIOLib._DSmAudioEvents_SoundPositionEventHandler A_1)
+        public void add_SoundPosition(SMAUDIOLib._DSmAudioEvents_SoundPositionEventHandler handler)
         {
             lock(this)
             {
@@ -332,7 +332,7 @@ namespace SMAUDIOLib
                 System.Int32 tmp_Cookie;
                 m_ConnectionPoint.Advise(tmp_EvSink, out tmp_Cookie);
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_SoundPositionDelegate = A_1;
+                tmp_EvSink.m_SoundPositionDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -341,7 +341,7 @@ namespace SMAUDIOLib
         /// Removes one SoundPosition handler. It follows the same matching and release rules as
         /// remove_Barcode.
         /// </summary>
-        public void remove_SoundPosition(SMAUDIOLib._DSmAudioEvents_SoundPositionEventHandler A_1)
+        public void remove_SoundPosition(SMAUDIOLib._DSmAudioEvents_SoundPositionEventHandler handler)
         {
             lock(this)
             {
@@ -353,7 +353,7 @@ namespace SMAUDIOLib
                     do
                     {
                         _DSmAudioEvents_SinkHelper tmp_EvSink = (_DSmAudioEvents_SinkHelper) m_aEventSinkHelpers[(int) index];
-                        if (tmp_EvSink.m_SoundPositionDelegate != null && (bool) tmp_EvSink.m_SoundPositionDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_SoundPositionDelegate != null && (bool) tmp_EvSink.m_SoundPositionDelegate.Equals(handler))
                         {
                             m_aEventSinkHelpers.RemoveAt((int) index);
                             m_ConnectionPoint.Unadvise((int) tmp_EvSink.m_dwCookie);
@@ -376,7 +376,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Adds a SoundLength handler through its own advised sink.
         /// </summary>
-        public void add_SoundLength(SMAUDIOLib._DSmAudioEvents_SoundLengthEventHandler A_1)
+        public void add_SoundLength(SMAUDIOLib._DSmAudioEvents_SoundLengthEventHandler handler)
         {
             lock(this)
             {
@@ -386,7 +386,7 @@ namespace SMAUDIOLib
                 System.Int32 tmp_Cookie;
                 m_ConnectionPoint.Advise(tmp_EvSink, out tmp_Cookie);
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_SoundLengthDelegate = A_1;
+                tmp_EvSink.m_SoundLengthDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -395,7 +395,7 @@ namespace SMAUDIOLib
         /// Removes one SoundLength handler. It follows the same matching and release rules as
         /// remove_Barcode.
         /// </summary>
-        public void remove_SoundLength(SMAUDIOLib._DSmAudioEvents_SoundLengthEventHandler A_1)
+        public void remove_SoundLength(SMAUDIOLib._DSmAudioEvents_SoundLengthEventHandler handler)
         {
             lock(this)
             {
@@ -407,7 +407,7 @@ namespace SMAUDIOLib
                     do
                     {
                         _DSmAudioEvents_SinkHelper tmp_EvSink = (_DSmAudioEvents_SinkHelper) m_aEventSinkHelpers[(int) index];
-                        if (tmp_EvSink.m_SoundLengthDelegate != null && (bool) tmp_EvSink.m_SoundLengthDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_SoundLengthDelegate != null && (bool) tmp_EvSink.m_SoundLengthDelegate.Equals(handler))
                         {
                             m_aEventSinkHelpers.RemoveAt((int) index);
                             m_ConnectionPoint.Unadvise((int) tmp_EvSink.m_dwCookie);
@@ -430,7 +430,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Adds a RecordMode handler through its own advised sink.
         /// </summary>
-        public void add_RecordMode(SMAUDIOLib._DSmAudioEvents_RecordModeEventHandler A_1)
+        public void add_RecordMode(SMAUDIOLib._DSmAudioEvents_RecordModeEventHandler handler)
         {
             lock(this)
             {
@@ -440,7 +440,7 @@ namespace SMAUDIOLib
                 System.Int32 tmp_Cookie;
                 m_ConnectionPoint.Advise(tmp_EvSink, out tmp_Cookie);
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_RecordModeDelegate = A_1;
+                tmp_EvSink.m_RecordModeDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -449,7 +449,7 @@ namespace SMAUDIOLib
         /// Removes one RecordMode handler. It follows the same matching and release rules as
         /// remove_Barcode.
         /// </summary>
-        public void remove_RecordMode(SMAUDIOLib._DSmAudioEvents_RecordModeEventHandler A_1)
+        public void remove_RecordMode(SMAUDIOLib._DSmAudioEvents_RecordModeEventHandler handler)
         {
             lock(this)
             {
@@ -461,7 +461,7 @@ namespace SMAUDIOLib
                     do
                     {
                         _DSmAudioEvents_SinkHelper tmp_EvSink = (_DSmAudioEvents_SinkHelper) m_aEventSinkHelpers[(int) index];
-                        if (tmp_EvSink.m_RecordModeDelegate != null && (bool) tmp_EvSink.m_RecordModeDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_RecordModeDelegate != null && (bool) tmp_EvSink.m_RecordModeDelegate.Equals(handler))
                         {
                             m_aEventSinkHelpers.RemoveAt((int) index);
                             m_ConnectionPoint.Unadvise((int) tmp_EvSink.m_dwCookie);
@@ -484,7 +484,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Adds an Error handler through its own advised sink.
         /// </summary>
-        public void add_Error(SMAUDIOLib._DSmAudioEvents_ErrorEventHandler A_1)
+        public void add_Error(SMAUDIOLib._DSmAudioEvents_ErrorEventHandler handler)
         {
             lock(this)
             {
@@ -494,7 +494,7 @@ namespace SMAUDIOLib
                 System.Int32 tmp_Cookie;
                 m_ConnectionPoint.Advise(tmp_EvSink, out tmp_Cookie);
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_ErrorDelegate = A_1;
+                tmp_EvSink.m_ErrorDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -503,7 +503,7 @@ namespace SMAUDIOLib
         /// Removes one Error handler. It follows the same matching and release rules as
         /// remove_Barcode.
         /// </summary>
-        public void remove_Error(SMAUDIOLib._DSmAudioEvents_ErrorEventHandler A_1)
+        public void remove_Error(SMAUDIOLib._DSmAudioEvents_ErrorEventHandler handler)
         {
             lock(this)
             {
@@ -515,7 +515,7 @@ namespace SMAUDIOLib
                     do
                     {
                         _DSmAudioEvents_SinkHelper tmp_EvSink = (_DSmAudioEvents_SinkHelper) m_aEventSinkHelpers[(int) index];
-                        if (tmp_EvSink.m_ErrorDelegate != null && (bool) tmp_EvSink.m_ErrorDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_ErrorDelegate != null && (bool) tmp_EvSink.m_ErrorDelegate.Equals(handler))
                         {
                             m_aEventSinkHelpers.RemoveAt((int) index);
                             m_ConnectionPoint.Unadvise((int) tmp_EvSink.m_dwCookie);
@@ -538,7 +538,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Adds an EOS handler through its own advised sink.
         /// </summary>
-        public void add_EOS(SMAUDIOLib._DSmAudioEvents_EOSEventHandler A_1)
+        public void add_EOS(SMAUDIOLib._DSmAudioEvents_EOSEventHandler handler)
         {
             lock(this)
             {
@@ -548,7 +548,7 @@ namespace SMAUDIOLib
                 System.Int32 tmp_Cookie;
                 m_ConnectionPoint.Advise(tmp_EvSink, out tmp_Cookie);
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_EOSDelegate = A_1;
+                tmp_EvSink.m_EOSDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -557,7 +557,7 @@ namespace SMAUDIOLib
         /// Removes one EOS handler. It follows the same matching and release rules as
         /// remove_Barcode.
         /// </summary>
-        public void remove_EOS(SMAUDIOLib._DSmAudioEvents_EOSEventHandler A_1)
+        public void remove_EOS(SMAUDIOLib._DSmAudioEvents_EOSEventHandler handler)
         {
             lock(this)
             {
@@ -569,7 +569,7 @@ namespace SMAUDIOLib
                     do
                     {
                         _DSmAudioEvents_SinkHelper tmp_EvSink = (_DSmAudioEvents_SinkHelper) m_aEventSinkHelpers[(int) index];
-                        if (tmp_EvSink.m_EOSDelegate != null && (bool) tmp_EvSink.m_EOSDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_EOSDelegate != null && (bool) tmp_EvSink.m_EOSDelegate.Equals(handler))
                         {
                             m_aEventSinkHelpers.RemoveAt((int) index);
                             m_ConnectionPoint.Unadvise((int) tmp_EvSink.m_dwCookie);
@@ -592,7 +592,7 @@ namespace SMAUDIOLib
         /// <summary>
         /// Adds a ControlDevice handler through its own advised sink.
         /// </summary>
-        public void add_ControlDevice(SMAUDIOLib._DSmAudioEvents_ControlDeviceEventHandler A_1)
+        public void add_ControlDevice(SMAUDIOLib._DSmAudioEvents_ControlDeviceEventHandler handler)
         {
             lock(this)
             {
@@ -602,7 +602,7 @@ namespace SMAUDIOLib
                 System.Int32 tmp_Cookie;
                 m_ConnectionPoint.Advise(tmp_EvSink, out tmp_Cookie);
                 tmp_EvSink.m_dwCookie = (int) tmp_Cookie;
-                tmp_EvSink.m_ControlDeviceDelegate = A_1;
+                tmp_EvSink.m_ControlDeviceDelegate = handler;
                 m_aEventSinkHelpers.Add(tmp_EvSink);
             }
         }
@@ -611,7 +611,7 @@ namespace SMAUDIOLib
         /// Removes one ControlDevice handler. It follows the same matching and release rules as
         /// remove_Barcode.
         /// </summary>
-        public void remove_ControlDevice(SMAUDIOLib._DSmAudioEvents_ControlDeviceEventHandler A_1)
+        public void remove_ControlDevice(SMAUDIOLib._DSmAudioEvents_ControlDeviceEventHandler handler)
         {
             lock(this)
             {
@@ -623,7 +623,7 @@ namespace SMAUDIOLib
                     do
                     {
                         _DSmAudioEvents_SinkHelper tmp_EvSink = (_DSmAudioEvents_SinkHelper) m_aEventSinkHelpers[(int) index];
-                        if (tmp_EvSink.m_ControlDeviceDelegate != null && (bool) tmp_EvSink.m_ControlDeviceDelegate.Equals(A_1))
+                        if (tmp_EvSink.m_ControlDeviceDelegate != null && (bool) tmp_EvSink.m_ControlDeviceDelegate.Equals(handler))
                         {
                             m_aEventSinkHelpers.RemoveAt((int) index);
                             m_ConnectionPoint.Unadvise((int) tmp_EvSink.m_dwCookie);
