@@ -495,7 +495,7 @@ namespace ZenlaDex.MediaExportClient
 
 					// Maximum is set before Value; a Value above the old Maximum would throw
 					// ArgumentOutOfRangeException.
-					burnProgress.Maximum = (int)sectorCount;
+					burnProgress.Maximum = sectorCount;
 					burnProgress.Value = (int)progress;
 					progressLabel.Text = LR.GetString("LR_BURN_PROGRESS") + ": " + (int)percentProgress + "% " + LR.GetString("LR_COMPLETE");
 					break;

@@ -717,7 +717,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.Embedded
                 // LastErrorMessage or the RunApplication status.
                 if (!currentRunState.Equals(RunState.Success))
                 {
-                    if ((int)RunApplication() != 0)
+                    if (RunApplication() != 0)
                     {
                         return;
                     }
@@ -819,7 +819,7 @@ namespace Quatenex.Healthcare.Impax.Integrations.Embedded
             {
                 if (!currentRunState.Equals(RunState.Success))
                 {
-                    if ((int)RunApplication() != 0)
+                    if (RunApplication() != 0)
                     {
                         return;
                     }
