@@ -554,8 +554,8 @@ namespace ZenlaDex.MediaExportClient
                     // %TEMP%\a is deleted. A cancelled burn leaves the folder in place.
                     if (Directory.Exists(tempDir) && tempDir.StartsWith(Path.GetTempPath()))
                     {
-                        var low = new DirectoryInfo(tempDir);
-                        Directory.Delete(low.Parent.FullName, true);
+                        var tempDirInfo = new DirectoryInfo(tempDir);
+                        Directory.Delete(tempDirInfo.Parent.FullName, true);
                         log.Debug("writer_burnOperationCompleted: Deleted the temporary media export directory successfully.");
                     }
 				}
