@@ -13,12 +13,12 @@ namespace PostProcessorLauncher {
     #region IPostProcessor Members
 
     public void Run() {
-      string fn = @"PostProcessorLauncher.log";
-      string postProcessorLauncherLog = Path.Combine(Environment.ExpandEnvironmentVariables("%ALLUSERSPROFILE%"), @"Impax\Logs");
-      if (!Directory.Exists(postProcessorLauncherLog)) {
-        Directory.CreateDirectory(postProcessorLauncherLog);
+      string logFileName = @"PostProcessorLauncher.log";
+      string logDirectory = Path.Combine(Environment.ExpandEnvironmentVariables("%ALLUSERSPROFILE%"), @"Impax\Logs");
+      if (!Directory.Exists(logDirectory)) {
+        Directory.CreateDirectory(logDirectory);
       }
-      string fulllogpath = Path.Combine(postProcessorLauncherLog, fn);
+      string fulllogpath = Path.Combine(logDirectory, logFileName);
       // Opens in append mode, so each run adds to one shared log rather than replacing it.
       using (StreamWriter writer = new StreamWriter(fulllogpath, true)) {
         // Looks beside this assembly's own file, not the working directory.
