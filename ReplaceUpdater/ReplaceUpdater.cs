@@ -161,7 +161,7 @@ namespace ReplaceUpdater
         private static bool StartUpdaterService()
         {
             log.Debug("StartUpdaterService: Attempting to start the updater service...");
-            ServiceController sc = new ServiceController { ServiceName = "PACS Client Updater" };
+            ServiceController sc = new ServiceController { ServiceName = UpdaterServiceName };
             var timeout = new TimeSpan(0, 0, UpdaterServiceControlTimeout);
 
             ServiceControllerStatus status;
