@@ -445,10 +445,9 @@ namespace ZenlaDex.PACS.Client.Installer {
     /// </summary>
     private void StartUpdaterService() {
       // start the updater service
-      ServiceController serviceControllerz = new ServiceController { ServiceName = UpdaterServiceName };
       // A missing service makes Status throw; that case is logged and skipped without failing the
       // install.
-      using (ServiceController serviceController = serviceControllerz) {
+      using (ServiceController serviceController = new ServiceController { ServiceName = UpdaterServiceName }) {
       var timeout = new TimeSpan(0, 0, UpdaterServiceControlTimeout);
       ServiceControllerStatus serviceStatus;
       try {
