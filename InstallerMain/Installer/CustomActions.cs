@@ -253,12 +253,12 @@ namespace ZenlaDex.PACS.Client.Installer {
 
         //if the doc converter and app server arent on the same machine register
         //the doc converter for this case
-        COMRegistrationHelper comSaw = new COMRegistrationHelper(new InstallerLogHelper());
+        COMRegistrationHelper comRegistrationHelper = new COMRegistrationHelper(new InstallerLogHelper());
         // The doc converter is registered only when the app server's copy is not already
         // registered on this machine.
         if (!COMRegistrationHelper.AppServerDocConverterIsRegistered()) {
           FileInfo docConverterDll = new FileInfo(Path.Combine(Path.Combine(this.TargetDir, this.Version), "QuadratMSDocConverter.dll"));
-          comSaw.RegisterDLLServer(docConverterDll);
+          comRegistrationHelper.RegisterDLLServer(docConverterDll);
         }
       }
       catch (Exception installException) {
