@@ -41,12 +41,12 @@ namespace ZenlaDex.PACS.Client.Updater
                 // different folders would resolve against whichever directory was set last.
                 asmLocation = activeXDLL.Directory.FullName;
 
-                RegistrationServices srvs = new RegistrationServices();
-                Assembly fa = Assembly.LoadFile(activeXDLL.FullName);
+                RegistrationServices registrationServices = new RegistrationServices();
+                Assembly assembly = Assembly.LoadFile(activeXDLL.FullName);
                 // SetCodeBase records the file path so COM clients can load the assembly from
                 // outside the GAC; the return value is false when the assembly has no types
                 // eligible for registration.
-                return srvs.RegisterAssembly( fa, AssemblyRegistrationFlags.SetCodeBase );
+                return registrationServices.RegisterAssembly( assembly, AssemblyRegistrationFlags.SetCodeBase );
             }
             finally {
                 // Also runs when the file is missing and the handler was never added; removing an
@@ -65,9 +65,9 @@ namespace ZenlaDex.PACS.Client.Updater
                 AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
                 asmLocation = activeXDLL.Directory.FullName;
 
-                RegistrationServices srvs = new RegistrationServices();
-                Assembly fa = Assembly.LoadFile(activeXDLL.FullName);
-                return srvs.UnregisterAssembly( fa );
+                RegistrationServices registrationServices = new RegistrationServices();
+                Assembly assembly = Assembly.LoadFile(activeXDLL.FullName);
+                return registrationServices.UnregisterAssembly( assembly );
             }
             finally {
                 AppDomain.CurrentDomain.AssemblyResolve -= new ResolveEventHandler(CurrentDomain_AssemblyResolve);
@@ -78,17 +78,17 @@ namespace ZenlaDex.PACS.Client.Updater
             // Assembly names can arrive without commas; only the simple name is kept either way,
             // so "X, Version=..." and "X" both map to "X.dll" beside the component being
             // registered.
-            string n = args.Name;	//format is "ProdRef.COMClient, Version=6.6.1.0, Culture=neutral, PublicKeyToken=21c12be6310b7aeb, processorArchitecture=X86"
-            if (n.IndexOf(',') != -1) {
-                n = args.Name.Split(',')[0] + ".dll";
+            string assemblyFile = args.Name;	//format is "ProdRef.COMClient, Version=6.6.1.0, Culture=neutral, PublicKeyToken=21c12be6310b7aeb, processorArchitecture=X86"
+            if (assemblyFile.IndexOf(',') != -1) {
+                assemblyFile = args.Name.Split(',')[0] + ".dll";
             }
             else {
-                n = args.Name + ".dll";
+                assemblyFile = args.Name + ".dll";
             }
-            string gac = Path.Combine( asmLocation, n );	//this is known to work as we enter with a full path
-            FileInfo assFile = new FileInfo(gac);
-            if (assFile.Exists) {
-                return Assembly.LoadFile(gac);
+            string assemblyPath = Path.Combine( asmLocation, assemblyFile );	//this is known to work as we enter with a full path
+            FileInfo assemblyFileInfo = new FileInfo(assemblyPath);
+            if (assemblyFileInfo.Exists) {
+                return Assembly.LoadFile(assemblyPath);
             }
 
             // Returning null lets normal resolution failure occur for anything not present in the
