@@ -221,7 +221,7 @@ namespace ZenlaDex.PACS.Client.Installer {
         // to the client.
         if (false == this.CreateURLProtocol(ProtocolHandlerName, "\"" + this.GetMainExePath() + "\" %1")) {
           this.logger.LogMessageError("Can not create URL protocol for current user.\nThere is not enough privilege for this action. (110001)");
-          return InstallStatus.InstallError; ;
+          return InstallStatus.InstallError;
         }
 
         this.logger.LogMessageDebug("Finished creating URL protocol");

@@ -71,7 +71,7 @@ namespace ZenlaDex.PACS.Client.Updater {
       {
         // Failure is logged, never rethrown, so the caller cannot tell whether the quotas were
         // set.
-        logger.LogMessageError(string.Format("ERROR: Could not set {0} and {1} in registry key: HKEY_LOCAL_MACHINE\\{2}", "GDIProcessHandleQuota", "UserProcessHandleQuota", @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Windows"), e); ;
+        logger.LogMessageError(string.Format("ERROR: Could not set {0} and {1} in registry key: HKEY_LOCAL_MACHINE\\{2}", "GDIProcessHandleQuota", "UserProcessHandleQuota", @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Windows"), e);
       }
     }
   }
