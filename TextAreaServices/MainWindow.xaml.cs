@@ -36,12 +36,12 @@ namespace ZenlaDex.TextArea.Services
             }
 
             // Allow the logging to be set up via a commandline parameter.
-            string[] cla = Environment.GetCommandLineArgs();
-            if (cla.Length > 1)
+            string[] commandLineArgs = Environment.GetCommandLineArgs();
+            if (commandLineArgs.Length > 1)
             {
                 // The first real argument is taken as a log4net level name such as DEBUG;
                 // Environment.GetCommandLineArgs puts the executable path at index 0.
-                ChangeLogLevel(cla[1]);
+                ChangeLogLevel(commandLineArgs[1]);
             }
 
             // The startup banner is written only when exactly one appender carries this name.
@@ -121,20 +121,20 @@ namespace ZenlaDex.TextArea.Services
                     repo.Threshold = repo.LevelMap[logLevel];
                     // The cast assumes every repository is a log4net Hierarchy; any other kind
                     // throws InvalidCastException.
-                    var h = (Hierarchy)repo;
-                    var loggers = h.GetCurrentLoggers();
+                    var hierarchy = (Hierarchy)repo;
+                    var loggers = hierarchy.GetCurrentLoggers();
                     foreach (var logger in loggers)
                     {
-                        ((Logger)logger).Level = (h.LevelMap[logLevel]);
+                        ((Logger)logger).Level = (hierarchy.LevelMap[logLevel]);
                     }
                 }
                 //Set the level for the root logger of the default repository
 
-                Hierarchy hier = (Hierarchy)LogManager.GetRepository();
-                var logm = hier.Root;
+                Hierarchy defaultHierarchy = (Hierarchy)LogManager.GetRepository();
+                var rootLogger = defaultHierarchy.Root;
                 // Loggers made after this point inherit from the root, so the root is set as well
                 // as the existing loggers.
-                logm.Level = (hier.LevelMap[logLevel]);
+                rootLogger.Level = (defaultHierarchy.LevelMap[logLevel]);
             
         }
 
