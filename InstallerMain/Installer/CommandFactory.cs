@@ -53,10 +53,10 @@ namespace ZenlaDex.PACS.Client.Installer
                     new ConfigureUpdater(CommandLineWrapper.InstallDirectory),
                     new CreateUrlProtocol(CommandLineWrapper.RootRegistry, CommandLineWrapper.VersionPath),
                     new GDIRegistrySetter(),
-                    new RegisterTypeLib(CommandLineWrapper.VersionPath, "impax-client-integrated-viewer.dll"),
+                    new RegisterTypeLib(CommandLineWrapper.VersionPath, Files.IntegratedViewer),
                     // As in CustomActions.Install: the doc converter is registered only where the App Server's copy is not.
-                    new RegisterDllServer(CommandLineWrapper.VersionPath, "QuadratMSDocConverter.dll", () => !COMRegistrationHelper.AppServerDocConverterIsRegistered()),
-                    new RegisterDllServer(CommandLineWrapper.VersionPath, "htmlcontextserverwrap.dll", () => { return true; }), 
+                    new RegisterDllServer(CommandLineWrapper.VersionPath, Files.QuadratDocConverter, () => !COMRegistrationHelper.AppServerDocConverterIsRegistered()),
+                    new RegisterDllServer(CommandLineWrapper.VersionPath, Files.ContextServerWrapper, () => { return true; }), 
                     new ExecutableCopier(CommandLineWrapper.VersionPath),
                     new RegistryVersionSetter(CommandLineWrapper.VersionPath),
                 };
@@ -73,10 +73,10 @@ namespace ZenlaDex.PACS.Client.Installer
                 return new List<IInstallerAction>
                 {
                     new RemoveUrlProtocolHandler(CommandLineWrapper.RootRegistry),
-                    new UnregisterTypeLib(CommandLineWrapper.VersionPath, "impax-client-integrated-viewer.dll"),
+                    new UnregisterTypeLib(CommandLineWrapper.VersionPath, Files.IntegratedViewer),
                     // Nor unregistered where the App Server's copy is registered.
-                    new UnregisterDllServer(CommandLineWrapper.VersionPath, "QuadratMSDocConverter.dll", () => !COMRegistrationHelper.AppServerDocConverterIsRegistered()),
-                    new UnregisterDllServer(CommandLineWrapper.VersionPath, "htmlcontextserverwrap.dll", () => { return true; })
+                    new UnregisterDllServer(CommandLineWrapper.VersionPath, Files.QuadratDocConverter, () => !COMRegistrationHelper.AppServerDocConverterIsRegistered()),
+                    new UnregisterDllServer(CommandLineWrapper.VersionPath, Files.ContextServerWrapper, () => { return true; })
                 };
             }
         }
