@@ -420,7 +420,7 @@ namespace ZenlaDex.PACS.Client.Updater
 				manifestInfo.UpdateLocation = this.UpdateLocation;
 				manifestInfo.Version = this.Version;
 				manifestInfo.Key = this.Key;
-				manifestInfo.ValidatorAssembly = this.Folder + "\\ZenlaDex.ApplicationBlocks.dll";
+				manifestInfo.ValidatorAssembly = this.Folder + "\\" + ValidatorAssembly;
 				manifestInfo.ValidatorClass = ValidatorClass;
 				manifestInfo.UsePostProcessor = UsePostProcessor;
 				manifestInfo.PostProcessorAssembly = this.PostProcessorAssembly;
