@@ -495,7 +495,7 @@ namespace ZenlaDex.MediaExportClient
 
 					// Maximum is set before Value; a Value above the old Maximum would throw
 					// ArgumentOutOfRangeException.
-					burnProgress.Maximum = (int)sectorCount;
+					burnProgress.Maximum = sectorCount;
 					burnProgress.Value = (int)progress;
 					progressLabel.Text = LR.GetString("LR_BURN_PROGRESS") + ": " + (int)percentProgress + "% " + LR.GetString("LR_COMPLETE");
 					break;
@@ -554,8 +554,8 @@ namespace ZenlaDex.MediaExportClient
                     // %TEMP%\a is deleted. A cancelled burn leaves the folder in place.
                     if (Directory.Exists(tempDir) && tempDir.StartsWith(Path.GetTempPath()))
                     {
-                        var low = new DirectoryInfo(tempDir);
-                        Directory.Delete(low.Parent.FullName, true);
+                        var tempDirInfo = new DirectoryInfo(tempDir);
+                        Directory.Delete(tempDirInfo.Parent.FullName, true);
                         log.Debug("writer_burnOperationCompleted: Deleted the temporary media export directory successfully.");
                     }
 				}

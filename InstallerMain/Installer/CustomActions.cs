@@ -221,7 +221,7 @@ namespace ZenlaDex.PACS.Client.Installer {
         // to the client.
         if (false == this.CreateURLProtocol(ProtocolHandlerName, "\"" + this.GetMainExePath() + "\" %1")) {
           this.logger.LogMessageError("Can not create URL protocol for current user.\nThere is not enough privilege for this action. (110001)");
-          return InstallStatus.InstallError; ;
+          return InstallStatus.InstallError;
         }
 
         this.logger.LogMessageDebug("Finished creating URL protocol");
@@ -253,12 +253,12 @@ namespace ZenlaDex.PACS.Client.Installer {
 
         //if the doc converter and app server arent on the same machine register
         //the doc converter for this case
-        COMRegistrationHelper comSaw = new COMRegistrationHelper(new InstallerLogHelper());
+        COMRegistrationHelper comRegistrationHelper = new COMRegistrationHelper(new InstallerLogHelper());
         // The doc converter is registered only when the app server's copy is not already
         // registered on this machine.
         if (!COMRegistrationHelper.AppServerDocConverterIsRegistered()) {
           FileInfo docConverterDll = new FileInfo(Path.Combine(Path.Combine(this.TargetDir, this.Version), "QuadratMSDocConverter.dll"));
-          comSaw.RegisterDLLServer(docConverterDll);
+          comRegistrationHelper.RegisterDLLServer(docConverterDll);
         }
       }
       catch (Exception installException) {
@@ -445,10 +445,9 @@ namespace ZenlaDex.PACS.Client.Installer {
     /// </summary>
     private void StartUpdaterService() {
       // start the updater service
-      ServiceController serviceControllerz = new ServiceController { ServiceName = UpdaterServiceName };
       // A missing service makes Status throw; that case is logged and skipped without failing the
       // install.
-      using (ServiceController serviceController = serviceControllerz) {
+      using (ServiceController serviceController = new ServiceController { ServiceName = UpdaterServiceName }) {
       var timeout = new TimeSpan(0, 0, UpdaterServiceControlTimeout);
       ServiceControllerStatus serviceStatus;
       try {
