@@ -197,7 +197,7 @@ namespace Client.Tests.ConfigArea
                 }
                 finally
                 {
-                    // A page left invalid (LR_CANCEL kept it before the mend) would hold the window's close in its validation message.
+                    // A page left invalid would hold the window's close in its validation message.
                     useAeTitle.Checked = false;
                     useAeTitle.Focus();
                     tree.Focus();
