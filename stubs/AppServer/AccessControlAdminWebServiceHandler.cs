@@ -1,5 +1,5 @@
 // Stand-in for the application server's access control administration service (AccessControlAdminWebService.asmx),
-// the operations of the client's proxy (036) the config area's access control page calls: the operations (the
+// the operations of the client's proxy AccessControlAdminWebService the config area's access control page calls: the operations (the
 // functions of data/preferences.xml), the permissions (data/permissions.xml) and the access control rules
 // (data/accesscontrolrules.xml), each kept as the client saves it.
 using System;

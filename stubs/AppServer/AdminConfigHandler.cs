@@ -1,5 +1,5 @@
 // Stand-in for the application server's admin configuration service, the operations of the client's proxy
-// AdminConfigService (014) that the client calls after login; the client reaches it as AdminConfigService
+// AdminConfigService that the client calls after login; the client reaches it as AdminConfigService
 // and as EnumeratedValuesWebService. Enumerated values come from data/enumeratedvalues.xml, the site
 // configuration from data/site.xml, the columns a work list (of a kind) can show from data/availablecolumns.xml,
 // the global AE ids of station containers' AE titles in data/networklocations.xml.

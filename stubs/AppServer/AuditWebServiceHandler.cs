@@ -1,5 +1,5 @@
 // Stand-in for the application server's audit web service (AuditWebService.asmx), the operation of the client's proxy
-// AuditWebService (014) that the help menu's "send log files" (041 LogFileTransfer) calls: the text is kept in the
+// AuditWebService that the help menu's "send log files" (LogFileTransfer) calls: the text is kept in the
 // server's log (data/serverlog.xml) with its named values (the log file's name, the station); the audit events the client
 // sends (LogMapEvent: images shown, a card taken out) are kept there too.
 using System.Collections;

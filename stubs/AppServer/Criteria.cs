@@ -160,10 +160,10 @@ namespace AppServer
 		}
 
 		/// <summary>
-		/// The date values of the client's date criteria (008 ConstraintUtilities, 058 finder): DATE^YYYYMMDD, DATE^TODAY,
+		/// The date values of the client's date criteria (ConstraintUtilities, the finder): DATE^YYYYMMDD, DATE^TODAY,
 		/// DATE^YESTERDAY, RANGE^from^to (either end first: an age range gives the later date first), LAST^n^UNIT (from n
 		/// units ago to today), OLDER^n^UNIT (before n units ago), UNIT one of HOURS (by the day they fall on), DAYS, WEEKS,
-		/// MONTHS, YEARS, and LASTnDAYS (072 QC order search), as the first and last day (YYYYMMDD) they take in.
+		/// MONTHS, YEARS, and LASTnDAYS (the QC order search), as the first and last day (YYYYMMDD) they take in.
 		/// </summary>
 		private static bool DateValue(string operand, out string from, out string to)
 		{

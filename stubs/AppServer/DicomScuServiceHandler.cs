@@ -1,4 +1,4 @@
-// Stand-in for the application server's DICOM store over HTTP (DicomScuService.asmx): the client (056 CD import)
+// Stand-in for the application server's DICOM store over HTTP (DicomScuService.asmx): the client's CD import
 // posts one DICOM Part 10 file per request and reads a DicomScuResponse back (Code 0: stored). The objects are kept
 // in the data folder under dicomstore/, one file each, named after their SOP instance UID. A new object of a study
 // of data/studies.xml is added to its objects, and its image count (study.num_images) follows: the server's messaging tells the clients.

@@ -1,5 +1,5 @@
 // Stand-in for the RIS document distribution service (RisDistributionService.asmx), the operation of the client's
-// proxy DocDistributionService (030) that the text area's send on demand calls: the carriers it offers, and a report sent
+// proxy DocDistributionService that the text area's send on demand calls: the carriers it offers, and a report sent
 // to an address by a carrier (fax, e-mail, printer...), kept as a distribution request in data/distributions.xml.
 using System;
 using System.Linq;

@@ -1,5 +1,5 @@
 // Stand-in for the application server's holiday service (HolidayMaintenanceWebService.asmx), the operations of the
-// client's proxy HolidayMaintenanceWebService (014) that the holiday editor (073) calls, on data/holidays.xml; and
+// client's proxy HolidayMaintenanceWebService that the holiday editor calls, on data/holidays.xml; and
 // the dates the holidays fall on, which the scheduled work lists' answer carries.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the application server's instant messaging service (InstantMessagingService.asmx), the
-// operations of the client's proxy InstantMessagingService (027): the contact list is the users connected to
+// operations of the client's proxy InstantMessagingService: the contact list is the users connected to
 // the messaging server; chat messages, patient shares and their answers are relayed to the recipient's
 // receivers, and a heartbeat comes back to the station that sent it, all through the messaging server.
 using System.Collections.Generic;

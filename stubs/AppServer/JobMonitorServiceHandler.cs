@@ -1,5 +1,5 @@
 // Stand-in for the application server's job monitor service (JobMonitorWebService.asmx), the operations of the
-// client's proxy JobMonitorWebService (014) that the job monitor (056) calls: job counts and the job list for
+// client's proxy JobMonitorWebService that the job monitor calls: job counts and the job list for
 // the query XML the client sends (FILTER_CRITERIA with job_type and JOB_STATUS children), and retry, priority
 // and delete of the jobs a JOBS_LIST names. The jobs are those of data/jobs.xml, where changes are kept. A query for
 // the user IMPAX_CURRENT_USER has the jobs of the ticket's user (named as login names the user), IMPAX_ALL_USERS all.

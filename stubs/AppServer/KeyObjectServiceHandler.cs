@@ -1,4 +1,4 @@
-// Stand-in for the application server's key object service (the client's proxy KeyObjectService, 014): the document
+// Stand-in for the application server's key object service (the client's proxy KeyObjectService): the document
 // titles of data/documenttitles.xml, and the key image notes the client makes, changes, deletes and publishes, kept
 // while the server runs. Publishing records the note's job; no DICOM key object document is written.
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the application server's login service (LoginService.asmx) and role selection service,
-// the operations of the client's proxies LoginService and RoleSelectionService (020). Users, their passwords
+// the operations of the client's proxies LoginService and RoleSelectionService. Users, their passwords
 // and roles come from data/users.xml and data/roles.xml, domains and the login message from
 // data/LoginInitialization.xml, the service list of the login answer from data/services.xml, the user functions the
 // session's role holds (its capability) from data/preferences.xml and data/permissions.xml.

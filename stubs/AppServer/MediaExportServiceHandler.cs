@@ -1,5 +1,5 @@
 // Stand-in for the application server's media export service (MediaExportService.asmx), the operations of
-// the client's proxy MediaExportWebService (014) that the burn jobs call: preparing a local burn job (the
+// the client's proxy MediaExportWebService that the burn jobs call: preparing a local burn job (the
 // studies' objects of the DICOM store split into volumes of the media's capacity, each a zip of its DICOM files and
 // its export database MVF.MDB, written from the client's own schema), the job list, the volumes' download
 // (ImagePixelDataService, get_object of a volume's file) and the jobs' removal once a local burn has written them.

@@ -1,5 +1,5 @@
 // Stand-in for the application server's messaging server: the tcp service the client's messaging receiver
-// (012 PacsMessageReceiver, tcp://host:port) connects to. It speaks the client's own protocol with the
+// (PacsMessageReceiver, tcp://host:port) connects to. It speaks the client's own protocol with the
 // client's own classes: a ConnectionRequestMessage comes in and a ConnectionResponseMessage goes back, both
 // written with MessageFormatter; then the server writes MessageDTOs (what its data changes cause, the heartbeat,
 // relayed instant messages) to every receiver, and relays what publisher connections write.

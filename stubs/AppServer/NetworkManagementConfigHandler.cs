@@ -1,5 +1,5 @@
 // Stand-in for the application server's network management service (NetworkManagementWebService.asmx), the
-// operations of the client's proxy (014) that the config area's station configuration calls: the AE titles of
+// operations of the client's proxy NetworkManagementWebService that the config area's station configuration calls: the AE titles of
 // the modality work list locations of data/networklocations.xml.
 using System.Collections;
 using System.Linq;

@@ -1,5 +1,5 @@
 // Stand-in for the application server's network management service (NetworkManagementWebService.asmx), the
-// operation of the client's proxy NetworkManagementWebService (014) that transmit (056) calls: the stations
+// operation of the client's proxy NetworkManagementWebService that transmit calls: the stations
 // studies may be sent to, from data/searchlocations.xml; the remote caches of data/cachelocations.xml.
 using System.Collections.Generic;
 using ZenlaDex.Pacs.Data;

@@ -1,5 +1,5 @@
 // Stand-in for the application server's order info service (OrderInfoService.asmx), the operation of the
-// client's proxy OrderInfoService (025) that the text area calls: the order of a study of data/studies.xml
+// client's proxy OrderInfoService that the text area calls: the order of a study of data/studies.xml
 // (one order per study, named by its accession number), with its patient.
 using System.Linq;
 using System.Xml.Linq;

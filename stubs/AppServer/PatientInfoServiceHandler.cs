@@ -1,5 +1,5 @@
 // Stand-in for the application server's patient info service (PatientInfoService.asmx), the operation of the
-// client's proxy PatientInfoService (025) that the text area calls: a patient of data/studies.xml by id.
+// client's proxy PatientInfoService that the text area calls: a patient of data/studies.xml by id.
 using System;
 using System.Globalization;
 using System.Linq;

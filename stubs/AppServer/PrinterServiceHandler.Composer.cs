@@ -1,6 +1,6 @@
-// Stand-in for the application server's print service (PrintWebService.asmx): what the print composer (054's composite
+// Stand-in for the application server's print service (PrintWebService.asmx): what the print composer (the composite
 // layout chooser) calls: all printers (data/printers.xml), the composite layout templates and the text attributes they
-// may show (data/printtemplates.xml), the templates added, changed and deleted by the config area's layout editor (049),
+// may show (data/printtemplates.xml), the templates added, changed and deleted by the config area's layout editor,
 // and the preview of a composed film: the page of the printable area drawn with
 // each cell of the layout, the images placed in it and its texts.
 using System;

@@ -1,5 +1,5 @@
 // Stand-in for the application server's print service (PrintWebService.asmx): what the config area's printer
-// and print preset pages (049) call: the installed printers and their presets (data/printers.xml; a user's own
+// and print preset pages call: the installed printers and their presets (data/printers.xml; a user's own
 // preset names its profile in user_id; its other settings in attributes named by their columns), presets added,
 // changed or removed, one printer's details; the options of
 // a composite layout: the film sizes and orientations of the presets there, matrices up to 4 x 4; the default

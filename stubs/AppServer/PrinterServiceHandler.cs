@@ -1,5 +1,5 @@
 // Stand-in for the application server's print service (PrintWebService.asmx), the operations of the client's
-// proxy PrinterService (014) that the print dialog (056) calls: the printers and presets for a selection or a
+// proxy PrinterService that the print dialog calls: the printers and presets for a selection or a
 // print document (data/printers.xml), and the print requests, which the server takes and keeps, in order, for
 // whoever hosts it.
 using System.Collections.Generic;

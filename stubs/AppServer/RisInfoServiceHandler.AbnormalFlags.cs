@@ -1,4 +1,4 @@
-// Stand-in for the RIS information service's list of abnormal flags (030 RisInfoService.GetAbnormalFlags), which the
+// Stand-in for the RIS information service's list of abnormal flags (RisInfoService.GetAbnormalFlags), which the
 // finish reporting dialog offers for a report: the AbnormalFlag elements of data/ris.xml.
 using System.Collections.Generic;
 using System.Linq;

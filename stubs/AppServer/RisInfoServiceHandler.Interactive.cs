@@ -1,4 +1,4 @@
-// Stand-in for the RIS information service's operations of the interactive editor (030 RisInfoService), which a
+// Stand-in for the RIS information service's operations of the interactive editor (RisInfoService), which a
 // SpeechMagic Interactive station's report editor loads at its set-up: the grammars (Grammar of data/ris.xml: language,
 // type code, a department's, the grammar's text), the custom actions (macros M, formatting F) and fill-in fields, the
 // navigation commands' prefix and suffix per language; and a standard report a spoken standard text names by its key.

@@ -1,4 +1,4 @@
-// Stand-in for the RIS information service's operations (030 RisInfoService) that the standard text tree's editor and
+// Stand-in for the RIS information service's operations (RisInfoService) that the standard text tree's editor and
 // delete call: the caller's own standard texts and folders, kept in data/ris.xml as StandardReport elements of the
 // physician (User), which GetStandardReportsForUser and GetStandardReportByKey list again.
 using System.Linq;

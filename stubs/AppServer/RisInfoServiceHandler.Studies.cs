@@ -1,4 +1,4 @@
-// Stand-in for the RIS information service's study updates (030 RisInfoService), as a new report's options change the
+// Stand-in for the RIS information service's study updates (RisInfoService), as a new report's options change the
 // performing physician (PROTOCOL.SAMEAUTHORANDDONEBY) or invoicing physician (PROTOCOL.SAMEREVIEWERINVOICINGPHYS) of
 // its studies: kept on the study in data/studies.xml (PerformingPhysician, InvoicingPhysician: physician keys of data/ris.xml);
 // the text of a code (a study's protocol status, Code of data/ris.xml).

@@ -1,5 +1,5 @@
 // Stand-in for the RIS information service (RisGenericInfoService.asmx), the operations of the client's proxy
-// RisInfoService (030) that embedded reporting calls: RIS parameters, the calling user as report author,
+// RisInfoService that embedded reporting calls: RIS parameters, the calling user as report author,
 // reviewers, physicians, templates and standard reports, all from data/ris.xml.
 using System;
 using System.Collections.Generic;

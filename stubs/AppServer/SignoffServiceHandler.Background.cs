@@ -1,4 +1,4 @@
-// Stand-in for the RIS sign-off service's background reporting operations (030 SignoffService), as the client hands a
+// Stand-in for the RIS sign-off service's background reporting operations (SignoffService), as the client hands a
 // report to its background reporting service and that service signs it: the report locked for the service, the
 // progress of the work per report and workstation (kept on the report in data/reports.xml: BrsWorkstation,
 // BrsProgress, BrsFailed), and a station's failed reports listed with their study for the failed-reports dialog.

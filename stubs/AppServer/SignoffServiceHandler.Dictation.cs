@@ -1,4 +1,4 @@
-// Stand-in for the RIS sign-off service's dictation operations (030 SignoffService), as the client's digital or
+// Stand-in for the RIS sign-off service's dictation operations (SignoffService), as the client's digital or
 // offline recorder saves a new dictation at the end of dictation: the dictation kept in data/reports.xml (its exams,
 // author, reviewer, template, RIS action, mode, workstation, recognition context and its recordings; an addendum's report), the exams it was
 // locked on freed, marked imported where the workstation handed it to recognition itself, or deleted again; and

@@ -1,5 +1,5 @@
 // Stand-in for the RIS sign-off service (RisSignoffService.asmx), the operations of the client's proxy
-// SignoffService (030) that embedded reporting calls: exams locked for dictation, reports created, saved (a new
+// SignoffService that embedded reporting calls: exams locked for dictation, reports created, saved (a new
 // RIS status and body), their properties changed (exams, author, reviewer, template), signed, locked and unlocked, deleted, their remarks; kept in data/reports.xml. A report or exam locked by
 // another workstation is refused; a save or lock that names an older last change than the report's is refused.
 using System;

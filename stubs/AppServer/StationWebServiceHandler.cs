@@ -1,5 +1,5 @@
 // Stand-in for the application server's station service (StationWebService.asmx), the operations the client's
-// proxy (021) calls at login and in the config area's Clients section: the stations of data/stations.xml, a computer not known
+// proxy StationWebService calls at login and in the config area's Clients section: the stations of data/stations.xml, a computer not known
 // yet added to the default container, and the configuration the client stores (the station allocator's IP ranges too).
 using System.Linq;
 using System.Xml.Linq;

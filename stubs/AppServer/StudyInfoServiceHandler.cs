@@ -1,5 +1,5 @@
 // Stand-in for the application server's study info service (StudyInfoService.asmx), the operations of the
-// client's proxy EnterpriseStudyInfoService (025/051) that the text area calls: the study information of a
+// client's proxy EnterpriseStudyInfoService that the text area calls: the study information of a
 // study of data/studies.xml (by its study instance UID), and the study comments (PACS study comments) of
 // data/studycomments.xml, which the server keeps: add, edit and delete answer the study's comments. A PACS
 // status change is kept in data/studies.xml. A study's procedure protocol is its Protocol there.

@@ -1,5 +1,5 @@
 // Stand-in for the application server's study operations service (StudyOpsService.asmx), the operations of the
-// client's proxy StudyOpsWebService (014) that the list area calls on the studies of data/studies.xml: claim and
+// client's proxy StudyOpsWebService that the list area calls on the studies of data/studies.xml: claim and
 // unclaim (the reading physician), priority, the study's locations, delete with its reason (kept in
 // data/audit.xml), merge, fix-up, split and segment (QC: objects moved between studies, those it cannot copy) and
 // routing. The server keeps each change.

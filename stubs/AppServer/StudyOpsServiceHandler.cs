@@ -1,5 +1,5 @@
 // Stand-in for the application server's study operations service (StudyOpsService.asmx), the operations of the
-// client's proxy StudyOpsWebService (014) that the export jobs call: sending a study, series or object to a
+// client's proxy StudyOpsWebService that the export jobs call: sending a study, series or object to a
 // destination (transmit) and sending a study to a disc burning station (remote burn). The server takes each
 // request and answers that it is under way; the requests are kept, in order, for whoever hosts the server, and queued
 // as send jobs (data/jobs.xml). A study opened from the archive is retrieved into the cache (a retrieve job); one opened

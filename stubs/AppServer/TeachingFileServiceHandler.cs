@@ -1,5 +1,5 @@
 // Stand-in for the application server's teaching file service (TeachingFileService.asmx), the operations of
-// the client's proxy TeachingFileWebService (014) that the teaching file browser calls: the user's default
+// the client's proxy TeachingFileWebService that the teaching file browser calls: the user's default
 // folders and their items, from data/teachingfiles.xml (the client's TeachingFileData in its XML); a folder's
 // sub-folders and items; a study added to a folder as a new item, which the server keeps; key images sent to the
 // LANRATIX teaching file (data/lanratixteachingfiles.xml); an item's details (from the study it names), its new name

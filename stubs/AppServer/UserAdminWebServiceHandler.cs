@@ -1,5 +1,5 @@
 // Stand-in for the application server's user administration service (UserAdminWebService.asmx), the operations
-// of the client's proxy (036) the config area calls: the station tree of data/stations.xml (read and changed), the services and
+// of the client's proxy UserAdminWebService the config area calls: the station tree of data/stations.xml (read and changed), the services and
 // storage groups a station container lists, the roles of
 // data/roles.xml (each a root of the role tree), the licences handed out and the directory servers to map
 // users from (none: the users are the server's own); the preference groups and permissions of a role, kept in its element;

@@ -1,5 +1,5 @@
 // Stand-in for the application server's user service (UserWebService.asmx), the operations of the client's
-// proxy UserWebService (021) that the client calls after login: the user's preferences from data/preferences.xml
+// proxy UserWebService that the client calls after login: the user's preferences from data/preferences.xml
 // (the groups every user starts from, under them the groups the user saved) with the groups of the ticket's role it has
 // none of, and the groups the client saves back, kept for the user.
 using System.Linq;

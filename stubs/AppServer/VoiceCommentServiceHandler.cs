@@ -1,5 +1,5 @@
 // Stand-in for the application server's voice comment service (VoiceCommentService.asmx), a plain POST that the
-// client's VoiceInfoManager (068) calls with its request type in a header: SendVoiceComment stores the posted wave
+// client's VoiceInfoManager calls with its request type in a header: SendVoiceComment stores the posted wave
 // file of a study (header ZenlaDex-StudyRef) and answers the new clip's SOP instance UID; GetVoiceComment answers the
 // wave file of a UID (header requestObjectUID). The clips are kept in the data folder under voicecomments/.
 using System;

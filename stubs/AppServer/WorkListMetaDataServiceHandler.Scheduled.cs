@@ -1,5 +1,5 @@
 // Stand-in for the application server's work list metadata service, its scheduled work list operations
-// (WorkListMetaDataService, 014) that the work list library (073) and the at-a-glance drawer (043) call: the
+// (WorkListMetaDataService) that the work list library and the at-a-glance drawer call: the
 // scheduled work lists of data/scheduledworklists.xml and the dates of the holidays of data/holidays.xml.
 using System;
 using System.Collections.Generic;

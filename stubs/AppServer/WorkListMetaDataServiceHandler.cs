@@ -1,5 +1,5 @@
 // Stand-in for the application server's work list metadata service (WorkListMetaDataWebService.asmx), the
-// operations of the client's proxy WorkListMetaDataService (014) that the client calls: the default columns of a
+// operations of the client's proxy WorkListMetaDataService that the client calls: the default columns of a
 // kind of work list from data/listcolumns.xml, the work lists of data/worklists.xml (saved, one by its ref, several
 // by uid or ref, those of groups; a user list deleted), and the data dictionary entries of attributes ("class.name") or of whole classes from
 // data/DataDictionary.xml (local CD query, CD import, the finder's queryable fields), and the role tree of data/roles.xml.

@@ -1,5 +1,5 @@
 // Stand-in for the application server's work list service (WorkListWebService.asmx), the operations of the
-// client's proxy WorkListService (014) that the list area calls: searches (ad hoc work lists) over the studies
+// client's proxy WorkListService that the list area calls: searches (ad hoc work lists) over the studies
 // of data/studies.xml (one Study element per study, its attributes named as the client's columns, e.g.
 // patient.patient_name, study.modality), filtered on the constraint the client sends; a sign-off list's reports, from
 // data/reports.xml.
