@@ -1,6 +1,6 @@
 /*
  * Stand-in for TicketApiDll.dll (the identity agent's ticket API, a sign-in service of an outside maker). Only what
- * 038's IdentityAgentProxy calls: _TcktApi_Initialize, _TcktApi_Finalize, _TcktApi_getTicket, _TcktApi_getNewTicket,
+ * IdentityAgentProxy calls: _TcktApi_Initialize, _TcktApi_Finalize, _TcktApi_getTicket, _TcktApi_getNewTicket,
  * _TcktApi_getLastError. The agent signs in the user of the card in the reader (see gclib.c) and hands out the
  * ticket "IA-TICKET:technologist", which the stand-in server's login takes in an ImpaxToken.
  * A test chooses the agent's state with environment variables read at each call:

@@ -1,7 +1,7 @@
 /*
  * Stand-in for advapi32.dll (Windows security API). Only what the client calls on its jobs' paths:
  *   LookupAccountNameW(system, account, sid, &sidLength, domain, &domainLength, &use)
- * which 051's MachineSidHelper calls with the computer's own name to get the machine SID (the station's id on
+ * which MachineSidHelper calls with the computer's own name to get the machine SID (the station's id on
  * the application server). Here the machine SID is S-1-5-21-a-b-c, a, b and c taken from /etc/machine-id (or the
  * host name), so it stays the same on this computer; the domain is the account name itself. Other names fail.
  */

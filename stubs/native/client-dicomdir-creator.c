@@ -1,6 +1,6 @@
 /*
  * Stand-in for client-dicomdir-creator.dll (native library of an outside maker that writes the DICOMDIR and
- * README.TXT of an export disc). Called by 048's CreateDicomdir through P/Invoke:
+ * README.TXT of an export disc). Called by CreateDicomdir through P/Invoke:
  *   int create_dicomdir_files(dicomdir, readme, dest, volumeId, mode, includeNonCompliant, filePattern)
  * It reads the DICOM Part 10 files under dest (explicit or implicit VR little endian data sets), and writes a
  * real DICOMDIR (patient / study / series / image records, explicit VR little endian) and a README.TXT.

@@ -1,5 +1,5 @@
 /*
- * Stand-in for crypt32.dll (Windows' certificate stores). Only what 045's SmartCardUtilities calls: CertOpenStore,
+ * Stand-in for crypt32.dll (Windows' certificate stores). Only what SmartCardUtilities calls: CertOpenStore,
  * CertEnumCertificatesInStore, CertCloseStore. The user's personal store ("MY") is empty: Mono cannot take a
  * certificate as a native CERT_CONTEXT handle (X509Certificate(IntPtr) throws PlatformNotSupportedException), so a
  * store with certificates would only end the Windows plug-in's login with an error.

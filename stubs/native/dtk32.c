@@ -1,6 +1,6 @@
 /*
- * Stand-in for dtk32.dll (the native DICOM toolkit of an outside maker), with the functions that 056's CD import
- * (DTK) and 040's local CD query (DicomDirQuery) call. Objects are handed out as small integer handles:
+ * Stand-in for dtk32.dll (the native DICOM toolkit of an outside maker), with the functions that the client's CD import
+ * (DTK) and local CD query (DicomDirQuery) call. Objects are handed out as small integer handles:
  *   - a DICOMDIR (dtk_alloc_dicomdir / dtk_read_dicomdir): the records of a real DICOMDIR file, iterated from the
  *     first root record with dtk_over_dicomdir (dtk_reset_dicomdir starts again);
  *   - a directory record (dtk_alloc_directory_record): filled by dtk_over_dicomdir / dtk_over_directory_record,

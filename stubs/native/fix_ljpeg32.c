@@ -1,6 +1,6 @@
 /*
  * Stand-in for fix_ljpeg32.dll (native library of an outside maker that repairs lossless JPEG images written by
- * old encoders with a known defect). Called by 056's LosslessJpegFixer through P/Invoke:
+ * old encoders with a known defect). Called by LosslessJpegFixer through P/Invoke:
  *   int fix_ljpeg_file(input_dcm_file, output_dcm_file, int *fix_type)
  * The repair itself is the maker's; this stand-in writes the image out unchanged and reports "no fix needed"
  * (fix_type 0). Returns 0, or -1 when the file cannot be copied. Paths may use backslashes; they are read as '/'.

@@ -1,5 +1,5 @@
 /*
- * Stand-in for gclib.dll (the smart-card reader's PKCS#11 library). Only what 035's CryptokiDevice calls:
+ * Stand-in for gclib.dll (the smart-card reader's PKCS#11 library). Only what CryptokiDevice calls:
  * C_Initialize/C_Finalize, C_GetSlotList, C_OpenSession/C_CloseSession, C_GetSessionInfo, C_Login/C_Logout,
  * C_FindObjectsInit/C_FindObjects/C_FindObjectsFinal (the card's one certificate) and C_GetAttributeValue
  * (its DER value). A reader (slot 1) with one card whose signing certificate (key usage Digital Signature)

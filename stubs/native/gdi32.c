@@ -1,5 +1,5 @@
 /*
- * Stand-in for gdi32.dll (Windows' device contexts), with the functions that 043 RondListItem calls to draw the caption
+ * Stand-in for gdi32.dll (Windows' device contexts), with the functions that RondListItem calls to draw the caption
  * of an item of Today's RONDS. Under Mono, Graphics.GetHdc gives libgdiplus's graphics object itself as the HDC and
  * Font.ToHfont the font object: what a DC has selected and set is kept here per HDC, and user32's DrawTextW draws with
  * it (GetCurrentObject, GetTextColor). The only object the callers select is a font.

@@ -9,13 +9,13 @@
 #include <string.h>
 #include <unistd.h>
 
-/* 059 ImpaxClient.PreloadOpenSsl: loads a library by name; a handle, or 0 when there is no such library here. */
+/* ImpaxClient.PreloadOpenSsl: loads a library by name; a handle, or 0 when there is no such library here. */
 void *LoadLibrary(const char *name)
 {
     return dlopen(name, RTLD_NOW | RTLD_GLOBAL);
 }
 
-/* 072 LocationsView: the kind of a drive (a root from Directory.GetLogicalDrives, a mount point here): 5 (CD-ROM) for a
+/* LocationsView: the kind of a drive (a root from Directory.GetLogicalDrives, a mount point here): 5 (CD-ROM) for a
    mounted disc file system (iso9660, udf, or a disc image mounted by fuseiso where the kernel has no iso9660), 3 (fixed)
    for any other mount point, 1 (no root directory) otherwise. */
 int GetDriveTypeA(const char *root)
@@ -37,7 +37,7 @@ int GetDriveTypeA(const char *root)
     return kind;
 }
 
-/* 041 Win32Com.Available (the station's COM ports, probed at login): opens an existing file or device by name with the
+/* Win32Com.Available (the station's COM ports, probed at login): opens an existing file or device by name with the
    access asked (GENERIC_READ 0x80000000, GENERIC_WRITE 0x40000000); its handle, or -1 (INVALID_HANDLE_VALUE). */
 intptr_t CreateFile(const char *name, unsigned access, unsigned share, void *security, unsigned disposition, unsigned flags, void *template)
 {

@@ -3,7 +3,7 @@
  * Mono finds this as libole32.so beside the exe for DllImport("ole32.dll").
  */
 
-/* 059 ImpaxClient.Main: no COM server libraries are loaded here, so none to free. */
+/* ImpaxClient.Main: no COM server libraries are loaded here, so none to free. */
 void CoFreeUnusedLibraries(void)
 {
 }

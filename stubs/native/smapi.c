@@ -1,6 +1,6 @@
 /*
  * Stand-in for SmApi.dll (the API of the SpeechMagic speech recognition system), with the functions that the client's
- * offline dictation calls (062 SmApi7). The SpeechMagic system is the folder the SMSystemRoot environment variable names:
+ * offline dictation calls (SmApi7). The SpeechMagic system is the folder the SMSystemRoot environment variable names:
  * a speech user's contexts are the folders USERS/<user>/<context> under it; a job queued for recognition is
  * JOBS/<job name>.JOB (its author, context, priority and status, one "key=value" a line) with its sound file
  * JOBS/<job name>.WAV. Mono finds this as libsmapi.so beside the exe (App.config maps "SmApi.dll" in either case).
@@ -24,7 +24,7 @@
 #define SM_GET_FIRST 1
 #define HANDLE 1
 
-/* The layouts of the client's marshalled structs (062 SmApi7: ANSI strings in place, Boolean as a 4-byte BOOL). */
+/* The layouts of the client's marshalled structs (SmApi7: ANSI strings in place, Boolean as a 4-byte BOOL). */
 typedef struct { int dwSize, enLanguageId, enInputChannelType, enBandWidth, enResolution;
                  char szLanguage[128], szInputChannelType[128], szBandWidth[128], szResolution[128], szDescription[1024];
                  int lReserved; } SMINPUTCHANNEL2;

@@ -7,19 +7,19 @@
 #include <dlfcn.h>
 #include <string.h>
 
-/* 059 ImpaxClient: no "not responding" ghost windows to turn off here. */
+/* ImpaxClient: no "not responding" ghost windows to turn off here. */
 void DisableProcessWindowsGhosting(void)
 {
 }
 
-/* 051 GuiUtilities.GetGDIObjects: the count of GDI / USER objects of a process; there are none here. */
+/* GuiUtilities.GetGDIObjects: the count of GDI / USER objects of a process; there are none here. */
 int GetGuiResources(void *process, int flags)
 {
     return 0;
 }
 
 /*
- * 051 Win32Window.GetComboBoxInfo: FALSE - Mono's combo boxes have no native edit window, so the finder sets no
+ * Win32Window.GetComboBoxInfo: FALSE - Mono's combo boxes have no native edit window, so the finder sets no
  * balloon hint on one (its own "no edit window" branch).
  */
 int GetComboBoxInfo(void *hwnd, void *info)
@@ -30,7 +30,7 @@ int GetComboBoxInfo(void *hwnd, void *info)
 }
 
 /*
- * 051 GuiUtilities.FreezePainting: WM_SETREDRAW to stop and restart a control's drawing while it is rebuilt; Mono's
+ * GuiUtilities.FreezePainting: WM_SETREDRAW to stop and restart a control's drawing while it is rebuilt; Mono's
  * controls have no native window to tell, so nothing is done and 0 (the message's result) comes back.
  */
 long SendMessage(void *hwnd, unsigned int msg, void *wparam, void *lparam)
@@ -43,7 +43,7 @@ long SendMessage(void *hwnd, unsigned int msg, void *wparam, void *lparam)
 }
 
 /*
- * 054 VoxarSession (Voxar 3D's main window): whether a handle is a window, a visible one, and bringing it to the top.
+ * VoxarSession (Voxar 3D's main window): whether a handle is a window, a visible one, and bringing it to the top.
  * Another program's windows are not known here (Mono gives no process a main window handle): no window, FALSE.
  */
 int IsWindow(int hwnd)
@@ -65,7 +65,7 @@ int BringWindowToTop(int hwnd)
 }
 
 /*
- * 068 WinWordBackgroundReportingService.RestartWord (the background service's Word, found by its caption to be made a
+ * WinWordBackgroundReportingService.RestartWord (the background service's Word, found by its caption to be made a
  * child of the client's window): Word's stand-in has no window on this desktop, so none is found (NULL), none is
  * re-parented, and a window that is not there belongs to no thread or process (0).
  */
@@ -92,7 +92,7 @@ unsigned int GetWindowThreadProcessId(void *hwnd, unsigned int *processId)
 }
 
 /*
- * 051 Win32Window.FlashWindow (a chat window that wants the user's attention): there is no task bar or caption to
+ * Win32Window.FlashWindow (a chat window that wants the user's attention): there is no task bar or caption to
  * flash here; FALSE, as for a window that was not active before the call.
  */
 int FlashWindowEx(void *flashInfo)
@@ -102,7 +102,7 @@ int FlashWindowEx(void *flashInfo)
 }
 
 /*
- * 049 ConfigAreaHelper.IsVerticalScrollBarVisible / IsHorizontalScrollBarVisible: a window's style (GWL_STYLE), read
+ * ConfigAreaHelper.IsVerticalScrollBarVisible / IsHorizontalScrollBarVisible: a window's style (GWL_STYLE), read
  * for its scroll bar bits. Mono's controls have no native window whose style could be read: no style bits (0), so no
  * scroll bar is counted.
  */
@@ -114,7 +114,7 @@ int GetWindowLong(void *hwnd, int index)
 }
 
 /*
- * 058 WorklistTray (the drag cursor made from a tray item's picture): frees the icon handle Bitmap.GetHicon gave. Mono's
+ * WorklistTray (the drag cursor made from a tray item's picture): frees the icon handle Bitmap.GetHicon gave. Mono's
  * icon handle is libgdiplus's, not a desktop icon: nothing to free here, TRUE.
  */
 int DestroyIcon(void *icon)
@@ -150,7 +150,7 @@ static void *gdi32(const char *name)
 }
 
 /*
- * 043 RondListItem: draws an item's caption through the DC of its Graphics, in the font and text colour the gdi32
+ * RondListItem: draws an item's caption through the DC of its Graphics, in the font and text colour the gdi32
  * stand-in keeps for it. Mono's HDC is libgdiplus's graphics object and its HFONT the font object, so the text is drawn
  * by libgdiplus, transparently (the label has painted its background), with the formats the caller asks for:
  * DT_SINGLELINE (no wrap), DT_VCENTER (centred vertically) and DT_END_ELLIPSIS. The height of the text comes back

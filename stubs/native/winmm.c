@@ -11,7 +11,7 @@
 #define SPEAKER_LINE 1
 #define VOLUME_CONTROL 1
 
-/* The layouts of the client's marshalled structs (051 IWindowsMultimedia.2.cs), as far as they are read here. */
+/* The layouts of the client's marshalled structs (IWindowsMultimedia.Mixer.cs), as far as they are read here. */
 typedef struct { int cbStruct, dwDestination, dwSource, dwLineID; } MIXERLINE;
 typedef struct { int cbStruct, dwLineID, dwControl, cControls, cbmxctrl; void *pamxctrl; } MIXERLINECONTROLS;
 typedef struct { int cbStruct, dwControlID, cChannels, item, cbDetails; void *paDetails; } MIXERCONTROLDETAILS;
@@ -20,13 +20,13 @@ typedef struct { int cbStruct, dwControlID, dwControlType, fdwControl, cMultiple
 
 static int volume = 0xC000;
 
-/* 051 SystemSoundController.DeviceAvailable: the number of wave-out devices. */
+/* SystemSoundController.DeviceAvailable: the number of wave-out devices. */
 unsigned int waveOutGetNumDevs(void)
 {
     return 1;
 }
 
-/* 060 AbstractPhilipsLayer.GetDevCapsRecordingDefaultDevice: the one wave-in device (the microphone), whose name the
+/* AbstractPhilipsLayer.GetDevCapsRecordingDefaultDevice: the one wave-in device (the microphone), whose name the
  * speech layer keeps the audio wizard's levels under. szPname is ANSI or UTF-16 as the caller's struct size says. */
 int waveInGetDevCaps(int uDeviceID, unsigned char *caps, int cbwic)
 {
