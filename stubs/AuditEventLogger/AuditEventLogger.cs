@@ -1,5 +1,5 @@
 // Stand-in for the outside audit event logger library (Quatenex.Healthcare.AuditEventLogger: IHE audit events sent to
-// an audit record repository). Only the types and members the server-side audit code of 015 uses. There is no audit
+// an audit record repository). Only the types and members the server-side audit code (ZenlaDex.Security.Audit.EventSender) uses. There is no audit
 // repository here: AuditEventHandler.handleEvent writes the event to the trace output instead of sending it.
 using System;
 using System.Diagnostics;

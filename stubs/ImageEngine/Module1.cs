@@ -1,4 +1,4 @@
-// Stand-in for the native image engine's helper functions (066's Module1: memory, the control window, selection state,
+// Stand-in for the native image engine's helper functions (the client's Module1: memory, the control window, selection state,
 // study identifiers, native strings and histograms) that the viewer bridge (StudyImageViewer, msclr/interop/index.cs)
 // calls. The native blocks are plain unmanaged memory here; strings are UTF-16 kept in unmanaged memory.
 using System;

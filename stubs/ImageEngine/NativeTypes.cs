@@ -1,4 +1,4 @@
-// Stand-in for the native image engine that 066's viewer bridge (StudyImageViewer, msclr/interop/index.cs) wraps: the engine's
+// Stand-in for the native image engine that the client's viewer bridge (StudyImageViewer, msclr/interop/index.cs) wraps: the engine's
 // native classes, as the bridge names them. The engine itself is not here; these blocks only carry what the bridge reads.
 using System;
 

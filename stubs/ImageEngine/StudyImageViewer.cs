@@ -1,4 +1,4 @@
-// Stand-in for the native image engine behind 066's StudyImageViewer (the control window that loads, lays out and draws the
+// Stand-in for the native image engine behind the client's StudyImageViewer (the control window that loads, lays out and draws the
 // studies): the viewer members whose code sits in the engine, not in the part. It holds no images:
 // a selection is the studies shown on a screen, exported as the pictures the engine draws of them, as is a key image's
 // thumbnail (other thumbnails have nothing to give); its settings are the display preferences it was given.

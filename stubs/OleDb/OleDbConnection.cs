@@ -1,5 +1,5 @@
 // Stand-in for System.Data.OleDb.OleDbConnection (the Jet OLE DB provider, which Mono does not have) for the
-// export database MVF.MDB (048): the Jet file is an SQLite file of the same name here, opened through
+// export database MVF.MDB: the Jet file is an SQLite file of the same name here, opened through
 // Microsoft.Data.Sqlite. Only the members the client calls.
 using System;
 using System.IO;

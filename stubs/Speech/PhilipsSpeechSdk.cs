@@ -1,6 +1,6 @@
 // Stand-in for the Philips SpeechMagic Interactive SDK (Philips.PSP.SmIa and its companions: disk cache of
 // speech profiles, online profile synchronisation, document converter, phonetic transcriber), as the
-// SpeechMagic 6.1 layer (061) uses it. No recognition engine is here: a session records and plays nothing
+// SpeechMagic 6.1 layer uses it. No recognition engine is here: a session records and plays nothing
 // but keeps its state, recognizers open and close with the grammars given, documents save and load their
 // files, and the speech profiles (user -> contexts) live as folders under the temp folder.
 using System;

@@ -1,5 +1,5 @@
-// Stand-in for .NET's Marshal (System.Runtime.InteropServices.Marshal) as the SpeechMagic layer (namespace Interactive:
-// 060, 061, 062) calls it. The SpeechMagic objects that layer releases (session, editor, documents, recognizers, disk
+// Stand-in for .NET's Marshal (System.Runtime.InteropServices.Marshal) as the SpeechMagic layer (namespace Interactive)
+// calls it. The SpeechMagic objects that layer releases (session, editor, documents, recognizers, disk
 // cache, recorder, audio wizard) are in-process stand-ins here (stubs/Speech, stubs/SpeechMagic), not COM objects, and
 // .NET's ReleaseComObject refuses them ("Value must be a Com object"). A stand-in holds no COM references to count:
 // its release answers -1, which ends the layer's release loops; everything else goes to .NET's Marshal.

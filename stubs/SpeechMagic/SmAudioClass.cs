@@ -1,7 +1,7 @@
-// Stand-in for the SpeechMagic audio recorder and its microphone (COM coclass SmAudioClass of SMAUDIOLib, 034).
+// Stand-in for the SpeechMagic audio recorder and its microphone (COM coclass SmAudioClass of SMAUDIOLib).
 // Mono creates a [ComImport] class through ole32's CoCreateInstance and no SpeechMagic is installed here, so
-// SmAudioClass is this plain class with the members the digital/offline recorder (068) and the SpeechMagic layer
-// (061) call. It records silence: Record starts the clock, Stop adds the elapsed time as silent 16-bit PCM
+// SmAudioClass is this plain class with the members the digital/offline recorder and the SpeechMagic layer
+// call. It records silence: Record starts the clock, Stop adds the elapsed time as silent 16-bit PCM
 // samples at the cursor; files are plain WAV files; Play runs the cursor to the end. The microphone's LED
 // state is kept, and PressButton lets a test press a microphone button (raises ControlDevice).
 using System;

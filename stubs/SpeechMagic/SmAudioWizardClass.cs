@@ -1,6 +1,6 @@
-// Stand-in for the SpeechMagic audio wizard (COM coclass SmAudioWizardClass of SMXAUDWIZLib, 028), the dialog
+// Stand-in for the SpeechMagic audio wizard (COM coclass SmAudioWizardClass of SMXAUDWIZLib), the dialog
 // that tunes microphone and speaker levels. Mono creates a [ComImport] class through ole32's CoCreateInstance and
-// no SpeechMagic is installed here, so this plain class keeps the levels the SpeechMagic layer (061) reads.
+// no SpeechMagic is installed here, so this plain class keeps the levels the SpeechMagic layer reads.
 // Like the wizard's own window it opens after StartAudioWizard returns, on the caller's message loop: it names the
 // station's microphone (winmm's one wave-in device) and the silence level it finds there (the microphone hears
 // silence, stubs/DirectX, so always the same level). Finish keeps that level and raises AudioWizardComplete with
