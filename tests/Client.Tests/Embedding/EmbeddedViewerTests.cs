@@ -12,7 +12,7 @@ using Xunit;
 namespace Client.Tests.Embedding
 {
     /// <summary>
-    /// The embeddable viewer control (057) as the example host drives it, behind the licence check.
+    /// The embeddable viewer control as the example host drives it, behind the licence check.
     /// </summary>
     [Collection("Login session")]
     public class EmbeddedViewerTests

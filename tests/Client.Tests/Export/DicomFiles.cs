@@ -7,7 +7,7 @@ namespace Client.Tests.Export
 {
     /// <summary>
     /// Small DICOM Part 10 files (explicit VR little endian, no pixel data) for a disc's folder, and the DICOMDIR
-    /// the export dialog's own DICOMDIR writer (048 CreateDicomdir, over the native DICOMDIR creator) makes of them.
+    /// the export dialog's own DICOMDIR writer (CreateDicomdir, over the native DICOMDIR creator) makes of them.
     /// </summary>
     internal static class DicomFiles
     {

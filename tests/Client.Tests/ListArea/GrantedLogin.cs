@@ -168,7 +168,7 @@ namespace Client.Tests.ListArea
         }
 
         /// <summary>
-        /// The main window as the plain client's start (059) opens it: in the client state (with the config area and the
+        /// The main window as the plain client's start opens it: in the client state (with the config area and the
         /// text area built in the window's panel), the text area's data and service clients afresh on this server. Close
         /// it with Close.
         /// </summary>

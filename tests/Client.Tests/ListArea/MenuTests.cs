@@ -11,7 +11,7 @@ using Xunit;
 namespace Client.Tests.ListArea
 {
     /// <summary>
-    /// The main window's menus (041 ApplicationView) behind the licence check.
+    /// The main window's menus (ApplicationView) behind the licence check.
     /// </summary>
     [Collection("Login session")]
     public class MenuTests

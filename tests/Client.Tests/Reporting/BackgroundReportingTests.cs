@@ -16,7 +16,7 @@ using Xunit;
 namespace Client.Tests.Reporting
 {
     /// <summary>
-    /// Background reporting: the text service host's services (069, hosted in this process: its WPF window does not
+    /// Background reporting: the text service host's services (hosted in this process: its WPF window does not
     /// run under Mono) reached through the client's service client over TCP, signing against the stand-in's RIS.
     /// </summary>
     [Collection("Login session")]

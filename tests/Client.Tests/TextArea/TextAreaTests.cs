@@ -355,7 +355,7 @@ namespace Client.Tests.TextArea
                         Assert.All(rows, r => Assert.Equal(ZenlaDex.Framework.Utilities.FormatTime(((ZenlaDex.Ris.Framework.StudyListItem)r.UserData).StudyInfo.Order.AccessionNumber == "A1001" ? "101500" : "083000"), g.GetData(r.Index, "study.StudyTime")));
                         var shown = rows.Single(r => r.Style != null && r.Style.Name == "SynchronizedStudy").Style;
                         Assert.True(Math.Abs(shown.ForeColor.GetBrightness() - shown.BackColor.GetBrightness()) > 0.3f);
-                        // and is drawn so, selected or not (068 clears the grid's Highlight style).
+                        // and is drawn so, selected or not (the text area clears the grid's Highlight style).
                         var cell = g.GetCellRect(rows.Single(r => r.Style == shown).Index, g.Cols.Cast<C1.Win.C1FlexGrid.Column>().First(c => c.Visible && c.Index >= g.Cols.Fixed).Index, false);
                         using (var drawn = new System.Drawing.Bitmap(g.Width, g.Height))
                         {
