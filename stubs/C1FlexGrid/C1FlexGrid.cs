@@ -709,7 +709,6 @@ namespace C1.Win.C1FlexGrid
             UpdateScrollBar();
             Graphics g = e.Graphics;
             g.Clear(Styles.EmptyArea.BackColor);
-            int fixedH = FixedHeight();
             for (int pass = 0; pass < 2; pass++)
             {
                 int first = pass == 0 ? TopRow : 0, last = pass == 0 ? Rows.Count : Math.Min(Rows.Fixed, Rows.Count);

@@ -48,7 +48,6 @@ namespace Microsoft.Office.Interop.Word
             Text.Remove(start, end - start);
             Text.Insert(start, text);
             KeepFinalMark();
-            int delta = text.Length - (end - start);
             foreach (Bookmark b in Bookmarks) { b.start = Shift(b.start, start, end, text.Length); b.end = Math.Max(b.start, Shift(b.end, start, end, text.Length)); }
             foreach (Field f in Fields) { f.start = Shift(f.start, start, end, text.Length); f.end = Shift(f.end, start, end, text.Length); }
         }
