@@ -44,7 +44,7 @@ namespace ZenlaDex.Pacs.Application
     {
         #region delegate
 
-        // UpdateOnImagesArrivedDelegate and ImpersonationEvent: declared once, in ApplicationController.11.cs.
+        // UpdateOnImagesArrivedDelegate and ImpersonationEvent: declared once, in ApplicationController.ContextValues.cs.
 
         #endregion
 

@@ -47,7 +47,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 		#region Events
         // The event delegates (ShowConflictDialog, StudyHighlightedHandler, ImageViewerIsEnabled, ShowListEvent, HelpActionEvent)
-        // are those of DisplayController.8.cs, the ones 041's handlers fit.
+        // are those of DisplayController.DictationAndFeatures.cs, the ones 041's handlers fit.
         public event ShowConflictDialog OnShowConflictDialog;
         
         #endregion		
@@ -666,7 +666,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
 		#region nested types
 
-		// SelectionMapperToButton: DisplayController.8.cs holds the copy its callers (.3.cs) fit; this older copy (static button-to-Selections map) is dropped.
+		// SelectionMapperToButton: DisplayController.DictationAndFeatures.cs holds the copy its callers (DisplayController.ShutDown.cs) fit; this older copy (static button-to-Selections map) is dropped.
 		#endregion
 
 		#region Private Constants / Fields
