@@ -358,8 +358,14 @@ namespace ZenlaDex.Security.TicketMgt
             }
 
             // The recomputed signature is compared as a Base64 string, so the caller must pass
-            // exactly the truncated Base64 form that CreateSignature produced.
-            if (signatureComp != signature)
+            // exactly the truncated Base64 form that CreateSignature produced. Every character is
+            // compared, so the time taken does not tell how many leading characters matched.
+            int difference = (signature == null || signature.Length != signatureComp.Length) ? 1 : 0;
+            for (int i = 0; i < signatureComp.Length; i++)
+            {
+                difference |= signatureComp[i] ^ (signature != null && i < signature.Length ? signature[i] : 0);
+            }
+            if (difference != 0)
             {
                 log.Warn("signature verification failed.");
                 log.Debug("Actual signature not equal to expected");
