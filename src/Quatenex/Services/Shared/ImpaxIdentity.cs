@@ -14,6 +14,7 @@ using System.Threading;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Security.Client;
+using ZenlaDex.User.Security.Data;
 using ZenlaDex.TextArea.Services.Shared.Context;
 using log4net;
 
@@ -123,6 +124,17 @@ namespace Quatenex.Services.Shared
                     return true;
                 }
 
+                string ticket = GetHeader<string>("AuthenticationTicket");
+                SetSafeCredentials(loginSession);
+
+                // The ticket is checked with the server before the context is deserialized, so
+                // only a caller holding a valid ticket gets its data read.
+                loginSession.LoginWithTicket(ticketId, ticket);
+                if (loginSession.LoginResult == null || loginSession.LoginResult.Status != AuthenticationStatus.Success)
+                {
+                    return false;
+                }
+
                 string serializedContext = GetHeader<string>("ApplicationContext");
 
                 MemoryStream s = new MemoryStream(Convert.FromBase64String(serializedContext));
@@ -135,10 +147,6 @@ namespace Quatenex.Services.Shared
                 ApplicationContext.Current = applicationContext;
                 ApplicationConfiguration.Current = applicationContext.ApplicationConfiguration;
 
-                string ticket = GetHeader<string>("AuthenticationTicket");
-                SetSafeCredentials(loginSession);
-
-                loginSession.LoginWithTicket(ticketId, ticket);
                 LoginSessionManager.CreateDefaultSessionFromTicket(ticket, ticketId);
 
                 Log.Debug("finished evaluating authorization");
