@@ -552,8 +552,8 @@ namespace ZenlaDex.Authentication.SmartCard
 
 		private string GetX509CommonName(string X509Subject)
 		{
-			// Find the 'CN=' search pattern and get the first string following it. 
-			Regex r = new Regex("(?<=C+N+=+)\\w+", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
+			// Find the 'CN=' search pattern and get the value following it, up to the next ','. 
+			Regex r = new Regex("(?<=C+N+=+)[^,]+", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
  
 			Match m = r.Match(X509Subject);
 			return m.ToString();
