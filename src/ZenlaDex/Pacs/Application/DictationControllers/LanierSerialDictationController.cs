@@ -189,13 +189,13 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
         {
           switch (SerialJustificationValue)
           {
-            // For accession numbers, Left places the pad characters before the value: "123" with a
-            // maximum of 6 and pad '0' becomes "000123".
+            // Left places the pad characters after the value: "123" with a maximum of 6 and pad
+            // '0' becomes "123000".
             case "Left":
-              retVal = accessionNumber.PadLeft(SerialMaxStudyIdLength, Convert.ToChar(SerialPadCharCode));
+              retVal = accessionNumber.PadRight(SerialMaxStudyIdLength, Convert.ToChar(SerialPadCharCode));
               break;
             case "Right" :
-              retVal = accessionNumber.PadRight(SerialMaxStudyIdLength, Convert.ToChar(SerialPadCharCode));
+              retVal = accessionNumber.PadLeft(SerialMaxStudyIdLength, Convert.ToChar(SerialPadCharCode));
               break;
           }
         }
