@@ -91,9 +91,9 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                 // can resolve its global id. The cached study then replaces it.
                 GlobalStudyId globalStudyId = applicationModel.GetGlobalStudyId(study);
                 study = PacsStudyCache.GetInstance().GetPacsStudy(globalStudyId);
-                // Studies already approved or dictated, under either role, are left out of this
-                // first add so their status is not set again.
-                if ((study.Status != PacsStudyStatus.Approved) && (study.Status != PacsStudyStatus.ApprovedSpeechCapture)
+                // Studies missing from the cache, or already approved or dictated under either role,
+                // are left out of this first add so their status is not set again.
+                if ((study != null) && (study.Status != PacsStudyStatus.Approved) && (study.Status != PacsStudyStatus.ApprovedSpeechCapture)
                   && (study.Status != PacsStudyStatus.DictatedSpeechCapture) && (study.Status != PacsStudyStatus.Dictated))
                 {
                     studies.Add(study);
