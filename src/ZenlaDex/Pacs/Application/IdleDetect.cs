@@ -155,11 +155,9 @@ namespace ZenlaDex.Pacs.Application
         /// </summary>
         public void StopIdleDetect()
         {
-            // Stopping drops the Tick handler and all subscribers. A later StartIdleDetect turns
-            // the timer on, but no check runs and systemIdle is not raised.
+            // Stopping keeps the Tick handler and all subscribers, so a later StartIdleDetect
+            // checks and raises systemIdle again; they are dropped at Dispose.
             this.timer.Enabled = false; // stop timer
-            this.timer.Tick -= new EventHandler(TimerHandler);
-            this.idleHandler = null;
         }
 
         /// <summary>
@@ -184,6 +182,8 @@ namespace ZenlaDex.Pacs.Application
                     // Only when called from Dispose(); from the finalizer the managed timer is
                     // left alone.
                     this.StopIdleDetect();
+                    this.timer.Tick -= new EventHandler(TimerHandler);
+                    this.idleHandler = null;
                     this.timer.Dispose();	// dispose timer itself
                 }
             }
