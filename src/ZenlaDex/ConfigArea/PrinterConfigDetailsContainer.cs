@@ -316,15 +316,15 @@ namespace ZenlaDex.ConfigArea
 
 		public void LoadNewPrinterAddData(PrinterConfigDataSets printerConfigDataSets)
 		{
-			// The wizard may be loaded from a worker thread's callback, so the data load is
-			// marshalled onto the control's thread with BeginInvoke. BeginInvoke returns at once,
-			// so Show below can run before the data has been loaded.
+			// The wizard may be loaded from a worker thread's callback, so the whole call, data
+			// load and Show, is marshalled onto the control's thread with BeginInvoke.
 			if (wizardView.InvokeRequired) 
 			{ 
-				// It's on a different thread, so use Invoke. 
-				PrinterDetailsWizardView.LoadWizardDataDelegate handler = new PrinterDetailsWizardView.LoadWizardDataDelegate(wizardView.LoadNewPrinterData);
+				// It's on a different thread, so run this method again on the control's thread. 
+				PrinterDetailsWizardView.LoadWizardDataDelegate handler = new PrinterDetailsWizardView.LoadWizardDataDelegate(LoadNewPrinterAddData);
 				object[] args = {printerConfigDataSets};    		
 				wizardView.BeginInvoke(handler, args); 
+				return;
 			} 
 			else 
 			{ 
