@@ -751,10 +751,13 @@ namespace ZenlaDex.AtAGlance.Config
         /// <param name="fontSize">The new font size</param>
         private void ChangeFontSize(int fontSize)
         {
-            // There is no guard here. If the selection mixes fonts, SelectionFont is null and this
-            // throws out of the combo box handler.
+            // If the selection mixes fonts, SelectionFont is null and the selection keeps its
+            // fonts.
             Font fCurrent = richTextBoxMessage.SelectionFont;
-            richTextBoxMessage.SelectionFont = new Font(fCurrent.FontFamily, (float)fontSize, fCurrent.Style);
+            if (fCurrent != null)
+            {
+                richTextBoxMessage.SelectionFont = new Font(fCurrent.FontFamily, (float)fontSize, fCurrent.Style);
+            }
             
             // give the rich text focus again so the user can keep typing
             richTextBoxMessage.Focus();
@@ -767,13 +770,13 @@ namespace ZenlaDex.AtAGlance.Config
         private void ApplyFontStyle(FontStyle style)
         {
             // The style is toggled from the selection's current font, for example Bold on bold
-            // text removes Bold. A mixed-font selection gives a null SelectionFont and throws
-            // here.
-            if ((richTextBoxMessage.SelectionFont.Style & style) == 0)
+            // text removes Bold. A mixed-font selection gives a null SelectionFont and keeps its
+            // fonts.
+            if (richTextBoxMessage.SelectionFont != null && (richTextBoxMessage.SelectionFont.Style & style) == 0)
             {
                 AddStyle(style);
             }
-            else
+            else if (richTextBoxMessage.SelectionFont != null)
             {
                 RemoveStyle(style);
             }
