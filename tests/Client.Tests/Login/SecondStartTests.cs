@@ -47,6 +47,44 @@ namespace Client.Tests.Login
             }
         }
 
+        /// <summary>
+        /// A second start handing a patient id and an accession number that holds a quote (P007's DX HAND given the
+        /// accession number A10"08): the running client displays that study.
+        /// </summary>
+        [Fact]
+        public void ASecondStartHandsAStudyWhoseAccessionNumberHoldsAQuoteToTheRunningClient()
+        {
+            using (var login = new GrantedLogin())
+            {
+                string studies = System.IO.Path.Combine(login.DataFolder, "studies.xml");
+                System.Xml.Linq.XDocument data = System.Xml.Linq.XDocument.Load(studies);
+                System.Linq.Enumerable.Single(data.Root.Elements("Study"), s => (string)s.Attribute("study.accession_number") == "A1008").SetAttributeValue("study.accession_number", "A10\"08");
+                data.Save(studies);
+                login.Server.Register("WorkListWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListService), new AppServer.WorkListServiceHandler(new AppServer.DataStore(login.DataFolder)));
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    // The running client, started from a URL, given the study as its remote access gives it what a
+                    // second start hands over.
+                    var first = new ImpaxClientApplication { ApplicationController = controller };
+                    SetState(first, ApplicationConfiguration.ApplicationStates.UrlEprIntegrationState);
+                    var handed = new WorkListContents();
+                    handed.AddPatientIDAndAccessionNumber("P007", "A10\"08");
+                    first.AddToDisplayList(handed, false);
+
+                    var display = DisplayTests.Display(controller);
+                    DisplayTests.PumpUntil(() => display.CurrentPatient != null);
+                    Assert.NotNull(display.CurrentPatient);
+                    Assert.Equal("P007", display.CurrentPatient.ThisPatient.PatientId.PatientId);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
         private static System.Type Type(string name)
         {
             return typeof(ImpaxClientApplication).Assembly.GetType("ZenlaDex.Pacs.Application." + name, true);

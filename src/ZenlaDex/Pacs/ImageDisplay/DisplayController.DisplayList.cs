@@ -473,19 +473,19 @@ namespace ZenlaDex.Pacs.ImageDisplay
             {
                 if (accessionNumber.Length > 0)
                 {
-                    sConstraint.Append("study.accession_number = \"" + accessionNumber + "\"");
+                    sConstraint.Append("study.accession_number = \"" + accessionNumber.Replace("\"", "\"\"") + "\"");
                 }
             }
             else
             {
                 if (id.Length > 0)
                 {
-                    sConstraint.Append(sIDField + " = \"" + id + "\"");
+                    sConstraint.Append(sIDField + " = \"" + id.Replace("\"", "\"\"") + "\"");
                 }
 
                 if (accessionNumber.Length > 0 && openType != StudyOpenTypes.StudyUID)
                 {
-                    sConstraint.Append(" AND study.accession_number = \"" + accessionNumber + "\"");
+                    sConstraint.Append(" AND study.accession_number = \"" + accessionNumber.Replace("\"", "\"\"") + "\"");
                 }
             }
 
@@ -522,7 +522,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
                     if (sConstraint.Length > 0)
                         sConstraint.Append(" OR ");
                     sConstraint.Append("study.study_uid = \"");
-                    sConstraint.Append(id);
+                    sConstraint.Append(id.Replace("\"", "\"\""));
                     sConstraint.Append("\"");
                 }
             }
