@@ -67,7 +67,7 @@ namespace ZenlaDex.SimpleFinder
                 {
                     if (selecteditem.Length > 0)
                     {
-                        constraint = "study_keyword.keywords = \"" + selecteditem + "\"";
+                        constraint = "study_keyword.keywords = \"" + selecteditem.Replace("\"", "\"\"") + "\"";
                     }
                 }
 

@@ -31,6 +31,40 @@ namespace Client.Tests.ListArea
         }
 
         /// <summary>
+        /// A favourite keyword that holds a quote (2" nodule, given to P004's CT CHEST), chosen in the keywords combo: the
+        /// finder finds that study.
+        /// </summary>
+        [Fact]
+        public void AKeywordHoldingAQuoteChosenInTheKeywordsComboFindsItsStudy()
+        {
+            using (var login = new GrantedLogin(AdvancedFinder))
+            {
+                string studies = System.IO.Path.Combine(login.DataFolder, "studies.xml");
+                System.Xml.Linq.XDocument data = System.Xml.Linq.XDocument.Load(studies);
+                data.Root.Elements("Study").Single(s => (string)s.Attribute("study.accession_number") == "A1005").SetAttributeValue("Keywords", "2\" nodule");
+                data.Save(studies);
+                login.Server.Register("WorkListWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.WorkListService), new AppServer.WorkListServiceHandler(new AppServer.DataStore(login.DataFolder)));
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<FinderController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    ZenlaDex.Framework.KeywordsService.Instance.SaveFavoriteKeywordsList(new System.Collections.ArrayList { "2\" nodule" });
+                    var keywords = new KeywordsControl();
+                    keywords.InitializeComboItems();
+                    keywords.Combo.SelectedItem = "2\" nodule";
+
+                    GrantedLogin.RunQuery(finder, () => finder.DoQuery(keywords.Constraint));
+
+                    Assert.Equal("A1005", string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"])));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>
         /// The patient age combo's LR_AGE_BETWEEN...: its dialog's date control given 20 to 40 years, LR_OK, LR_SEARCH: the
         /// studies of patients of those ages at the study (A1005: 36, A1008: 32; A1007, 38, is withheld; the others 44 to 67).
         /// LR_AT_LEAST... given 60 years: A1001 (66), A1002 (65), A1009 (67).
