@@ -209,8 +209,9 @@ namespace ZenlaDex.TextArea
             if (url.IndexOf("[USER_ID]") > -1)
                 url = url.Replace("[USER_ID]", LoginSessionManager.GetDefaultSession().UserId);
 
+            // The login password is not put into a URL (it would reach the page, its logs and the history): the placeholder is left empty.
             if (url.IndexOf("[PASSWORD]") > -1)
-                url = url.Replace("[PASSWORD]", LoginSessionManager.GetDefaultSession().Password);
+                url = url.Replace("[PASSWORD]", "");
 
             // only refresh page if url has been changed
             if (url != lastUrl && webSearch.SearchConfiguration.Enabled)

@@ -59,6 +59,47 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
+        /// A web search tab added to DOE,JOHN's CT HEAD and configured in its dialog with a custom URL that names the user
+        /// and the password: the tab searches with the user's id, but not with the user's login password.
+        /// </summary>
+        [Fact]
+        public void ACustomSearchUrlIsGivenTheUserIdButNotTheLoginPassword()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<WebSearchConfigDialog>().FirstOrDefault();
+                    if (dialog == null) return;
+                    ((ComboBox)typeof(WebSearchConfigDialog).GetField("searchEngineComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).SelectedItem = "LR_CUSTOM";
+                    ((TextBox)typeof(WebSearchConfigDialog).GetField("customText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = "http://intranet.example/search?user=[USER_ID]&password=[PASSWORD]&q=[SEARCH_TERMS]";
+                    typeof(WebSearchConfigDialog).GetMethod("saveButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
+                };
+                try
+                {
+                    controller = login.OpenInClientState();
+                    TextAreaTests.OpenCtStudy(controller);
+                    var studyView = TextAreaTests.All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<StudyView>().Single();
+                    typeof(StudyView).GetMethod("tabControl_NewPressed", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(studyView, new object[] { null, EventArgs.Empty });
+                    var tab = TextAreaTests.All(studyView).OfType<WebTabPage>().Single();
+                    timer.Start();
+                    typeof(WebSearch).GetMethod("configureButton_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(TextAreaTests.All(tab).OfType<WebSearch>().Single(), new object[] { null, EventArgs.Empty });
+                    timer.Stop();
+
+                    Assert.Equal("http://intranet.example/search?user=" + ZenlaDex.Framework.LoginSessionManager.GetDefaultSession().UserId + "&password=&q=ct+head",
+                        typeof(WebTabPage).GetField("lastUrl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tab));
+                }
+                finally
+                {
+                    timer.Dispose();
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>
         /// A web search tab added to DOE,JOHN's CT HEAD (its description as the server's study service gives it the one
         /// given) and configured in its dialog as the user does: Google, the ignore words typed, OK. The URL the tab
         /// searched, and the configuration kept.
