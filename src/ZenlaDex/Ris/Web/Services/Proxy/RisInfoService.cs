@@ -400,9 +400,8 @@ namespace ZenlaDex.Ris.Web.Services.Proxy {
                         vorlevel});
         }
 
-        public void BeginSetVorLevel(int vorlevel, System.AsyncCallback callback, object asyncState) {
-            // The IAsyncResult from BeginInvoke is not handed back from this method.
-            this.BeginInvoke("SetVorLevel", new object[] {
+        public System.IAsyncResult BeginSetVorLevel(int vorlevel, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("SetVorLevel", new object[] {
                         vorlevel}, callback, asyncState);
         }
 
