@@ -613,8 +613,8 @@ namespace ZenlaDex.SimpleFinder
       /// <param name="accessionNumber">The accession number.</param>
       public override void AddToSearchWorkListWithPidAcn(string patientId, string accessionNumber)
       {
-         // Values are placed between double quotes as they are given, with no escaping.
-         string criteria = "patient.patient_id = \"" + patientId + "\" AND study.accession_number = \"" + accessionNumber + "\"";
+         // Values are placed between double quotes, a quote in them doubled.
+         string criteria = "patient.patient_id = \"" + patientId.Replace("\"", "\"\"") + "\" AND study.accession_number = \"" + accessionNumber.Replace("\"", "\"\"") + "\"";
          log.Debug("AddToSearchWorkListWithPidAcn(): adding to worklist with criteria: " + criteria);
          DoQuery(criteria);
       }
@@ -626,7 +626,7 @@ namespace ZenlaDex.SimpleFinder
       /// <param name="accessionNumber"></param>
       public override void AddToSearchWorkListWithGlobalPidAcn(string globalPatientId, string accessionNumber)
       {
-         string criteria = "patient.global_patient_id = \"" + globalPatientId + "\" AND study.accession_number = \"" + accessionNumber + "\"";
+         string criteria = "patient.global_patient_id = \"" + globalPatientId.Replace("\"", "\"\"") + "\" AND study.accession_number = \"" + accessionNumber.Replace("\"", "\"\"") + "\"";
          log.Debug("AddToSearchWorkListWithGlobalPidAcn(): adding to worklist with criteria: " + criteria);
          DoQuery(criteria);
       }
@@ -637,7 +637,7 @@ namespace ZenlaDex.SimpleFinder
       /// <param name="accessionNumber">The accession number.</param>
       public override void AddToSearchWorkListWithAcn(string accessionNumber)
       {
-         string criteria = "study.accession_number = \"" + accessionNumber + "\"";
+         string criteria = "study.accession_number = \"" + accessionNumber.Replace("\"", "\"\"") + "\"";
          log.Debug("AddToSearchWorkListWithAcn(): adding to worklist with criteria: " + criteria);
          DoQuery(criteria);
       }
@@ -649,7 +649,7 @@ namespace ZenlaDex.SimpleFinder
       /// <param name="studyUid">The study uid.</param>
       public override void AddToSearchWorkListWithStudyUid(string studyUid)
       {
-         string criteria = "study.study_uid = \"" + studyUid + "\"";
+         string criteria = "study.study_uid = \"" + studyUid.Replace("\"", "\"\"") + "\"";
          log.Debug("AddToSearchWorkListWithStudyUid(): adding to worklist with criteria: " + criteria);
          DoQuery(criteria);
       }
