@@ -431,6 +431,34 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
+        /// The patient bar's form (its view) finds each of its fields' definitions by the definition's Id, the key its
+        /// definitions are looked up by.
+        /// </summary>
+        [Fact]
+        public void ThePatientBarsFormFindsEachFieldsDefinitionByItsId()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+                    var patientBar = All(ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView).OfType<PatientInfoBarView>().Single();
+                    var fields = All(patientBar).OfType<Quatenex.FentaRa.ConfigurableGui.Core.Interfaces.IWrapper>()
+                        .Where(w => w.WrappedControl is ZenlaDex.TextArea.FormViewer.Controls.NameValueControl).ToList();
+
+                    Assert.NotEmpty(fields);
+                    Assert.All(fields, f => Assert.Same(f.ControlDefinition, f.ParentWrapper.View.ControlDefinitions[f.ControlDefinition.Id]));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>
         /// The highlights' Configure... (its header's context menu): a field ticked in the view configuration dialog
         /// gets its control in the highlights.
         /// </summary>

@@ -5,15 +5,15 @@ using Quatenex.FentaRa.ConfigurableGui.View.Interfaces;
 namespace Quatenex.FentaRa.ConfigurableGui.View
 {
     /// <summary>
-    /// Plain list of control definitions, looked up by their type string.
+    /// Plain list of control definitions, looked up by their id string.
     /// </summary>
     public class ControlDefinitionCollection : CollectionBase, IControlDefinitionCollection
     {
         /// <summary>
-        /// Returns the first definition whose Type equals the argument exactly, or null. Duplicate
-        /// types are allowed, and later ones cannot be reached through this lookup.
+        /// Returns the first definition whose Id equals the argument exactly, or null. Duplicate
+        /// ids are allowed, and later ones cannot be reached through this lookup.
         /// </summary>
-        public IControlDefinition this[String type]
+        public IControlDefinition this[String id]
         {
             get
             {
@@ -21,7 +21,7 @@ namespace Quatenex.FentaRa.ConfigurableGui.View
                 // implementation makes this lookup throw InvalidCastException.
                 foreach (ControlDefinition item in this.InnerList)
                 {
-                    if (item.Type.Equals(type))
+                    if (item.Id.Equals(id))
                     {
                         return item;
                     }
