@@ -123,6 +123,7 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls.XPander
                   xPander.maximizeXpander   -= new XPander.MaximizeXPander(this.xPanderToAdd_maximizeXpander);
                   xPander.minimizeXpander   -= new XPander.MinimizeXPander(this.xPanderToAdd_minimizeXpander);
                   xPander.XPanderWantsToClose -= new XPander.XPanderWantsToCloseHandler(this.xPanderToAdd_XPanderWantsToClose);
+                  xPander.ChildControlChanged -= childControlChangedHandler;
                }
             }
          }
@@ -326,6 +327,7 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls.XPander
          xPanderToAdd.maximizeXpander += new XPander.MaximizeXPander(xPanderToAdd_maximizeXpander);
          xPanderToAdd.minimizeXpander += new XPander.MinimizeXPander(xPanderToAdd_minimizeXpander);
          xPanderToAdd.XPanderWantsToClose += new XPander.XPanderWantsToCloseHandler(xPanderToAdd_XPanderWantsToClose);
+         xPanderToAdd.ChildControlChanged += childControlChangedHandler;
 
          // Add the xpander to the collection
          this.xpanders.Add( xPanderToAdd);
@@ -352,6 +354,7 @@ namespace Quatenex.FentaRa.UI.WinForms.CooperControls.XPander
          xpanderToRemove.maximizeXpander  -= new XPander.MaximizeXPander(xPanderToAdd_maximizeXpander);
          xpanderToRemove.minimizeXpander  -= new XPander.MinimizeXPander(xPanderToAdd_minimizeXpander);
          xpanderToRemove.XPanderWantsToClose -= new XPander.XPanderWantsToCloseHandler(xPanderToAdd_XPanderWantsToClose);
+         xpanderToRemove.ChildControlChanged -= childControlChangedHandler;
          return this.xpanders.Remove( xpanderToRemove);
       }
       #endregion
