@@ -14,7 +14,6 @@ using System.Threading;
 using ZenlaDex.Framework;
 using ZenlaDex.Pacs.Framework;
 using ZenlaDex.Security.Client;
-using ZenlaDex.User.Security.Data;
 using ZenlaDex.TextArea.Services.Shared.Context;
 using log4net;
 
@@ -130,7 +129,7 @@ namespace Quatenex.Services.Shared
                 // The ticket is checked with the server before the context is deserialized, so
                 // only a caller holding a valid ticket gets its data read.
                 loginSession.LoginWithTicket(ticketId, ticket);
-                if (loginSession.LoginResult == null || loginSession.LoginResult.Status != AuthenticationStatus.Success)
+                if (!loginSession.IsValid())
                 {
                     return false;
                 }

@@ -772,13 +772,16 @@ namespace ZenlaDex.AtAGlance.Config
             // The style is toggled from the selection's current font, for example Bold on bold
             // text removes Bold. A mixed-font selection gives a null SelectionFont and keeps its
             // fonts.
-            if (richTextBoxMessage.SelectionFont != null && (richTextBoxMessage.SelectionFont.Style & style) == 0)
+            if (richTextBoxMessage.SelectionFont != null)
             {
-                AddStyle(style);
-            }
-            else if (richTextBoxMessage.SelectionFont != null)
-            {
-                RemoveStyle(style);
+                if ((richTextBoxMessage.SelectionFont.Style & style) == 0)
+                {
+                    AddStyle(style);
+                }
+                else
+                {
+                    RemoveStyle(style);
+                }
             }
             
             // give the rich text focus again so the user can keep typing
