@@ -368,10 +368,8 @@ namespace ZenlaDex.Enterprise
                         {
                             log.Error("execute(): PerformQuery method on command has thrown an exception.", e);
                             command.Status = CommandStatus.FAILED;
-                            // Only the exception path gives the connection back here; on a false
-                            // return the count is reduced later by the QueryComplete call in
-                            // executeFromQueue.
-                            connectionCount--;                                                        
+                            // As on a false return, the connection is given back by the
+                            // QueryComplete call in executeFromQueue.
                             return ExecuteStatus.INITIATION_FAILED;
                         }
                     }
