@@ -11,7 +11,7 @@ namespace Interactive
         public static extern SmApiReturnResult SMAttach(string pcszHostName, int lHostType, string pcszLogFile, string pcszAppDesc, out int phSpeechMagic, int lReserved);
 
         [DllImport("SmApi.dll", CharSet = CharSet.Ansi)]
-        public static extern SmApiReturnResult SMGetLastConflictInfo(int phSpeechMagic, out string conflictInfo, out long conflictInfoBufferSize, int lReserved);
+        public static extern SmApiReturnResult SMGetLastConflictInfo(int phSpeechMagic, System.Text.StringBuilder conflictInfo, out long conflictInfoBufferSize, int lReserved);
 
         [DllImport("SmApi.dll", CharSet = CharSet.Ansi)]
         public static extern SmApiReturnResult SMDetach(int hSpeechMagic, int lReserved);
