@@ -50,7 +50,7 @@ namespace ZenlaDex.TextArea
 		//+ args - [I/-] command line arguments (-1 logs; -2 patid; -3 reportid; -4 ridx; -5 ix; -6 iy; -7 iz; -8 modality; -9 bodypart; -10 studydescription; -11 seriesdescription; -12 institution; -13 accessionnumber; -14 seriesnumber; -15 instancenumber; -16 laterality; -17 acquisitiondate; -18 acquisitiontime)
 		//+	Output parameters: 
 		//+	Return value	: SUCCESS, FAILURE
-		[DllImport("qdlink.dll")] internal static extern int QDLINK_FIND_APP_PATH(int type, string path, string args);
+		[DllImport("qdlink.dll")] internal static extern int QDLINK_FIND_APP_PATH(int type, System.Text.StringBuilder path, string args);
 
 		//+	Function		: QDLINK_AddExecutable()
 		//+	Description		: Registers currently running application by the task manager handle (HWND) with QD

@@ -52,7 +52,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 		        QDlink.QDLINK_SETIMPAXCONNECTPARAM(PostStudyModel.SpeechDatabaseName, PostStudyModel.SpeechLoginName);
 
 		        //refister the application with QDLink to get an externalID          
-		        applicationId = QDlink.QDLINK_FIND_APP_PATH(0, "ATextGen.exe", string.Empty);
+		        applicationId = QDlink.QDLINK_FIND_APP_PATH(0, new StringBuilder("ATextGen.exe", 260), string.Empty);
 		        // -1 from the lookup means ATextGen is not registered, so it is added now.
 		        if (applicationId == -1)
 		        {
