@@ -103,12 +103,12 @@ namespace ZenlaDex.DirectoryServices.Linq
             switch( methodName )
             {
                 case "Where":
-                    objQuery.WhereClause = lambda;
-                    result = (LdapQuery<TElement>)objQuery;
+                    result = new LdapQuery<TElement>( objQuery );
+                    result.WhereClause = objQuery.WhereClause == null ? lambda : Expression.Lambda( Expression.AndAlso( objQuery.WhereClause.Body, Expression.Invoke( lambda, objQuery.WhereClause.Parameters ) ), objQuery.WhereClause.Parameters );
                     break;
                 case "OrderBy":
-                    objQuery.OrderByClause = lambda;
-                    result = (LdapQuery<TElement>)objQuery;
+                    result = new LdapQuery<TElement>( objQuery );
+                    result.OrderByClause = lambda;
                     break;
                 case "Select":
                     result = new LdapQuery<TElement>( objQuery );
