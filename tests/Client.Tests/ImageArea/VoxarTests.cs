@@ -63,5 +63,51 @@ namespace Client.Tests.ImageArea
                 }
             }
         }
+
+        /// <summary>
+        /// Voxar 3D closed by its user: the session takes it up on the window thread (it re-enables the main form),
+        /// when the client next serves its messages, and not at once on another thread.
+        /// </summary>
+        [Fact]
+        public void Voxar3DClosedByItsUserIsTakenUpOnTheWindowThread()
+        {
+            using (var login = new GrantedLogin())
+            {
+                string voxar = Path.Combine(login.DataFolder, "Voxar3D.exe");
+                File.WriteAllText(voxar, "#!/bin/sh\nexec sleep 60\n");
+                Process.Start("chmod", "+x \"" + voxar + "\"").WaitForExit();
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Voxar\Voxar 3D"))
+                    key.SetValue("V3dPath", voxar);
+                var controller = login.OpenMainWindow();
+                Process process = null;
+                try
+                {
+                    var display = DisplayTests.Display(controller);
+                    DisplayTests.Open(display, DisplayTests.CtWorkListStudies(controller)[0]);
+                    DisplayTests.PumpUntil(() => display.SelectedStudyOnScreen[0] != null);
+                    DisplayTests.FeatureClick(display, (ImageAreaFeature)2430);
+                    object session = Field(typeof(DisplayController).GetField("voxarIntegrationSession", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), "session");
+                    process = (Process)Field(session, "proc");
+
+                    // Voxar 3D closed while the window thread is busy.
+                    process.Kill();
+                    System.Threading.Thread.Sleep(2000);
+                    Assert.Equal("Running", Field(session, "sessionStatus").ToString());
+                    Assert.True(DisplayTests.PumpUntil(() => Field(session, "sessionStatus").ToString() == "NotRunning"));
+                    Assert.Null(Field(session, "pacsIntegration"));
+                }
+                finally
+                {
+                    if (process != null && !process.HasExited)
+                    {
+                        process.Kill();
+                        process.WaitForExit();
+                    }
+                    Registry.LocalMachine.DeleteSubKeyTree(@"Software\Voxar", false);
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
     }
 }

@@ -348,7 +348,8 @@ namespace ZenlaDex.Pacs.VoxarIntegration
             proc.StartInfo.FileName = voxarSettings.Voxar3dPath;
             proc.StartInfo.Arguments = voxarSettings.Voxar3dCmdLine;
             // Exited is only raised when EnableRaisingEvents is true; V3dProcExited then resets
-            // all session state.
+            // all session state, on the main form's thread.
+            proc.SynchronizingObject = mainForm;
             proc.Exited += V3dProcExited;
             proc.EnableRaisingEvents = true;
 
@@ -432,8 +433,10 @@ namespace ZenlaDex.Pacs.VoxarIntegration
         // Called only once - when Voxar 3D process terminates
         private void V3dProcExited(object sender, EventArgs e)
         {
-            // Runs on a thread-pool thread when the process exits, and resets every field that a
-            // later StartSession relies on.
+            // Runs on the main form's thread after the process exits, and resets every field that
+            // a later StartSession relies on, unless a later session has replaced the process.
+            if (sender != proc)
+                return;
             mainForm.Enabled = true;
             pacsIntegration = null;
             imageImporter = null;
