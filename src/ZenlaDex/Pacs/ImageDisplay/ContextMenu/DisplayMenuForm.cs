@@ -349,7 +349,8 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
             }
             else
             {
-                timer.Stop();
+                // ShutDown hides the form after it has released the timer.
+                timer?.Stop();
                 bounds.Clear();
                 DisplayController.toolWindow_VisibleChanged(sender, e);
             }
