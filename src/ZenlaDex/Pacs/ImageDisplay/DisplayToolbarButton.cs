@@ -483,10 +483,10 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				m_featureState.FeatureStateChange -= stateChangeHandler;
 
 			// cut back memory area
-			if (Image != null)
+			if (Image != null && Image != m_featureInfo.ButtonImage)
 			{
-				// Disposes the image still assigned to the button; the property keeps referencing
-				// it.
+				// Disposes the faded image the button made for itself; the feature's own image is
+				// shared with other buttons and states. The property keeps referencing it.
 				Image.Dispose();
 			}
 
