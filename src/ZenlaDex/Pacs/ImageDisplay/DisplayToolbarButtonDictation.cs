@@ -303,8 +303,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
                 }
 
                 // A new_study for the same patient that is not in the list also needs an update;
-                // this line assumes the context study is set.
-                return (m_contextStudy.PatientId.Equals(study.PatientId) && status == PacsStudyStatus.New);   // ...real new study, not in our DB yet
+                // a button with no context study has no patient to compare.
+                return (m_contextStudy != null && m_contextStudy.PatientId.Equals(study.PatientId) && status == PacsStudyStatus.New);   // ...real new study, not in our DB yet
             }
         }
         /// <summary>
@@ -322,7 +322,7 @@ namespace ZenlaDex.Pacs.ImageDisplay
 
             // The menu list is refreshed only for new studies, where several studies may be
             // dictated together.
-            if (ContextStudy.Status == PacsStudyStatus.New)
+            if (ContextStudy?.Status == PacsStudyStatus.New)
             {
                 lock (m_availableStudies)
                 {
@@ -566,8 +566,8 @@ namespace ZenlaDex.Pacs.ImageDisplay
         private void UpdateFeatureState()
         {
             // If you are not a radiologist, resident or not authorized, don't allow voice editing
-            if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", ContextStudy.GlobalStudyId) ||
-                LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", ContextStudy.GlobalStudyId))
+            if (LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RADIOLOGIST_DICTATE", ContextStudy?.GlobalStudyId) ||
+                LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.RESIDENT_DICTATE", ContextStudy?.GlobalStudyId))
             {
                 // Text area mode enables dictation regardless of dictation system readiness; other
                 // modes depend on it.
