@@ -527,7 +527,7 @@ namespace ZenlaDex.TextArea
                 // A study on CD is read through the CD broker in SetShownStudyUid; all others are
                 // fetched from the data store.
                 Type = study.StudyIsOnCD ? TaskType.StudyToReadFromCD : TaskType.StudyToRead;
-                studyUid = study.GlobalStudyId.StudyUid;
+                studyUid = study.GlobalStudyId != null ? study.GlobalStudyId.StudyUid : "";
                 patientId = study.PatientId;
             }
             else if (workListItem is Report)
