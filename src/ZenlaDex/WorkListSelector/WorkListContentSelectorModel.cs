@@ -213,15 +213,18 @@ namespace ZenlaDex.WorkListSelector
                     switch (destResult.WorkListType)
                     {
                         case WorkListTypes.Scheduled:
+                        case WorkListTypes.ScheduledSignoffList:
                             ProcessScheduledWorklistResult(serviceProxy.EndGetScheduledWorkListMetaDataByGuid(result));
                             break;
 
                         case WorkListTypes.StandardInterpretation:
                         case WorkListTypes.StudyReminder:
+                        case WorkListTypes.InformationToReview:
                             ProcessStandardWorklistResult(serviceProxy.EndGetWorkListMetaDataByGuid(result));
                             break;
 
                         case WorkListTypes.User:
+                        case WorkListTypes.PrefetchList:
                             ProcessUserWorklistResult(serviceProxy.EndGetWorkListMetaDataByGuid(result));
                             break;
 

@@ -98,6 +98,40 @@ namespace Client.Tests.ListArea
             }
         }
 
+        /// <summary>
+        /// The radiologists' scheduled sign-off lists loaded in the background, as the library loads its lists: the loaded
+        /// event gives their round, as a load that waits for it does.
+        /// </summary>
+        [Fact]
+        public void TheScheduledSignOffListsLoadedInTheBackgroundAreGivenAsWhenWaitedFor()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var model = new WorkListContentSelectorModel();
+                    WorklistsLoadedEventArgs loaded = null;
+                    model.workListsLoaded += (sender, args) => loaded = args;
+                    model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.ScheduledSignoffList, false);
+                    Assert.Equal("CT reading round", Assert.Single(loaded.ScheduledWorkLists).WorkListName);
+                    loaded = null;
+
+                    model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.ScheduledSignoffList);
+                    DateTime end = DateTime.Now.AddSeconds(15);
+                    while (loaded == null && DateTime.Now < end)
+                        System.Threading.Thread.Sleep(20);
+
+                    Assert.NotNull(loaded);
+                    Assert.Equal("CT reading round", Assert.Single(loaded.ScheduledWorkLists).WorkListName);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void TheLibraryListsCreatesCopiesAndDeletesTheGroupsScheduledWorkLists()
         {
