@@ -715,7 +715,7 @@ namespace ZenlaDex.SimpleFinder
                         id.AeRef = location.AeRef;
                         id.AeTitle = location.AeTitle;
                         id.ClusterId = location.ClusterId;
-                        queryEvent(this, constraint.ToString(), !this.addToSearchResultsCheck.Checked, null, false, id);
+                        queryEvent(this, lastQuery, !this.addToSearchResultsCheck.Checked, null, false, id);
                      }
                   }
                   else // there is no location supplied, use default behaviour

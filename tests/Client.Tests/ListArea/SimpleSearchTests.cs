@@ -102,6 +102,40 @@ namespace Client.Tests.ListArea
             }
         }
 
+        /// <summary>
+        /// At the Second archive, P005 typed and searched: its CT SPINE (B2001). The patient id then typed over with P999
+        /// and not searched, the finder refreshed: the search made runs again there, and B2001 stays.
+        /// </summary>
+        [Fact]
+        public void ARefreshAtTheRemoteArchiveRunsTheSearchMadeNotTheCriteriaTypedSince()
+        {
+            using (var login = new GrantedLogin(AdvancedFinder))
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var finder = Assert.IsType<FinderController>(GrantedLogin.ListArea(controller).WorkLists[0]);
+                    var view = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => x.Controls.OfType<FinderView>()).Single();
+                    var archive = view.Controls.Find("locationsPanelContents", true).Single().Controls.OfType<System.Windows.Forms.RadioButton>().Single(b => b.Text == "Second archive");
+                    archive.Checked = true;
+                    archive.PerformClick();
+                    var patientId = CreateWorkListTests.All<PatientIdControl>(view).Single();
+                    patientId.Text = "P005";
+                    GrantedLogin.RunQuery(finder, CreateWorkListTests.Find<System.Windows.Forms.Button>(view, "searchButton").PerformClick);
+                    Assert.Equal("B2001", string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"])));
+
+                    patientId.Text = "P999";
+                    GrantedLogin.RunQuery(finder, finder.RefreshQuery);
+
+                    Assert.Equal("B2001", string.Join(" ", finder.GetCurrentDataItems().Cast<PacsStudy>().Select(s => (string)s.ColumnData["study.accession_number"])));
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void AnEmptySearchAsksForCriteriaAndRunsNoQuery()
         {
