@@ -615,7 +615,7 @@ namespace ZenlaDex.TeachingFile
                 this.patientHistoryText.Text = patientDetails["PATIENT_HISTORY"].ToString();
                 this.reasonForStudyDetails.Text = patientDetails["REASON_FOR_STUDY"].ToString();
                 this.toolTip.SetToolTip(reasonForStudyDetails, reasonForStudyDetails.Text);
-                this.studyCommentsText.Text = patientDetails["STUDY_DESCRIPTION"].ToString();
+                this.studyCommentsText.Text = patientDetails["STUDY_COMMENTS"].ToString();
             }
             else
             {

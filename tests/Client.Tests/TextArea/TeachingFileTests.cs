@@ -537,6 +537,43 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
+        /// CT HEAD of Head trauma shown in the browser: the details give its study description, and its study comments box
+        /// the study's comments, of which it has none.
+        /// </summary>
+        [Fact]
+        public void TheDetailsOfATeachingFileItemShowItsStudyCommentsNotItsDescription()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var form = new System.Windows.Forms.Form();
+                var controller = new TeachingFileController { TFFoldersComponentContainer = form };
+                ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                try
+                {
+                    ZenlaDex.Framework.LoginSessionManager.SetAuthorizationContext(new ZenlaDex.User.Web.Services.Proxy.UserWebService(ZenlaDex.Framework.LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences().SelectSingleNode("//authorization").OuterXml);
+                    controller.Initialize();
+                    IntPtr handle = controller.FoldersView.Handle;
+                    controller.LoadDefaultFoldersAndItems();
+                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", flags).GetValue(controller.FoldersView);
+                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "CT HEAD"));
+
+                    tree.SelectedNode = All(tree.Nodes).First(n => n.Text == "CT HEAD");
+                    typeof(TeachingFileView).GetMethod("DisplayTeachingFileDetails", flags).Invoke(controller.FoldersView, new object[] { tree.SelectedNode });
+
+                    Assert.Equal("CT HEAD", ((System.Windows.Forms.Label)typeof(TeachingFileDetailsView).GetField("studyDescriptionDetails", flags).GetValue(controller.DetailsView)).Text);
+                    Assert.Equal("", ((System.Windows.Forms.RichTextBox)typeof(TeachingFileDetailsView).GetField("studyCommentsText", flags).GetValue(controller.DetailsView)).Text);
+                }
+                finally
+                {
+                    controller.ShutDown();
+                    form.Dispose();
+                    ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
+                }
+            }
+        }
+
+        /// <summary>
         /// The browser's first load failed (LR_UNAVAILABLE), then LR_REFRESH of its menu: the folders show under the one
         /// root, in place of the placeholder.
         /// </summary>
