@@ -16,8 +16,8 @@ namespace ZenlaDex.WorkList
            base(metaData, eventAggregator, workListModel, model, view)
         {
            // This list adds no behaviour beyond the base controller; it only marks itself with the
-           // Radiology controller type.
-           WorkListControllerType = WorkListControllerTypes.Radiology;
+           // RIS standard interpretation controller type.
+           WorkListControllerType = WorkListControllerTypes.RisStandardInterpretation;
         }
     }
 }
