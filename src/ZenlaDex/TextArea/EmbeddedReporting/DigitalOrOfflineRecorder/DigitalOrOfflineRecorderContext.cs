@@ -369,11 +369,11 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
 
     public class ForwardState : WaveState
     {
-    /// <summary>
-    /// This state sets its controls once, when the flyweight is built, and not on each entry. A
-    /// later ReadOnly change or selection change is not reflected here.
-    /// </summary>
-    public ForwardState (AbstractContext context) : base (context)
+        public ForwardState (AbstractContext context) : base (context){}
+
+        #region AbstractApplicationState Members
+
+        public override void Enter ()
         {
             Context.DigitalOrOfflineRecorderView.RecordEnabled = !Context.DigitalOrOfflineRecorderModel.ReadOnly;
             Context.DigitalOrOfflineRecorderView.RewindEnabled = true;
@@ -387,11 +387,6 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
             Context.DigitalOrOfflineRecorderView.EraseToEndCheckBoxEnabled = false;
             ManageDeletionButtons();
         }
-
-        #region AbstractApplicationState Members
-
-        public override void Enter (){}
-        //SMELL IGNORE ENTER
 
         public override void Play (PlayEvent @event)
         {
