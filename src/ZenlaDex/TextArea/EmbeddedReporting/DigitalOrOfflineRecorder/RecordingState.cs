@@ -38,8 +38,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
             Context.DigitalOrOfflineRecorderView.MarkEndButtonEnabled = false;
             Context.DigitalOrOfflineRecorderView.DeleteSelectionButtonEnabled = false;
             Context.DigitalOrOfflineRecorderView.UndoDeleteButtonEnabled = false;
-            // The status label is set to Play here, not Recording, while recording is in progress.
-            Context.DigitalOrOfflineRecorderController.StatusLabelState = ControlState.Play;
+            Context.DigitalOrOfflineRecorderController.StatusLabelState = ControlState.Record;
             // Undo of a deletion is not possible once new audio is recorded, so both the model
             // flag and its button are cleared.
             Context.DigitalOrOfflineRecorderModel.UndoDeletePossible = false;
