@@ -93,7 +93,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.EndSessionDialog
                 // standby, since recording was stopped before the dialog was shown. Other modes
                 // are left as they are.
                 wlog.Info("Declined patient change");
-                if (DictationMode.Typed == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode)
+                if ((DictationMode.Online == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode) ||
+                    (DictationMode.Typed == EmbeddedReportingContext.Instance.EmbeddedReportingModel.CurrentDictationMode))
                 {
                     ControllerRegistry.Instance.ReportSpeechController.RecordStandby();
                 }
