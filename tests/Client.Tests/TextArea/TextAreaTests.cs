@@ -501,5 +501,41 @@ namespace Client.Tests.TextArea
                 }
             }
         }
+
+        /// <summary>
+        /// A flag field (a check box) ticked in the highlights configuration, for a study the server gives no such flag:
+        /// its box shows the value as unknown, not as a flag that is off.
+        /// </summary>
+        [Fact]
+        public void AFlagFieldTheStudyHasNoValueForShowsItsBoxIndeterminate()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                try
+                {
+                    controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+                    var textArea = ZenlaDex.TextArea.Views.ViewRegistry.Instance.TextAreaView;
+                    var highlights = All(textArea).OfType<HighlightsView>().Single();
+                    typeof(TextAreaView).GetField("_viewForWhichTheContextMenuIsShown", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(textArea, highlights);
+                    typeof(TextAreaView).GetMethod("OnMenuItemConfigClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(textArea, new object[] { null, EventArgs.Empty });
+                    var dialog = System.Windows.Forms.Application.OpenForms.OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigurationDialog>().Single();
+
+                    var field = All(dialog).OfType<ZenlaDex.TextArea.ViewConfiguration.ViewConfigElement>().First(e => !e.IsGroup && !e.Checked && e.VisInfo != null && e.VisInfo.ControlName == "CheckBoxControl");
+                    var box = (System.Drawing.Rectangle)typeof(ZenlaDex.TextArea.ViewConfiguration.ViewConfigElement).GetProperty("SelectionCheckBoxRectangle", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(field);
+                    typeof(System.Windows.Forms.Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(field,
+                        new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, box.X + 2, box.Y + 2, 0) });
+
+                    var flag = All(highlights).OfType<ZenlaDex.TextArea.FormViewer.Controls.CheckBoxControl>().Single();
+                    dialog.Close();
+                    Assert.Equal(System.Windows.Forms.CheckState.Indeterminate, flag.CheckState);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
     }
 }

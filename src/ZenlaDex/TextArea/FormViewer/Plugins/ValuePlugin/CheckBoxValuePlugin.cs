@@ -214,8 +214,8 @@ namespace ZenlaDex.TextArea.FormViewer.Plugins.ValuePlugin
                         ((CheckBox)_wrappedControl).CheckState = cState;
                         break;
                     default:
-                        ((CheckBox)_wrappedControl).CheckState = cState;
                         ((CheckBox)_wrappedControl).Checked = false;
+                        ((CheckBox)_wrappedControl).CheckState = cState;
                         break;
                 }
             }
