@@ -82,7 +82,7 @@ namespace ZenlaDex.MediaExportClient
         /// Burns every folder in cdsToBurn once per copy, prompting for a blank disc before each
         /// disc after the first. The export server is asked to drop the job only when every copy
         /// finished without a cancel. The recorder stays exclusively locked for the whole run and
-        /// is released once at the end.
+        /// is released once at the end, or by BurnDisc when building a disc image throws.
         /// </summary>
         public void CreateCD(string drive, long jobRef, Uri webServiceUri)
         {
@@ -116,9 +116,12 @@ namespace ZenlaDex.MediaExportClient
                     GenericDialog.GenericDialogResult insertDiscAnswer = GenericDialog.Show(null, LR.GetString("LR_INSERT_BLANK_DISC_AND_CLICK"), LR.GetString("LR_INSERT"), GenericDialog.GenericDialogButtons.OKCancel);
                     if (insertDiscAnswer == GenericDialog.GenericDialogResult.Cancel)
                     {
-                        // Cancelling at this prompt leaves cancelled false, so the run is treated
-                        // as a success and the server job is removed even though fewer copies were
-                        // written.
+                        // Fewer copies than asked for were written, so the job stays on the server.
+                        cancelled = true;
+                        if (onBurnOperationCompleted != null)
+                        {
+                            onBurnOperationCompleted(this, true);
+                        }
                         break;
                     }
                 }
@@ -183,8 +186,8 @@ namespace ZenlaDex.MediaExportClient
                     break;
                 }
             }
-            // Runs on every path after a successful lock, cancelled or not, so the drive is freed
-            // for other programs.
+            // Runs on every path after a successful lock that does not throw, cancelled or not, so
+            // the drive is freed for other programs.
             discRecorder.ReleaseExclusiveAccess();
 
             // Burn was cancelled so there is nothing more to do
@@ -222,7 +225,7 @@ namespace ZenlaDex.MediaExportClient
         /// <summary>
         /// Builds a UDF, Joliet and ISO9660 image of the folder, sized for the media in the drive,
         /// and writes it. Returns false when the write itself fails. Failures while building the
-        /// image are rethrown to the caller.
+        /// image free the drive and are rethrown to the caller.
         /// </summary>
         private bool BurnDisc(IDiscFormat2Data discWriter, DirectoryInfo dir)
         {
@@ -258,6 +261,8 @@ namespace ZenlaDex.MediaExportClient
                     discWriter.Recorder.EjectMedia();
                     GenericDialog.Show(null, LR.GetString("LR_SIZE_OF_DISC_EXCEEDS_MEDIA_CAPACITY"), LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Error);
                 }
+                // The failure ends the run in the caller, so the drive is freed here.
+                discWriter.Recorder.ReleaseExclusiveAccess();
                 throw com;
             }
 

@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using AppServer;
+using ZenlaDex.MediaExportClient;
 using Xunit;
 
 namespace Client.Tests.Export
@@ -74,6 +76,40 @@ namespace Client.Tests.Export
             finally
             {
                 server.Stop();
+            }
+        }
+
+        [Fact]
+        public void CancellingTheBlankDiscForTheSecondCopyEndsTheBurnAsCancelledAndKeepsTheJob()
+        {
+            var mediaExport = new MediaExportServiceHandler(null);
+            string baseUrl;
+            SoapServer server = ExportTestServer.Start(mediaExport, out baseUrl);
+            // The burner's prompt for the next copy's blank disc, answered with Cancel.
+            var closer = new Timer { Interval = 200 };
+            closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close(); };
+            string job = Path.Combine(Path.GetTempPath(), "impax-burn-" + Path.GetRandomFileName());
+            try
+            {
+                string volume = Path.Combine(job, "job", "A0");
+                Directory.CreateDirectory(volume);
+                File.WriteAllText(Path.Combine(volume, "DICOMDIR"), "dicomdir");
+                bool? cancelled = null;
+
+                // Two copies of the one disc, as the burner program runs its writer.
+                var writer = new CDWriter();
+                writer.burnOperationCompleted += (sender, c) => cancelled = c;
+                closer.Start();
+                writer.Burn(Recorder + Path.DirectorySeparatorChar, new[] { new DirectoryInfo(volume) }, 2, 42, new Uri(baseUrl + "AppServer/MediaExportService.asmx"));
+
+                Assert.Equal(true, cancelled);
+                Assert.Empty(mediaExport.RemovedBurnJobs);
+            }
+            finally
+            {
+                closer.Dispose();
+                server.Stop();
+                Directory.Delete(job, true);
             }
         }
     }
