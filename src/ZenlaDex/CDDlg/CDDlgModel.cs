@@ -230,10 +230,10 @@ namespace ZenlaDex.CDDlg
 		}
 
 		/// <summary>
-		/// Sends the job to the export service using the current UI culture. A false result is only
-		/// logged and the caller is not told, though exceptions from the client still propagate.
+		/// Sends the job to the export service using the current UI culture. Returns false when the
+		/// service could not prepare the volumes.
 		/// </summary>
-		public void PrepareLocalVolumes(MediaExportItemIdentifier[] meIds, bool includeViewer, bool includeReports,
+		public bool PrepareLocalVolumes(MediaExportItemIdentifier[] meIds, bool includeViewer, bool includeReports,
                         bool splitPatients, string site, string department, string clinicalContact,
                         string clinicalContactInfo, string technicalContact, string technicalContactInfo,
                         string description, string logoFileName,
@@ -252,7 +252,7 @@ namespace ZenlaDex.CDDlg
 			{
 				log.Error("PrepareLocalVolumes(): error preparing cd");
 			}
-
+			return result;
 		}
 
 		public BurnExportJob[] GetBurnExportJobs()
