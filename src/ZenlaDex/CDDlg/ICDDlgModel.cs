@@ -33,9 +33,9 @@ namespace ZenlaDex.CDDlg
 		MediaExportItemIdentifier[] GetMeIdsFromBurnXML(string theBurnDocument);
 
 		/// <summary>
-		/// Prepares the local burning volumes.
+		/// Prepares the local burning volumes. Returns false when they could not be prepared.
 		/// </summary>
-		void PrepareLocalVolumes( MediaExportItemIdentifier[] meIds, bool includeViewer, bool includeReports, bool splitPatients, string site,string department, string clinicalContact, string clinicalContactInfo, string technicalContact, string technicalContactInfo, string description, string logoFileName,
+		bool PrepareLocalVolumes( MediaExportItemIdentifier[] meIds, bool includeViewer, bool includeReports, bool splitPatients, string site,string department, string clinicalContact, string clinicalContactInfo, string technicalContact, string technicalContactInfo, string description, string logoFileName,
 			int mediaCapacity, string selectedLanguage, string cjkRepresentation);
 
 		/// <summary>
