@@ -195,7 +195,7 @@ namespace ZenlaDex.CDDlg
             get { return mediaExportClient.VolumeDownloadInProgress; }
         }
 
-        public void PrepareLocalVolumes(bool includeViewer, bool includeReports, bool splitPatients, 
+        public bool PrepareLocalVolumes(bool includeViewer, bool includeReports, bool splitPatients, 
             string site, string department, string clinicalContact, string clinicalContactInfo, string technicalContact, 
             string technicalContactInfo, string descrption, string logoFileName, int mediaCapacity, string selectedLanguage, string cjkRepresentation)
         {
@@ -204,11 +204,14 @@ namespace ZenlaDex.CDDlg
             if (meIdsToBurnLocal != null && meIdsToBurnLocal.Length > 0)
             {
                 log.Debug("PrepareLocalVolumes(): preparing local burn job with " + meIdsToBurnLocal.Length + " studies.");
-                model.PrepareLocalVolumes(meIdsToBurnLocal, includeViewer, includeReports, splitPatients, site, department, clinicalContact, clinicalContactInfo,
+                return model.PrepareLocalVolumes(meIdsToBurnLocal, includeViewer, includeReports, splitPatients, site, department, clinicalContact, clinicalContactInfo,
                     technicalContact, technicalContactInfo,  descrption, logoFileName, mediaCapacity, selectedLanguage, cjkRepresentation);
             }
             else
+            {
                 log.Error("PrepareLocalVolumes(): cannot prepare local burn job. Media export id list is empty.");
+                return false;
+            }
         }
 
         public bool DeleteJob(long jobRef)
