@@ -259,7 +259,7 @@ namespace ZenlaDex.CDDlg
 
 			// The capacity comes from the local job manager's media type. Viewer space is not
 			// subtracted here.
-			controller.PrepareLocalVolumes(
+			bool prepared = controller.PrepareLocalVolumes(
 				labellingView.IncludeViewer,
 				labellingView.IncludeReports,
 				true, 
@@ -276,6 +276,13 @@ namespace ZenlaDex.CDDlg
 				labellingView.SelectedCJKRepresentation);
 		
 			this.Cursor = Cursors.Default;
+
+			// A job that could not be prepared is reported, and the user stays on the labelling page.
+			if (!prepared)
+			{
+				GenericDialog.Show(this, LR.GetString("LR_ERROR_OCCURRED"), LR.GetString("LR_ERROR"), GenericDialog.GenericDialogButtons.OK, MessageBoxIcon.Hand);
+				return;
+			}
 
 			// The job list is refreshed and shown only when the local burn tab exists. Otherwise
 			// the user stays on the labelling page.

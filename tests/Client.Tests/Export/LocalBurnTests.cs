@@ -185,5 +185,19 @@ namespace Client.Tests.Export
             Assert.Null(controller.DownloadVolume(jobRef));
             Assert.Contains(ZenlaDex.LanguageResources.LR.GetString("LR_ERROR_DOWNLOADING_VOLUME_FOR_EXPORT"), modal);
         }
+
+        [Fact]
+        public void AStudyTheServerCannotPrepareGetsAnErrorAndTheLabellingPageStays()
+        {
+            // Study 1 of data/studies.xml: the server's DICOM store holds none of its objects, so it makes no job.
+            CDDlgController controller = Dialog("1.2.826.0.1.3680043.2.1.1");
+            object labelling = ExportDialogTests.Field(controller.View, "labellingView");
+            ((CheckBox)ExportDialogTests.Field(labelling, "includeViewerCheckBox")).Checked = false;
+            ((Button)ExportDialogTests.Field(labelling, "prepareButton")).PerformClick();
+
+            Assert.Contains(ZenlaDex.LanguageResources.LR.GetString("LR_ERROR_OCCURRED"), modal);
+            Assert.Equal("labellingPage", ((Crownwood.DotNetMagic.Controls.TabControl)ExportDialogTests.Field(controller.View, "burnTab")).SelectedTab.Name);
+            Assert.Empty(controller.GetBurnExportJobs());
+        }
     }
 }
