@@ -58,7 +58,10 @@ namespace ZenlaDex.ConfigArea
 			}
 
 			if (! pciOriginalData.HasChanges())
+			{
+			    IsDirty = false;
 			    return true;
+			}
 
 			try
 			{
@@ -101,6 +104,7 @@ namespace ZenlaDex.ConfigArea
 				// Accepting only after both model calls succeed means a throw in either call
 				// leaves the pending changes in place for a later save.
 				pciOriginalData.AcceptChanges();
+				IsDirty = false;
 
 			    string cacheKey = CACHE_KEY_PRINTER_PRESETS + this.userProfileGUID;
 			    CacheManager cache = CacheManager.GetCacheManager();
@@ -232,6 +236,7 @@ namespace ZenlaDex.ConfigArea
 	    {
 	        // This throws if nothing has been loaded yet, because pciOriginalData is then null.
 	        pciOriginalData.RejectChanges();
+	        IsDirty = false;
             // Update the client cache too.
             UpdatePresetCache();
 	    }
@@ -529,8 +534,7 @@ namespace ZenlaDex.ConfigArea
             UpdatePresetCache();
 
 		    LoadPresetList(userProfileGUID);
-		    // IsDirty is set after the reload request. Nothing shown here ever clears it, not even
-		    // a save or a discard.
+		    // IsDirty is set after the reload request. A save or a discard clears it.
 		    IsDirty = true;
 		}
 

@@ -232,6 +232,36 @@ namespace Client.Tests.ConfigArea
             }
         }
 
+        [Fact]
+        public void APresetEditedAndSavedOnLeavingTheDrawerLeavesNoUnsavedChanges()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    Control drawers;
+                    object details;
+                    var container = RolePresets(controller, out drawers, out details);
+                    Press(Field<PresetListPageView>(container, "presetListView"), "Chest 14x17", "cmdEdit");
+                    var tabs = Field<BaseConfigDetailsTabView>(container, "presetTabView");
+                    tabs.SelectTab("tabPageDensity");
+                    Field<NumericUpDown>(Field<Control>(tabs, "densityView"), "maxDensityNumUpDown").Value = 250;
+                    Field<Button>(Field<Control>(tabs, "densityView"), "cmdSave").PerformClick();
+                    Field<XPander>(drawers, "listXPander").Maximize();
+
+                    Assert.Equal("250", (string)Saved(login).Single().Attribute("DensityMaximum"));
+                    Assert.False(Field<PresetConfigDetailsController>(details, "presetController").IsDirty);
+                    ((ApplicationView)controller.MainWindow).HideConfigArea();
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                    new ZenlaDex.ConfigArea.ServiceAgents.PrinterConfigAgent(new ZenlaDex.Framework.Services.PrinterService()).FakeOnAddPrinterWorkCompleted();
+                }
+            }
+        }
+
         /// <summary>
         /// Mono leaves out a caption that does not fit its button: the inside of the button is then all its back colour.
         /// </summary>
