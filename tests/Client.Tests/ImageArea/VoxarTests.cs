@@ -20,7 +20,9 @@ namespace Client.Tests.ImageArea
         /// <summary>
         /// The 3D button (the server's display configuration names it with the 3D right) starts Voxar 3D where its
         /// installation says (the stand-in: a program that runs until it is closed), connects to its integration
-        /// object and has it load the images selected in the viewer.
+        /// object and has it load the images selected in the viewer. Voxar 3D closed by its user: the session takes it up
+        /// on the window thread (it re-enables the main form), when the client next serves its messages, and not at once
+        /// on another thread.
         /// </summary>
         [Fact]
         public void The3DButtonStartsVoxar3DAndLoadsTheSelectedImagesIntoIt()
@@ -48,46 +50,6 @@ namespace Client.Tests.ImageArea
                     Assert.False(process.HasExited);
                     var voxar3D = (PVVISUALLib.PvPacsIntegrationClass)Field(session, "pacsIntegration");
                     Assert.Equal(new[] { study.GlobalStudyId.StudyUid }, voxar3D.LoadedImageUids);
-                }
-                finally
-                {
-                    // Voxar 3D closed by its user.
-                    if (process != null && !process.HasExited)
-                    {
-                        process.Kill();
-                        process.WaitForExit();
-                    }
-                    Registry.LocalMachine.DeleteSubKeyTree(@"Software\Voxar", false);
-                    controller.MainWindow.Close();
-                    controller.ShutDown();
-                }
-            }
-        }
-
-        /// <summary>
-        /// Voxar 3D closed by its user: the session takes it up on the window thread (it re-enables the main form),
-        /// when the client next serves its messages, and not at once on another thread.
-        /// </summary>
-        [Fact]
-        public void Voxar3DClosedByItsUserIsTakenUpOnTheWindowThread()
-        {
-            using (var login = new GrantedLogin())
-            {
-                string voxar = Path.Combine(login.DataFolder, "Voxar3D.exe");
-                File.WriteAllText(voxar, "#!/bin/sh\nexec sleep 60\n");
-                Process.Start("chmod", "+x \"" + voxar + "\"").WaitForExit();
-                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Voxar\Voxar 3D"))
-                    key.SetValue("V3dPath", voxar);
-                var controller = login.OpenMainWindow();
-                Process process = null;
-                try
-                {
-                    var display = DisplayTests.Display(controller);
-                    DisplayTests.Open(display, DisplayTests.CtWorkListStudies(controller)[0]);
-                    DisplayTests.PumpUntil(() => display.SelectedStudyOnScreen[0] != null);
-                    DisplayTests.FeatureClick(display, (ImageAreaFeature)2430);
-                    object session = Field(typeof(DisplayController).GetField("voxarIntegrationSession", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null), "session");
-                    process = (Process)Field(session, "proc");
 
                     // Voxar 3D closed while the window thread is busy.
                     process.Kill();
@@ -98,6 +60,7 @@ namespace Client.Tests.ImageArea
                 }
                 finally
                 {
+                    // Voxar 3D closed by its user.
                     if (process != null && !process.HasExited)
                     {
                         process.Kill();

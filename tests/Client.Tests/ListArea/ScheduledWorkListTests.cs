@@ -118,11 +118,8 @@ namespace Client.Tests.ListArea
                     loaded = null;
 
                     model.LoadWorkListsBySecurityIDs(new ArrayList { "radiologists" }, WorkListTypes.ScheduledSignoffList);
-                    DateTime end = DateTime.Now.AddSeconds(15);
-                    while (loaded == null && DateTime.Now < end)
-                        System.Threading.Thread.Sleep(20);
 
-                    Assert.NotNull(loaded);
+                    Assert.True(Client.Tests.ImageArea.DisplayTests.PumpUntil(() => loaded != null, 15000));
                     Assert.Equal("CT reading round", Assert.Single(loaded.ScheduledWorkLists).WorkListName);
                 }
                 finally

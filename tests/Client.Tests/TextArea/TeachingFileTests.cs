@@ -478,8 +478,10 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
-        /// Head trauma holds CT HEAD, commented "Epidural", and a second item of the study whose comments are empty. The
-        /// second item shown after the first shows no comment, and saved, it is kept without the first one's comment.
+        /// Head trauma holds CT HEAD, commented "Epidural", and a second item of the study whose comments are empty. CT HEAD
+        /// shown: the details give its study description, and its study comments box the study's comments, of which it
+        /// has none. The second item shown after the first shows no comment, and saved, it is kept without the first one's
+        /// comment.
         /// </summary>
         [Fact]
         public void AnItemWithoutCommentsShownAfterACommentedOneShowsAndKeepsNoComment()
@@ -519,6 +521,8 @@ namespace Client.Tests.TextArea
 
                     show("CT HEAD");
                     Assert.Equal("Epidural", box.Text);
+                    Assert.Equal("CT HEAD", ((System.Windows.Forms.Label)typeof(TeachingFileDetailsView).GetField("studyDescriptionDetails", flags).GetValue(controller.DetailsView)).Text);
+                    Assert.Equal("", ((System.Windows.Forms.RichTextBox)typeof(TeachingFileDetailsView).GetField("studyCommentsText", flags).GetValue(controller.DetailsView)).Text);
                     show("CT HEAD follow-up");
                     Assert.Equal("", box.Text);
                     controller.CommentsView.Save();
@@ -526,43 +530,6 @@ namespace Client.Tests.TextArea
                         .ToDictionary(e => e.Elements().Single(v => v.Name.LocalName == "ITEM_NAME").Value, e => e.Elements().Single(v => v.Name.LocalName == "ITEM_COMMENTS").Value);
                     Assert.DoesNotContain("Epidural", rows["CT HEAD follow-up"]);
                     Assert.Contains("Epidural", rows["CT HEAD"]);
-                }
-                finally
-                {
-                    controller.ShutDown();
-                    form.Dispose();
-                    ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
-                }
-            }
-        }
-
-        /// <summary>
-        /// CT HEAD of Head trauma shown in the browser: the details give its study description, and its study comments box
-        /// the study's comments, of which it has none.
-        /// </summary>
-        [Fact]
-        public void TheDetailsOfATeachingFileItemShowItsStudyCommentsNotItsDescription()
-        {
-            using (var login = new GrantedLogin())
-            {
-                var form = new System.Windows.Forms.Form();
-                var controller = new TeachingFileController { TFFoldersComponentContainer = form };
-                ZenlaDex.Pacs.Framework.PacsStudyCache.GetInstance().QueryStudyInterface = null;
-                try
-                {
-                    ZenlaDex.Framework.LoginSessionManager.SetAuthorizationContext(new ZenlaDex.User.Web.Services.Proxy.UserWebService(ZenlaDex.Framework.LoginSessionManager.GetDefaultSession()) { Url = login.Prefix + "AppServer/UserWebService.asmx" }.GetPreferences().SelectSingleNode("//authorization").OuterXml);
-                    controller.Initialize();
-                    IntPtr handle = controller.FoldersView.Handle;
-                    controller.LoadDefaultFoldersAndItems();
-                    var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-                    var tree = (System.Windows.Forms.TreeView)typeof(TeachingFileView).GetField("teachingFileFolders", flags).GetValue(controller.FoldersView);
-                    DisplayTests.PumpUntil(() => All(tree.Nodes).Any(n => n.Text == "CT HEAD"));
-
-                    tree.SelectedNode = All(tree.Nodes).First(n => n.Text == "CT HEAD");
-                    typeof(TeachingFileView).GetMethod("DisplayTeachingFileDetails", flags).Invoke(controller.FoldersView, new object[] { tree.SelectedNode });
-
-                    Assert.Equal("CT HEAD", ((System.Windows.Forms.Label)typeof(TeachingFileDetailsView).GetField("studyDescriptionDetails", flags).GetValue(controller.DetailsView)).Text);
-                    Assert.Equal("", ((System.Windows.Forms.RichTextBox)typeof(TeachingFileDetailsView).GetField("studyCommentsText", flags).GetValue(controller.DetailsView)).Text);
                 }
                 finally
                 {
