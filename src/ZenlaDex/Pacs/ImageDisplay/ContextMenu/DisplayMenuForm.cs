@@ -1737,16 +1737,19 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
         {
             isImageOnCD = false;
             // A missing study reference or one of zero or below is treated as an image from CD:
-            // key image, teaching file, transmit and worklist are turned off and the method
-            // returns early. Export, scope and separator keep whatever values they had from the
-            // last call, so their flags can be stale here.
+            // export, key image, teaching file, transmit, worklist and delete are turned off, scope
+            // and separator follow Pinned as below, and the method returns early.
             if (Gsid == null || Gsid.StudyRef <= 0)
             {
                 isImageOnCD = true;
+                ExportStripAvailable = false;
                 KeyImageStripAvailable = false;
                 TeachingFileStripAvailable = false;
                 TransmitStripAvailable = false;
                 WorklistStripAvailable = false;
+                ScopeToolStripAvailable = !Pinned;
+                SeparatorStripAvailable = !Pinned;
+                DeleteFeatureAvailable = false;
                 return;
             }
             PacsStudy pacsStudy = PacsStudyCache.GetInstance().GetPacsStudy(Gsid);
