@@ -406,19 +406,19 @@ namespace ZenlaDex.Pacs.ImageDisplay
 				}
 			}
 
-			// With no listed studies nothing is sorted and no state change is raised, so listeners
-			// keep their old view of an empty menu.
+			// With no listed studies nothing is sorted; the state change is raised either way, so
+			// listeners drop a selection of an earlier context.
 			if (checkedListBoxStudiesNew.Items.Count > 0)
 			{
 				checkedListBoxStudiesNew.SortStudies();
 				// The context study is always disabled, so it cannot be checked alongside the
 				// others.
 				checkedListBoxStudiesNew.EnableStudy(m_studyContext, false);
+			}
 
-				if (stateChangedEvent != null)
-				{
-					stateChangedEvent(this);
-				}
+			if (stateChangedEvent != null)
+			{
+				stateChangedEvent(this);
 			}
 		}
 
