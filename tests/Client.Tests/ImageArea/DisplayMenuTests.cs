@@ -74,5 +74,52 @@ namespace Client.Tests.ImageArea
                 }
             }
         }
+
+        /// <summary>
+        /// The menu shown for a study the user may export, then again for an image of no study (one from a CD): it
+        /// offers no export, which was the first study's right.
+        /// </summary>
+        [Fact]
+        public void TheMenuForAnImageOfNoStudyKeepsNoRightOfTheStudyBefore()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    DisplayTests.Open(DisplayTests.Display(controller), DisplayTests.CtWorkListStudies(controller)[0]);
+                    typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(DisplayController.ImageViewer, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 10, 10, 0) });
+                    var menu = Application.OpenForms.OfType<DisplayMenuForm>().Single(f => f.Visible);
+                    Assert.True(menu.ExportStripAvailable);
+
+                    menu.Gsid = null;
+                    menu.ShowMenu();
+                    Assert.False(menu.ExportStripAvailable);
+                }
+                finally
+                {
+                    controller.MainWindow.Close();
+                    controller.ShutDown();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The dictation menu given a context with no study to dictate tells its listener (the dictation button), so the
+        /// button drops the selection of the context before.
+        /// </summary>
+        [Fact]
+        public void TheDictationMenuGivenNoStudyToDictateTellsItsListener()
+        {
+            using (new GrantedLogin())
+            using (var menu = new DisplayToolbarButtonDictationMenu(true))
+            {
+                int told = 0;
+                menu.stateChangedEvent += sender => told++;
+                menu.SetContext(new System.Collections.Generic.List<PacsStudy>());
+                Assert.Equal(1, told);
+            }
+        }
     }
 }
