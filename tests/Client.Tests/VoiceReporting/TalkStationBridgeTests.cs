@@ -91,6 +91,49 @@ namespace Client.Tests.VoiceReporting
             }
         }
 
+        /// <summary>
+        /// On a VA site (worklist numbers carry a 3-character prefix that TalkStation's do not), completing the two studies
+        /// of the worklist loaded in TalkStation completes those two; no bare copy of either is added to them.
+        /// </summary>
+        [Fact]
+        public void OnAVaSiteCompletingTheStudiesLoadedInTalkStationAddsNoBareCopy()
+        {
+            bool loggedOn = false;
+            Controller.LoginCompleteDelegate loginComplete = () => loggedOn = true;
+            Controller.LoginComplete += loginComplete;
+            Controller.ReportingMethod = "Talk";
+            try
+            {
+                Assert.True(Controller.Initialize());
+                Controller.Logon("anna", "secret");
+                ServerMessagesTests.WaitFor(() => loggedOn);
+                var talkStation = (CApplicationClass)new CConnectorClass().TSApp;
+                Controller.LoadReport(new ArrayList { "A1001", "A1002" }, new ArrayList { "A1001", "A1002" });
+                ServerMessagesTests.WaitFor(() => talkStation.CountOrders == 2);
+                Controller.VASite = true;
+                Controller.VAStripLength = 3;
+
+                var studies = new[] { "VA-A1001", "VA-A1002" }.Select(accession =>
+                {
+                    var study = new ZenlaDex.Pacs.Framework.PacsStudy();
+                    study.ColumnData["study.accession_number"] = accession;
+                    return study;
+                }).ToList();
+                new ZenlaDex.Pacs.Application.DictationControllers.TalkDictationController(new ZenlaDex.Framework.EventAggregator(), null) { VASite = true, VAStringLength = 3 }
+                    .CompleteDictation(this, studies);
+                Assert.Equal(new[] { "VA-A1001", "VA-A1002" }, studies.Select(s => (string)s.ColumnData["study.accession_number"]));
+            }
+            finally
+            {
+                Controller.VASite = false;
+                Controller.VAStripLength = 0;
+                Controller.VACharsStripped = "";
+                Controller.LoginComplete -= loginComplete;
+                Controller.Logoff();
+                Controller.Uninitialize();
+            }
+        }
+
         [Fact]
         public void AStudyATalkStationUserDictatesFromTheDisplayAndSignsInTalkStationIsDictatedAtTheServer()
         {

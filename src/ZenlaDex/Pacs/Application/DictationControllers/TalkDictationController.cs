@@ -516,13 +516,18 @@ namespace ZenlaDex.Pacs.Application.DictationControllers
                     bool exists;
                     // Accessions open in Talk but missing from the worklist are added as bare
                     // studies, so they are completed along with the rest. The first study's
-                    // accession is never added twice.
+                    // accession is never added twice. Worklist numbers are stripped of VA coding
+                    // first, as in the completion loop below.
                     foreach (string taccession in talkAccessions)
                     {
                         exists = false;
                         foreach (PacsStudy workListItem in workListItemList)
                         {
                             string workListAccessionNumber = workListItem.ColumnData["study.accession_number"] as string;
+                            if (Controller.VASite)
+                            {
+                                workListAccessionNumber = Controller.StripVACoding(workListAccessionNumber);
+                            }
                             if (taccession == workListAccessionNumber)
                             {
                                 exists = true;
