@@ -1059,12 +1059,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                 // merged save writes to the parent.
                 TaskData.Instance.UnlockBackgroundReportingServiceReportsAndExams(new []{_model.OriginalReportKey.ToString(),  _model.ReportKey.ToString()});
 
-                if (validationMode == ValidationMode.Full)
+                // An addendum the server refused to save is not merged into the parent.
+                if (validationMode == ValidationMode.Full && !saveResult.Failed)
                 {
                     // Prefers the body read from Word; when that was not read, the body returned
-                    // by SaveAddendum is used.
+                    // by SaveAddendum is used. A merge that failed (null body) fails the sign.
                     var mergedBody = MergeExtendedAddendumInParentReport(reportDetails.ReportBody ?? saveResult.ReportDetailsContainerReportBody);
-                    saveResult = SaveMergedReportOnFullSign(mergedBody);
+                    saveResult = mergedBody != null ? SaveMergedReportOnFullSign(mergedBody) : new SaveResult { Failed = true };
                     // Print or distribution uses the parent report key, since the merged document
                     // lives on the parent.
                     if (!saveResult.Failed)
