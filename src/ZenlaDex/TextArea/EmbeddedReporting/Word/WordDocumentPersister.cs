@@ -116,8 +116,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 
 			try
 			{
-				// Runs inside the try, so a template failure is logged and the save is skipped
-				// without the caller being told.
+				// Runs inside the try, so a template failure is logged, the save is skipped and the
+				// failure is passed on to the caller.
 				WordDocumentPersister.EnsureAttachedTemplate(activeDocument);
 				/* ensure document.Saved is false before we do the save - this is
 				 * because a document that may be being generated may raise the
@@ -146,9 +146,10 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Word
 			}
 			catch (Exception ex)
 			{
-				// Every failure is swallowed here, so callers cannot tell whether the file was
-				// saved or closed.
+				// Every failure is logged and passed on, so callers do not go on as if the file
+				// was saved or closed.
 				log.Error("WordDocumentPersister.Save", ex);
+				throw;
 			}
 		}
 
