@@ -1639,7 +1639,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     string.Format("{0} ({1} MB)", LR.GetString("LR_REPORT_SIZE_EXCEEDED_ERROR"), taskData.RisServerParameters.BlobBufferSizeMax), 
                     LR.GetString("LR_ERROR"), ZenlaDex.Framework.GenericDialog.GenericDialogButtons.OK);
             }
-            else
+            else if (result.resultCode == ReportEditResultCode.OK)
             {
                 ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Approved);
                 if (printAllowed)
@@ -1652,8 +1652,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             PostStudyModel.GetTaskData().ForceRefreshOfShownReportInfo();
             Model.ClearEditStudyReportInfos();
 
-            // Always returns true, whatever the save result.
-            return true;
+            // True only when the server kept the addendum.
+            return result.resultCode == ReportEditResultCode.OK;
         }
 
         public void CancelNewReport(PacsStudyStatus status)
