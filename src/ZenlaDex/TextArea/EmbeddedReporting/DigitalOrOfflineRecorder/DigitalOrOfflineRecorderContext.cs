@@ -409,13 +409,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.DigitalOrOfflineRecorder
             Context.DigitalOrOfflineRecorderController.SMStop();  
         }
 
-        /// <summary>
-        /// Unlike the other states, this call goes out without a ReadOnly check.
-        /// </summary>
         public override void RecordStandby (RecordStandbyEvent @event)
         {
             LogEvent (@event);
-            Context.DigitalOrOfflineRecorderController.SMRecordStandBy ();
+            if (!Context.DigitalOrOfflineRecorderModel.ReadOnly)
+            {
+                Context.DigitalOrOfflineRecorderController.SMRecordStandBy ();
+            }
         }
 
         public override void Rewind (RewindEvent @event)
