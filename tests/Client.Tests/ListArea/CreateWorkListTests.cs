@@ -433,6 +433,50 @@ namespace Client.Tests.ListArea
             }
         }
 
+        [Fact]
+        public void ARuleWhoseDeleteIsDeclinedIsSavedWithItsEditsInThePriorityGroupingRulesEditor()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    // A rule made and saved; Delete answered No, the rule renamed (typed): Save (a delete prompt, if it came again, answered No).
+                    using (OnForm("PriorityGroupingRulesEditorForm", editor =>
+                    {
+                        Find<Button>(editor, "cmdNew").PerformClick();
+                        Find<TextBox>(editor, "txtRuleName").Text = "CT first";
+                        AddCriterion(editor, "LR_MODALITY", "CT");
+                        Find<Button>(editor, "cmdSave").PerformClick();
+                        using (Answer(GenericDialog.GenericDialogResult.No))
+                            Find<Button>(editor, "cmdDelete").PerformClick();
+                        var name = Find<TextBox>(editor, "txtRuleName");
+                        name.Text = "CT on top";
+                        typeof(Control).GetMethod("OnKeyUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(name, new object[] { new KeyEventArgs(Keys.P) });
+                        using (Answer(GenericDialog.GenericDialogResult.No))
+                            Find<Button>(editor, "cmdSave").PerformClick();
+                    }))
+                    using (OnForm("CreateWorklistsViewDialog", dialog =>
+                    {
+                        Find<TabControl>(dialog, "worklistTab").SelectedTab = Find<TabPage>(dialog, "priorityGroupingRulesPage");
+                        Find<Button>(dialog, "cmdEditRules").PerformClick();
+                    }))
+                    using (DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        ((StandardWorklistTabPage)library.Controls.Find("StandardWorklistTabPage", true).Single()).Controls.OfType<Button>().Single(b => b.Text == "LR_NEW").PerformClick();
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent());
+
+                    Assert.Equal("CT on top", new PriorityGroupingRulesModel(ApplicationConfiguration.Current, new AsyncWorkListService()).Rules.Single().Name);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         /// <summary>
         /// The work list library opened; the list of that name chosen in its grid (once the library has listed it), LR_EDIT...
         /// from the grid's menu, the library closed.

@@ -760,8 +760,13 @@ namespace ZenlaDex.CreateWorklists.PriorityGrouping {
       switch (deleteButtonState) {
         case DeleteButtonStates.Delete:
           // The user wants to delete a rule
+          SaveStates previousState = saveState;
           saveState = SaveStates.Delete;
           bool deleted = SaveRule();
+          // A declined delete leaves the next Save to update or insert the rule as before.
+          if (saveState == SaveStates.Delete) {
+            saveState = previousState;
+          }
           // After a delete the first remaining rule is selected. If none are left, a new blank
           // rule is started so the editor is never bound to the deleted one.
           if (deleted && ruleSelector.Rules.Count > 0) {
