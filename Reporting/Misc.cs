@@ -37,9 +37,9 @@ namespace Reporting
 			log._logger.Debug("Find key in string");
 			int iLStart = temp.IndexOf(keyToFind);
 			log._logger.Debug("Key find on index: " + iLStart);
-			// Keeps the text from one character before the key onward. A missing key gives -2 and
-			// Remove throws; a key at 0 gives -1 and also throws.
-			temp = temp.Remove(0, (iLStart - 1));
+			// Keeps the text from one character before the key onward; a key at the start, or no
+			// key, keeps all of it.
+			temp = temp.Remove(0, Math.Max(iLStart - 1, 0));
 			WriteStringToTempFile(temp, tempFile);
 
 			log._logger.Debug("End parse dbchecktool result file");

@@ -947,5 +947,16 @@ namespace Client.Tests.Reporting
                 Assert.IsType<NewTypedReportState>(area.State);
             }
         }
+
+        [Fact]
+        public void ADbCheckToolResultWithItsKeyAtTheStartIsKeptWhole()
+        {
+            string result = Path.GetTempFileName(), kept = Path.GetTempFileName();
+            File.WriteAllText(result, "Table;Rows\nREPORT;3\n");
+
+            new global::Reporting.ClsReport().ParseDbCheckToolResultFile(result, kept, "Table");
+
+            Assert.Equal("Table;Rows\nREPORT;3\n", File.ReadAllText(kept));
+        }
     }
 }
