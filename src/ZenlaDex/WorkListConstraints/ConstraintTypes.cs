@@ -184,7 +184,7 @@ namespace ZenlaDex.WorkListConstraints
                     foreach (var val in this.Rhs)
                     {
                         if (val is string)
-                            sb.AppendFormat("'{0}',", val);
+                            sb.AppendFormat("'{0}',", ((string)val).Replace("'", "''"));
                         else
                             sb.AppendFormat("{0},", val);
                     }

@@ -29,6 +29,14 @@ namespace Client.Tests.Base
         }
 
         [Fact]
+        public void ASelectionQuotesAnApostropheInItsValues()
+        {
+            var selection = new Selection(new Identifier("patient.patient_name"), new System.Collections.ArrayList { "O'Brien", "Smith" });
+
+            Assert.Equal("(patient.patient_name IN ('O''Brien','Smith'))", selection.ToString());
+        }
+
+        [Fact]
         public void EmptyCriteriaGiveNoQuery()
         {
             var content = new QueryContentData { queryData = new[] { new QueryData { queryItemData = new[] { Item("study", "modality", "**") } } } };
