@@ -254,6 +254,8 @@ namespace lanrovel
                 }
             }
             set {
+                if (configuration.AppSettings.Settings["UseNormalFonts"] == null)
+                    configuration.AppSettings.Settings.Add("UseNormalFonts", "");
                 configuration.AppSettings.Settings["UseNormalFonts"].Value = Convert.ToString(value);
                 Save();
             }

@@ -50,6 +50,19 @@ namespace Client.Tests.Framework
         }
 
         [Fact]
+        public void UseNormalFontsIsSavedToAFileThatHadNoSuchSetting()
+        {
+            string file = FreshSettingsFile();
+            File.WriteAllText(file, File.ReadAllText(file).Replace("<add key=\"UseNormalFonts\" value=\"false\" />", ""));
+            ImpaxSettings.PublicConfigFile = file;
+
+            ImpaxSettings.UseNormalFonts = true;
+            ImpaxSettings.PublicConfigFile = file;
+
+            Assert.True(ImpaxSettings.UseNormalFonts);
+        }
+
+        [Fact]
         public void PluginHostLoadsTheEnabledPluginsOfItsSectionWithTheirSettings()
         {
             ImpaxSettings.PublicConfigFile = FreshSettingsFile();
