@@ -1303,8 +1303,11 @@ public class PostStudyView : TextAreaBaseView, IXPanderContent
 
                 if (verifiers != null && verifiers.Length > 0)
                 {
-                    verifierSingle =
-                        verifiers[0].Name.SingleByteName.FirstName + " " + verifiers[0].Name.SingleByteName.LastName;
+                    if (verifiers[0].Name != null && verifiers[0].Name.SingleByteName != null)
+                    {
+                        verifierSingle =
+                            verifiers[0].Name.SingleByteName.FirstName + " " + verifiers[0].Name.SingleByteName.LastName;
+                    }
                 }
                 else
                 {

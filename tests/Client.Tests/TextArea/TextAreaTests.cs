@@ -325,6 +325,45 @@ namespace Client.Tests.TextArea
             }
         }
 
+        /// <summary>
+        /// A1001's report with no reviewer yet (reports.xml: no Reviewer, so the server gives one without a name): its
+        /// report panel's sub-caption is its status's (NL, which the panel does not name).
+        /// </summary>
+        [Fact]
+        public void AReportWithoutAReviewersNameGetsItsReportPanelsSubCaption()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ApplicationController controller = null;
+                var reporting = ZenlaDex.TextArea.EmbeddedReporting.ReportStates.EmbeddedReportingContext.Instance;
+                var editor = reporting.EmbeddedReportingModel;
+                try
+                {
+                    string reports = System.IO.Path.Combine(login.DataFolder, "reports.xml");
+                    var data = System.Xml.Linq.XDocument.Load(reports);
+                    data.Root.Elements("Report").Single(r => (string)r.Attribute("Key") == "1").Attribute("Reviewer").Remove();
+                    data.Save(reports);
+                    controller = login.OpenInClientState();
+                    OpenCtStudy(controller);
+
+                    DisplayTests.PumpUntil(() => TaskData.Instance.ShownReportInfo?.ReportUID == "1");
+                    // without the embedded report editor (no Word on this station; an earlier test may have left one)
+                    editor = reporting.EmbeddedReportingModel;
+                    reporting.EmbeddedReportingModel = null;
+
+                    bool mainRequested, subRequested;
+                    string main, sub;
+                    ZenlaDex.TextArea.Views.ViewRegistry.Instance.PostStudyView.GetXPanderCaptionRequest(out mainRequested, out main, out subRequested, out sub);
+                    Assert.Equal("LR_UNKNOWN_STATUS", sub);
+                }
+                finally
+                {
+                    reporting.EmbeddedReportingModel = editor;
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void TheTextAreaShowsThePatientBarStudyListHighlightsAndTabsOfAStudyOpenedFromAWorkList()
         {
