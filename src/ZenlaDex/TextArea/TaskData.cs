@@ -1407,9 +1407,10 @@ namespace ZenlaDex.TextArea
                     if (ShownOrderInfo.Patient.Id != null)
                     {
                         id = ShownOrderInfo.Patient.Id;
-                        // For a teaching-file patient, the id text is replaced by a linked
-                        // non-teaching-file patient id. If several qualify, the last one in the
-                        // list wins. The domain stays as it was on the teaching-file id.
+                        // For a teaching-file patient, the patient is asked for by a copy of the id
+                        // with the text of a linked non-teaching-file patient id; the order's own id
+                        // stays. If several qualify, the last one in the list wins. The domain stays
+                        // as it was on the teaching-file id.
                         if (IdTypeExtensions.IsATeachingFile(id))
                         {
                             var pat = TaskDataUtil.GetPatientIdentifierObjFromPatientObj(ShownOrderInfo.Patient);
@@ -1418,7 +1419,7 @@ namespace ZenlaDex.TextArea
                             {
                                 if (!linkedPatientId.IsATeachingFilePatient)
                                 {
-                                    id.IdText = linkedPatientId.PatientId;
+                                    id = new IdType { IdText = linkedPatientId.PatientId, IdDomain = id.IdDomain };
                                 }
                             }
                         }

@@ -280,6 +280,36 @@ namespace Client.Tests.TextArea
         }
 
         /// <summary>
+        /// An order of a teaching file patient linked to P001 shown in the text area (which then asks for P001): the order
+        /// keeps its own patient's id.
+        /// </summary>
+        [Fact]
+        public void AShownOrderOfATeachingFilePatientLinkedToAnotherKeepsItsPatientsId()
+        {
+            using (var login = new GrantedLogin())
+            {
+                ZenlaDex.Pacs.Application.ApplicationController controller = null;
+                var linked = new System.Collections.Generic.List<ZenlaDex.Framework.PatientIdentifier> { new ZenlaDex.Framework.PatientIdentifier("TEACHINGFILE7"), new ZenlaDex.Framework.PatientIdentifier("P001") };
+                try
+                {
+                    controller = login.OpenInClientState();
+                    ZenlaDex.Pacs.Framework.PatientLinkManager.Instance.AddPatientLinks(1, linked);
+                    var order = new ZenlaDex.Clinical.Data.OrderInfo { Patient = new ZenlaDex.Clinical.Data.Patient { Id = new ZenlaDex.Clinical.Data.IdType { IdText = "TEACHINGFILE7", IdDomain = "TF" } } };
+
+                    typeof(ZenlaDex.TextArea.TaskData).GetMethod("SetShownOrderInfo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { typeof(ZenlaDex.Clinical.Data.OrderInfo), typeof(bool), typeof(bool) }, null)
+                        .Invoke(ZenlaDex.TextArea.TaskData.Instance, new object[] { order, true, false });
+
+                    Assert.Equal("TEACHINGFILE7", order.Patient.Id.IdText);
+                }
+                finally
+                {
+                    ZenlaDex.Pacs.Framework.PatientLinkManager.Instance.RemovePatientLinks(1, linked);
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        /// <summary>
         /// The text area's teaching file browser: CT HEAD's icon clicked shows its study in the display and marks the item
         /// as shown; its folder renamed then keeps its place in the tree with the item, and the server keeps the name.
         /// </summary>
