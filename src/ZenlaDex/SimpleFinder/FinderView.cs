@@ -1428,7 +1428,7 @@ namespace ZenlaDex.SimpleFinder
         searchButton.Enabled = inSearchLocationInfo.Locations.Count > 0;
         if (searchButton.Enabled)
         {
-          switch (searchLocationInfo.QueryType)
+          switch (inSearchLocationInfo.QueryType)
           {
             case SearchLocationType.CdQuery:
               {

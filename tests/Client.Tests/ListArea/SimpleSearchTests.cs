@@ -136,6 +136,32 @@ namespace Client.Tests.ListArea
             }
         }
 
+        /// <summary>
+        /// A disc drive chosen as the finder's location, then the locations offered updated with an archive chosen:
+        /// the finder's location label names that archive.
+        /// </summary>
+        [Fact]
+        public void TheLocationsOfferedUpdatedAfterADiscWasChosenLabelTheChosenArchive()
+        {
+            using (var login = new GrantedLogin(AdvancedFinder))
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    var view = ((ZenlaDex.Pacs.Application.ApplicationView)controller.MainWindow).ListAreaPanel.Controls.Cast<System.Windows.Forms.Control>().SelectMany(x => x.Controls.OfType<FinderView>()).Single();
+                    view.searchLocationsChanged(new ZenlaDex.SearchLocations.SearchLocationInfo { SetQueryType = ZenlaDex.SearchLocations.SearchLocationType.CdQuery, CdDrive = new ZenlaDex.SearchLocations.SearchLocationKey(null, "/media/cdrom") });
+
+                    view.searchLocationsUpdated(null, new ZenlaDex.SearchLocations.SearchLocationInfo { SetQueryType = ZenlaDex.SearchLocations.SearchLocationType.PacsQuery, PacsLocations = new System.Collections.ArrayList { new ZenlaDex.Pacs.Data.SearchLocationData { Alias = "Second archive" } } });
+
+                    Assert.Equal("LR_LOCATION: Second archive", CreateWorkListTests.Find<System.Windows.Forms.Label>(view, "locationsLabel").Text);
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
         [Fact]
         public void AnEmptySearchAsksForCriteriaAndRunsNoQuery()
         {
