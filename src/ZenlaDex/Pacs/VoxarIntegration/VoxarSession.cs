@@ -537,11 +537,13 @@ namespace ZenlaDex.Pacs.VoxarIntegration
             {
                 if (isMismatched)
                 {
-                    // The title is re-read before the warning is added, so the restored title is
-                    // the current one rather than an older cached one.
-                    cachedAppTitle = proc.MainWindowTitle;
+                    // The title is re-read before the warning is first added, so the restored
+                    // title is the current one rather than an older cached one; while a mismatch
+                    // is shown the title carries the warning, so the cached one is kept.
+                    if (!currentlyMismatched)
+                        cachedAppTitle = proc.MainWindowTitle;
                     string warningText = LR.GetString("LR_PATIENT_MISMATCH");
-                    SetV3dWindowText(proc.MainWindowTitle + "   " + warningText);
+                    SetV3dWindowText(cachedAppTitle + "   " + warningText);
                 }
                 else
                 {
