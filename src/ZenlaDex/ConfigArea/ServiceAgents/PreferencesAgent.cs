@@ -196,7 +196,8 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
                     return false;
 
                 Type.Store.LocationUri = LocationUri;
-                Type.SetPreferences(forEntityKey, forPreferenceKey, PreferenceData, childDNs);
+                if (!Type.SetPreferences(forEntityKey, forPreferenceKey, PreferenceData, childDNs))
+                    return false;
             }
             catch (ValidationException ex)
             {
