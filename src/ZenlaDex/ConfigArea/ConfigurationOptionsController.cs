@@ -97,9 +97,9 @@ namespace ZenlaDex.ConfigArea
 
         /// <summary>
         /// Writes to the service only when the serialised form differs from what was last fetched.
-        /// Failures are logged, not rethrown.
+        /// Failures are logged, not rethrown, and false is returned for them.
         /// </summary>
-        private void Save()
+        private bool Save()
         {
             log.Debug("Entering Save()");
 
@@ -119,6 +119,7 @@ namespace ZenlaDex.ConfigArea
                     if (!this.agent.SetPreferences(this.entityKey, "EmbeddedWordPreferences", childDNs))
                     {
                         this.agent.PreferenceData = previousData;
+                        return false;
                     }
                 }
             }
@@ -126,7 +127,9 @@ namespace ZenlaDex.ConfigArea
             {
                 log.Error(
                     "Unable to save reporting (" + xml + ") settings for " + this.entityKey + ".  Reason: " + e.Message);
+                return false;
             }
+            return true;
         }
 
         /// <summary>
@@ -443,12 +446,11 @@ namespace ZenlaDex.ConfigArea
         }
 
         /// <summary>
-        /// Always reports success; a failure inside Save is only logged.
+        /// Reports whether Save stored the settings; a failure inside Save is logged and false.
         /// </summary>
         public override bool ValidateAndSave()
         {
-            Save();
-            return true;
+            return Save();
         }
     }
 }

@@ -126,6 +126,35 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void AConfigurationOptionsChangeThePreferencesServiceDoesNotTakeIsNotReportedAsSaved()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenInClientState();
+                try
+                {
+                    RoleWorkLists(controller, Radiologist);
+                    var options = Field<ConfigurationOptionsController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "configurationOptionsController");
+                    ((CheckBox)Find(options.ComponentContainer, "assignToReportingRadiologistCheckbox")).Checked = true;
+                    // The preferences service unreachable (nothing listens on its port), then reached again.
+                    var agent = Field<ZenlaDex.ConfigArea.ServiceAgents.PreferencesAgent>(options, "agent");
+                    System.Uri service = agent.LocationUri;
+                    agent.LocationUri = new System.Uri("http://127.0.0.1:" + FreePort.Get() + "/UserAdminWebService.asmx");
+                    bool saved = options.ValidateAndSave();
+                    bool dirty = options.IsDirty;
+                    agent.LocationUri = service;
+                    Assert.False(saved);
+                    Assert.True(dirty);
+                    Assert.True(options.ValidateAndSave());
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void ARolesStudyCommentsConfigurationLoadsAndItsChangeIsSavedOnLeavingTheConfigArea()
         {
             using (var login = new GrantedLogin())
