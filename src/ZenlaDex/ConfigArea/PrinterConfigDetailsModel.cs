@@ -440,7 +440,7 @@ namespace ZenlaDex.ConfigArea
 
         /// <summary>
         /// Exceptions from the update are written to the console and not rethrown; the caller hears
-        /// of the result only through updatePrinterWorkCompletedEvent.
+        /// of the result only through updatePrinterWorkCompletedEvent, raised with false for them.
         /// </summary>
         public void UpdatePrinter(PrinterConfigInstalledData printerConfigInstalledData)
         {
@@ -457,6 +457,7 @@ namespace ZenlaDex.ConfigArea
                 catch (Exception e)
                 {
                     Console.WriteLine(e.Message);
+                    this.printerConfigAgent_updatePrinterWorkCompletedHandler(this.printerConfigAgent, false, -1L);
                 }
             }
         }

@@ -51,6 +51,23 @@ namespace Client.Tests.ConfigArea
         }
 
         [Fact]
+        public void APrinterUpdateTheServerDoesNotTakeIsReportedAsNotUpdated()
+        {
+            using (var login = new GrantedLogin())
+            {
+                // A printer service that answers none of its calls.
+                login.Server.Register("PrintWebService", typeof(ZenlaDex.Pacs.Web.Services.Proxy.PrinterService), new object());
+                var model = new PrinterConfigDetailsModel();
+                model.Initialize();
+                var reported = new List<bool>();
+                model.updatePrinterWorkCompletedEvent += (sender, updated, printerRef) => reported.Add(updated);
+                model.UpdatePrinter(new PrinterConfigInstalledData());
+                model.ShutDown();
+                Assert.Equal(new[] { false }, reported);
+            }
+        }
+
+        [Fact]
         public void APrinterAddedThroughTheWizardIsKeptByTheServerAndPrintingGoesOn()
         {
             using (var login = new GrantedLogin())
