@@ -141,8 +141,8 @@ namespace ZenlaDex.ConfigArea
 			StreamWriter writer = null;
 			try
 			{
-				// Write errors are printed to the console and not thrown, so the caller cannot
-				// tell whether the file was written.
+				// Write errors are printed to the console and thrown on, so the caller can tell
+				// that the file was not written.
 				writer = new StreamWriter(filename);
 				writer.Write(serializedDataSet);
 				writer.Flush();
@@ -150,6 +150,7 @@ namespace ZenlaDex.ConfigArea
 			catch (Exception x)
 			{
 				Console.WriteLine(x.Message);
+				throw;
 			}
 			finally
 			{

@@ -395,5 +395,12 @@ namespace Client.Tests.ConfigArea
                 }
             }
         }
+
+        [Fact]
+        public void ADataSetWrittenToAFolderThatIsNotThereIsNotTakenAsWritten()
+        {
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-folder-" + System.Guid.NewGuid().ToString("N"), "data.xml");
+            Assert.Throws<System.IO.DirectoryNotFoundException>(() => ConfigAreaHelper.SerializeDataSet(new System.Data.DataSet("Printers"), file));
+        }
     }
 }
