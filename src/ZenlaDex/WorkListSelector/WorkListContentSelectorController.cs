@@ -674,14 +674,10 @@ namespace ZenlaDex.WorkListSelector
         {
             if (rondController != null)
             {
-                if (scheduledHolidays.Count > 0)
-                {
-                    rondController.Holidays = scheduledHolidays;
-                }
+                rondController.Holidays = scheduledHolidays;
                 // Initialize runs even when no holidays came back, because the rond controller is
                 // only initialized after holiday loading. Skipping it on an empty list would leave
-                // the scheduled tab never set up. An empty list leaves any earlier Holidays value
-                // in place rather than clearing it.
+                // the scheduled tab never set up. An empty list clears any earlier holidays.
                 rondController.Initialize();
             }
         }

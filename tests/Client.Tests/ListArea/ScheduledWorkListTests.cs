@@ -67,6 +67,45 @@ namespace Client.Tests.ListArea
         }
 
         [Fact]
+        public void AHolidayDeletedInTheLibrarysHolidayEditorNoLongerFallsOnItsScheduledWorkLists()
+        {
+            using (var login = new GrantedLogin())
+            {
+                var controller = login.OpenMainWindow();
+                try
+                {
+                    int before = -1, after = -1;
+                    // Christmas Day, the one active holiday, clicked in the editor's list and deleted, the editor then closed with OK.
+                    using (CreateWorkListTests.OnForm("CreateWorklistsViewDialog", editor =>
+                    {
+                        Control holiday = editor.Controls.Find("holidayListGroup", true)[0].Controls[0].Controls.OfType<CheckBox>().Single(c => c.Text == "Christmas Day");
+                        typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(holiday, new object[] { EventArgs.Empty });
+                        using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2", "cmdButton3" }
+                            .SelectMany(b => dialog.Controls.Find(b, true)).Cast<Button>().FirstOrDefault(b => b.Visible && Equals(b.Tag, GenericDialog.GenericDialogResult.Delete))?.PerformClick()))
+                            ((Button)editor.Controls.Find("deleteButton", true)[0]).PerformClick();
+                        ((Button)editor.Controls.Find("okButton", true)[0]).PerformClick();
+                    }))
+                    using (Client.Tests.ImageArea.DisplayTests.OnDialog<WorkListContentSelectorView>(library =>
+                    {
+                        var selector = Client.Tests.ConfigArea.ConfigAreaTests.Field<WorkListContentSelectorController>(controller, "workListContentSelectorController");
+                        var calendar = Client.Tests.ConfigArea.ConfigAreaTests.Field<RondController>(selector, "rondController");
+                        before = calendar.Holidays.Count;
+                        library.Controls.Find("ScheduledWorklistTabPage", true).Single().Controls.OfType<Button>().Single(b => b.Text == "LR_HOLIDAYS").PerformClick();
+                        after = calendar.Holidays.Count;
+                        library.Close();
+                    }))
+                        controller.HandleEvent(new ShowWorkListsDialogEvent { ShowScheduled = true });
+
+                    Assert.Equal(new[] { 2, 0 }, new[] { before, after });
+                }
+                finally
+                {
+                    GrantedLogin.Close(controller);
+                }
+            }
+        }
+
+        [Fact]
         public void ScheduledWorkListsReorderedInTheLibraryKeepTheirNewOrderOnOk()
         {
             using (var login = new GrantedLogin())
