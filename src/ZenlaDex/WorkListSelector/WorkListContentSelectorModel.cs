@@ -1475,6 +1475,7 @@ namespace ZenlaDex.WorkListSelector
             }
             catch (Exception exception)
             {
+                errorCount++;
                 log.Error("ImportWorklist(): could not save worklist", exception);
             }
             finally
