@@ -154,7 +154,7 @@ namespace ZenlaDex.ConfigArea
             Retrieve();
         }
 
-        private void Save()
+        private bool Save()
         {
             string configXml = SerializeConfiguration(behaviorView.Configuration);
             string previousData = agent.PreferenceData;
@@ -169,6 +169,7 @@ namespace ZenlaDex.ConfigArea
                     if (!agent.SetPreferences(entityKey, "BehaviorPreferences", childDNs))
                     {
                         agent.PreferenceData = previousData;
+                        return false;
                     }
                 }
             }
@@ -176,7 +177,9 @@ namespace ZenlaDex.ConfigArea
             {
                 agent.PreferenceData = previousData;
                 log.Error("Save(): Unable to save reporting (" + configXml + ") settings for " + entityKey, e);
+                return false;
             }
+            return true;
 
 
         }
@@ -257,11 +260,11 @@ namespace ZenlaDex.ConfigArea
 
         public override bool ValidateAndSave()
         {
-            Save();
+            bool saved = Save();
             // Rebuilt from the agent's data, which holds the new XML only if the save went
-            // through; a failed save is only logged and this still returns true.
+            // through; a failed save is logged and reported as false.
             configuration = BehaviorConfiguration.Create(agent.PreferenceData);
-            return true;
+            return saved;
 
         }
 

@@ -134,16 +134,23 @@ namespace Client.Tests.ConfigArea
                 try
                 {
                     RoleWorkLists(controller, Radiologist);
-                    var options = Field<ConfigurationOptionsController>(Field<object>(Sections(controller)["Preferences"], "detailsController"), "configurationOptionsController");
+                    var details = Field<object>(Sections(controller)["Preferences"], "detailsController");
+                    var options = Field<ConfigurationOptionsController>(details, "configurationOptionsController");
                     ((CheckBox)Find(options.ComponentContainer, "assignToReportingRadiologistCheckbox")).Checked = true;
+                    var behavior = Field<BehaviorController>(details, "behaviorController");
+                    ((RadioButton)Find(behavior.ComponentContainer, "StudyHasNoReportShowSticky")).Checked = true;
                     // The preferences service unreachable (nothing listens on its port), then reached again.
                     var agent = Field<ZenlaDex.ConfigArea.ServiceAgents.PreferencesAgent>(options, "agent");
-                    System.Uri service = agent.LocationUri;
-                    agent.LocationUri = new System.Uri("http://127.0.0.1:" + FreePort.Get() + "/UserAdminWebService.asmx");
+                    var behaviorAgent = Field<ZenlaDex.ConfigArea.ServiceAgents.PreferencesAgent>(behavior, "agent");
+                    System.Uri service = agent.LocationUri, behaviorService = behaviorAgent.LocationUri;
+                    agent.LocationUri = behaviorAgent.LocationUri = new System.Uri("http://127.0.0.1:" + FreePort.Get() + "/UserAdminWebService.asmx");
                     bool saved = options.ValidateAndSave();
+                    bool behaviorSaved = behavior.ValidateAndSave();
                     bool dirty = options.IsDirty;
                     agent.LocationUri = service;
+                    behaviorAgent.LocationUri = behaviorService;
                     Assert.False(saved);
+                    Assert.False(behaviorSaved);
                     Assert.True(dirty);
                     Assert.True(options.ValidateAndSave());
                 }
