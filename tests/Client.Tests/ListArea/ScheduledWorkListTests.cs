@@ -80,8 +80,7 @@ namespace Client.Tests.ListArea
                     {
                         Control holiday = editor.Controls.Find("holidayListGroup", true)[0].Controls[0].Controls.OfType<CheckBox>().Single(c => c.Text == "Christmas Day");
                         typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(holiday, new object[] { EventArgs.Empty });
-                        using (CreateWorkListTests.OnForm("GenericDialogBox", dialog => new[] { "cmdButton1", "cmdButton2", "cmdButton3" }
-                            .SelectMany(b => dialog.Controls.Find(b, true)).Cast<Button>().FirstOrDefault(b => b.Visible && Equals(b.Tag, GenericDialog.GenericDialogResult.Delete))?.PerformClick()))
+                        using (CreateWorkListTests.Answer(GenericDialog.GenericDialogResult.Delete))
                             ((Button)editor.Controls.Find("deleteButton", true)[0]).PerformClick();
                         ((Button)editor.Controls.Find("okButton", true)[0]).PerformClick();
                     }))
