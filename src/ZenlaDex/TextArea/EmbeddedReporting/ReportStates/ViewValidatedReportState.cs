@@ -158,14 +158,14 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
         }
         
         /// <summary>
-        /// RequestDepartment is dereferenced only when the first two checks pass, because
-        /// &amp;&amp; short-circuits.
+        /// The request department is checked only when the first two checks pass, because
+        /// &amp;&amp; short-circuits; a request without one may not be unvalidated.
         /// </summary>
         private bool IsAllowedToUnvalidate()
         {
             return TaskData.Instance.IsUserActiveInHospital()
                 && AbstractApplicationState.TypedOrOnlineController.PostStudyModel.UnvalidateReportEnabled
-                && AuthorizationManager.Instance.IsUserAllowedToReportOnDepartment(AbstractApplicationState.TypedOrOnlineController.PostStudyModel.RequestDepartment.Code);
+                && AuthorizationManager.Instance.IsUserAllowedToReportOnRequestDepartment;
         }
 
         public override void EditReport(EditReportEvent @event)
