@@ -29,7 +29,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.ReportStates
         private bool IsAllowedToDelete()
         {
             return AbstractApplicationState.TypedOrOnlineController.PostStudyModel.DeleteReportEnabled
-            && AuthorizationManager.Instance.IsUserAllowedToReportOnDepartment(AbstractApplicationState.TypedOrOnlineController.PostStudyModel.RequestDepartment.Code);
+            && AuthorizationManager.Instance.IsUserAllowedToReportOnRequestDepartment;
         }
 
         public override void EditReport(EditReportEvent @event)
