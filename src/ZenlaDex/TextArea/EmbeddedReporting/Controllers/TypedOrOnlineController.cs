@@ -2933,7 +2933,7 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
         public bool IsAllowedToCreateNewAddendum()
         {
             bool result = PostStudyModel.AddendumEnabled;
-            result = result && AuthorizationManager.Instance.IsUserAllowedToReportOnDepartment(PostStudyModel.RequestDepartment.Code);
+            result = result && AuthorizationManager.Instance.IsUserAllowedToReportOnRequestDepartment;
             if (result)
             {
                 // Study permissions are checked only when the study is in the PACS cache;
