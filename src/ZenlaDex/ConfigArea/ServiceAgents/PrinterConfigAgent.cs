@@ -372,9 +372,9 @@ namespace ZenlaDex.ConfigArea.ServiceAgents
                 throw;
             }
 
-            // The data set must hold at least one InstalledPrinterConfig row, because row 0
-            // supplies the printer reference passed to listeners.
-            Int64 PrinterAeRef = printerConfigInstalledData.InstalledPrinterConfig[0].AeRef;
+            // Row 0 of InstalledPrinterConfig supplies the printer reference passed to listeners.
+            // Data with no installed rows (a preset copied from a profile without any) passes -1.
+            Int64 PrinterAeRef = printerConfigInstalledData.InstalledPrinterConfig.Rows.Count > 0 ? printerConfigInstalledData.InstalledPrinterConfig[0].AeRef : -1;
 
             // A false reply raises no event, and the cache clearing done inside the event does not
             // happen either.
