@@ -1737,13 +1737,13 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
             }
 
             ReloadCurrentDocument();
-            // A non-empty report sets Reported. Otherwise the status follows the dictation, and
-            // Model.Dictation is read without a null check.
+            // A non-empty report sets Reported. Otherwise the status follows the dictation; with
+            // no dictation either, the status is left as it is.
             if (Model.Report != null && !String.IsNullOrEmpty(Model.Report.Value))
             {
                 ControllerRegistry.Instance.StudyStatusController.SetStudyStatusInImpax(PacsStudyStatus.Reported);
             }
-            else
+            else if (Model.Dictation != null)
             {
                 if (Model.Dictation.DictationStatus == DictationStatus.Parked)
                 {
@@ -2150,12 +2150,16 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
 
                     ReportEditResult newDictResult = PostStudyModel.TaskData.SaveNewDictation(Model.EditReportExamKeys, dictationInfo, ristatus, authorKey, templateKey, Model.IsPreliminary, Model.ReviewerKey, selectedAbnormalFlag);
 
-                    // A failed create is logged only; the dictation is still put on the model
-                    // without a key.
+                    // A failed create is shown to the user and nothing more is saved or put on
+                    // the model; the finally still restores the UI.
                     if (newDictResult.resultCode == ReportEditResultCode.DictationCreatedSuccess)
                         dictationInfo.DictationKey = newDictResult.key;
                     else
+                    {
                         log.Error("Failed to save new dictation");
+                        GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_SAVE_FAILED_TRY_AGAIN"), LR.GetString("LR_ERROR"));
+                        return;
+                    }
 
                     Model.Dictation = dictationInfo;
                 }
@@ -2177,6 +2181,8 @@ namespace ZenlaDex.TextArea.EmbeddedReporting.Controllers
                     if (result.resultCode != ReportEditResultCode.DictationEditedSuccess)
                     {
                         log.Error("Failed to edit dictation properties");
+                        GenericDialog.Show(ViewRegistry.Instance.ApplicationForm, LR.GetString("LR_SAVE_FAILED_TRY_AGAIN"), LR.GetString("LR_ERROR"));
+                        return;
                     }
                     Model.Dictation.DictationBodies = dictationBodies;
                     Model.DictationPriority = prio;
