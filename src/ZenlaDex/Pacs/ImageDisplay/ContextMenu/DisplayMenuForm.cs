@@ -1736,9 +1736,11 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
         public void CheckIfAuthorized()
         {
             isImageOnCD = false;
+            ScopeToolStripAvailable = !Pinned;
+            SeparatorStripAvailable = !Pinned;
             // A missing study reference or one of zero or below is treated as an image from CD:
-            // export, key image, teaching file, transmit, worklist and delete are turned off, scope
-            // and separator follow Pinned as below, and the method returns early.
+            // export, key image, teaching file, transmit, worklist and delete are turned off, and
+            // the method returns early.
             if (Gsid == null || Gsid.StudyRef <= 0)
             {
                 isImageOnCD = true;
@@ -1747,8 +1749,6 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
                 TeachingFileStripAvailable = false;
                 TransmitStripAvailable = false;
                 WorklistStripAvailable = false;
-                ScopeToolStripAvailable = !Pinned;
-                SeparatorStripAvailable = !Pinned;
                 DeleteFeatureAvailable = false;
                 return;
             }
@@ -1776,8 +1776,6 @@ namespace ZenlaDex.Pacs.ImageDisplay.ContextMenu
             // Worklist uses a global authorization check, not a per-study one, so it ignores the
             // study.
             WorklistStripAvailable = LoginSessionManager.IsAuthorized("ZENLADEX.PACS_CLIENT.WORKLISTS.SCHEDULE.ADD_STUDIES") && !Pinned && ValidImage;
-            ScopeToolStripAvailable = !Pinned;
-            SeparatorStripAvailable = !Pinned;
             // Delete does not depend on Pinned or ValidImage. It only drives the state of the
             // delete item in the text menu.
             DeleteFeatureAvailable = LoginSessionManager.IsAuthorizedForStudy("ZENLADEX.PACS_CLIENT.IMAGE_AREA.DELETE_IMAGES", Gsid);
