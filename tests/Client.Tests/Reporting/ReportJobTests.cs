@@ -272,6 +272,24 @@ namespace Client.Tests.Reporting
             }
         }
 
+        /// <summary>A speech user's profile (its RADIOLOGY context, in English) in the SpeechMagic stand-in's profile folder, while it lives.</summary>
+        internal sealed class SpeechProfile : IDisposable
+        {
+            private readonly string profile;
+
+            public SpeechProfile(string speechUser)
+            {
+                profile = Path.Combine(Path.GetTempPath(), "SpeechMagicStandIn", "Profiles", speechUser);
+                Directory.CreateDirectory(Path.Combine(profile, "RADIOLOGY"));
+                File.WriteAllText(Path.Combine(profile, "RADIOLOGY", "language"), "ENGLISH");
+            }
+
+            public void Dispose()
+            {
+                Directory.Delete(profile, true);
+            }
+        }
+
         [Fact]
         public void ANewTypedReportIsSavedToTheServerWithItsText()
         {
@@ -691,34 +709,25 @@ namespace Client.Tests.Reporting
         public void AnInteractiveDictationTheServerRefusesOnSuspendIsToldAndNotKeptAsSaved()
         {
             // The Administrator's interactive reporting, on a SpeechMagic station where its speech user CDIAZ has its profile.
-            string profile = Path.Combine(Path.GetTempPath(), "SpeechMagicStandIn", "Profiles", "CDIAZ");
-            Directory.CreateDirectory(Path.Combine(profile, "RADIOLOGY"));
-            File.WriteAllText(Path.Combine(profile, "RADIOLOGY", "language"), "ENGLISH");
-            try
+            using (new SpeechProfile("CDIAZ"))
+            using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportingArea(user: "admin"))
             {
-                using (new AudioWizardTests.SpeechMagicStation())
-                using (var area = new ReportingArea(user: "admin"))
-                {
-                    area.NewReport();
-                    Assert.IsType<NewOnlineDictationState>(area.State);
-                    area.Type("Liver normal. ");
-                    // Meanwhile the report started here was freed and another station took the exam, so the server refuses the
-                    // dictation suspended here.
-                    var admin = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = area.Login.Prefix + "AppServer/LoginService.asmx", Credentials = new System.Net.NetworkCredential("admin", "admin") };
-                    var signoff = new ZenlaDex.Ris.Web.Services.Proxy.SignoffService(new Client.Tests.Messaging.ServerMessagesTests.Ticket(admin.Login().Ticket)) { Url = WebServices.Current.ReportSignOffService.Url };
-                    signoff.UnlockReports(new[] { EmbeddedReportingContext.Instance.EmbeddedReportingModel.ReportKey.ToString() });
-                    signoff.LockExamsForDictation(new[] { 104 }, "OTHER-STATION");
-                    area.State.Suspend(new SuspendEvent(this, EventArgs.Empty));
+                area.NewReport();
+                Assert.IsType<NewOnlineDictationState>(area.State);
+                area.Type("Liver normal. ");
+                // Meanwhile the report started here was freed and another station took the exam, so the server refuses the
+                // dictation suspended here.
+                var admin = new ZenlaDex.User.Security.Web.Services.Proxy.LoginService { Url = area.Login.Prefix + "AppServer/LoginService.asmx", Credentials = new System.Net.NetworkCredential("admin", "admin") };
+                var signoff = new ZenlaDex.Ris.Web.Services.Proxy.SignoffService(new Client.Tests.Messaging.ServerMessagesTests.Ticket(admin.Login().Ticket)) { Url = WebServices.Current.ReportSignOffService.Url };
+                signoff.UnlockReports(new[] { EmbeddedReportingContext.Instance.EmbeddedReportingModel.ReportKey.ToString() });
+                signoff.LockExamsForDictation(new[] { 104 }, "OTHER-STATION");
+                area.State.Suspend(new SuspendEvent(this, EventArgs.Empty));
 
-                    // Nothing kept; the user is told, and the model holds no dictation the server lacks.
-                    Assert.Null(Dictation(area));
-                    Assert.Contains("LR_SAVE_FAILED_TRY_AGAIN", area.Dialogs);
-                    Assert.Null(EmbeddedReportingContext.Instance.EmbeddedReportingModel.Dictation);
-                }
-            }
-            finally
-            {
-                Directory.Delete(profile, true);
+                // Nothing kept; the user is told, and the model holds no dictation the server lacks.
+                Assert.Null(Dictation(area));
+                Assert.Contains("LR_SAVE_FAILED_TRY_AGAIN", area.Dialogs);
+                Assert.Null(EmbeddedReportingContext.Instance.EmbeddedReportingModel.Dictation);
             }
         }
 

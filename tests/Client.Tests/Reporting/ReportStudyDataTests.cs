@@ -36,26 +36,17 @@ namespace Client.Tests.Reporting
         [Fact]
         public void TheInteractiveEditorLoadsItsListsAndASpokenStandardTextFromTheRis()
         {
-            string profile = Path.Combine(Path.GetTempPath(), "SpeechMagicStandIn", "Profiles", "CDIAZ");
-            Directory.CreateDirectory(Path.Combine(profile, "RADIOLOGY"));
-            File.WriteAllText(Path.Combine(profile, "RADIOLOGY", "language"), "ENGLISH");
-            try
+            using (new ReportJobTests.SpeechProfile("CDIAZ"))
+            using (new AudioWizardTests.SpeechMagicStation())
+            using (var area = new ReportJobTests.ReportingArea(user: "admin"))
             {
-                using (new AudioWizardTests.SpeechMagicStation())
-                using (var area = new ReportJobTests.ReportingArea(user: "admin"))
-                {
-                    Assert.IsType<IAReportEditControl>(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl);
-                    var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
-                    Assert.Equal(new[] { "Insert date", "Bold" }, model.CustomComandsList.Select(a => a.Name));
-                    Assert.Equal(new[] { "Findings", "Impression" }, model.FillInFieldsList.Select(f => f.Name));
-                    // A standard text spoken (its grammar's semantic value, the standard report's key), as the editor fetches it.
-                    var spoken = ControllerRegistry.Instance.TypedOrOnlineController.PostStudyModel.getStandardReport(1);
-                    Assert.Equal("No abnormality detected.", System.Text.Encoding.UTF8.GetString(spoken.Text));
-                }
-            }
-            finally
-            {
-                Directory.Delete(profile, true);
+                Assert.IsType<IAReportEditControl>(ControllerRegistry.Instance.TypedOrOnlineController.ReportEditControl);
+                var model = EmbeddedReportingContext.Instance.EmbeddedReportingModel;
+                Assert.Equal(new[] { "Insert date", "Bold" }, model.CustomComandsList.Select(a => a.Name));
+                Assert.Equal(new[] { "Findings", "Impression" }, model.FillInFieldsList.Select(f => f.Name));
+                // A standard text spoken (its grammar's semantic value, the standard report's key), as the editor fetches it.
+                var spoken = ControllerRegistry.Instance.TypedOrOnlineController.PostStudyModel.getStandardReport(1);
+                Assert.Equal("No abnormality detected.", System.Text.Encoding.UTF8.GetString(spoken.Text));
             }
         }
     }
